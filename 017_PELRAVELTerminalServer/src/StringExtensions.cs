@@ -1,0 +1,31 @@
+using System;
+
+namespace PELRAVEL.TerminalServer
+{
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// String轉換為整齊的Int陣列
+        /// </summary>
+        public static int[] ToIntVer(this string VersionStr)
+        {
+            int[] TempArr = new int[4];
+            if (!String.IsNullOrEmpty(VersionStr))
+            {
+                try
+                {
+                    string[] TempStr = VersionStr.Split('.');
+                    for (int i = 0; i < TempStr.Length; i++)
+                    {
+                        TempArr[i] = Convert.ToInt32(TempStr[i]);
+                    }
+                }
+                catch
+                {
+                    TempArr = new int[4];
+                }
+            }
+            return TempArr;
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace UC_EZ_Display
+{
+    public partial class UC_Panel_DirectionSetting_Lightning : UserControl
+	{
+		public UC_Panel_DirectionSetting_Lightning()
+		{
+			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// Selects the radio button for CurrentDirection; any value outside 1 to 3 falls back to
+		/// Down, whose Checked handler sets TempDirection to 0.
+		/// </summary>
+		public void initial()
+		{
+			switch (this.CurrentDirection)
+			{
+			case 1:
+				this.rdbDireLeft.IsChecked = new bool?(true);
+				return;
+			case 2:
+				this.rdbDireUp.IsChecked = new bool?(true);
+				return;
+			case 3:
+				this.rdbDireRight.IsChecked = new bool?(true);
+				return;
+			default:
+				this.rdbDireDown.IsChecked = new bool?(true);
+				return;
+			}
+		}
+
+		/// <summary>
+		/// Commits TempDirection to CurrentDirection and flags bSave; Cancel clears bSave and
+		/// leaves CurrentDirection unchanged.
+		/// </summary>
+		private void Button_Save_Click(object sender, RoutedEventArgs e)
+		{
+			this.CurrentDirection = this.TempDirection;
+			this.bSave = true;
+			if (DataCenter._UC_Lightning != null)
+			{
+				DataCenter._UC_Lightning.Direction_Close();
+			}
+		}
+
+		private void Button_Cancel_Click(object sender, RoutedEventArgs e)
+		{
+			this.bSave = false;
+			if (DataCenter._UC_Lightning != null)
+			{
+				DataCenter._UC_Lightning.Direction_Close();
+			}
+		}
+
+		/// <summary>
+		/// Direction codes: 0 Down, 1 Left, 2 Up, 3 Right, matching the switch in initial.
+		/// </summary>
+		private void RdbDireRight_Checked(object sender, RoutedEventArgs e)
+		{
+			this.TempDirection = 3;
+		}
+
+		private void RdbDireUp_Checked(object sender, RoutedEventArgs e)
+		{
+			this.TempDirection = 2;
+		}
+
+		private void RdbDireLeft_Checked(object sender, RoutedEventArgs e)
+		{
+			this.TempDirection = 1;
+		}
+
+		private void RdbDireDown_Checked(object sender, RoutedEventArgs e)
+		{
+			this.TempDirection = 0;
+		}
+
+		public int CurrentDirection;
+
+		public bool bSave;
+
+		private int TempDirection;
+	}
+}

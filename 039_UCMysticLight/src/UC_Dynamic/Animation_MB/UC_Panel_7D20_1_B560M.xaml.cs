@@ -1,0 +1,32 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+
+namespace UC_Dynamic.Animation_MB
+{
+    /// <summary>
+    /// UC_Panel_7D20_1_B560M.xaml 的互動邏輯
+    /// </summary>
+    public partial class UC_Panel_7D20_1_B560M : UserControl
+    {
+        /// <summary>
+        /// Picks one of two pictures from the model name. A null name throws when it is
+        /// upper-cased.
+        /// </summary>
+        public UC_Panel_7D20_1_B560M(String mkt)
+        {
+            this.InitializeComponent();
+            // If "PRO" appears anywhere in the name, in any case, the first picture is used; every
+            // other name gets the second.
+            if (mkt.ToUpper().IndexOf("PRO") > -1)
+            {
+                bg.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-b560m_pro.png"));
+            }
+            else
+            {
+                bg.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-b560m_bomber.png"));
+            }
+        }
+    }
+}

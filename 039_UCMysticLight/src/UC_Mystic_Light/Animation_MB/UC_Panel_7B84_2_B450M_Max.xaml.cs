@@ -1,0 +1,217 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+using CS_CommonAPI;
+using Windows.System.UserProfile;
+
+namespace UC_Mystic_Light.Animation_MB
+{
+    /// <summary>
+    /// Interaction logic for UC_Panel_7B84_2_B450M_Max.xaml
+    /// </summary>
+    public partial class UC_Panel_7B84_2_B450M_Max : UserControl
+    {
+        /// <summary>
+        /// Hide Animation
+        /// </summary>
+        private void HiddenAnimation()
+        {
+
+        }
+
+        /// <summary>
+        /// Show Animation
+        /// </summary>
+        private void ShowAnimation()
+        {
+        }
+
+        /// <summary>
+        /// These are set by the background task; this panel has no lighting zones, so they only
+        /// decide which picture is shown.
+        /// </summary>
+        private string DownloadUrl = string.Empty;
+        private string SavePath = string.Empty;
+        private string SaveName = string.Empty;
+
+        /// <summary>
+        /// Initial UC_Panel_7B84_2_B450M_Max
+        /// </summary>
+        public UC_Panel_7B84_2_B450M_Max(string Device)
+        {
+            // There is no root hiding here, so the root stays visible with an empty image until a
+            // picture is set.
+            InitializeComponent();
+
+            string imageName = string.Empty;
+
+            for (int i = 0; i < DataCenter.List_Device_Image_Define.Count; i++)
+            {
+                // Entries are read as "device,market,image"; an entry with fewer than three fields
+                // throws.
+                string[] tempString = DataCenter.List_Device_Image_Define[i].Split(',');
+
+                if (tempString[0].Equals(Device))
+                {
+                    // An empty market field matches every platform; otherwise the platform market
+                    // string must contain it. The first match wins.
+                    if (tempString[1].Equals(string.Empty) || DataCenter.PlatformInfo.MKT.Contains(tempString[1]))
+                    {
+                        imageName = tempString[2];
+                        break;
+                    }
+                }
+            }
+
+            if (!imageName.Equals(string.Empty))
+            {
+                Task.Factory.StartNew(() =>
+                {
+                    // If the overlay was already visible, this task neither starts nor stops it.
+                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    if (!loadingisRun)
+                    {
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible;
+                            MainData.main_window.story.Begin();
+                        }));
+                    }
+
+                    #region Download or write bg image
+                    // Locale 2052 on either the OS or the display, or a home region of "CN", picks
+                    // the regional server.
+                    if ((DataCenter.PlatformInfo.OS_LCID == 2052) || (DataCenter.PlatformInfo.DisplayLCID == 2052) || GlobalizationPreferences.HomeGeographicRegion == "CN")
+                    {
+                        DownloadUrl = " https://liveupdate-cn.example/autobios/product_pic/MB/" + imageName;
+                    }
+                    else
+                    {
+                        DownloadUrl = " https://liveupdate.example/autobios/product_pic/MB/" + imageName;
+                    }
+
+                    SavePath = DataCenter.PlatformInfo.Path_ProgramData + @"PELRAVEL Center\Mystic Light\images\MiddleZone\Style_Button_MB\";
+                    SaveName = imageName;
+                    /***** Download *****/
+                    if (!System.IO.File.Exists(SavePath + SaveName))
+                    {
+                        // Up to three attempts, 100 ms apart; on failure the bundled fallback
+                        // picture is shown.
+                        for (int cnt = 0; cnt < 3; cnt++)
+                        {
+                            if (C_Web.Download(DownloadUrl, SavePath, SaveName))
+                            {
+                                MainData.LogMessage.WriteErrLog("Download Image Success: " + SavePath + SaveName);
+                                // After a reported success, the code polls up to 3 × 100 ms for
+                                // the file to appear.
+                                for (int delay = 0; delay < 3; delay++)
+                                {
+                                    if (System.IO.File.Exists(SavePath + SaveName))
+                                    {
+                                        break;
+                                    }
+                                    else
+                                    {
+                                        System.Threading.Thread.Sleep(100);
+                                        MainData.LogMessage.WriteErrLog("wait image create: " + (delay + 1).ToString());
+                                    }
+                                }
+                                break;
+                            }
+                            else
+                            {
+                                MainData.LogMessage.WriteErrLog("Download Image Fail: " + SavePath + SaveName);
+                            }
+
+                            System.Threading.Thread.Sleep(100);
+                        }
+                    }
+
+
+                    /***** Write Image *****/
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        if (System.IO.File.Exists(SavePath + SaveName))
+                        {
+                            try
+                            {
+
+                                BitmapImage bg_image = new BitmapImage();
+                                bg_image.BeginInit();
+                                // OnLoad reads the file fully at EndInit, so the cached file is
+                                // not held open.
+                                bg_image.CacheOption = BitmapCacheOption.OnLoad;
+                                bg_image.UriSource = new Uri(System.IO.Path.Combine(SavePath, SaveName));
+                                bg_image.EndInit();
+                                bg.Source = bg_image;
+                                // ShowAnimation and HiddenAnimation do nothing here because this
+                                // panel has no lighting paths.
+                                ShowAnimation();
+                            }
+                            catch (Exception ex)
+                            {
+                                MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                            }
+                        }
+                        else
+                        {
+                            try
+                            {
+                                BitmapImage bg_image = new BitmapImage();
+                                bg_image.BeginInit();
+                                bg_image.CacheOption = BitmapCacheOption.OnLoad;
+                                bg_image.UriSource = new Uri(@"pack://application:,,,/" + MainData.AssemblyName + ";Component/" +
+                                                                 @"Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
+                                bg_image.EndInit();
+                                bg.Source = bg_image;
+                                HiddenAnimation();
+                            }
+                            catch { }
+                        }
+
+                        // The overlay is hidden only by the task that showed it.
+                        if (!loadingisRun)
+                        {
+                            MainData.main_window.story.Stop();
+                            MainData.main_window.Canvas_Loading.Visibility = Visibility.Collapsed;
+                        }
+                    }));
+                    #endregion
+                });
+
+                return;
+            }
+
+            #region Write default image
+            // With no matching entry the bundled picture is shown at once.
+            try
+            {
+                // Write Image
+                BitmapImage bg_image = new BitmapImage();
+                bg_image.BeginInit();
+                bg_image.CacheOption = BitmapCacheOption.OnLoad;
+                bg_image.UriSource = new Uri(@"pack://application:,,,/" + MainData.AssemblyName + ";Component/" +
+                                                 @"Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
+                bg_image.EndInit();
+                bg.Source = bg_image;
+                HiddenAnimation();
+            }
+            catch { }
+            #endregion
+        }
+
+        /// <summary>
+        /// Set style and effect
+        /// </summary>
+        /// <param name="In_AllArea">The all area</param>
+        /// <param name="In_Area">the settings areaid</param>
+        /// <param name="In_StyleIndex">the settings StyleIndex</param>
+        /// <param name="In_ColorValue">the settings Color Value</param>
+        public void SetStyleEffect(bool In_AllArea, int In_Area, int In_StyleIndex, byte[] In_ColorValue)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace UC_Mystic_Light.Animation_MB
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Media.Animation;
+
+    /// <summary>
+    /// UC_Panel_7C88_1_B460M.xaml 的互動邏輯
+    /// </summary>
+    public partial class UC_Panel_7C88_1_B460M : UserControl
+    {
+        /// <summary>
+        /// Constructor only loads the XAML; the grid is empty, so this panel shows no board
+        /// picture.
+        /// </summary>
+        public UC_Panel_7C88_1_B460M()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+
+namespace UC_Mystic_Light.Animation_MB
+{
+    /// <summary>
+    /// UC_Panel_7E25_2_Z790.xaml 的互動邏輯
+    /// </summary>
+    public partial class UC_Panel_7E25_2_Z790 : UserControl
+    {
+        /// <summary>
+        /// Picture-only panel: the first "device,market,image" entry matching Device, with an empty
+        /// market field or one contained in MKT, names the image.
+        /// </summary>
+        public UC_Panel_7E25_2_Z790(string Device)
+        {
+            InitializeComponent();
+            string imageName = string.Empty;
+            for (int i = 0; i < DataCenter.List_Device_Image_Define.Count; i++)
+            {
+                string[] list = DataCenter.List_Device_Image_Define[i].Split(',');
+                if (list[0].Equals(Device))
+                {
+                    if (list[1] == "" || DataCenter.PlatformInfo.MKT.Contains(list[1]))
+                    {
+                        imageName = list[2];
+                        break;
+                    }
+                }
+            }
+            if (imageName != string.Empty)
+            {
+                System.Threading.Tasks.Task.Factory.StartNew(() =>
+                {
+                    // Whoever finds the loading overlay hidden owns it, and only that panel hides
+                    // it again below.
+                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    if (!loadingisRun)
+                    {
+                        // 執行顯示Loading
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible;
+                            MainData.main_window.story.Begin();
+                        }));
+                    }
+                    // LCID 2052 from either language setting, or a home region of "CN", picks the
+                    // regional server.
+                    if (DataCenter.PlatformInfo.OS_LCID == 2052 || DataCenter.PlatformInfo.DisplayLCID == 2052 ||
+                        Windows.System.UserProfile.GlobalizationPreferences.HomeGeographicRegion == "CN")
+                    {
+                        DownloadUrl = " https://liveupdate-cn.example/autobios/product_pic/MB/" + imageName;
+                    }
+                    else
+                    {
+                        DownloadUrl = " https://liveupdate.example/autobios/product_pic/MB/" + imageName;
+                    }
+                    SavePath = DataCenter.PlatformInfo.Path_ProgramData + @"MSI Center\Mystic Light\images\MiddleZone\Style_Button_MB\";
+                    SaveName = imageName;
+                    // One download attempt only; a cached file is reused and never fetched again.
+                    if (!File.Exists(SavePath + SaveName))
+                    {
+                        if (CS_CommonAPI.C_Web.Download(DownloadUrl, SavePath, SaveName))
+                        {
+                            MainData.LogMessage.WriteErrLog("Download Image Success: " + SavePath + SaveName);
+                        }
+                        else
+                        {
+                            MainData.LogMessage.WriteErrLog("Download Image Fail: " + SavePath + SaveName);
+                        }
+                    }
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        // Runs on the UI thread; if the download failed, falls back to the bundled
+                        // picture.
+                        if (File.Exists(SavePath + SaveName))
+                        {
+                            try
+                            {
+                                BitmapImage bi = new BitmapImage();
+                                bi.BeginInit();
+                                // OnLoad decodes the file during EndInit, so the cached file stays
+                                // unlocked.
+                                bi.CacheOption = BitmapCacheOption.OnLoad;
+                                bi.UriSource = new Uri(Path.Combine(SavePath, SaveName));
+                                bi.EndInit();
+                                bg.Source = bi;
+                            }
+                            catch { }
+                        }
+                        else
+                        {
+                            try
+                            {
+                                BitmapImage bi = new BitmapImage();
+                                bi.BeginInit();
+                                bi.CacheOption = BitmapCacheOption.OnLoad;
+                                bi.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bi.EndInit();
+                                bg.Source = bi;
+                            }
+                            catch { }
+                        }
+                        // Hides the overlay only if this panel showed it.
+                        if (!loadingisRun)
+                        {
+                            // 執行隱藏Loading
+                            MainData.main_window.story.Stop();
+                            MainData.main_window.Canvas_Loading.Visibility = Visibility.Collapsed;
+                        }
+                    }));
+                });
+            }
+            else
+            {
+                try
+                {
+                    BitmapImage bi = new BitmapImage();
+                    bi.BeginInit();
+                    bi.CacheOption = BitmapCacheOption.OnLoad;
+                    bi.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bi.EndInit();
+                    bg.Source = bi;
+                }
+                catch { }
+            }
+        }
+
+        private string DownloadUrl = string.Empty;
+        private string SavePath = string.Empty;
+        private string SaveName = string.Empty;
+    }
+}

@@ -1,0 +1,42 @@
+using System.Runtime.CompilerServices;
+using MSI_VoiceMod_MysticLight_SDK;
+using AwesomeCore;
+using UC_Mystic_Light.Properties;
+using System.Windows;
+using UC_Mystic_Light.Functions;
+using UC_Mystic_Light.Interfaces;
+using UC_Mystic_Light.Settings;
+using Microsoft.Win32;
+using System.Management;
+using System.Windows.Controls;
+using static AwesomeCore.Auxilliary;
+using static AwesomeCore.MaterialColorHelper;
+using static UC_Mystic_Light.DataBinder;
+
+namespace UC_Mystic_Light
+{
+    #region Enums
+
+    /// <summary>
+    /// Values are implicit, so Clockwise is 0 and Counterclockwise is 1; reordering members changes
+    /// these numbers for any code storing them as integers.
+    /// </summary>
+    public enum Enum_Button_Direction
+    {
+        Clockwise,
+        Counterclockwise
+    }
+
+    /// <summary>
+    /// Slow is 0, Medium 1, Fast 2. Add new speeds at the end so existing numbers keep their
+    /// meaning.
+    /// </summary>
+    public enum Enumc_Button_LightSpeed
+    {
+        Slow,
+        Medium,
+        Fast
+    }
+
+    #endregion
+}

@@ -1,0 +1,1600 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using CommonLib;
+using MEG.NativeAPIs;
+using System.Windows.Media.Animation;
+using Microsoft.Win32.TaskScheduler;
+using System.Security.Principal;
+using System.Net.Sockets;
+using System.Windows.Interop;
+
+using USB_HID_DEVICE;
+using API_MSIxVoiceModLib;
+
+using System.Management;
+using PresetFileReWrite;
+using STypeFunc;
+using System.Printing;
+using System.Drawing;
+using Point = System.Windows.Point;
+using Control = System.Windows.Controls.Control;
+using System.ServiceProcess;
+using Newtonsoft.Json;
+using System.Web.UI;
+using System.IO.Compression;
+using System.Web.Management;
+using Application = System.Windows.Application;
+using System.Runtime.CompilerServices;
+using Microsoft.Win32;
+using Windows.Media.SpeechSynthesis;
+
+namespace UC_Mystic_Light
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// Restarts every on-screen preview for the selected device from the current settings in
+        /// tempList. Each entry i supplies a style index, colour values and, for some panels, an
+        /// RGB mode. Device routing always reads tempList[0] (ItemType, MainDevice), so every entry
+        /// is assumed to belong to the same device. When tempList is empty the loop never runs and
+        /// no preview is started.
+        /// </summary>
+        public void SetAnimationOn()
+        {
+            // Stops any running animations first, so the new settings never run on top of an old
+            // storyboard. Removing this call could leave a preview running two effects at once.
+            SetAnimationOff();
+
+            //更新參數
+            for (int i = 0; i < tempList.Count; i++)
+            {
+                // The type check reads entry 0 on every pass, not entry i, so one device type
+                // decides the branch for the whole list.
+                if (tempList[0].ItemType == "S01")
+                {
+                    // The SLI panel receives every entry i, which means one preview zone per list
+                    // entry.
+                    if (Panel_SLI != null) Panel_SLI.SetStyleEffect(false,i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                }
+                else
+                {
+                    // MainDevice is either a name that has an entry in the file UI table or one
+                    // that goes to the switch as it stands. The lookup below can replace it with a
+                    // display name.
+                    string MKT = tempList[0].MainDevice;
+                    // Each List_FileUI_Define item is a comma-separated record. Field 1 is
+                    // compared with the device key, and field 0 becomes the switch key. Example:
+                    // for "Trident X,ABC", a MainDevice of "ABC" becomes "Trident X". A record
+                    // with no comma has no s1[1], so the index throws.
+                    foreach (string FileUIItem in DataCenter.List_FileUI_Define)
+                    {
+                        string[] s1 = FileUIItem.Split(',');
+                        // Only the first matching record is used, because of the break below. If
+                        // no record matches, MKT keeps the raw MainDevice value, which is how the
+                        // hardware-ID cases further down are reached.
+                        if (s1[1] == MKT)
+                        {
+                            MKT = s1[0];
+                            break;
+                        }
+                    }
+
+                    // The lookup repeats for each i and always gives the same MKT, because it
+                    // reads only entry 0. Any MKT that matches no case here falls through and no
+                    // preview is updated.
+                    switch (MKT) {
+
+                        // The motherboard cases follow one pattern. Every entry i goes to a single
+                        // board panel as zone i, with the first argument false. A null panel means
+                        // that layout was never created for this board, so the call is skipped.
+                        case "Z370 GAMING PRO CARBON":
+                        case "Z370 GAMING PRO CARBON AC":
+                            if (Panel_7B45_2 != null) Panel_7B45_2.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "Z370 Gaming Infinite X":
+                        case "Z390 Gaming Infinite X Plus 9":
+                            if (Panel_B916_1 != null) Panel_B916_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                         
+
+                        case "MEG Z490 Infinite X":
+                        case "MEG Z590 Infinite X":
+                            if (Panel_B916_Z490 != null) Panel_B916_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "B360 Gaming Infinite A":
+                        case "B365 Gaming Infinite A 9":
+                        case "H310 Gaming Infinite":
+                            if (Panel_B915_1 != null) Panel_B915_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        case "MAG H410 Infinite":
+                            if (Panel_B915_H410 != null) Panel_B915_H410.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "Z370 Gaming Aegis Ti3":    // 2017 Z370
+                        case "Z270 Gaming Aegis Ti3":   // 2017 Z270
+                            if (Panel_B917_1 != null) Panel_B917_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "B360 Gaming Aegis 3 8":    // 2017 B360
+                            if (Panel_B918_1 != null) Panel_B918_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "H310 Gaming Nightblade MI3 8": 
+                            if (Panel_B919_1 != null) Panel_B919_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "H310 Gaming Trident3" :
+                        case "MPG H410 Trident 3":
+                        case "MPG H510 Trident 3":
+                        case "MPG H610 Trident 3":
+                        case "MPG H610 Trident 3 13":
+                            if (Panel_B920_1 != null) Panel_B920_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "Trident X":
+                        case "Trident X Plus":
+                        case "Trident A Plus":
+                        case "Trident X 10":
+                            // Several Trident models share one case. The first panel that is not
+                            // null wins, so at most one of the three panels is updated. This
+                            // relies on only one of them being built at a time.
+                            if (Panel_B926_1 != null) Panel_B926_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            else if (Panel_B924_B760 != null) Panel_B924_B760.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            else if (Panel_B924_B760_14th != null) Panel_B924_B760_14th.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "Trident A 10":
+                            if (Panel_B926_B460 != null) Panel_B926_B460.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        case "Trident A":
+                            if (Panel_B926_1_B360 != null) Panel_B926_1_B360.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "H310 Gaming Infinite S":
+                        case "MAG H410 Infinite S":
+                            if (Panel_B928_1 != null) Panel_B928_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "Z390 Prestige P100":
+                        case "B360 Prestige P100A":
+                        case "Z490 Creator P100X":
+                        case "Creator B460 P100A":
+                        case "Creator Z590 P100X":
+                        case "Creator B560 P100A":
+                            if (Panel_B929_1 != null) Panel_B929_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        case "Creator Z690 P100X":
+                        case "Creator B660 P100A":
+                        case "Creator B760 P100A":
+                            if (Panel_B929_2 != null) Panel_B929_2.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MEG Z490 Aegis Ti5":
+                        case "MEG Z590 Aegis Ti5":
+                        case "MEG Z690 Aegis Ti5":
+                        case "MEG Z790 Aegis Ti5":
+                            if (Panel_B931_Z490 != null) Panel_B931_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        case "MEG Z790 Trident X2":
+                            if (Panel_B922_1 != null) Panel_B922_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        case "MEG Z790 Trident X2 14":
+                            if (Panel_B922_14th != null) Panel_B922_14th.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        case "Creator B560 P50":
+                        case "Creator H610 P50":
+                        case "Creator H610 P50 13":
+                            if (Panel_B937_1 != null) Panel_B937_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MAG B300 Trident S":
+                            if (Panel_B936_1 != null) Panel_B936_1.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MS-7B22_2":
+                            // Most of these MS- cases switch on PlatformInfo.MKT with only a
+                            // default branch. Every platform name therefore takes the same path,
+                            // and a named case would have to be added here to split a model.
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B22_2_H370 != null) Panel_7B22_2_H370.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }                            
+                            break;
+
+                        case "MS-7B22_3":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B22_3_B360 != null) Panel_7B22_3_B360.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B53_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                // These three platform names break out with no call, so those
+                                // boards get no preview update, even though they share the
+                                // MS-7B53_1 key.
+                                case "B360M PRO-VH":
+                                case "B360M FIRE":
+                                case "B360M WIND":
+                                    break;
+                                default:
+                            if (Panel_7B53_1_B360M != null) Panel_7B53_1_B360M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }                           
+                            break;
+
+                        case "MS-7B28_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B28_1_H310 != null) Panel_7B28_1_H310.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B28_3":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B28_3_H310 != null) Panel_7B28_3_H310.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B23_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7B23_1_B360M != null) Panel_7B23_1_B360M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B23_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7B23_2_B360M != null) Panel_7B23_2_B360M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+
+                        case "MS-7B24_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B24_1_B360M != null) Panel_7B24_1_B360M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+
+                        case "MS-7B19_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B19_1_B360M != null) Panel_7B19_1_B360M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B31_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B31_1_B360I != null) Panel_7B31_1_B360I.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+
+                        case "MS-7B51_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B51_1_Z390 != null) Panel_7B51_1_Z390.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+
+                        case "MS-7B98_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B98_1_Z390 != null) Panel_7B98_1_Z390.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                      
+                        case "MS-7C00_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C00_1_Z390M != null) Panel_7C00_1_Z390M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C04_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C04_1_Z390I != null) Panel_7C04_1_Z390I.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+
+
+                        case "MS-7C13_1":
+                            // One exact platform name picks a separate panel. Every other name
+                            // falls to the H310M panel. The match is an exact, case-sensitive
+                            // string comparison.
+                            if (DataCenter.PlatformInfo.MKT == "H310M PRO-VLH PLUS") { if (Panel_7C13_1_H310M_VH != null) Panel_7C13_1_H310M_VH.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue); }
+                            else if (Panel_7C13_1_H310M != null) Panel_7C13_1_H310M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MS-7C10_1":
+                            if (DataCenter.PlatformInfo.MKT == "H310M PRO-V PLUS") { if (Panel_7C10_1_H310M_V != null) Panel_7C10_1_H310M_V.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue); }
+                            else if(Panel_7C10_1_H310M_D != null) Panel_7C10_1_H310M_D.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MS-7C01_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C01_1_H310M != null) Panel_7C01_1_H310M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C06_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C06_1_X299 != null) Panel_7C06_1_X299.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7C05_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C05_1_X299M != null) Panel_7C05_1_X299M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B94_1":
+                            // This key and MS-7B96_1 below are matched but update nothing. They
+                            // break out so that they do not reach the switch's end with no effect.
+                            break;
+
+
+                        case "MS-7B96_1":
+                            break;
+
+                        case "MS-7B16_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B16_1_B360 != null) Panel_7B16_1_B360.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B10_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B10_1_Z390 != null) Panel_7B10_1_Z390.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B12_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B12_1_Z390 != null) Panel_7B12_1_Z390.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B17_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B17_1_Z390 != null) Panel_7B17_1_Z390.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B17_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B17_2_Z390 != null) Panel_7B17_2_Z390.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B18_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B18_1_Z390 != null) Panel_7B18_1_Z390.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B50_1":
+                           
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B50_1_Z390M != null) Panel_7B50_1_Z390M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C70_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C70_1_Z490 != null) Panel_7C70_1_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C71_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C71_1_Z490 != null) Panel_7C71_1_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C73_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C73_1_Z490 != null) Panel_7C73_1_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C75_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C75_2_Z490 != null) Panel_7C75_2_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C76_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C76_1_Z490M != null) Panel_7C76_1_Z490M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+
+
+                        case "MS-7C79_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C79_1_Z490 != null) Panel_7C79_1_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C80_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C80_1_Z490 != null) Panel_7C80_1_Z490.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C81_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C81_1_B460 != null) Panel_7C81_1_B460.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7D03_1":
+                        case "MS-7D03_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D03_1_Z590 != null) Panel_7D03_1_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D04_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7D04_1_Z590 != null) Panel_7D04_1_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D06_1":
+                            // Only the exact EK X name uses the EK panel. Every other name under
+                            // this key uses the standard Z590 panel.
+                            if (DataCenter.PlatformInfo.MKT == "MPG Z590 CARBON EK X")
+                            {
+                                if (Panel_7D06_1_Z590_EK != null) Panel_7D06_1_Z590_EK.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            }
+                            else if (Panel_7D06_1_Z590 != null) Panel_7D06_1_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MS-7D06_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D06_2_Z590 != null) Panel_7D06_2_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D07_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D07_1_Z590 != null) Panel_7D07_1_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D07_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D07_2_Z590 != null) Panel_7D07_2_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D07_3":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D07_3_Z590 != null) Panel_7D07_3_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D08_1":
+                        case "MS-7D08_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D08_1_Z590 != null) Panel_7D08_1_Z590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D12_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D12_1_Z590M != null) Panel_7D12_1_Z590M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D15_1":
+                        case "MS-7D15_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7D15_1_B560 != null) Panel_7D15_1_B560.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B79_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B79_1_X470 != null) Panel_7B79_1_X470.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B79_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B79_2_X470 != null) Panel_7B79_2_X470.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B79_3":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B79_3_X470_Max != null) Panel_7B79_3_X470_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B79_4":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B79_4_X470_Max != null) Panel_7B79_4_X470_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;                            
+
+                            }
+                            break;
+                        case "MS-7B77_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B77_1_X470 != null) Panel_7B77_1_X470.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                                break;
+
+                        case "MS-7B78_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B78_1_X470 != null) Panel_7B78_1_X470.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                                break;
+
+                        case "MS-7B85_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B85_1_B450 != null) Panel_7B85_1_B450.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B92_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B92_1_X399 != null) Panel_7B92_1_X399.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B86_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B86_1_B450 != null) Panel_7B86_1_B450.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B86_2":
+                            // MS-7B86_2 and MS-7B86_4 call their panel directly, with no platform
+                            // switch. Their result is the same as the single-default switch.
+                            if (Panel_7B86_1_B450_APRO != null) Panel_7B86_1_B450_APRO.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MS-7B86_3":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B86_3_B450_Max != null) Panel_7B86_3_B450_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B86_4":
+                            if (Panel_7B86_4_B450_Max != null) Panel_7B86_4_B450_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MS-7B87_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B87_1_B450M != null) Panel_7B87_1_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                            
+                        case "MS-7A39_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A39_1_A320M != null) Panel_7A39_1_A320M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7A40_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A40_2_B450I != null) Panel_7A40_2_B450I.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7C02_1":
+                            // The TOMAHAWK MAX name selects the Max panel. MS-7C02_3 below always
+                            // uses that same Max panel.
+                            if (DataCenter.PlatformInfo.MKT == "B450 TOMAHAWK MAX")
+                            {
+                                if (Panel_7C02_1_B450_Max != null) Panel_7C02_1_B450_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            }
+                            else
+                                if(Panel_7C02_1_B450 != null) Panel_7C02_1_B450.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        case "MS-7C02_3":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C02_1_B450_Max != null) Panel_7C02_1_B450_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B89_1":
+                            if (DataCenter.PlatformInfo.MKT == "B450M MORTAR MAX")
+                            {
+                                if (Panel_7B89_1_B450M_Max != null) Panel_7B89_1_B450M_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            }
+                            else
+                            if(Panel_7B89_1_B450M != null) Panel_7B89_1_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "MS-7B89_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B89_2_B450M != null) Panel_7B89_2_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7B90_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B90_1_B450M != null) Panel_7B90_1_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B90_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B90_2_B450M != null) Panel_7B90_2_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7A38_3":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A38_3_B450M != null) Panel_7A38_3_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7A38_4":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A38_4_B450M != null) Panel_7A38_4_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7A38_5":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A38_5_B450M != null) Panel_7A38_5_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7A38_6":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A38_6_B450M != null) Panel_7A38_6_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7A38_7":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A38_7_B450M != null) Panel_7A38_7_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7A38_8":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7A38_8_B450M_Max != null) Panel_7A38_8_B450M_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B84_1":
+                            // The exact A320M name selects the A320M panel, and anything else uses
+                            // the B450M panel. MS-7B84_2 below reuses both of these panels and
+                            // adds a separate Max panel.
+                            if (DataCenter.PlatformInfo.MKT == "A320M PRO-M2")
+                            {
+                                if (Panel_7B84_1_A320M != null) Panel_7B84_1_A320M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            }
+                            else if (Panel_7B84_1_B450M != null) {
+                                Panel_7B84_1_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            }
+                            break;
+
+                        case "MS-7B84_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                case "A320M PRO-M2 V2":
+                                    if (Panel_7B84_1_A320M != null) Panel_7B84_1_A320M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                                case "B450M PRO-M2 MAX":
+                                    if (Panel_7B84_2_B450M_Max != null) Panel_7B84_2_B450M_Max.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                                default:
+                                    if (Panel_7B84_1_B450M != null) Panel_7B84_1_B450M.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+
+                        case "MS-7C34_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C34_1_X570 != null) Panel_7C34_1_X570.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7C35_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C35_1_X570 != null) Panel_7C35_1_X570.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7C36_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C36_1_X570 != null) Panel_7C36_1_X570.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7C37_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C37_1_X570 != null) Panel_7C37_1_X570.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7C37_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C37_2_X570 != null) Panel_7C37_2_X570.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7B93_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7B93_1_X570 != null) Panel_7B93_1_X570.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+                        case "MS-7C84_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C84_1_X570 != null) Panel_7C84_1_X570.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+                            }
+                            break;
+
+                        case "MS-7D50_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7D50_1_X570S != null) Panel_7D50_1_X570S.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7D52_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7D52_1_X570S != null) Panel_7D52_1_X570S.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7D53_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7D53_1_X570S != null) Panel_7D53_1_X570S.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7D54_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7D54_1_X570S != null) Panel_7D54_1_X570S.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7D54_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7D54_2_X570S != null) Panel_7D54_2_X570S.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7C56_1":
+						case "MS-7C56_4":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7C56_1_B550 != null) Panel_7C56_1_B550.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7C59_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C59_1_X590 != null) Panel_7C59_1_X590.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7C90_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C90_1_B550 != null) Panel_7C90_1_B550.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7C91_1":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                            if (Panel_7C91_1_B550 != null) Panel_7C91_1_B550.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        case "MS-7C91_2":
+                            switch (DataCenter.PlatformInfo.MKT)
+                            {
+                                default:
+                                    if (Panel_7C91_2_B550 != null) Panel_7C91_2_B550.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                                    break;
+
+                            }
+                            break;
+
+                        // This key updates two panels with the same entry, because either notebook
+                        // layout may be the one present.
+                        case "VID_1462&PID_1562":
+                            if (Panel_NB_1562 != null) Panel_NB_1562.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            if (Panel_NB_17Lx != null) Panel_NB_17Lx.SetStyleEffect(false, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                        // The graphics card cases are keyed by a 16-character hardware ID string
+                        // and pass true as the first argument. Front and back panels, where a card
+                        // has both, get the same entry i, so both views stay in step.
+                        case "10DE1B0636601462":
+                        case "10DE1B0636611462":
+                        case "10DE1B0636621462":
+                        case "10DE1B0636641462":
+                            if (Panel_1080Ti_Lightning_Front != null) Panel_1080Ti_Lightning_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            if (Panel_1080Ti_Lightning_Back != null) Panel_1080Ti_Lightning_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE1B06360B1462":
+                        case "10DE1B06360C1462":
+                        case "10DE1B06360D1462":
+                            // The TRIO front panel is called without RGBMode, while its back panel
+                            // passes RGBMode, so the two views get different argument sets.
+                            if (Panel_1080Ti_TRIO_Front != null) Panel_1080Ti_TRIO_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            if (Panel_1080Ti_TRIO_Back != null) Panel_1080Ti_TRIO_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE1E07371E1462":
+                        case "10DE1E0737151462":
+                        case "10DE1E0737161462":
+                        case "10DE1E8737261462":
+                        case "10DE1E8737271462":
+                        case "10DE1E82372E1462":
+                        case "10DE1E81C7241462":
+                        case "10DE1E81C7251462":
+                        case "10DE1E84C7261462":
+                        case "10DE1E84C7271462":
+                        case "10DE1E8437B61462":
+                        case "10DE1E8137B91462":
+                        case "10DE1E8137BA1462":
+                            if (Panel_2080Ti_TRIO_Back != null) Panel_2080Ti_TRIO_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            if (Panel_2080Ti_TRIO_Front != null) Panel_2080Ti_TRIO_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+                        case "10DE1E0737701462":
+                        case "10DE1E0737711462":
+                        case "10DE1E0737721462":
+                            if (Panel_2080Ti_LIGNTNING != null) Panel_2080Ti_LIGNTNING.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+                        case "10DE1E0437101462":
+                        case "10DE1E0737101462":
+                        case "10DE1E07371B1462":
+                        case "10DE1E8737211462":
+                        case "10DE1E8237211462":
+                        case "10DE1E84C7281462":
+                        case "10DE1F0737301462":
+                            if (Panel_2080Ti_DUKE != null) Panel_2080Ti_DUKE.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE1E0737171462":
+                        case "10DE1E0737191462":
+                            if (Panel_2080Ti_SEA != null) Panel_2080Ti_SEA.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE1E8737281462":
+                        case "10DE1E07C72E1462":
+                        case "10DE1E87372A1462":
+                        case "10DE1E81C72E1462":
+                        case "10DE1E81C72F1462":
+                            if (Panel_2080_SEA != null) Panel_2080_SEA.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE1F0737321462":
+                        case "10DE1F0737331462":
+                        case "10DE1F0237331462":
+                        case "10DE1F02C7501462":
+                        case "10DE1F0837381462":
+                        case "10DE1F0837391462":
+                        case "10DE1E84373E1462":
+                        case "10DE1E84373F1462":
+                        case "10DE1E89373E1462":
+                        case "10DE1E89373F1462":
+                        case "10DE1F08373E1462":
+                        case "10DE1F08373F1462":
+                            if(Panel_2080Ti_GAMING_Back != null) Panel_2080Ti_GAMING_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);                            
+                            if (Panel_2080Ti_GAMING_Front != null) Panel_2080Ti_GAMING_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE1F0737341462":
+                        case "10DE1F02C7511462":
+                        case "10DE1F0237341462":
+                        case "10DE1F06C7541462":
+                        case "10DE1E84C7301462":
+                            if (Panel_2080Ti_ARMOR_Back != null) Panel_2080Ti_ARMOR_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE1F0837521462":
+                        case "10DE1F0837531462":
+                        case "10DE1F0837541462":
+                        case "10DE1E8937521462":
+                        case "10DE1E8937541462":
+                        case "10DE2182375A1462":
+                        case "10DE2182375B1462":
+                        case "10DE2182375C1462":
+                        case "10DE218437901462":
+                        case "10DE218437911462":
+                        case "10DE1F06C7521462":
+                        case "10DE1F06C7531462":
+                        case "10DE21C4C7581462":
+                        case "10DE21C4C7591462":
+                            if (Panel_2060_GAMING != null) Panel_2060_GAMING.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+                        // These four IDs have no statements of their own, so they fall through to
+                        // the TU117 panel below, together with the next four.
+                        case "10DE1F8238701462":
+                        case "10DE1F8238711462":
+                        case "10DE1F8238001462":
+                        case "10DE1F8238011462":
+                        
+
+                        case "10DE218738501462":
+                        case "10DE218738511462":
+                        case "10DE218838501462":
+                        case "10DE218838511462":
+                            if (Panel_TU117 != null) Panel_TU117.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "10DE1E0712A410DE":
+                        case "10DE1E8712A610DE":
+                            if (Panel_NV_Public != null) Panel_NV_Public.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "1002731F38161462":
+                        case "1002731F38171462":
+                        case "1002731F38181462":
+                        case "1002731F38191462":
+                        case "1002734038201462":
+                        case "1002734038211462":
+                        case "1002731FC8101462":
+                        case "1002731FC8111462":
+                            if (Panel_5700_GAMING_Back != null) Panel_5700_GAMING_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE220638821462":
+                        case "10DE220638831462":
+                            if (Panel_3080_TRIO_Back != null) Panel_3080_TRIO_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            if (Panel_3080_TRIO_Front != null) Panel_3080_TRIO_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE220438861462":
+                        case "10DE220438821462":
+                        case "10DE220438831462":
+                        case "10DE220638971462":
+                        case "10DE220638941462":
+                        case "10DE220638951462":
+                        case "10DE221638971462":
+                        case "10DE221638941462":
+                        case "10DE221638951462":
+                            if (Panel_3080_TRIO_Suprim_Back != null) Panel_3080_TRIO_Suprim_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            if (Panel_3080_TRIO_Suprim_Front != null) Panel_3080_TRIO_Suprim_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+                        case "10DE220350901462":
+                            if (Panel_3090_TRIO_Suprim16Pin_Back != null) Panel_3090_TRIO_Suprim16Pin_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            if (Panel_3090_TRIO_Suprim16Pin_Front != null) Panel_3090_TRIO_Suprim16Pin_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE248439011462":
+                        case "10DE248439021462":
+                        case "10DE2484390C1462":
+                        case "10DE249439011462":
+                        case "10DE249439021462":
+                        case "10DE248250511462":
+                        case "10DE220538881462":
+                        case "10DE220538891462":
+                        case "10DE220838971462":
+                            // This group draws on the Back2 panel but shares the Suprim front
+                            // panel used by the earlier Suprim group.
+                            if (Panel_3080_TRIO_Suprim_Back2 != null) Panel_3080_TRIO_Suprim_Back2.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            if (Panel_3080_TRIO_Suprim_Front != null) Panel_3080_TRIO_Suprim_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE220438841462":
+                        case "10DE220438851462":
+                        case "10DE220638841462":
+                        case "10DE220638851462":
+                        case "10DE220638921462":
+                        case "10DE220638931462":
+                        case "10DE2216389B1462":
+                        case "10DE221638921462":
+                        case "10DE221638931462":
+                        case "10DE248250521462":
+                        case "10DE248439031462":
+                        case "10DE248439041462":
+                        case "10DE249439031462":
+                        case "10DE249439041462":
+                        case "10DE248639031462":
+                        case "10DE248639041462":
+                        case "10DE249639031462":
+                        case "10DE249639041462":
+                        case "10DE220538841462":
+                        case "10DE220538851462":
+                        case "10DE250339031462":
+                        case "10DE250339041462":
+                        case "10DE250439031462":
+                        case "10DE250439041462":
+                        case "10DE2206389B1462":
+                        case "10DE2208389B1462":
+                            if (Panel_3080_TRIO_ND_Front != null) Panel_3080_TRIO_ND_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE220350911462":    // NB17 保留ND
+                            if (Panel_3090_TRIO_ND16Pin_Front != null) Panel_3090_TRIO_ND16Pin_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE248639731462":
+                        case "10DE248639741462":
+                        case "10DE249639731462":
+                        case "10DE249639741462":
+                        case "10DE250339761462":
+                        case "10DE250339771462":
+                        case "10DE250439761462":
+                        case "10DE250439771462":
+                        case "10DE250339781462":
+                        case "10DE250339791462":
+                        case "10DE258350011462":
+                        case "100273DF39811462":
+
+                            if (Panel_3080_TRIO_NB_Front != null) Panel_3080_TRIO_NB_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2507C9791462":  // NB17 N3
+                            if (Panel_3080_TRIO_NB_N3_Front != null) Panel_3080_TRIO_NB_N3_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE268451041462": // AD103 Lc N4
+                            if (Panel_4000_AD103_SUPRIM_LC_MS01 != null) Panel_4000_AD103_SUPRIM_LC_MS01.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE268451021462": // AD103 SUPRIM N4
+                            if (Panel_4000_AD103_SUPRIM_MS11 != null) Panel_4000_AD103_SUPRIM_MS11.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE268451031462": // AD103 GAMING_TRIO N4
+                            if (Panel_4000_AD103_GAMING_TRIO_MS21 != null) Panel_4000_AD103_GAMING_TRIO_MS21.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE270451151462": // AD103 GAMING_TRIO_W N4
+                            if (Panel_4000_AD103_GAMING_TRIO_W_MS21 != null) Panel_4000_AD103_GAMING_TRIO_W_MS21.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE280351521462": // AD106 GAMING N4
+                            if (Panel_4000_AD106_GAMING_MS21 != null) Panel_4000_AD106_GAMING_MS21.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2782E1301462": // AD104 GAMING TRIO N4
+                            if (Panel_4000_AD104_GAMING_TRIO_MS21 != null) Panel_4000_AD104_GAMING_TRIO_MS21.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE288251601462": // AD107 Gaming TF N5
+                            if (Panel_4000_AD107_GAMING_TF_MS51 != null) Panel_4000_AD107_GAMING_TF_MS51.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2786E1311462": // AD107 Gaming SLIM W N5
+                            if (Panel_4000_AD107_GAMING_SLIM_W_MS51 != null) Panel_4000_AD107_GAMING_SLIM_W_MS51.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2705E1331462": // AD107 Stalker N5
+                            if (Panel_4000_Stalker_MS51 != null) Panel_4000_Stalker_MS51.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE280351581462": // AD107 MH20 N5
+                            if (Panel_4000_MH20_MS51 != null) Panel_4000_MH20_MS51.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE268451061462": // AD103 TRIO N4
+                            if (Panel_4000_AD103_TRIO_MS31 != null) Panel_4000_AD103_TRIO_MS31.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE268451051462": // AD103 TRIO N4
+                            if (Panel_4000_AD103_TRIO_MS41_Back != null) Panel_4000_AD103_TRIO_MS41_Back.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            if (Panel_4000_AD103_TRIO_MS41_Front != null) Panel_4000_AD103_TRIO_MS41_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE288251641462": // AD107 Gaming TF N5 N6 專屬
+                            if (Panel_4000_Green_GAMING_TF_MS61 != null) Panel_4000_Green_GAMING_TF_MS61.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE288251651462": // AD107 GAMING MLG N6
+                            if (Panel_4000_GAMING_MLG_MS61 != null) Panel_4000_GAMING_MLG_MS61.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2783E1341462": // AD107 GAMING SLIM N6
+                            if (Panel_4000_GAMING_SLIM_MLG_MS61 != null) Panel_4000_GAMING_SLIM_MLG_MS61.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2684510B1462": // AD107 GAMING SLIM N7
+                            if (Panel_4000_AD107_GAMING_SLIM_MS71 != null) Panel_4000_AD107_GAMING_SLIM_MS71.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2783E13F1462": // AD107 GAMING SLIM N5
+                            if (Panel_4000_WOW_HERO_MS51 != null) Panel_4000_WOW_HERO_MS51.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE278351C01462": // AD107 GAMING SLIM N5
+                            if (Panel_4000_WUKONG_MS51 != null) Panel_4000_WUKONG_MS51.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2704511A1462": // AD107 GAMING SLIM N7
+                            if (Panel_4000_AD107_GAMING_SLIM_W_MS71 != null) Panel_4000_AD107_GAMING_SLIM_W_MS71.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "10DE2882180110DE":
+                        case "10DE288281271462": // AD107 GAMING SLIM N7
+                            // The DUKE panels, like TU117 and NV_Public, are called without
+                            // RGBMode.
+                            if (Panel_4000_DUKE != null) Panel_4000_DUKE.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "10DE278381271462": // AD107 GAMING SLIM N7
+                            if (Panel_4070_DUKE != null) Panel_4070_DUKE.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+			
+			// This ID has to match MKT exactly, character for character, because the switch
+			// compares strings with case.
+			case "10027000fake1462":
+                            if (Panel_AMD_7000_RADEON_MS21 != null) Panel_AMD_7000_RADEON_MS21.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+			case "1002744C52001462":
+                            if (Panel_7000_RADEON_X3_MS21 != null) Panel_7000_RADEON_X3_MS21.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+						
+                        case "100273BF39511462":
+                        case "100273BF39521462":
+                        case "100273AF39551462":
+                        case "100273BF39531462":
+                        case "100273BF39611462":
+                        case "100273BF39621462":
+                            if (Panel_6800_TRIO_ND_Front != null) Panel_6800_TRIO_ND_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "100273FF50201462":
+                            if (Panel_P120_GAMING_Front != null) Panel_P120_GAMING_Front.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue, tempList[i].RGBMode);
+                            break;
+
+                        case "VID_0D22&PID_0B80":
+                            // Keyboard, mouse, memory, cooler and monitor panels take a different
+                            // call shape. They get a device name, the selected Style entry and the
+                            // colours of entry 0, and ignore i. Because of this, they are redrawn
+                            // once for every entry in tempList with the same values. Style is
+                            // indexed by StyleSelectIndex, which must therefore be within the
+                            // bounds of Style.
+                            if (Panel_GK80 != null) Panel_GK80.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_0B60":
+                            if (Panel_GK60 != null) Panel_GK60.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+                        case "VID_0DB0&PID_0B30":
+                            if (Panel_GK30 != null) Panel_GK30.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_0B5A":   // GK50LP
+                            if (Panel_GK50LP != null) Panel_GK50LP.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0B41":       // Vigor GK41
+                            // The GK41 has two zones, and the combo box chooses which one is
+                            // previewed. Index 0 uses entry 0 on the main panel, and index 1 uses
+                            // entry 1 on the side panel. Index 1 needs tempList to hold at least
+                            // two entries, or it throws. Any other index updates nothing.
+                            if (Panel_GK41 != null && ComboBox_Device.SelectedIndex == 0)
+                                Panel_GK41.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            if (Panel_GK41_Side != null && ComboBox_Device.SelectedIndex == 1)
+                                Panel_GK41_Side.SetStyleEffect(tempList[1].MainDevice, tempList[1].Style[tempList[1].StyleSelectIndex], tempList[1].RGBValue, tempList[1].RGBMode);
+                            break;
+                        case "VID_0DB0&PID_0B4A":   //GK41 Lite
+                            if (Panel_GK41Lite != null) Panel_GK41Lite.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_3C16":   // GK41 Stalker
+                            if (Panel_GK41Stalker != null) Panel_GK41Stalker.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0B5B":   // GK50 Elite
+                            if (Panel_GK50ELITE != null) Panel_GK50ELITE.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0B5C":  // GK50LB TKL
+                            if (Panel_GK50LP_TKL != null) Panel_GK50LP_TKL.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0B5D":  // GK50LE TKL
+                            if (Panel_GK50ELITE_TKL != null) Panel_GK50ELITE_TKL.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0B7A":  // GK71
+                            if (Panel_GK71 != null) Panel_GK71.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_CBB6":  // STRIKE 600
+                            if (Panel_STRIKE600 != null) Panel_STRIKE600.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0D22&PID_0D60":
+                        case "VID_0D22&PID_0D7A":
+                        case "VID_0D22&PID_0D7B":
+                        case "VID_0D22&PID_0D7C":
+                        case "VID_0D22&PID_0D70":
+                            // The GM mouse IDs share one panel and use the per-entry signature,
+                            // unlike the other mice.
+                            if (Panel_GM != null) Panel_GM.SetStyleEffect(true, i, tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_0D50":
+                            if (Panel_GM50 != null) Panel_GM50.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_0D08": //DS6
+                            if (Panel_GM08 != null) Panel_GM08.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_CD07": //DM07
+                            if (Panel_DM07 != null) Panel_DM07.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_0D11": //GM11
+                            if (Panel_GM11 != null) Panel_GM11.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D30": //GM30
+                            if (Panel_GM30 != null) Panel_GM30.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D2E": //GM20 ELITE
+                            if (Panel_GM20ELITE != null) Panel_GM20ELITE.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D31": //GM31
+                            if (Panel_GM31 != null) Panel_GM31.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D3B": //GM31
+                            if (Panel_GM31W != null) Panel_GM31W.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D41": //GM41
+                            if (Panel_GM41 != null) Panel_GM41.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D4B": //GM41W
+                            if (Panel_GM41W != null) Panel_GM41W.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D51": //GM51
+                            if (Panel_GM51 != null) Panel_GM51.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_0D5B": //GM51W
+                            if (Panel_GM51W != null) Panel_GM51W.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_87CF": //GM VERSA300 ELITE
+                            if (Panel_VERSA300Elite != null) Panel_VERSA300Elite.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "VID_0DB0&PID_BB4B":
+                            if (Panel_VERSA_WIRELESS_MLG_EDITION != null) Panel_VERSA_WIRELESS_MLG_EDITION.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue, tempList[0].RGBMode);
+                            break;
+
+                        case "HyperX Predator DDR4 RGB":
+                            if (Panel_DRAM_Predator != null) Panel_DRAM_Predator.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "HyperX Fury DDR4 RGB":
+                            if (Panel_DRAM_Fury != null) Panel_DRAM_Fury.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "Kingston Fury Beast DDR4 RGB":
+                            if (Panel_DRAM_Fury_BEAST != null) Panel_DRAM_Fury_BEAST.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "Kingston Fury Renegade DDR4 RGB":
+                            if (Panel_DRAM_Fury_RENEGADE != null) Panel_DRAM_Fury_RENEGADE.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "GAMER Aurora Vision":
+                            if (Panel_DRAM_GAMER_Aurora != null) Panel_DRAM_GAMER_Aurora.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "PATRIOT VIPER RGB":
+                            if (Panel_DRAM_PATRIOT != null) Panel_DRAM_PATRIOT.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0D22&PID_2871":
+                            if (Panel_GH != null) Panel_GH.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_0750":
+                            if (Panel_GH50 != null) Panel_GH50.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+						case "VID_1FC9&PID_000B":
+                            if (Panel_FrozrXL != null) Panel_FrozrXL.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_0537":
+                            if (Panel_TORX_Fan != null) Panel_TORX_Fan.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_0DB0&PID_48D1":
+                            if (Panel_CPUCooler != null) Panel_CPUCooler.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_1038&PID_1126":
+                            if (Panel_MPG27CQ_Back != null) Panel_MPG27CQ_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG27CQ_Front != null) Panel_MPG27CQ_Front.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_1038&PID_1128":
+                            if (Panel_MPG34_Back != null) Panel_MPG34_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG34_Front != null) Panel_MPG34_Front.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_1038&PID_1136":
+                            if (Panel_MEG38_Back != null) Panel_MEG38_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MEG38_Front != null) Panel_MEG38_Front.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        // One monitor ID covers many models. Every back panel that is not null
+                        // gets entry 0, and this relies on only the matching model's panel being
+                        // built.
+                        case "VID_1462&PID_3FA4":
+                            if (Panel_MAG27CQ_Back != null) Panel_MAG27CQ_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG32_Back != null) Panel_MAG32_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_NXG25_Back != null) Panel_NXG25_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_NXG253_Back != null) Panel_NXG253_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG272R_Back != null) Panel_MAG272R_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG272CR_Back != null) Panel_MAG272CR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_Creator32_Back != null) Panel_Creator32_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG271R_Back != null) Panel_MAG271R_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG301CR_Back != null) Panel_MAG301CR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG251RX_Back != null) Panel_MAG251RX_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG270CR_Back != null) Panel_MAG270CR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG271VCR_Back != null) Panel_MAG271VCR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG343CQR_Back != null) Panel_MPG343CQR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG321QRF_Back != null) Panel_MPG321QRF_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG275R_Back != null) Panel_MAG275R_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_AG321CR_Back != null) Panel_AG321CR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG273CQR_Back != null) Panel_MPG273CQR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG323CQR_Back != null) Panel_MPG323CQR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG301RF_Back != null) Panel_MAG301RF_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG341QR_Back != null) Panel_MPG341QR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG321QR_Back != null) Panel_MAG321QR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG273CQR_Back != null) Panel_MAG273CQR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG401QR_Back != null) Panel_MAG401QR_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MEG342C_Back != null) Panel_MEG342C_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MAG325CQRF_Back != null) Panel_MAG325CQRF_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG271QRX_Back != null) Panel_MPG271QRX_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG274URF_Back != null) Panel_MPG274URF_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            if (Panel_MPG321URX_Back != null) Panel_MPG321URX_Back.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+                        case "VID_1462&PID_905D":
+                            if (Panel_905D != null) Panel_905D.SetStyleEffect(tempList[0].MainDevice, tempList[0].Style[tempList[0].StyleSelectIndex], tempList[0].RGBValue);
+                            break;
+
+						case "GRAXE66":
+                        // GRAXE66 takes only the style index and colours of entry i.
+                        if (Panel_GRAXE66 != null) Panel_GRAXE66.SetStyleEffect(tempList[i].StyleSelectIndex, tempList[i].RGBValue);
+                            break;
+                    }
+                }
+            }
+        }
+    }
+}
