@@ -59,7 +59,7 @@ namespace Start_HDR
     [
         ComImport,
         SuppressUnmanagedCodeSecurity,
-        Guid("38BEAA63-E093-4519-864A-F321BBDCFC17"),
+        Guid("a5cd92ff-29be-454c-8d04-d82879fb3f1b"),
         InterfaceType(ComInterfaceType.InterfaceIsIUnknown)
     ]
     interface IVirtualDesktopManager
@@ -88,5 +88,11 @@ namespace Start_HDR
            [In] nint TopLevelWindow, // [In] void* handle
            [In][MarshalAs(UnmanagedType.LPStruct)] Guid CurrentDesktop
         );
+    }
+
+    // The shell's VirtualDesktopManager coclass (CLSID_VirtualDesktopManager, ShObjIdl.h).
+    [ComImport, Guid("aa509086-5ca9-4c25-8f95-589d3c07b48a")]
+    class CVirtualDesktopManager
+    {
     }
 }

@@ -4,7 +4,6 @@ using System.Management;
 using System.Reflection;
 
 using System.IO;
-using IntelAcaDll.Net;
 using Microsoft.Win32;
 using System.Security;
 

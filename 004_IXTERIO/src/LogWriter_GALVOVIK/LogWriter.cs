@@ -13,7 +13,7 @@ namespace LogWriter_GALVOVIK
     /// <summary>
     /// Appends stamped lines to a text file and trims it once it grows past the line limit.
     /// </summary>
-    internal class LogWriter: TextWriter
+    public class LogWriter: TextWriter
     {
         private readonly string mFilename;
         private readonly string mPath;

@@ -41,7 +41,7 @@ namespace ExtensionMethods{
 		/// <summary>
 		/// Every term must appear; an empty term array returns true.
 		/// </summary>
-		public static bool IgnoreCaseContains(this string str, string[] strToSearch){
+		public static bool IgnoreCaseContains(this string str, params string[] strToSearch){
 			if(str==null){
 				return false;
 			}

@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using System.Text;
 using System.Globalization;
 using System.Web.Script.Serialization;
+using ExtensionMethods;
 
 namespace NB_Support
 {

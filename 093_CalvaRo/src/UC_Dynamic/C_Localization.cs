@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using Microsoft.Win32;
+using CalvaRo;
 
 namespace UC_Dynamic
 {

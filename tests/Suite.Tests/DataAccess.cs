@@ -1,0 +1,58 @@
+using System.IO;
+using Xunit;
+using Store = DataAccess.DataAccess;
+
+namespace Suite.Tests
+{
+    public class DataAccess_Tests
+    {
+        private static string NewDatabase()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db");
+            Store.InitializeDatabase(path);
+            Store.AddNewColumnIfNotExists(path);
+            return path;
+        }
+
+        [Fact]
+        public void Images_and_their_tags_are_stored_renamed_and_removed()
+        {
+            string db = NewDatabase();
+            Store.StorgeImageTable(db, "a.jpg", "C:\\pics");
+            Store.StorgeTagtable(db, "a.jpg", "cat", 0.9f);
+            Assert.Equal("C:\\pics", Store.ImageTableGetData(db)["C:\\pics?a.jpg"]);
+            Assert.Equal(new[] { "cat" }, Store.TagTableGetData(db, "a.jpg"));
+
+            Store.ImageNameUpdate(db, "a.jpg", "b.jpg", "C:\\pics");
+            Assert.Contains("b.jpg", Store.GetImageNameList(db));
+
+            Store.RemoveTagTable(db, "a.jpg", "cat");
+            Store.RemoveImageTable(db, "b.jpg");
+            Assert.Empty(Store.GetImageNameList(db));
+            Assert.Empty(Store.TagTableGetData(db, "a.jpg"));
+        }
+
+        [Fact]
+        public void Folders_keep_their_first_row_until_updated()
+        {
+            string db = NewDatabase();
+            Store.StorgePathtable(db, "C:\\pics", "0", "1");
+            Store.StorgePathtable(db, "C:\\pics", "1", "1");
+            Assert.Equal("0", Store.LoadFolderPath(db)["C:\\pics"][0]);
+            Store.PathUpdate(db, "C:\\pics", "1", "1");
+            Assert.Equal("1", Store.LoadFolderPath(db)["C:\\pics"][0]);
+            Store.RemovePathTable(db, "C:\\pics");
+            Assert.Empty(Store.LoadFolderPath(db));
+        }
+
+        [Fact]
+        public void Mode_is_stored_once_and_changed_in_place()
+        {
+            string db = NewDatabase();
+            Store.StorgeModeTable(db, "Mode", "Face");
+            Assert.Equal("Face", Store.GetCurrentMode(db));
+            Store.ModeChange(db, "Mode", "Tag");
+            Assert.Equal("Tag", Store.GetCurrentMode(db));
+        }
+    }
+}

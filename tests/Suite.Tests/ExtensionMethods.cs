@@ -1,0 +1,43 @@
+using ExtensionMethods;
+using NB_Support;
+using Xunit;
+
+namespace Suite.Tests
+{
+    public class ExtensionMethods_Tests
+    {
+        [Fact]
+        public void Contains_needs_every_term_in_any_order()
+        {
+            Assert.True("PELRAVEL Stealth 16 Mercedes NORDEVEX A13VG".IgnoreCaseContains("stealth", "nordevex", "a13vg"));
+            Assert.False("Stealth 16 A13VG".IgnoreCaseContains("Stealth", "Mercedes"));
+            Assert.Equal(3, "one  two three".WordCount());
+        }
+
+        [Fact]
+        public void Cpu_generation_and_code_name_come_from_the_identifier_model()
+        {
+            Assert.Equal(12, Features.GetCpuGenerationByIdentifier("Intel64 Family 6 Model 154 Stepping 3"));
+            Assert.Equal(-1, Features.GetCpuGenerationByIdentifier("Intel64 Family 6 Model 204 Stepping 1"));
+            Assert.Equal(Features.CPU_CodeName.PantherLake, Features.GetCpuTypeByIdentifier("Intel64 Family 6 Model 204 Stepping 1"));
+            Assert.Equal(Features.CPU_CodeName.RaptorLake, Features.GetIntelCpuCodeNameByProcessorId("BFEBFBFF000B06A2"));
+        }
+
+        [Fact]
+        public void Intel_generation_is_read_from_the_model_number()
+        {
+            Assert.Equal(10, Features.GetIntelProcessorGeneration("Intel(R) Core(TM) i7-10750H CPU @ 2.60GHz", "16W1", "GE66 Raider 10SF", "x"));
+            Assert.Equal(9, Features.GetIntelProcessorGeneration("Intel(R) Core(TM) i7-9750H CPU @ 2.60GHz", "16W1", "GE65 Raider 9SF", "x"));
+            Assert.Equal(12, Features.GetIntelProcessorGeneration("12th Gen Intel(R) Core(TM) i7-1255U", "14C6", "Modern 14 C12M", "x"));
+        }
+
+        [Fact]
+        public void Tender_cases_need_the_model_and_sometimes_the_exact_name()
+        {
+            Assert.True(Features.IsTenderCase("MS-14Q2", "venture 14 ai a1mg."));
+            Assert.False(Features.IsTenderCase("MS-14Q2", "Venture 14"));
+            Assert.True(Features.IsTenderCase("MS-14Q2.5", ""));
+            Assert.False(Features.IsTenderCase("MS-15PL", "crosshair a16"));
+        }
+    }
+}
