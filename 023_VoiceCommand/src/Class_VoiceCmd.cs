@@ -10,7 +10,6 @@ using System.Diagnostics;
 using System.Threading;
 using System.Management;
 using System.Speech.Recognition;
-using CS_CommonAPI.Windows_API.Device_Information;
 using CS_CommonAPI;
 using Microsoft.Win32;
 using System.Reflection;

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using System;
 using System.Diagnostics;
 using System.Globalization;
@@ -36,9 +35,9 @@ namespace VoiceCommand
             }
 
             // Check voice profile category
-            if (enum_Category == Enum_Category.Unknow)
+            if (enum_Category == Enum_Category.Unknown)
             {
-                // The category is decided only while it is still Unknow. Any token containing this
+                // The category is decided only while it is still Unknown. Any token containing this
                 // fragment is treated as Games, and every other token as Apps.
                 if (sAppToken.IndexOf("95324862-6f3f-47ab-a988") >= 0)
                 {

@@ -29,6 +29,13 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Crc32_of_the_check_string_is_the_standard_value()
+        {
+            byte[] hash = new CRC32().ComputeHash(System.Text.Encoding.ASCII.GetBytes("123456789"));
+            Assert.Equal(new byte[] { 0xCB, 0xF4, 0x39, 0x26 }, hash);
+        }
+
+        [Fact]
         public void Log_writer_appends_stamped_lines_and_trims_to_the_limit()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "test.log");

@@ -1,0 +1,6 @@
+namespace CS_CommonAPI
+{
+    public static class CommonAPI
+    {
+    }
+}
