@@ -138,6 +138,31 @@ namespace NamedPipeClientLib
         }
 
         /// <summary>
+        /// Deletes the key, with its subkeys when recursive; HKLM through the service, the current
+        /// user's hive here.
+        /// </summary>
+        public static bool DeleteRegistries(RegistryRoot root, string keyName, bool recursive)
+        {
+            if (root == RegistryRoot.HKEY_CURRENT_USER)
+            {
+                try
+                {
+                    if (recursive)
+                        Registry.CurrentUser.DeleteSubKeyTree(keyName, false);
+                    else
+                        Registry.CurrentUser.DeleteSubKey(keyName, false);
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+
+            return IsSuccess(Send(RegistryRequest("DeleteRegistries", root, keyName, "", recursive ? "1" : "0")));
+        }
+
+        /// <summary>
         /// The value as text, "" when it is missing; isExisted tells which.
         /// </summary>
         public static string ReadRegistry(RegistryRoot root, string keyName, string valueName, out bool isExisted)

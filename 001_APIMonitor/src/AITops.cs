@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using static API_Monitor.PerformanceMonitor;
-using CS_CommonAPI.ExtensionMethod;
 using System.Diagnostics;
 using NamedPipeClientLib;
 using Microsoft.Win32;
@@ -177,7 +176,7 @@ namespace API_Monitor
                     // counts as 0, which pauses polling and rechecks every second.
                     int onOff = 0;
                     object onOffValue = Registry.GetValue(
-                        @"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\MSI\MSI Center\Component\Monitor", 
+                        @"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\Component\Monitor", 
                         "OnOff", 
                         null);
                     if (onOffValue is int intValue)

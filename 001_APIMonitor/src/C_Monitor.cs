@@ -1,21 +1,14 @@
 using CS_CommonAPI;
 using Microsoft.CodeAnalysis;
-using MSI;
 using System.ComponentModel;
 using System.Management;
 using System.Printing;
 using System.Security;
 using System.Windows.Forms;
-using CS_CommonAPI.ExtensionMethod;
 using Microsoft.Win32;
 using System.Threading;
 using static API_Monitor.PerformanceMonitor;
 using System.Linq;
-using DXGI;
-using CS_CommonAPI.CPUInformation;
-using Iot.DataSensors;
-using Iot.DataSensors.DataPacket;
-using static CS_CommonAPI.Config.EnumList;
 using API_Monitor;
 
 namespace API_Monitor
@@ -53,7 +46,7 @@ namespace API_Monitor
             // Runs at the same time as initialisation. "0" turns the NPU off. A missing or empty
             // value is written back as 1 and treated as on. Any other value also means on.
             string npuRegistryValue = Registry.GetValue(
-                "HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\MSI\\MSI Center\\Component\\Base Module\\GeneralSetting",
+                "HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\PELRAVEL\\PELRAVEL Center\\Component\\Base Module\\GeneralSetting",
                 "NPU",
                 null)?.ToString() ?? string.Empty;
 

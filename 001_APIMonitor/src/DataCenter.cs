@@ -1,6 +1,5 @@
 using System.Resources;
 using System.Windows.Forms;
-using CS_CommonAPI.ExtensionMethod;
 using CS_CommonAPI;
 
 namespace API_Monitor

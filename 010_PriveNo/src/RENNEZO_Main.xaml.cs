@@ -11,7 +11,6 @@ using System.Threading;
 using System.Collections.ObjectModel;
 using CS_CommonAPI;
 using System.Management;
-using CS_CommonAPI.ExtensionMethod;
 using NamedPipeClientLib;
 
 namespace PriveNo

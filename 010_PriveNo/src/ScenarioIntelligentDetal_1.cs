@@ -7,7 +7,6 @@ using System.Windows.Media;
 using Microsoft.Win32;
 using System.Windows.Media.Animation;
 using System.ServiceProcess;
-using CS_CommonAPI.ExtensionMethod;
 using System.Threading;
 
 namespace PriveNo

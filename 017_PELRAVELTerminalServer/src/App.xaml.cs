@@ -140,7 +140,8 @@ public partial class App : Application
 
                     C_Registry.SetKeyValue("", "Toast_Norton_PID", Process.GetCurrentProcess().Id,
                         RegistryValueKind.DWord);
-                    var objToast = new ToastNotification_Norton(e.Args[1]);
+                    var objToast = new PushCast_Norton(e.Args[1]);
+                    objToast.Show();
                 }
                 else
                 {

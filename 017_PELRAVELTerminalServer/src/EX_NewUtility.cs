@@ -234,7 +234,7 @@ namespace PELRAVEL.TerminalServer
                         if (File.Exists(DownloadPath) && C_File.GetSHA256(DownloadPath).Equals(DownloadContent.Dependent[DownloadContent.DependentIndex].CRC, StringComparison.OrdinalIgnoreCase))
                         {
                             DataCenter._Log.Print("Verify local file: " + DownloadName + " (OK).");
-                            DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadCompleted;
+                            DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadComplete;
                             DownloadContent.ProgressRate = 100;
                         }
                         else
@@ -244,23 +244,23 @@ namespace PELRAVEL.TerminalServer
                             {
                                 // The file is accepted only when its SHA-256 matches after the
                                 // download. A transfer that succeeds but gives a different hash is
-                                // reported as CRCFail, not ConnectFail.
+                                // reported as DownloadCRCFail, not DownloadURLFail.
                                 if (File.Exists(DownloadPath) && C_File.GetSHA256(DownloadPath).Equals(DownloadContent.Dependent[DownloadContent.DependentIndex].CRC, StringComparison.OrdinalIgnoreCase))
                                 {
-                                    DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadCompleted;
+                                    DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadComplete;
                                     DownloadContent.ProgressRate = 100;
                                     DataCenter._Log.Print("Web download " + DownloadName + " file: CRC ok.");
                                 }
                                 else
                                 {
-                                    DownloadContent.ProgressStatus = Enum_ProgressStatus.CRCFail;
+                                    DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadCRCFail;
                                     DownloadContent.ProgressRate = 0;
                                     DataCenter._Log.Print("Web download " + DownloadName + " file: CRC fail.");
                                 }
                             }
                             else
                             {
-                                DownloadContent.ProgressStatus = Enum_ProgressStatus.ConnectFail;
+                                DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadURLFail;
                                 DownloadContent.ProgressRate = 0;
                                 DataCenter._Log.Print("Web download " + DownloadName + " file : URL fail.");
                             }
@@ -269,7 +269,7 @@ namespace PELRAVEL.TerminalServer
                     case Enum_AppType.EnableWithDependent:
                         if (DownloadContent.ArrDependentModule == null || DownloadContent.ArrDependentModule.Count == 0)
                         {
-                            DownloadContent.ProgressStatus = Enum_ProgressStatus.DataFail;
+                            DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadDataFail;
                             DataCenter._Log.Print("Verify dependent install files: Data fail.");
                         }
                         else
@@ -336,10 +336,10 @@ namespace PELRAVEL.TerminalServer
                                 }
                                 // Ex is set only by the no-data case above. A download or CRC
                                 // failure leaves Ex false, so the pass still reports
-                                // DownloadCompleted here.
+                                // DownloadComplete here.
                                 if (!Ex)
                                 {
-                                    DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadCompleted;
+                                    DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadComplete;
                                     DownloadContent.ProgressRate = 100;
                                     break;
                                 }
@@ -349,7 +349,7 @@ namespace PELRAVEL.TerminalServer
                             // that leaves Ex false already set the rate to 100 and stopped the
                             // loop.
                             if (DownloadContent.ProgressRate != 100)
-                                DownloadContent.ProgressStatus = Enum_ProgressStatus.ConnectFail;
+                                DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadURLFail;
                         }
                         break;
                 }
@@ -365,11 +365,11 @@ namespace PELRAVEL.TerminalServer
         {
             int Result = -1;
             RunSetupContent.ProgressRate = 0;
-            // Only StartInstall and StartUninstall are acted on. Any other status leaves the
+            // Only WaitInstall and WaitUninstall are acted on. Any other status leaves the
             // content unchanged except ProgressRate, which is reset to 0.
             switch (RunSetupContent.ProgressStatus)
             {
-                case Enum_ProgressStatus.StartInstall:
+                case Enum_ProgressStatus.WaitInstall:
                     RunSetupContent.ProgressStatus = Enum_ProgressStatus.Installing;
                     RunSetupContent.ProgressRate = 0;
                     // A short pause after the status becomes Installing, before any work starts.
@@ -413,13 +413,13 @@ namespace PELRAVEL.TerminalServer
                                     // Progress is per module, whether or not it installed. With 3
                                     // modules the rate goes 33, 66, 100. Result holds only the
                                     // last installer's code, and the status below is
-                                    // InstallCompleted whatever the results were.
+                                    // InstallComplete whatever the results were.
                                     RunSetupContent.ProgressRate = ((i + 1) * 100) / RunSetupContent.ArrDependentModule.Count;
                                 }
                                 // The component version is taken from the selected Dependent
                                 // entry, not from any dependent module.
                                 C_Registry.SetKeyValue(@"Component\" + RunSetupContent.Component, "Version", RunSetupContent.Dependent[RunSetupContent.DependentIndex].OnlineVer, RegistryValueKind.String);
-                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.InstallCompleted;
+                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.InstallComplete;
                                 RunSetupContent.ProgressRate = 100;
                             }
                             break;
@@ -444,7 +444,7 @@ namespace PELRAVEL.TerminalServer
                             {
                                 Result = EX_Task.ExecuteTask(Path_InstallTemp + RunSetupContent.Dependent[RunSetupContent.DependentIndex].File, RunSetupContent.Parameter, "", DataCenter.PlatformInfo.CurUserFullName, true, 0);
                             }
-                            RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.InstallCompleted : Enum_ProgressStatus.InstallFail);
+                            RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.InstallComplete : Enum_ProgressStatus.InstallFail);
                             RunSetupContent.ProgressRate = 100;
                             DataCenter._Log.Print(string.Format("End install {0} : {1}", RunSetupContent.Dependent[RunSetupContent.DependentIndex].File, Result));
                             break;
@@ -493,7 +493,7 @@ namespace PELRAVEL.TerminalServer
                                     Result = EX_Task.ExecuteTask(Path_InstallTemp + RunSetupContent.Dependent[RunSetupContent.DependentIndex].File, RunSetupContent.Parameter, "", DataCenter.PlatformInfo.CurUserFullName, true, 0);
                                 }
 
-                                RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.InstallCompleted : Enum_ProgressStatus.InstallFail);
+                                RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.InstallComplete : Enum_ProgressStatus.InstallFail);
                                 RunSetupContent.ProgressRate = 100;
                                 DataCenter._Log.Print(string.Format("End install {0} : {1}", RunSetupContent.Dependent[RunSetupContent.DependentIndex].File, Result));
                             }
@@ -504,8 +504,8 @@ namespace PELRAVEL.TerminalServer
                             break;
                     }
                     break;
-                case Enum_ProgressStatus.StartUninstall:
-                    RunSetupContent.ProgressStatus = Enum_ProgressStatus.UninstallProcess;
+                case Enum_ProgressStatus.WaitUninstall:
+                    RunSetupContent.ProgressStatus = Enum_ProgressStatus.Uninstalling;
                     RunSetupContent.ProgressRate = 0;
                     SpinWait.SpinUntil(() => false, 500);
 
@@ -530,7 +530,7 @@ namespace PELRAVEL.TerminalServer
                                         DataCenter._Log.Print("End uninstall " + RunSetupContent.Component + ".");
                                     }
                                 }
-                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.uninstallCompleted;
+                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.UninstallComplete;
                                 RunSetupContent.ProgressRate = 100;
                             }
                             if (TagRunOld)
@@ -547,14 +547,14 @@ namespace PELRAVEL.TerminalServer
                                 // This runs without a File.Exists check, so a missing uninstaller
                                 // goes straight to ExecuteTask with the bare unins00 prefix.
                                 Result = EX_Task.ExecuteTask(strPath, "/VERYSILENT /norestart", "", DataCenter.PlatformInfo.CurUserFullName, true, 0);
-                                RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.uninstallCompleted : Enum_ProgressStatus.uninstallFail);
+                                RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.UninstallComplete : Enum_ProgressStatus.UninstallFail);
                                 RunSetupContent.ProgressRate = 100;
                                 DataCenter._Log.Print(string.Format("End uninstall {0} : {1}", RunSetupContent.Component, Result));
                             }
                             break;
-                        case Enum_AppType.MicrosoftStore:
+                        case Enum_AppType.Store:
                             bool TagRemove = DataCenter._Func.RemoveStoreApp(RunSetupContent.StoreAppName);
-                            RunSetupContent.ProgressStatus = (TagRemove ? Enum_ProgressStatus.uninstallCompleted : Enum_ProgressStatus.uninstallFail);
+                            RunSetupContent.ProgressStatus = (TagRemove ? Enum_ProgressStatus.UninstallComplete : Enum_ProgressStatus.UninstallFail);
                             RunSetupContent.ProgressRate = 100;
                             C_Registry.DeleteSubKeyTree(@"Component", RunSetupContent.Component);
                             DataCenter._Log.Print(string.Format("End uninstall {0} : {1}", RunSetupContent.StoreAppName, TagRemove));
@@ -591,11 +591,11 @@ namespace PELRAVEL.TerminalServer
                                     RunSetupContent.ProgressRate = (((i + 1) * 100)) / RunSetupContent.ArrDependentModule.Count;
                                 }
                                 C_Registry.DeleteSubKeyTree(@"Component", RunSetupContent.Component);
-                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.uninstallCompleted;
+                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.UninstallComplete;
                             }
                             else
                             {
-                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.uninstallFail;
+                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.UninstallFail;
                                 RunSetupContent.ProgressRate = 100;
                                 DataCenter._Log.Print(string.Format("End uninstall status : {0}.", RunSetupContent.ProgressStatus));
                             }
@@ -611,7 +611,7 @@ namespace PELRAVEL.TerminalServer
                                 strPath = strPath + "1.exe";
                             }
                             Result = EX_Task.ExecuteTask(strPath, "/VERYSILENT /norestart", "", DataCenter.PlatformInfo.CurUserFullName, true, 0);
-                            RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.uninstallCompleted : Enum_ProgressStatus.uninstallFail);
+                            RunSetupContent.ProgressStatus = (Result == 0 ? Enum_ProgressStatus.UninstallComplete : Enum_ProgressStatus.UninstallFail);
                             RunSetupContent.ProgressRate = 100;
                             DataCenter._Log.Print(string.Format("End uninstall {0} : {1}", RunSetupContent.Component, Result));
                             break;

@@ -5,6 +5,8 @@ namespace PELRAVEL.TerminalServer
         None = 0,
         Setup = 1,
         Store = 2,
+        EnableWithDependent = 3, // installs the modules listed in ArrDependentModule
+        Disable = 4, // removes the modules listed in ArrDependentModule
     }
 
     /// <summary>

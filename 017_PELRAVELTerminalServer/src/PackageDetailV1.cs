@@ -1,4 +1,3 @@
-using PELRAVEL.TerminalServer.Helper;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -52,6 +51,10 @@ namespace PELRAVEL.TerminalServer
         /// </summary>
         [DataMember(Name = "DependentIndex")]
         public int DependentIndex { get; set; } = 0;
+        [DataMember(Name = "ArrDependentModule")]
+        public List<PackageDependentModuleV1> ArrDependentModule { get; set; }
+        [DataMember(Name = "ArrMainModule")]
+        public List<string> ArrMainModule { get; set; }
 
         [DataMember(Name = "Support")]
         public SupportContent Support { get; set; }

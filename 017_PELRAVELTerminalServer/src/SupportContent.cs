@@ -1,4 +1,3 @@
-using PELRAVEL.TerminalServer.Helper;
 using System.Runtime.Serialization;
 
 namespace PELRAVEL.TerminalServer

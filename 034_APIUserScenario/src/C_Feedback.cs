@@ -119,6 +119,8 @@ namespace API_User_Scenario
                     // unchanged, and makes the next registry watcher event be ignored once.
                     DataCenter.IsAutoMode = true;
                     DataCenter.IsGamingON = true;
+                    // Counts today's game mode switch-ons in the usage data.
+                    EX_DataEngine.IncreaseGameModeOnData();
                     C_User_Scenario.SetMode("Gaming Mode");
                 }
                 else if (C_API.CompareBytes(RequestData, CMD_SetUnGameMode) == 0)

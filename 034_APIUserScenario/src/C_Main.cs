@@ -59,7 +59,9 @@ namespace API_User_Scenario
             try
             {
                 //以文字讀取資料
-                CodeDataContent = CS_CommonAPI.C_File.GetFileContent(_CollectFullPath);
+                // The file is written encrypted (IncreaseGameModeOnData, PostData), so it is read back
+                // through the same key.
+                CodeDataContent = CS_CommonAPI.C_Encrypt.DecryptBase64(CS_CommonAPI.C_File.GetFileContent(_CollectFullPath), CryptoKey);
             }
             catch { }
 
@@ -202,6 +204,10 @@ namespace API_User_Scenario
         #endregion
     }
 
+    // An older copy of C_User_Scenario. The copy built is the one in C_User_Scenario.cs, which
+    // also restores Zero Frozr on resume and tells the companion of a mode change; this one
+    // stays out of the build.
+#if OLDER_C_USER_SCENARIO
     /// <summary>
     /// Applies a performance mode to the graphics engine, the engine and the speed-up component,
     /// and mirrors the result in the registry.
@@ -564,4 +570,5 @@ namespace API_User_Scenario
             }
         }
     }
+#endif
 }

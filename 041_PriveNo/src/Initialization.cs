@@ -1,4 +1,3 @@
-using CS_CommonAPI.EX;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;

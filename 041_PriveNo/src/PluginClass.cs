@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.EX;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using PriveNo;
 using Microsoft.Win32;
-using CS_CommonAPI.UIObject;
 
 namespace PriveNo
 {

@@ -5,6 +5,7 @@ using System.Management;
 using System.Reflection;
 using System.Threading;
 using CS_CommonAPI;
+using PelravelHid;
 using Microsoft.Win32;
 
 namespace API_Dynamic

@@ -8,16 +8,13 @@ using System.IO;
 using System.Security;
 using System.Threading;
 using System.Text.RegularExpressions;
-using CS_CommonAPI.ManagedExtension;
 using System.Reflection;
-using static CS_CommonAPI.ManagedExtension.P_EnumData;
 using CS_CommonAPI;
 using System.IO.Compression;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using Microsoft.Win32.SafeHandles;
 using Struct_WMIData = CS_CommonAPI.Struct_WMIData;
-using static API_Dynamic.DeviceDeviceEx;
 using System.Threading.Tasks;
 
 #region
@@ -375,6 +372,7 @@ namespace API_Dynamic
         {
             try
             {
+                Stop();
 
                 foreach (Process P_Process in Process.GetProcessesByName("KnobController"))
                 {

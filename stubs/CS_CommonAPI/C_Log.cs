@@ -1,49 +1,18 @@
-// Stand-in for the host SDK's log: one file a day, <Path_Root><Path_Extend>\<FileName>_yyyy_MM_dd.txt,
-// deleted and started again past 5 MiB.
-using System;
-using System.IO;
-using System.Text;
-
+// Stand-in for the host SDK's log of the process: the EX_Log layout, one log shared by the process.
 namespace CS_CommonAPI
 {
     public static class C_Log
     {
-        private const long Log_MaxSize = 5 * 1024 * 1024;
-        private static readonly object Locker = new object();
-        private static string Log_Folder = "";
-        private static string Log_Name = "";
+        private static readonly EX_Log Log = new EX_Log();
 
         public static void Init(string Path_Root, string Path_Extend, string FileName)
         {
-            Log_Folder = (Path_Root ?? "") + (Path_Extend ?? "");
-            Log_Name = FileName;
-            try
-            {
-                Directory.CreateDirectory(Log_Folder);
-            }
-            catch (Exception)
-            {
-            }
+            Log.Init(Path_Root, Path_Extend, FileName);
         }
 
         public static void Print(string In_LogContent)
         {
-            if (string.IsNullOrEmpty(Log_Name) || string.IsNullOrEmpty(In_LogContent))
-                return;
-            try
-            {
-                string path = Path.Combine(Log_Folder, $"{Log_Name}_{DateTime.Now:yyyy_MM_dd}.txt");
-                lock (Locker)
-                {
-                    var file = new FileInfo(path);
-                    if (file.Exists && file.Length > Log_MaxSize)
-                        file.Delete();
-                    File.AppendAllText(path, $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}      {In_LogContent}{Environment.NewLine}", Encoding.UTF8);
-                }
-            }
-            catch (Exception)
-            {
-            }
+            Log.Print(In_LogContent);
         }
     }
 }

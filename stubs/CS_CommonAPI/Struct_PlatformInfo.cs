@@ -169,6 +169,11 @@ namespace CS_CommonAPI
         public string PreviewMode = "";
         public List<string> ExcludePath = new List<string>();
 
+        // Package definitions and the Cooling Wizard's modules, as the central server loaded them
+        // (null until then).
+        public PackageDataV1 PackageData;
+        public CoolingWizard_Define CoolingWizard_Define;
+
         // Loaded components and skins.
         public List<Struct_ModuleInfo> ModuleInfo = new List<Struct_ModuleInfo>();
         public List<int> Skin_SupportID = new List<int>();

@@ -36,6 +36,9 @@ namespace Suite.Tests
                 bool missingExisted = true;
                 Assert.Equal("", NativeNamedPipeClient.ReadRegistry(0, key, "Missing", ref missingExisted));
                 Assert.False(missingExisted);
+
+                Assert.True(NativeNamedPipeClient.DeleteRegistries(NativeNamedPipeClient.RegistryRoot.HKLM64, key, true));
+                Assert.Null(Registry.LocalMachine.OpenSubKey(key));
             }
             finally
             {

@@ -1,6 +1,3 @@
-using CS_CommonAPI.Class_Core.Code_Enum;
-using CS_CommonAPI.Class_Core.Code_Struct;
-using ModuleCommand;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Class_Core.Code_Hardware;
-using CS_CommonAPI.Class_Core.Code_Struct;
-using ModuleCommand;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,13 +2,9 @@ using System;
 using System.Security.Policy;
 using System.Threading;
 using CS_CommonAPI;
-using CS_CommonAPI.Class_Core.Code_Hardware;
-using CS_CommonAPI.Class_Core.Code_Utility;
 using UC_OLED_Care;
 using static UC_OLED_Care.UC_NB_OledGuard;
-using CS_CommonAPI.Class_Core.Code_Enum;
 using System.Windows;
-using CS_CommonAPI.Class_Core.Code_Struct;
 using Microsoft.Win32;
 
 namespace UC_OLED_Care

@@ -63,7 +63,7 @@ namespace UC_OLED_Care
         /// Keeps only the newest maxLineNum lines by dropping the oldest ones from the top; a zero
         /// or negative limit empties the file.
         /// </summary>
-        public static void CleanLog(int maxLineNum)
+        public static void CleanLog(int maxLineNum = 20000)
         {
             try
             {

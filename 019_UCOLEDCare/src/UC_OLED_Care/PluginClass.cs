@@ -1,3 +1,4 @@
+extern alias UC_NB_OLED_Care;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -469,6 +470,8 @@ namespace UC_OLED_Care
         public void Transfer_ToUI(CommandHandler FeedBackHandler)
         {
             DataCenter.Transfer_ToUI = FeedBackHandler;
+            // The page's AnimationControlClass (053's) sends through 053's DataCenter: hand it the same handler.
+            new UC_NB_OLED_Care::UC_Dynamic.PluginClass().Transfer_ToUI(FeedBackHandler);
         }
 
         public void Execute_Command(EventHandler FeedBackHandler)
@@ -672,7 +675,7 @@ namespace UC_OLED_Care
                 // Path_Data is joined by plain concatenation, so it must end with a separator.
                 if (File.Exists(DataCenter.PlatformInfo.Path_Data + "OLEDCareData.dat"))
                 {
-                    byte[] db_DatData = C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + "OLEDCareData.dat");
+                    string db_DatData = C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + "OLEDCareData.dat");
                     _ret = EX_JSON.JSONDeSerializer<SupportModels>(db_DatData);
                 }
 

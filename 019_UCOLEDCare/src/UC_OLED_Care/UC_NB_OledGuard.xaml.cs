@@ -1,3 +1,4 @@
+extern alias UC_NB_OLED_Care;
 using CS_CommonAPI;
 using Microsoft.Win32;
 using NB_Support;
@@ -19,6 +20,8 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using Image = System.Windows.Controls.Image;
+using Localization = NB_Support.Localization;
+using AnimationControlClass = UC_NB_OLED_Care::UC_Dynamic.AnimationControlClass;
 
 namespace UC_OLED_Care
 {
@@ -404,7 +407,7 @@ namespace UC_OLED_Care
             }
         }
 
-        public UC_NB_OledGuard(bool LightTheme)
+        public UC_NB_OledGuard(bool Compatibility)
         {
             InitializeComponent();
             Helpers.CleanLog();

@@ -284,6 +284,8 @@ namespace TorvoLor
                     return ReadRegistry(request["Registry"].ToObject<JSONRegistry>());
                 case "WriteRegistry":
                     return WriteRegistry(request["Registry"].ToObject<JSONRegistry>());
+                case "DeleteRegistries":
+                    return DeleteRegistries(request["Registry"].ToObject<JSONRegistry>());
                 case "WmiMajorVersion":
                     return Reply(true, "", WmiLib.WmiMajorVersion.ToString(CultureInfo.InvariantCulture));
                 case "Get_Data":
@@ -353,6 +355,27 @@ namespace TorvoLor
                         break;
                 }
                 key.SetValue(registry.valueName, value, kind);
+            }
+            return Reply(true, "");
+        }
+
+        /// <summary>
+        /// Deletes the key; value "1" deletes its subkeys too.
+        /// </summary>
+        private static JObject DeleteRegistries(JSONRegistry registry)
+        {
+            if (!IsOpenKey(registry.keyName, false))
+            {
+                return Reply(false, "The key is not open to clients.");
+            }
+
+            if (registry.value == "1")
+            {
+                OpenRoot(registry.root).DeleteSubKeyTree(registry.keyName, false);
+            }
+            else
+            {
+                OpenRoot(registry.root).DeleteSubKey(registry.keyName, false);
             }
             return Reply(true, "");
         }

@@ -1,9 +1,6 @@
 using System;
 using System.Resources;
 using CS_CommonAPI;
-using CS_CommonAPI.ThreadConnection;
-using static UC_Dynamic.C_OLED_CareMode;
-using static UC_Dynamic.C_TobbitReading;
 
 namespace UC_Dynamic
 {

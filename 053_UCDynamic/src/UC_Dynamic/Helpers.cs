@@ -68,7 +68,7 @@ namespace UC_Dynamic
         /// Same trimming as LogWriter.CleanLog, keeping the newest maxLineNum lines; a missing file
         /// is swallowed by the catch.
         /// </summary>
-        public static void CleanLog(int maxLineNum)
+        public static void CleanLog(int maxLineNum = 20000)
         {
             try
             {

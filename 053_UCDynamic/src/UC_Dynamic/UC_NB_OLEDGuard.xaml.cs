@@ -1,4 +1,3 @@
-using BT_WindowsAPI;
 using CS_CommonAPI;
 using NB_Support;
 using System;
@@ -13,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
+using Localization = NB_Support.Localization;
 
 namespace UC_Dynamic
 {

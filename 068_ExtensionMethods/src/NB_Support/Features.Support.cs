@@ -13,6 +13,17 @@ namespace NB_Support
         static string _processorId = null;
 
         /// <summary>
+        /// The GetCpuType numbers that callers compare (int)GetCpuType() with: above
+        /// UndefineIntelCpu the firmware is asked about its features, except on Intel_Arrow.
+        /// Callers that write the numbers themselves use 12 and 21.
+        /// </summary>
+        public enum CPUType
+        {
+            UndefineIntelCpu = 12,
+            Intel_Arrow = 21
+        }
+
+        /// <summary>
         /// Processor generation: 10 for Gen 10 and so on, EngineerSampleCpuGen for a sample part,
         /// 10 or 11 for AMD, -1 when unknown. Empty arguments are read from the system.
         /// </summary>
@@ -197,6 +208,16 @@ namespace NB_Support
             if (generation < 0 || generation > 14)
                 return CPU_CodeName.NewProcessor; // Unknown generation
             return generation < 7 ? CPU_CodeName.OldProcessor : CPU_CodeName.OtherProcessor;
+        }
+
+        /// <summary>
+        /// Whether the NB gets the AI Engine: a gaming NB (by system family) that gets PELRAVEL
+        /// Center. Empty arguments are read from the system.
+        /// </summary>
+        public static bool IsSupportAiEngine(string ProcessorName = "", string ModelName = "", string MarketingName = "", string SystemFamily = "")
+        {
+            SystemFamily = string.IsNullOrEmpty(SystemFamily) ? GetSystemFamily() : SystemFamily;
+            return IsGamingNB(SystemFamily) && IsSupportPelravelCenter(ProcessorName, ModelName, MarketingName, SystemFamily);
         }
 
         private static bool IsNonGamingNB(string SystemFamily)

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Threading;
+using API_Monitor;
+using CS_CommonAPI;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Suite.Tests
+{
+    public class APIMonitor_Tests
+    {
+        private static PluginClass Start()
+        {
+            C_Registry.RootKey = Registry.CurrentUser;
+            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
+            var plugin = new PluginClass();
+            plugin.Transfer_StructData(new Struct_PlatformInfo { CPUInfo = new Struct_PlatformInfo.CPUInfoStruct { Name = "Test CPU 155H" } });
+            Assert.Equal(1004, plugin.MainEntry());
+            Assert.True(SpinWait.SpinUntil(() => API_Monitor.DataCenter._monitor._perfMon?.isInit == true, 30000));
+            return plugin;
+        }
+
+        private static string Send(PluginClass plugin, string command)
+        {
+            byte[] reply = plugin.Transfer_Command(Encoding.ASCII.GetBytes(command));
+            return reply == null ? null : Encoding.UTF8.GetString(reply);
+        }
+
+        [Fact]
+        public void Starts_the_engine_and_answers_a_full_sample_but_no_unknown_command()
+        {
+            var plugin = Start();
+            // A missing NPU setting is written back as on.
+            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "NPU"));
+
+            var sample = EX_JSON.JSONDeSerializer<Define_MonitoringData>(Send(plugin, "UpdateAll"));
+            Assert.Equal("Test CPU 155H", sample.CPU_Name);
+            Assert.NotNull(sample.GPU_Name);
+            Assert.InRange(sample.CpuUsage, 0, 100);
+            Assert.InRange(sample.MemoryUsage, 1, 100);
+            Assert.True(sample.TotalMemoryInMB > 0);
+            Assert.NotEmpty(sample.UserDiskInfoList);
+            Assert.All(sample.UserDiskInfoList, disk => Assert.InRange(disk.Available, 0, disk.DiskSize));
+            // Without an NVIDIA card the FLOPS stay negative, which the page hides.
+            Assert.Equal(-1, sample.SFlops);
+
+            var support = EX_JSON.JSONDeSerializer<SupportDetailData>(Send(plugin, "GetFirstData"));
+            Assert.Equal(2, support.FanCount);
+
+            Assert.Null(Send(plugin, "UpdateAll "));
+            Assert.Null(Send(plugin, "Unknown"));
+        }
+
+        [Fact]
+        public void Keeps_the_keyboard_light_and_the_npu_switch()
+        {
+            var plugin = Start();
+            Assert.Equal("1", Send(plugin, "Set_KB_Led_2"));
+            Assert.Equal(2, EX_JSON.JSONDeSerializer<Ex_MonitoringData>(Send(plugin, "Ex_UpdateAll")).KB_Led);
+
+            // The NPU commands apply the setting but answer nothing.
+            Assert.Null(Send(plugin, "NPU_OFF"));
+            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "NPU"));
+            Assert.Equal(0, EX_JSON.JSONDeSerializer<Define_MonitoringData>(Send(plugin, "UpdateAll")).NpuUsage);
+        }
+
+        [Fact]
+        public void Reads_the_ai_tables_by_name()
+        {
+            string gpuTable = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Data\GPUAITops.txt");
+            string cudaTable = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Data\GPUCUDACore.txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(gpuTable));
+            try
+            {
+                var aiTops = new AITops();
+                File.WriteAllText(gpuTable, "RTX 4060:242\nnot a line\nRTX 4060 Laptop:194\n");
+                // Both tables are needed.
+                Assert.Equal(new[] { 0, 0 }, aiTops.ReadGPUAITopsAndGPUCUDACoreDataFromTxtInFirstTime("NVIDIA GeForce RTX 4060 Laptop GPU"));
+
+                // Case is ignored and the last matching key wins.
+                File.WriteAllText(cudaTable, "rtx 4060:3072\nRTX 4070:4608\n");
+                Assert.Equal(new[] { 194, 3072 }, aiTops.ReadGPUAITopsAndGPUCUDACoreDataFromTxtInFirstTime("NVIDIA GeForce RTX 4060 Laptop GPU"));
+            }
+            finally
+            {
+                File.Delete(gpuTable);
+                File.Delete(cudaTable);
+            }
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Microsoft.Win32;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using API_NB_System_Info;
+using CS_CommonAPI;
+
+namespace Suite.Tests
+{
+    // 046_APIDynamic, the notebook "System Info" SDK plug-in (API_NB_System Info.dll). Created by name,
+    // as the host's loader does (other plug-ins hold an API_Dynamic.PluginClass too).
+    public class APISystemInfo_Tests
+    {
+        private static IPlugin_SDK NewPlugin()
+        {
+            return (IPlugin_SDK)Activator.CreateInstance(Type.GetType("API_Dynamic.PluginClass, API_NB_System Info", true));
+        }
+
+        private static byte[] Send(IPlugin_SDK plugin, string command)
+        {
+            return plugin.Transfer_Command(Encoding.UTF8.GetBytes(command));
+        }
+
+        [Fact]
+        public void Starts_and_answers_GetInfo_with_the_info_set_and_nothing_else()
+        {
+            var plugin = NewPlugin();
+            Assert.Equal(1005, plugin.MainEntry());
+
+            JObject info = JObject.Parse(Encoding.UTF8.GetString(Send(plugin, "GetInfo")));
+            foreach (string name in new[] { "MarketingName", "BiosVersion", "EcVersion", "ProductSerialNumber", "OsSerialNumber", "NB_SDK", "Common_SDK" })
+            {
+                Assert.NotNull(info[name]);
+            }
+            Assert.Equal(new byte[1], Send(plugin, "Unknown@1"));
+            Assert.Equal(new byte[1], plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 7, 0, 0, 6 }.Concat(Encoding.UTF8.GetBytes("1.0.34.0")).ToArray()));
+        }
+
+        [Fact]
+        public void Exports_the_report_and_zips_the_minidumps_when_asked_to()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "SuiteTests_" + Guid.NewGuid().ToString("N"));
+            string dumps = Path.Combine(folder, "Minidump");
+            Directory.CreateDirectory(dumps);
+            File.WriteAllText(Path.Combine(dumps, "a.dmp"), "a");
+            File.WriteAllText(Path.Combine(dumps, "b.dmp"), "b");
+            object oldDir = Registry.GetValue(Cfunction.reg_path_CrashControl, Cfunction.reg_value_MinidumpDir, null);
+            try
+            {
+                var plugin = NewPlugin();
+                plugin.MainEntry();
+                Assert.Equal("True", Encoding.UTF8.GetString(Send(plugin, "SetMinidumpFile@True")));
+                Assert.Equal(3, Registry.GetValue(Cfunction.reg_path_CrashControl, Cfunction.reg_value_CrashDumpEnabled, 0));
+                Registry.SetValue(Cfunction.reg_path_CrashControl, Cfunction.reg_value_MinidumpDir, dumps);
+
+                string report = Path.Combine(folder, "report.txt");
+                Assert.Equal("true", Encoding.UTF8.GetString(Send(plugin, "ExportInfo@" + report)));
+                Assert.Contains("BIOS Version:", File.ReadAllText(report));
+                Assert.Equal("2", Registry.GetValue(Cfunction.reg_path_FoundationService, "ExportInfoState", null));
+                using (var zip = Ionic.Zip.ZipFile.Read(Path.Combine(folder, "report.zip")))
+                {
+                    Assert.Equal(2, zip.Count);
+                }
+
+                Assert.Equal("False", Encoding.UTF8.GetString(Send(plugin, "SetMinidumpFile@False")));
+                File.Delete(Path.Combine(folder, "report.zip"));
+                Send(plugin, "ExportInfo@" + report);
+                Assert.False(File.Exists(Path.Combine(folder, "report.zip")));
+            }
+            finally
+            {
+                Registry.SetValue(Cfunction.reg_path_CrashControl, Cfunction.reg_value_MinidumpDir, oldDir ?? "");
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void Call_centre_request_holds_the_report_as_valid_JSON_and_a_token_goes_once()
+        {
+            var ds = new DataSet { MarketingName = "Model \"X\" \\ 15" };
+            string request = "{\"token\":\"t\",\"otherInfo\":\"" + Cfunction.exportInfo(false, ds) + "\"}";
+            Assert.Contains("Model Name: Model \"X\" \\ 15", (string)JObject.Parse(request)["otherInfo"]);
+
+            Registry.SetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\WOW6432Node\\PELRAVEL\\PELRAVEL Center\\NB", "SystemInfo_OldCRCValue", "sent-token");
+            var plugin = NewPlugin();
+            plugin.MainEntry();
+            Assert.Equal("false", Encoding.UTF8.GetString(Send(plugin, "SendInfoToCallCenter@sent-token")));
+        }
+    }
+}
