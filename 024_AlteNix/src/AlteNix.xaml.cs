@@ -676,12 +676,12 @@ namespace AlteNix
 
         private void Btn_Notify_OK_Click(object sender, RoutedEventArgs e)
         {
-            // The directory named in the string below is created when missing, so the flag file
-            // can be written inside it. The path is per component and per user SID under the
-            // common application data folder.
+            // The flag file's folder is created when missing, so the flag file can be written
+            // inside it. The path is per component and per user SID under the common application
+            // data folder.
             if (!Directory.Exists(DataCenter._CoolingWizard_Notify_Flag))
             {
-                Directory.CreateDirectory($"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\\PELRAVEL\\PELRAVEL Center\\{DataCenter.ComponentName}\\{DataCenter.s_Current_User_SID}");
+                Directory.CreateDirectory(Path.GetDirectoryName(DataCenter._CoolingWizard_Notify_Flag));
             }
 
             // Writes an empty file, overwriting any existing one. Only the file's existence

@@ -4,9 +4,6 @@ using System.Runtime.Versioning;
 using System.Windows;
 using CS_CommonAPI;
 using AlteNix;
-using UltraPlatform.Hardware;
-using UltraPlatform.NET;
-using Utilities.Helpers;
 
 namespace AlteNix
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 using System.Threading;
 using System.Runtime.InteropServices;
 

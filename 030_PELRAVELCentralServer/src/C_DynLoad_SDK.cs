@@ -5,7 +5,7 @@ using System.Reflection;
 using Microsoft.Win32;
 
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
+using Enum_DefineTypeID = API_Support.Enum_DefineTypeID;
 using System.Diagnostics;
 using System.IO;
 
@@ -135,7 +135,7 @@ namespace PELRAVEL.CentralServer
 			C_Log.Print("End parse component flow.");
 		}
 
-		internal void LoadSupport(Define_ID _DefineAPI)
+		internal void LoadSupport(API_Support.Define_ID _DefineAPI)
 		{
 			try
 			{
@@ -257,7 +257,7 @@ namespace PELRAVEL.CentralServer
 			}
 		}
 		
-		private void LoadComponent(int Index, Define_ID _DefineAPI, int iHiddenSet = 0)
+		private void LoadComponent(int Index, API_Support.Define_ID _DefineAPI, int iHiddenSet = 0)
 		{
 			try
 			{

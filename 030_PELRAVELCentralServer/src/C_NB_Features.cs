@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Microsoft.Win32;
 using CS_CommonAPI;
-using DataCenter;
+using static PELRAVEL.CentralServer.DataCenter;
 using System.Linq;
 using System.Text.RegularExpressions;
 

@@ -1,6 +1,5 @@
 using System;
 using CS_CommonAPI;
-using CS_CommonAPI.Base;
 using System.Runtime.InteropServices;
 
 namespace PELRAVEL.CentralServer

@@ -9,6 +9,7 @@ using Microsoft.Win32;
 using CS_CommonAPI;
 using Newtonsoft.Json;
 using NB_Support;
+using API_Support;
 
 namespace PELRAVEL.CentralServer
 {

@@ -1,7 +1,7 @@
 namespace PELRAVEL.CentralServer
 {
     using CS_CommonAPI;
-    using DataCenter;
+    using static DataCenter;
     using System;
     using System.Collections.Generic;
     using System.IO;

@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using System.IO.Compression;
 using System.Windows;
 using NB_Support;
-using CS_CommonAPI.Class_Extension;
 
 namespace PELRAVEL.CentralServer
 {

@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using static PELRAVEL.CentralServer.DataCenter;
 using CS_CommonAPI;
 using System.Runtime.Serialization;
+using Enum_DefineTypeID = API_Support.Enum_DefineTypeID;
 using Newtonsoft.Json;
 using int32 = System.Int32;
 

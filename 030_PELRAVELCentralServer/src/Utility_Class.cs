@@ -10,9 +10,6 @@ using System.Collections.Generic;
 using System.Management;
 using System.Threading.Tasks;
 using CS_CommonAPI;
-using CS_CommonAPI.Component;
-using PELRAVEL.CentralServer.Component;
-using PELRAVEL.CentralServer.Component.Object;
 using Newtonsoft;
 using Newtonsoft.Json;
 

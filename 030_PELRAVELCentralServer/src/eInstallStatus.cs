@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Utility;
 
 namespace PELRAVEL.CentralServer
 {

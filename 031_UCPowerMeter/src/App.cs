@@ -7,10 +7,6 @@ using System.Security.AccessControl;
 using System.IO;
 using System.Windows.Controls;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.VisualEffect;
-using CS_CommonAPI.VisualEffect.PageSwitch;
-using CS_CommonAPI.VisualEffect.CatchSpecificWindow;
 
 namespace UC_Power_Meter
 {

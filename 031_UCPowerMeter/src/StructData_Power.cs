@@ -9,7 +9,7 @@ namespace UC_Power_Meter
     /// existing profiles.
     /// </summary>
     [DataContract(Name = "StructData_Power")]
-    class StructData_Power
+    public class StructData_Power
     {
         [DataMember(Name = "Time_Year")]
         public Int64 _Time_Year { get; set; }

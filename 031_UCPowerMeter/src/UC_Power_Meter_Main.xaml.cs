@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Component.Plugins;
-using CS_CommonAPI.Controls;
-using CS_CommonAPI.Manager;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Navigation;
-using static CS_CommonAPI.Component.Plugins.C_PluginsCollectionManager;
 
 //----------------------------------------------------------------------------
 namespace UC_Power_Meter

@@ -14,6 +14,7 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Diagnostics;
 using Microsoft.Win32;
+using CS_CommonAPI;
 
 namespace API_Support
 {

@@ -37,7 +37,10 @@ namespace API_Support
         PELRAVEL_UTL = 4,
         OTHER_UTL = 5,
         LED_FW = 6,
-        eSIO_FW = 7
+        eSIO_FW = 7,
+        RAM_FW = 8,
+        HDD_FW = 9,
+        MCU_FW = 10
     }
     /// <summary>
     /// Marshalled as a fixed block of exactly 50 items. Counts gives how many of them the native
@@ -102,7 +105,8 @@ namespace API_Support
         CanInstall,
         Install,
         DependentInstall,
-        ForceInstall
+        ForceInstall,
+        LU_Install
     }
     /// <summary>
     /// There is no member for 0, so a zero status matches none of these names.
@@ -126,7 +130,11 @@ namespace API_Support
         Background = 2,                                                 //Utility silent install
         BuiltinAPI = 3,
         ByAPI = 4,
-        ByUI = 5                                                        //Install by AP
+        ByUI = 5,                                                       //Install by AP
+        HID_Standard = 6,
+        Active = 7,
+        All = 8,
+        Passive = 9
     }
 
     public enum Enum_UpdateType

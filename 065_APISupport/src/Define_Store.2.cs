@@ -54,6 +54,74 @@ namespace API_Support
             get;
             set;
         }
+
+        // The members below are the newer definition data that the central server (030) reads.
+        [DataContract]
+        public class PushData
+        {
+            [DataMember(Name = "PushID")]
+            public string PushID { get; set; }
+            [DataMember(Name = "PushCRC")]
+            public string PushCRC { get; set; }
+            [DataMember(Name = "Platform")]
+            public List<string> Platform { get; set; }
+            [DataMember(Name = "MKT")]
+            public List<string> MKT { get; set; }
+            [DataMember(Name = "Model")]
+            public List<string> Model { get; set; }
+            [DataMember(Name = "HWID")]
+            public List<string> HWID { get; set; }
+            [DataMember(Name = "ComboSet")]
+            public int ComboSet { get; set; }
+            [DataMember(Name = "TargetItem")]
+            public string TargetItem { get; set; }
+            [DataMember(Name = "Version_Start")]
+            public string Version_Start { get; set; }
+            [DataMember(Name = "Version_End")]
+            public string Version_End { get; set; }
+        }
+
+        [DataMember(Name = "PushData", Order = 7)]
+        public List<PushData> List_PushData
+        {
+            get;
+            set;
+        }
+
+        [DataMember(Name = "Define_DoctorLib", Order = 8)]
+        public int DoctorLib
+        {
+            get;
+            set;
+        }
+
+        [DataMember(Name = "Define_ParseCrashData", Order = 9)]
+        public int ParseCrashData
+        {
+            get;
+            set;
+        }
+
+        [DataMember(Name = "Define_PushCast_Norton", Order = 10)]
+        public int PushCast_Norton
+        {
+            get;
+            set;
+        }
+
+        [DataMember(Name = "Define_Device_RWData", Order = 11)]
+        public string Define_Device_RWData
+        {
+            get;
+            set;
+        }
+
+        [DataMember(Name = "Define_CoolingWizard", Order = 12)]
+        public CS_CommonAPI.CoolingWizard_Define Define_CoolingWizard
+        {
+            get;
+            set;
+        }
     }
 
     [DataContract]
@@ -115,6 +183,20 @@ namespace API_Support
 
         [DataMember(Name = "Priority", Order = 6)]
         public int Priority
+        {
+            get;
+            set;
+        }
+
+        [DataMember(Name = "Description", Order = 7)]
+        public string[] Description
+        {
+            get;
+            set;
+        }
+
+        [DataMember(Name = "Permission", Order = 8)]
+        public int Permission
         {
             get;
             set;

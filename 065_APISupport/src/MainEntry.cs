@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 namespace API_Support
 {
     /// <summary>

@@ -1204,7 +1204,7 @@ namespace API_Power_Supply_Unit
         #endregion
 
         #region CoolingWizard
-        INI_CoolinWizard iniCW = new INI_CoolinWizard("Profile_CW.cfg");
+        INI iniCW = new INI("Profile_CW.cfg");
         //Cooling wizard funciton.
         public void Profile_CW_Load()
         {

@@ -1,5 +1,3 @@
-using CS_CommonAPI.ExtensionClass;
-
 namespace API_Power_Supply_Unit
 {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CS_CommonAPI;
 using System.Windows.Markup;
 using System.Security.Cryptography;
-using CS_CommonAPI.ExtensionMethod;
 
 
 namespace API_Power_Meter

@@ -1,7 +1,8 @@
 // Stand-in for the host application: loads the UI plug-ins named on the command line
 // (PluginHost "<path to plug-in dll>" ...), calls them in the host's order and shows their
 // features in one window. It hands in the platform information the host would (LCID 1033, the
-// registry root, the UI platform) and routes the commands plug-ins send to each other by name.
+// registry root, the UI platform, the loaded components), routes the commands plug-ins send to
+// each other by name, and joins the Cooling Wizard's modules to it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,43 +16,73 @@ namespace PluginHost
 {
     public static class Program
     {
+        private const string CoolingWizard = "Cooling Wizard";
         private static readonly Dictionary<string, IPlugin_UI> Plugins = new Dictionary<string, IPlugin_UI>();
 
         [STAThread]
         public static void Main(string[] args)
         {
+            foreach (string path in args)
+            {
+                Assembly assembly = Assembly.LoadFrom(Path.GetFullPath(path));
+                Type type = assembly.GetTypes().First(t => typeof(IPlugin_UI).IsAssignableFrom(t) && t.Name == "PluginClass");
+                var plugin = (IPlugin_UI)Activator.CreateInstance(type);
+                Plugins[plugin.ComponentName()] = plugin;
+            }
+
+            var modules = Plugins.Where(p => p.Key != CoolingWizard && p.Value is IPlugin_UI_CoolingWizard).Select(p => p.Key).ToList();
             var platformInfo = new Struct_PlatformInfo
             {
                 DisplayLCID = 1033,
                 Path_Reg_Root = C_Registry.RootPath,
                 UI_Platform = 1,
                 VGAInfo = new List<Struct_VGAInfo>(),
+                ModuleInfo = new List<Struct_ModuleInfo>(),
+                CoolingWizard_Define = new CoolingWizard_Define
+                {
+                    Module = modules,
+                    Sort = modules.Select(m => 1).ToList(),
+                    IsSupport = modules.Select(m => false).ToList(),
+                },
             };
+            foreach (string name in Plugins.Keys)
+            {
+                int id = C_Registry.GetKeyIntValue(@"Component\" + name, "ID");
+                platformInfo.ModuleInfo.Add(new Struct_ModuleInfo { Component = name, ID = id > 0 ? id : 1003 + platformInfo.ModuleInfo.Count });
+            }
             CS_CommonAPI.DataCenter.PlatformInfo = platformInfo;
 
             var app = new Application { ShutdownMode = ShutdownMode.OnMainWindowClose };
             var tabs = new TabControl();
             var window = new Window { Title = "PluginHost", Width = 1280, Height = 800, Content = tabs };
 
-            foreach (string path in args)
+            // A plug-in whose MainEntry gives 0 keeps its place in the routing (a Cooling Wizard
+            // module may show only inside the wizard) but gets no tab.
+            var shown = new List<string>();
+            foreach (KeyValuePair<string, IPlugin_UI> item in Plugins)
             {
-                Assembly assembly = Assembly.LoadFrom(Path.GetFullPath(path));
-                Type type = assembly.GetTypes().First(t => typeof(IPlugin_UI).IsAssignableFrom(t) && t.Name == "PluginClass");
-                var plugin = (IPlugin_UI)Activator.CreateInstance(type);
+                item.Value.ComponentID(platformInfo.ModuleInfo.First(m => m.Component == item.Key).ID);
+                item.Value.Transfer_StructData(platformInfo);
+                item.Value.Transfer_ToUI(Route);
+                if (item.Value.MainEntry() > 0)
+                    shown.Add(item.Key);
+            }
 
-                string name = plugin.ComponentName();
-                int id = C_Registry.GetKeyIntValue(@"Component\" + name, "ID");
-                plugin.ComponentID(id > 0 ? id : 1003 + Plugins.Count);
-                plugin.Transfer_StructData(platformInfo);
-                plugin.Transfer_ToUI(Route);
-                if (plugin.MainEntry() <= 0)
-                    continue;
-                Plugins[name] = plugin;
+            foreach (IPlugin_UI_CoolingWizard plugin in Plugins.Values.OfType<IPlugin_UI_CoolingWizard>())
+                plugin.Transfer_ToModule(RouteCoolingWizard);
+            IPlugin_UI wizard;
+            if (Plugins.TryGetValue(CoolingWizard, out wizard))
+            {
+                for (int i = 0; i < modules.Count; i++)
+                    ((IPlugin_UI_CoolingWizard)wizard).IntegratedContent(modules[i], i, ((IPlugin_UI_CoolingWizard)Plugins[modules[i]]).RetCoolingPage());
+            }
 
-                foreach (string feature in plugin.FeatureName())
+            foreach (string name in shown)
+            {
+                foreach (string feature in Plugins[name].FeatureName())
                 {
                     var grid = new Grid();
-                    plugin.MapToContent(feature, grid);
+                    Plugins[name].MapToContent(feature, grid);
                     tabs.Items.Add(new TabItem { Header = name + " / " + feature, Content = grid });
                 }
             }
@@ -73,6 +104,15 @@ namespace PluginHost
         {
             IPlugin_UI plugin;
             return Plugins.TryGetValue(ComponentName ?? "", out plugin) ? plugin.Transfer_Command(Data) ?? new byte[0] : new byte[0];
+        }
+
+        /// <summary>Data between the Cooling Wizard and its modules, both ways, by component name.</summary>
+        private static object RouteCoolingWizard(string ComponentName, string HandlerName, object HandlerData)
+        {
+            IPlugin_UI plugin;
+            return Plugins.TryGetValue(ComponentName ?? "", out plugin) && plugin is IPlugin_UI_CoolingWizard module
+                ? module.Transfer_ModuleData(HandlerName, HandlerData)
+                : null;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.IO;
 using System.Xml.Serialization;
 using CS_CommonAPI;
+using Enum_DefineTypeID = API_Support.Enum_DefineTypeID;
 
 namespace API_Burn_Recovery
 {

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using CS_CommonAPI;
+using Microsoft.Win32;
+using PELRAVEL.CentralServer;
+using Xunit;
+using DataCenter = PELRAVEL.CentralServer.DataCenter;
+using Define_BaseData = API_Support.Define_BaseData;
+using Enum_DefineTypeID = API_Support.Enum_DefineTypeID;
+
+namespace Suite.Tests
+{
+    /// <summary>
+    /// The central server's command router (C_Features.DataResponse) and SDK plug-in loader
+    /// (C_DynLoad_SDK). The loader looks for "<its folder><Name>\API_<Name>.dll", so each test
+    /// copies the built plug-ins that the test project references into such folders beside the
+    /// test assembly (MONO_IOMAP=all, as .ci/run sets it, maps the backslash).
+    /// </summary>
+    public class PELRAVELCentralServer_Tests : IDisposable
+    {
+        private const int GamingModeID = 1003;
+        private const int SupportID = 1010;
+        private static readonly byte[] CMD_SendUWP_Version = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x06 };
+        private static readonly byte[] CMD_Store_Data_Get = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x02, 0x01, 0x01 };
+
+        private readonly List<string> Folders = new List<string>();
+
+        public PELRAVELCentralServer_Tests()
+        {
+            C_Registry.RootKey = Registry.CurrentUser;
+            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
+            C_Features.IsRelease = false;
+            DataCenter.PlatformInfo = new Struct_PlatformInfo
+            {
+                Path_Root = DataCenter.Path_SDK_Root,
+                Path_Log = Path.Combine(Path.GetTempPath(), "SuiteTests_CentralServer") + "/",
+                PackageData = new PackageDataV1 { DefinePackage = new List<PackageDetailV1>() }
+            };
+            DataCenter._BaseData = null;
+            DataCenter.ProcessReady = false;
+            C_Log.Init(DataCenter.PlatformInfo.Path_Log, "", "CentralServer");
+            DataCenter.IPlugin_Engine_Index = -1;
+            DataCenter.DynamicLoading = new C_DynLoad_SDK();
+        }
+
+        public void Dispose()
+        {
+            C_Server.Stop();
+            foreach (string folder in Folders)
+                Directory.Delete(folder, true);
+            Registry.CurrentUser.DeleteSubKeyTree(C_Registry.RootPath, false);
+        }
+
+        private static byte[] Send(int DestID, byte[] Data)
+        {
+            return C_Features.DataResponse(new Struct_RequestData { SourceID = 1, DestID = DestID, Data = Data });
+        }
+
+        /// <summary>
+        /// Puts the built plug-in beside the tests into the folder the loader searches: its root and
+        /// the name joined as they stand (the test host's base folder has no closing separator).
+        /// </summary>
+        private void Install(string Name, string AssemblyFile)
+        {
+            string folder = DataCenter.Path_SDK_Root + Name;
+            Directory.CreateDirectory(folder);
+            Folders.Add(folder);
+            File.Copy(Path.Combine(DataCenter.Path_SDK_Root, AssemblyFile), Path.Combine(folder, "API_" + Name + ".dll"), true);
+            C_Registry.SetKeyValue(@"Component\" + Name, "Version", "1.0.0.0", RegistryValueKind.String);
+        }
+
+        private static API_Support.Define_ID Define(string Name, int ID, int Priority, params Enum_DefineTypeID[] TypeID)
+        {
+            return new API_Support.Define_ID { Name = Name, ID = new List<int> { ID }, Priority = Priority, TypeID = TypeID };
+        }
+
+        /// <summary>Gaming Mode (087) and Support (065) installed; two more defined but not installed.</summary>
+        private void LoadComponents()
+        {
+            Install("Gaming Mode", "API_Gaming Mode.dll");
+            Install("Support", "API_Support.dll");
+            DataCenter._BaseData = new EX_BaseData();
+            DataCenter._BaseData._DefineData = new Define_BaseData
+            {
+                List_API = new List<API_Support.Define_ID>
+                {
+                    Define("Gaming Mode", GamingModeID, 1, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active),
+                    Define("Not Installed", 1020, 3, Enum_DefineTypeID.Passive, Enum_DefineTypeID.Passive),
+                    Define("Registered Only", 1030, 0, Enum_DefineTypeID.All, Enum_DefineTypeID.Passive),
+                    Define("Support", SupportID, 2, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active)
+                }
+            };
+            DataCenter.DynamicLoading.Init(DataCenter.PlatformInfo, C_Features.DataResponse);
+            DataCenter.DynamicLoading.ParseComponent();
+        }
+
+        [Fact]
+        public void Switches_data_collection_off_and_on_and_records_it()
+        {
+            Assert.Equal(new byte[] { 0x01 }, Send(9999, new byte[] { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0xF2 }));
+            Assert.False(DataCenter.SwitchCollectData);
+            Assert.Equal(2, C_Registry.GetKeyIntValue(@"Component\SDK", "IsCollectData"));
+
+            Assert.Equal(new byte[] { 0x01 }, Send(9999, new byte[] { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0xF1 }));
+            Assert.True(DataCenter.SwitchCollectData);
+            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\SDK", "IsCollectData"));
+        }
+
+        [Fact]
+        public void Loads_the_installed_plugins_in_priority_order_and_registers_the_rest()
+        {
+            LoadComponents();
+
+            List<Struct_IPlugin_SDK> loaded = DataCenter.DynamicLoading.List_IPlugin_SDK;
+            Assert.Equal(new[] { "Not Installed", "Support", "Gaming Mode", "Registered Only" }, loaded.Select(x => x.ComponentName));
+
+            // Gaming Mode's MainEntry answers 1003; Support's answers 1 once the server's "Kernel"
+            // handler has given it the base data.
+            Struct_IPlugin_SDK gaming = loaded.Single(x => x.ComponentName == "Gaming Mode");
+            Assert.Equal(1003, gaming.Initialized);
+            Assert.NotNull(gaming._IPlugin);
+            Assert.Equal(1, loaded.Single(x => x.ComponentName == "Support").Initialized);
+            Assert.Equal(GamingModeID, C_Registry.GetKeyIntValue(@"Component\Gaming Mode", "ID"));
+            Assert.Equal(1003, C_Registry.GetKeyIntValue(@"Component\Gaming Mode", "Initialized"));
+
+            // Without an installed version nothing is loaded; an "All" component is only registered.
+            Assert.Null(loaded.Single(x => x.ComponentName == "Not Installed")._IPlugin);
+            Assert.Equal(-1, C_Registry.GetKeyIntValue(@"Component\Not Installed", "ID"));
+            Assert.Null(loaded.Single(x => x.ComponentName == "Registered Only")._IPlugin);
+            Assert.Equal(1030, C_Registry.GetKeyIntValue(@"Component\Registered Only", "ID"));
+            Assert.Equal(new[] { "Support", "Gaming Mode", "Registered Only" }, DataCenter.PlatformInfo.ModuleInfo.Select(x => x.Component));
+        }
+
+        [Fact]
+        public void A_UI_command_sent_through_the_client_reaches_the_plugin_it_is_addressed_to()
+        {
+            LoadComponents();
+            Environment.SetEnvironmentVariable("CS_COMMONAPI_PORT", "47611");
+            C_Server.Start(C_Features.DataResponse);
+
+            byte[] reply = C_Client.SendData(GamingModeID, CMD_SendUWP_Version.Concat(Encoding.UTF8.GetBytes("1.2.3")).ToArray());
+            Assert.Equal("1", Encoding.ASCII.GetString(reply));
+            Assert.Equal("[]", Encoding.UTF8.GetString(C_Client.SendData(SupportID, CMD_Store_Data_Get)));
+        }
+
+        private class FailingPlugin : API_Gaming_Mode.PluginClass, IPlugin_SDK
+        {
+            byte[] IPlugin_SDK.Transfer_Command(byte[] SourceData)
+            {
+                throw new InvalidOperationException("fails");
+            }
+        }
+
+        [Fact]
+        public void A_command_for_an_unknown_or_failing_plugin_or_after_release_gets_an_empty_reply()
+        {
+            DataCenter.DynamicLoading.List_IPlugin_SDK.Add(new Struct_IPlugin_SDK { ComponentName = "Failing", ID = 1040, _IPlugin = new FailingPlugin() });
+
+            Assert.Empty(Send(1040, CMD_SendUWP_Version));
+            Assert.Empty(Send(1050, CMD_SendUWP_Version));
+
+            C_Features.IsRelease = true;
+            Assert.Empty(Send(9999, new byte[] { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0xF2 }));
+            Assert.Equal(-1, C_Registry.GetKeyIntValue(@"Component\SDK", "IsCollectData"));
+        }
+
+        [Fact]
+        public void A_removed_module_is_forgotten_and_queued_for_uninstall_at_the_next_start()
+        {
+            C_Registry.SetKeyValue(@"Component\Gaming Mode", "Version", "1.0.0.0", RegistryValueKind.String);
+            C_Registry.SetKeyValue(@"Component\SDK", "AutoRemoveModules", new[] { "Old" }, RegistryValueKind.MultiString);
+            byte[] command = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x09, 0x01 };
+            DataCenter.ProcessReady = true;
+
+            Assert.Equal(new byte[] { 0x01 }, Send(9999, command.Concat(Encoding.UTF8.GetBytes("Gaming Mode")).ToArray()));
+            Assert.False(C_Registry.IsKeyExist(@"Component\Gaming Mode"));
+            Assert.Equal(new[] { "Old", "Gaming Mode" }, C_Registry.GetKeyMultiValue(@"Component\SDK", "AutoRemoveModules"));
+
+            // A module that is not registered is not queued.
+            Send(9999, command.Concat(Encoding.UTF8.GetBytes("Unknown")).ToArray());
+            Assert.Equal(2, C_Registry.GetKeyMultiValue(@"Component\SDK", "AutoRemoveModules").Length);
+        }
+    }
+}
