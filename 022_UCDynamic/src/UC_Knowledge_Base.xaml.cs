@@ -9,6 +9,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
+using Localization = NB_Support.Localization;
+using FAQ = UC_Dynamic.cs_Struct._stKnowledgeBase;
 
 
 /* ========================================================

@@ -1,4 +1,4 @@
-using DataCenter;
+using static UC_Dynamic.DataCenter;
 using Microsoft.Data.Sqlite;
 using ixleRex;
 using System;

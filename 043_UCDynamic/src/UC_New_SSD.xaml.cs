@@ -1,4 +1,4 @@
-using DataCenter;
+using static UC_Dynamic.DataCenter;
 using ixleRex;
 using System;
 using System.Windows.Controls;
@@ -236,6 +236,7 @@ namespace UC_Dynamic
 
             if (Tag != null)
                 DataCenter._SystemDiagnosis.str_SectorTag = Tag.ToString();
+            DataCenter._SystemDiagnosis.Btn_Restore_Click(sender, e);
         }
 
         /// <summary>
@@ -249,6 +250,7 @@ namespace UC_Dynamic
 
             if (Tag != null)
                 DataCenter._SystemDiagnosis.str_SectorTag = Tag.ToString();
+            DataCenter._SystemDiagnosis.Btn_Backup_Click(sender, e);
         }
 
         /// <summary>

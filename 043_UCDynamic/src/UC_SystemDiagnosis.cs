@@ -1537,7 +1537,7 @@ namespace UC_Dynamic
             Thread_Init_UI.Start();
             T_Refresh.Abort();
         }
-        private void Btn_Backup_Click(object sender, RoutedEventArgs e)
+        internal void Btn_Backup_Click(object sender, RoutedEventArgs e)
         {
             DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
 
@@ -1863,7 +1863,7 @@ namespace UC_Dynamic
         {
             Grid_Backup_PasswordWarning_View.Visibility = Visibility.Collapsed;
         }
-        private void Btn_Restore_Click(object sender, RoutedEventArgs e)
+        internal void Btn_Restore_Click(object sender, RoutedEventArgs e)
         {
             DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
             

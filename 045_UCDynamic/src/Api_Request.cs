@@ -62,13 +62,21 @@ namespace UC_Dynamic
         /// </summary>
         internal WebResponse GetPostResponse(string type = null, string action = null, string state = null, string country = null, string city = null)
         {
-            return GetPostRequest(type, action, state, country, city).GetResponse();
+            return GetPostRequest(type, action, null, state, country, city).GetResponse();
+        }
+
+        /// <summary>
+        /// The service-location and hotline pages also pass the product category (Param6).
+        /// </summary>
+        internal WebResponse GetPostResponse(string type, string action, string category, string state, string country, string city)
+        {
+            return GetPostRequest(type, action, category, state, country, city).GetResponse();
         }
 
         /// <summary>
         /// The body is already written when this returns, so callers only need GetResponse.
         /// </summary>
-        internal WebRequest GetPostRequest(string type , string action, string state, string country, string city )
+        internal WebRequest GetPostRequest(string type , string action, string category, string state, string country, string city )
         {
                 // Lowercase hex SHA-256 of the JSON body. It feeds both the canonical request and
                 // the x-amz-content-sha256 header.
@@ -99,12 +107,15 @@ namespace UC_Dynamic
                 // type && action
                 if (!string.IsNullOrEmpty(type) && !string.IsNullOrEmpty(action))
                 {
-                    // Sent only when both are non-empty. These headers and state, country and city
+                    // Sent only when both are non-empty. These headers and state, category, country and city
                     // are not in SignedHeaders, so they stay outside the signature.
                     request.Headers.Add("type", type);
                     request.Headers.Add("action", action);
 
                 }
+
+                if (!string.IsNullOrEmpty(category))
+                    request.Headers.Add("category", category);
 
                 if (!string.IsNullOrEmpty(state))
                     request.Headers.Add("state", state);
@@ -236,116 +247,6 @@ namespace UC_Dynamic
         private byte[] HmacSha256(string data, byte[] key)
         {
             return new HMACSHA256(key).ComputeHash(ToBytes(data));
-        }
-    }
-
-    /// <summary>
-    /// Each DataMember Name must match its JSON key exactly, case included.
-    /// </summary>
-    public class cs_Struct
-    {
-        [System.Runtime.Serialization.DataContract]
-        public class State_Data
-        {
-            [System.Runtime.Serialization.DataMember(Name = "state")]
-            public string state { get; set; }
-        }
-
-        [System.Runtime.Serialization.DataContract]
-        public class Coutry_Data
-        {
-            [System.Runtime.Serialization.DataMember(Name = "ID")]
-            public string ID { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "Country")]
-            public string Country { get; set; }
-        }
-
-        [System.Runtime.Serialization.DataContract]
-        public class ServiceLocation_List_Data
-        {
-            [System.Runtime.Serialization.DataMember(Name = "ID")]
-            public string ID { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "Country")]
-            public string Country { get; set; }
-        }
-
-        [System.Runtime.Serialization.DataContract]
-        public class _stTop4
-        {
-            [System.Runtime.Serialization.DataMember(Name = "UniqueId")]
-            public int UniqueId { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "title")]
-            public string title { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "image")]
-            public string image { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "url")]
-            public string url { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "ImagePath")]
-            public string ImagePath { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "thumbnail")]
-            public string thumbnail { get; set; }
-        }
-
-
-        [System.Runtime.Serialization.DataContract]
-        public class _stTop6
-        {
-            [System.Runtime.Serialization.DataMember(Name = "UniqueId")]
-            public int UniqueId { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "title")]
-            public string title { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "icon")]
-            public string icon { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "url")]
-            public string url { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "ImagePath")]
-            public string ImagePath { get; set; }
-        }
-
-        [System.Runtime.Serialization.DataContractAttribute]
-        public class _stKnowledgeBase
-        {
-            [System.Runtime.Serialization.DataMember(Name = "UniqueId")]
-            public int UniqueId { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "title")]
-            public string title { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "publishdate")]
-            public string publishdate { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "text")]
-            public string text { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "url")]
-            public string url { get; set; }
-
-            [System.Runtime.Serialization.DataMember(Name = "type")]
-            public string type { get; set; }
-
-            /// <summary>
-            /// A bool here. Define_KnowledgeBase holds the matching value as a Visibility.
-            /// </summary>
-            [System.Runtime.Serialization.DataMember(Name = "Visible")]
-            public bool Visible { get; set; }
-        }
-
-        [System.Runtime.Serialization.DataContract]
-        public class errorMesage
-        {
-            [System.Runtime.Serialization.DataMember(Name = "message")]
-            public string message { get; set; }
         }
     }
 }

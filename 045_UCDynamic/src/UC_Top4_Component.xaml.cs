@@ -1,11 +1,9 @@
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 using System;
 using System.Text;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
-using CS_Container.Util;
-using UC_Customer_Service;
 
 namespace UC_Dynamic
 {

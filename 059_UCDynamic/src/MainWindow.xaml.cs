@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 
 namespace UC_Dynamic
 {

@@ -11,6 +11,7 @@ using System.Linq;
 
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using Object = System.Object;
 
 namespace UC_Dynamic
@@ -68,6 +69,8 @@ namespace UC_Dynamic
         internal static byte[] CMD_RecordData_QuickAssist = new byte[] { 0x00, 0x07 };
         internal static byte[] CMD_SendReocrdData_QuickAssist = new byte[] { 0x00, 0x08 };
         internal static string lang = "";
+        // Support-article tiles: UC_Top6_Component takes each tile's image from here by UniqueId.
+        internal static System.Collections.Generic.List<cs_Struct._stTop6> _stTop6 = new System.Collections.Generic.List<cs_Struct._stTop6>();
 
         internal static byte[] CMD_SendUWP_Version = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x06 };//Get pelravel_center Version
         internal static byte[] CMD_RecordWeb = new byte[] { 0x01, 0x09 };

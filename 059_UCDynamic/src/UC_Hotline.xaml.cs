@@ -10,7 +10,7 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using Windows.System;
 using Windows.System.UserProfile;
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 using ixleRex;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -516,7 +516,7 @@ namespace UC_Dynamic
                                 {
                                     foreach (var m in (property.Value as JArray))
                                     {
-                                        foreach (JProperty n in m as JObject)
+                                        foreach (JProperty n in (m as JObject).Properties())
                                         {
                                             var x = n.Name;
                                             var xx = n.Value.ToString();

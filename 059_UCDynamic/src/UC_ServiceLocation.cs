@@ -1,4 +1,4 @@
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 using CS_CommonAPI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -14,6 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using UC_Dynamic;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 
 namespace UC_Dynamic
 {
@@ -1295,7 +1296,7 @@ namespace UC_Dynamic
         private void Query1(string type, string action, string state, string country, string city)
         {
             string json = "";
-            ApiRequest_List apiRequest = new ApiRequest_List(null);
+            ApiRequest_ServiceLocation apiRequest = new ApiRequest_ServiceLocation(null);
             if (!string.IsNullOrEmpty(city))
             {
                 var data = new

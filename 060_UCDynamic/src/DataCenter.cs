@@ -20,6 +20,19 @@ namespace UC_Dynamic
         internal const int SC_KEYMENU = 0xF100;
         #endregion
 
+        /// <summary>
+        /// UI_Platform values: 1 and 2 are the suite's own dark and light styles (GM_Dark,
+        /// GM_Light), 3 and 4 the co-branded ones (EVA_GM_Dark, EVA_GM_Light) that show the title
+        /// image.
+        /// </summary>
+        internal enum Platform_Type : uint
+        {
+            ALIENWARE = 1,
+            PELRAVEL = 2,
+            INTEL = 3,
+            IDT = 4
+        }
+
         #region === 外部 DLL所需變數 ===
         internal static int ComponentID = 0;
         internal static Struct_PlatformInfo PlatformInfo;

@@ -586,7 +586,7 @@ namespace UC_Dynamic
             }
         }
 
-        private void Btn_AddGame_Click(object sender, RoutedEventArgs e)
+        internal void Btn_AddGame_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog Dialog = new OpenFileDialog();
             Dialog.Title = "Select Game";

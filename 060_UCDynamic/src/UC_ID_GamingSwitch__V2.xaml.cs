@@ -159,7 +159,7 @@ namespace UC_Dynamic
         {
             if (DataCenter.Gaming_Mode_V2 != null)
             {
-                DataCenter.Gaming_Mode_V2.RefreshData(Is_Enable_UI: false, Is_Reload_Data: true);
+                DataCenter.Gaming_Mode_V2.RefreshData(false, true);
             }
         }
     }

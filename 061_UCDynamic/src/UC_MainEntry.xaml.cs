@@ -1052,10 +1052,11 @@ namespace UC_Dynamic
                     DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_DCv2_SetWindowHide);
                     Thread.Sleep(100);
                     // Prefix "5" tells the companion to create a profile with this name. The main
-                    // window is hidden first and shown again by T_UIupdate2.
+                    // window is hidden first and shown again by T_UIupdate2, once the reply is in.
                     str = "5" + str;
                     SendData(str, Duet_SendMessage_Mode);
                     _Duet_PopMessage.ShowText("", 0);
+                    ReLoadProfile();
                 }
             }
             catch (Exception ex)

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using CS_CommonAPI.UIComponent;
 
 namespace UC_Cube_Fan
 {

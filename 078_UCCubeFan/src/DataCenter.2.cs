@@ -7,7 +7,6 @@ using System.Management;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
-using UC_CoolingWizard;
 
 namespace UC_Cube_Fan
 {

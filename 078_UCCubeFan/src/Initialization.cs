@@ -2,7 +2,6 @@ using CS_CommonAPI;
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using UC_CoolingWizard;
 
 namespace UC_Cube_Fan
 {

@@ -15,6 +15,14 @@ namespace UC_Cube_Fan
        
         public CoolingWizard_PanelInfo _PanelInfo;
 
+        /// <summary>
+        /// The Cooling Wizard's fan mode; DataCenter.iCW_FanMode starts at AutoMode.
+        /// </summary>
+        public enum enumFanMode
+        {
+            AutoMode
+        }
+
         //### 功能叫用函數 ###
         #region
         public Thread Thread_Timer;

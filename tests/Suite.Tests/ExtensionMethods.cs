@@ -11,7 +11,7 @@ namespace Suite.Tests
         {
             Assert.True("PELRAVEL Stealth 16 Mercedes NORDEVEX A13VG".IgnoreCaseContains("stealth", "nordevex", "a13vg"));
             Assert.False("Stealth 16 A13VG".IgnoreCaseContains("Stealth", "Mercedes"));
-            Assert.Equal(3, "one  two three".WordCount());
+            Assert.Equal(3, ExtensionMethods.StringExtensions.WordCount("one  two three"));
         }
 
         [Fact]

@@ -54,8 +54,8 @@ namespace UC_WiFiAnalysis
                 public UInt32 uChannelNumber;
 
                 /// <summary>
-                /// In MHz for 2.4 GHz. For the other bands it is the raw width value from the
-                /// parsed operation element.
+                /// In MHz. For the bands other than 2.4 GHz it is the width of the segment given by
+                /// the parsed operation element.
                 /// </summary>
                 public UInt32 uChannelWidth;
             }
