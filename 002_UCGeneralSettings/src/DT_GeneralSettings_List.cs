@@ -24,6 +24,12 @@ namespace UC_General_Settings
         public List<string> PowerLink { get; set; }
 
         /// <summary>
+        /// Models that have PowerLink 2.0 (power on by PC / by display).
+        /// </summary>
+        [DataMember(Name = "PowerLink_New")]
+        public List<string> PowerLink_New { get; set; }
+
+        /// <summary>
         /// The JSON key contains a hyphen, which is not legal in a C# name, so the property is
         /// Eye_Q and Name maps it back to "Eye-Q".
         /// </summary>

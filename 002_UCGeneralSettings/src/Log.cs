@@ -28,7 +28,7 @@ namespace UC_General_Settings
                 sLibLogPath = String.Format(@"{0}PELRAVEL Center\General Settings\General Settings_{1}.txt", DataCenter.PlatformInfo.Path_ProgramData, DateTime.Now.ToString("yyyy_MM_dd"));
                 if (!File.Exists(sLibLogPath))
                 {
-                    Directory.CreateDirectory(String.Format(@"{0}\MSI Center\General Settings\", DataCenter.PlatformInfo.Path_ProgramData));
+                    Directory.CreateDirectory(String.Format(@"{0}PELRAVEL Center\General Settings\", DataCenter.PlatformInfo.Path_ProgramData));
                     using (FileStream fs = File.Create(sLibLogPath))
                     {
 

@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Component;
-using CS_CommonAPI.Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;

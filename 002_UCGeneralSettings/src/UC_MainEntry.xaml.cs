@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.BaseClass;
-using CS_CommonAPI.Entity;
 using System;
 using System.Collections.Generic;
 using System.IO;

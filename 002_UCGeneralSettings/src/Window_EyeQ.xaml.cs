@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using CS_CommonAPI.Component;
 using CS_CommonAPI;
 
 namespace UC_General_Settings

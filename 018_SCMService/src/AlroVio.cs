@@ -120,9 +120,12 @@ namespace SCM_Service
                 if (cfunction.GetNewDateTimeFormDB("DriverUtility", true) != NTqueryTime)
                 {
                     Log_Display_Battery_StorageInfo(); //每天
+                    // The driver list fills DriverUtility, whose newest date gates this block.
+                    Log_DriverList();
                 }
 
-                // Fan and temperature rows are written on every tick, after the daily block.
+                // Usage, fan and temperature rows are written on every tick, after the daily block.
+                LogPerformanceUsageToDB();
                 Log_FanTemp();
             }
         }

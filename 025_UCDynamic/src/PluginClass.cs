@@ -1,9 +1,5 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Component_IO;
-using CS_CommonAPI.CRC;
-using CS_CommonAPI.Delegate;
-using CS_CommonAPI.EnumType;
-using CS_CommonAPI.Struct;
+using EnumType = CS_CommonAPI; // EnumType.UI_Platform is the SDK's UI_Platform
 using ixleRex;
 using JalroTo;
 using System;
@@ -12,7 +8,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Management.Automation;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows;

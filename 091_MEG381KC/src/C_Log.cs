@@ -1,9 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.CommonFunction;
-using CS_CommonAPI.CommonIni;
-using CS_CommonAPI.CommonLog;
-using CS_CommonAPI.CommonStruct;
-using CS_CommonAPI.CommonXml;
 using System;
 using System.Drawing.Printing;
 using System.IO;

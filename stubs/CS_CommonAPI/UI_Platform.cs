@@ -79,6 +79,19 @@ namespace CS_CommonAPI
         UI_Platform_NavyC = 21,
         CustomLight = 22,
         Pulse_2026 = 22,
-        UI_Platform_LilacC = 22
+        UI_Platform_LilacC = 22,
+
+        // 025's names for the same styles; its co-brand style has no number in the code.
+        UI_Platform_Dark = 1,
+        UI_Platform_Light = 2,
+        UI_Platform_EVA_Dark = 3,
+        UI_Platform_EVA_Light = 4,
+        UI_Platform_Champaign = 5,
+        UI_Platform_Navy = 6,
+        UI_Platform_HighContrast = 7,
+        UI_Platform_MonsterHunter = 10,
+        UI_Platform_STALKER2 = 11,
+        UI_Platform_ToyStory5 = 12,
+        UI_Platform_MD_Simulation_Age_5 = 100
     }
 }

@@ -4,13 +4,8 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using CS_CommonAPI;
-using CS_CommonAPI.AppSetting;
-using CS_CommonAPI.DeviceGuard;
-using CS_CommonAPI.ODM;
-using CS_CommonAPI.UIPlatformComponents;
 using UC_Burn_Recovery.UI;
 using System.Windows.Automation.Peers;
-using UC_Burn_Recovery.ExtensionMethods;
 
 namespace UC_Burn_Recovery
 {

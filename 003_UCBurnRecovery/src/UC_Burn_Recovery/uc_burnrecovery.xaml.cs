@@ -12,7 +12,6 @@ using System.IO;
 using System.Windows.Resources;
 using Microsoft.Win32;
 using System.Management;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Windows.Media;
 
 namespace UC_Burn_Recovery

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
+using API_Monitor;
 namespace UC_System_Diagnosis
 {
     /// <summary>

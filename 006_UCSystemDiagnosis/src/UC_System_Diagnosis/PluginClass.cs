@@ -29,6 +29,7 @@ namespace UC_System_Diagnosis
         #endregion
 
         #region Log
+        internal static string sPGName = "UC_NB_System Diagnosis";
         public static string m_sLogFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\MSI\NoteBook\SystemDiagnosis";
         public static string m_sLogFile = m_sLogFolder + @"\" + "SystemDiagnosis_UWP_Log.txt";
         #endregion

@@ -12,6 +12,7 @@ using System.Management;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using Path = System.IO.Path;
+using UC_Dynamic;
 
 namespace UC_System_Diagnosis
 {
@@ -290,7 +291,10 @@ namespace UC_System_Diagnosis
 
         private void AddStatisticData(StatisticData statisticData)
         {
-
+            if (statisticData == StatisticData.BatteryModeChangeCount)
+            {
+                AddBatteryModeChangeCount();
+            }
         }
 
         /// <summary>
@@ -414,6 +418,7 @@ namespace UC_System_Diagnosis
             // The new mode is stored before it is written to the EC, so a later resume reapplies
             // this mode.
             UC_NB_Battery_Base.iBatteryMode = iBatteryModeSwitchAfter;
+            SaveBatteryMode(iBatteryModeSwitchAfter);
 
             // write to EC
             WriteECtoBatteryMode(this.iBatteryModeSwitchAfter);

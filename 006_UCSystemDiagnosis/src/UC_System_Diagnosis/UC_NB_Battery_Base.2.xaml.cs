@@ -1,4 +1,3 @@
-using CommonAPI.LedControlLib;
 using Microsoft.Win32;
 using NamedPipeClientLib;
 using System;
@@ -898,7 +897,7 @@ namespace UC_System_Diagnosis
         #endregion Base function
 
         /// <summary>
-        /// The count stops at 10; further clicks do nothing here.
+        /// The count stops at 10; every click after the tenth opens the AI battery test window.
         /// </summary>
         private void ImgAIEngine_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
@@ -907,6 +906,7 @@ namespace UC_System_Diagnosis
                 iAIImageClickCount++;
                 return;
             }
+            PopupAIBatteryTest();
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 #region Using directives
 
-using CustomBrush;
 using NamedPipeClientLib;
 using System;
 using System.Collections.Generic;
@@ -17,10 +16,9 @@ using System.Runtime.InteropServices;
 using System.Collections.ObjectModel;
 using Microsoft.Win32;
 using System.Diagnostics;
-using static UC_System_Diagnosis.UC_NB_AI_Charger_Mode;
-using static UC_System_Diagnosis.UC_NB_DCI_P3_Chromaticity;
 using System.Security.Cryptography;
 using System.Globalization;
+using UC_Dynamic;
 
 #endregion User Definition
 

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using static CS_CommonAPI.CPUFeaturesHelper;
 
 namespace UC_Monitor
 {
@@ -194,13 +192,13 @@ namespace UC_Monitor
 
                                                         // Only these supplies have their displayed default
                                                         // taken from the DRAM supply.
-                                                        if (GetID == (int)Voltage_ID.VIN || GetID == (int)Voltage_ID.VTT || GetID == (int)Voltage_ID.VPch || GetID == (int)Voltage_ID.IGP_VIN || GetID == (int)Voltage_ID.P_IGP ||
-                                                             GetID == (int)Voltage_ID.MAIN_PLLPCH || GetID == (int)Voltage_ID.MC || GetID == (int)Voltage_ID.mc_PVDD || GetID == (int)Voltage_ID.mc_PVDDVTT || GetID == (int)Voltage_ID.mc_VPP ||
-                                                             GetID == (int)Voltage_ID.mc_VDDP)
+                                                        if (GetID == (int)CS_CommonAPI.Voltage_ID.VIN || GetID == (int)CS_CommonAPI.Voltage_ID.VTT || GetID == (int)CS_CommonAPI.Voltage_ID.VPch || GetID == (int)CS_CommonAPI.Voltage_ID.IGP_VIN || GetID == (int)CS_CommonAPI.Voltage_ID.P_IGP ||
+                                                             GetID == (int)CS_CommonAPI.Voltage_ID.MAIN_PLLPCH || GetID == (int)CS_CommonAPI.Voltage_ID.MC || GetID == (int)CS_CommonAPI.Voltage_ID.mc_PVDD || GetID == (int)CS_CommonAPI.Voltage_ID.mc_PVDDVTT || GetID == (int)CS_CommonAPI.Voltage_ID.mc_VPP ||
+                                                             GetID == (int)CS_CommonAPI.Voltage_ID.mc_VDDP)
                                                         {
                                                             foreach (var ID in DataCenter.AList_CC_BD_Voltage[j])
                                                             {
-                                                                if (ID.TargetArrayIndex == (int)Voltage_ID.DRAM_VDD || ID.TargetArrayIndex == (int)Voltage_ID.mc_VDD || ID.TargetArrayIndex == (int)Voltage_ID.smDRAM_VDD)
+                                                                if (ID.TargetArrayIndex == (int)CS_CommonAPI.Voltage_ID.DRAM_VDD || ID.TargetArrayIndex == (int)CS_CommonAPI.Voltage_ID.mc_VDD || ID.TargetArrayIndex == (int)CS_CommonAPI.Voltage_ID.smDRAM_VDD)
                                                                 {
                                                                     // The half-of-DRAM default only works if the DRAM
                                                                     // supply entry was added to this list before the
@@ -1032,28 +1030,28 @@ namespace UC_Monitor
 
                                         switch (GetID)
                                         {
-                                            case (int)Temperature_ID.DIMM1:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM1:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_A1_T") as string;
                                                 break;
-                                            case (int)Temperature_ID.DIMM2:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM2:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_A2_T") as string;
                                                 break;
-                                            case (int)Temperature_ID.DIMM3:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM3:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_B1_T") as string;
                                                 break;
-                                            case (int)Temperature_ID.DIMM4:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM4:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_B2_T") as string;
                                                 break;
-                                            case (int)Temperature_ID.DIMM5:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM5:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_C1_T") as string;
                                                 break;
-                                            case (int)Temperature_ID.DIMM6:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM6:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_C2_T") as string;
                                                 break;
-                                            case (int)Temperature_ID.DIMM7:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM7:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_D1_T") as string;
                                                 break;
-                                            case (int)Temperature_ID.DIMM8:
+                                            case (int)CS_CommonAPI.Temperature_ID.DIMM8:
                                                 BindingData.Title = Application.Current.TryFindResource("HM_m_DRAM_D2_T") as string;
                                                 break;
                                         }

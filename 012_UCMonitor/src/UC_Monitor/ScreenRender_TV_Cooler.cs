@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Tool;
-using CS_CommonAPI.Translation_TC;
 using System.Threading;
 using System.Windows;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Management;
 using IniParser;
 using Microsoft.Win32;
@@ -67,5 +68,54 @@ namespace SCM_Service.Libraries
         public bool ExistsInLocalMachine = true;  // write permission of LocalMachine
         public string registryPathInLocal = "";
 
+        /// <summary>
+        /// The programs listed under the machine's Uninstall keys, 64-bit view first, then the
+        /// 32-bit (WOW6432Node) one; entries without a DisplayName are skipped.
+        /// </summary>
+        public static List<Driver> GetInstalledApplicationList()
+        {
+            List<Driver> list = new List<Driver>();
+            string uninstallPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
+            foreach (RegistryView view in new[] { RegistryView.Registry64, RegistryView.Registry32 })
+            {
+                try
+                {
+                    using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view))
+                    using (RegistryKey uninstall = baseKey.OpenSubKey(uninstallPath))
+                    {
+                        if (uninstall == null)
+                            continue;
+                        foreach (string name in uninstall.GetSubKeyNames())
+                        {
+                            using (RegistryKey entry = uninstall.OpenSubKey(name))
+                            {
+                                string displayName = entry?.GetValue("DisplayName") as string;
+                                if (string.IsNullOrEmpty(displayName))
+                                    continue;
+
+                                Driver driver = new Driver();
+                                driver.GUID = name;
+                                driver.DisplayName = displayName;
+                                driver.DisplayVersion = Convert.ToString(entry.GetValue("DisplayVersion"));
+                                driver.Publisher = Convert.ToString(entry.GetValue("Publisher"));
+                                driver.InstallDate = Convert.ToString(entry.GetValue("InstallDate"));
+                                driver.InstallLocation = Convert.ToString(entry.GetValue("InstallLocation"));
+                                driver.UninstallString = Convert.ToString(entry.GetValue("UninstallString"));
+                                driver.IsInstalledInWow6432Node = view == RegistryView.Registry32 && Environment.Is64BitOperatingSystem;
+                                driver.registryPathInLocal = uninstallPath + "\\" + name;
+                                list.Add(driver);
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                // A 32-bit Windows has one view only.
+                if (!Environment.Is64BitOperatingSystem)
+                    break;
+            }
+            return list;
+        }
     }
 }

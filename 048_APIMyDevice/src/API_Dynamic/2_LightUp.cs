@@ -7,7 +7,7 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Text;
 using Microsoft.Win32;
-namespace API_Dynamic
+namespace API_My_Device
 {
     public class C_Userbuy
     {
@@ -54,6 +54,8 @@ namespace API_Dynamic
                 }
 
             }
+            DataCenter.sProductName = sProductName;
+            DataCenter.sMB_SerialNumber = sMB_SerialNumber;
 
             if (DataCenter.PlatformInfo.PlatformType != Enum_Platform.NB)
             {
@@ -76,6 +78,7 @@ namespace API_Dynamic
                 }
 
                 sVGA_SerialNumber = VGA_SN;
+                DataCenter.VGA_SN = VGA_SN;
             }
 
             //Check Check file

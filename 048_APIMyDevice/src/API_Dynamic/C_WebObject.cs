@@ -5,7 +5,7 @@ using System.Net;
 using System.Runtime.Serialization.Json;
 using System.Text;
 
-namespace API_Dynamic
+namespace API_My_Device
 {
     internal class C_WebObject
     {

@@ -3,7 +3,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
-namespace API_Dynamic
+namespace API_My_Device
 {
     public class C_WriteTemp
     {

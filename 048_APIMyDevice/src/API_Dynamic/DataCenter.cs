@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CS_CommonAPI;
 using System.IO;
 
-namespace API_Dynamic
+namespace API_My_Device
 {
     static class DataCenter
     {
@@ -21,6 +21,8 @@ namespace API_Dynamic
         internal static string sProductName;
         internal static string sMB_SerialNumber;
         internal static string sVGA_SerialNumber;
+        internal static string VGA_SN = "";
+        internal static bool isArm64 = false;
 
         internal static System.Text.StringBuilder sb;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace API_Dynamic
+namespace API_My_Device
 {
     /// <summary>
     /// Native entry points in a helper library loaded from a relative folder path, using stdcall
@@ -14,6 +14,11 @@ namespace API_Dynamic
         [DllImport("My Device\\API_LiveUpdate.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, CallingConvention = System.Runtime.InteropServices.CallingConvention.StdCall)]
         [return: MarshalAs(UnmanagedType.BStr)]
         public static extern String Get_VGA_SerialNumber();
+        #endregion
+        #region  Get_VGA_DeviceID_SerialNumber
+        [DllImport("My Device\\API_LiveUpdate.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        [return: MarshalAs(UnmanagedType.BStr)]
+        public static extern String Get_VGA_DeviceID_SerialNumber();
         #endregion
         #region  Get_MB_Info_Step1
         [DllImport("My Device\\API_LiveUpdate.dll", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]

@@ -4,6 +4,7 @@ using ixleRex;
 using System;
 using System.Text;
 using System.Threading;
+using StringEncryptDecrypt = ALRODEX_Manager.StringEncryptDecrypt;
 
 namespace API_My_Device
 {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
+using WebClient = GalreLio.WebClient;
+using StringEncryptDecrypt = ALRODEX_Manager.StringEncryptDecrypt;
 
 namespace API_My_Device
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using WebClient = GalreLio.WebClient;
 
 namespace API_My_Device
 {

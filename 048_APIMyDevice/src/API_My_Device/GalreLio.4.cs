@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using Microsoft.Win32;
+using WebClient = GalreLio.WebClient;
 
 
 namespace API_My_Device

@@ -1,4 +1,5 @@
 using System;
+using WebClient = GalreLio.WebClient;
 
 namespace API_My_Device
 {

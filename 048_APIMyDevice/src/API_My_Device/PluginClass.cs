@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using Microsoft.Win32;
 using JalroTo;
 using ixleRex;
@@ -10,6 +9,7 @@ using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
+using C_Log = ixleRex.C_Log;
 
 namespace API_My_Device
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using CS_CommonAPI;
-using CS_CommonAPI.ManagedCollection;
 using System.Windows.Threading;
 using LiveCharts;
 using System.Security.Cryptography;

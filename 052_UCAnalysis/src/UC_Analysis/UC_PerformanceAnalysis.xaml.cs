@@ -141,7 +141,7 @@ namespace UC_Analysis
 
             // A new Perf_Fn is created for every run, so an earlier run's state is not reused.
             DataCenter.perf_Fn = new Perf_Fn();
-            // chk_Time.Text is the selected item's label, for example "1 Hour", and is passed on
+            // chk_Time.Text is the selected item's label, for example "1 HR", and is passed on
             // unchanged.
             DataCenter.perf_Fn.start(chk_Time.Text);
             cb_Sync.IsChecked = false;
@@ -187,7 +187,7 @@ namespace UC_Analysis
                 _UC_PerformanceRecord = new UC_PerformanceRecord(this);
                 Grid_RecordContent.Children.Add(_UC_PerformanceRecord);
                 // Convert.ToInt32 reads only the first character of the selected item, so "2
-                // Hours" becomes 2, times 60, which gives 120 minutes. This depends on every
+                // HR" becomes 2, times 60, which gives 120 minutes. This depends on every
                 // option starting with a single digit.
                 DataCenter.DS.Data_send("Performance Analysis_Test_" + (Convert.ToInt32(chk_Time.Text.Substring(0, 1)) * 60).ToString() + "_" + _UC_PerformanceRecord.time_total);
 

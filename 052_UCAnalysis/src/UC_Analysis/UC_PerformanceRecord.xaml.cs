@@ -1,5 +1,3 @@
-using CommonAPI;
-using CommonAPI.Function;
 using LiveCharts;
 using LiveCharts.Wpf;
 using System;

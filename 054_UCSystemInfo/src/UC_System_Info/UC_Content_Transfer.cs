@@ -14,6 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using Localization = NB_Support.Localization;
 
 namespace UC_System_Info
 {

@@ -14,6 +14,8 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using CS_CommonAPI;
 using Microsoft.Win32;
+using DataSet = API_NB_System_Info.DataSet;
+using Localization = NB_Support.Localization;
 
 namespace UC_System_Info
 {

@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Management;
 using CS_CommonAPI;
+using Localization = NB_Support.Localization;
 
 namespace UC_System_Info
 {

@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using Microsoft.Win32;
-using ZalroVia.Properties;
 using UC_Dynamic;
 using System.Windows.Threading;
 using System.ComponentModel;

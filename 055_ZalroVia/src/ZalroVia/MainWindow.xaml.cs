@@ -1,14 +1,13 @@
 using OmApSvcBroker.CS;
 using Microsoft.Win32;
 using ZalroVia;
-using ZalroVia.UC_Dynamic;
+using UC_Dynamic;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using Dragon_Center.Controls.TuneMgr.SetFunction;
 using System.Management; 
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -1621,7 +1620,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification6)
                             break;
-                        OSD_WindowLite t1 = new OSD_WindowLite();
+                        OSD_Window t1 = new OSD_Window();
                         // Commands 223 to 226 pass story indexes 2 to 5. Command 225 skips the
                         // power text refresh.
                         t1.StartStory(2, true);
@@ -1636,7 +1635,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification7)
                             break;
-                        OSD_WindowLite t2 = new OSD_WindowLite();
+                        OSD_Window t2 = new OSD_Window();
                         t2.StartStory(3, true);
                         t2.changeText_PowerValue();
                         t2.Show();
@@ -1649,7 +1648,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification8)
                             break;
-                        OSD_WindowLite t3 = new OSD_WindowLite();
+                        OSD_Window t3 = new OSD_Window();
                         t3.StartStory(4, true);
                         t3.Show();
                         break;
@@ -1662,7 +1661,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification9)
                             break;
-                        OSD_WindowLite t4 = new OSD_WindowLite();
+                        OSD_Window t4 = new OSD_Window();
                         t4.StartStory(5, true);
                         t4.changeText_PowerValue();
                         t4.Show();

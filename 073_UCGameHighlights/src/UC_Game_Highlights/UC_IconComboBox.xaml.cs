@@ -1,7 +1,3 @@
-using CS_Common_Lib.extensions;
-using CS_Common_Lib.fileinfo;
-using CS_Common_Lib.imagefile;
-using csdefine;
 using Microsoft.Win32;
 using System;
 using System.Management;
@@ -12,9 +8,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Ink;
 using System.Windows.Input;
 using static UC_Game_Highlights.UC_Game_Summary_MainWindow;
-using static UC_Game_Highlights.UC_Game_Summary_MainWindow.FUNC_STATUS;
-using static UC_Game_Highlights.UC_Game_Summary_MainWindow.STATUS_ERROR;
-using static UC_Game_Highlights.UC_Game_Summary_MainWindow.VER_CONF;
 
 namespace UC_Game_Highlights
 {

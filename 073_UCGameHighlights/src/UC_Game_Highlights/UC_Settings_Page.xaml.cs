@@ -4,20 +4,14 @@ using System.Data;
 using System.Management;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using CS_CommonAPI.Grid_Drag;
 using CS_CommonAPI;
 using static System.Windows.Application;
-using static CS_CommonAPI.Win32.Taskbar_Func;
 using System.Windows.Threading;
-using CS_CommonAPI.Console_static;
-using CS_CommonAPI.Win32;
 using static CS_CommonAPI.C_Client;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using CS_CommonAPI.Common_WPF;
 using System.Windows.Input;
-using CS_CommonAPI.Data_Struct;
 
 namespace UC_Game_Highlights
 {

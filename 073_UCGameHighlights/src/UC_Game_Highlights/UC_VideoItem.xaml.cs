@@ -55,7 +55,7 @@ namespace UC_Game_Highlights
                 // an image.
                 cv_GS_Video.Background = new SolidColorBrush(Color.FromArgb(112, 0, 0, 0));
             }
-            if (videoinfo.eventType == "HIGHLIGHT")
+            if (videoinfo.videoType == "HIGHLIGHT")
             {
                 // Screen readers hear a different name for highlight clips and plain recordings;
                 // FindResource throws if the string resource is missing.

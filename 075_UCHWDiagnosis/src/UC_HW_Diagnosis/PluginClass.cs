@@ -258,33 +258,30 @@ namespace UC_HW_Diagnosis
                 else if (DataCenter.PlatformInfo.UI_Platform == 9) // And more
                 {
                     int ResourceDictionaryIndex = -1;
-                    // For platforms 9, 13–16 the lookup and the new Source use the UC_Analysis
-                    // assembly path, not UC_HW Diagnosis. The catch branch below uses UC_HW
-                    // Diagnosis paths for the same platforms.
-                    ResourceDictionaryIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && Convert.ToString(X.Source).Contains(@"pack://application:,,,/UC_Analysis;Component/Resources/")));//TabContrl先前資源ResourceDictionary的Index
+                    ResourceDictionaryIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && Convert.ToString(X.Source).Contains(@"pack://application:,,,/UC_HW Diagnosis;Component/Resources/")));//TabContrl先前資源ResourceDictionary的Index
                     if (ResourceDictionaryIndex != -1)
                     {
-                        dict.Source = new Uri($@"pack://application:,,,/UC_Analysis;Component/Resources/Res_HD_MLG.xaml", UriKind.RelativeOrAbsolute);
+                        dict.Source = new Uri($@"pack://application:,,,/UC_HW Diagnosis;Component/Resources/Res_HD_MLG.xaml", UriKind.RelativeOrAbsolute);
                         Application.Current.Resources.MergedDictionaries[ResourceDictionaryIndex] = dict;
                     }
                 }
                 else if (DataCenter.PlatformInfo.UI_Platform == 13 || DataCenter.PlatformInfo.UI_Platform == 15) // And more
                 {
                     int ResourceDictionaryIndex = -1;
-                    ResourceDictionaryIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && Convert.ToString(X.Source).Contains(@"pack://application:,,,/UC_Analysis;Component/Resources/")));//TabContrl先前資源ResourceDictionary的Index
+                    ResourceDictionaryIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && Convert.ToString(X.Source).Contains(@"pack://application:,,,/UC_HW Diagnosis;Component/Resources/")));//TabContrl先前資源ResourceDictionary的Index
                     if (ResourceDictionaryIndex != -1)
                     {
-                        dict.Source = new Uri($@"pack://application:,,,/UC_Analysis;Component/Resources/Res_HD_MLG_S_Light.xaml", UriKind.RelativeOrAbsolute);
+                        dict.Source = new Uri($@"pack://application:,,,/UC_HW Diagnosis;Component/Resources/Res_HD_MLG_S_Light.xaml", UriKind.RelativeOrAbsolute);
                         Application.Current.Resources.MergedDictionaries[ResourceDictionaryIndex] = dict;
                     }
                 }
                 else if (DataCenter.PlatformInfo.UI_Platform == 14 || DataCenter.PlatformInfo.UI_Platform == 16) // And more
                 {
                     int ResourceDictionaryIndex = -1;
-                    ResourceDictionaryIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && Convert.ToString(X.Source).Contains(@"pack://application:,,,/UC_Analysis;Component/Resources/")));//TabContrl先前資源ResourceDictionary的Index
+                    ResourceDictionaryIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && Convert.ToString(X.Source).Contains(@"pack://application:,,,/UC_HW Diagnosis;Component/Resources/")));//TabContrl先前資源ResourceDictionary的Index
                     if (ResourceDictionaryIndex != -1)
                     {
-                        dict.Source = new Uri($@"pack://application:,,,/UC_Analysis;Component/Resources/Res_HD_MLG_S_Dark.xaml", UriKind.RelativeOrAbsolute);
+                        dict.Source = new Uri($@"pack://application:,,,/UC_HW Diagnosis;Component/Resources/Res_HD_MLG_S_Dark.xaml", UriKind.RelativeOrAbsolute);
                         Application.Current.Resources.MergedDictionaries[ResourceDictionaryIndex] = dict;
                     }
                 }

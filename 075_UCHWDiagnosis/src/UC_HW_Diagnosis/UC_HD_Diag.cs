@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Component;
-using CS_CommonAPI.DeviceController;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -119,7 +117,7 @@ namespace UC_HW_Diagnosis
                 pop_Touchpad_Page.Children.Add(_UC_HW_Touchpad_Page);
             }
 
-            if (File.Exists($@"{AppDomain.CurrentDomain.BaseDirectory}\MSI_Touchpad.dll"))
+            if (File.Exists($@"{AppDomain.CurrentDomain.BaseDirectory}\PELRAVEL_Touchpad.dll"))
             {
                 // AT_main runs on a background task and any exception from it is ignored.
                 // SystemInfoDetect is called right after without waiting for it, followed by a 200

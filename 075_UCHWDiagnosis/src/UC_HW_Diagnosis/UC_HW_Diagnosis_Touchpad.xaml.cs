@@ -11,6 +11,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
+using CS_CommonAPI;
 
 namespace UC_HW_Diagnosis
 {
@@ -483,7 +484,7 @@ namespace UC_HW_Diagnosis
         /*********************************************/
         public void Touchpad_program()
         {   
-            if (File.Exists(string.Format(@"{0}\MSI_Touchpad.dll", AppDomain.CurrentDomain.BaseDirectory)))
+            if (File.Exists(string.Format(@"{0}\PELRAVEL_Touchpad.dll", AppDomain.CurrentDomain.BaseDirectory)))
             {
                 dispatcherTimer.Tick -= new EventHandler(dispatcherTimer_Tick);
                 dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);

@@ -1,0 +1,19 @@
+using System;
+
+namespace ZalroVia
+{
+    /// <summary>
+    /// Start of the helper: MainWindow runs the command given on the command line (and shows the
+    /// notice windows some commands open); the program ends when the last window has closed.
+    /// </summary>
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            System.Windows.Application app = new System.Windows.Application();
+            app.Startup += (sender, e) => new MainWindow();
+            app.Run();
+        }
+    }
+}
