@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using CS_CommonAPI;
+using C_Localization = UC_Base_Module.C_Localization;
 
 
 using UC_Base_Module;

@@ -1,5 +1,7 @@
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
+using ALRODEX_Manager;
 using System;
 using System.Collections.Generic;
 using System.IO;

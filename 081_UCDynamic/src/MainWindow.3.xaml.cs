@@ -1,5 +1,6 @@
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -15,7 +16,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Resources;
 using System.Windows.Threading;
 using static CS_CommonAPI.C_Client;
-using static cs_Struct;
+using static UC_Dynamic.cs_Struct;
 
 namespace UC_Dynamic
 {

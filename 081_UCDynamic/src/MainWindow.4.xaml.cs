@@ -9,11 +9,12 @@ using Newtonsoft.Json;
 using System.IO;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 using System.Net.Http;
 using System.Text;
 using System.Windows.Input;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using CS_CommonAPI;
 
 namespace UC_Dynamic

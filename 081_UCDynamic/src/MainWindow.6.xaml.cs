@@ -14,7 +14,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.TextFormatting;
 using Newtonsoft.Json;
-using CS_CommonAPI.DAP;
 
 
 namespace UC_Dynamic

@@ -1,8 +1,5 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.WarningHandle;
-using CS_CommonAPI.WarningHandle.CustomWarning;
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -25,7 +22,6 @@ using System.Windows.Threading;
 using Windows.ApplicationModel.Activation;
 using Windows.Data.Json;
 using Windows.UI.Popups;
-using static PELRAVEL_Push_List.PushList;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace UC_Dynamic

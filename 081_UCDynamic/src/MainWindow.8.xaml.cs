@@ -4,22 +4,16 @@ using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Controls;
 using System.Windows.Media;
-using CommonAPI;
-using cs_Define;
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 using WPF = System.Windows;
 using WPFControls = System.Windows.Controls;
 using DrawingColor = System.Drawing.Color;
 using WPFColor = System.Windows.Media.Color;
 using System.Windows.Media.Animation;
 using System.Windows.Interop;
-using cs_Page;
-using cs_UC_TrayPad;
 using Newtonsoft.Json;
-using CommonAPI.cs_UC_CommonMessage;
 using Newtonsoft.Json.Linq;
 using System.Windows.Threading;
-using static UC_Service.UC_TrayPad;
 using System.Diagnostics.Eventing.Reader;
 
 namespace UC_Dynamic

@@ -1,6 +1,6 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;

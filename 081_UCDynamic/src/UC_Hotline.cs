@@ -14,6 +14,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using UC_Dynamic;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using Newtonsoft.Json.Linq;
 using Windows.System;
 

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Navigation;
-using static cs_Struct;
+using static UC_Dynamic.cs_Struct;
 
 namespace UC_Dynamic
 {

@@ -1,4 +1,3 @@
-using CS_CommonAPI.ExtensionMethod;
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -10,7 +9,7 @@ using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using System.Windows.Navigation;
 using System.Security.Policy;
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 
 namespace UC_Dynamic
 {

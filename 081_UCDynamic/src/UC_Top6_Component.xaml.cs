@@ -1,4 +1,3 @@
-using CS_CommonAPI.ExtensionMethod;
 using System;
 using System.Text;
 using System.Windows;

@@ -1,6 +1,7 @@
-using cs_Struct;
+using static UC_Dynamic.cs_Struct;
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

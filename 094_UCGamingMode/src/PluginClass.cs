@@ -6,6 +6,7 @@ using System.Windows;
 using UC_Base_Module;
 using System.Windows.Controls;
 using CS_CommonAPI;
+using C_Localization = UC_Base_Module.C_Localization;
 namespace UC_Gaming_Mode
 {
     public class PluginClass : IPlugin_UI

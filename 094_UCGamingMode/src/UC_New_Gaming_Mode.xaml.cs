@@ -8,9 +8,9 @@ using UC_Base_Module;
 using System.Drawing;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
-using PELRAVEL_Center.Libraries;
 using System.Windows.Media;
 using CS_CommonAPI;
+using C_Localization = UC_Base_Module.C_Localization;
 using NamedPipeClientLib;
 
 namespace UC_Gaming_Mode
@@ -60,8 +60,13 @@ namespace UC_Gaming_Mode
         }
 
 
-        public int MainEntry()
+        public int MainEntry(bool MainThread = false)
         {
+            // Called from worker threads (the Base Module's start, this plug-in's first show).
+            if (!Dispatcher.CheckAccess())
+            {
+                return Dispatcher.Invoke(() => MainEntry(MainThread));
+            }
 
             // Both requests go to component 1001; an empty reply leaves the earlier data in place.
             byte[] ByteTouchData = C_Client.SendData(BaseComponentID, CMD_TouhPadData);
@@ -103,6 +108,7 @@ namespace UC_Gaming_Mode
                     uxPELRAVEL_Exclusive.Children.Add(radiobutton);
                 }               
             }
+            LoadGameList();
 
             return 1;
 

@@ -16,6 +16,6 @@ namespace CS_CommonAPI
         GPUBox = 4,
         FixPackage = 5,
         GameBar = 5,
-        WPF_INSTALLER = 6
+        WPF_INSTALLER = 3, // installs and uninstalls module by module, as 3 does
     }
 }

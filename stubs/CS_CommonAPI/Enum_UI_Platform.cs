@@ -18,5 +18,13 @@ namespace CS_CommonAPI
         PELRAVEL_PC_v2_Dark = 14,
         GP_PACDD22_2235_Dark = 21,
         GP_PACDD22_2235_Light = 22,
+
+        // Display resolutions of the UI platforms; only WQXGA_VR's number (the S.T.A.L.K.E.R. 2
+        // style's colours) is implied by the code, the others are numbered from 100.
+        WQXGA_VR = 11,
+        WQXGA = 100,
+        WUXGA_VR = 101,
+        WUXGA_HMD = 102,
+        WUXGA = 103,
     }
 }

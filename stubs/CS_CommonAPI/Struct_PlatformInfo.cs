@@ -53,15 +53,6 @@ namespace CS_CommonAPI
             PELRAVEL_Common
         }
 
-        public struct CPUInfoStruct
-        {
-            public string Name;
-            public string Processor;
-            public bool IsIntel;
-            public int Cores;
-            public int LogicalProcessors;
-        }
-
         /// <summary>Settings of one supported graphics card model found on this machine.</summary>
         public class Struct_GraphicsCardSettings
         {
@@ -126,7 +117,7 @@ namespace CS_CommonAPI
         public bool IsTMode;
 
         // Devices.
-        public CPUInfoStruct CPUInfo = new CPUInfoStruct { Name = "", Processor = "" };
+        public Platform.CPUInfoStruct CPUInfo = new Platform.CPUInfoStruct { Name = "", Processor = "" };
         public List<Struct_VGAInfo> VGAInfo;
         public List<Struct_DriverInfo> AudioInfo = new List<Struct_DriverInfo>();
         public List<Struct_DriverInfo> LANInfo = new List<Struct_DriverInfo>();

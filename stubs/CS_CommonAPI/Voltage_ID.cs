@@ -19,5 +19,6 @@ namespace CS_CommonAPI
         DRAM_VDD,
         mc_VDD,
         smDRAM_VDD,
+        NB_SVID,
     }
 }

@@ -14,6 +14,12 @@ namespace PelravelHid
             return 0;
         }
 
+        /// <summary>Index (1-based) of a connected device of VID/PID on that interface (any collection); 0: none.</summary>
+        public static int IsDeviceConnect(ushort VID, ushort PID, ushort MI)
+        {
+            return 0;
+        }
+
         /// <summary>How many devices of VID/PID are connected on that interface.</summary>
         public static int IsDeviceConnect_Number(ushort VID, ushort PID, ushort MI, ushort COL)
         {

@@ -16,7 +16,7 @@ namespace Suite.Tests
             C_Registry.RootKey = Registry.CurrentUser;
             C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
             var plugin = new PluginClass();
-            plugin.Transfer_StructData(new Struct_PlatformInfo { CPUInfo = new Struct_PlatformInfo.CPUInfoStruct { Name = "Test CPU 155H" } });
+            plugin.Transfer_StructData(new Struct_PlatformInfo { CPUInfo = new Platform.CPUInfoStruct { Name = "Test CPU 155H" } });
             Assert.Equal(1004, plugin.MainEntry());
             Assert.True(SpinWait.SpinUntil(() => API_Monitor.DataCenter._monitor._perfMon?.isInit == true, 30000));
             return plugin;

@@ -1,8 +1,8 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ManagementAPI.WMI;
 using GameCenter;
 using Microsoft.Win32;
 using NamedPipeClientLib;
+using UC_Base_Module;
 using System;
 using System.Collections.Concurrent;
 using System.Data;
@@ -217,7 +217,7 @@ namespace API_Base_Module
 				}
 				else if (C_API.CompareBytes(RequestData, C_Feedback.CMD_Release, 0, 2) == 0)
 				{
-					Dragon_Center.Controls.TuneMgr.SetFunction.ColorTheme.SetColorThemeValue(2);
+					ColorTheme.SetColorThemeValue(2);
 					array = Encoding.ASCII.GetBytes("1");
 				}
 				else if (C_API.CompareBytes(RequestData, C_Feedback.CMD_GetCreatorData, 0, 2) == 0)

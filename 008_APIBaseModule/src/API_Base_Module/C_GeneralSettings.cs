@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using Dragon_Center.Controls.TuneMgr.SetFunction;
 using GameCenter;
 using mcutest;
 using Microsoft.Win32;
@@ -930,8 +929,8 @@ namespace API_Base_Module
             string lcid = string.Empty;
             try
             {
-                lcidSystem = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\MSI\\MSI Center\\NB", "LCID_System", "").ToString();
-                lcid = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\MSI\\MSI Center\\NB", "LCID", "").ToString();
+                lcidSystem = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\PELRAVEL\\PELRAVEL Center\\NB", "LCID_System", "").ToString();
+                lcid = Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\PELRAVEL\\PELRAVEL Center\\NB", "LCID", "").ToString();
             }
             catch
             {

@@ -1,6 +1,5 @@
 using System.Management;
 using System.Security.Principal;
-using static API_Base_Module._Feature.CPU;
 
 namespace API_Base_Module
 {

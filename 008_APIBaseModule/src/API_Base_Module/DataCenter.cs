@@ -29,7 +29,7 @@ namespace API_Base_Module
         internal static bool exists_UWP = true;
         internal static bool isGaming = false;
 
-        internal static bool isMSI_Center_Creator = false;
+        internal static bool isPELRAVEL_Center_Creator = false;
         internal static string BaseBoardProduct;
 
         internal static List<string> specialListISV = new List<string>();

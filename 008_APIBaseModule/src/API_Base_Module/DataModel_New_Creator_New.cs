@@ -1,9 +1,8 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ManagementAPI.WMI;
-using Dragon_Center.Controls.TuneMgr;
 using GameCenter;
 using Microsoft.Win32;
 using NamedPipeClientLib;
+using UC_Base_Module;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DataCenter;
 using Microsoft.Win32;
 using System.Management;
 

@@ -1204,6 +1204,8 @@ namespace API_Base_Module
             // on that block having run.
             if (DataCenter._generalSettings.supportedHDR)
             {
+                // Display changes flag HDR support for a new check (AtestsupportedHDR).
+                new DisplayChangeWindow();
                 try
                 {
                     ManagementEventWatcher watcherHSDRpinST = new ManagementEventWatcher();

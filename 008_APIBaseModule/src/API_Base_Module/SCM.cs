@@ -3,7 +3,6 @@ using System.Management;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
-using static DataCenter.DeviceHelper;
 
 namespace API_Base_Module
 {

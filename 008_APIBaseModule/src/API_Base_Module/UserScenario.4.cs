@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Management;
 using NamedPipeClientLib;
-using CS_CommonAPI.RegIniFile;
-using CS_CommonAPI.ExtensionMethod;
-using static CS_CommonAPI.Component_Utility;
 
 using NB_Support;
 using CS_CommonAPI;
-using static CS_CommonAPI.LogMessage;
-using static CS_CommonAPI.NBLog;
 using Microsoft.Win32;
-using NB_Support.CmdHandler;
 namespace API_Base_Module
 {
     internal static partial class UserScenario

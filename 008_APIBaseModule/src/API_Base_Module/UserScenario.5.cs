@@ -1,7 +1,6 @@
 namespace API_Base_Module
 {
     using CS_CommonAPI;
-    using CS_CommonAPI.WinAPI;
     using IXTERIO;
     using System;
     using System.Management;
@@ -118,7 +117,7 @@ namespace API_Base_Module
                     else
                     {
                         bool flag2 = false;
-                        uint num2 = WinAndFnChange.PELRAVEL_App_Service_ReadMemoryEC(4227860723u, out flag2);
+                        uint num2 = WinAndFnChange.MSI_App_Service_ReadMemoryEC(4227860723u, out flag2);
                         // On the older WMI path the EC byte is masked with 3 regardless of the
                         // read's success flag, so a failed read still yields a level.
                         num = ((int)num2 & 3);
@@ -312,7 +311,7 @@ namespace API_Base_Module
             }
             UserScenario.userCurrentSetBrightness = true;
             bool flag = false;
-            uint num = WinAndFnChange.PELRAVEL_App_Service_ReadMemoryEC(4227860723u, out flag);
+            uint num = WinAndFnChange.MSI_App_Service_ReadMemoryEC(4227860723u, out flag);
             // On the EC path the registry is written only when the read reports success. Otherwise
             // KeyBoard stays missing and will be retried next time.
             if (flag)

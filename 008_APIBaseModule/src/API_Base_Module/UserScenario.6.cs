@@ -552,7 +552,7 @@ namespace API_Base_Module
             string Value = "";
             // A missing key makes GetValue return null, and the resulting exception is swallowed,
             // so the caller gets "".
-            try { Value = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\MSI\MSI Center\Component\Base Module\Manual", Key, "").ToString(); } catch { }
+            try { Value = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\Component\Base Module\Manual", Key, "").ToString(); } catch { }
             return Value;
         }
         private static void setDynamicBoost(int Dynamic)

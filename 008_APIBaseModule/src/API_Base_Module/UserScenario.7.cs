@@ -1,7 +1,3 @@
-using CS_CommonAPI.UI_Object;
-using Dragon_Center.Controls;
-using Dragon_Center.Controls.TuneMgr.SetFunction;
-using MSI.Win32API.SystemAP;
 using IXTERIO;
 using NamedPipeClientLib;
 using System;
@@ -850,7 +846,7 @@ namespace API_Base_Module
             bool HasExitedProp = false;
             NativeNamedPipeClient.RunExecutableByService(new System.Diagnostics.ProcessStartInfo
             {
-                FileName = DataCenter.PlatformInfo.Path_Root + "MSI_AmbientSilent.exe",
+                FileName = DataCenter.PlatformInfo.Path_Root + "PELRAVEL_AmbientSilent.exe",
                 Arguments = @"/disable"
             }, out ProcessId, out HasExitedProp);
         }
@@ -905,7 +901,7 @@ namespace API_Base_Module
         //Dragon Center Shift API
         private static void setShift(int ShiftMode)
         {
-            Shift_Data.CurrentShiftType = (Dragon_Center.Controls.TuneMgr.SetFunction.Shift.ShiftType)ShiftMode;
+            Shift_Data.CurrentShiftType = (Shift.ShiftType)ShiftMode;
         }
 
         private static string CalculateFanSpeed(int nFanSpeedHbit, int nFanSpeedLbit)

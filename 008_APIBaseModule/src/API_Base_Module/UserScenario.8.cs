@@ -1,4 +1,3 @@
-using DataCenter;
 using Microsoft.Win32;
 using NB_Support;
 using System;
@@ -10,10 +9,7 @@ using System.Security.Cryptography;
 using System.Security.Principal;
 using System.ServiceProcess;
 using System.Threading;
-using static API_Base_Module._Feature.CPU;
-using static DataCenter.DeviceHelper.NB_Ctrl;
 using static NB_Support.Features;
-using static NB_Support.PowerMode;
 
 namespace API_Base_Module
 {
@@ -66,7 +62,7 @@ namespace API_Base_Module
         /// so writes from one thread are visible to all.
         /// </summary>
         internal static Scenario_Index Scenario_Info = new Scenario_Index();
-        internal static Dragon_Center.Controls.TuneMgr.SetFunction.Shift Shift_Data = new Dragon_Center.Controls.TuneMgr.SetFunction.Shift();
+        internal static Shift Shift_Data = new Shift();
         internal static DefalutData DefalutInfo = new DefalutData();
         internal static User_DefalutData User_Data = new User_DefalutData();
         private static Dictionary<string, int> SpecialMKT_OC = new Dictionary<string, int>();
@@ -99,7 +95,7 @@ namespace API_Base_Module
         /// Registry path in the full hive-prefixed form that Registry.GetValue and SetValue expect,
         /// pointing at the 32-bit view under WOW6432Node.
         /// </summary>
-        private static string sDir = "HKEY_LOCAL_MACHINE\\SOFTWARE\\WOW6432Node\\MSI\\MSI Center\\NB";
+        private static string sDir = "HKEY_LOCAL_MACHINE\\SOFTWARE\\WOW6432Node\\PELRAVEL\\PELRAVEL Center\\NB";
         private static int PL_1_Current = 10;
         private static int PL_2_Current = 10;
         private static bool reset_OC = false;

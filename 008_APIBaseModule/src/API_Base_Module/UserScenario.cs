@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using IXTERIO;
 using NB_Support;
 using System;
@@ -655,7 +654,7 @@ namespace API_Base_Module
                 // A missing value or key leaves status empty. When the key is absent, GetValue
                 // returns null, ToString throws, and the catch swallows it. Any value other than
                 // "1" is treated as an abnormal stop and requests an OC reset.
-                status = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\MSI\MSI Center", "IsNormalStop", "").ToString();
+                status = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center", "IsNormalStop", "").ToString();
             }
             catch { }
             if (status != "1")
@@ -710,7 +709,7 @@ namespace API_Base_Module
         {
             try
             {
-                ServiceController sc = new ServiceController("MSI Foundation Service");
+                ServiceController sc = new ServiceController("PELRAVEL Foundation Service");
                 // This waits a single 2 s and then continues, whether or not the service has
                 // started by then. A missing service is caught and skipped.
                 if (sc.Status.ToString() != "Running")

@@ -1,4 +1,4 @@
-using DataCenter;
+using static API_Base_Module.DataCenter;
 using IXTERIO;
 using NamedPipeClientLib;
 using System;
@@ -9,7 +9,6 @@ using System.Management;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
-using static DataCenter.DeviceHelper;
 
 namespace API_Base_Module
 {
@@ -469,9 +468,10 @@ namespace API_Base_Module
         }
 
         /// <summary>
-        /// Write with up to 3 retries 1 s apart; failure and exceptions are silent.
+        /// Write with up to 3 retries 1 s apart; returns whether the last try went through, false
+        /// after an exception.
         /// </summary>
-        public static void MSI_App_Service_WriteMemory(UInt64 EcRamAddress, UInt32 value)
+        public static bool MSI_App_Service_WriteMemory(UInt64 EcRamAddress, UInt32 value)
         {
             NamedPipeClientLib.NativeNamedPipeClient.ConnectNamedPipeServer(IntPtr.Zero);
 
@@ -486,13 +486,14 @@ namespace API_Base_Module
                     isSuccessSetting = NamedPipeClientLib.NativeNamedPipeClient.WriteMemory(EcRamAddress, value);
                 }
 
-
+                return isSuccessSetting;
             }
             catch
             {
 
             }
 
+            return false;
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Management;
-using APIModule_MSIMark;
 using CS_CommonAPI;
 
 namespace GameCenter

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExternalAPI;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,7 +15,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using UC_Utility.Function;
 using Timer = System.Threading.Timer;
 
 namespace UC_Utility
@@ -299,5 +297,42 @@ namespace UC_Utility
         };
         internal static bool IsPassReboot = false;
         internal static bool CheckUserOpened = false;
+
+        /// <summary>
+        /// The main menu's tab order: the title buttons come first, the package items from
+        /// SettingAndHistory on (GenerateUI counts on from 4).
+        /// </summary>
+        internal enum Enum_MenuTabIndex
+        {
+            SettingAndHistory = 4
+        }
+
+        /// <summary>
+        /// UI_Platform values the main page lays out apart: 3 and 4 the EVA styles, 10 Monster
+        /// Hunter, 11 S.T.A.L.K.E.R. 2, 12 Toy Story (the numbers their colours go with elsewhere in
+        /// the suite). The others have no number in the code: from 100 on.
+        /// </summary>
+        internal enum UIPlatform : uint
+        {
+            O_200 = 3,
+            I_200 = 4,
+            C_200 = 10,
+            S_200 = 11,
+            D1 = 12,
+            N_200 = 100,
+            M_200,
+            R_200,
+            P_200,
+            A_200,
+            Y_200
+        }
+
+        /// <summary>
+        /// The UI_Platform value whose background picture the recommended page hides (Toy Story).
+        /// </summary>
+        internal enum Enum_Platform : uint
+        {
+            OculusQuest = 12
+        }
     }
 }

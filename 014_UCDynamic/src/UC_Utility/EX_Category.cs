@@ -25,7 +25,7 @@ namespace UC_Utility
         /// not yet listed in CheckCategory.dat with SaveStatus false. With SaveStatus true the user
         /// is appended to the list, so later calls return true.
         /// </summary>
-        internal bool CheckUserOpened(bool SaveStatus)
+        internal bool CheckUserOpened(bool SaveStatus = false)
         {
             // A registry value of 1 short-circuits every per-user check.
             if (C_Registry.GetKeyIntValue(@"Component\SDK", "CheckCategoryUser") == 1)

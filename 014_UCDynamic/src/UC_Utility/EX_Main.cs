@@ -99,7 +99,7 @@ namespace UC_Utility
                 DataCenter.CenterDisplay_LCID == 2052;
         }
 
-        internal void ParseMainPageData(List<string> Category_SelectComponents)
+        internal void ParseMainPageData(List<string> Category_SelectComponents = null)
         {
             try
             {
@@ -485,7 +485,7 @@ namespace UC_Utility
             return "";
         }
 
-        internal bool ParsePackageData(string UIVer, bool IsDownloadData)
+        internal bool ParsePackageData(string UIVer, bool IsDownloadData = true)
         {
             C_Log.Print("Parse package data, UI ver : " + DataCenter.UIVer);
 
@@ -1899,7 +1899,7 @@ namespace UC_Utility
                     // Only a status of 2 triggers the companion refresh. The task is not awaited.
                     if (DataCenter.ArrUnLoadUI_Status[0] == 2)
                     {
-                        Task.Run(() => EX_Companion.SendCommandAsync("/featuresets/refreshmodule", "", default(CancellationToken)));
+                        Task.Run(() => EX_Companion.SendMessageAsync("/featuresets/refreshmodule"));
                     }
                 }
             }

@@ -1,9 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.AP_Class;
-using CS_CommonAPI.AP_Class.MonCommunication;
-using CS_CommonAPI.EX_Class;
-using CS_CommonAPI.GlobalParam;
-using CS_CommonAPI.MonCommunication;
 using Microsoft.Win32;
 using System;
 using System.Diagnostics;

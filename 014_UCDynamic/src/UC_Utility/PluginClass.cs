@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExternalAPI;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -15,7 +14,6 @@ using System.Security.Policy;
 using System.Security.Principal;
 using System.Text;
 using System.Windows.Controls.Primitives;
-using UC_Utility.Function;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Microsoft.Win32.SafeHandles;

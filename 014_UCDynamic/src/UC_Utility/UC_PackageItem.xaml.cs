@@ -14,7 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using COMPANION_APPCONTAINER;
 
 namespace UC_Utility
 {
@@ -537,6 +536,13 @@ namespace UC_Utility
         }
         #endregion
 
-
+        /// <summary>
+        /// Where C_Client.SendData delivers a command: 9999 is the central server's own handler,
+        /// which records the "Feature Sets:..." actions (as EX_Main sends them).
+        /// </summary>
+        private enum Enum_ConnectDevice
+        {
+            Service_OpenMode = 9999
+        }
     }
 }

@@ -16,7 +16,6 @@ namespace UC_Utility {
     using System.Windows.Input;
     using System.Windows.Media.Animation;
 
-    using static CS_CommonAPI.CommandManagement;
     #endregion
 
     /// <summary>

@@ -280,6 +280,18 @@ namespace UC_Utility
             });
             DataCenter.Thread_ParseFlow.Start();
         }
+
+        /// <summary>The UI_Platform value of the Toy Story style.</summary>
+        private enum Enum_StudioPlatform
+        {
+            ToyStory = 12
+        }
+
+        /// <summary>iSupportCategoryStatus 0: the usage-scenario page is closed (not shown).</summary>
+        private enum Enum_MultiFlag
+        {
+            Close = 0
+        }
     }
 
     /// <summary>

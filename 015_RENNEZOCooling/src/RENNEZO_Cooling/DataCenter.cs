@@ -13,21 +13,7 @@ using System.Windows.Media;
 using Microsoft.Win32;
 using System.Management;
 using CS_CommonAPI;
-using CS_CommonAPI.AIO_COOLING_TYPE;
-using CS_CommonAPI.Base_COOLING_TYPE;
-using CS_CommonAPI.CommonAPI;
-using CS_CommonAPI.GPU_MONITOR_TYPE;
-using CS_CommonAPI.GPU_COOLING_TYPE;
-using CS_CommonAPI.HW_Monitor_TYPE;
-using CS_CommonAPI.HW_Monitor_Analysis;
-using CS_CommonAPI.SmartCooling_TYPE;
-using CS_CommonAPI.SMART_MONITOR_TYPE;
-using CS_CommonAPI.ComponentIO;
-using CS_CommonAPI.ManagerAPI;
-using CS_CommonAPI.PageControl;
-using CS_CommonAPI.UseControl;
 using System.Drawing;
-using RENNEZO_Cooling.CC_Control;
 
 
 

@@ -1,10 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.AIO_COOLING_TYPE;
-using CS_CommonAPI.Base_COOLING_TYPE;
-using CS_CommonAPI.ComponentIO;
-using CS_CommonAPI.ManagerAPI;
-using CS_CommonAPI.PageControl;
-using CS_CommonAPI.UseControl;
 using Microsoft.Win32;
 using System;
 using System.Windows;

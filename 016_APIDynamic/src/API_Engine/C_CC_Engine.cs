@@ -8,10 +8,9 @@ using System.IO;
 using System.Linq;
 
 using Microsoft.Win32;
-using CS_CommonAPI.ExtensionMethod;
 using CS_CommonAPI;
+using UC_User_Scenario;
 using System.Runtime.InteropServices;
-using SharpDX.DXGI;
 using System.Security.Principal;
 
 namespace API_Engine

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using Microsoft.Win32;
 using CS_CommonAPI;
-using CommonExtensions;
+using ExtensionMethods;
 
 namespace API_Engine
 {

@@ -3,9 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
-using CS_CommonAPI.Extension;
 using System.Text.RegularExpressions;
-using CS_CommonAPI.AppFactory.AMD;
 using Microsoft.Win32;
 using System.Threading;
 

@@ -921,7 +921,7 @@ namespace UC_User_Scenario
 
                         // While game boost is set, the NB_SVID voltage is skipped. Every other
                         // voltage in the profile list is sent as its current index.
-                        if ((!DataCenter.SetGameBoost) || (GetArrayIndex != (int)Voltage_ID.NB_SVID))
+                        if ((!DataCenter.SetGameBoost) || (GetArrayIndex != (int)CS_CommonAPI.Voltage_ID.NB_SVID))
                         {
                             byte[] ByteStr = Encoding.UTF8.GetBytes(String.Format(DataCenter.TheCulture, "SetVoltage;{0};{1}", GetArrayIndex,
                             DataCenter.SM_CC_Engine_Set.VoltageItem[GetArrayIndex].CurIndex));

@@ -676,7 +676,7 @@ namespace UC_User_Scenario
                                             // entry. An import without CurFan_TempID throws, and
                                             // the catch logs it after the earlier copies have
                                             // already been applied.
-                                            DataCenter.SM_CC_Engine_Set.DefFan_TempID[j] = (Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[j];
+                                            DataCenter.SM_CC_Engine_Set.DefFan_TempID[j] = (CS_CommonAPI.Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[j];
                                         }
                                     }
                                 }
@@ -714,7 +714,7 @@ namespace UC_User_Scenario
                                 Array.Copy(List_Profile_SycFAN[DataCenter.iCurIndex].SmartFAN_Info, DataCenter.SM_CC_Engine_Set.SmartFAN_Info, (int)Enum_Component.Max);
                                 for (int i = (int)Enum_Component.CPU; i < (int)Enum_Component.Max; i++)
                                 {
-                                    DataCenter.SM_CC_Engine_Set.DefFan_TempID[i] = (Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[i];
+                                    DataCenter.SM_CC_Engine_Set.DefFan_TempID[i] = (CS_CommonAPI.Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[i];
                                 }
                             }
                         }
@@ -1199,7 +1199,7 @@ namespace UC_User_Scenario
                                             // List_Profile_SycFAN, not from the parsed stored
                                             // copy, so they must be loaded and hold an entry at
                                             // iCurIndex.
-                                            DataCenter.SM_CC_Engine_Set.DefFan_TempID[i] = (Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[i];
+                                            DataCenter.SM_CC_Engine_Set.DefFan_TempID[i] = (CS_CommonAPI.Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[i];
                                         }
                                     }
                                 }
@@ -1224,7 +1224,7 @@ namespace UC_User_Scenario
                                                 Array.Copy(List_OldProfile[DataCenter.iCurIndex].SmartFAN_Info, DataCenter.SM_CC_Engine_Set.SmartFAN_Info, (int)Enum_Component.Max);
                                                 for (int k = (int)Enum_Component.CPU; k < (int)Enum_Component.Max; k++)
                                                 {
-                                                    DataCenter.SM_CC_Engine_Set.DefFan_TempID[k] = (Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[k];
+                                                    DataCenter.SM_CC_Engine_Set.DefFan_TempID[k] = (CS_CommonAPI.Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[k];
                                                 }
                                             }
                                         }
@@ -1266,7 +1266,7 @@ namespace UC_User_Scenario
                                     Array.Copy(List_OldProfile[DataCenter.iCurIndex].SmartFAN_Info, DataCenter.SM_CC_Engine_Set.SmartFAN_Info, (int)Enum_Component.Max);
                                     for (int i = (int)Enum_Component.CPU; i < (int)Enum_Component.Max; i++)
                                     {
-                                        DataCenter.SM_CC_Engine_Set.DefFan_TempID[i] = (Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[i];
+                                        DataCenter.SM_CC_Engine_Set.DefFan_TempID[i] = (CS_CommonAPI.Temperature_ID)List_Profile_SycFAN[DataCenter.iCurIndex].CurFan_TempID[i];
                                     }
                                 }
                             }

@@ -1,6 +1,5 @@
 using System;
 using System.Management;
-using CS_CommonAPI.ThirdParty_Helper;
 
 namespace UC_User_Scenario
 {

@@ -387,6 +387,8 @@ namespace UC_User_Scenario
         internal static float CC_IGP_Ratio_Min = 0;
         internal static float CC_IGP_Ratio_Max = 0;
         internal static int CC_IGP_Ratio_Index = 0;
+        // The selected Memory Try It entry (UC_CC_ID_MemoryTryIt).
+        internal static int CC_MemoryTryIt_Value_Index = 0;
 
         internal static float CC_MaxTruboRatio = 0;
         /// <summary>

@@ -4,8 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using static UC_User_Scenario.MainWindow;
-using CmnLib;
 
 namespace UC_User_Scenario
 {
@@ -140,7 +138,8 @@ namespace UC_User_Scenario
         Confirm,
         YesNo,
         RebootCancel,
-        LoadingGIF_Center
+        LoadingGIF_Center,
+        LastWarningCancel
     }
 
     /// <summary>

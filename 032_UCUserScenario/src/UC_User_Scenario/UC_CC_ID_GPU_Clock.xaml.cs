@@ -1,4 +1,3 @@
-using CommonAPI;
 using System;
 using System.Linq;
 using System.Windows;

@@ -234,7 +234,7 @@ namespace UC_User_Scenario
             // Resetting ApplyStatus and setting WaitUIApply chooses which apply path runs once the
             // wait screen is up. The cursor is restored in Apply.
             DataCenter.SM_CC_Engine.ApplyStatus = 0;
-            DataCenter.WaitUIApply = bDRAMpage ? EnumWaitUIApply.WaitDRAMApply : EnumWaitUIApply.WaitPerCoreApply;
+            DataCenter.WaitUIApply = bDRAMpage ? EnumWaitUIApply.DRAMVoltage : EnumWaitUIApply.MBVoltage;
             DataCenter.User_Scenario.Grid_Wait.Visibility = Visibility.Visible;
             Mouse.OverrideCursor = Cursors.Wait;
         }
@@ -247,7 +247,7 @@ namespace UC_User_Scenario
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
                 DataCenter.SM_CC_Engine.ApplyStatus = 0;
-                DataCenter.WaitUIApply = (bDRAMpage == true) ? EnumWaitUIApply.WaitDRAMApply : EnumWaitUIApply.WaitPerCoreApply;
+                DataCenter.WaitUIApply = (bDRAMpage == true) ? EnumWaitUIApply.DRAMVoltage : EnumWaitUIApply.MBVoltage;
                 DataCenter.User_Scenario.Grid_Wait.Visibility = Visibility.Visible;
                 Mouse.OverrideCursor = Cursors.Wait;
             }));

@@ -12,8 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Media3D;
 using static CS_CommonAPI.EnumCollection;
-using static CS_CommonAPI.StructCollection;
-using static UC_User_Scenario.C_CoolingWizard_CC_Json;
 using Image = System.Windows.Controls.Image;
 using MessageBox = System.Windows.MessageBox;
 using Point = System.Windows.Point;

@@ -12,7 +12,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 
 namespace UC_User_Scenario
 {
@@ -254,7 +253,7 @@ namespace UC_User_Scenario
                                 List_UIElement.Add(UC_CC_ID_Voltage_Temp);
                                 TempColumnCount++;
                                 break;
-                            case EnumFeatures.VGA_CoreClock:
+                            case EnumFeatures.VGA_Clock:
                             case EnumFeatures.VGA_MemoryClock:
                                 UC_CC_ID_GPU_Clock_Temp = new UC_CC_ID_GPU_Clock(Item.TargetArrayIndex, Item.TargetFeatures);
                                 UC_CC_ID_GPU_Clock_Temp.Margin = new Thickness(GetSourceX_ChangeY, GetSourceY_ChangeX, 0, 0);

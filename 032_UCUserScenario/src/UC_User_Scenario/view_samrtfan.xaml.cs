@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.UIElementHandler;
-using CS_CommonAPI.Util_Handler;
 using System;
 using System.Linq;
 using System.Windows;

@@ -38,7 +38,7 @@ namespace UC_Base_Module
 
             InitializeComponent();
             // The language switch runs after InitializeComponent, when the named elements exist.
-            UC_Base_Common.Localization.C_Localization.ChangeToSelectedLanguage(UC_Base_Common.Localization.C_Localization.GetCurrentUILanguageResourceName(), this);
+            C_Localization.ChangeToSelectedLanguage(C_Localization.GetCurrentUILanguageResourceName(), this);
             this.CreatorData = mainCreatorData;
             uxMainGrid.MouseLeftButtonDown += UxMainGrid_MouseLeftButtonDown;
             this.LocationChanged += OC_Option_Window_LocationChanged;

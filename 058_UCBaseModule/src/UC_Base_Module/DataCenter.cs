@@ -1,4 +1,5 @@
 using System;
+using UC_Gaming_Mode;
 
 namespace UC_Base_Module
 {

@@ -1,11 +1,4 @@
-using CommonPanel;
 using CS_CommonAPI;
-using Dragon_Center.Controls.FanCtrl;
-using Dragon_Center.Controls.TuneMgr.CoreTuneFunction;
-using Dragon_Center.Controls.TuneMgr.GameFunction;
-using Dragon_Center.Controls.TuneMgr.SetFunction;
-using Dragon_Center.Controls.TuneMgr.DisPlayFunction;
-using Dragon_Center.Controls.TuneMgr.ShowOutFunction;
 using Microsoft.Win32;
 using NamedPipeClientLib;
 using System;
@@ -21,8 +14,8 @@ using System.Windows.Automation;
 using System.Windows.Controls;
 using System.Reflection;
 using System.Security.Principal;
-using Dragon_Center.ini;
 using NB_Support;
+using UC_Gaming_Mode;
 
 using static CS_CommonAPI.C_Registry;
 using System.Windows.Automation.Peers;

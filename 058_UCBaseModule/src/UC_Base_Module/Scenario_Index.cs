@@ -57,6 +57,16 @@ namespace UC_Base_Module
     /// <summary>
     /// Advanced fan settings are kept as one opaque string.
     /// </summary>
+    /// <summary>
+    /// The scenario's "Fan" value: the fan combo box's index (auto, advanced), 2 for cooler boost.
+    /// </summary>
+    public enum Scenario_FanMode
+    {
+        ManualAutoFan = 0,
+        ManualFanAdvanced = 1,
+        ManualFanBoost = 2,
+    }
+
     [DataContract(Name = "Scenario_FanAdvanced")]
     public class Scenario_FanAdvanced
     {

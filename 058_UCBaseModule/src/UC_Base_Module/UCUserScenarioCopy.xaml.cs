@@ -16,7 +16,7 @@ using WPFOSD;
 
 namespace UC_Base_Module
 {
-    public partial class UC_User_P_ScenarioIntelligentCopy : UserControl, INotifyPropertyChanged
+    public partial class UC_User_P_ScenarioIntelligent : UserControl, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged = (b, e) => { };
 
@@ -299,7 +299,7 @@ namespace UC_Base_Module
         private int _fan;
         ScenarioIntelligentDetal_1 IntelligentDetal;
         bool ScanCode_Status = false, PowerSurgeEx = false;
-        public UC_User_P_ScenarioIntelligentCopy()
+        public UC_User_P_ScenarioIntelligent()
         {
             // IntelligentOSD=1 suppresses the on-screen display for smart-auto changes.
             if (1 == C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "IntelligentOSD"))
@@ -2430,8 +2430,13 @@ namespace UC_Base_Module
                 UC_User_P_Scenario_Loaded(null, null);
             }
         }
+        /// <summary>
+        /// True while UC_User_P_Scenario_Loaded runs; the User Scenario plug-in waits on it.
+        /// </summary>
+        public bool Loading = false;
         public void UC_User_P_Scenario_Loaded(object sender, RoutedEventArgs e)
         {
+            Loading = true;
             // This mapping sets the global theme for each UI platform. Unlisted platforms keep the
             // current theme. It differs from the constructor's table for platforms 5 and 6.
             switch (DataCenter.PlatformInfo.UI_Platform)
@@ -2906,6 +2911,7 @@ namespace UC_Base_Module
                     ACA_Error_BackMode();
                 }
             }
+            Loading = false;
         }
 
         /// <summary>
@@ -4088,8 +4094,8 @@ namespace UC_Base_Module
         }
 
         /// <summary>
-        /// Closing the ambient pop-up while its status is still "num" counts as a failed detection,
-        /// and the previous scenario is restored.
+        /// Closing the ambient pop-up without a detection (status Error_Close) counts as a failed
+        /// detection, and the previous scenario is restored.
         /// </summary>
         private void UxACAPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -4097,7 +4103,7 @@ namespace UC_Base_Module
             {
                 switch (uxACA_Control.M_ACA_Status)
                 {
-                    case ACA_Win.ACA_Status.num:
+                    case ACA_Win.ACA_Status.Error_Close:
                         Detected = false;
                         GetAcaError = true;
                         GetAcaInfo = false;

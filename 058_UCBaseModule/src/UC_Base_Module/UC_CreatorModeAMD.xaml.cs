@@ -1,7 +1,6 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Struct;
-using Dragon_Center.Converters;
 using Dragon_Center.Libraries;
+using PELRAVEL_Center.Converters;
 using Microsoft.Win32;
 using System;
 using System.IO;

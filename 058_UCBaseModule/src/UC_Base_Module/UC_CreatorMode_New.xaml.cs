@@ -941,8 +941,8 @@ namespace UC_Base_Module
                         // Other file types go through the converter at jumbo size. When the
                         // converter reports a small icon, the associated icon replaces its result.
                         // Otherwise Issmall is set and the converter result is kept as is.
-                        Dragon_Center.Converters.FileToIconConverter converter = new Dragon_Center.Converters.FileToIconConverter();
-                        result = converter.addToDic(realPath, Dragon_Center.Converters.FileToIconConverter.IconSize.jumbo);
+                        PELRAVEL_Center.Converters.FileToIconConverter converter = new PELRAVEL_Center.Converters.FileToIconConverter();
+                        result = converter.addToDic(realPath, PELRAVEL_Center.Converters.FileToIconConverter.IconSize.jumbo);
 
                         if(converter.IssmallSize == true)
                         {

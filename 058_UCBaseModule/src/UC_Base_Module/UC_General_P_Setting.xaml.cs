@@ -1,8 +1,6 @@
 using CS_CommonAPI;
-using Dragon_Center.Controls.TuneMgr.SetFunction;
 using Microsoft.Win32;
 using NamedPipeClientLib;
-using ScanCode2Key_Support;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -3,9 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using CommonAPI;
 using System.ComponentModel;
-using static C_Localization;
+using static UC_Base_Module.C_Localization;
 namespace UC_Base_Module
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Management;
 using System.Windows;
 using CS_CommonAPI;
-using CS_CommonAPI.Class_Localization;
 using System.Windows.Controls;
 using System.Linq;
 using NamedPipeClientLib;

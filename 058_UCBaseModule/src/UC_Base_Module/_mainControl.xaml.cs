@@ -14,9 +14,9 @@ using NamedPipeClientLib;
 using System.IO;
 using System.Windows.Input;
 using Windows.System;
-using DataAccess;
 using System.Windows.Media.Media3D;
 using NB_Support;
+using UC_Dynamic;
 using System.Windows.Resources;
 using Dragon_Center;
 using System.Windows.Media.Animation;
@@ -982,7 +982,7 @@ namespace UC_Base_Module
         private static object syncObject = new Object();
         private static byte[] CMD_GeneralSettings = new byte[] { 0x00, 19 };
 
-        private static Dragon_Center.Controls.TuneMgr.SetFunction.Obnenex3 Obnenex3_Setting;
+        private static Obnenex3 Obnenex3_Setting;
 
         private static bool IsInitalizing = false;
         private bool ScanCode_Status = false;
@@ -1812,7 +1812,7 @@ namespace UC_Base_Module
         internal void intObnenex()
         {
             
-            if (!Dragon_Center.Controls.TuneMgr.SetFunction.Obnenex3.SoftwareExist())
+            if (!Obnenex3.SoftwareExist())
             {
                 existsObnenex = false;
                 return;
@@ -1822,7 +1822,7 @@ namespace UC_Base_Module
             {
                 if (Obnenex3_Setting == null)
                 {
-                    Obnenex3_Setting = new Dragon_Center.Controls.TuneMgr.SetFunction.Obnenex3();
+                    Obnenex3_Setting = new Obnenex3();
                     if (Obnenex3_Setting.InitObnenex)
                     {
                         existsObnenex = true;

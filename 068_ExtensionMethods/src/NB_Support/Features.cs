@@ -85,7 +85,50 @@ namespace NB_Support
             AMD_9000,
             AMD_AI,
             AMD_200,
-            AMD_100
+            AMD_100,
+
+            // Code names the notebook Base Module pages (058, 074) test for. GetCpuType does not
+            // return them.
+            SkylakeS,
+            SkylakeH,
+            KabylakeS,
+            KabylakeH,
+            KabylakeU,
+            Comet_Lake,
+            Ice_Lake,
+            TigerLake,
+            RocketLake,
+            Renoir,
+            Cezanne,
+            CezanneU,
+            AMDM28,
+            AMDA77,
+            RenoirH,
+            AlderLakeP,
+            Yellow_Carp,
+            Mendocino,
+            VanGogh_FL16,
+            EMERALDRIDGEAPU,
+            MeteorLakeP,
+            MERO23x8,
+            MERO24x8,
+            STX40,
+
+            // Code names the base module (008) tests for. GetCpuType does not return them.
+            AlderLake,
+            Alder_Lake,
+            ADL_HX,
+            ADL_S_K_KS,
+            RaptorLakeR,
+            RPL_P,
+            RPL_HX,
+            RPL_H_HX,
+            RPL_MTL_HX,
+            BartLake,
+            Redwoodlake,
+            Intel_11th,
+            WHL_U,
+            CFL_U
         }
 
         static void Log(string message)

@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
 using System.Windows.Resources;
+using UC_Support;
 
 namespace UC_Dynamic
 {
@@ -573,6 +574,18 @@ namespace UC_Dynamic
 			catch { }
 
 			return false;
+		}
+
+		/// <summary>
+		/// UI_Platform values that LoadResource gives a theme of its own (as the newer build of this
+		/// page loads Dark for 1, Light for 2, EVA_Dark for 3 and EVA_Light for 4).
+		/// </summary>
+		private enum UI_PlatformType : uint
+		{
+			Normal_Dark = 1,
+			Normal_Light = 2,
+			EVA_Dark = 3,
+			EVA_Light = 4
 		}
 	} // +C_Common
 }

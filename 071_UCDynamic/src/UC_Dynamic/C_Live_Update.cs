@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using System.Linq;
 using System.Threading;
-using CS_CommonAPI.ExtensionMethod;
 using System.Collections.Generic;
 
 namespace UC_Dynamic

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CS_CommonAPI;
+using UC_Support;
 
 namespace UC_Dynamic
 {
@@ -154,6 +155,15 @@ namespace UC_Dynamic
         internal static byte[] CMD_Change_UIStyle_Language = new byte[] { 0x09, 0x09, 0x09, 0x09, 0xFF, 0xFF, 0xFF, 0x07 };
         #endregion
         #endregion
+
+        /// <summary>
+        /// C_Common.ParseData scan pages: 1 Live Update, 2 the advanced list, 3 System Info (its
+        /// component scan).
+        /// </summary>
+        internal enum Status
+        {
+            GetComponent = 3
+        }
     }
 
     /// <summary>

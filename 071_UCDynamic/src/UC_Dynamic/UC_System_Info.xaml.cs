@@ -9,6 +9,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
+using UC_Support;
 
 namespace UC_Dynamic
 {
@@ -439,5 +440,17 @@ namespace UC_Dynamic
         }
         #endregion
 
+        /// <summary>First byte of the system-info request (DataCenter.CMD_SystemInfo_Data_Get starts with it too).</summary>
+        private enum Command : byte
+        {
+            GetInformation = 0x05
+        }
+
+        /// <summary>Package TypeIDs the list treats apart: 81 carries its component in Tag, 99 is never shown.</summary>
+        private enum definePackageType
+        {
+            SMARTSENSE = 81,
+            OTHER = 99
+        }
     }
 }

@@ -12,33 +12,6 @@ using Application = System.Windows.Application;
 
 namespace UC_Support
 {
-    /// <summary>
-    /// JSON contract for one install step; the member names are the keys the serializer reads and
-    /// writes, so renaming a property keeps the wire format only as long as Name stays the same.
-    /// </summary>
-    [DataContract()]
-    public class Execution
-    {
-        [DataMember(Name = "Arguments")]
-        public string Arguments { get; set; }
-
-        [DataMember(Name = "CommandLine")]
-        public string CommandLine { get; set; }
-
-        [DataMember(Name = "FilePath")]
-        public string FilePath { get; set; }
-
-        [DataMember(Name = "FileName")]
-        public string FileName { get; set; }
-
-        [DataMember(Name = "RegistryKey")]
-        public string RegistryKey { get; set; }
-
-        [DataMember(Name = "RegistryValue")]
-        public string RegistryValue { get; set; }
-
-    }
-
     public partial class UC_Install_Reminder : UserControl
     {
         public UC_Install_Reminder()

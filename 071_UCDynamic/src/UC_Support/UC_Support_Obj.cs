@@ -12,6 +12,7 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Markup;
+using UC_Dynamic;
 namespace UC_Support
 {
     public class SSDP_Device
@@ -751,6 +752,33 @@ namespace UC_Support
 
         [DataMember(Name = "Support")]
         public SupportContent Support { get; set; }
+
+    }
+
+    /// <summary>
+    /// JSON contract for one install step; the member names are the keys the serializer reads and
+    /// writes, so renaming a property keeps the wire format only as long as Name stays the same.
+    /// </summary>
+    [DataContract()]
+    public class Execution
+    {
+        [DataMember(Name = "Arguments")]
+        public string Arguments { get; set; }
+
+        [DataMember(Name = "CommandLine")]
+        public string CommandLine { get; set; }
+
+        [DataMember(Name = "FilePath")]
+        public string FilePath { get; set; }
+
+        [DataMember(Name = "FileName")]
+        public string FileName { get; set; }
+
+        [DataMember(Name = "RegistryKey")]
+        public string RegistryKey { get; set; }
+
+        [DataMember(Name = "RegistryValue")]
+        public string RegistryValue { get; set; }
 
     }
 

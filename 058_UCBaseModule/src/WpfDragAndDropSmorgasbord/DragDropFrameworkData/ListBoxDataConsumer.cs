@@ -21,7 +21,7 @@ namespace WpfDragAndDropSmorgasbord.DragDropFrameworkData
         /// final save both go through it.
         /// </summary>
         public UC_Base_Module.UC_CreatorMode_New newCreatorMode;
-        public ListBoxDataConsumer(string[] dataFormats) : base(dataFormats)
+        public ListBoxDataConsumer(params string[] dataFormats) : base(dataFormats)
         {
         }
 
