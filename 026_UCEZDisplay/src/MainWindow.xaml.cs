@@ -4,6 +4,7 @@ using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
 using CS_CommonAPI;
+using UC_Coreliquid;
 using Windows.System;
 
 using System.Windows;
@@ -15,7 +16,6 @@ using System.Diagnostics;
 using Microsoft.Win32;
 
 using UC_EZ_Display;
-using CS_CommonAPI.AP_DeviceMonitor;
 using System.Management;
 using System.Windows.Media.Imaging;
 

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
-using CommonAPI;
 
 namespace UC_EZ_Display
 {

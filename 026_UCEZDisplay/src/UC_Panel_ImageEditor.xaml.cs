@@ -1,5 +1,5 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
+using UC_Coreliquid;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

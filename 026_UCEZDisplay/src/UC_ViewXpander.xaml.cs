@@ -1,6 +1,5 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.UIParts;
+using UC_Coreliquid;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -187,7 +187,7 @@ namespace UC_EZ_Display
 
     private void CheckTitleIcon()
     {
-      switch (DataCenter.PlatformInfo.UI_Platform)
+      switch ((UI_Platform)DataCenter.PlatformInfo.UI_Platform)
       {
         case UI_Platform.EzConnect_Gen2_Bind_BarDown:
           this.img_EZ_Display_title_icon.Width = 50.0;

@@ -13,7 +13,7 @@ namespace PELRAVEL.CentralServer
     /// Reads hardware details from the registry to find the processor generation and whether this
     /// laptop gets the newer feature set.
     /// </summary>
-    class C_NB_Features
+    public class C_NB_Features
     {
         /// <summary>
         /// Caches the Parse result: 0 means not yet parsed, 1 means supported and 2 means not
@@ -312,7 +312,7 @@ namespace PELRAVEL.CentralServer
         /// <summary>
         /// 判斷是否為3.0機種
         /// </summary>
-        internal bool IsSupport()
+        public bool IsSupport()
         {
             // Parse runs once per instance; later calls reuse the cached answer.
             if (_Parse == 0)

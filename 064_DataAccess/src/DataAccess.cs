@@ -814,6 +814,39 @@ namespace DataAccess
 
         }
 
+        /// <summary>
+        /// Reads the value a cache database file holds for the UI (the Value of the first row of
+        /// its DataTable). The file is opened read-only, so a missing file is not created; a
+        /// missing file, table or row gives "".
+        /// </summary>
+        public static string GetCatchData(string dbpath)
+        {
+            string Value = "";
+            try
+            {
+                using (SqliteConnection db = new SqliteConnection("Filename=" + dbpath + ";Mode=ReadOnly"))
+                {
+                    db.Open();
+                    using (SqliteCommand command = new SqliteCommand("SELECT Value FROM DataTable LIMIT 1", db))
+                    {
+                        object result = command.ExecuteScalar();
+                        if (result != null)
+                        {
+                            Value = result.ToString();
+                        }
+                    }
+                    db.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                LOGPrint(GetErrorLogMessage("GetCatchData", ex));
+            }
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            return Value;
+        }
+
         public static string GetErrorLogMessage(string functionName, Exception ex)
         {
             // The block holds the function name, the inner exception, the source and the message,

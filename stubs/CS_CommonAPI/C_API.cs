@@ -6,19 +6,25 @@ namespace CS_CommonAPI
     public static class C_API
     {
         /// <summary>
-        /// Compares Length bytes of both arrays from Index: 0 when they match, else the difference
+        /// Compares _Length bytes of both arrays from _Index: 0 when they match, else the difference
         /// of the first bytes that differ, or -1 when an array is too short.
         /// </summary>
-        public static int CompareBytes(byte[] Source, byte[] Target, int Index, int Length)
+        public static int CompareBytes(byte[] Source, byte[] Target, int _Index, int _Length)
         {
-            if (Source == null || Target == null || Index < 0 || Source.Length < Index + Length || Target.Length < Index + Length)
+            if (Source == null || Target == null || _Index < 0 || Source.Length < _Index + _Length || Target.Length < _Index + _Length)
                 return -1;
-            for (int i = Index; i < Index + Length; i++)
+            for (int i = _Index; i < _Index + _Length; i++)
             {
                 if (Source[i] != Target[i])
                     return Source[i] - Target[i];
             }
             return 0;
+        }
+
+        /// <summary>The first _Length bytes of both arrays, as above.</summary>
+        public static int CompareBytes(byte[] Source, byte[] Target, int _Length)
+        {
+            return CompareBytes(Source, Target, 0, _Length);
         }
 
         /// <summary>0 when both arrays hold the same bytes.</summary>

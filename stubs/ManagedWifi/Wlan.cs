@@ -38,6 +38,8 @@ namespace UC_WiFiAnalysis
         [Flags]
         public enum WlanGetAvailableNetworkFlags
         {
+            IncludeAllAdhocProfiles = 0x00000001,
+            IncludeAllManualHiddenProfiles = 0x00000002
         }
 
         public enum Dot11BssType

@@ -15,6 +15,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
         public bool EnsureValidNames { get; set; }
         public bool Multiselect { get; set; }
         public bool ShowPlacesList { get; set; } = true;
+        public string Title { get; set; } = "";
 
         /// <summary>The chosen folder or file; empty until the dialog closes with Ok.</summary>
         public string FileName { get; private set; } = "";
@@ -25,6 +26,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
             {
                 using (FolderBrowserDialog dialog = new FolderBrowserDialog())
                 {
+                    dialog.Description = Title;
                     if (dialog.ShowDialog() != DialogResult.OK)
                     {
                         return CommonFileDialogResult.Cancel;
@@ -40,6 +42,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
                 dialog.Multiselect = Multiselect;
                 dialog.ReadOnlyChecked = EnsureReadOnly;
                 dialog.AddExtension = false;
+                dialog.Title = Title;
                 if (dialog.ShowDialog() != DialogResult.OK)
                 {
                     return CommonFileDialogResult.Cancel;

@@ -46,6 +46,18 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Cache_file_value_is_read_and_a_missing_file_gives_empty_without_being_made()
+        {
+            string cache = NewDatabase();
+            Store.StorgeModeTable(cache, "Path", "C:\\pics\\new.jpg");
+            Assert.Equal("C:\\pics\\new.jpg", Store.GetCatchData(cache));
+
+            string missing = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sqlite");
+            Assert.Equal("", Store.GetCatchData(missing));
+            Assert.False(File.Exists(missing));
+        }
+
+        [Fact]
         public void Mode_is_stored_once_and_changed_in_place()
         {
             string db = NewDatabase();

@@ -1293,15 +1293,15 @@ namespace UC_Coreliquid
 							GetBool = true;
 							if (MainData.sFanMode.Contains("Customize"))
 							{
-								_View_SamrtFAN_Customize[d].SetSmartBallColor(i, bEnable: true);
+								_View_SamrtFAN_Customize[d].SetSmartBallColor(i, MouseIn: true);
 							}
 							else if (MainData.sFanMode.Contains("Silent"))
 							{
-								_View_SamrtFAN_Silent[d].SetSmartBallColor(i, bEnable: true);
+								_View_SamrtFAN_Silent[d].SetSmartBallColor(i, MouseIn: true);
 							}
 							else
 							{
-								_View_SamrtFAN[d].SetSmartBallColor(i, bEnable: true);
+								_View_SamrtFAN[d].SetSmartBallColor(i, MouseIn: true);
 							}
 							Show_FAN_Tip(i, d);
 							break;
@@ -1311,15 +1311,15 @@ namespace UC_Coreliquid
 					{
 						if (MainData.sFanMode.Contains("Customize"))
 						{
-							_View_SamrtFAN_Customize[d].SetSmartBallColor(0, bEnable: false);
+							_View_SamrtFAN_Customize[d].SetSmartBallColor(0, MouseIn: false);
 						}
 						else if (MainData.sFanMode.Contains("Silent"))
 						{
-							_View_SamrtFAN_Silent[d].SetSmartBallColor(0, bEnable: false);
+							_View_SamrtFAN_Silent[d].SetSmartBallColor(0, MouseIn: false);
 						}
 						else
 						{
-							_View_SamrtFAN[d].SetSmartBallColor(0, bEnable: false);
+							_View_SamrtFAN[d].SetSmartBallColor(0, MouseIn: false);
 						}
 						Show_FAN_Tip(-1, -1);
 					}
@@ -1339,17 +1339,17 @@ namespace UC_Coreliquid
 				if (MainData.sFanMode.Contains("Customize"))
 				{
 					num = (int)(sender as View_SamrtFAN_Customize).Tag;
-					_View_SamrtFAN_Customize[num].SetSmartBallColor(0, bEnable: false);
+					_View_SamrtFAN_Customize[num].SetSmartBallColor(0, MouseIn: false);
 				}
 				else if (MainData.sFanMode.Contains("Silent"))
 				{
 					num = (int)(sender as View_SamrtFAN_Silent).Tag;
-					_View_SamrtFAN_Silent[num].SetSmartBallColor(0, bEnable: false);
+					_View_SamrtFAN_Silent[num].SetSmartBallColor(0, MouseIn: false);
 				}
 				else
 				{
 					num = (int)(sender as View_SamrtFAN).Tag;
-					_View_SamrtFAN[num].SetSmartBallColor(0, bEnable: false);
+					_View_SamrtFAN[num].SetSmartBallColor(0, MouseIn: false);
 				}
 				// Leaving the view ends a drag just as releasing the button does. Without this,
 				// FocusIndex would stay set and later moves would keep editing the point.

@@ -8,6 +8,18 @@ namespace UC_Coreliquid
     // 扩展方法
     public class EX_Main
     {
+        internal static class CommonEnum
+        {
+            /// <summary>The display languages PluginClass.DisplayName names the page in.</summary>
+            internal enum MSILCID
+            {
+                TC = 1028,
+                GR = 1031,
+                KR = 1042,
+                SC = 2052,
+            }
+        }
+
         /// <summary>
         /// Looks up only the language dictionary; the key must be loaded there by
         /// Resources_MultiLang.

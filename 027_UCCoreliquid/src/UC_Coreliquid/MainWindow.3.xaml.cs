@@ -732,14 +732,6 @@ namespace UC_Coreliquid
         #endregion
 
         #region LCD Function
-        public enum LCDPage
-        {
-            None,
-            Image,
-            Banner,
-            Clock,
-            HW_Monitor
-        }
         /// <summary>
         /// Shows the LCD grid and reapplies the pink background for platforms 5, 6 and 9. Unlike
         /// Loaded, a missing resource is not caught here.

@@ -1,6 +1,4 @@
-using CommonObject;
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;

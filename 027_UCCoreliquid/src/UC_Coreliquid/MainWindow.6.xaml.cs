@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using static DataCenter;
+using static UC_Coreliquid.DataCenter;
 using static UC_Coreliquid.MainData;
 
 namespace UC_Coreliquid

@@ -12,7 +12,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Effects;
 using System.Windows.Input;
-using CommonAPI;
 using System.Media;
 using System.Diagnostics.Eventing.Reader;
 
@@ -48,7 +47,7 @@ namespace UC_Coreliquid
             {
                 // Pages only cycle while the LCD page is the hardware one. Otherwise the loop just
                 // polls every 3 seconds.
-                if (CurrentLCDPage == PageIndex.HardwareInfor)
+                if (CurrentLCDPage == LCDPage.HW_Monitor)
                 {
                     // Both flags are reset on each pass because the previous step's delegate
                     // cleared them.
@@ -429,7 +428,7 @@ namespace UC_Coreliquid
             }
 
             // The checklist only needs refreshing while the hardware page is the one shown.
-            if (CurrentLCDPage == PageIndex.HardwareInfor)
+            if (CurrentLCDPage == LCDPage.HW_Monitor)
             {
                 CheckHMlist();
             }

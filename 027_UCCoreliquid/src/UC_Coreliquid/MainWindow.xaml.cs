@@ -21,7 +21,7 @@ namespace UC_Coreliquid
         /// <summary>
         /// The screen starts on the GIF page, and both playback indexes start at zero.
         /// </summary>
-        private LCDPage CurrentLCDPage = LCDPage.GifImage;
+        private LCDPage CurrentLCDPage = LCDPage.GifImg;
 
         /// <summary>
         /// A fixed 5200-byte array; anything longer must be cut or given a new array.

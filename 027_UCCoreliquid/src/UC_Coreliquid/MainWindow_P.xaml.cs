@@ -15,9 +15,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using CS_CommonAPI;
-using CS_CommonAPI.Extensions;
-using CS_CommonAPI.Util;
-using UC_Coreliquid.Methods;
 
 namespace UC_Coreliquid
 {

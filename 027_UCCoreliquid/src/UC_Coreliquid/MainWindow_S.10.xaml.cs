@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Windows.Devices.Geolocation;
-using UnityLibrary_Coreliquid;
 using Windows.UI.Notifications;
 using System.Security.Policy;
 

@@ -19,7 +19,6 @@ using System.Windows.Media.Imaging;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Windows.Threading;
-using UC_FanControl;
 using System.Management;
 
 namespace UC_Coreliquid

@@ -18,7 +18,7 @@ namespace UC_Coreliquid
     /// <summary>
     /// MainWindow_S.xaml 的互動邏輯
     /// </summary>
-    public partial class MainWindow_S : UserControl, System.Windows.Markup.IComponentConnector
+    public partial class MainWindow_S : UserControl
     {
         private void UI_Refresh()
         {

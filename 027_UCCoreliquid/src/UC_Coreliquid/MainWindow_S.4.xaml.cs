@@ -12,7 +12,7 @@ using System.Windows.Media.Animation;
 
 namespace UC_Coreliquid
 {
-	public partial class MainWindow_S : UserControl, IComponentConnector
+	public partial class MainWindow_S : UserControl
 	{
 		private void CkbCPU_Frequency_Checked(object sender, RoutedEventArgs e)
 		{

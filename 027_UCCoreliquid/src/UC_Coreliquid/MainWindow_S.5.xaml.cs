@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Threading;
 using System.Windows.Media.Imaging;
-using CommonAPI;
 
 namespace UC_Coreliquid
 {
@@ -38,7 +37,7 @@ namespace UC_Coreliquid
             {
                 // Off the Monitor page nothing is drawn and Index is left unchanged; the loop only
                 // checks the page again every 3 seconds.
-                if (CurrentLCDPage == LCDPage.Monitor)
+                if (CurrentLCDPage == LCDPage.HW_Monitor)
                 {
                     // Both flags are reset at the start of every pass because the previous pass's
                     // action may have cleared either of them.

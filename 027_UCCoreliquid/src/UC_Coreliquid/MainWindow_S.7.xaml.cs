@@ -1,5 +1,3 @@
-using CGIFParseClass;
-using CommonAPI;
 using System;
 using System.Diagnostics;
 using System.IO;

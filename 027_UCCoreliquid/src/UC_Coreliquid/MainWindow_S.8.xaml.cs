@@ -20,9 +20,7 @@ using System.Net.NetworkInformation;
 using Microsoft.Win32;
 using System.Text;
 using Task = System.Threading.Tasks.Task;
-using CommonAPI;
 using System.Management;
-using static UC_Coreliquid.CoreliquidCAPI;
 using System.Threading.Tasks;
 using static System.Net.Mime.MediaTypeNames;
 

@@ -1,13 +1,4 @@
-using CommonAPI;
-using CommonAPI.DrawPanel;
-using CommonAPI.ObjectProperty;
-using CommonAPI.Panels;
 using CS_CommonAPI;
-using CS_CommonAPI.DrawPanelHelper;
-using CS_CommonAPI.JsonHelper;
-using CS_CommonAPI.LCD_Helper;
-using CS_CommonAPI.ManagedCollection;
-using CS_CommonAPI.Tools;
 using Microsoft.Win32;
 using System.Net.Http;
 using System.Runtime.Remoting.Messaging;
@@ -18,7 +9,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using UC_Coreliquid.LCD_Page;
 using Binding = System.Windows.Data.Binding;
 using Button = System.Windows.Controls.Button;
 using CheckBox = System.Windows.Controls.CheckBox;
@@ -548,6 +538,58 @@ namespace UC_Coreliquid
             PopMessage = new UC_Pop_MessageBox();
             gr_WeatherAlarm = new Grid();
             PopWeatherAlarm = new UC_Pop_WeatherAlarm();
+
+            // The page shows the elements in one grid, the plainest view that holds them.
+            Grid root = new Grid();
+            foreach (UIElement element in new UIElement[]
+            {
+                Grid_PopNotifyMessage, br_Notiffy, Txt_Notify, Btn_Notify_OK, CanvasMain,
+                img_Coreliquid_title_icon, Coreliquid_Title, LCD_Switch_Border, LCD_Switch, ckbLCD, gridLCD,
+                Button_Brightness, gridSlider_Brightness, _Border, Slider_Brightness,
+                Button_Brightness_Cancel, Button_Brightness_OK, Button_Direction, rdbHardwareMonitor,
+                rdbGifImage, rdbBanner, rdbClock, rdbWeather, bg, HardwareMonitor_Rect, LCD_previewV,
+                LCD_previewH, HardwareMonitor_title, HardwareMonitor_1, HardwareMonitor_2, HardwareMonitor_3,
+                HardwareMonitor_4, HardwareMonitor_unit, Canvas_CGIFParseV, Canvas_CGIFParseH, LCD_Video,
+                LCD_Preview, gridHardwareMonitor, preCircle1, preCircle2, preCircle3, preCircle4, preCircle5,
+                LCD_HardwareMonitor_Display, LCD_HardwareMonitor_ChooseUp5, LCD_HardwareMonitor_LuckyMode,
+                ckbLuckyMode, LCD_HardwareMonitor_Design, Sv_HWMonitor, gridHardwareMonitor_LuckyOff,
+                HWMitem_CPU, ckbCPU_Frequency, ckbCPU_Temperature, ckbCPU_Usage, gr_HW_GPU_block,
+                HWMitem_GPU, ckbGPU_Frequency, ckbGPU_Usage, ckbGPU_Temperature, gr_HW_More_block,
+                HWMitem_More, ckbMore_LiquidTemperature, ckbMore_FPS, HWMitem_FanSpeed, gr_PSU_Block,
+                HWMitem_PSU, ckbPSU_PSUTemperature, ckbPSU_PSUOutputWattage, ckbPSU_PSUEffeciency,
+                ckbFanSpeed_Pump, ckbFanSpeed_Radiator, ckbFanSpeed_WaterBlock, ckbFanSpeed_GISmart,
+                gridHardwareMonitor_LuckyOn, LCD_HW_Choose, gridHardwareMonitorV, DefaultHardwareMonitorV1,
+                DefaultHardwareMonitorV2, DefaultHardwareMonitorV3, HardwareMonitor_RectV,
+                DefaultHardwareMonitorV4, rdbDefaultHardwareMonitorV1, rdbDefaultHardwareMonitorV2,
+                rdbDefaultHardwareMonitorV3, rdbDefaultHardwareMonitorV4, bt_CustzHMSettingV,
+                gridHardwareMonitorH, DefaultHardwareMonitorH1, DefaultHardwareMonitorH2,
+                DefaultHardwareMonitorH3, HardwareMonitor_RectH, DefaultHardwareMonitorH4,
+                rdbDefaultHardwareMonitorH1, rdbDefaultHardwareMonitorH2, rdbDefaultHardwareMonitorH3,
+                rdbDefaultHardwareMonitorH4, bt_CustzHMSettingH, rectHardwareMonitor_LuckyMask, gridGifImg,
+                LCD_Image_Display, gridGifImgV, LCD_Image_FormatV, WrapPanelImgV, gridGifImgH,
+                LCD_Image_FormatH, WrapPanelImgH, gridBanner, LCD_Banner_Step1, LCD_Banner_Step2,
+                LCD_Banner_Text_Info, LCD_Banner_tb_Font, LCD_Banner_rect_Color, LCD_Banner_tb_Color,
+                LCD_Banner_tb_Lines, LCD_Banner_tb_Speed, gridBannerV, LCD_Banner_FormatV, WrapPanelBannerV,
+                canLCD_BannerTextpreviewV, LCD_BannerTextpreviewV, gridBannerH, LCD_Banner_FormatH,
+                WrapPanelBannerH, canLCD_BannerTextpreviewH, LCD_BannerTextpreviewH, tbxBannerTypeHere,
+                tbxBannerText, Border_Caret, tbxBannerText2, tbxBannerText_Copy, tbkBannerCount,
+                Button_BannerUpload, gridClock, LCD_Clock_Choose, gridClockV, DefaultClockV1, DefaultClockV2,
+                DefaultClockV3, DefaultClockV4, DefaultClockV5, rdbDefaultClockV1, rdbDefaultClockV2,
+                rdbDefaultClockV3, rdbDefaultClockV4, rdbDefaultClockV5, gridClockH, DefaultClockH1,
+                DefaultClockH2, DefaultClockH3, DefaultClockH4, DefaultClockH5, rdbDefaultClockH1,
+                rdbDefaultClockH2, rdbDefaultClockH3, rdbDefaultClockH4, rdbDefaultClockH5, gridWeather,
+                LCD_Weather, ckbWeather, LCD_Weather_Location, LCD_Weather_imgLocation, gridWeatherOn,
+                LCD_Weather_WeatherOn_Info1, LCD_Weather_WeatherOn_Info2, LCD_Weather_LastUpdateTime,
+                LCD_Weather_WeatherOn_Info3, LCD_Weather_WeatherOn_Info4, LCD_Weather_WeatherOn_Info5,
+                gridWeatherOff, LCD_Weather_WeatherOff_Provide, LCD_Weather_WeatherOff_Info, Button_LCDApply,
+                Canvas_Direction, Canvas_HWCustomize, gridEditImage, ImageEditor, gridEditVideo, VideoEditor,
+                Canvas_Loading, UploadMask, Canvas_CGIFLoading, LCD_Loading, gr_MessageBox, PopMessage,
+                gr_WeatherAlarm, PopWeatherAlarm
+            })
+            {
+                root.Children.Add(element);
+            }
+            Content = root;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using CommonAPI;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -20,7 +19,7 @@ using System.Windows.Threading;
 
 namespace UC_Coreliquid
 {
-	public partial class MainWindow_S : UserControl, IComponentConnector
+	public partial class MainWindow_S : UserControl
 	{
 		private void Button_BannerUpload_Click(object sender, RoutedEventArgs e)
 		{

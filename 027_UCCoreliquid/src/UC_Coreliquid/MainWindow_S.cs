@@ -17,7 +17,7 @@ namespace UC_Coreliquid
     /// <summary>
     /// MainWindow_S.xaml 的互動邏輯
     /// </summary>
-    public partial class MainWindow_S : UserControl, IComponentConnector
+    public partial class MainWindow_S : UserControl
     {
         #region - LCD Event -
 

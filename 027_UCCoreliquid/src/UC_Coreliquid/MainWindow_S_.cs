@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using CS_CommonAPI;
-using CS_CommonAPI.Component_API;
 using System.Threading;
 using System.Threading.Tasks;
 namespace UC_Coreliquid
@@ -18,14 +17,6 @@ namespace UC_Coreliquid
     /// </summary>
     public partial class MainWindow_S : UserControl
     {
-        enum LCDPage
-        {
-            GifImg = 0,
-            Banner,
-            Clock,
-            Weather,
-            HW_Monitor,
-        }
         #region Direction event
         /// <summary>
         /// Runs when the direction dialog closes. Only when the dialog reports bSave does it

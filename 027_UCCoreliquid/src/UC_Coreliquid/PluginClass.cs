@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Controls;
 using System.Windows;
-using CS_CommonAPI.UX_Class;
 using CS_CommonAPI;
 using System.Threading;
 using System.Collections.Generic;
@@ -427,7 +426,11 @@ namespace UC_Coreliquid
                         {
                             DataCenter._MainUI.Dispatcher.BeginInvoke
                             (new Action(() =>
-                                DataCenter._MainUI.ProcessLoading("CMD_WndProc_S3S4"))
+                            {
+                                DataCenter._MainUI.ProcessLoading("CMD_WndProc_S3S4");
+                                // A video on the S screen is sent again after the sleep.
+                                DataCenter._MainUI.PlayVideoAfterS3S4();
+                            })
                             );
                         }
                     }

@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.MyControl;
-using CS_CommonAPI.Struct;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -12,7 +9,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using CS_CommonAPI.MyControl_Liquid;
 
 
 namespace UC_Coreliquid

@@ -570,7 +570,7 @@ namespace UC_Coreliquid
 		{
 			if (DataCenter.main_window_s != null)
 			{
-				DataCenter.main_window_s.Close_HWCustomize(close_flag: false);
+				DataCenter.main_window_s.Close_HWCustomize(bOK: false);
 			}
 			DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
 		}
@@ -590,7 +590,7 @@ namespace UC_Coreliquid
 			Update_Display_Items();
 			if (DataCenter.main_window_s != null)
 			{
-				DataCenter.main_window_s.Close_HWCustomize(close_flag: true);
+				DataCenter.main_window_s.Close_HWCustomize(bOK: true);
 			}
 			// The spinner and overlay are cleared after the files are written and the main window
 			// has been told to close.

@@ -1,4 +1,3 @@
-using Coreliquid_Panel;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +14,6 @@ using System.Drawing;
 using Button = System.Windows.Controls.Button;
 using Color = System.Drawing.Color;
 using Image = System.Windows.Controls.Image;
-using CommonAPI;
 using System.Windows.Media.Animation;
 
 namespace UC_Coreliquid

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Windows.System;
 
-namespace UC_Dynamic
+namespace UC_Coreliquid
 {
     public partial class UC_Pop_WeatherAlarm : UserControl
     {
@@ -18,9 +18,9 @@ namespace UC_Dynamic
         /// </summary>
         private void Bt_YES_Click(object sender, RoutedEventArgs e)
         {
-            if (MainData.main_window_s != null)
+            if (DataCenter.main_window_s != null)
             {
-                MainData.main_window_s.PopWeatherAlarm.Visibility = Visibility.Hidden;
+                DataCenter.main_window_s.PopWeatherAlarm.Visibility = Visibility.Hidden;
 
             }
             this.Visibility = Visibility.Collapsed;
@@ -28,9 +28,9 @@ namespace UC_Dynamic
         }
         private void Bt_Cancel_Click(object sender, RoutedEventArgs e)
         {
-            if (MainData.main_window_s != null)
+            if (DataCenter.main_window_s != null)
             {
-                MainData.main_window_s.PopWeatherAlarm.Visibility = Visibility.Hidden;
+                DataCenter.main_window_s.PopWeatherAlarm.Visibility = Visibility.Hidden;
             }
             this.Visibility = Visibility.Collapsed;
         }

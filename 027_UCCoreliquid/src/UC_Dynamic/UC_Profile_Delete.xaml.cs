@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace UC_Dynamic
+namespace UC_Coreliquid
 {
     public partial class UC_Profile_Delete : UserControl
     {
@@ -91,7 +91,7 @@ namespace UC_Dynamic
         private void Button_Delete_Click(object sender, RoutedEventArgs e)
         {
             bDelete = true;
-            MainData.main_window.Button_ProfileDelete_Click(rdb);
+            DataCenter.main_window.Button_ProfileDelete_Click(rdb);
             this.Visibility = Visibility.Collapsed;
         }
     }

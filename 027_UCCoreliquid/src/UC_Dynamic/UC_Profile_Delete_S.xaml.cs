@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace UC_Dynamic
+namespace UC_Coreliquid
 {
     public partial class UC_Profile_Delete_S : UserControl
     {
@@ -53,54 +53,31 @@ namespace UC_Dynamic
                         // Change Delete Button Display State
                         if (functionmode == "Image")
                         {
-                            // main_window_s takes precedence over main_window_x. listindex must be
-                            // a valid child index in the chosen panel, and the child must be the
-                            // matching V or H item type.
-                            if (MainData.main_window_s != null)
+                            // listindex must be a valid child index in the chosen panel, and the
+                            // child must be the matching V or H item type.
+                            if (DataCenter.main_window_s != null)
                             {
                                 if (direction == "V")
                                 {
-                                    (MainData.main_window_s.WrapPanelImgV.Children[listindex] as UserControl_ImageVideoV).CloseDeleteBtn();
+                                    (DataCenter.main_window_s.WrapPanelImgV.Children[listindex] as UserControl_ImageVideoV).CloseDeleteBtn();
                                 }
                                 else if (direction == "H")
                                 {
-                                    (MainData.main_window_s.WrapPanelImgH.Children[listindex] as UserControl_ImageVideoH).CloseDeleteBtn();
-                                }
-                            }
-                            else if (MainData.main_window_x != null)
-                            {
-                                if (direction == "V")
-                                {
-                                    (MainData.main_window_x.WrapPanelImgV.Children[listindex] as UserControl_ImageVideoV).CloseDeleteBtn();
-                                }
-                                else if (direction == "H")
-                                {
-                                    (MainData.main_window_x.WrapPanelImgH.Children[listindex] as UserControl_ImageVideoH).CloseDeleteBtn();
+                                    (DataCenter.main_window_s.WrapPanelImgH.Children[listindex] as UserControl_ImageVideoH).CloseDeleteBtn();
                                 }
                             }
                         }
                         else if (functionmode == "Banner")
                         {
-                            if (MainData.main_window_s != null)
+                            if (DataCenter.main_window_s != null)
                             {
                                 if (direction == "V")
                                 {
-                                    (MainData.main_window_s.WrapPanelBannerV.Children[listindex] as UserControl_ImageVideoV).CloseDeleteBtn();
+                                    (DataCenter.main_window_s.WrapPanelBannerV.Children[listindex] as UserControl_ImageVideoV).CloseDeleteBtn();
                                 }
                                 else if (direction == "H")
                                 {
-                                    (MainData.main_window_s.WrapPanelBannerH.Children[listindex] as UserControl_ImageVideoH).CloseDeleteBtn();
-                                }
-                            }
-                            else if (MainData.main_window_x != null)
-                            {
-                                if (direction == "V")
-                                {
-                                    (MainData.main_window_x.WrapPanelBannerV.Children[listindex] as UserControl_ImageVideoV).CloseDeleteBtn();
-                                }
-                                else if (direction == "H")
-                                {
-                                    (MainData.main_window_x.WrapPanelBannerH.Children[listindex] as UserControl_ImageVideoH).CloseDeleteBtn();
+                                    (DataCenter.main_window_s.WrapPanelBannerH.Children[listindex] as UserControl_ImageVideoH).CloseDeleteBtn();
                                 }
                             }
                         }
@@ -141,68 +118,38 @@ namespace UC_Dynamic
         private void Button_Delete_Click(object sender, RoutedEventArgs e)
         {
             bDelete = true;
-            if (MainData.main_window_s != null)
+            if (DataCenter.main_window_s != null)
             {
-                MainData.main_window_s.Button_ProfileDelete_Click(functionmode, direction, listindex, filename);
+                DataCenter.main_window_s.Button_ProfileDelete_Click(functionmode, direction, listindex, filename);
                 if (functionmode == "Image")
                 {
                     // The index is set before ShowDefaultImage and before the panel lookup, which
                     // both rely on the new value.
-                    MainData.main_window_s.CurrentGifIndex = 1;
-                    MainData.main_window_s.ShowDefaultImage();
+                    DataCenter.main_window_s.CurrentGifIndex = 1;
+                    DataCenter.main_window_s.ShowDefaultImage();
                     if (direction == "V")
                     {
-                        (MainData.main_window_s.WrapPanelImgV.Children[MainData.main_window_s.CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
+                        (DataCenter.main_window_s.WrapPanelImgV.Children[DataCenter.main_window_s.CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
                     }
                     else if (direction == "H")
                     {
-                        (MainData.main_window_s.WrapPanelImgH.Children[MainData.main_window_s.CurrentGifIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = true;
+                        (DataCenter.main_window_s.WrapPanelImgH.Children[DataCenter.main_window_s.CurrentGifIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = true;
                     }
                 }
                 else if (functionmode == "Banner")
                 {
-                    MainData.main_window_s.CurrentBannerIndex = 1;
-                    MainData.main_window_s.ShowDefaultBanner();
+                    DataCenter.main_window_s.CurrentBannerIndex = 1;
+                    DataCenter.main_window_s.ShowDefaultBanner();
                     if (direction == "V")
                     {
-                        (MainData.main_window_s.WrapPanelBannerV.Children[MainData.main_window_s.CurrentBannerIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
+                        (DataCenter.main_window_s.WrapPanelBannerV.Children[DataCenter.main_window_s.CurrentBannerIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
                     }
                     else if (direction == "H")
                     {
-                        (MainData.main_window_s.WrapPanelBannerH.Children[MainData.main_window_s.CurrentBannerIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = true;
+                        (DataCenter.main_window_s.WrapPanelBannerH.Children[DataCenter.main_window_s.CurrentBannerIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = true;
                     }
                 }
 
-            }
-            else if (MainData.main_window_x != null)
-            {
-                MainData.main_window_x.Button_ProfileDelete_Click(functionmode, direction, listindex, filename);
-                if (functionmode == "Image")
-                {
-                    MainData.main_window_x.CurrentGifIndex = 1;
-                    MainData.main_window_x.ShowDefaultImage();
-                    if (direction == "V")
-                    {
-                        (MainData.main_window_x.WrapPanelImgV.Children[MainData.main_window_x.CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
-                    }
-                    else if (direction == "H")
-                    {
-                        (MainData.main_window_x.WrapPanelImgH.Children[MainData.main_window_x.CurrentGifIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = true;
-                    }
-                }
-                else if (functionmode == "Banner")
-                {
-                    MainData.main_window_x.CurrentBannerIndex = 1;
-                    MainData.main_window_x.ShowDefaultBanner();
-                    if (direction == "V")
-                    {
-                        (MainData.main_window_x.WrapPanelBannerV.Children[MainData.main_window_x.CurrentBannerIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
-                    }
-                    else if (direction == "H")
-                    {
-                        (MainData.main_window_x.WrapPanelBannerH.Children[MainData.main_window_x.CurrentBannerIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = true;
-                    }
-                }
             }
         }
     }

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
-namespace UC_Dynamic
+namespace UC_Coreliquid
 {
     public partial class UC_Slider_Style : UserControl
     {
@@ -27,7 +27,7 @@ namespace UC_Dynamic
             switch (OptionIndex)
             {
                 case 0:
-                    MainData.main_window.SetButtonBrightness(CurValue);
+                    DataCenter.main_window.SetButtonBrightness(CurValue);
                     break;
             }
         }
@@ -50,7 +50,7 @@ namespace UC_Dynamic
         /// </summary>
         private void Thumb_DragDelta(object sender, DragDeltaEventArgs e)
         {
-            MainData.main_window.SetButtonBrightnessShowValue(Convert.ToInt32(_slider.Value));
+            DataCenter.main_window.SetButtonBrightnessShowValue(Convert.ToInt32(_slider.Value));
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
-namespace UC_Dynamic
+namespace UC_Coreliquid
 {
     public partial class UC_Slider_Style_S : UserControl
     {
@@ -19,21 +19,17 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Only option 0 is handled. It goes to main_window_s if present, otherwise to
-        /// main_window_x. If neither exists the value is dropped.
+        /// Only option 0 is handled. It goes to main_window_s if present; otherwise the value is
+        /// dropped.
         /// </summary>
         private void FeedBack_CurValue(int CurValue)
         {
             switch (OptionIndex)
             {
                 case 0:
-                    if (MainData.main_window_s != null)
+                    if (DataCenter.main_window_s != null)
                     {
-                        MainData.main_window_s.SetButtonBrightness(CurValue);
-                    }
-                    else if (MainData.main_window_x != null)
-                    {
-                        MainData.main_window_x.SetButtonBrightness(CurValue);
+                        DataCenter.main_window_s.SetButtonBrightness(CurValue);
                     }
                     break;
             }

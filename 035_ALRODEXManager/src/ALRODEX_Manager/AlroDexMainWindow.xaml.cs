@@ -1,4 +1,3 @@
-using CommonAPI;
 using System;
 using System.Linq;
 using System.Security.Cryptography;
@@ -185,7 +184,7 @@ namespace ALRODEX_Manager
                 // This background is looked up in the application resources, not in this control's
                 // merged dictionaries. If the key is missing, the cast yields null and the brush
                 // has no image.
-                _UC_EntryInterface_cfos.gr_Main.Background = new ImageBrush((App.Current.TryFindResource("PNG_DCv2_bg_pink") as System.Windows.Media.Imaging.BitmapImage));
+                _UC_EntryInterface_cfos.gr_Main.Background = new ImageBrush((System.Windows.Application.Current.TryFindResource("PNG_DCv2_bg_pink") as System.Windows.Media.Imaging.BitmapImage));
                 // Title layout per theme. Where an icon is shown, the title text's left margin is
                 // pushed right to clear it. For example, EVA places a 50-wide icon at x 90 and the
                 // text at 150; DEFAULT_NI places a 145-wide icon at x 90 and the text at 244.

@@ -29,6 +29,48 @@ namespace ALRODEX_Manager
         internal static CommandHandler Transfer_ToUI = null;
 
         /// <summary>
+        /// Names of the UI_Platform numbers the host hands in, by the numbered branches of
+        /// PluginClass.Transfer_StructData that load the same images: 6, 8, 21 with 1 the gaming
+        /// images, 5, 9, 22 with 2 the prestige ones, then one number a theme.
+        /// </summary>
+        internal enum EnumUI_Platform : uint
+        {
+            EVA_2b = 3,
+            EVA_1 = 4,
+            NORMAL = 5,
+            SHARPSHOT_NI = 6,
+            HIGH_CONTRAST1 = 7,
+            CFOS2 = 8,
+            DEFAULT_NI = 9,
+            MONSTERHUNTER1 = 10,
+            STALKER2 = 11,
+            TOYSTORY = 12,
+            MLG_S_Light = 13,
+            MLG_S_Dark = 14,
+            MLG_753_LIGHT = 15,
+            MLG_753_DARK = 16,
+            SHARPSHOT_KV = 21,
+            CFOS1 = 22
+        }
+
+        /// <summary>
+        /// The dark UI_Platform numbers whose text caret is white: the dark theme, EVA (purple) and
+        /// the navy theme.
+        /// </summary>
+        internal enum UIPlatform : uint
+        {
+            DARK = 1,
+            PURPLE = 3,
+            BLUE = 6
+        }
+
+        internal enum ThemeSkinType
+        {
+            WHITE,
+            BLACK
+        }
+
+        /// <summary>
         /// The last byte selects the command and the first seven bytes are a common prefix; do not
         /// reorder these arrays, they are sent as-is.
         /// </summary>

@@ -7,7 +7,7 @@ using System.Windows.Media.Animation;
 using System.Linq;
 using System.Text;
 using CS_CommonAPI;
-using CS_CommonAPI.EX_JSON;
+using static CS_CommonAPI.EX_JSON;
 
 using cfos_obj;
 

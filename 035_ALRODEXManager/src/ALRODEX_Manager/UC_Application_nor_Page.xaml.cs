@@ -1,6 +1,5 @@
 using cfos_obj;
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -206,36 +206,36 @@ namespace ALRODEX_Manager
 							// A single byte equal to 1 is the only reply counted as success.
 							if (array.Length == 1 && array[0] == 1)
 							{
-								Log.ServiceLogWriter("Action Data send success!", error: false);
+								Log.ServiceLogWriter("Action Data send success!", bFailed: false);
 							}
 							else
 							{
-								Log.ServiceLogWriter("Action Data send fail! SDK version is" + SDKVersion, error: true);
+								Log.ServiceLogWriter("Action Data send fail! SDK version is" + SDKVersion, bFailed: true);
 							}
 						}
 						else
 						{
-							Log.ServiceLogWriter("Action Data send fail! SDK version is" + SDKVersion, error: true);
+							Log.ServiceLogWriter("Action Data send fail! SDK version is" + SDKVersion, bFailed: true);
 						}
 					}
 					catch (Exception)
 					{
-						Log.ServiceLogWriter("Lan Manager_On has exception accident", error: true);
+						Log.ServiceLogWriter("Lan Manager_On has exception accident", bFailed: true);
 					}
 				});
 			}
 			// These writes run immediately and do not wait for the background notification to
 			// finish.
-			c_gset.c_shape(v: true);
-			c_gset.c_user1(v: true);
+			c_gset.c_shape(bEanble: true);
+			c_gset.c_user1(bEanble: true);
 			UpdateStatus();
 		}
 
 		private void bt_OnOff_Unchecked(object sender, RoutedEventArgs e)
 		{
 			_ = c_gset.shape;
-			c_gset.c_shape(v: false);
-			c_gset.c_user1(v: false);
+			c_gset.c_shape(bEanble: false);
+			c_gset.c_user1(bEanble: false);
 			UpdateStatus();
 		}
 

@@ -15,7 +15,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using ALRODEX_Manager.Dashboard;
 
 namespace ALRODEX_Manager
 {

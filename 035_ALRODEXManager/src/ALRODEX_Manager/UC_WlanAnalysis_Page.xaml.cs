@@ -20,8 +20,8 @@ using Windows.Devices.Geolocation;
 using Windows.Storage;
 using System.Globalization;
 using AlroDexManager; using System.Diagnostics;
-using Log = CS_CommonAPI.LogWriter;
-using AlroDexManager.Wlan;
+using static UC_WiFiAnalysis.Wlan;
+using UC_Dynamic;
 
 namespace ALRODEX_Manager
 {
@@ -542,13 +542,13 @@ namespace ALRODEX_Manager
             // Only ACM notifications are handled. Interface arrival and removal and connection
             // changes rebuild the interface list. Scan results redraw only when they belong to the
             // interface currently shown.
-            if (e != null && e.result.notificationSource == AlroDexManager.Wlan.WlanNotificationSource.ACM)
+            if (e != null && e.result.notificationSource == UC_WiFiAnalysis.Wlan.WlanNotificationSource.ACM)
             {
-                if ((AlroDexManager.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.InterfaceArrival ||
-                (AlroDexManager.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.InterfaceRemoval ||
-                (AlroDexManager.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ConnectionComplete ||
-                (AlroDexManager.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ConnectionAttemptFail ||
-                (AlroDexManager.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.Disconnected)
+                if ((UC_WiFiAnalysis.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.InterfaceArrival ||
+                (UC_WiFiAnalysis.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.InterfaceRemoval ||
+                (UC_WiFiAnalysis.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ConnectionComplete ||
+                (UC_WiFiAnalysis.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ConnectionAttemptFail ||
+                (UC_WiFiAnalysis.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.Disconnected)
                 {
                     WiFis.GetWirelessInterfaces();
 
@@ -572,7 +572,7 @@ namespace ALRODEX_Manager
 
 
                 }
-                else if ((AlroDexManager.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ScanComplete)
+                else if ((UC_WiFiAnalysis.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ScanComplete)
                 {
                     // Notifications for other interfaces are ignored, so a scan finishing on a
                     // second adapter neither clears the lock nor redraws.
@@ -587,7 +587,7 @@ namespace ALRODEX_Manager
                         this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new TimerDispatcherDelegate(DrawWirelessSignalQualityGraphicData), CurrentInterfaceGUID);
                     }
                 }
-                else if ((AlroDexManager.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ScanFail)
+                else if ((UC_WiFiAnalysis.Wlan.WlanNotificationCodeAcm)e.result.NotificationCode == WlanNotificationCodeAcm.ScanFail)
                 {
                     if (e.interfaceGUID.CompareTo(CurrentInterfaceGUID) == 0)
                     {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Timers;
+using UC_WiFiAnalysis;
 
 namespace AlroDexManager
 {

@@ -43,7 +43,7 @@ namespace cfos_obj
             {
                 // Without a registry entry the logs folder is looked for under the current working
                 // directory.
-                scfos_LogPath = string.Format("{0}logs\\", Directory.GetCurrentDirectory());
+                scfos_LogPath = string.Format("{0}\\logs\\", Directory.GetCurrentDirectory());
             }
 
             // Both collections are filled once here, so a new instance already holds live

@@ -14,7 +14,7 @@ namespace UC_Power_Supply_Unit
     {
         /// <summary>
         /// Read only once, in the Loaded handler, so it must be set before the window is shown;
-        /// later changes do not reach tbTitle.
+        /// later changes do not reach ixleRex.
         /// </summary>
         public string TitleText { get; set; }
         public string MessageText { get; set; }

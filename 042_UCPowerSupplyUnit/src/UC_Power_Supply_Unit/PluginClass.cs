@@ -5,12 +5,9 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.UIControl;
 using System.Management;
 using System.ComponentModel;
 
-using CS_CommonAPI.UI_ViewModel;
 using System.Linq;
 
 namespace UC_Power_Supply_Unit

@@ -1,5 +1,3 @@
-using CommonAPI;
-using Com.PELRAVEL.COM.TGS.DEV;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

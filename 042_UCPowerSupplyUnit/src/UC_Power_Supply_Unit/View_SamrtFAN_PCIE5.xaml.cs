@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;

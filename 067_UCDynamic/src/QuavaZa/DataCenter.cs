@@ -1,4 +1,5 @@
 using CS_CommonAPI;
+using System;
 using System.Windows;
 
 namespace QuavaZa
@@ -32,6 +33,17 @@ namespace QuavaZa
         internal static string InstructionURL = null;
         internal static ResourceDictionary resSIFLangDictionary = null;        
         internal static string Path_RegData = "";
+        /// <summary>
+        /// This plug-in's assembly name, as its pack URIs and install path name it.
+        /// </summary>
+        internal static string Register_DLL_ComponentFolderAssemblyName = "CalteLor Image Finder";
+        /// <summary>
+        /// Records an image, given by its image-table key ("folder?file", as the loaders read the
+        /// table), back in the page's image table (the "file" preview mode queues images here
+        /// instead of building their thumbnails).
+        /// </summary>
+        internal static Action<string> InsertImageRecord = ImageKey =>
+            DataAccess.DataAccess.StorgeImageTable(SIF_MainEntry.dbpath, ImageKey.Substring(ImageKey.IndexOf('?') + 1), ImageKey.Substring(0, Math.Max(0, ImageKey.IndexOf('?'))));
         /// <summary>
         /// Command codes are fixed eight-byte sequences matched by the receiving side, so their
         /// length and byte order must not change.

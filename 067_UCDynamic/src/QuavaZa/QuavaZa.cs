@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
-using Microsoft.WindowsAPICodePack.Shell;
 
 namespace QuavaZa
 {

@@ -15,7 +15,6 @@ using System.Windows.Threading;
 using Windows.Storage;
 using CS_CommonAPI;
 using QuavaZa.Helper;
-using QuavaZa.AnalyzeView;
 using DataAccess;
 using static QuavaZa.DataCenter;
 

@@ -1,7 +1,5 @@
 using CS_CommonAPI;
 using DataAccess;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -20,7 +20,6 @@ using System.Threading;
 
 using CS_CommonAPI;
 using DataAccess;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Windows.Interop;
 using Windows.Storage;
 

@@ -6,10 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Markup;
-using CommonAPI.Managers;
-using CommonAPI.Helpers;
-using CommonAPI.Models;
-using CommonAPI.Controls;
 
 
 namespace QuavaZa

@@ -1,5 +1,4 @@
 using DataAccess;
-using Microsoft.WindowsAPICodePack.Shell;
 using System;
 using System.Collections.Generic;
 using System.IO;

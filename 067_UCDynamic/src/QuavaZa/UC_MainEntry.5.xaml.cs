@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using Microsoft.Win32;
 using Windows.Foundation;
 using Windows.Devices.Enumeration;
-using Microsoft.WindowsAPICodePack.Shell;
 using CS_CommonAPI;
 using System.Windows;
 using QuavaZa.Helper;

@@ -1,9 +1,6 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Interface;
-using CS_CommonAPI.Manager;
 using DataAccess;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -448,13 +445,6 @@ namespace QuavaZa
             UI_Popup_DeleteMessageBox.Visibility = Visibility.Collapsed;
         }
 
-       /// <summary>
-       /// The method has no await, so UI_Func_DeleteImage runs synchronously on the calling thread.
-       /// </summary>
-       public async void UI_Popup_DeleteYes_Btn_Click(object sender, RoutedEventArgs e)
-        {
-                UI_Func_DeleteImage(sender, e);
-        }
 
         private void UI_Popup_NewImageCancel_Btn_Click(object sender, RoutedEventArgs e)
         {

@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Component_API;
-using CS_CommonAPI.UIHandler;
 using DataAccess;
 using Microsoft.Win32;
 using System;
@@ -27,7 +25,6 @@ using QuavaZa.Helper;
 using System.Windows.Media.Imaging;
 using Windows.Storage.Streams;
 using System.Drawing.Imaging;
-using Microsoft.WindowsAPICodePack.Shell;
 using static DataAccess.DataAccess;
 
 namespace QuavaZa
@@ -140,42 +137,6 @@ namespace QuavaZa
             return difference;
         }
 
-        #endregion
-
-        #region 取得所有檔案字串集合 SaveFiles
-        /// <summary>
-        /// 取得檔案集合
-        /// </summary>
-        /// <param name="storageFolder">資料夾路徑</param>
-        /// <param name="storageFile">檔案集合</param>
-        /// <returns></returns>
-        public async Task<List<StorageFile>> FolderfileloadAsync(StorageFolder storageFolder,List<StorageFile> storageFile)//storageFile.count有回傳值
-        {
-            // Walks the folder tree depth first. Each subfolder is awaited before the next item,
-            // so files are added in folder order.
-            var folderitems = await storageFolder.GetItemsAsync();
-
-            foreach (IStorageItem item in folderitems)
-            {
-                if (item is StorageFolder folder)
-                {
-                    await FolderfileloadAsync(folder, storageFile);
-                }
-                else if (item is StorageFile file)
-                {
-                    // FileType is lowered first, so ".JPG" and ".Png" also match. Only jpg, jpeg
-                    // and png files are collected.
-                    string extension = file.FileType.ToLower();
-                    if ((extension.Equals(".jpg") || extension.Equals(".jpeg") || extension.Equals(".png")))
-                    {
-                        storageFile.Add(file);
-                    }
-                }
-            }
-            // The result is always null. Callers must read the list they passed in, which this
-            // method fills in place, including with files from every subfolder.
-            return null;
-        }
         #endregion
 
         #region 滑鼠滾輪
@@ -349,8 +310,8 @@ namespace QuavaZa
                 {
                     FolderPathList = DataAccess.DataAccess.LoadFolderPath(dbpath);
                 }
-                Dictionary<string, string> ImageList = new();
-                int Arrangement = Properties.Settings.Default.Arrangement;
+                ImageList = new();
+                int Arrangement = Properties.Settings.Default.ArrangementIndex;
                 int temp = 0;
 
                 ImageList = DataAccess.DataAccess.ImageTableGetData(dbpath);
@@ -367,8 +328,8 @@ namespace QuavaZa
 
                 // wait is cleared only when count reaches the number of keys. The spin loop below
                 // holds this thread until every dispatched item has been counted.
-                bool wait = true;
-                int count = 0;
+                wait = true;
+                count = 0;
 
                 foreach (string Path in ImageList.Keys)
                 {
@@ -546,7 +507,7 @@ namespace QuavaZa
                                 {
                                     string[] split = ImageList[Path].Split(',');
 
-                                    ObservableCollection<string> taglist = new();
+                                    List<string> taglist = new();
 
                                     // Empty entries from a trailing or doubled comma are dropped,
                                     // so "a,,b," gives the tags a and b.
@@ -754,7 +715,7 @@ namespace QuavaZa
                                 // arranged axis.
                                 if ((generator.ImageHight / generator.ImageWidth) > 2 || generator.ImageHight % generator.ImageWidth > 1000)
                                 {
-                                    ResultItem.UI_ThumbnailItem.DecodePixelType = Properties.Settings.Default.Arrangement switch
+                                    ResultItem.UI_ThumbnailItem.DecodePixelType = Properties.Settings.Default.ArrangementIndex switch
                                     {
                                         0 => DecodePixelType.Width,
                                         1 => DecodePixelType.Height,
@@ -803,7 +764,7 @@ namespace QuavaZa
 
                         await this.Dispatcher.BeginInvoke(new Action(() =>
                         {
-                            switch (Properties.Settings.Default.Arrangement)
+                            switch (Properties.Settings.Default.ArrangementIndex)
                             {
                                 case 0:
                                     ResultItem.ResolutionCombox.SelectedIndex = 0;
@@ -999,6 +960,8 @@ namespace QuavaZa
                 watcher.IncludeSubdirectories = true;
                 watcher.NotifyFilter = NotifyFilters.FileName;
                 watcher.Created += OnCreatedAsync;
+                // A new image in an imported folder asks whether to analyse it.
+                watcher.Created += NewFileAdded;
                 watcher.Deleted += OnDeletedAsync;
                 watcher.Renamed += OnRenamedAsync;
                 // Every watcher is kept in FolderWatcherList. The stop, restart and removal

@@ -15,13 +15,11 @@ using QuavaZa.Helper;
 
 using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Text.RegularExpressions;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using CS_CommonAPI;
 
 
 using Windows.Storage;
 using Microsoft.Win32;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Collections.Concurrent;
 
 namespace QuavaZa

@@ -26,9 +26,7 @@ using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using QuavaZa.Helper;
 using DataAccess;
-using DataAccess.Data;
 using CS_CommonAPI;
-using CS_CommonAPI.Model;
 
 namespace QuavaZa
 {
@@ -44,17 +42,6 @@ namespace QuavaZa
             uint dwReserved
             );
 
-        public static List<ResultItemUserControl> DataBaseItemList;
-        public static List<string> FileNameList;
-
-        public static List<ResultItemUserControl> ShowItemList;
-        public static List<ResultItemUserControl> SearchresultList;
-
-        /// <summary>
-        /// Static, so it is shared by every instance of the control. It is cleared after the first
-        /// full database load.
-        /// </summary>
-        private static bool FirstLoad = true;
         private int FolderpromptCount = 0;
 
         public Dictionary<string, List<string>> FolderPathList = new Dictionary<string, List<string>>();

@@ -1,5 +1,3 @@
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +15,6 @@ using System.Windows.Media.Imaging;
 using System.Text;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using QuavaZa.Helper;
-using DataAccess.FormeLoadPhotgoWebData;
 using CS_CommonAPI;
 
 namespace QuavaZa
@@ -178,169 +175,7 @@ namespace QuavaZa
                     "\n\tMessage : " + ex.Message + "\n");
             }
         }
-        //逐個分析
-        async void AnalyzeFolderAsync(object obj)
-        {
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressTextblock.Text = (string)(TryFindResource("SIF_T_FindImages"))));
-            // Only the four extensions listed here count as photos, compared case-insensitively,
-            // so "A.JPG" is included. The paths are sorted so tiles appear in a repeatable order.
-            string[] files = await Task.Factory.StartNew(() => Directory.GetFiles((string)obj, "*.*", SearchOption.AllDirectories).Where(m => new string[] { ".jpg", ".jpeg", ".png", ".webp" }.Contains(new FileInfo(m).Extension.ToLower())).OrderBy(m => m).ToArray());
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_FileName_Textblock.Text = string.Format((string)(TryFindResource("SIF_T_LoadingImageS")), files.Length)));
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressTextblock.Text = ((string)(TryFindResource("SIF_T_AnalyzePhoto")) + "\n0/" + files.Length)));
-            int analyzing_idx = 0;
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Maximum = files.Length));
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Minimum = 0));
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Value = 0));
-            foreach (var item in files)
-            {
-                FileInfo fileInfo = new FileInfo(item);
-                // Every extension differs from at least one of the four values, so this condition
-                // is always true. Each file from the list above gets processed whatever its case.
-                if (fileInfo.Extension != ".jpg" || fileInfo.Extension != ".jpeg" || fileInfo.Extension != ".png" || fileInfo.Extension != ".webp")
-                {
-                    analyzing_idx++;
-                    Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressTextblock.Text = (string)(TryFindResource("SIF_T_AnalyzePhoto")) + "\n" + analyzing_idx + "/" + files.Length));
-                    Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Value += 1));
-                    bool? isLoad = false;
-                    // The constructor reports through isLoad whether the image could be loaded.
-                    // Only tiles with isLoad == true are added to the list and to
-                    // HomeWindow.allPath.
-                    ResultItemUserControl resultItemUserControl = new ResultItemUserControl(item, out isLoad, new RoutedEventHandler(resultItem_BasicPreviewButton_Click));
-                    // The tile size is taken from the saved Arrangement setting at the moment each
-                    // tile is built. A change made mid-scan affects only the tiles built after it.
-                    ResultItemSize(QuavaZa.Properties.Settings.Default.Arrangement, ref resultItemUserControl);
-                    if (isLoad == true)
-                    {
-                        Dispatcher.Invoke(new System.Action(() => UI_Result_List.Children.Add(resultItemUserControl)));
-                        // HomeWindow.allPath grows in step with the tiles that were added. The
-                        // parameter cache is cleared on every add so that nothing derived from the
-                        // old path list is reused.
-                        HomeWindow.allPath.Add(item);
-                        HomeWindow.parameter.Clear();
-                        // These short awaits give the dispatcher a chance to render each new tile
-                        // before the view is rebuilt. Without them the panel would stay frozen
-                        // until the whole folder is done.
-                        await Task.Delay(10);
-                        UI_ReLoad_ResuleView();
-                        await Task.Delay(20);
-                    }
-                }
-            }
-            // The true argument is passed once the loop ends, after every tile has been added. It
-            // is passed again on the dispatcher below, once the result panel has been made
-            // visible.
-            UI_ReLoad_ResuleView(true);
-            await Task.Delay(20);
-            Dispatcher.Invoke(new System.Action(() => UI_Default_pageItem_Panel.Visibility = Visibility.Collapsed));
-            Dispatcher.Invoke(new System.Action(() => UI_Result_Panel.Visibility = Visibility.Visible));
-            Dispatcher.Invoke(new System.Action(() => UIOpenFolderMenuItem.Visibility = Visibility.Visible));
-            Dispatcher.Invoke(new System.Action(() => UI_ReLoad_ResuleView(true)));
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.Visibility = Visibility.Visible));
-            // LoadAlready goes back to true only after a full pass. The folder button sets it to
-            // false before it starts the thread, so an aborted scan leaves it false.
-            LoadAlready = true;
-        }
         
-        //Analyze Folder Re
-        async void AnalyzeFolderAsync_RE(object obj)
-        {
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressTextblock.Text = (string)(TryFindResource("SIF_T_ReAnalyzing"))));
-            // These delays are there so each progress message stays on screen long enough to be
-            // read.
-            await Task.Delay(1000);
-            string[] files = await Task.Factory.StartNew(() => Directory.GetFiles((string)obj, "*.*", SearchOption.AllDirectories).Where(m => new string[] { ".jpg", ".jpeg", ".png", ".webp" }.Contains(new FileInfo(m).Extension.ToLower())).OrderBy(m => m).ToArray());
-
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_FileName_Textblock.Text = string.Format((string)(TryFindResource("SIF_T_ReLoadImage")), DataBaseItemList.Count, files.Length)));
-            await Task.Delay(500);
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressTextblock.Text = string.Format(((string)(TryFindResource("SIF_T_ReLoadImageT"))), DataBaseItemList.Count, files.Length)));
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Maximum = files.Length));
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Minimum = 0));
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Value = DataBaseItemList.Count));
-            await Task.Delay(500);
-            // When the number of stored items matches the number of files on disk, nothing is
-            // reloaded. A rename that keeps the count the same therefore goes undetected here.
-            if (DataBaseItemList.Count != files.Length)
-            {
-                Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_FileName_Textblock.Text = ((string)(TryFindResource("SIF_T_LoadingImage")))));
-                // The progress count starts from the items already kept, so the bar continues from
-                // DataBaseItemList.Count towards files.Length.
-                int analyzing_idx = DataBaseItemList.Count;
-                bool isSame = true;
-                string path = "";
-                int deltedCont = 0;
-                // An item is removed when its path no longer matches any file on disk. The
-                // comparison is an exact, case-sensitive string match.
-                for (int i = 0; i < DataBaseItemList.Count; i++)
-                {
-                    isSame = true;
-                    foreach (string file in files)
-                    {
-                        if (String.Equals(file, DataBaseItemList[i].FilePath))
-                        {
-                            path = DataBaseItemList[i].FilePath;
-                            isSame = false;
-                        }
-                    }
-                    if (isSame)
-                    {
-                        path = DataBaseItemList[i].FilePath;
-                        // The click handler is detached before the item is removed, so the removed
-                        // tile stops calling back into this panel.
-                        DataBaseItemList[i].resultItem_BasicPreviewButton.Click -= new RoutedEventHandler(resultItem_BasicPreviewButton_Click);
-                        DataBaseItemList.RemoveAt(i);
-                        HomeWindow.allPath.Remove(path);
-                        HomeWindow.parameter.Clear();
-                        deltedCont++;
-                        // i is stepped back after RemoveAt because the list shifts down by one.
-                        // Without this, the item that moved into slot i would be skipped.
-                        i--;
-                        UI_Result_List.Children.Clear();
-                        await Task.Delay(10);
-                    }
-                }
-
-                // The visible list is emptied and then rebuilt from every file in the folder. Kept
-                // items are not re-added here; each file instead gets a new tile.
-                UI_Result_List.Children.Clear();
-                await Task.Delay(10);
-                foreach (string item in files)
-                {
-                    FileInfo fileInfo = new FileInfo(item);
-                    if (fileInfo.Extension != ".jpg" || fileInfo.Extension != ".jpeg" || fileInfo.Extension != ".png" || fileInfo.Extension != ".webp")
-                    {
-                        analyzing_idx++;
-                        Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_ProgressBar.Value += 1));
-                        Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.UI_FileName_Textblock.Text = ((string)(TryFindResource("SIF_T_LoadingImageS")))));
-                        // This assignment runs without Dispatcher.Invoke, unlike the other
-                        // progress updates in this method.
-                        DataCenter.AnalyzePage.UI_ProgressTextblock.Text = string.Format(((string)(TryFindResource("SIF_T_ReLoadImageT"))), analyzing_idx, files.Length);
-                        bool? isLoad = false;
-                        ResultItemUserControl resultItemUserControl = new ResultItemUserControl(item, out isLoad, new RoutedEventHandler(resultItem_BasicPreviewButton_Click));
-                        ResultItemSize(QuavaZa.Properties.Settings.Default.Arrangement, ref resultItemUserControl);
-                        if (isLoad == true)
-                        {
-                            UI_Result_List.Children.Add(resultItemUserControl);
-                            HomeWindow.allPath.Add(item);
-                            HomeWindow.parameter.Clear();
-                            await Task.Delay(10);
-                            UI_ReLoad_ResuleView();
-                            await Task.Delay(20);
-                        }
-                    }
-                }
-            }
-
-            Dispatcher.Invoke(new System.Action(() => UI_Default_pageItem_Panel.Visibility = Visibility.Collapsed));
-            Dispatcher.Invoke(new System.Action(() => UI_Result_Panel.Visibility = Visibility.Visible));
-            Dispatcher.Invoke(new System.Action(() => UIOpenFolderMenuItem.Visibility = Visibility.Visible));
-            Dispatcher.Invoke(new System.Action(() => UI_ReLoad_ResuleView(true)));
-            // The double semicolon is an empty statement and has no effect. The count is formatted
-            // with 0 as the first argument and the current result count as the second.
-            UIFoundImageCount.Text = string.Format(((string)FindResource("SIF_T_ReLoadImageT")), 0, HomeWindow.resultCountNow); ;
-
-            Dispatcher.Invoke(new System.Action(() => DataCenter.AnalyzePage.Visibility = Visibility.Visible));
-            LoadAlready = true;
-        }
 
         internal void Taskkill(string ProcessName)
         {
@@ -372,10 +207,6 @@ namespace QuavaZa
             }
         }
 
-        //搜尋
-        private async void UIImageSearchButton_Click(object sender, RoutedEventArgs e)
-        {
-        }
 
         //清除搜尋Item
         private void UISearchItemClearButton_Click(object sender, RoutedEventArgs e)
@@ -726,79 +557,5 @@ namespace QuavaZa
         }
 
 
-        private async void UIOpenMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            UI_NotFind_Img.Visibility = Visibility.Hidden;
-            DataCenter.AnalyzePage.UI_FileName_Textblock.Text = (string)(TryFindResource("SIF_T_LoadingImage"));
-            DataCenter.AnalyzePage.UI_ProgressTextblock.Text = "";
-            if (Analyze_Thread != null)
-            {
-                if (Analyze_Thread.IsAlive)
-                {
-                    Analyze_Thread.Abort();
-                }
-                Analyze_Thread = null;
-            }
-            // A rescan reuses CurrentFolderPath, which is only set after a confirmed folder pick
-            // in UIAddFolderButton_Click_New.
-            Analyze_Thread = new Thread(new ParameterizedThreadStart(AnalyzeFolderAsync_RE));
-            Analyze_Thread.Start(CurrentFolderPath);
-        }
-        private async void UIOpenFolderMenuItem_Click(object sender, RoutedEventArgs e)
-        {
-            DataCenter.AnalyzePage.UI_FileName_Textblock.Text = (string)(TryFindResource("SIF_T_LoadingImage"));
-            DataCenter.AnalyzePage.UI_ProgressTextblock.Text = "";
-
-            WriteLog("OPEN 搜尋資料夾");
-            byte[] msg = Encoding.UTF8.GetBytes("Init");
-            byte[] data = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + msg.Length];
-            for (int i = 0; i < data.Length; i++)
-            {
-                data[i] = i < DataCenter.SIF_SET_CURRENT_FOLDER.Length ? DataCenter.SIF_SET_CURRENT_FOLDER[i] : msg[i - DataCenter.SIF_SET_CURRENT_FOLDER.Length];
-            }
-            C_Client.SendData(DataCenter.ComponentID, data);
-            WriteLog("Sent Init Request to EXE");
-            WriteLog("OPEN Folder Dialog -> *Open");
-            CommonOpenFileDialog openDialog = new CommonOpenFileDialog();
-            openDialog.IsFolderPicker = true;
-            openDialog.Title = (string)(TryFindResource("SIF_T_ImportNewFolder"));
-            CommonFileDialogResult result = openDialog.ShowDialog();
-            if (result == CommonFileDialogResult.Cancel)
-            {
-                WriteLog("User Click Cancel ... Event Finish");
-            }
-            if (result == CommonFileDialogResult.Ok)
-            {
-                WriteLog("User Click OK ... Event Continue ...");
-                if (!String.IsNullOrEmpty(openDialog.FileName))
-                {
-                    // Opening a new folder first clears every result store and the LoadtoResult
-                    // counter, so the scan starts from an empty state.
-                    UI_Result_List.Children.Clear();
-                    ResultItemUserControl.LoadtoResult = 0;
-                    HomeWindow.allPath.Clear();
-                    HomeWindow.parameter.Clear();
-                    DataBaseItemList.Clear();
-                    UI_ReLoad_ResuleView(true);
-                    if (Analyze_Thread != null)
-                    {
-                        if (Analyze_Thread.IsAlive)
-                        {
-                            Analyze_Thread.Abort();
-                            // The short sleep after Abort gives the old thread a moment to stop
-                            // before the lists it adds to are filled again.
-                            Thread.Sleep(50);
-                        }
-                        Analyze_Thread = null;
-                    }
-                    Analyze_Thread = new Thread(new ParameterizedThreadStart(AnalyzeFolderAsync));
-                    Analyze_Thread.Start(openDialog.FileName);
-                }
-                else
-                {
-                    WriteLog("Select Folder Path Empty ... Event Finish");
-                }
-            }
-        }
     }
 }

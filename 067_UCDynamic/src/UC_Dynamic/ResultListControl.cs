@@ -5,7 +5,7 @@ using System.Windows;
 
 
 
-namespace UC_Dynamic
+namespace QuavaZa
 {
     /// <summary>
     /// Orders result items by file name in natural order, so "img2" sorts before "img10"; a null
@@ -16,7 +16,7 @@ namespace UC_Dynamic
         [DllImport("Shlwapi.dll", CharSet = CharSet.Unicode)]
         static extern int StrCmpLogicalW(string param1, string param2);
 		
-        public int Compare(UC_Dynamic.Helper.ResultItemUserControl x, UC_Dynamic.Helper.ResultItemUserControl y)
+        public int Compare(Helper.ResultItemUserControl x, Helper.ResultItemUserControl y)
         {
             if (x == null && y == null)
                 return 0;

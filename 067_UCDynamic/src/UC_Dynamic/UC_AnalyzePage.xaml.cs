@@ -12,7 +12,7 @@ using Microsoft.Win32;
 using DataAccess;
 using CS_CommonAPI;
 
-namespace UC_Dynamic
+namespace QuavaZa
 {
     /// <summary>
     /// UC_AnalyzePage.xaml 的互動邏輯

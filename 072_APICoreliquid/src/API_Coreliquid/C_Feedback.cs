@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionClass;
-using CS_CommonAPI.DesignClass;
 using System.Threading;
 using System.IO;
 using Microsoft.Win32;

@@ -210,7 +210,7 @@ namespace API_Coreliquid
 
         #region 全域類別定義
         static internal EX_DeviceEngine _DeviceEngine = null;
-        static internal EX_Mutex _Mutex = null;
+        static internal CS_CommonAPI.EX_Mutex _Mutex = null;
         static internal C_Coreliquid _Coreliquid = null;
         static internal CSmartRGB smartRGB = null;
         #endregion

@@ -1,6 +1,6 @@
 using CS_CommonAPI;
 using Microsoft.Win32;
-using MsiHid;
+using PelravelHid;
 using System;
 using System.Threading;
 

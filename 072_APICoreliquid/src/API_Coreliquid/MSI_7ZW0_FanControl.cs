@@ -1,4 +1,4 @@
-using MsiHid;
+using PelravelHid;
 using System;
 using System.Threading;
 namespace API_Coreliquid
@@ -8,7 +8,7 @@ namespace API_Coreliquid
 	/// picks the command, and replies echo that command in byte 1. The Set methods send the current
 	/// field values; the Get methods overwrite them.
 	/// </summary>
-	public class MSI_7ZW0_FanControl
+	public class PELRAVEL_7ZW0_FanControl
 	{
 		/// <summary>
 		/// Stays IntPtr.Zero until Init is given a handle. Only Get_CoolerStatus checks for zero;
@@ -17,11 +17,11 @@ namespace API_Coreliquid
 		private IntPtr device = IntPtr.Zero;
 		private const int OLEDDataLength = 64;
 
-		public MSI_7ZW0_FanControl.FanData Fan1 = new MSI_7ZW0_FanControl.FanData();
-		public MSI_7ZW0_FanControl.FanData Fan2 = new MSI_7ZW0_FanControl.FanData();
-		public MSI_7ZW0_FanControl.FanData Fan3 = new MSI_7ZW0_FanControl.FanData();
-		public MSI_7ZW0_FanControl.FanData Fan4 = new MSI_7ZW0_FanControl.FanData();
-		public MSI_7ZW0_FanControl.FanData Fan5 = new MSI_7ZW0_FanControl.FanData();
+		public PELRAVEL_7ZW0_FanControl.FanData Fan1 = new PELRAVEL_7ZW0_FanControl.FanData();
+		public PELRAVEL_7ZW0_FanControl.FanData Fan2 = new PELRAVEL_7ZW0_FanControl.FanData();
+		public PELRAVEL_7ZW0_FanControl.FanData Fan3 = new PELRAVEL_7ZW0_FanControl.FanData();
+		public PELRAVEL_7ZW0_FanControl.FanData Fan4 = new PELRAVEL_7ZW0_FanControl.FanData();
+		public PELRAVEL_7ZW0_FanControl.FanData Fan5 = new PELRAVEL_7ZW0_FanControl.FanData();
 
 		public int Temperature_Inlet = 0;
 		public int Temperature_Outlet = 0;

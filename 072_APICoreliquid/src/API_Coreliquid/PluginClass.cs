@@ -4,11 +4,6 @@ using System.Linq;
 using System.Text;
 
 using CS_CommonAPI;
-using CS_CommonAPI.Component;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.EnumType;
-using CS_CommonAPI.Parameter;
-using CS_CommonAPI.EventParameter;
 
 using System.Threading.Tasks;
 

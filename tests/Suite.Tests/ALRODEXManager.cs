@@ -1,0 +1,115 @@
+extern alias ALRODEX_Manager;
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Xunit;
+using Lan = ALRODEX_Manager::ALRODEX_Manager;
+using Cfos = ALRODEX_Manager::cfos_obj;
+
+namespace Suite.Tests
+{
+    // 035_ALRODEXManager, the LAN manager UI plug-in (ALRODEX Manager.dll). Its pages and plug-in class
+    // are WPF and are read through; what runs here is the data beneath them: the throughput service's
+    // WebSocket messages of the current back-end, and the older traffic-shaping service's global switches,
+    // connection table and daily totals (its web server is a stand-in that answers nothing, so its replies
+    // are put in the response field as the base class would).
+    public class ALRODEXManager_Tests
+    {
+        // UC_EntryInterface.pw, the key the throughput service encrypts its messages with.
+        private const string WebSocketKey = "YOUR_ENCRYPTION_KEY";
+
+        private static void Respond(object cfosObject, string response)
+        {
+            typeof(Cfos.cfos).GetField("sResponseData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cfosObject, response);
+            cfosObject.GetType().GetMethod("CheckResponse", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cfosObject, null);
+        }
+
+        [Fact]
+        public void Throughput_messages_decrypt_to_per_app_counters_or_adapter_totals()
+        {
+            // UC_EntryInterface.Ws_OnMessage: decrypt, then per-app data when "ReceivedSpeed" is there,
+            // else totals when "Total_Rx" is.
+            string perApp = Lan.StringEncryptDecrypt.Decrypt(Lan.StringEncryptDecrypt.Encrypt(
+                "{\"data\":{\"game.exe\":{\"Received\":5000,\"Sent\":700,\"ReceivedSpeed\":120,\"SentSpeed\":8}}}", WebSocketKey), WebSocketKey);
+            Lan.DataObj data = Lan.JsonClass.JavaScriptDeserialize<Lan.DataObj>(perApp);
+            Assert.Equal(5000, data.data["game.exe"].Received);
+            Assert.Equal(120, data.data["game.exe"].ReceivedSpeed);
+
+            string totals = Lan.StringEncryptDecrypt.Decrypt(Lan.StringEncryptDecrypt.Encrypt("{\"Total_Rx\":123456789012,\"Total_Tx\":42}", WebSocketKey), WebSocketKey);
+            Lan.DataThroughput throughput = Lan.JsonClass.JavaScriptDeserialize<Lan.DataThroughput>(totals);
+            Assert.Equal(123456789012L, throughput.Total_Rx);
+            Assert.Equal(42L, throughput.Total_Tx);
+        }
+
+        [Fact]
+        public void Global_switches_are_read_from_name_value_lines_by_their_whole_name()
+        {
+            var gset = new Cfos.cfos_gset();
+            Respond(gset, "SHAPE = 1\navoid_loss = 1\nlatency = 2\nexpand_rwin=1\nfg_detect_x = 1\nstore_dns_names = 0");
+            Assert.True(gset.shape);
+            Assert.True(gset.avoid_loss);
+            // Only "1" is on: latency 2 reads as off.
+            Assert.False(gset.latency);
+            // "expand_rwin=1" has no space after the name, so it is not the option's line.
+            Assert.False(gset.expand_rwin);
+            Assert.False(gset.fg_detect);
+            Assert.False(gset.store_dns_names);
+        }
+
+        [Fact]
+        public void Connection_table_sums_bytes_per_program_and_skips_short_or_unreadable_lines()
+        {
+            var transmission = new Cfos.cfos_transmission_data();
+            Respond(transmission,
+                "id proto dir program class a b tx rx c d\n" +
+                "1 tcp out game.exe Games x y 12K 3M z w\n" +
+                "2 udp out game.exe Other x y 500 1000 z w\n" +
+                "3 tcp out web.exe Web x y 1.5K 10 z w\n" +
+                "4 tcp out short.exe Web x y 1 2\n");
+            var table = (Dictionary<string, Cfos.cfos_transmission_data.t_data>)typeof(Cfos.cfos_transmission_data)
+                .GetField("dTransData_Modify", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(transmission);
+            Assert.Equal(new[] { "game.exe" }, table.Keys);
+            Assert.Equal("Games", table["game.exe"].type);
+            Assert.Equal(12500L, table["game.exe"].tx);
+            Assert.Equal(3001000L, table["game.exe"].rx);
+        }
+
+        [Fact]
+        public void Daily_totals_come_from_todays_sections_of_the_monthly_log_in_the_working_folder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ALRODEXManager_Tests_" + Guid.NewGuid().ToString("N"));
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            Directory.CreateDirectory(Path.Combine(folder, "logs"));
+            File.WriteAllLines(Path.Combine(folder, "logs", DateTime.Now.ToString("yyyy-MM") + ".ini"), new[]
+            {
+                "[programs 1999-01-01]", "old.exe=1 2",
+                "[programs " + today + "]", "game.exe=100 200", "game.exe=7 7", "bad.exe=x 1", "=5 5",
+                "[protocols " + today + "]", "tcp=3 4",
+                "[totals " + today + "]", "all=103 204"
+            });
+            string working = Directory.GetCurrentDirectory();
+            try
+            {
+                // No service key in the registry: the log is looked for in the working folder.
+                Directory.SetCurrentDirectory(folder);
+                var transmission = new Cfos.cfos_transmission_data();
+                Assert.Equal(new[] { "game.exe" }, transmission.dTransProgramData.Keys);
+                Assert.Equal(100L, transmission.dTransProgramData["game.exe"].tx);
+                Assert.Equal(200L, transmission.dTransProgramData["game.exe"].rx);
+                Assert.Equal(4L, transmission.dTransProtocolData["tcp"].rx);
+                Assert.Equal("totals", transmission.dTransTotalData["all"].type);
+
+                Directory.Delete(Path.Combine(folder, "logs"), true);
+                Assert.False(transmission.refresh_transmission_all_data());
+                Assert.Empty(transmission.dTransProgramData);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(working);
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
