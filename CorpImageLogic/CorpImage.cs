@@ -4,14 +4,13 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 
 namespace CorpImageLogic
 {
     /// <summary>
-    /// Prepares the user's animation for the knob's 240x240 screen in the program's
-    /// animation\animation_User folder: the frames of a GIF, or JPEG files copied there, become
+    /// Prepares the user's animation for the knob's 240x240 screen in the animation\animation_User
+    /// folder beside the program: the frames of a GIF, or JPEG files copied there, become
     /// baseline JPEG frames of the screen's size.
     /// </summary>
     public class CorpImage
@@ -20,7 +19,7 @@ namespace CorpImageLogic
 
         private static string FolderPath
         {
-            get { return Path.Combine(Path.GetDirectoryName((Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).Location), "animation", "animation_User"); }
+            get { return Path.Combine(Path.GetDirectoryName(typeof(CorpImage).Assembly.Location), "animation", "animation_User"); }
         }
 
         /// <summary>Writes each frame of the GIF as 0000.jpg, 0001.jpg, ... into the folder.</summary>

@@ -3,6 +3,9 @@ using System.Linq;
 using System.Text;
 using System.Web.Script.Serialization;
 using Microsoft.Win32;
+using IxriNex;
+using C_VGA_Engine = API_Case.C_VGA_Engine;
+using Define_Dll = CS_CommonAPI.Define_Dll;
 
 namespace DalbeNix
 {
@@ -25,7 +28,7 @@ namespace DalbeNix
             {
                 if (DataCenter.IntPtr_MCU == IntPtr.Zero)
                 {
-                    DataCenter.IntPtr_MCU = Class_Mutex.CreateMutex("Global\\Access_USB_Sensors", false);
+                    DataCenter.IntPtr_MCU = DataCenter._Mutex.CreateMutex("Global\\Access_USB_Sensors", false);
                 }
             }
             catch

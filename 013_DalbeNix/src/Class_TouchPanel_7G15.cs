@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading;
 using System.IO;
 using System.Runtime.InteropServices;
+using Define_Dll = CS_CommonAPI.Define_Dll;
 
 namespace DalbeNix
 {
@@ -310,7 +311,7 @@ namespace DalbeNix
             try
             {
                 if (DataCenter.IntPtr_MCU == IntPtr.Zero)
-                    DataCenter.IntPtr_MCU = Class_Mutex.CreateMutex("Global\\Access_USB_Sensors", false);
+                    DataCenter.IntPtr_MCU = DataCenter._Mutex.CreateMutex("Global\\Access_USB_Sensors", false);
             }
             catch
             {

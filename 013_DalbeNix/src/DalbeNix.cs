@@ -13,10 +13,11 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using System.Net.NetworkInformation;
 using System.Linq;
+using Define_Dll = CS_CommonAPI.Define_Dll;
 
 namespace DalbeNix
 {
-    class DalbeNix : ServiceBase
+    public class DalbeNix : ServiceBase
     {
 
         public static object OnPowerEvent_locker = new object();
@@ -429,7 +430,7 @@ namespace DalbeNix
                 bool flag2 = false;
                 try
                 {
-                    Monitor.Enter(_lock, ref flag2);
+                    System.Threading.Monitor.Enter(_lock, ref flag2);
 
                     Log.LibLogWriter("*********** Resume Suspend and Automatic Feature START ***********", false);
 
@@ -473,7 +474,7 @@ namespace DalbeNix
                 {
                     if (flag2)
                     {
-                       Monitor.Exit(_lock);
+                       System.Threading.Monitor.Exit(_lock);
                     }
                 }
 
@@ -486,7 +487,7 @@ namespace DalbeNix
                 bool flag2 = false;
                 try
                 {
-                    Monitor.Enter(_lock, ref flag2);
+                    System.Threading.Monitor.Enter(_lock, ref flag2);
 
                     Log.LibLogWriter("*********** Suspend and QuerySuspend Feature START ***********", false);
 
@@ -569,7 +570,7 @@ namespace DalbeNix
                 {
                     if (flag2)
                     {
-                        Monitor.Exit(_lock);
+                        System.Threading.Monitor.Exit(_lock);
                     }
                 }
             }

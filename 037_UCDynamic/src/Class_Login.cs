@@ -1,5 +1,7 @@
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
+using C_NB_Features = PELRAVEL.CentralServer.C_NB_Features;
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
@@ -21,7 +23,7 @@ using System.Windows;
 using System.Windows.Controls;
 using UC_Dynamic;
 using Windows.System.UserProfile;
-using static Struct;
+using static UC_Dynamic.Struct;
 using static UC_Dynamic.DataCenter;
 
 namespace UC_Dynamic
@@ -135,7 +137,6 @@ namespace UC_Dynamic
         static internal UC_Container _Container = null;
         static internal UC_CreateAccount _CreateAccount = null;
         static internal UC_AddressDetail _AddressDetail = null;
-        static internal UC_FaceBook _FaceBook = null;
         static internal W_Oauth2 _W_FaceBook = null;
         static internal W_Oauth _W_Google = null;
         static internal Class_Google _cs_Google = null;

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using MonitorControlLibrary_MyDevice;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -2,7 +2,6 @@ using System.Net.Security;
 using System.Runtime.Serialization.Json;
 using Windows;
 using System.Windows;
-using CS_CommonAPI.ExtensionMethod;
 
 namespace UC_Dynamic
 {

@@ -4,7 +4,7 @@ using System.Data.SQLite;
 using System.Security.Principal;
 using System.Windows;
 using System.Security.AccessControl;
-using DataCenter;
+using static UC_Dynamic.DataCenter;
 using ixleRex;
 using System.IO;
 using System.Threading;

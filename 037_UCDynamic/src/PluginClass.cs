@@ -13,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Runtime.Serialization.Json;
 using System.Web.Script.Serialization;
-using WpfAppDemo;
 using Microsoft.Win32;
 using System.ComponentModel;
 using System.Windows.Media.Animation;
@@ -21,9 +20,6 @@ using System.Security.Principal;
 
 using UC_Dynamic;
 using CS_CommonAPI;
-using PELRAVELRegister_API;
-using PELRAVELMonitorAPI;
-using MSINBAPI;
 
 
 namespace UC_Dynamic
@@ -732,9 +728,8 @@ namespace UC_Dynamic
                         try
                         {
                             ResourceDictionary dict = new ResourceDictionary();
-                            // Fallback path: this dictionary is added rather than swapped in, and
-                            // it is read from the UC_Super Charger assembly.
-                            dict.Source = new Uri($"pack://application:,,,/UC_Super Charger;Component/MultiLang/{DataCenter.PlatformInfo.DisplayLCID.ToString()}.xaml", UriKind.RelativeOrAbsolute);
+                            // Fallback path: this dictionary is added rather than swapped in.
+                            dict.Source = new Uri($"pack://application:,,,/UC_My Device;Component/MultiLang/{DataCenter.PlatformInfo.DisplayLCID.ToString()}.xaml", UriKind.RelativeOrAbsolute);
                             Application.Current.Resources.MergedDictionaries.Add(dict);
 
                         }

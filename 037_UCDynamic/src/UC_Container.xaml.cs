@@ -72,7 +72,7 @@ namespace UC_Dynamic
 			ixleRex.C_Watcher.StartWatcher(RegEvent_RouterEvent_EventArrived);
 			ixleRex.C_Log.Print("Start Watch Reg");
 			//Force Refresh GalreLio.device_list
-			GalreLio.LoadFromMyDevicePlace();
+			GalreLio.UpdateFromMyDevicePlace();
 			if (GalreLio.device_list.Count > 0)
 			{
 				ixleRex.C_Log.Print("Add Router Device");
@@ -89,7 +89,7 @@ namespace UC_Dynamic
 		internal static void RegEvent_RouterEvent_EventArrived(object sender, System.Management.EventArrivedEventArgs e)//若有裝置事件，則執行
 		{
 			//Force Refresh GalreLio.device_list
-			GalreLio.LoadFromMyDevicePlace();
+			GalreLio.UpdateFromMyDevicePlace();
 			if (!Class_Login.bIsCallSSDP)
 			{
 				if (GalreLio.device_list.Count > 0)

@@ -8,14 +8,13 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using BriteRix.PelravelMemberCenterApi;
+using static BriteRix.PelravelMemberCenterApi;
 using BriteRix;
-using BriteRix.PelravelMemberCenterApi;
+using static BriteRix.PelravelMemberCenterApi;
 using System.Windows.Navigation;
 using System.Xml.Linq;
 using UC_Dynamic;
 using System.Runtime.CompilerServices;
-using BriteRix.PelravelMemberCenterApi.GetService;
 using Facebook;
 using ixleRex;
 

@@ -4,10 +4,12 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using System.IO;
 using System.Management;
-using static DataCenter;
+using static UC_Dynamic.DataCenter;
 using BriteRix;
+using API_My_Device;
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 using System.Threading;
@@ -181,7 +183,7 @@ namespace UC_Dynamic
             // dvcid is tried first. uuid stays empty unless the server's message mentions "uuid".
             string msg = "", uuid="", dvcid = Class_Login.GetUUIDValue();
             bool bAdobe = false;
-            match = DataCenter._api.getRedeem_matchevent_chk(g_registration_data.csSerialNumber, out msg, dvcid: dvcid);
+            match = DataCenter._api.getRedeem_matchevent_chk(g_registration_data.csSerialNumber, out msg, uuid: dvcid);
 
             if (match==null)
             {
@@ -203,7 +205,7 @@ namespace UC_Dynamic
                     {
 
                     }
-                    match = DataCenter._api.getRedeem_matchevent_chk(g_registration_data.csSerialNumber, out msg, dvcid: uuid);
+                    match = DataCenter._api.getRedeem_matchevent_chk(g_registration_data.csSerialNumber, out msg, uuid: uuid);
                 }
                 if (match == null)
                 {
@@ -360,14 +362,14 @@ namespace UC_Dynamic
                 Class_Login.bIsCallSSDP = true;
                 callSSDP();
 
-                GalreLio.LoadFromMyDevicePlace();
+                GalreLio.UpdateFromMyDevicePlace();
                 Class_Login._Container.galreLio = new GalreLio(g_registration_data.router.sn);
                 
                 if (Class_Login._Container.galreLio.bAutoLogin)
                 {
                     C_Log.Print("Auto Login Success");
                     status_result_obj status_result_obj = Class_Login._Container.galreLio.cmd_get_sn_chk();
-                    if (status_result_obj.result == api_result.SUCCESS)
+                    if (status_result_obj.result == GalreLio.return_code.SUCCESS)
                     {
                         C_Log.Print("Get Status Success");
                         g_registration_data.chk = status_result_obj.chk;

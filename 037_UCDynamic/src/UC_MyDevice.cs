@@ -10,7 +10,7 @@ using System.Threading;
 using System.Diagnostics;
 using System.Management;
 using ixleRex;
-using BriteRix.PelravelMemberCenterApi;
+using static BriteRix.PelravelMemberCenterApi;
 
 namespace UC_Dynamic
 {

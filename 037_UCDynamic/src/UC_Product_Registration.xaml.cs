@@ -1,7 +1,6 @@
 using CS_CommonAPI;
-using MonitorControlLibrary_MyDevice;
 using BriteRix;
-using BriteRix.PelravelMemberCenterApi;
+using static BriteRix.PelravelMemberCenterApi;
 using ixleRex;
 using Newtonsoft.Json.Linq;
 using System;
@@ -264,7 +263,7 @@ namespace UC_Dynamic
                 // Only the VGA branch with a known serial leaves image_sn unchanged and
                 // with_sn_number's visibility untouched. Only the VGA branch without a serial
                 // shows image_sn again.
-                if (g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MOTHERBOARD)
+                if (g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MB)
                 {
                     if (!string.IsNullOrEmpty(g_reg.csSerialNumber))
                     {
@@ -522,7 +521,7 @@ namespace UC_Dynamic
             // For motherboards and other products, a serial typed by the user is only taken when
             // the record had none. For VGA and NB, the visible entry box overrides any non-null
             // serial, and a null serial skips the check entirely.
-            if (tmp_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MOTHERBOARD)
+            if (tmp_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MB)
             {
 
                 if (string.IsNullOrEmpty(tmp_reg.csSerialNumber))
@@ -728,7 +727,7 @@ namespace UC_Dynamic
                 // Motherboards bought in "China" need a second page. The first valid submit only
                 // swaps to the name, address and phone page and returns without sending. The next
                 // submit validates those four fields in order.
-                if (tmp_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MOTHERBOARD)
+                if (tmp_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MB)
                 {
                     if (tmp_reg.csCountry == "China")
                     {
@@ -1230,7 +1229,7 @@ namespace UC_Dynamic
                     HideChkInput();
                 }
             }
-            else if (g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MOTHERBOARD || g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.NB || g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.DESKTOP || g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.AIO)
+            else if (g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.MB || g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.NB || g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.DESKTOP || g_reg.type == DataCenter.REGISTER_PRODUCT_TYPE.AIO)
             {
                 HideChkInput();
             }

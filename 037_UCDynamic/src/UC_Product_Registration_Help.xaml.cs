@@ -1,8 +1,8 @@
 using CS_CommonAPI;
-using CS_NB_Support;
 using Microsoft.Win32;
 using BriteRix;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using UC_My_Device;
 
 namespace UC_Dynamic
 {
@@ -133,7 +132,7 @@ namespace UC_Dynamic
                 return;
             }
 
-            st_Util_Account_Info c_Login_Account = Class_Login._st_Account;
+            Class_Login.st_Account c_Login_Account = Class_Login._st_Account;
             // The wait cursor is reset only at the end; an exception thrown before that point
             // leaves it as Wait.
             Mouse.OverrideCursor = Cursors.Wait;

@@ -1,13 +1,12 @@
 using CS_CommonAPI;
 using BriteRix;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using UC_My_Device;
-using CS_NB_Support;
 using System.Windows.Media.Animation;
 using Newtonsoft.Json.Linq;
 using System.Management;

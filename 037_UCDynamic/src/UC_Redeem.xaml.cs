@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_NB_Support;
 using Microsoft.Win32;
 using BriteRix;
 using System;

@@ -814,7 +814,7 @@ namespace UC_Dynamic {
         /// <summary>
         /// Login 驗證及取得產品資訊
         /// </summary>
-        private void GetProduct(string email,string password,string platform, string id, List<Class_User.FacebookInfo> facebookList)
+        internal void GetProduct(string email,string password,string platform, string id, List<Class_User.FacebookInfo> facebookList)
         {
             // GetProduct runs on a worker thread. Every UI change in it is posted through a
             // Dispatcher and never made directly.

@@ -1,4 +1,4 @@
-using GalreLio;
+using API_My_Device;
 using ixleRex;
 using System;
 using System.Linq;

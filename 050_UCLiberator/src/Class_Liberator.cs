@@ -1,4 +1,5 @@
 using Newtonsoft.Json.Linq;
+using PelravelHid;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -7,7 +8,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
-using static CS_CommonAPI.EX_model;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace UC_Liberator

@@ -1,3 +1,4 @@
+using CS_CommonAPI;
 using System;
 using System.Text;
 using static UC_Liberator.DataCenter;

@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using CS_Log;
 using UC_Liberator;
 using static UC_Liberator.DataCenter;
 

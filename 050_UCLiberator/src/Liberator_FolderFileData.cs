@@ -9,9 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
-using Macro.Macro_Subtitle;
 using Newtonsoft.Json;
-using Security;
 
 namespace UC_Liberator
 {
@@ -96,7 +94,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("ReadJsonFromFile", ex);
+                EX_Log.Print("ReadJsonFromFile", ex);
                 return null;
             }
 
@@ -126,7 +124,7 @@ namespace UC_Liberator
                 //創造預設設定檔案
                 Liberator_Profile profile = new Liberator_Profile();
                 profile.SetProfile_NewID();
-                profile.ProfileName = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_Profile");
+                profile.ProfileName = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_Profile");
                 profile.buildtime = folder.buildtime;
                 profile.Modifiedtime = folder.Modifiedtime;
                 folder.Add_Folder_ProfileListItem(profile);
@@ -177,31 +175,31 @@ namespace UC_Liberator
             folder.FolderID = System.Guid.NewGuid();
             folder.UpdateFolder_Buildtime(DateTime.Now.ToUniversalTime());
             folder.UpdateFolder_Modifiedtime();
-            folder.SetFolder_FolderName((string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_DefaultFolder"));
+            folder.SetFolder_FolderName((string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_DefaultFolder"));
 
             //創造預設設定檔案
             Liberator_Profile profile = new Liberator_Profile();
             profile.ProfileID = System.Guid.NewGuid();
-            profile.ProfileName = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_DefaultProfile");
+            profile.ProfileName = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_DefaultProfile");
             profile.buildtime = folder.buildtime;
             profile.Modifiedtime = folder.Modifiedtime;
             profile.LeftButtonMacro = new List<Liberator_MacroItem>();
             profile.LeftButtonMacro.Add(AddDefaultMacro(DataCenter.EnumButtonType.Left));
             profile.LeftButtonIcon = Liberator_Profile.SetDefaultIcon("Left");
 
-            profile.LeftButtonName = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_LButton");
+            profile.LeftButtonName = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_LButton");
 
             profile.MiddleButtonMacro = new List<Liberator_MacroItem>();
             profile.MiddleButtonMacro.Add(AddDefaultMacro(DataCenter.EnumButtonType.Middle));
             profile.MiddleButtonIcon = Liberator_Profile.SetDefaultIcon("Middle");
 
-            profile.MiddleButtonName = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_MButton");
+            profile.MiddleButtonName = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_MButton");
 
             profile.RightButtonMacro = new List<Liberator_MacroItem>();
             profile.RightButtonMacro.Add(AddDefaultMacro(DataCenter.EnumButtonType.Right));
             profile.RightButtonIcon = Liberator_Profile.SetDefaultIcon("Right");
 
-            profile.RightButtonName = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_RButton");
+            profile.RightButtonName = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_RButton");
             folder.Add_Folder_ProfileListItem(profile);
             return folder;
         }
@@ -232,7 +230,7 @@ namespace UC_Liberator
                         obj.Delay = 100;
                         obj.Duration = 1;
                         obj.Execution = 1;
-                        obj.KeyString = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_LButton");
+                        obj.KeyString = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_LButton");
                         break;
                     case DataCenter.EnumButtonType.Middle:
                         obj.Page = 2;
@@ -243,7 +241,7 @@ namespace UC_Liberator
                         obj.Delay = 100;
                         obj.Duration = 1;
                         obj.Execution = 1;
-                        obj.KeyString = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_MButton");
+                        obj.KeyString = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_MButton");
                         break;
                     case DataCenter.EnumButtonType.Right:
                         obj.Page = 2;
@@ -254,7 +252,7 @@ namespace UC_Liberator
                         obj.Delay = 100;
                         obj.Duration = 1;
                         obj.Execution = 1;
-                        obj.KeyString = (string)DataCenter._MainUI.TryFindResource(key: "T_Liberator_RButton");
+                        obj.KeyString = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_RButton");
                         break;
                     default:
                         break;
@@ -262,7 +260,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("AddDefaultMacro", ex);
+                EX_Log.Print("AddDefaultMacro", ex);
             }
             return obj;
         }
@@ -310,14 +308,14 @@ namespace UC_Liberator
                     }
                     catch (Exception ex)
                     {
-                        Macro.Module.Method.EX_Log.Print("Read Folder File", ex);
+                        EX_Log.Print("Read Folder File", ex);
                     }
                 }
 
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("GetAllFolderData", ex);
+                EX_Log.Print("GetAllFolderData", ex);
             }
         }
         /// <summary>
@@ -341,7 +339,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("SaveAllFolder", ex);
+                EX_Log.Print("SaveAllFolder", ex);
             }
         }
         /// <summary>
@@ -357,7 +355,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("SaveFolder", ex);
+                EX_Log.Print("SaveFolder", ex);
             }
         }
         /// <summary>
@@ -400,7 +398,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("GetAllIconFolderData", ex);
+                EX_Log.Print("GetAllIconFolderData", ex);
             }
         }
         /// <summary>
@@ -418,7 +416,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("SaveAllIconFolder", ex);
+                EX_Log.Print("SaveAllIconFolder", ex);
             }
             try
             {
@@ -435,7 +433,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("SaveAllIconFolder", ex);
+                EX_Log.Print("SaveAllIconFolder", ex);
             }
         }
         public static void SaveDevice(byte Devicenumber)
@@ -529,7 +527,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("SaveDevice", ex);
+                EX_Log.Print("SaveDevice", ex);
             }
         }
 
@@ -567,7 +565,7 @@ namespace UC_Liberator
             }
             catch (Exception ex)
             {
-                Macro.Module.Method.EX_Log.Print("GetDeviceData", ex);
+                EX_Log.Print("GetDeviceData", ex);
                 return null;
             }
         }

@@ -1,5 +1,3 @@
-using CommonAPI.Common;
-using Liberator;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using System;

@@ -16,12 +16,10 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using CS_CommonAPI.ExtensionMethod;
 using Application = System.Windows.Application;
 using Button = System.Windows.Controls.Button;
 using Image = System.Windows.Controls.Image;
 using ListView = System.Windows.Controls.ListView;
-using UC_Liberator.UI_Popup.ExportProfile_List;
 using System.Windows.Documents;
 
 #endregion

@@ -10,20 +10,15 @@ using System.Windows.Shapes;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
-using CommonAPI;
-using MsPg;
 using Newtonsoft.Json;
 using System.Windows.Threading;
 using System.Windows.Markup;
 using Windows.ApplicationModel.Preview.Notes;
 using System.Reflection.Emit;
-using CommonAPI_Message;
 using Windows.System.Display;
 using System.Security.Cryptography;
-using CommonAPI_HotkeyConversion;
 using Microsoft.Win32;
 using Windows.Media.Protection.PlayReady;
-using static UC_Liberator.LiberatorStructure;
 
 namespace UC_Liberator
 {

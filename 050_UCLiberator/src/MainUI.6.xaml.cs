@@ -11,6 +11,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Interop;
+using PelravelHid;
 
 namespace UC_Liberator
 {
@@ -754,7 +755,7 @@ namespace UC_Liberator
         /// </summary>
         public async void Open_PELRAVELCenter(string model)
         {
-            C_PELRAVELComponents.Run_PELRAVELCenter(model);
+            GetPELRAVELMcStatus(model);
         }
 
         private void Macro_Data_expertmode_SelectionChanged(object sender, SelectionChangedEventArgs e)

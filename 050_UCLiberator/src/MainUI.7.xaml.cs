@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Class;
-using CS_CommonAPI.DriverDal;
-using CS_CommonAPI.Util;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -21,8 +21,7 @@ using Application = System.Windows.Application;
 using System.Windows.Shell;
 
 
-using CS_LC;
-using static CS_LC.FolderFileData;
+using static UC_Liberator.FolderFileData;
 using static UC_Liberator.DataCenter;
 using System.Windows.Documents;
 using System.Windows.Interop;

@@ -45,7 +45,7 @@ namespace Suite.Tests
         /// <summary>Starts the plug-in with a "Kernel" that answers the base-data request with BaseData.</summary>
         private int Start(string BaseData)
         {
-            Plugin.Transfer_ToAPI((name, data) => name == "Kernel" && C_API.CompareBytes(data, new byte[] { 5, 3, 1, 8, 0, 0, 1, 2 }) == 0 ? Encoding.UTF8.GetBytes(BaseData) : new byte[0]);
+            Plugin.Transfer_ToAPI((name, data) => name == "Kernel" && CS_CommonAPI.C_API.CompareBytes(data, new byte[] { 5, 3, 1, 8, 0, 0, 1, 2 }) == 0 ? Encoding.UTF8.GetBytes(BaseData) : new byte[0]);
             return Plugin.MainEntry();
         }
 

@@ -59,11 +59,11 @@ namespace Suite.Tests
         public void Commands_match_on_their_bytes()
         {
             byte[] command = { 5, 3, 1, 8, 0, 0, 8, 1 };
-            Assert.Equal(0, C_API.CompareBytes(new byte[] { 5, 3, 1, 8, 0, 0, 8, 1, 0x41 }, command, 0, 8));
-            Assert.NotEqual(0, C_API.CompareBytes(new byte[] { 5, 3, 1, 8, 0, 0, 8, 2 }, command, 0, 8));
-            Assert.NotEqual(0, C_API.CompareBytes(new byte[] { 5, 3, 1 }, command, 0, 8));
-            Assert.Equal(0, C_API.CompareBytes((byte[])command.Clone(), command));
-            Assert.NotEqual(0, C_API.CompareBytes(new byte[] { 5, 3, 1, 8, 0, 0, 8, 1, 0x41 }, command));
+            Assert.Equal(0, CS_CommonAPI.C_API.CompareBytes(new byte[] { 5, 3, 1, 8, 0, 0, 8, 1, 0x41 }, command, 0, 8));
+            Assert.NotEqual(0, CS_CommonAPI.C_API.CompareBytes(new byte[] { 5, 3, 1, 8, 0, 0, 8, 2 }, command, 0, 8));
+            Assert.NotEqual(0, CS_CommonAPI.C_API.CompareBytes(new byte[] { 5, 3, 1 }, command, 0, 8));
+            Assert.Equal(0, CS_CommonAPI.C_API.CompareBytes((byte[])command.Clone(), command));
+            Assert.NotEqual(0, CS_CommonAPI.C_API.CompareBytes(new byte[] { 5, 3, 1, 8, 0, 0, 8, 1, 0x41 }, command));
         }
 
         public class Settings

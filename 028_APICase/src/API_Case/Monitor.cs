@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Pipe;
 using System;
 using System.Text;
 using System.Threading;

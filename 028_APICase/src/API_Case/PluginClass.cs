@@ -8,7 +8,6 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Win32;
-using CS_CommonAPI.Manager;
 
 namespace API_Case
 {

@@ -5,17 +5,17 @@ using IxriNex;
 using System.Security.Principal;
 using System.Security.AccessControl;
 using Microsoft.Win32;
-using CommandCenter.Class;
+using Class_Mutex = CS_CommonAPI.EX_Mutex;
 using CS_CommonAPI;
 
-namespace API_Dynamic
+namespace API_Case
 {
     class C_Case
     {
         internal System.Threading.Thread Thread_Monitor;
 
         internal IxriNex.PELRAVEL_EAC8Led device_EAC8 = new IxriNex.PELRAVEL_EAC8Led();
-        IxriNex.Class_TouchPanel_7G15 device_7G15 = new IxriNex.Class_TouchPanel_7G15();
+        internal IxriNex.Class_TouchPanel_7G15 device_7G15 = new IxriNex.Class_TouchPanel_7G15();
         internal Class_Mutex class_Mutex = new Class_Mutex();
 
         internal int[] Fan_Speed = new int[4];
@@ -31,6 +31,8 @@ namespace API_Dynamic
         public int FwVersion_Current = 0;//7G15FW Version
         public int PSU_Count = 0;
         public bool FirstInit = true;
+        // The fan profiles the UI last sent (CMD_SetProfile); UpdateProfile keeps them in Profile.cfg.
+        internal ProfileObj _ProfileObj = new ProfileObj();
 
         internal C_Case()
         {
@@ -1382,6 +1384,35 @@ namespace API_Dynamic
                 DataCenter.Print("Debug >> C_Case > ShowSHWMonitor(2) ==" + DataCenter.bIsMonitorRun);
             }
             return bReturn;
+        }
+
+        /// <summary>
+        /// Writes the profiles and the current setting to Profile.cfg, the file the UI loads its
+        /// profiles from when it starts.
+        /// </summary>
+        internal void UpdateProfile()
+        {
+            INI ini = new INI("Profile.cfg");
+            if (_ProfileObj.dic_profileData != null)
+            {
+                foreach (var profile in _ProfileObj.dic_profileData)
+                {
+                    ini.IniWriteValue(profile.Key, "Mode", profile.Value.mode);
+                    ini.IniWriteValue(profile.Key, "Fan0", profile.Value.fan0);
+                    ini.IniWriteValue(profile.Key, "Fan1", profile.Value.fan1);
+                    ini.IniWriteValue(profile.Key, "Fan2", profile.Value.fan2);
+                    ini.IniWriteValue(profile.Key, "Fan3", profile.Value.fan3);
+                }
+            }
+            if (_ProfileObj.currentObj != null)
+            {
+                ini.IniWriteValue("Current", "Index", _ProfileObj.currentObj.index.ToString());
+                ini.IniWriteValue("Current", "Mode", _ProfileObj.currentObj.mode);
+                ini.IniWriteValue("Current", "Fan0", _ProfileObj.currentObj.fan0);
+                ini.IniWriteValue("Current", "Fan1", _ProfileObj.currentObj.fan1);
+                ini.IniWriteValue("Current", "Fan2", _ProfileObj.currentObj.fan2);
+                ini.IniWriteValue("Current", "Fan3", _ProfileObj.currentObj.fan3);
+            }
         }
     }
 }

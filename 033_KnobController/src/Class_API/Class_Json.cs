@@ -10,11 +10,11 @@ namespace Class_API
         /// Writes with no indentation and omits null properties. Any failure is logged and returns
         /// an empty string.
         /// </summary>
-        public static string Serialize<T>(T t)
+        public static string Serialize<T>(T obj)
         {
             try
             {
-                return Newtonsoft.Json.JsonConvert.SerializeObject(t, Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonSerializerSettings { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore });
+                return Newtonsoft.Json.JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.None, new Newtonsoft.Json.JsonSerializerSettings { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore });
             }
             catch (Exception ex)
             {
@@ -28,13 +28,13 @@ namespace Class_API
         /// Null, empty or whitespace input and parse failures all return default(T), which is null
         /// for reference types. Only parse failures are logged.
         /// </summary>
-        public static T Deserialize<T>(string sJson)
+        public static T Deserialize<T>(string jsonObject)
         {
-            if (!string.IsNullOrEmpty(sJson) && !string.IsNullOrWhiteSpace(sJson))
+            if (!string.IsNullOrEmpty(jsonObject) && !string.IsNullOrWhiteSpace(jsonObject))
             {
                 try
                 {
-                    return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(sJson);
+                    return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(jsonObject);
                 }
                 catch (Exception ex)
                 {

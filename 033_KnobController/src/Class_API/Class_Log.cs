@@ -21,7 +21,7 @@ namespace Class_API
         /// Class_Log_Init must run first. With an empty path, Directory.GetParent throws outside
         /// any try, so the exception reaches the caller.
         /// </summary>
-        public static void Print(string Content)
+        public static void Print(string message)
         {
             if (!Directory.Exists(Directory.GetParent(Path_Log_File).FullName))
             {
@@ -47,7 +47,7 @@ namespace Class_API
             {
                 using (StreamWriter LogWriter = new StreamWriter(Path_Log_File, true, System.Text.Encoding.UTF8))
                 {
-                    LogWriter.WriteLine($"{DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss:fff tt")}        {Content}\r");
+                    LogWriter.WriteLine($"{DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss:fff tt")}        {message}\r");
                 }
             }
             catch (Exception)

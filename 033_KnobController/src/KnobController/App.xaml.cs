@@ -143,10 +143,10 @@ namespace KnobController
                 Menu_KC013.mainMenu.SwitchToMenu(Menu_KC013.mainMenu.Menu_Origin);
             }
 
-            Class_Watcher.StartWatcher(RegEvent_KC013_Watcher_EventArrived);
-            Class_Watcher.StartWatcher(RegEvent_LCID_Watcher_EventArrived);
-            Class_Watcher.StartWatcher(RegEvent_RescanGameData_Watcher_EventArrived);
-            Class_Watcher.StartWatcher(USBEventWatcher_EventArrived);
+            RegeditWatcher.StartWatcher(RegEvent_KC013_Watcher_EventArrived);
+            RegeditWatcher.StartWatcher(RegEvent_LCID_Watcher_EventArrived);
+            RegeditWatcher.StartWatcher(RegEvent_RescanGameData_Watcher_EventArrived);
+            RegeditWatcher.StartWatcher(USBEventWatcher_EventArrived);
             SystemEvents.PowerModeChanged += OnPowerChange;
 
             Interlocked.Exchange(ref Interlock_KC013, 0);
@@ -256,7 +256,7 @@ namespace KnobController
         internal void USBEventWatcher_EventArrived(object sender, EventArrivedEventArgs e)
         {
             // Ti5:VID_1462&PID_3FA4 , Apollo UPH: VID_0DB0&PID_903D , MCA(D2) : VID_1532&PID_0F5B
-            string DeviceID = Class_Watcher.GetUSBPNPDeviceID(e);
+            string DeviceID = RegeditWatcher.GetUSBPNPDeviceID(e);
 
             string WMI_EventType = e.NewEvent.ClassPath.ClassName;
             switch (WMI_EventType)

@@ -46,6 +46,11 @@ namespace KnobController
             }
         }
 
+        public static void Volume_Mute()
+        {
+            KeybdEventControl(VK_VOLUME_MUTE);
+        }
+
         public static void Media_Next()
         {
             KeybdEventControl(VK_MEDIA_NEXT_TRACK);

@@ -245,9 +245,9 @@ namespace KnobController
 
         internal static string[] GetSubKeyNames(string KeyPath)
         {            
-            // KeyPath is relative to PELRAVEL_Project_Path, unlike the other methods, which take a
-            // full path under HKLM. Returns null, not an empty array, when the key is missing.
-            using (RegistryKey RegResult = CRegistry.Registry_Base.OpenSubKey(CRegistry.PELRAVEL_Project_Path + "\\" + KeyPath))
+            // KeyPath is a full path under HKLM, as for the other methods. Returns null, not an
+            // empty array, when the key is missing.
+            using (RegistryKey RegResult = CRegistry.Registry_Base.OpenSubKey(KeyPath))
             {
                 if (RegResult != null)
                 {

@@ -3,11 +3,9 @@ using System.IO.Ports;
 using System.Management;
 using System.Threading;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionClass;
 
 using Newtonsoft.Json;
 using Microsoft.Win32;
-using CS_CommonAPI.CustomControl;
 using System.Security.Cryptography;
 using System.Timers;
 using Timer = System.Timers.Timer;

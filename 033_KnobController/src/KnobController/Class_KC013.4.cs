@@ -5,9 +5,7 @@ using System.Text;
 using System.Management;
 using Class_API;
 using System.Windows;
-using CS_CommonAPI.ExtensionMethod;
 using CS_CommonAPI;
-using CS_CommonAPI.Class_API;
 using System.Net.NetworkInformation;
 using System.Device.Location;
 using System.Threading;
@@ -352,7 +350,7 @@ namespace KnobController
                     {
                         // A missing value or one that is not a number gives style 0 instead of an
                         // exception.
-                        if (Class_Registry.IsKeyNameExist(DataCenter.Path_Reg_MysticLight_LED, "CurrentAllSyncStyleIndex"))
+                        if (CRegistry.IsKeyNameExist(DataCenter.Path_Reg_MysticLight_LED, "CurrentAllSyncStyleIndex"))
                         {
                             LedStyle = Convert.ToInt32(Common_API.GetRegKey_String(DataCenter.Path_Reg_MysticLight_LED, "CurrentAllSyncStyleIndex"));
                         }

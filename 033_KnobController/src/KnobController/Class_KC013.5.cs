@@ -114,7 +114,7 @@ namespace KnobController
                         items_Apply.Add(items_3_2);
 
                         //  GameMode
-                        if (List_MonitorItem[i - 1].OSDModeType == ((int)EnumOSDModeType.Normal))
+                        if (List_MonitorItem[i - 1].OSDModeType == ((int)EnumOSDMode.Gaming))
                         {
                             // Game mode is offered only for the Normal OSD mode type. When it is
                             // skipped, the later modes shift down one position j but keep their

@@ -26,7 +26,7 @@ namespace KnobController
                     // never merged, so menus added later will have no saved entry. Dictionary.Add
                     // throws if two of these indexes produce the same string, and the catch below
                     // would then skip every default that follows.
-                    if (!Class_Registry.IsKeyNameExist(DataCenter.Path_Reg_KC013, "EnableData"))
+                    if (!CRegistry.IsKeyNameExist(DataCenter.Path_Reg_KC013, "EnableData"))
                     {
                         Dictionary<string, bool> EnableData = new Dictionary<string, bool>();
                         EnableData.Add(MenuItem_MysticLight._menuIndex.StringIndex, true);
@@ -128,7 +128,7 @@ namespace KnobController
                             registryValueKind: RegistryValueKind.DWord);
                     // This key holds a string, so it is checked by existence rather than by the -1
                     // sentinel used for the numeric keys.
-                    if (!Class_Registry.IsKeyNameExist(DataCenter.Path_Reg_KC013, "Animation_Festival"))
+                    if (!CRegistry.IsKeyNameExist(DataCenter.Path_Reg_KC013, "Animation_Festival"))
                         Common_API.SetRegKey(registryPath: DataCenter.Path_Reg_KC013,
                             registryKeyName: "Animation_Festival",
                             value: "None",
@@ -139,7 +139,7 @@ namespace KnobController
                     string jsonMacroKey = Class_Json.Serialize(obj: new MacroKey());
                     for (int i = 1; i <= 5; i++)
                     {
-                        if (!Class_Registry.IsKeyNameExist(DataCenter.Path_Reg_KC013, $"MacroKeyPath{i}"))
+                        if (!CRegistry.IsKeyNameExist(DataCenter.Path_Reg_KC013, $"MacroKeyPath{i}"))
                             Common_API.SetRegKey(registryPath: DataCenter.Path_Reg_KC013,
                                 registryKeyName: $"MacroKeyPath{i}",
                                 value: jsonMacroKey,
@@ -196,7 +196,7 @@ namespace KnobController
                 // CurrentMenu is set before MenuTask runs, so the task and any recursion see the
                 // new menu as current.
                 CurrentMenu = nextMenu;
-                nextMenu.MenuTask(device: Device_KC013);
+                nextMenu.MenuTask(Device: Device_KC013);
                 RecordLastLevel1Menu(nextMenu: nextMenu);
                 // Each flag sends the menu on to another one. The MenuTask call above has already
                 // run for this menu, so a pass-through menu still does its work. Only a menu with
@@ -231,8 +231,8 @@ namespace KnobController
                             bool isMysticLightRun;
                             int MysticLightLockState;
 
-                            GetDataFromMysticLight(isMysticLightRun: out isMysticLightRun,
-                                MysticLightLockState: out MysticLightLockState);
+                            GetDataFromMysticLight(IsAllSync: out isMysticLightRun,
+                                LedStyle: out MysticLightLockState);
                             if (isMysticLightRun)
                             {
                                 SwitchToMenu(nextMenu: nextMenu.LeftMenu);
@@ -265,7 +265,7 @@ namespace KnobController
                 }
                 else
                 {
-                    StartTimer_5S(menuItem: nextMenu);
+                    StartTimer_5S(Menu: nextMenu);
                 }
             }
 
@@ -429,7 +429,7 @@ namespace KnobController
                             /*
                              1.呼吸燈燈效選單
                              */
-                            var menuItem_MysticLight_LedStyle_index = new MenuItem_Index(index: menuIndex);
+                            var menuItem_MysticLight_LedStyle_index = new MenuItem_Index(str: menuIndex);
                             // Only keys that are enabled in the saved data get a new menu, built
                             // here. The disabled ones were removed above and are not rebuilt, so
                             // they are left out of MenuItem_AllMenus altogether. Level2 is
@@ -438,7 +438,7 @@ namespace KnobController
                             // ends the whole sync at that point.
                             var menuItem_MysticLight_LedStyle = new MenuItem_MysticLight_LedStyle(
                                 menuItem_MysticLight_LedStyle_index,
-                                AnimatePath: AnimatePaths_Sync[menuItem_MysticLight_LedStyle_index.Level2 - 1]);
+                                shortPath: AnimatePaths_Sync[menuItem_MysticLight_LedStyle_index.Level2 - 1]);
                             MenuItem_AllMenus.Add(key: menuIndex, value: menuItem_MysticLight_LedStyle);
                             MenuItem_AllMenus[key: menuIndex].IsEnabled = dictionaryFromJson[key: menuIndex];
                         }
@@ -448,7 +448,7 @@ namespace KnobController
                             /*
                              1.燈異按鈕選單
                              */
-                            var menuItem_MysticLight_LedStyle_index = new MenuItem_Index(index: menuIndex);
+                            var menuItem_MysticLight_LedStyle_index = new MenuItem_Index(str: menuIndex);
                             // This mirrors the 91 branch but reads AnimatePaths instead of
                             // AnimatePaths_Sync, again with Level2 - 1 as the index. Add would
                             // throw on a duplicate key, and the Remove above is what makes room
@@ -457,7 +457,7 @@ namespace KnobController
                             // empty slot.
                             var menuItem_MysticLight_LedStyle = new MenuItem_MysticLight_LedStyle(
                                 menuItem_MysticLight_LedStyle_index,
-                                AnimatePath: AnimatePaths[menuItem_MysticLight_LedStyle_index.Level2 - 1]);
+                                shortPath: AnimatePaths[menuItem_MysticLight_LedStyle_index.Level2 - 1]);
                             MenuItem_AllMenus.Add(key: menuIndex, value: menuItem_MysticLight_LedStyle);
                             MenuItem_AllMenus[key: menuIndex].IsEnabled = dictionaryFromJson[key: menuIndex];
                         }

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
-using CS_USB_API;
 using CorpImageLogic;
 using Microsoft.Win32;
 using Timer = System.Timers.Timer;
@@ -54,7 +53,7 @@ namespace KnobController
                                             ImageFloderPath_CountDownTimer + "\\Pause_BF.jpg",
                                             strTExt,
                                             x: 75, y: 144,
-                                            colorR: 255, colorG: 255, colorB: 255, fontSize: 30);
+                                            r: 255, g: 255, b: 255, FontSize: 30);
 
                         Class_KC013_Control.PlayAnimateByImages(ImageFloderPath_CountDownTimer + "\\10-6-0_CountDownTimer_Pause",
                                                                 delayMsPerFrame, false);
@@ -152,7 +151,7 @@ namespace KnobController
                                           ImageFloderPath_FreeUpMemory + "\\910_FreeUpMemory_Apply\\freeupmemory_F.jpg",
                                           fMemory.ToString("F0"),
                                           x: 63, y: 95,
-                                          colorR: 255, colorG: 255, colorB: 255, fontSize: 48);
+                                          r: 255, g: 255, b: 255, FontSize: 48);
                     }
                     else
                     {
@@ -160,7 +159,7 @@ namespace KnobController
                                           ImageFloderPath_FreeUpMemory + "\\910_FreeUpMemory_Apply\\freeupmemory_F.jpg",
                                           fMemory.ToString("F0"),
                                           x: 75, y: 95,
-                                          colorR: 255, colorG: 255, colorB: 255, fontSize: 48);
+                                          r: 255, g: 255, b: 255, FontSize: 48);
                     }
 
                     Class_KC013_Control.PlayAnimateByImages(ImageFloderPath_FreeUpMemory + "\\910_FreeUpMemory_Apply",

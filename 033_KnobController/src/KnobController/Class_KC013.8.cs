@@ -122,7 +122,7 @@ namespace KnobController
                                     // other monitor takes OSDMode. The value lists below are
                                     // chosen by OSDModeType alone, so model 63 with a non-zero
                                     // type sends ProMode with that type's values.
-                                    OSDControl.CMD command = List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == 0 || List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.OSDMode;
+                                    OSDControl.CMD command = List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == 0 || List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator;
                                     // Each OSDModeType has its own Level4 order and its own value
                                     // numbering. One value can mean different things across types:
                                     // for example, 5 is Visible2 under type 0 but MMORPG or Turn
@@ -1004,9 +1004,9 @@ namespace KnobController
                 /// to D, so an inserted number is never replaced again. The key order must stay the
                 /// same as the serializer's output for the strings to compare equal.
                 /// </summary>
-                internal static string GetIndexString(int level1, int level2, int level3, int level4)
+                internal static string GetIndexString(int index_level1, int index_level2, int index_level3, int index_level4)
                 {
-                    return "{\"Level1\":A,\"Level2\":B,\"Level3\":C,\"Level4\":D}".Replace("A", level1.ToString()).Replace("B", level2.ToString()).Replace("C", level3.ToString()).Replace("D", level4.ToString());
+                    return "{\"Level1\":A,\"Level2\":B,\"Level3\":C,\"Level4\":D}".Replace("A", index_level1.ToString()).Replace("B", index_level2.ToString()).Replace("C", index_level3.ToString()).Replace("D", index_level4.ToString());
                 }
             }
 

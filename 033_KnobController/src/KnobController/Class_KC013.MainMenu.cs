@@ -62,7 +62,7 @@ namespace KnobController
                         int nowPromode;
                         // Which command is read depends on the monitor. OSD mode type 0, or model
                         // index 63, reads Hdmi_Rank. Every other monitor reads ProMode_1_2_2_Plus.
-                        if (OSDControl.GetCommand(List_MonitorItem[Current_OSDMoinitor - 1].OSDModeType == 0 || List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, out nowPromode, Current_OSDMoinitor - 1))
+                        if (OSDControl.GetCommand(List_MonitorItem[Current_OSDMoinitor - 1].OSDModeType == 0 || List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, out nowPromode, Current_OSDMoinitor - 1))
                         {
                             // Each OSD mode type has its own list of knob positions and its own
                             // value table. A type other than 0, 1 or 2 writes nothing, but the
@@ -114,32 +114,32 @@ namespace KnobController
                                         case 1:
                                             // Type 1 writes to the same command it read: Hdmi_Rank
                                             // for model index 63, ProMode_1_2_2_Plus otherwise.
-                                            if (nowPromode != 0) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 0, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 0) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 0, Current_OSDMoinitor - 1);
                                             break;
                                         case 2:
-                                            if (nowPromode != 8) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 8, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 8) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 8, Current_OSDMoinitor - 1);
                                             break;
                                         case 3:
-                                            if (nowPromode != 4) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 4, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 4) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 4, Current_OSDMoinitor - 1);
                                             break;
                                         case 4:
-                                            if (nowPromode != 5) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 5, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 5) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 5, Current_OSDMoinitor - 1);
                                             break;
                                         case 5:
-                                            if (nowPromode != 3) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 3, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 3) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 3, Current_OSDMoinitor - 1);
                                             break;
                                         case 6:
-                                            if (nowPromode != 1) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 1, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 1) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 1, Current_OSDMoinitor - 1);
                                             break;
                                         case 7:
-                                            if (nowPromode != 2) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 2, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 2) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 2, Current_OSDMoinitor - 1);
                                             break;
                                         case 8:
-                                            if (nowPromode != 6) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 6, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 6) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 6, Current_OSDMoinitor - 1);
                                             break;
                                         case 9:
                                             // Positions 4 and 9 both write value 5.
-                                            if (nowPromode != 5) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.Hdmi_Rank : OSDControl.CMD.ProMode_1_2_2_Plus, 5, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 5) OSDControl.SetCommand(List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 5, Current_OSDMoinitor - 1);
                                             break;
                                     }
                                     break;
@@ -150,7 +150,7 @@ namespace KnobController
                                             // For model index 133 or 134, every position from 1 to
                                             // 5 writes a value lower than the other models use.
                                             // For example, position 2 writes 3 instead of 9.
-                                            if (nowPromode != 0) OSDControl.SetCommand(OSDControl.CMD.Hdmi_Rank, List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 134 || List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 133 ? 1 : 0, Current_OSDMoinitor - 1);
+                                            if (nowPromode != 0) OSDControl.SetCommand(OSDControl.CMD.ProMode, List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 134 || List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 133 ? 1 : 0, Current_OSDMoinitor - 1);
                                             break;
                                         case 2:
                                             if (nowPromode != 9) OSDControl.SetCommand(OSDControl.CMD.ProMode, List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 134 || List_MonitorItem[Current_OSDMoinitor - 1].ModelIndex == 133 ? 3 : 9, Current_OSDMoinitor - 1);

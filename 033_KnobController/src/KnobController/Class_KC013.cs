@@ -7,8 +7,7 @@ using System.Timers;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using CS_CommonAPI;
-using CS_CommonAPI.DataClass;
-using CS_CommonAPI.ExtensionClass;
+using Online_GameDataV2 = UC_Dynamic.Online_GameDataV2;
 
 namespace KnobController
 {
@@ -41,7 +40,7 @@ namespace KnobController
             /// </summary>
             private void MenuInit_CountDownTimer()
             {
-                if (Class_API.Class_Registry.IsKeyNameExist(DataCenter.Path_Reg_KC013, "CountDownTimer_Minute"))
+                if (CRegistry.IsKeyNameExist(DataCenter.Path_Reg_KC013, "CountDownTimer_Minute"))
                     SettingTime_Minute = Common_API.GetRegKey_Int(DataCenter.Path_Reg_KC013, "CountDownTimer_Minute");
 
                 Menu_CountDownTimer.NextMenu = Menu_CountDownTimer_Transition;

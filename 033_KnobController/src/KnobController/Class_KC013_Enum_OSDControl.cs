@@ -48,9 +48,9 @@ namespace KnobController
                         // SingleModeSimple monitors and uses HDCR together with the current mode
                         // and ProMode. The second applies to any HDR-capable monitor and uses the
                         // HDR state.
-                        case (int)Menu_OSD_Mode_Item.Brightness:
+                        case (int)EnumOSDControl.Brightness:
                             //for special structure
-                            if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == Class_KC013.MainMenu.MonitorItem.en_OSDModeType.SingleModeSimple)
+                            if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == (int)EnumOSDMode.Gaming)
                             {
                                 // value holds HDCR, curmode holds OSDCurrentMode and pro holds
                                 // ProMode. All three reads must succeed for the first lockout to
@@ -129,7 +129,7 @@ namespace KnobController
                             break;
                         // No lockout applies to game mode. The animation always plays, even when
                         // nothing was selected or the read failed.
-                        case (int)Menu_OSD_Mode_Item.GameMode:
+                        case (int)EnumOSDControl.GameMode:
                             // A Current_GameMode of 0 or below means no submenu value was chosen,
                             // so nothing is written to the monitor.
                             if (Current_GameMode > 0)
@@ -191,12 +191,12 @@ namespace KnobController
                         // The HDR lockout for ProMode applies only to HDR-capable monitors that
                         // are not SingleModeSimple. The && chain means HDR is read only when the
                         // first two conditions hold.
-                        case (int)Menu_OSD_Mode_Item.ProMode:
+                        case (int)EnumOSDControl.ProMode:
                             {
                                 // If the HDR read fails, the HDR condition is false and the
                                 // ProMode branch runs normally.
                                 int hdrMode = 0;
-                                if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType != Class_KC013.MainMenu.MonitorItem.en_OSDModeType.SingleModeSimple && MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isHDRSupport
+                                if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType != (int)EnumOSDMode.Gaming && MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isHDRSupport
                                     && OSDControl.GetCommand(OSDControl.CMD.HDR, out hdrMode, menuIndex.Level2 - 1) && hdrMode == 1)
                                 {
                                     // The lockout plays no success animation and changes no
@@ -225,7 +225,7 @@ namespace KnobController
                                         // writes through CMD.ProMode and CorpModeA writes to
                                         // ProMode, so the compared value and the written register
                                         // can differ.
-                                        if (OSDControl.GetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == Class_KC013.MainMenu.MonitorItem.en_OSDModeType.SingleModeSimple || MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, out value, menuIndex.Level2 - 1))
+                                        if (OSDControl.GetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == (int)EnumOSDMode.Gaming || MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, out value, menuIndex.Level2 - 1))
                                         {
                                             // Each OSD mode type has its own menu enum and its own
                                             // code table, so the same menu name can map to
@@ -237,7 +237,7 @@ namespace KnobController
                                                 // both write 1, Graphics and BT709 both write 2,
                                                 // Photography and AdobeRGB both write 3, and Turbo
                                                 // writes 4.
-                                                case MainMenu.MonitorItem.en_OSDModeType.SingleModeSimple://mode0
+                                                case (int)EnumOSDMode.Gaming://mode0
                                                     switch (Current_ProMode)
                                                     {
                                                         case (int)Menu_OSD_Mode_Promode_mode0.Standard:
@@ -309,62 +309,62 @@ namespace KnobController
                                                 // For SingleModeComplex, model 63 writes ProMode_B
                                                 // and every other model writes ProMode_C, matching
                                                 // the register the value was read from.
-                                                case MainMenu.MonitorItem.en_OSDModeType.SingleModeComplex://mode1
+                                                case (int)EnumOSDMode.Creator://mode1
                                                     switch (Current_ProMode)
                                                     {
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Standard:
                                                             if (value != 0)//Standard
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 0, menuIndex.Level2 - 1);//Standard
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 0, menuIndex.Level2 - 1);//Standard
                                                             }
                                                             break;
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Cinema:
                                                             if (value != 8)//Cinema
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 8, menuIndex.Level2 - 1);//Cinema
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 8, menuIndex.Level2 - 1);//Cinema
                                                             }
                                                             break;
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Benchmark:
                                                             if (value != 4)//Benchmark
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 4, menuIndex.Level2 - 1);//Benchmark
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 4, menuIndex.Level2 - 1);//Benchmark
                                                             }
                                                             break;
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Coding:
                                                             if (value != 5)//Coding
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 5, menuIndex.Level2 - 1);//Coding
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 5, menuIndex.Level2 - 1);//Coding
                                                             }
                                                             break;
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Media:
                                                             if (value != 3)//Media
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 3, menuIndex.Level2 - 1);//Media
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 3, menuIndex.Level2 - 1);//Media
                                                             }
                                                             break;
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Web:
                                                             if (value != 1)//Web
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 1, menuIndex.Level2 - 1);//Web
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 1, menuIndex.Level2 - 1);//Web
                                                             }
                                                             break;
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Reading:
                                                             if (value != 2)//Reading
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 2, menuIndex.Level2 - 1);//Reading
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 2, menuIndex.Level2 - 1);//Reading
                                                             }
                                                             break;
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Gaming:
                                                             if (value != 6)//Gaming
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 6, menuIndex.Level2 - 1);//Gaming
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 6, menuIndex.Level2 - 1);//Gaming
                                                             }
                                                             break;
                                                         // Movie and Coding both map to code 5 in this table.
                                                         case (int)Menu_OSD_Mode_Promode_mode1.Movie:
                                                             if (value != 5)//Movie
                                                             {
-                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode_B : OSDControl.CMD.ProMode_C, 5, menuIndex.Level2 - 1);//Movie
+                                                                OSDControl.SetCommand(MainMenu.List_MonitorItem[menuIndex.Level2 - 1].ModelIndex == 63 ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator, 5, menuIndex.Level2 - 1);//Movie
                                                             }
                                                             break;
                                                     }
@@ -375,7 +375,7 @@ namespace KnobController
                                                 // against the default code, so on those models a
                                                 // write can go out even when the monitor already
                                                 // holds the target.
-                                                case MainMenu.MonitorItem.en_OSDModeType.CorpModeA:
+                                                case (int)EnumOSDMode.Commercial:
                                                     switch (Current_ProMode)
                                                     {
                                                         case (int)Menu_OSD_Mode_Promode_CorpModeA.Standard:
@@ -437,10 +437,10 @@ namespace KnobController
                         // The NightVision HDR lockout applies only to SingleModeSimple monitors
                         // with HDR support. This is the opposite of the ProMode check, which
                         // excludes SingleModeSimple.
-                        case (int)Menu_OSD_Mode_Item.NightVision:
+                        case (int)EnumOSDControl.NightVersion:
                             {
                                 int hdrMode = 0;
-                                if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == Class_KC013.MainMenu.MonitorItem.en_OSDModeType.SingleModeSimple && MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isHDRSupport
+                                if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == (int)EnumOSDMode.Gaming && MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isHDRSupport
                                     && OSDControl.GetCommand(OSDControl.CMD.HDR, out hdrMode, menuIndex.Level2 - 1) && hdrMode == 1)
                                 {
                                     if (isNightVersionMutex_HDR)
@@ -507,7 +507,7 @@ namespace KnobController
                             }
                         // ResponseTime is locked by PIP/PBP rather than HDR. Any nonzero PIP/PBP
                         // value counts as active.
-                        case (int)Menu_OSD_Mode_Item.ResponseTime:
+                        case (int)EnumOSDControl.RespenseTime:
                             if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isPIPPBPSupport)
                             {
                                 int value;
@@ -567,8 +567,8 @@ namespace KnobController
                         // OptixScope changes no setting here; only the HDR lockout check and the
                         // animation run. The lockout applies only to SingleModeSimple monitors
                         // with HDR support.
-                        case (int)Menu_OSD_Mode_Item.OptixScope:
-                            if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == Class_KC013.MainMenu.MonitorItem.en_OSDModeType.SingleModeSimple && MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isHDRSupport)
+                        case (int)EnumOSDControl.OptixScope:
+                            if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].OSDModeType == (int)EnumOSDMode.Gaming && MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isHDRSupport)
                             {
                                 int hdrMode = 0;
                                 if (OSDControl.GetCommand(OSDControl.CMD.HDR, out hdrMode, menuIndex.Level2 - 1))
@@ -602,7 +602,7 @@ namespace KnobController
                             break;
                         // PIPPBP changes no setting here. It is locked whenever HDR reads 1 on any
                         // HDR-capable monitor, whatever the mode type.
-                        case (int)Menu_OSD_Mode_Item.PIPPBP:
+                        case (int)EnumOSDControl.PIPPBP:
                             if (MainMenu.List_MonitorItem[menuIndex.Level2 - 1].isHDRSupport)
                             {
                                 int hdrMode = 0;

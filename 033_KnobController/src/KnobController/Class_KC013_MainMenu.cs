@@ -1,4 +1,3 @@
-using CS_CommonAPI.Manager;
 using System;
 using System.Diagnostics;
 using System.Windows;

@@ -38,7 +38,7 @@ namespace KnobController
             string KeyPath = @"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall";
 
             // 讀取登錄 libary/32bit
-            string[] subRegeditKey_64 = Class_API.Class_Registry.GetSubKeyNames(KeyPath);
+            string[] subRegeditKey_64 = CRegistry.GetSubKeyNames(KeyPath);
             foreach (string ValueName in subRegeditKey_64)
             {
                 GameData_Common Data_Common = new GameData_Common();
@@ -83,7 +83,7 @@ namespace KnobController
             KeyPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 
             // 讀取登錄 libary/64bit
-            string[] subRegeditKey_32 = Class_API.Class_Registry.GetSubKeyNames(KeyPath);
+            string[] subRegeditKey_32 = CRegistry.GetSubKeyNames(KeyPath);
             foreach (string ValueName in subRegeditKey_32)
             {
                 GameData_Common Data_Common = new GameData_Common();

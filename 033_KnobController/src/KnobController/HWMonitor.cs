@@ -37,6 +37,8 @@ namespace KnobController
         internal static int CPU_Temp = 0;
 
         internal static float Memory_Freq = 0;
+        // Frames per second for the touch panel host (092): no engine in the suite reports it, so it stays 0.
+        internal static float FPS = 0;
 
         /// <summary>
         /// Runs on the update thread, not the UI thread, so it must marshal any UI work itself.

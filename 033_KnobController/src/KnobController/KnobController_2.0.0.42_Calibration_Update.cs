@@ -137,7 +137,7 @@ namespace KnobController
                                 isProModeMutex_HDR = true;
                                 isGoToPreviousMenu = true;
                             }
-                            else if (OSDControl.GetCommand((monitor.OSDModeType == 0 || monitor.ModelIndex == 63) ? OSDControl.CMD.ProMode : OSDControl.CMD.Lotus3PROWrapper,
+                            else if (OSDControl.GetCommand((monitor.OSDModeType == 0 || monitor.ModelIndex == 63) ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode_Creator,
                                                            out int proResult, menuIndex.Level3 - 1))
                             {
                                 isGoToSpecialMenu = true;

@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 using Class_API;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using LocalizationJSON;
 namespace KnobController
 {
     public partial class Class_KC013
@@ -202,7 +201,7 @@ namespace KnobController
                 try
                 {
                     int Record = 0;
-                    if (Class_Registry.IsKeyNameExist(DataCenter.Path_Reg_ActionData, ActionData_KeyName))
+                    if (CRegistry.IsKeyNameExist(DataCenter.Path_Reg_ActionData, ActionData_KeyName))
                     {
                         Record = Common_API.GetRegKey_Int(DataCenter.Path_Reg_ActionData, ActionData_KeyName);
                     }

@@ -1,4 +1,3 @@
-using KnobController.Class_KC013_Device;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -10,8 +9,6 @@ using System.Resources;
 using System.Text;
 using System.Threading;
 using CS_CommonAPI;
-using CS_CommonAPI.Communication;
-using CorpImage;
 using Class_API;
 using System.Reflection;
 namespace KnobController

@@ -123,6 +123,16 @@ namespace KnobController
             TypeWhite6 = 12,
         }
 
+        /// <summary>
+        /// The crosshair set a monitor takes (field 8 of its row in MonitorInfo): type 0 or type 1
+        /// screen-assistance images.
+        /// </summary>
+        public enum EnumAimType
+        {
+            Small_round = 0,
+            Big_round = 1,
+        }
+
         public enum EnumSmartCroshair_CMD
         {
             Off = 0,

@@ -13,6 +13,7 @@ namespace KnobController
     {
         private static ManagementEventWatcher RegEvent_KC013_Watcher = null;
         private static ManagementEventWatcher RegEvent_LCID_Watcher = null;
+        private static ManagementEventWatcher USBEventWatcher = null;
 
         public static void StartWatcher(Delegate_EventWatcher In_CallbackFun)
         {
@@ -61,6 +62,13 @@ namespace KnobController
                 RegEvent_LCID_Watcher.EventArrived += new EventArrivedEventHandler(In_CallbackFun);
                 RegEvent_LCID_Watcher.Start();
             }
+            else if ((MethodNameStr.IndexOf("USBEventWatcher") > -1))
+            {
+                // USB devices arriving and leaving (the knob's monitor re-detects on them).
+                USBEventWatcher = new ManagementEventWatcher(new WqlEventQuery("SELECT * FROM __InstanceOperationEvent WITHIN 1 WHERE TargetInstance ISA 'Win32_USBControllerDevice'"));
+                USBEventWatcher.EventArrived += new EventArrivedEventHandler(In_CallbackFun);
+                USBEventWatcher.Start();
+            }
         }
 
         public static void StopWatcher(string MethodName)
@@ -79,6 +87,41 @@ namespace KnobController
                 RegEvent_LCID_Watcher.Dispose();
                 RegEvent_LCID_Watcher = null;
             }
+        }
+
+        /// <summary>
+        /// The "VID_xxxx&PID_xxxx" part of the USB device in a Win32_USBControllerDevice event
+        /// (its Dependent path); the whole path when it names no VID; "" when there is none.
+        /// </summary>
+        public static string GetUSBPNPDeviceID(EventArrivedEventArgs In_EventArrivedEventArgs)
+        {
+            using (ManagementBaseObject Temp = (In_EventArrivedEventArgs.NewEvent["TargetInstance"] as ManagementBaseObject))
+            {
+                if (Temp["Dependent"] != null)
+                {
+                    string PNPDeviceID = Temp["Dependent"].ToString();
+                    int _Index = PNPDeviceID.IndexOf(@"\\VID");
+                    if (_Index > -1)
+                    {
+                        PNPDeviceID = PNPDeviceID.Remove(0, _Index + 2).Trim(new char[] { '"' });
+                        _Index = PNPDeviceID.IndexOf("&", 9);
+                        if (_Index > -1)
+                        {
+                            PNPDeviceID = PNPDeviceID.Remove(_Index);
+                        }
+                        _Index = PNPDeviceID.IndexOf(@"\", 9);
+                        if (_Index > -1)
+                        {
+                            PNPDeviceID = PNPDeviceID.Remove(_Index);
+                        }
+                    }
+                    if (!string.IsNullOrWhiteSpace(PNPDeviceID))
+                    {
+                        return PNPDeviceID;
+                    }
+                }
+            }
+            return "";
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using CS_CommonAPI;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using System;
 using System.Text;
 using System.Collections.Generic;
@@ -14,6 +15,8 @@ using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 using static UC_Dynamic.DataCenter;
 using static UC_Dynamic.Class_Login;
+using DataCenter = UC_Dynamic.DataCenter;
+using StringEncryptDecrypt = ALRODEX_Manager.StringEncryptDecrypt;
 using System.IO;
 using System.Management;
 using System.Web.Script.Serialization;

@@ -1,4 +1,3 @@
-using CS_CommonAPI.ExtensionClass;
 using System;
 using System.Collections.Generic;
 
@@ -57,5 +56,10 @@ namespace UC_Case
         internal static List<string> list_PSUDevice = new List<string> { "VID_0DB0&PID_E749", "VID_0DB0&PID_56D4", "VID_0DB0&PID_C9EB" };
 
         internal static Version SDKVersion = null;
+
+        /// <summary>
+        /// The main app's protocol name; UC_Pop_MessageBox opens its pages as "&lt;name&gt;:page".
+        /// </summary>
+        internal static string pelravel_modern_protocol_path = "pelravel-mc";
     }
 }

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionClass;
 using System;
 using System.Collections.Generic;
 using System.Linq;

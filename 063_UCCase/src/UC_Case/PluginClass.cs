@@ -12,14 +12,6 @@ using System.Windows.Markup;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using CS_CommonAPI;
-using CS_CommonAPI.UIConverter;
-using CS_CommonAPI.UIComponent;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.Converter;
-using CS_CommonAPI.Logging;
-using CS_CommonAPI.MessageDescriptor;
-using CS_APIWrapperClass;
 
 namespace UC_Case
 {

@@ -1,4 +1,3 @@
-using CM;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;

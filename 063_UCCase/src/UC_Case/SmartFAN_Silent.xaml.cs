@@ -1,5 +1,4 @@
 using System;
-using CommonAPI.Models;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.Utility;
 using System;
 using System.Globalization;
 using System.Windows;

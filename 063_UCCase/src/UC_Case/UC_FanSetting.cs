@@ -16,8 +16,6 @@ using System.Windows.Media.TextFormatting;
 using System.Windows.Threading;
 using System.Timers;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionAttribute;
-using CS_CommonAPI.Manager;
 
 namespace UC_Case
 {

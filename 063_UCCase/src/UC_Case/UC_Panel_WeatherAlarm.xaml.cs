@@ -1,12 +1,9 @@
-using CaseBinary.Monitor;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 
 using Windows.System;
-using static CaseBinary.Monitor.MC_HWMonitorMngr;
-using UC_DashBoard;
 using System.Windows.Threading;
 
 #pragma warning disable SYSLIB1045 // 轉換為 'GeneratedRegexAttribute'。

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using static CaseBinary.Monitor.FanControlManager;
 using Windows.System;
 
 

@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using ImageProcess;
 using Microsoft.Win32;
 using System;
 using System.Windows;
@@ -26,8 +24,9 @@ using System.Xml.Linq;
 using System.Web.Script.Serialization;
 using System.Runtime.CompilerServices;
 using System.CodeDom.Compiler;
+using static DalbeNix.DalbeNix;
 
-namespace UC_Dynamic
+namespace UC_Case
 {
     public partial class UC_CaseMainWindow : UserControl
     { 
@@ -487,7 +486,7 @@ namespace UC_Dynamic
                     }
                     else
                     {
-                        MainData.SetRegKey(@"Component\Case\LCD", "VideoPath", "", RegistryValueKind.String);
+                        MainData.SetRegKey_LCD("VideoPath", "");
                     }
                 }
             }
@@ -683,7 +682,7 @@ namespace UC_Dynamic
             // The unit from the platform is saved to the registry and sent as "TempUint_0"
             // (Celsius) or "TempUint_1" (Fahrenheit). The fan chart backgrounds switch to the
             // matching axis images.
-            MainData.SetRegKey(@"Component\Case\LCD", "TempUint", MainData.PELRAVELTempUnit, RegistryValueKind.String);
+            MainData.SetRegKey_LCD("TempUint", MainData.PELRAVELTempUnit);
             MainData.SetSClockStyle(MainData.PELRAVELTempUnit);
             string cmd = "";
             cmd = "TempUint_" + MainData.PELRAVELTempUnit.ToString();
@@ -903,7 +902,7 @@ namespace UC_Dynamic
                 CheckCurrentPage(_pn);
                 // The page is saved after CheckCurrentPage, so the stored value is the page that
                 // method left selected.
-                MainData.SetRegKey(@"Component\Case\LCD", "CurrentLCDPage", CurrentLCDPage.ToString(), RegistryValueKind.String);
+                MainData.SetRegKey_LCD("CurrentLCDPage", CurrentLCDPage.ToString());
             }
         }
         enum LCDPage { Temperature,Clock,Weather }
@@ -1165,9 +1164,9 @@ namespace UC_Dynamic
             string CMD = "";
             if (key == "Weather")
             {
-                MainData.SetRegKey(@"Component\Case\LCD", "Location", tb_Weather_Location.Text, RegistryValueKind.String);
+                MainData.SetRegKey_LCD("Location", tb_Weather_Location.Text);
                 IFormatProvider enUsFormatter = CultureInfo.CreateSpecificCulture("en-US");
-                MainData.SetRegKey(@"Component\Case\LCD", "LastUpdateTime", DateTime.Now.ToLocalTime().ToString(enUsFormatter), RegistryValueKind.String);
+                MainData.SetRegKey_LCD("LastUpdateTime", DateTime.Now.ToLocalTime().ToString(enUsFormatter));
                 // Same field layout as TempWeatherInfo, but with the last field fixed at 2.
                 CMD = "WeatherData" + "_" +
                     _temp + "_" +
@@ -1446,7 +1445,7 @@ namespace UC_Dynamic
         }
         public void RecordVideoInfo()
         {
-            MainData.SetRegKey(@"Component\Case\LCD", "VideoPath", videoPath, RegistryValueKind.String);
+            MainData.SetRegKey_LCD("VideoPath", videoPath);
         }
         #endregion WeatherMode
         #endregion SubPage
@@ -1613,13 +1612,13 @@ namespace UC_Dynamic
                     switch (CurrentLCDPage)
                     {
                         case LCDPage.Temperature:
-                            MainData.SetRegKey(@"Component\Case\LCD", "TempUint", CurrentTempUint, RegistryValueKind.String);
+                            MainData.SetRegKey_LCD("TempUint", CurrentTempUint);
                             MainData.SetSClockStyle(CurrentTempUint);
                             CMD = "TempUint" + "_" + CurrentTempUint.ToString();
                             SendCMD(CMD);
                             break;
                         case LCDPage.Clock:
-                            MainData.SetRegKey(@"Component\Case\LCD", "ClockType", CurrentClockType, RegistryValueKind.String);
+                            MainData.SetRegKey_LCD("ClockType", CurrentClockType);
                             MainData.SetSClockStyle(CurrentClockType);
                             CMD = "ClockType" + "_" + CurrentClockType.ToString();
                             SendCMD(CMD);
@@ -1627,10 +1626,10 @@ namespace UC_Dynamic
                         case LCDPage.Weather:
                             // WeatherSwitch is saved as "True"/"False" for InitLCDAndFan, and the
                             // built command is cached as TempWeatherInfo for CheckDifferentTime.
-                            MainData.SetRegKey(@"Component\Case\LCD", "WeatherSwitch", bt_CheckBox_Weather.IsChecked.ToString(), RegistryValueKind.String);
+                            MainData.SetRegKey_LCD("WeatherSwitch", bt_CheckBox_Weather.IsChecked.ToString());
                             IFormatProvider enUsFormatter = CultureInfo.CreateSpecificCulture("en-US");
-                            MainData.SetRegKey(@"Component\Case\LCD", "Location", tb_Weather_Location.Text, RegistryValueKind.String);
-                            MainData.SetRegKey(@"Component\Case\LCD", "LastUpdateTime", LCD_Weather_LastUpdateTime.Text, RegistryValueKind.String);
+                            MainData.SetRegKey_LCD("Location", tb_Weather_Location.Text);
+                            MainData.SetRegKey_LCD("LastUpdateTime", LCD_Weather_LastUpdateTime.Text);
                             MainData.SetSWeather(bt_CheckBox_Weather.IsChecked == true);
                             CMD = "WeatherData" + "_" +
                                 _temp + "_" +
@@ -1639,7 +1638,7 @@ namespace UC_Dynamic
                                 _probabilityPrecipitation + "_" +
                                 _weather + "_" +
                                 PelravelCenterSatus;
-                            MainData.SetRegKey(@"Component\Case\LCD", "TempWeatherInfo", CMD, RegistryValueKind.String);
+                            MainData.SetRegKey_LCD("TempWeatherInfo", CMD);
                             SendCMD(CMD);
                             break;
                         default:
@@ -1725,7 +1724,7 @@ namespace UC_Dynamic
                         {
                             // Output is cleared once the marker is seen, so a later check does not
                             // match the same reply.
-                            MainData.SetRegKey(@"Component\Case\Service", "Output", "", RegistryValueKind.String);
+                            MainData.SetRegKey_Service("Output", "");
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 story.Stop();
@@ -1778,6 +1777,36 @@ namespace UC_Dynamic
 
             }
             return null;
+        }
+
+        /// <summary>
+        /// Case firmware version as the SDK plug-in reports it (7G15 GetFWVersion), read when the
+        /// page is built.
+        /// </summary>
+        public string sFWVersion = "";
+
+        public void CheckFWVer()
+        {
+            byte[] _result = C_Client.SendData(DataCenter.ComponentID, MainData.CMD_GetFWVersion);
+            if (_result != null && _result.Length > 0)
+            {
+                sFWVersion = Encoding.UTF8.GetString(_result);
+            }
+            Log.RecordLogWriter("Case FW version: " + sFWVersion);
+        }
+
+        /// <summary>
+        /// Whether the power supply and the liquid cooler are connected, from their components'
+        /// IsConnected values; re-read when one of them is plugged in or removed.
+        /// </summary>
+        public bool bPSUConnected = false;
+        public bool bCoreliquidConnected = false;
+
+        public void CheckDeviceConnectedStatus()
+        {
+            bPSUConnected = C_Registry.GetKeyIntValue(@"Component\Power Supply Unit", "IsConnected") > 0;
+            bCoreliquidConnected = C_Registry.GetKeyIntValue(@"Component\Coreliquid", "IsConnected") > 0;
+            Log.RecordLogWriter("PSU connected: " + bPSUConnected + ", Coreliquid connected: " + bCoreliquidConnected);
         }
     }
 

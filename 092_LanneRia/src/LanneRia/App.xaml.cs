@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.JsonStructure;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -11,10 +10,23 @@ using System.Windows;
 using Microsoft.Diagnostics.Tracing.Parsers;
 using Microsoft.Diagnostics.Tracing.Parsers.Kernel;
 using Microsoft.Diagnostics.Tracing.Session;
-using static CS_CommonAPI.CommonFunctions;
 
 namespace LanneRia
 {
+    /// <summary>
+    /// The program's start: it creates the (hidden) main window, which opens the touch panel and
+    /// runs it; the other classes reach the panel through App.mainWindow.
+    /// </summary>
+    public partial class App : Application
+    {
+        internal static MainWindow mainWindow;
+
+        private void Application_Startup(object sender, StartupEventArgs e)
+        {
+            mainWindow = new MainWindow();
+        }
+    }
+
     public class NetworkPerformanceReporter : IDisposable
     {
         public DateTime m_EtwStartTime;

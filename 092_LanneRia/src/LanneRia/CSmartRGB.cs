@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Windows.Devices.Geolocation;
+using WeatherForecast = DalbeNix.DalbeNix.WeatherForecast;
 
 namespace LanneRia
 {

@@ -17,6 +17,8 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using C_API;
 using Microsoft.Win32;
+using Monitor = DalbeNix.Monitor;
+using HWMonitor = KnobController.HWMonitor;
 
 namespace LanneRia
 {
@@ -786,7 +788,7 @@ namespace LanneRia
 						text3 = text3.Remove(text3.Length - 4, 4);
 						DirectoryInfo directoryInfo = new DirectoryInfo(this.device_B922.LocalImagePath + "\\UserApp\\Games\\" + text3);
 						FileInfo[] files = directoryInfo.GetFiles();
-						icon = Icon.ExtractAssociatedIcon(string.Concat(new string[]
+						icon = System.Drawing.Icon.ExtractAssociatedIcon(string.Concat(new string[]
 						{
 							this.device_B922.LocalImagePath,
 							"\\UserApp\\Games\\",

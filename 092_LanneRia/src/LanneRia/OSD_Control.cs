@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Windows;
 using Microsoft.Win32;
-using MsiHid;
+using PelravelHid;
 using C_API;
 
 namespace LanneRia
