@@ -22,6 +22,7 @@ using NamedPipeClientLib;
 using System.Windows.Threading;
 using Windows.UI;
 using IXTERIO;
+using AudioVolumeNotificationData = NAudio.CoreAudioApi.AudioVolumeNotificationData;
 
 namespace OmApSvcBroker
 {
@@ -154,7 +155,7 @@ namespace OmApSvcBroker
         private string m_Modelname = "";
         private Wnd_OSD OSD;
         private Wnd_OSD_GamingMode OSD_GamingMode = null;
-        private Wnd_OSD_Userscenario OSD_Userscenario;
+        private Wnd_OSD_Userscenario_V2 OSD_Userscenario;
         private Wnd_OSD_Userscenario_ADL OSD_Userscenario_ADL;
         private bool bool_PopupUserScenario;
         private bool bool_SupportNewScenario;
@@ -814,7 +815,7 @@ namespace OmApSvcBroker
                 {
                     Cfunction.Log("{Init_WMI}Init Whisper.");
                     var whisp = new WhisperMode();
-                    _ = whisp.isSupportWhisperMode;
+                    _ = whisp.IsWhisperMode;
                 }
             }).Start();
             //Initial Render/Capture device thread
@@ -2707,7 +2708,7 @@ namespace OmApSvcBroker
                 }
                 else
                 {
-                    OSD_Userscenario = new Wnd_OSD_Userscenario();
+                    OSD_Userscenario = new Wnd_OSD_Userscenario_V2();
                     OSD_Userscenario.SetUserScenario_Count(int_UserScenario_Count);
                     if (OSD_Userscenario_ADL != null)
                     {

@@ -8,10 +8,10 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.ComponentModel;
 using NB_Support;
-using static Define_States;
-using static Helpers;
+using HtmlParser = API_Live_Update.HtmlParser;
+using HtmlTag = API_Live_Update.HtmlTag;
 
-namespace UC_Dynamic
+namespace UC_Live_Update
 {
 /// <summary>
 /// Holds one item from three sources: the server listing, values read from the local registry, and
@@ -505,7 +505,11 @@ public class Driver : INotifyPropertyChanged, IEquatable<Driver>
     [DataMember(Name = "OS")]
     public string OS { get; set; }
 
+    [DataMember(Name = "IconBase64")]
     public string IconBase64 { get; set; }
+
+    [DataMember(Name = "CanRollbackDriver")]
+    public bool CanRollbackDriver { get; set; }
 
     #endregion
 
@@ -589,7 +593,9 @@ public class Driver : INotifyPropertyChanged, IEquatable<Driver>
         [Description("Dynamic Tuning")]
         Dynamic_Tuning,
         [Description("Graphics")]
-        Graphics
+        Graphics,
+        [Description("Camera")]
+        Camera
     }
 
     public enum FoundInLocalBy
@@ -737,7 +743,7 @@ public class Driver : INotifyPropertyChanged, IEquatable<Driver>
                         }
                         catch (Exception exception)
                         {
-                            Helpers.ShowDebug(exception.Message, contorl: false);
+                            Helpers.ShowDebug(exception.Message, IsDebugging: false);
                         }
                         // This is searched again because removing the span tag shifted the
                         // positions.
@@ -750,7 +756,7 @@ public class Driver : INotifyPropertyChanged, IEquatable<Driver>
                         }
                         catch (Exception exception)
                         {
-                            Helpers.ShowDebug(exception.Message, contorl: false);
+                            Helpers.ShowDebug(exception.Message, IsDebugging: false);
                         }
 
                         // If </span> comes before </a>, the link text ends at </span> and both
@@ -810,7 +816,7 @@ public class Driver : INotifyPropertyChanged, IEquatable<Driver>
                     }
                     catch (Exception exception)
                     {
-                        Helpers.ShowDebug(exception.Message, contorl:false);
+                        Helpers.ShowDebug(exception.Message, IsDebugging: false);
                     }
                 }
 			}

@@ -981,6 +981,148 @@ namespace UC_Live_Update
                    && s != "ZZ";
         }
 
+        #region Recommended apps: region and install state
+
+        /// <summary>
+        /// The AI presentation tool's setup records its folder under this key (HKLM, or HKCU for a
+        /// per-user install); the program is AiPPT.exe in it.
+        /// </summary>
+        private const string AiPPTRegistryKey = @"SOFTWARE\d2721277-ff6d-576f-94ef-b3feede1c75b";
+
+        private static bool TryGetAiPPTExe(out string exePath)
+        {
+            foreach (Microsoft.Win32.RegistryKey root in new[] { Microsoft.Win32.Registry.CurrentUser, Microsoft.Win32.Registry.LocalMachine })
+            {
+                using (Microsoft.Win32.RegistryKey key = root.OpenSubKey(AiPPTRegistryKey))
+                {
+                    string installDir = key?.GetValue("InstallLocation")?.ToString();
+                    if (!string.IsNullOrEmpty(installDir) && File.Exists(Path.Combine(installDir, "AiPPT.exe")))
+                    {
+                        exePath = Path.Combine(installDir, "AiPPT.exe");
+                        return true;
+                    }
+                }
+            }
+            exePath = "";
+            return false;
+        }
+
+        /// <summary>
+        /// Starts the installed AI presentation tool in its folder; false when it is not installed
+        /// or does not start.
+        /// </summary>
+        private bool LaunchAiPPT()
+        {
+            try
+            {
+                if (!TryGetAiPPTExe(out string exePath))
+                {
+                    return false;
+                }
+                Process.Start(new ProcessStartInfo { FileName = exePath, UseShellExecute = true, WorkingDirectory = Path.GetDirectoryName(exePath) });
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Helpers.Log("[AiPPT] Launch failed: " + ex.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Checks every intervalMilliseconds whether the tool's setup has finished, up to
+        /// timeoutMilliseconds; true once it is installed.
+        /// </summary>
+        private async System.Threading.Tasks.Task<bool> WaitForAiPPTReadyAsync(int timeoutMilliseconds, int intervalMilliseconds)
+        {
+            Stopwatch stopwatch = Stopwatch.StartNew();
+            while (stopwatch.ElapsedMilliseconds < timeoutMilliseconds)
+            {
+                if (TryGetAiPPTExe(out _))
+                {
+                    return true;
+                }
+                await System.Threading.Tasks.Task.Delay(intervalMilliseconds);
+            }
+            return TryGetAiPPTExe(out _);
+        }
+
+        /// <summary>
+        /// Shows the Open button once the tool is installed, the Download button before.
+        /// </summary>
+        private void UpdateAiPPTButtonState(bool isInstalled)
+        {
+            btn_recommend_AiPPT_Download.Visibility = isInstalled ? Visibility.Collapsed : Visibility.Visible;
+            btn_recommend_AiPPT_Open.Visibility = isInstalled ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        private void RefreshAiPPTButtonState()
+        {
+            UpdateAiPPTButtonState(TryGetAiPPTExe(out _));
+        }
+
+        private void IsShowAiPPT()
+        {
+            RefreshAiPPTButtonState();
+        }
+
+        /// <summary>
+        /// The AI robot app is offered on machines with an RTX 50 series graphics card, as the
+        /// service reads it ("IsRTX50Series").
+        /// </summary>
+        private void IsRTX50SeriesShowAIRobot()
+        {
+            byte[] reply = SendData("IsRTX50Series");
+            bool isRtx50 = reply != null && Encoding.UTF8.GetString(reply).Equals("True");
+            btn_recommend_PelravelAiRobot.Visibility = isRtx50 ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// No serial-number list for this offer ships with the page, so the button is shown.
+        /// </summary>
+        private void IsRightSNShowGPG()
+        {
+            btn_recommend_GPG.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Asks the service whether the browser is installed; for a machine without it the
+        /// service records that the recommendation was due.
+        /// </summary>
+        private void IsShowGoogleChrome()
+        {
+            byte[] reply = SendData("CheckChromeInstalled;" + ResolveRegion());
+            Helpers.Log("[GoogleChrome] Installed: " + (reply == null ? "" : Encoding.UTF8.GetString(reply)));
+        }
+
+        /// <summary>
+        /// The user's country as two capital letters: the Windows location setting, else the
+        /// current region; "" when neither names a real country.
+        /// </summary>
+        private string ResolveRegion()
+        {
+            try
+            {
+                StringBuilder geoData = new StringBuilder(8);
+                if (GetGeoInfo(GetUserGeoID(GEOCLASS_NATION), GEO_ISO2, geoData, geoData.Capacity, 0) > 0)
+                {
+                    string nation = geoData.ToString().ToUpperInvariant();
+                    if (IsRealCountry(nation))
+                    {
+                        return nation;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Helpers.Log("ResolveRegion : " + ex.Message);
+            }
+            string region = System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName.ToUpperInvariant();
+            return IsRealCountry(region) ? region : "";
+        }
+
+        #endregion
+
     }
 
 

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Automation;
 using NB_Support;
+using UC_System_Restore;
 
 namespace UC_Live_Update
 {

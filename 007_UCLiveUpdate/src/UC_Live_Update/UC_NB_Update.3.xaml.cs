@@ -14,7 +14,6 @@ using System.Text;
 using System.Net.Http;
 using Windows.Storage;
 using System.Threading.Tasks;
-using Dapplo.Windows.TaskbarLists;
 using System.Windows.Media.Animation;
 using System.Runtime.Serialization.Json;
 
@@ -245,7 +244,7 @@ namespace UC_Live_Update
             Dispatcher.BeginInvoke(new Action(() =>
             {
                 IsScaning = false;
-                AnimationControl(IsScaning);
+                AnimationControl(IsScaning, false);
             }));
         }
         public bool HasInternet()

@@ -1,12 +1,9 @@
 #pragma warning disable IDE1006
 
 using CS_CommonAPI;
-using CS_CommonAPI.BaseClass;
-using CS_CommonAPI.ExtensionClass;
-using CS_CommonAPI.Helper;
-using CS_CommonAPI.UIStyles;
 using Microsoft.Win32;
 using NB_Support;
+using UC_System_Restore;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,4 +1,6 @@
+extern alias UC_NB_OLED_Care;
 using System;
+using AnimationControlClass = UC_NB_OLED_Care::UC_Dynamic.AnimationControlClass;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -12,7 +14,7 @@ using System.ComponentModel;
 using System.Management;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using MyEntity;
+using PnPSignedDriver = API_Live_Update.PnPSignedDriver;
 
 using NB_Support;
 using System.Windows;
@@ -20,7 +22,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Documents;
 using Microsoft.Win32;
-using Helpers = NB_Support.Helpers;
 
 namespace UC_Live_Update
 {
@@ -628,6 +629,16 @@ namespace UC_Live_Update
         /// threads.
         /// </summary>
         object syncLockObj = new object();
+
+        private enum UiStatus
+        {
+            WaitForUpdate,
+            NoUpdate,
+            NoConnection,
+            ShowUpdateList,
+            AnimationForInstalling,
+            WarningsForReboot
+        }
 
         /// <summary>
         /// Single place that switches the panel between its mutually exclusive states; each case

@@ -1,6 +1,8 @@
+extern alias UC_NB_OLED_Care;
 using static CS_CommonAPI.EX_JSON;
 using NB_Support;
 using System;
+using AnimationControlClass = UC_NB_OLED_Care::UC_Dynamic.AnimationControlClass;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;

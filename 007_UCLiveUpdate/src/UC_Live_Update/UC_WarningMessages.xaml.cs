@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using NB_Support;
+using Localization = NB_Support.Localization;
 
 namespace UC_Live_Update
 {

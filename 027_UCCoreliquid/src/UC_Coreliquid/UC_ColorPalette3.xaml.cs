@@ -6,7 +6,8 @@ namespace UC_Coreliquid
     /// <summary>
     /// The colour picker of the LCD banner and HW-monitor settings (UC_Popup_Menu,
     /// UC_Panel_HWCustomize): the colour is entered as R, G and B; each change updates
-    /// GetCurrentRGB and calls SetColorCallback.
+    /// GetCurrentRGB and calls SetColorCallback. RainbowColor is the banner's colour-cycle
+    /// choice, which the dashboard pages set and read.
     /// </summary>
     public partial class UC_ColorPalette3 : UserControl
     {
@@ -32,6 +33,15 @@ namespace UC_Coreliquid
             Text_ColorR.Text = Color[0].ToString();
             Text_ColorG.Text = Color[1].ToString();
             Text_ColorB.Text = Color[2].ToString();
+        }
+
+        /// <summary>
+        /// The form the dashboard pages call: the colour shown becomes DefaultColor; the preset
+        /// block colours are not shown by this palette.
+        /// </summary>
+        public void InitBlockColor(byte[][] BlockColor, byte[] DefaultColor)
+        {
+            InitBlockColor(DefaultColor);
         }
 
         private void Text_Color_TextChanged(object sender, TextChangedEventArgs e)

@@ -12,6 +12,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using AWS_Query;
 using Ionic.Zip;
 using Microsoft.Win32;
@@ -21,7 +22,7 @@ using KnownFolderPaths;
 using NamedPipeClientLib;
 using CS_CommonAPI;
 
-namespace API_Dynamic
+namespace API_Live_Update
 {
     public class C_Update
     {
@@ -243,7 +244,7 @@ namespace API_Dynamic
             if (m_dataset == null) m_dataset = new DataSet();
             m_dataset.RefreshApAndDrvList();
 
-            string debugProductNamePath = Path.Combine(Constants.__FOLDER_PATH_TO_APPLICATION_SETTINGS__, "product_name_for_debug.txt");
+            string debugProductNamePath = Path.Combine(CS_CommonAPI.Constants.__FOLDER_PATH_TO_APPLICATION_SETTINGS__, "product_name_for_debug.txt");
             if (File.Exists(debugProductNamePath))
             {
                 try
@@ -471,7 +472,7 @@ namespace API_Dynamic
                             {
                                 RemoveSpecificItem(Constants.__WINDOW_TITLE_OF_DRAGON_CENTER__, "Offline Package", "UWP;NOT_FOUND");
                                 RemoveSpecificItem(Constants.__WINDOW_TITLE_OF_CREATOR_CENTER__, "Offline Package", "UWP;NOT_FOUND");
-                                RemoveSpecificItem(Constants.__WINDOW_TITLE_OF_HELP_DESK__);
+                                RemoveSpecificItem(CS_CommonAPI.Constants.__WINDOW_TITLE_OF_HELP_DESK__);
                                 RemoveSpecificItem(Constants.__WINDOW_TITLE_OF_DRIVER_AND_APP_CENTER__);
                                 RemoveSpecificItem(Constants.__WINDOW_TITLE_OF_BATTERY_CALIBRATION__);
                                 RemoveSpecificItem(Constants.__WINDOW_TITLE_OF_BURN_RECOVERY__);
@@ -1798,13 +1799,13 @@ namespace API_Dynamic
                 m_drvSelectedItem.InstalledVersion = m_drvSelectedItem.DisplayVersion;
                 switch (m_drvSelectedItem.FoundIn)
                 {
-                    case API_Dynamic.Driver.FoundInLocalBy.NULL:
+                    case Driver.FoundInLocalBy.NULL:
                         Helpers.Log("The latest version number appears in Registry or HardWareID.");
                         break;
-                    case API_Dynamic.Driver.FoundInLocalBy.Registry:
+                    case Driver.FoundInLocalBy.Registry:
                         Helpers.Log("The latest version number appears in Registry.");
                         break;
-                    case API_Dynamic.Driver.FoundInLocalBy.HardWareID:
+                    case Driver.FoundInLocalBy.HardWareID:
                         Helpers.Log("The latest version number appears in HardWareID.");
                         break;
                     default:
@@ -1817,17 +1818,17 @@ namespace API_Dynamic
             {
                 switch (m_drvSelectedItem.FoundIn)
                 {
-                    case API_Dynamic.Driver.FoundInLocalBy.NULL:
+                    case Driver.FoundInLocalBy.NULL:
                         Helpers.Log("The latest version number DOES NOT appears in Registry or HardWareID.");
                         if (m_drvSelectedItem.Guid.Equals("GEAR_DEVICE"))
                         {
                             m_drvSelectedItem.InstalledVersion = m_drvSelectedItem.DisplayVersion;
                         }
                         break;
-                    case API_Dynamic.Driver.FoundInLocalBy.Registry:
+                    case Driver.FoundInLocalBy.Registry:
                         Helpers.Log("The latest version number DOES NOT appears in Registry.");
                         break;
-                    case API_Dynamic.Driver.FoundInLocalBy.HardWareID:
+                    case Driver.FoundInLocalBy.HardWareID:
                         Helpers.Log("The latest version number DOES NOT appears in HardWareID.");
                         break;
                     default:
@@ -1944,5 +1945,57 @@ namespace API_Dynamic
         }
 
         #endregion
+
+        #region Recommended apps
+
+        /// <summary>
+        /// Downloads the AI presentation tool's installer and runs it in the user's session.
+        /// </summary>
+        internal Task Process_DownloadAndRun(string downloadUrl)
+        {
+            return DownloadAndRunAsync(downloadUrl);
+        }
+
+        /// <summary>
+        /// Downloads the browser's installer and runs it in the user's session.
+        /// </summary>
+        internal Task Process_DownloadAndRunChrome(string downloadUrl)
+        {
+            return DownloadAndRunAsync(downloadUrl);
+        }
+
+        /// <summary>
+        /// Saves the file the link names in the temp folder (the one the page set, else the
+        /// system's) and starts it through the service; throws when either fails.
+        /// </summary>
+        private async Task DownloadAndRunAsync(string downloadUrl)
+        {
+            Uri uri = new Uri(downloadUrl);
+            string folder = string.IsNullOrEmpty(Constants.__FOLDER_PATH_TEMP_FOLDER__) ? Path.GetTempPath() : Constants.__FOLDER_PATH_TEMP_FOLDER__;
+            Directory.CreateDirectory(folder);
+            string filePath = Path.Combine(folder, FileProcess.ConvertToValidFilename(Path.GetFileName(uri.LocalPath)));
+
+            Helpers.Log($"Downloading {downloadUrl} to {filePath}");
+            using (WebClientWithTimeout client = new WebClientWithTimeout { Timeout = 30_000 })
+            {
+                await client.DownloadFileTaskAsync(uri, filePath);
+            }
+
+            ProcessStartInfo procInfo = new ProcessStartInfo(filePath) { WorkingDirectory = folder };
+            string message = NativeNamedPipeClient.RunExecutableByService(procInfo, out int processId, out bool isSuccess);
+            Helpers.Log($"Run {filePath}: processID = {processId} ; runSuccess = {isSuccess} ; {message}");
+            if (!isSuccess)
+                throw new InvalidOperationException($"Failed to run {Path.GetFileName(filePath)}. {message}");
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Called by Release. This version of the engine starts no registry watcher, so there is
+        /// nothing to stop.
+        /// </summary>
+        internal void ReleaseRegWatcher()
+        {
+        }
     }
 }

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Security.AccessControl;
 using System.Security.Principal;
+using CRC32 = IXTERIO.CRC32;
 
 namespace API_Live_Update
 {

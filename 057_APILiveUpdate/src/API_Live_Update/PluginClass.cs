@@ -18,16 +18,11 @@ using System.ComponentModel;
 using System.Linq;
 
 using CS_CommonAPI;
-using CS_CommonAPI.DisplayCurrentDriver;
 using System.Diagnostics.Eventing.Reader;
 using NamedPipeClientLib;
 using SevenZip;
-using CS_CommonAPI.LogModel;
-using API_Live_Update.JsonObject;
-using Installer;
 using System.Net.Http;
 using System.Security.Cryptography;
-using BIOSAPI;
 
 namespace API_Live_Update
 {

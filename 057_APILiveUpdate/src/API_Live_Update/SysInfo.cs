@@ -762,7 +762,7 @@ namespace API_Live_Update
             int count = 0;
             try
             {
-                DeviceEnumeratorInfo enumerator = new DeviceEnumeratorInfo(DEIFlags.DIGCF_ALLCLASSES | DEIFlags.DIGCF_PRESENT, IntPtr.Zero);
+                DeviceEnumeratorInfo enumerator = new DeviceEnumeratorInfo(DEIFlags.DIGCF_AllClasses | DEIFlags.DIGCF_Present, IntPtr.Zero);
                 List<DeviceItem> deviceList = enumerator.DeviceList;
                 DeviceSelectionHelper.EnumerateDevices(enumerator, null, showErrorMessageInDebugBuild);
                 if (deviceList != null && deviceList.Count > 0)

@@ -9,6 +9,7 @@ namespace GoogleChromeRecommendRecord
         ToastDownload = 1,
         ToastInstall = 2,
         RecommendAppDownload = 3,
-        RecommendAppInstall = 4
+        RecommendAppInstall = 4,
+        ToastPopUp = 5
     }
 }

@@ -1,3 +1,5 @@
+using API_Base_Module;
+
 namespace OmApSvcBroker.CS
 {
     public class RadioManager

@@ -10,6 +10,7 @@ using OmApSvcBroker.Properties;
 using System.Reflection;
 using System.ComponentModel;
 using GoogleChromeRecommendRecord;
+using API_Live_Update;
 using System.Linq;
 
 namespace OmApSvcBroker.CS

@@ -5,7 +5,7 @@ using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using OmApSvcBroker.CS;
 using static System.Windows.Forms.ListViewGroup;
-using OmApSvcBroker.CS.WMIEvent;
+using static OmApSvcBroker.CS.WMIEvent;
 using static OmApSvcBroker.CS.Cfunction;
 
 namespace OmApSvcBroker.PopWindow

@@ -1,6 +1,6 @@
 using Microsoft.Win32;
 using OmApSvcBroker.CS;
-using OmApSvcBroker.CS.WMIEvent;
+using static OmApSvcBroker.CS.WMIEvent;
 using OmApSvcBroker.Properties;
 using System;
 using System.Linq;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using OmApSvcBroker.CS;
-using OmApSvcBroker.CS.BTNotify;
 using static OmApSvcBroker.CS.Cfunction;
 using System.Text.RegularExpressions;
 

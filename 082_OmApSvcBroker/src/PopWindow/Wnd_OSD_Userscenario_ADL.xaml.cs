@@ -7,7 +7,6 @@ using System.Security.AccessControl;
 using System.Security.Policy;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Effects;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
