@@ -1,5 +1,6 @@
 using Microsoft.Win32;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,15 +9,12 @@ using CS_CommonAPI;
 using System.Management;
 using System.Net.NetworkInformation;
 using MediaController;
-using UC_DYNAMIC_DASHBOARD._MediaStart;
-using UC_DYNAMIC_DASHBOARD._MediaStart.Interop;
 using System.Globalization;
 using System.Windows.Media.Effects;
 using System.Threading.Tasks;
 using System.Windows;
 
 using System.Windows.Controls;
-using CS_CommonAPI.Thread_Pool;
 
 namespace UC_DYNAMIC_DASHBOARD
 {

@@ -21,6 +21,7 @@ using static MediaController.MediaManager;
 using static UC_DYNAMIC_DASHBOARD.MediaStart;
 
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using CS_CommonAPI;
 using System.Media;
 
@@ -65,6 +66,47 @@ namespace UC_DYNAMIC_DASHBOARD
             {
                 DataCenter.IsWaitProcessRunning = true;
                 MainData.WaitForControl_Start();
+            }
+
+            // The device content list is brought up to date once, in the background.
+            if (!check4483listRunOnce)
+            {
+                check4483listRunOnce = true;
+                Task.Factory.StartNew(Sync4490Package);
+            }
+        }
+
+        /// <summary>
+        /// Downloads the online content list; when it differs from the backup list of the last
+        /// install, installs the packages that are new or changed and keeps the new list as the
+        /// backup, else drops the new list.
+        /// </summary>
+        private void Sync4490Package()
+        {
+            try
+            {
+                string dir = DataCenter.PlatformInfo.Path_ProgramData + "PELRAVEL Center\\DYNAMIC DASHBOARD\\";
+                string backupFile = dir + "list_4490_1p0_backup.dat";
+                string newFile = dir + "list_4490_1p0_new.dat";
+                if (!Download_4483_OnlinePackage() || !File.Exists(newFile))
+                    return;
+                DataCenter.OnlinePackage_4490 backup = new DataCenter.OnlinePackage_4490();
+                backup.List_4490 = new List<DataCenter.Struct_4490>();
+                if (File.Exists(backupFile))
+                {
+                    if (CompareTwoFile(backupFile, newFile))
+                    {
+                        DoInstallList(backup);
+                        return;
+                    }
+                    backup = EX_JSON.JSONDeSerializer<DataCenter.OnlinePackage_4490>(File.ReadAllText(backupFile));
+                }
+                DataCenter.OnlinePackage_4490 latest = EX_JSON.JSONDeSerializer<DataCenter.OnlinePackage_4490>(File.ReadAllText(newFile));
+                DoInstallList(UpdateInstallList(backup, latest));
+            }
+            catch (Exception ex)
+            {
+                C_Log.Print("Sync 4490 list fail: " + ex.Message);
             }
         }
 

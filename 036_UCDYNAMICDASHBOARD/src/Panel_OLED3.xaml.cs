@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.UIStyle;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -476,6 +474,10 @@ namespace UC_DYNAMIC_DASHBOARD
 
             bReplaceOldest = false;
         }
+        // Another version of the video-add job (ffmpeg and a loading window, frmVideoLoading /
+        // UC_VideoLoading / Win_ImageEditor, which exist nowhere; it also calls MediaClip members
+        // WinRT lacks). The built version is the panel's UC_Panel_VideoEditor_v2 (VideoEditor).
+#if FFMPEG_VIDEO_LOADING
         /// <summary>
         /// Builds a cover PNG from the source's first image, chooses a scale and rotation for it,
         /// and starts ffmpeg to overlay it on the goal video in the temp folder. Any exception ends
@@ -869,6 +871,7 @@ namespace UC_DYNAMIC_DASHBOARD
 
             }
         }
+#endif
         /// <summary>
         /// Only "Video" is handled. Other types just clear bReplaceOldest.
         /// </summary>

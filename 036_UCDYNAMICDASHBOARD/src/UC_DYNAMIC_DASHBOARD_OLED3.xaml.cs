@@ -1,4 +1,4 @@
-using DataCenter;
+using static UC_DYNAMIC_DASHBOARD.DataCenter;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

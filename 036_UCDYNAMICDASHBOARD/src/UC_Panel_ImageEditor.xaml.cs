@@ -15,6 +15,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using Image = System.Drawing.Image;
 using Path = System.IO.Path;
+using UC_Coreliquid;
 
 namespace UC_DYNAMIC_DASHBOARD
 {

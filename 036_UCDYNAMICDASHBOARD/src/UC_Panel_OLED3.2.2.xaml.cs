@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
 using System.Timers;
-using CommonAPI;
-using CommonAPI.GraphicLCD;
 
 namespace UC_DYNAMIC_DASHBOARD
 {

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 
 using CS_CommonAPI;
 using System.Drawing;

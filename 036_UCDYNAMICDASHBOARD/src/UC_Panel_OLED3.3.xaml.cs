@@ -1,7 +1,6 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Enums;
-using CS_CommonAPI.Manager;
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -14,7 +13,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using Torlato.ThreeDLib;
 
 namespace UC_DYNAMIC_DASHBOARD
 {

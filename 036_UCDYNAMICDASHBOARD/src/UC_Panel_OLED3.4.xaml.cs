@@ -1,8 +1,5 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.Cmd_ToUI;
 using Microsoft.Win32;
-using PELRAVEL.Framework.Diagnostics;
 using System;
 using System.Drawing.Text;
 using System.IO;
@@ -21,9 +18,6 @@ using System.Windows.Media.Animation;
 using MenuItem = System.Windows.Controls.MenuItem;
 using ListBox = System.Windows.Controls.ListBox;
 using ListBoxItem = System.Windows.Controls.ListBoxItem;
-using UC_DYNAMIC_DASHBOARD.DataModels.Display.OLED.Main;
-using UC_DYNAMIC_DASHBOARD.DataModels.Display.OLED.Ui.Items;
-using UC_DYNAMIC_DASHBOARD.DataModels.Display.OLED.Uc;
 
 namespace UC_DYNAMIC_DASHBOARD
 {
@@ -47,7 +41,7 @@ namespace UC_DYNAMIC_DASHBOARD
             bool bSingleChange = true;
             while (true)
             {
-                if (CurrentLCDPage == LCD_DataManager.LCDPageMode.HardwareMonitor)
+                if (CurrentLCDPage == LCDPage.HW_Monitor)
                 {
                     bwaitNextHM_Screen = true;
                     bSingleChange = true;

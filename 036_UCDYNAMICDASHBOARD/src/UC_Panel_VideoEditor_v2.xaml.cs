@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.DataStructure;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.Utility_Function;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -14,7 +11,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using UC_DYNAMIC_DASHBOARD;
-using UC_OLED_EDIT;
 using Windows.Foundation;
 using Windows.Media.Effects;
 using Windows.Media.MediaProperties;

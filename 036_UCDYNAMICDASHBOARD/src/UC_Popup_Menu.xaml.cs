@@ -1,4 +1,3 @@
-using ET_Util;
 using Microsoft.Win32;
 using System;
 using System.IO;
@@ -135,9 +134,10 @@ namespace UC_DYNAMIC_DASHBOARD
                             FileInfo fileInfo = new FileInfo(file.Path);
                             // The large-video flag uses the same whole-megabyte rounding as the
                             // GIF check, so it is true from 21 MB up.
-                            MainData.Panel_OLED3.OpenVideoEditor(file, (((fileInfo.Length / 1024L) / 1024L) > 20) ? true : false);
-                            // The mask is shown only after OpenVideoEditor returns without
-                            // throwing.
+                            MainData.Panel_OLED3.VideoEditor.InputVideo(file, (((fileInfo.Length / 1024L) / 1024L) > 20) ? true : false);
+                            MainData.Panel_OLED3.gridEditVideo.Visibility = Visibility.Visible;
+                            // The mask is shown only after the editor takes the file without
+                            // throwing; the editor hides it when it closes.
                             DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
                         }
                         catch

@@ -2,7 +2,7 @@ using System;
 
 namespace UC_DYNAMIC_DASHBOARD
 {
-    public class UC_Slider_Style_Video_v2 : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class UC_Slider_Style_Video_v2 : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
     {
         private double windowStartSeconds;
         private double totalVideoSeconds;
@@ -14,16 +14,6 @@ namespace UC_DYNAMIC_DASHBOARD
         private bool IsOnStart;
         private bool IsOnEnd;
         private bool IsLeftDown;
-        internal System.Windows.Controls.Grid main;
-        internal System.Windows.Controls.Slider _slider;
-        internal System.Windows.Controls.Border unplayedTrack;
-        internal System.Windows.Controls.Border playedTrack;
-        internal System.Windows.Controls.Border startMask;
-        internal System.Windows.Controls.Border endMask;
-        internal System.Windows.Controls.Slider _playbackSlider;
-        internal System.Windows.Controls.Image _start;
-        internal System.Windows.Controls.Image _end;
-        private bool _contentLoaded;
 
         public UC_Panel_VideoEditor_v2 HostEditor { get; set; }
         private int selectionSpanSeconds = 150;
@@ -279,120 +269,6 @@ namespace UC_DYNAMIC_DASHBOARD
         private void _end_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
             _end.Source = this.TryFindResource("MVISION2_PNG_videocropright_nor") as System.Windows.Media.Imaging.BitmapImage;
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri("/UC_DYNAMIC DASHBOARD;component/uc_slider_style_video_v2.xaml", System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocator);
-        }
-
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    ((UC_DYNAMIC_DASHBOARD.UC_Slider_Style_Video_v2)(target)).MouseUp += new System.Windows.Input.MouseButtonEventHandler(this.UserControl_MouseUp);
-                    ((UC_DYNAMIC_DASHBOARD.UC_Slider_Style_Video_v2)(target)).MouseMove += new System.Windows.Input.MouseEventHandler(this.UserControl_MouseMove);
-                    ((UC_DYNAMIC_DASHBOARD.UC_Slider_Style_Video_v2)(target)).MouseEnter += new System.Windows.Input.MouseEventHandler(this.UserControl_MouseEnter);
-                    ((UC_DYNAMIC_DASHBOARD.UC_Slider_Style_Video_v2)(target)).MouseLeave += new System.Windows.Input.MouseEventHandler(this.UserControl_MouseLeave);
-                    break;
-                case 13:
-                    this.main = ((System.Windows.Controls.Grid)(target));
-                    break;
-                case 14:
-                    this._slider = ((System.Windows.Controls.Slider)(target));
-                    break;
-                case 15:
-                    this.unplayedTrack = ((System.Windows.Controls.Border)(target));
-                    break;
-                case 16:
-                    this.playedTrack = ((System.Windows.Controls.Border)(target));
-                    break;
-                case 17:
-                    this.startMask = ((System.Windows.Controls.Border)(target));
-                    break;
-                case 18:
-                    this.endMask = ((System.Windows.Controls.Border)(target));
-                    break;
-                case 19:
-                    this._playbackSlider = ((System.Windows.Controls.Slider)(target));
-                    break;
-                case 20:
-                    this._start = ((System.Windows.Controls.Image)(target));
-                    this._start.MouseEnter += new System.Windows.Input.MouseEventHandler(this._start_MouseEnter);
-                    this._start.MouseLeave += new System.Windows.Input.MouseEventHandler(this._start_MouseLeave);
-                    this._start.MouseDown += new System.Windows.Input.MouseButtonEventHandler(this._mark_MouseDown);
-                    break;
-                case 21:
-                    this._end = ((System.Windows.Controls.Image)(target));
-                    this._end.MouseEnter += new System.Windows.Input.MouseEventHandler(this._end_MouseEnter);
-                    this._end.MouseLeave += new System.Windows.Input.MouseEventHandler(this._end_MouseLeave);
-                    this._end.MouseDown += new System.Windows.Input.MouseButtonEventHandler(this._mark_MouseDown);
-                    break;
-                default:
-                    this._contentLoaded = true;
-                    break;
-            }
-        }
-        
-        [System.Diagnostics.DebuggerNonUserCode]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        void System.Windows.Markup.IStyleConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 2:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_DecreaseRepeatButton_Click);
-                    break;
-                case 3:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_IncreaseRepeatButton_Click);
-                    break;
-                case 4:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_DecreaseRepeatButton_Click);
-                    break;
-                case 5:
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragDelta += new System.Windows.Controls.Primitives.DragDeltaEventHandler(this.Thumb_DragDelta);
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragCompleted += new System.Windows.Controls.Primitives.DragCompletedEventHandler(this.Thumb_DragCompleted);
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragStarted += new System.Windows.Controls.Primitives.DragStartedEventHandler(this.Thumb_DragStarted);
-                    break;
-                case 6:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_IncreaseRepeatButton_Click);
-                    break;
-                case 7:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_DecreaseRepeatButton_Click);
-                    break;
-                case 8:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_IncreaseRepeatButton_Click);
-                    break;
-                case 9:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_DecreaseRepeatButton_Click);
-                    break;
-                case 10:
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragDelta += new System.Windows.Controls.Primitives.DragDeltaEventHandler(this.Thumb_DragDelta);
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragCompleted += new System.Windows.Controls.Primitives.DragCompletedEventHandler(this.Thumb_DragCompleted);
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragStarted += new System.Windows.Controls.Primitives.DragStartedEventHandler(this.Thumb_DragStarted);
-                    break;
-                case 11:
-                    ((System.Windows.Controls.Primitives.RepeatButton)(target)).Click += new System.Windows.RoutedEventHandler(this.PART_IncreaseRepeatButton_Click);
-                    break;
-                case 12:
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragStarted += new System.Windows.Controls.Primitives.DragStartedEventHandler(this.PlaybackThumb_DragStarted);
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragDelta += new System.Windows.Controls.Primitives.DragDeltaEventHandler(this.PlaybackThumb_DragDelta);
-                    ((System.Windows.Controls.Primitives.Thumb)(target)).DragCompleted += new System.Windows.Controls.Primitives.DragCompletedEventHandler(this.PlaybackThumb_DragCompleted);
-                    break;
-            }
         }
     }
 }
