@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using GalreLio;
+using static GalreLio.GalreLio;
 
 namespace GalreLio
 {

@@ -1,6 +1,5 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ManagedMACHINE;
-using CS_CommonAPI.DataCenter;
+using static CS_CommonAPI.DataCenter;
 using System.Windows;
 using System.Windows.Media;
 

@@ -15,7 +15,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 
-using CsCommon;
 using System.Security.Cryptography.X509Certificates;
 
 ////////////////////////////////////////////////////////////////////////////////////////////////////

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using CommonAPI_V10;
 using System.Diagnostics;
 using System.Windows.Automation.Peers;
 using System.Windows.Threading;

@@ -9,7 +9,6 @@ using Microsoft.Win32;
 using System.Web.Script.Serialization;
 using System.Management;
 using System.Net.NetworkInformation;
-using static NorraNor.SelectNetworkAdapter;
 using System.Windows.Markup;
 using Application = System.Windows.Application;
 

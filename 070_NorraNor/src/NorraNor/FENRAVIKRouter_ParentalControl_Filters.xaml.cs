@@ -1,4 +1,3 @@
-using CommonAPI;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using Microsoft.Win32;
-using CommonAPI;
 using System.Diagnostics;
 
 namespace NorraNor
@@ -62,7 +61,7 @@ namespace NorraNor
         /// The last edit taken from the key box. Its Offset and lengths are reused, after the text
         /// is rewritten, to place the caret.
         /// </summary>
-        TextChange TextChangeBuffer = new TextChange();
+        TextChange TextChangeBuffer;
         bool initpw_textbox = false;
         #endregion //CaretObj
 

@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Controls;
 using MessageBox = System.Windows.MessageBox;
 
 namespace NorraNor;

@@ -1,8 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ManagedDASHBOARD;
-using CS_CommonAPI.ManagedWLAN;
-using CS_CommonAPI.Utility_API;
-using DSP_Router_API_Library;
 using GalreLio;
 using System;
 using System.Linq;
@@ -11,8 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using NorraNor.Lib;
 using Windows.System;
-using static GalreLio.AgentDelegate;
-using static GalreLio.LocalDelegate;
 
 namespace NorraNor
 {

@@ -10,11 +10,8 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using Microsoft.Win32;
 
-using CS_CommonAPI.Event_CallBack;
-using Service_Core.Window_Initial_Container;
-using System.Windows.Controls.DataVisualization.Charting;
 using CS_CommonAPI;
-using static GalreLio;
+using GalreLio;
 using System.Windows.Threading;
 using System.Data.Common;
 using System.Windows.Controls.Ribbon;
@@ -23,20 +20,12 @@ using Windows.Networking.BackgroundTransfer;
 using System.CodeDom.Compiler;
 using System.Windows.Controls.Primitives;
 using System.Xml.Serialization;
-using System.Text.Json.Serialization;
-using NorraNor.CC.Properties;
 using System.Net.Http;
 using System.Web.UI.WebControls;
-using DocumentFormat.OpenXml.Cryptography;
 using System.Windows.Media.Animation;
 using System.Net.Http.Headers;
 using System.Web.UI;
 using Control = System.Windows.Controls.Control;
-using NorraNor.CC;
-using Ookii.Dialogs.Wpf;
-using System.Windows.Controls.DataVisualization;
-using PresentationFramework.Aero2;
-using Microsoft.Office.Interop.Excel;
 using System.Windows.Documents;
 
 #pragma warning disable 1591    // 忽略有關 XML 註釋缺少的警告

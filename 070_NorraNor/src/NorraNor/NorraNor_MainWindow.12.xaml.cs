@@ -1,4 +1,3 @@
-using Control_Library;
 using GalreLio;
 using System;
 using System.Linq;

@@ -19,7 +19,6 @@ using System.Windows.Media.Media3D;
 using System.Runtime.Serialization.Json;
 using System.Windows.Media.Animation;
 using System.Windows.Forms;
-using PELRAVEL.Core.Foundations.CS_RestAPI;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Windows.UI.Popups;

@@ -15,6 +15,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Xml.Serialization;
+using App = System.Windows.Application;
 
 namespace NorraNor
 {
@@ -97,7 +98,7 @@ namespace NorraNor
                                         gr_PELRAVELRouter_Main_Pop_Banner.Visibility = Visibility.Visible;
                                         // The periodic refresh is stopped while locked so data
                                         // polling does not run behind the lock popup.
-                                        refreshDataTimer.Stop();
+                                        t_DeviceConnectionStatus.Stop();
                                         gr_PELRAVELRouter_Main_Pop_windowt_mask.Visibility = Visibility.Visible;
                                         gr_PELRAVELRouter_Main_Loading.Visibility = Visibility.Hidden;
                                     }));
@@ -186,7 +187,7 @@ namespace NorraNor
                             Log.LibLogWriter("dev list count offline : " + GalreLio.GalreLio.device_list[SN].fw_ver, false);
                             // Refresh stops while the device is offline, so polling does not keep
                             // querying an unreachable router.
-                            refreshDataTimer.Stop();
+                            t_DeviceConnectionStatus.Stop();
                             App.Current.Dispatcher.BeginInvoke((Action)(() =>
                             {
                                 //LOGIN.SHOW LOADING IN MAIN PAGE~~~~//
@@ -206,7 +207,7 @@ namespace NorraNor
 
                             // The main UI is told to reopen the device; the return skips the data
                             // fetch below.
-                            DataCenter.Transfer_ToUI.Invoke("MainUI", "R_OpenDevice");
+                            DataCenter.Transfer_ToUI.Invoke("MainUI", System.Text.Encoding.UTF8.GetBytes("R_OpenDevice"));
                             return;
                         }
 
@@ -221,10 +222,10 @@ namespace NorraNor
                         {
                             // The refresh interval is reset to 5000 ms in case another path
                             // changed it, then the timer is restarted.
-                            if (refreshDataTimer.Interval != 5000)
-                                refreshDataTimer.Interval = 5000;
+                            if (t_DeviceConnectionStatus.Interval != 5000)
+                                t_DeviceConnectionStatus.Interval = 5000;
 
-                            refreshDataTimer.Start();
+                            t_DeviceConnectionStatus.Start();
                             gr_PELRAVELRouter_Main_Pop_Banner.Visibility = Visibility.Hidden;
                             gr_PELRAVELRouter_Main_Pop_windowt_mask.Visibility = Visibility.Hidden;
                         }));
@@ -434,7 +435,7 @@ namespace NorraNor
                 // starts, so the object is built from the controls as they are now.
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_PELRAVELFirst_obj sPELRAVELFirst = (GalreLio.set_PELRAVELFirst_obj)data_string;
+                    GalreLio.get_pelravel_first_obj sPELRAVELFirst = (GalreLio.get_pelravel_first_obj)data_string;
                     galreLio.setPELRAVELFirst(sPELRAVELFirst);
 
                     // On the GameBoost tab with sub-page 0, re-entry uses "", which matches no
@@ -452,7 +453,7 @@ namespace NorraNor
                 // before the request.
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_PELRAVELFirst_obj sPELRAVELFirst = (GalreLio.set_PELRAVELFirst_obj)data_string;
+                    GalreLio.get_pelravel_first_obj sPELRAVELFirst = (GalreLio.get_pelravel_first_obj)data_string;
                     galreLio.setPELRAVELFirst(sPELRAVELFirst);
 
                     if (_currPage == (int)eu_Device_Sub_Menu.Tab_GameBoost && _currPagePELRAVELGaming == 0)
@@ -465,7 +466,7 @@ namespace NorraNor
             {
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_PELRAVELFirst_obj sPELRAVELFirst = (GalreLio.set_PELRAVELFirst_obj)data_string;
+                    GalreLio.get_pelravel_first_obj sPELRAVELFirst = (GalreLio.get_pelravel_first_obj)data_string;
                     galreLio.setPELRAVELFirst(sPELRAVELFirst);
 
                     if (_currPage == (int)eu_Device_Sub_Menu.Tab_GameBoost && _currPagePELRAVELGaming == 0)
@@ -482,7 +483,7 @@ namespace NorraNor
 
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_PELRAVELFirst_obj sPELRAVELFirst = (GalreLio.set_PELRAVELFirst_obj)data_string;
+                    GalreLio.get_pelravel_first_obj sPELRAVELFirst = (GalreLio.get_pelravel_first_obj)data_string;
                     galreLio.setPELRAVELFirst(sPELRAVELFirst);
 
                     if (_currPage == (int)eu_Device_Sub_Menu.Tab_GameBoost && _currPagePELRAVELGaming == 0)
@@ -938,7 +939,7 @@ namespace NorraNor
                 // task runs.
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_wiress_obj sSetWireless = (GalreLio.set_wiress_obj)data_string;
+                    GalreLio.set_wifi_obj sSetWireless = (GalreLio.set_wifi_obj)data_string;
 
                     galreLio.iapi_set_wireless_setting(sSetWireless);
                     API_Query_Loading("iapi_set_wireless_setting");
@@ -1020,7 +1021,7 @@ namespace NorraNor
             {
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_vacation_obj sVacation = (GalreLio.set_vacation_obj)data_string;
+                    GalreLio.set_multiple_wifi_obj sVacation = (GalreLio.set_multiple_wifi_obj)data_string;
                     galreLio.iapi_set_vacation_setting(sVacation);
                     API_Query_Loading("iapi_set_vacation_setting");
                 }, set_childMultipleWifi_ReslutData());
@@ -1114,7 +1115,7 @@ namespace NorraNor
             {
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_vacation_obj sVacation = (GalreLio.set_vacation_obj)data_string;
+                    GalreLio.set_guest_wifi_obj sVacation = (GalreLio.set_guest_wifi_obj)data_string;
                     galreLio.iapi_set_vacation_setting(sVacation);
                     API_Query_Loading("iapi_set_vacation_setting");
                 }, set_childGuestWifi_ReslutData());
@@ -2150,16 +2151,16 @@ namespace NorraNor
             {
                 GalreLio.get_syslog_object sSyslog = new GalreLio.get_syslog_object();
 
-                if (ixleRex.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_On.IsChecked.Value)
+                if (_child_Administration_SystemLog.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_On.IsChecked.Value)
                 {
                     sSyslog.enable = true;
                 }
-                else if (ixleRex.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_Off.IsChecked.Value)
+                else if (_child_Administration_SystemLog.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_Off.IsChecked.Value)
                 {
                     sSyslog.enable = false;
                 }
 
-                sSyslog.ip = ixleRex.tbx_PELRAVELRouter_MainPage_Content_Administration_SystemLog_SysLogIp.Text;
+                sSyslog.ip = _child_Administration_SystemLog.tbx_PELRAVELRouter_MainPage_Content_Administration_SystemLog_SysLogIp.Text;
 
                 Task.Factory.StartNew((data_string) =>
                 {
@@ -2233,7 +2234,7 @@ namespace NorraNor
 
                         App.Current.Dispatcher.BeginInvoke((Action)(() =>
                         {
-                            _child_NetworkTools_Networks.tb_PELRAVELRouter_MainPage_Content_NetworkTools_Ping_Result.Text = ping_result;
+                            _child_NetworkTools_Networks.tb_PELRAVELRouter_MainPage_Content_NetworkTools_Ping_result.Text = ping_result;
                         }));
                         API_Query_Loading("iapi_set_networktools_ping");
                     }, req);
@@ -2285,7 +2286,7 @@ namespace NorraNor
                         string traceResult = galreLio.iapi_get_networktools_trace_route();
                         App.Current.Dispatcher.BeginInvoke((Action)(() =>
                         {
-                            _child_NetworkTools_Networks.tb_PELRAVELRouter_MainPage_Content_NetworkTools_Traceroute_Result.Text = traceResult;
+                            _child_NetworkTools_Networks.tb_PELRAVELRouter_MainPage_Content_NetworkTools_Traceroute_result.Text = traceResult;
                         }));
                         API_Query_Loading("iapi_get_networktools_trace_route");
                     }, _child_NetworkTools_Networks.tbx_PELRAVELRouter_MainPage_Content_NetworkTools_Traceroute_Target.Text);
@@ -2392,7 +2393,7 @@ namespace NorraNor
             {
                 Task.Factory.StartNew((data_string) =>
                 {
-                    GalreLio.set_devicerename_obj sRename = (GalreLio.set_devicerename_obj)data_string;
+                    GalreLio.StatusScanInfo_EditData sRename = (GalreLio.StatusScanInfo_EditData)data_string;
                     galreLio.setDeviceRename(sRename);
                     API_Query_Loading("setDeviceRename");
                 }, set_StatusScanInfo_EditData());

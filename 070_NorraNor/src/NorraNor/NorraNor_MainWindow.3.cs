@@ -17,8 +17,6 @@ using System.ComponentModel.Design.Serialization;
 using System.Runtime.InteropServices; // DLL support
 
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.BaseClass;
 
 namespace NorraNor
 {

@@ -1,7 +1,4 @@
-using log4net;
 using GalreLio;
-using MyDataFormatLib;
-using Router_Common;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -19,8 +16,6 @@ using System.Windows.Media.Effects;
 using NorraNor;
 using Microsoft.Win32;
 using System.Windows.Media.Animation;
-using GalreLio.Interface;
-using GalreLio.Type;
 
 namespace NorraNor
 {

@@ -1,4 +1,3 @@
-using CommonAPI;
 using GalreLio;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using mooDDNS;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -1,14 +1,10 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Animations;
-using CS_CommonAPI.Managers;
 using GalreLio;
 using System;
 using System.Collections.Generic;
 using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
-using static System.String_Ex;
-using static NorraNor.Pelravel_Control_Router_OperationEx;
 
 namespace NorraNor
 {

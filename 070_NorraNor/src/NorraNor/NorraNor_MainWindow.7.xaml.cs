@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using static DataCenter;
+using static NorraNor.DataCenter;
 
 namespace NorraNor
 {

@@ -4,15 +4,11 @@ using System.Windows.Controls;
 using System.Timers;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using UCControls;
 using System.Net.NetworkInformation;
-using CS_CommonAPI.Delegate_Define;
-using CS_CommonAPI.Manager;
 using CS_CommonAPI;
 
 using System.Management;
 using System.Windows.Markup;
-using ThemeModeAPI;
 using Button = System.Windows.Controls.Button;
 using System.Windows.Media.Animation;
 using System.Runtime.InteropServices.ComTypes;

@@ -1,18 +1,14 @@
-using CommonAPI;
-using FwFlasherAPI;
 using Microsoft.Win32;
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
-using System.Web.UI;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using static NorraNor.NorraNor_MainWindow;
-using static Main_UI.MainWindow;
 using System.Windows.Interop;
 
 namespace NorraNor
@@ -132,7 +128,7 @@ namespace NorraNor
                 || String.IsNullOrEmpty(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_NameSSID.Text)
                 || String.IsNullOrEmpty(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_NameSSID.Text)) // chk empty or not
             {
-                InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID_WirelessNetworkNameSSID") as string, (int)MessageError.ERROR_EMPTY, "");
+                InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID_WirelessNetworkNameSSID") as string, (int)MsgStatus.Blank, "");
                 return;
             }
 
@@ -143,7 +139,7 @@ namespace NorraNor
                 || !IsSSIDName(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_NameSSID.Text)
                 || !IsSSIDName(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_NameSSID.Text)) // chk [\x20-\x7E]
             {
-                InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID_WirelessNetworkNameSSID") as string, (int)MessageError.ERROR_ASCII, "");
+                InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID_WirelessNetworkNameSSID") as string, (int)MsgStatus.Invalid, "");
                 return;
             }
 
@@ -153,13 +149,13 @@ namespace NorraNor
             {
                 if (String.IsNullOrEmpty(_child_GuestNetwork_2G.StrPassword))
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MessageError.ERROR_EMPTY, "");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MsgStatus.Blank, "");
                     return;
                 }
 
                 if (!IsPreSharedKey(_child_GuestNetwork_2G.StrPassword))
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MessageError.ERROR_PreSharedKey, "");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MsgStatus.Invalid, "");
                     return;
                 }
 
@@ -167,7 +163,7 @@ namespace NorraNor
                 // is accepted. The message passes "60" as the limit to show.
                 if (String.IsNullOrEmpty(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || int.Parse(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MessageError.ERROR_LESS, "60");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MsgStatus.ValueMustOver, "60");
                     return;
                 }
             }
@@ -176,19 +172,19 @@ namespace NorraNor
             {
                 if (String.IsNullOrEmpty(_child_GuestNetwork_5G.StrPassword))
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MessageError.ERROR_EMPTY, "");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MsgStatus.Blank, "");
                     return;
                 }
 
                 if (!IsPreSharedKey(_child_GuestNetwork_5G.StrPassword))
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MessageError.ERROR_PreSharedKey, "");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MsgStatus.Invalid, "");
                     return;
                 }
 
                 if (String.IsNullOrEmpty(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || int.Parse(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MessageError.ERROR_LESS, "60");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MsgStatus.ValueMustOver, "60");
                     return;
                 }
             }
@@ -197,19 +193,19 @@ namespace NorraNor
             {
                 if (String.IsNullOrEmpty(_child_GuestNetwork_6G.StrPassword))
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MessageError.ERROR_EMPTY, "");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MsgStatus.Blank, "");
                     return;
                 }
 
                 if (!IsPreSharedKey(_child_GuestNetwork_6G.StrPassword))
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MessageError.ERROR_PreSharedKey, "");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey") as string, (int)MsgStatus.Invalid, "");
                     return;
                 }
 
                 if (String.IsNullOrEmpty(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || int.Parse(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
                 {
-                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MessageError.ERROR_LESS, "60");
+                    InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MsgStatus.ValueMustOver, "60");
                     return;
                 }
             }

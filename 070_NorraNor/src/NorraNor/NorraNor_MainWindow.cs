@@ -50,9 +50,6 @@ namespace NorraNor
         public System.Timers.Timer t_SystemTime;
         private int t_countdown = 10;
         private int i_loadingEnd = 100;
-        public static bool isMysticLightSupport = false;
-        public static bool isphase2Support = false;
-        public static bool isAdvancedSupport = false;
 
         public List<wifichedule_item_object> wifischedule_rule = new List<wifichedule_item_object>();
         public wifichedule_item_object wifischedule_seletItme = new wifichedule_item_object();
@@ -62,10 +59,8 @@ namespace NorraNor
         public FENRAVIKRouter_ParentalControl_TimeSchedule _child_ParentalControl_TimeSchedule;
         public FENRAVIKRouter_Dashboard _child_Dashboard;
 
-        private static object locker_MainEntry = new object();
         public bool bInitialize = true;
 
-        private static string s_Root_Path;
 
         private string sHostIpAddress = "192.168.10.1";
         private string sVendor = "PELRAVEL";
@@ -365,12 +360,12 @@ namespace NorraNor
                             // this block.
                             status_result_obj r_status_obj = galreLio.cmd_get_status();
 
-                            if (r_status_obj.result == get_status_result_obj.status_result.Success)
+                            if (r_status_obj.result == return_code.NO_ERROR)
                             {
                                 MenuSelectedUI = "ch_PELRAVELRouter_MainPage_Menu_Dashboard";
                                 r_opmode_obj = galreLio.cmd_get_opmode();
 
-                                if (r_opmode_obj.result == get_opmode_result_obj.opmode_result.Success)
+                                if (r_opmode_obj.result == return_code.NO_ERROR)
                                 {
                                     // The WAN type is reported only after both the status and
                                     // operating-mode calls have succeeded.
@@ -470,7 +465,7 @@ namespace NorraNor
                                 {
                                     get_devicestatus r_dobj = galreLio.cmd_get_devicestatus();
 
-                                    if (r_dobj.result == get_devicestatus_result_obj.devicestatus_result.Success)
+                                    if (r_dobj.result == return_code.NO_ERROR)
                                     {
                                         this.Dispatcher.BeginInvoke((Action)(() =>
                                         {
@@ -650,7 +645,7 @@ namespace NorraNor
             // This runs on a timer thread every second. Each tick sends a status request to the
             // router, refreshes the status area, and then pushes the clock text to the UI thread.
             status_result_obj r_status_obj = galreLio.cmd_get_status();
-            if (r_status_obj.result == get_status_result_obj.status_result.Success)
+            if (r_status_obj.result == return_code.NO_ERROR)
             {
                 Router_Status_Initialize(r_status_obj);
 

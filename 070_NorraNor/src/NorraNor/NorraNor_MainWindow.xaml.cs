@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Threading;
 using System.Threading.Tasks;
-using FENRAVIK_Developer_Center;
 using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Controls;
@@ -177,11 +176,11 @@ namespace NorraNor
                             // A failed status call is turned into an exception so the catch below
                             // logs it and logs out. A failed opmode call does neither: it only
                             // hides the loading mask in the finally block.
-                            if (r_status_obj.result == GalreLio.API_RETURN.SUCCESS)
+                            if (r_status_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                             {
                                 GalreLio.get_opmode_object r_opmode_obj = galreLio.cmd_get_opmode();
 
-                                if (r_opmode_obj.result == GalreLio.API_RETURN.SUCCESS)
+                                if (r_opmode_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                                 {
                                     galreLio.SendDataToSDK("PELRAVEL Router_IPV4_", r_status_obj.wanType.ToString());
 
@@ -623,7 +622,7 @@ namespace NorraNor
         {
             status_with_scan_result_obj r_status_obj = galreLio.cmd_get_status_with_scan();
 
-            if (r_status_obj.result == GalreLio.API_RETURN.SUCCESS)
+            if (r_status_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
             {
                 Device_Connection_Status_Initialize(r_status_obj);
             }
@@ -633,7 +632,7 @@ namespace NorraNor
         {
             GalreLio.status_result_obj r_status_obj = galreLio.cmd_get_status();
 
-            if (r_status_obj.result == GalreLio.API_RETURN.SUCCESS)
+            if (r_status_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
             {
                 Router_Status_Initialize(r_status_obj);
                 // This is the one-shot flag set in UserControl_Loaded. Mode layout touches UI
@@ -661,7 +660,7 @@ namespace NorraNor
                 if (galreLio != null)
                 {
                     GalreLio.get_netStatus r_netStatus_obj = galreLio.cmd_get_netstatus();
-                    if (r_netStatus_obj.result == GalreLio.API_RETURN.SUCCESS)
+                    if (r_netStatus_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                     {
                         if (_child_Dashboard != null)
                         {

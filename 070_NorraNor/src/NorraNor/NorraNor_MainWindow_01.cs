@@ -1,4 +1,3 @@
-using CommonAPI;
 using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;

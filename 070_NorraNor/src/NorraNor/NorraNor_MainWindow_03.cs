@@ -1,4 +1,3 @@
-using CommonAPI;
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -165,7 +164,7 @@ namespace NorraNor
             Task.Factory.StartNew(() =>
             {
                 // 原子操作：嘗試從 0 修改為 1，如果原值是 0，就執行底下的 Code
-                if (Interlocked.CompareExchange(ref this._lockFlag, 1, 0) == 0)
+                if (Interlocked.CompareExchange(ref _lockFlag, 1, 0) == 0)
                 {
                     // 觸發 Main 執行序處理 UI
 
@@ -173,7 +172,7 @@ namespace NorraNor
                                 new UpdateUIDispatcherDelegate(OpenFirmwareFileDialog));
 
                     // 原子操作：將 _lockFlag 修改回原始值 0
-                    Interlocked.Decrement(ref this._lockFlag);
+                    Interlocked.Decrement(ref _lockFlag);
                 }
             });
         }

@@ -179,14 +179,14 @@ namespace NorraNor
                                         r_status_obj = galreLio.cmd_get_status();
                                         // A failed status request throws, so the catch logs it and
                                         // logs out.
-                                        if (r_status_obj.result == GalreLio.object_result.Success)
+                                        if (r_status_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                                         {
                                             GalreLio.get_opmode_object r_opmode_obj;
                                             r_opmode_obj = galreLio.cmd_get_opmode();
                                             // If get_status succeeds but get_opmode fails, menus
                                             // and the dashboard are not set up, yet the phase2
                                             // dashboard code below still runs.
-                                            if (r_opmode_obj.result == GalreLio.object_result.Success)
+                                            if (r_opmode_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                                             {
                                                 galreLio.SendDataToSDK("PELRAVEL Router_IPV4_", r_status_obj.wanType.ToString());
                                                 Log.LibLogWriter("Login Success! Device:" + sModel + ", FW:" + sFWver + ",, Country:" + sCountry + ", Https" + galreLio.s_Host + " ");
@@ -296,7 +296,7 @@ namespace NorraNor
                                             {
                                                 GalreLio.get_devicestatus r_dobj;
                                                 r_dobj = galreLio.cmd_get_devicestatus();
-                                                if (r_dobj.result == GalreLio.object_result.Success)
+                                                if (r_dobj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                                                 {
                                                     this.Dispatcher.BeginInvoke(new System.Action(() =>
                                                     {

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Resource;
 using Microsoft.Win32;
 using System;
 using System.Linq;

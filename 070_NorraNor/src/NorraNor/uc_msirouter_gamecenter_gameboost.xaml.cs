@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Documents;
-using CommonAPI_V10;
 using System.Windows.Automation.Peers;
 using System.Windows.Threading;
 

@@ -1,4 +1,3 @@
-using DSP_Router_API_Library;
 using System.Text.RegularExpressions;
 
 namespace NorraNor.Lib
