@@ -46,9 +46,10 @@ namespace NamedPipeClientLib
         /// </summary>
         public static class Command_Category
         {
-            // Nothing in the code gives these indexes, so they are numbered in order.
-            public const byte EcRWControl = 0;
-            public const byte USBPower = 1;
+            // The Win/Fn-swap block that 008 reads with the same bit 4.
+            public const byte EcRWControl = 0xE8;
+            // Nothing in the suite gives the USB power block: -1 is no block, so its calls fail and write nothing.
+            public const int USBPower = -1;
         }
 
         /// <summary>
@@ -91,6 +92,19 @@ namespace NamedPipeClientLib
             public static bool Set_Data(byte index, byte[] data)
             {
                 return IsSuccess(Send(WmiRequest("Set_Data", index, data)));
+            }
+
+            // An index outside 0-255 (Command_Category.USBPower) names no block: the read fails with one zero byte,
+            // the write fails, and nothing is sent.
+            public static byte[] Get_Data(int index, out bool success)
+            {
+                success = false;
+                return index >= 0 && index <= 255 ? Get_Data((byte)index, out success) : new byte[1];
+            }
+
+            public static bool Set_Data(int index, byte[] data)
+            {
+                return index >= 0 && index <= 255 && Set_Data((byte)index, data);
             }
 
             private static JObject WmiRequest(string command, byte index, byte[] data)

@@ -71,6 +71,22 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Win_Fn_swap_reads_008s_block_and_the_unknown_USB_power_block_is_never_sent()
+        {
+            int sent = 0;
+            NativeNamedPipeClient.Transact = message => { sent++; return TorvoLor.NativeNamedPipeServer.HandleMessage(message, ThisProcess); };
+            Assert.Equal(0xE8, NativeNamedPipeClient.Command_Category.EcRWControl);
+
+            Assert.False(NativeNamedPipeClient.WMI2.Set_Data(NativeNamedPipeClient.Command_Category.USBPower, new byte[] { 0x20 }));
+            Assert.Equal(new byte[1], NativeNamedPipeClient.WMI2.Get_Data(NativeNamedPipeClient.Command_Category.USBPower, out bool read));
+            Assert.False(read);
+            Assert.Equal(0, sent);
+
+            NativeNamedPipeClient.WMI2.Get_Data(NativeNamedPipeClient.Command_Category.EcRWControl, out read);
+            Assert.Equal(1, sent);
+        }
+
+        [Fact]
         public void Request_keyed_for_another_process_is_not_served()
         {
             // The server keys on the process it finds on the pipe; one that cannot be found is
