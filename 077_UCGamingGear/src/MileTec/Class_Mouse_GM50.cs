@@ -1,5 +1,4 @@
 using System.Windows;
-using CS_CommonAPI.BitFunc;
 using System;
 using System.Collections.Generic;
 using System.Resources;
@@ -12,7 +11,6 @@ using System.Runtime.Serialization.Json;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using Newtonsoft.Json;
-using UC_CommonAPI;
 using MileTec;
 
 namespace MileTec

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Threading;
 using RalleRix;
 using System.Management;
-using static RalleRix.Class_Mouse_Strike700;
 using System.ComponentModel.Design;
 
 namespace RalleRix

@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
-using RalleRix.Class_CommonAPI;
 
 namespace RalleRix
 {

@@ -46,11 +46,9 @@ using System.Windows.Shapes;
 using System.Management;
 using System.CodeDom;
 using GongSolutions.Wpf.DragDrop;
-using RalleRix.Interface;
 using Brushes = System.Windows.Media.Brushes;
 using Encoding = System.Text.Encoding;
 using ListBox = System.Windows.Controls.ListBox;
-using RalleRix.Control;
 using DataObject = System.Windows.DataObject;
 
 namespace RalleRix

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Windows.Media.Animation;
 using System.Windows;
-using v2.ExtendedFunctions;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation;
 using System.Windows.Markup;

@@ -16,7 +16,6 @@ using System.Windows.Media.Effects;
 using Newtonsoft.Json;
 using static System.Net.Mime.MediaTypeNames;
 using System.IO;
-using static RalleRix.Profile_Manage;
 using System.Windows.Threading;
 
 namespace RalleRix

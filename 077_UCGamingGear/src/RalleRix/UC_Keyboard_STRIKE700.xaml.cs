@@ -14,7 +14,6 @@ using System.Windows.Media.Animation;
 using GongSolutions.Wpf.DragDrop.Utilities;
 using RalleRix;
 using System.Threading.Tasks;
-using RalleRix.Models;
 
 namespace RalleRix
 {

@@ -12,9 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media;
-using RalleRix.BarrageExplorerMessageWindow;
-using static RalleRix.BarrageExplorerMessageWindow.MessageCenter;
-using static RalleRix.ScriptManager;
 
 namespace RalleRix
 {

@@ -14,9 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using RalleRix.JsonFile;
-using UCGG.Views;
-using UCGP.Controls;
 
 namespace RalleRix
 {

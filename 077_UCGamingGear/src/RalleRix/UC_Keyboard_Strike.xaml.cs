@@ -24,7 +24,6 @@ using System.Windows.Media.Animation;
 using System.Media;
 using System.Net.NetworkInformation;
 using System.Timers;
-using RalleRix.cs_file;
 using System.Windows.Interop;
 
 

@@ -17,7 +17,6 @@ using ColorConverter = System.Windows.Media.ColorConverter;
 using Colors = System.Windows.Media.Colors;
 using FontFamily = System.Windows.Media.FontFamily;
 using Point = System.Windows.Point;
-using static RalleRix.Keyboard_Strike700_HID_Command;
 using Brush = System.Windows.Media.Brush;
 using Application = System.Windows.Application;
 using Image = System.Windows.Controls.Image;

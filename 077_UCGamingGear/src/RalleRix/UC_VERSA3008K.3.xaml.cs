@@ -1,5 +1,4 @@
 using CommonAPI;
-using CommonAPI.Plugin;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -15,7 +14,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using static System.Net.Mime.MediaTypeNames;
-using RalleRix.Versa;
 
 namespace RalleRix
 {

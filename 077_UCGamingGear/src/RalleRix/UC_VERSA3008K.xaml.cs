@@ -10,8 +10,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using RalleRix.Model;
-using RalleRix.Model.Class_API;
 
 // 解決命名空間衝突，明確指定使用 System.Drawing 的類別
 using PointF = System.Drawing.PointF;
@@ -21,11 +19,8 @@ using Pen = System.Drawing.Pen;
 using Brush = System.Drawing.Brush;
 using Point = System.Windows.Point;
 using System.Diagnostics;
-using RalleRix.Class;
 using System.Threading;
-using RalleRix.Class_Common_Function;
 using System.Windows.Forms;
-using static RalleRix.Class.FormHook;
 using Font = System.Drawing.Font;
 using System.Windows.Shapes;
 using RawInput_dll;

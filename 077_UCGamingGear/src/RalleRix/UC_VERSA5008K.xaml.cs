@@ -19,8 +19,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using RawInput_dll;
 using System.Collections.Generic;
-using HIDLibrary;
-using RalleRix.Class;
 
 namespace RalleRix
 {

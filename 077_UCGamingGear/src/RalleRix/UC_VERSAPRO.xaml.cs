@@ -1,5 +1,3 @@
-using CS_Mouse.Struct;
-using CS_Mouse.Sub;
 using Newtonsoft.Json;
 using RawInput_dll;
 using System;
@@ -15,7 +13,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using System.Xml.XPath;
-using RalleRix.Usr_CTR;
 using UserControl = System.Windows.Controls.UserControl;
 
 namespace RalleRix

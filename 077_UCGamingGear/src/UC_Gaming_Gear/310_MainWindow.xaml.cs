@@ -12,11 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Media;
 using CS_CommonAPI;
-using CS_CommonAPI.Component;
-using CS_CommonAPI.Component.ColorPicker;
-using CS_CommonAPI.Component.KeyboardAPI;
-using CS_CommonAPI.Component.MouseAPI;
-using CS_CommonAPI.JsonAPI;
 using GongSolutions.Wpf.DragDrop;
 using HidSharp;
 using Newtonsoft.Json;
@@ -37,7 +32,6 @@ using System.Xml.Serialization;
 using ListBox = System.Windows.Controls.ListBox;
 using Microsoft.Win32;
 using System.Windows.Interop;
-using static Dll_Class;
 
 namespace UC_Gaming_Gear
 {

@@ -10,7 +10,6 @@ using System.Windows.Interop;
 using System.Windows;
 using System.Windows.Threading;
 using static CS_CommonAPI;
-using static CS_CommonAPI.HID_Health;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
 

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using Class_API;
 using Microsoft.Win32;
 using System;
 

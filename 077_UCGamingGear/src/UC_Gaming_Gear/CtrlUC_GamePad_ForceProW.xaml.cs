@@ -1,7 +1,3 @@
-using CommonClassForControl;
-using CS_ColorPicker;
-using CS_CommonClass;
-using CS_CommonClass.Language;
 using HidSharp;
 using System;
 using System.Threading.Tasks;

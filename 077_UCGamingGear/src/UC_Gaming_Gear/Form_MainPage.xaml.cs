@@ -7,34 +7,23 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
-using System.ServiceProcess;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Forms.Design.Behavior;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
-using static UC_Gaming_Gear.Class_DeviceInfo;
-using static CS_CommonAPI.C_JsonData;
 using Path = System.IO.Path;
-using System.IdentityModel.Metadata;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.IO.Ports;
 using System.Windows.Media.Imaging;
-using UC_Gaming_Gear.Component.Class;
-using MahApps.Metro.Controls;
 using Microsoft.Win32;
 using static UC_Gaming_Gear.MainWindow;
 using System.Runtime.Remoting.Messaging;
-using static UC_Gaming_Gear.RawInputDeviceStruct;
 using System.ComponentModel.Design.Serialization;
-using UC_Gaming_Gear.Component.Class.PelravelUVC;
-using System.EnterpriseServices.CompensatingResourceManager;
 using System.Drawing.Drawing2D;
-using Linearstar.Windows.RawInput;
 
 namespace UC_Gaming_Gear
 {

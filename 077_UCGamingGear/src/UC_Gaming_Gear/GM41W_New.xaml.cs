@@ -19,7 +19,6 @@ using Button = System.Windows.Controls.Button;
 using TextBox = System.Windows.Controls.TextBox;
 using Timers = System.Timers;
 using Path = System.Windows.Shapes.Path;
-using Class_Mouse_GM41W;
 using System.ComponentModel;
 
 namespace UC_Gaming_Gear

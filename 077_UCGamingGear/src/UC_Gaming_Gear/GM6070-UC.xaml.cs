@@ -16,7 +16,6 @@ using TextBox = System.Windows.Controls.TextBox;
 using CheckBox = System.Windows.Controls.CheckBox;
 using UserControl = System.Windows.Controls.UserControl;
 using RadioButton = System.Windows.Controls.RadioButton;
-using UC_Gaming_Gear.Service;
 
 namespace UC_Gaming_Gear
 {

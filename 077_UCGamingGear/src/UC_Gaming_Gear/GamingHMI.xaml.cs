@@ -1,7 +1,5 @@
 using CS_CommonAPI;
 using GongSolutions.Wpf.DragDrop;
-using IctBaseLib;
-using PELRAVELPeripheralApps;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RawInput_dll;

@@ -1,4 +1,3 @@
-using ControlProfile;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using UC_Gaming_Gear.PELRAVELGamePadModels;
 
-using static CS_CommonAPI.EntityDevice;
 
 namespace UC_Gaming_Gear
 {

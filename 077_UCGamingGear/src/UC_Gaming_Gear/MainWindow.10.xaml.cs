@@ -1,4 +1,3 @@
-using CommonAPI.Extension;
 using GongSolutions.Wpf.DragDrop.Utilities;
 using Microsoft.Win32;
 using Newtonsoft.Json;

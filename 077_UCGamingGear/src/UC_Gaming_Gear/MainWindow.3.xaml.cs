@@ -1,10 +1,7 @@
 using CommonAPI;
-using CommonAPI.Device;
-using CommonAPI.Systems;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using RawInput.Sharp;
 using System;
 using System.IO;
 using System.IO.Compression;

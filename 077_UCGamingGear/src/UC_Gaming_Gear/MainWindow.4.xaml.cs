@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using System.Net.NetworkInformation;
 using RawInput_dll;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
-using static SetupUC_2022_0310.ClassAPPCompare;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Button;
 using System.Runtime.Remoting.Messaging;
 using Windows.Networking.NetworkOperators;
@@ -27,12 +26,7 @@ using CommonAPI;
 using System.CodeDom;
 using GongSolutions.Wpf.DragDrop;
 using GongSolutions.Wpf.DragDrop.Utilities;
-using MapFileCommonAPI;
-using CM_Arrow_Driver;
 using HidSharp;
-using static CM_Arrow_Driver.ClassInit;
-using SetupUC_2022_0310;
-using UC_Gaming_Gear.Driver;
 
 namespace UC_Gaming_Gear
 {

@@ -1,4 +1,3 @@
-using UC_Gaming_Gear.Page_Setting;
 using HidSharp.Reports.Encodings;
 using System.Windows.Controls;
 using System.Windows.Interop;

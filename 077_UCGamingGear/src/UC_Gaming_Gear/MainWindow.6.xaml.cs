@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using HID_API;
 using HidSharp;
 using RawInput_dll;
 using System;
@@ -12,12 +10,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using static CS_CommonAPI.Manager.BackgroundManager;
 using static UC_Gaming_Gear.DataCenter;
-using static UC_Gaming_Gear.HID_Class;
 using UC_Gaming_Gear.PELRAVELGamePadModels;
-using UC_Gaming_Gear.PELRAVELGamePadModels.Libraries;
-using GamePadControls_HID;
 
 
 namespace UC_Gaming_Gear

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using CS_CommonAPI;
-using UC_Gaming_Gear.UserControls;
 
 namespace UC_Gaming_Gear
 {

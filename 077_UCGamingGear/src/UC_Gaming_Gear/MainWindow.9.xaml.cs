@@ -1,6 +1,5 @@
 using RawInput_dll;
 using Microsoft.Win32;
-using NSGaming_Gear_SDK;
 using System;
 using System.Data;
 using System.Drawing;
@@ -19,7 +18,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Media3D;
-using static NSGaming_Gear_SDK.Class_Keyboard;
 using MessageBox = System.Windows.MessageBox;
 using Color = System.Drawing.Color;
 

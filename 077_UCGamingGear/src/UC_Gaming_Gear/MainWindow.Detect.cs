@@ -15,8 +15,6 @@ using System.Windows.Media.Animation;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.U_Define;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using SharpDX.Mathematics.Interop;

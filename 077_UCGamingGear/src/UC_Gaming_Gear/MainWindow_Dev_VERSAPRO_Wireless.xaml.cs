@@ -7,10 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Web.UI.WebControls;
 using CS_CommonAPI;
-using ProductInformation;
-using CS_CommonAPI.DataGet;
 using Windows.Media.Protection.PlayReady;
-using CS_CommonAPI.GamingGearCommon;
 using static UC_Gaming_Gear.MainWindow;
 
 namespace UC_Gaming_Gear

@@ -11,16 +11,9 @@ using System.Windows.Media;
 using CS_CommonAPI;
 using System.Windows.Media.Imaging;
 using static CS_CommonAPI.C_File;
-using static CS_CommonAPI.C_Font;
 using static CS_CommonAPI.EX_JSON;
-using static CS_CommonAPI.EX_Web;
-using static CS_CommonAPI.F_Dialog;
-using static CS_CommonAPI.ImageProcess;
-using static CS_CommonAPI.C_Base64;
 using System.Windows.Media.Effects;
-using static CS_CommonAPI.C_Base64_UI;
 using System.Windows.Input;
-using static CS_CommonAPI.F_MouseCtr;
 using System.Net.Sockets;
 using System.Windows.Threading;
 

@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.IntDynamicSizing;
-using CS_CommonAPI.IntDynamicSizing.ExtensionsMethod;
-using CS_CommonAPI.String;
 using RawInput_dll;
 using SharpDX.XInput;
 using System;
@@ -14,10 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
-using ToolKit;
-using UC_Gaming_Gear.UltraCore;
-using UC_Gaming_Gear.UltraCore.IntegrateModule;
-using UC_Gaming_Gear.VERSAPROW;
 using IOPath = System.IO.Path;
 
 namespace UC_Gaming_Gear

@@ -1,9 +1,6 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Scheduler;
-using SkyNetCloudAPI;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,8 +1,3 @@
-using CommonAPI_CS;
-using IGCS.WinForms;
-using RGB_AMD;
-using RGB_Intel;
-using RGB_NVIDIA;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using UC_Gaming_Gear.RGB_SideFuntion;
 
 namespace UC_Gaming_Gear
 {

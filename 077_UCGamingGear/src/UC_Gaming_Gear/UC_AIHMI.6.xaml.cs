@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using PELRAVEL.Commandcenter.Helpers;
-using UC_Gaming_Gear.Core.Helpers;
 
 namespace UC_Gaming_Gear
 {

@@ -2,7 +2,6 @@ using Microsoft.CSharp.RuntimeBinder;
 using System;
 using System.Windows.Controls;
 using System.Windows;
-using UC_Gaming_Gear.Views;
 using System.IO;
 using System.ComponentModel;
 using System.Reflection;
@@ -13,9 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Shapes;
 using UC_Gaming_Gear;
-using CS_CommonAPI.VisionAPI;
 using System.Windows.Controls.Primitives;
-using CS_CommonAPI.ExtensionMethod;
 using static UC_Gaming_Gear.MainWindow;
 namespace UC_Gaming_Gear
 {

@@ -5,16 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Runtime.InteropServices;
-using UC_Gaming_Gear.LogitechLed;
 using System.Web.Script.Serialization;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using Series6;
-using ConvertStrustToByte;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.Windows.Markup;
-using CrossbarDll;
 using System.Security.Policy;
 using System.Data.Common;
 

@@ -15,7 +15,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Windows.Management.Deployment;
-using UC_Gaming_Gear.Controller;
 
 namespace UC_Gaming_Gear
 {

@@ -1,5 +1,4 @@
 using CommonAPI;
-using KeyboardStudio;
 using RawInput_dll;
 using System;
 using System.Windows;

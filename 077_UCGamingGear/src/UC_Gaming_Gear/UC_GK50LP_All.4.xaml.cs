@@ -11,12 +11,9 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 
 using Newtonsoft.Json;
-using CS_HelperTools;
-using static CS_HelperTools.Class_Control;
 using Microsoft.Win32;
 
 using static UC_Gaming_Gear.DataCenter;
-using static UC_Gaming_Gear.IniFile;
 
 
 namespace UC_Gaming_Gear

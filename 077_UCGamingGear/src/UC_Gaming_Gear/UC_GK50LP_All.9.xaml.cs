@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using static UC_Gaming_Gear.UC_GK50LP;
 
 namespace UC_Gaming_Gear
 {

@@ -13,9 +13,6 @@ using Windows.Storage.Search;
 using RawInput_dll;
 using System.Windows.Media.Animation;
 using CS_CommonAPI;
-using UC_Keyboard;
-using HSW.EL.KB;
-using CS_CommonAPI.ExtensionClass;
 using System.Management;
 namespace UC_Gaming_Gear
 {

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Text.RegularExpressions;
-using CryptorEngineNameSpace;
 using System.Runtime.InteropServices;
 using System.Windows.Media;
 

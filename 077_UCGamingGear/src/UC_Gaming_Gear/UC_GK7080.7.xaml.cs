@@ -7,8 +7,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
-using UC_Gaming_Gear.Macros_Pet;
-using static UC_Gaming_Gear.Class_Keyboard_GK7080;
 
 namespace UC_Gaming_Gear
 {

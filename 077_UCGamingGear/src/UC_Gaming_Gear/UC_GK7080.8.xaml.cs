@@ -22,7 +22,6 @@ using Image = System.Windows.Controls.Image;
 using ListBox = System.Windows.Controls.ListBox;
 using ListBoxItem = System.Windows.Controls.ListBoxItem;
 using MessageBox = System.Windows.MessageBox;
-using PointConverter = System.Windows.Media.PointConverter;
 using RadioButton = System.Windows.Controls.RadioButton;
 using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
 using UserControl = System.Windows.Controls.UserControl;

@@ -14,7 +14,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows.Media.Animation;
 using System.Threading;
-using GM20Plus.Functions.LDHW;
 using System.Web.Script.Serialization;
 using System.Text;
 using System.Web;

@@ -10,9 +10,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
-using WPF_UI.Class;
-using WPF_UI.Vendor_Device;
-using static WPF_UI.MainWindow;
 
 namespace UC_Gaming_Gear
 {

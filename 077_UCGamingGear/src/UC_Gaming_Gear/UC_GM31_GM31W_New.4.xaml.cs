@@ -8,7 +8,6 @@ using System.Windows.Interop;
 using System.Threading;
 using Microsoft.Win32;
 using System.Text;
-using CS_CommonAPI.Manager;
 
 namespace UC_Gaming_Gear
 {

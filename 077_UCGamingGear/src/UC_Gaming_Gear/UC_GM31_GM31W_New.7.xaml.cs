@@ -1,14 +1,8 @@
-using CS_CommonAPI.Manager;
-using DeviceIOLibrary_Global_CS;
-using MK3_GM31_GM31W_API.StaticClass;
-using RawInput.Sharp;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using UC_Gaming_Gear.UC_Custom_Control.MK3;
-using UC_Gaming_Gear.Window_Custom_Control.Dialog.GM26_Dialog_Msg;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.ExplorerBar;
 using static UC_Gaming_Gear.UC_GM31_GM31W_New;
 

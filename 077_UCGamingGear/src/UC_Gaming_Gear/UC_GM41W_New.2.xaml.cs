@@ -2,7 +2,6 @@ using CS_CommonAPI;
 using HidSharp;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Logs;
 using Microsoft.Win32;
-using NanoMessageWrapper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
@@ -17,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using UC_Gaming_Gear.LongCt;
 
 namespace UC_Gaming_Gear
 {

@@ -9,14 +9,12 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Media;
 using RawInput_dll;
-using GHelper;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Windows.Automation.Peers;
-using static UC_Gaming_Gear.Class_Mouse_GM41W;
 
 namespace UC_Gaming_Gear
 {

@@ -18,7 +18,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using UC_Gaming_Gear.Common_Function.Device;
 
 namespace UC_Gaming_Gear
 {

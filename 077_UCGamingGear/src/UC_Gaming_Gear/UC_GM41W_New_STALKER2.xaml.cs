@@ -9,10 +9,7 @@ using System;
 using System.Text;
 using CS_CommonAPI;
 using System.IO;
-using CS_CommonAPI.ExtensionMethod;
 using System.Media;
-using CS_CommonAPI.DeviceAPI;
-using CS_CommonAPI.UIComponentModel;
 using System.Security.Principal;
 using System.Collections.Concurrent;
 

@@ -14,7 +14,6 @@ using UC_Gaming_Gear;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
 using System.Windows.Shapes;
-using MouseKeyEvent;
 using System.Windows.Threading;
 using Timer = System.Windows.Forms.Timer;
 using Path = System.Windows.Shapes.Path;

@@ -17,7 +17,6 @@ using System.Windows.Threading;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Runtime.InteropServices;
-using ScanCodeToHIDUsage;
 using Path = System.Windows.Shapes.Path;
 
 namespace UC_Gaming_Gear

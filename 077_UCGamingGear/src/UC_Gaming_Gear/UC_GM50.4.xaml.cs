@@ -1,5 +1,4 @@
 using CommonAPI;
-using CommonAPI.W32DLL;
 using Microsoft.Win32;
 using System;
 using System.Diagnostics;
@@ -10,7 +9,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static CommonAPI.W32DLL.User32;
 
 
 namespace UC_Gaming_Gear

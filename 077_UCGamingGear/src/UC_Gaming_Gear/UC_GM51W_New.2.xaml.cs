@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Threading;
 using System.Windows.Threading;
-using UC_Gaming_Gear.Class;
 using ScrollViewer = System.Windows.Controls.ScrollViewer;
 using TextBox = System.Windows.Controls.TextBox;
 using Point = System.Windows.Point;

@@ -3,9 +3,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static UC_Gaming_Gear.DongleDriver;
 using static UC_Gaming_Gear.MainWindow;
-using static UC_Gaming_Gear.UC_KBD;
 
 namespace UC_Gaming_Gear
 {

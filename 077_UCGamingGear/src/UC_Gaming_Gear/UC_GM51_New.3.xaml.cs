@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Timers;
 using System.Threading;
-using static UC_Gaming_Gear.UC_GM51;
 using System.Management;
 using System.Security.Cryptography;
 using System.Windows.Input;

@@ -1,5 +1,3 @@
-using CommonPlugin;
-using CommonPlugin.Library;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,6 @@
 using GongSolutions.Wpf.DragDrop.Utilities;
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using RawInput.Sharp;
 using SharpDX.XInput;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,5 @@
-using ComPortControl;
 using CS_CommonAPI;
-using CS_DataBase;
 using HidSharp;
-using LightControl;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Net.NetworkInformation;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using XInput.Wrapper;
 using System.Threading;
 using MessageBox = System.Windows.MessageBox;
 

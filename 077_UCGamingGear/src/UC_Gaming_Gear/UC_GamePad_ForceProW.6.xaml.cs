@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using Enum_UC_Gaming_Gear;
-using RawInput.Sharp;
 using SharpDX.XInput;
 using System;
 using System.Management;
@@ -9,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static SharpDX.XInput.Controller;
-using Button = Enum_UC_Gaming_Gear.Button;
 using UserControl = System.Windows.Controls.UserControl;
 
 namespace UC_Gaming_Gear

@@ -4,8 +4,6 @@ using System.Threading;
 
 using System.Windows.Controls;
 using System.Windows;
-using static CommonAPI.DataCenter;
-using FanWPF;
 
 namespace UC_Gaming_Gear
 {

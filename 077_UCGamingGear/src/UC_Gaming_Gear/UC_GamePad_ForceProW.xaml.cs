@@ -19,7 +19,6 @@ using System.Windows.Threading;
 using Windows.Foundation.Collections;
 using Windows.Gaming.Input;
 
-using static UC_Gaming_Gear.Class_Weight_F4;
 
 namespace UC_Gaming_Gear
 {

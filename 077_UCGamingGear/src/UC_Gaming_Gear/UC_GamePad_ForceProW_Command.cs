@@ -1,4 +1,3 @@
-using CS_CommonAPI.Util;
 using System;
 using System.Threading;
 using System.Windows;
@@ -9,10 +8,7 @@ using System.Security.Principal;
 using System.Threading.Tasks;
 using System.IO;
 using Microsoft.Win32;
-using CS_CommonAPI.UIExtension;
 using System.Windows.Threading;
-using static CS_CommonAPI.UIExtension.ModernMessageBox;
-using UC_Gaming_Gear.UserDefindMacroCenter;
 
 
 namespace UC_Gaming_Gear

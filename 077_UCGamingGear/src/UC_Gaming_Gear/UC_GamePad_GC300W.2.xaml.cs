@@ -1,11 +1,8 @@
 using CommonAPI;
-using CommonAPI.PelravelScrcpy;
-using CommonAPI.System;
 using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using UC_Gears;
 
 namespace UC_Gaming_Gear
 {

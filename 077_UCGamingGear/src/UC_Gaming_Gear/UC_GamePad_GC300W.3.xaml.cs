@@ -1,4 +1,3 @@
-using HID;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -11,7 +10,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.ComponentModel.Design;
 using Microsoft.Win32;
-using OpenHardwareMonitor.Hardware.ATI;
 using System.Windows.Forms;
 
 using System.Windows.Media.Media3D;
@@ -19,7 +17,6 @@ using System.Windows.Media.TextFormatting;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters.Binary;
 using static UC_Gaming_Gear.DataCenter;
-using UC_Gaming_Gear.Microsoft.Xbox.Accessories.Shared;
 using SharpDX.XInput;
 using System.Diagnostics.Eventing.Reader;
 

@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.Manager;
 using HidSharp;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -17,7 +15,6 @@ using System.ComponentModel;
 using System.Collections.Concurrent;
 using GongSolutions.Wpf.DragDrop;
 using System.Linq;
-using ZalvoLia;
 using System.Diagnostics;
 using System.IO.Compression;
 using System.Web.Script.Serialization;

@@ -1,6 +1,4 @@
 using CommonAPI;
-using hc = CommonAPI.CommonAPI_Controller;
-using hcInfo = CommonAPI.CommonAPI_Info;
 using RawInput_dll;
 using System;
 using System.Collections.Generic;
@@ -14,14 +12,9 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Media3D;
 using HidSharp;
-using static UC_Gaming_Gear.Lib.LightbarController;
 using HidSharp.Reports.Input;
 using System.Windows.Automation.Peers;
-using static UC_Gaming_Gear.Lib.ds4vhid;
-using static UC_Gaming_Gear.Lib.ViGem;
-using static UC_Gaming_Gear.Lib.WinGamingAPI;
 using Debug = System.Diagnostics.Debug;
-using UC_Gaming_Gear.Lib;
 using System.Runtime.CompilerServices;
 
 

@@ -19,7 +19,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Shapes;
-using UC_Metal;
 using File = System.IO.File;
 using UC_Gaming_Gear;
 using System.Diagnostics.PerformanceData;

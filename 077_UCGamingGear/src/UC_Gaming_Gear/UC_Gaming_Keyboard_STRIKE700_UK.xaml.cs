@@ -1,5 +1,4 @@
 using CommonAPI;
-using MyDllspace;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

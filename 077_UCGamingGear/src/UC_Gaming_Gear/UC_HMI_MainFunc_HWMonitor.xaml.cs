@@ -1,11 +1,7 @@
-using CustomControls;
 using System.Windows;
 using System.Windows.Controls;
 using Wpf = System.Windows;
 using RawInput_dll;
-using CSCommon;
-using static UC_Gaming_Gear.SettingViewModel;
-using static CSCommon.CsCommonConst;
 using static UC_Gaming_Gear.DataCenter;
 using CustomExtensions;
 using Windows.Foundation.Diagnostics;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static UC_Gaming_Gear.DataCenter;
-using static UC_Gaming_Gear.Win32Native;
 
 namespace UC_Gaming_Gear
 {

@@ -13,11 +13,8 @@ using Ellipse = System.Windows.Shapes.Ellipse;
 using System.Runtime.CompilerServices;
 using System.IO.Ports;
 using System.Security.Cryptography;
-using static UC_Gaming_Gear.Lib.WinGamingAPI;
 using Debug = System.Diagnostics.Debug;
 using CommonAPI;
-using hc = CommonAPI.CommonAPI_Controller;
-using hcInfo = CommonAPI.CommonAPI_Info;
 
 
 namespace UC_Gaming_Gear

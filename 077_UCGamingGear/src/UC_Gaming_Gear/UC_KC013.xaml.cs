@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using RDI_UIControl.Control;
 using System.IO;
 using System.Windows.Input;
 using System.Threading;
@@ -9,7 +8,6 @@ using System.Threading.Tasks;
 using Microsoft.Win32;
 using System.Linq;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 using System.Web.Script.Serialization;
 using System.Management;
 using System.Drawing;

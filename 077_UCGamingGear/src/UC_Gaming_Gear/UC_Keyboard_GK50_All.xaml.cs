@@ -3,15 +3,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Mouse = UC_Gaming_Gear.Class_Mouse;
-using MSIKLC;
 using Newtonsoft.Json;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
-using Common_Function;
-using static Common_Function.CommonFunction;
 using System.Security.Principal;
-using RGBkeyboard;
 namespace UC_Gaming_Gear
 {
 	public partial class UC_GK50LP_All : UserControl, System.Windows.Markup.IComponentConnector

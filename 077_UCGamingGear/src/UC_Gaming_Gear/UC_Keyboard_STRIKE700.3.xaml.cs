@@ -19,7 +19,6 @@ using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using UC_Gaming_Gear.Common;
 
 namespace UC_Gaming_Gear
 {

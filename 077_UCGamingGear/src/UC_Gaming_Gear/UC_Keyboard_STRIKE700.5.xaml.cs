@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using Newtonsoft.Json;
-using static UC_Gaming_Gear.MouseMapping;
 
 namespace UC_Gaming_Gear
 {

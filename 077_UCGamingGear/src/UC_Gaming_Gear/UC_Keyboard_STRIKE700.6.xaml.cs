@@ -8,15 +8,12 @@ using System.Diagnostics;
 using System.Runtime.Serialization.Json;
 using System.Security.Cryptography;
 using GongSolutions.Wpf.DragDrop;
-using UC_Gaming_Gear.Device.Mouse;
 using Newtonsoft.Json;
 using System.IO;
 using Windows.UI.Composition.Interactions;
 using System.Media;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using CommonAPI.Systems;
-using UC_Gaming_Gear.Settings;
 using SharpDX.XInput;
 
 namespace UC_Gaming_Gear

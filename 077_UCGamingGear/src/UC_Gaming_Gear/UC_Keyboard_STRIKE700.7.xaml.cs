@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Forms;
 using System.IO;
-using CommonCS;
-using PluginMifo;
 using DataCenter;
 using Newtonsoft.Json;
 

@@ -13,12 +13,10 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using static UC_Gaming_Gear.CS_CommonAPI.CA_Logger;
 using static UC_Gaming_Gear.DataCenter;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using UC_Gaming_Gear.CS_CommonAPI;
 using System.IO;
 using Newtonsoft.Json;
 

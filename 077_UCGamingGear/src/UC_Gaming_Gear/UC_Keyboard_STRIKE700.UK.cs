@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using static ctrl.STRIKE700_HID;
 using UC_Gaming_Gear;
 using System.Net.NetworkInformation;
 using System.Windows.Media.Animation;

@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Compoent;
-using CS_CommonAPI.InputForm;
-using CS_CommonAPI.LightForm;
 using Microsoft.CSharp.RuntimeBinder;
 using System;
 using System.Collections.Generic;

@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using UC_Gaming_Gear.UI_STRIKE700_UK.UserControls;
 
 namespace UC_Gaming_Gear
 {

@@ -1,5 +1,4 @@
 using CommonAPI;
-using CommonAPI.Log;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -20,7 +19,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using static System.Drawing.Imaging.ImageFormatConverter;
 using static UC_Gaming_Gear.UC_Keyboard_STRIKE700_UK;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using Color = System.Windows.Media.Color;

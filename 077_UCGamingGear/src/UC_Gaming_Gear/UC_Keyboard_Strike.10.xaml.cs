@@ -12,7 +12,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Class_Keyboard_PELRAVELProtocol;
 using HidSharp;
 
 namespace UC_Gaming_Gear

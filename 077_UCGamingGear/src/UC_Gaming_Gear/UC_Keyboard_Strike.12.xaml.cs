@@ -1,13 +1,6 @@
-using ExtendedPC;
-using GlobalClassHook;
 using Microsoft.Win32;
-using PELRAVEL_UI.Class_EventLog;
-using PELRAVEL_UI.Language;
-using PELRAVEL_UI.UI_ImagoCollection;
 using Newtonsoft.Json;
 using RawInput_dll;
-using Stones320B;
-using SQLite_C;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;

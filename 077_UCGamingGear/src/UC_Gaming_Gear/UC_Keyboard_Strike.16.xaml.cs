@@ -7,10 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
-using OEMDrv;
-using static CS_CommonAPI.Common.CommonInfo;
-using static MainUI.MainWindow;
-using static UC_Gaming_Gear.Common.Common;
 
 namespace UC_Gaming_Gear
 {

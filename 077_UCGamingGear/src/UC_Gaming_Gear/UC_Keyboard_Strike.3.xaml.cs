@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 using System.Threading;
 using RawInput_dll;
 using System.Windows.Threading;
-using static Disable_keys.Scan2Hid;
 
 namespace UC_Gaming_Gear
 {

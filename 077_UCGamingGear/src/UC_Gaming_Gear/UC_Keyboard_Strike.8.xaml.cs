@@ -1,8 +1,5 @@
-using CommonWPF;
 using HidSharp.Utility;
-using LedEffect;
 using Microsoft.Win32;
-using RawInput.Sharp;
 using System;
 using System.Diagnostics;
 using System.Runtime.ConstrainedExecution;

@@ -13,7 +13,6 @@ using System.Net.WebSockets;
 
 using Microsoft.Win32;
 
-using static Class_Keyboard_PELRAVELProtocol;
 using System.Windows.Ink;
 using Microsoft.Win32.SafeHandles;
 using Newtonsoft.Json;

@@ -7,12 +7,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using GG_Framework.Device;
 using CommonAPI;
-using static CommonAPI.CommonFunction;
-using static CommonAPI.LogTool;
-using CommonAPI.GamingGear.Strike;
-using Common = CommonAPI.CommonFunction;
 
 
 namespace UC_Gaming_Gear

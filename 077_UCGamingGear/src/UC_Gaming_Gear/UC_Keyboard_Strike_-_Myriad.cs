@@ -17,7 +17,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using UC_Gaming_Gear.Class;
 
 namespace UC_Gaming_Gear
 {

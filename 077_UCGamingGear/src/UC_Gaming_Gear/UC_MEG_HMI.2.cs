@@ -13,7 +13,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using Newtonsoft.Json;
-using WindowsControlLibrary1.ComboBox;
 
 namespace UC_Gaming_Gear
 {

@@ -17,8 +17,6 @@ using System.Windows.Threading;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using CS_CommonAPI;
-using CS_CommonAPI.Class_Library;
-using CS_CommonAPI.WinAPI;
 using Microsoft.Win32;
 
 namespace UC_Gaming_Gear

@@ -12,8 +12,6 @@ using System.Windows.Documents;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using System.Xml.Serialization;
-using UC_Gaming_Gear.DataStructure;
-using static CS_CommonAPI.EX_CommonType;
 
 namespace UC_Gaming_Gear
 {

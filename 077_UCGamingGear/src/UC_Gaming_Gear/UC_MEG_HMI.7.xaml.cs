@@ -1,8 +1,5 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Component;
-using CS_CommonAPI.ExtensionMethod;
 using HidSharp;
-using CS_CommonAPI.ReportDataBase;
 using System;
 using System.IO;
 using System.Linq;
@@ -17,17 +14,12 @@ using System.Windows.Media.Imaging;
 using WinForms = System.Windows.Forms;
 using WinMedia = System.Windows.Media;
 using Newtonsoft.Json.Linq;
-using CS_CommonAPI.Converter;
-using UC_Gaming_Gear.GamingGear;
 using System.Threading;
 using Microsoft.Win32;
 using System.Diagnostics;
-using CS_CommonAPI.EnumType;
 using System.ComponentModel;
 using GongSolutions.Wpf.DragDrop;
 using GongSolutions.Wpf.DragDrop.Utilities;
-using UC_Gaming_Gear.EquipmentList.EquipmentManagement.Setting;
-using CS_CommonAPI.ControlExtend;
 
 namespace UC_Gaming_Gear
 {

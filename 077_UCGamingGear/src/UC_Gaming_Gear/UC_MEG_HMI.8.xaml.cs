@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using CS_CommonAPI;
-using UC_Gaming_Gear.Function;
 
 namespace UC_Gaming_Gear
 {

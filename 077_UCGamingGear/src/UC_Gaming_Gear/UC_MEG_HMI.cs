@@ -1,5 +1,3 @@
-using CmdCLS;
-using PELRAVEL_Controlcenter;
 using Newtonsoft.Json;
 using SharpDX.XInput;
 using System.Management;

@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.UIComponet;
-using CS_CommonUIComponet;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -16,11 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using UC_Gaming_Gear;
-using UC_Gaming_Gear.Classes;
-using UC_Gaming_Gear.Common;
-using UC_Gaming_Gear.Common_Class;
-using UC_Gaming_Gear.HMI_Custom_UserControl.Component.General;
-using UC_Gaming_Gear.UC_Panel;
 
 namespace UC_Gaming_Gear
 {

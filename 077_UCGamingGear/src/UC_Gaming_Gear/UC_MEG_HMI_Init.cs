@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.Util_Class;
-using CustomizedControls;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;

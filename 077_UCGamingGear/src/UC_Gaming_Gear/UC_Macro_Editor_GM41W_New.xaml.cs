@@ -11,8 +11,6 @@ using UC_Gaming_Gear.Properties;
 using RawInput_dll;
 using System.Windows.Threading;
 using System.Management;
-using static UC_Gaming_Gear.UC_OEM_Recoil_Editor;
-using GongSolutions.WPF.DragDrop.Utilities;
 using System.ComponentModel.Design;
 
 

@@ -14,7 +14,6 @@ using SWM = System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
 using System.Threading.Tasks;
-using MEG_HMI;
 
 namespace UC_Gaming_Gear
 {

@@ -11,8 +11,6 @@ using System.Windows.Forms.VisualStyles;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using UC_Gaming_Gear.Module;
-using UC__SD_LIGHTING_PROTOCOL__;
 
 namespace UC_Gaming_Gear
 {

@@ -1,5 +1,3 @@
-using CMAPI;
-using Common;
 using HidSharp;
 using Microsoft.Win32;
 using RawInput_dll;
@@ -11,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
-using static Common.MouseFunction;
 
 namespace UC_Gaming_Gear
 {

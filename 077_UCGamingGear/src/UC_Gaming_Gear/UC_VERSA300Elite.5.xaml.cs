@@ -9,7 +9,6 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using CommonAPI;
-using static UC_Gaming_Gear.Class_Mouse_Versa80;
 using System.Threading;
 using System.Security.AccessControl;
 using System.Security.Principal;

@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.CombineJSON;
-using CS_CommonAPI.ExtensionMethod;
 using HidSharp;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
@@ -11,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using UC_Gaming_Gear.Class;
 
 namespace UC_Gaming_Gear
 {

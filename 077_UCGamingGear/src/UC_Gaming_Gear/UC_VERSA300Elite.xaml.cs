@@ -9,17 +9,12 @@ using System.IO;
 using System.Media;
 using System.Threading;
 using System.Drawing.Imaging;
-using MMOS_HanldeDevice;
 using System.Drawing;
 using RawInput_dll;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using DPIColor;
-using SystemSettings;
-using static _MainWindow;
 using System.Reflection.Emit;
 using CS_CommonAPI;
-using SubWindow;
 using System.Windows.Forms;
 
 namespace UC_Gaming_Gear

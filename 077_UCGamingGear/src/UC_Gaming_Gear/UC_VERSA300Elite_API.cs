@@ -1,12 +1,9 @@
 using CommonAPI;
-using CS_CommonAPI.Manager;
 using HidSharp;
 using Newtonsoft.Json;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using static CommonAPI.GamingGearDeviceAPI;
-using static CommonAPI.jsonUtility;
 
 namespace UC_Gaming_Gear
 {

@@ -8,7 +8,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using System.Management;
-using UC_Gaming_Gear.Mouse.VERSA300_Elite;
 
 
 namespace UC_Gaming_Gear

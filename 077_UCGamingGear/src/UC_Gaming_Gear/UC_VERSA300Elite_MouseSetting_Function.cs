@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CS_CommonAPI.ExtensionMethod;
 using CS_CommonAPI;
 using System.Threading;
 using System.Runtime.InteropServices;

@@ -1,7 +1,5 @@
 #region Using Directives
 using CommonAPI;
-using CommonAPI.HIDDevice;
-using CommonAPI.WPFComponent;
 using HidSharp;
 using Microsoft.Win32;
 using Newtonsoft.Json;
@@ -14,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using UC_Gaming_Gear.ViewModel;
 #endregion
 
 namespace UC_Gaming_Gear

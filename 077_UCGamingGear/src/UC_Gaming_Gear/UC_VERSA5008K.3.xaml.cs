@@ -10,13 +10,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Drawing;
-using static UC_Gaming_Gear.GM51W_Strust;
 using CS_CommonAPI;
 using System.Diagnostics.Tracing;
 using RawInput_dll;
 using System.Runtime.Remoting.Messaging;
 using System.Drawing.Imaging;
-using static Shell_Setting.PublicEnum;
 using System.Windows.Threading;
 
 namespace UC_Gaming_Gear

@@ -22,8 +22,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using UC_Gaming_Gear;
 using static RawInput_dll.RawInput;
-using static UC_Gaming_Gear.VERSA500W8;
-using static UC_Gaming_Gear.VERSA500W8K_version2;
 using Path = System.Windows.Shapes.Path;
 
 namespace UC_Gaming_Gear

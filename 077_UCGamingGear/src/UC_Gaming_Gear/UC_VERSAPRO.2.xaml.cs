@@ -7,7 +7,6 @@ using Microsoft.Win32;
 using System.Windows.Media;
 using System.Threading;
 using Encoder = System.Drawing.Imaging.Encoder;
-using UC_Gaming_Gear.PELRAVEL;
 
 namespace UC_Gaming_Gear
 {

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 using SharpDX.XInput;
 
 namespace UC_Gaming_Gear

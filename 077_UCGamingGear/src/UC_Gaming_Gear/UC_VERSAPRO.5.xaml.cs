@@ -1,4 +1,3 @@
-using CS_CommonAPI.Systems;
 using HidSharp;
 using HidSharp.Reports;
 using HidSharp.Reports.Encodings;

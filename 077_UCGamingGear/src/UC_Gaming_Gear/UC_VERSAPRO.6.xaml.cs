@@ -1,16 +1,10 @@
-using LedSDK;
-using static UC_Gaming_Gear.User_API;
 using System;
 using System.Runtime.Remoting.Messaging;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using static UC_Gaming_Gear.JsonHander;
-using static UC_Gaming_Gear.HidMessageHandle;
-using static UC_Gaming_Gear.UC_ProfileManagement;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using static UC_Gaming_Gear.SendMSGFunc;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
 

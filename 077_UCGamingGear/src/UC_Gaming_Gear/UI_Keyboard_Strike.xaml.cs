@@ -1,13 +1,10 @@
-using UC_Gaming_Gear.Class;
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using UC_Gaming_Gear.Class.HID;
 using System.Windows.Media.Animation;
-using UC_Gaming_Gear.Class.Entity;
 using System.Reflection;
 using HidSharp;
 

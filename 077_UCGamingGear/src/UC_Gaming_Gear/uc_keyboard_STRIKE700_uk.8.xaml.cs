@@ -20,7 +20,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using UC_Gaming_Gear.Model;
 
 namespace UC_Gaming_Gear
 {

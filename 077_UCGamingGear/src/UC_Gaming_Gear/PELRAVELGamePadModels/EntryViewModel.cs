@@ -6,7 +6,6 @@ using TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Services;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Logs;
-using TELBELIO.PELRAVEL.NextGeneration.Winform.Gamepad_300W.GC300W;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,7 +14,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using UC_Gaming_Gear;
-using UC_Gaming_Gear.Class;
 using UC_Gaming_Gear.PELRAVELGamePadModels;
 
 namespace UC_Gaming_Gear.PELRAVELGamePadModels

@@ -14,7 +14,6 @@ using ControlProfile = TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModel
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using PELRAVEL_True_Color_UI;
 
 namespace UC_Gaming_Gear.PELRAVELGamePadModels
 {

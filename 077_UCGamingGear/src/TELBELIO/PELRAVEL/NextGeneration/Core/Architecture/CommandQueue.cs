@@ -1,3 +1,8 @@
+using System.IO;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Logs;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Models;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Models;

@@ -1,4 +1,3 @@
-using HID;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Architecture;
 using Newtonsoft.Json;
 using SharpDX.XInput;

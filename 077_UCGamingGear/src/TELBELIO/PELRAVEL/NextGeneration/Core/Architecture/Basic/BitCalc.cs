@@ -5,12 +5,12 @@ namespace TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Basic
 {
     public static class BitCalc
     {
-        public static bool IsBitSet(byte b, int pos)
+        public static bool IsBitSet(this byte b, int pos)
         {
             return (b & (1 << pos)) != 0;
         }
 
-        public static byte BoolsToByte(params bool[] isBitSet)
+        public static byte BoolsToByte(this bool[] isBitSet)
         {
             // The first bool becomes the most significant bit: (true, false, true) gives 0b101 =
             // 5. More than eight values with a high bit set throws OverflowException.

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 namespace TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels;
 
 public class CommandAttribute(byte messageId) : Attribute

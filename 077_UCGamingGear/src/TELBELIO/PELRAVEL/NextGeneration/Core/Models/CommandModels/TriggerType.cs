@@ -3,7 +3,12 @@ namespace TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels
     public enum TriggerType
     {
         Digital,
-        Analog
+        Analog,
+
+        // The trigger lock bits of the device state report (ReadDeviceStateAck): a clear bit reads
+        // as the digital trigger, a set bit as the analog one.
+        Disconnected = Digital,
+        Connected = Analog
     }
 
     /// <summary>

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Basic;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Profiles;
 
