@@ -24,6 +24,25 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Cpu_type_comes_under_the_callers_names_with_newer_codes_after_CezanneU()
+        {
+            Features.CPU_CodeName raptor = Features.GetCpuType("13th Gen Intel(R) Core(TM) i7-13700HX", "Intel64 Family 6 Model 183 Stepping 1");
+            Assert.Equal(Features.CPU_CodeName.RPL_HX, raptor);
+            Assert.True(raptor > Features.CPU_CodeName.CezanneU);
+            Assert.Equal(13, (int)raptor);
+            Assert.True(Features.GetCpuType("Intel(R) Core(TM) Ultra 7 155H", "Intel64 Family 6 Model 170 Stepping 4") > Features.CPU_CodeName.CezanneU);
+
+            Features.CPU_CodeName comet = Features.GetCpuType("Intel(R) Core(TM) i7-10750H CPU @ 2.60GHz", "Intel64 Family 6 Model 165 Stepping 2");
+            Assert.Equal(Features.CPU_CodeName.Comet_Lake, comet);
+            Assert.True(comet < Features.CPU_CodeName.CezanneU);
+            Assert.Equal(Features.CPU_CodeName.Intel_11th, Features.GetCpuType("11th Gen Intel(R) Core(TM) i7-11800H", "Intel64 Family 6 Model 141 Stepping 1"));
+
+            Assert.Equal(Features.CPU_CodeName.Cezanne, Features.GetCpuType("AMD Ryzen 7 5800H with Radeon Graphics"));
+            Assert.Equal(Features.CPU_CodeName.Renoir, Features.GetCpuType("AMD Ryzen 5 4500U with Radeon Graphics"));
+            Assert.True(Features.GetCpuType("AMD Ryzen 9 7940HS") > Features.CPU_CodeName.CezanneU);
+        }
+
+        [Fact]
         public void Intel_generation_is_read_from_the_model_number()
         {
             Assert.Equal(10, Features.GetIntelProcessorGeneration("Intel(R) Core(TM) i7-10750H CPU @ 2.60GHz", "16W1", "GE66 Raider 10SF", "x"));

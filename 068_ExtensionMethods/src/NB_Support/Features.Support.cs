@@ -129,10 +129,40 @@ namespace NB_Support
         /// <summary>
         /// Code name of the processor. Intel parts are looked up by CPUID model, then by
         /// ProcessorId, then by name and generation; AMD parts by the number in their name.
+        /// Comet, Ice and Tiger Lake and AMD 4000/5000 parts come under the older names the callers test.
         /// </summary>
         public static CPU_CodeName GetCpuType(string ProcessorName = "", string CpuIdentifier = "")
         {
             string cpuName = string.IsNullOrEmpty(ProcessorName) ? (string)GetRegValue(REG_CPU, REG_Value_ProcessorNameString, "") : ProcessorName;
+            CPU_CodeName codeName = GetCpuCodeName(cpuName, CpuIdentifier);
+            switch (codeName)
+            {
+                case CPU_CodeName.CometLake_H:
+                case CPU_CodeName.CometLake_U:
+                case CPU_CodeName.CometLake_Other:
+                    return CPU_CodeName.Comet_Lake;
+                case CPU_CodeName.IceLake:
+                    return CPU_CodeName.Ice_Lake;
+                case CPU_CodeName.TigerLake_H:
+                case CPU_CodeName.TigerLake_U:
+                case CPU_CodeName.TigerLake_Other:
+                    return CPU_CodeName.TigerLake;
+                case CPU_CodeName.AMD_H:
+                case CPU_CodeName.AMD_U:
+                    // "4800H" is Renoir H, "5600U" Cezanne U; later series keep AMD_H/AMD_U.
+                    string model = cpuName.SplitRemoveEmptyEntries(' ', '-').FirstOrDefault(token => Regex.IsMatch(token, @"^\d{4}")) ?? "";
+                    bool isH = codeName == CPU_CodeName.AMD_H;
+                    if (model.StartsWith("4"))
+                        return isH ? CPU_CodeName.RenoirH : CPU_CodeName.Renoir;
+                    if (model.StartsWith("5"))
+                        return isH ? CPU_CodeName.Cezanne : CPU_CodeName.CezanneU;
+                    break;
+            }
+            return codeName;
+        }
+
+        private static CPU_CodeName GetCpuCodeName(string cpuName, string CpuIdentifier)
+        {
 
             if (cpuName.IgnoreCaseContains("AMD"))
             {

@@ -87,13 +87,17 @@ namespace NB_Support
             AMD_200,
             AMD_100,
 
-            // Code names the notebook Base Module pages (058, 074) test for. GetCpuType does not
-            // return them.
-            SkylakeS,
+            // The names the notebook pages (058, 074) and the base module (008) test GetCpuType's result
+            // against. The older ones sort below every code above, so that newer codes sort after CezanneU
+            // (058 PluginClass.newUIMainEntry); GetCpuType returns them for Comet, Ice and Tiger Lake and
+            // for AMD 4000/5000 parts. Where a name means a code above, it is that code.
+            SkylakeS = -14,
             SkylakeH,
             KabylakeS,
             KabylakeH,
             KabylakeU,
+            WHL_U,
+            CFL_U,
             Comet_Lake,
             Ice_Lake,
             TigerLake,
@@ -101,34 +105,30 @@ namespace NB_Support
             Renoir,
             Cezanne,
             CezanneU,
-            AMDM28,
+            AMDM28 = AMD_100 + 1,
             AMDA77,
             RenoirH,
-            AlderLakeP,
             Yellow_Carp,
             Mendocino,
             VanGogh_FL16,
             EMERALDRIDGEAPU,
-            MeteorLakeP,
             MERO23x8,
             MERO24x8,
             STX40,
-
-            // Code names the base module (008) tests for. GetCpuType does not return them.
-            AlderLake,
-            Alder_Lake,
-            ADL_HX,
             ADL_S_K_KS,
             RaptorLakeR,
             RPL_P,
-            RPL_HX,
             RPL_H_HX,
             RPL_MTL_HX,
             BartLake,
             Redwoodlake,
-            Intel_11th,
-            WHL_U,
-            CFL_U
+            AlderLakeP = AlderLake_P,
+            AlderLake = AlderLake_P,
+            Alder_Lake = AlderLake_P,
+            ADL_HX = AlderLake_S,
+            MeteorLakeP = MeteorLake,
+            RPL_HX = RaptorLake,
+            Intel_11th = TigerLake
         }
 
         static void Log(string message)
