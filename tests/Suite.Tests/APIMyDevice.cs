@@ -56,7 +56,9 @@ namespace Suite.Tests
             Assert.Equal(new byte[1], Send(plugin, 0x08, "token-1"));
             string token = C_Registry.GetKeyValue(Key, "token");
             Assert.NotEqual("token-1", token);
-            Assert.Equal("token-1", Decrypt(token, "ENCRYPTION_KEY_PLACEHOLDER"));
+            // 037 reads it back with its Class_Login.Encyp (PelravelMemberCenterApi.Edit_Subscribe); Mono can't
+            // load that class, so its key is written here.
+            Assert.Equal("token-1", Decrypt(token, "MSIMFswDQYJKoZIhvcNAQEBBQADSgAwRwJAfeQ9mVCT548WSCVfwsMTcD+G4/s+ARR96otM8DGvxRfKpnxlIXTR0+8UNCRQDlOEXOmTTi11GkujTEewpI0/0QIDAQAB"));
             Send(plugin, 0x09);
             Assert.Equal("", C_Registry.GetKeyValue(Key, "token"));
 

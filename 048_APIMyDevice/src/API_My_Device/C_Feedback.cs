@@ -190,7 +190,7 @@ namespace API_My_Device
             {
                 byte[] BDay = new byte[RequestData.Length - 2];
                 Array.Copy(RequestData, 2, BDay, 0, BDay.Length);
-                string encode_value = StringEncryptDecrypt.Encrypt(Encoding.UTF8.GetString(BDay), "ENCRYPTION_KEY_PLACEHOLDER");
+                string encode_value = StringEncryptDecrypt.Encrypt(Encoding.UTF8.GetString(BDay), "MSIMFswDQYJKoZIhvcNAQEBBQADSgAwRwJAfeQ9mVCT548WSCVfwsMTcD+G4/s+ARR96otM8DGvxRfKpnxlIXTR0+8UNCRQDlOEXOmTTi11GkujTEewpI0/0QIDAQAB");
                 C_Registry.SetKeyValue(@"Component\My Device", "token", encode_value, RegistryValueKind.String);
             }
             else if (CS_CommonAPI.C_API.CompareBytes(RequestData, CMD_UserLogout, 0, 2) == 0)
