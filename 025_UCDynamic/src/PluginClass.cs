@@ -1,6 +1,7 @@
 using CS_CommonAPI;
 using EnumType = CS_CommonAPI; // EnumType.UI_Platform is the SDK's UI_Platform
 using ixleRex;
+using C_Log = ixleRex.C_Log;
 using JalroTo;
 using System;
 using System.Collections;
