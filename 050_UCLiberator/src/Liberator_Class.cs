@@ -320,7 +320,7 @@ namespace UC_Liberator
         public int LoadXML()
         {
 
-            string path = AppDomain.CurrentDomain.BaseDirectory + "Device\\KeyConfig.txt";
+            string path = System.IO.Path.GetDirectoryName(typeof(ScanCodeToHID).Assembly.Location) + "\\Device\\KeyConfig.txt";
             var ser = new System.Xml.Serialization.XmlSerializer(ScanKeys.GetType());
             using (var disposableStream = System.IO.File.Open(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
@@ -338,7 +338,7 @@ namespace UC_Liberator
         public int LoadXML_UK()
         {
 
-            string path = AppDomain.CurrentDomain.BaseDirectory + "Device\\KeyConfig_UK.txt";
+            string path = System.IO.Path.GetDirectoryName(typeof(ScanCodeToHID).Assembly.Location) + "\\Device\\KeyConfig_UK.txt";
             var ser = new System.Xml.Serialization.XmlSerializer(ScanKeys.GetType());
             using (var disposableStream = System.IO.File.Open(path, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
