@@ -18,7 +18,7 @@ namespace UC_Power_Supply_Unit
         [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
 
-        private static string DirPath = string.Format(@"{0}\PELRAVEL\PELRAVEL Center\Power Supply Unit\Profile\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
+        private static string DirPath = string.Format(@"{0}\MSI\PELRAVEL Center\Power Supply Unit\Profile\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
 
         /// <summary>
         /// INIPath is a file name within the Profile folder, which is created here.

@@ -1603,7 +1603,7 @@ namespace UC_Power_Supply_Unit
 
         public string Profile_Load(string _section, string _key)
         {
-            string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PELRAVEL\PELRAVEL Center\Power Supply Unit\Profile\";
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\MSI\PELRAVEL Center\Power Supply Unit\Profile\";
             string fileName = "Profile.cfg";
 
             try
