@@ -155,10 +155,16 @@ namespace NorraNor
                     {
                         galreLio.iapi_login(login_data);
                     }
-                    // Re-entry with "API_Login_All" hands the result to whatever handles that
-                    // name. There is no branch for it in this method.
+                    // Re-entry with "API_Login_All" ends the sign-in (the branch below).
                     API_Query_Loading("API_Login_All");
                 }, tbx_PELRAVELRouter_Login_Username.Text + "$$" + StrPassword);
+            }
+            else if (s_action_name == "API_Login_All")
+            {
+                // A sign-in from the login page ends as the automatic one does: with a session,
+                // the main page opens from the router's status and mode; without, the login page
+                // shows again.
+                Check_Login_Status(galreLio != null && galreLio.isLogin);
             }
             //==============================================
             // Dash Board

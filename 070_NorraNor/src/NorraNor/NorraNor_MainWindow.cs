@@ -341,214 +341,7 @@ namespace NorraNor
                     Log.LibLogWriter("check status start ");
                     // Automatic sign-in happens only when the API object exists and reports
                     // bAutoLogin; every other case is sent to the login page.
-                    if (galreLio != null && galreLio.bAutoLogin)
-                    {
-                        //查看裝置狀態
-                        try
-                        {
-                            get_opmode_object r_opmode_obj;
-                            this.Dispatcher.BeginInvoke((Action)(() =>
-                            {
-                                this.gr_PELRAVELRouter_Main_Loading.Visibility = Visibility.Visible;
-                                DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
-
-                                gr_PELRAVELRouter_LoginPage.Visibility = Visibility.Collapsed;
-                                Log.LibLogWriter("Dispatcher check status top end");
-                            }));
-                            // This is a blocking network call on the worker thread. Any result
-                            // other than Success is turned into the exception thrown at the end of
-                            // this block.
-                            status_result_obj r_status_obj = galreLio.cmd_get_status();
-
-                            if (r_status_obj.result == return_code.NO_ERROR)
-                            {
-                                MenuSelectedUI = "ch_PELRAVELRouter_MainPage_Menu_Dashboard";
-                                r_opmode_obj = galreLio.cmd_get_opmode();
-
-                                if (r_opmode_obj.result == return_code.NO_ERROR)
-                                {
-                                    // The WAN type is reported only after both the status and
-                                    // operating-mode calls have succeeded.
-                                    galreLio.SendDataToSDK("PELRAVEL Router_IPV4_", r_status_obj.wanType.ToString());
-
-                                    //2023.04.02 Log data and can't with Login String start
-                                    Log.LibLogWriter("Login Success! Device:" + this.sModel + ", FW:" + this.sFWver + ",, Country:" + this.sCountry + ", Https" + galreLio.s_Host + " ");
-                                    //2023.04.02 Log data and can't with Login String end 
-                                    bRoutermode = r_opmode_obj.router;
-
-                                    this.Dispatcher.BeginInvoke((Action)(() =>
-                                    {
-                                        gr_PELRAVELRouter_MainPage_Menu.Visibility = Visibility.Visible;
-                                        gr_PELRAVELRouter_MainPage_Content_area.Visibility = Visibility.Visible;
-
-                                        // Feature menus change only when a model name is set; with
-                                        // an empty sModel they keep their XAML defaults.
-                                        if ((!String.IsNullOrEmpty(this.sModel)) && (!isMysticLightSupport))
-                                        {
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_GameLight.Visibility = Visibility.Collapsed;
-                                            // With the game-light entry collapsed, the game-center
-                                            // submenu is given half of its full height of 223.
-                                            gr_PELRAVELRouter_MainPage_Sub_Menu_GameCenter.Height = 111.5;
-                                        }
-                                        else if ((!String.IsNullOrEmpty(this.sModel)) && (isMysticLightSupport))
-                                        {
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_GameLight.Visibility = Visibility.Visible;
-                                            gr_PELRAVELRouter_MainPage_Sub_Menu_GameCenter.Height = 223;
-                                        }
-
-
-                                        if ((!String.IsNullOrEmpty(this.sModel)) && (!isAdvancedSupport))
-                                        {
-                                            ch_PELRAVELRouter_MainPage_Menu_Advenced.Visibility = Visibility.Collapsed;
-                                        }
-                                        else if ((!String.IsNullOrEmpty(this.sModel)) && (isAdvancedSupport))
-                                        {
-                                            ch_PELRAVELRouter_MainPage_Menu_Advenced.Visibility = Visibility.Visible;
-                                        }
-                                        // WAN, parental control and QoS menus appear only in
-                                        // router mode and are collapsed in any other mode.
-                                        if (r_opmode_obj.router)
-                                        {
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_WAN.Visibility = Visibility.Visible;
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_ParentalControl.Visibility = Visibility.Visible;
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_QoS.Visibility = Visibility.Visible;
-                                        }
-                                        else
-                                        {
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_WAN.Visibility = Visibility.Collapsed;
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_ParentalControl.Visibility = Visibility.Collapsed;
-                                            ch_PELRAVELRouter_MainPage_Sub_Menu_QoS.Visibility = Visibility.Collapsed;
-                                        }
-                                        // Status data is loaded and timers are started only while
-                                        // the dashboard page is the visible content.
-                                        if (sv_PELRAVELRouter_MainPage_Content_Dashboard_Parent.Visibility == Visibility.Visible)
-                                        {
-                                            this.sv_PELRAVELRouter_MainPage_Content_Dashboard_Parent.ScrollToTop();
-                                            Router_Mode_Initialize(r_status_obj);
-                                            Router_Status_Initialize(r_status_obj);
-
-                                            // The polling timers are started only while the router
-                                            // page has focus.
-                                            if (bRouterFouse)
-                                            {
-                                                this.t_RouterStatus.Start();
-                                                this.t_DeviceConnectionStatus.Start();
-                                            }
-
-                                            // The dashboard child is created by a separate queued
-                                            // task, so it may not exist yet when this runs.
-                                            if (_child_Dashboard != null)
-                                            {
-                                                _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsEnabled = isphase2Support;
-                                                _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Internet_Status.IsEnabled = isphase2Support;
-                                                _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wired_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
-                                                _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wireless_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
-                                            }
-                                            Log.LibLogWriter("NorraNor_MainWindow AutoLogin t_RouterStatus.Start");
-                                        }
-                                        //2023.09.12 IOTLW-1693 Start
-                                        if (!r_status_obj.wizard)
-                                        {
-                                            isFirstWizrad = true;
-                                            Bt_PELRAVELRouter_MainPage_Internet_Wizard_Click(this, null);
-
-                                        }
-                                        //2023.09.12 IOTLW-1693 End
-
-                                        Log.LibLogWriter("Dispatcher check status UI end");
-                                    }));
-                                }
-
-                                // Device-status tabs are enabled only on models with phase-2
-                                // support; other models have them disabled and unchecked.
-                                if (isphase2Support)
-                                {
-                                    get_devicestatus r_dobj = galreLio.cmd_get_devicestatus();
-
-                                    if (r_dobj.result == return_code.NO_ERROR)
-                                    {
-                                        this.Dispatcher.BeginInvoke((Action)(() =>
-                                        {
-                                            _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Wired_Clients_list.Visibility = Visibility.Collapsed;
-                                            _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Wireless_Clients_list.Visibility = Visibility.Collapsed;
-                                            _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_USB_Device_list.Visibility = Visibility.Collapsed;
-                                            _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Status.Visibility = Visibility.Visible;
-                                            _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Internet_Status.Visibility = Visibility.Collapsed;
-
-                                            _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Internet_Status.IsEnabled = true;
-                                            _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsEnabled = true;
-                                            _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsChecked = true;
-
-                                            _child_Dashboard.Set_Dashboard_Device_Status_Data(r_dobj);
-                                        }));
-                                    }
-                                    else
-                                    {
-                                        Log.LibLogWriter("cmd_get_devicestatus result Fail!");
-                                    }
-
-                                    this.Dispatcher.BeginInvoke((Action)(() =>
-                                    {
-                                        _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wired_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Edit");
-                                        _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wireless_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Edit");
-                                    }));
-                                }
-                                else
-                                {
-                                    this.Dispatcher.BeginInvoke((Action)(() =>
-                                    {
-                                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Status.Visibility = Visibility.Collapsed;
-                                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Internet_Status.Visibility = Visibility.Collapsed;
-
-                                        _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Internet_Status.IsEnabled = false;
-                                        _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsEnabled = false;
-                                        _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsChecked = false;
-                                        _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wired_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
-                                        _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wireless_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
-                                    }));
-                                }
-                            }
-                            else
-                            {
-                                // Throwing sends control to the catch below, which logs the user
-                                // out on the UI thread.
-                                throw new Exception("cmd_get_status failed!");
-                            }
-                        }
-                        catch (Exception exception)
-                        {
-                            Log.LibLogWriter("NorraNor_MainWindow" + exception.StackTrace);
-                            this.Dispatcher.BeginInvoke((Action)(() =>
-                            {
-                                Logout(false);
-
-                            }));
-                        }
-                        finally
-                        {
-                            // The finally block always hides the loading grid and the main
-                            // window's mask, whether sign-in succeeded or failed.
-                            Log.LibLogWriter("check status end");
-                            Dispatcher.BeginInvoke((Action)(() =>
-                            {
-                                this.gr_PELRAVELRouter_Main_Loading.Visibility = Visibility.Collapsed;
-                                DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
-                                Log.LibLogWriter("Dispatcher check status finally end");
-                            }));
-                        }
-                    }
-                    else
-                    {
-                        // The reference is cleared so later handlers treat the control as signed
-                        // out.
-                        galreLio = null;
-
-                        Log.LibLogWriter("check status end to InitLoginUI");
-                        Dispatcher.BeginInvoke((Action)(() =>
-                        {
-                            InitLoginUI(false);
-                        }));
-                    }
+                    Check_Login_Status(galreLio != null && galreLio.bAutoLogin);
                 }
             });
 
@@ -573,6 +366,223 @@ namespace NorraNor
 
         }
         #endregion
+
+        /// <summary>
+        /// Ends a sign-in, the automatic one of the constructor or one from the login page
+        /// ("API_Login_All"): when bSignedIn, the main page opens from the router's status and
+        /// mode, or the session logs out when they cannot be read; otherwise the login page shows.
+        /// </summary>
+        private void Check_Login_Status(bool bSignedIn)
+        {
+            if (bSignedIn)
+            {
+                //查看裝置狀態
+                try
+                {
+                    get_opmode_object r_opmode_obj;
+                    this.Dispatcher.BeginInvoke((Action)(() =>
+                    {
+                        this.gr_PELRAVELRouter_Main_Loading.Visibility = Visibility.Visible;
+                        DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
+
+                        gr_PELRAVELRouter_LoginPage.Visibility = Visibility.Collapsed;
+                        Log.LibLogWriter("Dispatcher check status top end");
+                    }));
+                    // This is a blocking network call on the worker thread. Any result
+                    // other than Success is turned into the exception thrown at the end of
+                    // this block.
+                    status_result_obj r_status_obj = galreLio.cmd_get_status();
+
+                    if (r_status_obj.result == return_code.NO_ERROR)
+                    {
+                        MenuSelectedUI = "ch_PELRAVELRouter_MainPage_Menu_Dashboard";
+                        r_opmode_obj = galreLio.cmd_get_opmode();
+
+                        if (r_opmode_obj.result == return_code.NO_ERROR)
+                        {
+                            // The WAN type is reported only after both the status and
+                            // operating-mode calls have succeeded.
+                            galreLio.SendDataToSDK("PELRAVEL Router_IPV4_", r_status_obj.wanType.ToString());
+
+                            //2023.04.02 Log data and can't with Login String start
+                            Log.LibLogWriter("Login Success! Device:" + this.sModel + ", FW:" + this.sFWver + ",, Country:" + this.sCountry + ", Https" + galreLio.s_Host + " ");
+                            //2023.04.02 Log data and can't with Login String end 
+                            bRoutermode = r_opmode_obj.router;
+
+                            this.Dispatcher.BeginInvoke((Action)(() =>
+                            {
+                                gr_PELRAVELRouter_MainPage_Menu.Visibility = Visibility.Visible;
+                                gr_PELRAVELRouter_MainPage_Content_area.Visibility = Visibility.Visible;
+
+                                // Feature menus change only when a model name is set; with
+                                // an empty sModel they keep their XAML defaults.
+                                if ((!String.IsNullOrEmpty(this.sModel)) && (!isMysticLightSupport))
+                                {
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_GameLight.Visibility = Visibility.Collapsed;
+                                    // With the game-light entry collapsed, the game-center
+                                    // submenu is given half of its full height of 223.
+                                    gr_PELRAVELRouter_MainPage_Sub_Menu_GameCenter.Height = 111.5;
+                                }
+                                else if ((!String.IsNullOrEmpty(this.sModel)) && (isMysticLightSupport))
+                                {
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_GameLight.Visibility = Visibility.Visible;
+                                    gr_PELRAVELRouter_MainPage_Sub_Menu_GameCenter.Height = 223;
+                                }
+
+
+                                if ((!String.IsNullOrEmpty(this.sModel)) && (!isAdvancedSupport))
+                                {
+                                    ch_PELRAVELRouter_MainPage_Menu_Advenced.Visibility = Visibility.Collapsed;
+                                }
+                                else if ((!String.IsNullOrEmpty(this.sModel)) && (isAdvancedSupport))
+                                {
+                                    ch_PELRAVELRouter_MainPage_Menu_Advenced.Visibility = Visibility.Visible;
+                                }
+                                // WAN, parental control and QoS menus appear only in
+                                // router mode and are collapsed in any other mode.
+                                if (r_opmode_obj.router)
+                                {
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_WAN.Visibility = Visibility.Visible;
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_ParentalControl.Visibility = Visibility.Visible;
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_QoS.Visibility = Visibility.Visible;
+                                }
+                                else
+                                {
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_WAN.Visibility = Visibility.Collapsed;
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_ParentalControl.Visibility = Visibility.Collapsed;
+                                    ch_PELRAVELRouter_MainPage_Sub_Menu_QoS.Visibility = Visibility.Collapsed;
+                                }
+                                // Status data is loaded and timers are started only while
+                                // the dashboard page is the visible content.
+                                if (sv_PELRAVELRouter_MainPage_Content_Dashboard_Parent.Visibility == Visibility.Visible)
+                                {
+                                    this.sv_PELRAVELRouter_MainPage_Content_Dashboard_Parent.ScrollToTop();
+                                    Router_Mode_Initialize(r_status_obj);
+                                    Router_Status_Initialize(r_status_obj);
+
+                                    // The polling timers are started only while the router
+                                    // page has focus.
+                                    if (bRouterFouse)
+                                    {
+                                        this.t_RouterStatus.Start();
+                                        this.t_DeviceConnectionStatus.Start();
+                                    }
+
+                                    // The dashboard child is created by a separate queued
+                                    // task, so it may not exist yet when this runs.
+                                    if (_child_Dashboard != null)
+                                    {
+                                        _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsEnabled = isphase2Support;
+                                        _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Internet_Status.IsEnabled = isphase2Support;
+                                        _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wired_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
+                                        _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wireless_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
+                                    }
+                                    Log.LibLogWriter("NorraNor_MainWindow AutoLogin t_RouterStatus.Start");
+                                }
+                                //2023.09.12 IOTLW-1693 Start
+                                if (!r_status_obj.wizard)
+                                {
+                                    isFirstWizrad = true;
+                                    Bt_PELRAVELRouter_MainPage_Internet_Wizard_Click(this, null);
+
+                                }
+                                //2023.09.12 IOTLW-1693 End
+
+                                Log.LibLogWriter("Dispatcher check status UI end");
+                            }));
+                        }
+
+                        // Device-status tabs are enabled only on models with phase-2
+                        // support; other models have them disabled and unchecked.
+                        if (isphase2Support)
+                        {
+                            get_devicestatus r_dobj = galreLio.cmd_get_devicestatus();
+
+                            if (r_dobj.result == return_code.NO_ERROR)
+                            {
+                                this.Dispatcher.BeginInvoke((Action)(() =>
+                                {
+                                    _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Wired_Clients_list.Visibility = Visibility.Collapsed;
+                                    _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Wireless_Clients_list.Visibility = Visibility.Collapsed;
+                                    _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_USB_Device_list.Visibility = Visibility.Collapsed;
+                                    _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Status.Visibility = Visibility.Visible;
+                                    _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Internet_Status.Visibility = Visibility.Collapsed;
+
+                                    _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Internet_Status.IsEnabled = true;
+                                    _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsEnabled = true;
+                                    _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsChecked = true;
+
+                                    _child_Dashboard.Set_Dashboard_Device_Status_Data(r_dobj);
+                                }));
+                            }
+                            else
+                            {
+                                Log.LibLogWriter("cmd_get_devicestatus result Fail!");
+                            }
+
+                            this.Dispatcher.BeginInvoke((Action)(() =>
+                            {
+                                _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wired_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Edit");
+                                _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wireless_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Edit");
+                            }));
+                        }
+                        else
+                        {
+                            this.Dispatcher.BeginInvoke((Action)(() =>
+                            {
+                                _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Status.Visibility = Visibility.Collapsed;
+                                _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Internet_Status.Visibility = Visibility.Collapsed;
+
+                                _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Internet_Status.IsEnabled = false;
+                                _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsEnabled = false;
+                                _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsChecked = false;
+                                _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wired_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
+                                _child_Dashboard.tb_PELRAVELRouter_MainPage_Dashboard_Device_Wireless_Clients_list_subTitle_Block.Text = (string)this.TryFindResource("STR_tb_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Block");
+                            }));
+                        }
+                    }
+                    else
+                    {
+                        // Throwing sends control to the catch below, which logs the user
+                        // out on the UI thread.
+                        throw new Exception("cmd_get_status failed!");
+                    }
+                }
+                catch (Exception exception)
+                {
+                    Log.LibLogWriter("NorraNor_MainWindow" + exception.StackTrace);
+                    this.Dispatcher.BeginInvoke((Action)(() =>
+                    {
+                        Logout(false);
+
+                    }));
+                }
+                finally
+                {
+                    // The finally block always hides the loading grid and the main
+                    // window's mask, whether sign-in succeeded or failed.
+                    Log.LibLogWriter("check status end");
+                    Dispatcher.BeginInvoke((Action)(() =>
+                    {
+                        this.gr_PELRAVELRouter_Main_Loading.Visibility = Visibility.Collapsed;
+                        DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
+                        Log.LibLogWriter("Dispatcher check status finally end");
+                    }));
+                }
+            }
+            else
+            {
+                // The reference is cleared so later handlers treat the control as signed
+                // out.
+                galreLio = null;
+
+                Log.LibLogWriter("check status end to InitLoginUI");
+                Dispatcher.BeginInvoke((Action)(() =>
+                {
+                    InitLoginUI(false);
+                }));
+            }
+        }
 
         public string getLastestLoginDataReg()
         {
