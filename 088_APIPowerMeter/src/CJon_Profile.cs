@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using UC_Power_Meter;
 
 namespace API_Power_Meter
 {
