@@ -68,6 +68,7 @@ namespace PELRAVEL.CentralServer
 
         /*Action Collector*/
         private static byte[] CMD_ActionData        = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0x01 };
+        private static byte[] CMD_CodeData          = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0x02 };
         private static byte[] CMD_CollectData_ON    = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0xF1 };
         private static byte[] CMD_CollectData_OFF   = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0xF2 };
 
@@ -547,6 +548,12 @@ namespace PELRAVEL.CentralServer
                                 var tempString = Encoding.UTF8.GetString(TempData);
                                 EX_DataEngine.CollectAction(tempString);
                                 return new byte[] { 0x01 };
+                            }
+                            /*User Scenario's usage records (034): uploaded as "Code Data"; 0x01 lets it drop the uploaded days.*/
+                            else if (C_API.CompareBytes(RequestData.Data, CMD_CodeData, 0, 8) == 0)
+                            {
+                                var tempString = Encoding.UTF8.GetString(RequestData.Data, 8, RequestData.Data.Length - 8);
+                                return EX_DataEngine.Post_AzureData("Code Data", tempString) ? new byte[] { 0x01 } : new byte[] { 0x02 };
                             }
                             #endregion
                             #region 傳送移除的模組訊息

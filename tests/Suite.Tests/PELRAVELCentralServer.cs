@@ -183,5 +183,40 @@ namespace Suite.Tests
             Send(9999, command.Concat(Encoding.UTF8.GetBytes("Unknown")).ToArray());
             Assert.Equal(2, C_Registry.GetKeyMultiValue(@"Component\SDK", "AutoRemoveModules").Length);
         }
+
+        [Fact]
+        public void User_scenario_usage_upload_is_posted_as_code_data_and_acknowledged()
+        {
+            // 034's upload (C_Main.cs): the records as JSON after 05 03 01 08 00 00 08 02, sent to "Kernel".
+            byte[] command = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0x02 };
+            const string records = "[{\"Date\":\"20261212\",\"Ticks\":1,\"Code\":\"A\",\"Data\":\"1\"}]";
+            DataCenter.ProcessReady = true;
+
+            var listener = new System.Net.HttpListener();
+            int port = 47600 + new Random().Next(300);
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            try
+            {
+                EX_DataEngine.Cloud_URL = $"http://127.0.0.1:{port}/";
+                var received = System.Threading.Tasks.Task.Run(() =>
+                {
+                    var context = listener.GetContext();
+                    string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    context.Response.Close();
+                    return body;
+                });
+                Assert.Equal(new byte[] { 0x01 }, Send(9999, command.Concat(Encoding.UTF8.GetBytes(records)).ToArray()));
+                Assert.Equal(records, received.Result);
+
+                // No cloud answers: 034 keeps its records.
+                EX_DataEngine.Cloud_URL = "";
+                Assert.Equal(new byte[] { 0x02 }, Send(9999, command.Concat(Encoding.UTF8.GetBytes(records)).ToArray()));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
