@@ -91,7 +91,7 @@ namespace UC_Analysis
         /// The path ends with a backslash because file names such as perf_file_name and "error.txt"
         /// are appended by plain concatenation.
         /// </summary>
-        internal static string perf_file_path = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\MSI\PELRAVEL Center\Performance Analysis\History\";
+        internal static string perf_file_path = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\PELRAVEL\PELRAVEL Center\Performance Analysis\History\";
         internal static string perf_file_name = "PerfAnal_DB.txt";
         internal static Data_Input data_Input = new Data_Input();
         internal static Data_Send DS = null;

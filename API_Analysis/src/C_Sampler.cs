@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Management;
+using System.Runtime.InteropServices;
+using System.Text;
+using CS_CommonAPI;
+using Microsoft.Win32;
+
+namespace API_Analysis
+{
+    /// <summary>
+    /// Reads one row of figures: performance counters (processor, memory paging, physical disks,
+    /// per-process load), the memory load of GlobalMemoryStatusEx and, through the server's
+    /// "Kernel" route, the engine plug-in's board and graphics data. A figure that cannot be read
+    /// is 0, a name "".
+    /// </summary>
+    internal class C_Sampler
+    {
+        [StructLayout(LayoutKind.Sequential)]
+        private struct MEMORYSTATUSEX
+        {
+            public uint dwLength;
+            public uint dwMemoryLoad;
+            public ulong ullTotalPhys;
+            public ulong ullAvailPhys;
+            public ulong ullTotalPageFile;
+            public ulong ullAvailPageFile;
+            public ulong ullTotalVirtual;
+            public ulong ullAvailVirtual;
+            public ulong ullAvailExtendedVirtual;
+        }
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool GlobalMemoryStatusEx(ref MEMORYSTATUSEX lpBuffer);
+
+        internal string CPU_Name = "";
+        internal string RAM_Name = "";
+        internal double RAM_Size;
+        internal string GPU_Name = "";
+        internal List<string> Disk_Names = new List<string>();
+
+        private readonly PerformanceCounter CPU_Counter;
+        private readonly PerformanceCounter Page_Counter;
+        private readonly List<PerformanceCounter[]> Disk_Counters = new List<PerformanceCounter[]>();
+        private InstanceDataCollectionCollection LastProcesses;
+
+        internal C_Sampler()
+        {
+            CPU_Name = Try(() => Convert.ToString(Registry.GetValue(@"HKEY_LOCAL_MACHINE\HARDWARE\DESCRIPTION\System\CentralProcessor\0", "ProcessorNameString", "")).Trim(), "");
+            MEMORYSTATUSEX Memory = MemoryStatus();
+            RAM_Size = Math.Round(Memory.ullTotalPhys / 1073741824.0);
+            RAM_Name = Try(() => WMI("SELECT Speed FROM Win32_PhysicalMemory").Select(x => x["Speed"] + " MHz").FirstOrDefault() ?? "", "");
+            GPU_Name = Try(() => WMI("SELECT Name, AdapterRAM FROM Win32_VideoController").OrderByDescending(x => Convert.ToInt64(x["AdapterRAM"] ?? 0L)).Select(x => (string)x["Name"]).FirstOrDefault() ?? "", "");
+            CPU_Counter = Try(() => new PerformanceCounter("Processor", "% Processor Time", "_Total"), null);
+            Page_Counter = Try(() => new PerformanceCounter("Memory", "Pages/sec"), null);
+            string[] Disks = Try(() => new PerformanceCounterCategory("PhysicalDisk").GetInstanceNames().Where(x => x != "_Total").OrderBy(x => x).Take(4).ToArray(), new string[0]);
+            foreach (string Disk in Disks)
+            {
+                Disk_Counters.Add(new[] { "% Disk Time", "Disk Read Bytes/sec", "Disk Write Bytes/sec" }.Select(x => Try(() => new PerformanceCounter("PhysicalDisk", x, Disk), null)).ToArray());
+                // The instance is "<disk number> <letters>"; the disk's model names it.
+                string Index = Disk.Split(' ')[0];
+                Disk_Names.Add(Try(() => WMI("SELECT Model FROM Win32_DiskDrive WHERE Index = " + int.Parse(Index, CultureInfo.InvariantCulture)).Select(x => (string)x["Model"]).FirstOrDefault(), null) ?? Disk);
+            }
+            if (Disk_Names.Count == 0)
+            {
+                Disk_Names.Add("");
+            }
+            LastProcesses = ReadProcesses();
+        }
+
+        internal object[] Sample(int ID)
+        {
+            object[] Row = new object[49];
+            Row[0] = ID;
+            Row[1] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+            Row[2] = Next(CPU_Counter);
+            Row[9] = (double)MemoryStatus().dwMemoryLoad;
+            Row[10] = Next(Page_Counter);
+            for (int i = 0; i < 4; i++)
+            {
+                PerformanceCounter[] Disk = i < Disk_Counters.Count ? Disk_Counters[i] : new PerformanceCounter[3];
+                Row[16 + i * 4] = Math.Min(100, Next(Disk[0]));
+                Row[17 + i * 4] = Math.Round(Next(Disk[1]) / 1048576, 2);
+                Row[18 + i * 4] = Math.Round(Next(Disk[2]) / 1048576, 2);
+                Row[19 + i * 4] = 0.0;
+            }
+
+            InstanceDataCollectionCollection Processes = ReadProcesses();
+            Top(Row, 4, Processes, "% Processor Time", true);
+            Top(Row, 11, Processes, "Working Set - Private", false);
+            Top(Row, 32, Processes, "IO Data Bytes/sec", true);
+            LastProcesses = Processes;
+
+            // The board engine: the CPU temperature and the fan speeds.
+            Struct_CC_Engine Board = Engine<Struct_CC_Engine>(DataCenter.CMD_CC_Engine_Data_Cur);
+            Row[3] = Board != null && Board.TemperatureValue != null && Board.TemperatureValue.Length > 0 ? (double)Board.TemperatureValue[0] : 0.0;
+            for (int i = 0; i < 4; i++)
+            {
+                Row[45 + i] = Board != null && Board.CurFanSpeed != null && Board.CurFanSpeed.Length > i ? (double)Board.CurFanSpeed[i] : 0.0;
+            }
+            // The first graphics card: its load, memory use and temperature.
+            List<Struct_VGA_EngineV2> Cards = Engine<List<Struct_VGA_EngineV2>>(DataCenter.CMD_VGA_Engine_GetCurDataV2);
+            Struct_VGA_EngineV2 Card = Cards != null ? Cards.FirstOrDefault() : null;
+            Row[37] = Card != null ? (double)Card.Usage : 0.0;
+            Row[38] = Card != null && Card.VRAM > 0 ? Math.Round(Card.VRAM_Used / Card.VRAM * 100, 1) : 0.0;
+            Row[39] = Card != null ? (double)Card.Temp_C : 0.0;
+            for (int i = 0; i < 5; i++)
+            {
+                Row[40 + i] = "";
+            }
+            return Row;
+        }
+
+        /// <summary>The five processes highest in a counter of the Process category, as "name (value)".</summary>
+        private void Top(object[] Row, int Offset, InstanceDataCollectionCollection Processes, string Counter, bool Rate)
+        {
+            List<KeyValuePair<string, double>> Values = new List<KeyValuePair<string, double>>();
+            try
+            {
+                InstanceDataCollection Current = Processes[Counter];
+                InstanceDataCollection Last = LastProcesses != null ? LastProcesses[Counter] : null;
+                foreach (InstanceData Item in Current.Values)
+                {
+                    if (Item.InstanceName == "_Total" || Item.InstanceName == "Idle")
+                    {
+                        continue;
+                    }
+                    double Value = Item.RawValue;
+                    if (Rate)
+                    {
+                        if (Last == null || !Last.Contains(Item.InstanceName))
+                        {
+                            continue;
+                        }
+                        Value = CounterSample.Calculate(Last[Item.InstanceName].Sample, Item.Sample);
+                        if (Counter == "% Processor Time")
+                        {
+                            Value /= Environment.ProcessorCount;
+                        }
+                    }
+                    else
+                    {
+                        Value /= 1048576;
+                    }
+                    Values.Add(new KeyValuePair<string, double>(Item.InstanceName, Value));
+                }
+            }
+            catch (Exception)
+            {
+            }
+            List<string> Names = Values.OrderByDescending(x => x.Value).Take(5).Select(x => string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.#})", x.Key, x.Value)).ToList();
+            for (int i = 0; i < 5; i++)
+            {
+                Row[Offset + i] = i < Names.Count ? Names[i] : "";
+            }
+        }
+
+        private static InstanceDataCollectionCollection ReadProcesses()
+        {
+            return Try(() => new PerformanceCounterCategory("Process").ReadCategory(), null);
+        }
+
+        private static T Engine<T>(byte[] Command) where T : class
+        {
+            try
+            {
+                byte[] Reply = DataCenter.Transfer_ToAPI != null ? DataCenter.Transfer_ToAPI("Kernel", Command) : null;
+                return Reply == null || Reply.Length == 0 ? null : EX_JSON.JSONDeSerializer<T>(Encoding.UTF8.GetString(Reply));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        private static double Next(PerformanceCounter Counter)
+        {
+            return Counter == null ? 0.0 : Try(() => Math.Round((double)Counter.NextValue(), 1), 0.0);
+        }
+
+        private static MEMORYSTATUSEX MemoryStatus()
+        {
+            MEMORYSTATUSEX Status = new MEMORYSTATUSEX { dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX)) };
+            try
+            {
+                GlobalMemoryStatusEx(ref Status);
+            }
+            catch (Exception)
+            {
+            }
+            return Status;
+        }
+
+        private static List<ManagementBaseObject> WMI(string Query)
+        {
+            using (ManagementObjectSearcher Searcher = new ManagementObjectSearcher(Query))
+            {
+                return Searcher.Get().Cast<ManagementBaseObject>().ToList();
+            }
+        }
+
+        private static T Try<T>(Func<T> Read, T Default)
+        {
+            try
+            {
+                return Read();
+            }
+            catch (Exception)
+            {
+                return Default;
+            }
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Text;
+using CS_CommonAPI;
+using Xunit;
+using ServerData = PELRAVEL.CentralServer.DataCenter;
+
+namespace Suite.Tests
+{
+    /// <summary>
+    /// The Performance Analysis back end (API_Analysis.dll), loaded by the central server and sent
+    /// the codes of 052's Perf_Fn through its router.
+    /// </summary>
+    public class API_Analysis_Tests : SdkBackendTests
+    {
+        private readonly string Data = Path.Combine(Path.GetTempPath(), "SuiteTests_Analysis_" + Guid.NewGuid().ToString("N")) + "/";
+
+        static API_Analysis_Tests()
+        {
+            // Mono looks for the SQLite library that System.Data.SQLite imports beside the
+            // assemblies, not in the package's runtimes folder.
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string native = Path.Combine(bin, "runtimes/linux-x64/native/libe_sqlite3.so");
+            if (File.Exists(native) && !File.Exists(Path.Combine(bin, "libe_sqlite3.so")))
+            {
+                File.Copy(native, Path.Combine(bin, "libe_sqlite3.so"));
+            }
+        }
+
+        public API_Analysis_Tests() : base("Analysis", false)
+        {
+            ServerData.PlatformInfo.Path_ProgramData = Data;
+        }
+
+        public override void Dispose()
+        {
+            Send(new byte[] { 0x0A });
+            base.Dispose();
+            if (Directory.Exists(Data))
+            {
+                Directory.Delete(Data, true);
+            }
+        }
+
+        private static string Code(params byte[] Data)
+        {
+            return Encoding.UTF8.GetString(Send(Data));
+        }
+
+        [Fact]
+        public void A_recording_samples_until_stopped_and_leaves_the_rows_and_summary_the_page_reads()
+        {
+            Assert.Equal(1, Initialized);
+            // Start with the length in seconds after the code, as Perf_Fn.start sends it.
+            Assert.Equal("0", Code(Command(new byte[] { 0x06 }, "3600")));
+            Assert.True(Wait(() => Code(0x09) == "0"));
+            Assert.Equal("1", Code(0x08));
+
+            Assert.Equal("0", Code(0x07));
+            Assert.Equal("0", Code(0x08));
+
+            string history = Data + "PELRAVEL Center/Performance Analysis/History/";
+            var summary = EX_JSON.JSONDeSerializer<UC_Analysis.Perf_Json_Struct.PerfAnal>(File.ReadAllText(history + "PerfAnal_DB.txt"));
+            Assert.Equal("0", summary.time.total);
+            Assert.Equal(summary.time.start.Substring(0, 10), DateTime.Now.ToString("yyyy/MM/dd"));
+            Assert.Matches(@"^\d{4}/\d\d/\d\d_\d\d:\d\d:\d\d$", summary.time.end);
+            Assert.NotEmpty(summary.disk);
+
+            using (var connection = new SQLiteConnection("Data source=" + history + "PerfAnal_DB.db"))
+            {
+                connection.Open();
+                using (var reader = new SQLiteCommand("SELECT * FROM ALL_Status", connection).ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    // Data_Input reads the columns by position, fans last at 45 to 48.
+                    Assert.Equal(49, reader.FieldCount);
+                    Assert.Equal(1, reader.GetInt32(0));
+                    reader.GetDouble(2);
+                    reader.GetString(4);
+                    reader.GetDouble(48);
+                }
+            }
+        }
+
+        [Fact]
+        public void A_recording_ends_by_itself_after_its_length()
+        {
+            Assert.Equal("0", Code(Command(new byte[] { 0x06 }, "0")));
+            Assert.True(Wait(() => Code(0x08) == "0"));
+            Assert.Equal("0", Code(0x09));
+        }
+
+        [Fact]
+        public void Without_a_history_folder_the_start_and_init_report_failure()
+        {
+            File.WriteAllText(Data.TrimEnd('/'), "");
+            ServerData.PlatformInfo.Path_ProgramData = Data.TrimEnd('/') + "/";
+            try
+            {
+                Assert.Equal("2", Code(Command(new byte[] { 0x06 }, "60")));
+                Assert.Equal("2", Code(0x09));
+            }
+            finally
+            {
+                File.Delete(Data.TrimEnd('/'));
+            }
+        }
+    }
+}
