@@ -118,6 +118,13 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 1, 0, 5, 6 }));
             Assert.True(DataCenter.IsMonitorEnabled);
 
+            // The monitor, gaming and scenario pages' extended graphics query; the cooling page's AI Cooling switch.
+            Assert.Equal(new byte[] { 0, 0 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 2, 0, 0, 2 }));
+            Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 1, 0, 6, 1 }));
+            Assert.True(DataCenter.IsAICoolingEnabled);
+            Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 1, 0, 6, 2 }));
+            Assert.False(DataCenter.IsAICoolingEnabled);
+
             // The gaming graphics mode has no profile in the engine.
             Assert.Null(plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 2, 0, 2, 1 }));
             Assert.Null(plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 9, 0, 0, 1 }));
@@ -156,6 +163,8 @@ namespace Suite.Tests
         {
             var plugin = Start(new Struct_PlatformInfo());
             OneCard(2);
+            // A card, but no graphics library to set its modes.
+            Assert.Equal(new byte[] { 1, 0 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 2, 0, 0, 2 }));
             byte[] command = CMD_VGA_Transfer.Concat(Encoding.UTF8.GetBytes("{\"iIndex\":0,\"Clock_Set\":1800,\"MemClock_Set\":7200}")).ToArray();
             // No graphics library serves the card, so nothing is applied, but the clocks are kept.
             Assert.Equal(new byte[] { 0 }, plugin.Transfer_Command(command));

@@ -25,11 +25,14 @@ namespace API_Engine
         private static readonly byte[] CMD_CC_Engine_ReLoadFanData = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x02 };
         private static readonly byte[] CMD_HW_Monitor_Start = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x05, 0x06 };
         private static readonly byte[] CMD_HW_Monitor_Stop = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x05, 0x07 };
+        private static readonly byte[] CMD_AICooling_Enabled = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x06, 0x01 };
+        private static readonly byte[] CMD_AICooling_Disabled = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x06, 0x02 };
         private static readonly byte[] CMD_CoolingWizardUpdate = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x07, 0x01 };
         #endregion
 
         #region Graphics engine
         private static readonly byte[] CMD_VGA_Engine_Data = { 0x05, 0x03, 0x01, 0x08, 0x02, 0x00, 0x00, 0x01 };
+        private static readonly byte[] CMD_VGA_Engine_CCStatus = { 0x05, 0x03, 0x01, 0x08, 0x02, 0x00, 0x00, 0x02 };
         private static readonly byte[] CMD_VGA_Engine_GetCurDataV2 = { 0x05, 0x03, 0x01, 0x08, 0x02, 0x00, 0x00, 0x04 };
         private static readonly byte[] CMD_VGA_Engine_Transfer = { 0x05, 0x03, 0x01, 0x08, 0x02, 0x00, 0x01, 0x01 };
         /// <summary>
@@ -104,6 +107,12 @@ namespace API_Engine
                 DataCenter.IsMonitorEnabled = RequestData[7] == 0x06;
                 return Result_OK;
             }
+            if (Is(RequestData, CMD_AICooling_Enabled) || Is(RequestData, CMD_AICooling_Disabled))
+            {
+                // The cooling page's AI Cooling (GPU sync fan) switch.
+                DataCenter.IsAICoolingEnabled = RequestData[7] == 0x01;
+                return Result_OK;
+            }
             if (Is(RequestData, CMD_CoolingWizardUpdate))
             {
                 if (DataCenter.CC_Engine == null) return Result_Fail;
@@ -121,6 +130,13 @@ namespace API_Engine
                 {
                     return GetVGAData();
                 }
+            }
+            if (Is(RequestData, CMD_VGA_Engine_CCStatus))
+            {
+                // Extended graphics support, then the OC/Silent mode buttons: 2 and 1 when a graphics
+                // library sets the cards' modes (as creator mode does), 1 and 0 for a card without one.
+                bool modes = DataCenter.SupportVGA && (DataCenter.VGA_Engine.Init_SDK_NVIDIA || DataCenter.VGA_Engine.Init_SDK_ADLX);
+                return new byte[] { (byte)(modes ? 2 : DataCenter.SupportVGA ? 1 : 0), (byte)(modes ? 1 : 0) };
             }
             if (Is(RequestData, CMD_VGA_Engine_GetCurDataV2))
             {
