@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using CS_CommonAPI;
+using Microsoft.Win32;
+using Xunit;
+using API_AI_Cooling;
+using ServerData = PELRAVEL.CentralServer.DataCenter;
+
+namespace Suite.Tests
+{
+    /// <summary>
+    /// The AI Cooling back end (API_AI Cooling.dll), loaded by the central server and sent 015's
+    /// six-byte commands through its router; then the fan sync's rules.
+    /// </summary>
+    public class API_AICooling_Tests : SdkBackendTests
+    {
+        private const string Setting = @"Setting\GPU Sync Fan";
+
+        public API_AICooling_Tests() : base("AI Cooling", false)
+        {
+            ServerData.PlatformInfo.CurUser = "tester";
+        }
+
+        public override void Dispose()
+        {
+            Send(Page(0));
+            base.Dispose();
+        }
+
+        private static byte[] Page(byte Code, string Text = "")
+        {
+            return Command(new byte[] { 0x05, 0x03, 0x02, 0x00, 0x00, Code }, Text);
+        }
+
+        [Fact]
+        public void The_pages_settings_land_under_its_key_and_delete_removes_them()
+        {
+            Assert.Equal(1, Initialized);
+            Assert.Equal(new byte[] { 0x01 }, Send(Page(1, "Mode,Manual")));
+            Assert.Equal("Manual", C_Registry.GetKeyValue(Setting, "Mode"));
+            // The plug-in class sends its default mode with two zero bytes before the text.
+            Send(Page(1, "\0\0Mode,Silent"));
+            Assert.Equal("Silent", C_Registry.GetKeyValue(Setting, "Mode"));
+
+            Send(Page(5, "Block2,1"));
+            Send(Page(2, "2,FanGroupTitle,Front"));
+            Send(Page(2, "2,FanGroup,0;3;"));
+            Send(Page(3, "2,Level_1_T,60"));
+            Send(Page(4, "2,Level_1_D,45"));
+            Assert.Equal(1, C_Registry.GetKeyIntValue(Setting, "Block2"));
+            Assert.Equal("Front", C_Registry.GetKeyValue(Setting + @"\Block2", "FanGroupTitle"));
+            Assert.Equal("0;3;", C_Registry.GetKeyValue(Setting + @"\Block2", "FanGroup"));
+            Assert.Equal(60, C_Registry.GetKeyIntValue(Setting + @"\Block2\CPU", "Level_1_T"));
+            Assert.Equal(45, C_Registry.GetKeyIntValue(Setting + @"\Block2\GPU", "Level_1_D"));
+            Assert.Equal(new byte[] { 0x00 }, Send(Page(3, "2,Level_1_T,hot")));
+
+            Assert.Equal(new byte[] { 0x01 }, Send(Page(0)));
+            Assert.False(C_Registry.IsKeyExist(Setting));
+        }
+
+        [Fact]
+        public void Saved_profiles_are_kept_per_user_and_the_current_one_sets_switch_and_mode()
+        {
+            string json = "{\"Profile\":1,\"Content\":[" +
+                "{\"Mode\":0,\"Enabled\":1,\"SYSFan\":[1,0,0,0,0,0,0,0,0,0],\"CPU_Level_T\":[85,95,100],\"CPU_Level_D\":[25,35,50],\"GPU_Level_T\":[60,70,75],\"GPU_Level_D\":[30,50,65]}," +
+                "{\"Mode\":2,\"Enabled\":0,\"SYSFan\":[0,1,0,0,0,0,0,0,0,0],\"CPU_Level_T\":[85,95,100],\"CPU_Level_D\":[25,35,50],\"GPU_Level_T\":[60,70,75],\"GPU_Level_D\":[30,50,65]}]}";
+            Assert.Equal(new byte[] { 0x00 }, Send(Page(8)));
+
+            Send(Page(6, json));
+            Assert.Equal(json, C_Registry.GetKeyValue(@"Component\AI Cooling\Data", "tester"));
+
+            Assert.Equal(new byte[] { 0x01 }, Send(Page(8)));
+            Assert.Equal("Manual", C_Registry.GetKeyValue(Setting, "Mode"));
+            Assert.Equal(0, C_Registry.GetKeyIntValue(Setting, "Control"));
+        }
+
+        [Fact]
+        public void A_curve_gives_its_end_duties_outside_its_points_and_a_line_between_them()
+        {
+            var curve = new List<int[]> { new[] { 95, 35 }, new[] { 85, 25 }, new[] { 100, 50 } };
+            Assert.Equal(25, C_SyncFan.Duty(curve, 40));
+            Assert.Equal(30, C_SyncFan.Duty(curve, 90));
+            Assert.Equal(50, C_SyncFan.Duty(curve, 110));
+            Assert.Equal(0, C_SyncFan.Duty(new List<int[]>(), 90));
+        }
+
+        [Fact]
+        public void Each_fan_of_a_group_takes_the_higher_curve_and_a_fan_in_two_groups_the_highest()
+        {
+            C_SyncFan.FanGroup applied = C_SyncFan.ParseApply("FanGroup;0;2;CPU;85,25,95,35,100,50,GPU;60,30,70,50,75,65,");
+            Assert.Equal(new[] { 0, 2 }, applied.Fans);
+            Assert.Equal(3, applied.CPU.Count);
+            Assert.Equal(new[] { 75, 65 }, applied.GPU[2]);
+
+            var quiet = new C_SyncFan.FanGroup { Fans = { 2, 3 }, CPU = { new[] { 50, 80 } } };
+            // Fan index 1 has no ID in the engine's list and is left out.
+            Dictionary<int, int> duties = C_SyncFan.Duties(new[] { 1, 0, 4, 5 }, 90, 72, new[] { applied, quiet });
+            Assert.Equal(56, duties[1]);
+            Assert.Equal(80, duties[4]);
+            Assert.Equal(80, duties[5]);
+            Assert.Equal(3, duties.Count);
+        }
+    }
+}
