@@ -109,6 +109,9 @@ namespace Suite.Tests
             Assert.Equal("0;0;0;0;0;0;", Encoding.UTF8.GetString(plugin.Transfer_Command(Encoding.UTF8.GetBytes("GetCoreliquidData"))));
             // CMD_IsConnected: 2 = not connected.
             Assert.Equal(new byte[] { 0x02 }, plugin.Transfer_Command(new byte[] { 0x00, 0x00 }));
+            // CMD_GetModelSeries: nothing while the series is unknown, so 027 keeps its own.
+            DataCenter._Coreliquid.ModelSeries = -1;
+            Assert.Empty(plugin.Transfer_Command(new byte[] { 0x01, 0x08 }));
         }
 
         [Fact]

@@ -74,8 +74,8 @@ namespace UC_Coreliquid
         /// <summary>
         /// Resets iDevice to 0 and sets it from the first device status entry. The result is 1 for
         /// U, 2 for S, 4 for D and 5 for HWType 4 without EZ Display. HWType 4 with EZ Display
-        /// gives -1, and an unknown type leaves it at 0. It also sets the D-series flag and the SP
-        /// path suffix.
+        /// gives -1, and an unknown type leaves it at 0. It also sets the D-series flag, the SP
+        /// path suffix and the model index, and asks for the model series.
         /// </summary>
         public void CheckDevice()
         {
@@ -89,6 +89,7 @@ namespace UC_Coreliquid
 
                 if (DataCenter.ArrDeviceStatus != null && DataCenter.ArrDeviceStatus.Count > 0)
                 {
+                    MainData.ModelIndex = DataCenter.ArrDeviceStatus[0].ModelIndex;
                     // An entry without a display name is treated as no device, so iDevice stays 0.
                     if (DataCenter.ArrDeviceStatus[0].DeviceDisplay != null)
                     {
@@ -166,6 +167,14 @@ namespace UC_Coreliquid
                     DataCenter.bDseries = false;
                     MainData.sS_SP = "";
                     break;
+            }
+
+            // The model series (072 answers nothing while it is unknown), as the older page asks it.
+            byte[] series = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, MainData.CMD_GetModelSeries);
+            if (series != null && series.Length > 0 && series[0] != 0)
+            {
+                ModelSeries = series[0];
+                DataCenter.Print("Recive model serives is: " + ModelSeries.ToString());
             }
         }
 

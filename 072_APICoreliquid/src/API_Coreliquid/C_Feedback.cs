@@ -65,9 +65,9 @@ namespace API_Coreliquid
                 }
                 else if (C_API.CompareBytes(RequestData, DataCenter.CMD_GetModelSeries) == 0)
                 {
-                    resp = new byte[] { Convert.ToByte(DataCenter._Coreliquid.ModelSeries) };
                     if (DataCenter._Coreliquid.ModelSeries == -1)
                         return new byte[0];
+                    resp = new byte[] { Convert.ToByte(DataCenter._Coreliquid.ModelSeries) };
                     return resp;
                 }
                 else if (C_API.CompareBytes(RequestData, DataCenter.CMD_IsShowVGA) == 0)

@@ -273,6 +273,8 @@ namespace API_Coreliquid
                                             bFound = false;
                                             break;
                                     }
+                                    // The model the init read, for the UI's page choices (027's MainData.ModelIndex).
+                                    DataCenter.ArrDeviceStatus[0].ModelIndex = DataCenter._Coreliquid.ModelIndex;
                                     // The mutex is released after every owned attempt, before the
                                     // loop is left or retried.
                                     Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
