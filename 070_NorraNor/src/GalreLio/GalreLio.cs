@@ -232,6 +232,7 @@ namespace GalreLio
         public get_multiple_wifi_obj iapi_get_vacation_setting() => Send<get_multiple_wifi_obj>("get_multiple_wifi");
         public default_result_obj iapi_set_vacation_setting(set_multiple_wifi_obj wifi) => Send<default_result_obj>("set_multiple_wifi", Fields(wifi));
         public default_result_obj iapi_set_vacation_setting(set_guest_wifi_obj wifi) => Send<default_result_obj>("set_guest_wifi", Fields(wifi));
+        public get_guest_wifi_obj cmd_get_guest_wifi() => Send<get_guest_wifi_obj>("get_guest_wifi");
         public wifischedule_result_obj iapi_add_wireless_schedule(add_wifischedule_obj schedule) => Send<wifischedule_result_obj>("add_wifischedule", Fields(schedule));
         public wifischedule_result_obj iapi_edit_wireless_schedule(edit_wifischedule_obj schedule) => Send<wifischedule_result_obj>("edit_wifischedule", Fields(schedule));
         public wifischedule_result_obj iapi_delete_wireless_schedule(string uuid) => Send<wifischedule_result_obj>("del_wifischedule", Args("uuid", uuid));
@@ -261,7 +262,8 @@ namespace GalreLio
         #endregion Parental control
 
         #region QoS
-        public default_result_obj iapi_get_ai_qos() => Send<default_result_obj>("get_intelligentqos");
+        /// <summary>The AI QoS state: its mode, numbered as setAutoConfig's (1 to 4 on, any other off).</summary>
+        public status_result_obj iapi_get_ai_qos() => Send<status_result_obj>("get_intelligentqos");
         public default_result_obj iapi_set_ai_qos(int mode) => Send<default_result_obj>("set_intelligentqos", Args("mode", mode));
         public get_traditional_qos_obj iapi_get_traditional_qos() => Send<get_traditional_qos_obj>("get_traditionalqos");
         public default_result_obj iapi_set_traditional_qos(set_traditional_qos_obj qos) => Send<default_result_obj>("set_traditionalqos", Fields(qos));
@@ -302,6 +304,9 @@ namespace GalreLio
         public default_result_obj iapi_restore_restore(string sPath) => Send<default_result_obj>("set_config", Args("path", sPath));
         public get_syslog_object iapi_get_syslog_setting() => Send<get_syslog_object>("get_syslog");
         public default_result_obj iapi_set_syslog_setting(get_syslog_object syslog) => Send<default_result_obj>("set_syslog", Fields(syslog));
+
+        /// <summary>The router's system log as text.</summary>
+        public string cmd_get_syslog_result() => SendText("get_syslog_result", null);
         public default_result_obj iapi_firmware_upgrade_check_new(string sUpdatechoice) => Send<default_result_obj>("chk_ota", Args("choice", sUpdatechoice));
         public default_result_obj iapi_firmware_upgrade_upgrade_process(int sConfirm) => Send<default_result_obj>("upg_ota", Args("confirm", sConfirm));
 

@@ -16,6 +16,7 @@ using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Xml.Serialization;
 using App = System.Windows.Application;
+using static GalreLio.GalreLio;
 
 namespace NorraNor
 {
@@ -931,11 +932,15 @@ namespace NorraNor
                 isWifi5GPWPass = false;
                 isWifi6GPWPass = false;
 
-                // The wireless settings are fetched after the children exist, so the handler for
-                // "iapi_get_wireless_setting" can fill them in.
+                // The wireless settings are fetched after the children exist, so the reply can
+                // fill them in.
                 Task.Factory.StartNew(() =>
                 {
-                    galreLio.iapi_get_wireless_setting();
+                    GalreLio.get_wifi_obj r_obj = galreLio.iapi_get_wireless_setting();
+                    if (r_obj.result == return_code.NO_ERROR)
+                    {
+                        paser_pelravel_router_get_WiFi_2(r_obj);
+                    }
                     API_Query_Loading("iapi_get_wireless_setting");
                 });
             }
@@ -1015,11 +1020,14 @@ namespace NorraNor
 
                 }
 
-                // Extra SSIDs and the guest network both load through the vacation-setting API
-                // call.
+                // Extra SSIDs load through the vacation-setting API call.
                 Task.Factory.StartNew(() =>
                 {
-                    galreLio.iapi_get_vacation_setting();
+                    GalreLio.get_multiple_wifi_obj r_obj = galreLio.iapi_get_vacation_setting();
+                    if (r_obj.result == return_code.NO_ERROR)
+                    {
+                        paser_pelravel_router_get_multiple_wifi_2(r_obj);
+                    }
                     API_Query_Loading("iapi_get_vacation_setting");
                 });
             }
@@ -1113,8 +1121,12 @@ namespace NorraNor
 
                 Task.Factory.StartNew(() =>
                 {
-                    galreLio.iapi_get_vacation_setting();
-                    API_Query_Loading("iapi_get_vacation_setting");
+                    GalreLio.get_guest_wifi_obj r_obj = galreLio.cmd_get_guest_wifi();
+                    if (r_obj.result == return_code.NO_ERROR)
+                    {
+                        paser_pelravel_router_get_guest_network_2(r_obj);
+                    }
+                    API_Query_Loading("cmd_get_guest_wifi");
                 });
             }
             else if (s_action_name == "Bt_PELRAVELRouter_MainPage_Content_GuestNetwork_Save")
@@ -1222,7 +1234,11 @@ namespace NorraNor
             {
                 Task.Factory.StartNew(() =>
                 {
-                    galreLio.iapi_get_gamelight_info();
+                    GalreLio.get_ml_obj r_obj = galreLio.iapi_get_gamelight_info();
+                    if (r_obj.result == return_code.NO_ERROR)
+                    {
+                        Dispatcher.BeginInvoke(new Action(() => pt_PELRAVELRouter_GameLight_GetInfo(r_obj)));
+                    }
                     API_Query_Loading("iapi_get_gamelight_info");
                 });
             }
@@ -1254,7 +1270,11 @@ namespace NorraNor
                 // Both the menu entry and the WAN Setting tab reload the WAN info from the router.
                 Task.Factory.StartNew(() =>
                 {
-                    galreLio.iapi_get_wan_info();
+                    GalreLio.get_wan_obj r_obj = galreLio.iapi_get_wan_info();
+                    if (r_obj.result == return_code.NO_ERROR)
+                    {
+                        Dispatcher.BeginInvoke(new Action(() => pt_PELRAVELRouter_MainPage_Content_Advenced_WAN_TraySetting_Get(r_obj)));
+                    }
 
                     API_Query_Loading("iapi_get_wan_info");
                 });
@@ -1397,7 +1417,11 @@ namespace NorraNor
             {
                 Task.Factory.StartNew(() =>
                 {
-                    galreLio.iapi_get_portforwarding_rule();
+                    GalreLio.get_port_forwarding_obj r_obj = galreLio.iapi_get_portforwarding_rule();
+                    if (r_obj.result == return_code.NO_ERROR)
+                    {
+                        Dispatcher.BeginInvoke(new Action(() => pt_PELRAVELRouter_MainPage_Content_Advenced_WAN_Port_Forwarding_Get(r_obj)));
+                    }
 
                     API_Query_Loading("iapi_get_portforwarding_rule");
                 });
@@ -1538,7 +1562,11 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_parental_devices();
+                        GalreLio.get_parental_obj r_obj = galreLio.iapi_get_parental_devices();
+                        if (r_obj.result == return_code.NO_ERROR)
+                        {
+                            Dispatcher.BeginInvoke(new Action(() => pt_PELRAVELRouter_MainPage_Content_Advenced_Parental_Control_Filters_Get(r_obj)));
+                        }
                         API_Query_Loading("iapi_get_parental_devices");
                     });
                 }
@@ -1546,7 +1574,11 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_timeschedule_devices();
+                        GalreLio.get_timeschedule_obj r_obj = galreLio.iapi_get_timeschedule_devices();
+                        if (r_obj.result == return_code.NO_ERROR)
+                        {
+                            Dispatcher.BeginInvoke(new Action(() => pt_PELRAVELRouter_MainPage_Content_Advenced_ParentalControl_TimeSchedule_Get(r_obj)));
+                        }
                         API_Query_Loading("iapi_get_timeschedule_devices");
                     });
                 }
@@ -1728,7 +1760,11 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_ai_qos();
+                        GalreLio.status_result_obj r_obj = galreLio.iapi_get_ai_qos();
+                        if (r_obj.result == return_code.NO_ERROR)
+                        {
+                            Dispatcher.BeginInvoke(new Action(() => pt_PELRAVELRouter_MainPage_Content_Advenced_QoS_AIQoS_Get(r_obj)));
+                        }
                         API_Query_Loading("iapi_get_ai_qos");
                     });
                 }
@@ -1736,7 +1772,11 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_traditional_qos();
+                        GalreLio.get_traditional_qos_obj r_obj = galreLio.iapi_get_traditional_qos();
+                        if (r_obj.result == return_code.NO_ERROR)
+                        {
+                            Dispatcher.BeginInvoke(new Action(() => Show_TraditionalQoS_Setting(r_obj)));
+                        }
                         API_Query_Loading("iapi_get_traditional_qos");
                     });
                 }
@@ -1744,7 +1784,11 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_bandwidth_limiter();
+                        GalreLio.get_bandwidth_limiter_obj r_obj = galreLio.iapi_get_bandwidth_limiter();
+                        if (r_obj.result == return_code.NO_ERROR)
+                        {
+                            Dispatcher.BeginInvoke(new Action(() => Show_BandwidthLimiter_Setting(r_obj)));
+                        }
                         API_Query_Loading("iapi_get_bandwidth_limiter");
                     });
                 }
@@ -1989,7 +2033,7 @@ namespace NorraNor
                     {
                         // The request name here is get_opmode, but the re-entry name is
                         // "iapi_get_operationmode_setting". Handlers match on the second name.
-                        galreLio.iapi_get_opmode_setting();
+                        API_Refresh_OpMode(null);
                         API_Query_Loading("iapi_get_operationmode_setting");
                     });
                 }
@@ -1997,7 +2041,7 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_system_management_setting();
+                        API_Refresh_AccountInfo(null);
                         API_Query_Loading("iapi_get_system_management_setting");
                     });
                 }
@@ -2005,7 +2049,7 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_restore_default();
+                        API_Refresh_RebootSchedule(null);
                         API_Query_Loading("iapi_get_restore_default");
                     });
                 }
@@ -2013,7 +2057,7 @@ namespace NorraNor
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        galreLio.iapi_get_syslog_setting();
+                        API_Cmd_Get_Syslog(null);
                         API_Query_Loading("iapi_get_syslog_setting");
                     });
                 }
@@ -2061,11 +2105,7 @@ namespace NorraNor
 
                     if (_child_Popup_ConfirmYesNo == MessageBoxResult.Yes)
                     {
-                        // Loading defaults is followed by an explicit reboot, 50 ms apart, so the
-                        // defaults are applied by a restart.
-                        galreLio.iapi_set_restore_default_load_def();
-                        Thread.Sleep(50);
-                        galreLio.iapi_set_restore_default_reboot();
+                        API_Query_Load_Default(null);
                         API_Query_Loading("iapi_set_restore_default");
                         Thread.Sleep(2000);
                     }
@@ -2078,7 +2118,7 @@ namespace NorraNor
                     DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Show_Confirm_YesNo);
                     if (_child_Popup_ConfirmYesNo == MessageBoxResult.Yes)
                     {
-                        galreLio.iapi_set_restore_default_reboot();
+                        API_Cmd_SystemReboot(null);
                         API_Query_Loading("iapi_set_restore_default");
                     }
                 });

@@ -92,64 +92,6 @@ namespace NorraNor
                 }
             }
         }
-        /// <summary>
-        /// This holds one bandwidth-limiter reply. ShowBandwidthLimiter touches WPF controls, so it
-        /// must run on the UI thread.
-        /// </summary>
-        private sealed class BandwidthLimiterState
-        {
-            public get_bandwidth_limiter_obj r_status_obj;
-            public bf owner;
-
-            internal void ShowBandwidthLimiter()
-            {
-                this.owner.oz._child_Qos_BandwidthLimiter.cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Target.Items.Clear();
-                for (int a = 0; a < this.owner.oz.dConnectedClientList.Count; ++a)
-                {
-                    this.owner.oz._child_Qos_BandwidthLimiter.cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Target.Items.Add(this.owner.oz.dConnectedClientList.ElementAt(a).Value.name + " (" + this.owner.oz.dConnectedClientList.ElementAt(a).Value.mac + ")");
-                }
-
-                if (this.r_status_obj.enable)
-                {
-                    this.owner.oz._child_Qos_BandwidthLimiter.ch_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_On.IsChecked = true;
-                }
-                else
-                {
-                    this.owner.oz._child_Qos_BandwidthLimiter.ch_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Off.IsChecked = true;
-                }
-
-                // The entry fields start at "0" on every load; each saved rule's upload and
-                // download go to its own row through setBandwidth.
-                this.owner.oz._child_Qos_BandwidthLimiter.tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text = "0";
-                this.owner.oz._child_Qos_BandwidthLimiter.tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text = "0";
-
-                if (this.r_status_obj.rule != null && this.r_status_obj.rule.Count > 0)
-                {
-                    // Old rows are removed only when the reply has rules. With a null or empty
-                    // list, the rows already shown are left as they are.
-                    this.owner.oz._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Clear();
-                    for (int h = 0; h < this.r_status_obj.rule.Count; h++)
-                    {
-                        FENRAVIKRouter_BandwidthLimiter_Child our_child = new FENRAVIKRouter_BandwidthLimiter_Child(this.owner.oz);
-
-                        our_child.index = this.owner.oz._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Count;
-                        our_child.Margin = new Thickness(0, 105 * this.owner.oz._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Count, 0, 0);
-                        our_child.setValue(this.r_status_obj.rule[h].mac, this.r_status_obj.rule[h].name);
-                        our_child.setBandwidth(this.r_status_obj.rule[h].upload, this.r_status_obj.rule[h].download);
-                        this.owner.oz._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Add(our_child);
-
-                    }
-                    // Height is set once after the loop at 105 per row, so 4 rows give 420.
-                    this.owner.oz._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Height = 105 * this.owner.oz._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Count;
-
-                    // At 32 or more rows the Add button is collapsed.
-                    if (this.owner.oz._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Count >= 32)
-                    {
-                        this.owner.oz._child_Qos_BandwidthLimiter.bt_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Add.Visibility = Visibility.Collapsed;
-                    }
-                }
-            }
-        }
 
         #endregion
 
@@ -288,27 +230,6 @@ namespace NorraNor
 
         #region === Central_Setting ===
 
-        private sealed class OpModeState
-        {
-            public get_opmode_object r_status_obj;
-            public bf owner;
-
-            /// <summary>
-            /// Only one of the two radio buttons is set, so a false router flag selects AP mode.
-            /// </summary>
-            internal void ShowOpMode()
-            {
-                if (this.r_status_obj.router)
-                {
-                    this.owner.oz._child_Administration_OpMode.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_OpMode_RouterMode.IsChecked = true;
-                }
-                else
-                {
-                    this.owner.oz._child_Administration_OpMode.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_OpMode_APMode.IsChecked = true;
-                }
-            }
-        }
-
         private sealed class OpModeCountdown
         {
             public default_result_obj r_obj;
@@ -318,85 +239,6 @@ namespace NorraNor
             {
                 // This one passes false as the last argument, unlike most other countdowns.
                 this.owner.oz.Set_loadingPercent(this.r_obj.countdown, 0, 100, false);
-            }
-        }
-
-        private sealed class DeviceNameState
-        {
-            public status_result_obj r_status_obj;
-            public bf owner;
-
-            internal void ShowDeviceName()
-            {
-                this.owner.oz._child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_DeviceName.Text = this.r_status_obj.devicename;
-            }
-        }
-
-        private sealed class RebootScheduleState
-        {
-            public get_rebootschedule_object r_obj;
-            public bf owner;
-
-            internal void ShowRebootSchedule()
-            {
-                if (this.r_obj.enable)
-                {
-                    this.owner.oz._child_Administration_RestoreDef.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_ScheduleReboot_On.IsChecked = true;
-                }
-                else
-                {
-                    this.owner.oz._child_Administration_RestoreDef.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_ScheduleReboot_Off.IsChecked = true;
-                }
-
-                // The router hour runs from 0 to 23. Hours 0 to 11 select AM with the same index,
-                // and 12 to 23 select PM minus 12: 15 becomes PM index 3, and 12 becomes PM index
-                // 0.
-                if (this.r_obj.hour < 12)
-                {
-                    this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_AMPM.SelectedIndex = 0;
-                    this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_HH.SelectedIndex = this.r_obj.hour;
-                }
-                else
-                {
-                    this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_AMPM.SelectedIndex = 1;
-                    this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_HH.SelectedIndex = this.r_obj.hour - 12;
-                }
-
-                // Minute and weekday are used directly as indexes, so the combo item order must
-                // match the router's values.
-                this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_mm.SelectedIndex = this.r_obj.minute;
-                // Repeat mode and month day come 1-based from the router and are shifted to
-                // 0-based indexes, so month day 15 selects index 14. Values of 0 or less fall back
-                // to index 0.
-                this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_Repeat.SelectedIndex = (this.r_obj.mode > 0) ? this.r_obj.mode - 1 : 0;
-                this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_WeekDay.SelectedIndex = this.r_obj.weekday;
-                this.owner.oz._child_Administration_RestoreDef.cb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_RebootTime_MounthDay.SelectedIndex = (this.r_obj.monthday > 0) ? this.r_obj.monthday - 1 : 0;
-            }
-        }
-
-        private sealed class SystemLogState
-        {
-            public get_syslog_object r_obj;
-            public string result;
-            public bf owner;
-
-            internal void ShowSystemLog()
-            {
-                if (this.r_obj.enable)
-                {
-                    this.owner.oz._child_Administration_SystemLog.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_On.IsChecked = true;
-                }
-                else
-                {
-                    this.owner.oz._child_Administration_SystemLog.ch_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_Off.IsChecked = true;
-                }
-
-                this.owner.oz._child_Administration_SystemLog.tbx_PELRAVELRouter_MainPage_Content_Administration_SystemLog_SysLogIp.Text = this.r_obj.ip;
-            }
-
-            internal void ShowResult()
-            {
-                this.owner.oz._child_Administration_SystemLog.tb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_result.Text = this.result;
             }
         }
 

@@ -472,17 +472,53 @@ namespace NorraNor
         {
 
         }
-        private void Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_AddVirtualServer_Close_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Closes the add dialog with its form emptied, as the edit dialog's close does.
+        /// </summary>
+        internal void Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_AddVirtualServer_Close_Click(object sender, RoutedEventArgs e)
         {
-
+            if (_child_WanPortForwarding_Add != null)
+            {
+                _child_WanPortForwarding_Add.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_RuleName.Text = "";
+                _child_WanPortForwarding_Add.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_IP.Text = "";
+                _child_WanPortForwarding_Add.cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Protocol.SelectedIndex = 0;
+                _child_WanPortForwarding_Add.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PublicPort.Text = "";
+                _child_WanPortForwarding_Add.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PrivatePort.Text = "";
+                _child_WanPortForwarding_Add.cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_InboundFilter.SelectedIndex = 0;
+                _child_WanPortForwarding_Add.gr_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Add.Visibility = Visibility.Collapsed;
+            }
         }
-        private void Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Server_Cancel_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Cancel drops the rule being written: the dialog closes as with its close button.
+        /// </summary>
+        internal void Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Server_Cancel_Click(object sender, RoutedEventArgs e)
         {
-
+            Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_AddVirtualServer_Close_Click(sender, e);
         }
-        private void Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Server_Add_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Appends the form's rule to the list as a new row (flag 1), filled as the edit dialog's
+        /// Update fills a row; the page's save sends it to the router. Port text that is not a
+        /// number throws before the row is added, and the dialog stays open.
+        /// </summary>
+        internal void Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Server_Add_Click(object sender, RoutedEventArgs e)
         {
-
+            FENRAVIKRouter_WanPortForwarding_Add form = _child_WanPortForwarding_Add;
+            FENRAVIKRouter_PortForwarding_Child child = new FENRAVIKRouter_PortForwarding_Child(this);
+            child.flag = 1;
+            child.index = gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Count;
+            child.Margin = new Thickness(0, 105 * gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Count, 0, 0);
+            child.tb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_RuleName.Text = form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_RuleName.Text;
+            child.tb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_IP.Text = form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_IP.Text;
+            child.setValue(form.cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Protocol.SelectedIndex,
+                           System.Convert.ToInt32(form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PublicPort.Text),
+                           System.Convert.ToInt32(form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PrivatePort.Text),
+                           form.cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_InboundFilter.SelectedIndex);
+            gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Add(child);
+            gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Height = 105 * gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Count;
+            // The list shows in place of the empty-list message.
+            sv_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Visibility = Visibility.Visible;
+            gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_MSG.Visibility = Visibility.Collapsed;
+            Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_AddVirtualServer_Close_Click(sender, e);
         }
     }
 }

@@ -249,54 +249,6 @@ namespace NorraNor
                 tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg.Text = (string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_updated");
         }
 
-        private void Show_TraditionalQoS_Setting(GalreLio.get_traditional_qos_obj r_status_obj)
-        {
-            var setting = _child_TraditonalQos_Setting;
-
-            setting.sv_PELRAVELRouter_MainPage_Content_QoS_TraditionalQoS_Parent.ScrollToTop();
-            setting.cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_ClientName.Items.Clear();
-            // The client dropdown is rebuilt from the current connected-client list each time the
-            // QoS settings are shown.
-            foreach (KeyValuePair<int, ClientInfo> client in dConnectedClientList)
-            {
-                setting.cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_ClientName.Items.Add(client.Value.name + " (" + client.Value.mac + ")");
-            }
-
-            if (r_status_obj.enable)
-                setting.ch_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_On.IsChecked = true;
-            else
-                setting.ch_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_Off.IsChecked = true;
-
-            setting.tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_UploadBandwidth.Text = r_status_obj.upload.ToString();
-            setting.tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_DownloadBandwidth.Text = r_status_obj.download.ToString();
-            setting.tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_High_percentage.Text = r_status_obj.high.ToString();
-            setting.tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_Medium_percentage.Text = r_status_obj.medium.ToString();
-            setting.tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_Low_percentage.Text = r_status_obj.low.ToString();
-
-            // Pending deletions are cleared together with the rows, so a refresh discards deletes
-            // that were not saved.
-            TraditionalQoS_Child_Delete_mac.Clear();
-            var parent = setting.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS_parent;
-            parent.Children.Clear();
-
-            if (r_status_obj.rule != null && r_status_obj.rule.Count > 0)
-            {
-                foreach (var rule in r_status_obj.rule)
-                {
-                    FENRAVIKRouter_TraditionalQoS_Child child = new FENRAVIKRouter_TraditionalQoS_Child(this);
-                    // Each row takes its position as its index and sits 105 units below the
-                    // previous one; for the third rule the index is 2, the top margin is 210, and
-                    // the parent height becomes 315.
-                    child.index = parent.Children.Count;
-                    child.Margin = new Thickness(0, 105 * parent.Children.Count, 0, 0);
-                    // Priority is passed as priority minus 1, so a router priority of 1 becomes 0.
-                    child.setValue(rule.mac, rule.name, rule.priority - 1);
-                    parent.Children.Add(child);
-                    parent.Height = 105 * parent.Children.Count;
-                }
-            }
-        }
-
         private void Show_Countdown_Loading(GalreLio.default_result_obj r_obj, bool bEnable)
         {
             // The countdown value is shown within a fixed range of 0 to 100.

@@ -20,7 +20,7 @@ namespace NorraNor
         /// </summary>
         private string push_notification_message = LocalizeText.INSERT_NOTIFY_TOKEN_failed;
 
-        /// <summary>The host's answer to the last Yes/No confirmation (restore defaults, reboot).</summary>
+        /// <summary>The answer to the last Yes/No confirmation (restore defaults, reboot), set by the two-button dialog.</summary>
         private MessageBoxResult _child_Popup_ConfirmYesNo = MessageBoxResult.None;
 
         /// <summary>The wait pop-up over the page while the router reboots or the login is locked.</summary>

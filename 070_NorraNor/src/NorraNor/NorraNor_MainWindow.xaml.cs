@@ -439,6 +439,8 @@ namespace NorraNor
         {
             gr_PELRAVELRouter_MainPage_Content_MessageBox_TwoButton.Visibility = Visibility.Collapsed;
             tb_PELRAVELRouter_MainPage_Content_MessageBox_TwoButton_content.Text = "";
+            // The answer that the restore-defaults and reboot actions read.
+            _child_Popup_ConfirmYesNo = MessageBoxResult.Yes;
             // The whitespace check alone covers null and empty too. Either way, only a real API
             // name triggers the query.
             if (!string.IsNullOrEmpty(ApiName) && !string.IsNullOrWhiteSpace(ApiName))
@@ -473,7 +475,7 @@ namespace NorraNor
 
             tb_PELRAVELRouter_MainPage_Content_MessageBox_TwoButton_content.Text = "";
             ApiName = "";
-
+            _child_Popup_ConfirmYesNo = MessageBoxResult.No;
         }
 
         private void bt_PELRAVELRouter_MainPage_Content_MessageBox_ProductLock_confirm_Click(object sender, RoutedEventArgs e)

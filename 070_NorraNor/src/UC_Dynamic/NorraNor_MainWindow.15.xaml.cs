@@ -321,16 +321,6 @@ namespace UC_Dynamic
             base.Dispatcher.BeginInvoke(new Action(() => { this.Set_loadingPercent(r_setwifi_obj.countdown, 0, 100, false); }));
         }
 
-        private void paser_pelravel_router_get_WiFi_2(GalreLio.get_wifi_obj r_getwifi_obj)
-        {
-            Log.LibLogWriter("Func : " + MethodBase.GetCurrentMethod().ReflectedType.Name, false);
-
-            base.Dispatcher.BeginInvoke(new Action(() =>
-            {
-                this.Get_childWifi_Init(r_getwifi_obj);
-            }));
-        }
-
         private void paser_pelravel_router_get_multiple_wifi(GalreLio.get_wifi_obj r_wifi_obj, GalreLio.get_multiple_wifi_obj r_obj)
         {
             Log.LibLogWriter("Func : " + MethodBase.GetCurrentMethod().ReflectedType.Name, false);
@@ -387,14 +377,6 @@ namespace UC_Dynamic
         private void paser_pelravel_router_set_multiple_wifi(GalreLio.default_result_obj r_setwifi_obj)
         {
             base.Dispatcher.BeginInvoke(new Action(() => { this.Set_loadingPercent(r_setwifi_obj.countdown, 0, 100, false); }));
-        }
-
-        private void paser_pelravel_router_get_multiple_wifi_2(GalreLio.get_multiple_wifi_obj r_obj)
-        {
-            base.Dispatcher.BeginInvoke(new Action(() =>
-            {
-                this.Get_childMultiple_Wifi_Init(r_obj);
-            }));
         }
 
         private void paser_pelravel_router_get_guest_network(GalreLio.get_wifi_obj r_wifi_obj, GalreLio.get_guest_wifi_obj r_obj)
@@ -468,15 +450,6 @@ namespace UC_Dynamic
         {
             Log.LibLogWriter("Func : " + MethodBase.GetCurrentMethod().ReflectedType.Name + " status : " + r_setwifi_obj.status.ToString() + ", countdown : " + r_setwifi_obj.countdown.ToString(), false);
             base.Dispatcher.BeginInvoke(new Action(() => { this.Set_loadingPercent(r_setwifi_obj.countdown, 0, 100, false); }));
-        }
-
-        private void paser_pelravel_router_get_guest_network_2(GalreLio.get_guest_wifi_obj r_getwifi_obj)
-        {
-            Log.LibLogWriter("Func : " + MethodBase.GetCurrentMethod().ReflectedType.Name, false);
-            base.Dispatcher.BeginInvoke(new Action(() =>
-            {
-                this.Get_childGuest_Wifi_Init(r_getwifi_obj);
-            }));
         }
 
         private void paser_pelravel_router_set_wan(GalreLio.default_result_obj r_setwifi_obj)
