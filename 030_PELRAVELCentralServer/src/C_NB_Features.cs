@@ -3,7 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using Microsoft.Win32;
 using CS_CommonAPI;
+#if UC_MY_DEVICE
+using static UC_Dynamic.DataCenter;
+#else
 using static PELRAVEL.CentralServer.DataCenter;
+#endif
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -13,7 +17,7 @@ namespace PELRAVEL.CentralServer
     /// Reads hardware details from the registry to find the processor generation and whether this
     /// laptop gets the newer feature set.
     /// </summary>
-    public class C_NB_Features
+    class C_NB_Features
     {
         /// <summary>
         /// Caches the Parse result: 0 means not yet parsed, 1 means supported and 2 means not
@@ -312,7 +316,7 @@ namespace PELRAVEL.CentralServer
         /// <summary>
         /// 判斷是否為3.0機種
         /// </summary>
-        public bool IsSupport()
+        internal bool IsSupport()
         {
             // Parse runs once per instance; later calls reuse the cached answer.
             if (_Parse == 0)
