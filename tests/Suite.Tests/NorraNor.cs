@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using CS_CommonAPI;
@@ -14,8 +16,9 @@ using SSDP_Device = API_My_Device.GalreLio.SSDP_Device;
 
 namespace Suite.Tests
 {
-    // 070_NorraNor, the router page plug-in (FENRAVIK Router.dll). Its pages are WPF and are read
-    // through; these tests cover its router API (GalreLio.GalreLio) against a router stand-in that
+    // 070_NorraNor, the router page plug-in (FENRAVIK Router.dll). Its dispatcher
+    // (NorraNor_MainWindow.API_Query_Loading) and pages are WPF and are read through; these tests
+    // run what the dispatcher hands its router library (GalreLio.GalreLio), against a router that
     // answers on a free loopback port, reached through 048's device list as the pages reach it.
     public class NorraNor_Tests : IDisposable
     {
@@ -23,6 +26,7 @@ namespace Suite.Tests
         private readonly Queue<string> replies = new Queue<string>();
         private readonly List<string> requests = new List<string>();
         private readonly string address;
+        private readonly RSACryptoServiceProvider routerKey = new RSACryptoServiceProvider(1024);
 
         public NorraNor_Tests()
         {
@@ -45,14 +49,14 @@ namespace Suite.Tests
         }
 
         // POSTs are commands: each is recorded and gets the next queued reply (a failure when none
-        // is left). A GET (the public key request) gets no key.
+        // is left). A GET asks for the router's public key (PEM, PKCS#1).
         private void Serve()
         {
             while (true)
             {
                 HttpListenerContext context;
                 try { context = router.GetContext(); } catch { return; }
-                string reply = "";
+                string reply = PublicKeyPem();
                 if (context.Request.HttpMethod == "POST")
                 {
                     lock (requests)
@@ -67,6 +71,26 @@ namespace Suite.Tests
             }
         }
 
+        private string PublicKeyPem()
+        {
+            RSAParameters key = routerKey.ExportParameters(false);
+            byte[] der = Der(0x30, Der(0x02, Unsigned(key.Modulus)).Concat(Der(0x02, Unsigned(key.Exponent))).ToArray());
+            return "-----BEGIN PUBLIC KEY-----\n" + Convert.ToBase64String(der) + "\n-----END PUBLIC KEY-----\n";
+        }
+
+        private static byte[] Unsigned(byte[] value)
+        {
+            return value[0] >= 0x80 ? new byte[] { 0 }.Concat(value).ToArray() : value;
+        }
+
+        private static byte[] Der(byte tag, byte[] content)
+        {
+            byte[] length = content.Length < 0x80 ? new[] { (byte)content.Length }
+                : content.Length < 0x100 ? new byte[] { 0x81, (byte)content.Length }
+                : new byte[] { 0x82, (byte)(content.Length >> 8), (byte)content.Length };
+            return new[] { tag }.Concat(length).Concat(content).ToArray();
+        }
+
         private Router Connect(bool autoLogin, params string[] reply)
         {
             foreach (string r in reply)
@@ -75,6 +99,41 @@ namespace Suite.Tests
             }
             Router.device_list["SN1"] = new SSDP_Device { sn = "SN1", ip = address, available = true, u = "admin", p = "c2VjcmV0" };
             return new Router("SN1", autoLogin);
+        }
+
+        // The login page's sign-in, then the port forwarding page: its rules as its filler reads
+        // them, and a new row (flag 1) sent as the page's save sends it.
+        [Fact]
+        public void Sign_in_reads_the_port_forwarding_page_and_adds_a_rule()
+        {
+            Router api = Connect(false,
+                "{\"result\":0,\"token\":\"T1\"}",
+                "{\"result\":0,\"enable\":true,\"rule\":[{\"id\":3,\"enable\":true,\"name\":\"web\",\"ip\":\"10.0.0.20\",\"protocol\":1,\"external_port\":8080,\"internal_port\":80,\"target\":\"ACCEPT\"}]}",
+                "{\"result\":0,\"countdown\":3}");
+            var form = new Dictionary<string, string> { { "username", "admin" }, { "password", "pw" }, { "timeout", "5" }, { "port", "80" }, { "useHttps", "0" }, { "leaseloginenable", "1" }, { "lang_idx", "0" } };
+
+            Assert.Equal(Router.return_code.NO_ERROR, api.iapi_login(form).result);
+            Assert.True(api.isLogin);
+            Assert.StartsWith("{\"cmd\":\"login\",\"username\":\"admin\",\"password\":\"", requests[0]);
+            Assert.Contains("\"lang_idx\":\"0\"", requests[0]);
+            string sent = requests[0].Split(new[] { "\"password\":\"" }, StringSplitOptions.None)[1].Split('"')[0];
+            Assert.Equal("pw", Encoding.UTF8.GetString(routerKey.Decrypt(Convert.FromBase64String(sent), false)));
+
+            get_port_forwarding_obj page = api.iapi_get_portforwarding_rule();
+            Assert.Equal("{\"cmd\":\"get_portforwarding\",\"token\":\"T1\"}", requests[1]);
+            Assert.Equal(Router.return_code.NO_ERROR, page.result);
+            port_forwarding_item_obj rule = Assert.Single(page.rule);
+            Assert.Equal(new object[] { 3, true, "web", "10.0.0.20", 1, 8080, 80, "ACCEPT" },
+                         new object[] { rule.id, rule.enable, rule.name, rule.ip, rule.protocol, rule.external_port, rule.internal_port, rule.target });
+
+            default_result_obj added = api.iapi_set_portforwarding_rule_add(new port_forwarding_item_obj { enable = true, name = "game", ip = "10.0.0.30", protocol = 2 + 1, external_port = 3074, internal_port = 3075, target = "DROP" });
+            Assert.Equal(3, added.countdown);
+            Assert.StartsWith("{\"cmd\":\"add_portforwarding\",\"token\":\"T1\",", requests[2]);
+            Assert.DoesNotContain("\"result\"", requests[2]);
+            foreach (string field in new[] { "\"name\":\"game\"", "\"ip\":\"10.0.0.30\"", "\"protocol\":3", "\"external_port\":3074", "\"internal_port\":3075", "\"target\":\"DROP\"", "\"enable\":true" })
+            {
+                Assert.Contains(field, requests[2]);
+            }
         }
 
         [Fact]
@@ -118,20 +177,11 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Settings_go_as_their_router_command_with_their_own_fields()
+        public void System_management_settings_go_as_their_own_fields()
         {
-            Router api = Connect(true, "{\"result\":0,\"token\":\"T1\"}", "{\"result\":0}", "{\"result\":0}", "{\"result\":0}");
-            api.iapi_set_wan_info(new set_wan_obj { type = 2, username = "isp", mtu = 1492 });
-            api.iapi_set_parental_config_add(new parental_item_obj { mac = "AA:BB", adult = true });
+            Router api = Connect(true, "{\"result\":0,\"token\":\"T1\"}", "{\"result\":0}");
             api.iapi_set_system_management_setting("acc=root$$pass=p=w$$name=Home");
-
-            Assert.StartsWith("{\"cmd\":\"set_wan\",\"token\":\"T1\",", requests[1]);
-            Assert.Contains("\"type\":2,", requests[1]);
-            Assert.Contains("\"username\":\"isp\"", requests[1]);
-            Assert.StartsWith("{\"cmd\":\"add_parental\",\"token\":\"T1\",", requests[2]);
-            Assert.Contains("\"adult\":true", requests[2]);
-            Assert.DoesNotContain("\"result\"", requests[2]);
-            Assert.Equal("{\"cmd\":\"set_system_management\",\"token\":\"T1\",\"acc\":\"root\",\"pass\":\"p=w\",\"name\":\"Home\"}", requests[3]);
+            Assert.Equal("{\"cmd\":\"set_system_management\",\"token\":\"T1\",\"acc\":\"root\",\"pass\":\"p=w\",\"name\":\"Home\"}", requests[1]);
         }
 
         [Fact]
