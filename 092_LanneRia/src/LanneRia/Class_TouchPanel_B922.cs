@@ -1761,7 +1761,7 @@ namespace LanneRia
                                             // Type-0 monitors and the M271UPV take the ComfortView
                                             // command, and all others take ProMode. The mode
                                             // number then depends on the OSD type.
-                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode;
+                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ComfortView : OSDControl.CMD.ProMode;
                                             int mode = 0;
                                             switch (OSDControl.List_MonitorItem[i].OSDModeType)
                                             {
@@ -1791,7 +1791,7 @@ namespace LanneRia
                                     {
                                         if (OSDControl.List_MonitorItem[i].ModeStyle.Contains(OSDControl.EnumOSDModeStyle.Movie))
                                         {
-                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode;
+                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ComfortView : OSDControl.CMD.ProMode;
                                             int mode = 0;
                                             switch (OSDControl.List_MonitorItem[i].OSDModeType)
                                             {
@@ -1816,7 +1816,7 @@ namespace LanneRia
                                     {
                                         if (OSDControl.List_MonitorItem[i].ModeStyle.Contains(OSDControl.EnumOSDModeStyle.Office))
                                         {
-                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode;
+                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ComfortView : OSDControl.CMD.ProMode;
                                             int mode = 0;
                                             switch (OSDControl.List_MonitorItem[i].OSDModeType)
                                             {
@@ -1841,7 +1841,7 @@ namespace LanneRia
                                     {
                                         if (OSDControl.List_MonitorItem[i].ModeStyle.Contains(OSDControl.EnumOSDModeStyle.sRGB))
                                         {
-                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode;
+                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ComfortView : OSDControl.CMD.ProMode;
                                             int mode = 0;
                                             switch (OSDControl.List_MonitorItem[i].OSDModeType)
                                             {
@@ -1866,7 +1866,7 @@ namespace LanneRia
                                     {
                                         if (OSDControl.List_MonitorItem[i].ModeStyle.Contains(OSDControl.EnumOSDModeStyle.AdobeRGB))
                                         {
-                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode;
+                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ComfortView : OSDControl.CMD.ProMode;
                                             int mode = 0;
                                             switch (OSDControl.List_MonitorItem[i].OSDModeType)
                                             {
@@ -1891,7 +1891,7 @@ namespace LanneRia
                                     {
                                         if (OSDControl.List_MonitorItem[i].ModeStyle.Contains(OSDControl.EnumOSDModeStyle.DisplayP3))
                                         {
-                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ProMode : OSDControl.CMD.ProMode;
+                                            OSDControl.CMD command = (OSDControl.List_MonitorItem[i].OSDModeType == 0 || OSDControl.List_MonitorItem[i].ModelIndex == (int)ModelIndex.M271UPV) ? OSDControl.CMD.ComfortView : OSDControl.CMD.ProMode;
                                             int mode = 0;
                                             switch (OSDControl.List_MonitorItem[i].OSDModeType)
                                             {

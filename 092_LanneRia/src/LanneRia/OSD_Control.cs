@@ -86,6 +86,8 @@ namespace LanneRia
             HDCR,
             ECOMode,
             FirmWare,
+            // The mode command of type-0 monitors and the M271UPV: the bytes the knob (033) sends them.
+            ComfortView,
         }
         #endregion 預設值
 
@@ -112,6 +114,7 @@ namespace LanneRia
              {CMD.HDCR,                       new byte[]{ 0x32, 0x34, 0x30 }},
              {CMD.ECOMode,                    new byte[]{ 0x38, 0x3F, 0x30 }},
              {CMD.FirmWare,                   new byte[]{ 0x31, 0x3C, 0x30 }},
+             {CMD.ComfortView,                new byte[]{ 0x33, 0x30, 0x30 }},
 
 
 
