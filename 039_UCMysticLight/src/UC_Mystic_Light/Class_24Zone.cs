@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MsiHid;
+using PelravelHid;
 using System.Windows;
 
 namespace UC_Mystic_Light

@@ -7,7 +7,7 @@ using System.Runtime;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using MsiHid;
+using PelravelHid;
 
 namespace UC_Mystic_Light
 {

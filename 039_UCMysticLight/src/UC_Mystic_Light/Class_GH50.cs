@@ -1,5 +1,5 @@
 using System;
-using MsiHid;
+using PelravelHid;
 
 namespace UC_Mystic_Light
 {

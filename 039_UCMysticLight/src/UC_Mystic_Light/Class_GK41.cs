@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MsiHid;
+using PelravelHid;
 using System.Threading;
 using System.Windows.Controls;
 using System.Windows.Shapes;

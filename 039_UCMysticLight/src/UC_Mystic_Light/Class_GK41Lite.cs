@@ -5,7 +5,7 @@ using System.Windows.Shapes;
 using System.Timers;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
-using static MsiHid.HID_Basic;
+using static PelravelHid.HID_Basic;
 
 namespace UC_Mystic_Light
 {
@@ -157,7 +157,7 @@ namespace UC_Mystic_Light
         /// </summary>
         public bool CloseDevice()
         {
-            if (MsiHid.HID_Basic.CloseDevice(device) == 1)
+            if (PelravelHid.HID_Basic.CloseDevice(device) == 1)
             {
                 device = IntPtr.Zero;
                 return true;

@@ -78,7 +78,7 @@ namespace UC_Mystic_Light
             ushort vendorID = 0;
             ushort productID = 0;
             ushort productVersion = 0;
-            MsiHid.HID_Basic.GetAttributes(device, ref vendorID, ref productID, ref productVersion);
+            PelravelHid.HID_Basic.GetAttributes(device, ref vendorID, ref productID, ref productVersion);
             switch (productVersion.ToString("X"))
             {
                 case "110":
@@ -926,7 +926,7 @@ namespace UC_Mystic_Light
         /// </summary>
         public bool Init()
         {
-            device = MsiHid.HID_Basic.openMyDevice_Read(VID_GK50, PID_GK50, 1, 0, 1);
+            device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GK50, PID_GK50, 1, 0, 1);
             if (device != IntPtr.Zero)
             {
                 GetLanguage();
@@ -942,7 +942,7 @@ namespace UC_Mystic_Light
         /// </summary>
         public bool CloseDevice()
         {
-            if (MsiHid.HID_Basic.CloseDevice(device) == 1)
+            if (PelravelHid.HID_Basic.CloseDevice(device) == 1)
             {
                 device = IntPtr.Zero;
                 return true;
@@ -961,15 +961,15 @@ namespace UC_Mystic_Light
             Array.Clear(SetFeatureData, 0, HID_PACKET_SIZE);
             SetFeatureData[0x01] = 0x12;
             SetFeatureData[0x02] = 0x20;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             while (GetFeatureData[0x01] != 0x12 || GetFeatureData[0x02] != 0x20)
             {
                 Array.Clear(SetFeatureData, 0, HID_PACKET_SIZE);
                 SetFeatureData[0x01] = 0x12;
                 SetFeatureData[0x02] = 0x20;
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
                 System.Threading.Thread.Sleep(10);
             }
             // The version is assembled as one character, then two, then two, taken from reply
@@ -992,8 +992,8 @@ namespace UC_Mystic_Light
             Array.Clear(SetFeatureData, 0, HID_PACKET_SIZE);
             SetFeatureData[0x01] = 0x41;
             SetFeatureData[0x02] = 0x80;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
         }
 
         public void DisableRemoteControl()
@@ -1001,8 +1001,8 @@ namespace UC_Mystic_Light
             Array.Clear(SetFeatureData, 0, HID_PACKET_SIZE);
             SetFeatureData[0x01] = 0x41;
             SetFeatureData[0x02] = 0x00;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
         }
 
         /// <summary>
@@ -1015,16 +1015,16 @@ namespace UC_Mystic_Light
             Array.Clear(SetFeatureData, 0, HID_PACKET_SIZE);
             SetFeatureData[0x01] = 0x52;
             SetFeatureData[0x02] = 0x28;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             while (GetFeatureData[0x01] != 0x52 || GetFeatureData[0x02] != 0x28)
             {
                 System.Threading.Thread.Sleep(5);
                 Array.Clear(SetFeatureData, 0, HID_PACKET_SIZE);
                 SetFeatureData[0x01] = 0x52;
                 SetFeatureData[0x02] = 0x28;
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             }
             CurrentStyle = GetFeatureData[0x05];
             GetLEDData(CurrentStyle);
@@ -1160,8 +1160,8 @@ namespace UC_Mystic_Light
             SetFeatureData[0x01] = 0x56;
             SetFeatureData[0x02] = 0x20;
             SetFeatureData[0x03] = PageNumber;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             // There is no retry limit, so this blocks the calling thread until the device echoes
             // the request. The 5 ms sleep comes before each new request to give the device time
             // between attempts.
@@ -1172,8 +1172,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[0x01] = 0x56;
                 SetFeatureData[0x02] = 0x20;
                 SetFeatureData[0x03] = PageNumber;
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             }
 
             // Every copy takes the whole reply, including the command header. The Set methods rely
@@ -1283,8 +1283,8 @@ namespace UC_Mystic_Light
                     SetFeatureData[0x01] = 0x52;
                     SetFeatureData[0x02] = 0x92;
                     SetFeatureData[0x03] = Style;
-                    MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-                    MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                    PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+                    PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
                     // Byte 3 must echo the style as well, so a reply meant for a different style
                     // is not taken. Unlike GetPages, the 10 ms wait here comes after each retry.
                     // There is no retry limit.
@@ -1294,8 +1294,8 @@ namespace UC_Mystic_Light
                         SetFeatureData[0x01] = 0x52;
                         SetFeatureData[0x02] = 0x92;
                         SetFeatureData[0x03] = Style;
-                        MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-                        MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                        PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+                        PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
                         System.Threading.Thread.Sleep(10);
                     }
                     CurrentRGBColor = GetFeatureData[0x05];
@@ -1316,8 +1316,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[0x01] = 0x51;
                 SetFeatureData[0x02] = 0x92;
                 SetFeatureData[0x03] = Style;
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             }
             else
             {
@@ -1326,8 +1326,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[0x02] = 0x92;
                 SetFeatureData[0x03] = Style;
                 SetFeatureData[0x05] = 0x01;
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             }
         }
 
@@ -1343,8 +1343,8 @@ namespace UC_Mystic_Light
             SetFeatureData[0x01] = 0x51;
             SetFeatureData[0x02] = 0x28;
             SetFeatureData[0x05] = Style;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             #endregion
             #region Save
             Save();
@@ -1361,8 +1361,8 @@ namespace UC_Mystic_Light
             Array.Clear(SetFeatureData, 0, HID_PACKET_SIZE);
             SetFeatureData[0x01] = 0x50;
             SetFeatureData[0x02] = 0x55;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             #endregion
         }
 
@@ -1375,8 +1375,8 @@ namespace UC_Mystic_Light
             Page_0[0x02] = 0x21;
             Page_0[0x10] = Brightness;
             Page_0[0x28] = Brightness;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_0, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_0, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.CustomOverLap));
         }
 
@@ -1390,8 +1390,8 @@ namespace UC_Mystic_Light
             Page_1[0x32] = G;
             Page_1[0x33] = B;
             Page_1[0x34] = Brightness;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_1, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_1, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Steady));
         }
 
@@ -1409,8 +1409,8 @@ namespace UC_Mystic_Light
             Page_2[0x0B] = B;
             Page_2[0x0C] = Brightness;
             Page_2[0x0F] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_2, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_2, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Breath));
         }
 
@@ -1428,8 +1428,8 @@ namespace UC_Mystic_Light
             if (RGBColor.Equals(true)) Page_2[0x25] = 0x00; else Page_2[0x25] = 0x01;
             Page_2[0x26] = Direction;
             Page_2[0x1D] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_2, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_2, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Wave));
         }
 
@@ -1445,8 +1445,8 @@ namespace UC_Mystic_Light
             Page_2[0x3E] = Direction;
             Page_2[0x3F] = FadeOutSpeed;
             Page_2[0x35] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_2, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_2, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Radar));
         }
 
@@ -1462,8 +1462,8 @@ namespace UC_Mystic_Light
             Page_3[0x1A] = Direction;
             Page_3[0x1B] = FadeOutSpeed;
             Page_3[0x11] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_3, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_3, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.RadarSwirl));
         }
         
@@ -1474,8 +1474,8 @@ namespace UC_Mystic_Light
             Page_3[0x34] = Brightness;
             Page_3[0x37] = Direction;
             Page_3[0x2D] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_3, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_3, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.WhirlpoolFix));
         }
 
@@ -1486,8 +1486,8 @@ namespace UC_Mystic_Light
             Page_4[0x14] = Brightness;
             Page_4[0x17] = Direction;
             Page_4[0x0D] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_4, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_4, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Whirlpool));
         }
 
@@ -1503,8 +1503,8 @@ namespace UC_Mystic_Light
             Page_4[0x32] = Direction;
             Page_4[0x33] = FadeOutSpeed;
             Page_4[0x29] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_4, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_4, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Horizon));
         }
 
@@ -1523,8 +1523,8 @@ namespace UC_Mystic_Light
             Page_5[0x13] = FadeOutSpeed1;
             Page_5[0x14] = FadeOutSpeed2;
             Page_5[0x05] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_5, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_5, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Ripple));
         }
 
@@ -1539,8 +1539,8 @@ namespace UC_Mystic_Light
             Page_5[0x24] = Brightness;
             Page_5[0x2A] = Direction;
             Page_5[0x1D] = Speed;
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_5, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_5, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Reactive));
         }
 
@@ -1712,23 +1712,23 @@ namespace UC_Mystic_Light
             }
             // Page 5 goes first because it carries the customize brightness at 0x3C. The colour
             // pages follow, and the style is selected only after all eight pages are written.
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_5, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_5, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_6, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_7, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_8, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_9, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_10, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_11, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_12, HID_PACKET_SIZE);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_6, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_7, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_8, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_9, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_10, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_11, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_12, HID_PACKET_SIZE);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
             SetStyle(Convert.ToByte(LED_Style.Customize));
         }
 

@@ -777,7 +777,7 @@ namespace UC_Mystic_Light
             ushort PID = 0;
             ushort Lang = 0;
 
-            MsiHid.HID_Basic.GetAttributes(device, ref VID, ref PID, ref Lang);
+            PelravelHid.HID_Basic.GetAttributes(device, ref VID, ref PID, ref Lang);
             // The attribute is formatted as hex, so 0x10 gives "10" and a decimal 16 would also
             // match. Any other value leaves Language unchanged.
             string Lang_Str = string.Format("{0:X}", Lang);
@@ -807,7 +807,7 @@ namespace UC_Mystic_Light
         {
             // The last three arguments select the interface the device is opened on. They must
             // stay in step with the reports that the other methods write.
-            device = MsiHid.HID_Basic.openMyDevice_Read(VID_GK50, PID_GK50, 0x01, 0, 0x01);
+            device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GK50, PID_GK50, 0x01, 0, 0x01);
             if (device != IntPtr.Zero)
             {
                 
@@ -824,7 +824,7 @@ namespace UC_Mystic_Light
         /// </summary>
         public bool CloseDevice()
         {
-            if (MsiHid.HID_Basic.CloseDevice(device) == 1)
+            if (PelravelHid.HID_Basic.CloseDevice(device) == 1)
             {
                 device = IntPtr.Zero;
                 return true;
@@ -843,8 +843,8 @@ namespace UC_Mystic_Light
             SetFeatureData[1] = 0x12;
             SetFeatureData[2] = 0x20;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             while (GetFeatureData[1]!= 0x12 || GetFeatureData[2] != 0x20)
             {
@@ -852,8 +852,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[1] = 0x12;
                 SetFeatureData[2] = 0x20;
 
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
                 System.Threading.Thread.Sleep(10);
             }
 
@@ -875,8 +875,8 @@ namespace UC_Mystic_Light
             SetFeatureData[1] = 0x41;
             SetFeatureData[2] = 0x80;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
         }
 
         public void DisableRemoteControl()
@@ -885,8 +885,8 @@ namespace UC_Mystic_Light
             SetFeatureData[1] = 0x41;
             SetFeatureData[2] = 0x00;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
         }
 
         /// <summary>
@@ -900,8 +900,8 @@ namespace UC_Mystic_Light
             SetFeatureData[1] = 0x52;
             SetFeatureData[2] = 0x28;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             while (GetFeatureData[1] != 0x52 || GetFeatureData[2] != 0x28)
             {
@@ -911,8 +911,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[1] = 0x52;
                 SetFeatureData[2] = 0x28;
 
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             }
 
             CurrentStyle = GetFeatureData[0x5];
@@ -1048,8 +1048,8 @@ namespace UC_Mystic_Light
             SetFeatureData[2] = 0x20;
             SetFeatureData[3] = PageNumber;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             while (GetFeatureData[1] != 0x56 || GetFeatureData[2] != 0x20 || GetFeatureData[3] != PageNumber)
             {
@@ -1060,8 +1060,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[2] = 0x20;
                 SetFeatureData[3] = PageNumber;
 
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             }
 
             switch (PageNumber)
@@ -1169,8 +1169,8 @@ namespace UC_Mystic_Light
                     SetFeatureData[2] = 0x92;
                     SetFeatureData[3] = Style;
 
-                    MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                    MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                    PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                    PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
                     while (GetFeatureData[1] != 0x52 || GetFeatureData[2] != 0x92 || GetFeatureData[3] != Style)
                     {
@@ -1179,8 +1179,8 @@ namespace UC_Mystic_Light
                         SetFeatureData[2] = 0x92;
                         SetFeatureData[3] = Style;
 
-                        MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                        MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                        PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                        PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
                         System.Threading.Thread.Sleep(10);
                     }
 
@@ -1205,8 +1205,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[2] = 0x92;
                 SetFeatureData[3] = Style;
 
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             }
             else
             {
@@ -1216,8 +1216,8 @@ namespace UC_Mystic_Light
                 SetFeatureData[3] = Style;
                 SetFeatureData[5] = 0x1;
 
-                MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             }
         }
 
@@ -1232,8 +1232,8 @@ namespace UC_Mystic_Light
             SetFeatureData[2] = 0x28;
             SetFeatureData[5] = Style;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             Save();
         }
 
@@ -1246,8 +1246,8 @@ namespace UC_Mystic_Light
             SetFeatureData[1] = 0x50;
             SetFeatureData[2] = 0x55;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
         }
 
         /// <summary>
@@ -1263,8 +1263,8 @@ namespace UC_Mystic_Light
             Page_0[0x10] = Brightness;
             Page_0[0x28] = Brightness;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_0, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_0, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.CustomOverLap));
         }
@@ -1280,8 +1280,8 @@ namespace UC_Mystic_Light
             Page_1[0x33] = B;
             Page_1[0x34] = Brightness;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_1, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_1, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Steady));
         }
@@ -1301,8 +1301,8 @@ namespace UC_Mystic_Light
             Page_2[0x0C] = Brightness;
             Page_2[0x0F] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_2, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_2, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Breath));
         }
@@ -1323,8 +1323,8 @@ namespace UC_Mystic_Light
             Page_2[0x26] = Direction;
             Page_2[0x1D] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_2, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_2, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Wave));
         }
@@ -1344,8 +1344,8 @@ namespace UC_Mystic_Light
             Page_2[0x3F] = FadeOutSpeed;
             Page_2[0x35] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_2, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_2, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Radar));
         }
@@ -1365,8 +1365,8 @@ namespace UC_Mystic_Light
             Page_3[0x1B] = FadeOutSpeed;
             Page_3[0x11] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_3, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_3, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.RadarSwirl));
 
@@ -1382,8 +1382,8 @@ namespace UC_Mystic_Light
             Page_3[0x37] = Direction;
             Page_3[0x2D] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_3, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_3, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.WhirlpoolFix));
         }
@@ -1397,8 +1397,8 @@ namespace UC_Mystic_Light
             Page_4[0x17] = Direction;
             Page_4[0x0D] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_4, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_4, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Whirlpool));
         }
@@ -1419,8 +1419,8 @@ namespace UC_Mystic_Light
             Page_4[0x33] = FadeOutSpeed;
             Page_4[0x29] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_4, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_4, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Horizon));
         }
@@ -1444,8 +1444,8 @@ namespace UC_Mystic_Light
             Page_5[0x14] = FadeOutSpeed2;
             Page_5[0x05] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_5, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_5, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Ripple));
         }
@@ -1464,8 +1464,8 @@ namespace UC_Mystic_Light
             Page_5[0x2A] = Direction;
             Page_5[0x1D] = Speed;
 
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_5, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_5, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Reactive));
         }
@@ -1655,22 +1655,22 @@ namespace UC_Mystic_Light
             }
 
             // Each write is followed by a read, so replies never build up between pages.
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_5, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_6, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_7, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_8, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_9, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_10, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_11, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            MsiHid.HID_Basic.WriteDeviceOutput(device, Page_12, 65);
-            MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_5, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_6, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_7, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_8, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_9, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_10, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_11, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            PelravelHid.HID_Basic.WriteDeviceOutput(device, Page_12, 65);
+            PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
             SetStyle(Convert.ToByte(LED_Style.Customize));
         }

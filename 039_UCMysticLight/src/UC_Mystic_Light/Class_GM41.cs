@@ -1,4 +1,4 @@
-using MsiHid;
+using PelravelHid;
 using System;
 
 namespace UC_Mystic_Light

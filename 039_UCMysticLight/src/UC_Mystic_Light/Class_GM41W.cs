@@ -155,19 +155,19 @@ namespace UC_Mystic_Light
 		//--- find device -------------
 		public bool IsDeviceConnect()
 		{
-			if (1 == MsiHid.HID_Basic.IsDeviceConnect(VID_GM41W, PID_GM41W, 0, 0))
+			if (1 == PelravelHid.HID_Basic.IsDeviceConnect(VID_GM41W, PID_GM41W, 0, 0))
 			{
 				return true;
 			}
-			if (1 == MsiHid.HID_Basic.IsDeviceConnect(VID_GM41W_1, PID_GM41W_1, 0, 0))
+			if (1 == PelravelHid.HID_Basic.IsDeviceConnect(VID_GM41W_1, PID_GM41W_1, 0, 0))
 			{
 				return true;
 			}
-			if (1 == MsiHid.HID_Basic.IsDeviceConnect(VID_GM41Stalker, PID_GM41Stalker, 0, 0))
+			if (1 == PelravelHid.HID_Basic.IsDeviceConnect(VID_GM41Stalker, PID_GM41Stalker, 0, 0))
 			{
 				return true;
 			}
-			if (1 == MsiHid.HID_Basic.IsDeviceConnect(VID_GM41Stalker_1, PID_GM41Stalker_1, 0, 0))
+			if (1 == PelravelHid.HID_Basic.IsDeviceConnect(VID_GM41Stalker_1, PID_GM41Stalker_1, 0, 0))
 			{
 				return true;
 			}
@@ -176,24 +176,24 @@ namespace UC_Mystic_Light
 		//--- open device -------------
 		public bool Init()
 		{
-			device = MsiHid.HID_Basic.openMyDevice_Overlapped(VID_GM41W, PID_GM41W, 1, 0, 1);
+			device = PelravelHid.HID_Basic.openMyDevice_Overlapped(VID_GM41W, PID_GM41W, 1, 0, 1);
 			// Set true only when a Stalker ID is the one that opens. The four IDs are tried in
 			// order and the first open handle wins.
 			bstalker = false;
 			if (IntPtr.Zero == device)
 			{
 				bstalker = false;
-				device = MsiHid.HID_Basic.openMyDevice_Overlapped(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
+				device = PelravelHid.HID_Basic.openMyDevice_Overlapped(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
 			}
 			if (IntPtr.Zero == device)
 			{
 				bstalker = true;
-				device = MsiHid.HID_Basic.openMyDevice_Overlapped(VID_GM41Stalker, PID_GM41Stalker, 1, 0, 1);
+				device = PelravelHid.HID_Basic.openMyDevice_Overlapped(VID_GM41Stalker, PID_GM41Stalker, 1, 0, 1);
 			}
 			if (IntPtr.Zero == device)
 			{
 				bstalker = true;
-				device = MsiHid.HID_Basic.openMyDevice_Overlapped(VID_GM41Stalker_1, PID_GM41Stalker_1, 1, 0, 1);
+				device = PelravelHid.HID_Basic.openMyDevice_Overlapped(VID_GM41Stalker_1, PID_GM41Stalker_1, 1, 0, 1);
 			}
 			// Init can be called again without starting a second reader thread; the existing
 			// thread keeps reading from whatever handle is in device.
@@ -212,7 +212,7 @@ namespace UC_Mystic_Light
 		public bool CloseDevice()
 		{
 			// device is cleared only when the close succeeds; on failure the old handle is kept.
-			if (1 == MsiHid.HID_Basic.CloseDevice(device))
+			if (1 == PelravelHid.HID_Basic.CloseDevice(device))
 			{
 				device = IntPtr.Zero;
 				return true;
@@ -235,12 +235,12 @@ namespace UC_Mystic_Light
 			// Replaces the handle opened by Init with a read-mode handle, which the reader thread
 			// then uses. Only the first two IDs are tried here, so a Stalker handle is left as it
 			// is only when neither of those opens.
-			device = MsiHid.HID_Basic.openMyDevice_Read(VID_GM41W, PID_GM41W, 1, 0, 1);
+			device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W, PID_GM41W, 1, 0, 1);
 			if (IntPtr.Zero == device)
 			{
-				device = MsiHid.HID_Basic.openMyDevice_Read(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
+				device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
 			}
-			MsiHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+			PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
 			// Gives the device time to reply before the caller goes on; the answer arrives on
 			// ReadInput and raises Handler_FwVer.
 			Thread.Sleep(20);
@@ -416,12 +416,12 @@ namespace UC_Mystic_Light
 		void SetFeature()
 		{
 			//--- ReadMode ------------
-			device = MsiHid.HID_Basic.openMyDevice_Read(VID_GM41W, PID_GM41W, 1, 0, 1);
+			device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W, PID_GM41W, 1, 0, 1);
 			if (IntPtr.Zero == device)
 			{
-				device = MsiHid.HID_Basic.openMyDevice_Read(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
+				device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
 			}
-			MsiHid.HID_Basic.SetFeature(device, SetFeatureData, 65);
+			PelravelHid.HID_Basic.SetFeature(device, SetFeatureData, 65);
 			// Short pause between feature reports, since SetLED can send several back to back.
 			Thread.Sleep(1);
 		}
@@ -431,7 +431,7 @@ namespace UC_Mystic_Light
 			EventArgs   EventArgs = System.EventArgs.Empty;
 			while (true)
 			{
-				MsiHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+				PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 				if ((byte)LedCommand.FwVer_R == GetFeatureData[1])
 				{
 					// Version is the little-endian word in bytes 2..3 printed as hex and padded to

@@ -1,6 +1,5 @@
 using CS_CommonAPI;
 using PelravelHid;
-using MVME;
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -17,7 +16,6 @@ using System.IO.Pipes;
 
 using System.Security.Principal;
 using System.Collections.Generic;
-using static CS_CommonAPI.Class_Keyboard_Rampage_II_Common_API;
 
 namespace UC_Mystic_Light
 {

@@ -1,4 +1,3 @@
-using PELRAVEL_EC;
 using PelravelHid;
 using System;
 using System.Collections.Generic;

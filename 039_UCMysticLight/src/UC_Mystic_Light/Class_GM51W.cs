@@ -1,4 +1,4 @@
-using MsiHid;
+using PelravelHid;
 using System;
 using System.Collections.Generic;
 using System.Windows.Shapes;
@@ -174,12 +174,12 @@ namespace UC_Mystic_Light
 
         public Boolean IsDeviceConnect()
         {
-            if(MsiHid.HID_Basic.IsDeviceConnect(VID_GM51W, PID_GM51W, 0, 0) == 1)
+            if(PelravelHid.HID_Basic.IsDeviceConnect(VID_GM51W, PID_GM51W, 0, 0) == 1)
             {
                 return true;
             }
 
-            if (MsiHid.HID_Basic.IsDeviceConnect(VID_GM51W, PID_GM51W_1, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(VID_GM51W, PID_GM51W_1, 0, 0) == 1)
             {
                 return true;
             }
@@ -191,7 +191,7 @@ namespace UC_Mystic_Light
         /// </summary>
         public Boolean IsDevice5BConnect()
         {
-            if (MsiHid.HID_Basic.IsDeviceConnect(VID_GM51W, PID_GM51W, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(VID_GM51W, PID_GM51W, 0, 0) == 1)
             {
                 return true;
             }

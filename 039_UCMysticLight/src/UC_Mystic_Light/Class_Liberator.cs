@@ -1,4 +1,3 @@
-using API_MSIxVoiceModLib;
 using CS_CommonAPI;
 using System;
 using System.Collections.Generic;

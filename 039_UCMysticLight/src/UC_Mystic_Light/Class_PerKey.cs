@@ -1,7 +1,7 @@
 namespace UC_Mystic_Light
 {
     // Using.
-    using MsiHid;
+    using PelravelHid;
     using System;
     using System.Collections.Generic;
     using System.Windows.Shapes;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using MsiHid;
+using PelravelHid;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Security.AccessControl;

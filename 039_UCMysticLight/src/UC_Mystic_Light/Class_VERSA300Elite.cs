@@ -1,5 +1,5 @@
 namespace UC_Mystic_Light {
-    using MsiHid;
+    using PelravelHid;
     using System;
     using System.Collections.Generic;
     using System.Threading;

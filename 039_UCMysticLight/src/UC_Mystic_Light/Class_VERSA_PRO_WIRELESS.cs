@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using CS_CommonAPI.Windows_Struct;
-using CS_CommonAPI.Linq_Extension;
 
 namespace UC_Mystic_Light
 {

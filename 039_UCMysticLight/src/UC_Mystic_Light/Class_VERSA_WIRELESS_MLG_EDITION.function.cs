@@ -1,4 +1,4 @@
-using MsiHid;
+using PelravelHid;
 using System;
 using System.Collections.Generic;
 using System.Runtime.ConstrainedExecution;

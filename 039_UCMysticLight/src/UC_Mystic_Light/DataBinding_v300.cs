@@ -1,17 +1,8 @@
 using System.Runtime.CompilerServices;
-using MSI_VoiceMod_MysticLight_SDK;
-using AwesomeCore;
-using UC_Mystic_Light.Properties;
 using System.Windows;
-using UC_Mystic_Light.Functions;
-using UC_Mystic_Light.Interfaces;
-using UC_Mystic_Light.Settings;
 using Microsoft.Win32;
 using System.Management;
 using System.Windows.Controls;
-using static AwesomeCore.Auxilliary;
-using static AwesomeCore.MaterialColorHelper;
-using static UC_Mystic_Light.DataBinder;
 
 namespace UC_Mystic_Light
 {

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Windows;
 using System.Windows.Threading;
-using UCME;
-using static UCME.ASUS_Func;
 
 namespace UC_Mystic_Light
 {

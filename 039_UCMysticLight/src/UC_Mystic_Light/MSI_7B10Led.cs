@@ -3,7 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Linq;
-using MsiHid;
+using PelravelHid;
 
 namespace UC_Mystic_Light
 {
@@ -440,7 +440,7 @@ namespace UC_Mystic_Light
 
         public static bool Is7B10Connected()
         {
-            int Ret_7B10 = MsiHid.HID_Basic.IsDeviceConnect((ushort)VID_MSI, (ushort)(PID_7B10), 0, 0);
+            int Ret_7B10 = PelravelHid.HID_Basic.IsDeviceConnect((ushort)VID_MSI, (ushort)(PID_7B10), 0, 0);
 
             if (Ret_7B10 == 1)
             {
@@ -459,7 +459,7 @@ namespace UC_Mystic_Light
             {
                 if (PIDItem == pid)
                 {
-                    Ret = MsiHid.HID_Basic.IsDeviceConnect((ushort)VID_MSI, pid, 0, 0);
+                    Ret = PelravelHid.HID_Basic.IsDeviceConnect((ushort)VID_MSI, pid, 0, 0);
                     break;
                 }
             }
@@ -484,7 +484,7 @@ namespace UC_Mystic_Light
                     PID = pid;
                     // The device is opened only when pid is in SupportList. Per-board data is then
                     // loaded by name, and its result does not change the return value.
-                    device = MsiHid.HID_Basic.openMyDevice_Read((ushort)VID_MSI, (ushort)PID, 0, 0, 1);
+                    device = PelravelHid.HID_Basic.openMyDevice_Read((ushort)VID_MSI, (ushort)PID, 0, 0, 1);
 
                     if (device != IntPtr.Zero)
                     {
@@ -503,7 +503,7 @@ namespace UC_Mystic_Light
         {
             int Ret = 0;
 
-            Ret = MsiHid.HID_Basic.CloseDevice(device) ;
+            Ret = PelravelHid.HID_Basic.CloseDevice(device) ;
 
             // The handle is cleared only when the close succeeds, so a failed close keeps the
             // handle for a retry.
@@ -533,9 +533,9 @@ namespace UC_Mystic_Light
             // Write and read results are ANDed together, so one failed step makes the method
             // return false. The out values are still taken from the input buffer, which stays
             // zeroed if the read failed.
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(10);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (ulong)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (ulong)(inputReport.Length));
             
             // The version byte is split into nibbles. For example, 0x23 gives high 2 and low 3.
             highVersion = (byte)(inputReport[2] >> 4);
@@ -563,9 +563,9 @@ namespace UC_Mystic_Light
             outputReport[0] = 0x01;
             outputReport[1] = 0xB6;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(1);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
 
             highVersion = (byte)(inputReport[2] >> 4);
             lowVersion = (byte)(inputReport[2] & 0xF);
@@ -592,9 +592,9 @@ namespace UC_Mystic_Light
             outputReport[0] = 0x01;
             outputReport[1] = 0xB4;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(1);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
 
             // The checksum comes back in bytes 8 and 9 of the reply, high byte first.
             highCheckSum = inputReport[8];
@@ -622,9 +622,9 @@ namespace UC_Mystic_Light
             outputReport[0] = 0x01;
             outputReport[1] = 0xB8;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(1);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
 
             highCheckSum = inputReport[8];
             lowCheckSum = inputReport[9];
@@ -655,9 +655,9 @@ namespace UC_Mystic_Light
             // temperature (252).
             outputReport[9] = 0x01;
             outputReport[10] = 254;
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(1);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
 
             for (int i = 0; i < 14; i++)
             {
@@ -687,9 +687,9 @@ namespace UC_Mystic_Light
             outputReport[1] = 160;
             outputReport[9] = 0x01;
             outputReport[10] = 252;
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(1);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
 
             for (int i = 0; i < 14; i++)
             {
@@ -717,7 +717,7 @@ namespace UC_Mystic_Light
             outputReport[0] = 0x01;
             outputReport[1] = 0xD0;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
 
             if (Ret == 1)
             {
@@ -795,9 +795,9 @@ namespace UC_Mystic_Light
                 outputReport[6] = 0x00;
             }
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(1);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
 
             if (Ret == 1)
             {
@@ -816,9 +816,9 @@ namespace UC_Mystic_Light
             outputReport[0] = 0x01;
             outputReport[1] = 0xBA;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, outputReport, (uint)(outputReport.Length));
             System.Threading.Thread.Sleep(1);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, inputReport, (uint)(inputReport.Length));
 
             if(inputReport[6] == 0x01)
             {
@@ -1102,7 +1102,7 @@ namespace UC_Mystic_Light
 
         public bool Get_CurrentLedSetting()
         {
-            int Ret = MsiHid.HID_Basic.GetFeature(device, FeatureData, MaxDataLength);
+            int Ret = PelravelHid.HID_Basic.GetFeature(device, FeatureData, MaxDataLength);
             // The device reports the JCORSAIR quantity field 4 higher (one step of the <<2 shift)
             // than Set_DeviceSetting writes it, so it is taken back down here to keep a
             // read-then-send round trip from growing the count. A zero byte wraps to 0xFC, because
@@ -1127,7 +1127,7 @@ namespace UC_Mystic_Light
             // the array is longer.
             if (data[0] == (byte)(0x52) && data.Length >= MaxDataLength)
             {
-                if (MsiHid.HID_Basic.SetFeature(device, data, (ulong)(MaxDataLength)) == 1)
+                if (PelravelHid.HID_Basic.SetFeature(device, data, (ulong)(MaxDataLength)) == 1)
                 {
                     return true;
                 }
@@ -1147,7 +1147,7 @@ namespace UC_Mystic_Light
             // request is made.
             if (data[0] == (byte)(0x52) && data.Length >= MaxDataLength)
             {
-                if (MsiHid.HID_Basic.GetFeature(device, data, (ulong)(MaxDataLength)) == 1)
+                if (PelravelHid.HID_Basic.GetFeature(device, data, (ulong)(MaxDataLength)) == 1)
                 {
                     return true;
                 }
@@ -1191,7 +1191,7 @@ namespace UC_Mystic_Light
             abyData[4] = leftByte;
             abyData[5] = rightByte;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, abyData, (uint)(abyData.Length));
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, abyData, (uint)(abyData.Length));
 
             if (Ret == 1)
             {
@@ -1217,7 +1217,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 2, Message.Length);
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1238,7 +1238,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 2, Message.Length);
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1259,7 +1259,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 2, Message.Length);
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1411,7 +1411,7 @@ namespace UC_Mystic_Light
                 writeBuffer[31] = 0x01;
             }
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1442,7 +1442,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 3, Message.Length);
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1456,7 +1456,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 112;
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1470,7 +1470,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 114;
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1485,7 +1485,7 @@ namespace UC_Mystic_Light
             writeBuffer[1] = 119;
             writeBuffer[2] = 0xFF;
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1499,7 +1499,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 127;
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1513,7 +1513,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 250;
 
-            if (MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
             {
                 return true;
             }
@@ -1530,12 +1530,12 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 240;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
             // A 10 ms pause lets the reply be ready before the read. The checksum queries below
             // read straight away.
             System.Threading.Thread.Sleep(10);
 
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
 
             version = readBuffer[2];
 
@@ -1556,10 +1556,10 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 194;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
 
             readBuffer = new byte[64];
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
 
             // OLED checksums come back low byte first: byte 2 is the low half and byte 3 the high
             // half.
@@ -1583,8 +1583,8 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 241;
 
-            Ret &= MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
-            Ret &= MsiHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
 
             highCheckSum = readBuffer[3];
             lowCheckSum = readBuffer[2];
@@ -1656,7 +1656,7 @@ namespace UC_Mystic_Light
             writeBuffer[3] = (byte)((fileByteLength >> 8) & 0xFF);
             writeBuffer[4] = (byte)((fileByteLength >> 16) & 0xFF);
             writeBuffer[5] = (byte)((fileByteLength >> 24) & 0xFF);
-            attempts &= MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
+            attempts &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
             if (attempts != 1)
             {
                 return false;
@@ -1689,7 +1689,7 @@ namespace UC_Mystic_Light
                 // UpdateIndex exposes progress in bytes sent, so other code can poll it while the
                 // upload runs.
                 UpdateIndex = (int)dealLength;
-                attempts &= MsiHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, (uint)(writeBuffer.Length));
+                attempts &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, (uint)(writeBuffer.Length));
 
                 if (attempts != 1)
                 {
@@ -1831,7 +1831,7 @@ namespace UC_Mystic_Light
             // RGB data begins at offset 5, so the 720 bytes of one LED set (240 LEDs times 3)
             // exactly fill the 725-byte report. Offset 4 stays zero.
             Array.Copy(RgbData, 0, FeatureData_PerLED, 5, RgbData.Length);
-            Ret = Ret & MsiHid.HID_Basic.SetFeature(device, FeatureData_PerLED, (uint)FeatureData_PerLED.Length);
+            Ret = Ret & PelravelHid.HID_Basic.SetFeature(device, FeatureData_PerLED, (uint)FeatureData_PerLED.Length);
             // The 13 ms pause after each per-LED report spaces out back-to-back updates to the
             // controller.
             System.Threading.Thread.Sleep(13);
@@ -1898,7 +1898,7 @@ namespace UC_Mystic_Light
             FeatureData_PerLED[1] = (byte)(0x00);
             FeatureData_PerLED[2] = (byte)(0x00);
             FeatureData_PerLED[3] = (byte)(0x00);
-            Ret = Ret & MsiHid.HID_Basic.SetFeature(device, FeatureData_PerLED, (uint)FeatureData_PerLED.Length);
+            Ret = Ret & PelravelHid.HID_Basic.SetFeature(device, FeatureData_PerLED, (uint)FeatureData_PerLED.Length);
             System.Threading.Thread.Sleep(20);
 
             if (Ret == 1)

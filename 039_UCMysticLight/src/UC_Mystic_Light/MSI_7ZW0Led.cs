@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 using CS_CommonAPI;
 using System.Windows;
-using MsiHid;
+using PelravelHid;
 
 
 namespace UC_Mystic_Light

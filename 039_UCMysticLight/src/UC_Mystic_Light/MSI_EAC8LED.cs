@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Principal;
-using MsiHid;
+using PelravelHid;
 using System.Threading;
 
 namespace UC_Mystic_Light

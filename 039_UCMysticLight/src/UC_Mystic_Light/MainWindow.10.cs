@@ -5,10 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-using UC_Mystic_Light.Module.RGB_80Key;
-using UC_Mystic_Light.Module.RGB_24Zone;
-using UC_Mystic_Light.Module.RGB_4Zone;
-using Multimedia;
+using static UC_Mystic_Light.Multimedia;
 using System.Text;
 using System.Globalization;
 using System.Runtime.CompilerServices;

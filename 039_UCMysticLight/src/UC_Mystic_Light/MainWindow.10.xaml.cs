@@ -1,4 +1,3 @@
-using CS_CommonAPI.ExtensionClass;
 using Microsoft.Win32;
 using System;
 using System.Collections;
@@ -15,8 +14,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media.Effects;
-using static CS_CommonAPI.SupportExecutable.Enum_Support_Executable;
-using System.Web.Script.Serialization;
 using Control = System.Windows.Controls.Control;
 using Newtonsoft.Json;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using System.Web.Script.Serialization;
 
 namespace UC_Mystic_Light
 {

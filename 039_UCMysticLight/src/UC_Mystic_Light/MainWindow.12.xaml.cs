@@ -9,7 +9,6 @@ using System.Windows.Resources;
 using System.Windows.Media.Animation;
 using System.Windows.Controls.Primitives;
 using System.Linq.Expressions;
-using System.Web.Script.Serialization;
 using System.Management;
 using System.Timers;
 using System.Windows.Threading;
@@ -18,7 +17,6 @@ using Microsoft.Win32;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Principal;
 using Newtonsoft.Json;
-using PELRAVEL_Mystic_Light;
 using System.Runtime.Serialization.Json;
 
 namespace UC_Mystic_Light

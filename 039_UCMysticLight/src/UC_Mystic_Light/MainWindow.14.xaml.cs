@@ -1,4 +1,3 @@
-using CommonAPI_CS_Net;
 
 using Microsoft.Win32;
 using System;
@@ -6,16 +5,12 @@ using System.Collections.Generic;
 using System.Management;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Json;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using static UC_Mystic_Light.Const;
 using Newtonsoft.Json;
-using static CommonAPI_CS_Net.Class_CommonAPI;
-using static CommonAPI_CS_Net.Class_OpenRGB;
 using System.Windows.Markup;
 using System.Windows.Ink;
 using System.Security.Cryptography;

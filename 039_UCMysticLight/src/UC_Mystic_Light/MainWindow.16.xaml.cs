@@ -1,4 +1,3 @@
-using OpenLibSys;
 using System;
 using System.IO;
 using System.IO.Ports;
@@ -8,23 +7,12 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using CS_CommonAPI;
 using static CS_CommonAPI.CommonAPI;
-using static CS_CommonAPI.Enum_List;
-using static CS_CommonAPI.MessageAPI;
-using static CS_CommonAPI.Struct_List;
-using API_MSIxVoiceModLib;
 using System.Windows.Threading;
 using Color = System.Drawing.Color;
 using Application = System.Windows.Application;
 using System.Runtime.Serialization.Json;
 using System.Windows.Media;
 using UC_Mystic_Light.Animation_3rd;
-using UC_Mystic_Light.Animation_Device;
-using UC_Mystic_Light.Animation_Part;
-using API_MSIUpdate;
-using static UC_Mystic_Light.Class_GMPad;
-using UService;
-using MSFTT_UART_Lib;
-using System.ServiceProcess;
 
 namespace UC_Mystic_Light
 {

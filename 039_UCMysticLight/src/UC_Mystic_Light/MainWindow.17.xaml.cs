@@ -10,7 +10,6 @@ using System.Management;
 using System.Drawing.Imaging;
 using System.Security.Principal;
 
-using MSIEvent = CommonAPI.EventCenter.MSIEvent;
 
 
 namespace UC_Mystic_Light

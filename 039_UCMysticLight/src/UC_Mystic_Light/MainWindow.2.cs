@@ -1,17 +1,8 @@
-using CommonFunDev;
-using ControlzEx.Standard;
-using IniParser;
-using IniParser.Model;
-using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
-using MS_HardwareModule;
-using Multimedia;
-using ModernWpf.Controls;
+using static UC_Mystic_Light.Multimedia;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
-using System.Buffers;
-using System.CommandLine;
 using System.IO;
 using System.IO.Pipes;
 using System.Linq;
@@ -35,12 +26,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
-using VoiceModLib;
-using ScreenMirror_Demo;
-using MahApps.Metro;
-using MahApps.Metro.Controls;
-using Gigabyte;
-using MahApps.Metro.Controls.Dialogs;
 using UC_Mystic_Light;
 namespace UC_Mystic_Light
 {

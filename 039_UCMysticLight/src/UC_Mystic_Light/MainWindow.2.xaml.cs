@@ -7,8 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Collections.Concurrent;
 
-using CS_MysticLight_SystemInfo;
-using CS_MysticLightAPI;
 using CS_CommonAPI;
 
 namespace UC_Mystic_Light

@@ -1,29 +1,18 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using CommonLib;
-using MEG.NativeAPIs;
 using System.Windows.Media.Animation;
-using Microsoft.Win32.TaskScheduler;
 using System.Security.Principal;
 using System.Net.Sockets;
 using System.Windows.Interop;
 
-using USB_HID_DEVICE;
-using API_MSIxVoiceModLib;
 
 using System.Management;
-using PresetFileReWrite;
-using STypeFunc;
-using System.Printing;
 using System.Drawing;
 using Point = System.Windows.Point;
 using Control = System.Windows.Controls.Control;
-using System.ServiceProcess;
 using Newtonsoft.Json;
-using System.Web.UI;
 using System.IO.Compression;
-using System.Web.Management;
 using Application = System.Windows.Application;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;

@@ -4,12 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;  
-using PanelItemClassLibrary;
 
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 using Windows.UI.Notifications;
-using CS_CommonAPI.Manager;
 
 namespace UC_Mystic_Light
 {

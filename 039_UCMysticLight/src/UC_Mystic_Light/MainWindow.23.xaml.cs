@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using System.Net;
-using System.Web.Script.Serialization;
 using System.Xml.Serialization.Configuration;
 using Microsoft.Win32;
 using static CS_CommonAPI.CommonAPI;

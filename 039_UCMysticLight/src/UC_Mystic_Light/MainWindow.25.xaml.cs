@@ -1,5 +1,4 @@
 using CommonAPI;
-using LedEffectFactory;
 using Microsoft.Win32;
 using System;
 using System.Threading;

@@ -16,9 +16,7 @@ using System.Text;
 using System.Windows.Controls.Primitives;
 using Microsoft.Win32;
 using static CS_CommonAPI.CommonAPI;
-using CS_CommonAPI.Model;
 using CS_CommonAPI;
-using API_MSIxVoiceModLib;
 
 /// <summary>
 /// MainWindow.xaml 的互動邏輯

@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Effects;
-using API_MSIxVoiceModLib;
 
 namespace UC_Mystic_Light
 {

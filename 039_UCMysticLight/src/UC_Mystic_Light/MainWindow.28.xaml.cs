@@ -1,5 +1,3 @@
-using MessageParameter;
-using Microsoft_VisualBasic;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -9,15 +7,12 @@ using System.IO.Compression;
 using System.Media;
 using System.Security.Principal;
 using System.Timers;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using UC_Mystic_Light.NotiWindow;
-using UC_Mystic_Light.Setting;
 
 namespace UC_Mystic_Light
 {

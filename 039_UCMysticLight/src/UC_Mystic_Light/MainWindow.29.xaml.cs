@@ -10,8 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using static UC_Mystic_Light.DataCenter;
 using System.Windows.Threading;
-using MSI_Mystic_Light_BluetoothLib.API;
-using UC_Mystic_Light.BlueTooth.Controller;
 using Timer = System.Timers.Timer;
 
 namespace UC_Mystic_Light

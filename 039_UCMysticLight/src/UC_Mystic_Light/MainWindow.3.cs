@@ -1,4 +1,3 @@
-using MysticLight_SDK_Interface;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -18,11 +17,6 @@ namespace UC_Mystic_Light
         private byte CurrentAllSyncB;
         public bool bInited;
         public bool bRdbProfileLoadFlag;
-        public int CurrentAllSyncStyleIndex = 0;
-        private byte CurrentAllSyncR;
-        private int AllDelayTime = 0;
-        public string List_SwitchIndex = "";
-        private List<List<int>> list_All = null;
 
         /// <summary>
         /// Switches off the effect on every part in list_All and builds a comma-separated list of

@@ -1,4 +1,3 @@
-using API_MSIxVoiceModLib;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

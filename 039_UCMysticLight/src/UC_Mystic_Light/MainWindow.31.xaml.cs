@@ -2,7 +2,6 @@ using CS_CommonAPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -10,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using CommonAPI;
 using static UC_Mystic_Light.MainData;
-using API_MSIxVoiceModLib;
 
 namespace UC_Mystic_Light
 {

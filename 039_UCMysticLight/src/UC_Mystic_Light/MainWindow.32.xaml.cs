@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Security;
-using CS_CommonAPI.Utility;
-using CS_CommonAPI.VariableClass;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -11,16 +8,12 @@ using System.IO.Compression;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using UC_Mystic_Light.ClassUpdate;
-using static CS_CommonAPI.EnumDictionary;
-using static UC_Mystic_Light.MainData_Class;
 
 namespace UC_Mystic_Light
 {

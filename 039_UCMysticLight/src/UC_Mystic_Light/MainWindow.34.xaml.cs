@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using InfoCollector;
-using PELRAVEL_VoiceModLib;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -16,7 +14,6 @@ using System.Runtime.Versioning;
 using System.Security.Principal;
 using System.Text;
 using System.Threading;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -26,7 +23,6 @@ using System.Windows.Resources;
 using System.Windows.Threading;
 using System.Runtime.CompilerServices;
 using System.Windows.Markup;
-using PluginRegisterationAPI;
 
 namespace UC_Mystic_Light;
 

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Management;
 using System.Reflection;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -14,11 +13,9 @@ using System.Windows.Input;
 using System.Windows.Forms;
 using UC_Mystic_Light.Animation_MB;
 using Microsoft.Win32;
-using CommonSharedAPI;
 using System.Windows.Shapes;
 using System.Windows.Media.Media3D;
 using UC_Mystic_Light.Animation_Sync;
-using MSIXVoiceModLib;
 
 namespace UC_Mystic_Light
 {

@@ -1,13 +1,8 @@
 using CommonAPI;
 using Microsoft.Win32;
-using Microsoft.Win32.TaskScheduler;
-using Mini_MysticLight;
-using Multimedia;
+using static UC_Mystic_Light.Multimedia;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using NHotkey;
-using NHotkey.Wpf;
-using NotifyIcon;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -15,7 +10,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Management;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
@@ -30,22 +24,16 @@ using CheckBox = System.Windows.Controls.CheckBox;
 using DataFormats = System.Windows.Forms.DataFormats;
 using Panel = System.Windows.Controls.Panel;
 using UC_Mystic_Light;
-using static UC_Mystic_Light.CommonFunction;
 using Keys = System.Windows.Forms.Keys;
 using MessageBox = System.Windows.MessageBox;
 using Path = System.Windows.Shapes.Path;
 using ContextMenuStrip = System.Windows.Forms.ContextMenuStrip;
 using ToolTip = System.Windows.Forms.ToolTip;
-using IWshRuntimeLibrary;
-using MSIxVoiceMod.Function.Class_Device;
-using MSIxVoiceMod.Resource;
-using MSIxVoiceModLib;
 using Grid = System.Windows.Controls.Grid;
 using Image = System.Drawing.Image;
 using Rectangle = System.Drawing.Rectangle;
 using StatusStrip = System.Windows.Forms.StatusStrip;
 using System.IO.Ports;
-using UC_Mystic_Light.Resource.RGB_Styles;
 
 namespace UC_Mystic_Light
 {

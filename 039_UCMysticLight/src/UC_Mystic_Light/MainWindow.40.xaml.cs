@@ -1,8 +1,6 @@
 using CS_CommonAPI;
-using CS_CommonAPI.PInvoke;
-using CS_CommonAPI.Uni;
 using Microsoft.Win32;
-using Multimedia;
+using static UC_Mystic_Light.Multimedia;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,8 +19,6 @@ using System.Security.Cryptography;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Windows.Shapes;
-using Windows.ApplicationModel.User.Management;
-using MSIXVOICEMODLib;
 
 namespace UC_Mystic_Light
 {

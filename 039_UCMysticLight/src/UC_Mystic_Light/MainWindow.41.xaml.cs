@@ -4,15 +4,11 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Threading;
-using System.Web.Script.Serialization;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using Multimedia;
+using static UC_Mystic_Light.Multimedia;
 using CS_CommonAPI;
 using System.Management;
-using API_MSIxVoiceModLib;
-using CS_CommonAPI.Class_Helper;
-using CS_CommonAPI.ExtensionMethod;
 
 namespace UC_Mystic_Light
 {

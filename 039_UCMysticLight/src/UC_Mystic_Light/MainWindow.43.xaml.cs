@@ -9,7 +9,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using Microsoft.Win32;
 using System.Linq;
-using Microsoft.Action;
 
 using System.Dynamic;
 
@@ -17,26 +16,17 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization.Json;
 
 using System.Management;
-using System.Web.Script.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using UC_Mystic_Light.Animation_2nd;
 using UC_Mystic_Light.Animation_3rd;
 using static UC_Mystic_Light.Class_GM51;
 
 using CS_CommonAPI;
-using static CS_CommonAPI.Class_Hid;
 using UC_Mystic_Light;
 
-using HidSharp;
-using MasterDevs.ChromeDevTools;
-using CommonAPI.WebSocket;
-using WebSocketSharp;
 
 using System.Windows.Media.TextFormatting;
-using UC_Mystic_Light._3_SubPanel;
-using static Multimedia;
-using API_MSIxVoiceModLib;
+using static UC_Mystic_Light.Multimedia;
 
 namespace UC_Mystic_Light
 {

@@ -1,5 +1,3 @@
-using CS_CommonAPI.ManagedWIN32;
-using CS_CommonAPI.Util_Class;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -6,17 +6,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using CML;
 using System.Threading;
 using System.Windows.Controls;
-using CM_Common.DeviceMapping;
-using CM_Structure.Lighting;
-using CM_Structure.Lighting.Inner;
-using CM_Structure.Lighting.Setting;
-using CM_Structure.Peripheral;
-using CM_Structure.Peripheral.Mapping;
-using CM_Structure.Peripheral.Mapping.Inner;
-using DX_OpenSDK.Peripheral;
 using Newtonsoft.Json;
 
 namespace UC_Mystic_Light

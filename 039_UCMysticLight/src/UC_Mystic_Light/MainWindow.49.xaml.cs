@@ -6,22 +6,15 @@ using System.Windows.Controls;
 using CommonAPI;
 using Microsoft.Win32;
 using System.Windows.Interop;
-using SoundEffect;
-using Multimedia.Device;
 using System.Threading.Tasks;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
-using CommonAPI.Chipset;
 using static UC_Mystic_Light.DataCenter;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
 using System.Xml.Linq;
-using CommonAPI.JSON;
-using CommonAPI.Platform.Device;
-using Multimedia.JSON;
-using UC_Mystic_Light.JSON;
 
 namespace UC_Mystic_Light
 {

@@ -5,14 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
-using Calculate = CS_CommonAPI.Calculate;
-using ColorConvert = CS_CommonAPI.ColorConvert;
 using Microsoft.Win32;
 using System.Diagnostics;
-using CommonAPI.DataInfo;
 using System.Threading;
-using CS_CommonAPI.UIOption;
-using CS_CommonAPI.WMI;
 using System.Linq;
 using System.Windows.Media.Animation;
 using Control = System.Windows.Controls.Control;
@@ -21,10 +16,6 @@ using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
 using System.Text;
 using System.Windows.Input;
-using API_MSIxVoiceModLib;
-using UC_Mystic_Light.Language;
-using CS_CommonAPI.ExtensionMethod;
-using UC_Mystic_Light.UI;
 using CommonAPI;
 
 namespace UC_Mystic_Light

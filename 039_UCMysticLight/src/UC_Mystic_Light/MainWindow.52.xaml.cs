@@ -1,7 +1,6 @@
 using System.Management;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

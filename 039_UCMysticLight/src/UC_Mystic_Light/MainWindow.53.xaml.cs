@@ -2,7 +2,6 @@ using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using CS_CommonAPI;
-using CS_CommonAPI.Tool;
 using Microsoft.Win32;
 
 namespace UC_Mystic_Light

@@ -5,21 +5,15 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using UC_Mystic_Light.Animation_3rd;
-using UC_Mystic_Light.User_Control_PartItem;
-using UC_Mystic_Light.Class_2nd;
 using System.Windows.Media.Animation;
-using UC_Mystic_Light.Xceed_mod;
 using System.Diagnostics.Eventing.Reader;
-using UC_Mystic_Light.pages.popup;
 using System.Windows.Automation;
 using System.Windows.Media.TextFormatting;
-using UC_Mystic_Light.api;
 
 
 namespace UC_Mystic_Light

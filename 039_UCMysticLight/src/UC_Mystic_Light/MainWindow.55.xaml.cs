@@ -1,8 +1,4 @@
 using CommonAPI;
-using CommonDesktop.HID;
-using Mystic_Light_Control.Model.Catalog.JResult;
-using Mystic_Light_Control.Model.Setting.UWP;
-using Mystic_Light_Setting;
 using Newtonsoft.Json;
 using System;
 using System.CodeDom;

@@ -5,15 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using API_MSIRGB;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
-using CS_CommonAPI.Manager;
-using MsiDragonCenter;
-using UC_Mystic_Light.ExtensionMethods;
-using UC_Mystic_Light.Model;
-using UC_Mystic_Light.Pages;
-using ViewModels;
 namespace UC_Mystic_Light
 {
 	public partial class MainWindow : UserControl, IComponentConnector

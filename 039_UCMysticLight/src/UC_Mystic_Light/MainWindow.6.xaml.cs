@@ -1,4 +1,3 @@
-using PCAMDAPI;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -10,15 +9,12 @@ using System.Windows.Media.TextFormatting;
 using System.Threading;
 using System.Drawing;
 using Size = System.Windows.Size;
-using IWshRuntimeLibrary;
 using Microsoft.Win32;
-using System.Web.Script.Serialization;
 using UC_Mystic_Light.Animation_3rd;
 using System.Windows.Controls.Primitives;
-using UC_Mystic_Light.Multimedia;
+using static UC_Mystic_Light.Multimedia;
 using System.Security;
 using System.Drawing.Imaging;
-using VoicemodLib;
 namespace UC_Mystic_Light
 {
     /// <summary>

@@ -14,7 +14,7 @@ using System.CodeDom.Compiler;
 using Microsoft.CSharp;
 using System.Xml.Schema;
 using System.Security.Cryptography.X509Certificates;
-using DataCenter;
+using static UC_Mystic_Light.DataCenter;
 
 namespace UC_Mystic_Light
 {

@@ -1,19 +1,12 @@
 namespace UC_Mystic_Light
 {
     using CS_CommonAPI;
-    using CS_CommonAPI.ExtensionMethod;
-    using CS_CommonAPI.Helper_Functions;
-    using CS_CommonAPI.UIElementFunctions;
     using Microsoft.Win32;
-    using Multimedia;
-    using MysticLight_SDK_API;
-    using MysticLight_SDK_API.Model;
-    using MysticLight_SDK_API.Utility;
+    using static UC_Mystic_Light.Multimedia;
     using System;
     using System.Linq;
     using System.Runtime.Serialization.Json;
     using System.Threading;
-    using System.Web.Script.Serialization;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;

@@ -8,9 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using mJson;
-using API_MSIxVoiceModLib;
-using UC_Mystic_Light.Class_HttpRequest;
 
 namespace UC_Mystic_Light
 {

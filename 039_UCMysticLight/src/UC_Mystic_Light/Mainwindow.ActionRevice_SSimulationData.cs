@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using Microsoft.Win32;
 using CS_CommonAPI;
 using static UC_Mystic_Light.MainData;
-using static API_MSIxVoiceModLib.Porting.MsiX_DeviceLibrary;
 using C_Registry = CS_CommonAPI.C_Registry;
 using Enum_Platform = CS_CommonAPI.Enum_Platform;
 

@@ -12,7 +12,7 @@ namespace UC_Mystic_Light
     /// read by position, so a button's index is the number of Add calls before it. Escape is index
     /// 0, F1 is 1, F12 is 12 and PrintScreen is 13.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
         //==========
         // EUROPE 

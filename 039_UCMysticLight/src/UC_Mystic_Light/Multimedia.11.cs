@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace UC_Mystic_Light
 {
-    public static class Multimedia
+    public static partial class Multimedia
     {
 
         #region Define

@@ -8,7 +8,7 @@ namespace UC_Mystic_Light
     /// filled in a fixed order, so a button's index in the list depends only on where its Add call
     /// sits.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
 
     {
         /// <summary>

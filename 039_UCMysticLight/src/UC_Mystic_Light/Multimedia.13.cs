@@ -7,7 +7,7 @@ namespace UC_Mystic_Light
     /// Static holder for the GK50LP TKL device handle and the keyboard helpers. Its fields are
     /// static, so their values persist between calls and across every caller.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
         #region GK50LP TKL
         /// <summary>

@@ -6,19 +6,8 @@ namespace UC_Mystic_Light
     /// Turns the keyboard's saved lighting profile into the values the lighting panel shows, and
     /// builds the list of on-screen key buttons for the US layout.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
-        public static Class_GK50LP_TKL Device_GK50LP_TKL;
-        /// <summary>
-        /// This is static, so it keeps its value between calls. A style whose fade-out table has no
-        /// match for the stored value shows the previous call's fade-out, not 0.
-        /// </summary>
-        public static int GK50LP_TKL_Fadeout = 0;
-        /// <summary>
-        /// This is also static. Styles that do not set a direction, or whose stored direction has
-        /// no match, keep the value from the previous load.
-        /// </summary>
-        public static int GK50LP_TKL_Direction = 0;
 
         /// <summary>
         /// The style parameter is the panel's style index. It is mapped to the device's own style

@@ -2,7 +2,7 @@ using System;
 
 namespace UC_Mystic_Light
 {
-    public static class Multimedia
+    public static partial class Multimedia
     {
         /// <summary>
         /// The shared device object that both loaders use. It must be assigned before either one is

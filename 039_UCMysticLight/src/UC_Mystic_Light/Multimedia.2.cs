@@ -1,12 +1,12 @@
 using System;
 using System.Windows;
-using MsiHid;
+using PelravelHid;
 using Path = System.IO.Path;
 using File = System.IO.File;
 
 namespace UC_Mystic_Light
 {
-    public static class Multimedia
+    public static partial class Multimedia
     {
         public static Class_GH50 gh50;
         public static Class_GM11 Device_GM11;

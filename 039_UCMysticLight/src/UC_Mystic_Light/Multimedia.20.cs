@@ -2,20 +2,18 @@ using System.Windows;
 using System.Windows.Media.Animation;
 using System.Collections.Generic;
 using System.Windows.Media.Effects;
-using System.Web.UI;
 using System.Windows.Interop;
 using System.Management;
 using System.Windows.Documents;
 using System.Windows.Controls;
 using System.Runtime.Serialization.Json;
 using Newtonsoft.Json;
-using System.Web.Script.Serialization;
 using System.Media;
 using System.IO.Compression;
 
 namespace UC_Mystic_Light
 {
-    public static class Multimedia
+    public static partial class Multimedia
     {
         //GK71 RadioButton List
         public static void List_GK71_EU()

@@ -7,7 +7,7 @@ namespace UC_Mystic_Light
     /// its own; it fills Class_STRIKE600.STRIKE600_RadioButtonList_US from controls on
     /// MainData.main_window.Panel_STRIKE600.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
         /// <summary>
         /// Must run after MainData.main_window and its Panel_STRIKE600 exist, since every Add reads

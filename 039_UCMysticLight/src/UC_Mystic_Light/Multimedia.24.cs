@@ -1,4 +1,3 @@
-using CSCommonAPI;
 using System.Windows.Controls;
 
 namespace UC_Mystic_Light
@@ -8,7 +7,7 @@ namespace UC_Mystic_Light
     /// one flattens the per-key custom settings of the active layout into a single comma-separated
     /// string.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
         //JP
         /// <summary>

@@ -5,7 +5,7 @@ namespace UC_Mystic_Light
     /// empties its list first, so calling it again rebuilds the list instead of adding a second
     /// copy of every control.
     /// </summary>
-    static public class Multimedia
+    static public partial class Multimedia
     {
         /// <summary>
         /// Create [PerKey_RadioButtonList_US] for SET Panel_PerKey.

@@ -1,5 +1,4 @@
 using System.Windows;
-using CS_CommonAPI.Manager;
 
 namespace UC_Mystic_Light
 {
@@ -8,7 +7,7 @@ namespace UC_Mystic_Light
     /// Everything goes through MainData.main_window, so the main window and this panel must exist
     /// before any call.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
         /// <summary>
         /// Refills List_Device_Path in a fixed row-by-row order. A key's place in the list is its

@@ -1,15 +1,8 @@
 using CommonAPI;
-using CommonAPI.CommonTool;
-using CommonAPI.Patches;
-using CommonAPI.SolreRex201909170018;
-using CommonAPI.SolreRex201909170018.UC;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using static CommonAPI.SolreRex201909170018.KeyNameMaster;
-using static CommonAPI.SolreRex201909170018.UC.CommonAPI_SolreRex_Div;
 using static UC_Mystic_Light.MainData;
-using static UC_Mystic_Light.Main_Window;
 
 namespace UC_Mystic_Light
 {

@@ -6,7 +6,7 @@ namespace UC_Mystic_Light
     /// Holds one instance of each mouse class and converts each device's raw lighting readings into
     /// the app's setting levels, stored in the matching MainData.List_PartItem entry.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
         /// <summary>
         /// These device fields must be assigned before any load method runs. Each method calls Init

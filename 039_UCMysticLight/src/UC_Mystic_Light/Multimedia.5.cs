@@ -1,19 +1,14 @@
 using System;
-using static UC_Mystic_Light.Hid;
-using static UC_Mystic_Light.ProgRam;
 using System.Linq;
 
 namespace UC_Mystic_Light
 {
-    public static class Multimedia
+    public static partial class Multimedia
     {
-        public static Class_VERSA300Elite Device_VERSA300Elite;
         public static Class_VERSA_WIRELESS_MLG_EDITION Device_VERSA_WIRELESS_MLG_EDITION;
         public static Class_Mouse_GM20Elite Device_GM20Elite;
         public static Class_GK30 Device_GK30;
 
-        public static int VERSA300Elite_Fadeout = 0;
-        public static int VERSA300Elite_Direction = 0;
 
         public static int VERSA_WIRELESS_MLG_EDITION_Fadeout = 0;
         public static int VERSA_WIRELESS_MLG_EDITION_Direction = 0;

@@ -1,6 +1,6 @@
 namespace UC_Mystic_Light
 {
-    public static class Multimedia
+    public static partial class Multimedia
     {
         #region 變數
         // GK41 Lite

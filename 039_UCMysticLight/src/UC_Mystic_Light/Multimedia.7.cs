@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Threading;
-using UC_Mystic_Light.Pages;
 
 
 namespace UC_Mystic_Light

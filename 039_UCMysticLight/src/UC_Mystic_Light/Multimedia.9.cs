@@ -5,7 +5,7 @@ using System.Windows.Controls;
 
 namespace UC_Mystic_Light
 {
-    public static class Multimedia
+    public static partial class Multimedia
     {
         public static Class_GK50LP Device_GK50LP;
 

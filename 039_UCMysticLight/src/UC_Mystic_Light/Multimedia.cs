@@ -13,37 +13,37 @@ namespace UC_Mystic_Light
         /// </summary>
         public static void LoadProfile()
         {
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D20, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D20, 0, 0) == 1)
                 GM20_UILoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0B70, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0B70, 0, 0) == 1)
                 GK70_UILoadDataFromProfile(GK7080.GK70);
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0B80, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0B80, 0, 0) == 1)
                 GK70_UILoadDataFromProfile(GK7080.GK80);
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0D22, 0x2871, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0D22, 0x2871, 0, 0) == 1)
                 UiLoadDataFromProfile_GH70();
             // Only these two GM70-family IDs are scanned here, while the tagged overload accepts
             // five.
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0D7B, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0D7B, 0, 0) == 1)
                 GM70_UILoadDataFromProfile("VID_0D22&PID_0D7B");
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0D7C, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0D22, 0x0D7C, 0, 0) == 1)
                 GM70_UILoadDataFromProfile("VID_0D22&PID_0D7C");
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B40, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B40, 0, 0) == 1)
                 GK40_UILoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B50, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B50, 0, 0) == 1)
                 GK50_UILoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B60, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B60, 0, 0) == 1)
                 GK60_UILoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D50, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D50, 0, 0) == 1)
                 GM50_UILoadDataFromProfile_LED();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D11, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D11, 0, 0) == 1)
                 GM11_LoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D30, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0D30, 0, 0) == 1)
                 GM30_LoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B30, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B30, 0, 0) == 1)
                 GK30_LoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B5A, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B5A, 0, 0) == 1)
                 GK50LP_LoadDataFromProfile();
-            if (MsiHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B5B, 0, 0) == 1)
+            if (PelravelHid.HID_Basic.IsDeviceConnect(0x0DB0, 0x0B5B, 0, 0) == 1)
                 GK50E_LoadDataFromProfile();
             // This runs even when none of the listed devices is connected, so the data is saved on
             // every call.
@@ -232,7 +232,7 @@ namespace UC_Mystic_Light
             GM20_ProfileData.GK50_profile_data[5] = 0x00;
             GM20_ProfileData.GK50_profile_data[6] = 0x00;
             GM20_ProfileData.GK50_profile_data[7] = 0x00;
-            MsiHid.HID_Basic.SetFeature(MsiHid.HID_Basic.openMyDevice(0x0DB0, 0x0D20, 0x02, 0x02, 1), GM20_ProfileData.GK50_profile_data, 256);
+            PelravelHid.HID_Basic.SetFeature(PelravelHid.HID_Basic.openMyDevice(0x0DB0, 0x0D20, 0x02, 0x02, 1), GM20_ProfileData.GK50_profile_data, 256);
             GM20_ProfileData.GK50_profile_data[0] = 0x04;
             GM20_ProfileData.GK50_profile_data[1] = 0xA2;
             GM20_ProfileData.GK50_profile_data[2] = 0x00;
@@ -241,8 +241,8 @@ namespace UC_Mystic_Light
             GM20_ProfileData.GK50_profile_data[5] = 0x00;
             GM20_ProfileData.GK50_profile_data[6] = 0x00;
             GM20_ProfileData.GK50_profile_data[7] = 0x00;
-            IntPtr device_handle = MsiHid.HID_Basic.openMyDevice(0x0DB0, 0x0D20, 0x02, 0x02, 1);
-            MsiHid.HID_Basic.GetFeature(device_handle, GM20_ProfileData.GK50_profile_data, 256);
+            IntPtr device_handle = PelravelHid.HID_Basic.openMyDevice(0x0DB0, 0x0D20, 0x02, 0x02, 1);
+            PelravelHid.HID_Basic.GetFeature(device_handle, GM20_ProfileData.GK50_profile_data, 256);
             // Byte 52 of the header reply holds the active profile number, which selects the
             // 8-byte lighting slot.
             GM20_ProfileData.ProfileIndex = Convert.ToInt32(GM20_ProfileData.GK50_profile_data[52]);
@@ -261,7 +261,7 @@ namespace UC_Mystic_Light
             GM20_ProfileData.LED_Data[5] = 0x00;
             GM20_ProfileData.LED_Data[6] = 0x00;
             GM20_ProfileData.LED_Data[7] = 0x00;
-            MsiHid.HID_Basic.SetFeature(device_handle, GM20_ProfileData.LED_Data, 256);
+            PelravelHid.HID_Basic.SetFeature(device_handle, GM20_ProfileData.LED_Data, 256);
             GM20_ProfileData.LED_Data[0] = 0x04;
             GM20_ProfileData.LED_Data[1] = 0xA2;
             GM20_ProfileData.LED_Data[2] = GM20_ProfileData.LEDData_StartIndex_Low;
@@ -270,7 +270,7 @@ namespace UC_Mystic_Light
             GM20_ProfileData.LED_Data[5] = 0x00;
             GM20_ProfileData.LED_Data[6] = 0x00;
             GM20_ProfileData.LED_Data[7] = 0x00;
-            MsiHid.HID_Basic.GetFeature(device_handle, GM20_ProfileData.LED_Data, 256);
+            PelravelHid.HID_Basic.GetFeature(device_handle, GM20_ProfileData.LED_Data, 256);
             byte R;
             byte G;
             byte B;
@@ -448,12 +448,12 @@ namespace UC_Mystic_Light
             Array.Clear(GK40_FeatureData, 0, 8);
             GK40_FeatureData[0] = 0x07;
             GK40_FeatureData[1] = 0xFD;
-            MsiHid.HID_Basic.SetFeature(MsiHid.HID_Basic.openMyDevice(0x0DB0, 0x0B40, 0x01, 0x07, 1), GK40_FeatureData, 8);
+            PelravelHid.HID_Basic.SetFeature(PelravelHid.HID_Basic.openMyDevice(0x0DB0, 0x0B40, 0x01, 0x07, 1), GK40_FeatureData, 8);
             System.Threading.Thread.Sleep(100);
             Array.Clear(GK40_FeatureData, 0, 8);
             GK40_FeatureData[0] = 0x07;
             GK40_FeatureData[1] = 0xFD;
-            MsiHid.HID_Basic.GetFeature(MsiHid.HID_Basic.openMyDevice(0x0DB0, 0x0B40, 0x01, 0x07, 1), GK40_FeatureData, 8);
+            PelravelHid.HID_Basic.GetFeature(PelravelHid.HID_Basic.openMyDevice(0x0DB0, 0x0B40, 0x01, 0x07, 1), GK40_FeatureData, 8);
             System.Threading.Thread.Sleep(100);
             // Byte 2 is the mode. Each mode keeps speed and brightness in different bytes.
             switch (GK40_FeatureData[2])
@@ -550,8 +550,8 @@ namespace UC_Mystic_Light
             string device = "VID_0DB0&PID_0B50";
             // Commands go out on handle1 as 8-byte report 5. The 1032-byte replies come back on
             // handle2 as report 8, so the reply buffers must be 1032 bytes.
-            IntPtr handle1 = MsiHid.HID_Basic.openMyDevice(0x0DB0, 0x0B50, 0x01, 0x05, 1);
-            IntPtr handle2 = MsiHid.HID_Basic.openMyDevice(0x0DB0, 0x0B50, 0x01, 0x06, 1);
+            IntPtr handle1 = PelravelHid.HID_Basic.openMyDevice(0x0DB0, 0x0B50, 0x01, 0x05, 1);
+            IntPtr handle2 = PelravelHid.HID_Basic.openMyDevice(0x0DB0, 0x0B50, 0x01, 0x06, 1);
             byte[] byte1 = new byte[8];
             byte1[0] = 0x05;
             byte1[1] = 0x01;
@@ -561,16 +561,16 @@ namespace UC_Mystic_Light
             byte1[3] = 0xBB;
             byte1[4] = 0x1C;
             byte1[5] = 0x1D;
-            MsiHid.HID_Basic.SetFeature(handle1, byte1, 8);
+            PelravelHid.HID_Basic.SetFeature(handle1, byte1, 8);
             System.Threading.Thread.Sleep(100);
             Array.Clear(byte1, 0, 8);
             byte1[0] = 0x05;
             byte1[1] = 0x83;
-            MsiHid.HID_Basic.SetFeature(handle1, byte1, 8);
+            PelravelHid.HID_Basic.SetFeature(handle1, byte1, 8);
             System.Threading.Thread.Sleep(100);
             GK50_profile_data[0] = 0x08;
             GK50_profile_data[1] = 0x83;
-            MsiHid.HID_Basic.GetFeature(handle2, GK50_profile_data, 1032);
+            PelravelHid.HID_Basic.GetFeature(handle2, GK50_profile_data, 1032);
             System.Threading.Thread.Sleep(100);
             // Byte 0x15 of the profile block is the current mode number. It indexes both the
             // colour table and the speed/brightness bytes below.
@@ -579,7 +579,7 @@ namespace UC_Mystic_Light
             byte1[0] = 0x05;
             byte1[1] = 0x88;
             byte1[2] = 0xA8;
-            MsiHid.HID_Basic.SetFeature(handle1, byte1, 8);
+            PelravelHid.HID_Basic.SetFeature(handle1, byte1, 8);
             System.Threading.Thread.Sleep(100);
             // A fresh table is allocated on each call, so nothing from an earlier read is left in
             // it.
@@ -587,7 +587,7 @@ namespace UC_Mystic_Light
             GK50_led_rgb_table[0] = 0x08;
             GK50_led_rgb_table[1] = 0x88;
             GK50_led_rgb_table[2] = 0xA8;
-            MsiHid.HID_Basic.GetFeature(handle2, GK50_led_rgb_table, 1032);
+            PelravelHid.HID_Basic.GetFeature(handle2, GK50_led_rgb_table, 1032);
             System.Threading.Thread.Sleep(100);
             // Each mode has a 21-byte record storing blue, green and red at offsets 8, 9 and 10.
             // For mode 2, red is at 52, green at 51 and blue at 50.
@@ -611,8 +611,8 @@ namespace UC_Mystic_Light
                 Style = 1;
             else if (index_temp > 0)
                 Style = Convert.ToInt32(index_temp + 1);
-            MsiHid.HID_Basic.CloseDevice(handle1);
-            MsiHid.HID_Basic.CloseDevice(handle2);
+            PelravelHid.HID_Basic.CloseDevice(handle1);
+            PelravelHid.HID_Basic.CloseDevice(handle2);
             int index = MainData.List_PartItem.FindIndex(x => x.MainDevice == device);
             if (index > -1 && MainData.List_PartItem[index].LEDEffect)
             {

@@ -8,7 +8,7 @@ namespace UC_Mystic_Light
     /// Gathers the GK41 panel's key buttons into per-layout lists and flattens the per-key custom
     /// lighting values into the comma-separated string sent to the device.
     /// </summary>
-    public static class Multimedia
+    public static partial class Multimedia
     {
         /// <summary>
         /// Fills the US list with the 104 US key buttons in a fixed order: function row, navigation

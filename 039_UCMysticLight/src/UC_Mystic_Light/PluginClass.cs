@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using DCv2;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -14,7 +13,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using UC_Mystic_Light;
-using CS_CommonAPI.UIControl;
 using System.Reflection;
 
 namespace UC_Mystic_Light

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -13,13 +12,10 @@ using System.Windows.Markup;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Security.AccessControl;
-using System.ServiceProcess;
 using System.Media;
 
-using CS_CommonAPI.Manager;
 using System.Management;
 using System.Timers;
-using API_MSIxVoiceModLib;
 
 
 namespace UC_Mystic_Light

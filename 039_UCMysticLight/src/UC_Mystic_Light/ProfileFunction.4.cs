@@ -1,7 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.Tools;
-using LedRingController;
 using System;
 using System.Collections.Generic;
 using System.IO;

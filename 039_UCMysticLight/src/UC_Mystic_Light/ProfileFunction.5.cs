@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Threading;
 using UC_Mystic_Light.Animation_3rd;
 using UC_Mystic_Light;
-using MsiRGBModeLib;
 using System.Drawing;
 using static UC_Mystic_Light.Multimedia;
 

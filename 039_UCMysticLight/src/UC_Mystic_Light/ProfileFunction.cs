@@ -91,6 +91,8 @@ namespace UC_Mystic_Light
                 MainData.LogMessage.WriteErrLog("LoadProfile Fail:" + ex);
             }
         }
+        // Another version of SaveProfile; the one in ProfileFunction.5.cs (every part's state) is built.
+#if OTHER_VERSION
         public void SaveProfile(int current_profile_index, bool HotkeySave = false)
         {
             // Queued rather than run, so the caller returns before the file is written; a later
@@ -135,5 +137,6 @@ namespace UC_Mystic_Light
                 }
             }));
         }
+#endif
     }
 }

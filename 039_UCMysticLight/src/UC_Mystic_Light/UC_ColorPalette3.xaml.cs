@@ -1,6 +1,5 @@
 using CommonAPI;
-using CSUtility.Support;
-using Multimedia;
+using static UC_Mystic_Light.Multimedia;
 using System;
 using System.Drawing;
 using System.Windows;

@@ -1,4 +1,3 @@
-using MpAPI;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

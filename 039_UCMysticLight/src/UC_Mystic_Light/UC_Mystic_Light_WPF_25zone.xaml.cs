@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using System.IO;
-using MsiHid;
+using PelravelHid;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;

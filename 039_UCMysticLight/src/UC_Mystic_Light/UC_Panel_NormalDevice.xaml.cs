@@ -1,6 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Util;
-using CS_MysticLight_SDK;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using MysticLight_SDK_COMM_ST120_2;
 using System.Windows.Input;
 using System.Linq.Expressions;
 using System.Runtime.InteropServices;

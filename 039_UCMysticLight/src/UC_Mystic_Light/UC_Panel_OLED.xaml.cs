@@ -10,8 +10,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Microsoft.Win32;
 using System.Threading;
-using ManagedElevation;
-using CS_CommanAPI;
 
 namespace UC_Mystic_Light
 {

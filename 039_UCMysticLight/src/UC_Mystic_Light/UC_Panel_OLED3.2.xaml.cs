@@ -7,7 +7,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using Microsoft.Win32;
-using MainData;
+using static UC_Mystic_Light.MainData;
 
 namespace UC_Mystic_Light
 {

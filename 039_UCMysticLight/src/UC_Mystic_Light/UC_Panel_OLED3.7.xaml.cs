@@ -1,5 +1,4 @@
 using CommonAPI;
-using CommonAPI.UserNotify;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Controls.Primitives;
-using UCQControls;
 using Microsoft.Win32;
 using System.IO;
 using System.Threading;

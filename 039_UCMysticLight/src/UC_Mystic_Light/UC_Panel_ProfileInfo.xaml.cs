@@ -1,4 +1,3 @@
-using CS_MysticLight_SDK;
 using System.Windows;
 using System.Windows.Controls;
 

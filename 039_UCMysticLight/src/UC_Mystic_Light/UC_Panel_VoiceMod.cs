@@ -1,4 +1,3 @@
-using API_MSIxVoiceModLib;
 using System;
 using System.Collections.Generic;
 using System.IO;

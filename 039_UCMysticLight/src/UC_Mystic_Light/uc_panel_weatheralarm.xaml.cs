@@ -1,4 +1,3 @@
-using CommonTool;
 using Newtonsoft.Json;
 using System.Timers;
 using System.Windows;

@@ -1,4 +1,3 @@
-using CommonTool;
 using Newtonsoft.Json;
 using System;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using UC_Mystic_Light.animation;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

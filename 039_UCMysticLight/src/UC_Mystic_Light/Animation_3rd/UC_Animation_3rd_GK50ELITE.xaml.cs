@@ -6,10 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using CS_CommonAPI;
-using CS_CommonAPI.CommonForm;
-using CS_CommonAPI.CommonUC;
-using CS_CommonAPI.ExtensionMethod.UIElement;
-using CS_CommonAPI.VariableClass;
 using UC_Mystic_Light.Animation;
 
 namespace UC_Mystic_Light.Animation_3rd

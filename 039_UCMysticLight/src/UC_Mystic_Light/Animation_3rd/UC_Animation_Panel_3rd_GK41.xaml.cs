@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using System.Windows.Shapes;
-using PELRAVEL.Mystic_Light_API;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

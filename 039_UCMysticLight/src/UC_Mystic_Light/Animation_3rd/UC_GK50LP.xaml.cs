@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 
-using UC_Mystic_Light.MysticLight.Animation_3rd;
 
 #endregion
 

@@ -12,8 +12,6 @@ using System.Windows.Shapes;
 using UC_Mystic_Light.Animation_3rd;
 using System.Text.RegularExpressions;
 using System.Linq;
-using EnumStyle = UC_Mystic_Light.Data.EnumStyle;
-using Class_24Zone = UC_Mystic_Light.Animation_3rd.Class_24Zone;
 using UC_Mystic_Light;
 
 namespace UC_Mystic_Light.Animation_3rd

@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
-using ModelLibrary;
 using System.Windows.Threading;
 using static UC_Mystic_Light.MainWindow;
 

@@ -4,9 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using UC_Mystic_Light;
-using static UC_Mystic_Light.Class_MysticLight;
-using static UC_Mystic_Light.Class_UserProfile;
-using static UC_Mystic_Light.UC_Display;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using System.IO;
-using static UC_Mystic_Light.Prefab;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

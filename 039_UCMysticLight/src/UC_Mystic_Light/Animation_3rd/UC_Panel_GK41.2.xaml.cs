@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using UC_Mystic_Light.Class_Data_Save_Load.LEDTable_3rd;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

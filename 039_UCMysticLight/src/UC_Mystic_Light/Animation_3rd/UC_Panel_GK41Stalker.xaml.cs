@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Threading;
 
-using UC_Mystic_Light.LightAnimation;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

@@ -8,7 +8,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using static UC_Mystic_Light.Class_GK50ELITE;
-using static CPU_Info;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

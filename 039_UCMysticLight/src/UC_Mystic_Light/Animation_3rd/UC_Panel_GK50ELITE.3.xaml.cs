@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Util;
 using System;
 using System.Windows.Controls;
 using System.Windows.Input;

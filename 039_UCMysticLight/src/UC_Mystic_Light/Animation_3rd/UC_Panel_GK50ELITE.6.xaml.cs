@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using UC_Mystic_Light.MainWindow_MysticLight;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using UC_Mystic_Light.Class;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

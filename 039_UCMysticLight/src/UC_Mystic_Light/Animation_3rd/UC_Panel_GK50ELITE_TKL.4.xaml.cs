@@ -1,7 +1,3 @@
-using CommonAPI.COMMON;
-using CommonAPI.Manager;
-using ModeSync.UTILITY;
-using ModeSync.UTILITY.PELRAVEL.Converter.Modifiers;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Runtime.Remoting.Lifetime;
@@ -22,7 +18,6 @@ using ListBox = System.Windows.Controls.ListBox;
 using MessageBox = System.Windows.MessageBox;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 using Path = System.Windows.Shapes.Path;
-using UC_Panel_GPU = UC_Mystic_Light.UC_UI_Page.UC_Panel_GPU;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

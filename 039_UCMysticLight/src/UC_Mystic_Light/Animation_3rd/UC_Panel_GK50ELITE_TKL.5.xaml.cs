@@ -1,4 +1,3 @@
-using CS_Common_Log_API;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using UC_Mystic_Light.Class_Element;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

@@ -4,8 +4,6 @@ using UC_Mystic_Light;
 using System.Windows.Media.Animation;
 using System.Web.Script.Serialization;
 using System.Management;
-using CommonAPIShared;
-using CommonAPIShared.Device;
 
 namespace UC_Mystic_Light.Animation_3rd
 {
@@ -21,11 +19,14 @@ namespace UC_Mystic_Light.Animation_3rd
         bool bCustSel;
 
 
+        // Another version of the constructor; the one in UC_Panel_GK50_ELITE_TKL.xaml.cs (which loads the pictures) is built.
+#if OTHER_VERSION
         public UC_Panel_GK50ELITE_TKL()
         {
             // InitializeComponent loads the XAML and creates the named elements, so any code using
             // those elements must come after this call.
             this.InitializeComponent();
         }
+#endif
     }
 }

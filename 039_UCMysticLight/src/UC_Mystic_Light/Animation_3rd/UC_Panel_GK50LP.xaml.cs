@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Newtonsoft.Json;
-using UC_Mystic_Light.Animation_DLL;
-using Mystic_Light_SDK.Series;
-using GK50LP;
 
 namespace UC_Mystic_Light.Animation_3rd {
     /// <summary>

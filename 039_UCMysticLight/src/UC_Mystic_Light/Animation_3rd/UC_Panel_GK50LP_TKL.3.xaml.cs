@@ -1,4 +1,3 @@
-using CommonAPI.Model.PELRAVEL_Keyboard;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

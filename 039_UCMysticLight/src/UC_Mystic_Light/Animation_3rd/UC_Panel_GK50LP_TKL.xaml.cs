@@ -1,4 +1,3 @@
-using PK_Def_CS;
 using System.Runtime.CompilerServices;
 using System.Timers;
 using System.Windows;
@@ -13,6 +12,8 @@ namespace UC_Mystic_Light.Animation_3rd
 
         private bool bCustSel = false;
 
+        // Another version of the constructor and its ready handler, on a keyboard-definition library that exists nowhere; the constructor in UC_Panel_GK50LP_TKL.2.xaml.cs is built.
+#if OTHER_VERSION
         public UC_Panel_GK50LP_TKL()
         {
             if (global::PK_Define.RKbdMouDef.Value.bReady)
@@ -50,5 +51,6 @@ namespace UC_Mystic_Light.Animation_3rd
             // This runs after setReady, so the page number is passed before the panel is shown.
             WinDev.SetReady(uiShow: true, bySelf: true);
         }
+#endif
     }
 }

@@ -9,9 +9,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
 
-using PELRAVEL.Properties;
 
-using Common;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

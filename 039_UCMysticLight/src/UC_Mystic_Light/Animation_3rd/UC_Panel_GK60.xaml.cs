@@ -4,9 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using CommonUtilities;
 using System.Threading;
-using static API_MSIxVoiceModLib.MainWindow;
+using static UC_Mystic_Light.MainWindow;
 
 
 namespace UC_Mystic_Light.Animation_3rd

@@ -14,7 +14,7 @@ namespace UC_Mystic_Light.Animation_3rd
     /// <summary>
     /// UC_Panel_GK71.xaml 的交互逻辑
     /// </summary>
-    public partial class UC_Panel_GK71 : UserControl, IComponentConnector
+    public partial class UC_Panel_GK71 : UserControl
     {
         #region 点击事件
         //GK71_JP按键点击事件

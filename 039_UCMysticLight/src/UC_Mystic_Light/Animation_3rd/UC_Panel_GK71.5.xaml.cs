@@ -1,4 +1,3 @@
-using PELRAVEL.Mystic_Light;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;

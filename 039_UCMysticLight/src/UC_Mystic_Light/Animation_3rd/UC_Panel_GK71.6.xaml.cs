@@ -1,4 +1,3 @@
-using API_CommonDB;
 using System.Management;
 using System.Windows;
 using System.Windows.Controls;

@@ -8,7 +8,7 @@ using System.Windows.Media.Animation;
 
 namespace UC_Mystic_Light.Animation_3rd
 {
-    public partial class UC_Panel_GK71 : UserControl, IComponentConnector
+    public partial class UC_Panel_GK71 : UserControl
     {
         /// <summary>
         /// Holds a single slot, so only one storyboard is tracked at a time. Each call overwrites

@@ -5,7 +5,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
-using API;
 using System.Windows.Resources;
 
 namespace UC_Mystic_Light.Animation_3rd

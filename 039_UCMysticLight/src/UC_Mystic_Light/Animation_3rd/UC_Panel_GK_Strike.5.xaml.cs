@@ -1,5 +1,4 @@
 using CommonAPI;
-using CommonAPI.Animation;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,12 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Shapes;
-using static CommonAPI.Animation.Class_Animation_Apply;
-using static CommonAPI.Declarative_GK;
-using static CommonAPI.MainWindow_DeviceName;
-using static CommonAPI.MainWindow_Position_Size;
-using static CommonAPI.MainWindow_Variable;
-using static CommonAPI.Para_Dictionary;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

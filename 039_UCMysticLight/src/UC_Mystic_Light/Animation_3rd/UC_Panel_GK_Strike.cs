@@ -6,7 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Media3D;
 using System.Windows.Media.TextFormatting;
-using UC_Mystic_Light.MainWindow;
+using static UC_Mystic_Light.MainWindow;
 using static UC_Mystic_Light.MainData;
 
 namespace UC_Mystic_Light.Animation_3rd

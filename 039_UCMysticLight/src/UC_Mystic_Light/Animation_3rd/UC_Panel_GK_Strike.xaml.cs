@@ -606,6 +606,8 @@ namespace UC_Mystic_Light.Animation_3rd
         internal Path RadioButton_JP_pause;
         internal Path RadioButton_JP_next;
 
+        // Another version of the constructor and its effect-event handlers, on an effect library that exists nowhere; the constructor in UC_Panel_GK_Strike.2.xaml.cs is built.
+#if OTHER_VERSION
         /// <summary>
         /// Builds the panel from its XAML, hooks the two effect events, and gives the US layout
         /// image keyboard focus. InitializeComponent must run first, because it assigns every
@@ -698,5 +700,6 @@ namespace UC_Mystic_Light.Animation_3rd
             this.Wave_right.Fill = 
                 new SolidColorBrush(aniColor.clr_key);
         }
+#endif
     }
 }

@@ -7,8 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Threading;
-using MysticLightInterface_Ex;
-using CSDeviceLightLib;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

@@ -13,9 +13,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using static CS_CommonAPI.Class_RegistryAPI;
-using static CS_CommonAPI.Enum_CommonAPI;
-using static CS_CommonAPI.Function;
 using Path = System.IO.Path;
 
 namespace UC_Mystic_Light.Animation_3rd

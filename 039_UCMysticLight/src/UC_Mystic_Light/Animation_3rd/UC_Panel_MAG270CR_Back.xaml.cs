@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using static UC_Mystic_Light.UC_MainWindow;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

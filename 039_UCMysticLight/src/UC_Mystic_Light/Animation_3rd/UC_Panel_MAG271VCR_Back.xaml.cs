@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Xml.Serialization;
-using CS_CommonAPI.IOControl;
 using CS_CommonAPI;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;

@@ -1,5 +1,3 @@
-using API_MSIxVoiceModLib;
-using Device.Data_Flow;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Microsoft.Win32;
-using Multimedia;
+using static UC_Mystic_Light.Multimedia;
 using CS_CommonAPI;
 
 namespace UC_Mystic_Light.Animation_3rd

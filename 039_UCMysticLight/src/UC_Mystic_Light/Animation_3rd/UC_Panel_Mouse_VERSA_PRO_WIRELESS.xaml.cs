@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using UC_Mystic_Light.UC_Lighting;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

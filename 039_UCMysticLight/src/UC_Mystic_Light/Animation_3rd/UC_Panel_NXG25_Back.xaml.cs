@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using CS_CommonAPI;
-using CorsairLighting;
 using UC_Mystic_Light.Animation;
 
 namespace UC_Mystic_Light.Animation_3rd

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using CS_CommonAPI;
 using UC_Mystic_Light;
-using UC_Mystic_Light.Setting;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

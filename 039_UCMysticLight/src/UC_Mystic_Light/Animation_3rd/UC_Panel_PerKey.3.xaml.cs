@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Class_APIs;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization.Json;

@@ -1,6 +1,6 @@
 namespace UC_Mystic_Light.Animation_3rd
 {
-    public partial class UC_Panel_PerKey : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class UC_Panel_PerKey : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Sends the selected style of the active profile to the per-key device. Effect values are

@@ -8,19 +8,7 @@ using System.Security.Principal;
 using System.IO;
 using Path = System.Windows.Shapes.Path;
 
-using NuCore_CS_Method;
 using UC_Mystic_Light.Animation_3rd;
-using UC_Mystic_Light.Page_LogSettings;
-using PELRAVEL_Mystic_Light_API.DragLight;
-using PELRAVEL_Mystic_Light_API.LED_Mode;
-using PELRAVEL_Mystic_Light_API.LED_Mode._3rd;
-using PELRAVEL_Mystic_Light_API.Message;
-using PELRAVEL_Mystic_Light_API.Message._3rd;
-using PELRAVEL_Mystic_Light_API.Music;
-using PELRAVEL_Mystic_Light_API.NuMessage;
-using PELRAVEL_Mystic_Light_API.SocketIO;
-using PELRAVEL_Mystic_Light_API.Update;
-using PELRAVEL_Mystic_Light_API.Upgrade;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

@@ -4,12 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
-using Ini;
 using System.Runtime.CompilerServices;
-using UC_Mystic_Light.Animation.Model;
 using System.Windows.Media.Animation;
-using MysticLight_SDK;
-using UC_Mystic_Light.Class.Ini;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

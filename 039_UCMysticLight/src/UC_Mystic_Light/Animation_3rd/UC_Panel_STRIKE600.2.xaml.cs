@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.MysticLight_SDK_COMM;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;

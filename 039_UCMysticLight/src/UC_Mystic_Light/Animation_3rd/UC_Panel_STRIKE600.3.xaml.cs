@@ -1,5 +1,5 @@
 namespace UC_Mystic_Light.Animation_3rd {
-    public partial class UC_Panel_STRIKE600 : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class UC_Panel_STRIKE600 : System.Windows.Controls.UserControl {
         /// <summary>
         /// Repaints every key of the active layout from its stored colour and outlines the keys
         /// that carry one. The layouts hold 108 (US/KR), 109 (EU) and 112 (JP) keys, so each loop

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 
 using System.Runtime.Serialization.Json;
-using System.Web.Script.Serialization;
 
 using Newtonsoft.Json.Linq;
 

@@ -6,7 +6,7 @@ namespace UC_Mystic_Light.Animation_3rd {
     /// <summary>
     /// UC_Panel_STRIKE600
     /// </summary>
-    public partial class UC_Panel_STRIKE600 : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class UC_Panel_STRIKE600 : System.Windows.Controls.UserControl {
         
         /// <summary>
         /// Marks the EU key under the pointer with a faint white fill, a white 4-pixel outline and

@@ -1,27 +1,9 @@
-using CA;
-using CM;
-using CM3;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 using System.Collections.Concurrent;
-using System.Threading.Channels;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using UCME;
-using static CA.APC;
-using static CA.PPDS;
-using static CA.PPDS_CA;
-using static CA.PPDS_MM;
-using static CA.PPDS_MS;
-using static CM.Functions;
-using static UC_Mystic_Light.PPDS_UC;
-using static CS_CommonAPI.Builder;
-using static CS_CommonAPI.UI_Update;
-using static CS_CommonAPI.PublicClass;
-using static CS_CommonAPI.ExtensionMethod.SpeedUp;
-using static UC_Mystic_Light.Models.Model_Main_Items;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

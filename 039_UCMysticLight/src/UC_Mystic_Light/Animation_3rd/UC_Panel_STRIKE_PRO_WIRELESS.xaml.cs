@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using Microsoft.Win32;
 
-using UC_Mystic_Light.Animation_Lib;
 
 using UC_Mystic_Light.Animation;
 using CS_CommonAPI;

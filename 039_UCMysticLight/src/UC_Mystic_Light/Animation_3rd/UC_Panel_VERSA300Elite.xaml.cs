@@ -1,4 +1,4 @@
-using DataCenter;
+using static UC_Mystic_Light.DataCenter;
 using System;
 using System.Diagnostics;
 using System.Windows;
@@ -8,7 +8,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
-using static DataCenter.Log_Writer;
 
 namespace UC_Mystic_Light.Animation_3rd
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.Win32;
 
-using CS_CommonAPI.DataFunction;
 using CS_CommonAPI;
 
 

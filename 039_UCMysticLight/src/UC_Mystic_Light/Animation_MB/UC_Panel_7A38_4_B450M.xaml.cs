@@ -10,7 +10,6 @@ using System.Windows.Shapes;
 using System.IO;
 using Microsoft.Win32;
 
-using UC_Mystic_Light.Function;
 
 namespace UC_Mystic_Light.Animation_MB
 {

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 using System;
 using System.ComponentModel;
 using System.Linq;

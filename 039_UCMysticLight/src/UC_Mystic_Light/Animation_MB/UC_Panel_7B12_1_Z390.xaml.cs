@@ -7,8 +7,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using UC_Mystic_Light.Animation_MB.SMBUS;
-using CS_CommonAPI.Utility_API;
 using System.Linq;
 using System.Windows;
 using CS_CommonAPI;

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows.Media.Animation;
-using CS_CommonAPI.ExtensionClass;
 using System.Runtime.Remoting.Messaging;
 using System.Management;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.AppAPI;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,10 +14,8 @@ using System.Windows.Shapes;
 using System.Windows.Media;
 using Windows.ApplicationModel.VoiceCommands;
 using System.Windows.Threading;
-using UC_Mystic_Light.Class_MB;
 using System.Windows.Media.Effects;
 using System.Threading.Tasks;
-using PELRAVEL_Center_UI;
 using Windows.System;
 
 namespace UC_Mystic_Light.Animation_MB

@@ -11,7 +11,6 @@ using System.Windows.Shapes;
 using System.Threading;
 using Windows.System.UserProfile;
 using CS_CommonAPI;
-using CS_CommonAPI.AppAPI;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Controls.Primitives;

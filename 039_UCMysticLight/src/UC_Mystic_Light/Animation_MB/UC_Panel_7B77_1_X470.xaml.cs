@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.ComponentModel;
 using System.Windows.Media.Animation;
-using API_MSIxVoiceModLib;
 using System.Threading;
 using CS_CommonAPI;
 using System.IO;

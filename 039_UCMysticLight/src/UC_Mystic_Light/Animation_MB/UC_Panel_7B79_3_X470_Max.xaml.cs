@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using CS_CommonAPI;
-using UC_Mystic_Light.DataSave;
 using Path = System.IO.Path;
 
 

@@ -13,7 +13,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using UC_Mystic_Light.Animation.Core;
 
 namespace UC_Mystic_Light.Animation_MB
 {

@@ -14,7 +14,6 @@ using System.Threading.Tasks;
 
 using System.Windows.Threading;
 using CS_CommonAPI;
-using CS_CommonAPI.Extension_Method;
 
 namespace UC_Mystic_Light.Animation_MB
 {

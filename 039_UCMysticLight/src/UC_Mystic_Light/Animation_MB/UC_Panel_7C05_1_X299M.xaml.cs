@@ -15,7 +15,6 @@ using System.Windows.Threading;
 using Windows.Storage;
 using Windows.Graphics.Imaging;
 using Windows.Storage.Streams;
-using UC_Mystic_Light.Windows_Form;
 using CS_CommonAPI;
 using Windows.System;
 using Windows.System.UserProfile;

@@ -7,7 +7,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using UC_Mystic_Light;
-using UC_Mystic_Light.Component;
 using System.IO;
 using System.Windows.Media;
 using Windows.System;

@@ -10,14 +10,12 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Threading;
 using System.Threading.Tasks;
-using UC_Mystic_Light.DataStructure;
 using System.Windows.Controls.Primitives;
 using System.Drawing;
 using System.Management;
 using System.IO.Ports;
 using System.Windows.Ink;
 using System.IO;
-using System.Web.Script.Serialization;
 using Newtonsoft.Json.Linq;
 
 namespace UC_Mystic_Light.Animation_MB

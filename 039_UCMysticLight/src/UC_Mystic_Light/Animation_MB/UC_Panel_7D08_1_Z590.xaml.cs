@@ -11,7 +11,6 @@ using System.Windows.Threading;
 using System.Threading.Tasks;
 using System.Drawing.Imaging;
 using System.Threading;
-using UC_Mystic_Light.CommonFuncion;
 
 namespace UC_Mystic_Light.Animation_MB
 {

@@ -1,5 +1,5 @@
 using CS_CommonAPI;
-using MainData;
+using static UC_Mystic_Light.MainData;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,5 @@
 using CS_CommonAPI;
-using MainData;
+using static UC_Mystic_Light.MainData;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Windows;

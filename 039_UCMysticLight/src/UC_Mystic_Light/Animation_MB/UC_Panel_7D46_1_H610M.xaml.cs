@@ -1,4 +1,3 @@
-using CS_CommonAPI.ColorConverter;
 using System;
 using System.CodeDom.Compiler;
 using System.Windows;
@@ -7,7 +6,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Media;
-using UC_Mystic_Light.MiddleZone_Views;
 
 namespace UC_Mystic_Light.Animation_MB
 {

@@ -1,11 +1,9 @@
-using CS_CommonAPI.ColorConverter;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Media;
-using UC_Mystic_Light.MiddleZone_Views;
 
 namespace UC_Mystic_Light.Animation_MB
 {

@@ -10,13 +10,9 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Management;
-using CS_CommonAPI.BaseClass;
-using AIO_API;
-using CS_Interface_Lib;
 using System.Windows.Threading;
 using Newtonsoft.Json;
-using UC_Mystic_Light.Properties;
-using static UC_Mystic_Light.Animations.MainData;
+using static UC_Mystic_Light.MainData;
 
 namespace UC_Mystic_Light.Animation_MB
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using MysticLight_SDK;
 using Application = System.Windows.Application;
 using Panel = System.Windows.Controls.Panel;
 using Color = System.Windows.Media.Color;

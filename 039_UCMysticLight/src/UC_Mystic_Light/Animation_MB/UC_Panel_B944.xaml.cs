@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Shapes;
 using CS_CommonAPI;
 using System.Linq;
-using CS_CommonAPI.Library;
 using System.Windows.Media;
 
 namespace UC_Mystic_Light.Animation_MB

@@ -9,8 +9,7 @@ namespace UC_Mystic_Light.Animation_MB
     using System.Windows.Shapes;
     using System.Threading;
     using System.Threading.Tasks;
-    using UC_Mystic_Light.MainData;
-    using UC_Mystic_Light.API;
+    using static UC_Mystic_Light.MainData;
     using CS_CommonAPI;
     using Windows.System.UserProfile;
     using System.IO.Compression;

@@ -3,12 +3,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using M_Win32;
 using System.Windows.Resources;
 using System.Windows.Media.Effects;
 using System.Threading;
 
-using Ini;
 
 namespace UC_Mystic_Light.Animation_VGA
 {

@@ -10,9 +10,6 @@ using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
-using API_MSIxVoiceModLib;
-using UC_Mystic_Light.Data;
-using UC_Mystic_Light.GPU;
 
 namespace UC_Mystic_Light.Animation_VGA
 {

@@ -8,8 +8,6 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Markup;
-using UCWidget;
-using UC_Mystic_Light.Classes;
 
 namespace UC_Mystic_Light.Animation_VGA
 {

@@ -1,9 +1,7 @@
 using System;
 using Newtonsoft.Json;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtensionMethod;
 using Microsoft.Win32;
-using System.Deployment.Application;
 using System.Windows;
 using System.Windows.Controls;
 using System.Media;

@@ -14,7 +14,6 @@ using System.Windows.Media.Effects;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Xml.Serialization;
-using IxmeRel_333;
 
 namespace UC_Mystic_Light.Animation_VGA
 {

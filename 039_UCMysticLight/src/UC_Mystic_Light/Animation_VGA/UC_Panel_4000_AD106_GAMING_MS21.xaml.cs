@@ -10,7 +10,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Threading;
 using System.Security.Policy;
-using UC_Mystic_Light.DAL;
 
 namespace UC_Mystic_Light.Animation_VGA
 {

@@ -5,7 +5,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.IO;
-using MainData;
+using static UC_Mystic_Light.MainData;
 using System.Linq;
 
 namespace UC_Mystic_Light.Animation_VGA

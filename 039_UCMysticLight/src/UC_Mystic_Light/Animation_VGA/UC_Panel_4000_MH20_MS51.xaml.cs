@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.IO;
-using UC_Mystic_Light.MainData;
+using static UC_Mystic_Light.MainData;
 
 namespace UC_Mystic_Light.Animation_VGA
 {

@@ -15,9 +15,6 @@ using System.Windows.Shapes;
 
 using Microsoft.Win32;
 
-using CS_CommonAPI.ColorAPI;
-using CS_CommonAPI.Manager;
-using UC_Mystic_Light.Class_File;
 using static CS_CommonAPI.EX_JSON;
 
 

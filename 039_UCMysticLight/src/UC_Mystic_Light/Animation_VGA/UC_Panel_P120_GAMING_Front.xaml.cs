@@ -6,7 +6,7 @@ namespace UC_Mystic_Light.Animation_VGA
     using System.Windows.Media;
     using System.Windows.Media.Animation;
     using System.Threading;
-    using UC_Mystic_Light.MainData;
+    using static UC_Mystic_Light.MainData;
 
     
     /// <summary>

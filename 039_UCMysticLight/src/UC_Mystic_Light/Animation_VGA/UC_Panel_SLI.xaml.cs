@@ -7,7 +7,7 @@ namespace UC_Mystic_Light.Animation_VGA
     using System.Windows.Media.Animation;
     using System.Windows.Shapes;
     using System.Threading;
-    using UC_Mystic_Light.MainData;
+    using static UC_Mystic_Light.MainData;
 
     
     /// <summary>

@@ -3,7 +3,7 @@ namespace UC_Mystic_Light.Animation_VGA
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media.Animation;
-    using UC_Mystic_Light.MainData;
+    using static UC_Mystic_Light.MainData;
 
     
     /// <summary>

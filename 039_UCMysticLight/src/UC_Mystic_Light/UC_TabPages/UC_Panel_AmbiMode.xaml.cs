@@ -5,25 +5,21 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using UC_Mystic_Light.UC_ToastNotifications.Lifetime;
 using System.Windows.Media.Animation;
 using System.Threading;
-using Matrix.LEDManagerDll;
 using System.Drawing.Imaging;
 using System.Windows.Interop;
 using System.Management;
 
-using UC_Mystic_Light.UC_ToastNotifications;
-using UC_Mystic_Light.UC_ToastNotifications.MessageBoxes;
 using System.IO;
 using Microsoft.Win32;
 using System.Diagnostics.Eventing.Reader;
 using System.Windows.Media.Effects;
-using System.Web.Script.Serialization;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using System.Security.AccessControl;
 
+using System.Web.Script.Serialization;
 namespace UC_Mystic_Light.UC_TabPages
 {
     public partial class UC_Panel_AmbiMode : UserControl

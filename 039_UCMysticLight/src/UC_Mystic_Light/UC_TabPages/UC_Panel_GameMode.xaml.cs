@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Input;
-using CS_XInput_HIDAPI;
 using System.Windows.Controls.Primitives;
 
 namespace UC_Mystic_Light.UC_TabPages
