@@ -1796,16 +1796,18 @@ namespace UC_Case
         }
 
         /// <summary>
-        /// Whether the power supply and the liquid cooler are connected, from their components'
-        /// IsConnected values; re-read when one of them is plugged in or removed.
+        /// Whether the power supply and the liquid cooler are connected, as their SDK plug-ins record
+        /// it: 079's IsConnected is the supply's model 1 to 5 (0 none, 99 not yet connected), 072
+        /// counts the coolers whose init succeeded. Re-read when one of them is plugged in or removed.
         /// </summary>
         public bool bPSUConnected = false;
         public bool bCoreliquidConnected = false;
 
         public void CheckDeviceConnectedStatus()
         {
-            bPSUConnected = C_Registry.GetKeyIntValue(@"Component\Power Supply Unit", "IsConnected") > 0;
-            bCoreliquidConnected = C_Registry.GetKeyIntValue(@"Component\Coreliquid", "IsConnected") > 0;
+            int psu = C_Registry.GetKeyIntValue(@"Component\Power Supply Unit", "IsConnected");
+            bPSUConnected = psu >= 1 && psu <= 5;
+            bCoreliquidConnected = C_Registry.GetKeyIntValue(@"Component\Coreliquid\Fan", "DeviceCounts") > 0;
             Log.RecordLogWriter("PSU connected: " + bPSUConnected + ", Coreliquid connected: " + bCoreliquidConnected);
         }
     }
