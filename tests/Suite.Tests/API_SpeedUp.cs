@@ -1,0 +1,40 @@
+using CS_CommonAPI;
+using Xunit;
+
+namespace Suite.Tests
+{
+    // The speed-up page's back end (API_Speed Up), loaded and reached through the central server.
+    // The power plan API is Windows': under Mono nothing is applied, so the replies say "not
+    // applied" (2) while the switches are kept as the page (097) reads them.
+    public class API_SpeedUp_Tests : SdkBackendTests
+    {
+        public API_SpeedUp_Tests() : base("Speed Up", false)
+        {
+        }
+
+        [Fact]
+        public void Switches_are_kept_as_the_page_reads_them_and_the_start_marks_the_plugin_running()
+        {
+            Assert.Equal("open", C_Registry.GetKeyValue(@"Component\Speed Up", "RunState"));
+
+            Assert.Equal(new byte[] { 2 }, Send(new byte[] { 0, 2 }));
+            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\Speed Up", "USB_Boost"));
+            Send(new byte[] { 0, 1 });
+            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Speed Up", "USB_Boost"));
+
+            Send(new byte[] { 2, 2 });
+            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\Speed Up", "Storage_Boost"));
+            Send(new byte[] { 2, 1 });
+            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Speed Up", "Storage_Boost"));
+        }
+
+        [Fact]
+        public void A_scenario_mode_change_applies_the_switches_again_and_other_commands_get_no_reply()
+        {
+            // As the user scenario plug-in (034) sends it after a mode change.
+            Assert.Equal(new byte[] { 2 }, Send(new byte[] { 0x05, 0x03, 0x01, 0x08, 0x03, 0x01 }));
+            Assert.Empty(Send(new byte[] { 1, 1 }));
+            Assert.Equal(-1, C_Registry.GetKeyIntValue(@"Component\Speed Up", "USB_Boost"));
+        }
+    }
+}
