@@ -537,9 +537,9 @@ namespace UC_Utility
             }
             else
             {
-                if (StrContent.Length > 7 && StrContent.Substring(0, 7).Equals("!!PELRAVEL!!"))
+                if (StrContent.StartsWith("!!PELRAVEL!!"))
                 {
-                    StrContent = C_Encrypt.DecryptBase64(StrContent.Remove(0, 7), DataCenter.CryptoKey);
+                    StrContent = C_Encrypt.DecryptBase64(StrContent.Remove(0, "!!PELRAVEL!!".Length), DataCenter.CryptoKey);
                 }
 
                 DataCenter.PackageData = EX_JSON.JSONDeSerializer<PackageDataV1>(StrContent);
