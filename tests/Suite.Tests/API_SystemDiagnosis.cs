@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using CS_CommonAPI;
+using Xunit;
+using API_System_Diagnosis;
+using ServerData = PELRAVEL.CentralServer.DataCenter;
+
+namespace Suite.Tests
+{
+    /// <summary>
+    /// The desktop System Diagnosis back end (API_System Diagnosis.dll), loaded by the central
+    /// server and sent 043's two-byte codes through its router; then the disk lists in the form
+    /// 043's page splits them.
+    /// </summary>
+    public class API_SystemDiagnosis_Tests : SdkBackendTests
+    {
+        private const string Reg = @"Component\System Diagnosis";
+        private readonly string Root = Path.Combine(Path.GetTempPath(), "SuiteTests_SD_" + Guid.NewGuid().ToString("N")) + "/";
+
+        public API_SystemDiagnosis_Tests() : base("System Diagnosis", false)
+        {
+            ServerData.PlatformInfo.Path_Root = Root;
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            if (Directory.Exists(Root))
+            {
+                Directory.Delete(Root, true);
+            }
+        }
+
+        private static string Code(byte Code, string Text = "")
+        {
+            return Encoding.UTF8.GetString(Send(Command(new byte[] { 0x00, Code }, Text)));
+        }
+
+        [Fact]
+        public void The_start_up_scan_and_the_pages_init_raise_the_flags_it_waits_for()
+        {
+            Assert.Equal(1, Initialized);
+            Assert.True(Wait(() => C_Registry.GetKeyIntValue(Reg, "init") == 2));
+
+            Assert.Equal("True", Code(0x02));
+            Assert.Equal(0, C_Registry.GetKeyIntValue(Reg, "InitDone"));
+            Assert.Equal("", Code(0x03));
+            Assert.Equal("True", Code(0x01));
+            Assert.True(Wait(() => C_Registry.GetKeyIntValue(Reg, "InitDone") == 1));
+            // Mono has no storage management WMI, so no disk is found.
+            Assert.Equal("0", Code(0x05));
+            Assert.StartsWith("DiskCount=0;Model=;IsSSD=;", Code(0x03));
+        }
+
+        [Fact]
+        public void The_load_reply_has_the_disk_and_memory_parts_the_page_splits()
+        {
+            Code(0x06);
+            Assert.Matches(@"^Disk Usage:\d+\|RAM Usage:\d+$", Code(0x07));
+        }
+
+        [Fact]
+        public void Without_the_image_engine_a_backup_or_restore_logs_a_failure_code_for_the_page()
+        {
+            Assert.Equal("", Code(0x12, "0;D:\\Backup\\;disk0.aiv;Fast;High;secret"));
+            Assert.Contains("-1", File.ReadAllText(Root + "System Diagnosis/ActiphyBackup/Backup.txt"));
+            Assert.Equal("", Code(0x13, "D:\\Backup\\disk0_d00.aiv;0"));
+            Assert.Contains("-1", File.ReadAllText(Root + "System Diagnosis/ActiphyBackup/Restore.txt"));
+            Assert.Equal("False", Code(0x16, ""));
+        }
+
+        [Fact]
+        public void The_supported_model_list_comes_from_the_components_package_data()
+        {
+            Assert.Equal("", Code(0x18));
+            ServerData.PlatformInfo.PackageData.DefinePackage.Add(new PackageDetailV1
+            {
+                Component = "System Diagnosis",
+                Support = new SupportContent { DeviceType = new[] { "SSD" }, DeviceID = new[] { new[] { "S280", "M480" } } }
+            });
+            var list = EX_JSON.JSONDeSerializer<List<UC_Dynamic.C_List_Struct>>(Code(0x18));
+            Assert.Equal("SSD", list.Single().Type);
+            Assert.Equal(new[] { "S280", "M480" }, list.Single().DeviceID);
+        }
+
+        [Fact]
+        public void Each_disk_list_carries_the_kind_prefix_the_page_strips()
+        {
+            var disks = new List<C_Disk>
+            {
+                new C_Disk { Kind = "SSD", Model = "Fast, Drive", Temperature = "41", LifeCycle = 97, TotalMB = 476940, FreeMB = 238470, BusType = 17, Letters = { "C:", "D:" } },
+                new C_Disk { Kind = "HDD", Model = "Big", TotalMB = 1000, FreeMB = 250, BusType = 11 }
+            };
+            string data = C_Feedback.GetData(disks);
+            Dictionary<string, string[]> lists = data.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .ToDictionary(x => x.Split('=')[0], x => x.Split('=')[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+
+            Assert.Equal("2", lists["DiskCount"].Single());
+            Assert.Equal(new[] { "SSD_Fast  Drive", "HDD_Big" }, lists["Model"]);
+            // 043 reads the SSD flag as the fifth character.
+            Assert.Equal(new[] { "1", "0" }, lists["IsSSD"].Select(x => x.Substring(4, 1)));
+            Assert.Equal(new[] { "SSD_97", "HDD_100" }, lists["LifeCycle"]);
+            Assert.Equal(new[] { "SSD_50", "HDD_75" }, lists["SizeUsage"]);
+            Assert.Equal(new[] { "SSD_238470", "HDD_750" }, lists["UseSize"]);
+            Assert.Equal(new[] { "SSD_NVMe", "HDD_SATA" }, lists["TransferMode"]);
+            Assert.Equal("SSD_C:D:,HDD_,", C_Disk.List(disks, x => string.Concat(x.Letters)));
+        }
+    }
+}
