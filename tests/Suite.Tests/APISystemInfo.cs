@@ -89,5 +89,46 @@ namespace Suite.Tests
             plugin.MainEntry();
             Assert.Equal("false", Encoding.UTF8.GetString(Send(plugin, "SendInfoToCallCenter@sent-token")));
         }
+
+        [Fact]
+        public void Call_centre_report_is_posted_and_its_token_kept_only_when_the_service_takes_it()
+        {
+            const string key = "HKEY_LOCAL_MACHINE\\SOFTWARE\\WOW6432Node\\PELRAVEL\\PELRAVEL Center\\NB";
+            Registry.SetValue(key, "SystemInfo_OldCRCValue", "old");
+            var listener = new System.Net.HttpListener();
+            int port = 47900 + new Random().Next(90);
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            try
+            {
+                var plugin = NewPlugin();
+                plugin.Transfer_StructData(new Struct_PlatformInfo { WebSiteBaseUrl = $"http://127.0.0.1:{port}" });
+                plugin.MainEntry();
+                foreach (string answer in new[] { "ok", "busy" })
+                {
+                    var served = System.Threading.Tasks.Task.Run(() =>
+                    {
+                        var context = listener.GetContext();
+                        string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                        byte[] reply = Encoding.UTF8.GetBytes(answer);
+                        context.Response.OutputStream.Write(reply, 0, reply.Length);
+                        context.Response.Close();
+                        return context.Request.Url.AbsolutePath + " " + body;
+                    });
+                    string result = Encoding.UTF8.GetString(Send(plugin, "SendInfoToCallCenter@token-" + answer));
+                    string[] request = served.Result.Split(' ');
+                    Assert.Equal("/CallCenter", request[0]);
+                    using (var gzip = new System.IO.Compression.GZipStream(new MemoryStream(Convert.FromBase64String(request[1])), System.IO.Compression.CompressionMode.Decompress))
+                        Assert.Equal("token-" + answer, (string)JObject.Parse(new StreamReader(gzip).ReadToEnd())["token"]);
+                    // 054 reads the reply as a boolean.
+                    Assert.Equal(answer == "ok", Convert.ToBoolean(result));
+                }
+                Assert.Equal("token-ok", Registry.GetValue(key, "SystemInfo_OldCRCValue", null));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Net;
 using System.Text;
 using ExtensionDriverReader;
 
@@ -110,13 +111,28 @@ namespace API_NB_System_Info
         }
 
         /// <summary>
-        /// Stand-in for the post to the vendor's support call-centre service, which is not reachable
-        /// here: nothing is sent and the reply is empty (neither "ok" nor "error").
+        /// Posts the packed report to the support call-centre service under the suite's web site
+        /// (the central server's WebSiteBaseUrl, as its other services are; the path is ours). The
+        /// service's "ok" when it took the report, else "error".
         /// </summary>
         public static string PostData(string strData)
         {
-            WriteLog("PostData: call-centre service not available, " + strData.Length + " characters not sent");
-            return "";
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers[HttpRequestHeader.ContentType] = "text/plain";
+                    string reply = client.UploadString(API_Dynamic.DataCenter.PlatformInfo.WebSiteBaseUrl + "/CallCenter", strData).Trim();
+                    if (reply == "ok")
+                        return reply;
+                    WriteLog("PostData: the service answered " + reply);
+                }
+            }
+            catch (Exception ex)
+            {
+                WriteLog("PostData: " + ex.Message);
+            }
+            return "error";
         }
 
         private static string JsonEscape(string strText)
