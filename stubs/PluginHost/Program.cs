@@ -1,8 +1,10 @@
 // Stand-in for the host application: loads the UI plug-ins named on the command line
 // (PluginHost "<path to plug-in dll>" ...), calls them in the host's order and shows their
 // features in one window. It hands in the platform information the host would (LCID 1033, the
-// registry root, the UI platform, the loaded components), routes the commands plug-ins send to
-// each other by name, and joins the Cooling Wizard's modules to it.
+// registry root, the UI platform, the platform type and the loaded components with their versions,
+// as the central server records them in the registry), routes the commands plug-ins send to each
+// other by name, and joins the Cooling Wizard's modules to it. Like the host, it gives tabs only to
+// plug-ins that have display names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,6 +38,8 @@ namespace PluginHost
                 DisplayLCID = 1033,
                 Path_Reg_Root = C_Registry.RootPath,
                 UI_Platform = 1,
+                // The type the central server detected and recorded (030's Program).
+                PlatformType = (Enum_Platform)C_Registry.GetKeyIntValue(@"Component\SDK", "PlatformType"),
                 VGAInfo = new List<Struct_VGAInfo>(),
                 ModuleInfo = new List<Struct_ModuleInfo>(),
                 CoolingWizard_Define = new CoolingWizard_Define
@@ -48,7 +52,12 @@ namespace PluginHost
             foreach (string name in Plugins.Keys)
             {
                 int id = C_Registry.GetKeyIntValue(@"Component\" + name, "ID");
-                platformInfo.ModuleInfo.Add(new Struct_ModuleInfo { Component = name, ID = id > 0 ? id : 1003 + platformInfo.ModuleInfo.Count });
+                platformInfo.ModuleInfo.Add(new Struct_ModuleInfo
+                {
+                    Component = name,
+                    ID = id > 0 ? id : 1003 + platformInfo.ModuleInfo.Count,
+                    Version = C_Registry.GetKeyValue(@"Component\" + name, "Version"),
+                });
             }
             CS_CommonAPI.DataCenter.PlatformInfo = platformInfo;
 
@@ -57,14 +66,15 @@ namespace PluginHost
             var window = new Window { Title = "PluginHost", Width = 1280, Height = 800, Content = tabs };
 
             // A plug-in whose MainEntry gives 0 keeps its place in the routing (a Cooling Wizard
-            // module may show only inside the wizard) but gets no tab.
+            // module may show only inside the wizard) but gets no tab; so does one without display
+            // names (the notebook Base Module, whose pages its shells show).
             var shown = new List<string>();
             foreach (KeyValuePair<string, IPlugin_UI> item in Plugins)
             {
                 item.Value.ComponentID(platformInfo.ModuleInfo.First(m => m.Component == item.Key).ID);
                 item.Value.Transfer_StructData(platformInfo);
                 item.Value.Transfer_ToUI(Route);
-                if (item.Value.MainEntry() > 0)
+                if (item.Value.MainEntry() > 0 && item.Value.DisplayName()?.Length > 0)
                     shown.Add(item.Key);
             }
 
