@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-namespace RalleRix {
+namespace UC_Gaming_Gear {
     public partial class UC_VERSA5008K : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
         private void UILoadDataFromProfile_DPI()
         {

@@ -7,7 +7,7 @@ using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using static RalleRix.MainWindow;
+using static UC_Gaming_Gear.MainWindow;
 
 namespace RalleRix
 {

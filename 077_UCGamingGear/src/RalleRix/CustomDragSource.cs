@@ -1,6 +1,6 @@
 using GongSolutions.Wpf.DragDrop;
 
-namespace RalleRix
+namespace CustomExtensions
 {
     /// <summary>
     /// Each StartDrag needs a fresh EnableDrag call first; every other drag attempt is refused.

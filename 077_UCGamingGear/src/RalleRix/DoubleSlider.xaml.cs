@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// DoubleSlider.xaml 的互動邏輯

@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using RalleRix;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
         public partial class UC_VERSA300Elite_MLG : UserControl
     {

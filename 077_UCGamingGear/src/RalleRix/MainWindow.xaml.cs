@@ -13,7 +13,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class MainWindow : System.Windows.Controls.UserControl
     {

@@ -15,10 +15,9 @@ using System.Security.Principal;
 using System.Windows.Threading;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using Application = System.Windows.Application;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_GM50 : System.Windows.Controls.UserControl
     {

@@ -14,7 +14,7 @@ using Newtonsoft.Json;
 using Color = System.Windows.Media.Color;
 using Image = System.Windows.Controls.Image;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_Keyboard_STRIKE700_UK : UserControl
     {

@@ -34,7 +34,7 @@ using System.Windows.Controls;
 
 
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_GM31_GM31W_New : UserControl
     {
@@ -421,14 +421,6 @@ namespace RalleRix
 
         #endregion
         
-        /// <summary>
-        /// The layout is built in code rather than loaded from markup, so every named field below
-        /// exists only after this call.
-        /// </summary>
-        public UC_GM31_GM31W_New()
-        {
-            InitializeComponent();
-        }
 
         #region Layout
 

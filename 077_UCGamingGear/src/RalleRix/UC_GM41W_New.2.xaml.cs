@@ -11,7 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
 using static RalleRix.HookHandle;
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// Interaction logic for UC_GM41W_New.xaml

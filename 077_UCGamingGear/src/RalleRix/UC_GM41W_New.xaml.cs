@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_GM41W_New.xaml 的互動邏輯

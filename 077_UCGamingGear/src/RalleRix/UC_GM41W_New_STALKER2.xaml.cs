@@ -17,7 +17,7 @@ using System.Timers;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_GM41W.xaml 的互動邏輯

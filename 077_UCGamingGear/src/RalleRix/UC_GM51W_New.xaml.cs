@@ -51,7 +51,7 @@ using Encoding = System.Text.Encoding;
 using ListBox = System.Windows.Controls.ListBox;
 using DataObject = System.Windows.DataObject;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// Interaction logic for UC_GM51W_New.xaml

@@ -13,7 +13,7 @@ using System.Windows.Media;
 using static RalleRix.HookHandle;
 using System.Windows.Input;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_GM6070.xaml 的互動邏輯

@@ -5,7 +5,7 @@ using System.Windows.Input;
 
 using System.Windows.Controls;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_GamePad_GC300W.xaml 的互動邏輯

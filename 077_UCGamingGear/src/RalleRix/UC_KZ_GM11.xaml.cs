@@ -28,7 +28,7 @@ using Point = System.Windows.Point;
 using Timer = System.Windows.Forms.Timer;
 using Window = System.Windows.Window;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_VERSAPRO.xaml 的互動邏輯

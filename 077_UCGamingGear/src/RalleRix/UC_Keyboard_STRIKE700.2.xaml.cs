@@ -18,14 +18,13 @@ using static System.Net.Mime.MediaTypeNames;
 using System.IO;
 using System.Windows.Threading;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_Keyboard_STRIKE700 : UserControl
     {
         #region 私有成員變數 
 
         // --- 圖片相關 ---
-        private Dictionary<string, BitmapImage> _strike700Images = new Dictionary<string, BitmapImage>();
         private bool _isLightMode = false;
 
         // 動態實體圖標生成器

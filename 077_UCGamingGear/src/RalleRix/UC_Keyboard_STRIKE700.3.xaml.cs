@@ -16,7 +16,6 @@ using System.Windows.Media.Animation;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using RawInput_dll;
-using RawInput_dll.Experimental;
 using Application = System.Windows.Application;
 using Button = System.Windows.Controls.Button;
 using CheckBox = System.Windows.Controls.CheckBox;
@@ -35,7 +34,7 @@ using ToggleButton = System.Windows.Controls.Primitives.ToggleButton;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.TrackBar;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.Window;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// Interaction logic for UC_Keyboard_STRIKE700.xaml

@@ -8,7 +8,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Newtonsoft.Json;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
     {
     public partial class UC_Keyboard_STRIKE700 : UserControl
         {

@@ -11,11 +11,10 @@ using Newtonsoft.Json;
 using System.Windows.Media.Imaging;
 using System.Windows.Resources;
 using System.Windows.Media.Animation;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using RalleRix;
 using System.Threading.Tasks;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_Keyboard_STRIKE700 : UserControl
     {

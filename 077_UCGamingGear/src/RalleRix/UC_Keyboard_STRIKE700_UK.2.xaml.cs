@@ -15,7 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// New mapping UI for STRIKE700_UK

@@ -4,7 +4,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// keyboard profiles for presentation

@@ -11,7 +11,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_Keyboard_STRIKE700_UK : UserControl
     {

@@ -29,7 +29,7 @@ using System.Windows.Interop;
 
 
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_Keyboard_Strike.xaml 的互動邏輯

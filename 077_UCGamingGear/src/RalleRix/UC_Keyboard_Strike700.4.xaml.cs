@@ -21,7 +21,7 @@ using Brush = System.Windows.Media.Brush;
 using Application = System.Windows.Application;
 using Image = System.Windows.Controls.Image;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_Keyboard_STRIKE700 : UserControl
     {

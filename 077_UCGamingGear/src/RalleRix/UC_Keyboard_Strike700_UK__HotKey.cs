@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_Keyboard_STRIKE700_UK : UserControl
     {

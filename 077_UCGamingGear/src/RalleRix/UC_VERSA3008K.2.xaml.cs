@@ -10,7 +10,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Newtonsoft.Json;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_VERSA3008K : UserControl
     {

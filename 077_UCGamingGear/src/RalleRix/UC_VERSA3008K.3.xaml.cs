@@ -15,7 +15,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using static System.Net.Mime.MediaTypeNames;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_VERSA3008K.xaml 的互動邏輯

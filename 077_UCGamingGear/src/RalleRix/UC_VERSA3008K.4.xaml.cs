@@ -18,7 +18,7 @@ using GongSolutions.Wpf.DragDrop;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_VERSA3008K.xaml 的互動邏輯

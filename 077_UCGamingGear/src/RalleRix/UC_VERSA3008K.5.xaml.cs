@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_VERSA3008K : System.Windows.Controls.UserControl
     {
@@ -22,7 +22,6 @@ namespace RalleRix
 
         public static int Showtime_20 = 25;
 
-        public static int Showtime_10 = 30;
 
         public static System.Drawing.Color _Color = System.Drawing.Color.Yellow;
 

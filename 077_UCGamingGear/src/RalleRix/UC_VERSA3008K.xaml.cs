@@ -31,7 +31,7 @@ using UserControl = System.Windows.Controls.UserControl;
 using RadioButton = System.Windows.Controls.RadioButton;
 using Path = System.Windows.Shapes.Path;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_VERSA3008K.xaml 的互動邏輯

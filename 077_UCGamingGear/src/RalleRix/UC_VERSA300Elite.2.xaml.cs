@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Xml.Serialization;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// Interaction logic for UC_VERSA300Elite.xaml

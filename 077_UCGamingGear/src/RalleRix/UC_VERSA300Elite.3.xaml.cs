@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// Logica di interazione per UC_VERSA300Elite.xaml

@@ -3,10 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using System.Threading;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_VERSA300Elite.xaml 的互動邏輯

@@ -16,24 +16,13 @@ using Microsoft.Win32;
 using CS_CommonAPI;
 using System.Runtime.Serialization.Formatters.Binary;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// MLG 適配 VERSA300Elite，以 VERSA300EliteMLG 結尾區分 MLG 專屬命令集
     /// </summary>
     public partial class UC_VERSA300Elite_MLG : UserControl
     {
-        public bool ReadFeedbackData = false;
-        FloatingOSDWindow _osd;
-        public  System.Drawing.Bitmap image = null;
-        public System.Drawing.Bitmap image_M_OSD = null;
-        bool Profilechange = false;
-        bool OSDOnOff = false;
-        /// <summary>
-        /// Alpha byte for the OSD: 51 to 255 in steps of 51.
-        /// </summary>
-        byte Transparent = 0;
-        Thread Thread_GearMode;
 
         /// <summary>
         /// 顯示時間

@@ -20,7 +20,7 @@ using System.Text.RegularExpressions;
 using RawInput_dll;
 using System.Collections.Generic;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_VERSA5008K.xaml

@@ -17,7 +17,7 @@ using System.Diagnostics;
 using System.Net.NetworkInformation;
 using Newtonsoft.Json;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     public partial class UC_VERSAPRO : System.Windows.Controls.UserControl
     {

@@ -15,7 +15,7 @@ using System.Windows.Threading;
 using System.Xml.XPath;
 using UserControl = System.Windows.Controls.UserControl;
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// UC_VERSAPRO.xaml 的互動邏輯

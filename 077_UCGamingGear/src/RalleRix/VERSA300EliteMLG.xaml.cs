@@ -12,7 +12,7 @@ using System.Windows.Threading;
 using RawInput_dll;
 
 
-namespace RalleRix
+namespace UC_Gaming_Gear
 {
     /// <summary>
     /// VERSA300EliteMLG.xaml 的互動邏輯

@@ -1,3 +1,4 @@
+using CS_CommonAPI;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
@@ -9,7 +10,6 @@ using System.Threading;
 using System.Windows.Interop;
 using System.Windows;
 using System.Windows.Threading;
-using static CS_CommonAPI;
 using System.Windows.Controls;
 using System.Windows.Media.TextFormatting;
 

@@ -1,3 +1,4 @@
+using CS_CommonAPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +7,6 @@ using GongSolutions.Wpf.DragDrop;
 using System.Windows;
 
 using System.Web.Script.Serialization;
-using static CS_CommonAPI;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.IO;

@@ -21,7 +21,6 @@ namespace UC_Gaming_Gear
 {
     public partial class UC_GM6070 : UserControl
     {
-        private string[] List_MacroName;
 
         /// <summary>
         /// Switching buttons first validates and commits the working copy through CheckButtonL. If

@@ -1,4 +1,3 @@
-using GongSolutions.Wpf.DragDrop.Utilities;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

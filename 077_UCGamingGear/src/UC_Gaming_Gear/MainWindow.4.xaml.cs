@@ -25,7 +25,6 @@ using System.Drawing.Imaging;
 using CommonAPI;
 using System.CodeDom;
 using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using HidSharp;
 
 namespace UC_Gaming_Gear
@@ -35,34 +34,8 @@ namespace UC_Gaming_Gear
     /// </summary>
     public partial class MainWindow : System.Windows.Controls.UserControl
     {
-        public System.Windows.Controls.UserControl UserControl_DevicePage;
-        private const int WM_INPUT = 0x00FF;
 
-        /// <summary>
-        /// Member names are used as strings in FWUpdate and DevectNewVersion calls, so they must
-        /// keep their exact spelling.
-        /// </summary>
-        public enum EnumMouseType
-        {
-            none,
-            GM51W_Dongle,
-            VERSA300Elite_Mouse,
-            VERSA300Elite_Dongle
-        }
-        public EnumMouseType MouseType;
-        /// <summary>
-        /// MouseType_temp is set to MouseType only when a settings page is opened.
-        /// </summary>
-        public EnumMouseType MouseType_temp;
-        public Class_Mouse_GM51W Device_Mouse_GM51W;
-        public Class_Mouse_VERSA300Elite Device_Mouse_VERSA300Elite;
-        /// <summary>
-        /// NeedUpdate is shared across the checks. Each DevectNewVersion call replaces it, so read
-        /// it right after the call it belongs to.
-        /// </summary>
-        bool NeedUpdate = false;
 
-        public Thread Thread_Mouse;
         private void Mouse_Click_event_GM51W_Dongle()
         {
             try
@@ -706,15 +679,5 @@ namespace UC_Gaming_Gear
         internal System.Windows.Controls.Button Button_Replug_FWUpdate;
         internal System.Windows.Controls.Grid UI_Popup_LoadImage;
 
-        /// <summary>
-        /// bShow is shared by all three check methods and is set from worker threads and dispatcher
-        /// calls alike.
-        /// </summary>
-        bool bShow = false;
-        /// <summary>
-        /// OldVersion is overwritten by every firmware read. Copy it before a second read if the
-        /// first value is still needed.
-        /// </summary>
-        string OldVersion = null;
     }
 }

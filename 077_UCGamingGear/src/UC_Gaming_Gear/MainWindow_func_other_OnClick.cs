@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using System.Windows.Interop;
 using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 namespace UC_Gaming_Gear
 {
     /// <summary>

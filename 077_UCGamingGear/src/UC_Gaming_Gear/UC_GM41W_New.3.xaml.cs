@@ -20,7 +20,7 @@ using static UC_Gaming_Gear.MainWindow;
 
 namespace UC_Gaming_Gear;
 
-public partial class UC_GM41W_New : UserControl, IComponentConnector
+public partial class UC_GM41W_New : UserControl
 {
 	private void CheckBox_LowbatteryOSD_Unchecked(object sender, RoutedEventArgs e)
 	{

@@ -143,10 +143,6 @@ namespace UC_Gaming_Gear
             RatioButton_ButtonSetting0.IsChecked = true;
         }
 
-        class ComboData
-        {
-            public string Value { get; set; }
-        }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Xml.Linq;
 using System.Security.Principal;
 using System.Windows.Media.Animation;
-using GongSolutions.Wpf.DragDrop.Utilities;
 
 namespace UC_Gaming_Gear
 {

@@ -165,13 +165,6 @@ namespace UC_Gaming_Gear
         #endregion
 
         #region ComboData
-        /// <summary>
-        /// 下拉選單資料
-        /// </summary>
-        public class ComboData
-        {
-            public string Value { get; set; }
-        }
         #endregion
     }
 }

@@ -16,7 +16,6 @@ using System.Windows.Forms;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Resources;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using GongSolutions.Wpf.DragDrop;
 using Windows.UI.Composition;
 

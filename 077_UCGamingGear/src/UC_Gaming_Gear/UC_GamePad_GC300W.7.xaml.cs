@@ -1292,28 +1292,6 @@ namespace UC_Gaming_Gear
         #endregion
 
         #region ----- [IComponentConnector] for ? -----
-        /// <summary>
-        /// Only the first character of the composed text is checked, so input starting with a digit
-        /// is accepted whole even if later characters are not digits. Empty text is never blocked.
-        /// </summary>
-        private void MyTextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
-        {
-            bool flag;
-            if (e.Text.Length > 0)
-            {
-                char c = e.Text.ToCharArray()[0];
-                // Any character outside '0'..'9', including '-', '.' and spaces, is rejected.
-                flag = !(c >= '0' && c <= '9');
-            }
-            else
-            {
-                flag = false;
-            }
-            if (flag)
-            {
-                e.Handled = true;
-            }
-        }
         #endregion
     }
 }

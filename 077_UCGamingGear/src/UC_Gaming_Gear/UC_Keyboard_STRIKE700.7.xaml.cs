@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Forms;
 using System.IO;
-using DataCenter;
+using static UC_Gaming_Gear.DataCenter;
 using Newtonsoft.Json;
 
 namespace UC_Gaming_Gear

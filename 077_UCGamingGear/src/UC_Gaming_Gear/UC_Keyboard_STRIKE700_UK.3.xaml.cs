@@ -13,7 +13,6 @@ using System.Windows.Controls.Primitives;
 
 using System.Security.Principal;
 using Newtonsoft.Json;
-using GongSolutions.Wpf.DragDrop.Utilities;
 
 
 namespace UC_Gaming_Gear

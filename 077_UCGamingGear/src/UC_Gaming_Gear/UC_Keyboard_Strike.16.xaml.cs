@@ -20,21 +20,6 @@ namespace UC_Gaming_Gear
             public string Value { get; set; }
         }
 
-        /// <summary>
-        /// Shared by every instance because it is static. The number in the name does not equal the
-        /// value stored: Showtime_30 holds 20 and Showtime_10 holds 30.
-        /// </summary>
-        public static int Showtime_30 = 20;
-        public static int Showtime_20 = 25;
-        public static int Showtime_10 = 30;
-        /// <summary>
-        /// Qualified with System.Drawing because System.Windows.Media also defines Color.
-        /// </summary>
-        public static System.Drawing.Color _Color = System.Drawing.Color.Yellow;
-        /// <summary>
-        /// Starts empty, never null.
-        /// </summary>
-        public static List<string> _ListDevice = new List<string>();
     }
 
 }

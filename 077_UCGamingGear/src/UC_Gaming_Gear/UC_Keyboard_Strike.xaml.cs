@@ -21,12 +21,6 @@ namespace UC_Gaming_Gear
         /*****************************
         *  父載入
         *****************************/
-        public UC_Keyboard_Strike()
-        {
-            // InitializeComponent builds the elements declared in the XAML. Named controls stay
-            // null until it has run, so nothing that touches them may come before this call.
-            InitializeComponent();
-        }
         /*****************************
         *  頁面顯示
         *****************************/

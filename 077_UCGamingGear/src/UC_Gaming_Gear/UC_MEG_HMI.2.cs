@@ -16,7 +16,7 @@ using Newtonsoft.Json;
 
 namespace UC_Gaming_Gear
 {
-    public partial class UC_MEG_HMI : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class UC_MEG_HMI : System.Windows.Controls.UserControl
     {
         //-----------20230103,HW Monitor、Clock功能TAB切換-----------
 

@@ -1,4 +1,4 @@
-using DataCenter;
+using static UC_Gaming_Gear.DataCenter;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -20,7 +20,7 @@ using System.Windows.Threading;
 
 namespace UC_Gaming_Gear
 {
-	public partial class UC_MEG_HMI : UserControl, IComponentConnector
+	public partial class UC_MEG_HMI : UserControl
 	{
 		/// <summary>
 		/// Ticks every reading box except the MOS temperature one, so a full selection here is 17

@@ -21,7 +21,7 @@ using Microsoft.Win32;
 
 namespace UC_Gaming_Gear
 {
-    public partial class UC_MEG_HMI : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class UC_MEG_HMI : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Opens the shortcut settings popup. It refreshes all eleven keys, then shows which keys

@@ -19,7 +19,6 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using System.ComponentModel;
 using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 
 namespace UC_Gaming_Gear
 {

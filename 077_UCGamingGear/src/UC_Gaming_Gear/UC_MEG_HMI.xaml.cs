@@ -17,7 +17,7 @@ using UC_Gaming_Gear;
 
 namespace UC_Gaming_Gear
 {
-public partial class UC_MEG_HMI : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+public partial class UC_MEG_HMI : System.Windows.Controls.UserControl
 {
     public string MEG_HMI_Path = PELRAVEL_Project_Path + "\\Component\\Gaming Gear\\MEG_HMI\\MEG Trident X2 HMI";
     public string BasePath = Environment.GetEnvironmentVariable("WINDIR").Substring(0, 3) + "PELRAVEL\\PELRAVEL Center\\Gaming Gear";

@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DataCenter;
+using static UC_Gaming_Gear.DataCenter;
 
 using CS_CommonAPI;
 

@@ -14,7 +14,7 @@ using System.Windows.Media.Imaging;
 
 namespace UC_Gaming_Gear
 {
-	public partial class UC_VERSA300Elite_MLG : UserControl, IComponentConnector
+	public partial class UC_VERSA300Elite_MLG : UserControl
 	{
 		private void Usercontrolload()
 		{

@@ -15,17 +15,8 @@ namespace UC_Gaming_Gear
 {
     public partial class UC_VERSA5008K : UserControl
     {
-        /// <summary>
-        /// Mutable statics shared by every instance of this control; a change made through one
-        /// instance is seen by all of them.
-        /// </summary>
-        public static int Showtime_30 = 20;
-        public static int Showtime_20 = 25;
-        public static int Showtime_10 = 30;
 
-        public static System.Drawing.Color _Color = System.Drawing.Color.Yellow;
         
-        public static List<string> _ListDevice = new List<string>();
 
         /// <summary>
         /// Single-property option item for drop-down lists.

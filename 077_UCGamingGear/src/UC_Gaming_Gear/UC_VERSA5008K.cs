@@ -3,7 +3,6 @@ using HidSharp;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using RawInput_dll;
-using RawInput_dll.Win32.Structs;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -21,7 +20,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using UC_Gaming_Gear;
-using static RawInput_dll.RawInput;
 using Path = System.Windows.Shapes.Path;
 
 namespace UC_Gaming_Gear

@@ -1,6 +1,3 @@
-using GongSolutions.Wpf.DragDrop.Utilities;
-using TELBELIO.PELRAVEL.NextGeneration.Core.Infrastructure.Models;
-using TELBELIO.PELRAVEL.NextGeneration.Core.Infrastructure.Services.Interfaces;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Models;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels;

@@ -1,5 +1,3 @@
-using TELBELIO.PELRAVEL.NextGeneration.Core.Infrastructure.Services.Interfaces;
-using TELBELIO.PELRAVEL.NextGeneration.Core.Infrastructure.Services;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Models;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels;
 using TELBELIO.PELRAVEL.NextGeneration.Core.Services;

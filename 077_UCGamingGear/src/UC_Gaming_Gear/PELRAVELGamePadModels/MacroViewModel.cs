@@ -10,7 +10,6 @@ using System.Windows.Input;
 using SharpDX.XInput;
 using System.Linq;
 using System.Threading;
-using ControlProfile = TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels.ControlProfile;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Imaging;
