@@ -13,8 +13,9 @@ namespace Suite.Tests
     // 035_ALRODEXManager, the LAN manager UI plug-in (ALRODEX Manager.dll). Its pages and plug-in class
     // are WPF and are read through; what runs here is the data beneath them: the throughput service's
     // WebSocket messages of the current back-end, and the older traffic-shaping service's global switches,
-    // connection table and daily totals (its web server is a stand-in that answers nothing, so its replies
-    // are put in the response field as the base class would).
+    // connection table, daily totals and program settings (the transport to its web server is a stand-in
+    // that answers nothing, so its replies are put in the response field as the base class would, or
+    // handed in through the stand-in's Reply).
     public class ALRODEXManager_Tests
     {
         // UC_EntryInterface.pw, the key the throughput service encrypts its messages with.
@@ -74,6 +75,47 @@ namespace Suite.Tests
             Assert.Equal("Games", table["game.exe"].type);
             Assert.Equal(12500L, table["game.exe"].tx);
             Assert.Equal(3001000L, table["game.exe"].rx);
+        }
+
+        [Fact]
+        public void Program_settings_send_each_change_and_take_the_table_the_service_answers()
+        {
+            var sent = new List<string>();
+            string table = "prio game.exe = Games 3 My Game\nuser_prio web.exe = Other 4 web.exe\r\n" +
+                           "limit tx prog web.exe = 50000\nlimit rx prog web.exe = 20000\n" +
+                           "block prog bad app.exe = 1\nblock prog ok.exe = 0\nprio broken.exe = Games x\n";
+            Cfos.cfos.Reply = sCommand => { sent.Add(sCommand); return table; };
+            try
+            {
+                var setting = new Cfos.cfos_setting();
+                Assert.Equal(new[] { "spd?setting" }, sent);
+                Assert.Equal(3, setting.c_get_priority_info("game.exe").iLevel);
+                Assert.Equal("My Game", setting.c_get_priority_info("game.exe").sDesc);
+                Assert.Equal(4, setting.dUserPriority["web.exe"].iLevel);
+                Assert.Null(setting.c_get_priority_info("broken.exe"));
+                // Limits are shown in thousands of bytes per second.
+                Assert.Equal(50, setting.c_get_class_filter_info("web.exe").iTx);
+                Assert.Equal(20, setting.c_get_class_filter_info("web.exe").iRx);
+                Assert.Null(setting.c_get_class_filter_info("game.exe"));
+                Assert.True(setting.c_get_block_filter_limit(Cfos.cfos.cType_PROG, "bad app.exe"));
+                Assert.False(setting.c_get_block_filter_limit(Cfos.cfos.cType_PROG, "ok.exe"));
+
+                setting.c_add_class_filter_limit(Cfos.cfos.cRX, Cfos.cfos.cType_PROG, "game.exe", 64000);
+                setting.c_add_priority("Games", 1, "game.exe", "My Game");
+                setting.c_remove_block_filter_limit(Cfos.cfos.cType_PROG, "bad app.exe");
+                Assert.Equal(new[] { "spd?setting add_limit rx prog \"game.exe\" 64000 -save",
+                                     "spd?setting add_prio Games 1 \"game.exe\" \"My Game\" -save",
+                                     "spd?setting del_block prog \"bad app.exe\" -save" }, sent.GetRange(1, 3));
+
+                // Nothing answers: the tables keep what the service last reported.
+                Cfos.cfos.Reply = null;
+                setting.c_remove_priority("game.exe");
+                Assert.Equal(3, setting.c_get_priority_info("game.exe").iLevel);
+            }
+            finally
+            {
+                Cfos.cfos.Reply = null;
+            }
         }
 
         [Fact]

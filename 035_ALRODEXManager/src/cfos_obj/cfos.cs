@@ -1,15 +1,15 @@
-// Stand-in for the traffic-shaping service's client library (namespace cfos_obj): the base class of its
-// objects. The library sends "spd?..." commands to the service's local web server and leaves the answer
-// in sResponseData; that service is not here, so every command gets an empty answer. JsonDeserialize
-// does the real work. Compiled into 035_ALRODEXManager beside the library's classes that are in the repo
-// (cfos_gset, cfos_transmission_data, stat_info).
 using System.IO;
 using System.Runtime.Serialization.Json;
 using System.Text;
 
 namespace cfos_obj
 {
-    public class cfos
+    /// <summary>
+    /// The base of the library's objects: each sends "spd?..." commands to the service's local web
+    /// server (cfos_webserver) and reads the reply left in sResponseData, mostly "name = value"
+    /// lines.
+    /// </summary>
+    public partial class cfos
     {
         /// <summary>
         /// Direction of a class filter limit: transmit or receive.
@@ -29,11 +29,12 @@ namespace cfos_obj
         }
 
         /// <summary>
-        /// Sends one command to the service; no service answers, so the response is empty.
+        /// The text after the first "=" of a reply line, trimmed; null when the line has none.
         /// </summary>
-        protected void cfos_webserver(string sCommand)
+        protected static string ValueOf(string sLine)
         {
-            sResponseData = "";
+            int iEqual = sLine.IndexOf('=');
+            return iEqual < 0 ? null : sLine.Substring(iEqual + 1).Trim();
         }
 
         /// <summary>
