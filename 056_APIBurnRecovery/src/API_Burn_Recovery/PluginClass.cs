@@ -858,11 +858,12 @@ namespace API_Burn_Recovery
         private bool CpoyRecoveryFileToRelativeFolder()
         {
             bool IsSuccess = false;
-            // Write boot-to-pelravel-winpe.cmd and ReadGUID.vbs to the root of the system drive
+            // Write boot-to-pelravel-winpe.cmd and ReadGUID.vbs to the root of the system drive, delete-boot-entry.cmd beside the recovery image
             try
             {                    
                 File.WriteAllText(Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "boot-to-pelravel-winpe.cmd"), Properties.Resources.boot_to_pelravel_winpe);
                 File.WriteAllText(Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "ReadGUID.vbs"), Properties.Resources.ReadGUID);
+                File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\RECOVERYCD_ISO\delete-boot-entry.cmd", Properties.Resources.delete_boot_entry);
                 LogToFile.WriteLine("CpoyRecoveryFileToRelativeFolder done, fun() return true");
                 IsSuccess = true;
             }
