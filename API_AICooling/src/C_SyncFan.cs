@@ -201,6 +201,11 @@ namespace API_AI_Cooling
                     SyncTimer.Dispose();
                     SyncTimer = null;
                     LastDuty.Clear();
+                    // The engine sets the fans back to the saved cooling profile.
+                    if (DataCenter.Transfer_ToAPI != null)
+                    {
+                        DataCenter.Transfer_ToAPI("Kernel", DataCenter.CMD_CoolingWizardUpdate);
+                    }
                 }
             }
         }
