@@ -117,6 +117,43 @@ namespace API_Monitor
 
             [DllImport(NVML_LIBRARY, CallingConvention = CallingConvention.Cdecl)]
             public static extern int nvmlShutdown();
+
+            /// <summary>
+            /// sensorType 0 is NVML_TEMPERATURE_GPU, in degrees Celsius.
+            /// </summary>
+            [DllImport(NVML_LIBRARY, CallingConvention = CallingConvention.Cdecl)]
+            public static extern int nvmlDeviceGetTemperature(IntPtr device, int sensorType, ref uint temperature);
+        }
+
+        private bool _nvmlInitialized;
+
+        /// <summary>
+        /// The first NVIDIA card's graphics and memory clocks (MHz) and temperature (Celsius) through
+        /// NVML; false when nvml.dll, an entry point or the card can't be reached.
+        /// </summary>
+        internal bool ReadNVClocksAndTemperature(out int gpuClock, out int memClock, out uint temperature)
+        {
+            gpuClock = 0;
+            memClock = 0;
+            temperature = 0;
+            try
+            {
+                if (!_nvmlInitialized)
+                {
+                    if (NVWarrper.nvmlInit() != 0)
+                        return false;
+                    _nvmlInitialized = true;
+                }
+                IntPtr device = IntPtr.Zero;
+                return NVWarrper.nvmlDeviceGetHandleByIndex(0, ref device) == 0
+                    && NVWarrper.nvmlDeviceGetClockInfo(device, nvmlClockType_t.NVML_CLOCK_GRAPHICS, ref gpuClock) == 0
+                    && NVWarrper.nvmlDeviceGetClockInfo(device, nvmlClockType_t.NVML_CLOCK_MEM, ref memClock) == 0
+                    && NVWarrper.nvmlDeviceGetTemperature(device, 0, ref temperature) == 0;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>

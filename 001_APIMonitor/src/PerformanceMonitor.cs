@@ -189,15 +189,27 @@ namespace API_Monitor
                 // Nothing here reads the CPU's V-clock.
                 _data.CpuVClock = "N/A";
 
-                // No GPU clock, VRAM clock or GPU temperature source is reachable from here.
-                _data.GpuClock = "N/A";
-                _data.GpuVRAM = "N/A";
-
                 int cpuTemperature = GetCPUTemperature();
                 _data.CpuTemperature_int = ToUnit(cpuTemperature, isCelsius);
                 _data.CpuTemperature = cpuTemperature > 0 ? _data.CpuTemperature_int.ToString() + (isCelsius ? " ℃" : " ℉") : "N/A";
-                _data.GpuTemperature_int = 0;
-                _data.GpuTemperature = "N/A";
+
+                // The GPU clocks and temperature come from NVML on NVIDIA cards; other cards give none.
+                int gpuClock, memClock;
+                uint gpuTemperature;
+                if (_isNvidia && _aiTops.ReadNVClocksAndTemperature(out gpuClock, out memClock, out gpuTemperature))
+                {
+                    _data.GpuClock = gpuClock.ToString() + " MHz";
+                    _data.GpuVRAM = memClock.ToString() + " MHz";
+                    _data.GpuTemperature_int = ToUnit((int)gpuTemperature, isCelsius);
+                    _data.GpuTemperature = _data.GpuTemperature_int.ToString() + (isCelsius ? " ℃" : " ℉");
+                }
+                else
+                {
+                    _data.GpuClock = "N/A";
+                    _data.GpuVRAM = "N/A";
+                    _data.GpuTemperature_int = 0;
+                    _data.GpuTemperature = "N/A";
+                }
 
                 string cpuFan, gpuFan;
                 GetFanSpeed(out cpuFan, out gpuFan);
