@@ -1,5 +1,5 @@
 // Stand-in for LiveCharts.Wpf's Axis, Separator and AxisSection: an axis with its separator step and its
-// marked sections; drawn by nothing here.
+// marked sections, which its chart draws (see Chart.OnRender).
 using System.Windows;
 
 namespace LiveCharts.Wpf
