@@ -1,11 +1,9 @@
 // Stand-in for the interface of the cooler's scenario program (UC_Coreliquid_Scenario.exe) that
-// 027_UCCoreliquid's weather page talks to: its value slots (CoreliquidCAPI.WriteString/ReadString),
-// its request call (ActiveCoreSoft), the report-type enum CAPI.ccReportSet, the switch flag
-// App.bSwitchAP, and Ldc.Corelib.CR_IsRun. Called members only; compiled into that part in the
-// namespaces its callers name. No scenario program is reached: slots keep what was written here
-// (empty otherwise), requests go nowhere, and the flag stays false. CR_IsRun really checks the
-// running processes.
-using System.Collections.Generic;
+// 027_UCCoreliquid's weather page talks to: its value store (CoreliquidCAPI.WriteString/ReadString),
+// its request call (ActiveCoreSoft), the report-type enum CAPI.ccReportSet and Ldc.Corelib.CR_IsRun.
+// Called members only; compiled into that part in the namespaces its callers name. The scenario
+// program is not reached: writes and requests go nowhere, and a read, which nothing answers, gives
+// null. CR_IsRun really checks the running processes.
 using System.Diagnostics;
 using System.IO;
 
@@ -13,23 +11,14 @@ namespace UC_Coreliquid
 {
     internal static class CoreliquidCAPI
     {
-        private static readonly Dictionary<int, string> Slots = new Dictionary<int, string>();
-
         internal static void WriteString(int Slot, string Value)
         {
-            lock (Slots)
-            {
-                Slots[Slot] = Value;
-            }
         }
 
+        /// <summary>The scenario program's value in that slot; null, as nothing answers.</summary>
         internal static string ReadString(int Slot)
         {
-            lock (Slots)
-            {
-                string value;
-                return Slots.TryGetValue(Slot, out value) ? value : string.Empty;
-            }
+            return null;
         }
 
         internal static void ActiveCoreSoft(string Command)
@@ -43,11 +32,6 @@ namespace UC_Coreliquid
         {
             E0_AP_CORE = 0xE0,
         }
-    }
-
-    internal static class App
-    {
-        internal static bool bSwitchAP = false;
     }
 }
 
