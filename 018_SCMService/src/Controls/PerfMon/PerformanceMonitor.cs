@@ -26,8 +26,8 @@ namespace SCM_Service.Controls.PerfMon
     /// <summary>
     /// Samples the machine's usage for the service's logs. UpdateAll measures over a one-second
     /// window and sets every reading; a reading that cannot be had here stays 0 (or empty).
-    /// Fan speeds and the GPU temperature come from the maker's embedded controller and graphics
-    /// driver, which Windows does not expose, so they stay 0.
+    /// Fan speeds come from the firmware's fan counters in root\WMI (as the monitor plug-in reads
+    /// them), the GPU temperature from NVML on NVIDIA cards.
     /// </summary>
     public class PerformanceMonitor
     {
@@ -63,6 +63,15 @@ namespace SCM_Service.Controls.PerfMon
 
         [DllImport("kernel32.dll", SetLastError = true)]
         private static extern bool GetProcessIoCounters(IntPtr hProcess, out IO_COUNTERS lpIoCounters);
+
+        [DllImport("nvml.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int nvmlInit();
+
+        [DllImport("nvml.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int nvmlDeviceGetHandleByIndex(int index, ref IntPtr device);
+
+        [DllImport("nvml.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int nvmlDeviceGetTemperature(IntPtr device, int sensorType, ref uint temperature);
 
         private class ProcessSample
         {
@@ -129,6 +138,11 @@ namespace SCM_Service.Controls.PerfMon
 
             MemoryUsage = ReadMemoryLoad();
             CpuTemperature = ReadCpuTemperature();
+            GpuTemperature = ReadGpuTemperature();
+            int cpuFan, gpuFan;
+            ReadFanSpeeds(out cpuFan, out gpuFan);
+            CpuFanSpeed = cpuFan;
+            GpuFanSpeed = gpuFan;
             PowerPlanName = ReadPowerPlanName();
             BatteryLifePercent = ReadBatteryLifePercent();
         }
@@ -316,6 +330,56 @@ namespace SCM_Service.Controls.PerfMon
             {
             }
             return 0;
+        }
+
+        /// <summary>
+        /// The first NVIDIA card's temperature in Celsius (NVML sensor 0); 0 without nvml.dll or a card.
+        /// </summary>
+        private static int ReadGpuTemperature()
+        {
+            try
+            {
+                IntPtr device = IntPtr.Zero;
+                uint temperature = 0;
+                if (nvmlInit() == 0 && nvmlDeviceGetHandleByIndex(0, ref device) == 0 && nvmlDeviceGetTemperature(device, 0, ref temperature) == 0)
+                    return (int)temperature;
+            }
+            catch (Exception)
+            {
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// The CPU and GPU fans in RPM from the firmware's six AP rows: rows 2-3 the CPU fan's count,
+        /// rows 4-5 the GPU fan's, low byte first, in 62.5 kHz ticks per half turn. 0 when not read.
+        /// </summary>
+        private static void ReadFanSpeeds(out int cpuFan, out int gpuFan)
+        {
+            cpuFan = 0;
+            gpuFan = 0;
+            try
+            {
+                List<int> rows = new List<int>();
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(@"root\WMI", "SELECT AP FROM MSI_AP"))
+                {
+                    foreach (ManagementObject mo in searcher.Get())
+                        rows.Add(Convert.ToInt32(mo["AP"]));
+                }
+                if (rows.Count >= 6)
+                {
+                    cpuFan = FanRpm((rows[3] << 8) + rows[2]);
+                    gpuFan = FanRpm((rows[5] << 8) + rows[4]);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private static int FanRpm(int count)
+        {
+            return count == 0 ? 0 : (int)(60000000 / (count * 2 * 62.5));
         }
 
         private static string ReadPowerPlanName()
