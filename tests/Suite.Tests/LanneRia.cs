@@ -1,14 +1,19 @@
+extern alias KnobController;
 extern alias UC_Gaming_Mode;
 
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using CS_CommonAPI;
 using Microsoft.Win32;
 using Xunit;
 using WeatherForecast = DalbeNix.DalbeNix.WeatherForecast;
+using Class_Log = KnobController::Class_API.Class_Log;
+using HWMonitor = KnobController::KnobController.HWMonitor;
 
 namespace Suite.Tests
 {
@@ -96,6 +101,32 @@ namespace Suite.Tests
             Assert.Equal(5, hours.Count);
             Assert.True(hours[0].Date >= DateTime.Now && hours[0].Date < DateTime.Now.AddHours(3));
             Assert.Equal(new[] { 0.0, 8, 16, 24, 32 }, days.Select(d => d.DayTemperature));
+        }
+
+        [Fact]
+        public void The_start_gives_the_knob_controllers_log_LanneRias_file_so_the_hardware_monitor_starts()
+        {
+            // As in a fresh process: the knob controller's log has no file until the start sets it.
+            typeof(Class_Log).GetField("Path_Log_File", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, string.Empty);
+            Environment.SetEnvironmentVariable("CS_COMMONAPI_PORT", "47683");
+            // The engine answers that its service is running, so the monitor's start-up task ends at once.
+            C_Server.Start(request => new byte[] { 1 });
+            try
+            {
+                // App.Application_Startup (WPF, read through), then the window's Initial().
+                string log = (string)typeof(C_API.C_Log).GetField("Log_FilePath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                Class_Log.Class_Log_Init(log);
+                typeof(HWMonitor).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+                Assert.Contains("HWMonitor Init Finish", File.ReadAllText(log));
+            }
+            finally
+            {
+                // The monitor's two loops run for the program's life: stopped here.
+                foreach (string name in new[] { "Thread_GetHWMonitor", "Thread_UpdateValuetoDeivce" })
+                    ((Thread)typeof(HWMonitor).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Abort();
+                C_Server.Stop();
+            }
         }
     }
 }

@@ -12,7 +12,7 @@ namespace C_API
     {
         //=========================
         //Private
-        static string Log_FilePath = string.Format(@"C:\ProgramData\PELRAVEL\PELRAVEL Center\Gaming Gear\LanneRia_" + DateTime.Now.ToString("yyyy_MM_dd") + ".txt");
+        internal static string Log_FilePath = string.Format(@"C:\ProgramData\PELRAVEL\PELRAVEL Center\Gaming Gear\LanneRia_" + DateTime.Now.ToString("yyyy_MM_dd") + ".txt");
         /// <summary>
         /// 5 MiB, which is 5,242,880 bytes. This is checked before each write. A larger file is
         /// deleted and the new line starts a fresh file.

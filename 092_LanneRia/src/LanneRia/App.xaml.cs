@@ -23,6 +23,9 @@ namespace LanneRia
 
         private void Application_Startup(object sender, StartupEventArgs e)
         {
+            // The knob controller's hardware monitor (033), which the window starts, logs through
+            // Class_Log, which throws until its file is set: LanneRia's log, as C_Log writes it.
+            Class_API.Class_Log.Class_Log_Init(C_API.C_Log.Log_FilePath);
             mainWindow = new MainWindow();
         }
     }
