@@ -4,16 +4,11 @@ using System.Runtime.InteropServices;
 
 namespace TaskScheduler
 {
-    /// <summary>Base of every task action (IExecAction's first members follow these in its vtable).</summary>
+    /// <summary>Base of every task action; none of its own members is called.</summary>
     [ComImport]
     [Guid("BAE54997-48B1-4CBE-9965-D6BE263EBEA4")]
     public interface IAction
     {
-        [DispId(1)]
-        string Id { get; set; }
-
-        [DispId(2)]
-        _TASK_ACTION_TYPE Type { get; }
     }
 
     public enum _TASK_ACTION_TYPE
