@@ -100,7 +100,7 @@ namespace ObnenexMonitorX64
                     // then exits.
                     bInitObnenex3 = true;
 
-                    NH3Controller = (ObnenexControl)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("683E7DCE-B813-4A2C-9EB8-DE0BC9442E25")));
+                    NH3Controller = new ObnenexControl(Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("683E7DCE-B813-4A2C-9EB8-DE0BC9442E25"))));
                     //Obnenex API version is 3.
                     RegistryWriteValue(RegistryHive.LocalMachine, sKeyPath, "APIVer", 3, RegistryView.Registry32);
                     // Its false return is not checked, so a failure inside it leaves
