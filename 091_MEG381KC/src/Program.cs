@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Threading;
 
 namespace MEG381_KC
@@ -81,7 +83,8 @@ namespace MEG381_KC
         /// <summary>
         /// The page writes the tags it changed to "Changed" ("2001/3004", or "INIT" after writing
         /// every default) and waits for it to be emptied. Shortcut tags "2001".."2005" hold the
-        /// program of slot 1..5, whose icon goes to the screens.
+        /// program of slot 1..5, whose icon goes to the screens; the other groups go to every screen
+        /// whole (ChangedScreenSettings). A screen that refuses a setting is logged.
         /// </summary>
         private static void ApplyChangedSettings()
         {
@@ -99,7 +102,83 @@ namespace MEG381_KC
                     Shortcut.ShortcutIconUpload(Convert.ToString(Reg.GetKeyValue(Reg.MEG381Setting_Path, tag)), tag[3]);
                 }
             }
+            foreach (KeyValuePair<string, byte[]> setting in ChangedScreenSettings(changed))
+            {
+                foreach (int index in MEG381_Index)
+                {
+                    try
+                    {
+                        SendScreenSetting(index, setting.Key, setting.Value);
+                    }
+                    catch (Exception ex)
+                    {
+                        C_Log.Print("Screen " + index + " " + setting.Key, ex);
+                    }
+                }
+            }
             Reg.SetKeyValue(Reg.MEG381Setting_Path, "Changed", "", Reg.kStr);
+        }
+
+        /// <summary>
+        /// The screen settings the changed tags touch, each group read whole from the page's saved
+        /// values in tag order: the OLED switch "0000" (0 is on), the main-menu entries "0001".."0010",
+        /// the lighting sync "1101".."1111", the monitor items "3001".."3011" and the animations
+        /// "4001".."4002". "INIT" touches every group.
+        /// </summary>
+        internal static Dictionary<string, byte[]> ChangedScreenSettings(string changed)
+        {
+            string[] tags = changed.Split('/');
+            bool init = changed == "INIT";
+            Func<string, int, int, byte[]> values = (prefix, first, count) =>
+                Enumerable.Range(first, count).Select(n => (byte)Convert.ToInt32(Reg.GetKeyValue(Reg.MEG381Setting_Path, prefix + n.ToString("00")))).ToArray();
+
+            Dictionary<string, byte[]> settings = new Dictionary<string, byte[]>();
+            if (init || tags.Contains("0000"))
+                settings["Display"] = values("00", 0, 1);
+            if (init || tags.Any(t => t.Length == 4 && t.StartsWith("00") && t != "0000"))
+                settings["MainMenu"] = values("00", 1, 10);
+            if (init || tags.Any(t => t.Length == 4 && t.StartsWith("11")))
+                settings["LightingSync"] = values("11", 1, 11);
+            if (init || tags.Any(t => t.Length == 4 && t[0] == '3'))
+                settings["Monitor"] = values("30", 1, 11);
+            if (init || tags.Any(t => t.Length == 4 && t[0] == '4'))
+                settings["Animation"] = values("40", 1, 2);
+            return settings;
+        }
+
+        private static void SendScreenSetting(int index, string name, byte[] value)
+        {
+            switch (name)
+            {
+                case "Display":
+                    OLED._SetOLEDDisplay(index, ref value[0]);
+                    break;
+                case "MainMenu":
+                    OLED._ShowMainMenu(index, ref value[0]);
+                    break;
+                case "LightingSync":
+                    OLED._SetOLEDMysticLightSync(index, ref value[0]);
+                    break;
+                case "Monitor":
+                    OLED._ShowOLEDType(index, (byte)MenuEntry.Monitor, ref value[0]);
+                    break;
+                case "Animation":
+                    // Each chosen animation's image, beside the shortcut's default one, under
+                    // hierarchy 4 (the tag group) and the animation's number.
+                    for (int n = 1; n <= value.Length; n++)
+                    {
+                        string file = Reg.GearFolder + @"MEG381_KC\Animation" + n + ".gif";
+                        if (value[n - 1] != 1 || !File.Exists(file))
+                            continue;
+                        byte[] data = File.ReadAllBytes(file);
+                        ushort checksum = 0;
+                        foreach (byte b in data)
+                            checksum += b;
+                        OLED.HierarchyNum hierarchy = new OLED.HierarchyNum { H1 = 4, H2 = (byte)n, H3 = 0 };
+                        OLED._UploadOLEDIMAGE(ref Handle, index, ref hierarchy, (uint)data.Length, checksum, ref data[0]);
+                    }
+                    break;
+            }
         }
 
         /// <summary>
