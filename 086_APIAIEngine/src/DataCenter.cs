@@ -30,5 +30,29 @@ namespace API_AI_Engine
         internal static byte[] CMD_AI_Non = new byte[] { 0x02, 0x00, 0x02, 0x03, 0x08, 0x17, 0x00, 0x05 };
         internal static byte[] CMD_AI_Special = new byte[] { 0x02, 0x00, 0x02, 0x03, 0x08, 0x17, 0x00, 0x06 };
         internal static WmiAcpiLib2 _wmiAcpiLib2;
+
+        /// <summary>
+        /// The desktop page's (041) commands: four bytes, group then item then action; 01 enables
+        /// and 02 disables. Its profile of programs per scenario follows CMD_SetAIData as JSON.
+        /// </summary>
+        internal static byte[] CMD_GetAIData = { 0x01, 0x00, 0x01, 0x01 };
+        internal static byte[] CMD_SetAIData = { 0x01, 0x00, 0x01, 0x02 };
+        internal static byte[] CMD_GetEffectSupportStatus = { 0x01, 0x00, 0x02, 0x01 };
+        internal static byte[] CMD_SetShowOSD = { 0x01, 0x00, 0x03 };
+        internal static byte[] CMD_Switch = { 0x01, 0x01 };
+
+        /// <summary>
+        /// The switches by the third byte of CMD_Switch: the desktop page's value, and the value
+        /// the engine check and the scenario handler act on.
+        /// </summary>
+        internal static readonly string[][] Switch_Names =
+        {
+            null,
+            new[] { "Switch_Master", "Engine" },
+            new[] { "Switch_Light", "Lighting" },
+            new[] { "Switch_Audio", "Audio" },
+            new[] { "Switch_Visual", "Visual" },
+            new[] { "Switch_Performance", "Performance" }
+        };
     }
 }

@@ -704,8 +704,9 @@ namespace API_AI_Engine
         }
 
         /// <summary>
-        /// Accepts a version message of 8 command bytes followed by UTF-8 text, and answers "1" to
-        /// any non-empty input. Null or empty input returns null.
+        /// Accepts a version message of 8 command bytes followed by UTF-8 text, and the desktop
+        /// page's (041) profile, support and switch commands; answers "1" to any other non-empty
+        /// input. Null or empty input returns null.
         /// </summary>
         public byte[] Transfer_Command(byte[] SourceData)
         {
@@ -719,6 +720,45 @@ namespace API_AI_Engine
                     Array.Copy(SourceData, 8, tmpData, 0, tmpData.Length);
                     Version tmpVersion = Version.Parse(Encoding.UTF8.GetString(tmpData));
 
+                    return Encoding.ASCII.GetBytes("1");
+                }
+                else if (C_API.CompareBytes(SourceData, DataCenter.CMD_GetAIData, 0, 4) == 0)
+                {
+                    // Empty until the page has saved a profile.
+                    return Encoding.UTF8.GetBytes(C_Registry.GetKeyValue(@"Component\AI Engine", "AIData"));
+                }
+                else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SetAIData, 0, 4) == 0)
+                {
+                    C_Registry.SetKeyValue(@"Component\AI Engine", "AIData", Encoding.UTF8.GetString(SourceData, 4, SourceData.Length - 4), RegistryValueKind.String);
+                    return Encoding.ASCII.GetBytes("1");
+                }
+                else if (C_API.CompareBytes(SourceData, DataCenter.CMD_GetEffectSupportStatus, 0, 4) == 0)
+                {
+                    // One byte per effect, light, audio, visual, performance: 1 when the component
+                    // that carries it out is installed (or, for light, the keyboard backlight),
+                    // else 2. The page keeps asking while the first byte is 0.
+                    bool light = !string.IsNullOrWhiteSpace(C_Registry.GetKeyValue(@"Component\Mystic Light", "Version")) || C_Registry.GetKeyIntValue(@"Component\AI Engine", "SPkebyoard") == 1;
+                    bool audio = !string.IsNullOrWhiteSpace(C_Registry.GetKeyValue(@"Component\Sound Tune", "Version"));
+                    bool visual = !string.IsNullOrWhiteSpace(C_Registry.GetKeyValue(@"Component\True Color", "Version"));
+                    bool performance = !string.IsNullOrWhiteSpace(C_Registry.GetKeyValue(@"Component\User Scenario", "Version"));
+                    return new[] { light, audio, visual, performance }.Select(x => (byte)(x ? 1 : 2)).ToArray();
+                }
+                else if (SourceData.Length == 4 && C_API.CompareBytes(SourceData, DataCenter.CMD_SetShowOSD, 0, 3) == 0)
+                {
+                    // The scenario handler shows its notice unless SmartAuoOSD is 1; 2 shows it.
+                    bool show = SourceData[3] == 0x01;
+                    C_Registry.SetKeyValue(@"Component\AI Engine", "Switch_ShowOSD", show ? "1" : "0", RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting", "SmartAuoOSD", show ? "2" : "1", RegistryValueKind.DWord);
+                    return Encoding.ASCII.GetBytes("1");
+                }
+                else if (SourceData.Length == 4 && C_API.CompareBytes(SourceData, DataCenter.CMD_Switch, 0, 2) == 0 && SourceData[2] >= 1 && SourceData[2] < DataCenter.Switch_Names.Length)
+                {
+                    // The master switch writes Engine, whose watcher starts or stops the engine.
+                    string value = SourceData[3] == 0x01 ? "1" : "0";
+                    foreach (string name in DataCenter.Switch_Names[SourceData[2]])
+                    {
+                        C_Registry.SetKeyValue(@"Component\AI Engine", name, value, RegistryValueKind.DWord);
+                    }
                     return Encoding.ASCII.GetBytes("1");
                 }
                 else if (SourceData.Length > 0)

@@ -6,7 +6,9 @@ using System.Text;
 using CS_CommonAPI;
 using Microsoft.Win32;
 using NamedPipeClientLib;
+using PELRAVEL.CentralServer;
 using Xunit;
+using CentralServer = PELRAVEL.CentralServer.DataCenter;
 
 namespace Suite.Tests
 {
@@ -95,6 +97,38 @@ namespace Suite.Tests
             {
                 NativeNamedPipeClient.Transact = transact;
             }
+        }
+
+        [Fact]
+        public void Desktop_page_keeps_its_switches_for_the_engine_and_gets_four_support_flags()
+        {
+            // Through the central server's router as the desktop page (041) sends them; MainEntry
+            // cannot run under Mono (above), so the plug-in stands in the loader's list as after it.
+            C_Features.IsRelease = false;
+            CentralServer.DynamicLoading = new C_DynLoad_SDK();
+            CentralServer.DynamicLoading.List_IPlugin_SDK.Add(new Struct_IPlugin_SDK { ComponentName = "AI Engine", ID = 1050, _IPlugin = plugin, Initialized = 1003 });
+            Func<byte[], byte[]> send = data => C_Features.DataResponse(new Struct_RequestData { SourceID = 1, DestID = 1050, Data = data });
+
+            // Light, audio, visual, performance: only True Color is installed.
+            C_Registry.SetKeyValue(@"Component\True Color", "Version", "1.0.0.0", RegistryValueKind.String);
+            Assert.Equal(new byte[] { 2, 2, 1, 2 }, send(new byte[] { 0x01, 0x00, 0x02, 0x01 }));
+
+            send(new byte[] { 0x01, 0x01, 0x01, 0x01 });
+            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Switch_Master"));
+            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Engine"));
+            send(new byte[] { 0x01, 0x01, 0x02, 0x02 });
+            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Switch_Light"));
+            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Lighting"));
+            send(new byte[] { 0x01, 0x00, 0x03, 0x02 });
+            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Switch_ShowOSD"));
+            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "SmartAuoOSD"));
+
+            // The programs per scenario come back as the page saved them.
+            Assert.Empty(send(new byte[] { 0x01, 0x00, 0x01, 0x01 }));
+            string profile = "{\"Data\":[{\"Name\":\"Gaming\",\"TargetIndex\":1,\"App\":[\"game.exe\"]}]}";
+            Assert.Equal("1", Encoding.ASCII.GetString(send(new byte[] { 0x01, 0x00, 0x01, 0x02 }.Concat(Encoding.UTF8.GetBytes(profile)).ToArray())));
+            var saved = EX_JSON.JSONDeSerializer<PriveNo.AI_ProfileData_V1>(send(new byte[] { 0x01, 0x00, 0x01, 0x01 }));
+            Assert.Equal("game.exe", saved.ArrCategoryData.Single().ArrApp.Single());
         }
 
         [Fact]
