@@ -2,6 +2,8 @@ using CS_CommonAPI;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Windows;
 
@@ -41,18 +43,26 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Signed GET of the FAQ search. The articles the service returns, or null when it refuses
-        /// the request or cannot be reached.
+        /// The FAQ search as the Service page sends it (081 Query_NBFAQ): the signed POST of
+        /// ApiRequest_NB_FAQ. The articles the service returns, or null when it refuses the request
+        /// or cannot be reached.
         /// </summary>
-        internal static List<cs_Struct._stKnowledgeBase> QueryServer(string product_name, string lang, string keyword)
+        internal static List<cs_Struct._stKnowledgeBase> QueryServer(string product_name, string lang, string keyword, AwsApiGatewayRequestParameters_NBFAQ settings = null)
         {
-            string url = string.Format("{0}?product_name={1}&lang={2}&keyword={3}", DataCenter.FAQ_Url, product_name, lang, Uri.EscapeDataString(keyword ?? ""));
-            cs_Struct.HttpStatus status = Cs_Get_List.Getsign(url);
-            if (status.StatusCode < 200 || status.StatusCode > 299)
+            var request = new ApiRequest_NB_FAQ(settings);
+            request.AwsApiGatewayRequest.JsonData = JsonConvert.SerializeObject(new { product_name, lang, keyword });
+            try
+            {
+                using (WebResponse response = request.GetPostResponse(product_name, lang, keyword))
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                {
+                    return JsonConvert.DeserializeObject<List<cs_Struct._stKnowledgeBase>>(reader.ReadToEnd());
+                }
+            }
+            catch (Exception)
             {
                 return null;
             }
-            return JsonConvert.DeserializeObject<List<cs_Struct._stKnowledgeBase>>(status.Message);
         }
 
         /// <summary>

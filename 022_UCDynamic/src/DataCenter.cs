@@ -16,12 +16,6 @@ namespace UC_Dynamic
         internal static Struct_PlatformInfo PlatformInfo;
         internal static bool IsDark = true;
 
-        /// <summary>
-        /// The FAQ search of the support web service; the page's query adds product_name, lang and
-        /// keyword.
-        /// </summary>
-        internal static string FAQ_Url = "https://api.vendor.example/production/helpdesk";
-
         internal static byte[]
             CMD_Change_UIStyle_Dark = new byte[] { 9, 9, 9, 9, 255, 255, 255, 5 },
             CMD_Change_UIStyle_Light = new byte[] { 9, 9, 9, 9, 255, 255, 255, 6 },
