@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using CS_CommonAPI;
 
 namespace UC_Coreliquid
@@ -11,8 +12,10 @@ namespace UC_Coreliquid
     /// UC_CW_Advanced as CW_MainWindow_S is for the S series: the five fan modes (Balance, Silent,
     /// Game, GI smart, Customize), the curves of the radiator, pump and water-block fans (views 0 to
     /// 2 show fans 0, 3 and 4), the live fan point, and Save, Default and Close for the Customize
-    /// curve. The K-series preset and default curves are not in the repo (neither version holds
-    /// them), so the curve tables this page hands to EX_ProfileData start empty.
+    /// curve, whose points drag as on the S page. The page keeps the curve tables that are loaded
+    /// (EX_ProfileData puts the saved Customize curve in them); with none loaded yet it takes the
+    /// S page's S360 tables, whose mode 3 holds the seven-point GI smart curves that only this
+    /// page shows (its Silent view draws the first four of the five Silent points).
     /// </summary>
     public partial class CW_MainWindow : UserControl
     {
@@ -29,6 +32,10 @@ namespace UC_Coreliquid
         private readonly int[] ViewFan = { 0, 3, 4 };
         private FanMonitor[] CurFanMonitor = new FanMonitor[5];
         private int FanModeIndex = -1;
+        /// <summary>
+        /// The Customize point being dragged, or -1.
+        /// </summary>
+        private int FocusIndex = -1;
         private int iNotSaveStatus = 0;
         private bool bInitial = false;
         private bool bUnLoad = false;
@@ -37,11 +44,11 @@ namespace UC_Coreliquid
         {
             InitializeComponent();
             DataCenter.cw_main_window = this;
-            // Same shape as the S page's tables: [mode, fan, point, temperature/duty], the
-            // Customize curve (mode 4) at byte 280, 70 bytes.
+            // The S page's tables: [mode, fan, point, temperature/duty], the Customize curve
+            // (mode 4) at byte 280, 70 bytes. This page's views draw four points, GI smart seven.
+            if (DataCenter.FanDatas_Common == null)
+                CW_MainWindow_S.SetFanDatas(CW_MainWindow_S.FanDatas_S360);
             DataCenter.FanCount_Common = new int[5] { 4, 4, 4, 7, 4 };
-            DataCenter.FanDatas_Common = new byte[5, 5, 7, 2];
-            DataCenter.FanDatas_CustomDefault = new byte[70];
 
             Canvas[] canvases = { Canvas_Smart_Radiator, Canvas_Smart_Pump, Canvas_Smart_CPU };
             for (int i = 0; i < 3; i++)
@@ -49,6 +56,12 @@ namespace UC_Coreliquid
                 _View_SamrtFAN[i] = new View_SamrtFAN();
                 _View_SamrtFAN_Customize[i] = new View_SamrtFAN_Customize();
                 _View_SamrtFAN_Smart[i] = new View_SamrtFAN_Smart();
+                // Only the Customize views drag; Tag is the view index, as on the S page.
+                _View_SamrtFAN_Customize[i].Tag = i;
+                _View_SamrtFAN_Customize[i].PreviewMouseLeftButtonDown += _View_SamrtFAN_PreviewMouseLeftButtonDown;
+                _View_SamrtFAN_Customize[i].PreviewMouseMove += _View_SamrtFAN_PreviewMouseMove;
+                _View_SamrtFAN_Customize[i].PreviewMouseLeftButtonUp += _View_SamrtFAN_MouseLeave;
+                _View_SamrtFAN_Customize[i].MouseLeave += _View_SamrtFAN_MouseLeave;
                 canvases[i].Children.Add(_View_SamrtFAN[i]);
                 canvases[i].Children.Add(_View_SamrtFAN_Customize[i]);
                 canvases[i].Children.Add(_View_SamrtFAN_Smart[i]);
@@ -256,6 +269,41 @@ namespace UC_Coreliquid
             rdbCustomize.IsChecked = true;
             if (FanModeIndex == 4)
                 ShowCurves();
+        }
+
+        private void _View_SamrtFAN_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                FocusIndex = -1;
+                int view = (int)((View_SamrtFAN_Customize)sender).Tag;
+                FocusIndex = CW_MainWindow_S.FindFanPoint(FanModeIndex, ViewFan[view], 4, e.GetPosition(_View_SamrtFAN_Customize[view]));
+            }
+            catch
+            {
+            }
+        }
+
+        private void _View_SamrtFAN_PreviewMouseMove(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                int view = (int)((View_SamrtFAN_Customize)sender).Tag;
+                byte t, d;
+                if (FocusIndex > -1 && CW_MainWindow_S.MoveFanPoint(FanModeIndex, ViewFan[view], FocusIndex, e.GetPosition(_View_SamrtFAN_Customize[view]), out t, out d))
+                    _View_SamrtFAN_Customize[view].SetSmartBall(FocusIndex + 1, t, d);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Releasing the button or leaving the view ends a drag.
+        /// </summary>
+        private void _View_SamrtFAN_MouseLeave(object sender, MouseEventArgs e)
+        {
+            FocusIndex = -1;
         }
 
         private void Button_FanSave_Click(object sender, RoutedEventArgs e)

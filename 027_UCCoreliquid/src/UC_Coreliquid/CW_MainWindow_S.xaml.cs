@@ -77,7 +77,7 @@ namespace UC_Coreliquid
 		/// 2 GameMode and 4 Customize. Fan slots 0, 3 and 4 are shown as radiator, pump and water
 		/// block. Unused point rows are zero.
 		/// </summary>
-		private byte[,,,] FanDatas_S360 = new byte[5, 5, 7, 2]
+		internal static readonly byte[,,,] FanDatas_S360 = new byte[5, 5, 7, 2]
 		{
 			{
 				{
@@ -589,23 +589,12 @@ namespace UC_Coreliquid
 			if (DataCenter._MainUI.ModelSeries == 7 || DataCenter._MainUI.ModelSeries == 8)
 			{
 				DataCenter.FanCount_Common = FanCount_D360;
-				// The defaults are copied into a fresh array so that dragging points edits only
-				// DataCenter's copy. The private tables stay as the reference for CompareFanData
-				// and CopyFanData.
-				DataCenter.FanDatas_Common = new byte[5, 5, 7, 2];
-				Buffer.BlockCopy(FanDatas_D360, 0, DataCenter.FanDatas_Common, 0, FanDatas_D360.Length);
-				DataCenter.FanDatas_CustomDefault = new byte[70];
-				// Offset 280 and length 70 take exactly mode 4 (Customize), that is 5 fans * 7
-				// points * 2 bytes.
-				Buffer.BlockCopy(FanDatas_D360, 280, DataCenter.FanDatas_CustomDefault, 0, 70);
+				SetFanDatas(FanDatas_D360);
 			}
 			else
 			{
 				DataCenter.FanCount_Common = FanCount_S360;
-				DataCenter.FanDatas_Common = new byte[5, 5, 7, 2];
-				Buffer.BlockCopy(FanDatas_S360, 0, DataCenter.FanDatas_Common, 0, FanDatas_S360.Length);
-				DataCenter.FanDatas_CustomDefault = new byte[70];
-				Buffer.BlockCopy(FanDatas_S360, 280, DataCenter.FanDatas_CustomDefault, 0, 70);
+				SetFanDatas(FanDatas_S360);
 			}
 			// Each of the three canvases gets one view per curve style. Tag carries the view index
 			// 0..2, which the mouse handlers map to fan slots 0, 3 and 4. Only the Customize views
@@ -657,6 +646,23 @@ namespace UC_Coreliquid
 			// UI_Refresh and RdMode_Click do nothing until this is set. Radio Checked events
 			// raised while the control is being built are therefore ignored.
 			bInitial = true;
+		}
+
+		/// <summary>
+		/// Puts a curve table into DataCenter's tables, as this page and CW_MainWindow (K series)
+		/// load them.
+		/// </summary>
+		internal static void SetFanDatas(byte[,,,] FanDatas)
+		{
+			// The defaults are copied into a fresh array so that dragging points edits only
+			// DataCenter's copy. The page's own tables stay as the reference for CompareFanData
+			// and CopyFanData.
+			DataCenter.FanDatas_Common = new byte[5, 5, 7, 2];
+			Buffer.BlockCopy(FanDatas, 0, DataCenter.FanDatas_Common, 0, FanDatas.Length);
+			DataCenter.FanDatas_CustomDefault = new byte[70];
+			// Offset 280 and length 70 take exactly mode 4 (Customize), that is 5 fans * 7
+			// points * 2 bytes.
+			Buffer.BlockCopy(FanDatas, 280, DataCenter.FanDatas_CustomDefault, 0, 70);
 		}
 
 		/// <summary>
@@ -1078,28 +1084,36 @@ namespace UC_Coreliquid
 					num = (int)(sender as View_SamrtFAN).Tag;
 					CurPoint = e.GetPosition(_View_SamrtFAN[num]);
 				}
-				// Inverse of the CalculBallPoint mapping. Convert.ToByte rounds, and it throws for
-				// a pointer outside 0..255; the empty catch below swallows that, so the click then
-				// starts no drag.
-				MoveT = Convert.ToByte(CurPoint.X / 6.0);
-				MoveD = Convert.ToByte((315.0 - CurPoint.Y) / 3.15);
 				FocusIndex = -1;
 				// Limits the hit test to the number of points drawn for the current mode.
-				int num2 = ((FanModeIndex == 1) ? 5 : 4);
-				for (int i = 0; i < num2; i++)
-				{
-					// A press within 3 degrees and 3% of a point starts dragging it. The first
-					// match wins when points overlap.
-					if (Math.Abs(DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, i, 0] - MoveT) < 3f && Math.Abs(DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, i, 1] - MoveD) < 3f)
-					{
-						FocusIndex = i;
-						break;
-					}
-				}
+				FocusIndex = FindFanPoint(FanModeIndex, CurFanIndex, (FanModeIndex == 1) ? 5 : 4, CurPoint);
 			}
 			catch
 			{
 			}
+		}
+
+		/// <summary>
+		/// The point of fan CurFanIndex's curve in mode FanModeIndex that a press at CurPoint
+		/// (view pixels) picks, or -1; CW_MainWindow's Customize views use it too.
+		/// </summary>
+		internal static int FindFanPoint(int FanModeIndex, int CurFanIndex, int Count, Point CurPoint)
+		{
+			// Inverse of the CalculBallPoint mapping. Convert.ToByte rounds, and it throws for
+			// a pointer outside 0..255; the callers' empty catch swallows that, so the click then
+			// starts no drag.
+			byte MoveT = Convert.ToByte(CurPoint.X / 6.0);
+			byte MoveD = Convert.ToByte((315.0 - CurPoint.Y) / 3.15);
+			for (int i = 0; i < Count; i++)
+			{
+				// A press within 3 degrees and 3% of a point starts dragging it. The first
+				// match wins when points overlap.
+				if (Math.Abs(DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, i, 0] - MoveT) < 3f && Math.Abs(DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, i, 1] - MoveD) < 3f)
+				{
+					return i;
+				}
+			}
+			return -1;
 		}
 
 		private void _View_SamrtFAN_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -1166,117 +1180,10 @@ namespace UC_Coreliquid
 				int num = ((FanModeIndex == 1) ? 5 : 4);
 				if (FocusIndex > -1)
 				{
-					byte maxValue = 100;
-					byte minValue = 0;
-					byte maxValue2 = 100;
-					byte minValue2 = 0;
-					// Per-fan limits on the dragged point. Points 0..2 cannot pass 80 degrees, and
-					// point 3 is fixed at 81 degrees. Point 3 also has a minimum duty: 70%
-					// radiator, 100% pump, 40% water block. The pump's lower points keep at least
-					// 60% duty.
-					switch (CurFanIndex)
+					if (MoveFanPoint(FanModeIndex, CurFanIndex, FocusIndex, CurPoint, out MoveT, out MoveD))
 					{
-					case 0:
-						if (FocusIndex < 3)
-						{
-							maxValue2 = 80;
-						}
-						else
-						{
-							minValue2 = 81;
-							maxValue2 = 81;
-							minValue = 70;
-						}
-						break;
-					case 3:
-						if (FocusIndex < 3)
-						{
-							maxValue2 = 80;
-							minValue = 60;
-						}
-						else
-						{
-							minValue2 = 81;
-							maxValue2 = 81;
-							minValue = 100;
-						}
-						break;
-					case 4:
-						if (FocusIndex < 3)
-						{
-							maxValue2 = 80;
-						}
-						else
-						{
-							minValue2 = 81;
-							maxValue2 = 81;
-							minValue = 40;
-						}
-						break;
-					}
-					// Raw position is turned into degrees and duty, then clamped to the fan's
-					// limits before the neighbour check.
-					MoveT = Convert.ToByte(CurPoint.X / 6.0);
-					if (MoveT > 100)
-					{
-						MoveT = 100;
-					}
-					else if (MoveT < 0)
-					{
-						MoveT = 0;
-					}
-					if (MoveT > maxValue2)
-					{
-						MoveT = maxValue2;
-					}
-					else if (MoveT < minValue2)
-					{
-						MoveT = minValue2;
-					}
-					MoveD = Convert.ToByte((315.0 - CurPoint.Y) / 3.15);
-					if (MoveD > 100)
-					{
-						MoveD = 100;
-					}
-					else if (MoveD < 0)
-					{
-						MoveD = 0;
-					}
-					if (MoveD > maxValue)
-					{
-						MoveD = maxValue;
-					}
-					else if (MoveD < minValue)
-					{
-						MoveD = minValue;
-					}
-					// The curve must stay ordered. Temperature rises strictly from point to point,
-					// and duty never falls. A move that would break this is dropped, which leaves
-					// the point where it was rather than snapping it.
-					if (FocusIndex == 0)
-					{
-						if (MoveT < DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 0] && MoveD <= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 1])
-						{
-							DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 0] = MoveT;
-							DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 1] = MoveD;
-							// The view is told the 1-based point number; FocusIndex itself is
-							// 0-based.
-							_View_SamrtFAN_Customize[d].SetSmartBall(FocusIndex + 1, MoveT, MoveD);
-						}
-					}
-					else if (FocusIndex == 3)
-					{
-						if (MoveT > DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 0] && MoveD >= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 1])
-						{
-							DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 0] = MoveT;
-							DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 1] = MoveD;
-							_View_SamrtFAN_Customize[d].SetSmartBall(FocusIndex + 1, MoveT, MoveD);
-						}
-					}
-					else if (MoveT > DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 0] && MoveT < DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 0] && MoveD >= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 1] && MoveD <= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 1])
-					{
-						DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 0] = MoveT;
-						DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 1] = MoveD;
+						// The view is told the 1-based point number; FocusIndex itself is
+						// 0-based.
 						_View_SamrtFAN_Customize[d].SetSmartBall(FocusIndex + 1, MoveT, MoveD);
 					}
 				}
@@ -1328,6 +1235,128 @@ namespace UC_Coreliquid
 			catch
 			{
 			}
+		}
+
+		/// <summary>
+		/// Moves point FocusIndex of fan CurFanIndex's curve in mode FanModeIndex to the pointer at
+		/// CurPoint (view pixels), within the fan's limits and the curve's order, and gives the
+		/// temperature and duty it takes; false when the move is dropped. CW_MainWindow's
+		/// Customize views use it too.
+		/// </summary>
+		internal static bool MoveFanPoint(int FanModeIndex, int CurFanIndex, int FocusIndex, Point CurPoint, out byte MoveT, out byte MoveD)
+		{
+			byte maxValue = 100;
+			byte minValue = 0;
+			byte maxValue2 = 100;
+			byte minValue2 = 0;
+			// Per-fan limits on the dragged point. Points 0..2 cannot pass 80 degrees, and
+			// point 3 is fixed at 81 degrees. Point 3 also has a minimum duty: 70%
+			// radiator, 100% pump, 40% water block. The pump's lower points keep at least
+			// 60% duty.
+			switch (CurFanIndex)
+			{
+			case 0:
+				if (FocusIndex < 3)
+				{
+					maxValue2 = 80;
+				}
+				else
+				{
+					minValue2 = 81;
+					maxValue2 = 81;
+					minValue = 70;
+				}
+				break;
+			case 3:
+				if (FocusIndex < 3)
+				{
+					maxValue2 = 80;
+					minValue = 60;
+				}
+				else
+				{
+					minValue2 = 81;
+					maxValue2 = 81;
+					minValue = 100;
+				}
+				break;
+			case 4:
+				if (FocusIndex < 3)
+				{
+					maxValue2 = 80;
+				}
+				else
+				{
+					minValue2 = 81;
+					maxValue2 = 81;
+					minValue = 40;
+				}
+				break;
+			}
+			// Raw position is turned into degrees and duty, then clamped to the fan's
+			// limits before the neighbour check.
+			MoveT = Convert.ToByte(CurPoint.X / 6.0);
+			if (MoveT > 100)
+			{
+				MoveT = 100;
+			}
+			else if (MoveT < 0)
+			{
+				MoveT = 0;
+			}
+			if (MoveT > maxValue2)
+			{
+				MoveT = maxValue2;
+			}
+			else if (MoveT < minValue2)
+			{
+				MoveT = minValue2;
+			}
+			MoveD = Convert.ToByte((315.0 - CurPoint.Y) / 3.15);
+			if (MoveD > 100)
+			{
+				MoveD = 100;
+			}
+			else if (MoveD < 0)
+			{
+				MoveD = 0;
+			}
+			if (MoveD > maxValue)
+			{
+				MoveD = maxValue;
+			}
+			else if (MoveD < minValue)
+			{
+				MoveD = minValue;
+			}
+			// The curve must stay ordered. Temperature rises strictly from point to point,
+			// and duty never falls. A move that would break this is dropped, which leaves
+			// the point where it was rather than snapping it.
+			if (FocusIndex == 0)
+			{
+				if (MoveT < DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 0] && MoveD <= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 1])
+				{
+					DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 0] = MoveT;
+					DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 1] = MoveD;
+					return true;
+				}
+			}
+			else if (FocusIndex == 3)
+			{
+				if (MoveT > DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 0] && MoveD >= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 1])
+				{
+					DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 0] = MoveT;
+					DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 1] = MoveD;
+					return true;
+				}
+			}
+			else if (MoveT > DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 0] && MoveT < DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 0] && MoveD >= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex - 1, 1] && MoveD <= DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex + 1, 1])
+			{
+				DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 0] = MoveT;
+				DataCenter.FanDatas_Common[FanModeIndex, CurFanIndex, FocusIndex, 1] = MoveD;
+				return true;
+			}
+			return false;
 		}
 
 		private void _View_SamrtFAN_MouseLeave(object sender, MouseEventArgs e)
