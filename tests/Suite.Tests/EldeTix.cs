@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Json;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using CS_CommonAPI;
 using Microsoft.Win32;
 using Xunit;
 
@@ -63,6 +66,68 @@ namespace Suite.Tests
             finally
             {
                 Registry.LocalMachine.DeleteSubKeyTree(TOAST_SERVER_REG_ROOT + @"\q018", false);
+            }
+        }
+
+        // The program's start as 030 and 065 run it, with the central server's platform answer and
+        // the recommend data in a temporary Path_Data. Showing a toast and the download window need
+        // Windows: read through.
+        private static async Task StartWithRecommendData(string command, string toastServerJson)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "q009_" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(data);
+            File.WriteAllText(data + "RecommendData.dat", "{\"ToastServer\":" + toastServerJson + "}");
+            Environment.SetEnvironmentVariable("CS_COMMONAPI_PORT", "47684");
+            C_Server.Start(request => request.DestID == 9999 && request.Data.Length == 8 && request.Data[7] == 2
+                ? Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(new Struct_PlatformInfo { Path_Data = data, Path_ProgramData = data, DisplayLCID = 1033 }))
+                : new byte[] { 1 });
+            try
+            {
+                await EldeTix.Program.Start(command);
+            }
+            finally
+            {
+                C_Server.Stop();
+            }
+        }
+
+        [Fact]
+        public async Task Launch_gc_runs_the_file_that_the_Chrome_definition_names()
+        {
+            string marker = Path.Combine(Path.GetTempPath(), "q009_launched_" + Guid.NewGuid().ToString("N"));
+            await StartWithRecommendData("/launch_gc", "[{\"Title\":\"Google Chrome\",\"Execution\":{\"FilePath\":\"/bin\",\"FileName\":\"touch\",\"Arguments\":\"" + marker + "\"}}]");
+
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(marker), 5000));
+            File.Delete(marker);
+        }
+
+        [Fact]
+        public async Task Rec_toast_shows_a_toast_only_below_its_count_after_its_interval_and_where_not_blocked()
+        {
+            try
+            {
+                // Play Games shown as often as its count allows, Chrome blocked in this region (US when
+                // the region can't be read): the run shows nothing and counts nothing.
+                UpdateToastRegistryValues(GPG_REG_SUBKEY, 2, 0);
+                await StartWithRecommendData("/rec_toast", "[{\"Title\":\"Google Play Games\",\"ToastCount\":2,\"ToastIntervalDay\":7},{\"Title\":\"Google Chrome\",\"ToastCount\":3,\"BlockedInRegion\":[\"us\"]}]");
+                Assert.False(GPG_TOAST_SHOW_FLAG);
+                Assert.False(GC_TOAST_SHOW_FLAG);
+                Assert.Equal(2, ReadToastRegistryValues(GPG_REG_SUBKEY).DisplayCount);
+                Assert.Equal(0, ReadToastRegistryValues(GC_REG_SUBKEY).DisplayCount);
+
+                // One more allowed: due once its interval has passed, not before, and not in a blocked language.
+                GPG_MAX_DISPLAY_COUNT = 3;
+                Assert.True(EldeTix.Program.IsDue(Google_Play_Games_Item, GPG_REG_SUBKEY, GPG_MAX_DISPLAY_COUNT));
+                UpdateToastRegistryValues(GPG_REG_SUBKEY, 2, 7);
+                Assert.False(EldeTix.Program.IsDue(Google_Play_Games_Item, GPG_REG_SUBKEY, GPG_MAX_DISPLAY_COUNT));
+                UpdateToastRegistryValues(GPG_REG_SUBKEY, 2, 0);
+                Google_Play_Games_Item.BlockedInLCID = new System.Collections.Generic.List<string> { "1033" };
+                Assert.False(EldeTix.Program.IsDue(Google_Play_Games_Item, GPG_REG_SUBKEY, GPG_MAX_DISPLAY_COUNT));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(TOAST_SERVER_REG_ROOT + @"\" + GPG_REG_SUBKEY, false);
+                Registry.LocalMachine.DeleteSubKeyTree(TOAST_SERVER_REG_ROOT + @"\" + GC_REG_SUBKEY, false);
             }
         }
     }

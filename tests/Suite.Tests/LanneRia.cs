@@ -114,11 +114,10 @@ namespace Suite.Tests
             try
             {
                 // App.Application_Startup (WPF, read through), then the window's Initial().
-                string log = (string)typeof(C_API.C_Log).GetField("Log_FilePath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                Class_Log.Class_Log_Init(log);
-                typeof(HWMonitor).GetMethod("Init", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                Class_Log.Class_Log_Init(C_API.C_Log.Log_FilePath);
+                HWMonitor.Init();
 
-                Assert.Contains("HWMonitor Init Finish", File.ReadAllText(log));
+                Assert.Contains("HWMonitor Init Finish", File.ReadAllText(C_API.C_Log.Log_FilePath));
             }
             finally
             {
