@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -366,7 +367,8 @@ namespace RENNEZO_Cooling
         }
 
         /// <summary>
-        /// Applies the manual curve to the system fans, in the same form the wizard page sends:
+        /// Applies the manual curve to the fans of the page's fan groups that are on (as
+        /// UC_FanGroup sets them), in the same form the wizard page sends:
         /// "FanGroup;&lt;fan&gt;;...CPU;t,d,...GPU;t,d,...".
         /// </summary>
         private void Button_Apply_Click(object sender, RoutedEventArgs e)
@@ -374,7 +376,7 @@ namespace RENNEZO_Cooling
             string sFanGroup = string.Empty;
             for (int i = 0; i < 10; i++)
             {
-                if (SysFanCheck[i] == 1)
+                if (Enumerable.Range(0, 4).Any(g => FanGroup[g] && SysFanGroup[g][i]))
                     sFanGroup += string.Format("{0};", i);
             }
             string sCPU = "CPU;";
