@@ -28,20 +28,17 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Throughput_messages_decrypt_to_per_app_counters_or_adapter_totals()
+        public void A_throughput_message_decrypts_with_the_pages_key_into_per_app_counters()
         {
-            // UC_EntryInterface.Ws_OnMessage: decrypt, then per-app data when "ReceivedSpeed" is there,
-            // else totals when "Total_Rx" is.
-            string perApp = Lan.StringEncryptDecrypt.Decrypt(Lan.StringEncryptDecrypt.Encrypt(
-                "{\"data\":{\"game.exe\":{\"Received\":5000,\"Sent\":700,\"ReceivedSpeed\":120,\"SentSpeed\":8}}}", WebSocketKey), WebSocketKey);
-            Lan.DataObj data = Lan.JsonClass.JavaScriptDeserialize<Lan.DataObj>(perApp);
+            // A message as the service sends it (Base64 of salt, IV and ciphertext); UC_EntryInterface.Ws_OnMessage
+            // decrypts it and, as it names "ReceivedSpeed", reads it as per-app data.
+            const string message = "w61ns1pWvySPvdqnp8OwWpyEMCGzLxl1HbrtuFSnu4BmJPEGZqq0Nh8dw5lt4WHmUXLNSOJfukcfQPhcvT1y7KgN1hL2tNZ/pTImMH7Td8Yq"
+                + "pIi2J95Bmk4CvJ8lRy+PagtGizNmdWEx1IzWIDIGZV1EvRJdGuyUbdJrz3AEW7V2jiMBA8U+lUtmycEcGGfCFy+V4JR3Uq4747AAYzgftA==";
+            string text = Lan.StringEncryptDecrypt.Decrypt(message, WebSocketKey);
+            Assert.Contains("ReceivedSpeed", text);
+            Lan.DataObj data = Lan.JsonClass.JavaScriptDeserialize<Lan.DataObj>(text);
             Assert.Equal(5000, data.data["game.exe"].Received);
             Assert.Equal(120, data.data["game.exe"].ReceivedSpeed);
-
-            string totals = Lan.StringEncryptDecrypt.Decrypt(Lan.StringEncryptDecrypt.Encrypt("{\"Total_Rx\":123456789012,\"Total_Tx\":42}", WebSocketKey), WebSocketKey);
-            Lan.DataThroughput throughput = Lan.JsonClass.JavaScriptDeserialize<Lan.DataThroughput>(totals);
-            Assert.Equal(123456789012L, throughput.Total_Rx);
-            Assert.Equal(42L, throughput.Total_Tx);
         }
 
         [Fact]

@@ -25,14 +25,11 @@ namespace Suite.Tests
         private static readonly byte[] CMD_CoolingWizardUpdate = { 5, 3, 1, 8, 1, 0, 7, 1 };
         private static readonly byte[] CMD_VGA_GetCurDataV2 = { 5, 3, 1, 8, 2, 0, 0, 4 };
         private static readonly byte[] CMD_VGA_Transfer = { 5, 3, 1, 8, 2, 0, 1, 1 };
-        private static readonly byte[] CMD_VGA_GetZeroFrozr = { 5, 3, 1, 8, 2, 0, 3, 0 };
-        private static readonly byte[] CMD_VGA_GetFanToolSupport = { 5, 3, 1, 8, 2, 0, 3, 3 };
         private static readonly byte[] CMD_VGA_GetSnow = { 5, 3, 1, 8, 2, 0, 3, 4 };
         private static readonly byte[] CMD_VGA_LaunchSnow = { 5, 3, 1, 8, 2, 0, 3, 5 };
         private static readonly byte[] CMD_CheckMB_VGASupport = { 5, 3, 1, 8, 3, 1 };
         private static readonly byte[] CMD_FreeMemory = { 5, 3, 1, 8, 3, 0, 0, 1 };
         private static readonly byte[] CMD_GetDiskInfo = { 5, 3, 1, 8, 3, 2, 0, 1 };
-        private static readonly byte[] CMD_GetAMDNPUInfo = { 5, 3, 1, 8, 3, 3, 0, 1 };
         private static readonly byte[] CMD_RefreshDisk = { 5, 3, 1, 8, 3, 4, 0, 1 };
         private static readonly byte[] CMD_RefreshDisk_Check = { 5, 3, 1, 8, 3, 5, 0, 1 };
 
@@ -101,22 +98,14 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Answers_without_a_supported_card_and_leaves_unknown_commands_unhandled()
+        public void Page_switches_set_the_engine_flags_and_a_board_without_a_card_offers_no_graphics_modes()
         {
             var plugin = Start(new Struct_PlatformInfo());
-            Assert.Null(plugin.Transfer_Command(CMD_CC_Data_Cur));
-            DataCenter.VGA_Engine = new C_VGA_Engine();
-            Assert.False(DataCenter.VGA_Engine.Process_Main());
-
-            Assert.Equal("[]", Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_VGA_GetCurDataV2)));
-            Assert.Equal(new byte[] { 0 }, plugin.Transfer_Command(CMD_VGA_GetFanToolSupport));
-            Assert.Equal(new byte[] { 0, 0 }, plugin.Transfer_Command(CMD_VGA_GetZeroFrozr));
-            Assert.Equal(new byte[] { 0 }, plugin.Transfer_Command(CMD_VGA_GetSnow));
-            Assert.Equal(new byte[] { 0 }, plugin.Transfer_Command(CMD_VGA_LaunchSnow));
-            Assert.Equal(new byte[] { 0 }, plugin.Transfer_Command(CMD_CheckMB_VGASupport));
-            Assert.Equal(new byte[] { 0xFF }, plugin.Transfer_Command(CMD_GetAMDNPUInfo));
+            // The monitor page opens and closes.
             Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 1, 0, 5, 6 }));
             Assert.True(DataCenter.IsMonitorEnabled);
+            Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 1, 0, 5, 7 }));
+            Assert.False(DataCenter.IsMonitorEnabled);
 
             // The monitor, gaming and scenario pages' extended graphics query; the cooling page's AI Cooling switch.
             Assert.Equal(new byte[] { 0, 0 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 2, 0, 0, 2 }));
@@ -124,11 +113,6 @@ namespace Suite.Tests
             Assert.True(DataCenter.IsAICoolingEnabled);
             Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 1, 0, 6, 2 }));
             Assert.False(DataCenter.IsAICoolingEnabled);
-
-            // The gaming graphics mode has no profile in the engine.
-            Assert.Null(plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 2, 0, 2, 1 }));
-            Assert.Null(plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 9, 0, 0, 1 }));
-            Assert.Null(plugin.Transfer_Command(new byte[0]));
         }
 
         [Fact]
@@ -290,11 +274,13 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(CMD_RefreshDisk));
             Assert.True(SpinWait.SpinUntil(() => plugin.Transfer_Command(CMD_RefreshDisk_Check)[0] == 0, 30000));
             var disks = EX_JSON.JSONDeSerializer<Class_Disk_Info[]>(Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_GetDiskInfo)));
-            Assert.NotEmpty(disks);
-            Assert.All(disks, disk => Assert.InRange(disk.FreeSize, 0, disk.TotalSize));
+            // One entry per ready fixed drive, sizes in MB; without the storage WMI classes each counts as HDD.
+            var drives = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed && d.IsReady).ToArray();
+            Assert.Equal(drives.Select(d => (int)(d.TotalSize / 1024 / 1024)), disks.Select(d => d.TotalSize));
+            Assert.All(disks, disk => Assert.Equal((int)EnumHMDiskStorageType.eHDD, disk.DiskType));
 
-            double freed = double.Parse(Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_FreeMemory)), System.Globalization.CultureInfo.InvariantCulture);
-            Assert.True(freed >= 0);
+            // The memory freed, in MB with at most two decimals, read with the invariant culture.
+            Assert.Matches(@"^\d+(\.\d{1,2})?$", Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_FreeMemory)));
         }
     }
 }

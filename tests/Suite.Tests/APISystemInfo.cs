@@ -60,6 +60,9 @@ namespace Suite.Tests
                 Assert.Equal("true", Encoding.UTF8.GetString(Send(plugin, "ExportInfo@" + report)));
                 Assert.Contains("BIOS Version:", File.ReadAllText(report));
                 Assert.Equal("2", Registry.GetValue(Cfunction.reg_path_FoundationService, "ExportInfoState", null));
+                // 054 then hands on the store-app and panel sections, appended to the same file.
+                Assert.Equal("true", Encoding.UTF8.GetString(Send(plugin, "ExportUWPInfo@" + report + "@UWP section")));
+                Assert.EndsWith("UWP section", File.ReadAllText(report));
                 using (var zip = Ionic.Zip.ZipFile.Read(Path.Combine(folder, "report.zip")))
                 {
                     Assert.Equal(2, zip.Count);

@@ -8,8 +8,6 @@ namespace Suite.Tests
 
     public class GKeyAPI_Tests
     {
-        private enum Mode : byte { None, MysticLight, Shortcut }
-
         [Fact]
         public void Settings_round_trip_under_the_component_root_by_kind()
         {
@@ -17,7 +15,9 @@ namespace Suite.Tests
             try
             {
                 Assert.False(C_Registry.IsKeyExist(path));
-                Assert.True(C_Registry.SetKeyValue(path, "G_Key_Apply", Mode.Shortcut, RegistryValueKind.DWord));
+                // 2: G_Key_Apply.Shortcut, the window's own enum (private to MainWindow, a WPF type
+                // that Mono cannot load), stored as the number the window compares on read.
+                Assert.True(C_Registry.SetKeyValue(path, "G_Key_Apply", (byte)2, RegistryValueKind.DWord));
                 Assert.True(C_Registry.SetKeyValue(path, "MacroKeyPath1", @"C:\Tools\app.exe", RegistryValueKind.String));
 
                 Assert.True(C_Registry.IsKeyExist(path));

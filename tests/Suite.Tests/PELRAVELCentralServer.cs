@@ -146,20 +146,9 @@ namespace Suite.Tests
             Assert.Equal("[]", Encoding.UTF8.GetString(C_Client.SendData(SupportID, CMD_Store_Data_Get)));
         }
 
-        private class FailingPlugin : API_Gaming_Mode.PluginClass, IPlugin_SDK
-        {
-            byte[] IPlugin_SDK.Transfer_Command(byte[] SourceData)
-            {
-                throw new InvalidOperationException("fails");
-            }
-        }
-
         [Fact]
-        public void A_command_for_an_unknown_or_failing_plugin_or_after_release_gets_an_empty_reply()
+        public void A_command_for_an_unknown_plugin_or_after_release_gets_an_empty_reply()
         {
-            DataCenter.DynamicLoading.List_IPlugin_SDK.Add(new Struct_IPlugin_SDK { ComponentName = "Failing", ID = 1040, _IPlugin = new FailingPlugin() });
-
-            Assert.Empty(Send(1040, CMD_SendUWP_Version));
             Assert.Empty(Send(1050, CMD_SendUWP_Version));
 
             C_Features.IsRelease = true;

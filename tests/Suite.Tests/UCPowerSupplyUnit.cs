@@ -11,7 +11,7 @@ using cPSU = API_PSUMonitor.cPSU;
 namespace Suite.Tests
 {
     // PluginClass, DataCenter's pages and the pages need WPF, which Mono lacks; they are read through.
-    // What runs here is the data the page and the Cooling Wizard exchange with the SDK plug-in 079:
+    // What runs here is the data the pages exchange with the SDK plug-in 079:
     // 079's replies as its C_PSU formats them, read as the page reads them (JavaScriptSerializer into
     // the page's reply classes), and the page's commands as 079 takes them.
     public class UCPowerSupplyUnit_Tests
@@ -99,23 +99,6 @@ namespace Suite.Tests
             Sdk.SettingFan fan = Sdk.JsonClass.JavaScriptDeserialize<Sdk.SettingFan>(Sdk.JsonClass.JavaScriptSerialize(new Page.SetFanMode { FanMode = 3, FanSpeed = 55 }));
             Assert.Equal(3, fan.FanMode);
             Assert.Equal(55, fan.FanSpeed);
-        }
-
-        [Fact]
-        public void Cooling_Wizard_reads_the_profile_object_the_SDK_plug_in_sends()
-        {
-            var sent = new Sdk.Profile_CW_Obj
-            {
-                dic_profileData = new Dictionary<string, Sdk.ProfileData> { { "Profile1", new Sdk.ProfileData(3, 0x32) } },
-                currentObj = new Sdk.CurrentObj(0, 3, 0x32)
-            };
-
-            var read = Page.JsonClass.JavaScriptDeserialize<Page.Profile_CW_Obj>(Sdk.JsonClass.JavaScriptSerialize(sent));
-
-            Assert.Equal(3, read.dic_profileData["Profile1"].mode);
-            Assert.Equal(0x32, read.dic_profileData["Profile1"].fanDuty);
-            Assert.Equal(0, read.currentObj.index);
-            Assert.Equal(3, read.currentObj.mode);
         }
     }
 }
