@@ -8,11 +8,11 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using CS_CommonAPI;
-using CS_CommonAPI.ExtendedExtensions;
 using System.Windows.Threading;
 using System.Security.Cryptography;
 using System.Windows.Controls.Primitives;
 using System.Threading.Tasks;
+using App = System.Windows.Application;
 
 namespace UC_M_VISION_DASHBOARD
 {

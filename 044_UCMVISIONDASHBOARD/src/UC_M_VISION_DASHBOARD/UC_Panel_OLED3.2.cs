@@ -19,7 +19,6 @@ using System.Xml.Serialization;
 using Microsoft.Win32;
 using System.Drawing;
 using System.Drawing.Imaging;
-using ImageManipulation;
 using Color = System.Drawing.Color;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;

@@ -14,18 +14,6 @@ namespace UC_M_VISION_DASHBOARD
     public partial class UC_Panel_OLED3 : UserControl
     {
         /// <summary>
-        /// Starts as Invalid until a page handler runs, so no page counts as shown before
-        /// initialisation.
-        /// </summary>
-        private LCDPage CurrentLCDPage = LCDPage.Invalid;
-        /// <summary>
-        /// Records whether the image/banner editor was closed with a request to delete, so the next
-        /// add knows to replace an existing entry.
-        /// </summary>
-        private bool bReplaceOldest = false;
-        public bool bInitial = false;
-
-        /// <summary>
         /// Switches the preview to the clock page. Before showing the clock it stops and clears
         /// every other preview source (video, banner text, hardware monitor images and both
         /// animated-image canvases), so nothing keeps animating behind the clock grid.

@@ -10,7 +10,6 @@ using System.Windows.Interop;
 using System.IO.Ports;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using static CommonAPI.CommonSupport;
 using Brushes = System.Windows.Media.Brushes;
 using System.Linq.Expressions;
 using System.Windows.Forms;

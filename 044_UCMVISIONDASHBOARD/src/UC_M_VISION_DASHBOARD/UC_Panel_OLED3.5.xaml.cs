@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using UC_M_VISION_DASHBOARD.ValueClass;
 using static UC_M_VISION_DASHBOARD.HWSetting;
 using static UC_M_VISION_DASHBOARD.Panel_Setting;
 
@@ -149,7 +148,7 @@ namespace UC_M_VISION_DASHBOARD
             {
                 bool bSleep = true;
                 bool bWait = true;
-                if (CurrentLCDPage == LCDPage.HardwareMonitor)
+                if (CurrentLCDPage == LCDPage.HW_Monitor)
                 {
                     string BG_ResourcePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), "PELRAVEL", "PELRAVEL Center", "M-VISION DASHBOARD", "Images", "HW Monitor S", "coreliquid_s_hwmonitor_");
                     // The customize design also falls into "rainbow_" here, but its branch below

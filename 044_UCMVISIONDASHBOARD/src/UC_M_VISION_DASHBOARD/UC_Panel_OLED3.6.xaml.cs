@@ -1,4 +1,3 @@
-using MountOrCreateDirMIcenter;
 using System;
 using System.Diagnostics;
 using System.IO;

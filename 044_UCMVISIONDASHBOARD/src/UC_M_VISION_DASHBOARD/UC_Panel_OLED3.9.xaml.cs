@@ -1,5 +1,4 @@
 using CommonAPI;
-using CommonAPI.Dictionary;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
