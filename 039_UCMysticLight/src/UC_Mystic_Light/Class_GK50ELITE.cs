@@ -913,6 +913,9 @@ namespace UC_Mystic_Light
         /// </summary>
         private const int HID_PACKET_SIZE = 65;
 
+        /// <summary>The product Init opens; the keyboards that share this protocol give theirs.</summary>
+        protected virtual ushort ProductID => PID_GK50;
+
         // Class Constructor
         public Class_GK50ELITE()
         {
@@ -926,7 +929,7 @@ namespace UC_Mystic_Light
         /// </summary>
         public bool Init()
         {
-            device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GK50, PID_GK50, 1, 0, 1);
+            device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GK50, ProductID, 1, 0, 1);
             if (device != IntPtr.Zero)
             {
                 GetLanguage();

@@ -11,7 +11,7 @@ namespace UC_Mystic_Light
         #region Define
 
         #region Device
-        public static Class_GK50ELITE Device_GK50ELITE;
+        public static Class_GK50ELITE Device_GK50ELITE = new Class_GK50ELITE();
         #endregion
 
         #region Rainbow

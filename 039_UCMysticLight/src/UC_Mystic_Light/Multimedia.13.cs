@@ -14,7 +14,7 @@ namespace UC_Mystic_Light
         /// This must be assigned before GK50LP_TKL_LoadDataFromProfile runs, because that method
         /// calls Init on it without a null check.
         /// </summary>
-        public static Class_GK50LP_TKL Device_GK50LP_TKL;
+        public static Class_GK50LP_TKL Device_GK50LP_TKL = new Class_GK50LP_TKL();
         /// <summary>
         /// This is only written when the device reports a fade-out speed that the loader
         /// recognises. Any other style or value leaves the previous setting unchanged.

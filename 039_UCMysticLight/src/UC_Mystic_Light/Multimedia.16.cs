@@ -8,7 +8,7 @@ namespace UC_Mystic_Light
         /// The shared device object that both loaders use. It must be assigned before either one is
         /// called, because they call Init on it without any check.
         /// </summary>
-        public static Class_GK50ELITE_TKL Device_GK50ELITE_TKL;
+        public static Class_GK50ELITE_TKL Device_GK50ELITE_TKL = new Class_GK50ELITE_TKL();
         /// <summary>
         /// A UI fade-out index from 0 to 2. A loader writes it only for styles 4, 5, 8 and 9 when
         /// the raw value is recognised.

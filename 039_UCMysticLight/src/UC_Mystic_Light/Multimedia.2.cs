@@ -9,9 +9,9 @@ namespace UC_Mystic_Light
     public static partial class Multimedia
     {
         public static Class_GH50 gh50;
-        public static Class_GM11 Device_GM11;
-        public static Class_GM30 Device_GM30;
-        public static Class_GM31 Device_GM31;
+        public static Class_GM11 Device_GM11 = new Class_GM11();
+        public static Class_GM30 Device_GM30 = new Class_GM30();
+        public static Class_GM31 Device_GM31 = new Class_GM31();
         public static int GM11_Direction;
         public static int GM30_Fadeout;
         public static int GM30_Direction;

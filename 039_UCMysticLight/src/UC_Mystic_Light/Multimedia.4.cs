@@ -12,9 +12,9 @@ namespace UC_Mystic_Light
         /// These device fields must be assigned before any load method runs. Each method calls Init
         /// on its field without checking for null.
         /// </summary>
-        public static Class_GM51 Device_GM51;
-        public static Class_GM51W Device_GM51W;
-        public static Class_VERSA300Elite Device_VERSA300Elite;
+        public static Class_GM51 Device_GM51 = new Class_GM51();
+        public static Class_GM51W Device_GM51W = new Class_GM51W();
+        public static Class_VERSA300Elite Device_VERSA300Elite = new Class_VERSA300Elite();
 
         /// <summary>
         /// The fade-out level (1 to 3) is set only by a Music reading. Direction holds the raw byte

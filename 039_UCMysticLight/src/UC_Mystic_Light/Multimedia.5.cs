@@ -5,9 +5,9 @@ namespace UC_Mystic_Light
 {
     public static partial class Multimedia
     {
-        public static Class_VERSA_WIRELESS_MLG_EDITION Device_VERSA_WIRELESS_MLG_EDITION;
-        public static Class_Mouse_GM20Elite Device_GM20Elite;
-        public static Class_GK30 Device_GK30;
+        public static Class_VERSA_WIRELESS_MLG_EDITION Device_VERSA_WIRELESS_MLG_EDITION = new Class_VERSA_WIRELESS_MLG_EDITION();
+        public static Class_Mouse_GM20Elite Device_GM20Elite = new Class_Mouse_GM20Elite();
+        public static Class_GK30 Device_GK30 = new Class_GK30();
 
 
         public static int VERSA_WIRELESS_MLG_EDITION_Fadeout = 0;

@@ -4,7 +4,7 @@ namespace UC_Mystic_Light
     {
         #region 變數
         // GK41 Lite
-        public static Class_GK41Lite Device_GK41Lite;
+        public static Class_GK41Lite Device_GK41Lite = new Class_GK41Lite();
         public static int GK41Lite_Fadeout;
         public static int GK41Lite_Direction;
         #endregion

@@ -7,7 +7,7 @@ namespace UC_Mystic_Light
 {
     public static partial class Multimedia
     {
-        public static Class_GK50LP Device_GK50LP;
+        public static Class_GK50LP Device_GK50LP = new Class_GK50LP();
 
         public static int GK50LP_Fadeout;
 

@@ -299,10 +299,10 @@ namespace UC_Mystic_Light
 					MainData.List_PartItem[CurrentPartStartIndex].MainDevice == "VID_0DB0&PID_EA38" ||
 					MainData.List_PartItem[CurrentPartStartIndex].MainDevice == "VID_1462&PID_3FA4" ||
 					MainData.List_PartItem[CurrentPartStartIndex].MainDevice == "VID_0DB0&PID_DDD1" ||
-					MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Multimedia.Class_STRIKE_PRO_WIRELESS.DeviceID ||
-					MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Multimedia.Class_STRIKE_700_WIRELESS_8K_HE.DeviceID
-					|| MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Multimedia.Class_VERSA_PRO_WIRELESS.DeviceID
-					|| MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Multimedia.Class_VERSA_300_WIRELESS_8K.DeviceID)
+					MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Class_STRIKE_PRO_WIRELESS.DeviceID ||
+					MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Class_STRIKE_700_WIRELESS_8K_HE.DeviceID
+					|| MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Class_VERSA_PRO_WIRELESS.DeviceID
+					|| MainData.List_PartItem[CurrentPartStartIndex].MainDevice == Class_VERSA_300_WIRELESS_8K.DeviceID)
 				{
 					ColorPalette.Visibility = Visibility.Hidden;
 					ColorPalette2.Visibility = Visibility.Hidden;
@@ -2621,17 +2621,17 @@ namespace UC_Mystic_Light
 							// reads it.
 							if (Panel_PerKey == null)
 								Panel_PerKey = new Animation_3rd.UC_Panel_PerKey();
-							MainData.main_window.Multimedia.Device_PerKey.GetLanguage();
-							switch (Multimedia.Class_PerKey.Language)
+							Multimedia.Device_PerKey.GetLanguage();
+							switch (Class_PerKey.Language)
 							{
-								case Multimedia.Class_PerKey.EnumLanguage.US:
-									MainData.main_window.Multimedia.List_PerKey_US();
+								case Class_PerKey.EnumLanguage.US:
+									Multimedia.List_PerKey_US();
 									break;
-								case Multimedia.Class_PerKey.EnumLanguage.JP:
-									MainData.main_window.Multimedia.List_PerKey_JP();
+								case Class_PerKey.EnumLanguage.JP:
+									Multimedia.List_PerKey_JP();
 									break;
 								default:
-									MainData.main_window.Multimedia.List_PerKey_US();
+									Multimedia.List_PerKey_US();
 									break;
 							}
 							Canvas_DevicePanel_PerKey.Children.Add(Panel_PerKey);
@@ -2658,8 +2658,8 @@ namespace UC_Mystic_Light
 							if (Panel_4Zone == null)
 								Panel_4Zone = new Animation_3rd.UC_Panel_4Zone();
 
-							MainData.main_window.Multimedia.Device_4Zone.GetLanguage();
-							MainData.main_window.Multimedia.List_4Zone();
+							Multimedia.Device_4Zone.GetLanguage();
+							Multimedia.List_4Zone();
 
 							Canvas_DevicePanel_PerKey.Children.Add(Panel_4Zone);
 							Panel_4Zone.UI_Loaded();
@@ -2712,10 +2712,10 @@ namespace UC_Mystic_Light
 							// null, and the Add and PerKey_UI_Loaded calls after it depend on it
 							// being set.
 							if (Panel_24Zone == null)
-								if (Multimedia.Class_24Zone.IsDeviceConnected())
+								if (Class_24Zone.IsDeviceConnected())
 									Panel_24Zone = new Animation_3rd.UC_Panel_24Zone();
-							MainData.main_window.Multimedia.Device_24Zone.List_KB_Button_Init();
-							MainData.main_window.Multimedia.List_24Zone_Path_Init();
+							Multimedia.Device_24Zone.List_KB_Button_Init();
+							Multimedia.List_24Zone_Path_Init();
 							Canvas_DevicePanel_PerKey.Children.Add(Panel_24Zone);
 							Panel_24Zone.PerKey_UI_Loaded();
 						}
@@ -2740,8 +2740,8 @@ namespace UC_Mystic_Light
 							PerKey_Button_Cancel.Visibility = Visibility.Visible;
 							if (Panel_25Zone == null)
 								Panel_25Zone = new Animation_3rd.UC_Panel_25Zone();
-							MainData.main_window.Multimedia.Device_25Zone.List_KB_Button_Init();
-							MainData.main_window.Multimedia.List_25Zone_Path_Init();
+							Multimedia.Device_25Zone.List_KB_Button_Init();
+							Multimedia.List_25Zone_Path_Init();
 							Canvas_DevicePanel_PerKey.Children.Add(Panel_25Zone);
 							Panel_25Zone.PerKey_UI_Loaded();
 						}
@@ -2765,8 +2765,8 @@ namespace UC_Mystic_Light
 							PerKey_Button_Cancel.Visibility = Visibility.Visible;
 							if (Panel_26Zone == null)
 								Panel_26Zone = new Animation_3rd.UC_Panel_26Zone();
-							MainData.main_window.Multimedia.Device_26Zone.List_KB_Button_Init();
-							MainData.main_window.Multimedia.List_26Zone_Path_Init();
+							Multimedia.Device_26Zone.List_KB_Button_Init();
+							Multimedia.List_26Zone_Path_Init();
 							Canvas_DevicePanel_PerKey.Children.Add(Panel_26Zone);
 							Panel_26Zone.PerKey_UI_Loaded();
 						}
@@ -2808,7 +2808,7 @@ namespace UC_Mystic_Light
 						Panel_GK30.Height = 1348;
 						// The stored GK30 dot colour is copied to the combo so the combo matches
 						// the device state.
-						var color_dot = MainData.main_window.Multimedia.GK30_ColorDot;
+						var color_dot = Multimedia.GK30_ColorDot;
 						ComboBox_GK30Dot.ComboBox_Color.SelectedIndex = color_dot;
 						Canvas_DevicePanel.Children.Add(Panel_GK30);
 						break;
@@ -2816,36 +2816,36 @@ namespace UC_Mystic_Light
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
 						Panel_GK50LP = new Animation_3rd.UC_Panel_GK50LP();
-						MainData.main_window.Multimedia.Device_GK50LP.Init();
-						if (Multimedia.Class_GK50LP.Language == Multimedia.Class_GK50LP.EnumLanguage.US ||
-							Multimedia.Class_GK50LP.Language == Multimedia.Class_GK50LP.EnumLanguage.KR)
-							MainData.main_window.Multimedia.List_GK50LP_US();
-						else if (Multimedia.Class_GK50LP.Language == Multimedia.Class_GK50LP.EnumLanguage.EU)
-							MainData.main_window.Multimedia.List_GK50LP_EU();
-						else if (Multimedia.Class_GK50LP.Language == Multimedia.Class_GK50LP.EnumLanguage.JP)
-							MainData.main_window.Multimedia.List_GK50LP_JP();
+						Multimedia.Device_GK50LP.Init();
+						if (Class_GK50LP.Language == Class_GK50LP.EnumLanguage.US ||
+							Class_GK50LP.Language == Class_GK50LP.EnumLanguage.KR)
+							Multimedia.List_GK50LP_US();
+						else if (Class_GK50LP.Language == Class_GK50LP.EnumLanguage.EU)
+							Multimedia.List_GK50LP_EU();
+						else if (Class_GK50LP.Language == Class_GK50LP.EnumLanguage.JP)
+							Multimedia.List_GK50LP_JP();
 						Canvas_DevicePanel.Children.Add(Panel_GK50LP);
 						break;
 					case "VID_0DB0&PID_0B41":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
-						MainData.main_window.Multimedia.Device_GK41.Init();
-						Panel_GK41 = new Animation_3rd.UC_Panel_GK41(Multimedia.Class_GK41.Skin.ToString());
-						Panel_GK41_Side = new Animation_3rd.UC_Panel_GK41_Side(Multimedia.Class_GK41.Skin.ToString());
-						switch (Multimedia.Class_GK41.Language)
+						Multimedia.Device_GK41.Init();
+						Panel_GK41 = new Animation_3rd.UC_Panel_GK41(Class_GK41.Skin.ToString());
+						Panel_GK41_Side = new Animation_3rd.UC_Panel_GK41_Side(Class_GK41.Skin.ToString());
+						switch (Class_GK41.Language)
 						{
-							case Multimedia.Class_GK41.EnumLanguage.US:
-							case Multimedia.Class_GK41.EnumLanguage.KR:
-								MainData.main_window.Multimedia.List_GK41_US();
+							case Class_GK41.EnumLanguage.US:
+							case Class_GK41.EnumLanguage.KR:
+								Multimedia.List_GK41_US();
 								break;
-							case Multimedia.Class_GK41.EnumLanguage.EU:
-								MainData.main_window.Multimedia.List_GK41_EU();
+							case Class_GK41.EnumLanguage.EU:
+								Multimedia.List_GK41_EU();
 								break;
-							case Multimedia.Class_GK41.EnumLanguage.JP:
-								MainData.main_window.Multimedia.List_GK41_JP();
+							case Class_GK41.EnumLanguage.JP:
+								Multimedia.List_GK41_JP();
 								break;
 							default:
-								MainData.main_window.Multimedia.List_GK41_US();
+								Multimedia.List_GK41_US();
 								break;
 						}
 						// For this keyboard, device combo index 1 selects the side-strip panel.
@@ -2858,23 +2858,23 @@ namespace UC_Mystic_Light
 					case "VID_0DB0&PID_0B4A":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
-						MainData.main_window.Multimedia.Device_GK41Lite.Init();
+						Multimedia.Device_GK41Lite.Init();
 						if (Panel_GK41Lite == null)
-							Panel_GK41Lite = new Animation_3rd.UC_Panel_GK41Lite(Multimedia.Class_GK41Lite.Skin.ToString());
-						switch (Multimedia.Class_GK41Lite.Language)
+							Panel_GK41Lite = new Animation_3rd.UC_Panel_GK41Lite(Class_GK41Lite.Skin.ToString());
+						switch (Class_GK41Lite.Language)
 						{
-							case Multimedia.Class_GK41Lite.EnumLanguage.US:
-							case Multimedia.Class_GK41Lite.EnumLanguage.KR:
-								MainData.main_window.Multimedia.List_GK41Lite_US();
+							case Class_GK41Lite.EnumLanguage.US:
+							case Class_GK41Lite.EnumLanguage.KR:
+								Multimedia.List_GK41Lite_US();
 								break;
-							case Multimedia.Class_GK41Lite.EnumLanguage.EU:
-								MainData.main_window.Multimedia.List_GK41Lite_EU();
+							case Class_GK41Lite.EnumLanguage.EU:
+								Multimedia.List_GK41Lite_EU();
 								break;
 							// JP loads no GK41Lite key list here.
-							case Multimedia.Class_GK41Lite.EnumLanguage.JP:
+							case Class_GK41Lite.EnumLanguage.JP:
 								break;
 							default:
-								MainData.main_window.Multimedia.List_GK41Lite_US();
+								Multimedia.List_GK41Lite_US();
 								break;
 						}
 						Canvas_DevicePanel.Children.Add(Panel_GK41Lite);
@@ -2882,82 +2882,82 @@ namespace UC_Mystic_Light
 					case "VID_0DB0&PID_3C16":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
-						MainData.main_window.Multimedia.Device_GK41Lite.Init();
+						Multimedia.Device_GK41Lite.Init();
 						Panel_GK41Stalker = new Animation_3rd.UC_Panel_GK41Stalker();
-						MainData.main_window.Multimedia.List_GK41Stakler_US();
+						Multimedia.List_GK41Stakler_US();
 						Canvas_DevicePanel.Children.Add(Panel_GK41Stalker);
 						break;
 					case "VID_0DB0&PID_0B5B":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
 						Panel_GK50ELITE = new Animation_3rd.UC_Panel_GK50ELITE();
-						MainData.main_window.Multimedia.Device_GK50ELITE.Init();
-						if (Multimedia.Class_GK50ELITE.Language == Multimedia.Class_GK50ELITE.EnumLanguage.US ||
-							Multimedia.Class_GK50ELITE.Language == Multimedia.Class_GK50ELITE.EnumLanguage.KR)
-							MainData.main_window.Multimedia.List_GK50ELITE_US();
-						else if (Multimedia.Class_GK50ELITE.Language == Multimedia.Class_GK50ELITE.EnumLanguage.EU)
-							MainData.main_window.Multimedia.List_GK50ELITE_EU();
-						else if (Multimedia.Class_GK50ELITE.Language == Multimedia.Class_GK50ELITE.EnumLanguage.JP)
-							MainData.main_window.Multimedia.List_GK50ELITE_JP();
+						Multimedia.Device_GK50ELITE.Init();
+						if (Class_GK50ELITE.Language == Class_GK50ELITE.EnumLanguage.US ||
+							Class_GK50ELITE.Language == Class_GK50ELITE.EnumLanguage.KR)
+							Multimedia.List_GK50ELITE_US();
+						else if (Class_GK50ELITE.Language == Class_GK50ELITE.EnumLanguage.EU)
+							Multimedia.List_GK50ELITE_EU();
+						else if (Class_GK50ELITE.Language == Class_GK50ELITE.EnumLanguage.JP)
+							Multimedia.List_GK50ELITE_JP();
 						Canvas_DevicePanel.Children.Add(Panel_GK50ELITE);
 						break;
 					case "VID_0DB0&PID_0B5C":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
 						Panel_GK50LP_TKL = new Animation_3rd.UC_Panel_GK50LP_TKL();
-						MainData.main_window.Multimedia.Device_GK50LP_TKL.Init();
-						if (Multimedia.Class_GK50LP_TKL.Language == Multimedia.Class_GK50LP_TKL.EnumLanguage.US ||
-							Multimedia.Class_GK50LP_TKL.Language == Multimedia.Class_GK50LP_TKL.EnumLanguage.KR)
-							MainData.main_window.Multimedia.List_GK50LP_TKL_US();
-						else if (Multimedia.Class_GK50LP_TKL.Language == Multimedia.Class_GK50LP_TKL.EnumLanguage.EU)
-							MainData.main_window.Multimedia.List_GK50LP_TKL_EU();
-						else if (Multimedia.Class_GK50LP_TKL.Language == Multimedia.Class_GK50LP_TKL.EnumLanguage.JP)
-							MainData.main_window.Multimedia.List_GK50LP_TKL_JP();
+						Multimedia.Device_GK50LP_TKL.Init();
+						if (Class_GK50LP_TKL.Language == Class_GK50LP_TKL.EnumLanguage.US ||
+							Class_GK50LP_TKL.Language == Class_GK50LP_TKL.EnumLanguage.KR)
+							Multimedia.List_GK50LP_TKL_US();
+						else if (Class_GK50LP_TKL.Language == Class_GK50LP_TKL.EnumLanguage.EU)
+							Multimedia.List_GK50LP_TKL_EU();
+						else if (Class_GK50LP_TKL.Language == Class_GK50LP_TKL.EnumLanguage.JP)
+							Multimedia.List_GK50LP_TKL_JP();
 						Canvas_DevicePanel.Children.Add(Panel_GK50LP_TKL);
 						break;
 					case "VID_0DB0&PID_0B5D":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
 						Panel_GK50ELITE_TKL = new Animation_3rd.UC_Panel_GK50ELITE_TKL();
-						MainData.main_window.Multimedia.Device_GK50ELITE_TKL.Init();
-						if (Multimedia.Class_GK50ELITE_TKL.Language == Multimedia.Class_GK50ELITE_TKL.EnumLanguage.US ||
-							Multimedia.Class_GK50ELITE_TKL.Language == Multimedia.Class_GK50ELITE_TKL.EnumLanguage.KR)
-							MainData.main_window.Multimedia.List_GK50ELITE_TKL_US();
-						else if (Multimedia.Class_GK50ELITE_TKL.Language == Multimedia.Class_GK50ELITE_TKL.EnumLanguage.EU)
-							MainData.main_window.Multimedia.List_GK50ELITE_TKL_EU();
-						else if (Multimedia.Class_GK50ELITE_TKL.Language == Multimedia.Class_GK50ELITE_TKL
+						Multimedia.Device_GK50ELITE_TKL.Init();
+						if (Class_GK50ELITE_TKL.Language == Class_GK50ELITE_TKL.EnumLanguage.US ||
+							Class_GK50ELITE_TKL.Language == Class_GK50ELITE_TKL.EnumLanguage.KR)
+							Multimedia.List_GK50ELITE_TKL_US();
+						else if (Class_GK50ELITE_TKL.Language == Class_GK50ELITE_TKL.EnumLanguage.EU)
+							Multimedia.List_GK50ELITE_TKL_EU();
+						else if (Class_GK50ELITE_TKL.Language == Class_GK50ELITE_TKL
 							.EnumLanguage.JP)
-							MainData.main_window.Multimedia.List_GK50ELITE_TKL_JP();
+							Multimedia.List_GK50ELITE_TKL_JP();
 						else
-							MainData.main_window.Multimedia.List_GK50ELITE_TKL_US();
+							Multimedia.List_GK50ELITE_TKL_US();
 						Canvas_DevicePanel.Children.Add(Panel_GK50ELITE_TKL);
 						break;
 					case "VID_0DB0&PID_0B7A":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
 						Panel_GK71 = new Animation_3rd.UC_Panel_GK71();
-						MainData.main_window.Multimedia.Device_GK71.Init();
-						if (Multimedia.Class_GK71.Language == Multimedia.Class_GK71.EnumLanguage.US ||
-							Multimedia.Class_GK71.Language == Multimedia.Class_GK71.EnumLanguage.KR)
-							MainData.main_window.Multimedia.List_GK71_US();
-						else if (Multimedia.Class_GK71.Language == Multimedia.Class_GK71.EnumLanguage.EU)
-							MainData.main_window.Multimedia.List_GK71_EU();
-						else if (Multimedia.Class_GK71.Language == Multimedia.Class_GK71.EnumLanguage.JP)
-							MainData.main_window.Multimedia.List_GK71_JP();
+						Multimedia.Device_GK71.Init();
+						if (Class_GK71.Language == Class_GK71.EnumLanguage.US ||
+							Class_GK71.Language == Class_GK71.EnumLanguage.KR)
+							Multimedia.List_GK71_US();
+						else if (Class_GK71.Language == Class_GK71.EnumLanguage.EU)
+							Multimedia.List_GK71_EU();
+						else if (Class_GK71.Language == Class_GK71.EnumLanguage.JP)
+							Multimedia.List_GK71_JP();
 						Canvas_DevicePanel.Children.Add(Panel_GK71);
 						break;
 					case "VID_0DB0&PID_CBB6":
 						bRainbowSelect = true;
 						canComboDirection.Visibility = Visibility.Visible;
 						Panel_STRIKE600 = new Animation_3rd.UC_Panel_STRIKE600();
-						MainData.main_window.Multimedia.Device_STRIKE600.Init();
-						if (Multimedia.Class_STRIKE600.Language == Multimedia.Class_STRIKE600.EnumLanguage.US ||
-							Multimedia.Class_STRIKE600.Language == Multimedia.Class_STRIKE600.EnumLanguage.KR)
-							MainData.main_window.Multimedia.List_STRIKE600_US();
-						else if (Multimedia.Class_STRIKE600.Language == Multimedia.Class_STRIKE600.EnumLanguage.EU)
-							MainData.main_window.Multimedia.List_STRIKE600_EU();
-						else if (Multimedia.Class_STRIKE600.Language == Multimedia.Class_STRIKE600.EnumLanguage.JP)
-							MainData.main_window.Multimedia.List_STRIKE600_JP();
+						Multimedia.Device_STRIKE600.Init();
+						if (Class_STRIKE600.Language == Class_STRIKE600.EnumLanguage.US ||
+							Class_STRIKE600.Language == Class_STRIKE600.EnumLanguage.KR)
+							Multimedia.List_STRIKE600_US();
+						else if (Class_STRIKE600.Language == Class_STRIKE600.EnumLanguage.EU)
+							Multimedia.List_STRIKE600_EU();
+						else if (Class_STRIKE600.Language == Class_STRIKE600.EnumLanguage.JP)
+							Multimedia.List_STRIKE600_JP();
 						Canvas_DevicePanel.Children.Add(Panel_STRIKE600);
 						break;
 					case "VID_0DB0&PID_B231":
@@ -2977,11 +2977,11 @@ namespace UC_Mystic_Light
 						// the default map.
 						if (MainData.main_window.Panel_STRIKE_PRO_WIRELESS.KeyboardLanguage == "02")
 						{
-							MainData.main_window.Multimedia.List_StrikePro_Path_EU_Init();
+							Multimedia.List_StrikePro_Path_EU_Init();
 						}
 						else
 						{
-							MainData.main_window.Multimedia.List_StrikePro_Path_Init();
+							Multimedia.List_StrikePro_Path_Init();
 						}
 
 						Panel_STRIKE_PRO_WIRELESS.UI_Loaded();
@@ -3000,7 +3000,7 @@ namespace UC_Mystic_Light
 						PerKey_Button_Cancel.Visibility = Visibility.Visible;
 						if (Panel_STRIKE_700_WIRELESS_8K_HE == null)
 							Panel_STRIKE_700_WIRELESS_8K_HE = new Animation_3rd.UC_Panel_STRIKE_700_WIRELESS_8K_HE();
-						MainData.main_window.Multimedia.List_STRIKE_700_WIRELESS_8K_HE_Init();
+						Multimedia.List_STRIKE_700_WIRELESS_8K_HE_Init();
 
 						Panel_STRIKE_700_WIRELESS_8K_HE.UI_Loaded();
 						Canvas_DevicePanel_PerKey.Children.Add(Panel_STRIKE_700_WIRELESS_8K_HE);
@@ -3349,30 +3349,30 @@ namespace UC_Mystic_Light
 							// The gamepad input thread is restarted only when it is missing or not
 							// running. A thread that is running or waiting is left alone, so there
 							// is only one reader.
-							if (MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread == null)
+							if (Multimedia.Device_Gamepad.ReadInput_Thread == null)
 							{
-								MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(MainData.main_window.Multimedia.Device_Gamepad.ReadData);
-								MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread.Start();
+								Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(Multimedia.Device_Gamepad.ReadData);
+								Multimedia.Device_Gamepad.ReadInput_Thread.Start();
 							}
 							else
 							{
-								if (MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread.ThreadState == System.Threading.ThreadState.Aborted)
+								if (Multimedia.Device_Gamepad.ReadInput_Thread.ThreadState == System.Threading.ThreadState.Aborted)
 								{
-									MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(MainData.main_window.Multimedia.Device_Gamepad.ReadData);
-									MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread.Start();
+									Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(Multimedia.Device_Gamepad.ReadData);
+									Multimedia.Device_Gamepad.ReadInput_Thread.Start();
 								}
-								else if (MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread.ThreadState == System.Threading.ThreadState.Stopped)
+								else if (Multimedia.Device_Gamepad.ReadInput_Thread.ThreadState == System.Threading.ThreadState.Stopped)
 								{
-									MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(MainData.main_window.Multimedia.Device_Gamepad.ReadData);
-									MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread.Start();
+									Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(Multimedia.Device_Gamepad.ReadData);
+									Multimedia.Device_Gamepad.ReadInput_Thread.Start();
 								}
-								else if (MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread.ThreadState == System.Threading.ThreadState.Unstarted)
+								else if (Multimedia.Device_Gamepad.ReadInput_Thread.ThreadState == System.Threading.ThreadState.Unstarted)
 								{
-									MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(MainData.main_window.Multimedia.Device_Gamepad.ReadData);
-									MainData.main_window.Multimedia.Device_Gamepad.ReadInput_Thread.Start();
+									Multimedia.Device_Gamepad.ReadInput_Thread = new Thread(Multimedia.Device_Gamepad.ReadData);
+									Multimedia.Device_Gamepad.ReadInput_Thread.Start();
 								}
 							}
-							MainData.main_window.Multimedia.Device_Gamepad.GetDeviceID();
+							Multimedia.Device_Gamepad.GetDeviceID();
 							// The short sleep gives GetDeviceID time before the view continues. It
 							// runs on the UI thread.
 							Thread.Sleep(50);

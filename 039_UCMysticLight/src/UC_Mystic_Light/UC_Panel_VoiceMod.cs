@@ -1,3 +1,4 @@
+using PELRAVEL_VoiceModLib;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -92,7 +93,7 @@ namespace UC_Mystic_Light
         /// </summary>
         private bool bLoadbyProfile = false;
 
-        private MSIxVoiceMod msiVoicemod;
+        private PELRAVELxVoiceMod msiVoicemod;
 
         public List<string> initialBitmap = new List<string>();
 
@@ -634,7 +635,7 @@ namespace UC_Mystic_Light
                 Task.Factory.StartNew(() =>
                 {
                     // 檢查Voicemod Service狀態
-                    msiVoicemod = new MSIxVoiceMod();
+                    msiVoicemod = new PELRAVELxVoiceMod();
                     msiVoicemod.voicemodConnectStatusEvent += voicemodConnectStatus_Event;
                     msiVoicemod.voicemodUpdateEvent += voicemodUpdate_Event;
                     msiVoicemod.voicemodErrorEvent += voicemodError_Event;

@@ -485,7 +485,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
             // Customize skips the basic colour UI and the registry preview entirely. Only the zone
             // outline is refreshed.
-            if (index_style == (int)Multimedia.Device.LEDStyle.Customize)
+            if (index_style == (int)Class_Liberator.enum_Style.Customize)
             {
                 MainData.main_window.Grid_ColorSetting.Visibility = Visibility.Hidden;
                 MainData.main_window.grid_PerKey_Customize_Introduction.Visibility = Visibility.Visible;
@@ -1566,7 +1566,7 @@ namespace UC_Mystic_Light.Animation_3rd
             Multimedia.Device_Liberator.ledSetting.RGBToggle = RGBToggle;
             // style is forced to Customize. brightness, speed and the other fields come from the
             // method's locals, which stay at their starting values, not the zone's stored values.
-            Multimedia.Device_Liberator.ledSetting.style = (byte)Multimedia.Device.LEDStyle.Customize;
+            Multimedia.Device_Liberator.ledSetting.style = (byte)Class_Liberator.enum_Style.Customize;
             Multimedia.Device_Liberator.ledSetting.speed = lightspeed;
             Multimedia.Device_Liberator.ledSetting.direction = direction;
             Multimedia.Device_Liberator.ledSetting.DeviceNum = Multimedia.Device_Liberator.Device_Num;
@@ -1655,7 +1655,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                     }
                                 }
 
-                                Multimedia.Device_Liberator.ledSetting.style = (int)Multimedia.Device.LEDStyle.Customize;
+                                Multimedia.Device_Liberator.ledSetting.style = (int)Class_Liberator.enum_Style.Customize;
                                 // Customize_style is one above the stored zone style index, so an
                                 // index of 0 becomes 1. Anything above the Off value is clamped to
                                 // Off, which keeps an out-of-range combo index from reaching the
@@ -1705,7 +1705,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                     }
                                 }
 
-                                Multimedia.Device_Liberator.ledSetting.style = (int)Multimedia.Device.LEDStyle.Customize;
+                                Multimedia.Device_Liberator.ledSetting.style = (int)Class_Liberator.enum_Style.Customize;
                                 // This is the same plus-one shift and Off clamp as for zone 2,
                                 // applied to zone 1's stored style.
                                 Multimedia.Device_Liberator.ledSetting.Customize_style = Multimedia.Device_Liberator.LED_Zone1_Style + 1;
