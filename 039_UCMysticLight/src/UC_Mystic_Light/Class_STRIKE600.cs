@@ -34,8 +34,5 @@ namespace UC_Mystic_Light
         public static uint[,] STRIKE600_EU = new uint[109, 6];
         /// <summary>JP layout: 112 keys.</summary>
         public static uint[,] STRIKE600_JP = new uint[112, 6];
-
-            return false;
-        }
     }
 }
