@@ -35,7 +35,7 @@ namespace UC_Dynamic
         /// <summary>Stores the display LCID (decimal text) in the component's key for the overlay app.</summary>
         internal static void WriteLCID(string LCID)
         {
-            C_Registry.SetKeyValue(JalroTo.cs_Registry.KeyPath, "LCID", LCID, RegistryValueKind.String);
+            C_Registry.SetKeyValue(@"Component\" + ComponentName, "LCID", LCID, RegistryValueKind.String);
         }
     }
 }

@@ -7,11 +7,9 @@ namespace JalroTo
     /// </summary>
     internal static class cs_Registry
     {
-        internal const string KeyPath = @"Component\GameBar";
-
         internal static string GetKeyValue(string KeyName)
         {
-            return C_Registry.GetKeyValue(KeyPath, KeyName);
+            return C_Registry.GetKeyValue(@"Component\" + UC_Dynamic.DataCenter.ComponentName, KeyName);
         }
     }
 }

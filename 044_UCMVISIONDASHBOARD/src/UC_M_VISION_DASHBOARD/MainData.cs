@@ -30,19 +30,14 @@ namespace UC_M_VISION_DASHBOARD
         private static readonly byte[] CMD_SetUploadPCM = { 0x04, 0x04, 0x08, 0x03, 0x05, 0x0D };
         private static readonly byte[] CMD_SetSAppShortcut = { 0x04, 0x04, 0x08, 0x03, 0x05, 0x0E };
 
-        /// <summary>The command header followed by the UTF-8 bytes of Text.</summary>
-        internal static byte[] Command(byte[] Header, string Text)
+        /// <summary>Sends the command header followed by the UTF-8 bytes of Text.</summary>
+        private static void Send(byte[] Header, string Text)
         {
             byte[] data = Encoding.UTF8.GetBytes(Text);
             byte[] command = new byte[Header.Length + data.Length];
             Buffer.BlockCopy(Header, 0, command, 0, Header.Length);
             Buffer.BlockCopy(data, 0, command, Header.Length, data.Length);
-            return command;
-        }
-
-        private static void Send(byte[] Header, string Text)
-        {
-            C_Client.SendData(DataCenter.ComponentID, Command(Header, Text));
+            C_Client.SendData(DataCenter.ComponentID, command);
         }
 
         /// <summary>
