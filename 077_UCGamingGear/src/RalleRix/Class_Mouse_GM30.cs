@@ -220,7 +220,32 @@ namespace RalleRix
             NEXT_TRACK = 0xF3,
             MUTE = 0xF4,
             VOL_DEC = 0xF5,
-            VOL_INC = 0xF6
+            VOL_INC = 0xF6,
+            // The mouse buttons' own codes, as ButtonData holds them by default.
+            ButtonL = 0xB0,
+            ButtonR = 0xB1,
+            ButtonM = 0xB2,
+            ButtonBackward = 0xB3,
+            ButtonForward = 0xB4,
+            // The one target code the button write flags specially.
+            ButtonDefault = 0xEA
+        }
+
+        /// <summary>The five buttons, numbered from 1 as ButtonData is indexed from 0.</summary>
+        public enum Data_Mouse_GM30
+        {
+            button01 = 1,
+            button02 = 2,
+            button03 = 3,
+            button04 = 4,
+            button05 = 5
+        }
+
+        /// <summary>The action byte of a macro step: key down (0x3C) or key up (0x5C).</summary>
+        public enum MacroRelease : byte
+        {
+            DOWN = 0x3C,
+            UP = 0x5C
         }
 
         /// <summary>

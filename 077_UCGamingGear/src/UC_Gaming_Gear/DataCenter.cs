@@ -14,7 +14,7 @@ namespace UC_Gaming_Gear
     /// byte arrays and per-device flags. Fields are plain statics, and apart from the volatile
     /// guard they have no thread synchronization.
     /// </summary>
-    internal static class DataCenter
+    internal static partial class DataCenter
     {
         // Feature id for display name and feature name. this id belong to tool.
         internal static int ComponentID;

@@ -1,4 +1,5 @@
 using System;
+using Linearstar.Windows.RawInput;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;

@@ -305,7 +305,7 @@ namespace UC_Gaming_Gear
                 }
                 else
                 {
-                    DevectNewVersion(EnumGamePadType.GC300W_Wired.ToString(), 2);
+                    DevectNewVersion("GC300W_Wired", 2);
                 }
 
                 // The second run reuses the folder already in place and does not wait for the

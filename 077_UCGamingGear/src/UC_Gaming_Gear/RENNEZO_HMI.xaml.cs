@@ -1,3 +1,4 @@
+using UC_Coreliquid;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

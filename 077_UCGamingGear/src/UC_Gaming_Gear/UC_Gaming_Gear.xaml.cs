@@ -62,6 +62,9 @@ namespace UC_Gaming_Gear
         public enum EnumHeadsetType
         {
             Error = 0,
+            // No headset, as some pages name it.
+            None = Error,
+            Headset_None = Error,
             GH50 = 1,
             GH70 = 2,
             GH61 = 3,
@@ -130,6 +133,28 @@ namespace UC_Gaming_Gear
             STRIKEPRO_Dongle = 14,
             STRIKE700_Keyboard = 15,
             STRIKE700_Dongle = 16,
+            // Older keyboards that some pages still test for; none is detected.
+            Keyboard_GK50 = 17,
+            GK50Z = 18,
+            GK50_RGB = 19,
+            GK50_RGB_Dual = 20,
+            KB_Type_GK50Z_US = 21,
+            KB_Type_GK50Z_DE = 22,
+            KB104_Normal = 23,
+            STK = 24,
+            StrikePro = 25,
+            Strike_Pro = 26,
+            Strike_Pro_BLKRGB = 27,
+            Strike_PRO_USB = 28,
+            Strike_PRO_WIRELESS = 29,
+            Strike_KR = 30,
+            StrikeGS40 = 31,
+            StrikeGS65 = 32,
+            PELRAVEL_Strike_RGB = 33,
+            PELRAVEL_Strike_Black = 34,
+            FormosaIIIRGB = 35,
+            Interceptor_Streak = 36,
+            GearKBMouse = 37,
         }
         public enum EnumGamePadType
         {
@@ -138,35 +163,49 @@ namespace UC_Gaming_Gear
             Force_Pro_wireless = 2,
             GC300W_wired = 3,
             GC300W_wireless = 4,
+            // The name the main window's initial value uses.
+            GamePad_ForceProWireless = Force_Pro_wireless,
         }
         public enum EnumB905DType
         {
             Error = 0,
+            // The detection code also tests for no device under this name.
+            NULL = Error,
             B905D = 1,
         }
         public enum EnumKC013Type
         {
             Error = 0,
+            // The detection code also tests for no device under this name.
+            NULL = Error,
             KC013 = 1,
         }
         public enum EnumMEG381Type
         {
             Error = 0,
+            // The detection code also tests for no device under this name.
+            NULL = Error,
             MEG381 = 1,
         }
         public enum Enum_G_Key_Type
         {
             Error = 0,
+            // The detection code also tests for no device under this name.
+            NULL = Error,
             G_Key = 1,
         }
         public enum EnumB922Type
         {
             Error = 0,
+            // The detection code also tests for no device under this name.
+            NULL = Error,
             B922 = 1,
         }
         public enum EnumAIHMIType
         {
             Error = 0,
+            // The detection code also tests for no device under this name.
+            NULL = Error,
             AIHMI = 1,
         }
         /// <summary>
@@ -314,7 +353,7 @@ namespace UC_Gaming_Gear
         /// This is async void, so a failure inside LaunchUriAsync is not seen by the caller. An
         /// unlisted model name opens nothing. "none" opens the control-center root URI.
         /// </summary>
-        private async void OpenComponentPage(string model)
+        public async void Open_PELRAVELCenter(string model)
         {
             switch (model)
             {

@@ -426,11 +426,11 @@ namespace UC_Gaming_Gear
                 FileID = this._currentEditingFileID,
                 MacroMode = Button_ComboBox_MarcoMode.SelectedIndex,
                 LoopTime = int.TryParse(System.Text.RegularExpressions.Regex.Replace(TextBox_LoopTime.Text, @"[^\d]", ""), out int lT) ? lT : 1,
-                HardwareHex = string.Join(" ", ConvertToHexString(DataCenter.HookHandle.Keyboard_MacroAllStepList)),
+                HardwareHex = string.Join(" ", ConvertToHexString(HookHandle.Keyboard_MacroAllStepList)),
                 UiSteps = new List<SavedStep>()
             };
 
-            foreach (var s in DataCenter.HookHandle.Keyboard_MacroAllStepList)
+            foreach (var s in HookHandle.Keyboard_MacroAllStepList)
             {
                 saveData.UiSteps.Add(new SavedStep
                 {
@@ -460,7 +460,7 @@ namespace UC_Gaming_Gear
             DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentLoopTime = saveData.LoopTime;
             ConvertLoopimeToBytes(DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentLoopTime, out DataCenter._MainWindow.Device_Keyboard_Strike700.looptime_L, out DataCenter._MainWindow.Device_Keyboard_Strike700.looptime_H);
 
-            var allStepsHex = ConvertToHexString(DataCenter.HookHandle.Keyboard_MacroAllStepList);
+            var allStepsHex = ConvertToHexString(HookHandle.Keyboard_MacroAllStepList);
 
             byte[] fullMacroBytes = new byte[128];
             // The device buffer is fixed at 128 bytes, so bytes past index 127 are dropped here,
@@ -517,12 +517,12 @@ namespace UC_Gaming_Gear
             if (CheckBox_MacroRecord.IsChecked == true)
                 CheckBox_MacroRecord.IsChecked = false;
 
-            DataCenter.HookHandle.Keyboard_MacroAllStepList.Clear();
-            DataCenter.HookHandle.Keyboard_myStringLists.Clear();
-            DataCenter.HookHandle.Keyboard_MacroCount = 0;
-            DataCenter.HookHandle.Keyboard_bFirstKeyRecord = true;
-            DataCenter.HookHandle.Keyboard_MacroStop = false;
-            ListView_MacroSetting.ItemsSource = DataCenter.HookHandle.Keyboard_MacroAllStepList;
+            HookHandle.Keyboard_MacroAllStepList.Clear();
+            HookHandle.Keyboard_myStringLists.Clear();
+            HookHandle.Keyboard_MacroCount = 0;
+            HookHandle.Keyboard_bFirstKeyRecord = true;
+            HookHandle.Keyboard_MacroStop = false;
+            ListView_MacroSetting.ItemsSource = HookHandle.Keyboard_MacroAllStepList;
 
             ValidateMacroSteps();
         }
@@ -587,7 +587,7 @@ namespace UC_Gaming_Gear
             string uid = GetComputerUID();
             if (item == null) return;
             _currentEditingFileID = item.FileID;
-            DataCenter.HookHandle.Keyboard_MacroAllStepList.Clear();
+            HookHandle.Keyboard_MacroAllStepList.Clear();
             string filePath = Path.Combine(ProfileFolder, string.Format("Macro_{0}_{1}.json", item.FileID, uid));
             if (File.Exists(filePath))
             {
@@ -615,17 +615,17 @@ namespace UC_Gaming_Gear
                         foreach (var saved in loadedData.UiSteps)
                         {
                             // index is 1-based, in load order.
-                            var step = new DataCenter.HookHandle.MacroOneStep(saved.Delay);
+                            var step = new HookHandle.MacroOneStep(saved.Delay);
                             step.KeyboardHIDCode = (byte)saved.Code;
                             step.instruction = saved.Instr;
                             step._delaytime = saved.Delay;
-                            step.index = DataCenter.HookHandle.Keyboard_MacroAllStepList.Count + 1;
-                            DataCenter.HookHandle.Keyboard_MacroAllStepList.Add(step);
+                            step.index = HookHandle.Keyboard_MacroAllStepList.Count + 1;
+                            HookHandle.Keyboard_MacroAllStepList.Add(step);
                         }
                     }
                 }
             }
-            ListView_MacroSetting.ItemsSource = DataCenter.HookHandle.Keyboard_MacroAllStepList;
+            ListView_MacroSetting.ItemsSource = HookHandle.Keyboard_MacroAllStepList;
             MacroEdit.Visibility = Visibility.Visible;
             Macro_Profile_Rename.Visibility = Visibility.Visible;
             MacroProfile.Visibility = Visibility.Hidden;
@@ -698,8 +698,8 @@ namespace UC_Gaming_Gear
                 if (_currentEditingFileID == targetFileID)
                 {
                     _currentEditingFileID = -1;
-                    DataCenter.HookHandle.Keyboard_MacroAllStepList.Clear();
-                    DataCenter.HookHandle.Keyboard_MacroCount = 0;
+                    HookHandle.Keyboard_MacroAllStepList.Clear();
+                    HookHandle.Keyboard_MacroCount = 0;
                     ListView_MacroSetting.ItemsSource = null;
                     TextBox_MacroName.Text = "";
                     MacroEdit.Visibility = Visibility.Hidden;
