@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
+using Microsoft.Data.Sqlite;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -51,11 +51,11 @@ namespace API_Analysis
                 Samples = 0;
                 Failed = false;
                 Finished = false;
-                SQLiteConnection Connection;
+                SqliteConnection Connection;
                 try
                 {
                     Directory.CreateDirectory(DataCenter.HistoryPath);
-                    Connection = new SQLiteConnection("Data source=" + DataCenter.HistoryPath + DB_Name);
+                    Connection = new SqliteConnection("Data Source=" + DataCenter.HistoryPath + DB_Name);
                     Connection.Open();
                     Execute(Connection, "DROP TABLE IF EXISTS ALL_Status");
                     Execute(Connection, "CREATE TABLE ALL_Status (" + string.Join(", ", Columns().Select(x => x.Key + " " + x.Value)) + ")");
@@ -109,15 +109,15 @@ namespace API_Analysis
             for (int i = 1; i <= 5; i++) yield return new KeyValuePair<string, string>(Device + "_Top" + i, "TEXT");
         }
 
-        private static void Execute(SQLiteConnection Connection, string Sql)
+        private static void Execute(SqliteConnection Connection, string Sql)
         {
-            using (SQLiteCommand Command = new SQLiteCommand(Sql, Connection))
+            using (SqliteCommand Command = new SqliteCommand(Sql, Connection))
             {
                 Command.ExecuteNonQuery();
             }
         }
 
-        private static void Record(SQLiteConnection Connection, double Seconds)
+        private static void Record(SqliteConnection Connection, double Seconds)
         {
             DateTime StartTime = DateTime.Now;
             C_Sampler Sampler = new C_Sampler();
@@ -130,7 +130,7 @@ namespace API_Analysis
                 do
                 {
                     object[] Row = Sampler.Sample(Rows.Count + 1);
-                    using (SQLiteCommand Command = new SQLiteCommand(Insert, Connection))
+                    using (SqliteCommand Command = new SqliteCommand(Insert, Connection))
                     {
                         for (int i = 0; i < Row.Length; i++)
                         {

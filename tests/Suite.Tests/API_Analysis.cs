@@ -1,5 +1,5 @@
 using System;
-using System.Data.SQLite;
+using Microsoft.Data.Sqlite;
 using System.IO;
 using System.Text;
 using CS_CommonAPI;
@@ -15,18 +15,6 @@ namespace Suite.Tests
     public class API_Analysis_Tests : SdkBackendTests
     {
         private readonly string Data = Path.Combine(Path.GetTempPath(), "SuiteTests_Analysis_" + Guid.NewGuid().ToString("N")) + "/";
-
-        static API_Analysis_Tests()
-        {
-            // Mono looks for the SQLite library that System.Data.SQLite imports beside the
-            // assemblies, not in the package's runtimes folder.
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
-            string native = Path.Combine(bin, "runtimes/linux-x64/native/libe_sqlite3.so");
-            if (File.Exists(native) && !File.Exists(Path.Combine(bin, "libe_sqlite3.so")))
-            {
-                File.Copy(native, Path.Combine(bin, "libe_sqlite3.so"));
-            }
-        }
 
         public API_Analysis_Tests() : base("Analysis", false)
         {
@@ -67,10 +55,12 @@ namespace Suite.Tests
             Assert.Matches(@"^\d{4}/\d\d/\d\d_\d\d:\d\d:\d\d$", summary.time.end);
             Assert.NotEmpty(summary.disk);
 
-            using (var connection = new SQLiteConnection("Data source=" + history + "PerfAnal_DB.db"))
+            // The recorder's own path: native SQLite takes its backslashes as they stand (MONO_IOMAP maps only managed IO).
+            using (var connection = new SqliteConnection("Data Source=" + API_Analysis.DataCenter.HistoryPath + "PerfAnal_DB.db"))
             {
                 connection.Open();
-                using (var reader = new SQLiteCommand("SELECT * FROM ALL_Status", connection).ExecuteReader())
+                using (var command = new SqliteCommand("SELECT * FROM ALL_Status", connection))
+                using (var reader = command.ExecuteReader())
                 {
                     Assert.True(reader.Read());
                     // Data_Input reads the columns by position, fans last at 45 to 48.
