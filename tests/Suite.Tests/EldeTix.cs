@@ -126,8 +126,9 @@ namespace Suite.Tests
             }
             finally
             {
-                Registry.LocalMachine.DeleteSubKeyTree(TOAST_SERVER_REG_ROOT + @"\" + GPG_REG_SUBKEY, false);
-                Registry.LocalMachine.DeleteSubKeyTree(TOAST_SERVER_REG_ROOT + @"\" + GC_REG_SUBKEY, false);
+                // Reset, not deleted: Mono's registry saves a changed key a moment later, and a save
+                // into a key deleted meanwhile ends the test process.
+                UpdateToastRegistryValues(GPG_REG_SUBKEY, 0, 0);
             }
         }
     }
