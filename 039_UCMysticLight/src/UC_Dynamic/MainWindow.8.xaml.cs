@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
 using System.Runtime.Serialization.Formatters;
@@ -11,9 +12,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using UC_Dynamic.Animation_3rd;
+using UC_Mystic_Light.Animation_3rd;
 
-namespace UC_Dynamic
+namespace UC_Mystic_Light
 {
     /// <summary>
     /// MainWindow.xaml 的互動邏輯
@@ -77,7 +78,7 @@ namespace UC_Dynamic
                         // encoded as a "V" item.
                         if ((list_Off[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Off[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Off[i]].MainDevice + "|" + MainData.List_PartItem[list_Off[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Off[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Off[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Off[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Off[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -116,7 +117,7 @@ namespace UC_Dynamic
                     {
                         if ((list_NoAnimation[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_NoAnimation[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_NoAnimation[i]].MainDevice + "|" + MainData.List_PartItem[list_NoAnimation[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_NoAnimation[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_NoAnimation[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_NoAnimation[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_NoAnimation[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -159,7 +160,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Breathing[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Breathing[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Breathing[i]].MainDevice + "|" + MainData.List_PartItem[list_Breathing[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Breathing[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Breathing[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Breathing[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Breathing[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -198,7 +199,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Flashing[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Flashing[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Flashing[i]].MainDevice + "|" + MainData.List_PartItem[list_Flashing[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Flashing[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Flashing[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Flashing[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Flashing[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -237,7 +238,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Marquee[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Marquee[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Marquee[i]].MainDevice + "|" + MainData.List_PartItem[list_Marquee[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Marquee[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Marquee[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Marquee[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Marquee[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -275,7 +276,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Rainbow[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Rainbow[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Rainbow[i]].MainDevice + "|" + MainData.List_PartItem[list_Rainbow[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Rainbow[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Rainbow[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Rainbow[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Rainbow[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -312,7 +313,7 @@ namespace UC_Dynamic
 
                         if ((list_ColorShift[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_ColorShift[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_ColorShift[i]].MainDevice + "|" + MainData.List_PartItem[list_ColorShift[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_ColorShift[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_ColorShift[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_ColorShift[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_ColorShift[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -348,7 +349,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Lapped[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Lapped[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Lapped[i]].MainDevice + "|" + MainData.List_PartItem[list_Lapped[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Lapped[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Lapped[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Lapped[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Lapped[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -385,7 +386,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Sequence[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Sequence[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Sequence[i]].MainDevice + "|" + MainData.List_PartItem[list_Sequence[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Sequence[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Sequence[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Sequence[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Sequence[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -421,7 +422,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Music[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Music[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Music[i]].MainDevice + "|" + MainData.List_PartItem[list_Music[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Music[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Music[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Music[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Music[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -461,7 +462,7 @@ namespace UC_Dynamic
                     {
                         if ((list_Movie[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Movie[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_Movie[i]].MainDevice + "|" + MainData.List_PartItem[list_Movie[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_Movie[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_Movie[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_Movie[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_Movie[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -497,7 +498,7 @@ namespace UC_Dynamic
                     {
                         if ((list_CPUTemp[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_CPUTemp[i]].ItemType.IndexOf("V") > -1)
                         {
-                            str = str + MainData.List_PartItem[list_CPUTemp[i]].MainDevice + "|" + MainData.List_PartItem[list_CPUTemp[i]].ExtendParameter1[1] + ",";
+                            str = str + MainData.List_PartItem[list_CPUTemp[i]].MainDevice + "|" + ((List<int>)MainData.List_PartItem[list_CPUTemp[i]].ExtendParameter1)[1] + ",";
                         }
                         else if ((list_CPUTemp[i]) < MainData.List_PartItem.Count && MainData.List_PartItem[list_CPUTemp[i]].ItemType.IndexOf("S01") > -1)//Sideligt
                         {
@@ -735,7 +736,7 @@ namespace UC_Dynamic
                             // "V0" items are keyed by ExtendParameter1[1]. This is the same value
                             // the effect lists append after "|", so the two can be matched on
                             // load.
-                            main_section = MainData.List_PartItem[i].MainDevice + "_" + MainData.List_PartItem[i].ExtendParameter1[1];
+                            main_section = MainData.List_PartItem[i].MainDevice + "_" + ((List<int>)MainData.List_PartItem[i].ExtendParameter1)[1];
                             ini.IniWriteValue(main_section, "LEDEffect", MainData.List_PartItem[i].LEDEffect.ToString());
                             ini.IniWriteValue(main_section, "StyleSelectIndex", MainData.List_PartItem[i].StyleSelectIndex.ToString());
                             ini.IniWriteValue(main_section, "ColorR", MainData.List_PartItem[i].RGBValue[0].ToString());

@@ -1,9 +1,4 @@
 using CS_CommonAPI;
-using CS_CommonAPI.Animation;
-using CS_CommonAPI.Device_Interface;
-using CS_CommonAPI.Device_Interface.DeviceHandle;
-using CS_CommonAPI.Manager;
-using CS_CommonAPI.Storyboards;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -20,10 +15,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
-using UC_Dynamic.Animation_3rd;
-using UC_Dynamic.Style;
+using UC_Mystic_Light.Animation_3rd;
 
-namespace UC_Dynamic
+namespace UC_Mystic_Light
 {
     /// <summary>
     /// MainWindow.xaml 的互動邏輯
@@ -1211,8 +1205,7 @@ namespace UC_Dynamic
                             {
                                 ColorPalette.IsEnabled = false;
                             }
-                            StopAllSyncThread();
-                            StartAllSyncThread();
+                            AllSync_Checked(AllSync, null);
                         }
                         else
                         {

@@ -67,7 +67,10 @@ namespace UC_Mystic_Light
     NUC126_7D26 = 0x68,
     NUC126_MB800 = 0x69,
     NB_1562 = 0xC0,
-    NB_1565 = 0xC1
+    NB_1565 = 0xC1,
+    // Named by the editor and given no number in this file: numbers after the ones above.
+    NUC126_B650 = 0x6A,
+    NUC126_B650_GEN1 = 0x6B,
   }
 
   public enum EnumDeviceName
@@ -171,7 +174,10 @@ namespace UC_Mystic_Light
     ThirdPartyD = 0x9B,
     ThirdPartyE = 0x9C,
     ThirdPartyF = 0x9D,
-    NB_KB = 0xC0
+    NB_KB = 0xC0,
+    // Named by the editor and given no number in this file: numbers after the ones above.
+    I2C_ADDRESSABLE_LED = 0x27,
+    MB_800_JRainbow = 0x28,
   }
 
   /// <summary>
@@ -395,7 +401,16 @@ namespace UC_Mystic_Light
     Effect17 = 0xef,
     Effect18 = 0xee,
     Effect19 = 0xed,
-
+    // Named by the editor and given no number in this file: numbers after the ones above.
+    Breathing2X = 0xAE,
+    IMR_DIMMER_LED_1 = 0xAF,
+    IMR_DIMMER_LED_2 = 0xB0,
+    Hedge = 0xB1,
+    Pulse = 0xB2,
+    RainbowWave = 0xB3,
+    Legend = 0xB4,
+    Jump = 0xB5,
+    FanSpinUp = 0xB6,
   }
 
   /// <summary>
@@ -717,7 +732,8 @@ namespace UC_Mystic_Light
     /// every earlier key.
     /// </summary>
     KB_TildeAndShape_EU,
-    KB_Backslash_EU
+    KB_Backslash_EU,
+    KB_ZAndParagraph_EU
   }
 
   public enum Enum_LED_Brightness_CMD : byte

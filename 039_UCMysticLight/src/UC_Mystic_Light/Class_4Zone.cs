@@ -550,66 +550,66 @@ namespace UC_Mystic_Light
                                             switch (item.Style)
                                             {
                                                 case EnumStyle.Steady: // Color
-                                                    List<ColorSetting> list_Color_Steady = new List<ColorSetting>
+                                                    List<ColorSetting> zone_Color_Steady = new List<ColorSetting>
                                                     {
                                                         new ColorSetting() { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = true }
                                                     };
 
                                                     List<ColorSetting> Color_Temp = new List<ColorSetting>();
-                                                    for (int i = 0; i < list_Color_Steady.Count; i++)
+                                                    for (int i = 0; i < zone_Color_Steady.Count; i++)
                                                     {
                                                         ColorSetting data_color = new ColorSetting();
-                                                        data_color.ColorR = Convert.ToByte(list_Color_Steady[i].ColorR);
-                                                        data_color.ColorG = Convert.ToByte(list_Color_Steady[i].ColorG);
-                                                        data_color.ColorB = Convert.ToByte(list_Color_Steady[i].ColorB);
-                                                        data_color.ToggleButton = list_Color_Steady[i].ToggleButton;
+                                                        data_color.ColorR = Convert.ToByte(zone_Color_Steady[i].ColorR);
+                                                        data_color.ColorG = Convert.ToByte(zone_Color_Steady[i].ColorG);
+                                                        data_color.ColorB = Convert.ToByte(zone_Color_Steady[i].ColorB);
+                                                        data_color.ToggleButton = zone_Color_Steady[i].ToggleButton;
                                                         Color_Temp.Add(data_color);
                                                     }
                                                     item.ColorBall_RGB = Color_Temp;
                                                     break;
                                                 case EnumStyle.Breath:
-                                                    List<ColorSetting> list_Color_Breath = new List<ColorSetting>();
+                                                    List<ColorSetting> zone_Color_Breath = new List<ColorSetting>();
                                                     // Only the first colour differs per zone: red,
                                                     // green, blue, then red again. Zones beyond 3 get an
                                                     // empty colour list.
                                                     switch (iCombo)
                                                     {
                                                         case 0:
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0x00, ColorB = 0x00, ToggleButton = true });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0x00, ColorB = 0x00, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
                                                             // The last two breath entries are toggled off. They
                                                             // fill the four colour slots without being used.
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
                                                             break;
                                                         case 1:
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0x00, ToggleButton = true });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0x00, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
                                                             break;
                                                         case 2:
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0x00, ColorB = 0xFF, ToggleButton = true });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0x00, ColorB = 0xFF, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
                                                             break;
                                                         case 3:
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0x00, ColorB = 0x00, ToggleButton = true });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
-                                                            list_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0x00, ColorB = 0x00, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0xFF, ColorG = 0xB9, ColorB = 0x0F, ToggleButton = true });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
+                                                            zone_Color_Breath.Add(new ColorSetting { ColorR = 0x00, ColorG = 0xFF, ColorB = 0xFF, ToggleButton = false });
                                                             break;
                                                     }                                                    
 
                                                     List<ColorSetting> b_Temp = new List<ColorSetting>();
-                                                    for (int i = 0; i < list_Color_Breath.Count; i++)
+                                                    for (int i = 0; i < zone_Color_Breath.Count; i++)
                                                     {
                                                         ColorSetting data_color = new ColorSetting();
-                                                        data_color.ColorR = Convert.ToByte(list_Color_Breath[i].ColorR);
-                                                        data_color.ColorG = Convert.ToByte(list_Color_Breath[i].ColorG);
-                                                        data_color.ColorB = Convert.ToByte(list_Color_Breath[i].ColorB);
-                                                        data_color.ToggleButton = list_Color_Breath[i].ToggleButton;
+                                                        data_color.ColorR = Convert.ToByte(zone_Color_Breath[i].ColorR);
+                                                        data_color.ColorG = Convert.ToByte(zone_Color_Breath[i].ColorG);
+                                                        data_color.ColorB = Convert.ToByte(zone_Color_Breath[i].ColorB);
+                                                        data_color.ToggleButton = zone_Color_Breath[i].ToggleButton;
                                                         b_Temp.Add(data_color);
                                                     }
                                                     item.ColorBall_RGB = b_Temp;

@@ -24,6 +24,15 @@ namespace UC_Mystic_Light
         /// Several keys share a page value, so turning a value back into a name is ambiguous. Look
         /// up by member name, paired with the same name in GK60_PageNumber.
         /// </summary>
+        /// <summary>
+        /// The effect codes beside the keyboard's numbered effects: its user profile and off.
+        /// </summary>
+        public enum GK60_LightingEffect_Type : byte
+        {
+            UserProfile = 0xFE,
+            LED_Off = 0xFF,
+        }
+
         public enum GK60_Page : byte
         {
             CLK_A = 0x01, CLK_B = 0x02, CLK_C = 0x02, CLK_D = 0x01, CLK_E = 0x01,

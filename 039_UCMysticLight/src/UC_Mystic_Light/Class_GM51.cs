@@ -2789,6 +2789,25 @@ namespace UC_Mystic_Light
         /// Combo-box item numbers. They differ from the device codes in LED_Effect, so values must
         /// be converted with SwitchItemToStyle or SwitchStyleToItem.
         /// </summary>
+        /// <summary>The fixed colours a mouse reports by index (as the GM50 reads them).</summary>
+        public enum Color : byte
+        {
+            Red = 0,
+            Yellow = 1,
+            Green = 2,
+            Cyan = 3,
+            Blue = 4,
+            Violet = 5,
+            White = 6,
+        }
+
+        /// <summary>Whether the effect uses one colour or the mixed (rainbow) colours.</summary>
+        public enum RGBMix : byte
+        {
+            Single = 0,
+            Mix = 1,
+        }
+
         public enum Enum_ComboBox_LED_Style : byte
         {
             Off = 0x00,

@@ -269,6 +269,15 @@ namespace UC_Mystic_Light
         /// <summary>
         /// All is 0, followed by Zone1 = 1 and Zone2 = 2.
         /// </summary>
+        /// <summary>The index of each style in a zone's style list, Off last.</summary>
+        public enum LED_Style
+        {
+            Steady,
+            Breath,
+            ColorCycle,
+            Wave,
+            Off
+        }
         public enum EnumDeviceZone
         {
             All=0,

@@ -14,6 +14,17 @@ namespace UC_Mystic_Light
         /// Its numbering differs from the Liberator and M99Pro style enums, so style values cannot
         /// be passed from one device to another.
         /// </summary>
+        /// <summary>
+        /// Monitor models by the index the service stores for each monitor ("MAG_ModelIndex" + n), for the
+        /// models whose light stick the page handles apart; the service's numbers for them are not in the repo.
+        /// </summary>
+        public enum eStickList
+        {
+            MAG_341CQP = 50,
+            MAG_341CQP_QD = 51,
+            MAG_343CQP_QD = 52,
+        }
+
         public enum enum_Style
         {
             Off = 0,

@@ -257,18 +257,18 @@ namespace UC_Mystic_Light
                                                     // top-level Steady style uses false. The two default
                                                     // sets are independent.
                                                     Style_item.RGBMode = true;
-                                                    List<ColorSetting> DefaultList_Steady = new List<ColorSetting> { new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 0, ToggleButton = true } };
+                                                    List<ColorSetting> zoneDefaultList_Steady = new List<ColorSetting> { new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 0, ToggleButton = true } };
                                                     List<ColorSetting> cust_DefaultList_Steady = new List<ColorSetting>();
-                                                    for (int j = 0; j < DefaultList_Steady.Count; j++)
+                                                    for (int j = 0; j < zoneDefaultList_Steady.Count; j++)
                                                     {
                                                         // Convert.ToByte throws OverflowException for values
                                                         // outside 0–255; the literals here are all 0 or 255.
                                                         ColorSetting colorSetting = new ColorSetting
                                                         {
-                                                            ColorR = Convert.ToByte(DefaultList_Steady[j].ColorR),
-                                                            ColorG = Convert.ToByte(DefaultList_Steady[j].ColorG),
-                                                            ColorB = Convert.ToByte(DefaultList_Steady[j].ColorB),
-                                                            ToggleButton = DefaultList_Steady[j].ToggleButton
+                                                            ColorR = Convert.ToByte(zoneDefaultList_Steady[j].ColorR),
+                                                            ColorG = Convert.ToByte(zoneDefaultList_Steady[j].ColorG),
+                                                            ColorB = Convert.ToByte(zoneDefaultList_Steady[j].ColorB),
+                                                            ToggleButton = zoneDefaultList_Steady[j].ToggleButton
                                                         };
                                                         cust_DefaultList_Steady.Add(colorSetting);
                                                     }
@@ -276,19 +276,19 @@ namespace UC_Mystic_Light
                                                     break;
                                                 case EnumStyle.Breath:
                                                     Style_item.RGBMode = true;
-                                                    List<ColorSetting> DefaultList_Breath = new List<ColorSetting>();
-                                                    DefaultList_Breath.Add(new ColorSetting { ColorR = 0, ColorG = 255, ColorB = 255, ToggleButton = true });
-                                                    DefaultList_Breath.Add(new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 255, ToggleButton = true });
+                                                    List<ColorSetting> zoneDefaultList_Breath = new List<ColorSetting>();
+                                                    zoneDefaultList_Breath.Add(new ColorSetting { ColorR = 0, ColorG = 255, ColorB = 255, ToggleButton = true });
+                                                    zoneDefaultList_Breath.Add(new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 255, ToggleButton = true });
 
                                                     List<ColorSetting> cust_DefaultList_Breath = new List<ColorSetting>();
-                                                    for (int j = 0; j < DefaultList_Breath.Count; j++)
+                                                    for (int j = 0; j < zoneDefaultList_Breath.Count; j++)
                                                     {
                                                         ColorSetting colorSetting = new ColorSetting
                                                         {
-                                                            ColorR = Convert.ToByte(DefaultList_Breath[j].ColorR),
-                                                            ColorG = Convert.ToByte(DefaultList_Breath[j].ColorG),
-                                                            ColorB = Convert.ToByte(DefaultList_Breath[j].ColorB),
-                                                            ToggleButton = DefaultList_Breath[j].ToggleButton
+                                                            ColorR = Convert.ToByte(zoneDefaultList_Breath[j].ColorR),
+                                                            ColorG = Convert.ToByte(zoneDefaultList_Breath[j].ColorG),
+                                                            ColorB = Convert.ToByte(zoneDefaultList_Breath[j].ColorB),
+                                                            ToggleButton = zoneDefaultList_Breath[j].ToggleButton
                                                         };
                                                         cust_DefaultList_Breath.Add(colorSetting);
                                                     }
@@ -302,20 +302,20 @@ namespace UC_Mystic_Light
                                                     break;
                                                 case EnumStyle.ColorCycle:
                                                     Style_item.RGBMode = true;
-                                                    List<ColorSetting> DefaultList_ColorCycle = new List<ColorSetting>
+                                                    List<ColorSetting> zoneDefaultList_ColorCycle = new List<ColorSetting>
                                                 {
                                                     new ColorSetting {ColorR=0,ColorG=255,ColorB=255,ToggleButton=true },
                                                     new ColorSetting{ColorR=255,ColorG=0,ColorB=255,ToggleButton=true}
                                                 };
                                                     List<ColorSetting> cust_DefaultList_ColorCycle = new List<ColorSetting>();
-                                                    for (int j = 0; j < DefaultList_ColorCycle.Count; j++)
+                                                    for (int j = 0; j < zoneDefaultList_ColorCycle.Count; j++)
                                                     {
                                                         ColorSetting colorSetting = new ColorSetting
                                                         {
-                                                            ColorR = Convert.ToByte(DefaultList_ColorCycle[j].ColorR),
-                                                            ColorG = Convert.ToByte(DefaultList_ColorCycle[j].ColorG),
-                                                            ColorB = Convert.ToByte(DefaultList_ColorCycle[j].ColorB),
-                                                            ToggleButton = DefaultList_ColorCycle[j].ToggleButton
+                                                            ColorR = Convert.ToByte(zoneDefaultList_ColorCycle[j].ColorR),
+                                                            ColorG = Convert.ToByte(zoneDefaultList_ColorCycle[j].ColorG),
+                                                            ColorB = Convert.ToByte(zoneDefaultList_ColorCycle[j].ColorB),
+                                                            ToggleButton = zoneDefaultList_ColorCycle[j].ToggleButton
                                                         };
                                                         cust_DefaultList_ColorCycle.Add(colorSetting);
                                                     }
@@ -325,20 +325,20 @@ namespace UC_Mystic_Light
                                                     break;
                                                 case EnumStyle.Wave:
                                                     Style_item.RGBMode = true;
-                                                    List<ColorSetting> DefaultList_Wave = new List<ColorSetting> {
+                                                    List<ColorSetting> zoneDefaultList_Wave = new List<ColorSetting> {
                                                         new ColorSetting { ColorR = 0, ColorG = 255, ColorB = 255, ToggleButton = true },
                                                         new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 255, ToggleButton = true }
                                                     };
 
                                                     List<ColorSetting> cust_DefaultList_Wave = new List<ColorSetting>();
-                                                    for (int j = 0; j < DefaultList_Wave.Count; j++)
+                                                    for (int j = 0; j < zoneDefaultList_Wave.Count; j++)
                                                     {
                                                         ColorSetting colorSetting = new ColorSetting
                                                         {
-                                                            ColorR = Convert.ToByte(DefaultList_Wave[j].ColorR),
-                                                            ColorG = Convert.ToByte(DefaultList_Wave[j].ColorG),
-                                                            ColorB = Convert.ToByte(DefaultList_Wave[j].ColorB),
-                                                            ToggleButton = DefaultList_Wave[j].ToggleButton
+                                                            ColorR = Convert.ToByte(zoneDefaultList_Wave[j].ColorR),
+                                                            ColorG = Convert.ToByte(zoneDefaultList_Wave[j].ColorG),
+                                                            ColorB = Convert.ToByte(zoneDefaultList_Wave[j].ColorB),
+                                                            ToggleButton = zoneDefaultList_Wave[j].ToggleButton
                                                         };
                                                         cust_DefaultList_Wave.Add(colorSetting);
                                                     }
@@ -351,16 +351,16 @@ namespace UC_Mystic_Light
                                                 // default, unlike the top-level Reactive style,
                                                 // which sets it to true.
                                                 case EnumStyle.Reactive:
-                                                    List<ColorSetting> DefaultList_Reactive = new List<ColorSetting> { new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 0, ToggleButton = true } };
+                                                    List<ColorSetting> zoneDefaultList_Reactive = new List<ColorSetting> { new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 0, ToggleButton = true } };
                                                     List<ColorSetting> cust_DefaultList_Reactive = new List<ColorSetting>();
-                                                    for (int j = 0; j < DefaultList_Reactive.Count; j++)
+                                                    for (int j = 0; j < zoneDefaultList_Reactive.Count; j++)
                                                     {
                                                         ColorSetting colorSetting = new ColorSetting
                                                         {
-                                                            ColorR = Convert.ToByte(DefaultList_Reactive[j].ColorR),
-                                                            ColorG = Convert.ToByte(DefaultList_Reactive[j].ColorG),
-                                                            ColorB = Convert.ToByte(DefaultList_Reactive[j].ColorB),
-                                                            ToggleButton = DefaultList_Reactive[j].ToggleButton
+                                                            ColorR = Convert.ToByte(zoneDefaultList_Reactive[j].ColorR),
+                                                            ColorG = Convert.ToByte(zoneDefaultList_Reactive[j].ColorG),
+                                                            ColorB = Convert.ToByte(zoneDefaultList_Reactive[j].ColorB),
+                                                            ToggleButton = zoneDefaultList_Reactive[j].ToggleButton
                                                         };
                                                         cust_DefaultList_Reactive.Add(colorSetting);
                                                     }
@@ -374,16 +374,16 @@ namespace UC_Mystic_Light
                                                     break;
                                                 case EnumStyle.Radar:
                                                     Style_item.RGBMode = true;
-                                                    List<ColorSetting> DefaultList_Radar = new List<ColorSetting> { new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 0, ToggleButton = true } };
+                                                    List<ColorSetting> zoneDefaultList_Radar = new List<ColorSetting> { new ColorSetting { ColorR = 255, ColorG = 0, ColorB = 0, ToggleButton = true } };
                                                     List<ColorSetting> cust_DefaultList_Radar = new List<ColorSetting>();
-                                                    for (int j = 0; j < DefaultList_Radar.Count; j++)
+                                                    for (int j = 0; j < zoneDefaultList_Radar.Count; j++)
                                                     {
                                                         ColorSetting colorSetting = new ColorSetting
                                                         {
-                                                            ColorR = Convert.ToByte(DefaultList_Radar[j].ColorR),
-                                                            ColorG = Convert.ToByte(DefaultList_Radar[j].ColorG),
-                                                            ColorB = Convert.ToByte(DefaultList_Radar[j].ColorB),
-                                                            ToggleButton = DefaultList_Radar[j].ToggleButton
+                                                            ColorR = Convert.ToByte(zoneDefaultList_Radar[j].ColorR),
+                                                            ColorG = Convert.ToByte(zoneDefaultList_Radar[j].ColorG),
+                                                            ColorB = Convert.ToByte(zoneDefaultList_Radar[j].ColorB),
+                                                            ToggleButton = zoneDefaultList_Radar[j].ToggleButton
                                                         };
                                                         cust_DefaultList_Radar.Add(colorSetting);
                                                     }

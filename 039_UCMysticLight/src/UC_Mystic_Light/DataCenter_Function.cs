@@ -80,7 +80,7 @@ namespace UC_Mystic_Light
 
         #region For_RefreshUI variables
         internal static string str_device = "";
-        internal static bool bMSI = true;
+        internal static bool bPELRAVEL = true;
         internal static bool bEnter = false;
         internal static bool b7D62_4483 = false;
         #endregion

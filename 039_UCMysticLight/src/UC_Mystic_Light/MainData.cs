@@ -14,7 +14,7 @@ using Microsoft.Win32;
 
 namespace UC_Mystic_Light
 {
-    public static class MainData
+    public static partial class MainData
     {
         public static MainWindow main_window;
         public static UC_Mystic_LightClass main_entry;
@@ -44,7 +44,7 @@ namespace UC_Mystic_Light
         internal static string CurrentWorkPath = System.AppDomain.CurrentDomain.BaseDirectory;
         public static System.Globalization.CultureInfo CultureInfoUS = new System.Globalization.CultureInfo("en-US");
         public static int TempUnit = 0; // 0:Fahrenheit 1:Celsius
-        public static MSI_MLC Device_MSI_MLC = new MSI_MLC();
+        public static PELRAVEL_MLC Device_MSI_MLC = new PELRAVEL_MLC();
         public static Class_LogMessage LogMessage = null;
         public static List<LED_Setting>[] Led_Settings = new List<LED_Setting>[] { new List<LED_Setting>(), new List<LED_Setting>(), new List<LED_Setting>(), new List<LED_Setting>() };
 
@@ -320,7 +320,7 @@ namespace UC_Mystic_Light
         /// and a ';' inside any field would shift the fields the receiver sees. A null KeyValue
         /// throws before anything is sent.
         /// </summary>
-        public static void SetRegKey(string KeyPath, string KeyName, object KeyValue, RegistryValueKind Kind)
+        public static void SetRegKey(string KeyPath, string KeyName, object KeyValue, RegistryValueKind Kind = RegistryValueKind.String)
         {
             string insertKey = "";
             insertKey = KeyPath + ";" + KeyName + ";" + KeyValue.ToString();
@@ -380,7 +380,7 @@ namespace UC_Mystic_Light
         /// Runs on a worker thread and returns at once. It sends the whole part list as JSON
         /// (0102), then the save command (0203) carrying "1" for an initial save and "0" otherwise.
         /// </summary>
-        public static void SaveData(bool bInitial)
+        public static void SaveData(bool bInitial = false)
         {
             Task.Factory.StartNew(() =>
             {

@@ -787,7 +787,7 @@ namespace UC_Mystic_Light
         #region StartRazerCheckThread()
         private void StartRazerCheckThread()
         {
-            if (this.DataCenter.PlatformInfo.PlatformType != CS_CommonAPI.Enum_Platform.Intel_DTC) //因為INTEL會鎖死,所以在INTEL就不檢查
+            if (DataCenter.PlatformInfo.PlatformType != CS_CommonAPI.Enum_Platform.Intel_DTC) //因為INTEL會鎖死,所以在INTEL就不檢查
             {
                 // Guards against starting a second thread while one is still registered.
                 // bRazerCheck must be true before Start, or the worker could see false and exit at
@@ -844,7 +844,7 @@ namespace UC_Mystic_Light
         #region StartSignalRGBCheckThread()
         private void StartSignalRGBCheckThread()
         {
-            if (this.DataCenter.PlatformInfo.PlatformType != CS_CommonAPI.Enum_Platform.Intel_DTC) //因為INTEL會鎖死,所以在INTEL就不檢查
+            if (DataCenter.PlatformInfo.PlatformType != CS_CommonAPI.Enum_Platform.Intel_DTC) //因為INTEL會鎖死,所以在INTEL就不檢查
             {
                 // Guards against a second thread. The flag is set before Start so the worker loop
                 // runs from the first check.
@@ -908,7 +908,7 @@ namespace UC_Mystic_Light
         /// <summary>
         /// 改變stack button內容
         /// </summary>
-        public void ModifyButtonArray(int EditType, string btnName, string btnStyle)
+        public void ModifyButtonArray(int EditType, string btnName, string btnStyle = "")
         {
             switch (EditType)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO.Ports;
 using System.Xml.Serialization;
 using System.Windows;
@@ -45,7 +46,7 @@ namespace UC_Mystic_Light
                     // The saved 12-color palette is keyed per ITE device by the second byte of
                     // ExtendParameter1, so two ITE cards keep separate palettes, e.g. a value of 5
                     // reads "MultiColors5".
-                    if (MainData.GetRegKey("LED", "MultiColors" + MainData.List_PartItem[CurrentPartIndex].ExtendParameter1[1].ToString()) == "")
+                    if (MainData.GetRegKey("LED", "MultiColors" + ((List<int>)MainData.List_PartItem[CurrentPartIndex].ExtendParameter1)[1].ToString()) == "")
                     {
                         // With no saved value, all 12 swatches and their byte values become pure
                         // red (255,0,0), so the model and the UI always start out in step.
@@ -60,7 +61,7 @@ namespace UC_Mystic_Light
                         // The stored string is a flat comma list of 36 decimal numbers, three per
                         // swatch in R,G,B order. Swatch i reads items i*3 to i*3+2, so swatch 2
                         // uses items 6, 7 and 8.
-                        string[] regcolor = MainData.GetRegKey("LED", "MultiColors" + MainData.List_PartItem[CurrentPartIndex].ExtendParameter1[1].ToString()).Split(',');
+                        string[] regcolor = MainData.GetRegKey("LED", "MultiColors" + ((List<int>)MainData.List_PartItem[CurrentPartIndex].ExtendParameter1)[1].ToString()).Split(',');
                         for (int i = 0; i < 12; i++)
                         {
                             // Convert.ToByte throws on a value outside 0-255 or on text that is
@@ -610,7 +611,7 @@ namespace UC_Mystic_Light
                         // Its value is three comma-separated flags in the order side, front, back.
                         // "0" means off, and any other text means on. For example, "1,0,1" turns
                         // side and back on and front off.
-                        if (MainData.GetRegKey("LED", MainData.List_PartItem[CurrentPartIndex].ExtendParameter1[1].ToString() + "VGA_DISABLE_COMMAND") == "")
+                        if (MainData.GetRegKey("LED", ((List<int>)MainData.List_PartItem[CurrentPartIndex].ExtendParameter1)[1].ToString() + "VGA_DISABLE_COMMAND") == "")
                         {
                             //預設值
                             bMultiSelectSide = true;
@@ -622,7 +623,7 @@ namespace UC_Mystic_Light
                         }
                         else
                         {
-                            string[] strColors = MainData.GetRegKey("LED", MainData.List_PartItem[CurrentPartIndex].ExtendParameter1[1].ToString() + "VGA_DISABLE_COMMAND").Split(',');
+                            string[] strColors = MainData.GetRegKey("LED", ((List<int>)MainData.List_PartItem[CurrentPartIndex].ExtendParameter1)[1].ToString() + "VGA_DISABLE_COMMAND").Split(',');
                             if (strColors[0] == "0")
                             {
                                 bMultiSelectSide = false;
@@ -775,7 +776,7 @@ namespace UC_Mystic_Light
                         canMultiColors.Visibility = Visibility.Hidden;
                         canVGAOff_MultiSelect.Visibility = Visibility.Visible;
 
-                        if (MainData.GetRegKey("LED", MainData.List_PartItem[CurrentPartIndex].ExtendParameter1[1].ToString() + "VGA_DISABLE_COMMAND") == "")
+                        if (MainData.GetRegKey("LED", ((List<int>)MainData.List_PartItem[CurrentPartIndex].ExtendParameter1)[1].ToString() + "VGA_DISABLE_COMMAND") == "")
                         {
                             //預設值
                             bMultiSelectSide = true;
@@ -784,7 +785,7 @@ namespace UC_Mystic_Light
                         }
                         else
                         {
-                            string[] strColors = MainData.GetRegKey("LED", MainData.List_PartItem[CurrentPartIndex].ExtendParameter1[1].ToString() + "VGA_DISABLE_COMMAND").Split(',');
+                            string[] strColors = MainData.GetRegKey("LED", ((List<int>)MainData.List_PartItem[CurrentPartIndex].ExtendParameter1)[1].ToString() + "VGA_DISABLE_COMMAND").Split(',');
                             if (strColors[0] == "0")
                             {
                                 bMultiSelectSide = false;

@@ -101,6 +101,8 @@ namespace UC_Mystic_Light
             }
         }
 
+        // Another version of SaveProfile_Device, on a part model (PELRAVEL_ID sections with models) that this version lacks; the INI save joined from the other version (src/UC_Dynamic/MainWindow.8.xaml.cs) is built.
+#if OTHER_VERSION
         /// <summary>
         /// Records the current profile and, through the dispatcher, copies each section of its
         /// Profile_N.cfg onto the matching part and its models.
@@ -192,6 +194,7 @@ namespace UC_Mystic_Light
             Application.Current.Dispatcher.BeginInvoke(new Action(big));
 
         }
+#endif
 
     }
 }

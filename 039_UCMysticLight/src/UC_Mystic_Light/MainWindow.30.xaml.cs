@@ -395,10 +395,10 @@ namespace UC_Mystic_Light
                             // narrowed to 1–5, and only then does it receive the saved brightness.
                             // Keep this order so the saved value is applied against the final
                             // range.
-                            this.Slider_MB800_Brightness_Basic.Set_FeedBack_CurValue((long)15);
+                            this.Slider_MB800_Brightness_Basic.Set_FeedBack_CurValue(15);
                             this.Slider_MB800_Brightness_Basic._slider.Minimum = 1.0;
                             this.Slider_MB800_Brightness_Basic._slider.Maximum = 5.0;
-                            this.Slider_MB800_Brightness_Basic.SetFeedBackValue((long)MainData.Led_Settings_MB800[num2 - 1][num - 1].Brightness);
+                            this.Slider_MB800_Brightness_Basic.SetFeedBackValue((int)MainData.Led_Settings_MB800[num2 - 1][num - 1].Brightness);
                         }
                         else
                         {

@@ -258,7 +258,7 @@ public partial class MainWindow : UserControl, IComponentConnector
 					if (array.Length > 2)
 					{
 						DataCenter.List_Struct_PartItem = EX_JSON.JSONDeSerializer<List<Struct_PartItem>>(Encoding.UTF8.GetString(array));
-						StructPartItemToPartItem();
+						PluginClass.StructPartItemToPartItem();
 						break;
 					}
 					Thread.Sleep(1000);
@@ -344,7 +344,7 @@ public partial class MainWindow : UserControl, IComponentConnector
 				}
 				if (list.Count > 0)
 				{
-					ChangeAllLists(list);
+					ChangeAllLists(list, -1);
 				}
 				// Removes monitor buttons from the highest index down, so lower indices stay
 				// valid. CurrentPartIndex is shifted left by one for each removed entry in front
@@ -459,7 +459,7 @@ public partial class MainWindow : UserControl, IComponentConnector
 					text = text + Style_Button_ABLdevice.stack_button.Tag.ToString() + ",";
 				}
 				MainData.SetRegKey("LED", "AllSyncChan", text, Microsoft.Win32.RegistryValueKind.String);
-				MainData.SaveData(state: false);
+				MainData.SaveData(false);
 				if (!AllSync.IsChecked.Value && CurrentPartTag.IndexOf("VID_1462&PID_3FA4", StringComparison.InvariantCultureIgnoreCase) > -1 && !MainData.GetRegKey("LED", "SSimulationData").Contains("VID_1462&PID_3FA4") || (AllSync.IsChecked.Value && AllSync.Visibility == Visibility.Hidden))
 				{
 					if (StackButtonArray[0] != null)
@@ -648,7 +648,7 @@ public partial class MainWindow : UserControl, IComponentConnector
 						List<int> list = new List<int>();
 						StackButtonArray[0].SyncCheck.IsChecked = false;
 						list.Add(0);
-						ChangeAllLists(list);
+						ChangeAllLists(list, -1);
 						bWait = false;
 					});
 					// Busy-waits until the UI-thread callback has taken part 0 out of sync, so the

@@ -771,7 +771,7 @@ namespace UC_Mystic_Light
             {
                 // The key name is built from MKTName. Any value other than "True", including a
                 // missing key, takes the hide branch.
-                if (MainData.GetRegKey("LED", Animation_MB.Class_VERSA_PRO_WIRELESS.MKTName + "_PowerSave") == "True")
+                if (MainData.GetRegKey("LED", Class_VERSA_PRO_WIRELESS.MKTName + "_PowerSave") == "True")
                 {
                     Dispatcher.BeginInvoke(new Action(() =>
                     {
@@ -801,8 +801,8 @@ namespace UC_Mystic_Light
                         }
                     }));
                     bMouseHotkey_F22_PopWindows = false;
-                    MainData.LogMessage.WriteErrLog("-DisplayOn " + Animation_MB.Class_VERSA_PRO_WIRELESS.MKTName + " PopWindows close");
-                    MainData.SetRegKey("LED", Animation_MB.Class_VERSA_PRO_WIRELESS.MKTName + "_SetLED", "True", RegistryValueKind.String);
+                    MainData.LogMessage.WriteErrLog("-DisplayOn " + Class_VERSA_PRO_WIRELESS.MKTName + " PopWindows close");
+                    MainData.SetRegKey("LED", Class_VERSA_PRO_WIRELESS.MKTName + "_SetLED", "True", RegistryValueKind.String);
                 }
             }
             catch

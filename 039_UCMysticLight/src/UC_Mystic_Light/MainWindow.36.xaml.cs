@@ -522,7 +522,7 @@ namespace UC_Mystic_Light
                     if (getData.Length > 2)
                     {
                         DataCenter.List_Struct_PartItem = EX_JSON.JSONDeSerializer<List<Struct_PartItem>>(Encoding.UTF8.GetString(getData));
-                        StructPartItemToPartItem();
+                        PluginClass.StructPartItemToPartItem();
                         break;
                     }
                     Thread.Sleep(1000);

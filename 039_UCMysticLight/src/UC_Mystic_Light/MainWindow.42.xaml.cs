@@ -459,7 +459,7 @@ namespace UC_Mystic_Light
                         // ledSetting.direction gets the value from the last checked zone. If no
                         // zone is checked, it stays at the initial 0.
                         Multimedia.Device_Liberator.ledSetting.direction = myDirection;
-                        string myData = JSONSerializer<Class_Liberator.LedSettingData>.Serialize(Multimedia.Device_Liberator.ledSetting);
+                        string myData = EX_JSON.JSONSerializer<Class_Liberator.LedSettingData>(Multimedia.Device_Liberator.ledSetting);
                         // ML_CMD is emptied first, then ML_DATA is written, then the command is
                         // set. This way the background service sees the preview command only after
                         // the data is in place. The 10 ms pause separates the clearing from the

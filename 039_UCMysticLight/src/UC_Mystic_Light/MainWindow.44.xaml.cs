@@ -164,7 +164,7 @@ namespace UC_Mystic_Light
 						case "VID_0DB0&PID_E77E":
 						{
 							DataCenter.CurrentMainDeviceName = Class_VERSA_300_WIRELESS_8K.DeviceID;
-							byte currentStyle = DataCenter.CurrentStyle;
+							byte currentStyle = (byte)DataCenter.CurrentStyle;
 							foreach (CheckBox colorBall in WrapPanel_ColorSetting.Children.OfType<CheckBox>())
 							{
 								if (colorBall.IsChecked.GetValueOrDefault())

@@ -134,7 +134,9 @@ namespace UC_Mystic_Light
             Flashing,
             ColorCycle,
             Music,
-            MLG
+            MLG,
+            // Named by ChangeAllLists and given no place above.
+            ColorShift
         }
 
         public delegate void Delegate_EventWatcher(object sender, EventArrivedEventArgs e);

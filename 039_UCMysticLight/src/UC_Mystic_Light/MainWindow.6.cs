@@ -31,7 +31,7 @@ namespace UC_Mystic_Light
 			{
 				if (Panel_SLI != null)
 				{
-					Panel_SLI.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_SLI.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				return;
 			}
@@ -39,7 +39,7 @@ namespace UC_Mystic_Light
 			// key is replaced by that row's first field. Otherwise the raw key is used as is,
 			// which is why the switch holds both model names and raw hardware ID strings.
 			string text = tempList[0].MainDevice;
-			string[] list_FileUI_Define = DataCenter.List_FileUI_Define;
+			string[] list_FileUI_Define = DataCenter.List_FileUI_Define.ToArray();
 			string[] second;
 			// The first matching row wins because of the break. A later row with the same second
 			// field is never seen. If the list is empty, text keeps its raw value.
@@ -67,21 +67,21 @@ namespace UC_Mystic_Light
 			case "Z370 GAMING PRO CARBON AC":
 				if (Panel_7B45_2 != null)
 				{
-					Panel_7B45_2.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B45_2.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "Z370 Gaming Infinite X":
 			case "Z390 Gaming Infinite X Plus 9":
 				if (Panel_B916_1 != null)
 				{
-					Panel_B916_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B916_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MEG Z490 Infinite X":
 			case "MEG Z590 Infinite X":
 				if (Panel_B916_Z490 != null)
 				{
-					Panel_B916_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B916_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "B360 Gaming Infinite A":
@@ -89,32 +89,32 @@ namespace UC_Mystic_Light
 			case "H310 Gaming Infinite":
 				if (Panel_B915_1 != null)
 				{
-					Panel_B915_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B915_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MAG H410 Infinite":
 				if (Panel_B915_H410 != null)
 				{
-					Panel_B915_H410.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B915_H410.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "Z370 Gaming Aegis Ti3":
 			case "Z270 Gaming Aegis Ti3":
 				if (Panel_B917_1 != null)
 				{
-					Panel_B917_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B917_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "B360 Gaming Aegis 3 8":
 				if (Panel_B918_1 != null)
 				{
-					Panel_B918_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B918_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "H310 Gaming Nightblade MI3 8":
 				if (Panel_B919_1 != null)
 				{
-					Panel_B919_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B919_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "H310 Gaming Trident3":
@@ -124,7 +124,7 @@ namespace UC_Mystic_Light
 			case "MPG H610 Trident 3 13":
 				if (Panel_B920_1 != null)
 				{
-					Panel_B920_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B920_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			// These four models try three panels in a fixed order and call only the first one that
@@ -136,34 +136,34 @@ namespace UC_Mystic_Light
 			case "Trident X 10":
 				if (Panel_B926_1 != null)
 				{
-					Panel_B926_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B926_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				else if (Panel_B924_B760 != null)
 				{
-					Panel_B924_B760.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B924_B760.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				else if (Panel_B924_B760_14th != null)
 				{
-					Panel_B924_B760_14th.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B924_B760_14th.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "Trident A 10":
 				if (Panel_B926_B460 != null)
 				{
-					Panel_B926_B460.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B926_B460.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "Trident A":
 				if (Panel_B926_1_B360 != null)
 				{
-					Panel_B926_1_B360.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B926_1_B360.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "H310 Gaming Infinite S":
 			case "MAG H410 Infinite S":
 				if (Panel_B928_1 != null)
 				{
-					Panel_B928_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B928_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "Z390 Prestige P100":
@@ -174,7 +174,7 @@ namespace UC_Mystic_Light
 			case "Creator B560 P100A":
 				if (Panel_B929_1 != null)
 				{
-					Panel_B929_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B929_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "Creator Z690 P100X":
@@ -182,7 +182,7 @@ namespace UC_Mystic_Light
 			case "Creator B760 P100A":
 				if (Panel_B929_2 != null)
 				{
-					Panel_B929_2.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B929_2.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MEG Z490 Aegis Ti5":
@@ -191,19 +191,19 @@ namespace UC_Mystic_Light
 			case "MEG Z790 Aegis Ti5":
 				if (Panel_B931_Z490 != null)
 				{
-					Panel_B931_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B931_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MEG Z790 Trident X2":
 				if (Panel_B922_1 != null)
 				{
-					Panel_B922_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B922_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MEG Z790 Trident X2 14":
 				if (Panel_B922_14th != null)
 				{
-					Panel_B922_14th.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B922_14th.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "Creator B560 P50":
@@ -211,25 +211,25 @@ namespace UC_Mystic_Light
 			case "Creator H610 P50 13":
 				if (Panel_B937_1 != null)
 				{
-					Panel_B937_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B937_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MAG B300 Trident S":
 				if (Panel_B936_1 != null)
 				{
-					Panel_B936_1.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_B936_1.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B22_2":
 				if (Panel_7B22_2_H370 != null)
 				{
-					Panel_7B22_2_H370.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B22_2_H370.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B22_3":
 				if (Panel_7B22_3_B360 != null)
 				{
-					Panel_7B22_3_B360.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B22_3_B360.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			// For this board, three MKT names get no call at all, even when the panel exists. Any
@@ -241,74 +241,74 @@ namespace UC_Mystic_Light
 					string text3 = DataCenter.PlatformInfo.MKT;
 					if (!(text3 == "B360M PRO-VH") && !(text3 == "B360M FIRE") && !(text3 == "B360M WIND") && Panel_7B53_1_B360M != null)
 					{
-						Panel_7B53_1_B360M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7B53_1_B360M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 					break;
 				}
 			case "MS-7B28_1":
 				if (Panel_7B28_1_H310 != null)
 				{
-					Panel_7B28_1_H310.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B28_1_H310.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B28_3":
 				if (Panel_7B28_3_H310 != null)
 				{
-					Panel_7B28_3_H310.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B28_3_H310.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B23_1":
 				if (Panel_7B23_1_B360M != null)
 				{
-					Panel_7B23_1_B360M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B23_1_B360M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B23_2":
 				if (Panel_7B23_2_B360M != null)
 				{
-					Panel_7B23_2_B360M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B23_2_B360M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B24_1":
 				if (Panel_7B24_1_B360M != null)
 				{
-					Panel_7B24_1_B360M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B24_1_B360M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B19_1":
 				if (Panel_7B19_1_B360M != null)
 				{
-					Panel_7B19_1_B360M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B19_1_B360M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B31_1":
 				if (Panel_7B31_1_B360I != null)
 				{
-					Panel_7B31_1_B360I.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B31_1_B360I.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B51_1":
 				if (Panel_7B51_1_Z390 != null)
 				{
-					Panel_7B51_1_Z390.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B51_1_Z390.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B98_1":
 				if (Panel_7B98_1_Z390 != null)
 				{
-					Panel_7B98_1_Z390.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B98_1_Z390.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C00_1":
 				if (Panel_7C00_1_Z390M != null)
 				{
-					Panel_7C00_1_Z390M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C00_1_Z390M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C04_1":
 				if (Panel_7C04_1_Z390I != null)
 				{
-					Panel_7C04_1_Z390I.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C04_1_Z390I.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C13_1":
@@ -318,12 +318,12 @@ namespace UC_Mystic_Light
 				{
 					if (Panel_7C13_1_H310M_VH != null)
 					{
-						Panel_7C13_1_H310M_VH.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7C13_1_H310M_VH.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 				}
 				else if (Panel_7C13_1_H310M != null)
 				{
-					Panel_7C13_1_H310M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C13_1_H310M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C10_1":
@@ -332,133 +332,133 @@ namespace UC_Mystic_Light
 				{
 					if (Panel_7C10_1_H310M_V != null)
 					{
-						Panel_7C10_1_H310M_V.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7C10_1_H310M_V.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 				}
 				else if (Panel_7C10_1_H310M_D != null)
 				{
-					Panel_7C10_1_H310M_D.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C10_1_H310M_D.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C01_1":
 				if (Panel_7C01_1_H310M != null)
 				{
-					Panel_7C01_1_H310M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C01_1_H310M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C06_1":
 				if (Panel_7C06_1_X299 != null)
 				{
-					Panel_7C06_1_X299.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C06_1_X299.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C05_1":
 				if (Panel_7C05_1_X299M != null)
 				{
-					Panel_7C05_1_X299M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C05_1_X299M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B16_1":
 				if (Panel_7B16_1_B360 != null)
 				{
-					Panel_7B16_1_B360.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B16_1_B360.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B10_1":
 				if (Panel_7B10_1_Z390 != null)
 				{
-					Panel_7B10_1_Z390.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B10_1_Z390.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B12_1":
 				if (Panel_7B12_1_Z390 != null)
 				{
-					Panel_7B12_1_Z390.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B12_1_Z390.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B17_1":
 				if (Panel_7B17_1_Z390 != null)
 				{
-					Panel_7B17_1_Z390.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B17_1_Z390.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B17_2":
 				if (Panel_7B17_2_Z390 != null)
 				{
-					Panel_7B17_2_Z390.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B17_2_Z390.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B18_1":
 				if (Panel_7B18_1_Z390 != null)
 				{
-					Panel_7B18_1_Z390.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B18_1_Z390.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B50_1":
 				if (Panel_7B50_1_Z390M != null)
 				{
-					Panel_7B50_1_Z390M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B50_1_Z390M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C70_1":
 				if (Panel_7C70_1_Z490 != null)
 				{
-					Panel_7C70_1_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C70_1_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C71_1":
 				if (Panel_7C71_1_Z490 != null)
 				{
-					Panel_7C71_1_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C71_1_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C73_1":
 				if (Panel_7C73_1_Z490 != null)
 				{
-					Panel_7C73_1_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C73_1_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C75_2":
 				if (Panel_7C75_2_Z490 != null)
 				{
-					Panel_7C75_2_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C75_2_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C76_1":
 				if (Panel_7C76_1_Z490M != null)
 				{
-					Panel_7C76_1_Z490M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C76_1_Z490M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C79_1":
 				if (Panel_7C79_1_Z490 != null)
 				{
-					Panel_7C79_1_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C79_1_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C80_1":
 				if (Panel_7C80_1_Z490 != null)
 				{
-					Panel_7C80_1_Z490.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C80_1_Z490.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C81_1":
 				if (Panel_7C81_1_B460 != null)
 				{
-					Panel_7C81_1_B460.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C81_1_B460.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D03_1":
 			case "MS-7D03_2":
 				if (Panel_7D03_1_Z590 != null)
 				{
-					Panel_7D03_1_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D03_1_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D04_1":
 				if (Panel_7D04_1_Z590 != null)
 				{
-					Panel_7D04_1_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D04_1_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D06_1":
@@ -468,146 +468,146 @@ namespace UC_Mystic_Light
 				{
 					if (Panel_7D06_1_Z590_EK != null)
 					{
-						Panel_7D06_1_Z590_EK.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7D06_1_Z590_EK.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 				}
 				else if (Panel_7D06_1_Z590 != null)
 				{
-					Panel_7D06_1_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D06_1_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D06_2":
 				if (Panel_7D06_2_Z590 != null)
 				{
-					Panel_7D06_2_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D06_2_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D07_1":
 				if (Panel_7D07_1_Z590 != null)
 				{
-					Panel_7D07_1_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D07_1_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D07_2":
 				if (Panel_7D07_2_Z590 != null)
 				{
-					Panel_7D07_2_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D07_2_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D07_3":
 				if (Panel_7D07_3_Z590 != null)
 				{
-					Panel_7D07_3_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D07_3_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D08_1":
 			case "MS-7D08_2":
 				if (Panel_7D08_1_Z590 != null)
 				{
-					Panel_7D08_1_Z590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D08_1_Z590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D12_1":
 				if (Panel_7D12_1_Z590M != null)
 				{
-					Panel_7D12_1_Z590M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D12_1_Z590M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D15_1":
 			case "MS-7D15_2":
 				if (Panel_7D15_1_B560 != null)
 				{
-					Panel_7D15_1_B560.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D15_1_B560.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B79_1":
 				if (Panel_7B79_1_X470 != null)
 				{
-					Panel_7B79_1_X470.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B79_1_X470.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B79_2":
 				if (Panel_7B79_2_X470 != null)
 				{
-					Panel_7B79_2_X470.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B79_2_X470.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B79_3":
 				if (Panel_7B79_3_X470_Max != null)
 				{
-					Panel_7B79_3_X470_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B79_3_X470_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B79_4":
 				if (Panel_7B79_4_X470_Max != null)
 				{
-					Panel_7B79_4_X470_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B79_4_X470_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B77_1":
 				if (Panel_7B77_1_X470 != null)
 				{
-					Panel_7B77_1_X470.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B77_1_X470.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B78_1":
 				if (Panel_7B78_1_X470 != null)
 				{
-					Panel_7B78_1_X470.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B78_1_X470.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B85_1":
 				if (Panel_7B85_1_B450 != null)
 				{
-					Panel_7B85_1_B450.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B85_1_B450.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B92_1":
 				if (Panel_7B92_1_X399 != null)
 				{
-					Panel_7B92_1_X399.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B92_1_X399.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B86_1":
 				if (Panel_7B86_1_B450 != null)
 				{
-					Panel_7B86_1_B450.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B86_1_B450.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B86_2":
 				if (Panel_7B86_1_B450_APRO != null)
 				{
-					Panel_7B86_1_B450_APRO.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B86_1_B450_APRO.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B86_3":
 				if (Panel_7B86_3_B450_Max != null)
 				{
-					Panel_7B86_3_B450_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B86_3_B450_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B86_4":
 				if (Panel_7B86_4_B450_Max != null)
 				{
-					Panel_7B86_4_B450_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B86_4_B450_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B87_1":
 				if (Panel_7B87_1_B450M != null)
 				{
-					Panel_7B87_1_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B87_1_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A39_1":
 				if (Panel_7A39_1_A320M != null)
 				{
-					Panel_7A39_1_A320M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A39_1_A320M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A40_2":
 				if (Panel_7A40_2_B450I != null)
 				{
-					Panel_7A40_2_B450I.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A40_2_B450I.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C02_1":
@@ -617,12 +617,12 @@ namespace UC_Mystic_Light
 				{
 					if (Panel_7C02_1_B450_Max != null)
 					{
-						Panel_7C02_1_B450_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7C02_1_B450_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 				}
 				else if (Panel_7C02_1_B450 != null)
 				{
-					Panel_7C02_1_B450.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C02_1_B450.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			// This key always drives the same MAX panel that the MS-7C02_1 MAX branch uses, with
@@ -630,7 +630,7 @@ namespace UC_Mystic_Light
 			case "MS-7C02_3":
 				if (Panel_7C02_1_B450_Max != null)
 				{
-					Panel_7C02_1_B450_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C02_1_B450_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B89_1":
@@ -640,66 +640,66 @@ namespace UC_Mystic_Light
 				{
 					if (Panel_7B89_1_B450M_Max != null)
 					{
-						Panel_7B89_1_B450M_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7B89_1_B450M_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 				}
 				else if (Panel_7B89_1_B450M != null)
 				{
-					Panel_7B89_1_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B89_1_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B89_2":
 				if (Panel_7B89_2_B450M != null)
 				{
-					Panel_7B89_2_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B89_2_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B90_1":
 				if (Panel_7B90_1_B450M != null)
 				{
-					Panel_7B90_1_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B90_1_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B90_2":
 				if (Panel_7B90_2_B450M != null)
 				{
-					Panel_7B90_2_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B90_2_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A38_3":
 				if (Panel_7A38_3_B450M != null)
 				{
-					Panel_7A38_3_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A38_3_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A38_4":
 				if (Panel_7A38_4_B450M != null)
 				{
-					Panel_7A38_4_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A38_4_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A38_5":
 				if (Panel_7A38_5_B450M != null)
 				{
-					Panel_7A38_5_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A38_5_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A38_6":
 				if (Panel_7A38_6_B450M != null)
 				{
-					Panel_7A38_6_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A38_6_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A38_7":
 				if (Panel_7A38_7_B450M != null)
 				{
-					Panel_7A38_7_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A38_7_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7A38_8":
 				if (Panel_7A38_8_B450M_Max != null)
 				{
-					Panel_7A38_8_B450M_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7A38_8_B450M_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B84_1":
@@ -709,12 +709,12 @@ namespace UC_Mystic_Light
 				{
 					if (Panel_7B84_1_A320M != null)
 					{
-						Panel_7B84_1_A320M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7B84_1_A320M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 				}
 				else if (Panel_7B84_1_B450M != null)
 				{
-					Panel_7B84_1_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B84_1_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B84_2":
@@ -727,19 +727,19 @@ namespace UC_Mystic_Light
 				case "A320M PRO-M2 V2":
 					if (Panel_7B84_1_A320M != null)
 					{
-						Panel_7B84_1_A320M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7B84_1_A320M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 					break;
 				case "B450M PRO-M2 MAX":
 					if (Panel_7B84_2_B450M_Max != null)
 					{
-						Panel_7B84_2_B450M_Max.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7B84_2_B450M_Max.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 					break;
 				default:
 					if (Panel_7B84_1_B450M != null)
 					{
-						Panel_7B84_1_B450M.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+						Panel_7B84_1_B450M.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 					}
 					break;
 				}
@@ -747,104 +747,104 @@ namespace UC_Mystic_Light
 			case "MS-7C34_1":
 				if (Panel_7C34_1_X570 != null)
 				{
-					Panel_7C34_1_X570.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C34_1_X570.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C35_1":
 				if (Panel_7C35_1_X570 != null)
 				{
-					Panel_7C35_1_X570.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C35_1_X570.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C36_1":
 				if (Panel_7C36_1_X570 != null)
 				{
-					Panel_7C36_1_X570.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C36_1_X570.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C37_1":
 				if (Panel_7C37_1_X570 != null)
 				{
-					Panel_7C37_1_X570.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C37_1_X570.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C37_2":
 				if (Panel_7C37_2_X570 != null)
 				{
-					Panel_7C37_2_X570.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C37_2_X570.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7B93_1":
 				if (Panel_7B93_1_X570 != null)
 				{
-					Panel_7B93_1_X570.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7B93_1_X570.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C84_1":
 				if (Panel_7C84_1_X570 != null)
 				{
-					Panel_7C84_1_X570.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C84_1_X570.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D50_1":
 				if (Panel_7D50_1_X570S != null)
 				{
-					Panel_7D50_1_X570S.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D50_1_X570S.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D52_1":
 				if (Panel_7D52_1_X570S != null)
 				{
-					Panel_7D52_1_X570S.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D52_1_X570S.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D53_1":
 				if (Panel_7D53_1_X570S != null)
 				{
-					Panel_7D53_1_X570S.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D53_1_X570S.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D54_1":
 				if (Panel_7D54_1_X570S != null)
 				{
-					Panel_7D54_1_X570S.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D54_1_X570S.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7D54_2":
 				if (Panel_7D54_2_X570S != null)
 				{
-					Panel_7D54_2_X570S.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7D54_2_X570S.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C59_1":
 				if (Panel_7C59_1_X590 != null)
 				{
-					Panel_7C59_1_X590.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C59_1_X590.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C90_1":
 				if (Panel_7C90_1_B550 != null)
 				{
-					Panel_7C90_1_B550.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C90_1_B550.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C91_1":
 				if (Panel_7C91_1_B550 != null)
 				{
-					Panel_7C91_1_B550.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C91_1_B550.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C91_2":
 				if (Panel_7C91_2_B550 != null)
 				{
-					Panel_7C91_2_B550.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C91_2_B550.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "MS-7C56_1":
 			case "MS-7C56_4":
 				if (Panel_7C56_1_B550 != null)
 				{
-					Panel_7C56_1_B550.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_7C56_1_B550.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			// This key drives both panels, each when it is not null. They are independent calls,
@@ -852,11 +852,11 @@ namespace UC_Mystic_Light
 			case "VID_1462&PID_1562":
 				if (Panel_NB_1562 != null)
 				{
-					Panel_NB_1562.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_NB_1562.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				if (Panel_NB_17Lx != null)
 				{
-					Panel_NB_17Lx.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_NB_17Lx.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			// Graphics card panels pass bOnSelf false. Most cases with a front and a back panel
@@ -867,11 +867,11 @@ namespace UC_Mystic_Light
 			case "10DE1B0636641462":
 				if (Panel_1080Ti_Lightning_Front != null)
 				{
-					Panel_1080Ti_Lightning_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_1080Ti_Lightning_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_1080Ti_Lightning_Back != null)
 				{
-					Panel_1080Ti_Lightning_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_1080Ti_Lightning_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1B06360B1462":
@@ -881,11 +881,11 @@ namespace UC_Mystic_Light
 				// passes false. Keep the two calls distinct when editing.
 				if (Panel_1080Ti_TRIO_Front != null)
 				{
-					Panel_1080Ti_TRIO_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_1080Ti_TRIO_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				if (Panel_1080Ti_TRIO_Back != null)
 				{
-					Panel_1080Ti_TRIO_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_1080Ti_TRIO_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1E07371E1462":
@@ -903,11 +903,11 @@ namespace UC_Mystic_Light
 			case "10DE1E8137BA1462":
 				if (Panel_2080Ti_TRIO_Back != null)
 				{
-					Panel_2080Ti_TRIO_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_TRIO_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_2080Ti_TRIO_Front != null)
 				{
-					Panel_2080Ti_TRIO_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_TRIO_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1E0737701462":
@@ -915,7 +915,7 @@ namespace UC_Mystic_Light
 			case "10DE1E0737721462":
 				if (Panel_2080Ti_LIGNTNING != null)
 				{
-					Panel_2080Ti_LIGNTNING.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_LIGNTNING.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1E0437101462":
@@ -927,14 +927,14 @@ namespace UC_Mystic_Light
 			case "10DE1F0737301462":
 				if (Panel_2080Ti_DUKE != null)
 				{
-					Panel_2080Ti_DUKE.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_DUKE.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1E0737171462":
 			case "10DE1E0737191462":
 				if (Panel_2080Ti_SEA != null)
 				{
-					Panel_2080Ti_SEA.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_SEA.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1E8737281462":
@@ -944,7 +944,7 @@ namespace UC_Mystic_Light
 			case "10DE1E81C72F1462":
 				if (Panel_2080_SEA != null)
 				{
-					Panel_2080_SEA.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080_SEA.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1F0737321462":
@@ -961,11 +961,11 @@ namespace UC_Mystic_Light
 			case "10DE1F08373F1462":
 				if (Panel_2080Ti_GAMING_Back != null)
 				{
-					Panel_2080Ti_GAMING_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_GAMING_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_2080Ti_GAMING_Front != null)
 				{
-					Panel_2080Ti_GAMING_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_GAMING_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1F0737341462":
@@ -975,7 +975,7 @@ namespace UC_Mystic_Light
 			case "10DE1E84C7301462":
 				if (Panel_2080Ti_ARMOR_Back != null)
 				{
-					Panel_2080Ti_ARMOR_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2080Ti_ARMOR_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1F0837521462":
@@ -994,7 +994,7 @@ namespace UC_Mystic_Light
 			case "10DE21C4C7591462":
 				if (Panel_2060_GAMING != null)
 				{
-					Panel_2060_GAMING.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_2060_GAMING.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE1F8238701462":
@@ -1007,7 +1007,7 @@ namespace UC_Mystic_Light
 			case "10DE218838511462":
 				if (Panel_TU117 != null)
 				{
-					Panel_TU117.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_TU117.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			// This case omits bOnSelf, unlike the other graphics card cases around it.
@@ -1015,7 +1015,7 @@ namespace UC_Mystic_Light
 			case "10DE1E8712A610DE":
 				if (Panel_NV_Public != null)
 				{
-					Panel_NV_Public.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_NV_Public.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "1002731F38161462":
@@ -1028,18 +1028,18 @@ namespace UC_Mystic_Light
 			case "1002731FC8111462":
 				if (Panel_5700_GAMING_Back != null)
 				{
-					Panel_5700_GAMING_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_5700_GAMING_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE220638821462":
 			case "10DE220638831462":
 				if (Panel_3080_TRIO_Back != null)
 				{
-					Panel_3080_TRIO_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_3080_TRIO_Front != null)
 				{
-					Panel_3080_TRIO_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE220438861462":
@@ -1053,21 +1053,21 @@ namespace UC_Mystic_Light
 			case "10DE221638951462":
 				if (Panel_3080_TRIO_Suprim_Back != null)
 				{
-					Panel_3080_TRIO_Suprim_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_Suprim_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_3080_TRIO_Suprim_Front != null)
 				{
-					Panel_3080_TRIO_Suprim_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_Suprim_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE220350901462":
 				if (Panel_3090_TRIO_Suprim16Pin_Back != null)
 				{
-					Panel_3090_TRIO_Suprim16Pin_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3090_TRIO_Suprim16Pin_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_3090_TRIO_Suprim16Pin_Front != null)
 				{
-					Panel_3090_TRIO_Suprim16Pin_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3090_TRIO_Suprim16Pin_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE248439011462":
@@ -1083,11 +1083,11 @@ namespace UC_Mystic_Light
 				// above uses, so one front panel serves two groups.
 				if (Panel_3080_TRIO_Suprim_Back2 != null)
 				{
-					Panel_3080_TRIO_Suprim_Back2.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_Suprim_Back2.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_3080_TRIO_Suprim_Front != null)
 				{
-					Panel_3080_TRIO_Suprim_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_Suprim_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE220438841462":
@@ -1118,13 +1118,13 @@ namespace UC_Mystic_Light
 			case "10DE2208389B1462":
 				if (Panel_3080_TRIO_ND_Front != null)
 				{
-					Panel_3080_TRIO_ND_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_ND_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE220350911462":
 				if (Panel_3090_TRIO_ND16Pin_Front != null)
 				{
-					Panel_3090_TRIO_ND16Pin_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3090_TRIO_ND16Pin_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE248639731462":
@@ -1141,156 +1141,156 @@ namespace UC_Mystic_Light
 			case "100273DF39811462":
 				if (Panel_3080_TRIO_NB_Front != null)
 				{
-					Panel_3080_TRIO_NB_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_NB_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2507C9791462":
 				if (Panel_3080_TRIO_NB_N3_Front != null)
 				{
-					Panel_3080_TRIO_NB_N3_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_3080_TRIO_NB_N3_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE268451041462":
 				if (Panel_4000_AD103_SUPRIM_LC_MS01 != null)
 				{
-					Panel_4000_AD103_SUPRIM_LC_MS01.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD103_SUPRIM_LC_MS01.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE268451021462":
 				if (Panel_4000_AD103_SUPRIM_MS11 != null)
 				{
-					Panel_4000_AD103_SUPRIM_MS11.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD103_SUPRIM_MS11.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE268451031462":
 				if (Panel_4000_AD103_GAMING_TRIO_MS21 != null)
 				{
-					Panel_4000_AD103_GAMING_TRIO_MS21.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD103_GAMING_TRIO_MS21.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE270451151462":
 				if (Panel_4000_AD103_GAMING_TRIO_W_MS21 != null)
 				{
-					Panel_4000_AD103_GAMING_TRIO_W_MS21.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD103_GAMING_TRIO_W_MS21.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE280351521462":
 				if (Panel_4000_AD106_GAMING_MS21 != null)
 				{
-					Panel_4000_AD106_GAMING_MS21.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD106_GAMING_MS21.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2782E1301462":
 				if (Panel_4000_AD104_GAMING_TRIO_MS21 != null)
 				{
-					Panel_4000_AD104_GAMING_TRIO_MS21.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD104_GAMING_TRIO_MS21.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE288251601462":
 				if (Panel_4000_AD107_GAMING_TF_MS51 != null)
 				{
-					Panel_4000_AD107_GAMING_TF_MS51.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD107_GAMING_TF_MS51.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2786E1311462":
 				if (Panel_4000_AD107_GAMING_SLIM_W_MS51 != null)
 				{
-					Panel_4000_AD107_GAMING_SLIM_W_MS51.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD107_GAMING_SLIM_W_MS51.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2705E1331462":
 				if (Panel_4000_Stalker_MS51 != null)
 				{
-					Panel_4000_Stalker_MS51.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_Stalker_MS51.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE280351581462":
 				if (Panel_4000_MH20_MS51 != null)
 				{
-					Panel_4000_MH20_MS51.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_MH20_MS51.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE268451061462":
 				if (Panel_4000_AD103_TRIO_MS31 != null)
 				{
-					Panel_4000_AD103_TRIO_MS31.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD103_TRIO_MS31.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE268451051462":
 				if (Panel_4000_AD103_TRIO_MS41_Back != null)
 				{
-					Panel_4000_AD103_TRIO_MS41_Back.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD103_TRIO_MS41_Back.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_4000_AD103_TRIO_MS41_Front != null)
 				{
-					Panel_4000_AD103_TRIO_MS41_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD103_TRIO_MS41_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE288251641462":
 				if (Panel_4000_Green_GAMING_TF_MS61 != null)
 				{
-					Panel_4000_Green_GAMING_TF_MS61.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_Green_GAMING_TF_MS61.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE288251651462":
 				if (Panel_4000_GAMING_MLG_MS61 != null)
 				{
-					Panel_4000_GAMING_MLG_MS61.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_GAMING_MLG_MS61.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2783E1341462":
 				if (Panel_4000_GAMING_SLIM_MLG_MS61 != null)
 				{
-					Panel_4000_GAMING_SLIM_MLG_MS61.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_GAMING_SLIM_MLG_MS61.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2684510B1462":
 				if (Panel_4000_AD107_GAMING_SLIM_MS71 != null)
 				{
-					Panel_4000_AD107_GAMING_SLIM_MS71.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD107_GAMING_SLIM_MS71.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2783E13F1462":
 				if (Panel_4000_WOW_HERO_MS51 != null)
 				{
-					Panel_4000_WOW_HERO_MS51.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_WOW_HERO_MS51.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE278351C01462":
 				if (Panel_4000_WUKONG_MS51 != null)
 				{
-					Panel_4000_WUKONG_MS51.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_WUKONG_MS51.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2704511A1462":
 				if (Panel_4000_AD107_GAMING_SLIM_W_MS71 != null)
 				{
-					Panel_4000_AD107_GAMING_SLIM_W_MS71.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_AD107_GAMING_SLIM_W_MS71.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE2882180110DE":
 			case "10DE288281271462":
 				if (Panel_4000_DUKE != null)
 				{
-					Panel_4000_DUKE.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4000_DUKE.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10DE278381271462":
 				if (Panel_4070_DUKE != null)
 				{
-					Panel_4070_DUKE.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_4070_DUKE.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "10027000fake1462":
 				if (Panel_AMD_7000_RADEON_MS21 != null)
 				{
-					Panel_AMD_7000_RADEON_MS21.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_AMD_7000_RADEON_MS21.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "1002744C52001462":
 				if (Panel_7000_RADEON_X3_MS21 != null)
 				{
-					Panel_7000_RADEON_X3_MS21.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_7000_RADEON_X3_MS21.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "100273BF39511462":
@@ -1301,13 +1301,13 @@ namespace UC_Mystic_Light
 			case "100273BF39621462":
 				if (Panel_6800_TRIO_ND_Front != null)
 				{
-					Panel_6800_TRIO_ND_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_6800_TRIO_ND_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "100273FF50201462":
 				if (Panel_P120_GAMING_Front != null)
 				{
-					Panel_P120_GAMING_Front.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_P120_GAMING_Front.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			// Keyboard, mouse, memory, headset, cooler and monitor panels take the device key
@@ -1334,7 +1334,7 @@ namespace UC_Mystic_Light
 			case "VID_0DB0&PID_0B5A":
 				if (Panel_GK50LP != null)
 				{
-					Panel_GK50LP.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK50LP.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0B41":
@@ -1342,57 +1342,57 @@ namespace UC_Mystic_Light
 				// panel and index 1 drives the side panel. Any other index sends nothing.
 				if (Panel_GK41 != null && ComboBox_Device.SelectedIndex.Equals(0))
 				{
-					Panel_GK41.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK41.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				// The side panel reads tempList[1], so this branch needs tempList to hold at least
 				// two entries. The guard at the top only ensures one.
 				if (Panel_GK41_Side != null && ComboBox_Device.SelectedIndex.Equals(1))
 				{
-					Panel_GK41_Side.SetStyleEffect(tempList[1].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK41_Side.SetStyleEffect(tempList[1].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0B4A":
 				// This panel is driven only when the first combo box entry is selected.
 				if (Panel_GK41Lite != null && ComboBox_Device.SelectedIndex.Equals(0))
 				{
-					Panel_GK41Lite.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK41Lite.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_3C16":
 				// This panel is driven only when the first combo box entry is selected.
 				if (Panel_GK41Stalker != null && ComboBox_Device.SelectedIndex.Equals(0))
 				{
-					Panel_GK41Stalker.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK41Stalker.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0B5B":
 				if (Panel_GK50ELITE != null)
 				{
-					Panel_GK50ELITE.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK50ELITE.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0B5C":
 				if (Panel_GK50LP_TKL != null)
 				{
-					Panel_GK50LP_TKL.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK50LP_TKL.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0B5D":
 				if (Panel_GK50ELITE_TKL != null)
 				{
-					Panel_GK50ELITE_TKL.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK50ELITE_TKL.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0B7A":
 				if (Panel_GK71 != null)
 				{
-					Panel_GK71.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GK71.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_CBB6":
 				if (Panel_STRIKE600 != null)
 				{
-					Panel_STRIKE600.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_STRIKE600.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			// These mouse IDs share one panel that uses the bOn style of call, not the
@@ -1404,7 +1404,7 @@ namespace UC_Mystic_Light
 			case "VID_0D22&PID_0D70":
 				if (Panel_GM != null)
 				{
-					Panel_GM.SetStyleEffect(bOn: true, 0, 0, ColorPalette.GetCurrentRGB);
+					Panel_GM.SetStyleEffect(true, 0, 0, ColorPalette.GetCurrentRGB);
 				}
 				break;
 			case "VID_0DB0&PID_0D50":
@@ -1428,55 +1428,55 @@ namespace UC_Mystic_Light
 			case "VID_0DB0&PID_0D11":
 				if (Panel_GM11 != null)
 				{
-					Panel_GM11.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM11.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D30":
 				if (Panel_GM30 != null)
 				{
-					Panel_GM30.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM30.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D2E":
 				if (Panel_GM20ELITE != null)
 				{
-					Panel_GM20ELITE.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM20ELITE.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D31":
 				if (Panel_GM31 != null)
 				{
-					Panel_GM31.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM31.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D3B":
 				if (Panel_GM31W != null)
 				{
-					Panel_GM31W.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM31W.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D41":
 				if (Panel_GM41 != null)
 				{
-					Panel_GM41.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM41.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D4B":
 				if (Panel_GM41W != null)
 				{
-					Panel_GM41W.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM41W.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D51":
 				if (Panel_GM51 != null)
 				{
-					Panel_GM51.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM51.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_0DB0&PID_0D5B":
 				if (Panel_GM51W != null)
 				{
-					Panel_GM51W.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_GM51W.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			// This case does not pass Off. It re-sends the item's own selected style, stored RGB
@@ -1578,21 +1578,21 @@ namespace UC_Mystic_Light
 			case "VID_1038&PID_1128":
 				if (Panel_MPG34_Back != null)
 				{
-					Panel_MPG34_Back.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_MPG34_Back.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_MPG34_Front != null)
 				{
-					Panel_MPG34_Front.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_MPG34_Front.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			case "VID_1038&PID_1136":
 				if (Panel_MEG38_Back != null)
 				{
-					Panel_MEG38_Back.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_MEG38_Back.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				if (Panel_MEG38_Front != null)
 				{
-					Panel_MEG38_Front.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_MEG38_Front.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			// Every monitor panel shares this one key. Each non-null panel is called in turn, so
@@ -1714,7 +1714,7 @@ namespace UC_Mystic_Light
 			case "VID_1462&PID_905D":
 				if (Panel_905D != null)
 				{
-					Panel_905D.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, bOnSelf: false);
+					Panel_905D.SetStyleEffect(tempList[0].MainDevice, EnumStyle.Off, ColorPalette.GetCurrentRGB, false);
 				}
 				break;
 			// This panel has its own signature, taking a zero and the current colour, with no

@@ -362,9 +362,9 @@ namespace UC_Mystic_Light
                         // saves its colours but the service is never told to apply them.
                         switch (ModeIndex)
                         {
-                            case (int)Multimedia.Device_Monitor.eStickList.MAG_341CQP:
-                            case (int)Multimedia.Device_Monitor.eStickList.MAG_341CQP_QD:
-                            case (int)Multimedia.Device_Monitor.eStickList.MAG_343CQP_QD:
+                            case (int)Class_Monitor.eStickList.MAG_341CQP:
+                            case (int)Class_Monitor.eStickList.MAG_341CQP_QD:
+                            case (int)Class_Monitor.eStickList.MAG_343CQP_QD:
                                 MainData.SetRegKey("LED", "SettingData", "", RegistryValueKind.String);
                                 break;
                         }

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using UC_Mystic_Light.Animation;
@@ -387,5 +390,145 @@ namespace UC_Mystic_Light
         private int iEditProfileIndex = 0;
         private int iUSB_Flag = 0;
         public ProfileFunction profileFunction = null;
+        public byte Steady_G = 50, Steady_B = 0;
+        public byte Breath_G = 50, Breath_B = 0;
+        /// <summary>
+        /// The CPU-temperature colours of the current page and of All-Sync, kept while the editor
+        /// switches pages; set up in the constructor.
+        /// </summary>
+        public byte[][] Array_CPUTempMultiColorValue_Catch;
+        public byte[][] Array_AllSyncCPUTempMultiColorValue;
+        /// <summary>The addressable-header (JARGB V2) ports the advanced page lists.</summary>
+        private static List<JARGB_V2_UIData> JARGB_V2_Data = new List<JARGB_V2_UIData>();
+        private List<Button> lButton_JARGB_V2_Advance_Setting = new List<Button>();
+        public int iCurrentSettingLedIndex = 0;
+        /// <summary>Caret of the focused number box and the corners of a drag selection.</summary>
+        private Rect Rect_Caret;
+        private Point Point_Caret;
+        private Point Point_Key_Start;
+        private Point Point_Key_End;
+        /// <summary>Threads that watch for other RGB software and for resume from sleep.</summary>
+        private Thread Thread_TimerRazerCheck;
+        private Thread Thread_TimerSignalRGBCheck;
+        private Thread Thread_s3s4Thread;
+        private ThreadStart ThreadStart_TimerRazerCheck;
+        private ThreadStart ThreadStart_TimerSignalRGBCheck;
+        private ThreadStart ThreadStart_s3s4Thread;
+        public bool bRazerCheck;
+        public bool bSignalRGBCheck;
+        public bool bSignalRGBSwitchChecked;
+        public bool bShift;
+        public bool bAllSync_uncheck;
+        public bool bButton_Cancel_Click;
+        public bool b4483_MonitorShow;
+        public bool bGM50HW_Monitor;
+        public bool bGM11HW_Monitor;
+        public bool bGM30HW_Monitor;
+        public bool bSyncApplyDataRun;
+        public bool bVGA_AllSyncCancel;
+        public bool bPSU_AllSyncCancel;
+        public bool bCubeFan_AllSyncCancel;
+        public bool bVERSA_300_WIRELESS_8K_AllsyncCancel;
+        public bool bSTRIKE_PRO_WIRELESS_AllsyncCancel;
+        public bool bMOUSE_VERSA_PRO_WIRELESS_AllsyncCancel;
+        public bool bMOUSEDOCKPRO_AllsyncCancel;
+        public bool bLiberator_AllsyncCancel;
+        public bool bMonitor_AllsyncCancel;
+        public bool bGM51_AllsyncCancel;
+        public bool bVERSA300Elite_AllsyncCancel;
+        public bool bVERSA_WIRELESS_MLG_EDITION_AllsyncCancel;
+        public bool bVERSA300Elite_Customize;
+        public bool bVERSA_WIRELESS_MLG_EDITION_Customize;
+        public bool bVERSA300Elite_RGB;
+        public bool bVERSA_WIRELESS_MLG_EDITION_RGB;
+        public bool bGK71_CustApply;
+        public bool bStrike600_CustApply;
+        public bool bAmbi_LoadProfile;
+        public bool bJargbV2_LB_Pressed;
+        public bool bJargbV2_Magic_LB_Pressed;
+        public bool GetTextBoxFocus;
+
+        public UC_Panel_NV5000 Panel_NV5000;
+        public UC_Panel_PSU Panel_PSU;
+        public UC_Panel_24Zone Panel_24Zone;
+        public UC_Panel_Gamepad Panel_Gamepad;
+        public UC_Panel_25Zone Panel_25Zone;
+        public UC_Panel_26Zone Panel_26Zone;
+        public UC_Panel_MB_800 Panel_MB_800;
+        public UC_Panel_VERSA300Elite_Customize Panel_VERSA300Elite_Customize;
+        public UC_Panel_VERSA_WIRELESS_MLG_EDITION_Customize Panel_VERSA_WIRELESS_MLG_EDITION_Customize;
+        public UC_Panel_4Zone_V2 Panel_4Zone_V2;
+        public UC_Panel_STRIKE_700_WIRELESS_8K_HE Panel_STRIKE_700_WIRELESS_8K_HE;
+        public UC_Panel_Liberator Panel_Liberator;
+        public UC_Panel_Mouse_VERSA_PRO_WIRELESS Panel_Mouse_VERSA_PRO_WIRELESS;
+        public UC_Panel_B921 Panel_B921;
+        public UC_Panel_STRIKE_PRO_WIRELESS Panel_STRIKE_PRO_WIRELESS;
+        public UC_Panel_VERSA_300_WIRELESS_8K Panel_VERSA_300_WIRELESS_8K;
+        public UC_Panel_B944 Panel_B944;
+        public UC_Panel_MouseDock Panel_MouseDock;
+        public UC_Panel_B924_B760 Panel_B924_B760;
+        public UC_Panel_B924_B760_14th Panel_B924_B760_14th;
+        public UC_Panel_GK41Lite Panel_GK41Lite;
+        public UC_Panel_NV5000_GPIO_White Panel_NV5000_GPIO_White;
+        public UC_Panel_B922_14th Panel_B922_14th;
+        public UC_Panel_4000_AD106_GAMING_MS21 Panel_4000_AD106_GAMING_MS21;
+        public UC_Panel_4000_AD104_GAMING_TRIO_MS21 Panel_4000_AD104_GAMING_TRIO_MS21;
+        public UC_Panel_4000_AD107_GAMING_TF_MS51 Panel_4000_AD107_GAMING_TF_MS51;
+        public UC_Panel_4000_AD107_GAMING_SLIM_W_MS51 Panel_4000_AD107_GAMING_SLIM_W_MS51;
+        public UC_Panel_4000_Stalker_MS51 Panel_4000_Stalker_MS51;
+        public UC_Panel_4000_MH20_MS51 Panel_4000_MH20_MS51;
+        public UC_Panel_4000_Green_GAMING_TF_MS61 Panel_4000_Green_GAMING_TF_MS61;
+        public UC_Panel_4000_GAMING_MLG_MS61 Panel_4000_GAMING_MLG_MS61;
+        public UC_Panel_4000_GAMING_SLIM_MLG_MS61 Panel_4000_GAMING_SLIM_MLG_MS61;
+        public UC_Panel_4000_AD107_GAMING_SLIM_MS71 Panel_4000_AD107_GAMING_SLIM_MS71;
+        public UC_Panel_4000_WOW_HERO_MS51 Panel_4000_WOW_HERO_MS51;
+        public UC_Panel_4000_WUKONG_MS51 Panel_4000_WUKONG_MS51;
+        public UC_Panel_4000_AD107_GAMING_SLIM_W_MS71 Panel_4000_AD107_GAMING_SLIM_W_MS71;
+        public UC_Panel_4000_DUKE Panel_4000_DUKE;
+        public UC_Panel_4070_DUKE Panel_4070_DUKE;
+        public UC_Panel_GK41Stalker Panel_GK41Stalker;
+        public UC_Panel_GK50ELITE_TKL Panel_GK50ELITE_TKL;
+        public UC_Panel_STRIKE600 Panel_STRIKE600;
+        public UC_Panel_VERSA300Elite Panel_VERSA300Elite;
+        public UC_Panel_VERSA_WIRELESS_MLG_EDITION Panel_VERSA_WIRELESS_MLG_EDITION;
+        public UC_Panel_MAG325CQRF_Back Panel_MAG325CQRF_Back;
+        public UC_Panel_MPG271QRX_Back Panel_MPG271QRX_Back;
+        public UC_Panel_MPG274URF_Back Panel_MPG274URF_Back;
+        public UC_Panel_MPG321URX_Back Panel_MPG321URX_Back;
+        public UC_Panel_Liberator_GP11 Panel_Liberator_GP11;
+        public UC_Panel_Monitor Panel_Monitor;
+        public UC_Panel_Online_MB Panel_Online_MB;
+        public UC_Panel_PCIE Panel_PCIE;
+        public UC_Panel_7E06_3_Z790 Panel_7E06_3_Z790;
+        public UC_Panel_7E06_4_Z790 Panel_7E06_4_Z790;
+        public UC_Panel_7E25_1_Z790 Panel_7E25_1_Z790;
+        public UC_Panel_7E25_1_MH_Z790 Panel_7E25_1_MH_Z790;
+        public UC_Panel_7E25_2_Z790 Panel_7E25_2_Z790;
+        public UC_Panel_M99 Panel_M99;
+        public UC_Panel_DRAM_Fury_BEAST_DDR5_W Panel_DRAM_Fury_BEAST_DDR5_W;
+        public UC_Panel_DRAM_Fury_RENEGADE_DDR5_W Panel_DRAM_Fury_RENEGADE_DDR5_W;
+
+        /// <summary>
+        /// The board panels' zone buttons in their list order, as a panel reports the zone a
+        /// button selects (MainData.iCheckedCallBackIndex).
+        /// </summary>
+        public enum Area
+        {
+            iPCH = 0,
+            iMysticLight = 1,
+            iJRGB1 = 2,
+            iJRGB2 = 3,
+            iJRainbow = 4,
+        }
+
+        /// <summary>The profile file, its section and the delegates the monitor-key waits queue.</summary>
+        private sealed partial class ci
+        {
+            internal Class_INI ini;
+            internal string main_section;
+            internal Action bia;
+            internal Action bic;
+            internal Action bie;
+        }
     }
 }

@@ -930,7 +930,7 @@ namespace UC_Mystic_Light
                                 int index = MainData.List_PartItem.FindIndex((PartItem x) => x.MainDevice == MainData.List_PartItem[this.CurrentPartIndex].MainDevice);
                                 // Profile numbers start at 1, hence the - 1.
                                 int styleSelectIndex = Class_PerKey.List_Profile_PerKey.ProfileData[this.CurrentProfileIndex - 1].DeviceData[index].StyleSelectIndex;
-                                Class_PerKey.DeviceSetting deviceSetting = Class_PerKey.List_Profile_PerKey.ProfileData[this.CurrentProfileIndex - 1].DeviceData[index];
+                                DeviceSetting deviceSetting = Class_PerKey.List_Profile_PerKey.ProfileData[this.CurrentProfileIndex - 1].DeviceData[index];
                                 // The loop stops at the first selected key, so the effect is sent
                                 // once when any key is selected and not at all when none is.
                                 for (int i = 0; i < deviceSetting.StyleData[styleSelectIndex].PerKey_Cust_Item.List_PerKey_KeySetting.Count; i++)
@@ -950,7 +950,7 @@ namespace UC_Mystic_Light
                                 this.Panel_24Zone.LoadPerKey_Advanced_Style_UI_Default();
                                 int index = MainData.List_PartItem.FindIndex((PartItem x) => x.MainDevice == MainData.List_PartItem[this.CurrentPartIndex].MainDevice);
                                 int styleSelectIndex = Class_24Zone.List_Profile_24Zone[this.CurrentProfileIndex - 1].DeviceData[index].StyleSelectIndex;
-                                Class_24Zone.Device_Customized_Setting device_Customized_Setting = Class_24Zone.List_Profile_24Zone[this.CurrentProfileIndex - 1].DeviceData[index].StyleData[styleSelectIndex].Device_Customized_Setting;
+                                Device_Customized_Setting device_Customized_Setting = Class_24Zone.List_Profile_24Zone[this.CurrentProfileIndex - 1].DeviceData[index].StyleData[styleSelectIndex].Device_Customized_Setting;
                                 for (int i = 0; i < device_Customized_Setting.List_KeySetting.Count; i++)
                                 {
                                     if (device_Customized_Setting.List_KeySetting[i].isKeySelected)

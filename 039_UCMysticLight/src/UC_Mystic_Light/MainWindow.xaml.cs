@@ -332,6 +332,7 @@ namespace UC_Mystic_Light
 				listJargbV2AdvancedStyles.Add(AllSyncStyle.NoAnimation.ToString());
 			}
 			SettingZone.bt_Setting.Click += Button_Option_Click;
+			SettingZone2.bt_Setting.Click += Button_Option_Click; // the second layout's row; its XAML Click hooks named no handler on this control
 			// listAllSyncStyles and list_All are filled in the same order, so a style's index in
 			// one list finds its bucket in the other. Adding, removing or reordering an entry in
 			// only one list breaks that mapping.
@@ -697,7 +698,7 @@ namespace UC_Mystic_Light
 				cb_MysticLight_OnOff.Checked += CheckBox_GlobalSwitch_Checked;
 				cb_MysticLight_OnOff.Unchecked += CheckBox_GlobalSwitch_Unchecked;
 				AmbientLight.IsEnabled = cb_MysticLight_OnOff.IsChecked.Value;
-				if (MSI_MB_800.IsSupportJARGB_V2())
+				if (PELRAVEL_MB_800.IsSupportJARGB_V2())
 				{
 					MainData.bSupportJargbV2 = true;
 				}

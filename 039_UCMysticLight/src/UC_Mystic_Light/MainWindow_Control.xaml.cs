@@ -393,52 +393,52 @@ namespace UC_Mystic_Light
                             // The device's profile list is initialised only when the stored
                             // profile check returns false; the light is pushed to the device after
                             // the flag is cleared.
-                            if (profileFunction.CheckProfile_noLoadProfile(Class_Mouse.Class_STRIKE_PRO_WIRELESS.DeviceID) == false)
-                                Mouse.Class_STRIKE_PRO_WIRELESS.List_Profile_Init();
+                            if (profileFunction.CheckProfile_noLoadProfile(Class_STRIKE_PRO_WIRELESS.DeviceID) == false)
+                                Class_STRIKE_PRO_WIRELESS.List_Profile_Init();
 
                             DataCenter.bModified_PerKey_Profile = false;
-                            Panel_Mouse.Panel_STRIKE_PRO_WIRELESS.Set_Device_Light();
+                            Panel_STRIKE_PRO_WIRELESS.Set_Device_Light();
                             break;
                         case "VID_0DB0&PID_32C0":
                         case "VID_0DB0&PID_8E9A":
                             profileFunction.LoadProfile(1);
 
-                            if (profileFunction.CheckProfile_noLoadProfile(Class_Mouse.Class_STRIKE_700_WIRELESS_8K_HE.DeviceID) == false)
-                                Mouse.Class_STRIKE_700_WIRELESS_8K_HE.List_Profile_Init();
+                            if (profileFunction.CheckProfile_noLoadProfile(Class_STRIKE_700_WIRELESS_8K_HE.DeviceID) == false)
+                                Class_STRIKE_700_WIRELESS_8K_HE.List_Profile_Init();
 
                             // The side profile is loaded after the list may have been
                             // re-initialised, so it reads the restored list.
-                            Mouse.Class_STRIKE_700_WIRELESS_8K_HE.LoadSideProfile();
+                            Class_STRIKE_700_WIRELESS_8K_HE.LoadSideProfile();
 
                             DataCenter.bModified_PerKey_Profile = false;
-                            Panel_Mouse.Panel_STRIKE_700_WIRELESS_8K_HE.Set_Device_Light();
+                            Panel_STRIKE_700_WIRELESS_8K_HE.Set_Device_Light();
                             break;
                         case "VID_0DB0&PID_361A":
                         case "VID_0DB0&PID_1FC6":
                             profileFunction.LoadProfile(1);
 
-                            if (profileFunction.CheckProfile_noLoadProfile(Class_Mouse.Class_VERSA_PRO_WIRELESS.DeviceID) == false)
-                                Mouse.Class_VERSA_PRO_WIRELESS.List_Profile_Init();
+                            if (profileFunction.CheckProfile_noLoadProfile(Class_VERSA_PRO_WIRELESS.DeviceID) == false)
+                                Class_VERSA_PRO_WIRELESS.List_Profile_Init();
 
                             DataCenter.bModified_PerKey_Profile = false;
-                            Panel_Mouse.Panel_Mouse_VERSA_PRO_WIRELESS.Set_Device_Light();
+                            Panel_Mouse_VERSA_PRO_WIRELESS.Set_Device_Light();
 
                             break;
                         case "VID_0DB0&PID_8BA3":
                         case "VID_0DB0&PID_E77E":
                             profileFunction.LoadProfile(1);
 
-                            if (profileFunction.CheckProfile_noLoadProfile(Class_Mouse.Class_VERSA_300_WIRELESS_8K.DeviceID) == false)
-                                Mouse.Class_VERSA_300_WIRELESS_8K.List_Profile_Init();
+                            if (profileFunction.CheckProfile_noLoadProfile(Class_VERSA_300_WIRELESS_8K.DeviceID) == false)
+                                Class_VERSA_300_WIRELESS_8K.List_Profile_Init();
 
                             DataCenter.bModified_PerKey_Profile = false;
-                            Panel_Mouse.Panel_VERSA_300_WIRELESS_8K.Set_Device_Light();
+                            Panel_VERSA_300_WIRELESS_8K.Set_Device_Light();
                             break;
                         case "VID_0DB0&PID_1188":
                             profileFunction.LoadProfile(1);
 
-                            if (profileFunction.CheckProfile_noLoadProfile(Class_Mouse.Class_MOUSE_DOCK_PRO.DeviceID) == false)
-                                Mouse.Class_MOUSE_DOCK_PRO.List_Profile_Init();
+                            if (profileFunction.CheckProfile_noLoadProfile(Class_MOUSE_DOCK_PRO.DeviceID) == false)
+                                Class_MOUSE_DOCK_PRO.List_Profile_Init();
 
                             DataCenter.bModified_PerKey_Profile = false;
                             Panel_MouseDock.Set_Device_Light();
@@ -515,13 +515,13 @@ namespace UC_Mystic_Light
                                       case "VID_0DB0&PID_1620":
                                           profileFunction.LoadProfile(1);
                                           DataCenter.bModified_PerKey_Profile = false;
-                                          Panel_Mouse.Panel_STRIKE_PRO_WIRELESS.UI_Loaded();
+                                          Panel_STRIKE_PRO_WIRELESS.UI_Loaded();
                                           break;
                                       case "VID_0DB0&PID_32C0":
                                       case "VID_0DB0&PID_8E9A":
                                           profileFunction.LoadProfile(1);
                                           DataCenter.bModified_PerKey_Profile = false;
-                                          Panel_Mouse.Panel_STRIKE_700_WIRELESS_8K_HE.UI_Loaded();
+                                          Panel_STRIKE_700_WIRELESS_8K_HE.UI_Loaded();
                                           break;
                                       case "VID_0DB0&PID_0D51":
                                       case "VID_0DB0&PID_0D5B":
@@ -580,13 +580,13 @@ namespace UC_Mystic_Light
                                       case "VID_0DB0&PID_1FC6":
                                           profileFunction.LoadProfile(1);
                                           DataCenter.bModified_PerKey_Profile = false;
-                                          Panel_Mouse.Panel_Mouse_VERSA_PRO_WIRELESS.UI_Loaded();
+                                          Panel_Mouse_VERSA_PRO_WIRELESS.UI_Loaded();
                                           break;
                                       case "VID_0DB0&PID_8BA3":
                                       case "VID_0DB0&PID_E77E":
                                           profileFunction.LoadProfile(1);
                                           DataCenter.bModified_PerKey_Profile = false;
-                                          Panel_Mouse.Panel_VERSA_300_WIRELESS_8K.UI_Loaded();
+                                          Panel_VERSA_300_WIRELESS_8K.UI_Loaded();
                                           break;
                                       case "VID_0DB0&PID_40C1":
                                       case "VID_0DB0&PID_4C42":

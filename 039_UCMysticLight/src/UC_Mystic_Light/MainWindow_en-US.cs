@@ -308,7 +308,7 @@ namespace UC_Mystic_Light
 
                 // Converts the received structures into the UI part list before Initial() builds
                 // controls from it, so this order must stay.
-                StructPartItemToPartItem();
+                PluginClass.StructPartItemToPartItem();
                 Initial();
 
                 // UpdateLayout call - force complete rebuild - layout problem fix

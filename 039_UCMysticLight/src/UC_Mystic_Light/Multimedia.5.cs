@@ -6,7 +6,9 @@ namespace UC_Mystic_Light
     public static partial class Multimedia
     {
         public static Class_VERSA_WIRELESS_MLG_EDITION Device_VERSA_WIRELESS_MLG_EDITION = new Class_VERSA_WIRELESS_MLG_EDITION();
+#if PART_077_JOINED
         public static Class_Mouse_GM20Elite Device_GM20Elite = new Class_Mouse_GM20Elite();
+#endif
         public static Class_GK30 Device_GK30 = new Class_GK30();
 
 
@@ -1151,6 +1153,7 @@ namespace UC_Mystic_Light
         }
         public static void GM20Eilte_LoadDataFromProfile()
         {
+#if PART_077_JOINED // Class_Mouse_GM20Elite lives in the gaming-gear plug-in (077), not yet buildable; see readme-039.md
             byte r = 0xFF;     //紅色
             byte g = 0x00;     //綠色
             byte b = 0x00;     //藍色
@@ -1184,7 +1187,7 @@ namespace UC_Mystic_Light
                 {
                     // SetPickColor touches a WPF panel, so the work is queued on the UI thread
                     // rather than run on the calling thread.
-                    App.Current.Dispatcher.BeginInvoke(
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(
                     new Action(() =>
                     {
                         string val = MainData.GetRegKey("LED", "GM20ELITE_CustomColors");
@@ -1270,6 +1273,7 @@ namespace UC_Mystic_Light
                 MainData.List_PartItem[Index].Speed[1] = speed;
                 MainData.List_PartItem[Index].Brightness[1] = brightness;
             }
+#endif
         }
         /// <summary>
         /// Reads the keyboard's active LED style, brightness, speed and colour into its device

@@ -1095,7 +1095,7 @@ namespace UC_Mystic_Light
         /// Rebuilds MainData.List_PartItem in place from the deserialized list, reusing the same
         /// list object. Integer flags become true only when they equal 1.
         /// </summary>
-        private void StructPartItemToPartItem()
+        internal static void StructPartItemToPartItem()
         {
             if (MainData.List_PartItem == null) MainData.List_PartItem = new List<PartItem>();
             MainData.List_PartItem.Clear();

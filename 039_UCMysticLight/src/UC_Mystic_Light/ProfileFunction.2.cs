@@ -67,20 +67,20 @@ namespace UC_Mystic_Light
                         // direction plus fade-out. The GK41 branch has no Customize action, so a
                         // Customize style leaves the stored direction and fade-out untouched
                         // instead of zeroing them.
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GK41_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GK41_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GK41_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] != UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] != EnumStyle.Customize)
                         {/* 方向鍵關閉 */
                             Multimedia.GK41_Direction = 0;
                             Multimedia.GK41_Fadeout = 0;
@@ -96,20 +96,20 @@ namespace UC_Mystic_Light
                         break;
                     case "VID_0DB0&PID_0B4A":
                     case "VID_0DB0&PID_3C16":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GK41Lite_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GK41Lite_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GK41Lite_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             // Extension holds four comma-separated numbers per key, stored into
                             // columns 1 to 4 of the key table; column 0 is never written here. For
@@ -164,20 +164,20 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0B5A":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                             MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                             MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GK50LP_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GK50LP_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GK50LP_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             
                         }
@@ -188,20 +188,20 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0B5B":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                               MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                              MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                               MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                              MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GK50E_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                        MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GK50E_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GK50E_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             
                         }
@@ -212,20 +212,20 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0B5C":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GK50LP_TKL_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GK50LP_TKL_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GK50LP_TKL_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             
                         }
@@ -236,20 +236,20 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0B5D":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GK50E_TKL_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GK50E_TKL_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GK50E_TKL_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             // This is the same four-values-per-key layout as above. US and KR need
                             // 87 × 4 = 348 entries, EU needs 352 and JP needs 364.
@@ -308,20 +308,20 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0B7A":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GK71_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GK71_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GK71_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             
                         }
@@ -332,20 +332,20 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_CBB6":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Reactive)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Reactive)
                         {/* 方向鍵有效的項目 */
                             Multimedia.STRIKE600_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.STRIKE600_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.STRIKE600_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             
                         }
@@ -356,19 +356,19 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0D30":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Whirlpool ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Whirlpool ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GM30_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Horizon)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                                MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Horizon)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GM30_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GM30_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             // Here each comma-separated entry is one byte, and the colour array is
                             // as long as the string's entry list. An entry that is not a number
@@ -403,14 +403,14 @@ namespace UC_Mystic_Light
                     case "VID_0DB0&PID_0D50":
                         // GM50 has no Customize branch, so a Customize style falls into the last
                         // else and resets direction and fade-out to 0.
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GM50_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.JCORSAIR_Clock ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Meteor ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Ripple)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.JCORSAIR_Clock ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Meteor ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Ripple)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GM50_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GM50_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
@@ -422,16 +422,16 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0D51":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GM51_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GM51_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GM51_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             // The deserialised list replaces the whole zone list for this device
                             // rather than merging with it.
@@ -444,16 +444,16 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_0D5B":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave)
                         {/* 方向鍵有效的項目 */
                             Multimedia.GM51W_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.GM51W_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.GM51W_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             Class_GM51W.List_ZoneData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Class_GM51W.ZoneData>((profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Extension).ToString());
                         }
@@ -464,16 +464,16 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_87CF":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave)
                         {/* 方向鍵有效的項目 */
                             Multimedia.VERSA300Elite_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.VERSA300Elite_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.VERSA300Elite_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             Class_VERSA300Elite.List_ZoneData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Class_VERSA300Elite.ZoneData>((profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Extension).ToString());
                         }
@@ -484,16 +484,16 @@ namespace UC_Mystic_Light
                         }//if
                         break;
                     case "VID_0DB0&PID_BB4B":
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Wave)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Wave)
                         {/* 方向鍵有效的項目 */
                             Multimedia.VERSA_WIRELESS_MLG_EDITION_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Radar)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Radar)
                         {/* 方向鍵和Fadeout有效的項目 */
                             Multimedia.VERSA_WIRELESS_MLG_EDITION_Direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
                             Multimedia.VERSA_WIRELESS_MLG_EDITION_Fadeout = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].FadeOut;
                         }
-                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        else if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             Class_VERSA_WIRELESS_MLG_EDITION.List_ZoneData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Class_VERSA_WIRELESS_MLG_EDITION.ZoneData>((profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Extension).ToString());
                         }
@@ -507,8 +507,8 @@ namespace UC_Mystic_Light
                         // The custom colour string is applied for every style, not only for
                         // Customize.
                         Multimedia.Device_M99Pro.SetCustColor(profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Extension.ToString());
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Trailing ||
-                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.CyclicTrailing
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Trailing ||
+                            MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.CyclicTrailing
                             )
                         {
                             // For the two trailing styles, this overwrites the speed set from
@@ -536,7 +536,7 @@ namespace UC_Mystic_Light
                         // branches.
                         Multimedia.Device_Liberator.ledSetting.direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
 
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             string listString = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Extension.ToString();
                             // The zone list is stored under the profile index, not the device
@@ -577,7 +577,7 @@ namespace UC_Mystic_Light
                         // ledSetting, and does so for every style.
                         Multimedia.Device_Liberator.ledSetting.direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
 
-                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == UC_PartItem.EnumStyle.Customize)
+                        if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
                             string listString = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Extension.ToString();
                             Class_Gamepad.List_Profile_Zone[current_profile_index] = CS_CommonAPI.EX_JSON.JSONDeSerializer<List<Class_Gamepad.ZoneItem>>(listString);

@@ -49,7 +49,7 @@ namespace UC_Mystic_Light
                 // While another page is shown, the loop only checks again every three seconds.
                 // Index and the flags are left alone, so the cycle resumes at the same slot when
                 // the page comes back.
-                if (CurrentLCDPage != LCDPage.HWM)
+                if (CurrentLCDPage != LCDPage.HW_Monitor)
                 {
                     Thread.Sleep(3000);
                     continue;

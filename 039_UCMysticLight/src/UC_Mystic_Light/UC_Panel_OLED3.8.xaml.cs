@@ -111,5 +111,6 @@ public partial class UC_Panel_OLED3 : UserControl
 	public UC_Panel_OLED3()
 	{
 		InitializeComponent();
+		gridEditImage.Children.Add(ImageEditor);
 	}
 }

@@ -472,11 +472,11 @@ namespace UC_Mystic_Light.Animation_3rd
 
                             // KR shares the US layout. Any other language leaves all three layout
                             // roots collapsed, so no key layout is shown.
-                            if (Language == EnumLanguage.US || Language == EnumLanguage.KR)
+                            if (Class_GK50ELITE.Language == EnumLanguage.US || Class_GK50ELITE.Language == EnumLanguage.KR)
                                 LayoutRoot_US.Visibility = Visibility.Visible;
-                            else if (Language == EnumLanguage.EU)
+                            else if (Class_GK50ELITE.Language == EnumLanguage.EU)
                                 LayoutRoot_EU.Visibility = Visibility.Visible;
-                            else if (Language == EnumLanguage.JP)
+                            else if (Class_GK50ELITE.Language == EnumLanguage.JP)
                                 LayoutRoot_JP.Visibility = Visibility.Visible;
 
                             // While a profile is loading, the keyboard is not opened. The UI is

@@ -214,12 +214,12 @@ namespace UC_Mystic_Light.Animation_3rd
                     Dragon.Visibility = Visibility.Hidden;
                     Dragon_w.Visibility = Visibility.Hidden;
 
-                    Array_Storyboard[0] = this.TryFindResource(strResource + "s_" + style.ToString() + Animation_3rd.Multimedia.GM11_Direction.ToString() ) as Storyboard;
+                    Array_Storyboard[0] = this.TryFindResource(strResource + "s_" + style.ToString() + Multimedia.GM11_Direction.ToString() ) as Storyboard;
                     if (Array_Storyboard[0] != null)
                     {
                         Array_Storyboard[0].Begin();
                     }
-                    Array_Storyboard[1] = this.TryFindResource(strResource + "sw_" + style.ToString() + Animation_3rd.Multimedia.GM11_Direction.ToString() ) as Storyboard;
+                    Array_Storyboard[1] = this.TryFindResource(strResource + "sw_" + style.ToString() + Multimedia.GM11_Direction.ToString() ) as Storyboard;
                     if (Array_Storyboard[1] != null)
                     {
                         Array_Storyboard[1].Begin();

@@ -50,7 +50,7 @@ namespace UC_Mystic_Light.Animation_3rd
                 img.BeginInit();
                 img.CacheOption = BitmapCacheOption.OnLoad;
 
-                if (DataCenter.PlatformInfo.UI_Platform == (uint)EnumPlatform.Stealth)
+                if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.EnumPlatform.Stealth)
                 {
                     img.UriSource = new Uri(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\PELRAVEL\\PELRAVEL Center\\Mystic Light\\Images\\MiddleZone\\Style_Button_Liberator", "liberator_stalker.png"));
                 }
@@ -604,7 +604,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
             switch (index_style)
             {
-                case (int)Multimedia.Device_Liberator.LEDStyle.Steady:
+                case (int)Class_Liberator.enum_Style.Steady:
 
                     //亮度
                     MainData.main_window.Grid_Brightness.Visibility = Visibility.Visible;
@@ -685,7 +685,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     MainData.main_window.Slider_Brightness_Basic._slider.Maximum = 5;
                     MainData.main_window.Slider_Brightness_Basic.SetFeedBackValue(brightness);
                     break;
-                case (int)Multimedia.Device_Liberator.LEDStyle.Breath:
+                case (int)Class_Liberator.enum_Style.Breathing:
 
                     //閃爍速度
                     MainData.main_window.Grid_LightSpeed.Visibility = Visibility.Visible;
@@ -793,7 +793,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
                     break;
 
-                case (int)Multimedia.Device_Liberator.LEDStyle.Wave:
+                case (int)Class_Liberator.enum_Style.Wave:
 
                     //閃爍速度
                     MainData.main_window.Grid_LightSpeed.Visibility = Visibility.Visible;
@@ -926,7 +926,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
                     break;
 
-                case (int)Multimedia.Device_Liberator.LEDStyle.ColorCycle:
+                case (int)Class_Liberator.enum_Style.ColorCycle:
 
                     //閃爍速度
                     MainData.main_window.Grid_LightSpeed.Visibility = Visibility.Visible;
@@ -1032,7 +1032,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     MainData.main_window.Slider_Brightness_Basic.SetFeedBackValue(brightness);
                     break;
 
-                case (int)Multimedia.Device_Liberator.LEDStyle.Customize:
+                case (int)Class_Liberator.enum_Style.Customize:
 
                     MainData.main_window.Grid_ColorSetting.Visibility = Visibility.Hidden;
                     MainData.main_window.grid_PerKey_Customize_Introduction.Visibility = Visibility.Visible;
@@ -1041,7 +1041,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
                 // Off hides the colour panel, but it still falls through to the registry write, so
                 // the service gets a preview with style Off.
-                case (int)Multimedia.Device_Liberator.LEDStyle.Off:
+                case (int)Class_Liberator.enum_Style.Off:
 
                     MainData.main_window.Grid_ColorSetting.Visibility = Visibility.Hidden;
 
@@ -1163,9 +1163,9 @@ namespace UC_Mystic_Light.Animation_3rd
                     //取出Style決定UI
                     switch (tmp_ZoneItem.StyleSelectedIndex)
                     {
-                        case (int)Multimedia.Device_Liberator.LED_Style.Steady:
+                        case (int)Class_Liberator.LED_Style.Steady:
 
-                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Steady;
+                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Steady;
 
                             //亮度
                             MainData.main_window.Grid_Brightness_Advanced.Visibility = Visibility.Visible;
@@ -1181,7 +1181,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // The rainbow state is read from the first colour of the style.
                                 // Because ColorBall_Count is 0 at this point, that is always
                                 // colour 1.
-                                RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Multimedia.Device_Liberator.LED_Style.Steady].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
+                                RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Class_Liberator.LED_Style.Steady].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
                                 int tmp_Int_RadionButtonCheckedIndex = 0;
 
                                 if (RGBToggle == true)
@@ -1256,9 +1256,9 @@ namespace UC_Mystic_Light.Animation_3rd
                             MainData.main_window.Slider_Brightness_Advanced.SetFeedBackValue((int)tmp_ZoneItem.List_StyleItem[0].Brightness);
 
                             break;
-                        case (int)Multimedia.Device_Liberator.LED_Style.Breath:
+                        case (int)Class_Liberator.LED_Style.Breath:
 
-                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Breath;
+                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Breathing;
 
                             //閃爍速度
                             MainData.main_window.Grid_LightSpeed_Advanced.Visibility = Visibility.Visible;
@@ -1275,7 +1275,7 @@ namespace UC_Mystic_Light.Animation_3rd
                             MainData.main_window.WrapPanel_ColorSetting_Advanced.Children.Add(MainData.main_window.CheckBox_ColorSetting_Color3);
                             MainData.main_window.WrapPanel_ColorSetting_Advanced.Children.Add(MainData.main_window.CheckBox_ColorSetting_Color4);
 
-                            RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Multimedia.Device_Liberator.LED_Style.Breath].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
+                            RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Class_Liberator.LED_Style.Breath].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
                             int tmp_Int_RadionButtonCheckedIndex1 = 0;
 
                             if (RGBToggle == true)
@@ -1338,9 +1338,9 @@ namespace UC_Mystic_Light.Animation_3rd
                             MainData.main_window.Slider_LightSpeed_Advanced.SetFeedBackValue((int)tmp_ZoneItem.List_StyleItem[1].LightSpeed);
 
                             break;
-                        case (int)Multimedia.Device_Liberator.LED_Style.ColorCycle:
+                        case (int)Class_Liberator.LED_Style.ColorCycle:
 
-                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.ColorCycle;
+                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.ColorCycle;
                             //閃爍速度
                             MainData.main_window.Grid_LightSpeed_Advanced.Visibility = Visibility.Visible;
 
@@ -1356,7 +1356,7 @@ namespace UC_Mystic_Light.Animation_3rd
                             MainData.main_window.WrapPanel_ColorSetting_Advanced.Children.Add(MainData.main_window.CheckBox_ColorSetting_Color3);
                             MainData.main_window.WrapPanel_ColorSetting_Advanced.Children.Add(MainData.main_window.CheckBox_ColorSetting_Color4);
 
-                            RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Multimedia.Device_Liberator.LED_Style.ColorCycle].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
+                            RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Class_Liberator.LED_Style.ColorCycle].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
                             int tmp_Int_RadionButtonCheckedIndex2 = 0;
 
                             if (RGBToggle == true)
@@ -1417,9 +1417,9 @@ namespace UC_Mystic_Light.Animation_3rd
                             MainData.main_window.Slider_LightSpeed_Advanced.SetFeedBackValue((int)tmp_ZoneItem.List_StyleItem[2].LightSpeed);
 
                             break;
-                        case (int)Multimedia.Device_Liberator.LED_Style.Wave:
+                        case (int)Class_Liberator.LED_Style.Wave:
 
-                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Wave;
+                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Wave;
 
                             //閃爍速度
                             MainData.main_window.Grid_LightSpeed_Advanced.Visibility = Visibility.Visible;
@@ -1443,7 +1443,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                 MainData.main_window.WrapPanel_ColorSetting_Advanced.Children.Add(MainData.main_window.CheckBox_ColorSetting_Color3);
                                 MainData.main_window.WrapPanel_ColorSetting_Advanced.Children.Add(MainData.main_window.CheckBox_ColorSetting_Color4);
 
-                                RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Multimedia.Device_Liberator.LED_Style.Wave].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
+                                RGBToggle = tmp_ZoneItem.List_StyleItem[(int)Class_Liberator.LED_Style.Wave].ColorBall_RGB[MainData.main_window.ColorBall_Count].ToggleButton;
                                 int tmp_Int_RadionButtonCheckedIndex3 = 0;
 
                                 if (RGBToggle == true)
@@ -1540,16 +1540,16 @@ namespace UC_Mystic_Light.Animation_3rd
                             {
                                 // The direction buttons are matched by Tag. When several tags
                                 // match, the last one decides the direction.
-                                if (Convert.ToInt32(btn.Tag) == Convert.ToInt32(tmp_ZoneItem.List_StyleItem[(int)Multimedia.Device_Liberator.LED_Style.Wave].Direction))
+                                if (Convert.ToInt32(btn.Tag) == Convert.ToInt32(tmp_ZoneItem.List_StyleItem[(int)Class_Liberator.LED_Style.Wave].Direction))
                                 {
                                     btn.IsChecked = true;
                                     direction = Convert.ToByte(btn.Tag);
                                 }
                             }
                             break;
-                        case (int)Multimedia.Device_Liberator.LED_Style.Off:
+                        case (int)Class_Liberator.LED_Style.Off:
 
-                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Off;
+                            Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Off;
 
                             MainData.main_window.TextBlock_ColorSetting_Advanced.Visibility = Visibility.Hidden;
 
@@ -1628,7 +1628,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // A zone set to Off keeps its previous brightness, speed and
                                 // colours in ledSetting. Only the style fields below change, so
                                 // stale values can still travel in the payload.
-                                if (tmp_ZoneItem1.StyleSelectedIndex != (int)Multimedia.Device_Liberator.LED_Style.Off)
+                                if (tmp_ZoneItem1.StyleSelectedIndex != (int)Class_Liberator.LED_Style.Off)
                                 {
                                     Multimedia.Device_Liberator.ledSetting.brightness = (int)tmp_ZoneItem1.List_StyleItem[tmp_ZoneItem1.StyleSelectedIndex].Brightness;
                                     Multimedia.Device_Liberator.ledSetting.RGBToggle = tmp_ZoneItem1.List_StyleItem[tmp_ZoneItem1.StyleSelectedIndex].ColorBall_RGB[0].ToggleButton;
@@ -1661,9 +1661,9 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // Off, which keeps an out-of-range combo index from reaching the
                                 // service.
                                 Multimedia.Device_Liberator.ledSetting.Customize_style = Multimedia.Device_Liberator.LED_Zone2_Style + 1;
-                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Multimedia.Device_Liberator.LED_Style.Off)
-                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Off;
-                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Multimedia.Device_Liberator.LED_Zone.Zone2;
+                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Class_Liberator.LED_Style.Off)
+                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Off;
+                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Class_Liberator.EnumDeviceZone.Zone2;
 
                                 ledString = "";
 
@@ -1682,7 +1682,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // and sent above.
                                 tmp_ZoneItem1 = Class_Liberator.List_Profile_Zone[Customize_Count][0];
 
-                                if (tmp_ZoneItem1.StyleSelectedIndex != (int)Multimedia.Device_Liberator.LED_Style.Off)
+                                if (tmp_ZoneItem1.StyleSelectedIndex != (int)Class_Liberator.LED_Style.Off)
                                 {
                                     Multimedia.Device_Liberator.ledSetting.brightness = (int)tmp_ZoneItem1.List_StyleItem[tmp_ZoneItem1.StyleSelectedIndex].Brightness;
                                     Multimedia.Device_Liberator.ledSetting.RGBToggle = tmp_ZoneItem1.List_StyleItem[tmp_ZoneItem1.StyleSelectedIndex].ColorBall_RGB[0].ToggleButton;
@@ -1709,9 +1709,9 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // This is the same plus-one shift and Off clamp as for zone 2,
                                 // applied to zone 1's stored style.
                                 Multimedia.Device_Liberator.ledSetting.Customize_style = Multimedia.Device_Liberator.LED_Zone1_Style + 1;
-                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Multimedia.Device_Liberator.LED_Style.Off)
-                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Off;
-                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Multimedia.Device_Liberator.LED_Zone.Zone1;
+                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Class_Liberator.LED_Style.Off)
+                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Off;
+                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Class_Liberator.EnumDeviceZone.Zone1;
 
                                 ledString = "";
 
@@ -1732,9 +1732,9 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // The first combo entry becomes Customize_style 1, and selecting
                                 // past the Off entry is clamped back to Off.
                                 Multimedia.Device_Liberator.ledSetting.Customize_style = ComboBox_Style_Zone2.SelectedIndex + 1;
-                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Multimedia.Device_Liberator.LED_Style.Off)
-                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Off;
-                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Multimedia.Device_Liberator.LED_Zone.Zone2;
+                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Class_Liberator.LED_Style.Off)
+                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Off;
+                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Class_Liberator.EnumDeviceZone.Zone2;
 
                                 ledString = "";
 
@@ -1749,9 +1749,9 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // Zone 1 is sent last. The ledSetting left in memory after this
                                 // handler therefore describes zone 1.
                                 Multimedia.Device_Liberator.ledSetting.Customize_style = ComboBox_Style_Zone1.SelectedIndex + 1;
-                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Multimedia.Device_Liberator.LED_Style.Off)
-                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Multimedia.Device_Liberator.LEDStyle.Off;
-                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Multimedia.Device_Liberator.LED_Zone.Zone1;
+                                if (Multimedia.Device_Liberator.ledSetting.Customize_style > (int)Class_Liberator.LED_Style.Off)
+                                    Multimedia.Device_Liberator.ledSetting.Customize_style = (int)Class_Liberator.enum_Style.Off;
+                                Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Class_Liberator.EnumDeviceZone.Zone1;
 
                                 ledString = "";
 
@@ -1821,7 +1821,7 @@ namespace UC_Mystic_Light.Animation_3rd
                 for (int i = 0; i < MainData.List_PartItem[index].Style.Count - 1; i++)
                 {
                     str1 = MainData.List_PartItem[index].Style[i].ToString();
-                    if (str1 != Class_Liberator.LED_Type.Off.ToString())
+                    if (str1 != EnumStyle.Off.ToString())
                     {
                         sttr2 = MainData.main_entry.TryFindResource("StringStyle" + str1) as string;
 
@@ -1829,7 +1829,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     }
                 }
 
-                sttr2 = MainData.main_entry.TryFindResource("StringStyle" + Class_Liberator.LED_Type.Off.ToString()) as string;
+                sttr2 = MainData.main_entry.TryFindResource("StringStyle" + EnumStyle.Off.ToString()) as string;
 
                 comboBox.Items.Add(sttr2);
             }
@@ -1926,11 +1926,11 @@ namespace UC_Mystic_Light.Animation_3rd
 
                     if (btn.Uid == "1")
                     {
-                        if (DataCenter.PlatformInfo.UI_Platform == (uint)EnumPlatform.Stealth)
+                        if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.EnumPlatform.Stealth)
                         {
                             path_zone1.Fill = new SolidColorBrush(Color.FromRgb(238, 153, 26));
                         }
-                        else if (DataCenter.PlatformInfo.UI_Platform == (uint)EnumPlatform.Vigor)
+                        else if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.EnumPlatform.Vigor)
                         {
                             path_zone1.Fill = new SolidColorBrush(Color.FromRgb(232, 81, 151));
                         }
@@ -1941,15 +1941,15 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         // DeviceZone follows the checked zone button. The later previews for a
                         // single zone depend on it.
-                        Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Multimedia.Device_Liberator.LED_Zone.Zone1;
+                        Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Class_Liberator.EnumDeviceZone.Zone1;
                     }
                     else
                     {
-                        if (DataCenter.PlatformInfo.UI_Platform == (uint)EnumPlatform.Stealth)
+                        if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.EnumPlatform.Stealth)
                         {
                             path_zone2.Fill = new SolidColorBrush(Color.FromRgb(238, 153, 26));
                         }
-                        else if (DataCenter.PlatformInfo.UI_Platform == (uint)EnumPlatform.Vigor)
+                        else if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.EnumPlatform.Vigor)
                         {
                             path_zone2.Fill = new SolidColorBrush(Color.FromRgb(232, 81, 151));
                         }
@@ -1957,7 +1957,7 @@ namespace UC_Mystic_Light.Animation_3rd
                         {
                             path_zone2.Fill = new SolidColorBrush(Color.FromRgb(255, 0, 0));
                         }                            
-                        Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Multimedia.Device_Liberator.LED_Zone.Zone2;
+                        Multimedia.Device_Liberator.ledSetting.DeviceZone = (int)Class_Liberator.EnumDeviceZone.Zone2;
                     }
                 }
                 else
@@ -1966,7 +1966,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
                     if (btn.Uid == "1")
                     {
-                        if (DataCenter.PlatformInfo.UI_Platform == (uint)EnumPlatform.Stealth)
+                        if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.EnumPlatform.Stealth)
                         {
                             path_zone1.Fill = new SolidColorBrush(Color.FromRgb(167, 157, 125));
                         }
@@ -1977,7 +1977,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     }
                     else
                     {
-                        if (DataCenter.PlatformInfo.UI_Platform == (uint)EnumPlatform.Stealth)
+                        if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.EnumPlatform.Stealth)
                         {
                             path_zone2.Fill = new SolidColorBrush(Color.FromRgb(167, 157, 125));
                         }
@@ -2005,7 +2005,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     Class_Liberator.ZoneItem tmp_ListZoneCollect = Class_Liberator.List_Profile_Zone[MainData.main_window.CurrentProfileIndex - 1][i];
 
                     // An Off zone is drawn with a fully transparent fill.
-                    if (tmp_ListZoneCollect.StyleSelectedIndex == (int)Multimedia.Device_Liberator.LED_Style.Off)
+                    if (tmp_ListZoneCollect.StyleSelectedIndex == (int)Class_Liberator.LED_Style.Off)
                     {
                         Class_Liberator.List_Zone_Path[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
 

@@ -447,7 +447,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                         // tint.
                                         if (PKS.LEDStyle == Class_PerKey.Enum_ComboBox_LED_Style_V6.Off || (PKS.ColorBall_RGB[0].ColorR == 0 && PKS.ColorBall_RGB[0].ColorG == 0 && PKS.ColorBall_RGB[0].ColorB == 0))
                                             alpha = 0;
-                                        Class_PerKey.PerKey_RadioButtonList_US[n].Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(alpha, PKS.ColorBall_RGB[0].ColorR, PKS.ColorBall_RGB[0].ColorG, PKS.ColorBall_RGB[0].ColorB));
+                                        Class_PerKey.PerKey_RadioButtonList_US[n].Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(alpha, (byte)PKS.ColorBall_RGB[0].ColorR, (byte)PKS.ColorBall_RGB[0].ColorG, (byte)PKS.ColorBall_RGB[0].ColorB));
                                         // The white stroke has zero thickness here, so no key
                                         // starts with a visible outline.
                                         Class_PerKey.PerKey_RadioButtonList_US[n].Stroke = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
@@ -550,7 +550,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                         byte alpha = 0x66;
                                         if (PKS.LEDStyle == Class_PerKey.Enum_ComboBox_LED_Style_V6.Off || (PKS.ColorBall_RGB[0].ColorR == 0 && PKS.ColorBall_RGB[0].ColorG == 0 && PKS.ColorBall_RGB[0].ColorB == 0))
                                             alpha = 0;
-                                        Class_PerKey.PerKey_RadioButtonList_JP[n].Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(alpha, PKS.ColorBall_RGB[0].ColorR, PKS.ColorBall_RGB[0].ColorG, PKS.ColorBall_RGB[0].ColorB));
+                                        Class_PerKey.PerKey_RadioButtonList_JP[n].Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(alpha, (byte)PKS.ColorBall_RGB[0].ColorR, (byte)PKS.ColorBall_RGB[0].ColorG, (byte)PKS.ColorBall_RGB[0].ColorB));
                                         Class_PerKey.PerKey_RadioButtonList_JP[n].Stroke = new SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
                                         Class_PerKey.PerKey_RadioButtonList_JP[n].StrokeThickness = 0;
                                     }

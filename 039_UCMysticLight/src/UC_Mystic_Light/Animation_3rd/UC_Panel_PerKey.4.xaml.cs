@@ -45,12 +45,12 @@ namespace UC_Mystic_Light.Animation_3rd
                 // gives -1 and the lookup throws.
                 int DeviceDataIndex = MainData.List_PartItem.FindIndex(x => x.MainDevice == MainDeviceName);
                 int StyleSelectedIndex =
-                    Animation.Class_PerKey.List_Profile_PerKey
+                    Class_PerKey.List_Profile_PerKey
                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                     .DeviceData[DeviceDataIndex].StyleSelectIndex;
 
                 PerKey_Customized_Item MyPerKey =
-                    Animation.Class_PerKey.List_Profile_PerKey
+                    Class_PerKey.List_Profile_PerKey
                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                     .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex].PerKey_Cust_Item;
 
@@ -87,13 +87,13 @@ namespace UC_Mystic_Light.Animation_3rd
 
                 DeviceDataIndex = MainData.List_PartItem.FindIndex(x => x.MainDevice == MainDeviceName);
                 StyleSelectedIndex =
-                    Animation.Class_PerKey.List_Profile_PerKey
+                    Class_PerKey.List_Profile_PerKey
                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                     .DeviceData[DeviceDataIndex].StyleSelectIndex;
 
 
                 MyPerKey =
-                    Animation.Class_PerKey.List_Profile_PerKey
+                    Class_PerKey.List_Profile_PerKey
                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                     .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex].PerKey_Cust_Item;
 
@@ -101,9 +101,9 @@ namespace UC_Mystic_Light.Animation_3rd
                 // Each layout has its own key list and overlay. The index i into
                 // List_PerKey_KeySetting assumes the key list and the settings list share the same
                 // order and length.
-                switch (Animation.Class_PerKey.Language)
+                switch (Class_PerKey.Language)
                 {
-                    case Animation.Class_PerKey.EnumLanguage.US:
+                    case Class_PerKey.EnumLanguage.US:
 
 
                         Point_Key_End = e.GetPosition(PerKey_LayoutRoot_US);
@@ -114,11 +114,11 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         RadioButton_US_OverStyleMask.Visibility = Visibility.Hidden;
 
-                        for (int i = 0; i < Animation.Class_PerKey.PerKey_RadioButtonList_US.Count; i++)
+                        for (int i = 0; i < Class_PerKey.PerKey_RadioButtonList_US.Count; i++)
                         {
                             bool IsContainedinArea;
 
-                            Path KeySetting = Animation.Class_PerKey.PerKey_RadioButtonList_US[i];
+                            Path KeySetting = Class_PerKey.PerKey_RadioButtonList_US[i];
 
                             // Key bounds come from Margin, Width and Height. This only matches
                             // pointer positions taken relative to the layout root if each key is
@@ -132,10 +132,10 @@ namespace UC_Mystic_Light.Animation_3rd
                             {
 
 
-                                Animation.Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(0, 0, 0));
-                                Animation.Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 3;
+                                Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(0, 0, 0));
+                                Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 3;
 
-                                Animation.Class_PerKey.List_Profile_PerKey
+                                Class_PerKey.List_Profile_PerKey
                                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                                     .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex]
                                     .PerKey_Cust_Item.List_PerKey_KeySetting[i].isKeySelected = true;
@@ -150,10 +150,10 @@ namespace UC_Mystic_Light.Animation_3rd
 
                                 if (false == bCtrlPressed)
                                 {
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 0;
+                                    Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
+                                    Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 0;
 
-                                    Animation.Class_PerKey.List_Profile_PerKey
+                                    Class_PerKey.List_Profile_PerKey
                                         .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                                         .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex]
                                         .PerKey_Cust_Item.List_PerKey_KeySetting[i].isKeySelected = false;
@@ -164,7 +164,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         break;
 
-                    case Animation.Class_PerKey.EnumLanguage.JP:
+                    case Class_PerKey.EnumLanguage.JP:
 
 
                         Point_Key_End = e.GetPosition(PerKey_LayoutRoot_JP);
@@ -175,11 +175,11 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         RadioButton_JP_OverStyleMask.Visibility = Visibility.Hidden;
 
-                        for (int i = 0; i < Animation.Class_PerKey.PerKey_RadioButtonList_JP.Count; i++)
+                        for (int i = 0; i < Class_PerKey.PerKey_RadioButtonList_JP.Count; i++)
                         {
                             bool IsContainedinArea;
 
-                            Path KeySetting = Animation.Class_PerKey.PerKey_RadioButtonList_JP[i];
+                            Path KeySetting = Class_PerKey.PerKey_RadioButtonList_JP[i];
 
                             Rect ElementArea = new Rect(KeySetting.Margin.Left, KeySetting.Margin.Top, KeySetting.Width, KeySetting.Height);
 
@@ -188,7 +188,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
                             if (true == IsContainedinArea)
                             {
-                                if ("RadioButton_JP_Enter" == Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].Name)
+                                if ("RadioButton_JP_Enter" == Class_PerKey.PerKey_RadioButtonList_JP[i].Name)
                                 {
                                     // The JP Enter key is not a rectangle. Its bounds are split
                                     // into a full-width top band 75 units high and a lower band
@@ -203,18 +203,18 @@ namespace UC_Mystic_Light.Animation_3rd
                                     // not count.
                                     if(false == SelectedArea2.IntersectsWith(ElementArea1) && false == SelectedArea2.IntersectsWith(ElementArea2))
                                     {
-                                        Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
-                                        Animation.Class_PerKey.List_Profile_PerKey
+                                        Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
+                                        Class_PerKey.List_Profile_PerKey
                                    .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                                    .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex]
                                    .PerKey_Cust_Item.List_PerKey_KeySetting[i].isKeySelected = false;
                                         continue;
                                     }
                                 }
-                                Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromRgb(0, 0, 0));
-                                Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 3;
+                                Class_PerKey.PerKey_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromRgb(0, 0, 0));
+                                Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 3;
 
-                                Animation.Class_PerKey.List_Profile_PerKey
+                                Class_PerKey.List_Profile_PerKey
                                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                                     .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex]
                                     .PerKey_Cust_Item.List_PerKey_KeySetting[i].isKeySelected = true;
@@ -226,9 +226,9 @@ namespace UC_Mystic_Light.Animation_3rd
 
                                 if (false == bCtrlPressed)
                                 {
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
+                                    Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
 
-                                    Animation.Class_PerKey.List_Profile_PerKey
+                                    Class_PerKey.List_Profile_PerKey
                                         .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                                         .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex]
                                         .PerKey_Cust_Item.List_PerKey_KeySetting[i].isKeySelected = false;
@@ -248,20 +248,20 @@ namespace UC_Mystic_Light.Animation_3rd
 
                 DeviceDataIndex = MainData.List_PartItem.FindIndex(x => x.MainDevice == MainDeviceName);
                 StyleSelectedIndex =
-                    Animation.Class_PerKey.List_Profile_PerKey
+                    Class_PerKey.List_Profile_PerKey
                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                     .DeviceData[DeviceDataIndex].StyleSelectIndex;
 
 
                 MyPerKey =
-                    Animation.Class_PerKey.List_Profile_PerKey
+                    Class_PerKey.List_Profile_PerKey
                     .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                     .DeviceData[DeviceDataIndex].StyleData[StyleSelectedIndex].PerKey_Cust_Item;
 
 
-                switch (Animation.Class_PerKey.Language)
+                switch (Class_PerKey.Language)
                 {
-                    case Animation.Class_PerKey.EnumLanguage.US:
+                    case Class_PerKey.EnumLanguage.US:
                         // When no button is pressed, start and end are the same point. The
                         // rectangle is zero-size and acts as a point test for hover.
                         Point_Key_Start = e.GetPosition(PerKey_LayoutRoot_US);
@@ -272,11 +272,11 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         RadioButton_US_OverStyleMask.Visibility = Visibility.Hidden;
 
-                        for (int i = 0; i < Animation.Class_PerKey.PerKey_RadioButtonList_US.Count; i++)
+                        for (int i = 0; i < Class_PerKey.PerKey_RadioButtonList_US.Count; i++)
                         {
                             bool IsContainedinArea;
 
-                            Path KeySetting = Animation.Class_PerKey.PerKey_RadioButtonList_US[i];
+                            Path KeySetting = Class_PerKey.PerKey_RadioButtonList_US[i];
                             Rect ElementArea = new Rect(KeySetting.Margin.Left, KeySetting.Margin.Top, KeySetting.Width, KeySetting.Height);
 
                             // Only unselected keys get the hover highlight. Selected keys keep
@@ -289,28 +289,28 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // method returns, so later keys in the list keep whatever stroke
                                 // they had.
                                 if (true == IsContainedinArea
-                                    && false == Animation.DataCenter.bModified_PerKey_Close)
+                                    && false == DataCenter.bModified_PerKey_Close)
                                 {
                                     RadioButton_US_OverStyleMask.Visibility = Visibility.Visible;
                                     RadioButton_US_OverStyleMask.Data = KeySetting.Data;
                                     RadioButton_US_OverStyleMask.Width = KeySetting.Width;
                                     RadioButton_US_OverStyleMask.Height = KeySetting.Height;
                                     RadioButton_US_OverStyleMask.Margin = KeySetting.Margin;
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 3;
+                                    Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
+                                    Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 3;
 
                                     return;
                                 }
                                 else
                                 {
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 0;
+                                    Class_PerKey.PerKey_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
+                                    Class_PerKey.PerKey_RadioButtonList_US[i].StrokeThickness = 0;
                                 }
                             }
                         }
                         break;
 
-                    case Animation.Class_PerKey.EnumLanguage.JP:
+                    case Class_PerKey.EnumLanguage.JP:
 
                         Point_Key_Start = e.GetPosition(PerKey_LayoutRoot_JP);
                         Point_Key_End = e.GetPosition(PerKey_LayoutRoot_JP);
@@ -320,11 +320,11 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         RadioButton_JP_OverStyleMask.Visibility = Visibility.Hidden;
 
-                        for (int i = 0; i < Animation.Class_PerKey.PerKey_RadioButtonList_JP.Count; i++)
+                        for (int i = 0; i < Class_PerKey.PerKey_RadioButtonList_JP.Count; i++)
                         {
                             bool IsContainedinArea;
 
-                            Path KeySetting = Animation.Class_PerKey.PerKey_RadioButtonList_JP[i];
+                            Path KeySetting = Class_PerKey.PerKey_RadioButtonList_JP[i];
                             Rect ElementArea = new Rect(KeySetting.Margin.Left, KeySetting.Margin.Top, KeySetting.Width, KeySetting.Height);
 
                             if (false == MyPerKey.List_PerKey_KeySetting[i].isKeySelected)
@@ -332,9 +332,9 @@ namespace UC_Mystic_Light.Animation_3rd
                                 IsContainedinArea = ElementArea.IntersectsWith(SelectedArea2);
 
                                 if (true == IsContainedinArea
-                                    && false == Animation.DataCenter.bModified_PerKey_Close)
+                                    && false == DataCenter.bModified_PerKey_Close)
                                 {
-                                    if ("RadioButton_JP_Enter" == Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].Name)
+                                    if ("RadioButton_JP_Enter" == Class_PerKey.PerKey_RadioButtonList_JP[i].Name)
                                     {
                                         Rect ElementArea1 = new Rect(RadioButton_JP_Enter.Margin.Left, RadioButton_JP_Enter.Margin.Top, RadioButton_JP_Enter.Width, 75);
                                         Rect ElementArea2 = new Rect(RadioButton_JP_Enter.Margin.Left + 20, RadioButton_JP_Enter.Margin.Top + 75,
@@ -345,7 +345,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                         // the overlay.
                                         if (false == SelectedArea2.IntersectsWith(ElementArea1) && false == SelectedArea2.IntersectsWith(ElementArea2))
                                         {
-                                            Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
+                                            Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
                                             continue;
                                         }
                                     }
@@ -354,14 +354,14 @@ namespace UC_Mystic_Light.Animation_3rd
                                     RadioButton_JP_OverStyleMask.Width = KeySetting.Width;
                                     RadioButton_JP_OverStyleMask.Height = KeySetting.Height;
                                     RadioButton_JP_OverStyleMask.Margin = KeySetting.Margin;
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 3;
+                                    Class_PerKey.PerKey_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromRgb(255, 255, 255));
+                                    Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 3;
 
                                     return;
                                 }
                                 else
                                 {
-                                    Animation.Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
+                                    Class_PerKey.PerKey_RadioButtonList_JP[i].StrokeThickness = 0;
                                 }
                             }
                         }
@@ -428,32 +428,32 @@ namespace UC_Mystic_Light.Animation_3rd
             // matches, FindIndex returns -1 and the DeviceData index below throws.
             int DeviceDataIndex = MainData.List_PartItem.FindIndex(x => x.MainDevice == "VID_1462&PID_1565");
             int StyleSelectedIndex =
-                Animation.Class_PerKey.List_Profile_PerKey
+                Class_PerKey.List_Profile_PerKey
                 .ProfileData[MainData.main_window.CurrentProfileIndex - 1]
                 .DeviceData[DeviceDataIndex].StyleSelectIndex;
 
-            DeviceSetting MyDeviceSetting = Animation.Class_PerKey.List_Profile_PerKey.ProfileData[MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceDataIndex];
+            DeviceSetting MyDeviceSetting = Class_PerKey.List_Profile_PerKey.ProfileData[MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceDataIndex];
 
 
             // The mask is cleared first, so only the one key set below stays selected and nothing
             // from an earlier call survives.
-            Array.Clear(Animation.Multimedia.Device_PerKey.Selected_Key, 0, Animation.Multimedia.Device_PerKey.Selected_Key.Length);
+            Array.Clear(Multimedia.Device_PerKey.Selected_Key, 0, Multimedia.Device_PerKey.Selected_Key.Length);
 
             if (EnumStyle.Customize == MyDeviceSetting.StyleData[StyleSelectedIndex].Style)
             {
-                switch (Animation.Class_PerKey.Language)
+                switch (Class_PerKey.Language)
                 {
-                    case Animation.Class_PerKey.EnumLanguage.US:
+                    case Class_PerKey.EnumLanguage.US:
                         int Key_US = KeyIndex;
                         // Packs a key index into the bitmask as byte index >> 3 and bit index & 7.
                         // For example, key 21 sets bit 5 of byte 2, so the index must stay below 8
                         // times the array length.
-                        Animation.Multimedia.Device_PerKey.Selected_Key[Key_US >> 3] |= (byte)(1 << (Key_US & 0x07));
+                        Multimedia.Device_PerKey.Selected_Key[Key_US >> 3] |= (byte)(1 << (Key_US & 0x07));
                         break;
 
-                    case Animation.Class_PerKey.EnumLanguage.JP:
+                    case Class_PerKey.EnumLanguage.JP:
                         int Key_JP = KeyIndex;
-                        Animation.Multimedia.Device_PerKey.Selected_Key[Key_JP >> 3] |= (byte)(1 << (Key_JP & 0x07));
+                        Multimedia.Device_PerKey.Selected_Key[Key_JP >> 3] |= (byte)(1 << (Key_JP & 0x07));
                         break;
                 }
             }
@@ -464,7 +464,7 @@ namespace UC_Mystic_Light.Animation_3rd
                 // 32 bytes.
                 for (int i = 0; i < 32; i++)
                 {
-                    Animation.Multimedia.Device_PerKey.Selected_Key[i] = 0xff;
+                    Multimedia.Device_PerKey.Selected_Key[i] = 0xff;
                 }
             }
         }

@@ -11,8 +11,8 @@ namespace UC_Mystic_Light.Animation_3rd
             int DeviceIndex = UC_Mystic_Light.MainData.List_PartItem.FindIndex(x => x.MainDevice == UC_Mystic_Light.Animation_3rd.UC_Panel_PerKey.MainDeviceName);
             // CurrentProfileIndex counts from 1, so 1 is subtracted. If no part matches
             // MainDeviceName, FindIndex gives -1 and the DeviceData lookup throws.
-            int style_index = UC_Mystic_Light.Animation_3rd.Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex].StyleSelectIndex;
-            UC_Mystic_Light.DeviceSetting Temp_DeviceSeting = UC_Mystic_Light.Animation_3rd.Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex];
+            int style_index = Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex].StyleSelectIndex;
+            UC_Mystic_Light.DeviceSetting Temp_DeviceSeting = Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex];
             // The music flag is cleared before any effect is programmed, and the short sleep gives
             // a reader of the flag time to see the change before the keys are reprogrammed. Music
             // mode turns the flag back on at the end of its own case.
@@ -184,7 +184,7 @@ namespace UC_Mystic_Light.Animation_3rd
                         // Customize gives every key its own style, speed and colours from the key
                         // list, in place of one style for the whole board.
                         PerKey_Customized_Item Temp_Customize = Temp_DeviceSeting.StyleData[style_index].PerKey_Cust_Item;
-                        System.Collections.Generic.List<UC_Mystic_Light.Animation_3rd.Class_PerKey.PerKey_KeySetting> List_KeySeting = Temp_Customize.List_PerKey_KeySetting;
+                        System.Collections.Generic.List<Class_PerKey.PerKey_KeySetting> List_KeySeting = Temp_Customize.List_PerKey_KeySetting;
                         System.Collections.Generic.List<int> List_SelectKeyGroup = new System.Collections.Generic.List<int>();
                         for (int i = 0; i < List_KeySeting.Count; i++)
                         {
@@ -195,29 +195,29 @@ namespace UC_Mystic_Light.Animation_3rd
                             list_Color.Clear();
                             switch (List_KeySeting[i].LEDStyle)
                             {
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Off:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Off:
                                     {
                                         PerKey_Effect = 6;
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Steady:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Steady:
                                     {
                                         PerKey_Effect = 1;
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Breath:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Breath:
                                     {
                                         PerKey_Effect = 2;
                                         Slider_Period = List_KeySeting[i].CurrentSpeed;
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.ColorCycle:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.ColorCycle:
                                     {
                                         PerKey_Effect = 3;
                                         Slider_Period = List_KeySeting[i].CurrentSpeed;
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Wave:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Wave:
                                     {
                                         PerKey_Effect = 4;
                                         Slider_Period = List_KeySeting[i].CurrentSpeed;
@@ -228,20 +228,20 @@ namespace UC_Mystic_Light.Animation_3rd
                                         PerKey_WaveDirection_Value = List_KeySeting[i].WaveDirection;
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Disco:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Disco:
                                     {
                                         PerKey_Effect = 0;
                                         Slider_Period = List_KeySeting[i].CurrentSpeed;
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Reactive:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Reactive:
                                     {
                                         PerKey_Effect = 5;
                                         Slider_Period = List_KeySeting[i].CurrentSpeed;
                                         PerKey_WaveDirection_Value = 0;
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Ripple:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Ripple:
                                     {
                                         // Ripple and Comet are programmed per group, not per key.
                                         // The first key met in a group selects every later key of
@@ -329,7 +329,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                         }
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Comet:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Comet:
                                     {
                                         if (!List_SelectKeyGroup.Contains(List_KeySeting[i].Group))
                                         {
@@ -403,7 +403,7 @@ namespace UC_Mystic_Light.Animation_3rd
                             // pass.
                             switch (List_KeySeting[i].LEDStyle)
                             {
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Reactive:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Reactive:
                                     {
                                         // Ball 1 is an optional edge colour and ball 0 is the peak
                                         // at 50. When ball 1 is turned off, the edges fade from
@@ -434,10 +434,10 @@ namespace UC_Mystic_Light.Animation_3rd
                                         });
                                         break;
                                     }
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Off:
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Disco:
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Ripple:
-                                case UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Comet:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Off:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Disco:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Ripple:
+                                case Class_PerKey.Enum_ComboBox_LED_Style_V6.Comet:
                                     break;
                                 default:
                                     {
@@ -484,7 +484,7 @@ namespace UC_Mystic_Light.Animation_3rd
                             }
                             // Key index 44 is never programmed one by one here. Ripple and Comet
                             // keys were already sent by group.
-                            if (List_KeySeting[i].LEDStyle != UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Ripple && List_KeySeting[i].LEDStyle != UC_Mystic_Light.Animation_3rd.Class_PerKey.Enum_ComboBox_LED_Style_V6.Comet && List_KeySeting[i].KeyIndex != 44)
+                            if (List_KeySeting[i].LEDStyle != Class_PerKey.Enum_ComboBox_LED_Style_V6.Ripple && List_KeySeting[i].LEDStyle != Class_PerKey.Enum_ComboBox_LED_Style_V6.Comet && List_KeySeting[i].KeyIndex != 44)
                             {
                                 PerKey_Set_SelectedKey(List_KeySeting[i].KeyIndex);
                                 Multimedia.Device_PerKey.Set_SelectedKey();
@@ -570,8 +570,8 @@ namespace UC_Mystic_Light.Animation_3rd
         private void Set_ColorBall_Rainbow()
         {
             int DeviceIndex = UC_Mystic_Light.MainData.List_PartItem.FindIndex(x => x.MainDevice == UC_Mystic_Light.Animation_3rd.UC_Panel_PerKey.MainDeviceName);
-            int style_index = UC_Mystic_Light.Animation_3rd.Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex].StyleSelectIndex;
-            UC_Mystic_Light.EnumStyle Temp_Style = UC_Mystic_Light.Animation_3rd.Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex].StyleData[style_index].Style;
+            int style_index = Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex].StyleSelectIndex;
+            UC_Mystic_Light.EnumStyle Temp_Style = Class_PerKey.List_Profile_PerKey.ProfileData[UC_Mystic_Light.MainData.main_window.CurrentProfileIndex - 1].DeviceData[DeviceIndex].StyleData[style_index].Style;
             switch (Temp_Style)
             {
                 case UC_Mystic_Light.EnumStyle.Reactive:

@@ -15,5 +15,9 @@ namespace UC_Mystic_Light.Animation_3rd
         private Style StyleResource;
 
         private bool bCustSel;
+
+        /// <summary>The storyboard the current effect runs, and the pause before a new one starts.</summary>
+        private Storyboard[] Array_Storyboard = new Storyboard[1];
+        private int SleepTime = 10;
     }
 }

@@ -118,7 +118,7 @@ namespace UC_Mystic_Light.Animation_3rd
                 // right, 1 right to left, 2 top to bottom, 3 bottom to top; any other value starts
                 // nothing.
                 case EnumStyle.Wave:
-                    switch (DataCenter.Multimedia.VERSA300Elite_Direction)
+                    switch (Multimedia.VERSA300Elite_Direction)
                     {
                         default:
                             break;
@@ -179,7 +179,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     // top. Changing one mapping does not change the other.
                     if (bRainbowMode)
                     {
-                        switch (DataCenter.Multimedia.VERSA300Elite_Direction)
+                        switch (Multimedia.VERSA300Elite_Direction)
                         {
                             default:
                                 break;
@@ -219,7 +219,7 @@ namespace UC_Mystic_Light.Animation_3rd
                         Radar_LR_RL.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(RAlpha, In_ColorValue[0], In_ColorValue[1], In_ColorValue[2]));
                         Radar_TB.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(RAlpha, In_ColorValue[0], In_ColorValue[1], In_ColorValue[2]));
 
-                        switch (DataCenter.Multimedia.VERSA300Elite_Direction)
+                        switch (Multimedia.VERSA300Elite_Direction)
                         {
                             default:
                                 break;

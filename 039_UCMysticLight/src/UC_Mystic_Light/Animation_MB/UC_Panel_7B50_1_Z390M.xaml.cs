@@ -126,7 +126,7 @@ namespace UC_Mystic_Light.Animation_MB
                     bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
                     if (loadingisRun == false)
                     {
-                        App.Current.Dispatcher.BeginInvoke(new Action(() =>
+                        System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible;
                             MainData.main_window.story.Begin();
@@ -162,7 +162,7 @@ namespace UC_Mystic_Light.Animation_MB
 
                     // Bitmap and control updates must run on the UI thread, so the result is
                     // marshalled back from the worker task.
-                    App.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         if (File.Exists(SavePath + SaveName))
                         {

@@ -169,7 +169,7 @@ namespace UC_Mystic_Light.Animation_MB
 
                     if (!loadingisRun)
                     {
-                        App.Current.Dispatcher.BeginInvoke(new Action(() =>
+                        System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible;
                             MainData.main_window.story.Begin();
@@ -230,7 +230,7 @@ namespace UC_Mystic_Light.Animation_MB
 
                     // Image loading and visibility changes must run on the UI thread, so they are
                     // marshalled through the dispatcher from the background task.
-                    App.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         if (File.Exists(SavePath + SaveName))
                         {

@@ -1,6 +1,7 @@
 namespace UC_Mystic_Light.Animation_MB
 {
     using CS_CommonAPI;
+    using DataCenter = UC_Mystic_Light.DataCenter;
     using System;
     using System.CodeDom.Compiler;
     using System.Collections.Generic;

@@ -12,6 +12,7 @@ namespace UC_Mystic_Light.Animation_MB
     using System.Windows.Shapes;
     using System.Threading;
     using CS_CommonAPI;
+    using DataCenter = UC_Mystic_Light.DataCenter;
     using System.Threading.Tasks;
 
     public partial class UC_Panel_7C90_1_B550 : UserControl

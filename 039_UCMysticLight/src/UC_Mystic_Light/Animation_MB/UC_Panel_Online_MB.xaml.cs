@@ -11,6 +11,7 @@ namespace UC_Mystic_Light.Animation_MB
     using System.Threading.Tasks;
     using static UC_Mystic_Light.MainData;
     using CS_CommonAPI;
+    using DataCenter = UC_Mystic_Light.DataCenter;
     using Windows.System.UserProfile;
     using System.IO.Compression;
     using System.Drawing;

@@ -107,13 +107,13 @@ namespace UC_Mystic_Light.Animation_VGA
             switch (In_StyleIndex)
             {
                 case 1: // Wave
-                    MainData.AllGlobalVar.GetRegKey("LED", "VGA DIRECTION");
+                    MainData.GetRegKey("LED", "VGA DIRECTION");
                     //check direction
                     if (bRainbowMode.Equals(true))
                     {
                         // Direction 1 selects "way2", which slides from X=300 to X=-300 (right to
                         // left). Any other value slides left to right.
-                        if (MainData.AllGlobalVar.main_window.CurrentDirection.Equals(1))
+                        if (MainData.main_window.CurrentDirection.Equals(1))
                         {
                             // TryFindResource returns null for a missing key. The null checks
                             // below then skip Begin, but the container is still made visible with
@@ -135,22 +135,22 @@ namespace UC_Mystic_Light.Animation_VGA
                     }
                     else if (bRainbowMode.Equals(false))
                     {
-                        if (MainData.AllGlobalVar.main_window.CurrentDirection.Equals(1))
+                        if (MainData.main_window.CurrentDirection.Equals(1))
                         {
                             // Each colour fills one 100-px third of the 300-px strip. The canvas
                             // is then slid ±300 px over 2 s, which is 150 px/s.
                             Wave_3color_path1_c1_way2.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][0],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][1],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][2]));
+                                                            MainData.main_window.Array_MultiColorValue[0][0],
+                                                            MainData.main_window.Array_MultiColorValue[0][1],
+                                                            MainData.main_window.Array_MultiColorValue[0][2]));
                             Wave_3color_path1_c2_way2.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][0],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][1],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][2]));
+                                                            MainData.main_window.Array_MultiColorValue[1][0],
+                                                            MainData.main_window.Array_MultiColorValue[1][1],
+                                                            MainData.main_window.Array_MultiColorValue[1][2]));
                             Wave_3color_path1_c3_way2.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][0],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][1],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][2]));
+                                                            MainData.main_window.Array_MultiColorValue[2][0],
+                                                            MainData.main_window.Array_MultiColorValue[2][1],
+                                                            MainData.main_window.Array_MultiColorValue[2][2]));
                             Array_Storyboard[0] = this.TryFindResource("Wave_3color_way2") as System.Windows.Media.Animation.Storyboard;
                             if (Array_Storyboard[0] != null)
                             {
@@ -160,17 +160,17 @@ namespace UC_Mystic_Light.Animation_VGA
                         else
                         {
                             Wave_3color_path1_c1_way1.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][0],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][1],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][2]));
+                                                            MainData.main_window.Array_MultiColorValue[0][0],
+                                                            MainData.main_window.Array_MultiColorValue[0][1],
+                                                            MainData.main_window.Array_MultiColorValue[0][2]));
                             Wave_3color_path1_c2_way1.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][0],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][1],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][2]));
+                                                            MainData.main_window.Array_MultiColorValue[1][0],
+                                                            MainData.main_window.Array_MultiColorValue[1][1],
+                                                            MainData.main_window.Array_MultiColorValue[1][2]));
                             Wave_3color_path1_c3_way1.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][0],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][1],
-                                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][2]));
+                                                            MainData.main_window.Array_MultiColorValue[2][0],
+                                                            MainData.main_window.Array_MultiColorValue[2][1],
+                                                            MainData.main_window.Array_MultiColorValue[2][2]));
                             Array_Storyboard[0] = this.TryFindResource("Wave_3color_way1") as System.Windows.Media.Animation.Storyboard;
                             if (Array_Storyboard[0] != null)
                             {
@@ -200,17 +200,17 @@ namespace UC_Mystic_Light.Animation_VGA
                         // The three layers share the full strip, and the storyboard fades them in
                         // turn over a 3 s loop. c1 is at full opacity at 0 s and again at 3 s.
                         ColorCycle_3color_c1.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][0],
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][1],
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][2]));
+                                                    MainData.main_window.Array_MultiColorValue[0][0],
+                                                    MainData.main_window.Array_MultiColorValue[0][1],
+                                                    MainData.main_window.Array_MultiColorValue[0][2]));
                         ColorCycle_3color_c2.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][0],
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][1],
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][2]));
+                                                    MainData.main_window.Array_MultiColorValue[1][0],
+                                                    MainData.main_window.Array_MultiColorValue[1][1],
+                                                    MainData.main_window.Array_MultiColorValue[1][2]));
                         ColorCycle_3color_c3.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][0],
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][1],
-                                                    MainData.AllGlobalVar.main_window.Array_MultiColorValue[2][2]));
+                                                    MainData.main_window.Array_MultiColorValue[2][0],
+                                                    MainData.main_window.Array_MultiColorValue[2][1],
+                                                    MainData.main_window.Array_MultiColorValue[2][2]));
                         Array_Storyboard[0] = this.TryFindResource("ColorCycle_3color") as System.Windows.Media.Animation.Storyboard;
                         if (Array_Storyboard[0] != null)
                         {
@@ -259,13 +259,13 @@ namespace UC_Mystic_Light.Animation_VGA
                     // There is no rainbow variant, so bRainbowMode is not read. c1 fades in over
                     // 0–1 s and c2 over 2–3 s, in a 4 s loop.
                     Fade_in_2color_c1.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][0],
-                                                MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][1],
-                                                MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][2]));
+                                                MainData.main_window.Array_MultiColorValue[0][0],
+                                                MainData.main_window.Array_MultiColorValue[0][1],
+                                                MainData.main_window.Array_MultiColorValue[0][2]));
                     Fade_in_2color_c2.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                                MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][0],
-                                                MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][1],
-                                                MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][2]));
+                                                MainData.main_window.Array_MultiColorValue[1][0],
+                                                MainData.main_window.Array_MultiColorValue[1][1],
+                                                MainData.main_window.Array_MultiColorValue[1][2]));
                     Array_Storyboard[0] = this.TryFindResource("Fade_in_2color") as System.Windows.Media.Animation.Storyboard;
                     if (Array_Storyboard[0] != null)
                     {
@@ -278,13 +278,13 @@ namespace UC_Mystic_Light.Animation_VGA
                     // Like fade-in, but each colour also fades back out: c1 goes 0 → 1 → 0 over
                     // 0–2 s and c2 over 2–4 s.
                     Breath_2color_c1.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][0],
-                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][1],
-                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[0][2]));
+                                            MainData.main_window.Array_MultiColorValue[0][0],
+                                            MainData.main_window.Array_MultiColorValue[0][1],
+                                            MainData.main_window.Array_MultiColorValue[0][2]));
                     Breath_2color_c2.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(bA,
-                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][0],
-                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][1],
-                                            MainData.AllGlobalVar.main_window.Array_MultiColorValue[1][2]));
+                                            MainData.main_window.Array_MultiColorValue[1][0],
+                                            MainData.main_window.Array_MultiColorValue[1][1],
+                                            MainData.main_window.Array_MultiColorValue[1][2]));
                     Array_Storyboard[0] = this.TryFindResource("Breath_2color") as System.Windows.Media.Animation.Storyboard;
                     if (Array_Storyboard[0] != null)
                     {

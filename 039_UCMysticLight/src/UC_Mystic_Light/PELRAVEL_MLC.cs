@@ -1,0 +1,10 @@
+namespace UC_Mystic_Light
+{
+    /// <summary>
+    /// The onboard lighting controller's object, which the page keeps (MainData.Device_MSI_MLC)
+    /// and calls no member of.
+    /// </summary>
+    public class PELRAVEL_MLC
+    {
+    }
+}
