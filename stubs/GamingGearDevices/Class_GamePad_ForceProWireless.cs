@@ -90,7 +90,11 @@ namespace UC_Gaming_Gear
         public void Save()
         {
         }
-        public void SetButtonsValue(int p0)
+        public void SetButtonsValue(int Button)
+        {
+        }
+
+        public void SetButtonsValue(int Button, int Value1, int Value2, int Value3)
         {
         }
         public void SetProfile(byte p0)
@@ -111,7 +115,11 @@ namespace UC_Gaming_Gear
         public void SetTriggerValue(int p0, int p1, int p2, int p3)
         {
         }
-        public void SetVibrationValue(int p0)
+        public void SetVibrationValue(int Value)
+        {
+        }
+
+        public void SetVibrationValue(int LeftMotor, int RightMotor, int LeftTrigger, int RightTrigger)
         {
         }
 

@@ -105,7 +105,11 @@ namespace UC_Gaming_Gear
         public void SetTriggerValue(string p0)
         {
         }
-        public void SetVibrationValue(int p0)
+        public void SetVibrationValue(int Value)
+        {
+        }
+
+        public void SetVibrationValue(int LeftMotor, int RightMotor, int LeftTrigger, int RightTrigger)
         {
         }
 

@@ -31,18 +31,18 @@ namespace UC_Gaming_Gear
         public void GK7080_MacroData()
         {
         }
-        public int[] GK70_EU = new int[64];
-        public int[] GK70_JP = new int[64];
+        public byte[,] GK70_EU = new byte[128, 2];
+        public byte[,] GK70_JP = new byte[128, 2];
         public List<System.Windows.Shapes.Path> GK70_RadioButtonList_EU = new List<System.Windows.Shapes.Path>();
         public List<System.Windows.Shapes.Path> GK70_RadioButtonList_JP = new List<System.Windows.Shapes.Path>();
         public List<System.Windows.Shapes.Path> GK70_RadioButtonList_US = new List<System.Windows.Shapes.Path>();
-        public int[] GK70_US = new int[64];
-        public int[] GK80_EU = new int[64];
-        public int[] GK80_JP = new int[64];
+        public byte[,] GK70_US = new byte[128, 2];
+        public byte[,] GK80_EU = new byte[128, 2];
+        public byte[,] GK80_JP = new byte[128, 2];
         public List<System.Windows.Shapes.Path> GK80_RadioButtonList_EU = new List<System.Windows.Shapes.Path>();
         public List<System.Windows.Shapes.Path> GK80_RadioButtonList_JP = new List<System.Windows.Shapes.Path>();
         public List<System.Windows.Shapes.Path> GK80_RadioButtonList_US = new List<System.Windows.Shapes.Path>();
-        public int[] GK80_US = new int[64];
+        public byte[,] GK80_US = new byte[128, 2];
         public void GetProfile()
         {
         }

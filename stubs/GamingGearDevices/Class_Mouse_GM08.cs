@@ -9,7 +9,7 @@ namespace UC_Gaming_Gear
 {
     public partial class Class_Mouse_GM08
     {
-        public int HaveDriver;
+        public bool HaveDriver;
         public bool _OpenUsbDriver()
         {
             return false;

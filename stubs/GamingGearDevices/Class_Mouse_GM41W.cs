@@ -41,7 +41,7 @@ namespace UC_Gaming_Gear
         {
         }
         public event EventHandler Handler_Battery;
-        public event EventHandler Handler_Button_Function;
+        public event EventHandler<ButtonDataEventArgs> Handler_Button_Function;
         public event EventHandler Handler_Button_Macro;
         public event EventHandler Handler_FwVer;
         public event EventHandler Handler_LED_Sleep_Mode;

@@ -212,7 +212,7 @@ namespace RalleRix
         {
             // The handle is cleared only when the close reports 1. On any other result the old
             // handle value is kept.
-            if (Class_Mouse_Strike700.HID_Basic.CloseDevice(device) == 1)
+            if (HID_Basic.CloseDevice(device) == 1)
             {
                 device = IntPtr.Zero;
                 return true;
@@ -246,9 +246,9 @@ namespace RalleRix
             // leak handles.
             if (device != IntPtr.Zero)
             {
-                Class_Mouse_Strike700.HID_Basic.CloseDevice(device);
+                HID_Basic.CloseDevice(device);
             }
-            device = Class_Mouse_Strike700.HID_Basic.openMyDevice(VID_STRIKE700_1, PID_STRIKE700_1, 0x02, 0, 0x00000001);
+            device = HID_Basic.openMyDevice(VID_STRIKE700_1, PID_STRIKE700_1, 0x02, 0, 0x00000001);
         }
         public void GetProfile()
         {
@@ -1917,6 +1917,15 @@ namespace RalleRix
         #endregion
         #endregion
         #region 鍵盤 巨集
+        /// <summary>
+        /// Whether the keyboard reports that a macro change reached the current profile. The
+        /// query's bytes are shown nowhere, so no query is sent and no progress is reported.
+        /// </summary>
+        public bool GetMacroProgress()
+        {
+            return false;
+        }
+
         public void SetMacro(byte MappingLocation, byte profile, byte loopmode, byte macroindex)
         {
             Array.Clear(SetFeatureData, 0, 65); //先清掉

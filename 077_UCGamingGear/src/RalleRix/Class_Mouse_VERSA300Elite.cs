@@ -2753,4 +2753,17 @@ namespace RalleRix
 
         #endregion
     }
+
+    /// <summary>
+    /// The reply kinds of the VERSA 300 Elite's 0x0F reports, byte 2: the battery report (0x20,
+    /// the level in byte 15, as the battery display reads it) and the dongle connection report.
+    /// </summary>
+    public struct MessageLog_Struct
+    {
+        public enum Reply_ID : byte
+        {
+            Battery = 0x20,
+            DongleConnect = 0x21
+        }
+    }
 }

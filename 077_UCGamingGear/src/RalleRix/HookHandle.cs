@@ -111,6 +111,14 @@ namespace RalleRix
 
             public bool isMouseButton { get; set; }
 
+            /// <summary>The delay as the devices store it, high byte then low byte.</summary>
+            public byte delayHighByte => (byte)((_delay >> 8) & 0xFF);
+
+            public byte delayLowByte => (byte)(_delay & 0xFF);
+
+            /// <summary>The delay as the macro list shows it, e.g. "120ms".</summary>
+            public string delaytime => _delay + "ms";
+
             private void Changed(string name)
             {
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));

@@ -63,7 +63,7 @@ namespace UC_Gaming_Gear
                     File.Delete(sfd.FileName);
                 }
                 // The file holds only the encrypted form of the text, not the plain comma list.
-                File.WriteAllText(sfd.FileName, RalleRix.CryptorEngine.Encrypt(va, true));
+                File.WriteAllText(sfd.FileName, CryptorEngine.Encrypt(va, true));
             }
         }
 

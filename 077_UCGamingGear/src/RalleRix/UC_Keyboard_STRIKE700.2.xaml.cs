@@ -123,7 +123,7 @@ namespace UC_Gaming_Gear
                     // fill the cache before this method runs, or every key comes out blank.
                     System.Windows.Media.Brush resultBrush = (startColor == System.Windows.Media.Colors.Transparent || targetIcon == null)
                                              ? System.Windows.Media.Brushes.Transparent
-                                             : UC_Keyboard_STRIKE700.CreateGradiantIconBrush(targetIcon, startColor, endColor, kd.Width, kd.Height);
+                                             : CreateGradiantIconBrush(targetIcon, startColor, endColor, kd.Width, kd.Height);
 
                     // 2. 設定按鍵配置介面 (Group_Button_KeyMapping) -> 背景在裡面的 RadioButton
                     System.Windows.Controls.ContentPresenter cp = Group_Button_KeyMapping.ItemContainerGenerator.ContainerFromIndex(i) as System.Windows.Controls.ContentPresenter;

@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.UC_Keyboard_STRIKE700_UK;
 using CommonAPI;
 using RawInput_dll;
 using System;

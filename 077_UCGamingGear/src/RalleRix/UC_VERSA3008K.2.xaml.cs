@@ -684,7 +684,7 @@ namespace UC_Gaming_Gear
                             UI_Button_Battery_Icon.Visibility = Visibility.Hidden;
                             if (DataCenter._MainWindow.UC_DeviceCardPanel.Children.Count != 0)
                             {
-                                foreach (RalleRix.UC_DeviceCard temp in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
+                                foreach (UC_DeviceCard temp in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
                                 {
                                     if (temp.DeviceType == MainWindow.EnumDeviceType.Mouse)
                                     {
@@ -730,7 +730,7 @@ namespace UC_Gaming_Gear
                             }
                             if (DataCenter._MainWindow.UC_DeviceCardPanel.Children.Count != 0)
                             {
-                                foreach (RalleRix.UC_DeviceCard temp in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
+                                foreach (UC_DeviceCard temp in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
                                 {
                                     if (temp.DeviceType == MainWindow.EnumDeviceType.Mouse)
                                     {

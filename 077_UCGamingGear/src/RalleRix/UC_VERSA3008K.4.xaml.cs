@@ -609,7 +609,7 @@ namespace UC_Gaming_Gear
             }
 
             // The preview is shown only when the OSD object exists and _ListDevice is empty.
-            if (_osd != null && this._ListDevice.Count == 0)
+            if (_osd != null && _ListDevice.Count == 0)
             {
                 _Color = System.Drawing.Color.Red;
                 image = image_M_OSD;

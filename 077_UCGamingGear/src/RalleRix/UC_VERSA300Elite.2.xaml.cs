@@ -262,10 +262,10 @@ namespace UC_Gaming_Gear
                 // Both hooks are removed and their handles reset to zero, so a later Checked call
                 // starts from a clean state.
                 HookHandle.UnhookWindowsHookEx(HookHandle.m_KbdHookHandle);
-                HookHandle.m_KbdHookHandle = IntPtr.Zero;
+                HookHandle.m_KbdHookHandle = 0;
 
                 HookHandle.UnhookWindowsHookEx(HookHandle.m_MsHookHandle);
-                HookHandle.m_MsHookHandle = IntPtr.Zero;
+                HookHandle.m_MsHookHandle = 0;
 
                 this.RadioButton_RecordDelayTime.IsEnabled = true;
                 this.RadioButton_AssignDelayTime.IsEnabled = true;
@@ -643,7 +643,7 @@ namespace UC_Gaming_Gear
                 // Profilechange suppresses the preview for one value change, caused by a profile
                 // switch, and is then reset.
                 if (Profilechange == false)
-                    _osd.Show_New(Transparent, 3000, "Mouse_OSD");
+                    _osd.Show_New(Transparent, 3000, "Mouse_OSD", 0);
 
             }
             Profilechange = false;

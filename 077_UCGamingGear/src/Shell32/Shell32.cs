@@ -54,4 +54,37 @@ namespace Shell32
         object GetLink
         { [DispId(0x60020005), MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.IDispatch)] get; }
     }
+
+    /// <summary>
+    /// The Shell automation object (IShellDispatch), created as Shell32.Shell. Called late-bound
+    /// through IDispatch, so only the DispId of NameSpace matters.
+    /// </summary>
+    [ComImport]
+    [Guid("D8F015C0-C278-11CE-A49E-444553540000")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [CoClass(typeof(ShellClass))]
+    public interface Shell
+    {
+        [DispId(0x60020002)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        Folder NameSpace([In, MarshalAs(UnmanagedType.Struct)] object vDir);
+    }
+
+    /// <summary>The Shell object's class (CLSID_Shell).</summary>
+    [ComImport]
+    [Guid("13709620-C279-11CE-A49E-444553540000")]
+    [ClassInterface(ClassInterfaceType.None)]
+    public class ShellClass
+    {
+    }
+
+    /// <summary>A shortcut as FolderItem.GetLink returns it (IShellLinkDual), called late-bound.</summary>
+    [ComImport]
+    [Guid("88A05C00-F000-11CE-8350-444553540000")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface ShellLinkObject
+    {
+        [DispId(0x60020000)]
+        string Path { [return: MarshalAs(UnmanagedType.BStr)] get; }
+    }
 }

@@ -776,7 +776,7 @@ namespace UC_Gaming_Gear
                                     {
                                         mainWindow.Canvas_Main.Children.Clear();
                                         mainWindow.grid_pop_window.Visibility = Visibility.Collapsed;
-                                        mainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync);
+                                        mainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
                                         mainWindow.DeviceType = MainWindow.EnumDeviceType.Error;
                                         mainWindow.MouseType = MainWindow.EnumMouseType.Error;
                                         mainWindow.NewDeviceCards_Multiple();
@@ -960,7 +960,7 @@ namespace UC_Gaming_Gear
                                             {
                                                 DataCenter._MainWindow.Canvas_Main.Children.Clear();
                                                 DataCenter._MainWindow.grid_pop_window.Visibility = Visibility.Collapsed;
-                                                DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync);
+                                                DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
                                                 DataCenter._MainWindow.DeviceType = MainWindow.EnumDeviceType.Error;
                                                 DataCenter._MainWindow.MouseType = MainWindow.EnumMouseType.Error;
 
@@ -1006,7 +1006,7 @@ namespace UC_Gaming_Gear
 
                                                 dispatcher.BeginInvoke(new Action(() =>
                                                 {
-                                                    DataCenter._MainWindow.Detect_MultipleDevice(fromUI: false);
+                                                    DataCenter._MainWindow.Detect_MultipleDevice();
                                                 }), DispatcherPriority.Render);
 
                                             });
@@ -1018,7 +1018,7 @@ namespace UC_Gaming_Gear
                                                 Thread.Sleep(250);
                                                 dispatcher.BeginInvoke(new Action(() =>
                                                 {
-                                                    DataCenter._MainWindow.Detect_MultipleDevice(fromUI: false);
+                                                    DataCenter._MainWindow.Detect_MultipleDevice();
                                                 }), DispatcherPriority.Render);
 
                                             });

@@ -38,12 +38,12 @@ namespace UC_Gaming_Gear
 
         public static string GetRegKey_String(string sPath_Key, string sKeyName)
         {
-            return Class_Registry.GetKeyValue(sPath_Key, sKeyName);
+            return C_Registry.GetExternKeyValue(sPath_Key, sKeyName);
         }
 
         public static int GetRegKey_Int(string sPath_Key, string sKeyName)
         {
-            return Class_Registry.GetKeyIntValue(sPath_Key, sKeyName);
+            return C_Registry.GetExternKeyIntValue(sPath_Key, sKeyName);
         }
 
         /// <summary>

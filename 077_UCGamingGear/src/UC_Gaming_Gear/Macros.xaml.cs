@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.ControlProfile;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Management;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using CS_CommonAPI;
@@ -370,10 +371,22 @@ namespace UC_Gaming_Gear
             WriteLog(LogMessage);
         }
 
+        /// <summary>A progress line of a function in the plug-in's daily log.</summary>
+        public void ProgramLogMessagePrint(string FunctionName, string LogMessage)
+        {
+            WriteLog("[ " + FunctionName + " ] " + LogMessage);
+        }
+
         /// <summary>An error line in the plug-in's daily log.</summary>
         public void ErrorLogMessagePrint(string LogMessage)
         {
             WriteLog("\n\n\t[ ERROR ]" + LogMessage);
+        }
+
+        /// <summary>An error line of a function in the plug-in's daily log.</summary>
+        public void ErrorLogMessagePrint(string FunctionName, string LogMessage)
+        {
+            WriteLog("\n\n\t[ ERROR ]\n\tFunction : " + FunctionName + "\n\t" + LogMessage);
         }
 
         /// <summary>An error in a function, with the exception's source and message.</summary>

@@ -1,3 +1,4 @@
+using GroupItem = RalleRix.GroupItem;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -784,19 +784,19 @@ namespace UC_Gaming_Gear
                     // dispose logic
                     switch (framemetadata.DisposalMethod)
                     {
-                        case FrameDisposalMethod.None:
-                        case FrameDisposalMethod.DoNotDispose:
+                        case UC_Coreliquid.FrameDisposalMethod.None:
+                        case UC_Coreliquid.FrameDisposalMethod.DoNotDispose:
                             // The composed image becomes the base for the next frame.
                             previousframe = result;
                             break;
 
-                        case FrameDisposalMethod.RestoreBackground:
+                        case UC_Coreliquid.FrameDisposalMethod.RestoreBackground:
                             // The frame's area is cleared for the next frame. A full-size frame
                             // clears everything, so no base is kept at all.
                             previousframe = ImageMethods.IsFullFrame(framemetadata, fullSize) ? null : ImageMethods.ClearArea(result, framemetadata);
                             break;
 
-                        case FrameDisposalMethod.RestorePrevious:
+                        case UC_Coreliquid.FrameDisposalMethod.RestorePrevious:
                             // The base from before this frame is kept unchanged, so this frame's
                             // pixels do not carry over.
                             break;

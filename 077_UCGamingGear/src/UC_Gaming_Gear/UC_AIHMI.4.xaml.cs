@@ -562,7 +562,7 @@ namespace UC_Gaming_Gear
         /// </summary>
         private async void Btn_OpenVideoEditor_Click(object sender, RoutedEventArgs e)
         {
-            UI_Windows.ucVideoEditor ViewVideoEditor = new UI_Windows.ucVideoEditor();
+            UC_Vision_VideoEditor ViewVideoEditor = new UC_Vision_VideoEditor();
             ViewVideoEditor.Maximizar(null, null);
         }
     }

@@ -95,7 +95,7 @@ namespace UC_Gaming_Gear
                             System.Drawing.Image image = System.Drawing.Image.FromStream(stream);
                             // If DelayDatas is shorter than the file list, this throws, and the
                             // catch below drops that frame.
-                            Giffer.AddFrame(image, DelayDatas[i], GifQuality.Bit4);
+                            Giffer.AddFrame(image, DelayDatas[i], UC_Coreliquid.GifQuality.Bit4);
                             stream.Close();
                             stream.Dispose();
                             image.Dispose();

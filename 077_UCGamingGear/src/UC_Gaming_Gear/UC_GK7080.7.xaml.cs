@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.Class_Keyboard_GK7080;
 using RawInput_dll;
 using System.IO.Compression;
 using System.Threading;

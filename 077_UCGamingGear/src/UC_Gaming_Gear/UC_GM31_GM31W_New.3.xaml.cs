@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.MainWindow;
 using System;
 using System.Management;
 using System.Text.RegularExpressions;

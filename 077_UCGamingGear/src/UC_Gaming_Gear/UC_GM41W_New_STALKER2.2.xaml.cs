@@ -146,7 +146,7 @@ namespace UC_Gaming_Gear
                     // path and Line follow it so hover styling stays in step.
                     radioButton = RadioButton_ButtonSetting1;
                     path = (System.Windows.Shapes.Path)Dict_RadioToPath[radioButton];
-                    Line = (System.Windows.Shapes.Line)Dict_RadioToLine[radioButton];
+                    Line = (System.Windows.Shapes.Path)Dict_RadioToLine[radioButton];
                     radioButton.IsChecked = true;
                     Profile_temp = DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.Profile;
 
@@ -771,7 +771,7 @@ namespace UC_Gaming_Gear
             // Hover also retargets path and Line, which other handlers use as the current button's
             // shapes.
             path = Dict_RadioToPath[radioButton];
-            Line = (System.Windows.Shapes.Line)Dict_RadioToLine[radioButton];
+            Line = (System.Windows.Shapes.Path)Dict_RadioToLine[radioButton];
             // Highlight colours depend on the platform theme. The fill uses the same colour as the
             // stroke with a low alpha, 30 or 77 out of 255, so it stays translucent.
             if (DataCenter.PlatformInfo.UI_Platform == 3 || DataCenter.PlatformInfo.UI_Platform == 4)

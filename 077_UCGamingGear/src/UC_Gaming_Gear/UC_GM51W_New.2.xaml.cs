@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.DataCenter;
 using System;
 using System.Linq;
 using System.Windows;

@@ -39,7 +39,7 @@ namespace UC_Gaming_Gear
         {
             if (!firstload)
             {
-                if (DataCenter._MainWindow.Device_Mouse_GM51.MouseData[DataCenter._MainWindow.Device_Mouse_GM51.Profile].ButtonData_Temp.Contains(0XB0))
+                if (DataCenter._MainWindow.Device_Mouse_GM51.MouseData[DataCenter._MainWindow.Device_Mouse_GM51.Profile].ButtonData_Temp.Contains((byte)0XB0))
                 {
                     for (int i = 0; i < 5; i++)
                     {

@@ -56,6 +56,8 @@ namespace UC_Gaming_Gear
             Return = 7
         }
 
+        // Another version's set-up: nothing calls these three, and they need helpers that exist nowhere.
+#if OTHER_VERSION_LAYOUT_HOOKS
         /// <summary>
         /// Wires every control on the panel once. The info-page shortcut buttons reuse the tab
         /// handlers, and those handlers ignore sender and args, so a shortcut click behaves exactly
@@ -221,7 +223,10 @@ namespace UC_Gaming_Gear
             Button_Cancel.Click += Button_Cancel_Click;
             Button_Retry.Click += Button_Retry_Click;
         }
+#endif
 
+        // Another version's set-up: nothing calls these three, and they need helpers that exist nowhere.
+#if OTHER_VERSION_LAYOUT_HOOKS
         /// <summary>
         /// Fills each image pair for the connected device. The trigger page passes its left and
         /// right images as the pair.
@@ -233,7 +238,10 @@ namespace UC_Gaming_Gear
             // The trigger page passes its left and right images as the pair.
             UC_Gaming_Gear.Get_Product_Image(Trtgger_DeviceImage_Left, Trtgger_DeviceImage_Right, false);
         }
+#endif
 
+        // Another version's set-up: nothing calls these three, and they need helpers that exist nowhere.
+#if OTHER_VERSION_LAYOUT_HOOKS
         /// <summary>
         /// Loads the M1–M4 macro mappings from LGSetting_Mapping.json, creating or repairing the
         /// file as needed. Each row holds six strings: "FF", the combo box name, three numeric
@@ -327,6 +335,7 @@ namespace UC_Gaming_Gear
 
             }
         }
+#endif
         private static void HideHint(Border Target)
         {
             Target.Visibility = Visibility.Collapsed;

@@ -791,46 +791,46 @@ namespace UC_Gaming_Gear
                 if (Convert.ToInt16(this.Timebox_10.Text) < 5)
                 {
                     this.Timebox_10.Text = "5";
-                    this.Showtime_10 = 5;
+                    Showtime_10 = 5;
                 }
                 else if (Convert.ToInt16(this.Timebox_10.Text) > 60)
                 {
                     this.Timebox_10.Text = "60";
-                    this.Showtime_10 = 60;
+                    Showtime_10 = 60;
                 }
                 else
                 {
-                    this.Showtime_10 = Convert.ToInt16(this.Timebox_10.Text);
+                    Showtime_10 = Convert.ToInt16(this.Timebox_10.Text);
                 }
 
                 if (Convert.ToInt16(this.Timebox_20.Text) < 5)
                 {
                     this.Timebox_20.Text = "5";
-                    this.Showtime_20 = 5;
+                    Showtime_20 = 5;
                 }
                 else if (Convert.ToInt16(this.Timebox_20.Text) > 60)
                 {
                     this.Timebox_20.Text = "60";
-                    this.Showtime_20 = 60;
+                    Showtime_20 = 60;
                 }
                 else
                 {
-                    this.Showtime_20 = Convert.ToInt16(this.Timebox_20.Text);
+                    Showtime_20 = Convert.ToInt16(this.Timebox_20.Text);
                 }
 
                 if (Convert.ToInt16(this.Timebox_30.Text) < 5)
                 {
                     this.Timebox_30.Text = "5";
-                    this.Showtime_30 = 5;
+                    Showtime_30 = 5;
                 }
                 else if (Convert.ToInt16(this.Timebox_30.Text) > 60)
                 {
                     this.Timebox_30.Text = "60";
-                    this.Showtime_30 = 60;
+                    Showtime_30 = 60;
                 }
                 else
                 {
-                    this.Showtime_30 = Convert.ToInt16(this.Timebox_30.Text);
+                    Showtime_30 = Convert.ToInt16(this.Timebox_30.Text);
                 }
             });
             // When the alert is on, the message carries the on/off flag, the profile, the three
@@ -930,26 +930,26 @@ namespace UC_Gaming_Gear
                 // range.
                 if (string.IsNullOrEmpty(Timebox_30.Text))
                 {
-                    Timebox_30.Text = this.Showtime_30.ToString();
+                    Timebox_30.Text = Showtime_30.ToString();
                 }
                 else if (Convert.ToInt16(Timebox_30.Text) < 5)
                 {
                     this.Timebox_30.Text = "5";
-                    this.Showtime_30 = 5;
+                    Showtime_30 = 5;
                 }
                 else if (Convert.ToInt16(Timebox_30.Text) > 60)
                 {
                     this.Timebox_30.Text = "60";
-                    this.Showtime_30 = 60;
+                    Showtime_30 = 60;
                 }
                 else
                 {
-                    this.Showtime_30 = Convert.ToInt16(this.Timebox_30.Text);
+                    Showtime_30 = Convert.ToInt16(this.Timebox_30.Text);
                 }
             }
             catch
             {
-                Timebox_30.Text = this.Showtime_30.ToString();
+                Timebox_30.Text = Showtime_30.ToString();
             }
 
 
@@ -1020,26 +1020,26 @@ namespace UC_Gaming_Gear
 
                 if (string.IsNullOrEmpty(Timebox_20.Text))
                 {
-                    Timebox_20.Text = this.Showtime_20.ToString();
+                    Timebox_20.Text = Showtime_20.ToString();
                 }
                 else if (Convert.ToInt16(Timebox_20.Text) < 5)
                 {
                     this.Timebox_20.Text = "5";
-                    this.Showtime_20 = 5;
+                    Showtime_20 = 5;
                 }
                 else if (Convert.ToInt16(Timebox_20.Text) > 60)
                 {
                     this.Timebox_20.Text = "60";
-                    this.Showtime_20 = 60;
+                    Showtime_20 = 60;
                 }
                 else
                 {
-                    this.Showtime_20 = Convert.ToInt16(this.Timebox_20.Text);
+                    Showtime_20 = Convert.ToInt16(this.Timebox_20.Text);
                 }
             }
             catch
             {
-                Timebox_20.Text = this.Showtime_20.ToString();
+                Timebox_20.Text = Showtime_20.ToString();
             }
 
 
@@ -1107,26 +1107,26 @@ namespace UC_Gaming_Gear
 
                 if (string.IsNullOrEmpty(Timebox_10.Text))
                 {
-                    Timebox_10.Text = this.Showtime_10.ToString();
+                    Timebox_10.Text = Showtime_10.ToString();
                 }
                 else if (Convert.ToInt16(Timebox_10.Text) < 5)
                 {
                     this.Timebox_10.Text = "5";
-                    this.Showtime_10 = 5;
+                    Showtime_10 = 5;
                 }
                 else if (Convert.ToInt16(Timebox_10.Text) > 60)
                 {
                     this.Timebox_10.Text = "60";
-                    this.Showtime_10 = 60;
+                    Showtime_10 = 60;
                 }
                 else
                 {
-                    this.Showtime_10 = Convert.ToInt16(this.Timebox_10.Text);
+                    Showtime_10 = Convert.ToInt16(this.Timebox_10.Text);
                 }
             }
             catch
             {
-                Timebox_10.Text = this.Showtime_10.ToString();
+                Timebox_10.Text = Showtime_10.ToString();
             }
         }
         /// <summary>

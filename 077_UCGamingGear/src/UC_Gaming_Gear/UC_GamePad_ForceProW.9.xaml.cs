@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.DataCenter;
 using CommonAPI;
 using System;
 using System.Threading;

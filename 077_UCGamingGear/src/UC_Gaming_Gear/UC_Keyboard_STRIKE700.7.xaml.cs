@@ -73,7 +73,7 @@ namespace UC_Gaming_Gear
                 string path = GetProfileJsonPath(DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile);
                 if (File.Exists(path))
                 {
-                    var ref_ = JsonConvert.DeserializeObject<CommonCS.KeyboardProfile>(File.ReadAllText(path));
+                    var ref_ = JsonConvert.DeserializeObject<KeyboardProfile>(File.ReadAllText(path));
                     byte hwId = DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation;
                     // Profile keys are matched by a hex string with two upper-case digits, e.g.
                     // location 0x2A matches "0x2A" or "0x2a".
@@ -471,7 +471,7 @@ namespace UC_Gaming_Gear
                 string path = GetProfileJsonPath(profileId);
                 if (!File.Exists(path)) return;
 
-                var ref_ = JsonConvert.DeserializeObject<CommonCS.KeyboardProfile>(File.ReadAllText(path));
+                var ref_ = JsonConvert.DeserializeObject<KeyboardProfile>(File.ReadAllText(path));
                 var keyEntry = ref_.Keys.FirstOrDefault(k => k.HardwareID.Equals($"0x{keyLocation:X2}", StringComparison.OrdinalIgnoreCase));
 
                 if (keyEntry != null)

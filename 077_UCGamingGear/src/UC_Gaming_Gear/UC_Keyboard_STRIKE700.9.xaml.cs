@@ -508,7 +508,7 @@ namespace UC_Gaming_Gear
                     string rawJson = File.ReadAllText(fileName);
 
                     // 取出 序列化字串 => 轉碼
-                    string encodedContent = this.EncodeProfile(rawJson);
+                    string encodedContent = EncodeProfile(rawJson);
                     // A null or empty encoding result aborts before any file is written, so no
                     // empty export is produced.
                     if (string.IsNullOrEmpty(encodedContent))
@@ -543,7 +543,7 @@ namespace UC_Gaming_Gear
                     string jsonContent = File.ReadAllText(openFileDialog.FileName);
 
                     // 3. 解碼 (解碼出來的字串格式應與原本存檔時的字串完全相同)
-                    string decryptedJson = this.DecodeProfile(jsonContent);
+                    string decryptedJson = DecodeProfile(jsonContent);
                     //解密防傷害安全保護罩
                     if (string.IsNullOrEmpty(decryptedJson))
                     {

@@ -56,8 +56,8 @@ namespace UC_Gaming_Gear
                 // The device switch and CurrentProfile are set on the UI thread before the
                 // background work. The HID traffic for the sync and the UI refresh then run
                 // against the new slot.
-                this.DataCenter._MainWindow.Device_Keyboard_Strike700.SetProfile((byte)this.Profile_Combobox.SelectedIndex);
-                this.DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile = (byte)this._currentProfileIndex;
+                DataCenter._MainWindow.Device_Keyboard_Strike700.SetProfile((byte)this.Profile_Combobox.SelectedIndex);
+                DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile = (byte)this._currentProfileIndex;
                 Task.Run(() =>
                 {
                     try
@@ -744,10 +744,10 @@ namespace UC_Gaming_Gear
             }
             // The snap panel is open on a non-snap key, and the click lands on its current snap
             // partner. The roles are swapped: the previously selected key becomes the partner.
-            if (this.Group_Snap_Settings.Visibility == System.Windows.Visibility.Visible && keystatus != "SnapKey" && newTag == this.DataCenter._MainWindow.Device_Keyboard_Strike700.SnapKeyLocation)
+            if (this.Group_Snap_Settings.Visibility == System.Windows.Visibility.Visible && keystatus != "SnapKey" && newTag == DataCenter._MainWindow.Device_Keyboard_Strike700.SnapKeyLocation)
             {
                 RestoreKeyStatusUI(newTag);
-                this.DataCenter._MainWindow.Device_Keyboard_Strike700.SnapKeyLocation = previousTag;
+                DataCenter._MainWindow.Device_Keyboard_Strike700.SnapKeyLocation = previousTag;
                 string tagA = string.Format("0x{0:X2}", previousTag);
                 string tagB = string.Format("0x{0:X2}", newTag);
                 void SwapCheckUI(ItemsControl ic)
@@ -796,7 +796,7 @@ namespace UC_Gaming_Gear
                 {
                     this.SetKeyMapping.IsEnabled = true;
                 }
-                this.DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation = newTag;
+                DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation = newTag;
                 if (radioButton.DataContext is KeyItemData_UK newKeyData)
                 {
                     this.Btn_Key.Content = newKeyData.KeyName;
@@ -804,7 +804,7 @@ namespace UC_Gaming_Gear
                 }
                 return;
             }
-            this.DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation = newTag;
+            DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation = newTag;
             if (radioButton.DataContext is KeyItemData_UK currentKeyData)
             {
                 this.Btn_Key.Content = currentKeyData.KeyName;

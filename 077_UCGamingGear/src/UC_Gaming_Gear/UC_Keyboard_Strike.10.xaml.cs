@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.Class_Keyboard_PELRAVELProtocol;
 using CommonAPI;
 using Microsoft.Win32;
 using RawInput_dll;

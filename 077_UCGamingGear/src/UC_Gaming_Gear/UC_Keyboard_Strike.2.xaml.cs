@@ -7,7 +7,7 @@ using System.Windows.Markup;
 
 namespace UC_Gaming_Gear
 {
-  public partial class UC_Keyboard_Strike : UserControl, IComponentConnector
+  public partial class UC_Keyboard_Strike : UserControl
   {
     /// <summary>
     /// The three macro name tables each hold 29 entries, one per macro slot.

@@ -1,3 +1,4 @@
+using static UC_Gaming_Gear.Class_Keyboard_PELRAVELProtocol;
 using System;
 using System.Linq;
 using System.Windows;

@@ -171,7 +171,7 @@ public partial class UC_MEG_HMI : System.Windows.Controls.UserControl
             {
                 // Runs on a worker thread so the network check and the wait of up to 30 seconds
                 // never block the UI thread. The loading spinner keeps turning meanwhile.
-                this.bGetNetworkStatus = this.GetNetworkStatus();
+                this.bGetNetworkStatus = GetNetworkStatus();
                 if (this.bGetNetworkStatus)
                 {
                     Task.Factory.StartNew((Action)(() => CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_DownloadImage)));

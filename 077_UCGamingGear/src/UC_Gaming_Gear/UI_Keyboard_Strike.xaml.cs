@@ -17,27 +17,7 @@ namespace UC_Gaming_Gear
     {
 
         #region 畫面元件
-        /// <summary>
-        /// These fields get no value from XAML codegen. ConnectNamedElements fills each one by
-        /// matching its exact field name to an x:Name in the markup, so renaming either side alone
-        /// leaves the field null.
-        /// </summary>
-        internal Canvas Canvas_PopContent, Canvas_Commands_MainItem, Canvas_Keys;
-        internal Button Button_Close;
-        internal RadioButton RadioButton_Keys, RadioButton_Power;
-        internal Image UI_Button_Battery_Chargeing_Icon, UI_Button_Battery_Icon;
-        internal Border UI_Button_Battery_Border;
-        internal TextBlock Textblock_Battery_ButtonPage;
 
-        /// <summary>
-        /// US 鍵盤
-        /// </summary>
-        internal Canvas Strike_Pro_US;
-        /// <summary>
-        /// Both layout images are looked up by field name like every other element. A missing
-        /// x:Name leaves the field null without any error.
-        /// </summary>
-        internal Image Strike_Pro_US_Base_png, Strike_Pro_US_png;
         internal Path Strike_Pro_RadioButton_Escape, Strike_Pro_RadioButton_F1, Strike_Pro_RadioButton_F2, Strike_Pro_RadioButton_F3, Strike_Pro_RadioButton_F4,
             Strike_Pro_RadioButton_F5, Strike_Pro_RadioButton_F6, Strike_Pro_RadioButton_F7, Strike_Pro_RadioButton_F8, Strike_Pro_RadioButton_F9,
             Strike_Pro_RadioButton_F10, Strike_Pro_RadioButton_F11, Strike_Pro_RadioButton_F12, Strike_Pro_RadioButton_PrintScreen, Strike_Pro_RadioButton_ScrollLock,
@@ -60,19 +40,7 @@ namespace UC_Gaming_Gear
             Strike_Pro_RadioButton_Keypad5, Strike_Pro_RadioButton_Keypad6, Strike_Pro_RadioButton_Keypad1, Strike_Pro_RadioButton_Keypad2, Strike_Pro_RadioButton_Keypad3,
             Strike_Pro_RadioButton_KeypadEnter, Strike_Pro_RadioButton_Keypad0, Strike_Pro_RadioButton_KeypadComma,
             Strike_Pro_RadioButton_M1, Strike_Pro_RadioButton_M2, Strike_Pro_RadioButton_M3, Strike_Pro_RadioButton_MArea, Strike_Pro_RadioButton_Scroll;
-        /// <summary>
-        /// Callout label, line and circle for the shortcut and scroll areas. The circles also
-        /// receive the same mouse handlers as their key areas, so clicking the label behaves like
-        /// clicking the area.
-        /// </summary>
-        internal TextBlock Strike_Shortcuts_Name, Strike_Scroll_Name;
-        internal Border Strike_Shortcuts_Line, Strike_Shortcuts_Circle, Strike_Scroll_Line, Strike_Scroll_Circle;
 
-        /// <summary>
-        /// EU 鍵盤
-        /// </summary>
-        internal Canvas Strike_Pro_EU;
-        internal Image Strike_Pro_EU_Base_png, Strike_Pro_EU_png;
         /// <summary>
         /// The EU list is not a copy of the US list. It has TildeAndPoundsign, and Backslash sits
         /// in a different position. Keep it in step with KeyPaths and the XAML names.
@@ -99,14 +67,7 @@ namespace UC_Gaming_Gear
             Strike_Pro_EU_RadioButton_Keypad4, Strike_Pro_EU_RadioButton_Keypad5, Strike_Pro_EU_RadioButton_Keypad6, Strike_Pro_EU_RadioButton_Keypad1, Strike_Pro_EU_RadioButton_Keypad2,
             Strike_Pro_EU_RadioButton_Keypad3, Strike_Pro_EU_RadioButton_KeypadEnter, Strike_Pro_EU_RadioButton_Keypad0, Strike_Pro_EU_RadioButton_KeypadComma,
             Strike_Pro_EU_RadioButton_M1, Strike_Pro_EU_RadioButton_M2, Strike_Pro_EU_RadioButton_M3, Strike_Pro_EU_RadioButton_MArea, Strike_Pro_EU_RadioButton_Scroll;
-        internal TextBlock Strike_Shortcuts_EU_Name, Strike_Scroll_EU_Name;
-        internal Border Strike_Shortcuts_EU_Line, Strike_Shortcuts_EU_Circle, Strike_Scroll_EU_Line, Strike_Scroll_EU_Circle;
 
-        /// <summary>
-        /// JP 鍵盤
-        /// </summary>
-        internal Canvas Strike_Pro_JP;
-        internal Image Strike_Pro_JP_Base_png, Strike_Pro_JP_png;
         /// <summary>
         /// The JP names differ from US/EU (ESC, LeftWin, FHK, Henkan/Mubhenkan/Kana, and
         /// ScrollWheelSettings and Shortcuts instead of Scroll and MArea). Code that builds names
@@ -135,43 +96,8 @@ namespace UC_Gaming_Gear
             Strike_Pro_RadioButton_JP_ESC, Strike_Pro_RadioButton_JP_Enter, Strike_Pro_RadioButton_JP_MubhenkanKey, Strike_Pro_RadioButton_JP_Backslash, Strike_Pro_RadioButton_JP_HenkanKey,
             Strike_Pro_RadioButton_JP_KanaKey, Strike_Pro_RadioButton_JP_Underscore,
             Strike_Pro_RadioButton_JP_M3, Strike_Pro_RadioButton_JP_M2, Strike_Pro_RadioButton_JP_M1, Strike_Pro_RadioButton_JP_ScrollWheelSettings, Strike_Pro_RadioButton_JP_Shortcuts;
-        internal TextBlock Strike_Shortcuts_JP_Name, Strike_Scroll_JP_Name;
-        internal Border Strike_Shortcuts_JP_Line, Strike_Shortcuts_JP_Circle, Strike_Scroll_JP_Line, Strike_Scroll_JP_Circle;
 
-        /// <summary>
-        /// M1~M3 與滾輪設定
-        /// </summary>
-        internal Canvas Canvas_M_Setting;
-        /// <summary>
-        /// One ComboBox, macro editor button and app shortcut panel per M key. Each index has its
-        /// own set of handlers wired in ConnectEvents.
-        /// </summary>
-        internal ComboBox ComboBox_M1_Setting, ComboBox_M2_Setting, ComboBox_M3_Setting;
-        internal Button M1_Macro_Editor, M2_Macro_Editor, M3_Macro_Editor;
-        internal Canvas Canvas_M1_APPShortcuts, Canvas_M2_APPShortcuts, Canvas_M3_APPShortcuts;
-        internal TextBlock TextBlock_M1_APPShortcuts, TextBlock_M2_APPShortcuts, TextBlock_M3_APPShortcuts;
-        internal Button Button_M1_APPShortcutsSelect, Button_M2_APPShortcutsSelect, Button_M3_APPShortcutsSelect;
-        internal Canvas Canvas_Scroll_Setting;
-        internal ComboBox ComboBox_ScrollFunction_1, ComboBox_ScrollFunction_2;
 
-        /// <summary>
-        /// 巨集編輯
-        /// </summary>
-        internal Border _border_Macro;
-        internal Canvas Canvas_Step;
-        internal Button Button_Macro_Import, Button_Macro_Export;
-        internal RadioButton RadioButton_RecordDelayTime, RadioButton_AssignDelayTime;
-        internal TextBox TextBox_AssignDelayTime;
-        internal TextBlock Text_ms;
-        /// <summary>
-        /// The field name must stay as it is. It is matched to the XAML x:Name, and ConnectEvents
-        /// hooks its PreviewMouseWheel.
-        /// </summary>
-        internal ScrollViewer sss;
-        internal ListView ListView_MacroSetting;
-        internal Border UC_NoMacroSign;
-        internal Button Button_UpLine, Button_DownLine, Button_DeleteLine;
-        internal Border Mask_Border;
         /// <summary>
         /// Button_Default, Button_M_Scroll_Default and Button_POWER_Default all share
         /// Button_Reset_Click. Button_MacroSettingSave and Button_M_MacroSettingSave both share
@@ -180,55 +106,7 @@ namespace UC_Gaming_Gear
         internal Button Button_Test, Button_Default, Button_MacroSettingSave, Button_MacroSettingClear, Button_M_Scroll_Default,
             Button_ScrollSettingSave, Button_MSettingSave, Button_M_MacroSettingSave;
 
-        /// <summary>
-        /// 電源頁
-        /// </summary>
-        internal Canvas Canvas_POWER_Page;
-        internal Button Button_POWER_Close;
-        internal RadioButton RadioButton_POWER_Keys, RadioButton_POWER_Power;
-        internal Canvas Canvas_POWER, Canvas_LEDSleepMode;
-        internal CheckBox CheckBox_LEDSleepMode;
-        internal Border POWER_Page_LeftLine;
-        internal TextBlock UI_LBOSD_Textblock;
-        internal CheckBox CheckBox_LowbatteryOSD;
-        internal TextBlock Textblock_OSDOpacitySetting;
-        internal Button Button_OSDOpacitySetting;
-        internal TextBlock Textblock_OSDAlertSetting;
-        internal Button Button_OSDAlertSetting;
-        internal Border OSD_Alert_Message;
-        internal TextBox Timebox_30, Timebox_20, Timebox_10;
-        internal Border Caret_30, Caret_20, Caret_10;
-        /// <summary>
-        /// Storyboard fields are filled by the same name lookup as the visual elements. If FindName
-        /// does not return a Storyboard under that name, the field stays null.
-        /// </summary>
-        internal Storyboard CaretStoryBoard_30, CaretStoryBoard_20, CaretStoryBoard_10;
-        internal Border OSDOpacity_Popup;
-        internal Slider Slider_OSD_Opacity;
-        internal Border Power_Hint_WD, Power_Hint_W, Mask_POWER_Border;
-        internal Button Button_POWER_Default, Button_PowerSave;
 
-        /// <summary>
-        /// 其他共用元件
-        /// </summary>
-        internal Border _Border;
-        internal CheckBox CheckBox_MacroRecord;
-        internal Button Power_Hint_Button;
-        internal UC_MacroModule MacroModule;
-        internal UC_ProfileModule ProfileModule;
-        internal WrapPanel Language_WrapPanel;
-        internal ComboBox Strike_Pro_ComboBox_LanguageUS, Strike_Pro_ComboBox_LanguageEU;
-        internal StackPanel StackPanel_Disable_MacroRename;
-        internal Button Button_M_MacroSetting_Back;
-        internal Border Border_Disable;
-        internal TextBlock Label_Version, DeviceType;
-        internal Border Bottom_Line_Long, Bottom_Line_Short, Border_Caret;
-        /// <summary>
-        /// The BeginStoryboard type here differs from the Storyboard fields above. The type check
-        /// in ConnectNamedElements skips any element whose type does not match, so changing the
-        /// XAML element type leaves this null.
-        /// </summary>
-        internal BeginStoryboard CaretStoryBoard;
         #endregion
 
 

@@ -7,9 +7,9 @@ namespace RalleRix
     /// bytes 1 and 2 hold the command header. Replies are handled on the reader threads, which set
     /// the b*_R / b*_W flags that the request methods wait on.
     /// </summary>
-    public class Class_Mouse_MSIProtocol : System.Object
+    public class Class_Mouse_PELRAVELProtocol : System.Object
     {
-        public class MSIProtocol_ButtonDataEventArgs : System.EventArgs
+        public class PELRAVELProtocol_ButtonDataEventArgs : System.EventArgs
         {
             public byte ButtonNum { get; set; }
         }
@@ -489,16 +489,16 @@ namespace RalleRix
                                                     {
                                                         if (b != 255)
                                                         {
-                                                            MouseData[Profile].MSIProtocol_ButtonData[num] = (MouseData[Profile].MSIProtocol_ButtonData_Temp[num] = GetFeatureData[10]);
+                                                            MouseData[Profile].PELRAVELProtocol_ButtonData[num] = (MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[num] = GetFeatureData[10]);
                                                         }
                                                         else
                                                         {
-                                                            MouseData[Profile].MSIProtocol_ButtonData[num] = (MouseData[Profile].MSIProtocol_ButtonData_Temp[num] = byte.MaxValue);
+                                                            MouseData[Profile].PELRAVELProtocol_ButtonData[num] = (MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[num] = byte.MaxValue);
                                                         }
                                                     }
                                                     else
                                                     {
-                                                        MouseData[Profile].MSIProtocol_ButtonData[num] = (MouseData[Profile].MSIProtocol_ButtonData_Temp[num] = MouseData[Profile].MSIProtocol_ButtonRealCode[num]);
+                                                        MouseData[Profile].PELRAVELProtocol_ButtonData[num] = (MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[num] = MouseData[Profile].PELRAVELProtocol_ButtonRealCode[num]);
                                                     }
                                                 }
 
@@ -682,14 +682,14 @@ namespace RalleRix
                                                     int num3 = b_temp % 176;
                                                     if (MacroIndex != 0)
                                                     {
-                                                        bool @is = MouseData[Profile].MSIProtocol_ButtonData[num3] == 255;
+                                                        bool @is = MouseData[Profile].PELRAVELProtocol_ButtonData[num3] == 255;
                                                         bool b_temp2 = !(MouseData[Profile].ButtonData_CurrentMacro[num3] == 255);
                                                         // The button had no mapping and no macro yet, so the
                                                         // macro index is recorded in
                                                         // ButtonData_CurrentMacro.
                                                         if (@is && !b_temp2)
                                                         {
-                                                            byte Macroindex_Temp = MouseData[Profile].MSIProtocol_ButtonData[num3];
+                                                            byte Macroindex_Temp = MouseData[Profile].PELRAVELProtocol_ButtonData[num3];
                                                             if (Macroindex_Temp == 255)
                                                             {
                                                                 MouseData[Profile].ButtonData_CurrentMacro[num3] = MacroIndex;
@@ -708,7 +708,7 @@ namespace RalleRix
                                                         }
                                                         else if (b_temp2)
                                                         {
-                                                            if (MouseData[Profile].MSIProtocol_ButtonData[num3] == 255)
+                                                            if (MouseData[Profile].PELRAVELProtocol_ButtonData[num3] == 255)
                                                             {
                                                                 if (MouseData[Profile].ButtonData_CurrentMacro[num3] != MacroIndex)
                                                                 {
@@ -717,7 +717,7 @@ namespace RalleRix
                                                             }
                                                             else
                                                             {
-                                                                byte[] array = MouseData[Profile].MSIProtocol_ButtonData;
+                                                                byte[] array = MouseData[Profile].PELRAVELProtocol_ButtonData;
                                                                 int num4 = num3;
                                                                 MouseData[Profile].ButtonData_CurrentMacro[num3] = (array[num4] = MacroIndex);
                                                             }
@@ -836,28 +836,28 @@ namespace RalleRix
 
                                                     // Default mapping gives each button its own code,
                                                     // from 0xB0 for button 0 up to 0xBC for button 12.
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[0] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[0] = 0xB0;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[1] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[1] = 0xB1;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[2] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[2] = 0xB2;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[3] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[3] = 0xB3;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[4] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[4] = 0xB4;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[5] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[5] = 0xB5;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[6] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[6] = 0xB6;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[7] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[7] = 0xB7;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[8] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[8] = 0xB8;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[9] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[9] = 0xB9;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[10] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[10] = 0xBA;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[11] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[11] = 0xBB;
-                                                    MouseData[DeviceIndex].MSIProtocol_ButtonData[12] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[12] = 0xBC;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[0] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[0] = 0xB0;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[1] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[1] = 0xB1;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[2] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[2] = 0xB2;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[3] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[3] = 0xB3;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[4] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[4] = 0xB4;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[5] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[5] = 0xB5;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[6] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[6] = 0xB6;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[7] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[7] = 0xB7;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[8] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[8] = 0xB8;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[9] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[9] = 0xB9;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[10] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[10] = 0xBA;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[11] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[11] = 0xBB;
+                                                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[12] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[12] = 0xBC;
                                                 }
 
                                                 // The current profile then takes
-                                                // MSIProtocol_ButtonRealCode, which replaces the
+                                                // PELRAVELProtocol_ButtonRealCode, which replaces the
                                                 // defaults just written for that profile.
                                                 for (int i = 0; i < 13; i++)
                                                 {
-                                                    MouseData[Profile].MSIProtocol_ButtonData[i] = MouseData[Profile].MSIProtocol_ButtonRealCode[i];
-                                                    MouseData[Profile].MSIProtocol_ButtonData_Temp[i] = MouseData[Profile].MSIProtocol_ButtonRealCode[i];
+                                                    MouseData[Profile].PELRAVELProtocol_ButtonData[i] = MouseData[Profile].PELRAVELProtocol_ButtonRealCode[i];
+                                                    MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[i] = MouseData[Profile].PELRAVELProtocol_ButtonRealCode[i];
                                                 }
 
                                                 if (DataCenter._MainWindow.DeviceType == MainWindow.EnumDeviceType.Mouse)
@@ -1537,11 +1537,11 @@ namespace RalleRix
         /// each one is on. Buttons with a macro take that index, and the remaining buttons are
         /// queried for their mapping.
         /// </summary>
-        public void GetMSIProtocol_ButtonData()
+        public void GetPELRAVELProtocol_ButtonData()
         {
             for (int i = 0; i < 13; i++)
             {
-                MouseData[Profile].MSIProtocol_ButtonData[i] = byte.MaxValue;
+                MouseData[Profile].PELRAVELProtocol_ButtonData[i] = byte.MaxValue;
                 MouseData[Profile].ButtonData_CurrentMacro[i] = byte.MaxValue;
             }
             for (byte macroindex = 1; macroindex < 31; macroindex++)
@@ -1568,8 +1568,8 @@ namespace RalleRix
                 if (MouseData[Profile].ButtonData_CurrentMacro[(int)b] != byte.MaxValue)
                 {
                     byte b2 = MouseData[Profile].ButtonData_CurrentMacro[(int)b];
-                    MouseData[Profile].MSIProtocol_ButtonData[(int)b] = b2;
-                    MouseData[Profile].MSIProtocol_ButtonData_Temp[(int)b] = b2;
+                    MouseData[Profile].PELRAVELProtocol_ButtonData[(int)b] = b2;
+                    MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[(int)b] = b2;
                 }
             }
 
@@ -1588,7 +1588,7 @@ namespace RalleRix
                     SetFeatureData[8] = 0x01;
                     // The query uses the button's real code. ReadInput maps the code in the reply
                     // back to a slot with % 176.
-                    SetFeatureData[9] = MouseData[Profile].MSIProtocol_ButtonRealCode[(int)b3];
+                    SetFeatureData[9] = MouseData[Profile].PELRAVELProtocol_ButtonRealCode[(int)b3];
                     WriteOutput();
                     WaitRead(ref bButton_R);
                     System.Threading.Thread.Sleep(10);
@@ -1600,33 +1600,33 @@ namespace RalleRix
             {
                 if (MouseData[Profile].ButtonData_CurrentMacro[(int)b4] != byte.MaxValue)
                 {
-                    MouseData[Profile].MSIProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].MSIProtocol_ButtonData[(int)b4];
+                    MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].PELRAVELProtocol_ButtonData[(int)b4];
                 }
                 else
                 {
-                    byte b5 = MouseData[Profile].MSIProtocol_ButtonData[(int)b4];
+                    byte b5 = MouseData[Profile].PELRAVELProtocol_ButtonData[(int)b4];
                     bool flag = b5 >= 1 && b5 <= 30;
                     bool flag2 = b5 >= 176 && b5 <= 188;
 
                     if (flag)
                     {
                         MouseData[Profile].ButtonData_CurrentMacro[(int)b4] = byte.MaxValue;
-                        MouseData[Profile].MSIProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].MSIProtocol_ButtonData[(int)b4];
+                        MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].PELRAVELProtocol_ButtonData[(int)b4];
                     }
                     else if (!flag2)
                     {
                         MouseData[Profile].ButtonData_CurrentMacro[(int)b4] = byte.MaxValue;
-                        MouseData[Profile].MSIProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].MSIProtocol_ButtonData[(int)b4];
+                        MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].PELRAVELProtocol_ButtonData[(int)b4];
                     }
                     else if (flag2)
                     {
                         MouseData[Profile].ButtonData_CurrentMacro[(int)b4] = byte.MaxValue;
-                        MouseData[Profile].MSIProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].MSIProtocol_ButtonData[(int)b4];
+                        MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].PELRAVELProtocol_ButtonData[(int)b4];
                     }
                     else
                     {
                         MouseData[Profile].ButtonData_CurrentMacro[(int)b4] = byte.MaxValue;
-                        MouseData[Profile].MSIProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].MSIProtocol_ButtonData[(int)b4];
+                        MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[(int)b4] = MouseData[Profile].PELRAVELProtocol_ButtonData[(int)b4];
                     }
                 }
             }
@@ -1761,7 +1761,7 @@ namespace RalleRix
 
                 for (int ButtonIndex = 0; ButtonIndex < 13; ButtonIndex++)
                 {
-                    MouseData[DeviceIndex].MSIProtocol_ButtonData[ButtonIndex] = MouseData[DeviceIndex].MSIProtocol_ButtonData_Temp[ButtonIndex] = (byte)(0xB0 + ButtonIndex);
+                    MouseData[DeviceIndex].PELRAVELProtocol_ButtonData[ButtonIndex] = MouseData[DeviceIndex].PELRAVELProtocol_ButtonData_Temp[ButtonIndex] = (byte)(0xB0 + ButtonIndex);
                 }
             }
 
@@ -1769,8 +1769,8 @@ namespace RalleRix
             // above.
             for (int i = 0; i < 13; i++)
             {
-                MouseData[Profile].MSIProtocol_ButtonData[i] = MouseData[Profile].MSIProtocol_ButtonRealCode[i];
-                MouseData[Profile].MSIProtocol_ButtonData_Temp[i] = MouseData[Profile].MSIProtocol_ButtonRealCode[i];
+                MouseData[Profile].PELRAVELProtocol_ButtonData[i] = MouseData[Profile].PELRAVELProtocol_ButtonRealCode[i];
+                MouseData[Profile].PELRAVELProtocol_ButtonData_Temp[i] = MouseData[Profile].PELRAVELProtocol_ButtonRealCode[i];
             }
         }
 
