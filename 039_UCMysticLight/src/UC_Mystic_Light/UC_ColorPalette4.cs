@@ -278,9 +278,9 @@ namespace UC_Mystic_Light
         {
             Image_ColorPalette.IsEnabled = IsEnabled;
             if (IsEnabled == true)
-                Image_ColorPalette.Fill = new ImageBrush(new BitmapImage(new Uri("pack://application:,,,/UC_Mystic_Light;Component/Images/StyleZone/PerKey/NewPalette_Default.png")));
+                Image_ColorPalette.Fill = new ImageBrush(new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/StyleZone/PerKey/NewPalette_Default.png")));
             else
-                Image_ColorPalette.Fill = new ImageBrush(new BitmapImage(new Uri("pack://application:,,,/UC_Mystic_Light;Component/Images/StyleZone/PerKey/NewPalette_Disable.png")));
+                Image_ColorPalette.Fill = new ImageBrush(new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/StyleZone/PerKey/NewPalette_Disable.png")));
             // Alpha 60 is the greyed-out look shared by the preview, the bar and the gradient.
             Ellipse_CurrentColor.Fill = new SolidColorBrush(Color.FromArgb(IsEnabled == true ? (byte)255 : (byte)60, Array_CurrentColorValue[0], Array_CurrentColorValue[1], Array_CurrentColorValue[2]));
             Rectangle_Brightness.IsEnabled = IsEnabled;

@@ -12,55 +12,12 @@ using System.Windows.Shapes;
 
 namespace UC_Mystic_Light.Animation_3rd
 {
-	public class UC_Panel_MAG321QR_Back : UserControl, IComponentConnector
-	{
+	public partial class UC_Panel_MAG321QR_Back : UserControl {
 		private Style StyleResource;
 
 		private Storyboard[] Array_Storyboard = new Storyboard[1];
 
 		private int SleepTime = 10;
-
-		internal Grid LayoutRoot;
-
-		internal Path path_for_Velnefen;
-
-		internal Path Rainbow_x1;
-
-		internal Path Meteor_x1;
-
-		internal Path Stack_x1;
-
-		internal Path Planetary_x1;
-
-		internal Canvas DoubleMeteor_x1;
-
-		internal Path DoubleMeteor_x1_1;
-
-		internal Path DoubleMeteor_x1_tracing;
-
-		internal Canvas Energy_x1;
-
-		internal Path Energy_x1_Velnefen;
-
-		internal Path Energy_x1_1;
-
-		internal Path Blink_x1;
-
-		internal Path Clock_x1;
-
-		internal Path ColorPulse_x1;
-
-		internal Path ColorShift_x1;
-
-		internal Path ColorWave_x1;
-
-		internal Path Marquee_x1;
-
-		internal Path RainbowWave_x1;
-
-		internal Path Visor_x1;
-
-		private bool _contentLoaded;
 
 		public UC_Panel_MAG321QR_Back()
 		{
@@ -290,88 +247,5 @@ namespace UC_Mystic_Light.Animation_3rd
 			}
 		}
 
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-			if (!_contentLoaded)
-			{
-				_contentLoaded = true;
-				Application.LoadComponent(this, new Uri("/UC_Mystic Light;component/animation_3rd/uc_panel_mag321qr_back.xaml", UriKind.Relative));
-			}
-		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				LayoutRoot = (Grid)target;
-				break;
-			case 2:
-				path_for_Velnefen = (Path)target;
-				break;
-			case 3:
-				Rainbow_x1 = (Path)target;
-				break;
-			case 4:
-				Meteor_x1 = (Path)target;
-				break;
-			case 5:
-				Stack_x1 = (Path)target;
-				break;
-			case 6:
-				Planetary_x1 = (Path)target;
-				break;
-			case 7:
-				DoubleMeteor_x1 = (Canvas)target;
-				break;
-			case 8:
-				DoubleMeteor_x1_1 = (Path)target;
-				break;
-			case 9:
-				DoubleMeteor_x1_tracing = (Path)target;
-				break;
-			case 10:
-				Energy_x1 = (Canvas)target;
-				break;
-			case 11:
-				Energy_x1_Velnefen = (Path)target;
-				break;
-			case 12:
-				Energy_x1_1 = (Path)target;
-				break;
-			case 13:
-				Blink_x1 = (Path)target;
-				break;
-			case 14:
-				Clock_x1 = (Path)target;
-				break;
-			case 15:
-				ColorPulse_x1 = (Path)target;
-				break;
-			case 16:
-				ColorShift_x1 = (Path)target;
-				break;
-			case 17:
-				ColorWave_x1 = (Path)target;
-				break;
-			case 18:
-				Marquee_x1 = (Path)target;
-				break;
-			case 19:
-				RainbowWave_x1 = (Path)target;
-				break;
-			case 20:
-				Visor_x1 = (Path)target;
-				break;
-			default:
-				_contentLoaded = true;
-				break;
-			}
-		}
 	}
 }

@@ -12,55 +12,12 @@ using System.Windows.Shapes;
 
 namespace UC_Mystic_Light.Animation_3rd
 {
-	public class UC_Panel_MAG32_Back : UserControl, IComponentConnector
-	{
+	public partial class UC_Panel_MAG32_Back : UserControl {
 		private Style StyleResource;
 
 		private Storyboard[] Array_Storyboard = new Storyboard[1];
 
 		private int SleepTime = 10;
-
-		internal Grid LayoutRoot;
-
-		internal Path AlwaysKeep;
-
-		internal Path BasicStyle;
-
-		internal Grid Animation;
-
-		internal Path Visor;
-
-		internal Path RainbowWave;
-
-		internal Path Marquee;
-
-		internal Path ColorWave;
-
-		internal Path ColorShift;
-
-		internal Path ColorPulse;
-
-		internal Path Clock;
-
-		internal Path Blink;
-
-		internal Path Energy;
-
-		internal Path Energy2;
-
-		internal Path DoubleMeteor;
-
-		internal Path DoubleMeteor2;
-
-		internal Path Planetary;
-
-		internal Path Stack;
-
-		internal Path Meteor;
-
-		internal Path Rainbow;
-
-		private bool _contentLoaded;
 
 		public UC_Panel_MAG32_Back()
 		{
@@ -188,88 +145,5 @@ namespace UC_Mystic_Light.Animation_3rd
 			}
 		}
 
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-			if (!_contentLoaded)
-			{
-				_contentLoaded = true;
-				Application.LoadComponent(this, new Uri("/UC_Mystic Light;component/animation_3rd/uc_panel_mag32_back.xaml", UriKind.Relative));
-			}
-		}
-
-		[DebuggerNonUserCode]
-		[GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				LayoutRoot = (Grid)target;
-				break;
-			case 2:
-				AlwaysKeep = (Path)target;
-				break;
-			case 3:
-				BasicStyle = (Path)target;
-				break;
-			case 4:
-				Animation = (Grid)target;
-				break;
-			case 5:
-				Visor = (Path)target;
-				break;
-			case 6:
-				RainbowWave = (Path)target;
-				break;
-			case 7:
-				Marquee = (Path)target;
-				break;
-			case 8:
-				ColorWave = (Path)target;
-				break;
-			case 9:
-				ColorShift = (Path)target;
-				break;
-			case 10:
-				ColorPulse = (Path)target;
-				break;
-			case 11:
-				Clock = (Path)target;
-				break;
-			case 12:
-				Blink = (Path)target;
-				break;
-			case 13:
-				Energy = (Path)target;
-				break;
-			case 14:
-				Energy2 = (Path)target;
-				break;
-			case 15:
-				DoubleMeteor = (Path)target;
-				break;
-			case 16:
-				DoubleMeteor2 = (Path)target;
-				break;
-			case 17:
-				Planetary = (Path)target;
-				break;
-			case 18:
-				Stack = (Path)target;
-				break;
-			case 19:
-				Meteor = (Path)target;
-				break;
-			case 20:
-				Rainbow = (Path)target;
-				break;
-			default:
-				_contentLoaded = true;
-				break;
-			}
-		}
 	}
 }

@@ -15,37 +15,8 @@ using Microsoft.Win32;
 
 namespace UC_Mystic_Light.Animation_3rd
 {
-    public class UC_Panel_MPG321URX_Back : UserControl, System.Windows.Markup.IComponentConnector
-    {
+    public partial class UC_Panel_MPG321URX_Back : UserControl {
         private Style StyleResource;
-        internal System.Windows.Controls.Grid LayoutRoot;
-        internal Path path_for_bg;
-        internal Path path_for_Andy;
-        internal Path Rainbow_x1;
-        internal Path Meteor_x1;
-        internal Path Stack_x1;
-        internal Path Planetary_x1;
-        internal Canvas DoubleMeteor_x1;
-        internal Path DoubleMeteor_x1_1;
-        internal Path DoubleMeteor_x1_tracing;
-        internal Canvas Energy_x1;
-        internal Path Energy_x1_Andy;
-        internal Path Energy_x1_1;
-        internal Path Blink_x1;
-        internal Path Clock_x1;
-        internal Path ColorPulse_x1;
-        internal Path ColorShift_x1;
-        internal Path ColorWave_x1;
-        internal Path Marquee_x1;
-        internal Path RainbowWave_x1;
-        internal Path Visor_x1;
-        internal Path Pop_x1;
-        internal Canvas Rap_x1;
-        internal Path Rap_x1_1;
-        internal Path Rap_x1_flash;
-        internal Path Movie_x1;
-        internal Image bg;
-        private bool _contentLoaded;
 
         private Storyboard[] Array_Storyboard = new Storyboard[1];
         private int SleepTime = 10;
@@ -253,109 +224,5 @@ namespace UC_Mystic_Light.Animation_3rd
             }
         }
 
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-                return;
-            this._contentLoaded = true;
-            System.Windows.Application.LoadComponent((object)this, new Uri("/UC_Mystic Light;component/animation_3rd/uc_panel_mpg321urx_back.xaml",
-                UriKind.Relative));
-        }
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.LayoutRoot = (System.Windows.Controls.Grid)target;
-                    break;
-                case 2:
-                    this.path_for_bg = (Path)target;
-                    break;
-                case 3:
-                    this.path_for_Andy = (Path)target;
-                    break;
-                case 4:
-                    this.Rainbow_x1 = (Path)target;
-                    break;
-                case 5:
-                    this.Meteor_x1 = (Path)target;
-                    break;
-                case 6:
-                    this.Stack_x1 = (Path)target;
-                    break;
-                case 7:
-                    this.Planetary_x1 = (Path)target;
-                    break;
-                case 8:
-                    this.DoubleMeteor_x1 = (Canvas)target;
-                    break;
-                case 9:
-                    this.DoubleMeteor_x1_1 = (Path)target;
-                    break;
-                case 10:
-                    this.DoubleMeteor_x1_tracing = (Path)target;
-                    break;
-                case 11:
-                    this.Energy_x1 = (Canvas)target;
-                    break;
-                case 12:
-                    this.Energy_x1_Andy = (Path)target;
-                    break;
-                case 13:
-                    this.Energy_x1_1 = (Path)target;
-                    break;
-                case 14:
-                    this.Blink_x1 = (Path)target;
-                    break;
-                case 15:
-                    this.Clock_x1 = (Path)target;
-                    break;
-                case 16:
-                    this.ColorPulse_x1 = (Path)target;
-                    break;
-                case 17:
-                    this.ColorShift_x1 = (Path)target;
-                    break;
-                case 18:
-                    this.ColorWave_x1 = (Path)target;
-                    break;
-                case 19:
-                    this.Marquee_x1 = (Path)target;
-                    break;
-                case 20:
-                    this.RainbowWave_x1 = (Path)target;
-                    break;
-                case 21:
-                    this.Visor_x1 = (Path)target;
-                    break;
-                case 22:
-                    this.Pop_x1 = (Path)target;
-                    break;
-                case 23:
-                    this.Rap_x1 = (Canvas)target;
-                    break;
-                case 24:
-                    this.Rap_x1_1 = (Path)target;
-                    break;
-                case 25:
-                    this.Rap_x1_flash = (Path)target;
-                    break;
-                case 26:
-                    this.Movie_x1 = (Path)target;
-                    break;
-                case 27:
-                    this.bg = (Image)target;
-                    break;
-                default:
-                    this._contentLoaded = true;
-                    break;
-            }
-        }
     }
 }

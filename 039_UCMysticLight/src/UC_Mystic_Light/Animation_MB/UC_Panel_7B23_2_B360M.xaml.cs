@@ -134,7 +134,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage image = new BitmapImage();
                                 image.BeginInit();
                                 image.CacheOption = BitmapCacheOption.OnLoad;
-                                image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 image.EndInit();
                                 bg.Source = image;
 
@@ -159,7 +159,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage image = new BitmapImage();
                     image.BeginInit();
                     image.CacheOption = BitmapCacheOption.OnLoad;
-                    image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     image.EndInit();
                     bg.Source = image;
 

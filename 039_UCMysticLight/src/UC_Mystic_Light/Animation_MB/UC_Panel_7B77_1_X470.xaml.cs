@@ -192,7 +192,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bitmapimage = new BitmapImage();
                                 bitmapimage.BeginInit();
                                 bitmapimage.CacheOption = BitmapCacheOption.OnLoad;
-                                bitmapimage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bitmapimage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bitmapimage.EndInit();
 
                                 // 更新
@@ -232,7 +232,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bitmapimage = new BitmapImage();
                     bitmapimage.BeginInit();
                     bitmapimage.CacheOption = BitmapCacheOption.OnLoad;
-                    bitmapimage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bitmapimage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bitmapimage.EndInit();
 
                     // 更新

@@ -208,7 +208,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage imgUri = new BitmapImage();
                                 imgUri.BeginInit();
                                 imgUri.CacheOption = BitmapCacheOption.OnLoad;
-                                imgUri.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                imgUri.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 imgUri.EndInit();
                                 bg.Source = imgUri;
                                 HiddenAnimation();
@@ -237,7 +237,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage imgUri = new BitmapImage();
                     imgUri.BeginInit();
                     imgUri.CacheOption = BitmapCacheOption.OnLoad;
-                    imgUri.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    imgUri.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     imgUri.EndInit();
                     bg.Source = imgUri;
                     HiddenAnimation();

@@ -187,7 +187,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 var bmp = new BitmapImage();
                                 bmp.BeginInit();
                                 bmp.CacheOption = BitmapCacheOption.OnLoad;
-                                bmp.UriSource = new System.Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bmp.UriSource = new System.Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bmp.EndInit();
 
                                 this.bg.Source = bmp;
@@ -214,7 +214,7 @@ namespace UC_Mystic_Light.Animation_MB
                     var bmp = new BitmapImage();
                     bmp.BeginInit();
                     bmp.CacheOption = BitmapCacheOption.OnLoad;
-                    bmp.UriSource = new System.Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bmp.UriSource = new System.Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bmp.EndInit();
 
                     this.bg.Source = bmp;

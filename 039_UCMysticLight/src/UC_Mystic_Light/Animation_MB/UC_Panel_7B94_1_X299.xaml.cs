@@ -89,7 +89,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bi = new BitmapImage();
                                 bi.BeginInit();
                                 bi.CacheOption = BitmapCacheOption.OnLoad;
-                                bi.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bi.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bi.EndInit();
                                 bg.Source = bi;
                             }
@@ -112,7 +112,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bi = new BitmapImage();
                     bi.BeginInit();
                     bi.CacheOption = BitmapCacheOption.OnLoad;
-                    bi.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bi.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bi.EndInit();
                     bg.Source = bi;
                 }

@@ -191,7 +191,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
-                                bi3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bi3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bi3.EndInit();
                                 bg.Source = bi3;
                                 HiddenAnimation();
@@ -218,7 +218,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bi3 = new BitmapImage();
                     bi3.BeginInit();
                     bi3.CacheOption = BitmapCacheOption.OnLoad;
-                    bi3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bi3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bi3.EndInit();
                     bg.Source = bi3;
                     HiddenAnimation();

@@ -234,7 +234,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 // This is the built-in fallback picture. With it the zone layers
                                 // are hidden, because their shapes belong to the downloaded board
                                 // picture.
-                                bit.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bit.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bit.EndInit();
                                 bg.Source = bit;
                                 //關閉動畫
@@ -261,7 +261,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bit = new BitmapImage();
                     bit.BeginInit();
                     bit.CacheOption = BitmapCacheOption.OnLoad;
-                    bit.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bit.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bit.EndInit();
                     bg.Source = bit;
                     //關閉動畫

@@ -163,7 +163,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage source2 = new BitmapImage();
                                 source2.BeginInit();
                                 source2.CacheOption = BitmapCacheOption.OnLoad;
-                                source2.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                source2.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 source2.EndInit();
                                 this.bg.Source = source2;
                                 this.HiddenAnimation();
@@ -190,7 +190,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage source3 = new BitmapImage();
                     source3.BeginInit();
                     source3.CacheOption = BitmapCacheOption.OnLoad;
-                    source3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    source3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     source3.EndInit();
                     this.bg.Source = source3;
                     this.HiddenAnimation();

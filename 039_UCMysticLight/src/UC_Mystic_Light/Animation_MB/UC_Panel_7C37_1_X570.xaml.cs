@@ -207,7 +207,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage b = new BitmapImage();
                                 b.BeginInit();
                                 b.CacheOption = BitmapCacheOption.OnLoad;
-                                b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 b.EndInit();
                                 bg.Source = b;
                                 HiddenAnimation();
@@ -232,7 +232,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage b = new BitmapImage();
                     b.BeginInit();
                     b.CacheOption = BitmapCacheOption.OnLoad;
-                    b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     b.EndInit();
                     bg.Source = b;
                     HiddenAnimation();

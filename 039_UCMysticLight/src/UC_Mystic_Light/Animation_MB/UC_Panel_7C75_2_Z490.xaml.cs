@@ -20,8 +20,7 @@ namespace UC_Mystic_Light.Animation_MB
     using System.Windows.Threading;
     using Windows.System.UserProfile;
 
-    public partial class UC_Panel_7C75_2_Z490 : UserControl, IComponentConnector
-    {
+    public partial class UC_Panel_7C75_2_Z490 : UserControl {
         private bool Animations = false;
         private Storyboard[] Array_Storyboard = new Storyboard[2];
         private Style StyleResource;
@@ -139,7 +138,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage _image = new BitmapImage();
                                 _image.BeginInit();
                                 _image.CacheOption = BitmapCacheOption.OnLoad;
-                                _image.UriSource = new Uri("pack://application:,,,/" + "UC_Mystic Light" + ";Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                _image.UriSource = new Uri("pack://application:,,,/" + "UC_Mystic Light" + ";Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 _image.EndInit();
                                 bg.Source = _image;
                                 HiddenAnimation();
@@ -161,7 +160,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage _image = new BitmapImage();
                     _image.BeginInit();
                     _image.CacheOption = BitmapCacheOption.OnLoad;
-                    _image.UriSource = new Uri("pack://application:,,,/" + "UC_Mystic Light" + ";Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    _image.UriSource = new Uri("pack://application:,,,/" + "UC_Mystic Light" + ";Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     _image.EndInit();
                     bg.Source = _image;
                     HiddenAnimation();
@@ -232,7 +231,6 @@ namespace UC_Mystic_Light.Animation_MB
             MainData.iEnterCallBackIndex = Convert.ToInt32((sender as RadioButton).Tag);
             this.MouseEnterCallback();
         }
-
 
         public void SetMouseEnterStyle()
         {
@@ -347,7 +345,6 @@ namespace UC_Mystic_Light.Animation_MB
                     {
                         case "Animations_Meteor":
                         case "Animations_Stack":
-
 
                             _75_PCH_Meteor_Stack_Energy.Fill = new SolidColorBrush(Color.FromArgb(value_204,
                                                                                                   In_ColorValue[0],
@@ -571,12 +568,10 @@ namespace UC_Mystic_Light.Animation_MB
 
                         }
 
-
                     }
                 }
 
             }
-
 
         }
 
@@ -598,132 +593,14 @@ namespace UC_Mystic_Light.Animation_MB
             this.LayoutRoot.Visibility = Visibility.Visible;
         }
 
-        [DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        public void InitializeComponent()
-        {
-            if (this._contentLoaded)
-            {
-                return;
-            }
-            this._contentLoaded = true;
-            Uri resourceLocater = new Uri("/UC_Mystic Light;component/animation_mb/uc_panel_7c75_2_z490.xaml", UriKind.Relative);
-            Application.LoadComponent(this, resourceLocater);
-        }
-
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0"), DebuggerNonUserCode, EditorBrowsable(EditorBrowsableState.Never)]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
-            {
-                case 1:
-                    this.LayoutRoot = (System.Windows.Controls.Grid)target;
-                    break;
-                case 2:
-                    this.bg = (System.Windows.Controls.Image)target;
-                    break;
-                case 3:
-                    this._75_PCH_BasicStyle = (System.Windows.Shapes.Path)target;
-                    break;
-                case 4:
-                    this.Animation = (System.Windows.Controls.Grid)target;
-                    break;
-                case 5:
-                    this._75_PCH_Blink_ColorPulse_ColorShift = (System.Windows.Shapes.Path)target;
-                    break;
-                case 6:
-                    this._75_PCH_Energy_Mask = (System.Windows.Shapes.Path)target;
-                    break;
-                case 7:
-                    this._75_PCH_Meteor_Stack_Energy = (System.Windows.Shapes.Path)target;
-                    break;
-                case 8:
-                    this._75_PCH_Meteor_2 = (System.Windows.Shapes.Path)target;
-                    break;
-                case 9:
-                    this._75_PCH_Rainbow_ColorRing = (System.Windows.Shapes.Path)target;
-                    break;
-                case 10:
-                    this._75_PCH_Planetary = (System.Windows.Shapes.Path)target;
-                    break;
-                case 11:
-                    this._75_PCH_Clock_ColorWave = (System.Windows.Shapes.Path)target;
-                    break;
-                case 12:
-                    this._75_PCH_Visor_RainbowFlashing = (System.Windows.Shapes.Path)target;
-                    break;
-                case 13:
-                    this._75_PCH_Marquee = (System.Windows.Shapes.Path)target;
-                    break;
-                case 14:
-                    this._75_JRGB_1_Mask = (System.Windows.Shapes.Path)target;
-                    break;
-                case 15:
-                    this._75_JRGB_1 = (System.Windows.Shapes.Path)target;
-                    break;
-                case 0x10:
-                    this._75_JRGB_1_1 = (System.Windows.Shapes.Path)target;
-                    break;
-                case 0x11:
-                    this._75_JRGB_1_BasicStyle = (System.Windows.Shapes.Path)target;
-                    break;
-                case 0x12:
-                    this.Radio = (System.Windows.Controls.Canvas)target;
-                    break;
-                case 0x13:
-                    this.Rect1 = (System.Windows.Shapes.Rectangle)target;
-                    break;
-                case 20:
-                    this.Rect2 = (System.Windows.Shapes.Rectangle)target;
-                    break;
-                case 0x15:
-                    this.Rect3 = (System.Windows.Shapes.Rectangle)target;
-                    break;
-                case 0x16:
-                    this.Rect4 = (System.Windows.Shapes.Rectangle)target;
-                    break;
-                case 23:
-                    this.PCH = (System.Windows.Controls.RadioButton)target;
-                    break;
-                case 0x18:
-                    this.JRGB1 = (System.Windows.Controls.RadioButton)target;
-                    break;
-                case 0x19:
-                    this.JRAINBOW2 = (System.Windows.Controls.RadioButton)target;
-                    break;
-                case 0x1a:
-                    this.JRAINBOW1 = (System.Windows.Controls.RadioButton)target;
-                    break;
-                default:
-                    this._contentLoaded = true;
-                    break;
-            }
-        }
-        internal System.Windows.Controls.Grid LayoutRoot;
-        internal System.Windows.Controls.Image bg;
-        internal Path _75_PCH_BasicStyle;
-        internal System.Windows.Controls.Grid Animation;
-        internal Path _75_PCH_Blink_ColorPulse_ColorShift;
-        internal Path _75_PCH_Energy_Mask;
-        internal Path _75_PCH_Meteor_Stack_Energy;
-        internal Path _75_PCH_Meteor_2;
-        internal Path _75_PCH_Rainbow_ColorRing;
-        internal Path _75_PCH_Planetary;
-        internal Path _75_PCH_Clock_ColorWave;
-        internal Path _75_PCH_Visor_RainbowFlashing;
-        internal Path _75_PCH_Marquee;
-        internal Path _75_JRGB_1_Mask;
-        internal Path _75_JRGB_1;
         internal Path _75_JRGB_1_1;
         internal Path _75_JRGB_1_BasicStyle;
         internal System.Windows.Controls.Canvas Radio;
         internal Rectangle Rect1;
-        internal Rectangle Rect2;
         internal Rectangle Rect3;
         internal Rectangle Rect4;
-        internal System.Windows.Controls.RadioButton PCH;
         internal System.Windows.Controls.RadioButton JRGB1;
         internal System.Windows.Controls.RadioButton JRAINBOW2;
         internal System.Windows.Controls.RadioButton JRAINBOW1;
-        private bool _contentLoaded;
     }
 }

@@ -226,7 +226,7 @@ namespace UC_Mystic_Light.Animation_MB
                         {
                             try
                             {
-                                var MB_Image_Filename = "pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png";
+                                var MB_Image_Filename = "pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png";
                                 BitmapImage bitmap = new BitmapImage();
                                 bitmap.BeginInit();
                                 bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -256,7 +256,7 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 try
                 {
-                    var MB_Image_Filename = "pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png";
+                    var MB_Image_Filename = "pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png";
                     BitmapImage bitmap = new BitmapImage();
                     bitmap.BeginInit();
                     bitmap.CacheOption = BitmapCacheOption.OnLoad;

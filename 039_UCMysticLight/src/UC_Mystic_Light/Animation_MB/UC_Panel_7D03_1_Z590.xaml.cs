@@ -190,7 +190,7 @@ public partial class UC_Panel_7D03_1_Z590 : UserControl
 							BitmapImage bitmapImage2 = new BitmapImage();
 							bitmapImage2.BeginInit();
 							bitmapImage2.CacheOption = BitmapCacheOption.OnLoad;
-							bitmapImage2.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+							bitmapImage2.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
 							bitmapImage2.EndInit();
 							bg.Source = bitmapImage2;
 							HiddenAnimation();
@@ -216,7 +216,7 @@ public partial class UC_Panel_7D03_1_Z590 : UserControl
 			BitmapImage bitmapImage3 = new BitmapImage();
 			bitmapImage3.BeginInit();
 			bitmapImage3.CacheOption = BitmapCacheOption.OnLoad;
-			bitmapImage3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+			bitmapImage3.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
 			bitmapImage3.EndInit();
 			bg.Source = bitmapImage3;
 			HiddenAnimation();

@@ -210,7 +210,7 @@ namespace UC_Mystic_Light.Animation_MB
                 BitmapImage image = new BitmapImage();
                 image.BeginInit();
                 image.CacheOption = BitmapCacheOption.OnLoad;
-                image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png", UriKind.Absolute);
+                image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png", UriKind.Absolute);
                 image.EndInit();
                 bg.Source = image;
 
@@ -237,7 +237,7 @@ namespace UC_Mystic_Light.Animation_MB
           BitmapImage image = new BitmapImage();
           image.BeginInit();
           image.CacheOption = BitmapCacheOption.OnLoad;
-          image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png", UriKind.Absolute);
+          image.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png", UriKind.Absolute);
           image.EndInit();
           bg.Source = image;
 

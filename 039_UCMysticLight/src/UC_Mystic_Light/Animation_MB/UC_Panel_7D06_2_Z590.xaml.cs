@@ -233,7 +233,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bitimg = new BitmapImage();
                                 bitimg.BeginInit();
                                 bitimg.CacheOption = BitmapCacheOption.OnLoad;
-                                bitimg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bitimg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bitimg.EndInit();
 
                                 bg.Source = bitimg;
@@ -261,7 +261,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bitimg = new BitmapImage();
                     bitimg.BeginInit();
                     bitimg.CacheOption = BitmapCacheOption.OnLoad;
-                    bitimg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bitimg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bitimg.EndInit();
 
                     bg.Source = bitimg;

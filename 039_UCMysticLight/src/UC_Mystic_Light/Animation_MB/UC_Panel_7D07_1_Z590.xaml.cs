@@ -190,7 +190,7 @@ namespace UC_Mystic_Light.Animation_MB
 								// BitmapImage.UriSource must be in a BeginInit/EndInit block
 								Defaultbitmap.BeginInit();
 								Defaultbitmap.CacheOption = BitmapCacheOption.OnLoad;
-								Defaultbitmap.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+								Defaultbitmap.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
 								Defaultbitmap.EndInit();
 
 								bg.Source = Defaultbitmap;
@@ -223,7 +223,7 @@ namespace UC_Mystic_Light.Animation_MB
 					// BitmapImage.UriSource must be in a BeginInit/EndInit block
 					Defaultbitmap.BeginInit();
 					Defaultbitmap.CacheOption = BitmapCacheOption.OnLoad;
-					Defaultbitmap.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+					Defaultbitmap.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
 					Defaultbitmap.EndInit();
 
 					bg.Source = Defaultbitmap;

@@ -246,7 +246,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 middleImage.CacheOption = BitmapCacheOption.OnLoad;
                                 // Built-in fallback picture from the assembly resources. Any
                                 // failure loading it is ignored and the background stays empty.
-                                middleImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/" + "msi-MB.png");
+                                middleImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/" + "pelravel-MB.png");
                                 middleImage.EndInit();
                                 bg.Source = middleImage;
                                 HiddenAnimation();
@@ -273,7 +273,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage middleImage = new BitmapImage();
                     middleImage.BeginInit();
                     middleImage.CacheOption = BitmapCacheOption.OnLoad;
-                    middleImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/" + "msi-MB.png");
+                    middleImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/" + "pelravel-MB.png");
                     middleImage.EndInit();
                     bg.Source = middleImage;
                     HiddenAnimation();

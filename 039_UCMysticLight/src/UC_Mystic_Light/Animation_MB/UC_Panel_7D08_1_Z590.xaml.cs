@@ -203,11 +203,11 @@ namespace UC_Mystic_Light.Animation_MB
                                 // panel gets the default top image.
                                 if (Device == "MS-7D08_2")
                                 {
-                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag_z590_torpedo_top.png"));
+                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag_z590_torpedo_top.png"));
                                 }
                                 else
                                 {
-                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag_z590_tomahawk_wifi_top.png"));
+                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag_z590_tomahawk_wifi_top.png"));
                                 }
 
                                 // Overlays are shown only when the downloaded picture loaded. With
@@ -229,7 +229,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 var bitmapImage = new BitmapImage();
                                 bitmapImage.BeginInit();
                                 bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bitmapImage.EndInit();
                                 bg.Source = bitmapImage;
                                 #endregion
@@ -256,7 +256,7 @@ namespace UC_Mystic_Light.Animation_MB
                     var bitmapImage = new BitmapImage();
                     bitmapImage.BeginInit();
                     bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                    bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bitmapImage.EndInit();
                     bg.Source = bitmapImage;
                     #endregion

@@ -14,12 +14,12 @@ namespace UC_Mystic_Light.Animation_MB
             // The match ignores case, so "Plus" and "PLUS" both select the PLUS image.
             if (mkt.ToUpper().IndexOf("PLUS") > -1)
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-Z590_PLUS.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-Z590_PLUS.png")
                    );
             else
             {
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-Z590-S01.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-Z590-S01.png")
                    );
             }
         }

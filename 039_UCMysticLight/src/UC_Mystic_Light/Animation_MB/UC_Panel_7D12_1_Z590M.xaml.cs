@@ -180,7 +180,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bmpImage = new BitmapImage();
                                 bmpImage.BeginInit();
                                 bmpImage.CacheOption = BitmapCacheOption.OnLoad;
-                                bmpImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bmpImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bmpImage.EndInit();
                                 this.bg.Source = bmpImage;
                                 // With only the default picture the zone paths are hidden, because
@@ -212,7 +212,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bmpImage = new BitmapImage();
                     bmpImage.BeginInit();
                     bmpImage.CacheOption = BitmapCacheOption.OnLoad;
-                    bmpImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bmpImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bmpImage.EndInit();
                     this.bg.Source = bmpImage;
                     HiddenAnimation();

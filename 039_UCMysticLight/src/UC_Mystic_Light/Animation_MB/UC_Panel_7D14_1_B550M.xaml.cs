@@ -15,12 +15,12 @@ namespace UC_Mystic_Light.Animation_MB
             // image.
             if (mkt.IndexOf("A520") > -1)
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-A520M_PRO.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-A520M_PRO.png")
                    );
             else
             {
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-B550M_PRO.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-B550M_PRO.png")
                    );
             }
         }

@@ -14,12 +14,12 @@ namespace UC_Mystic_Light.Animation_MB
             // This match is case-sensitive, so a lowercase "a520" shows the B550M image.
             if (mkt.IndexOf("A520") > -1)
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MAG_A520M_VECTOR_WIFI.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MAG_A520M_VECTOR_WIFI.png")
                    );
             else
             {
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MAG_B550M_VECTOR_WIFI.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MAG_B550M_VECTOR_WIFI.png")
                    );
             }
         }

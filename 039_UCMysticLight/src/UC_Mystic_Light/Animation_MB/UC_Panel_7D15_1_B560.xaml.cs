@@ -216,11 +216,11 @@ namespace UC_Mystic_Light.Animation_MB
                                 // the tomahawk wifi overlay.
                                 if (Device == "MS-7D15_2")
                                 {
-                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag_B560_torpedo_top.png"));
+                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag_B560_torpedo_top.png"));
                                 }
                                 else
                                 {
-                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag_B560_tomahawk_wifi_top.png"));
+                                    top.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag_B560_tomahawk_wifi_top.png"));
                                 }
 
                                 ShowAnimation();
@@ -241,7 +241,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 // The built-in generic picture is used when the download failed.
                                 // The light zones are hidden because they would not line up with
                                 // it.
-                                bi.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bi.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bi.EndInit();
 
                                 bg.Source = bi;
@@ -272,7 +272,7 @@ namespace UC_Mystic_Light.Animation_MB
 
                     bi.BeginInit();
                     bi.CacheOption = BitmapCacheOption.OnLoad;
-                    bi.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bi.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bi.EndInit();
 
                     bg.Source = bi;

@@ -15,12 +15,12 @@ namespace UC_Mystic_Light.Animation_MB
             // which has a hyphen.
             if (mkt.ToUpper().IndexOf("WIFI") > -1)
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag_B560m_mortar-wifi.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag_B560m_mortar-wifi.png")
                    );
             else
             {
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag_B560m_mortar.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag_B560m_mortar.png")
                    );
             }
         }

@@ -14,12 +14,12 @@ namespace UC_Mystic_Light.Animation_MB
             // The match ignores case but needs the unbroken token, so "Wi-Fi" does not match it.
             if (mkt.ToUpper().IndexOf("WIFI") > -1)
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-b560m_pro-vdh_wifi.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-b560m_pro-vdh_wifi.png")
                    );
             else
             {
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-b560m_pro-vdh.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-b560m_pro-vdh.png")
                    );
             }
         }

@@ -15,12 +15,12 @@ namespace UC_Mystic_Light.Animation_MB
             // plain image.
             if (mkt.ToUpper().IndexOf("WIFI") > -1)
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mpg_B560I_gaming_edge_wifi.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mpg_B560I_gaming_edge_wifi.png")
                    );
             else
             {
                 bg.Source = new System.Windows.Media.Imaging.BitmapImage(
-                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mpg_B560I_gaming_edge.png")
+                        new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mpg_B560I_gaming_edge.png")
                    );
             }
         }

@@ -183,7 +183,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bgImg = new BitmapImage();
                                 bgImg.BeginInit();
                                 bgImg.CacheOption = BitmapCacheOption.OnLoad;
-                                bgImg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bgImg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bgImg.EndInit();
                                 bg.Source = bgImg;
                                 // With the generic picture the zone shapes would not line up, so
@@ -208,7 +208,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bgImg = new BitmapImage();
                     bgImg.BeginInit();
                     bgImg.CacheOption = BitmapCacheOption.OnLoad;
-                    bgImg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bgImg.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bgImg.EndInit();
                     bg.Source = bgImg;
                     HiddenAnimation();

@@ -237,7 +237,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bitmapImage = new BitmapImage();
                                 bitmapImage.BeginInit();
                                 bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png", UriKind.Absolute);
+                                bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png", UriKind.Absolute);
                                 bitmapImage.EndInit();
                                 bg.Source = bitmapImage;
                                 // The built-in picture is generic, so the zone overlays are hidden
@@ -264,7 +264,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bitmapImage = new BitmapImage();
                     bitmapImage.BeginInit();
                     bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                    bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png", UriKind.Absolute);
+                    bitmapImage.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png", UriKind.Absolute);
                     bitmapImage.EndInit();
                     bg.Source = bitmapImage;
                     HiddenAnimation();

@@ -127,7 +127,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 b.CacheOption = BitmapCacheOption.OnLoad;
                                 // The bundled generic picture is shown without zone overlays when
                                 // the device image is unavailable.
-                                b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 b.EndInit();
                                 bg.Source = b;
                                 HiddenAnimation();
@@ -153,7 +153,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage b = new BitmapImage();
                     b.BeginInit();
                     b.CacheOption = BitmapCacheOption.OnLoad;
-                    b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    b.UriSource = new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     b.EndInit();
                     bg.Source = b;
                     HiddenAnimation();

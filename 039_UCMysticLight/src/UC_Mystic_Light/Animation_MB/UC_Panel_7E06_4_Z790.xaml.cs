@@ -129,7 +129,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 BitmapImage bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
-                                bi3.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                                bi3.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                                 bi3.EndInit();
                                 bg.Source = bi3;
                             }
@@ -153,7 +153,7 @@ namespace UC_Mystic_Light.Animation_MB
                     BitmapImage bi3 = new BitmapImage();
                     bi3.BeginInit();
                     bi3.CacheOption = BitmapCacheOption.OnLoad;
-                    bi3.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-MB.png");
+                    bi3.UriSource = new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-MB.png");
                     bi3.EndInit();
                     bg.Source = bi3;
                 }

@@ -22,16 +22,16 @@ namespace UC_Mystic_Light.Animation_MB
             // so order only matters for clarity here.
             if (mkt.ToUpper().IndexOf("MORTAR WIFI II") > -1)
             {
-                bg.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag-b760m_mortar_wifi_II.png"));
+                bg.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag-b760m_mortar_wifi_II.png"));
             }
             else if(mkt.ToUpper().IndexOf("MORTAR II") > -1)
             {
-                bg.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag-b760m_mortar_II.png"));
+                bg.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag-b760m_mortar_II.png"));
             }
             else
             {
                 // Any other name falls back to the plain Mortar II image.
-                bg.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/msi-mag-b760m_mortar_II.png"));
+                bg.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/MiddleZone/Style_Button_MB/pelravel-mag-b760m_mortar_II.png"));
             }
         }
     }
