@@ -15,9 +15,26 @@ namespace UC_Mystic_Light
     public class Class_INI
     {
         /// <summary>
-        /// The profile folder: "MSI\MSI Center\Mystic Light\Profile\" on the Windows drive.
+        /// The profile folder: MainData.DirPath (the profile folder on the Windows drive) unless set
+        /// to another; read only when a name without a folder is opened.
         /// </summary>
-        public static string Folder = Path.GetPathRoot(Environment.GetEnvironmentVariable("WINDIR") ?? "C:\\") + "MSI\\MSI Center\\Mystic Light\\Profile\\";
+        public static string Folder
+        {
+            get { return folder ?? PageFolder(); }
+            set { folder = value; }
+        }
+
+        private static string folder;
+
+        /// <summary>
+        /// Apart from Folder so that MainData (and the views its fields name) is loaded only when the
+        /// page's own folder is wanted.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string PageFolder()
+        {
+            return MainData.DirPath;
+        }
 
         private static readonly object FileLock = new object();
 

@@ -7,7 +7,7 @@ using PelravelHid;
 
 namespace UC_Mystic_Light
 {
-    public class MSI_7B10Led
+    public class PELRAVEL_7B10Led
     {
         /// <summary>
         /// Holds the per-board data. Init replaces it, and FindDeviceData sets the board-specific
@@ -434,7 +434,7 @@ namespace UC_Mystic_Light
         byte[] PerLedRGB_JRAINBOW2 = new byte[720];
         byte[] PerLedRGB_JCORSAIR = new byte[720];
 
-        public MSI_7B10Led()
+        public PELRAVEL_7B10Led()
         {
         }
 

@@ -40,7 +40,7 @@ namespace UC_Mystic_Light
         public int CurrentPart_DeviceIndex;
         public System.Windows.Controls.Primitives.ToggleButton CurrentTbtn = null;
         public UserControl_DeviceBTN[] DeviceButtonArray;
-        public MSI_7B10Led Device_7B10 = null;
+        public PELRAVEL_7B10Led Device_7B10 = null;
         public byte Flashing_G = 50, Flashing_B = 0;
         public int IconCount = 0;
         public double Image_Center_X = 0;

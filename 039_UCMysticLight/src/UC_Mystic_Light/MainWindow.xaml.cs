@@ -675,7 +675,7 @@ namespace UC_Mystic_Light
 			// 7B10 device, plus JARGB V2 detection.
 			if (MainData.List_PartItem != null && MainData.List_PartItem.Count > 0 && (MainData.List_PartItem[0].Chipest[0] == EnumChipest.NUC126_7B10 || MainData.List_PartItem[0].Chipest[0] == EnumChipest.NUC126_Z490 || MainData.List_PartItem[0].Chipest[0] == EnumChipest.NUC126_7D26))
 			{
-				Device_7B10 = new MSI_7B10Led();
+				Device_7B10 = new PELRAVEL_7B10Led();
 				// The product ID is taken as the four characters after "MS-" in MainDevice, read
 				// as hexadecimal; for example "MS-7D26" gives 0x7D26. If MainDevice has no "MS-",
 				// IndexOf returns -1 and the substring starts at index 2.
