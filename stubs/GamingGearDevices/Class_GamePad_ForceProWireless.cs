@@ -19,9 +19,12 @@ namespace UC_Gaming_Gear
         {
         }
         public int Calibration_Status;
-        public object CurrentTriggerValue(string p0, string p1)
+        /// <summary>The trigger range held in the active profile: side "Left"/"Right", which "Start"/"End".</summary>
+        public byte CurrentTriggerValue(string side, string which)
         {
-            return default;
+            GamePad_Struct p = GamePad_Profile[Profile];
+            GamePad_Trigger_Struct t = side == "Right" ? p.RightTrigger : p.LeftTrigger;
+            return which == "End" ? t.EndValue : t.StartValue;
         }
         public DeviceNameData_Struct DeviceNameData;
         public DeviceNameData_Struct DeviceNameData_Show;

@@ -19,9 +19,12 @@ namespace UC_Gaming_Gear
         {
         }
         public int Calibration_Status;
-        public object CurrentTriggerValue(string p0, string p1)
+        /// <summary>The trigger range held in the active profile: side "Left"/"Right", which "Start"/"End".</summary>
+        public byte CurrentTriggerValue(string side, string which)
         {
-            return default;
+            GamePad_Struct p = GamePad_Profile[Profile];
+            GamePad_Trigger_Struct t = side == "Right" ? p.RightTrigger : p.LeftTrigger;
+            return which == "End" ? t.EndValue : t.StartValue;
         }
         public DeviceNameData_Struct DeviceNameData;
         public DeviceNameData_Struct DeviceNameData_Show;
@@ -90,8 +93,17 @@ namespace UC_Gaming_Gear
         public void Save()
         {
         }
-        public void SetButtonsValue(int p0)
+        public void SetButtonsValue(int Button)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetButtonsValue");
+        }
+
+        /// <summary>Keeps the four back-button mappings in the active profile; sending them fails (no bytes in the repo).</summary>
+        public void SetButtonsValue(byte m1, byte m2, byte m3, byte m4)
+        {
+            GamePad_Struct p = GamePad_Profile[Profile];
+            p.Mapping_M1 = m1; p.Mapping_M2 = m2; p.Mapping_M3 = m3; p.Mapping_M4 = m4;
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetButtonsValue");
         }
         public void SetProfile(byte p0)
         {
@@ -104,6 +116,16 @@ namespace UC_Gaming_Gear
         }
         public void SetTriggerValue(string p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetTriggerValue");
+        }
+
+        /// <summary>Keeps the trigger ranges in the active profile; sending them fails (no bytes in the repo).</summary>
+        public void SetTriggerValue(byte leftStart, byte leftEnd, byte rightStart, byte rightEnd)
+        {
+            GamePad_Struct p = GamePad_Profile[Profile];
+            p.LeftTrigger.StartValue = leftStart; p.LeftTrigger.EndValue = leftEnd;
+            p.RightTrigger.StartValue = rightStart; p.RightTrigger.EndValue = rightEnd;
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetTriggerValue");
         }
         public void SetVibrationValue(int Value)
         {

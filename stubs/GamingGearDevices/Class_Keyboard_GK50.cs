@@ -25,8 +25,8 @@ namespace UC_Gaming_Gear
         public void LoadDataFromProfile()
         {
         }
-        public int[] MacroContent_0to7 = new int[64];
-        public int[] MacroContent_8to15 = new int[64];
+        public byte[] MacroContent_0to7 = new byte[64];
+        public byte[] MacroContent_8to15 = new byte[64];
         public byte MacroKeyIndex;
         public int MacroKeyIndexPre;
         public byte MacroKeyIndexPreTest;
@@ -37,7 +37,7 @@ namespace UC_Gaming_Gear
         {
         }
         public byte[] SaveKeyMatrix = new byte[64];
-        public int[] SaveMacroContent = new int[64];
+        public byte[] SaveMacroContent = new byte[64];
         public void SetMacro()
         {
         }

@@ -56,7 +56,7 @@ namespace UC_Gaming_Gear
         public byte MacroKeyIndex;
         public byte MacroKeyIndexPre;
         public byte MacroKeyIndexReal;
-        public int[] MacroKeyIndexReal_Array = new int[64];
+        public byte[] MacroKeyIndexReal_Array = new byte[64];
         public int MacroKeyIndex_Temp;
         public byte MacroNumber;
         public int MacroNumber_Temp;

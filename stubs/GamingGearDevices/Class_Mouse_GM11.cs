@@ -10,8 +10,8 @@ namespace UC_Gaming_Gear
     public partial class Class_Mouse_GM11
     {
         public int ButtonNumber;
-        public int[] CurrentButton = new int[64];
-        public int[] CurrentButton_Temp = new int[64];
+        public byte[] CurrentButton = new byte[64];
+        public byte[] CurrentButton_Temp = new byte[64];
         public byte[] CurrentDPI = new byte[64];
         public byte CurrentDPILevel;
         public byte CurrentPollingRate;

@@ -18,7 +18,7 @@ namespace UC_Gaming_Gear
         }
         public DeviceNameData_Struct DeviceNameData;
         public DeviceNameData_Struct DeviceNameData_Show;
-        public int[] DpiIndex = new int[64];
+        public byte[] DpiIndex = new byte[64];
         public byte[] DpiIndex_temp = new byte[64];
         public int DpiLevel;
         public byte DpiLevel_temp;

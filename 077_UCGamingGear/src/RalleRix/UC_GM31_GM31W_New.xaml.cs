@@ -32,8 +32,6 @@ using CommonAPI;
 using System.Windows;
 using System.Windows.Controls;
 
-
-
 namespace UC_Gaming_Gear
 {
     public partial class UC_GM31_GM31W_New : UserControl
@@ -239,8 +237,6 @@ namespace UC_Gaming_Gear
                                                                                        
         #region Path DATA
 
-        private List<UI_Path_Name> UI_Map_Path_List = new List<UI_Path_Name>();
-
         public List<string> Key_Mapping_Apply_Path_Name = new List<string>();
 
         public List<byte> Key_Mapping_ButtonVK = new List<byte>();
@@ -251,54 +247,15 @@ namespace UC_Gaming_Gear
 
         #endregion
 
-        #region Write DATA
 
-        private List<UI_MSG_Byte_Data> About_UI_Byte_Data_List = new List<UI_MSG_Byte_Data>();
-
-        private List<UI_MSG_Byte_Data> Apply_Mapping_UI_Byte_Data_List = new List<UI_MSG_Byte_Data>();
-
-        /// <summary>
-        /// This list is static, so every instance of this page and any other code using the class
-        /// share it. Clear it or rebuild it before each use.
-        /// </summary>
-        public static List<UI_MSG_Byte_Data> Apply_Mapping_UI_Byte_Data_List_KeyBoard = new List<UI_MSG_Byte_Data>();
-
-        /// <summary>
-        /// This list is static and shared in the same way as the one above.
-        /// </summary>
-        public static List<UI_MSG_Byte_Data> Apply_UI_Byte_Data_List_KeyBoard = new List<UI_MSG_Byte_Data>();
-
-        #endregion
-
-        #region Initialization of SLEEP MODE DATA
-
-        private List<SleepMode_Path_Name> sleepMode_Lists = new List<SleepMode_Path_Name>();
-
-        private List<SleepMode_Path_Name> Apply_SleepMode_Path_Data = new List<SleepMode_Path_Name>();
-
-        private List<SleepMode_Byte> sleepMode_Byte_Lists = new List<SleepMode_Byte>();
-
-        private List<SleepMode_Byte> Apply_SleepMode_Byte_Data = new List<SleepMode_Byte>();
-
-        #endregion
 
         #region Initialization of Low Battery OSD DATA
 
         Border PreProcessingObject;
 
-        private List<LowBatteryOSD_Path_Name> LowBatteryOSD_Lists = new List<LowBatteryOSD_Path_Name>();
-
-        private List<LowBatteryOSD_Path_Name> Apply_LowBatteryOSD_Path_Data = new List<LowBatteryOSD_Path_Name>();
-
-        private List<LowBatteryOSD_Data> LowBatteryOSD_Byte_Lists = new List<LowBatteryOSD_Data>();
-
-        private List<LowBatteryOSD_Data> Apply_LowBatteryOSD_Byte_Data = new List<LowBatteryOSD_Data>();
-
         #endregion
 
         #region Initialization of Time Set DATA
-
-        private List<LEDTimeset_Path_Name> LEDTimeset_UI_Path_Name = new List<LEDTimeset_Path_Name>();
 
         public List<string> Applying_Switch_LedTimeset = new List<string>();
 
@@ -306,23 +263,8 @@ namespace UC_Gaming_Gear
 
         #endregion
 
-        #region Initialization of POWWR DATA
-
-        private List<POWER_Path_Name> POWER_MODE_Path_List = new List<POWER_Path_Name>();
-
-        private List<POWER_Path_Name> Apply_POWER_MODE_Path_List = new List<POWER_Path_Name>();
-
-        private List<POWER_MODE_Byte_Data> POWER_MODE_Byte_List = new List<POWER_MODE_Byte_Data>();
-
-        private List<POWER_MODE_Byte_Data> Apply_POWER_MODE_Byte_List = new List<POWER_MODE_Byte_Data>();
-
-        #endregion
 
         #region Initialization of Battery DATA
-
-        private List<Battery_UI_Name_Config> Battery_UI_Name_Config_List = new List<Battery_UI_Name_Config>();
-        
-        private List<Battery_UI_Info> BatteryINFO = new List<Battery_UI_Info>();
 
         private bool Battery_GetDataRun = false;
 
@@ -358,7 +300,6 @@ namespace UC_Gaming_Gear
                UI_LBOSD_Right_Hint_H = "80",
                UI_LBOSD_Color_Select = "#66FFFFFF",
                UI_LBOSD_Color_Line = "#FF595959";
-
 
         /// <summary>
         /// Offsets are in device-independent pixels, relative to where the element is laid out.
@@ -398,20 +339,7 @@ namespace UC_Gaming_Gear
 
         #endregion
 
-        #region Default Reset
 
-        private List<POWER_Path_Name> POWER_MODE_Path_List_RESET_Path_Default = new List<POWER_Path_Name>();
-
-        private List<POWER_Path_Name> POWER_MODE_Path_List_RESET_Path = new List<POWER_Path_Name>();
-
-        #endregion
-
-        IO IO = new IO();
-        DeviceConstant DC = new DeviceConstant();
-        DeviceConstant_ColorData DevColor = new DeviceConstant_ColorData();
-        LedControlPage_Item LC = new LedControlPage_Item();
-        Brightness_Data Brightness_D = new Brightness_Data();
-        ProgramSettings_Item ps = new ProgramSettings_Item();
         /// <summary>
         /// Holds one open HID stream for writes and reads. The shown code never creates or closes
         /// it, so check for null before use.
@@ -420,7 +348,6 @@ namespace UC_Gaming_Gear
         private int rr = 0;
 
         #endregion
-        
 
         #region Layout
 

@@ -110,7 +110,7 @@ namespace UC_Gaming_Gear
 			}
 			this.bSelf = false;
 			this.CheckBox_AngleSnap.IsChecked = new bool?(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].AngleSnap == 1);
-			this.SetDPIStageUI((int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].DPILevel_cur);
+			this.SetDPIStageUI((byte)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].DPILevel_cur);
 			this.UILoadDataFromProfile_DPI();
 			if (DataCenter._MainWindow.MouseType == MainWindow.EnumMouseType.GM31W_Dongle)
 			{

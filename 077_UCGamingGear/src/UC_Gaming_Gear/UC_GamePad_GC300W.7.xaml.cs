@@ -153,21 +153,11 @@ namespace UC_Gaming_Gear
         private static UC_INFO _UC_INFO;
         private static Dictionary<string, int> _VidPid = new Dictionary<string, int>();
 
-        //STICK
-        #region --- API static Parameter ---
-        static AxisMapper_StickAxisModifier StickAxisModifierID;
-        static AxisMapper_StickAxisModifier CustomStickAxisModifierID;
-        private static AxisMapper_ControllerSetting ControllerSettingData;
-        private static AxisMapper_ControllerSetting CustomSettingData;
-        #endregion
-
 
         //Version
         private Version Current_Version;
         private static string Proc_Release_API_FilePath;
 
-        //以模擬輸入API操作 Snack 的基本資訊(模擬器設定變數)
-        private static _IDSnack _frmSnack_JoyStick_Output_ID, _frmSnack_Stick_Extend_ID, _frmSnack_Disconnect_Device_ID, _frmSnack_Flash_Notification_ID;
 
         //Common value
         public enum EffectType
@@ -372,9 +362,9 @@ namespace UC_Gaming_Gear
 
             limiting.Start();
 
-            // The cast assumes the host window is a MainWindow. If Global.mainwindow is not hosted
-            // in a window, the result is null.
-            _MainWindow = (MainWindow)Window.GetWindow(Global.mainwindow);
+            // The plug-in's main view is a UserControl in the centre's window, so it is taken as it
+            // is rather than through Window.GetWindow.
+            _MainWindow = Global.mainwindow;
 
             Output_DeviceType = "";
 

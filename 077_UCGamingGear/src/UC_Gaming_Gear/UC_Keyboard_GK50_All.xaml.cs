@@ -9,7 +9,7 @@ using System.Windows.Media.Animation;
 using System.Security.Principal;
 namespace UC_Gaming_Gear
 {
-	public partial class UC_GK50LP_All : UserControl, System.Windows.Markup.IComponentConnector
+	public partial class UC_GK50LP_All : UserControl
 	{
 		/// <summary>
 		/// Handles mouse-up on the on-screen layout. It resolves the key under the pointer into

@@ -22,7 +22,7 @@ using System.Windows.Shapes;
 
 namespace UC_Gaming_Gear
 {
-    public partial class UC_Keyboard_STRIKE700 : UserControl, IComponentConnector, IStyleConnector
+    public partial class UC_Keyboard_STRIKE700 : UserControl
     {
         private async void ApplyGameProfile(string mode)
         {

@@ -11,7 +11,7 @@ using System.Windows.Media.Imaging;
 
 namespace UC_Gaming_Gear {
 
-    public partial class UC_Keyboard_STRIKE700_UK : UserControl, IComponentConnector, IStyleConnector {
+    public partial class UC_Keyboard_STRIKE700_UK : UserControl {
         // Helper: 統一清除所有虛擬按鍵面板的 UI 與後端 Buffer
         private void ClearAllVirtualKeyboardsUI() {
             // Resets every binding buffer and every assignment panel to its unassigned state. All

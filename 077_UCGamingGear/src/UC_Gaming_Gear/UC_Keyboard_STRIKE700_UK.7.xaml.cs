@@ -815,7 +815,7 @@ namespace UC_Gaming_Gear
                                     // A profile file may be encoded or plain JSON. The result is
                                     // always written back encoded.
                                     string decoded = DecodeProfile(jsonContent) ?? jsonContent;
-                                    byte[] jsonBuffer = FileReadManager.TextFileReplace(decoded);
+                                    byte[] jsonBuffer = FileReadManager.TextFileReplace(decoded, targetFileID);
 
                                     // 重要：這裡的修改是漸進式的
                                     File.WriteAllText(jsonPath, EncodeProfile(Encoding.UTF8.GetString(jsonBuffer)));

@@ -797,22 +797,22 @@ namespace UC_Gaming_Gear
 
         #region Registry
 
-        private string GetRegString(string KeyPath, string KeyName)
+        private static string GetRegString(string KeyPath, string KeyName)
         {
             return C_Registry.GetExternKeyValue(KeyPath, KeyName);
         }
 
-        private int GetRegInt(string KeyPath, string KeyName)
+        private static int GetRegInt(string KeyPath, string KeyName)
         {
             return C_Registry.GetExternKeyIntValue(KeyPath, KeyName);
         }
 
-        public void SetRegString(string KeyPath, string KeyName, Object KeyValue)
+        public static void SetRegString(string KeyPath, string KeyName, Object KeyValue)
         {
             SetRegValue(KeyPath, KeyName, KeyValue, RegistryValueKind.String);
         }
 
-        public void SetRegInt(string KeyPath, string KeyName, Object KeyValue)
+        public static void SetRegInt(string KeyPath, string KeyName, Object KeyValue)
         {
             SetRegValue(KeyPath, KeyName, KeyValue, RegistryValueKind.DWord);
         }
@@ -821,7 +821,7 @@ namespace UC_Gaming_Gear
         /// Registry writes are not done here. They are serialized and handed to another component
         /// through C_Client, so the write happens there.
         /// </summary>
-        private void SetRegValue(string KeyPath, string KeyName, Object KeyValue, RegistryValueKind Kind)
+        private static void SetRegValue(string KeyPath, string KeyName, Object KeyValue, RegistryValueKind Kind)
         {
             // Settings are sent to the background service as one semicolon-separated string:
             // path;name;kind;value. The kind is the numeric RegistryValueKind. A null value adds

@@ -562,7 +562,7 @@ namespace UC_Gaming_Gear
 			string arg = "";
 			if (rdbPowerOn.IsChecked.GetValueOrDefault() && tbxFilePathPower.Text != "")
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_PowerOn", "User");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_PowerOn", "User");
 				// The flag string gets one digit per alarm in Power On, CPU, DDR, VGA, Boot order,
 				// separated by ";" with no trailing separator, e.g. "1;0;0;1;0"; it is built here
 				// but not used later in this method.
@@ -570,10 +570,10 @@ namespace UC_Gaming_Gear
 			}
 			else
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_PowerOn", "Default");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_PowerOn", "Default");
 				text += "0;";
 			}
-			DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_PowerOnFile", tbxFilePathPower.Text);
+			UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_PowerOnFile", tbxFilePathPower.Text);
 			try
 			{
 				text2 = DataCenter._MEG_HMI.BasePath + "\\LCD\\PCM\\Temp\\PowerOn.mp3";
@@ -602,15 +602,15 @@ namespace UC_Gaming_Gear
 			}
 			if (rdbCPUAlarm.IsChecked.GetValueOrDefault() && tbxFilePathCPU.Text != "")
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_CPUAlarm", "User");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_CPUAlarm", "User");
 				text += "1;";
 			}
 			else
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_CPUAlarm", "Default");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_CPUAlarm", "Default");
 				text += "0;";
 			}
-			DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_CPUAlarmFile", tbxFilePathCPU.Text);
+			UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_CPUAlarmFile", tbxFilePathCPU.Text);
 			try
 			{
 				text2 = DataCenter._MEG_HMI.BasePath + "\\LCD\\PCM\\Temp\\CPUAlarm.mp3";
@@ -635,15 +635,15 @@ namespace UC_Gaming_Gear
 			}
 			if (rdbDDRAlarm.IsChecked.GetValueOrDefault() && tbxFilePathDDR.Text != "")
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_DDRAlarm", "User");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_DDRAlarm", "User");
 				text += "1;";
 			}
 			else
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_DDRAlarm", "Default");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_DDRAlarm", "Default");
 				text += "0;";
 			}
-			DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_DDRAlarmFile", tbxFilePathDDR.Text);
+			UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_DDRAlarmFile", tbxFilePathDDR.Text);
 			try
 			{
 				text2 = DataCenter._MEG_HMI.BasePath + "\\LCD\\PCM\\Temp\\DDRAlarm.mp3";
@@ -668,15 +668,15 @@ namespace UC_Gaming_Gear
 			}
 			if (rdbVGAAlarm.IsChecked.GetValueOrDefault() && tbxFilePathVGA.Text != "")
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_VGAAlarm", "User");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_VGAAlarm", "User");
 				text += "1;";
 			}
 			else
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_VGAAlarm", "Default");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_VGAAlarm", "Default");
 				text += "0;";
 			}
-			DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_VGAAlarmFile", tbxFilePathVGA.Text);
+			UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_VGAAlarmFile", tbxFilePathVGA.Text);
 			try
 			{
 				text2 = DataCenter._MEG_HMI.BasePath + "\\LCD\\PCM\\Temp\\VGAAlarm.mp3";
@@ -701,15 +701,15 @@ namespace UC_Gaming_Gear
 			}
 			if (rdbBOOTAlarm.IsChecked.GetValueOrDefault() && tbxFilePathBOOT.Text != "")
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_BOOTAlarm", "User");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_BOOTAlarm", "User");
 				text += "1";
 			}
 			else
 			{
-				DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_BOOTAlarm", "Default");
+				UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_BOOTAlarm", "Default");
 				text += "0";
 			}
-			DataCenter._MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_BOOTAlarmFile", tbxFilePathBOOT.Text);
+			UC_MEG_HMI.SetRegString(DataCenter._MEG_HMI.MEG_HMI_Path, "AlarmSetting_BOOTAlarmFile", tbxFilePathBOOT.Text);
 			try
 			{
 				text2 = DataCenter._MEG_HMI.BasePath + "\\LCD\\PCM\\Temp\\BOOTAlarm.mp3";

@@ -643,18 +643,18 @@ namespace UC_Gaming_Gear
                     // frame carries the composite forward.
                     switch (meta.DisposalMethod)
                     {
-                        case FrameDisposalMethod.None:
-                        case FrameDisposalMethod.DoNotDispose:
+                        case UC_Coreliquid.FrameDisposalMethod.None:
+                        case UC_Coreliquid.FrameDisposalMethod.DoNotDispose:
                             background = bmp;
                             break;
 
-                        case FrameDisposalMethod.RestoreBackground:
+                        case UC_Coreliquid.FrameDisposalMethod.RestoreBackground:
                             // A full-frame clear starts the next frame from nothing. Otherwise
                             // only this frame's area is cleared.
                             background = ImageMethods.IsFullFrame(meta, size) ? null : ImageMethods.ClearArea(bmp, meta);
                             break;
 
-                        case FrameDisposalMethod.RestorePrevious:
+                        case UC_Coreliquid.FrameDisposalMethod.RestorePrevious:
                             // With RestorePrevious, the background is left as it was before this
                             // frame.
                             break;
@@ -700,16 +700,16 @@ namespace UC_Gaming_Gear
                     BitmapSource bmp = ImageMethods.MakeFrame(size, backdropFrame, meta, background);
                     switch (meta.DisposalMethod)
                     {
-                        case FrameDisposalMethod.None:
-                        case FrameDisposalMethod.DoNotDispose:
+                        case UC_Coreliquid.FrameDisposalMethod.None:
+                        case UC_Coreliquid.FrameDisposalMethod.DoNotDispose:
                             background = bmp;
                             break;
 
-                        case FrameDisposalMethod.RestoreBackground:
+                        case UC_Coreliquid.FrameDisposalMethod.RestoreBackground:
                             background = ImageMethods.IsFullFrame(meta, size) ? null : ImageMethods.ClearArea(bmp, meta);
                             break;
 
-                        case FrameDisposalMethod.RestorePrevious:
+                        case UC_Coreliquid.FrameDisposalMethod.RestorePrevious:
                             break;
                     }
                     // The frame number is padded to three digits so the names sort in frame order:
@@ -798,7 +798,7 @@ namespace UC_Gaming_Gear
                             System.Drawing.Image img = System.Drawing.Image.FromStream(fs);
                             // A frame that fails to load or add is skipped silently, which shifts
                             // nothing, because delays are indexed by file position.
-                            gif.AddFrame(img, delay: DelayDatas[i], quality: GifQuality.Bit4);
+                            gif.AddFrame(img, delay: DelayDatas[i], quality: UC_Coreliquid.GifQuality.Bit4);
                             fs.Close(); fs.Dispose();
                             img.Dispose();
                         }

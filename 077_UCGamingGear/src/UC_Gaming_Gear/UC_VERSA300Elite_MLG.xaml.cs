@@ -96,12 +96,12 @@ namespace UC_Gaming_Gear
 				{
 					if (enumMouseType2 == MainWindow.EnumMouseType.VERSA300Elite_MLG_Dongle)
 					{
-						DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.GetBattery(is_dongle: true);
+						DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.GetBattery(IsDongle: true);
 					}
 				}
 				else
 				{
-					DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.GetBattery(is_dongle: false);
+					DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.GetBattery(IsDongle: false);
 				}
 				Dispatcher.Invoke(delegate
 				{
@@ -517,7 +517,7 @@ namespace UC_Gaming_Gear
 							{
 								if (child.DeviceType == MainWindow.EnumDeviceType.Mouse && child.MouseType == MainWindow.EnumMouseType.VERSA300Elite_MLG_Mouse)
 								{
-									child.SetBattery(DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.Battery_cur, IsOnline: true);
+									child.SetBattery(DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.Battery_cur);
 								}
 							}
 						}

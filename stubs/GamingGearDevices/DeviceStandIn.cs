@@ -1,0 +1,87 @@
+// Shared part of the gaming-gear device stand-ins: finding a device among the HID devices by the
+// VID/PID pairs the plug-in's detection list (MainWindow.Detect.cs) gives, and reporting the
+// commands that cannot be sent because their bytes are shown nowhere in the repo.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using PelravelHid;
+
+namespace UC_Gaming_Gear
+{
+    public static class DeviceStandIn
+    {
+        private static readonly object Gate = new object();
+        private static readonly List<string> failures = new List<string>();
+
+        /// <summary>The commands refused so far, newest last ("Class.Command"), at most 200.</summary>
+        public static IList<string> Failures
+        {
+            get { lock (Gate) return failures.ToArray(); }
+        }
+
+        /// <summary>Raised with the text written to the log each time a command is refused.</summary>
+        public static event Action<string> Refused;
+
+        /// <summary>
+        /// Records that a command was not sent: its bytes are not known. Writes the reason to the
+        /// trace and to the plug-in's error log when the main window is up.
+        /// </summary>
+        public static void Unsupported(string device, string command)
+        {
+            string text = device + "." + command + ": not sent, the device command's bytes are not in the repository";
+            lock (Gate)
+            {
+                failures.Add(device + "." + command);
+                if (failures.Count > 200)
+                    failures.RemoveAt(0);
+            }
+            Trace.WriteLine(text);
+            try
+            {
+                DataCenter._MainWindow?.ErrorLogMessagePrint(text);
+            }
+            catch (Exception)
+            {
+                // The log is best effort; a refused command must not take the page down.
+            }
+            Refused?.Invoke(text);
+        }
+
+        /// <summary>Same as <see cref="Unsupported"/>, returning false for the callers that test the result.</summary>
+        public static bool Fail(string device, string command)
+        {
+            Unsupported(device, command);
+            return false;
+        }
+
+        /// <summary>
+        /// The first of the (VID, PID) pairs present among the HID devices, on any of its first
+        /// four interfaces: { VID, PID, MI }, or null.
+        /// </summary>
+        public static ushort[] FindFirst(params ushort[] vidPidPairs)
+        {
+            for (int i = 0; i + 1 < vidPidPairs.Length; i += 2)
+            {
+                for (ushort mi = 0; mi < 4; mi++)
+                {
+                    if (HID_Basic.IsDeviceConnect(vidPidPairs[i], vidPidPairs[i + 1], mi, 0) == 1)
+                        return new[] { vidPidPairs[i], vidPidPairs[i + 1], mi };
+                }
+            }
+            return null;
+        }
+
+        /// <summary>True when any of the (VID, PID) pairs is present among the HID devices.</summary>
+        public static bool IsPresent(params ushort[] vidPidPairs)
+        {
+            return FindFirst(vidPidPairs) != null;
+        }
+
+        /// <summary>Opens the first present (VID, PID) pair; IntPtr.Zero when none is present or it cannot be opened.</summary>
+        public static IntPtr OpenFirst(params ushort[] vidPidPairs)
+        {
+            ushort[] ids = FindFirst(vidPidPairs);
+            return ids == null ? IntPtr.Zero : HID_Basic.openMyDevice(ids[0], ids[1], ids[2], 0, 1);
+        }
+    }
+}
