@@ -391,54 +391,54 @@ namespace UC_Gaming_Gear
                 {
                     if (battery == 0)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/ToyStory/ic_EP_battery_0.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/ToyStory/ic_EP_battery_0.png"));
                     }
                     else if (battery > 80)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/ToyStory/ic_EP_battery_100.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/ToyStory/ic_EP_battery_100.png"));
                     }
                     else if (battery > 60)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/ToyStory/ic_EP_battery_80.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/ToyStory/ic_EP_battery_80.png"));
                     }
                     else if (battery > 40)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/ToyStory/ic_EP_battery_60.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/ToyStory/ic_EP_battery_60.png"));
                     }
                     else if (battery > 20)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/ToyStory/ic_EP_battery_40.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/ToyStory/ic_EP_battery_40.png"));
                     }
                     else if (battery >= 1)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/ToyStory/ic_EP_battery_20.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/ToyStory/ic_EP_battery_20.png"));
                     }
                 }
                 else
                 {
                     if (battery == 0)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_0.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_0.png"));
                     }
                     else if (battery > 80)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_100.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_100.png"));
                     }
                     else if (battery > 60)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_80.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_80.png"));
                     }
                     else if (battery > 40)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_60.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_60.png"));
                     }
                     else if (battery > 20)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_40.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_40.png"));
                     }
                     else if (battery >= 1)
                     {
-                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_20.png"));
+                        UI_Button_Battery_Icon.Source = new BitmapImage(new System.Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_20.png"));
                     }
                 }
             }

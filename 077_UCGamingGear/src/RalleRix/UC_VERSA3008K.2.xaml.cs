@@ -705,17 +705,17 @@ namespace UC_Gaming_Gear
                                 // 40 icon, 41–60 the 60 icon, 61–80 the 80 icon and 81–100 the
                                 // full icon. For example, 55 shows the 60 icon.
                                 if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Battery_cur == 0)
-                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_0.png"));
+                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_0.png"));
                                 else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Battery_cur > 80)
-                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_100.png"));
+                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_100.png"));
                                 else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Battery_cur > 60)
-                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_80.png"));
+                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_80.png"));
                                 else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Battery_cur > 40)
-                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_60.png"));
+                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_60.png"));
                                 else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Battery_cur > 20)
-                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_40.png"));
+                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_40.png"));
                                 else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Battery_cur >= 1)
-                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/TordaVex Gear;Component/Images/Battery/ic_EP_battery_20.png"));
+                                    UI_Button_Battery_Icon.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Gaming Gear;Component/Images/Battery/ic_EP_battery_20.png"));
                             }
                             else
                             {

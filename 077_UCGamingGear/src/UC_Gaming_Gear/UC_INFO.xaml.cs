@@ -52,13 +52,13 @@ namespace UC_Gaming_Gear
             #endregion
             #region --- Configuration UI Area ---
             // This control uses a fixed assembly name in its pack URIs, unlike the GC300W control.
-            Image_Vibration.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming-Gear;component/Images/RC30T_Base.png"));
+            Image_Vibration.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming Gear;component/Images/RC30T_Base.png"));
             ComboButton_DEyeAccuracy.Visibility = Visibility.Hidden;
 
-            STICK_DeviceImgae.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming-Gear;component/Images/RC30T_Right.png"));
+            STICK_DeviceImgae.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming Gear;component/Images/RC30T_Right.png"));
 
-            STICK_LeftSTICK.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming-Gear;component/Images/L_Stick.gif"));
-            STICK_RightSTICK.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming-Gear;component/Images/R_Stick.gif"));
+            STICK_LeftSTICK.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming Gear;component/Images/L_Stick.gif"));
+            STICK_RightSTICK.Source = new BitmapImage(new Uri(@"pack://application:,,,/UC_Gaming Gear;component/Images/R_Stick.gif"));
             #endregion
         }
 
