@@ -1,22 +1,30 @@
 // Stand-in for the gaming-gear plug-in's device protocol class Class_GamePad_GC300, which exists nowhere in the
-// repo: the members its pages call. The device speaks a HID protocol that is not known, so no
-// command reaches it: reads leave the values as they are and commands report failure.
+// repo: the members its pages call. The device is found for real among the HID devices (HID_Basic) by the
+// IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GC300 (PID 0126 wired, C0F0 through its dongle).
+// Its HID protocol is not known, so no command reaches it: each read or write reports failure through
+// DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using PelravelHid;
 
 namespace UC_Gaming_Gear
 {
     public partial class Class_GamePad_GC300
     {
+        /// <summary>The (VID, PID) pairs the detection list gives for this device.</summary>
+        internal static readonly ushort[] DeviceIds = { 0x0DB0, 0x0126, 0x0DB0, 0xC0F0 };
+
         public void AutoCalibration(bool p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "AutoCalibration");
         }
         public int AutoCalibration_Status;
         public int Battery;
         public int BatteryStatus;
         public void Calibration(bool p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "Calibration");
         }
         public int Calibration_Status;
         /// <summary>The trigger range held in the active profile: side "Left"/"Right", which "Start"/"End".</summary>
@@ -33,40 +41,52 @@ namespace UC_Gaming_Gear
         public GamePad_Struct[] GamePad_Profile = NewArray<GamePad_Struct>(64);
         public void GatAutoCalibration()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GatAutoCalibration");
         }
         public void GatDeviceID()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GatDeviceID");
         }
         public void GetBatteryValue()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetBatteryValue");
         }
         public void GetButtonsValue()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetButtonsValue");
         }
         public void GetCalibration_STATUS()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetCalibration_STATUS");
         }
         public void GetFWVersionValue()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetFWVersionValue");
         }
         public void GetProfile()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetProfile");
         }
         public bool GetReturn;
         public void GetStickValue(int p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetStickValue");
         }
         public void GetStickmode(int p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetStickmode");
         }
         public void GetTriggerValue()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetTriggerValue");
         }
         public void GetTrigger_status_Value()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetTrigger_status_Value");
         }
         public void GetVibrationValue()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetVibrationValue");
         }
         public event EventHandler Handler_AutoCalibration;
         public event EventHandler Handler_Battery;
@@ -81,9 +101,14 @@ namespace UC_Gaming_Gear
         public event EventHandler Handler_Trigger_Status;
         public event EventHandler Handler_Vibration;
         public int Profile;
-        public System.Threading.ThreadStart ReadData;
+        /// <summary>The pad's input-report loop; its reports cannot be read (protocol not known), so it ends at once.</summary>
+        public void ReadData()
+        {
+            DeviceStandIn.Unsupported(GetType().Name, "ReadData");
+        }
         public void ReadDeviceVersion()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "ReadDeviceVersion");
         }
         public Thread ReadInput_Thread;
         public string ReadREV()
@@ -92,6 +117,7 @@ namespace UC_Gaming_Gear
         }
         public void Save()
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "Save");
         }
         public void SetButtonsValue(int Button)
         {
@@ -107,12 +133,15 @@ namespace UC_Gaming_Gear
         }
         public void SetProfile(byte p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetProfile");
         }
         public void SetStickValue(int p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetStickValue");
         }
         public void SetStickmode(int p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetStickmode");
         }
         public void SetTriggerValue(string p0)
         {
@@ -129,10 +158,12 @@ namespace UC_Gaming_Gear
         }
         public void SetVibrationValue(int Value)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetVibrationValue");
         }
 
         public void SetVibrationValue(int LeftMotor, int RightMotor, int LeftTrigger, int RightTrigger)
         {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetVibrationValue");
         }
 
         private static T[] NewArray<T>(int count) where T : new()

@@ -1,17 +1,27 @@
 // Stand-in for the gaming-gear plug-in's device protocol class Class_Keyboard_GK7080, which exists nowhere in the
-// repo: the members its pages call. The device speaks a HID protocol that is not known, so no
-// command reaches it: reads leave the values as they are and commands report failure.
+// repo: the members its pages call. The device is found for real among the HID devices (HID_Basic) by the
+// IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GK80 or GK70 (VID 0D22, PID 0B80 or 0B70).
+// Its HID protocol is not known, so no command reaches it: each read or write reports failure through
+// DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using PelravelHid;
 
 namespace UC_Gaming_Gear
 {
     public partial class Class_Keyboard_GK7080
     {
+        /// <summary>The (VID, PID) pairs the detection list gives for this device.</summary>
+        internal static readonly ushort[] DeviceIds = { 0x0D22, 0x0B80, 0x0D22, 0x0B70 };
+
+        /// <summary>Whether IsDeviceConnect found the keyboard.</summary>
+        public bool Connected;
+
         public UC_Gaming_Gear.Class_Keyboard_GK7080.EnumComboBox ComboBox;
         public void DeleteMacro(int p0, int p1)
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "DeleteMacro");
         }
         public enum EnumComboBox
         {
@@ -30,6 +40,7 @@ namespace UC_Gaming_Gear
         public string GK7080MacroData = "";
         public void GK7080_MacroData()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "GK7080_MacroData");
         }
         public byte[,] GK70_EU = new byte[128, 2];
         public byte[,] GK70_JP = new byte[128, 2];
@@ -45,12 +56,15 @@ namespace UC_Gaming_Gear
         public byte[,] GK80_US = new byte[128, 2];
         public void GetProfile()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "GetProfile");
         }
         public static void HY_HidCommunicate(byte[] p0, int p1, byte[] p2, byte[] p3)
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "HY_HidCommunicate");
         }
         public void IsDeviceConnect()
         {
+            Connected = DeviceStandIn.IsPresent(DeviceIds);
         }
         public UC_Gaming_Gear.Class_Keyboard_GK7080.EnumLanguage Language;
         public byte MacroKeyIndex;
@@ -63,16 +77,20 @@ namespace UC_Gaming_Gear
         public byte Profile;
         public void ReadFWVersion()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "ReadFWVersion");
         }
         public byte[] SavesentData = new byte[64];
         public void SetLED()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "SetLED");
         }
         public void SetMacro()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "SetMacro");
         }
         public void SetProfile()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "SetProfile");
         }
         public int Version;
         public bool bImport;

@@ -1,14 +1,20 @@
 // Stand-in for the gaming-gear plug-in's device protocol class Class_Mouse_GM41W, which exists nowhere in the
-// repo: the members its pages call. The device speaks a HID protocol that is not known, so no
-// command reaches it: reads leave the values as they are and commands report failure.
+// repo: the members its pages call. The device is found for real among the HID devices (HID_Basic) by the
+// IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GM41 Wireless (PID 0D4B wired, 0D4C through its dongle).
+// Its HID protocol is not known, so no command reaches it: each read or write reports failure through
+// DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using PelravelHid;
 
 namespace UC_Gaming_Gear
 {
     public partial class Class_Mouse_GM41W
     {
+        /// <summary>The (VID, PID) pairs the detection list gives for this device.</summary>
+        internal static readonly ushort[] DeviceIds = { 0x0DB0, 0x0D4B, 0x0DB0, 0x0D4C };
+
         public int AngleSnap;
         public int AngleSnap_temp;
         public int Battrey;
@@ -16,6 +22,9 @@ namespace UC_Gaming_Gear
         public byte[,] ButtonData_Temp = new byte[64,64];
         public void CloseDevice()
         {
+            if (device != IntPtr.Zero)
+                HID_Basic.CloseDevice(device);
+            device = IntPtr.Zero;
         }
         public DeviceNameData_Struct DeviceNameData;
         public DeviceNameData_Struct DeviceNameData_Show;
@@ -27,18 +36,23 @@ namespace UC_Gaming_Gear
         public byte GM41WMacroLength;
         public void GetMacro()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "GetMacro");
         }
         public void GetProfile_Button()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "GetProfile_Button");
         }
         public void GetProfile_LED()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "GetProfile_LED");
         }
         public void GetProfile_Sensor()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "GetProfile_Sensor");
         }
         public void GetVersion()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "GetVersion");
         }
         public event EventHandler Handler_Battery;
         public event EventHandler<ButtonDataEventArgs> Handler_Button_Function;
@@ -54,10 +68,13 @@ namespace UC_Gaming_Gear
         public event EventHandler Handler_Sensor_PollingRate;
         public void Init()
         {
+            // Opens the device when it is present; nothing is read from it.
+            if (device == IntPtr.Zero)
+                device = DeviceStandIn.OpenFirst(DeviceIds);
         }
         public bool IsDeviceConnect()
         {
-            return false;
+            return DeviceStandIn.IsPresent(DeviceIds);
         }
         public int LOD;
         public byte LOD_temp;
@@ -69,34 +86,44 @@ namespace UC_Gaming_Gear
         public byte Profile;
         public void Reset()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "Reset");
         }
         public int SelectedButton;
         public void SetAngleSnap()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetAngleSnap");
         }
         public void SetButton()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetButton");
         }
         public void SetDpi()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetDpi");
         }
         public void SetLEDSleepMode()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetLEDSleepMode");
         }
         public void SetLOD()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetLOD");
         }
         public void SetMacro()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetMacro");
         }
         public void SetMotionSync()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetMotionSync");
         }
         public void SetPollingRate()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetPollingRate");
         }
         public void SetProfile()
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "SetProfile");
         }
         public Thread Thread_ReadInput;
         public string Version = "";
@@ -106,6 +133,7 @@ namespace UC_Gaming_Gear
         public System.IntPtr device;
         public void send(string p0)
         {
+            DeviceStandIn.Unsupported(nameof(Class_Mouse_GM41W), "send");
         }
 
         /// <summary>Raised with the number of the button whose setting the device reported.</summary>

@@ -12,6 +12,7 @@ namespace UC_Gaming_Gear
     {
         private static readonly object Gate = new object();
         private static readonly List<string> failures = new List<string>();
+        private static readonly HashSet<string> logged = new HashSet<string>();
 
         /// <summary>The commands refused so far, newest last ("Class.Command"), at most 200.</summary>
         public static IList<string> Failures
@@ -19,22 +20,28 @@ namespace UC_Gaming_Gear
             get { lock (Gate) return failures.ToArray(); }
         }
 
-        /// <summary>Raised with the text written to the log each time a command is refused.</summary>
+        /// <summary>Raised with the reason each time a command is refused.</summary>
         public static event Action<string> Refused;
 
         /// <summary>
         /// Records that a command was not sent: its bytes are not known. Writes the reason to the
-        /// trace and to the plug-in's error log when the main window is up.
+        /// trace and to the plug-in's error log (when the main window is up) the first time.
         /// </summary>
         public static void Unsupported(string device, string command)
         {
             string text = device + "." + command + ": not sent, the device command's bytes are not in the repository";
+            bool first;
             lock (Gate)
             {
                 failures.Add(device + "." + command);
                 if (failures.Count > 200)
                     failures.RemoveAt(0);
+                first = logged.Add(device + "." + command);
             }
+            Refused?.Invoke(text);
+            // The pages poll some commands every few milliseconds: each is written to the logs once.
+            if (!first)
+                return;
             Trace.WriteLine(text);
             try
             {
@@ -44,7 +51,6 @@ namespace UC_Gaming_Gear
             {
                 // The log is best effort; a refused command must not take the page down.
             }
-            Refused?.Invoke(text);
         }
 
         /// <summary>Same as <see cref="Unsupported"/>, returning false for the callers that test the result.</summary>
