@@ -45,12 +45,19 @@ namespace UC_Gaming_Gear
             Trace.WriteLine(text);
             try
             {
-                DataCenter._MainWindow?.ErrorLogMessagePrint(text);
+                WriteErrorLog(text);
             }
             catch (Exception)
             {
-                // The log is best effort; a refused command must not take the page down.
+                // The log is best effort; a refused command must not take the page down (nor a
+                // host without the main view's types: the call is kept in a method of its own).
             }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void WriteErrorLog(string text)
+        {
+            DataCenter._MainWindow?.ErrorLogMessagePrint(text);
         }
 
         /// <summary>Same as <see cref="Unsupported"/>, returning false for the callers that test the result.</summary>
