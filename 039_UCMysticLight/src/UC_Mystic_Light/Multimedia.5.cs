@@ -1,14 +1,13 @@
 using System;
 using System.Linq;
+using RalleRix;
 
 namespace UC_Mystic_Light
 {
     public static partial class Multimedia
     {
         public static Class_VERSA_WIRELESS_MLG_EDITION Device_VERSA_WIRELESS_MLG_EDITION = new Class_VERSA_WIRELESS_MLG_EDITION();
-#if PART_077_JOINED
         public static Class_Mouse_GM20Elite Device_GM20Elite = new Class_Mouse_GM20Elite();
-#endif
         public static Class_GK30 Device_GK30 = new Class_GK30();
 
 
@@ -1153,7 +1152,6 @@ namespace UC_Mystic_Light
         }
         public static void GM20Eilte_LoadDataFromProfile()
         {
-#if PART_077_JOINED // Class_Mouse_GM20Elite lives in the gaming-gear plug-in (077), not yet buildable; see readme-039.md
             byte r = 0xFF;     //紅色
             byte g = 0x00;     //綠色
             byte b = 0x00;     //藍色
@@ -1273,7 +1271,6 @@ namespace UC_Mystic_Light
                 MainData.List_PartItem[Index].Speed[1] = speed;
                 MainData.List_PartItem[Index].Brightness[1] = brightness;
             }
-#endif
         }
         /// <summary>
         /// Reads the keyboard's active LED style, brightness, speed and colour into its device
