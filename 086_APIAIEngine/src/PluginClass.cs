@@ -725,11 +725,11 @@ namespace API_AI_Engine
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_GetAIData, 0, 4) == 0)
                 {
                     // Empty until the page has saved a profile.
-                    return Encoding.UTF8.GetBytes(C_Registry.GetKeyValue(@"Component\AI Engine", "AIData"));
+                    return Encoding.UTF8.GetBytes(C_Registry.GetKeyValue(@"Component\AI Engine", "ProfileData"));
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SetAIData, 0, 4) == 0)
                 {
-                    C_Registry.SetKeyValue(@"Component\AI Engine", "AIData", Encoding.UTF8.GetString(SourceData, 4, SourceData.Length - 4), RegistryValueKind.String);
+                    C_Registry.SetKeyValue(@"Component\AI Engine", "ProfileData", Encoding.UTF8.GetString(SourceData, 4, SourceData.Length - 4), RegistryValueKind.String);
                     return Encoding.ASCII.GetBytes("1");
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_GetEffectSupportStatus, 0, 4) == 0)
@@ -759,6 +759,9 @@ namespace API_AI_Engine
                     {
                         C_Registry.SetKeyValue(@"Component\AI Engine", name, value, RegistryValueKind.DWord);
                     }
+                    // The page watches Refresh and then reads the switches again.
+                    int refresh = Math.Max(0, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Refresh"));
+                    C_Registry.SetKeyValue(@"Component\AI Engine", "Refresh", (refresh + 1).ToString(), RegistryValueKind.DWord);
                     return Encoding.ASCII.GetBytes("1");
                 }
                 else if (SourceData.Length > 0)

@@ -84,8 +84,10 @@ namespace API_AI_Cooling
                 switch (SourceData[5])
                 {
                     case DataCenter.Delete_Reg:
-                        C_SyncFan.Stop();
                         C_Registry.DeleteSubKeyTree("Setting", "GPU Sync Fan");
+                        // Control is gone with the key: the sync stops as for Control 0, and the
+                        // engine takes the fans back.
+                        C_SyncFan.Update();
                         return Result_OK;
                     case DataCenter.Setkey_Reg:
                         return Set(DataCenter.SettingPath, Fields[0], Fields[1], RegistryValueKind.String);

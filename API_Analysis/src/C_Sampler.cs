@@ -13,9 +13,10 @@ namespace API_Analysis
 {
     /// <summary>
     /// Reads one row of figures: performance counters (processor, memory paging, physical disks,
-    /// per-process load), the memory load of GlobalMemoryStatusEx and, through the server's
-    /// "Kernel" route, the engine plug-in's board and graphics data. A figure that cannot be read
-    /// is 0, a name "".
+    /// per-process load, the processes' graphics engine load), the memory load of
+    /// GlobalMemoryStatusEx, the disks' temperatures (storage reliability counters) and, through the
+    /// server's "Kernel" route, the engine plug-in's board and graphics data. A figure that cannot be
+    /// read is 0, a name "".
     /// </summary>
     internal class C_Sampler
     {
@@ -45,7 +46,9 @@ namespace API_Analysis
         private readonly PerformanceCounter CPU_Counter;
         private readonly PerformanceCounter Page_Counter;
         private readonly List<PerformanceCounter[]> Disk_Counters = new List<PerformanceCounter[]>();
+        private readonly List<int> Disk_Numbers = new List<int>();
         private InstanceDataCollectionCollection LastProcesses;
+        private InstanceDataCollectionCollection LastGpu;
 
         internal C_Sampler()
         {
@@ -62,6 +65,7 @@ namespace API_Analysis
                 Disk_Counters.Add(new[] { "% Disk Time", "Disk Read Bytes/sec", "Disk Write Bytes/sec" }.Select(x => Try(() => new PerformanceCounter("PhysicalDisk", x, Disk), null)).ToArray());
                 // The instance is "<disk number> <letters>"; the disk's model names it.
                 string Index = Disk.Split(' ')[0];
+                Disk_Numbers.Add(Try(() => int.Parse(Index, CultureInfo.InvariantCulture), -1));
                 Disk_Names.Add(Try(() => WMI("SELECT Model FROM Win32_DiskDrive WHERE Index = " + int.Parse(Index, CultureInfo.InvariantCulture)).Select(x => (string)x["Model"]).FirstOrDefault(), null) ?? Disk);
             }
             if (Disk_Names.Count == 0)
@@ -69,6 +73,7 @@ namespace API_Analysis
                 Disk_Names.Add("");
             }
             LastProcesses = ReadProcesses();
+            LastGpu = ReadGpu();
         }
 
         internal object[] Sample(int ID)
@@ -85,7 +90,7 @@ namespace API_Analysis
                 Row[16 + i * 4] = Math.Min(100, Next(Disk[0]));
                 Row[17 + i * 4] = Math.Round(Next(Disk[1]) / 1048576, 2);
                 Row[18 + i * 4] = Math.Round(Next(Disk[2]) / 1048576, 2);
-                Row[19 + i * 4] = 0.0;
+                Row[19 + i * 4] = i < Disk_Numbers.Count ? Temperature(Disk_Numbers[i]) : 0.0;
             }
 
             InstanceDataCollectionCollection Processes = ReadProcesses();
@@ -107,9 +112,23 @@ namespace API_Analysis
             Row[37] = Card != null ? (double)Card.Usage : 0.0;
             Row[38] = Card != null && Card.VRAM > 0 ? Math.Round(Card.VRAM_Used / Card.VRAM * 100, 1) : 0.0;
             Row[39] = Card != null ? (double)Card.Temp_C : 0.0;
+            InstanceDataCollectionCollection Gpu = ReadGpu();
+            List<string> GpuNames = new List<string>();
+            try
+            {
+                InstanceDataCollection Current = Gpu["Utilization Percentage"];
+                InstanceDataCollection Last = LastGpu["Utilization Percentage"];
+                GpuNames = GpuLoads(Current.Values.Cast<InstanceData>().Where(x => Last.Contains(x.InstanceName))
+                    .Select(x => new KeyValuePair<string, double>(x.InstanceName, CounterSample.Calculate(Last[x.InstanceName].Sample, x.Sample))))
+                    .Take(5).Select(x => string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.#})", Try(() => Process.GetProcessById(x.Key).ProcessName, x.Key.ToString(CultureInfo.InvariantCulture)), x.Value)).ToList();
+            }
+            catch (Exception)
+            {
+            }
+            LastGpu = Gpu;
             for (int i = 0; i < 5; i++)
             {
-                Row[40 + i] = "";
+                Row[40 + i] = i < GpuNames.Count ? GpuNames[i] : "";
             }
             return Row;
         }
@@ -156,6 +175,60 @@ namespace API_Analysis
             {
                 Row[Offset + i] = i < Names.Count ? Names[i] : "";
             }
+        }
+
+        /// <summary>
+        /// The processes' graphics load, highest first, from the "GPU Engine" instances
+        /// ("pid_&lt;id&gt;_luid_..._engtype_&lt;type&gt;") and their load: per process, its engines of
+        /// each type summed, and the busiest type taken.
+        /// </summary>
+        internal static List<KeyValuePair<int, double>> GpuLoads(IEnumerable<KeyValuePair<string, double>> Engines)
+        {
+            Dictionary<int, Dictionary<string, double>> Loads = new Dictionary<int, Dictionary<string, double>>();
+            foreach (KeyValuePair<string, double> Engine in Engines)
+            {
+                string[] Parts = Engine.Key.Split('_');
+                int Type = Array.IndexOf(Parts, "engtype");
+                int ID;
+                if (Parts.Length < 2 || Parts[0] != "pid" || Type < 0 || !int.TryParse(Parts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out ID))
+                {
+                    continue;
+                }
+                string Name = string.Join("_", Parts.Skip(Type + 1));
+                Dictionary<string, double> Types;
+                if (!Loads.TryGetValue(ID, out Types))
+                {
+                    Loads[ID] = Types = new Dictionary<string, double>();
+                }
+                double Load;
+                Types.TryGetValue(Name, out Load);
+                Types[Name] = Load + Engine.Value;
+            }
+            return Loads.Select(x => new KeyValuePair<int, double>(x.Key, x.Value.Values.Max())).Where(x => x.Value > 0).OrderByDescending(x => x.Value).ToList();
+        }
+
+        private static InstanceDataCollectionCollection ReadGpu()
+        {
+            return Try(() => new PerformanceCounterCategory("GPU Engine").ReadCategory(), null);
+        }
+
+        /// <summary>A disk's temperature from its storage reliability counter (read with administrator rights); 0 when none is read.</summary>
+        private static double Temperature(int Number)
+        {
+            return Try(() =>
+            {
+                using (ManagementObjectSearcher Searcher = new ManagementObjectSearcher(new ManagementScope(@"root\Microsoft\Windows\Storage"), new ObjectQuery("SELECT * FROM MSFT_PhysicalDisk WHERE DeviceId = '" + Number.ToString(CultureInfo.InvariantCulture) + "'")))
+                {
+                    foreach (ManagementObject Disk in Searcher.Get())
+                    {
+                        foreach (ManagementBaseObject Counter in Disk.GetRelated("MSFT_StorageReliabilityCounter"))
+                        {
+                            return Convert.ToDouble(Counter["Temperature"], CultureInfo.InvariantCulture);
+                        }
+                    }
+                }
+                return 0.0;
+            }, 0.0);
         }
 
         private static InstanceDataCollectionCollection ReadProcesses()

@@ -27,7 +27,7 @@ namespace API_System_Diagnosis
                         && BatteryChargeEC.Write(DataCenter.ChargeLimit[Mode]);
                     return Reply(Written ? "True" : "False");
                 case "ReadECBatteryMemory":
-                    return BitConverter.GetBytes(BatteryChargeEC.Read());
+                    return BatteryChargeEC.Read();
                 case "CallBatteryCalibration":
                     return Reply(CallBatteryCalibration() ? "True" : "False");
                 case "SSD_InitDLL":

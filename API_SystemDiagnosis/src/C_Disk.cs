@@ -10,7 +10,8 @@ namespace API_System_Diagnosis
     /// The machine's physical disks, from Windows storage management (WMI root\Microsoft\Windows\Storage:
     /// MSFT_PhysicalDisk, its MSFT_StorageReliabilityCounter and MSFT_Partition) and the volumes'
     /// sizes (Win32_LogicalDisk). Each disk's values go to the page with a four-character kind
-    /// prefix, "SSD_" or "HDD_".
+    /// prefix, "SSD_", "HDD_" or, for a RAID volume, "RAD_" (the page takes a kind beginning with
+    /// "R" for RAID and reads its size from the storage report).
     /// </summary>
     internal class C_Disk
     {
@@ -60,6 +61,10 @@ namespace API_System_Diagnosis
                     Kind = Convert.ToInt32(Item["MediaType"]) == 3 ? "HDD" : "SSD",
                     TotalMB = Math.Round(Convert.ToDouble(Item["Size"]) / 1048576)
                 };
+                if (Disk.BusType == 8)
+                {
+                    Disk.Kind = "RAD";
+                }
                 try
                 {
                     foreach (ManagementBaseObject Counter in Item.GetRelated("MSFT_StorageReliabilityCounter"))

@@ -124,7 +124,7 @@ namespace API_System_Diagnosis
             var Lists = new List<KeyValuePair<string, Func<C_Disk, object>>>
             {
                 new KeyValuePair<string, Func<C_Disk, object>>("Model", x => x.Model),
-                new KeyValuePair<string, Func<C_Disk, object>>("IsSSD", x => x.Kind == "SSD" ? 1 : 0),
+                new KeyValuePair<string, Func<C_Disk, object>>("IsSSD", x => x.Kind == "HDD" ? 0 : 1),
                 new KeyValuePair<string, Func<C_Disk, object>>("Temperature", x => x.Temperature),
                 new KeyValuePair<string, Func<C_Disk, object>>("LifeCycle", x => x.LifeCycle),
                 new KeyValuePair<string, Func<C_Disk, object>>("TotalDiskSize", x => x.TotalMB),

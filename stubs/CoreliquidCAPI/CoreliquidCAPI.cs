@@ -3,7 +3,8 @@
 // its request call (ActiveCoreSoft), the report-type enum CAPI.ccReportSet and Ldc.Corelib.CR_IsRun.
 // Called members only; compiled into that part in the namespaces its callers name. The scenario
 // program is not reached: writes and requests go nowhere, and a read, which nothing answers, gives
-// null. CR_IsRun really checks the running processes.
+// a no-answer mark of its own slot, which equals no other read (as NaN equals nothing), so the weather
+// page's comparison of two reads takes its failure branch. CR_IsRun really checks the running processes.
 using System.Diagnostics;
 using System.IO;
 
@@ -15,10 +16,10 @@ namespace UC_Coreliquid
         {
         }
 
-        /// <summary>The scenario program's value in that slot; null, as nothing answers.</summary>
+        /// <summary>The scenario program's value in that slot; nothing answers, so a no-answer mark that equals no other read.</summary>
         internal static string ReadString(int Slot)
         {
-            return null;
+            return "\0no answer " + Slot + " " + System.Guid.NewGuid().ToString("N");
         }
 
         internal static void ActiveCoreSoft(string Command)

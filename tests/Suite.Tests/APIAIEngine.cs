@@ -113,8 +113,10 @@ namespace Suite.Tests
             C_Registry.SetKeyValue(@"Component\True Color", "Version", "1.0.0.0", RegistryValueKind.String);
             Assert.Equal(new byte[] { 2, 2, 1, 2 }, send(new byte[] { 0x01, 0x00, 0x02, 0x01 }));
 
+            int refresh = C_Registry.GetKeyIntValue(@"Component\AI Engine", "Refresh");
             send(new byte[] { 0x01, 0x01, 0x01, 0x01 });
             Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Switch_Master"));
+            Assert.NotEqual(refresh, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Refresh"));
             Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Engine"));
             send(new byte[] { 0x01, 0x01, 0x02, 0x02 });
             Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\AI Engine", "Switch_Light"));
@@ -129,6 +131,7 @@ namespace Suite.Tests
             Assert.Equal("1", Encoding.ASCII.GetString(send(new byte[] { 0x01, 0x00, 0x01, 0x02 }.Concat(Encoding.UTF8.GetBytes(profile)).ToArray())));
             var saved = EX_JSON.JSONDeSerializer<PriveNo.AI_ProfileData_V1>(send(new byte[] { 0x01, 0x00, 0x01, 0x01 }));
             Assert.Equal("game.exe", saved.ArrCategoryData.Single().ArrApp.Single());
+            Assert.Equal(profile, C_Registry.GetKeyValue(@"Component\AI Engine", "ProfileData"));
         }
 
         [Fact]

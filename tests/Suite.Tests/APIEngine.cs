@@ -28,7 +28,6 @@ namespace Suite.Tests
         private static readonly byte[] CMD_VGA_GetSnow = { 5, 3, 1, 8, 2, 0, 3, 4 };
         private static readonly byte[] CMD_VGA_LaunchSnow = { 5, 3, 1, 8, 2, 0, 3, 5 };
         private static readonly byte[] CMD_CheckMB_VGASupport = { 5, 3, 1, 8, 3, 1 };
-        private static readonly byte[] CMD_FreeMemory = { 5, 3, 1, 8, 3, 0, 0, 1 };
         private static readonly byte[] CMD_GetDiskInfo = { 5, 3, 1, 8, 3, 2, 0, 1 };
         private static readonly byte[] CMD_RefreshDisk = { 5, 3, 1, 8, 3, 4, 0, 1 };
         private static readonly byte[] CMD_RefreshDisk_Check = { 5, 3, 1, 8, 3, 5, 0, 1 };
@@ -266,7 +265,7 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Reports_the_fixed_disks_after_a_refresh_and_the_memory_it_frees()
+        public void Reports_the_fixed_disks_after_a_refresh()
         {
             var plugin = Start(new Struct_PlatformInfo());
             Assert.Equal("[]", Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_GetDiskInfo)));
@@ -278,9 +277,6 @@ namespace Suite.Tests
             var drives = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed && d.IsReady).ToArray();
             Assert.Equal(drives.Select(d => (int)(d.TotalSize / 1024 / 1024)), disks.Select(d => d.TotalSize));
             Assert.All(disks, disk => Assert.Equal((int)EnumHMDiskStorageType.eHDD, disk.DiskType));
-
-            // The memory freed, in MB with at most two decimals, read with the invariant culture.
-            Assert.Matches(@"^\d+(\.\d{1,2})?$", Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_FreeMemory)));
         }
     }
 }

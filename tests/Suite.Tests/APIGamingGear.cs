@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
+using System.Text;
 using CS_CommonAPI;
 using Microsoft.Win32;
 using Xunit;
@@ -17,6 +18,39 @@ namespace Suite.Tests
         private static Type PartType(string name)
         {
             return Type.GetType("API_Dynamic." + name + ", API_Gaming Gear", true);
+        }
+
+        [Fact]
+        public void Update_commands_collect_in_LiveUpdate_and_Resume_clears_it()
+        {
+            // The plug-in writes LiveUpdate by its full HKLM path and reads it under the SDK's root,
+            // as the host's registry root stands.
+            RegistryKey rootKey = C_Registry.RootKey;
+            string rootPath = C_Registry.RootPath;
+            C_Registry.RootKey = Registry.LocalMachine;
+            C_Registry.RootPath = @"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center";
+            var plugin = (IPlugin_SDK)Activator.CreateInstance(PartType("PluginClass"));
+            Action<string> send = text =>
+            {
+                // The router step after the registry work needs the Windows system folder: under Mono it throws.
+                try { plugin.Transfer_Command(Encoding.UTF8.GetBytes(text)); } catch (Exception) { }
+            };
+            try
+            {
+                send("Resume");
+                Assert.Equal("", C_Registry.GetKeyValue(@"Component\Gaming Gear", "LiveUpdate"));
+                send("Update,GM41,1.0.0.3");
+                send("Update,GK50,2.0.1.0");
+                Assert.Equal("Update,GM41,1.0.0.3|Update,GK50,2.0.1.0", C_Registry.GetKeyValue(@"Component\Gaming Gear", "LiveUpdate"));
+                send("Resume");
+                Assert.Equal("", C_Registry.GetKeyValue(@"Component\Gaming Gear", "LiveUpdate"));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(C_Registry.RootPath + @"\Component\Gaming Gear", false);
+                C_Registry.RootKey = rootKey;
+                C_Registry.RootPath = rootPath;
+            }
         }
 
         [Fact]

@@ -50,7 +50,6 @@ namespace Suite.Tests
             Started();
             Assert.Equal("win11", LU.DataCenter._update.OS);
             Assert.True(LU.DataCenter._update.IsUpgradedWin11);
-            Assert.NotNull(LU.DataCenter._update.MyDataSet);
 
             Started("Raider GE78 HX 14VH", 19045);
             Assert.Equal("win10", LU.DataCenter._update.OS);

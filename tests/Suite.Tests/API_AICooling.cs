@@ -55,8 +55,16 @@ namespace Suite.Tests
             Assert.Equal(45, C_Registry.GetKeyIntValue(Setting + @"\Block2\GPU", "Level_1_D"));
             Assert.Equal(new byte[] { 0x00 }, Send(Page(3, "2,Level_1_T,hot")));
 
+            // With the sync on, the delete hands the fans back to the engine, as switching it off does.
+            var sent = new List<byte[]>();
+            API_AI_Cooling.DataCenter.Transfer_ToAPI = (Name, Data) => { lock (sent) { sent.Add(Data); } return new byte[0]; };
+            Send(Page(5, "Control,1"));
             Assert.Equal(new byte[] { 0x01 }, Send(Page(0)));
             Assert.False(C_Registry.IsKeyExist(Setting));
+            lock (sent)
+            {
+                Assert.Contains(sent, x => x.SequenceEqual(API_AI_Cooling.DataCenter.CMD_CoolingWizardUpdate));
+            }
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Data.Sqlite;
 using System.IO;
 using System.Text;
@@ -40,6 +42,10 @@ namespace Suite.Tests
         public void A_recording_samples_until_stopped_and_leaves_the_rows_and_summary_the_page_reads()
         {
             Assert.Equal(1, Initialized);
+            // The engine plug-in's board and graphics data, as 016 answers the "Kernel" route.
+            API_Analysis.DataCenter.Transfer_ToAPI = (Name, Data) => Encoding.UTF8.GetBytes(Data[4] == 0x01
+                ? "{\"TemperatureValue\":[45],\"CurFanSpeed\":[1200,0,0,0]}"
+                : "[{\"Usage\":30,\"VRAM\":8,\"VRAM_Used\":2,\"Temp_C\":60}]");
             // Start with the length in seconds after the code, as Perf_Fn.start sends it.
             Assert.Equal("0", Code(Command(new byte[] { 0x06 }, "3600")));
             Assert.True(Wait(() => Code(0x09) == "0"));
@@ -52,8 +58,9 @@ namespace Suite.Tests
             var summary = EX_JSON.JSONDeSerializer<UC_Analysis.Perf_Json_Struct.PerfAnal>(File.ReadAllText(history + "PerfAnal_DB.txt"));
             Assert.Equal("0", summary.time.total);
             Assert.Equal(summary.time.start.Substring(0, 10), DateTime.Now.ToString("yyyy/MM/dd"));
-            Assert.Matches(@"^\d{4}/\d\d/\d\d_\d\d:\d\d:\d\d$", summary.time.end);
-            Assert.NotEmpty(summary.disk);
+            // Only the fan that turned is summed up.
+            Assert.Equal(1200, summary.fan.Single().usage.avg);
+            Assert.Equal(30, summary.dgpu.usage.max);
 
             // The recorder's own path: native SQLite takes its backslashes as they stand (MONO_IOMAP maps only managed IO).
             using (var connection = new SqliteConnection("Data Source=" + API_Analysis.DataCenter.HistoryPath + "PerfAnal_DB.db"))
@@ -66,11 +73,27 @@ namespace Suite.Tests
                     // Data_Input reads the columns by position, fans last at 45 to 48.
                     Assert.Equal(49, reader.FieldCount);
                     Assert.Equal(1, reader.GetInt32(0));
-                    reader.GetDouble(2);
-                    reader.GetString(4);
-                    reader.GetDouble(48);
+                    Assert.Equal(45, reader.GetDouble(3));
+                    Assert.Equal(new[] { 30.0, 25.0, 60.0 }, new[] { reader.GetDouble(37), reader.GetDouble(38), reader.GetDouble(39) });
+                    Assert.Equal(1200, reader.GetDouble(45));
                 }
             }
+        }
+
+        [Fact]
+        public void A_process_graphics_load_is_its_busiest_engine_type_summed_over_its_engines()
+        {
+            var loads = API_Analysis.C_Sampler.GpuLoads(new Dictionary<string, double>
+            {
+                { "pid_10_luid_0x0_0x1_phys_0_eng_0_engtype_3D", 20 },
+                { "pid_10_luid_0x0_0x1_phys_0_eng_1_engtype_3D", 15 },
+                { "pid_10_luid_0x0_0x1_phys_0_eng_2_engtype_VideoDecode", 30 },
+                { "pid_20_luid_0x0_0x1_phys_0_eng_0_engtype_3D", 40 },
+                { "pid_30_luid_0x0_0x1_phys_0_eng_0_engtype_Copy", 0 },
+                { "_Total", 90 }
+            });
+            Assert.Equal(new[] { 20, 10 }, loads.Select(x => x.Key));
+            Assert.Equal(new[] { 40.0, 35.0 }, loads.Select(x => x.Value));
         }
 
         [Fact]

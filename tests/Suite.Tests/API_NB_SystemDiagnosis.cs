@@ -19,18 +19,13 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void A_battery_mode_sets_its_charge_limit_where_the_battery_test_reads_it_back()
+        public void A_battery_mode_is_refused_where_nothing_reaches_the_controller_and_the_test_reads_nothing()
         {
             Assert.Equal(1, Initialized);
-            Assert.Equal("True", Send("WriteECtoBatteryMode;1"));
-            uint memory = BitConverter.ToUInt32(Send(Encoding.UTF8.GetBytes("ReadECBatteryMemory")), 0);
-            // The battery test masks bit 7 and reads 0x50 as Balanced.
-            Assert.Equal(0x50u, memory & 0x7F);
-            Assert.Equal("True", Send("WriteECtoBatteryMode;2"));
-            Assert.Equal(0x3Cu, BitConverter.ToUInt32(Send(Encoding.UTF8.GetBytes("ReadECBatteryMemory")), 0) & 0x7F);
-
-            Assert.Equal("False", Send("WriteECtoBatteryMode;3"));
-            Assert.Equal(0x3Cu, BitConverter.ToUInt32(Send(Encoding.UTF8.GetBytes("ReadECBatteryMemory")), 0) & 0x7F);
+            // The controller's byte is named nowhere: the battery page shows the write failed, and
+            // the battery test gets no value to read.
+            Assert.Equal("False", Send("WriteECtoBatteryMode;1"));
+            Assert.Empty(Send(Encoding.UTF8.GetBytes("ReadECBatteryMemory")));
         }
 
         [Fact]

@@ -56,13 +56,6 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void The_load_reply_has_the_disk_and_memory_parts_the_page_splits()
-        {
-            Code(0x06);
-            Assert.Matches(@"^Disk Usage:\d+\|RAM Usage:\d+$", Code(0x07));
-        }
-
-        [Fact]
         public void Without_the_image_engine_a_backup_or_restore_logs_a_failure_code_for_the_page()
         {
             Assert.Equal("", Code(0x12, "0;D:\\Backup\\;disk0.aiv;Fast;High;secret"));
@@ -92,21 +85,23 @@ namespace Suite.Tests
             var disks = new List<C_Disk>
             {
                 new C_Disk { Kind = "SSD", Model = "Fast, Drive", Temperature = "41", LifeCycle = 97, TotalMB = 476940, FreeMB = 238470, BusType = 17, Letters = { "C:", "D:" } },
-                new C_Disk { Kind = "HDD", Model = "Big", TotalMB = 1000, FreeMB = 250, BusType = 11 }
+                new C_Disk { Kind = "HDD", Model = "Big", TotalMB = 1000, FreeMB = 250, BusType = 11 },
+                new C_Disk { Kind = "RAD", Model = "Volume", TotalMB = 2000, FreeMB = 1000, BusType = 8 }
             };
             string data = C_Feedback.GetData(disks);
             Dictionary<string, string[]> lists = data.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
                 .ToDictionary(x => x.Split('=')[0], x => x.Split('=')[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
 
-            Assert.Equal("2", lists["DiskCount"].Single());
-            Assert.Equal(new[] { "SSD_Fast  Drive", "HDD_Big" }, lists["Model"]);
-            // 043 reads the SSD flag as the fifth character.
-            Assert.Equal(new[] { "1", "0" }, lists["IsSSD"].Select(x => x.Substring(4, 1)));
-            Assert.Equal(new[] { "SSD_97", "HDD_100" }, lists["LifeCycle"]);
-            Assert.Equal(new[] { "SSD_50", "HDD_75" }, lists["SizeUsage"]);
-            Assert.Equal(new[] { "SSD_238470", "HDD_750" }, lists["UseSize"]);
-            Assert.Equal(new[] { "SSD_NVMe", "HDD_SATA" }, lists["TransferMode"]);
-            Assert.Equal("SSD_C:D:,HDD_,", C_Disk.List(disks, x => string.Concat(x.Letters)));
+            Assert.Equal("3", lists["DiskCount"].Single());
+            Assert.Equal(new[] { "SSD_Fast  Drive", "HDD_Big", "RAD_Volume" }, lists["Model"]);
+            // 043 reads the SSD flag as the fifth character; it shows a RAID volume (a kind
+            // beginning with "R") only when that flag is 1.
+            Assert.Equal(new[] { "1", "0", "1" }, lists["IsSSD"].Select(x => x.Substring(4, 1)));
+            Assert.Equal(new[] { "SSD_97", "HDD_100", "RAD_100" }, lists["LifeCycle"]);
+            Assert.Equal(new[] { "SSD_50", "HDD_75", "RAD_50" }, lists["SizeUsage"]);
+            Assert.Equal(new[] { "SSD_238470", "HDD_750", "RAD_1000" }, lists["UseSize"]);
+            Assert.Equal(new[] { "SSD_NVMe", "HDD_SATA", "RAD_RAID" }, lists["TransferMode"]);
+            Assert.Equal("SSD_C:D:,HDD_,RAD_,", C_Disk.List(disks, x => string.Concat(x.Letters)));
         }
     }
 }

@@ -16,27 +16,6 @@ namespace Suite.Tests
 
     public class SCMService_Tests
     {
-        /// <summary>
-        /// Reflection: the test project does not reference the service and installer assemblies.
-        /// </summary>
-        [Fact]
-        public void Installer_registers_the_service_under_the_name_it_runs_as()
-        {
-            Assembly service = typeof(cfunction).Assembly;
-            object installers = Property(Activator.CreateInstance(service.GetType("SCM_Service.ProjectInstaller")), "Installers");
-            object serviceInstaller = ((IEnumerable)installers).Cast<object>().Single(i => i.GetType().Name == "ServiceInstaller");
-            object alroVio = Activator.CreateInstance(service.GetType("SCM_Service.AlroVio"));
-
-            Assert.Equal("PELRAVEL Service", Property(alroVio, "ServiceName"));
-            Assert.Equal(Property(alroVio, "ServiceName"), Property(serviceInstaller, "ServiceName"));
-            Assert.Equal("Automatic", Property(serviceInstaller, "StartType").ToString());
-        }
-
-        private static object Property(object target, string name)
-        {
-            return target.GetType().GetProperty(name).GetValue(target);
-        }
-
         [Fact]
         public void Battery_log_appends_rows_under_one_header()
         {

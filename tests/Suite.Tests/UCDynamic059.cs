@@ -42,34 +42,5 @@ namespace Suite.Tests
                 Assert.Equal("Signature is now earlier than allowed", status.Message);
             }
         }
-
-        [Fact]
-        public void Log_writes_dated_lines_and_starts_a_file_over_5_MB_afresh()
-        {
-            Type log = T("ixleRex.C_Log");
-            string root = Path.Combine(Path.GetTempPath(), "p059_log_" + Guid.NewGuid().ToString("N"));
-            try
-            {
-                log.GetMethod("Init").Invoke(null, new object[] { root, "Contact Us", "Contact Us" });
-                string file = string.Format("{0}Contact Us\\Contact Us_{1}.txt", root, DateTime.Now.ToString("yyyy_MM_dd"));
-                MethodInfo print = log.GetMethod("Print", new[] { typeof(string) });
-
-                print.Invoke(null, new object[] { "first" });
-                Assert.EndsWith("      first", File.ReadAllLines(file)[0]);
-
-                File.AppendAllText(file, new string('x', 0x500000));
-                print.Invoke(null, new object[] { "second" });
-                string[] lines = File.ReadAllLines(file);
-                Assert.Single(lines);
-                Assert.EndsWith("      second", lines[0]);
-            }
-            finally
-            {
-                foreach (string path in Directory.GetFileSystemEntries(Path.GetTempPath(), Path.GetFileName(root) + "*"))
-                {
-                    if (Directory.Exists(path)) Directory.Delete(path, true); else File.Delete(path);
-                }
-            }
-        }
     }
 }

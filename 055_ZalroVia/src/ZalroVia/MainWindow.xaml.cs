@@ -1620,7 +1620,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification6)
                             break;
-                        OSD_Window t1 = new OSD_Window();
+                        OSD_WindowLite t1 = new OSD_WindowLite();
                         // Commands 223 to 226 pass story indexes 2 to 5. Command 225 skips the
                         // power text refresh.
                         t1.StartStory(2, true);
@@ -1635,7 +1635,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification7)
                             break;
-                        OSD_Window t2 = new OSD_Window();
+                        OSD_WindowLite t2 = new OSD_WindowLite();
                         t2.StartStory(3, true);
                         t2.changeText_PowerValue();
                         t2.Show();
@@ -1648,7 +1648,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification8)
                             break;
-                        OSD_Window t3 = new OSD_Window();
+                        OSD_WindowLite t3 = new OSD_WindowLite();
                         t3.StartStory(4, true);
                         t3.Show();
                         break;
@@ -1661,7 +1661,7 @@ namespace ZalroVia
                         }
                         if (2 != iLitePromptNotification9)
                             break;
-                        OSD_Window t4 = new OSD_Window();
+                        OSD_WindowLite t4 = new OSD_WindowLite();
                         t4.StartStory(5, true);
                         t4.changeText_PowerValue();
                         t4.Show();
