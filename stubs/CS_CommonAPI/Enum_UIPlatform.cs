@@ -1,3 +1,4 @@
+// Stand-in for the host SDK's enum of UI skins (Enum_UIPlatform); values after the lighting page's use.
 namespace CS_CommonAPI
 {
     /// <summary>
