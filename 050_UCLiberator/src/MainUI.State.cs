@@ -61,6 +61,10 @@ namespace UC_Liberator
             try
             {
                 DataCenter.InUI = true;
+                // The folder and device files are kept per user SID beside the icon data, where
+                // the back end (API_Liberator) reads the folders' program links.
+                DataCenter.FolderListFilePath = DataCenter.PlatformInfo.Path_ProgramData + @"PELRAVEL Center\Liberator\" + DataCenter.PlatformInfo.CurUserSID + @"\Folder";
+                DataCenter.DeviceListFilePath = DataCenter.PlatformInfo.Path_ProgramData + @"PELRAVEL Center\Liberator\" + DataCenter.PlatformInfo.CurUserSID + @"\Device";
                 if (DataCenter.Liberator_Folder_List_D1.Count == 0)
                 {
                     LoadFolderData();
