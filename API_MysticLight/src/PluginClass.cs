@@ -98,8 +98,9 @@ namespace API_Mystic_Light
             }
             if (Is(SourceData, DataCenter.CMD_Get_Verify_Support_Flag))
             {
-                // "true": the parts are set up (there are parts to give); else the page asks for the list.
-                return Encoding.UTF8.GetBytes(C_PartList.Present().Count > 0 ? "true" : "false");
+                // What the flag verifies is not given by the code; on "true" the page would skip building
+                // itself (MainWindow_en-US), so it is never set: "false" has the page fetch the part list.
+                return Encoding.UTF8.GetBytes("false");
             }
             if (Is(SourceData, DataCenter.CMD_Get_DeviceIndex_AmbientLink_Support))
             {

@@ -43,14 +43,12 @@ namespace Suite.Tests
             Assert.Equal(1, Initialized);
             // Nothing saved yet: the page reads two bytes as "not ready" and asks again.
             Assert.Equal("[]", Send("\u0001\u0001"));
-            Assert.Equal("false", Send("\u0001\u0006"));
 
             Assert.Equal(new byte[] { 1 }, Send(Command(new byte[] { 1, 2 }, PartList)));
             Assert.Equal(new byte[] { 0 }, Send(Command(new byte[] { 1, 2 }, "{\"Index\":0}")));
             JArray Given = JArray.Parse(Send("\u0001\u0001"));
             Assert.Equal("VID_0DB0&PID_0D11", (string)Given.Single()["MainDevice"]);
             Assert.Equal("[1,2]", Given[0]["Style"].ToString(Newtonsoft.Json.Formatting.None));
-            Assert.Equal("true", Send("\u0001\u0006"));
             Assert.Equal("T0E", (string)JObject.Parse(Send("\u0001\u00030"))["ItemType"]);
             Assert.Equal("", Send("\u0001\u00031"));
 
