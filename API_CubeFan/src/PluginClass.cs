@@ -56,6 +56,11 @@ namespace API_Cube_Fan
         {
             if (SourceData == null || SourceData.Length < 2)
                 return null;
+            if (C_API.CompareBytes(SourceData, DataCenter.CMD_USB_DeviceChange, DataCenter.CMD_USB_DeviceChange.Length) == 0)
+            {
+                UpdateConnected();
+                return null;
+            }
             if (SourceData[0] == DataCenter.CMD_IsConnected && SourceData[1] == 0x01)
                 return UpdateConnected() ? Result_OK : Result_Fail;
             if (SourceData[0] != DataCenter.CMD_Fan)

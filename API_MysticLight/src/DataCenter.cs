@@ -42,6 +42,8 @@ namespace API_Mystic_Light
         internal static byte[] CMD_Run_Keeper = { 0x04, 0x01 };
         /// <summary>The screen commands (04 04 08 03 05 xx): HW monitor, brightness, direction, images, banner, clock ...</summary>
         internal static byte[] CMD_Screen = { 0x04, 0x04, 0x08, 0x03 };
+        /// <summary>The central server's notice that the USB devices changed (its device list is handed in before it).</summary>
+        internal static byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
 
         internal static byte[] Result_OK = { 0x01 };
         internal static byte[] Result_Fail = { 0x02 };

@@ -68,6 +68,11 @@ namespace API_Mystic_Light
                 return null;
             }
             string Text = Encoding.UTF8.GetString(SourceData, 2, SourceData.Length - 2);
+            if (Is(SourceData, DataCenter.CMD_USB_DeviceChange))
+            {
+                CheckDevices(true);
+                return null;
+            }
             if (Is(SourceData, DataCenter.CMD_Screen))
             {
                 return SourceData.Length > 5 && SourceData[4] == 0x05 && C_LightDevices.Screen(SourceData[5]) ? DataCenter.Result_OK : DataCenter.Result_Fail;

@@ -48,9 +48,9 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 0x01 }, Send(new byte[] { 0x00, 0x01 }));
             Assert.Equal(1, IsConnected);
 
-            // Unplugged: the host's USB event updates the value the page's watcher waits on.
+            // Unplugged: the central server's USB change notice updates the value the page's watcher waits on.
             HID_Basic.ListDevicePaths = () => new string[0];
-            ServerData.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin.USB_Event_Arrived(USBEventType.USBDisconnected, @"USB\VID_0DB0&PID_1F1E\5&1");
+            ServerData.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal(0, IsConnected);
         }
 

@@ -61,7 +61,8 @@ namespace Suite.Tests
 
             // The mouse goes: the page is told to fetch the list again, which is then empty.
             HID_Basic.ListDevicePaths = () => new string[0];
-            Plugin.USB_Event_Arrived(USBEventType.USBDisconnected, "VID_0DB0&PID_0D11");
+            // As the central server hands every plug-in its USB change notice.
+            Plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal("1", C_Registry.GetKeyValue(@"Component\Mystic Light\LED", "StackButton_Refresh"));
             Assert.Equal("[]", Send("\u0001\u0001"));
         }
