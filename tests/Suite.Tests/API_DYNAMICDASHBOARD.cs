@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CS_CommonAPI;
+using PelravelHid;
+using Xunit;
+using CentralServer = PELRAVEL.CentralServer.DataCenter;
+
+namespace Suite.Tests
+{
+    // The DYNAMIC DASHBOARD page's back end (API_DYNAMIC DASHBOARD), loaded and reached through the
+    // central server. Its 4490 screen is found among the HID paths handed to HID_Basic; the screen's
+    // protocol is not known, so its commands are refused.
+    public class API_DYNAMICDASHBOARD_Tests : SdkBackendTests
+    {
+        private static readonly Func<IEnumerable<string>> SetupApiPaths = HID_Basic.ListDevicePaths;
+        private const string LCD = @"Component\DYNAMIC DASHBOARD\LCD";
+
+        public API_DYNAMICDASHBOARD_Tests() : base("DYNAMIC DASHBOARD", false)
+        {
+        }
+
+        public override void Dispose()
+        {
+            HID_Basic.ListDevicePaths = SetupApiPaths;
+            CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin.Release();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void Settings_are_kept_where_the_page_reads_them_and_screen_commands_release_the_mask()
+        {
+            Assert.Equal(new byte[] { 1 }, Send(Command(new byte[] { 0x02, 0x01 }, "LCD;Banner Text;one;two")));
+            Assert.Equal("one;two", C_Registry.GetKeyValue(LCD, "Banner Text"));
+            Assert.Equal(new byte[] { 1 }, Send(Command(new byte[] { 0x02, 0x01 }, ";CurrentLCDPage;3")));
+            Assert.Equal(3, C_Registry.GetKeyIntValue(@"Component\DYNAMIC DASHBOARD", "CurrentLCDPage"));
+
+            // A default image above 6 keeps the page masked until IsControlDone is 1; the screen
+            // itself refuses (no screen, unknown protocol).
+            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 0x04, 0x04, 0x08, 0x03, 0x05, 0x05 }, "7")));
+            Assert.Equal(1, C_Registry.GetKeyIntValue(LCD, "IsControlDone"));
+            Assert.Empty(Send(new byte[] { 0x04, 0x04, 0x08, 0x03, 0x05, 0x03 }));
+        }
+
+        [Fact]
+        public void Screen_found_by_its_ids_is_written_where_the_page_watches()
+        {
+            IPlugin_SDK plugin = CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin;
+            Assert.NotEqual(1, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
+
+            HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4490#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
+            plugin.USB_Event_Arrived(USBEventType.USBConnected, "");
+            Assert.Equal("1", C_Registry.GetKeyValue(LCD, "4490Ready"));
+            // Found, but it does not open here: not controllable.
+            Assert.NotEqual(1, C_Registry.GetKeyIntValue(LCD, "4490Controllable"));
+
+            HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4491#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
+            plugin.USB_Event_Arrived(USBEventType.USBDisconnected, "");
+            Assert.Equal(0, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
+        }
+    }
+}
