@@ -9,8 +9,8 @@ namespace UC_M_VISION_DASHBOARD
 {
     /// <summary>
     /// The panel instances and the commands to the LCD device, which the component's SDK plug-in
-    /// (not in the repo) carries out. Each command is its header followed by the UTF-8 text of its
-    /// values, sent to this component's ID, the way 036's dashboard reaches its own device.
+    /// (API_MVISIONDASHBOARD) carries out. Each command is its header followed by the UTF-8 text of
+    /// its values, sent to this component's ID, the way 036's dashboard reaches its own device.
     /// </summary>
     public static class MainData
     {

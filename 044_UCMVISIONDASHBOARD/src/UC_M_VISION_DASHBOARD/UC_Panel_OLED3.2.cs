@@ -29,7 +29,7 @@ using System.Drawing.Printing;
 
 namespace UC_M_VISION_DASHBOARD
 {
-    public partial class UC_Panel_OLED3 : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class UC_Panel_OLED3 : System.Windows.Controls.UserControl
     {
         public void AddVideoToUI(string type, string filename)
         {
