@@ -570,6 +570,8 @@ namespace UC_M_VISION_DASHBOARD
 
             Button_LCDApply.Click += Button_LCDApply_Click;
             Button_Back.Click += Button_Back_Click;
+
+            SetStartStates();
         }
 
         /// <summary>

@@ -77,6 +77,40 @@ namespace UC_M_VISION_DASHBOARD
         }
 
         /// <summary>
+        /// What the code-built view (InitializeComponent) leaves to its theme: the overlays, editors
+        /// and sensor lists start hidden until their handlers show them, and each sensor category's
+        /// box shows its caption in a Label named _Label, which the handlers look up in its template
+        /// to write the count.
+        /// </summary>
+        private void SetStartStates()
+        {
+            UIElement[] hidden = { gridSlider_Brightness, LCD_Video, gridHardwareMonitor_LuckyOn, rectHardwareMonitor_LuckyMask, Border_Caret, Canvas_Direction, Canvas_HWCustomize, Canvas_Loading, gridEditImage, gridEditVideo, gridEditPCM };
+            foreach (UIElement element in hidden)
+                element.Visibility = Visibility.Hidden;
+            UIElement[] lists = { gridHW_Temperature, gridHW_FanSpeed, gridHW_Voltage, gridHW_Performance, gridHW_HMStatus };
+            foreach (UIElement element in lists)
+                element.Visibility = Visibility.Collapsed;
+
+            FrameworkElementFactory panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            FrameworkElementFactory box = new FrameworkElementFactory(typeof(CheckBox));
+            box.SetValue(CheckBox.IsCheckedProperty, new TemplateBindingExtension(CheckBox.IsCheckedProperty));
+            box.SetValue(IsHitTestVisibleProperty, false);
+            FrameworkElementFactory label = new FrameworkElementFactory(typeof(Label), "_Label");
+            label.SetValue(ContentProperty, new TemplateBindingExtension(ContentProperty));
+            panel.AppendChild(box);
+            panel.AppendChild(label);
+            ControlTemplate category = new ControlTemplate(typeof(CheckBox)) { VisualTree = panel };
+            string[] captions = { "Temperature", "Fan Speed", "Voltage", "Performance", "Hardware Status" };
+            CheckBox[] categories = { ckbHWM_Temperature, ckbHWM_FanSpeed, ckbHWM_Voltage, ckbHWM_Performance, ckbHWM_HMStatus };
+            for (int i = 0; i < categories.Length; i++)
+            {
+                categories[i].Template = category;
+                categories[i].Content = captions[i];
+            }
+        }
+
+        /// <summary>
         /// Tile 0 adds a file, tiles 1 to 6 are the built-in ones, the user's files in the list's
         /// folder (BasePath\LCD\ImageV and so on, each with its Video folder) follow.
         /// </summary>
