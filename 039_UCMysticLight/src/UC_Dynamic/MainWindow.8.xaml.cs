@@ -23,6 +23,30 @@ namespace UC_Mystic_Light
     {
 #region Profile
 
+        /// <summary>
+        /// One effect list as the profile stores it: the entries of the other lists' encoding
+        /// (graphics card "device|index", side light "SLI", headset stand "device|part index",
+        /// linked device "ABLdevice", else the device), joined by commas.
+        /// </summary>
+        private string ProfileListString(List<int> list)
+        {
+            string str = "";
+            foreach (int i in list)
+            {
+                if (i >= MainData.List_PartItem.Count)
+                    str = str + "ABLdevice,";
+                else if (MainData.List_PartItem[i].ItemType.IndexOf("V") > -1)
+                    str = str + MainData.List_PartItem[i].MainDevice + "|" + ((List<int>)MainData.List_PartItem[i].ExtendParameter1)[1] + ",";
+                else if (MainData.List_PartItem[i].ItemType.IndexOf("S01") > -1)
+                    str = str + "SLI,";
+                else if (MainData.List_PartItem[i].ItemType.Equals("T0E"))
+                    str = str + MainData.List_PartItem[i].MainDevice + "|" + i + ",";
+                else
+                    str = str + MainData.List_PartItem[i].MainDevice + ",";
+            }
+            return str == "" ? str : str.Substring(0, str.Length - 1);
+        }
+
         public void SaveProfile_Device()
         {
             // While a profile is being loaded, a save is skipped so that half-applied load state
@@ -524,6 +548,22 @@ namespace UC_Mystic_Light
 
                     //寫入
                     ini.IniWriteValue("list_CPUTemp", "ListString", str);
+
+
+                    // This version's steady, breath and custom-steady lists, written as its own
+                    // save body (SetParameter1) writes them.
+                    ini.IniWriteValue("list_Steady", "ListString", ProfileListString(list_Steady));
+                    ini.IniWriteValue("list_Steady", "ColorR", Steady_R.ToString());
+                    ini.IniWriteValue("list_Steady", "ColorG", Steady_G.ToString());
+                    ini.IniWriteValue("list_Steady", "ColorB", Steady_B.ToString());
+                    ini.IniWriteValue("list_Breath", "ListString", ProfileListString(list_Breath));
+                    ini.IniWriteValue("list_Breath", "ColorR", Breath_R.ToString());
+                    ini.IniWriteValue("list_Breath", "ColorG", Breath_G.ToString());
+                    ini.IniWriteValue("list_Breath", "ColorB", Breath_B.ToString());
+                    ini.IniWriteValue("list_CustomSteady", "ListString", ProfileListString(list_CustomSteady));
+                    ini.IniWriteValue("list_CustomSteady", "ColorR", CustomSteady_R.ToString());
+                    ini.IniWriteValue("list_CustomSteady", "ColorG", CustomSteady_G.ToString());
+                    ini.IniWriteValue("list_CustomSteady", "ColorB", CustomSteady_B.ToString());
 
 
                     //CurrentAllSyncStyleIndex

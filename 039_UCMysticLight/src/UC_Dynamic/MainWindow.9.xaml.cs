@@ -24,6 +24,38 @@ namespace UC_Mystic_Light
     /// </summary>
     public partial class MainWindow : UserControl
     {
+        /// <summary>
+        /// Fills one effect list from its profile section's ListString, each entry found among the
+        /// parts as the other lists' entries are (unknown devices are left out).
+        /// </summary>
+        private void ReadProfileList(Class_INI ClassIni, string section, List<int> list)
+        {
+            string tempListString = ClassIni.IniReadValue(section, "ListString", "");
+            list.Clear();
+            if (tempListString == "")
+                return;
+            foreach (string item in tempListString.Split(','))
+            {
+                int index;
+                if (item.IndexOf("|") > -1)
+                {
+                    string[] item_temp = item.Split('|');
+                    if (item_temp[0].IndexOf("VID") > -1)
+                        index = MainData.List_PartItem.FindIndex(x => (x.MainDevice == item_temp[0] && x.Index.ToString() == item_temp[1]));
+                    else
+                        index = MainData.List_PartItem.FindIndex(x => (x.MainDevice == item_temp[0] && ((List<int>)x.ExtendParameter1)[1].ToString() == item_temp[1]));
+                }
+                else if (item == "SLI")
+                    index = MainData.List_PartItem.FindIndex(x => (x.ItemType == "S01"));
+                else if (item == "ABLdevice")
+                    index = MainData.List_PartItem.Count;
+                else
+                    index = MainData.List_PartItem.FindIndex(x => (x.MainDevice == item));
+                if (index > -1)
+                    list.Add(index);
+            }
+        }
+
         public void LoadProfile_Device()
         {
             if (!File.Exists(MainData.DirPath + "Profile_" + CurrentProfileIndex.ToString() + ".cfg") &&
@@ -647,6 +679,20 @@ namespace UC_Mystic_Light
                                 }
                             }
                         }
+                        // This version's steady, breath and custom-steady lists and colours, read as
+                        // its own profile reader (LoadProfile) reads them.
+                        ReadProfileList(ClassIni, "list_Steady", list_Steady);
+                        ReadProfileList(ClassIni, "list_Breath", list_Breath);
+                        ReadProfileList(ClassIni, "list_CustomSteady", list_CustomSteady);
+                        if (ClassIni.IniReadValue("list_Steady", "ColorR") != "") Steady_R = Convert.ToByte(ClassIni.IniReadValue("list_Steady", "ColorR", "255"));
+                        if (ClassIni.IniReadValue("list_Steady", "ColorG") != "") Steady_G = Convert.ToByte(ClassIni.IniReadValue("list_Steady", "ColorG", "0"));
+                        if (ClassIni.IniReadValue("list_Steady", "ColorB") != "") Steady_B = Convert.ToByte(ClassIni.IniReadValue("list_Steady", "ColorB", "0"));
+                        if (ClassIni.IniReadValue("list_Breath", "ColorR") != "") Breath_R = Convert.ToByte(ClassIni.IniReadValue("list_Breath", "ColorR", "255"));
+                        if (ClassIni.IniReadValue("list_Breath", "ColorG") != "") Breath_G = Convert.ToByte(ClassIni.IniReadValue("list_Breath", "ColorG", "0"));
+                        if (ClassIni.IniReadValue("list_Breath", "ColorB") != "") Breath_B = Convert.ToByte(ClassIni.IniReadValue("list_Breath", "ColorB", "0"));
+                        if (ClassIni.IniReadValue("list_CustomSteady", "ColorR") != "") CustomSteady_R = Convert.ToByte(ClassIni.IniReadValue("list_CustomSteady", "ColorR", "255"));
+                        if (ClassIni.IniReadValue("list_CustomSteady", "ColorG") != "") CustomSteady_G = Convert.ToByte(ClassIni.IniReadValue("list_CustomSteady", "ColorG", "0"));
+                        if (ClassIni.IniReadValue("list_CustomSteady", "ColorB") != "") CustomSteady_B = Convert.ToByte(ClassIni.IniReadValue("list_CustomSteady", "ColorB", "0"));
                         CurrentAllSyncStyleIndex = Convert.ToInt32(ClassIni.IniReadValue("AllSyncStyleIndex", "CurrentStyleIndex", "1"));
                         try
                         {
