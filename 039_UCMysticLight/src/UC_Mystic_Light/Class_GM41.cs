@@ -24,9 +24,6 @@ namespace UC_Mystic_Light
 
         public IntPtr device = IntPtr.Zero;
 
-        /// <summary>The product Init opens; the mice that share these commands give theirs.</summary>
-        protected virtual ushort ProductID => PID_GM41;
-
         private byte[] SetFeatureData = new byte[65];
         private byte[] GetFeatureData = new byte[65];
         private byte[] GetFeedbackData = new byte[65];
@@ -43,7 +40,7 @@ namespace UC_Mystic_Light
         {
             // This opens the read handle through openMyDevice_Read, unlike the overlapped open in
             // the other class.
-            device = HID_Basic.openMyDevice_Read(VID_GM41, ProductID, 1, 0, 1);
+            device = HID_Basic.openMyDevice_Read(VID_GM41, PID_GM41, 1, 0, 1);
             if (device != IntPtr.Zero)
             {
                 return true;

@@ -48,10 +48,11 @@ namespace UC_Mystic_Light
         }
 
         /// <summary>
-        /// The gamepad (VID_0DB0&amp;PID_DDD1): the lighting settings its page sets (ledSetting, the
-        /// two zones' styles) and its input reader. The gamepad's command codes are not in the
-        /// repo, so the settings are kept here for the page and the profile, and nothing is sent;
-        /// the device itself is looked up over HID.
+        /// The gamepad (VID_0DB0&amp;PID_DDD1), a device stand-in: the lighting settings its page
+        /// sets (ledSetting, the two zones' styles) are kept here for the page and the profile; the
+        /// gamepad is found among the HID devices by its own IDs, and each command to it (and its
+        /// input reports, whose layout is not given) is refused and logged once (DeviceStandIn):
+        /// no file of the repo gives their bytes.
         /// </summary>
         public static class Device_Gamepad
         {
@@ -84,12 +85,6 @@ namespace UC_Mystic_Light
             public static Class_Gamepad.LedSettingData ledSetting = new Class_Gamepad.LedSettingData();
             public static byte LED_Zone1_Style = 0;
             public static byte LED_Zone2_Style = 0;
-            public static bool LedOn = true;
-            /// <summary>The last settings the page set: effect, colours, customized zones.</summary>
-            public static byte[] LedEffects = new byte[4];
-            public static byte[] LedData = new byte[5];
-            public static byte[] LedCustomizeData = new byte[8];
-            public static byte[] CustomizeSpeedBrightness = new byte[4];
             /// <summary>"VID_0DB0&amp;PID_DDD1" while the gamepad is connected, "" otherwise.</summary>
             public static string DeviceID = "";
             public static Thread ReadInput_Thread = null;
@@ -97,52 +92,43 @@ namespace UC_Mystic_Light
             /// <summary>Looks the gamepad up over HID and keeps its ID.</summary>
             public static void GetDeviceID()
             {
-                DeviceID = PelravelHid.HID_Basic.IsDeviceConnect(VID, PID, 0) > 0 ? string.Format("VID_{0:X4}&PID_{1:X4}", VID, PID) : "";
+                DeviceID = DeviceStandIn.IsPresent(VID, PID) ? string.Format("VID_{0:X4}&PID_{1:X4}", VID, PID) : "";
             }
 
-            /// <summary>The input reader's loop: runs while the gamepad is connected.</summary>
+            /// <summary>The input reader's loop: the layout of the gamepad's reports is not given.</summary>
             public static void ReadData()
             {
-                byte[] report = new byte[65];
-                while (PelravelHid.HID_Basic.IsDeviceConnect(VID, PID, 0) > 0)
-                {
-                    IntPtr device = PelravelHid.HID_Basic.openMyDevice_Read(VID, PID, 0, 0, 1);
-                    if (device == IntPtr.Zero)
-                        break;
-                    PelravelHid.HID_Basic.ReadDeviceInput(device, report, (ulong)report.Length);
-                    PelravelHid.HID_Basic.CloseDevice(device);
-                    Thread.Sleep(100);
-                }
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(ReadData));
             }
 
             public static void SetLedOn()
             {
-                LedOn = true;
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(SetLedOn));
             }
 
             public static void SetLedOff()
             {
-                LedOn = false;
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(SetLedOff));
             }
 
             public static void SetLedEffects(byte Style, byte Brightness, byte Speed, byte Direction)
             {
-                LedEffects = new byte[] { Style, Brightness, Speed, Direction };
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(SetLedEffects));
             }
 
             public static void SetLedData(byte Style, byte Toggle, byte Color1, byte Color2, byte Direction)
             {
-                LedData = new byte[] { Style, Toggle, Color1, Color2, Direction };
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(SetLedData));
             }
 
             public static void SetLedCustomizeData(byte Style, byte Toggle, byte Color1, byte Color2, byte Color3, byte Color4, int DeviceZone, byte Direction)
             {
-                LedCustomizeData = new byte[] { Style, Toggle, Color1, Color2, Color3, Color4, (byte)DeviceZone, Direction };
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(SetLedCustomizeData));
             }
 
             public static void SetLedEffectsCustomizeSpeedBrightness(byte Speed1, byte Brightness1, byte Speed2, byte Brightness2)
             {
-                CustomizeSpeedBrightness = new byte[] { Speed1, Brightness1, Speed2, Brightness2 };
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(SetLedEffectsCustomizeSpeedBrightness));
             }
 
             /// <summary>Starts the customize effect of each zone from its stored style.</summary>
@@ -153,6 +139,7 @@ namespace UC_Mystic_Light
 
             public static void Save()
             {
+                DeviceStandIn.Refuse("Device_Gamepad", nameof(Save));
             }
         }
     }
