@@ -107,9 +107,7 @@ namespace API_Duet_Display
                         DataCenter.UI_Platform = text;
                         return DataCenter.Result_OK;
                     case DataCenter.Duet_Check_GameInstall:
-                        // The games the app has profiles for are the vendor's online data, which
-                        // is not here: no list, which the page logs as such.
-                        return Text("");
+                        return Text(C_GameList.Read());
                     case DataCenter.Duet_SetScreenMode:
                         return Result(C_Display.SetScreenMode(text));
                     case DataCenter.Duet_SetPrimaryMonitor:

@@ -1,7 +1,11 @@
+using System;
 using System.IO;
 using System.Text;
 using CS_CommonAPI;
+using Microsoft.Win32;
+using Newtonsoft.Json.Linq;
 using Xunit;
+using CentralServer = PELRAVEL.CentralServer.DataCenter;
 
 namespace Suite.Tests
 {
@@ -51,6 +55,39 @@ namespace Suite.Tests
             Assert.Equal("VID_05AC\r\n", Encoding.UTF8.GetString(Send(Command(new byte[] { 8 }, Folder))));
             Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 7 }, Path.Combine(Folder, "duet.exe"))));
             Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 14 }, "9")));
+        }
+
+        [Fact]
+        public void The_game_list_marks_the_games_whose_uninstall_key_leads_to_their_file()
+        {
+            Assert.Empty(Send(new byte[] { 12 }));
+
+            string data = Path.Combine(CentralServer.PlatformInfo.Path_Root, "Data", "DuetData.dat");
+            string regName = "SuiteTests_" + Guid.NewGuid().ToString("N");
+            string uninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + regName;
+            Directory.CreateDirectory(Path.GetDirectoryName(data));
+            File.WriteAllText(data, "{\"Data\":[{\"Display\":\"Game A\",\"Type\":1,\"Data\":[{\"File\":\"a.exe\",\"RegName\":\"" + regName + "\",\"Platform\":2}]," +
+                "\"DuetProfile\":[{\"ProfileName\":\"Map\",\"ProfileIndex\":3}]},{\"Display\":\"Game B\",\"Data\":[{\"File\":\"b.exe\",\"RegName\":\"none\"}]}],\"DefaultIcon\":[]}");
+            File.WriteAllText(Path.Combine(Folder, "a.exe"), "");
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(uninstall))
+                {
+                    key.SetValue("InstallLocation", Folder);
+                }
+                JObject list = JObject.Parse(Encoding.UTF8.GetString(Send(new byte[] { 12 })));
+                JToken a = list["Data"][0], b = list["Data"][1];
+                Assert.True((bool)a["Installed"]);
+                Assert.Equal(Path.Combine(Folder, "a.exe"), (string)a["FullPath"]);
+                Assert.Equal("Map", (string)a["ProfileName"][0]);
+                Assert.Equal(3, (int)a["ProfileIndex"][0]);
+                Assert.False((bool)b["Installed"]);
+            }
+            finally
+            {
+                File.Delete(data);
+                Registry.LocalMachine.DeleteSubKeyTree(uninstall, false);
+            }
         }
     }
 }
