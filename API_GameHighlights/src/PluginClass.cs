@@ -60,10 +60,9 @@ namespace API_Game_Highlights
         /// </summary>
         private static void InitSettings()
         {
-            foreach (KeyValuePair<string, string> game in DataCenter.SupportGames)
+            foreach (string game in DataCenter.SupportGames.Keys)
             {
-                string key = DataCenter.RegPath_Games + "\\" + game.Key;
-                C_Registry.SetKeyValue(key, "GameID", game.Value);
+                string key = DataCenter.RegPath_Games + "\\" + game;
                 if (!C_Registry.IsKeyNameExist(key, "IsEnable"))
                 {
                     C_Registry.SetKeyValue(key, "IsEnable", 1, RegistryValueKind.DWord);
