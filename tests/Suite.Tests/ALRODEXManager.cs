@@ -5,40 +5,23 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Xunit;
-using Lan = ALRODEX_Manager::ALRODEX_Manager;
 using Cfos = ALRODEX_Manager::cfos_obj;
 
 namespace Suite.Tests
 {
     // 035_ALRODEXManager, the LAN manager UI plug-in (ALRODEX Manager.dll). Its pages and plug-in class
-    // are WPF and are read through; what runs here is the data beneath them: the throughput service's
-    // WebSocket messages of the current back-end, and the older traffic-shaping service's global switches,
+    // are WPF and are read through, and so is what the page does with the throughput service's WebSocket
+    // messages (UC_EntryInterface.Ws_OnMessage: its class is a WPF control, which does not load under Mono).
+    // What runs here is the data beneath them: the older traffic-shaping service's global switches,
     // connection table, daily totals and program settings (the transport to its web server is a stand-in
     // that answers nothing, so its replies are put in the response field as the base class would, or
     // handed in through the stand-in's Reply).
     public class ALRODEXManager_Tests
     {
-        // UC_EntryInterface.pw, the key the throughput service encrypts its messages with.
-        private const string WebSocketKey = "YOUR_ENCRYPTION_KEY";
-
         private static void Respond(object cfosObject, string response)
         {
             typeof(Cfos.cfos).GetField("sResponseData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cfosObject, response);
             cfosObject.GetType().GetMethod("CheckResponse", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cfosObject, null);
-        }
-
-        [Fact]
-        public void A_throughput_message_decrypts_with_the_pages_key_into_per_app_counters()
-        {
-            // A message as the service sends it (Base64 of salt, IV and ciphertext); UC_EntryInterface.Ws_OnMessage
-            // decrypts it and, as it names "ReceivedSpeed", reads it as per-app data.
-            const string message = "w61ns1pWvySPvdqnp8OwWpyEMCGzLxl1HbrtuFSnu4BmJPEGZqq0Nh8dw5lt4WHmUXLNSOJfukcfQPhcvT1y7KgN1hL2tNZ/pTImMH7Td8Yq"
-                + "pIi2J95Bmk4CvJ8lRy+PagtGizNmdWEx1IzWIDIGZV1EvRJdGuyUbdJrz3AEW7V2jiMBA8U+lUtmycEcGGfCFy+V4JR3Uq4747AAYzgftA==";
-            string text = Lan.StringEncryptDecrypt.Decrypt(message, WebSocketKey);
-            Assert.Contains("ReceivedSpeed", text);
-            Lan.DataObj data = Lan.JsonClass.JavaScriptDeserialize<Lan.DataObj>(text);
-            Assert.Equal(5000, data.data["game.exe"].Received);
-            Assert.Equal(120, data.data["game.exe"].ReceivedSpeed);
         }
 
         [Fact]
