@@ -8,7 +8,7 @@ using UC_HW_Diagnosis;
 namespace API_HW_Diagnosis
 {
     /// <summary>
-    /// The sleep test: the kind of sleep the system has (the power manager's capabilities), a
+    /// The sleep test: the kind of sleep the system has (its power capabilities), a
     /// sleep with a wake timer set, and its result from the System event log: a return from a low
     /// power state (Power-Troubleshooter 1) or from Modern Standby (Kernel-Power 507) after the
     /// start passes; none within the page's two minutes fails. The result is written as the
@@ -16,16 +16,8 @@ namespace API_HW_Diagnosis
     /// </summary>
     internal static class C_SleepTest
     {
-        private const int SystemPowerCapabilities = 4;
-        // SYSTEM_POWER_CAPABILITIES: 76 bytes; SystemS3 and AoAc are BOOLEANs at these offsets.
-        private const int CapabilitiesSize = 76;
-        private const int Offset_SystemS3 = 5;
-        private const int Offset_AoAc = 20;
         private const int WakeAfterSeconds = 30;
         private static readonly TimeSpan Limit = TimeSpan.FromSeconds(120);
-
-        [DllImport("powrprof.dll")]
-        private static extern uint CallNtPowerInformation(int InformationLevel, IntPtr InputBuffer, int InputBufferLength, [Out] byte[] OutputBuffer, int OutputBufferLength);
 
         [DllImport("powrprof.dll", SetLastError = true)]
         private static extern bool SetSuspendState(bool hibernate, bool forceCritical, bool disableWakeEvent);
@@ -39,28 +31,49 @@ namespace API_HW_Diagnosis
         [DllImport("kernel32.dll")]
         private static extern bool CloseHandle(IntPtr hObject);
 
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool OpenProcessToken(IntPtr ProcessHandle, uint DesiredAccess, out IntPtr TokenHandle);
+
+        [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
+        private static extern bool LookupPrivilegeValue(string lpSystemName, string lpName, out long lpLuid);
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool AdjustTokenPrivileges(IntPtr TokenHandle, bool DisableAllPrivileges, ref TOKEN_PRIVILEGES NewState, int BufferLength, IntPtr PreviousState, IntPtr ReturnLength);
+
+        [StructLayout(LayoutKind.Sequential, Pack = 4)]
+        private struct TOKEN_PRIVILEGES
+        {
+            public int PrivilegeCount;
+            public long Luid;
+            public int Attributes;
+        }
+
+        private const uint TOKEN_ADJUST_PRIVILEGES = 0x20;
+        private const uint TOKEN_QUERY = 0x8;
+        private const int SE_PRIVILEGE_ENABLED = 2;
+
         private static DateTime Started = DateTime.MinValue;
         private static string Result = "";
 
         /// <summary>"AoAc" (Modern Standby), "S3", or "" when the system has neither.</summary>
         internal static string SleepType()
         {
-            try
-            {
-                byte[] capabilities = new byte[CapabilitiesSize];
-                if (CallNtPowerInformation(SystemPowerCapabilities, IntPtr.Zero, 0, capabilities, capabilities.Length) == 0)
-                {
-                    if (capabilities[Offset_AoAc] != 0)
-                        return "AoAc";
-                    if (capabilities[Offset_SystemS3] != 0)
-                        return "S3";
-                }
-            }
-            catch (Exception e)
-            {
-                C_Log.Print("HW Diagnosis: power capabilities: " + e.Message);
-            }
-            return "";
+            EX_Power.SYSTEM_POWER_CAPABILITIES capabilities;
+            if (!EX_Power.GetPwrCapabilities(out capabilities))
+                return "";
+            return capabilities.AoAc ? "AoAc" : capabilities.SystemS3 ? "S3" : "";
+        }
+
+        /// <summary>The server runs as a service: its right to shut down (and sleep) is there but off.</summary>
+        private static void EnableShutdownPrivilege()
+        {
+            IntPtr token;
+            if (!OpenProcessToken(System.Diagnostics.Process.GetCurrentProcess().Handle, TOKEN_ADJUST_PRIVILEGES | TOKEN_QUERY, out token))
+                return;
+            var privileges = new TOKEN_PRIVILEGES { PrivilegeCount = 1, Attributes = SE_PRIVILEGE_ENABLED };
+            if (LookupPrivilegeValue(null, "SeShutdownPrivilege", out privileges.Luid))
+                AdjustTokenPrivileges(token, false, ref privileges, 0, IntPtr.Zero, IntPtr.Zero);
+            CloseHandle(token);
         }
 
         /// <summary>Sleeps now, with a timer that wakes the system again.</summary>
@@ -73,6 +86,7 @@ namespace API_HW_Diagnosis
                 IntPtr timer = IntPtr.Zero;
                 try
                 {
+                    EnableShutdownPrivilege();
                     timer = CreateWaitableTimer(IntPtr.Zero, true, null);
                     long due = -WakeAfterSeconds * 10000000L;
                     SetWaitableTimer(timer, ref due, 0, IntPtr.Zero, IntPtr.Zero, true);
