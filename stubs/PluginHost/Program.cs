@@ -1,8 +1,8 @@
 // Stand-in for the host application: loads the UI plug-ins named on the command line
 // (PluginHost "<path to plug-in dll>" ...), calls them in the host's order and shows their
 // features in one window. It hands in the platform information the host would (LCID 1033, the
-// registry root, the UI platform, the platform type and the loaded components with their versions,
-// as the central server records them in the registry), routes the commands plug-ins send to each
+// registry root, the UI platform, the platform type, its own folder and Data folder, the board maker,
+// and every component the central server records in the registry with its ID and version), routes the commands plug-ins send to each
 // other by name, and joins the Cooling Wizard's modules to it. Like the host, it gives tabs only to
 // plug-ins that have display names.
 using System;
@@ -40,6 +40,10 @@ namespace PluginHost
                 UI_Platform = 1,
                 // The type the central server detected and recorded (030's Program).
                 PlatformType = (Enum_Platform)C_Registry.GetKeyIntValue(@"Component\SDK", "PlatformType"),
+                // As 030's Program: its own folder, its Data folder, the board maker from the hardware config key.
+                Path_Root = AppDomain.CurrentDomain.BaseDirectory,
+                Path_Data = AppDomain.CurrentDomain.BaseDirectory + "Data\\",
+                Manufacturer = C_Registry.GetExternKeyValue(@"SYSTEM\HardwareConfig\Current", "BaseBoardManufacturer"),
                 VGAInfo = new List<Struct_VGAInfo>(),
                 ModuleInfo = new List<Struct_ModuleInfo>(),
                 CoolingWizard_Define = new CoolingWizard_Define
@@ -49,15 +53,16 @@ namespace PluginHost
                     IsSupport = modules.Select(m => false).ToList(),
                 },
             };
-            foreach (string name in Plugins.Keys)
+            // Every component the central server recorded with its ID, then the loaded plug-ins it did not record.
+            foreach (string name in C_Registry.GetSubKeyNames("Component") ?? new string[0])
             {
-                int id = C_Registry.GetKeyIntValue(@"Component\" + name, "ID");
-                platformInfo.ModuleInfo.Add(new Struct_ModuleInfo
-                {
-                    Component = name,
-                    ID = id > 0 ? id : 1003 + platformInfo.ModuleInfo.Count,
-                    Version = C_Registry.GetKeyValue(@"Component\" + name, "Version"),
-                });
+                if (C_Registry.IsKeyNameExist(@"Component\" + name, "ID"))
+                    AddModule(platformInfo, name, C_Registry.GetKeyIntValue(@"Component\" + name, "ID"));
+            }
+            foreach (string name in Plugins.Keys.Select(RegistryName))
+            {
+                if (!platformInfo.ModuleInfo.Any(m => m.Component == name))
+                    AddModule(platformInfo, name, 1003 + platformInfo.ModuleInfo.Count);
             }
             CS_CommonAPI.DataCenter.PlatformInfo = platformInfo;
 
@@ -71,7 +76,7 @@ namespace PluginHost
             var shown = new List<string>();
             foreach (KeyValuePair<string, IPlugin_UI> item in Plugins)
             {
-                item.Value.ComponentID(platformInfo.ModuleInfo.First(m => m.Component == item.Key).ID);
+                item.Value.ComponentID(platformInfo.ModuleInfo.First(m => m.Component == RegistryName(item.Key)).ID);
                 item.Value.Transfer_StructData(platformInfo);
                 item.Value.Transfer_ToUI(Route);
                 if (item.Value.MainEntry() > 0 && item.Value.DisplayName()?.Length > 0)
@@ -103,6 +108,28 @@ namespace PluginHost
                     plugin.Release();
             };
             app.Run(window);
+        }
+
+        private static void AddModule(Struct_PlatformInfo platformInfo, string name, int id)
+        {
+            platformInfo.ModuleInfo.Add(new Struct_ModuleInfo
+            {
+                Component = name,
+                ID = id,
+                Version = C_Registry.GetKeyValue(@"Component\" + name, "Version"),
+            });
+        }
+
+        /// <summary>
+        /// The name a UI plug-in's component is recorded under: its component name, or that name
+        /// without the "UC_" prefix when only that key exists (071's "UC_Support" is the central
+        /// server's "Support", 073's "UC_Game Highlights" its "Game Highlights").
+        /// </summary>
+        private static string RegistryName(string name)
+        {
+            if (name.StartsWith("UC_") && !C_Registry.IsKeyExist(@"Component\" + name) && C_Registry.IsKeyExist(@"Component\" + name.Substring(3)))
+                return name.Substring(3);
+            return name;
         }
 
         /// <summary>
