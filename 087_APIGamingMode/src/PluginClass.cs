@@ -6,8 +6,9 @@ using System.Text;
 namespace API_Gaming_Mode
 {
     /// <summary>
-    /// Host-facing entry point; only identity, platform info, the reply handler and the version
-    /// command are acted on, and every event callback is a no-op.
+    /// Host-facing entry point; only identity, platform info, the reply handler, the version
+    /// command and the gaming page's game-list commands are acted on, and every event callback
+    /// is a no-op.
     /// </summary>
     public class PluginClass : CS_CommonAPI.IPlugin_SDK
     {
@@ -91,6 +92,21 @@ namespace API_Gaming_Mode
                     }
                     // Reply is the single ASCII byte "1" as an acknowledgement.
                     return Encoding.ASCII.GetBytes("1");
+                }
+                // The game list of the gaming page (060) and of 077's shortcuts: the command's
+                // 2 bytes, then its UTF-8 text.
+                if (SourceData.Length >= 2 && SourceData[0] == 0x00)
+                {
+                    string Text = Encoding.UTF8.GetString(SourceData, 2, SourceData.Length - 2);
+                    switch (SourceData[1])
+                    {
+                        case 0x02:
+                            return C_Gaming_Mode.SetData(Text);
+                        case 0x03:
+                            return C_Gaming_Mode.SetUserData(Text);
+                        case 0x04:
+                            return C_Gaming_Mode.GetAllData();
+                    }
                 }
             }
             return null;
