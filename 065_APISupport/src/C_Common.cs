@@ -301,6 +301,37 @@ namespace API_Support
             EX_TerminalClient.SendContent(ReqData);
         }
 
+        private System.Diagnostics.Process AMDVbFlash_Process = null;
+
+        /// <summary>
+        /// Starts the graphics-card flash tool's setup that the support page names (the suite's
+        /// Support\AMDVbFlash\AMDVbFlash.exe): 1 when it started, 0 when it is missing or does not start.
+        /// </summary>
+        internal byte RunAMDVbFlashSetup(string SetupPath)
+        {
+            try
+            {
+                if (File.Exists(SetupPath))
+                {
+                    AMDVbFlash_Process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(SetupPath) { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(SetupPath) });
+                    return 1;
+                }
+                C_Log.Print("AMDVbFlash setup not found: " + SetupPath);
+            }
+            catch (Exception ex)
+            {
+                C_Log.Print("AMDVbFlash setup failed: " + ex.Message);
+            }
+            AMDVbFlash_Process = null;
+            return 0;
+        }
+
+        /// <summary>The setup's state as the support page polls it: 1 while it runs, 2 once it has ended or never started.</summary>
+        internal byte RunAMDVbFlashStatus()
+        {
+            return AMDVbFlash_Process != null && !AMDVbFlash_Process.HasExited ? (byte)1 : (byte)2;
+        }
+
         internal void SendAction(string ActionData)
         {
             byte[] Buffer = Encoding.UTF8.GetBytes(ActionData);

@@ -17,6 +17,8 @@ namespace API_Support
 
         private static byte[] CMD_Common_ParseData = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x01 };
         private static byte[] CMD_Common_ParseBaseData = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x02 };
+        private static byte[] CMD_Common_RunAMDVbFlashSetup = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x03 };
+        private static byte[] CMD_Common_RunAMDVbFlashStatus = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x04 };
         private static byte[] CMD_SendUWP_Version = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x06 };
         private static byte[] CMD_LU_Data_Get = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x01, 0x01 };
         private static byte[] CMD_LU_InstallData_Delete = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x01, 0x02 };
@@ -54,6 +56,15 @@ namespace API_Support
                 else if (C_API.CompareBytes(RequestData, C_Feedback.CMD_Common_ParseData) == 0)
                 {
                     DataCenter._Common.ParseData(true);
+                }
+                // The support page's flash-tool setup (its path after the command) and its state.
+                else if (C_API.CompareBytes(RequestData, C_Feedback.CMD_Common_RunAMDVbFlashSetup, 0, 8) == 0)
+                {
+                    return new byte[] { DataCenter._Common.RunAMDVbFlashSetup(Encoding.UTF8.GetString(RequestData, 8, RequestData.Length - 8)) };
+                }
+                else if (C_API.CompareBytes(RequestData, C_Feedback.CMD_Common_RunAMDVbFlashStatus) == 0)
+                {
+                    return new byte[] { DataCenter._Common.RunAMDVbFlashStatus() };
                 }
                 // Live_Update.cs
                 else if (C_API.CompareBytes(RequestData, C_Feedback.CMD_LU_Data_Get) == 0)
