@@ -24,7 +24,7 @@ namespace UC_Dynamic
 
         /// <summary>Status query, as 014's utility page sends it; the reply is 0x01, 0x02 or 0x03 + version.</summary>
         internal static byte[] CMD_SDKGetStatus = { 0x01, 0x00, 0x00, 0x03 };
-        /// <summary>To the overlay's SDK plug-in (not in the repo): forget the stored "Version".</summary>
+        /// <summary>To the overlay's SDK plug-in (API_GameBar): forget the "Version" stored at install.</summary>
         internal static byte[] CMD_DeleteVersion = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x00, 0x03 };
         internal static byte[] CMD_MainUI_Hide = { 0x02, 0x00, 0x00, 0x01, 0xFF, 0xFF, 0xFF, 0x08 };
         internal static byte[] CMD_MainUI_Show = { 0x02, 0x00, 0x00, 0x01, 0xFF, 0xFF, 0xFF, 0x09 };
