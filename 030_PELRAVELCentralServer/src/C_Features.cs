@@ -80,6 +80,13 @@ namespace PELRAVEL.CentralServer
         private static byte[] CMD_CoolingWizard_ChangeNames   = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x0A, 0x02 };
 
 
+        /*Pages' commands to the central server: a key tree deleted (060: "<key>,<subkey>"), the CPU lock
+          switch (032: 1 locked, 2 unlocked), the HMI panel's brightness (077: one byte)*/
+        private static byte[] CMD_REG_DeleteSubKeyTree = { 0x79, 0x48, 0x65, 0x48, 0x11, 0x24, 0x04, 0x67 };
+        private static byte[] CMD_Set_LockCPU_OnOff     = { 0x05, 0x05, 0x05, 0x05, 0x05, 0x55, 0x44, 0x0C };
+        private static byte[] CMD_Set_HMI_Brightness    = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x04, 0x03 };
+        private static byte[] CMD_GamingGear_Brightness = { 0x11, 0x05 };
+
         internal static byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
         internal static byte[] CMD_SessionChange    = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x0A };
 
@@ -611,6 +618,35 @@ namespace PELRAVEL.CentralServer
                                 var time = Convert.ToInt32(DateTime.Now.ToUniversalTime().Subtract(new DateTime(1970, 1, 1)).TotalSeconds);
                                 C_Registry.SetKeyValue("Component\\Cooling Wizard", "Refresh", time, RegistryValueKind.DWord);
                                 return new byte[] { 0x01 };
+                            }
+                            #endregion
+                            #region Registry key tree, CPU lock, HMI brightness
+                            else if (C_API.CompareBytes(RequestData.Data, CMD_REG_DeleteSubKeyTree, 0, 8) == 0)
+                            {
+                                var tempString = Encoding.UTF8.GetString(RequestData.Data, 8, RequestData.Data.Length - 8);
+                                int comma = tempString.IndexOf(',');
+                                if (comma < 0 || tempString.Length == comma + 1)
+                                    return new byte[] { 0x02 };
+                                C_Registry.DeleteSubKeyTree(tempString.Substring(0, comma), tempString.Substring(comma + 1));
+                                return new byte[] { 0x01 };
+                            }
+                            /*The switch as the user scenario page reads it back (Component\Engine\Lock, CPU).*/
+                            else if (C_API.CompareBytes(RequestData.Data, CMD_Set_LockCPU_OnOff, 0, 8) == 0 && RequestData.Data.Length > 8)
+                            {
+                                C_Registry.SetKeyValue("Component\\Engine\\Lock", "CPU", (int)RequestData.Data[8], RegistryValueKind.DWord);
+                                return new byte[] { 0x01 };
+                            }
+                            /*Kept where the page's slider reads it, and set by the gaming-gear plug-in's brightness handler.*/
+                            else if (C_API.CompareBytes(RequestData.Data, CMD_Set_HMI_Brightness, 0, 8) == 0 && RequestData.Data.Length > 8)
+                            {
+                                C_Registry.SetKeyValue("CC_Engine", "HMIBrightness", (int)RequestData.Data[8], RegistryValueKind.DWord);
+                                var GamingGear = DataCenter.DynamicLoading.List_IPlugin_SDK.FirstOrDefault(x => x.ComponentName == "Gaming Gear");
+                                if (GamingGear?._IPlugin == null)
+                                {
+                                    C_Log.Print("HMI brightness: no Gaming Gear plug-in is loaded.");
+                                    return new byte[0];
+                                }
+                                return GamingGear._IPlugin.Transfer_Command(CMD_GamingGear_Brightness.Concat(Encoding.UTF8.GetBytes(RequestData.Data[8].ToString())).ToArray());
                             }
                             #endregion
                             #region CMD給Engine

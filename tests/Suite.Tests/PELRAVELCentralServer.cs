@@ -174,6 +174,29 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Gaming_modes_key_delete_drops_the_tree_it_names()
+        {
+            C_Registry.SetKeyValue(@"Component\Gaming Mode\GameData", "Enabled", 1, RegistryValueKind.DWord);
+            DataCenter.ProcessReady = true;
+            byte[] command = { 0x79, 0x48, 0x65, 0x48, 0x11, 0x24, 0x04, 0x67 };
+            Assert.Equal(new byte[] { 0x01 }, Send(9999, command.Concat(Encoding.UTF8.GetBytes(",Component\\Gaming Mode")).ToArray()));
+            Assert.False(C_Registry.IsKeyExist(@"Component\Gaming Mode"));
+            Assert.True(C_Registry.IsKeyExist(""));
+        }
+
+        [Fact]
+        public void The_cpu_lock_and_hmi_brightness_are_kept_where_their_pages_read_them()
+        {
+            DataCenter.ProcessReady = true;
+            Assert.Equal(new byte[] { 0x01 }, Send(9999, new byte[] { 5, 5, 5, 5, 5, 0x55, 0x44, 0x0C, 2 }));
+            Assert.Equal(2, C_Registry.GetKeyIntValue(@"Component\Engine\Lock", "CPU"));
+
+            // No gaming-gear plug-in is loaded to set the panel: the value is kept, nothing answers.
+            Assert.Empty(Send(9999, new byte[] { 5, 3, 1, 8, 1, 0, 4, 3, 70 }));
+            Assert.Equal(70, C_Registry.GetKeyIntValue("CC_Engine", "HMIBrightness"));
+        }
+
+        [Fact]
         public void User_scenario_usage_upload_is_posted_as_code_data_and_acknowledged()
         {
             // 034's upload (C_Main.cs): the records as JSON after 05 03 01 08 00 00 08 02, sent to "Kernel".
