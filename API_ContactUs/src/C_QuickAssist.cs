@@ -12,14 +12,13 @@ namespace API_QuickAssist
     /// What the Contact Us (059) and Service (081) pages send alike, built into both back ends:
     /// Windows' Quick Assist app (Windows 10 or later; installed as its Store package or the older
     /// system program; installed through winget from the Store) and the click records, counted
-    /// under Component\&lt;name&gt;\Record. The records' upload goes to the vendor's statistics
-    /// service, which is not in the suite: it is refused and logged, and the counts are kept.
+    /// under Component\&lt;name&gt;\Record; their upload goes to the vendor's statistics service
+    /// (stubs/RecordUpload), and the counts are kept.
     /// </summary>
     internal static class C_QuickAssist
     {
         private const string PackageFamily = "MicrosoftCorporationII.QuickAssist_8wekyb3d8bbwe";
         private const string StoreProductID = "9P7BP5VNWKX5";
-        private static bool UploadLogged = false;
 
         /// <summary>The reply to a shared command; null for any other command.</summary>
         internal static byte[] Response(string Component, byte[] Data)
@@ -105,14 +104,6 @@ namespace API_QuickAssist
             return Reply(C_Registry.SetKeyValue(path, Name, count + 1, RegistryValueKind.DWord));
         }
 
-        private static byte[] Upload(string Component)
-        {
-            if (!UploadLogged)
-            {
-                UploadLogged = true;
-                C_Log.Print(Component + ": the records' upload service is not in the suite; the counts are kept.");
-            }
-            return Reply(false);
-        }
+        private static byte[] Upload(string Component) => Reply(C_RecordUpload.Send(Component));
     }
 }
