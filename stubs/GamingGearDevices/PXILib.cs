@@ -1,7 +1,8 @@
 // Stand-in for the mouse sensor vendor's library wrapper PXILib that the GM20 Elite's class calls
 // (create a handle, open the mouse, read and write its settings blocks); neither the wrapper nor
 // its native library is in the repo. Compiled into 077. Opening finds the mouse through HID_Basic
-// by its IDs; the settings commands' bytes are not known, so every read and write fails.
+// by its IDs; the settings commands' bytes are not known, so every read and write fails and is
+// logged once (UC_Gaming_Gear.DeviceStandIn: trace and the plug-in's error log).
 using System;
 using PelravelHid;
 
@@ -30,32 +31,32 @@ namespace RalleRix
 
         public static bool PXI_DevSetCtrl(IntPtr dev, uint parameter, uint value)
         {
-            return false;
+            return UC_Gaming_Gear.DeviceStandIn.Fail(nameof(PXILib), nameof(PXI_DevSetCtrl));
         }
 
         public static bool PXI_DevSetCtrlEx(IntPtr dev, uint parameter, uint value, byte[] buffer)
         {
-            return false;
+            return UC_Gaming_Gear.DeviceStandIn.Fail(nameof(PXILib), nameof(PXI_DevSetCtrlEx));
         }
 
         public static bool PXI_GetCurrentCPI(IntPtr dev, ref uint cpi)
         {
-            return false;
+            return UC_Gaming_Gear.DeviceStandIn.Fail(nameof(PXILib), nameof(PXI_GetCurrentCPI));
         }
 
         public static bool PXI_GetVendorData(IntPtr dev, byte[] buffer)
         {
-            return false;
+            return UC_Gaming_Gear.DeviceStandIn.Fail(nameof(PXILib), nameof(PXI_GetVendorData));
         }
 
         public static bool PXI_GetJson3309(IntPtr dev, byte[] buffer, int dataType, int size)
         {
-            return false;
+            return UC_Gaming_Gear.DeviceStandIn.Fail(nameof(PXILib), nameof(PXI_GetJson3309));
         }
 
         public static bool PXI_SetJson3309(IntPtr dev, byte[] buffer, int dataType)
         {
-            return false;
+            return UC_Gaming_Gear.DeviceStandIn.Fail(nameof(PXILib), nameof(PXI_SetJson3309));
         }
     }
 }

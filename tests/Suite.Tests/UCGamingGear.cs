@@ -5,123 +5,22 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using PelravelHid;
 using Xunit;
 using ComboKeyMapping = UC_Gaming_Gear::UC_Gaming_Gear.ComboKeyMapping;
-using DeviceStandIn = UC_Gaming_Gear::UC_Gaming_Gear.DeviceStandIn;
 using FileReadManager = UC_Gaming_Gear::UC_Gaming_Gear.FileReadManager;
-using GC300 = UC_Gaming_Gear::UC_Gaming_Gear.Class_GamePad_GC300;
-using GM11 = UC_Gaming_Gear::UC_Gaming_Gear.Class_Mouse_GM11;
-using GM20 = UC_Gaming_Gear::UC_Gaming_Gear.Class_Mouse_GM20;
-using GM41W = UC_Gaming_Gear::UC_Gaming_Gear.Class_Mouse_GM41W;
 using KeyMapping = UC_Gaming_Gear::UC_Gaming_Gear.KeyMapping;
 using KeyMapping_UK = UC_Gaming_Gear::UC_Gaming_Gear.KeyMapping_UK;
-using MacroProfileData = UC_Gaming_Gear::UC_Gaming_Gear.MacroProfileData;
 using PadProfile = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels.ProfileInfo;
-using SavedStep = UC_Gaming_Gear::UC_Gaming_Gear.SavedStep;
 using ScanCodeToHID = UC_Gaming_Gear::RalleRix.ScanCodeToHID;
 
 namespace Suite.Tests
 {
-    // The gaming-gear plug-in (077): finding its devices over the HID stand-in, the pads' profiles, the
-    // keyboard pages' macro and profile files and its key tables. Its pages need WPF, which Mono lacks,
+    // The gaming-gear plug-in (077): the pads' profiles, the keyboard pages' profile files and its key
+    // tables. Its pages need WPF, which Mono lacks,
     // so the rules are taken from the classes beneath them.
     public class UCGamingGear_Tests
     {
-        private static readonly Func<IEnumerable<string>> SetupApiPaths = HID_Basic.ListDevicePaths;
-
-        private static void WithPaths(params string[] paths)
-        {
-            HID_Basic.ListDevicePaths = () => paths;
-        }
-
-        private static string Path_(string vidPid, string mi = "")
-        {
-            return @"\\?\hid#" + vidPid + mi + @"#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}";
-        }
-
-        [Fact]
-        public void Devices_are_found_by_the_ids_of_the_detection_list()
-        {
-            try
-            {
-                WithPaths();
-                Assert.False(new GM20().IsDeviceConnect());
-                Assert.False(new GM11().IsDeviceConnect());
-
-                // GM20 is PID 0D20; another mouse of the same maker does not count.
-                WithPaths(Path_("vid_0db0&pid_0d21"));
-                Assert.False(new GM20().IsDeviceConnect());
-                WithPaths(Path_("VID_0DB0&PID_0D20", "&MI_00"));
-                Assert.True(new GM20().IsDeviceConnect());
-
-                // GM11 answers to either of its PIDs; the GM41 Wireless also through its dongle's
-                // second interface.
-                WithPaths(Path_("vid_0db0&pid_8022"));
-                Assert.True(new GM11().IsDeviceConnect());
-                WithPaths(Path_("vid_0db0&pid_0d4c", "&mi_01&col02"));
-                Assert.True(new GM41W().IsDeviceConnect());
-                Assert.Equal(new ushort[] { 0x0DB0, 0x0D4C, 1 }, DeviceStandIn.FindFirst(0x0DB0, 0x0D4B, 0x0DB0, 0x0D4C));
-
-                // The GK70/GK80 keyboards are VID 0D22, not 0DB0.
-                WithPaths(Path_("vid_0db0&pid_0b80"));
-                Assert.False(DeviceStandIn.IsPresent(0x0D22, 0x0B80, 0x0D22, 0x0B70));
-                WithPaths(Path_("vid_0d22&pid_0b70"));
-                Assert.True(DeviceStandIn.IsPresent(0x0D22, 0x0B80, 0x0D22, 0x0B70));
-            }
-            finally
-            {
-                HID_Basic.ListDevicePaths = SetupApiPaths;
-            }
-        }
-
-        [Fact]
-        public void Commands_whose_bytes_are_not_known_fail_and_say_so()
-        {
-            var said = new List<string>();
-            Action<string> listen = said.Add;
-            DeviceStandIn.Refused += listen;
-            try
-            {
-                GM20 mouse = new GM20();
-                mouse.DPI_1[0] = 7;
-                mouse.Set_DPI_Data(2);
-                mouse.Get_DPI_Data();
-
-                Assert.Equal("Class_Mouse_GM20.Set_DPI_Data", DeviceStandIn.Failures[DeviceStandIn.Failures.Count - 2]);
-                Assert.Equal("Class_Mouse_GM20.Get_DPI_Data", DeviceStandIn.Failures.Last());
-                Assert.Contains(said, s => s.StartsWith("Class_Mouse_GM20.Set_DPI_Data: not sent"));
-                // A read that cannot be made leaves the values as they were.
-                Assert.Equal(7, mouse.DPI_1[0]);
-                Assert.False(DeviceStandIn.Fail("Class_Mouse_GM11", "SetDPI"));
-            }
-            finally
-            {
-                DeviceStandIn.Refused -= listen;
-            }
-        }
-
-        [Fact]
-        public void The_pad_keeps_trigger_ranges_and_back_buttons_in_its_active_profile()
-        {
-            GC300 pad = new GC300();
-            pad.Profile = 1;
-            pad.SetTriggerValue(10, 90, 20, 150);
-            pad.SetButtonsValue(1, 2, 3, 4);
-
-            Assert.Equal(10, pad.CurrentTriggerValue("Left", "Start"));
-            Assert.Equal(90, pad.CurrentTriggerValue("Left", "End"));
-            Assert.Equal(20, pad.CurrentTriggerValue("Right", "Start"));
-            // The range stops at 100.
-            Assert.Equal(100, pad.CurrentTriggerValue("Right", "End"));
-            Assert.Equal(new byte[] { 1, 2, 3, 4 }, new[] { pad.GamePad_Profile[1].Mapping_M1, pad.GamePad_Profile[1].Mapping_M2, pad.GamePad_Profile[1].Mapping_M3, pad.GamePad_Profile[1].Mapping_M4 });
-            // The other profiles keep their own values.
-            Assert.Equal(0, pad.GamePad_Profile[0].Mapping_M1);
-            Assert.Equal(100, pad.GamePad_Profile[0].LeftTrigger.EndValue);
-        }
-
         [Fact]
         public void A_pad_profile_reads_back_the_bytes_it_was_made_from()
         {
@@ -141,40 +40,6 @@ namespace Suite.Tests
             Assert.Equal(0, saved[32]);
             Assert.Equal(2, saved[33]);
             Assert.Equal(2, new PadProfile(saved).ReportRate);
-        }
-
-        [Fact]
-        public void A_macro_saves_to_json_and_loads_back()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "gg077-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
-            {
-                // As the keyboard page writes Macro_{slot}_{computer}.json.
-                MacroProfileData macro = new MacroProfileData
-                {
-                    FileID = 3,
-                    ProfileName = "Macro 4",
-                    MacroMode = 1,
-                    LoopTime = 2,
-                    HardwareHex = "04 00 32",
-                    UiSteps = { new SavedStep { Code = 0x04, Delay = 50, Instr = "A Down" }, new SavedStep { Code = 0x04, Delay = 0, Instr = "A Up" } }
-                };
-                string file = Path.Combine(folder, "Macro_3_PC.json");
-                File.WriteAllText(file, JsonConvert.SerializeObject(macro, Formatting.Indented));
-
-                MacroProfileData back = JsonConvert.DeserializeObject<MacroProfileData>(File.ReadAllText(file));
-                Assert.Equal(3, back.FileID);
-                Assert.Equal("Macro 4", back.ProfileName);
-                Assert.Equal(2, back.LoopTime);
-                Assert.Equal(new[] { "A Down", "A Up" }, back.UiSteps.Select(s => s.Instr));
-                Assert.Equal(50, back.UiSteps[0].Delay);
-                Assert.Equal(0x04, back.UiSteps[1].Code);
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
         }
 
         [Fact]

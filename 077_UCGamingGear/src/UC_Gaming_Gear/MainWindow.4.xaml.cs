@@ -669,15 +669,5 @@ namespace UC_Gaming_Gear
             Thread_Mouse.Abort();
         }
 
-        internal System.Windows.Controls.Grid grid_pop_window;
-        internal System.Windows.Controls.Canvas Canvas_Main;
-        internal System.Windows.Controls.Grid grid_PopMessageFWUpdate;
-        internal System.Windows.Controls.TextBlock _content_FWUpdate;
-        internal System.Windows.Controls.Button Button_Install_FWUpdate;
-        internal System.Windows.Controls.Button Button_Install_LiveUpdate;
-        internal System.Windows.Controls.Button Button_Close_FWUpdate;
-        internal System.Windows.Controls.Button Button_Replug_FWUpdate;
-        internal System.Windows.Controls.Grid UI_Popup_LoadImage;
-
     }
 }

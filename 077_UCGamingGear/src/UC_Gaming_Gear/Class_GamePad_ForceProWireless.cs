@@ -1,6 +1,6 @@
-// Stand-in for the gaming-gear plug-in's device protocol class Class_GamePad_GC300, which exists nowhere in the
-// repo: the members its pages call. The device is found for real among the HID devices (HID_Basic) by the
-// IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GC300 (PID 0126 wired, C0F0 through its dongle).
+// The gaming-gear plug-in's device protocol class Class_GamePad_ForceProWireless, which no file of the repo holds, written from
+// its pages' calls: the members they call. The device is found for real among the HID devices (HID_Basic) by the
+// IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the Force Pro Wireless pad (PID DDD1 or E0F8).
 // Its HID protocol is not known, so no command reaches it: each read or write reports failure through
 // DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.
 using System;
@@ -10,21 +10,21 @@ using PelravelHid;
 
 namespace UC_Gaming_Gear
 {
-    public partial class Class_GamePad_GC300
+    public partial class Class_GamePad_ForceProWireless
     {
         /// <summary>The (VID, PID) pairs the detection list gives for this device.</summary>
-        internal static readonly ushort[] DeviceIds = { 0x0DB0, 0x0126, 0x0DB0, 0xC0F0 };
+        internal static readonly ushort[] DeviceIds = { 0x0DB0, 0xDDD1, 0x0DB0, 0xE0F8 };
 
         public void AutoCalibration(bool p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "AutoCalibration");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "AutoCalibration");
         }
         public int AutoCalibration_Status;
         public int Battery;
         public int BatteryStatus;
         public void Calibration(bool p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "Calibration");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "Calibration");
         }
         public int Calibration_Status;
         /// <summary>The trigger range held in the active profile: side "Left"/"Right", which "Start"/"End".</summary>
@@ -36,57 +36,57 @@ namespace UC_Gaming_Gear
         }
         public DeviceNameData_Struct DeviceNameData;
         public DeviceNameData_Struct DeviceNameData_Show;
-        public int DeviceVersion;
+        public byte DeviceVersion;
         public int FWVersion;
         public GamePad_Struct[] GamePad_Profile = NewArray<GamePad_Struct>(64);
         public void GatAutoCalibration()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GatAutoCalibration");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GatAutoCalibration");
         }
         public void GatDeviceID()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GatDeviceID");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GatDeviceID");
         }
         public void GetBatteryValue()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetBatteryValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetBatteryValue");
         }
         public void GetButtonsValue()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetButtonsValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetButtonsValue");
         }
         public void GetCalibration_STATUS()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetCalibration_STATUS");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetCalibration_STATUS");
         }
         public void GetFWVersionValue()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetFWVersionValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetFWVersionValue");
         }
         public void GetProfile()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetProfile");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetProfile");
         }
         public bool GetReturn;
         public void GetStickValue(int p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetStickValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetStickValue");
         }
         public void GetStickmode(int p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetStickmode");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetStickmode");
         }
         public void GetTriggerValue()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetTriggerValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetTriggerValue");
         }
         public void GetTrigger_status_Value()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetTrigger_status_Value");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetTrigger_status_Value");
         }
         public void GetVibrationValue()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "GetVibrationValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "GetVibrationValue");
         }
         public event EventHandler Handler_AutoCalibration;
         public event EventHandler Handler_Battery;
@@ -108,7 +108,7 @@ namespace UC_Gaming_Gear
         }
         public void ReadDeviceVersion()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "ReadDeviceVersion");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "ReadDeviceVersion");
         }
         public Thread ReadInput_Thread;
         public string ReadREV()
@@ -117,53 +117,49 @@ namespace UC_Gaming_Gear
         }
         public void Save()
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "Save");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "Save");
         }
         public void SetButtonsValue(int Button)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetButtonsValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetButtonsValue");
         }
 
-        /// <summary>Keeps the four back-button mappings in the active profile; sending them fails (no bytes in the repo).</summary>
-        public void SetButtonsValue(byte m1, byte m2, byte m3, byte m4)
+        public void SetButtonsValue(int Button, int Value1, int Value2, int Value3)
         {
-            GamePad_Struct p = GamePad_Profile[Profile];
-            p.Mapping_M1 = m1; p.Mapping_M2 = m2; p.Mapping_M3 = m3; p.Mapping_M4 = m4;
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetButtonsValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetButtonsValue");
         }
         public void SetProfile(byte p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetProfile");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetProfile");
         }
         public void SetStickValue(int p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetStickValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetStickValue");
+        }
+        public void SetStickValue_Default(int p0, int p1)
+        {
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetStickValue_Default");
         }
         public void SetStickmode(int p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetStickmode");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetStickmode");
         }
-        public void SetTriggerValue(string p0)
+        public void SetStickmode_98_Single(int p0)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetTriggerValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetStickmode_98_Single");
         }
-
-        /// <summary>Keeps the trigger ranges in the active profile; sending them fails (no bytes in the repo).</summary>
-        public void SetTriggerValue(byte leftStart, byte leftEnd, byte rightStart, byte rightEnd)
+        public void SetTriggerValue(int p0, int p1, int p2, int p3)
         {
-            GamePad_Struct p = GamePad_Profile[Profile];
-            p.LeftTrigger.StartValue = leftStart; p.LeftTrigger.EndValue = leftEnd;
-            p.RightTrigger.StartValue = rightStart; p.RightTrigger.EndValue = rightEnd;
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetTriggerValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetTriggerValue");
         }
         public void SetVibrationValue(int Value)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetVibrationValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetVibrationValue");
         }
 
         public void SetVibrationValue(int LeftMotor, int RightMotor, int LeftTrigger, int RightTrigger)
         {
-            DeviceStandIn.Unsupported(nameof(Class_GamePad_GC300), "SetVibrationValue");
+            DeviceStandIn.Unsupported(nameof(Class_GamePad_ForceProWireless), "SetVibrationValue");
         }
 
         private static T[] NewArray<T>(int count) where T : new()

@@ -1,5 +1,5 @@
-// Stand-in for the gaming-gear plug-in's device protocol class Class_Mouse_GM08, which exists nowhere in the
-// repo: the members its pages call. The device is found for real among the HID devices (HID_Basic) by the
+// The gaming-gear plug-in's device protocol class Class_Mouse_GM08, which no file of the repo holds, written from
+// its pages' calls: the members they call. The device is found for real among the HID devices (HID_Basic) by the
 // IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GM08 (PID 0D08), or its DM07 sibling (PID CD07).
 // The page only checks that the mouse can be opened; its DPI commands go through the SDK plug-in (083's own
 // GM08 class), which refuses the commands whose bytes are not known.

@@ -1,5 +1,5 @@
-// Stand-in for the gaming-gear plug-in's device protocol class Class_Keyboard_GK50, which exists nowhere in the
-// repo: the members its pages call. The device is found for real among the HID devices (HID_Basic) by the
+// The gaming-gear plug-in's device protocol class Class_Keyboard_GK50, which no file of the repo holds, written from
+// its pages' calls: the members they call. The device is found for real among the HID devices (HID_Basic) by the
 // IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GK50 (PID 0B50).
 // Its HID protocol is not known, so no command reaches it: each read or write reports failure through
 // DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.

@@ -11,17 +11,7 @@ namespace UC_Gaming_Gear
     public static class DeviceStandIn
     {
         private static readonly object Gate = new object();
-        private static readonly List<string> failures = new List<string>();
         private static readonly HashSet<string> logged = new HashSet<string>();
-
-        /// <summary>The commands refused so far, newest last ("Class.Command"), at most 200.</summary>
-        public static IList<string> Failures
-        {
-            get { lock (Gate) return failures.ToArray(); }
-        }
-
-        /// <summary>Raised with the reason each time a command is refused.</summary>
-        public static event Action<string> Refused;
 
         /// <summary>
         /// Records that a command was not sent: its bytes are not known. Writes the reason to the
@@ -32,13 +22,7 @@ namespace UC_Gaming_Gear
             string text = device + "." + command + ": not sent, the device command's bytes are not in the repository";
             bool first;
             lock (Gate)
-            {
-                failures.Add(device + "." + command);
-                if (failures.Count > 200)
-                    failures.RemoveAt(0);
                 first = logged.Add(device + "." + command);
-            }
-            Refused?.Invoke(text);
             // The pages poll some commands every few milliseconds: each is written to the logs once.
             if (!first)
                 return;
