@@ -1,8 +1,9 @@
 // Stand-in for the GK70/GK80 keyboards' HID helper library (class GK7080: HY_InitHID and
-// HY_HidCommunicate), which is not in the repo. Compiled into 039. It opens the keyboard (vendor
-// 0x0D22, the product given) through the HID library PelravelHid, sends the request as an output
-// report and reads the answer from the input report; with no keyboard found the answer buffers stay
-// as they are.
+// HY_HidCommunicate), which is not in the repo. Compiled into 039 (whose lighting page calls it
+// unqualified, hence its namespace) and into 077 (whose GK70/GK80 class sends its page's requests
+// through it). It opens the keyboard (vendor 0x0D22, the product given) through the HID library
+// PelravelHid, sends the request as an output report and reads the answer from the input report;
+// with no keyboard found the answer buffers stay as they are.
 using System;
 using PelravelHid;
 

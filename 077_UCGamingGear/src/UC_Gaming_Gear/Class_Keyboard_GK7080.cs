@@ -1,8 +1,9 @@
 // The gaming-gear plug-in's device protocol class Class_Keyboard_GK7080, which no file of the repo holds, written from
 // its pages' calls: the members they call. The device is found for real among the HID devices (HID_Basic) by the
 // IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GK80 or GK70 (VID 0D22, PID 0B80 or 0B70).
-// Its HID protocol is not known, so no command reaches it: each read or write reports failure through
-// DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.
+// The requests its page builds (macro key and macro reads) go to it through the keyboards' HID helper library
+// (stubs/GK7080, shared with 039); the other commands' bytes are not known, so each of those reports failure
+// through DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -58,9 +59,18 @@ namespace UC_Gaming_Gear
         {
             DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "GetProfile");
         }
-        public static void HY_HidCommunicate(byte[] p0, int p1, byte[] p2, byte[] p3)
+        /// <summary>
+        /// Sends a request the page built to the GK80 or GK70 that is present, through the keyboards'
+        /// HID helper library (the same one the lighting page uses), and reads the answer into
+        /// ReceiveBuffer and FeatureReceiveBuffer; with no keyboard present they stay as they are.
+        /// </summary>
+        public static void HY_HidCommunicate(byte[] SendBuffer, byte SendLength, byte[] ReceiveBuffer, byte[] FeatureReceiveBuffer)
         {
-            DeviceStandIn.Unsupported(nameof(Class_Keyboard_GK7080), "HY_HidCommunicate");
+            ushort[] ids = DeviceStandIn.FindFirst(DeviceIds);
+            if (ids == null)
+                return;
+            UC_Mystic_Light.GK7080.HY_InitHID(ids[1]);
+            UC_Mystic_Light.GK7080.HY_HidCommunicate(SendBuffer, SendLength, ReceiveBuffer, FeatureReceiveBuffer);
         }
         public void IsDeviceConnect()
         {
