@@ -7,7 +7,10 @@ using System.Linq;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using CommandQueue = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.CommandQueue;
+using CommandType = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels.CommandType;
 using ComboKeyMapping = UC_Gaming_Gear::UC_Gaming_Gear.ComboKeyMapping;
+using DeviceMessage = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Models.DeviceMessage;
 using FileReadManager = UC_Gaming_Gear::UC_Gaming_Gear.FileReadManager;
 using KeyMapping = UC_Gaming_Gear::UC_Gaming_Gear.KeyMapping;
 using KeyMapping_UK = UC_Gaming_Gear::UC_Gaming_Gear.KeyMapping_UK;
@@ -16,11 +19,20 @@ using ScanCodeToHID = UC_Gaming_Gear::RalleRix.ScanCodeToHID;
 
 namespace Suite.Tests
 {
-    // The gaming-gear plug-in (077): the pads' profiles, the keyboard pages' profile files and its key
-    // tables. Its pages need WPF, which Mono lacks,
-    // so the rules are taken from the classes beneath them.
+    // The gaming-gear plug-in (077): the pads' commands and profiles, the keyboard pages' profile files
+    // and its key tables. Its pages need WPF, which Mono lacks, so the rules are taken from the classes
+    // beneath them.
     public class UCGamingGear_Tests
     {
+        [Fact]
+        public void Only_the_profile_write_reaches_the_pad()
+        {
+            // The profile packets carry id 0x03, the one id the code shows; reset, disable, sync to
+            // ROM and the rest have ids of ours, and the queue keeps them from the pad.
+            Assert.True(CommandQueue.IsShownCommand(DeviceMessage.Build(CommandType.SetProfile, 1, 0, 0, 55).Data));
+            Assert.False(CommandQueue.IsShownCommand(DeviceMessage.Build(CommandType.ResetDevice).Data));
+        }
+
         [Fact]
         public void A_pad_profile_reads_back_the_bytes_it_was_made_from()
         {

@@ -231,6 +231,10 @@ public class CommandQueue
         {
             throw new ArgumentNullException("push device cannot be null");
         }
+        if (!IsShownCommand(message.Data))
+        {
+            return;
+        }
         // The first push for a device creates its queue.
         if (!DeviceInfo.ContainsKey(device.DeviceId))
         {
@@ -276,6 +280,31 @@ public class CommandQueue
         // Wakes a tick that is waiting for data.
         dataAvailable.Set();
         Logger.Debug($"Enqueue({message.InnerId}): {BitConverter.ToString(message.Data)}");
+    }
+
+    private static readonly HashSet<byte> refusedIds = new();
+
+    /// <summary>
+    /// Whether the message's id (byte 4) is one whose bytes the code shows: only the profile write
+    /// (0x03, DeviceProxyService's profile packets). The other ids of CommandType are placeholders
+    /// that no file shows, so those messages never reach the pad; each id is logged once.
+    /// </summary>
+    public static bool IsShownCommand(byte[] data)
+    {
+        if (data != null && data.Length > 4 && data[4] == (byte)CommandType.SetProfile)
+        {
+            return true;
+        }
+        byte id = data != null && data.Length > 4 ? data[4] : (byte)0;
+        lock (refusedIds)
+        {
+            if (!refusedIds.Add(id))
+            {
+                return false;
+            }
+        }
+        Logger.Warn($"Command 0x{id:X2} not sent: its id is not shown for this pad");
+        return false;
     }
 
     private bool HasSameMessage(ConcurrentQueue<DeviceMessage> queue, byte[] aMsgToSend)

@@ -2,9 +2,9 @@ namespace TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels
 {
     /// <summary>
     /// Message ids of the controller's HID protocol: byte 4 of every packet (after 0x0F, 0x00,
-    /// 0x00, 0x3C). Requests count up from 0x01 (0x03 writes a profile packet, as
-    /// DeviceProxyService's raw profile write shows); the device's answers are the request's id
-    /// with the high bit set. Ack is the plain acknowledgement and the fallback of
+    /// 0x00, 0x3C). Only 0x03, the profile write, is shown (DeviceProxyService's raw profile
+    /// write); the other values are ours, distinct so that the code compiles, and CommandQueue
+    /// refuses (and logs) every message but 0x03. Ack is the fallback of
     /// ProfilePacketInfo.GetCommandType.
     /// </summary>
     public enum CommandType : byte
