@@ -34,8 +34,40 @@ namespace UC_Gaming_Gear
     /// </summary>
     public partial class MainWindow : System.Windows.Controls.UserControl
     {
+#if OTHER_VERSION
+        public System.Windows.Controls.UserControl UserControl_DevicePage;
+        private const int WM_INPUT = 0x00FF;
+#endif
 
+#if OTHER_VERSION
+        /// <summary>
+        /// Member names are used as strings in FWUpdate and DevectNewVersion calls, so they must
+        /// keep their exact spelling.
+        /// </summary>
+        public enum EnumMouseType
+        {
+            none,
+            GM51W_Dongle,
+            VERSA300Elite_Mouse,
+            VERSA300Elite_Dongle
+        }
+        public EnumMouseType MouseType;
+        /// <summary>
+        /// MouseType_temp is set to MouseType only when a settings page is opened.
+        /// </summary>
+        public EnumMouseType MouseType_temp;
+        public Class_Mouse_GM51W Device_Mouse_GM51W;
+        public Class_Mouse_VERSA300Elite Device_Mouse_VERSA300Elite;
+        /// <summary>
+        /// NeedUpdate is shared across the checks. Each DevectNewVersion call replaces it, so read
+        /// it right after the call it belongs to.
+        /// </summary>
+        bool NeedUpdate = false;
+#endif
 
+#if OTHER_VERSION
+        public Thread Thread_Mouse;
+#endif
         private void Mouse_Click_event_GM51W_Dongle()
         {
             try
@@ -669,5 +701,17 @@ namespace UC_Gaming_Gear
             Thread_Mouse.Abort();
         }
 
+#if OTHER_VERSION
+        /// <summary>
+        /// bShow is shared by all three check methods and is set from worker threads and dispatcher
+        /// calls alike.
+        /// </summary>
+        bool bShow = false;
+        /// <summary>
+        /// OldVersion is overwritten by every firmware read. Copy it before a second read if the
+        /// first value is still needed.
+        /// </summary>
+        string OldVersion = null;
+#endif
     }
 }

@@ -156,8 +156,162 @@ namespace UC_Gaming_Gear
         public double WorkAreaHeight;
         //============= Description Body =============
 
+#if OTHER_VERSION
+        public enum EnumDeviceType
+        {
+            // Headset
+            Headset_GH5070, //0
+            Headset_GH61, //1
+            Headset_Immerse_GH40_ENC, //2
+            Headset_GH50W, //3
+            Headset_Immerse_Maestro300, //4
+            // Mouse
+            Mouse_GM08, //5
+            Mouse_GM11, //6
+            Mouse_GM20, //7
+            Mouse_GM30, //8
+            Mouse_GM50, //9
+            Mouse_GM60_70, //10
+            Mouse_GM20Elite, //11
+            Mouse_GM41, //12
+            Mouse_GM41W, //13
+            Mouse_GM31_GM31W, //14
+            Mouse_GM51W, //15
+            Mouse_GM51, //16
+            Mouse_ProZero, //17
+            Mouse_GM41W_STALKER2, //18
+            Mouse_VERSA300ELITE, //19 
+            Mouse_VERSA300ELITE_MLG, //20
+            Mouse_VERSA3008K, //21
+            Mouse_VERSA5008K, //22
+            Mouse_VERSAPROW, //23
+            // Keyboard
+            Keyboard_GK50, //24
+            Keyboard_GK7080, //25
+            Keyboard_GK70, //26
+            Keyboard_GK80, //27
+            Keyboard_GK50LP, //28 
+            Keyboard_GK50Elite, //29
+            Keyboard_GK50LPTKL, //30
+            Keyboard_GK71Sonic, //31
+            Keyboard_STRIKE, //32
+            Keyboard_STRIKE700, //33 
+            Keyboard_GK41, //34
+            Keyboard_GK41_STALKER2, //35
+            // GamePad
+            GamePad_ForceProWireless, //36
+            GamePad_GC300W,           //37
+            // HUB
+            HUB_B905D, //38
+            // Thunderbolt Touch Panel
+            TBTouchPanel_B922, //39
+            AIHMI_Type,//40
+            //GK41_CLASSIC 41
+            Keyboard_GK41_CLASSIC,//41
+            //GM61
+            Mouse_GM61,//42
+            // Gaming_Link
+            Headset_GH30, //43
+            Headset_GH40, //44
+            Mouse_GM51_Lance, //45
+            Mouse_Marlin, //46
+            Mouse_C564, //47
+            Mouse_VERSA300, //48 
+            Mouse_VERSA300Original, //49 
+            Mouse_VERSA500W, //50 
+            Mouse_X580, //51
+            Mouse_X590, //52
+            Mouse_X590S, //53
+            Mouse_X580OEM, //54
+            Mouse_X590Slim, //55
+            Mouse_GM41OEM, //56
+            Mouse_GM41_Jumptop, //57
+            Keyboard_GK751, //58
+            Keyboard_StrikeCRW, //59
+            Keyboard_Strike500W, //60
+            Keyboard_Strike500, //61
+            Keyboard_StrikeE500, //62
+            Keyboard_StrikePRO, //63
+            Keyboard_GK41_Cameo, //64
+            Keyboard_GK751OEM, //65
+            Keyboard_GK41SOL01, //66
+            Keyboard_GK41SOL05, //67
+            Keyboard_GK71Sonic_MysticLight, //68
+            Keyboard_Strike600, //69
+            Keyboard_Strike600W, //70
+            Keyboard_Strike600W_MysticLight, //71
+            //MEG381
+            MEG381_X381, //72
+            //KC013
+            KC013_B922_Blue, //73
+            KC013_B922_MonacoBlue, //74
+            KC013_B922_MonacoGoldVar1, //75
+            KC013_B922_MonacoGoldVar2, //76
+            KC013_B922_MonacoRed, //77
+            //I8 WEIH AIHMI
+            DragonRider_WEIH_AIHMI, //78
+            Mouse_VERSA5008KMonaco, // 79
+            Mouse_VERSA5008KPromise, // 80
+            Headset_Maestro300Monaco, // 81
+            Headset_DeepAfterburnerMonaco, // 82
+            Headset_Imperator500Mystic, // 83
+            Headset_Immerse_BloodHunt_Maestro500, // 84
+            Mouse_M4STALKER, // 85
+            Mouse_CLUTCH_GM61_Mystic,//86
+            Mouse_CLUTCH_GM11_MysticLight,//87
+            Mouse_CLUTCH_GM61PRO_LEAGUEOFLEGENDS_Mystic,//88
+            Keyboard_StrikeE100,//89,
+            DragonRider_KC568, //90
+            Keyboard_StrikeE100_ACID_GREEN, //91,
+            Keyboard_StrikeE100_VARIANT_3, //92,
+            DragonRider_KC568_ACID_GREEN, //93
+            DragonRider_KC568_VARIANT3, //94
+            Headset_Clutch400Mystic, // 95
+            Mouse_GM08_NightRaider, //96
+            Mouse_GM61_1, //97
+            Mouse_GM41WMLG, //98
+            Headset_Maestro300MH, //99
+            Keyboard_GK751JJK, //100
+            Keyboard_GK751GK40SONGHWA, //101
+            Mouse_GM08_MLG, //102
+            Keyboard_GK751_MLG, //103
+            Headset_Immerse_BloodHunt_Maestro500MLG,//104,
+            Mouse_GM41W_MLGS, //105
+            Mouse_VERSA300Elite_MLGS, //106
+            Mouse_VERSA300Elite_MLG_MLGS, //107
+            Headset_DRAGONRIDER, //108
+            Keyboard_KC568, //109
+            Headset_DRAGONRIDERMON, //110
+            Keyboard_KC568MON,
+            /// <summary>
+            /// Error marks that no device is selected. release and the empty-scan branch set it.
+            /// </summary>
+            Error
+        }
+#endif
         public EnumDeviceType DeviceType;
         //============= Description Headset =============
+#if OTHER_VERSION
+        public enum EnumHeadsetType
+        {
+            Headset_GH5070, //0
+            Headset_GH61, //1
+            Headset_Immerse_GH40_ENC, //2
+            Headset_GH50W, //3
+            Headset_Immerse_Maestro300, //4
+            Headset_GH30,
+            Headset_GH40,
+            Headset_Maestro300Monaco,
+            Headset_DeepAfterburnerMonaco,
+            Headset_Imperator500Mystic,
+            Headset_Immerse_BloodHunt_Maestro500,
+            Headset_Immerse_BloodHunt_Maestro500MLG,
+            HEadset_Clutch400Mystic,
+            Headset_Maestro300MH,
+            Headset_DRAGONRIDER,
+            Headset_DRAGONRIDERMON
+        }
+#endif
         public List<EnumHeadsetType> HeadsetList = new List<EnumHeadsetType>();
         public EnumHeadsetType HeadsetType;
         public EnumHeadsetType HeadsetType_temp;
@@ -168,6 +322,57 @@ namespace UC_Gaming_Gear
         public Class_Headset_Maestro300 Device_Headset_Maestro300;
 
         //============= Description Mouse =============
+#if OTHER_VERSION
+        public enum EnumMouseType
+        {
+            Mouse_GM08, //0
+            Mouse_GM11, //1
+            Mouse_GM20, //2
+            Mouse_GM30, //3
+            Mouse_GM50, //4
+            Mouse_GM60_70, //5
+            Mouse_GM20Elite, //6
+            Mouse_GM41, //7
+            Mouse_GM41W, //8
+            Mouse_GM31_GM31W, //9
+            Mouse_GM51W, //10
+            Mouse_GM51, //11
+            Mouse_ProZero, //12
+            Mouse_GM41W_STALKER2, //13 
+            Mouse_VERSA300ELITE, //14 
+            Mouse_VERSA300ELITE_MLG, //15
+            Mouse_VERSA3008K, //16
+            Mouse_VERSA5008K, //17
+            Mouse_VERSAPROW, //18
+            Mouse_GM61, //19
+            Mouse_GM51_Lance, //20
+            Mouse_Marlin, //21
+            Mouse_C564, //22
+            Mouse_VERSA300, //23 
+            Mouse_VERSA300Original, //24 
+            Mouse_VERSA500W, //25 
+            Mouse_X580, //26
+            Mouse_X590, //27
+            Mouse_X590S, //28
+            Mouse_X580OEM, //29
+            Mouse_X590Slim, //30
+            Mouse_GM41OEM, //31
+            Mouse_GM41_Jumptop, //32
+            Mouse_VERSA5008KMonaco, // 33
+            Mouse_VERSA5008KPromise, // 34
+            Mouse_M4STALKER, //35
+            Mouse_CLUTCH_GM61_Mystic,//36
+            Mouse_CLUTCH_GM11_MysticLight,//37
+            Mouse_CLUTCH_GM61PRO_LEAGUEOFLEGENDS_Mystic,//38
+            Mouse_GM08_NightRaider,//39
+            Mouse_GM61_1, //40
+            Mouse_GM41WMLG, //41
+            Mouse_GM08_MLG, //42
+            Mouse_GM41W_MLGS, //43
+            Mouse_VERSA300Elite_MLGS, //44
+            Mouse_VERSA300Elite_MLG_MLGS //45
+        }
+#endif
         public List<EnumMouseType> MouseList = new List<EnumMouseType>();
         public EnumMouseType MouseType;
         public EnumMouseType MouseType_temp;
@@ -191,6 +396,55 @@ namespace UC_Gaming_Gear
         public Class_Mouse_VERSA5008K Device_Mouse_VERSA5008K;
         public Class_Mouse_PELRAVELProtocol Device_Mouse_VERSAPROW;
         //============= Description Keyboard =============
+#if OTHER_VERSION
+        public enum EnumKeyboardType
+        {
+            Keyboard_GK50, //0
+            Keyboard_GK7080, //1
+            Keyboard_GK50LP, //2
+            Keyboard_GK50Elite, //3
+            Keyboard_GK50LPTKL, //4
+            Keyboard_GK71Sonic, //5
+            Keyboard_StrikeEspoirs, //6
+            Keyboard_STRIKE, //7
+            Keyboard_STRIKE700_1, //8
+            Keyboard_STRIKE700_2, //9
+            Keyboard_STRIKE700_3, //10
+            Keyboard_STRIKE700_4, //11
+            Keyboard_STRIKE700_5, //12
+            Keyboard_STRIKE700_6, //13
+            Keyboard_GK41, //14
+            Keyboard_GK41_STALKER2, //15
+            Keyboard_GK751, //16
+            Keyboard_StrikeCRW, //17
+            Keyboard_Strike500W, //18
+            Keyboard_Strike500, //19
+            Keyboard_StrikeE500, //20
+            Keyboard_StrikePRO, //21
+            Keyboard_GK41_Cameo, //22
+            Keyboard_GK751OEM, //23
+            Keyboard_GK41SOL01, //24
+            Keyboard_GK41SOL05, //25
+            Keyboard_GK71Sonic_MysticLight, //26 
+            Keyboard_Strike600, //27 
+            Keyboard_Strike600W, //28 
+            Keyboard_Strike600W_MysticLight, //29
+            Keyboard_StrikeE100, // 30
+            Keyboard_StrikeE100_ACID_GREEN, //31
+            Keyboard_StrikeE100_VARIANT_3, //32
+            Keyboard_GK41_CLASSIC, // 33
+            Keyboard_GK751GK40SONGHWA, //34
+            Keyboard_GK751JJK, //35
+            Keyboard_GK50LP_GK751_MLG, //36
+            Keyboard_StrikePRO_E510, //37
+            Keyboard_StrikePRO_E511, //38
+            Keyboard_GK50LP_ROSTI, //39
+            Keyboard_KC568_1, //40
+            Keyboard_KC568_2, //41
+            Keyboard_KC568SP_1, //42
+            Keyboard_KC568SP_2
+        }
+#endif
         public List<EnumKeyboardType> KeyboardList = new List<EnumKeyboardType>();
         public EnumKeyboardType KeyboardType = EnumKeyboardType.Keyboard_GK50;
         public EnumKeyboardType KeyboardType_temp = EnumKeyboardType.Keyboard_GK50;
@@ -213,6 +467,13 @@ namespace UC_Gaming_Gear
         public Thread Thread_Mouse;
         public Thread Thread_Keyboard;
         public Thread Thread_GamePad;
+#if OTHER_VERSION
+        public enum EnumGamePadType
+        {
+            GamePad_ForceProWireless,
+            GamePad_GC300W
+        }
+#endif
         public List<EnumGamePadType> GamePadList = new List<EnumGamePadType>();
         public EnumGamePadType GamePadType = EnumGamePadType.GamePad_ForceProWireless;
         public EnumGamePadType GamePadType_temp = EnumGamePadType.GamePad_ForceProWireless;

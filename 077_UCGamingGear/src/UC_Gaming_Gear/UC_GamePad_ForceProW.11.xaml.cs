@@ -225,6 +225,77 @@ namespace UC_Gaming_Gear
         }
 #endif
 
+#if OTHER_VERSION
+        /// <summary>
+        /// Loaded can fire more than once for the same control, for example when it is re-parented.
+        /// Every step here must therefore be safe to repeat.
+        /// </summary>
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The mapping file is loaded or repaired first, so LGSetting_Mapping holds at least
+            // four rows before any mapping combo box is refreshed.
+            Init_LG_mapping_Json();
+            // Any vibration snapshot timer left from an earlier visit is stopped. Only the
+            // vibration tab starts it again.
+            Mem_Vibration_timer_Stop();
+            // With a STALKER2 device the profile selector is hidden.
+            if (App.STALKER2_Device != null)
+            {
+                ComboBox_Profile.Visibility = Visibility.Collapsed;
+            }
+            else
+            {
+                ComboBox_Profile.Visibility = Visibility.Visible;
+            }
+            // 使用窗口的Dispatcher啟動計時器
+            App.MainWindow.GetDispatcher().BeginInvoke(new Action(StartTimer), DispatcherPriority.ApplicationIdle);
+
+            // 訂閱 MessageCenterAPI 中的 PropertyChanged 事件
+            MessageCenterAPI.PropertyChanged += MessageCenterAPI_PropertyChanged;
+
+            CalcVibrationStatus(-1, -1);
+            GamepadcheckTimer_Start();
+            LOD_Image();
+
+            // if user should connect connector wire.
+            if (ConnectHintDisable == false)
+            {
+                // After the first load the connect hint stays disabled.
+                ConnectHintDisable = true;
+            }
+
+
+
+            // Restores the tab recorded in Page_Mode. Setting IsChecked raises Checked, which runs
+            // the matching tab handler. Mode 5 (power) has no tab button, so nothing is checked
+            // for it. Any other value falls back to the info tab.
+            if (Page_Mode == 3)
+            {
+                RadioButton_TRIGGER.IsChecked = true;
+            }
+            else if (Page_Mode == 2)
+            {
+                RadioButton_STICK.IsChecked = true;
+            }
+            else if (Page_Mode == 1)
+            {
+                RadioButton_MAPPING.IsChecked = true;
+            }
+            else if (Page_Mode == 4)
+            {
+                RadioButton_VIBRATION.IsChecked = true;
+            }
+            else if (Page_Mode == 5)
+            {
+                
+                
+            }
+            else
+            {
+                RadioButton_INFO.IsChecked = true;
+            }
+        }
+#endif
         // Another version's set-up: nothing calls these three, and they need helpers that exist nowhere.
 #if OTHER_VERSION_LAYOUT_HOOKS
         /// <summary>
@@ -345,6 +416,428 @@ namespace UC_Gaming_Gear
             Target.Visibility = Visibility.Visible;
         }
         /// <summary>
+#if OTHER_VERSION
+        /// Shows the info tab. Each tab handler follows the same pattern: hide the other hints,
+        /// reset every header and shortcut style to Normal, show one canvas, set Page_Mode, and
+        /// hide all carets. The info tab is the only one that enables rename.
+        /// </summary>
+        private void RadioButton_INFO_Click(object sender, RoutedEventArgs e)
+        {
+            #region
+            // 隐藏所有 Hint
+            HideHint(Stick_Hint);
+            HideHint(Trigger_Hint);
+            HideHint(Vibration_Hint);
+            HideHint(Mapping_Hint);
+            HideHint(Power_Hint_W);
+            // Setting IsChecked here is needed when this handler is reached from a Button click.
+            // When it is reached from Checked, the value is already true and WPF raises no second
+            // Checked.
+            RadioButton_INFO.IsChecked = true;
+            foreach (Control button in new Control[] {
+                RadioButton_INFO,
+                INFO_LeftStick_Button,INFO_RightStick_Button,
+                RadioButton_MAPPING,
+                RadioButton_VIBRATION,
+                RadioButton_STICK,
+                RadioButton_TRIGGER,INFO_LeftTrigger_Button,INFO_RightTrigger_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.Device.Header.Normal");
+            }
+            foreach (Button button in new[] {
+                INFO_RightImpulseTrigger_Button,
+                INFO_LeftImpulseTrigger_Button,
+                INFO_RightImpulseMotor_Button,
+                INFO_LeftImpulseMotor_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            foreach (Button button in new[] {
+
+                INFO_RightMapping_Button,
+                INFO_LeftMapping_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            #endregion
+            // Center UI Panel
+            Canvas_INFO.Visibility = Visibility.Visible;
+            #region
+            Canvas_MAPPING.Visibility = Visibility.Collapsed;
+            Canvas_VIBRATION.Visibility = Visibility.Collapsed;
+            Canvas_STICK.Visibility = Visibility.Collapsed;
+            Canvas_TRIGGER.Visibility = Visibility.Collapsed;
+            Canvas_POWER.Visibility = Visibility.Collapsed;
+
+            #endregion
+            // Page_Mode is shared state read by UserControl_Loaded, so it decides which tab a
+            // reload returns to.
+            MessageCenterAPI.Page_Mode = (int)_CenterMode.InfoPage;
+
+            #region
+            // Sync Text Set Style 
+            Device_Name_Textblock.Foreground = UC_Gaming_Gear.Color_007AD9;
+            Caret_TL.Visibility = Visibility.Collapsed;
+            Caret_TR.Visibility = Visibility.Collapsed;
+            Caret_BL.Visibility = Visibility.Collapsed;
+            Caret_BR.Visibility = Visibility.Collapsed;
+            Caret_DeadZone.Visibility = Visibility.Collapsed;
+            Caret_OuterThreshold.Visibility = Visibility.Collapsed;
+            #endregion
+
+            
+            // Rename is possible only from the info tab. Every other tab disables both controls.
+            Button_Rename.IsEnabled = true;
+            TextBox_Rename.IsEnabled = true;
+
+        }
+        /// <summary>
+        /// Shows the mapping tab and refreshes the four macro slots from their current selections.
+        /// </summary>
+        private void RadioButton_MAPPING_Click(object sender, RoutedEventArgs e)
+        {
+            #region
+            HideHint(Stick_Hint);
+            HideHint(Trigger_Hint);
+            HideHint(Vibration_Hint);
+            HideHint(Power_Hint_W);
+            RadioButton_MAPPING.IsChecked = true;
+            // Reach Style
+            foreach (Control button in new Control[] { RadioButton_INFO,
+                INFO_LeftStick_Button,INFO_RightStick_Button,
+
+                RadioButton_MAPPING,
+                RadioButton_VIBRATION,
+                RadioButton_STICK,
+                RadioButton_TRIGGER,INFO_LeftTrigger_Button,INFO_RightTrigger_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.Device.Header.Normal");
+            }
+            foreach (Button button in new[] {
+                INFO_RightImpulseTrigger_Button,
+                INFO_LeftImpulseTrigger_Button,
+                INFO_RightImpulseMotor_Button,
+                INFO_LeftImpulseMotor_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            foreach (Button button in new[] {
+
+                INFO_RightMapping_Button,
+                INFO_LeftMapping_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+
+            #endregion
+            // Center UI Panel
+            Canvas_MAPPING.Visibility = Visibility.Visible;
+            #region
+            Canvas_INFO.Visibility = Visibility.Collapsed;
+            Canvas_VIBRATION.Visibility = Visibility.Collapsed;
+            Canvas_STICK.Visibility = Visibility.Collapsed;
+            Canvas_TRIGGER.Visibility = Visibility.Collapsed;
+            Canvas_POWER.Visibility = Visibility.Collapsed;
+            #endregion
+            
+            MessageCenterAPI.Page_Mode = (int)_CenterMode.MappingPage;
+            #region
+            // Sync Text Set Style 
+            Device_Name_Textblock.Foreground = UC_Gaming_Gear.Color_007AD9;
+            Caret_TL.Visibility = Visibility.Collapsed;
+            Caret_TR.Visibility = Visibility.Collapsed;
+            Caret_BL.Visibility = Visibility.Collapsed;
+            Caret_BR.Visibility = Visibility.Collapsed;
+            Caret_DeadZone.Visibility = Visibility.Collapsed;
+            Caret_OuterThreshold.Visibility = Visibility.Collapsed;
+            #endregion
+
+            
+            Button_Rename.IsEnabled = false;
+            TextBox_Rename.IsEnabled = false;
+
+            // The handlers are called with null sender and args, so they must not read either one.
+            ComboBox_M1_SelectionChanged(null, null);
+            ComboBox_M2_SelectionChanged(null, null);
+            ComboBox_M3_SelectionChanged(null, null);
+            ComboBox_M4_SelectionChanged(null, null);
+        }
+        /// <summary>
+        /// Shows the vibration tab and starts the periodic vibration handling.
+        /// </summary>
+        private void RadioButton_VIBRATION_Click(object sender, RoutedEventArgs e)
+        {
+            #region
+            HideHint(Stick_Hint);
+            HideHint(Trigger_Hint);
+
+            HideHint(Mapping_Hint);
+            HideHint(Power_Hint_W);
+            RadioButton_VIBRATION.IsChecked = true;
+            // Reach Style
+            foreach (Control button in new Control[] { RadioButton_INFO,
+                INFO_LeftStick_Button,INFO_RightStick_Button,
+                RadioButton_MAPPING,
+                RadioButton_VIBRATION,
+                RadioButton_STICK,
+                RadioButton_TRIGGER,INFO_LeftTrigger_Button,INFO_RightTrigger_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.Device.Header.Normal");
+            }
+            foreach (Button button in new[] {
+                INFO_RightImpulseTrigger_Button,
+                INFO_LeftImpulseTrigger_Button,
+                INFO_RightImpulseMotor_Button,
+                INFO_LeftImpulseMotor_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            foreach (Button button in new[] {
+
+                INFO_RightMapping_Button,
+                INFO_LeftMapping_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+
+
+            #endregion
+            // Center UI Panel
+            Canvas_VIBRATION.Visibility = Visibility.Visible;
+            #region
+            Canvas_INFO.Visibility = Visibility.Collapsed;
+            Canvas_MAPPING.Visibility = Visibility.Collapsed;
+            Canvas_STICK.Visibility = Visibility.Collapsed;
+            Canvas_TRIGGER.Visibility = Visibility.Collapsed;
+            Canvas_POWER.Visibility = Visibility.Collapsed;
+            #endregion
+            MessageCenterAPI.Page_Mode = (int)_CenterMode.VibrationPage;
+            #region
+            // Sync Text Set Style 
+            Device_Name_Textblock.Foreground = UC_Gaming_Gear.Color_007AD9;
+
+            Caret_TL.Visibility = Visibility.Collapsed;
+            Caret_TR.Visibility = Visibility.Collapsed;
+            Caret_BL.Visibility = Visibility.Collapsed;
+            Caret_BR.Visibility = Visibility.Collapsed;
+            Caret_DeadZone.Visibility = Visibility.Collapsed;
+            Caret_OuterThreshold.Visibility = Visibility.Collapsed;
+            #endregion
+            
+            Button_Rename.IsEnabled = false;
+            TextBox_Rename.IsEnabled = false;
+
+
+            // Strong motor maps to the left value and weak motor to the right. The snapshot is
+            // taken before the timer starts so the timer begins from current values.
+            Mem_Vibration_Left_Trigger = MessageCenterAPI.Strong_Motor_Sliders;
+
+            Mem_Vibration_Right_Trigger = MessageCenterAPI.Weak_Motor_Sliders;
+
+
+            Mem_Vibration_timer_Start();
+        }
+        /// <summary>
+        /// Shows the stick tab. The stick hint is left as it is.
+        /// </summary>
+        private void RadioButton_STICK_Click(object sender, RoutedEventArgs e)
+        {
+            #region
+            HideHint(Trigger_Hint);
+            HideHint(Vibration_Hint);
+            HideHint(Mapping_Hint);
+            HideHint(Power_Hint_W);
+            RadioButton_STICK.IsChecked = true;
+            // Reach Style
+            foreach (Control button in new Control[] { RadioButton_INFO,
+                INFO_LeftStick_Button,INFO_RightStick_Button,
+
+                RadioButton_MAPPING,
+                RadioButton_VIBRATION,
+                RadioButton_STICK,
+                RadioButton_TRIGGER,INFO_LeftTrigger_Button,INFO_RightTrigger_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.Device.Header.Normal");
+            }
+            foreach (Button button in new[] {
+                INFO_RightImpulseTrigger_Button,
+                INFO_LeftImpulseTrigger_Button,
+                INFO_RightImpulseMotor_Button,
+                INFO_LeftImpulseMotor_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            foreach (Button button in new[] {
+
+                INFO_RightMapping_Button,
+                INFO_LeftMapping_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            #endregion
+            // Center UI Panel
+            Canvas_STICK.Visibility = Visibility.Visible;
+            #region
+            Canvas_MAPPING.Visibility = Visibility.Collapsed;
+            Canvas_INFO.Visibility = Visibility.Collapsed;
+            Canvas_VIBRATION.Visibility = Visibility.Collapsed;
+
+            Canvas_TRIGGER.Visibility = Visibility.Collapsed;
+            Canvas_POWER.Visibility = Visibility.Collapsed;
+            #endregion
+            
+            MessageCenterAPI.Page_Mode = (int)_CenterMode.StickPage;
+            #region
+            // Sync Text Set Style 
+            Device_Name_Textblock.Foreground = UC_Gaming_Gear.Color_007AD9;
+            Caret_TL.Visibility = Visibility.Collapsed;
+            Caret_TR.Visibility = Visibility.Collapsed;
+            Caret_BL.Visibility = Visibility.Collapsed;
+            Caret_BR.Visibility = Visibility.Collapsed;
+            Caret_DeadZone.Visibility = Visibility.Collapsed;
+            Caret_OuterThreshold.Visibility = Visibility.Collapsed;
+            #endregion
+
+            Button_Rename.IsEnabled = false;
+            TextBox_Rename.IsEnabled = false;
+        }
+        /// <summary>
+        /// Shows the trigger tab. The trigger hint is left as it is.
+        /// </summary>
+        private void RadioButton_TRIGGER_Click(object sender, RoutedEventArgs e)
+        {
+            #region
+            HideHint(Stick_Hint);
+            HideHint(Vibration_Hint);
+            HideHint(Mapping_Hint);
+            HideHint(Power_Hint_W);
+            RadioButton_TRIGGER.IsChecked = true;
+            // Reach Style
+            foreach (Control button in new Control[] { RadioButton_INFO,
+                INFO_LeftStick_Button,INFO_RightStick_Button,
+
+                RadioButton_MAPPING,
+                RadioButton_VIBRATION,
+                RadioButton_STICK,
+                RadioButton_TRIGGER,INFO_LeftTrigger_Button,INFO_RightTrigger_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.Device.Header.Normal");
+            }
+            foreach (Button button in new[] {
+                INFO_RightImpulseTrigger_Button,
+                INFO_LeftImpulseTrigger_Button,
+                INFO_RightImpulseMotor_Button,
+                INFO_LeftImpulseMotor_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            foreach (Button button in new[] {
+
+                INFO_RightMapping_Button,
+                INFO_LeftMapping_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+
+
+            #endregion
+            // Center UI Panel
+            Canvas_TRIGGER.Visibility = Visibility.Visible;
+            #region
+            Canvas_MAPPING.Visibility = Visibility.Collapsed;
+            Canvas_VIBRATION.Visibility = Visibility.Collapsed;
+            Canvas_STICK.Visibility = Visibility.Collapsed;
+            Canvas_INFO.Visibility = Visibility.Collapsed;
+            Canvas_POWER.Visibility = Visibility.Collapsed;
+            #endregion
+            
+            MessageCenterAPI.Page_Mode = (int)_CenterMode.TriggerPage;
+            #region
+            // Sync Text Set Style 
+            Device_Name_Textblock.Foreground = UC_Gaming_Gear.Color_007AD9;
+            Caret_TL.Visibility = Visibility.Collapsed;
+            Caret_TR.Visibility = Visibility.Collapsed;
+            Caret_BL.Visibility = Visibility.Collapsed;
+            Caret_BR.Visibility = Visibility.Collapsed;
+            Caret_DeadZone.Visibility = Visibility.Collapsed;
+            Caret_OuterThreshold.Visibility = Visibility.Collapsed;
+            #endregion
+
+            Button_Rename.IsEnabled = false;
+            TextBox_Rename.IsEnabled = false;
+        }
+        /// <summary>
+        /// Shows the power page. It has no tab button, so every header is set to Normal and none is
+        /// checked.
+        /// </summary>
+        private void RadioButton_POWER_Click(object sender, RoutedEventArgs e)
+        {
+            #region
+            HideHint(Stick_Hint);
+            HideHint(Trigger_Hint);
+            HideHint(Vibration_Hint);
+            HideHint(Mapping_Hint);
+            #endregion
+            // Center UI Panel
+            Canvas_POWER.Visibility = Visibility.Visible;
+
+            #region
+            Canvas_INFO.Visibility = Visibility.Collapsed;
+            Canvas_MAPPING.Visibility = Visibility.Collapsed;
+            Canvas_VIBRATION.Visibility = Visibility.Collapsed;
+            Canvas_STICK.Visibility = Visibility.Collapsed;
+            Canvas_TRIGGER.Visibility = Visibility.Collapsed;
+            #endregion
+
+            // Value 5 is what UserControl_Loaded treats as power, which is why it restores no tab.
+            MessageCenterAPI.Page_Mode = (int)_CenterMode.PowerPage;
+
+            #region
+            // Style
+            foreach (Control button in new Control[] {
+                RadioButton_INFO,
+                INFO_LeftStick_Button,INFO_RightStick_Button,
+                INFO_LeftTrigger_Button,INFO_RightTrigger_Button,
+                RadioButton_MAPPING,
+                RadioButton_VIBRATION,
+                RadioButton_STICK,
+                RadioButton_TRIGGER,INFO_LeftTrigger_Button,INFO_RightTrigger_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.Device.Header.Normal");
+            }
+            foreach (Button button in new[] {
+                INFO_RightImpulseTrigger_Button,
+                INFO_LeftImpulseTrigger_Button,
+                INFO_RightImpulseMotor_Button,
+                INFO_LeftImpulseMotor_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+            foreach (Button button in new[] {
+
+                INFO_RightMapping_Button,
+                INFO_LeftMapping_Button})
+            {
+                button.SetResourceReference(RadioButton.StyleProperty, "Style.RadioButton.INFO.ImpulseTrigger.Normal");
+            }
+
+            // Sync Text Set Style 
+            Device_Name_Textblock.Foreground = UC_Gaming_Gear.Color_999999;
+
+            Caret_TL.Visibility = Visibility.Collapsed;
+            Caret_TR.Visibility = Visibility.Collapsed;
+            Caret_BL.Visibility = Visibility.Collapsed;
+            Caret_BR.Visibility = Visibility.Collapsed;
+            Caret_DeadZone.Visibility = Visibility.Collapsed;
+            Caret_OuterThreshold.Visibility = Visibility.Collapsed;
+            #endregion
+
+
+            Button_Rename.IsEnabled = false;
+            TextBox_Rename.IsEnabled = false;
+        }
+        /// <summary>
+#endif
         /// Parses a base-16 string, for example "1A" becomes 26.0. Text that is not hex throws
         /// FormatException, and a value above 7FFFFFFF throws OverflowException.
         /// </summary>
@@ -352,10 +845,255 @@ namespace UC_Gaming_Gear
         {
             return Convert.ToDouble(Convert.ToInt32(data, 16));
         }
+#if OTHER_VERSION
+        /// <summary>
+        /// IS 設定校正態
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void INFO_AutoCalibration_Checkbox_Checked(object sender, RoutedEventArgs e)
+        {
+            // Sets the global auto-calibration flag. It is not written to the device here.
+            MessageCenterAPI.Auto_Calibration = true;
+        }
+        /// <summary>
+        /// IS 設定正常態
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void INFO_AutoCalibration_Checkbox_Unchecked(object sender, RoutedEventArgs e)
+        {
+            MessageCenterAPI.Auto_Calibration = false;
+        }
+#endif
 
+#if OTHER_VERSION
+        /// <summary>
+        /// IS 左搇桿校正
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void INFO_Calibrate_Button_Click(object sender, RoutedEventArgs e)
+        {
+            if (ProtocolC1_Status == 2 || Force1_Status == 2 || ProW_Status == 2 || Icon1_Status == 2 ||
+                Force2_Status == 2 || Nova_Status == 2 || ProW2_Status == 2 ||
+                SparkPro_Status == 2 || Force2Pro_Status == 2 || Force2W_Status == 2 || Icon2_Status == 2 || Icon2Pro_Status == 2 || App.STALKER2_Device != null)
+            {
+                // The debug live counter is reset before a run starts.
+                LiveTime_Debug = 0;
+                // Calibration may start when no settings write is in progress, or when live status
+                // is on even during a write. Otherwise the sending-data warning is shown.
+                if (MessageCenterAPI.Setting_Write_is_Ongoing == false || MessageCenterAPI.Live_Status == true)
+                {
+                    LG_Stick_Manual_Calibration(0);
+                }
+                else
+                {
+                    UC_Gaming_Gear.MessageBox_Warn(
+                        (String)Application.Current.FindResource("updateforcepro5device"),
+                        (String)Application.Current.FindResource("sendingdata"),
+                        (String)UC_Gaming_Gear.CurrentLanguageResource("Button.OK"));
+                }
+#endif
 
+#if OTHER_VERSION
+            }
+            else
+            {
+                UC_Gaming_Gear.MessageBox_Warn(
+                    (String)Application.Current.FindResource("updateforcepro5updatea"),
+                    (String)Application.Current.FindResource("toolowversion"),
+                    (String)UC_Gaming_Gear.CurrentLanguageResource("Button.OK"));
+            }
+        }
+        /// <summary>
+        /// Starts the button test (mode 3), using the same device and write-state gates as
+        /// calibration.
+        /// </summary>
+        private void INFO_Testing_Button_Click(object sender, RoutedEventArgs e)
+        {
+            //  校正成功和失敗過後也會 TEST
+            #region
+            INFO_Testing_Button.IsEnabled = false;
+            // While manual calibration is showing and its status is below 4, the test is refused.
+            if (Manual_Calibration_Canvas.Visibility == Visibility.Visible && GamepadCalibration_Status < 4)
+            {
+                return;
+            }
+            #endregion
+            if (ProtocolC1_Status == 2 || Force1_Status == 2 || ProW_Status == 2 || Icon1_Status == 2 ||
+                Force2_Status == 2 || Nova_Status == 2 ||  ProW2_Status == 2 ||
+                SparkPro_Status == 2 || Force2Pro_Status == 2 || Force2W_Status == 2 || Icon2_Status == 2 || Icon2Pro_Status == 2 || App.STALKER2_Device != null)
+            {
+                LiveTime_Debug = 0;
+                if (MessageCenterAPI.Setting_Write_is_Ongoing == false || MessageCenterAPI.Live_Status == true)
+                {
+                    LG_Stick_Manual_Calibration(3);
+                }
+                else
+                {
+                    UC_Gaming_Gear.MessageBox_Warn(
+                        (String)Application.Current.FindResource("updateforcepro5device"),
+                        (String)Application.Current.FindResource("sendingdata"),
+                        (String)UC_Gaming_Gear.CurrentLanguageResource("Button.OK"));
+                }
+#endif
 
+#if OTHER_VERSION
+            }
+            else
+            {
+                UC_Gaming_Gear.MessageBox_Warn(
+                    (String)Application.Current.FindResource("updateforcepro5updatea"),
+                    (String)Application.Current.FindResource("toolowversion"),
+                    (String)UC_Gaming_Gear.CurrentLanguageResource("Button.OK"));
+            }
+        }
+#endif
 
+#if OTHER_VERSION
+        /// <summary>
+        /// The stick button updates both its style and the related image. Leaving it undoes both.
+        /// </summary>
+        private void INFO_Stick_Button_MouseEnter(object sender, MouseEventArgs e)
+        {
+            INFO_Stick_Button_Style_MouseEnter((Button)sender);
+            INFO_Stick_Image_MouseEnter((Button)sender);
+        }
+        private void INFO_Trigger_Button_MouseEnter(object sender, MouseEventArgs e)
+        {
+            INFO_Trigger_Button_Style_MouseEnter((Button)sender);
+        }
+        private void INFO_Trigger_Button_MouseLeave(object sender, MouseEventArgs e)
+        {
+            INFO_Trigger_Button_Style_MouseLeave();
+        }
+        private void INFO_Stick_Image_MouseLeave(object sender, MouseEventArgs e)
+        {
+            INFO_Stick_Button_Style_MouseLeave();
+            INFO_Stick_Image_MouseLeave();
+        }
+#endif
 
+#if OTHER_VERSION
+        private void INFO_Impulse_Button_MouseEnter(object sender, MouseEventArgs e)
+        {
+            INFO_Impulse_Button_Style_MouseEnter((Button)sender);
+        }
+        private void INFO_Impulse_Button_MouseLeave(object sender, MouseEventArgs e)
+        {
+            INFO_Impulse_Button_Style_MouseLeave();
+        }
+        private void INFO_Mapping_Button_MouseEnter(object sender, MouseEventArgs e)
+        {
+            INFO_Mapping_Button_Style_MouseEnter((Button)sender);
+        }
+        private void INFO_Mapping_Button_MouseLeave(object sender, MouseEventArgs e)
+        {
+            INFO_Mapping_Button_Style_MouseLeave();
+        }
+
+        /// <summary>
+        /// Argument 1 is passed unchanged to LG_Mapping_Default.
+        /// </summary>
+        private void Button_Mapping_Default_Click(object sender, RoutedEventArgs e)
+        {
+            LG_Mapping_Default(1);
+        }
+        /// <summary>
+        /// Restarts gamepad polling before the test panel is hidden.
+        /// </summary>
+        private void Button_Cancel_Click(object sender, RoutedEventArgs e)
+        {
+            GamepadcheckTimer_Start();
+            Test_Canvas.Visibility = Visibility.Collapsed;
+        }
+        /// <summary>
+        /// Restarts counting of the test in place. Polling stays stopped because the panel remains
+        /// open.
+        /// </summary>
+        private void Button_Retry_Click(object sender, RoutedEventArgs e)
+        {
+            LG_Test_Count = 0;
+            LG_Test_Mode_ON = true;
+            LiveTime_Debug = 0;
+        }
+        /// <summary>
+        /// While any manual calibration canvas is visible, polling is stopped and test mode is on.
+        /// Otherwise the reverse applies. The auto calibration canvas does not count, so when it is
+        /// the only one shown, test mode is switched off.
+        /// </summary>
+        private void Manual_Calibration_Gamepad_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (Manual_Calibration_Canvas.Visibility == Visibility.Visible ||
+                Manual_Calibration_Fail_Canvas.Visibility == Visibility.Visible ||
+                Manual_Calibration_Success_Canvas.Visibility == Visibility.Visible)
+            {
+                GamepadcheckTimer_Stop();
+                LG_Test_Mode_ON = true;
+            }
+            else
+            {
+                LG_Test_Mode_ON = false;
+                GamepadcheckTimer_Start();
+            }
+        }
+        /// <summary>
+        /// 自動校正模式，OOBE後
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Auto_Calibration_Cancel_Click(object sender, RoutedEventArgs e)
+        {
+            GamepadcheckTimer_Start();
+            LG_Test_Mode_ON = false;
+            Auto_Calibration_Canvas.Visibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// 自動校正模式，OOBE確認
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Auto_Calibration_OK_Click(object sender, RoutedEventArgs e)
+        {
+            GamepadcheckTimer_Start();
+            LG_Test_Mode_ON = false;
+            Auto_Calibration_Canvas.Visibility = Visibility.Collapsed;
+            AutoCalibration_OOBE = false;
+        }
+        /// <summary>
+        /// 按鍵測試角色 面板
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Manual_Calibration_Button_Cancel_Click(object sender, RoutedEventArgs e)
+        {
+            GamepadCalibration_Status = 0;
+            GamepadcheckTimer_Start();
+            LG_Test_Mode_ON = false;
+            Manual_Calibration_Canvas.Visibility = Visibility.Collapsed;
+        }
+        /// <summary>
+        /// Calibration restarts before the fail canvas is collapsed. When the visibility handler
+        /// then runs, the manual canvas is already visible, so polling stays stopped.
+        /// </summary>
+        private void Manual_Calibration_Button_Fail_Retry_Click(object sender, RoutedEventArgs e)
+        {
+            //於校正失敗時，直接重試
+            LG_Stick_Manual_Calibration(0);
+            Manual_Calibration_Fail_Canvas.Visibility = Visibility.Collapsed;
+        }
+        /// <summary>
+        /// Same reset as cancel, applied from the fail screen.
+        /// </summary>
+        private void Manual_Calibration_Button_Fail_Cancel_Click(object sender, RoutedEventArgs e)
+        {
+            GamepadCalibration_Status = 0;
+            GamepadcheckTimer_Start();
+            LG_Test_Mode_ON = false;
+            Manual_Calibration_Fail_Canvas.Visibility = Visibility.Collapsed;
+        }
+#endif
     }
 }

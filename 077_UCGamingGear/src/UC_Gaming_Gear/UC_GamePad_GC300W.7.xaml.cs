@@ -153,11 +153,25 @@ namespace UC_Gaming_Gear
         private static UC_INFO _UC_INFO;
         private static Dictionary<string, int> _VidPid = new Dictionary<string, int>();
 
+#if OTHER_VERSION
+        //STICK
+        #region --- API static Parameter ---
+        static AxisMapper_StickAxisModifier StickAxisModifierID;
+        static AxisMapper_StickAxisModifier CustomStickAxisModifierID;
+        private static AxisMapper_ControllerSetting ControllerSettingData;
+        private static AxisMapper_ControllerSetting CustomSettingData;
+        #endregion
+
+#endif
 
         //Version
         private Version Current_Version;
         private static string Proc_Release_API_FilePath;
 
+#if OTHER_VERSION
+        //以模擬輸入API操作 Snack 的基本資訊(模擬器設定變數)
+        private static _IDSnack _frmSnack_JoyStick_Output_ID, _frmSnack_Stick_Extend_ID, _frmSnack_Disconnect_Device_ID, _frmSnack_Flash_Notification_ID;
+#endif
 
         //Common value
         public enum EffectType
@@ -1282,6 +1296,30 @@ namespace UC_Gaming_Gear
         #endregion
 
         #region ----- [IComponentConnector] for ? -----
+#if OTHER_VERSION
+        /// <summary>
+        /// Only the first character of the composed text is checked, so input starting with a digit
+        /// is accepted whole even if later characters are not digits. Empty text is never blocked.
+        /// </summary>
+        private void MyTextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            bool flag;
+            if (e.Text.Length > 0)
+            {
+                char c = e.Text.ToCharArray()[0];
+                // Any character outside '0'..'9', including '-', '.' and spaces, is rejected.
+                flag = !(c >= '0' && c <= '9');
+            }
+            else
+            {
+                flag = false;
+            }
+            if (flag)
+            {
+                e.Handled = true;
+            }
+        }
+#endif
         #endregion
     }
 }
