@@ -28,6 +28,8 @@ namespace UC_Gaming_Gear
         private const byte Profile_R = 0x85;
         private readonly byte[] SetFeatureData = new byte[65];
         private readonly byte[] GetFeatureData = new byte[65];
+        // As 039's class, the commands go out on a handle of their own, while ReadInput waits on device.
+        private IntPtr commandDevice = IntPtr.Zero;
 
         public int AngleSnap;
         public int AngleSnap_temp;
@@ -39,6 +41,9 @@ namespace UC_Gaming_Gear
             if (device != IntPtr.Zero)
                 HID_Basic.CloseDevice(device);
             device = IntPtr.Zero;
+            if (commandDevice != IntPtr.Zero)
+                HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
         }
         public DeviceNameData_Struct DeviceNameData;
         public DeviceNameData_Struct DeviceNameData_Show;
@@ -71,7 +76,7 @@ namespace UC_Gaming_Gear
         {
             Array.Clear(SetFeatureData, 0, 65);
             SetFeatureData[1] = FwVer_R;
-            HID_Basic.WriteDeviceOutput(Open(), SetFeatureData, 65);
+            HID_Basic.WriteDeviceOutput(CommandDevice(), SetFeatureData, 65);
             // The answer arrives on ReadInput, which raises Handler_FwVer.
             Thread.Sleep(20);
         }
@@ -90,8 +95,12 @@ namespace UC_Gaming_Gear
         public void Init()
         {
             // Opens the mouse and starts reading its answers once.
-            if (Open() != IntPtr.Zero && Thread_ReadInput == null)
+            if (Thread_ReadInput != null)
+                return;
+            IntPtr reader = Open(HID_Basic.openMyDevice_Overlapped);
+            if (reader != IntPtr.Zero)
             {
+                device = reader;
                 Thread_ReadInput = new Thread(ReadInput);
                 Thread_ReadInput.Start();
             }
@@ -154,17 +163,25 @@ namespace UC_Gaming_Gear
             SetFeature();
         }
 
-        /// <summary>The open handle, or the first of the IDs that opens on interface 1 (IntPtr.Zero: none).</summary>
-        private IntPtr Open()
+        /// <summary>The first of the IDs that opens on interface 1 (IntPtr.Zero: none).</summary>
+        private IntPtr Open(Func<ushort, ushort, ushort, ushort, ushort, IntPtr> open)
         {
-            for (int i = 0; device == IntPtr.Zero && i + 1 < Ids.Length; i += 2)
-                device = HID_Basic.openMyDevice_Read(Ids[i], Ids[i + 1], 1, 0, 1);
-            return device;
+            IntPtr handle = IntPtr.Zero;
+            for (int i = 0; handle == IntPtr.Zero && i + 1 < Ids.Length; i += 2)
+                handle = open(Ids[i], Ids[i + 1], 1, 0, 1);
+            return handle;
+        }
+
+        private IntPtr CommandDevice()
+        {
+            if (commandDevice == IntPtr.Zero)
+                commandDevice = Open(HID_Basic.openMyDevice_Read);
+            return commandDevice;
         }
 
         private void SetFeature()
         {
-            HID_Basic.SetFeature(Open(), SetFeatureData, 65);
+            HID_Basic.SetFeature(CommandDevice(), SetFeatureData, 65);
             Thread.Sleep(1);
         }
 
