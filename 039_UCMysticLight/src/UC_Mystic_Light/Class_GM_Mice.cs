@@ -22,7 +22,7 @@ namespace UC_Mystic_Light
         /// <summary>True when the mouse is among the HID devices.</summary>
         public bool Init()
         {
-            return DeviceStandIn.IsPresent(VID, PID);
+            return UC_Gaming_Gear.DeviceStandIn.IsPresent(VID, PID);
         }
 
         public void GetCurrentStyle()
@@ -62,7 +62,7 @@ namespace UC_Mystic_Light
         /// <summary>True when the mouse is among the HID devices.</summary>
         public bool Init()
         {
-            return DeviceStandIn.IsPresent(VID, PID);
+            return UC_Gaming_Gear.DeviceStandIn.IsPresent(VID, PID);
         }
 
         public void GetCurrentStyle()
@@ -101,7 +101,7 @@ namespace UC_Mystic_Light
         /// <summary>True when the mouse is among the HID devices.</summary>
         public bool Init()
         {
-            return DeviceStandIn.IsPresent(VID, PID);
+            return UC_Gaming_Gear.DeviceStandIn.IsPresent(VID, PID);
         }
 
         public void GetLEDStyle()

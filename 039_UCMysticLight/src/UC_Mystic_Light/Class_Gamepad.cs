@@ -92,7 +92,7 @@ namespace UC_Mystic_Light
             /// <summary>Looks the gamepad up over HID and keeps its ID.</summary>
             public static void GetDeviceID()
             {
-                DeviceID = DeviceStandIn.IsPresent(VID, PID) ? string.Format("VID_{0:X4}&PID_{1:X4}", VID, PID) : "";
+                DeviceID = UC_Gaming_Gear.DeviceStandIn.IsPresent(VID, PID) ? string.Format("VID_{0:X4}&PID_{1:X4}", VID, PID) : "";
             }
 
             /// <summary>The input reader's loop: the layout of the gamepad's reports is not given.</summary>

@@ -1,28 +1,16 @@
 // Shared part of the lighting page's device stand-ins (Class_GM11, Class_GM30, Class_GM31,
-// Class_GK_Strike, Multimedia.Device_Gamepad): finding a device among the HID devices by its own
-// IDs, and refusing the commands whose bytes no file of the repo gives (written to the trace and to
-// the plug-in's error log, once per command).
+// Class_GK_Strike, Multimedia.Device_Gamepad), which find their device among the HID devices by its
+// own IDs through 077's DeviceStandIn.IsPresent: refusing the commands whose bytes no file of the
+// repo gives (written to the trace and to the plug-in's error log, once per command).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using PelravelHid;
 
 namespace UC_Mystic_Light
 {
     public static class DeviceStandIn
     {
         private static readonly HashSet<string> logged = new HashSet<string>();
-
-        /// <summary>True when the device is among the HID devices, on any of its first four interfaces.</summary>
-        public static bool IsPresent(ushort VID, ushort PID)
-        {
-            for (ushort mi = 0; mi < 4; mi++)
-            {
-                if (HID_Basic.IsDeviceConnect(VID, PID, mi, 0) == 1)
-                    return true;
-            }
-            return false;
-        }
 
         /// <summary>Refuses a command that cannot be sent; logs it the first time. Always false.</summary>
         public static bool Refuse(string device, string command)
