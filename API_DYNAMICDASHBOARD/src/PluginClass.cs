@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using CS_CommonAPI;
 using DashboardLCD;
 using Microsoft.Win32;
@@ -29,6 +28,8 @@ namespace API_DYNAMIC_DASHBOARD
         // From the page: {02 01} + "path;name;value"; 04 04 08 03 + group + command + its values.
         private static readonly byte[] CMD_UI_Set_RegKey = { 0x02, 0x01 };
         private static readonly byte[] CMD_LCD = { 0x04, 0x04, 0x08, 0x03 };
+        /// <summary>The central server's notice that the USB devices changed.</summary>
+        private static readonly byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
         private const int CMD_GetDDRInfo = 0x050F;
 
         /// <summary>The screen's commands by group and command byte, named as the pages' MainData names them.</summary>
@@ -47,12 +48,6 @@ namespace API_DYNAMIC_DASHBOARD
         private static readonly byte[] Result_OK = { 0x01 };
         private static readonly byte[] Result_Fail = { 0x02 };
         private static readonly object DeviceLock = new object();
-
-        /// <summary>
-        /// The central server hands the SDK plug-ins no USB events, and the page waits for its
-        /// screen to appear after an install: the devices are looked for every two seconds.
-        /// </summary>
-        private static Timer DeviceTimer;
 
         public void SESSIONCHANGE(WTSSESSION_CHANGE WTSSESSION)
         {
@@ -75,14 +70,11 @@ namespace API_DYNAMIC_DASHBOARD
         {
             RefreshDevices();
             WriteSystemNames();
-            DeviceTimer = DeviceTimer ?? new Timer(_ => RefreshDevices(), null, 2000, 2000);
             return 1;
         }
 
         public void Release()
         {
-            DeviceTimer?.Dispose();
-            DeviceTimer = null;
         }
 
         public void Transfer_StructData(Struct_PlatformInfo PlatformInfo)
@@ -95,6 +87,12 @@ namespace API_DYNAMIC_DASHBOARD
         /// </summary>
         public byte[] Transfer_Command(byte[] SourceData)
         {
+            // A device plugged in or out (the central server's notice): the screens are looked for again.
+            if (C_API.CompareBytes(SourceData, CMD_USB_DeviceChange, 0, CMD_USB_DeviceChange.Length) == 0)
+            {
+                RefreshDevices();
+                return null;
+            }
             if (C_API.CompareBytes(SourceData, CMD_UI_Set_RegKey, 0, CMD_UI_Set_RegKey.Length) == 0)
                 return Result(SetRegKey(Text(SourceData, CMD_UI_Set_RegKey.Length)));
             if (C_API.CompareBytes(SourceData, CMD_LCD, 0, CMD_LCD.Length) != 0 || SourceData.Length < CMD_LCD.Length + 2)

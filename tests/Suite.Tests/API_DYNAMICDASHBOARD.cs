@@ -49,13 +49,13 @@ namespace Suite.Tests
             Assert.NotEqual(1, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
 
             HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4490#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
-            plugin.USB_Event_Arrived(USBEventType.USBConnected, "");
+            plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal("1", C_Registry.GetKeyValue(LCD, "4490Ready"));
             // Found, but it does not open here: not controllable.
             Assert.NotEqual(1, C_Registry.GetKeyIntValue(LCD, "4490Controllable"));
 
             HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4491#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
-            plugin.USB_Event_Arrived(USBEventType.USBDisconnected, "");
+            plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal(0, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
         }
     }

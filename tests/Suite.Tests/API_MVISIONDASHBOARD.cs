@@ -34,7 +34,7 @@ namespace Suite.Tests
                 @"\\?\hid#vid_1462&pid_4483&mi_00#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}",
                 @"\\?\hid#vid_1462&pid_7d26#7&2&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}",
             };
-            CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin.USB_Event_Arrived(USBEventType.USBConnected, "");
+            CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal(1, C_Registry.GetKeyIntValue(LCD, "4483Connected"));
             Assert.Equal("1", C_Registry.GetKeyValue(LCD, "4483Ready"));
             Assert.Equal(1, C_Registry.GetKeyIntValue(LCD, "7D26Connected"));
