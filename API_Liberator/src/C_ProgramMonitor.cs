@@ -13,7 +13,7 @@ namespace API_Liberator
 {
     /// <summary>
     /// Switches the first keypad's profile by the program in the foreground: a folder of the page
-    /// linked to a program (its Folder_Link) is taken when that program comes to the foreground, by
+    /// linked to a program (its FolderLink) is taken when that program comes to the foreground, by
     /// writing the folder's first profile to TargetProfileID, which the page's watcher applies. The
     /// list of linked folders is read from the page's folder files when the page saves them.
     /// </summary>
@@ -27,11 +27,14 @@ namespace API_Liberator
             internal Guid ProfileID;
         }
 
-        /// <summary>The fields of the page's folder file (Liberator_Folder) that the links take.</summary>
+        /// <summary>
+        /// The fields of the page's folder file (Liberator_Folder) that the links take, named as the
+        /// page's Json.NET save writes them (it ignores their DataMember names: the class is no DataContract).
+        /// </summary>
         private class FolderFile
         {
             public Guid FolderID { get; set; }
-            [JsonProperty("Folder_Link")] public string FolderLink { get; set; }
+            public string FolderLink { get; set; }
             public List<ProfileFile> ProfileList { get; set; }
         }
 

@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using API_Liberator;
 using CS_CommonAPI;
+using Newtonsoft.Json;
 using PelravelHid;
+using UC_Liberator;
 using Xunit;
 using ServerData = PELRAVEL.CentralServer.DataCenter;
 
@@ -38,13 +41,21 @@ namespace Suite.Tests
             base.Dispose();
         }
 
-        /// <summary>A folder file as the page saves it (Liberator_Folder), linked to a program or not.</summary>
+        /// <summary>
+        /// A folder file, linked to a program or not, written as the page's FolderFileData.SaveAllFolder
+        /// writes each folder. Its DataCenter holds WPF types, which Mono cannot load: SaveAllFolder's
+        /// lines are called here, and the profiles skip their initializers (the default icons, looked
+        /// up there).
+        /// </summary>
         private void SaveFolder(Guid Folder, string Link, params Guid[] Profiles)
         {
-            string profiles = string.Join(",", Profiles.Select(p => "{\"ProfileID\":\"" + p + "\",\"ProfileName\":\"P\"}"));
-            File.WriteAllText(Path.Combine(Folders, Folder + ".json"),
-                "{\"FolderID\":\"" + Folder + "\",\"FolderName\":\"F\",\"Folder_Link\":" + (Link == null ? "null" : "\"" + Link.Replace(@"\", @"\\") + "\"") +
-                ",\"ProfileList\":[" + profiles + "],\"IsDefault\":false}");
+            var folder = new Liberator_Folder { FolderID = Folder, FolderName = "F", FolderLink = Link, ProfileList = Profiles.Select(id =>
+            {
+                var profile = (Liberator_Profile)FormatterServices.GetUninitializedObject(typeof(Liberator_Profile));
+                profile.ProfileID = id;
+                return profile;
+            }).ToList() };
+            File.WriteAllText(Path.Combine(Folders, folder.FolderID.ToString() + ".json"), JsonConvert.SerializeObject(folder, Formatting.Indented));
         }
 
         [Fact]
