@@ -14,12 +14,12 @@ namespace API_DYNAMIC_DASHBOARD
         internal const string RegRoot = @"Component\DYNAMIC DASHBOARD";
 
         /// <summary>
-        /// The screen (4490) and the values the page's watchers read under RegRoot\LCD: no
-        /// connected value, 4490Ready, 4490Controllable.
+        /// The screen (4490) and the values the page reads under RegRoot\LCD: 4490Connected (its
+        /// connect mask), 4490Ready, 4490Controllable.
         /// </summary>
         internal static readonly (ushort PID, string Connected, string Ready, string Controllable)[] Devices =
         {
-            (0x4490, null, "4490Ready", "4490Controllable"),
+            (0x4490, "4490Connected", "4490Ready", "4490Controllable"),
         };
 
         /// <summary>The page keeps its mask up until LCD\IsControlDone turns 1 (PluginClass.Watcher_ControlDone_EventArrived).</summary>

@@ -58,5 +58,18 @@ namespace Suite.Tests
             plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal(0, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
         }
+
+        [Fact]
+        public void The_screen_is_written_as_connected_by_the_check_that_makes_it_ready()
+        {
+            IPlugin_SDK plugin = CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin;
+            HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4490#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
+            plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
+            Assert.Equal(1, C_Registry.GetKeyIntValue(LCD, "4490Connected"));
+
+            HID_Basic.ListDevicePaths = () => new string[0];
+            plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
+            Assert.Equal(0, C_Registry.GetKeyIntValue(LCD, "4490Connected"));
+        }
     }
 }
