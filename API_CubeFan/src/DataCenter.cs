@@ -23,8 +23,6 @@ namespace API_Cube_Fan
         internal const string FanCountPath = @"Component\Mystic Light\LED";
         internal const string FanCount = "CubeFanCount";
 
-        /// <summary>The central server's notice that the USB devices changed.</summary>
-        internal static readonly byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
         internal const byte CMD_IsConnected = 0x00;
         internal const byte CMD_Fan = 0x01;
         internal const byte GetMonitor = 0x01;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using CS_CommonAPI;
 using Microsoft.Win32;
+using StandIn;
 
 namespace API_Cube_Fan
 {
@@ -56,7 +57,7 @@ namespace API_Cube_Fan
         {
             if (SourceData == null || SourceData.Length < 2)
                 return null;
-            if (C_API.CompareBytes(SourceData, DataCenter.CMD_USB_DeviceChange, DataCenter.CMD_USB_DeviceChange.Length) == 0)
+            if (C_API.CompareBytes(SourceData, C_StandIn.CMD_USB_DeviceChange, C_StandIn.CMD_USB_DeviceChange.Length) == 0)
             {
                 UpdateConnected();
                 return null;

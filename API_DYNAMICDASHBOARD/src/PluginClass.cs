@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using API_DYNAMIC_DASHBOARD;
 using CS_CommonAPI;
 using DashboardLCD;
 using Microsoft.Win32;
+using StandIn;
 
 // The back end of both dashboard pages: 036 (DYNAMIC DASHBOARD) and 044 (M-VISION DASHBOARD) send
 // the same commands in the same shape; what differs (the key the page reads, its screen and its
@@ -28,8 +30,6 @@ namespace API_DYNAMIC_DASHBOARD
         // From the page: {02 01} + "path;name;value"; 04 04 08 03 + group + command + its values.
         private static readonly byte[] CMD_UI_Set_RegKey = { 0x02, 0x01 };
         private static readonly byte[] CMD_LCD = { 0x04, 0x04, 0x08, 0x03 };
-        /// <summary>The central server's notice that the USB devices changed.</summary>
-        private static readonly byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
         private const int CMD_GetDDRInfo = 0x050F;
 
         /// <summary>The screen's commands by group and command byte, named as the pages' MainData names them.</summary>
@@ -69,7 +69,7 @@ namespace API_DYNAMIC_DASHBOARD
         public int MainEntry()
         {
             RefreshDevices();
-            WriteSystemNames();
+            C_SystemNames.Write(DataCenter.RegRoot, DataCenter.ComponentName);
             return 1;
         }
 
@@ -88,7 +88,7 @@ namespace API_DYNAMIC_DASHBOARD
         public byte[] Transfer_Command(byte[] SourceData)
         {
             // A device plugged in or out (the central server's notice): the screens are looked for again.
-            if (C_API.CompareBytes(SourceData, CMD_USB_DeviceChange, 0, CMD_USB_DeviceChange.Length) == 0)
+            if (C_API.CompareBytes(SourceData, C_StandIn.CMD_USB_DeviceChange, 0, C_StandIn.CMD_USB_DeviceChange.Length) == 0)
             {
                 RefreshDevices();
                 return null;
@@ -100,7 +100,7 @@ namespace API_DYNAMIC_DASHBOARD
 
             int command = SourceData[4] << 8 | SourceData[5];
             if (command == CMD_GetDDRInfo)
-                return Result(WriteSystemNames());
+                return Result(C_SystemNames.Write(DataCenter.RegRoot, DataCenter.ComponentName));
             if (!LCD_Commands.TryGetValue(command, out string name))
                 return null;
 
@@ -149,45 +149,6 @@ namespace API_DYNAMIC_DASHBOARD
             string path = DataCenter.RegRoot + @"\LCD";
             if (Name != null && (C_Registry.GetKeyIntValue(path, Name) == 1) != Value)
                 C_Registry.SetKeyValue(path, Name, Value ? 1 : 0, RegistryValueKind.DWord);
-        }
-
-        /// <summary>
-        /// The processor, graphics card and memory (e.g. "DDR5 6000MHz 32GB") as the page draws
-        /// them, from WMI, under RegRoot\LED and the component's own key (App.CPU_Name,
-        /// App.VGA_Name, App.DDR_Info); true when the memory was read.
-        /// </summary>
-        private static bool WriteSystemNames()
-        {
-            var names = new Dictionary<string, string>
-            {
-                { "App.CPU_Name", First("SELECT Name FROM Win32_Processor") },
-                { "App.VGA_Name", First("SELECT Name FROM Win32_VideoController") },
-                { "App.DDR_Info", MemoryInfo() },
-            };
-            foreach (string path in new[] { DataCenter.RegRoot + @"\LED", @"Component\" + DataCenter.ComponentName })
-            {
-                foreach (KeyValuePair<string, string> name in names.Where(x => x.Value != ""))
-                    C_Registry.SetKeyValue(path, name.Key, name.Value, RegistryValueKind.String);
-            }
-            return names["App.DDR_Info"] != "";
-        }
-
-        private static string First(string Query)
-        {
-            return EX_WMI.QueryCIMV2(Query).Select(x => Convert.ToString(x.DictData["Name"])?.Trim()).FirstOrDefault(x => !string.IsNullOrEmpty(x)) ?? "";
-        }
-
-        private static string MemoryInfo()
-        {
-            List<Struct_WMIData> modules = EX_WMI.QueryCIMV2("SELECT Capacity, Speed, SMBIOSMemoryType FROM Win32_PhysicalMemory");
-            if (modules.Count == 0)
-                return "";
-            // SMBIOS memory types: 24 DDR3, 26 DDR4, 34 DDR5.
-            uint type = Convert.ToUInt32(modules[0].DictData["SMBIOSMemoryType"] ?? 0u);
-            string kind = type == 24 ? "DDR3" : type == 26 ? "DDR4" : type == 34 ? "DDR5" : "DDR";
-            uint speed = modules.Max(x => Convert.ToUInt32(x.DictData["Speed"] ?? 0u));
-            ulong size = (ulong)modules.Sum(x => (decimal)Convert.ToUInt64(x.DictData["Capacity"] ?? 0ul)) >> 30;
-            return $"{kind} {speed}MHz {size}GB";
         }
 
         private static string Text(byte[] Data, int Start) => Data.Length > Start ? Encoding.UTF8.GetString(Data, Start, Data.Length - Start) : "";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CS_CommonAPI;
@@ -41,7 +42,11 @@ namespace API_Mystic_Light
             }
         }
 
-        /// <summary>Takes the page's list (a JSON array of part items); false when it is not one.</summary>
+        /// <summary>
+        /// Takes the page's list (a JSON array of part items), which holds only the parts it was given,
+        /// those of present devices: the kept parts of the devices not present and not in it stay after
+        /// it. False when it is not such a list.
+        /// </summary>
         internal static bool Upload(string Json)
         {
             try
@@ -53,7 +58,8 @@ namespace API_Mystic_Light
                 }
                 lock (Lock)
                 {
-                    Items = List;
+                    var Given = new HashSet<string>(List.Select(x => (string)x["MainDevice"]));
+                    Items = new JArray(List.Concat(Items.Where(x => !Given.Contains((string)x["MainDevice"]) && !C_LightDevices.IsPresent((string)x["MainDevice"]))));
                 }
                 return true;
             }

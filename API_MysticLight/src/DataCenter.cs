@@ -16,11 +16,12 @@ namespace API_Mystic_Light
         /// <summary>The lighting page (039) reads its settings back under this key (GetRegKey).</summary>
         internal const string RegPath = @"Component\Mystic Light\";
         internal const string RegPath_LED = RegPath + "LED";
-        internal const string RegPath_LCD = RegPath + "LCD";
         /// <summary>"1" asks the page to fetch the part list again (it writes "0" back).</summary>
         internal const string RegName_StackButton_Refresh = "StackButton_Refresh";
-        /// <summary>The board MS-7D26's LED controller is present (1) or not (0); read by 044's device watcher.</summary>
-        internal const string RegName_7D26Connected = "7D26Connected";
+        /// <summary>The component whose loading on this board the AI-engine support follows (as 041 reads it).</summary>
+        internal const string AIEngine_Component = "AI Engine";
+        /// <summary>The screen of the page's OLED 3 panel (the 4483, whose packages the page installs).</summary>
+        internal const ushort PID_Screen = 0x4483;
 
         /// <summary>The ambient-link keeper beside this plug-in, as 033 starts it.</summary>
         internal const string Keeper_ProcessName = "LEDKeeper2";
@@ -40,10 +41,11 @@ namespace API_Mystic_Light
         internal static byte[] CMD_Set_Module_SetSubSyncStatus = { 0x02, 0x04 };
         internal static byte[] CMD_Set_External_RegKey_DWORD = { 0x02, 0x07 };
         internal static byte[] CMD_Run_Keeper = { 0x04, 0x01 };
+        internal static byte[] CMD_Get_AIEngine_Support = { 0x06, 0x01 };
         /// <summary>The screen commands (04 04 08 03 05 xx): HW monitor, brightness, direction, images, banner, clock ...</summary>
         internal static byte[] CMD_Screen = { 0x04, 0x04, 0x08, 0x03 };
-        /// <summary>The central server's notice that the USB devices changed (its device list is handed in before it).</summary>
-        internal static byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
+        /// <summary>The screen command that asks for the processor, graphics card and memory names (05 0F).</summary>
+        internal const byte Screen_GetDDRInfo = 0x0F;
 
         internal static byte[] Result_OK = { 0x01 };
         internal static byte[] Result_Fail = { 0x02 };

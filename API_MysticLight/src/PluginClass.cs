@@ -4,18 +4,21 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using API_DYNAMIC_DASHBOARD;
 using CS_CommonAPI;
+using DashboardLCD;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using StandIn;
 
 namespace API_Mystic_Light
 {
     /// <summary>
     /// The lighting page's back end (039): keeps the page's part list and hands it back for the
     /// devices that are present, writes the page's settings where the page, 044 and 078 read them
-    /// (Component\Mystic Light\...), starts the ambient-link keeper, and hands the lighting and
-    /// screen commands to the devices (C_LightDevices).
+    /// (Component\Mystic Light\...), starts the ambient-link keeper, and hands the lighting
+    /// commands to the devices (C_LightDevices) and the screen's to the screen (C_DashboardLCD).
     /// </summary>
     public class PluginClass : IPlugin_SDK
     {
@@ -68,14 +71,25 @@ namespace API_Mystic_Light
                 return null;
             }
             string Text = Encoding.UTF8.GetString(SourceData, 2, SourceData.Length - 2);
-            if (Is(SourceData, DataCenter.CMD_USB_DeviceChange))
+            if (Is(SourceData, C_StandIn.CMD_USB_DeviceChange))
             {
                 CheckDevices(true);
                 return null;
             }
             if (Is(SourceData, DataCenter.CMD_Screen))
             {
-                return SourceData.Length > 5 && SourceData[4] == 0x05 && C_LightDevices.Screen(SourceData[5]) ? DataCenter.Result_OK : DataCenter.Result_Fail;
+                bool Done = SourceData.Length > 5 && SourceData[4] == 0x05 && (SourceData[5] == DataCenter.Screen_GetDDRInfo
+                    ? C_SystemNames.Write(DataCenter.RegPath.TrimEnd('\\'), DataCenter.ComponentName)
+                    : C_DashboardLCD.Send(DataCenter.PID_Screen, "05 " + SourceData[5].ToString("X2"), SourceData.Skip(6).ToArray()));
+                return Done ? DataCenter.Result_OK : DataCenter.Result_Fail;
+            }
+            if (Is(SourceData, DataCenter.CMD_Get_AIEngine_Support))
+            {
+                // As the AI Engine page (041) decides: the central server loaded the component for
+                // this board (its module list) and the host supports it.
+                bool Supported = DataCenter.PlatformInfo.ModuleInfo.Any(x => x.Component == DataCenter.AIEngine_Component && x.ID > 0)
+                    && new EX_Support(DataCenter.PlatformInfo).ParseIsSupport(DataCenter.AIEngine_Component);
+                return Supported ? DataCenter.Result_OK : DataCenter.Result_Fail;
             }
             if (Is(SourceData, DataCenter.CMD_Get_List_PartItem))
             {
@@ -190,12 +204,11 @@ namespace API_Mystic_Light
         }
 
         /// <summary>
-        /// Records whether the board MS-7D26's LED controller is present, and (Notify) asks the page to
-        /// fetch the part list again when the present parts' devices changed since it last did.
+        /// Records which devices the present parts name, and (Notify) asks the page to fetch the part
+        /// list again when they changed since it last did.
         /// </summary>
         private void CheckDevices(bool Notify)
         {
-            C_Registry.SetKeyValue(DataCenter.RegPath_LCD, DataCenter.RegName_7D26Connected, C_LightDevices.IsPresent("MS-7D26") ? 1 : 0, RegistryValueKind.DWord);
             string Devices = DeviceNames(C_PartList.Present());
             if (Devices != PresentDevices)
             {

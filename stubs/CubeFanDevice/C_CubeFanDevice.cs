@@ -3,9 +3,7 @@
 // HID_Basic, and refuses every command to it (fan speeds, mode, curve, sync, board control), logging
 // each refusal once: nothing is sent to the fans.
 // Compiled into API_CubeFan, in its namespace.
-using System.Collections.Generic;
-using CS_CommonAPI;
-using PelravelHid;
+using StandIn;
 
 namespace API_Cube_Fan
 {
@@ -14,23 +12,8 @@ namespace API_Cube_Fan
         internal const ushort VID = 0x0DB0;
         internal const ushort PID = 0x1F1E;
 
-        private static readonly HashSet<string> Logged = new HashSet<string>();
-
         /// <summary>True while the hub is present on any of its first four interfaces.</summary>
-        internal static bool IsConnected
-        {
-            get
-            {
-                for (ushort mi = 0; mi < 4; mi++)
-                {
-                    if (HID_Basic.IsDeviceConnect(VID, PID, mi, 0) == 1)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
+        internal static bool IsConnected => C_StandIn.IsPresent(VID, PID);
 
         /// <summary>The fans' duties and speeds now; null, as nothing can be read from the hub.</summary>
         internal static int[][] ReadFans()
@@ -51,14 +34,7 @@ namespace API_Cube_Fan
         private static bool Refuse(string Command)
         {
             string reason = IsConnected ? "the hub's command bytes are not in the repository" : "no Cube Fan hub is connected";
-            lock (Logged)
-            {
-                if (Logged.Add(Command + reason))
-                {
-                    C_Log.Print("Cube Fan: " + Command + " not sent, " + reason + ".");
-                }
-            }
-            return false;
+            return C_StandIn.Refuse("Cube Fan: " + Command + " not sent, " + reason + ".");
         }
     }
 }

@@ -1,22 +1,19 @@
 // Stand-in for the dashboard LCD screens (the 4490 of the DYNAMIC DASHBOARD page, the 4483 of the
-// M-VISION DASHBOARD page) whose protocols are not in the repo. It finds a screen for real among the
+// M-VISION DASHBOARD page and of the lighting page's screen panel) whose protocols are not in the repo. It finds a screen for real among the
 // HID devices (HID_Basic) by the suite's vendor ID and the screen's number as product ID, as the
 // lighting page opens the 7D26 board's controller, and opens it to see that it can be reached; every
-// command to it is refused (false) and logged once. Compiled into API_DYNAMICDASHBOARD and
-// API_MVISIONDASHBOARD.
+// command to it is refused (false) and logged once. Compiled into API_DYNAMICDASHBOARD,
+// API_MVISIONDASHBOARD and API_MysticLight.
 using System;
-using System.Collections.Generic;
-using CS_CommonAPI;
 using PelravelHid;
+using StandIn;
 
 namespace DashboardLCD
 {
     internal static class C_DashboardLCD
     {
-        /// <summary>The vendor ID of the boards' devices (039's VID_MSI).</summary>
+        /// <summary>The vendor ID of the boards' devices (039's VID_MSI), the lighting controllers' too.</summary>
         internal const ushort VID = 0x1462;
-
-        private static readonly HashSet<string> Logged = new HashSet<string>();
 
         /// <summary>True when a device of this product ID is present (interface 0).</summary>
         internal static bool IsConnected(ushort PID)
@@ -41,18 +38,7 @@ namespace DashboardLCD
         internal static bool Send(ushort PID, string Command, byte[] Data)
         {
             string reason = IsConnected(PID) ? "its protocol is not known" : "no screen is connected";
-            LogOnce($"{PID:X4} screen: {Command} not sent, {reason}.");
-            return false;
-        }
-
-        private static void LogOnce(string Text)
-        {
-            lock (Logged)
-            {
-                if (!Logged.Add(Text))
-                    return;
-            }
-            C_Log.Print(Text);
+            return C_StandIn.Refuse($"{PID:X4} screen: {Command} not sent, {reason}.");
         }
     }
 }

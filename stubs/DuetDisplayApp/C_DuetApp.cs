@@ -2,26 +2,13 @@
 // Duet Display back end hands the page's mode messages, hotkey and more-info requests to; how the
 // app takes them is not known. It takes none: each is refused and logged once per kind.
 // Compiled into API_DuetDisplay, in its namespace.
-using System.Collections.Generic;
-using CS_CommonAPI;
+using StandIn;
 
 namespace API_Duet_Display
 {
     internal static class C_DuetApp
     {
-        private static readonly HashSet<string> Logged = new HashSet<string>();
-
         /// <summary>True when the app took the message; the stand-in reaches no app.</summary>
-        internal static bool Send(string Kind, string Message)
-        {
-            lock (Logged)
-            {
-                if (Logged.Add(Kind))
-                {
-                    C_Log.Print("Duet Display: no channel to the app for " + Kind + " (" + Message + ")");
-                }
-            }
-            return false;
-        }
+        internal static bool Send(string Kind, string Message) => C_StandIn.Refuse("Duet Display: no channel to the app for " + Kind + " (" + Message + ")", Kind);
     }
 }

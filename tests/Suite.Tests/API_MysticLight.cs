@@ -77,9 +77,6 @@ namespace Suite.Tests
             Assert.Equal("1;2;3", C_Registry.GetKeyValue(@"Component\Mystic Light\LED", "ML_DATA"));
             Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 2, 1 }, "LED;NoValue")));
 
-            // The board MS-7D26's controller (VID 1462) is not among the devices: 044 reads 0.
-            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\Mystic Light\LCD", "7D26Connected"));
-
             // SetExternalKeyIntValue: a DWORD under a path outside the component.
             string External = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
             try
@@ -105,6 +102,33 @@ namespace Suite.Tests
             // No LEDKeeper2.exe beside the plug-in.
             Assert.Equal(new byte[] { 2 }, Send(new byte[] { 4, 1 }));
             Assert.Empty(Send(new byte[] { 9, 9 }));
+        }
+
+        [Fact]
+        public void A_save_keeps_the_stored_parts_of_devices_not_present()
+        {
+            Send(Command(new byte[] { 1, 2 }, PartList));
+            // The keyboard is not plugged in: the page is given the mouse alone and uploads it back.
+            JArray Given = JArray.Parse(Send("\u0001\u0001"));
+            Given[0]["Style"] = new JArray(3);
+            Send(Command(new byte[] { 1, 2 }, Given.ToString(Newtonsoft.Json.Formatting.None)));
+            Send(Command(new byte[] { 2, 3 }, "0"));
+
+            JArray Saved = JArray.Parse(File.ReadAllText(Path.Combine(DataCenter.Path_SDK_Root + "Mystic Light", "PartItem.json")));
+            Assert.Equal(new[] { "VID_0DB0&PID_0D11", "VID_0DB0&PID_0B41" }, Saved.Select(x => (string)x["MainDevice"]));
+            Assert.Equal("[3]", Saved[0]["Style"].ToString(Newtonsoft.Json.Formatting.None));
+            HID_Basic.ListDevicePaths = () => new[] { Mouse, Mouse.Replace("pid_0d11", "pid_0b41") };
+            Assert.Equal(2, JArray.Parse(Send("\u0001\u0001")).Count);
+        }
+
+        [Fact]
+        public void The_board_ai_engine_support_is_the_ai_engine_component_the_server_loaded()
+        {
+            Assert.Equal(new byte[] { 2 }, Send(new byte[] { 6, 1 }));
+            // As the central server's loader lists a component it started for this board.
+            DataCenter.PlatformInfo.ModuleInfo.Add(new Struct_ModuleInfo { Component = "AI Engine", ID = 1201 });
+            C_Registry.SetKeyValue(@"Component\AI Engine", "Version", "1.0.0.1", RegistryValueKind.String);
+            Assert.Equal(new byte[] { 1 }, Send(new byte[] { 6, 1 }));
         }
     }
 }
