@@ -235,6 +235,23 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Keeps_the_user_scenario_pages_fan_profiles_for_the_user_and_applies_them()
+        {
+            // 032 sends its profile list after 05 03 01 08 04 01 to the central server, which hands it on here.
+            var plugin = Start(new Struct_PlatformInfo { MKT = "Board X", CurUser = "user", PlatformType = Enum_Platform.Gaming });
+            C_Registry.SetKeyValue(@"Component\Cooling Wizard", "Version", "1.0");
+            var fans = new int[15];
+            fans[0] = 5;
+            DataCenter.CC_Engine = new C_CC_Engine { SM_Cur = new Struct_CC_Engine { CurFanID = fans } };
+            DataCenter.SupportMB = true;
+            string profiles = "[{\"Model\":\"Board X\",\"Profile\":0,\"Content\":[{\"US_Mode\":2,\"CurMode\":[2],\"CurManualDuty\":[55]}]}]";
+
+            Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 4, 1 }.Concat(Encoding.UTF8.GetBytes(profiles)).ToArray()));
+            Assert.Equal(profiles, C_Registry.GetKeyValue(@"Component\Engine\CW_Data", "user"));
+            Assert.Equal(55, C_Registry.GetKeyIntValue(@"Setting\FAN5", "Duty"));
+        }
+
+        [Fact]
         public void Picks_the_smart_fan_curves_of_this_board_and_card()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;

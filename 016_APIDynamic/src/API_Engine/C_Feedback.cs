@@ -28,6 +28,8 @@ namespace API_Engine
         private static readonly byte[] CMD_AICooling_Enabled = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x06, 0x01 };
         private static readonly byte[] CMD_AICooling_Disabled = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x06, 0x02 };
         private static readonly byte[] CMD_CoolingWizardUpdate = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x07, 0x01 };
+        /// <summary>The user scenario page's fan profiles (032), their JSON after these 6 bytes.</summary>
+        private static readonly byte[] CMD_Set_Engine_Setting = { 0x05, 0x03, 0x01, 0x08, 0x04, 0x01 };
         #endregion
 
         #region Graphics engine
@@ -115,6 +117,16 @@ namespace API_Engine
             }
             if (Is(RequestData, CMD_CoolingWizardUpdate))
             {
+                if (DataCenter.CC_Engine == null) return Result_Fail;
+                DataCenter.CC_Engine.CoolingWizard_Update();
+                DataCenter.CC_Engine.SetCoolingWizard();
+                return Result_OK;
+            }
+            if (C_API.CompareBytes(RequestData, CMD_Set_Engine_Setting, 0, 6) == 0)
+            {
+                // Kept for the user where the page and the engine's load read them, then applied
+                // as that load does.
+                C_Registry.SetKeyValue("Component\\Engine\\CW_Data", DataCenter.PlatformInfo.CurUser, Encoding.UTF8.GetString(RequestData, 6, RequestData.Length - 6));
                 if (DataCenter.CC_Engine == null) return Result_Fail;
                 DataCenter.CC_Engine.CoolingWizard_Update();
                 DataCenter.CC_Engine.SetCoolingWizard();
