@@ -301,35 +301,30 @@ namespace API_Support
             EX_TerminalClient.SendContent(ReqData);
         }
 
-        private System.Diagnostics.Process AMDVbFlash_Process = null;
+        private System.Threading.Tasks.Task AMDVbFlash_Task = null;
 
         /// <summary>
         /// Starts the graphics-card flash tool's setup that the support page names (the suite's
-        /// Support\AMDVbFlash\AMDVbFlash.exe): 1 when it started, 0 when it is missing or does not start.
+        /// Support\AMDVbFlash\AMDVbFlash.exe) in the user's session, as the live update starts its
+        /// installers (EX_Task, at the highest level, waited on in the background): 1 when it was
+        /// started, 0 when it is missing.
         /// </summary>
         internal byte RunAMDVbFlashSetup(string SetupPath)
         {
-            try
+            if (File.Exists(SetupPath))
             {
-                if (File.Exists(SetupPath))
-                {
-                    AMDVbFlash_Process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(SetupPath) { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(SetupPath) });
-                    return 1;
-                }
-                C_Log.Print("AMDVbFlash setup not found: " + SetupPath);
+                AMDVbFlash_Task = System.Threading.Tasks.Task.Run(() => EX_Task.ExecuteTask(SetupPath, "", true, 0));
+                return 1;
             }
-            catch (Exception ex)
-            {
-                C_Log.Print("AMDVbFlash setup failed: " + ex.Message);
-            }
-            AMDVbFlash_Process = null;
+            C_Log.Print("AMDVbFlash setup not found: " + SetupPath);
+            AMDVbFlash_Task = null;
             return 0;
         }
 
         /// <summary>The setup's state as the support page polls it: 1 while it runs, 2 once it has ended or never started.</summary>
         internal byte RunAMDVbFlashStatus()
         {
-            return AMDVbFlash_Process != null && !AMDVbFlash_Process.HasExited ? (byte)1 : (byte)2;
+            return AMDVbFlash_Task != null && !AMDVbFlash_Task.IsCompleted ? (byte)1 : (byte)2;
         }
 
         internal void SendAction(string ActionData)
