@@ -1,9 +1,12 @@
 // Stand-in for the host application: loads the UI plug-ins named on the command line
 // (PluginHost "<path to plug-in dll>" ...), calls them in the host's order and shows their
-// features in one window. It hands in the platform information the host would (LCID 1033, the
-// registry root, the UI platform, the platform type, its own folder and Data folder, the board maker,
-// and every component the central server records in the registry with its ID and version), routes the commands plug-ins send to each
-// other by name, and joins the Cooling Wizard's modules to it. Like the host, it gives tabs only to
+// features in one window. It hands in the central server's platform information, asked for as the
+// suite's programs ask for it, with what the host itself decides set on it (display language 1033,
+// UI platform 1, its modules: every component the central server records in the registry with its
+// ID and version, then the loaded plug-ins it did not record; the Cooling Wizard's modules); where
+// the server does not answer, the values it finds itself (the registry root, the platform type, its
+// own folder and Data folder, the board maker). It routes the commands plug-ins send to each other
+// by name, and joins the Cooling Wizard's modules to it. Like the host, it gives tabs only to
 // plug-ins that have display names.
 using System;
 using System.Collections.Generic;
@@ -19,11 +22,14 @@ namespace PluginHost
     public static class Program
     {
         private const string CoolingWizard = "Cooling Wizard";
+        private static readonly byte[] CMD_PlatformInfo = { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x00, 0x02 };
         private static readonly Dictionary<string, IPlugin_UI> Plugins = new Dictionary<string, IPlugin_UI>();
 
         [STAThread]
         public static void Main(string[] args)
         {
+            // The host's application runs before any plug-in is created or asked for its names.
+            var app = new Application { ShutdownMode = ShutdownMode.OnMainWindowClose };
             foreach (string path in args)
             {
                 Assembly assembly = Assembly.LoadFrom(Path.GetFullPath(path));
@@ -33,11 +39,11 @@ namespace PluginHost
             }
 
             var modules = Plugins.Where(p => p.Key != CoolingWizard && p.Value is IPlugin_UI_CoolingWizard).Select(p => p.Key).ToList();
-            var platformInfo = new Struct_PlatformInfo
+            // The central server's platform information, as the suite's programs take it (009, 033);
+            // where it does not answer, what the host finds itself.
+            var platformInfo = EX_JSON.JSONDeSerializer<Struct_PlatformInfo>(C_Client.SendData(9999, CMD_PlatformInfo)) ?? new Struct_PlatformInfo
             {
-                DisplayLCID = 1033,
                 Path_Reg_Root = C_Registry.RootPath,
-                UI_Platform = 1,
                 // The type the central server detected and recorded (030's Program).
                 PlatformType = (Enum_Platform)C_Registry.GetKeyIntValue(@"Component\SDK", "PlatformType"),
                 // As 030's Program: its own folder, its Data folder, the board maker from the hardware config key.
@@ -45,28 +51,36 @@ namespace PluginHost
                 Path_Data = AppDomain.CurrentDomain.BaseDirectory + "Data\\",
                 Manufacturer = C_Registry.GetExternKeyValue(@"SYSTEM\HardwareConfig\Current", "BaseBoardManufacturer"),
                 VGAInfo = new List<Struct_VGAInfo>(),
-                ModuleInfo = new List<Struct_ModuleInfo>(),
-                CoolingWizard_Define = new CoolingWizard_Define
-                {
-                    Module = modules,
-                    Sort = modules.Select(m => 1).ToList(),
-                    IsSupport = modules.Select(m => false).ToList(),
-                },
             };
-            // Every component the central server recorded with its ID, then the loaded plug-ins it did not record.
+            // What the host itself decides: its display language and UI platform, its modules and the Cooling Wizard's.
+            platformInfo.DisplayLCID = 1033;
+            platformInfo.UI_Platform = 1;
+            platformInfo.ModuleInfo = new List<Struct_ModuleInfo>();
+            platformInfo.CoolingWizard_Define = new CoolingWizard_Define
+            {
+                Module = modules,
+                Sort = modules.Select(m => 1).ToList(),
+                IsSupport = modules.Select(m => false).ToList(),
+            };
+            // Every component the central server recorded with its ID, then the loaded plug-ins it did
+            // not record, each under an ID that no recorded component has.
             foreach (string name in C_Registry.GetSubKeyNames("Component") ?? new string[0])
             {
                 if (C_Registry.IsKeyNameExist(@"Component\" + name, "ID"))
                     AddModule(platformInfo, name, C_Registry.GetKeyIntValue(@"Component\" + name, "ID"));
             }
-            foreach (string name in Plugins.Keys.Select(RegistryName))
+            var recorded = Plugins.ToDictionary(p => p.Key, p => RecordedName(platformInfo, p.Key, p.Value));
+            int nextID = 1003;
+            foreach (string name in recorded.Values)
             {
-                if (!platformInfo.ModuleInfo.Any(m => m.Component == name))
-                    AddModule(platformInfo, name, 1003 + platformInfo.ModuleInfo.Count);
+                if (platformInfo.ModuleInfo.Any(m => m.Component == name))
+                    continue;
+                while (platformInfo.ModuleInfo.Any(m => m.ID == nextID))
+                    nextID++;
+                AddModule(platformInfo, name, nextID);
             }
             CS_CommonAPI.DataCenter.PlatformInfo = platformInfo;
 
-            var app = new Application { ShutdownMode = ShutdownMode.OnMainWindowClose };
             var tabs = new TabControl();
             var window = new Window { Title = "PluginHost", Width = 1280, Height = 800, Content = tabs };
 
@@ -76,7 +90,7 @@ namespace PluginHost
             var shown = new List<string>();
             foreach (KeyValuePair<string, IPlugin_UI> item in Plugins)
             {
-                item.Value.ComponentID(platformInfo.ModuleInfo.First(m => m.Component == RegistryName(item.Key)).ID);
+                item.Value.ComponentID(platformInfo.ModuleInfo.First(m => m.Component == recorded[item.Key]).ID);
                 item.Value.Transfer_StructData(platformInfo);
                 item.Value.Transfer_ToUI(Route);
                 if (item.Value.MainEntry() > 0 && item.Value.DisplayName()?.Length > 0)
@@ -121,15 +135,30 @@ namespace PluginHost
         }
 
         /// <summary>
-        /// The name a UI plug-in's component is recorded under: its component name, or that name
-        /// without the "UC_" prefix when only that key exists (071's "UC_Support" is the central
-        /// server's "Support", 073's "UC_Game Highlights" its "Game Highlights").
+        /// The recorded component a UI plug-in belongs to, as its code implies: its component name,
+        /// that name without the "UC_" prefix (071's "UC_Support" is the central server's "Support",
+        /// 073's "UC_Game Highlights" its "Game Highlights"), else its display name (035, "ALRODEX
+        /// Manager", shows, watches and sends to "LAN Manager"). None recorded: its component name.
         /// </summary>
-        private static string RegistryName(string name)
+        private static string RecordedName(Struct_PlatformInfo platformInfo, string name, IPlugin_UI plugin)
         {
-            if (name.StartsWith("UC_") && !C_Registry.IsKeyExist(@"Component\" + name) && C_Registry.IsKeyExist(@"Component\" + name.Substring(3)))
+            Func<string, bool> isRecorded = n => platformInfo.ModuleInfo.Any(m => m.Component == n);
+            if (isRecorded(name))
+                return name;
+            if (name.StartsWith("UC_") && isRecorded(name.Substring(3)))
                 return name.Substring(3);
-            return name;
+            string[] displayName;
+            try
+            {
+                displayName = plugin.DisplayName();
+            }
+            catch (Exception)
+            {
+                // Asked before the plug-in has its platform information, as the ID comes first: a
+                // display name built from it is not there yet.
+                displayName = null;
+            }
+            return displayName?.FirstOrDefault(isRecorded) ?? name;
         }
 
         /// <summary>
