@@ -208,16 +208,22 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 30, 60 }, set.SmartFAN_Info[0].Level_T);
         }
 
-        [Fact]
-        public void Takes_the_cooling_wizard_profile_of_this_board()
+        /// <summary>The engine of gaming board "Board X", for "user", with the Cooling Wizard installed and these fans first.</summary>
+        private static PluginClass StartCoolingWizard(params int[] fanIDs)
         {
             var plugin = Start(new Struct_PlatformInfo { MKT = "Board X", CurUser = "user", PlatformType = Enum_Platform.Gaming });
             C_Registry.SetKeyValue(@"Component\Cooling Wizard", "Version", "1.0");
             var fans = new int[15];
-            fans[0] = 1;
-            fans[1] = 4;
+            fanIDs.CopyTo(fans, 0);
             DataCenter.CC_Engine = new C_CC_Engine { SM_Cur = new Struct_CC_Engine { CurFanID = fans } };
             DataCenter.SupportMB = true;
+            return plugin;
+        }
+
+        [Fact]
+        public void Takes_the_cooling_wizard_profile_of_this_board()
+        {
+            var plugin = StartCoolingWizard(1, 4);
             string curve = "{\"Level_T\":\"" + Convert.ToBase64String(new byte[] { 30, 50, 70, 90 }) + "\",\"Level_D\":\"" + Convert.ToBase64String(new byte[] { 20, 40, 60, 100 }) + "\"}";
             string profiles = "[{\"Model\":\"Other\",\"Profile\":0,\"Content\":[{\"US_Mode\":3}]}," +
                               "{\"Model\":\"Board X\",\"Profile\":1,\"Content\":[{\"US_Mode\":3},{\"US_Mode\":2,\"CurMode\":[1,2],\"CurManualDuty\":[0,70],\"SmartFAN_Info\":[" + curve + "," + curve + "]}]}]";
@@ -238,12 +244,7 @@ namespace Suite.Tests
         public void Keeps_the_user_scenario_pages_fan_profiles_for_the_user_and_applies_them()
         {
             // 032 sends its profile list after 05 03 01 08 04 01 to the central server, which hands it on here.
-            var plugin = Start(new Struct_PlatformInfo { MKT = "Board X", CurUser = "user", PlatformType = Enum_Platform.Gaming });
-            C_Registry.SetKeyValue(@"Component\Cooling Wizard", "Version", "1.0");
-            var fans = new int[15];
-            fans[0] = 5;
-            DataCenter.CC_Engine = new C_CC_Engine { SM_Cur = new Struct_CC_Engine { CurFanID = fans } };
-            DataCenter.SupportMB = true;
+            var plugin = StartCoolingWizard(5);
             string profiles = "[{\"Model\":\"Board X\",\"Profile\":0,\"Content\":[{\"US_Mode\":2,\"CurMode\":[2],\"CurManualDuty\":[55]}]}]";
 
             Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 4, 1 }.Concat(Encoding.UTF8.GetBytes(profiles)).ToArray()));
