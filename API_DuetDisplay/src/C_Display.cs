@@ -2,18 +2,17 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Windows.Forms;
 using CS_CommonAPI;
 
 namespace API_Duet_Display
 {
     /// <summary>
-    /// The displays: how many there are, how Windows shows them (one, mirrored, extended), and
-    /// which one is the primary.
+    /// The displays, as the central server hands them (PlatformInfo.MonitorInfo): how many there
+    /// are, how Windows shows them (one, mirrored, extended), and which one is the primary.
     /// </summary>
     internal static class C_Display
     {
-        internal static int MonitorCount() => Screen.AllScreens.Length;
+        internal static int MonitorCount() => DataCenter.PlatformInfo.MonitorInfo.Count;
 
         /// <summary>
         /// The page's screen modes: "0" the first display only, "1" mirror, "2" extend, "3" the
@@ -30,30 +29,35 @@ namespace API_Duet_Display
         }
 
         /// <summary>
-        /// Makes the first display that is not the primary one the primary: every display keeps its
-        /// place relative to it, the new primary at (0, 0).
+        /// Makes the first display that is not the primary one (the primary is the one at (0, 0))
+        /// the primary: every display keeps its place relative to it, the new primary at (0, 0).
         /// </summary>
         internal static bool SwitchPrimary()
         {
-            Screen[] screens = Screen.AllScreens;
-            Screen primary = screens.FirstOrDefault(s => !s.Primary);
-            if (primary == null)
+            string[] names = DataCenter.PlatformInfo.MonitorInfo.Select(m => m.DisplayID).ToArray();
+            DEVMODE[] modes = new DEVMODE[names.Length];
+            for (int i = 0; i < names.Length; i++)
             {
-                return false;
-            }
-            bool ok = true;
-            foreach (Screen screen in screens)
-            {
-                DEVMODE mode = new DEVMODE { dmSize = (short)Marshal.SizeOf(typeof(DEVMODE)) };
-                if (!EnumDisplaySettings(screen.DeviceName, ENUM_CURRENT_SETTINGS, ref mode))
+                modes[i].dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
+                if (!EnumDisplaySettings(names[i], ENUM_CURRENT_SETTINGS, ref modes[i]))
                 {
                     return false;
                 }
-                mode.dmFields = DM_POSITION;
-                mode.dmPositionX = screen.Bounds.X - primary.Bounds.X;
-                mode.dmPositionY = screen.Bounds.Y - primary.Bounds.Y;
-                uint flags = CDS_UPDATEREGISTRY | CDS_NORESET | (screen == primary ? CDS_SET_PRIMARY : 0);
-                ok &= ChangeDisplaySettingsEx(screen.DeviceName, ref mode, IntPtr.Zero, flags, IntPtr.Zero) == DISP_CHANGE_SUCCESSFUL;
+            }
+            int next = Array.FindIndex(modes, m => m.dmPositionX != 0 || m.dmPositionY != 0);
+            if (next < 0)
+            {
+                return false;
+            }
+            int x = modes[next].dmPositionX, y = modes[next].dmPositionY;
+            bool ok = true;
+            for (int i = 0; i < names.Length; i++)
+            {
+                modes[i].dmFields = DM_POSITION;
+                modes[i].dmPositionX -= x;
+                modes[i].dmPositionY -= y;
+                uint flags = CDS_UPDATEREGISTRY | CDS_NORESET | (i == next ? CDS_SET_PRIMARY : 0);
+                ok &= ChangeDisplaySettingsEx(names[i], ref modes[i], IntPtr.Zero, flags, IntPtr.Zero) == DISP_CHANGE_SUCCESSFUL;
             }
             return ChangeDisplaySettingsEx(null, IntPtr.Zero, IntPtr.Zero, 0, IntPtr.Zero) == DISP_CHANGE_SUCCESSFUL && ok;
         }

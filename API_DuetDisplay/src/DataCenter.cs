@@ -28,11 +28,6 @@ namespace API_Duet_Display
         /// <summary>The app's process name, as duet.exe runs.</summary>
         internal const string ProcessName = "duet";
 
-        /// <summary>
-        /// Apple's USB vendor ID: a USB device whose ID holds it is the tablet the page looks for.
-        /// </summary>
-        internal const string AppleDeviceID = "VID_05AC";
-
         // The page's one-byte commands (UTF-8 text follows where it sends any).
         internal const byte Duet_Read_Xml = 1;
         internal const byte Duet_Read_ini = 2;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using CS_CommonAPI;
 using Microsoft.Win32;
@@ -58,7 +59,8 @@ namespace API_Duet_Display
         /// <summary>
         /// The page's one-byte commands, text after the byte. Files read come back as their text
         /// (empty when missing); the user-name command answers "1" while the app is closed, "0"
-        /// while it runs; the tablet list is the IDs a line each; the others answer 1 done, 2 not.
+        /// while it runs; the tablet list is the app's tablets' IDs a line each, from the folder
+        /// the page names; the others answer 1 done, 2 not.
         /// </summary>
         public byte[] Transfer_Command(byte[] SourceData)
         {
@@ -102,7 +104,7 @@ namespace API_Duet_Display
                         }
                         return DataCenter.Result_OK;
                     case DataCenter.Duet_Read_IpadList:
-                        return Text(DataCenter.AppleDeviceID + "\r\n");
+                        return Text(string.Concat(C_DuetApp.Tablets(text).Select(id => id + "\r\n")));
                     case DataCenter.Set_PlatformInfo:
                         DataCenter.UI_Platform = text;
                         return DataCenter.Result_OK;

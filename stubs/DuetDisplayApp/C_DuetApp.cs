@@ -23,5 +23,12 @@ namespace API_Duet_Display
             }
             return false;
         }
+
+        /// <summary>The USB IDs of the tablets the app knows (kept in its folder, how is not known).</summary>
+        internal static List<string> Tablets(string Folder)
+        {
+            Send("tablet list", Folder);
+            return new List<string>();
+        }
     }
 }

@@ -1,8 +1,12 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
 using CS_CommonAPI;
+using Microsoft.Win32;
+using Newtonsoft.Json.Linq;
 using Xunit;
+using CentralServer = PELRAVEL.CentralServer.DataCenter;
 
 namespace Suite.Tests
 {
@@ -29,6 +33,16 @@ namespace Suite.Tests
         {
         }
 
+        // Data\GameData.dat in the plug-in's folder (removed after), as the suite folder.
+        private static string WriteOnlineList(string Games, string Options = "")
+        {
+            string root = CentralServer.Path_SDK_Root + "Gaming Mode" + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(root + "Data");
+            File.WriteAllText(Path.Combine(root, "Data", "GameData.dat"), "{\"Data\":[" + Games + "],\"DefaultIcon\":[],\"Option\":[" + Options + "]}");
+            CentralServer.PlatformInfo.Path_Root = root;
+            return root;
+        }
+
         [Fact]
         public void A_users_game_is_added_listed_switched_and_deleted()
         {
@@ -53,6 +67,37 @@ namespace Suite.Tests
             finally
             {
                 File.Delete(game);
+            }
+        }
+
+        [Fact]
+        public void Other_pages_asking_for_the_game_data_get_the_list_with_its_options()
+        {
+            // 039's and 023's {00 01}: their option's index by its title, its flag in each game.
+            WriteOnlineList("{\"GUID\":\"g1\",\"Data\":[]}", "{\"Title\":\"Mystic Light\"},{\"Title\":\"Voice Command\"}");
+            JObject list = JObject.Parse(Encoding.UTF8.GetString(Send(new byte[] { 0, 1 })));
+            Assert.Equal("Voice Command", (string)list["Option"][1]["Title"]);
+            Assert.Equal("g1", (string)list["Data"][0]["GUID"]);
+            Assert.Equal(2, list["Data"][0]["Option"].Count());
+        }
+
+        [Fact]
+        public void A_game_recorded_under_the_32_bit_uninstall_key_is_installed()
+        {
+            string regName = "SuiteTests_" + Guid.NewGuid().ToString("N");
+            string uninstall = @"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\" + regName;
+            string root = WriteOnlineList("{\"GUID\":\"g1\",\"Data\":[{\"File\":\"game.exe\",\"RegName\":\"" + regName + "\"}]}");
+            File.WriteAllText(root + "game.exe", "");
+            try
+            {
+                Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + uninstall, "InstallLocation", root);
+                JToken game = JObject.Parse(Encoding.UTF8.GetString(Send(new byte[] { 0, 4 })))["Data"][0];
+                Assert.True((bool)game["Installed"]);
+                Assert.Equal(root + "game.exe", (string)game["FullPath"]);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(uninstall, false);
             }
         }
     }

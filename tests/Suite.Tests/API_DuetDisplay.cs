@@ -52,7 +52,6 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 5 }, "42")));
             Assert.Equal("2", C_Registry.GetKeyValue(@"Component\Duet\tester", "SelectId"));
 
-            Assert.Equal("VID_05AC\r\n", Encoding.UTF8.GetString(Send(Command(new byte[] { 8 }, Folder))));
             Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 7 }, Path.Combine(Folder, "duet.exe"))));
             Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 14 }, "9")));
         }
@@ -88,6 +87,18 @@ namespace Suite.Tests
                 File.Delete(data);
                 Registry.LocalMachine.DeleteSubKeyTree(uninstall, false);
             }
+        }
+
+        [Fact]
+        public void The_display_count_is_the_central_servers_monitor_list()
+        {
+            for (int i = 1; i <= 3; i++)
+            {
+                CentralServer.PlatformInfo.MonitorInfo.Add(new Struct_MonitorInfo { DisplayID = @"\\.\DISPLAY" + i });
+            }
+            Send(Command(new byte[] { 18 }, "tester"));
+            Assert.Equal(new byte[] { 1 }, Send(new byte[] { 6 }));
+            Assert.Equal(3, C_Registry.GetKeyIntValue(@"Component\Duet\tester", "MonitorCount"));
         }
     }
 }

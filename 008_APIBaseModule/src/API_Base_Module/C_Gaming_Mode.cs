@@ -19,7 +19,6 @@ namespace API_Base_Module
     internal class C_Gaming_Mode
     {
         private const string RegPath = @"Component\Base Module\GameData";
-        private const string UninstallPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
 
         internal bool existsGameingMode = false;
         internal bool isSupportTouchPad = false;
@@ -100,13 +99,13 @@ namespace API_Base_Module
                 GameDataV4.GameData_Main main = OnlineData?.List_GameData.FirstOrDefault(m => m.GUID == game.GUID);
                 foreach (GameDataV4.GameData_Main.GameData_Sub sub in main?.List_GameData_Sub ?? new List<GameDataV4.GameData_Main.GameData_Sub>())
                 {
-                    string location = string.IsNullOrEmpty(sub.RegName) ? "" : C_Registry.GetExternKeyValue(UninstallPath + sub.RegName, "InstallLocation");
-                    if (!string.IsNullOrEmpty(location) && !string.IsNullOrEmpty(sub.File) && File.Exists(Path.Combine(location, sub.File)))
+                    string fullPath = C_InstalledGame.InstallPath(sub.RegName, sub.File);
+                    if (fullPath != null)
                     {
                         game.File = sub.File;
                         game.RegName = sub.RegName;
                         game.Platform = sub.Platform;
-                        game.FullPath = Path.Combine(location, sub.File);
+                        game.FullPath = fullPath;
                         game.Icon = game.FullPath;
                         game.Installed = true;
                         break;
@@ -197,19 +196,7 @@ namespace API_Base_Module
             GameData.List_GameData.RemoveAll(g => string.IsNullOrEmpty(g.GUID) && string.Equals(g.FullPath, user.Path, StringComparison.OrdinalIgnoreCase));
             if (user.Atcion == "Add")
             {
-                GameData.List_GameData.Add(new GameData
-                {
-                    GUID = "",
-                    Display = Path.GetFileNameWithoutExtension(user.Path),
-                    File = Path.GetFileName(user.Path),
-                    FullPath = user.Path,
-                    Icon = user.Path,
-                    RegName = "",
-                    Description = "",
-                    Enabled = true,
-                    Installed = File.Exists(user.Path),
-                    Option = new bool[GameData.List_Option.Count]
-                });
+                GameData.List_GameData.Add(C_UserGame.Create(user.Path, GameData.List_Option.Count));
             }
             C_Registry.SetKeyValue(RegPath, "GameData", EX_JSON.JSONSerializer<Online_GameData>(GameData), RegistryValueKind.String);
             Parse_Status();
