@@ -15,18 +15,13 @@ namespace API_Gaming_Mode
     /// 094's: the online list (Data\GameData.dat under the suite folder) with each game marked
     /// installed when one of its entries' uninstall key leads to its file, the user's own games by
     /// path, and the choices kept under Component\Gaming Mode\GameData ("GameData" as JSON, and
-    /// "Enabled", which the page watches). The list and the online list are 058's types, as the
-    /// base module has them (Online_GameData, GameDataV4).
+    /// "Enabled", which the page watches).
     /// </summary>
     internal static class C_Gaming_Mode
     {
         private const string RegPath = @"Component\Gaming Mode\GameData";
 
-        /// <summary>
-        /// {00 04}: the whole list as the page parses it (UTF-8 JSON); also {00 01}, the game data
-        /// that 039 and 023 ask "Gaming Mode" for on desktops, as the base module answers it on
-        /// notebooks.
-        /// </summary>
+        /// <summary>{00 04} (and 039's and 023's {00 01}): the whole list as the page parses it (UTF-8 JSON).</summary>
         internal static byte[] GetAllData()
         {
             return Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(Load()));

@@ -93,9 +93,8 @@ namespace API_Gaming_Mode
                     // Reply is the single ASCII byte "1" as an acknowledgement.
                     return Encoding.ASCII.GetBytes("1");
                 }
-                // The game list of the gaming page (060), of 077's shortcuts and of the pages
-                // that read their option from it ({00 01}: 039, 023): the command's 2 bytes, then
-                // its UTF-8 text.
+                // The game list of the gaming page (060), of 077's shortcuts, 039 and 023: the
+                // command's 2 bytes, then its UTF-8 text.
                 if (SourceData.Length >= 2 && SourceData[0] == 0x00)
                 {
                     string Text = Encoding.UTF8.GetString(SourceData, 2, SourceData.Length - 2);
