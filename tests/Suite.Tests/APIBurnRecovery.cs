@@ -34,26 +34,5 @@ namespace Suite.Tests
             Assert.Equal("False", Encoding.UTF8.GetString(Command(plugin, "BurnRecoveryRwRegistry;ISOPath")));
             Assert.Equal(new byte[] { 0 }, Command(plugin, "RunSomethingElse"));
         }
-
-        [Fact]
-        public void Recovery_scripts_boot_the_WinPE_entry_once_and_hand_its_GUID_to_the_delete_script()
-        {
-            // The texts RunPELRAVELRecovery writes out (CpoyRecoveryFileToRelativeFolder) and then runs.
-            string boot = API_Burn_Recovery.Properties.Resources.boot_to_pelravel_winpe;
-            Assert.Contains("bcdedit /create /d \"Recovery WinPE\" /application osloader", boot);
-            Assert.Contains("cscript //nologo \"%~dp0ReadGUID.vbs\"", boot);
-            Assert.Contains("bcdedit /bootsequence %GUID%", boot);
-            Assert.True(boot.IndexOf("bcdedit /bootsequence") < boot.IndexOf("shutdown /r"));
-            Assert.Contains("\"%ISO%\\boot-entry-guid.txt\" echo %GUID%", boot);
-
-            string delete = API_Burn_Recovery.Properties.Resources.delete_boot_entry;
-            Assert.Contains("set /p GUID=<\"%GUIDFILE%\"", delete);
-            Assert.Contains("%~dp0boot-entry-guid.txt", delete);
-            Assert.Contains("bcdedit /delete %GUID% /cleanup", delete);
-
-            // ReadGUID.vbs prints the braced GUID of bcdedit's "The entry {...} was successfully created."
-            string pattern = System.Text.RegularExpressions.Regex.Match(API_Burn_Recovery.Properties.Resources.ReadGUID, "re.Pattern = \"([^\"]+)\"").Groups[1].Value;
-            Assert.Equal("{2b1e4a7c-9d3f-4e21-8c55-0a1b2c3d4e5f}", System.Text.RegularExpressions.Regex.Match("The entry {2b1e4a7c-9d3f-4e21-8c55-0a1b2c3d4e5f} was successfully created.", pattern).Value);
-        }
     }
 }

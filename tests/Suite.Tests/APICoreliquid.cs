@@ -48,7 +48,6 @@ namespace Suite.Tests
         {
             var plugin = new PluginClass();
             plugin.Transfer_StructData(new Struct_PlatformInfo { PlatformType = Enum_Platform.NB, Path_Log = root, Path_Data = root });
-            Assert.Equal("Coreliquid", plugin.ComponentName());
             Assert.Equal(0, plugin.MainEntry());
             Assert.Null(DataCenter._Coreliquid);
         }

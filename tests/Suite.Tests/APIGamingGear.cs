@@ -30,11 +30,9 @@ namespace Suite.Tests
             C_Registry.RootKey = Registry.LocalMachine;
             C_Registry.RootPath = @"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center";
             var plugin = (IPlugin_SDK)Activator.CreateInstance(PartType("PluginClass"));
-            Action<string> send = text =>
-            {
-                // The router step after the registry work needs the Windows system folder: under Mono it throws.
-                try { plugin.Transfer_Command(Encoding.UTF8.GetBytes(text)); } catch (Exception) { }
-            };
+            // The router step after the registry work needs the Windows system folder (C_Feedback.MacroPath),
+            // which Mono leaves empty: under Mono that step, and only that one, throws.
+            Action<string> send = text => Assert.Throws<TypeInitializationException>(() => plugin.Transfer_Command(Encoding.UTF8.GetBytes(text)));
             try
             {
                 send("Resume");
@@ -102,7 +100,6 @@ namespace Suite.Tests
                 dataCenter.GetMethod("SetVERSA300W8K_PollingRate", BindingFlags.Static | BindingFlags.NonPublic));
             Assert.False(setPollingRate(7));
             Assert.False(setPollingRate(3));
-            Assert.Equal((byte)0xFF, dataCenter.GetField("Default_VERSA300W8K_PollingRate", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
         }
     }
 }

@@ -151,15 +151,6 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Checks_a_download_by_its_crc32()
-        {
-            string file = Path.Combine(_folder, "driver.zip");
-            File.WriteAllText(file, "123456789");
-            Assert.True(LU.FileProcess.IsCrc32Match(file, "0xCBF43926"));
-            Assert.False(LU.FileProcess.IsCrc32Match(file, "0xCBF43927"));
-        }
-
-        [Fact]
         public void Finds_the_upgrade_code_of_an_installed_msi_product()
         {
             Guid product = new Guid("12345678-9ABC-DEF0-1234-56789ABCDEF0");

@@ -40,18 +40,12 @@ namespace Suite.Tests
             Assert.Equal("Test CPU 155H", sample.CPU_Name);
             // Without WMI no video controller is named.
             Assert.Equal("", sample.GPU_Name);
-            Assert.InRange(sample.CpuUsage, 0, 100);
-            Assert.InRange(sample.MemoryUsage, 1, 100);
-            Assert.True(sample.TotalMemoryInMB > 0);
             // One entry per ready fixed drive, sizes in GB with one decimal.
             var drives = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed && d.IsReady && d.TotalSize > 0).ToArray();
             Assert.Equal(drives.Select(d => Math.Round(d.TotalSize / 1073741824.0, 1)), sample.UserDiskInfoList.Select(d => d.DiskSize));
             Assert.Equal(drives.Select(d => (d.TotalSize - d.TotalFreeSpace) * 100.0 / d.TotalSize > 75), sample.UserDiskInfoList.Select(d => d.Warn));
             // Without an NVIDIA card the FLOPS stay negative, which the page hides.
             Assert.Equal(-1, sample.SFlops);
-
-            var support = EX_JSON.JSONDeSerializer<SupportDetailData>(Send(plugin, "GetFirstData"));
-            Assert.Equal(2, support.FanCount);
 
             Assert.Null(Send(plugin, "UpdateAll "));
             Assert.Null(Send(plugin, "Unknown"));

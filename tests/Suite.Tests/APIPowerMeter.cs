@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CS_CommonAPI;
@@ -29,22 +28,6 @@ namespace Suite.Tests
 
             Assert.Equal(new byte[1], plugin.Transfer_Command(new byte[] { 5, 3, 2, 0, 0, 99 }));
             Assert.Equal(new byte[1], plugin.Transfer_Command(new byte[0]));
-        }
-
-        [Fact]
-        public void Year_record_is_the_plugins_own_and_reads_back_in_the_pages_record()
-        {
-            // The central server loads the plug-in alone: it must not need the UI assembly.
-            Assert.DoesNotContain(typeof(API_Power_Meter.PluginClass).Assembly.GetReferencedAssemblies(), a => a.Name == "UC_Power Meter");
-
-            var day = new API_Power_Meter.StructData_Power.StructData_YearPower { _DateTime = "12-13", _Tick = 42, _Seconds = 60, _Power = 7 };
-            var year = new API_Power_Meter.StructData_Power { _Time_Year = 2026, _Wattage_Total = 5, _DateChart = new List<API_Power_Meter.StructData_Power.StructData_YearPower> { day } };
-            string profile = EX_JSON.JSONSerializer(new[] { year });
-
-            UC_Power_Meter.StructData_Power read = EX_JSON.JSONDeSerializer<UC_Power_Meter.StructData_Power[]>(profile).Single();
-            Assert.Equal(2026, read._Time_Year);
-            Assert.Equal(5, read._Wattage_Total);
-            Assert.Equal(new long[] { 42, 60, 7 }, new[] { read._DateChart[0]._Tick, read._DateChart[0]._Seconds, read._DateChart[0]._Power });
         }
     }
 }

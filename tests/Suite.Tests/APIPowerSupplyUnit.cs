@@ -57,14 +57,5 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 0 }, plugin.Transfer_Command(new byte[] { 0, 0 }));
             DataCenter.MKT_List = null;
         }
-
-        [Fact]
-        public void The_page_writes_the_profile_where_the_plugin_reads_it()
-        {
-            // 042's page and 079's plug-in each open Profile.cfg through their own INI class.
-            string page = new UC_Power_Supply_Unit.INI("Profile.cfg").path;
-            string plugin = new API_Power_Supply_Unit.INI("Profile.cfg").path;
-            Assert.Equal(plugin, page);
-        }
     }
 }

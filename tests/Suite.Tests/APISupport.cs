@@ -9,6 +9,43 @@ using Xunit;
 
 namespace Suite.Tests
 {
+    /// <summary>
+    /// The support page's (071) flash-tool setup, sent to the support plug-in (065) through the
+    /// central server's router as the page sends it; the page polls the status until it reads 2.
+    /// </summary>
+    public class APISupport_FlashTool_Tests : SdkBackendTests
+    {
+        private static readonly byte[] CMD_Common_RunAMDVbFlashSetup = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x03 };
+        private static readonly byte[] CMD_Common_RunAMDVbFlashStatus = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x04 };
+
+        public APISupport_FlashTool_Tests() : base("Support", false)
+        {
+        }
+
+        [Fact]
+        public void The_setup_the_page_names_runs_and_its_status_ends_the_pages_wait()
+        {
+            Assert.Equal(1, Initialized);
+            // A missing setup is refused and its status is at once "ended" (2), so the page stops polling.
+            Assert.Equal(new byte[] { 0 }, Send(Command(CMD_Common_RunAMDVbFlashSetup, "/nonexistent/AMDVbFlash.exe")));
+            Assert.Equal(new byte[] { 2 }, Send(CMD_Common_RunAMDVbFlashStatus));
+
+            string setup = Path.Combine(Path.GetTempPath(), "SuiteTests_AMDVbFlash.sh");
+            File.WriteAllText(setup, "#!/bin/sh\nsleep 1\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + setup).WaitForExit();
+            try
+            {
+                Assert.Equal(new byte[] { 1 }, Send(Command(CMD_Common_RunAMDVbFlashSetup, setup)));
+                Assert.Equal(new byte[] { 1 }, Send(CMD_Common_RunAMDVbFlashStatus));
+                Assert.True(Wait(() => Send(CMD_Common_RunAMDVbFlashStatus)[0] == 2));
+            }
+            finally
+            {
+                File.Delete(setup);
+            }
+        }
+    }
+
     /// <summary>The support plug-in (065): its start on the central server's base data and its commands.</summary>
     public class APISupport_Tests : IDisposable
     {
@@ -18,8 +55,6 @@ namespace Suite.Tests
         private static readonly byte[] CMD_LU_UpdateFinish = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x02, 0x06 };
         private static readonly byte[] CMD_LU_GC_Popup = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x02, 0x08 };
         private static readonly byte[] CMD_Store_Data_Get = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x02, 0x01, 0x01 };
-        private static readonly byte[] CMD_Common_RunAMDVbFlashSetup = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x03 };
-        private static readonly byte[] CMD_Common_RunAMDVbFlashStatus = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x04 };
 
         private readonly API_Support.PluginClass Plugin = new API_Support.PluginClass();
         private readonly Struct_PlatformInfo PlatformInfo = new Struct_PlatformInfo
@@ -80,23 +115,6 @@ namespace Suite.Tests
 
             // No update running: the status reply is the finish command.
             Assert.Equal(CMD_LU_UpdateFinish, Plugin.Transfer_Command(CMD_LU_UpdateStatus));
-        }
-
-        [Fact]
-        public void The_flash_tool_setup_runs_and_its_status_ends_the_pages_wait()
-        {
-            Assert.Equal(1, Start("{}"));
-            // A missing setup is refused and its status is at once "ended" (2), so the page stops polling.
-            Assert.Equal(new byte[] { 0 }, Plugin.Transfer_Command(CMD_Common_RunAMDVbFlashSetup.Concat(Encoding.UTF8.GetBytes("/nonexistent/AMDVbFlash.exe")).ToArray()));
-            Assert.Equal(new byte[] { 2 }, Plugin.Transfer_Command(CMD_Common_RunAMDVbFlashStatus));
-
-            string setup = Path.Combine(Path.GetTempPath(), "SuiteTests_AMDVbFlash.sh");
-            File.WriteAllText(setup, "#!/bin/sh\nsleep 1\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + setup).WaitForExit();
-            Assert.Equal(new byte[] { 1 }, Plugin.Transfer_Command(CMD_Common_RunAMDVbFlashSetup.Concat(Encoding.UTF8.GetBytes(setup)).ToArray()));
-            Assert.Equal(new byte[] { 1 }, Plugin.Transfer_Command(CMD_Common_RunAMDVbFlashStatus));
-            Assert.True(SdkBackendTests.Wait(() => Plugin.Transfer_Command(CMD_Common_RunAMDVbFlashStatus)[0] == 2));
-            File.Delete(setup);
         }
 
         [Fact]

@@ -25,18 +25,36 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Starts_and_answers_GetInfo_with_the_info_set_and_nothing_else()
+        public void GetInfo_answers_the_model_and_firmware_the_start_read_and_the_suites_version()
         {
-            var plugin = NewPlugin();
-            Assert.Equal(1005, plugin.MainEntry());
-
-            JObject info = JObject.Parse(Encoding.UTF8.GetString(Send(plugin, "GetInfo")));
-            foreach (string name in new[] { "MarketingName", "BiosVersion", "EcVersion", "ProductSerialNumber", "OsSerialNumber", "NB_SDK", "Common_SDK" })
+            const string bios = @"HKEY_LOCAL_MACHINE\HARDWARE\DESCRIPTION\System\BIOS";
+            C_Registry.RootKey = Registry.CurrentUser;
+            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
+            C_Registry.SetKeyValue(@"Component\SDK", "Version", "2.0.1.3", RegistryValueKind.String);
+            Registry.SetValue(bios, "SystemProductName", "Book 15 A1M");
+            Registry.SetValue(bios, "BIOSVersion", "E15A1IMS.10A");
+            Registry.SetValue(bios, "ECFirmwareMajorRelease", 1, RegistryValueKind.DWord);
+            Registry.SetValue(bios, "ECFirmwareMinorRelease", 7, RegistryValueKind.DWord);
+            try
             {
-                Assert.NotNull(info[name]);
+                var plugin = NewPlugin();
+                Assert.Equal(1005, plugin.MainEntry());
+
+                JObject info = JObject.Parse(Encoding.UTF8.GetString(Send(plugin, "GetInfo")));
+                Assert.Equal(new[] { "Book 15 A1M", "E15A1IMS.10A", "1.7", "2.0.1.3" },
+                    new[] { "MarketingName", "BiosVersion", "EcVersion", "Common_SDK" }.Select(name => (string)info[name]));
+                Assert.Equal(new byte[1], Send(plugin, "Unknown@1"));
+                Assert.Equal(new byte[1], plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 7, 0, 0, 6 }.Concat(Encoding.UTF8.GetBytes("1.0.34.0")).ToArray()));
             }
-            Assert.Equal(new byte[1], Send(plugin, "Unknown@1"));
-            Assert.Equal(new byte[1], plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 7, 0, 0, 6 }.Concat(Encoding.UTF8.GetBytes("1.0.34.0")).ToArray()));
+            finally
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"HARDWARE\DESCRIPTION\System\BIOS", true))
+                {
+                    foreach (string name in new[] { "SystemProductName", "BIOSVersion", "ECFirmwareMajorRelease", "ECFirmwareMinorRelease" })
+                        key.DeleteValue(name, false);
+                }
+                Registry.CurrentUser.DeleteSubKeyTree(C_Registry.RootPath, false);
+            }
         }
 
         [Fact]

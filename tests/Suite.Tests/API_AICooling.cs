@@ -4,14 +4,13 @@ using System.Text;
 using CS_CommonAPI;
 using Microsoft.Win32;
 using Xunit;
-using API_AI_Cooling;
 using ServerData = PELRAVEL.CentralServer.DataCenter;
 
 namespace Suite.Tests
 {
     /// <summary>
     /// The AI Cooling back end (API_AI Cooling.dll), loaded by the central server and sent 015's
-    /// six-byte commands through its router; then the fan sync's rules.
+    /// six-byte commands through its router.
     /// </summary>
     public class API_AICooling_Tests : SdkBackendTests
     {
@@ -84,30 +83,33 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void A_curve_gives_its_end_duties_outside_its_points_and_a_line_between_them()
+        public void With_the_sync_on_each_fan_of_the_applied_group_gets_the_higher_of_its_two_curves()
         {
-            var curve = new List<int[]> { new[] { 95, 35 }, new[] { 85, 25 }, new[] { 100, 50 } };
-            Assert.Equal(25, C_SyncFan.Duty(curve, 40));
-            Assert.Equal(30, C_SyncFan.Duty(curve, 90));
-            Assert.Equal(50, C_SyncFan.Duty(curve, 110));
-            Assert.Equal(0, C_SyncFan.Duty(new List<int[]>(), 90));
-        }
+            // The engine (016) answers the board's temperature and fan IDs (index 1 has none) and
+            // the graphics card's temperature; the duties it is sent are kept.
+            var sent = new List<string>();
+            API_AI_Cooling.DataCenter.Transfer_ToAPI = (Name, Data) =>
+            {
+                if (Data.SequenceEqual(API_AI_Cooling.DataCenter.CMD_CC_Engine_Data_Cur))
+                    return Encoding.UTF8.GetBytes("{\"TemperatureValue\":[90],\"CurFanID\":[1,0,4,5]}");
+                if (Data.SequenceEqual(API_AI_Cooling.DataCenter.CMD_VGA_Engine_GetCurDataV2))
+                    return Encoding.UTF8.GetBytes("[{\"Temp_C\":72}]");
+                lock (sent)
+                {
+                    sent.Add(Encoding.UTF8.GetString(Data, 8, Data.Length - 8));
+                }
+                return new byte[0];
+            };
+            Send(Page(1, "Mode,Manual"));
+            Assert.Equal(new byte[] { 0x01 }, Send(Page(7, "FanGroup;0;1;2;CPU;85,25,95,35,100,50,GPU;60,30,70,50,75,65,")));
+            Send(Page(5, "Control,1"));
 
-        [Fact]
-        public void Each_fan_of_a_group_takes_the_higher_curve_and_a_fan_in_two_groups_the_highest()
-        {
-            C_SyncFan.FanGroup applied = C_SyncFan.ParseApply("FanGroup;0;2;CPU;85,25,95,35,100,50,GPU;60,30,70,50,75,65,");
-            Assert.Equal(new[] { 0, 2 }, applied.Fans);
-            Assert.Equal(3, applied.CPU.Count);
-            Assert.Equal(new[] { 75, 65 }, applied.GPU[2]);
-
-            var quiet = new C_SyncFan.FanGroup { Fans = { 2, 3 }, CPU = { new[] { 50, 80 } } };
-            // Fan index 1 has no ID in the engine's list and is left out.
-            Dictionary<int, int> duties = C_SyncFan.Duties(new[] { 1, 0, 4, 5 }, 90, 72, new[] { applied, quiet });
-            Assert.Equal(56, duties[1]);
-            Assert.Equal(80, duties[4]);
-            Assert.Equal(80, duties[5]);
-            Assert.Equal(3, duties.Count);
+            // CPU 90 between 85 and 95 gives 30, GPU 72 between 70 and 75 gives 56: fans 1 and 4 take 56.
+            Assert.True(Wait(() => { lock (sent) { return sent.Count == 2; } }));
+            lock (sent)
+            {
+                Assert.Equal(new[] { "SetManualFAN;1;56;", "SetManualFAN;4;56;" }, sent);
+            }
         }
     }
 }

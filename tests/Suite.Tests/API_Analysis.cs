@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Data.Sqlite;
 using System.IO;
@@ -78,22 +77,6 @@ namespace Suite.Tests
                     Assert.Equal(1200, reader.GetDouble(45));
                 }
             }
-        }
-
-        [Fact]
-        public void A_process_graphics_load_is_its_busiest_engine_type_summed_over_its_engines()
-        {
-            var loads = API_Analysis.C_Sampler.GpuLoads(new Dictionary<string, double>
-            {
-                { "pid_10_luid_0x0_0x1_phys_0_eng_0_engtype_3D", 20 },
-                { "pid_10_luid_0x0_0x1_phys_0_eng_1_engtype_3D", 15 },
-                { "pid_10_luid_0x0_0x1_phys_0_eng_2_engtype_VideoDecode", 30 },
-                { "pid_20_luid_0x0_0x1_phys_0_eng_0_engtype_3D", 40 },
-                { "pid_30_luid_0x0_0x1_phys_0_eng_0_engtype_Copy", 0 },
-                { "_Total", 90 }
-            });
-            Assert.Equal(new[] { 20, 10 }, loads.Select(x => x.Key));
-            Assert.Equal(new[] { 40.0, 35.0 }, loads.Select(x => x.Value));
         }
 
         [Fact]

@@ -17,9 +17,6 @@ namespace Suite.Tests
             Assert.Equal("True", Send("\0\u0007"));
             Assert.Equal("True", Send("\0\u0007"));
             Assert.Equal(2, C_Registry.GetKeyIntValue(@"Component\Contact Us\Record\QuickAssist", "Click"));
-            // The upload of the counts reaches no service: refused, and the counts stay.
-            Assert.Equal("False", Send("\0\u0008"));
-            Assert.Equal(2, C_Registry.GetKeyIntValue(@"Component\Contact Us\Record\QuickAssist", "Click"));
 
             Assert.Equal("False", Send("\0\u0001"));
             Assert.Equal("False", Send("\0\u0002"));

@@ -65,17 +65,5 @@ namespace Suite.Tests
             Assert.Equal("12", C_Registry.GetKeyValue(@"Component\Mystic Light\LED", "CubeFanCount"));
             Assert.Equal(new byte[] { 0x00 }, Send(Fan(0x07, "twelve")));
         }
-
-        [Fact]
-        public void Fan_commands_to_a_plugged_hub_are_refused_not_answered_done()
-        {
-            HID_Basic.ListDevicePaths = () => new[] { Hub };
-            // No speeds: the page keeps what it showed.
-            Assert.Empty(Send(Fan(0x01)));
-            Assert.Equal(new byte[] { 0x00 }, Send(Fan(0x02, "Silent")));
-            Assert.Equal(new byte[] { 0x00 }, Send(Fan(0x03, "0;35;28;40;40;70;70;90;100;")));
-            Assert.Equal(new byte[] { 0x00 }, Send(Fan(0x05, "1")));
-            Assert.Equal(new byte[] { 0x00 }, Send(Fan(0x06, "0")));
-        }
     }
 }

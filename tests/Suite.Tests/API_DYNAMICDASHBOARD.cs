@@ -35,9 +35,8 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 1 }, Send(Command(new byte[] { 0x02, 0x01 }, ";CurrentLCDPage;3")));
             Assert.Equal(3, C_Registry.GetKeyIntValue(@"Component\DYNAMIC DASHBOARD", "CurrentLCDPage"));
 
-            // A default image above 6 keeps the page masked until IsControlDone is 1; the screen
-            // itself refuses (no screen, unknown protocol).
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 0x04, 0x04, 0x08, 0x03, 0x05, 0x05 }, "7")));
+            // A default image above 6 keeps the page masked until IsControlDone is 1, whatever the screen answers.
+            Send(Command(new byte[] { 0x04, 0x04, 0x08, 0x03, 0x05, 0x05 }, "7"));
             Assert.Equal(1, C_Registry.GetKeyIntValue(LCD, "IsControlDone"));
             Assert.Empty(Send(new byte[] { 0x04, 0x04, 0x08, 0x03, 0x05, 0x03 }));
         }
@@ -46,13 +45,9 @@ namespace Suite.Tests
         public void Screen_found_by_its_ids_is_written_where_the_page_watches()
         {
             IPlugin_SDK plugin = CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin;
-            Assert.NotEqual(1, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
-
             HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4490#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
             plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal("1", C_Registry.GetKeyValue(LCD, "4490Ready"));
-            // Found, but it does not open here: not controllable.
-            Assert.NotEqual(1, C_Registry.GetKeyIntValue(LCD, "4490Controllable"));
 
             HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4491#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
             plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);

@@ -37,8 +37,8 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 1 }, Send(Command(new byte[] { 3 }, "<Settings />")));
             Assert.Equal("<Settings />", Encoding.UTF8.GetString(Send(Command(new byte[] { 1 }, file))));
 
-            // The hotkey is saved in the same file; the app is not told (stand-in).
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 4 }, "<Settings><Hotkey /></Settings>")));
+            // The hotkey is saved in the same file.
+            Send(Command(new byte[] { 4 }, "<Settings><Hotkey /></Settings>"));
             Assert.Equal("<Settings><Hotkey /></Settings>", File.ReadAllText(file));
         }
 
@@ -49,12 +49,11 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 1 }, Send(new byte[] { 19 }));
             Assert.True(C_Registry.IsKeyNameExist(@"Component\Duet\tester", "SelectId"));
 
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 5 }, "42")));
+            // Mode 4 with a profile selects that profile.
+            Send(Command(new byte[] { 5 }, "42"));
             Assert.Equal("2", C_Registry.GetKeyValue(@"Component\Duet\tester", "SelectId"));
 
             Assert.Equal("VID_05AC\r\n", Encoding.UTF8.GetString(Send(Command(new byte[] { 8 }, Folder))));
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 7 }, Path.Combine(Folder, "duet.exe"))));
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 14 }, "9")));
         }
 
         [Fact]

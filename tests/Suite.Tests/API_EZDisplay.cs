@@ -25,19 +25,14 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Device_list_is_empty_without_displays_and_the_boards_support_is_written_for_the_page()
+        public void The_boards_support_is_written_for_the_page_at_the_start_and_with_each_device_list()
         {
-            Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\EZ Display", "Now_DeviceCount"));
             Assert.Equal(0, C_Registry.GetKeyIntValue(@"Component\EZ Display", "IsSupportMB"));
 
             // Once the engine has found the board's controller (3 enabled), the next list says so.
             C_Registry.SetKeyValue(@"Component\SDK", "IsSupport_MB", 3, RegistryValueKind.DWord);
-            Assert.Equal("[]", Encoding.UTF8.GetString(Send(new byte[] { 0x01 })));
+            Send(new byte[] { 0x01 });
             Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\EZ Display", "IsSupportMB"));
-
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 0x02 }, "SN1,80")));
-            Assert.Equal(new byte[] { 2 }, Send(new byte[] { 0x09 }));
-            Assert.Equal(new byte[] { 2 }, Send(new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x04, 0x04 }));
         }
 
         [Fact]

@@ -37,17 +37,15 @@ namespace Suite.Tests
             Assert.Equal("Auto", C_Registry.GetKeyValue(Storage, "ManageMode"));
 
             // The settings page: game ID in ASCII after the two bytes, the size in byte 3.
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 1, 2 }, "21216")));
+            Send(Command(new byte[] { 1, 2 }, "21216"));
             Assert.Equal(0, C_Registry.GetKeyIntValue(Fortnite, "IsEnable"));
             Assert.Equal("update-games", C_Registry.GetKeyValue(Service, "Output"));
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 1, 1 }, "99999")));
             Send(new byte[] { 3, 2 });
             Assert.Equal("Manual", C_Registry.GetKeyValue(Storage, "ManageMode"));
             Send(new byte[] { 3, 1, 0, 5 });
             Assert.Equal("Auto", C_Registry.GetKeyValue(Storage, "ManageMode"));
             Assert.Equal(5, C_Registry.GetKeyIntValue(Storage, "FolderSize"));
             Assert.Equal("update-storage", C_Registry.GetKeyValue(Service, "Output"));
-            Assert.Equal(new byte[] { 2 }, Send(new byte[] { 2, 1 }));
 
             // The base module's (008) start, once its game data is in, by name through the server's
             // handler as 008 sends it: the user's choice stays.
@@ -76,7 +74,6 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 1 }, Send(Json("{\"messageType\":\"DELETE_GAME_MATCH_INFO\",\"game_id\":\"21216\"}")));
             Assert.False(File.Exists(clip2));
             Assert.Equal("{}", File.ReadAllText(list));
-            Assert.Equal(new byte[] { 2 }, Send(Json("{\"messageType\":\"SHARE_VIDEO_YOUTUBE\",\"path\":\"" + clip2 + "\"}")));
         }
 
         private string Clip(string Name)

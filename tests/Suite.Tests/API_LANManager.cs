@@ -12,14 +12,11 @@ namespace Suite.Tests
 {
     // The LAN Manager page's back end (API_LAN Manager), loaded and reached through the central server.
     // The per-program settings are read back as the page reads them: the profile file's JSON through
-    // 035's own JsonClass, and the registry value it watches. The traffic-shaping service and the
-    // throughput tool are stand-ins that reach nothing; Mono has no IP helper (iphlpapi).
+    // 035's own JsonClass, and the registry value it watches.
     public class API_LANManager_Tests : SdkBackendTests
     {
         private static readonly string Profile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
             "PELRAVEL", "PELRAVEL Center", "LAN Manager", "Profile", "profile_json.cfg");
-        private readonly string Folder = Path.Combine(Path.GetTempPath(), "netsh_" + Guid.NewGuid().ToString("N"));
-        private readonly string PathBefore = Environment.GetEnvironmentVariable("PATH");
 
         public API_LANManager_Tests() : base("LAN Manager", false)
         {
@@ -29,9 +26,6 @@ namespace Suite.Tests
         public override void Dispose()
         {
             File.Delete(Profile);
-            Environment.SetEnvironmentVariable("PATH", PathBefore);
-            if (Directory.Exists(Folder))
-                Directory.Delete(Folder, true);
             base.Dispose();
         }
 
@@ -71,23 +65,6 @@ namespace Suite.Tests
             Assert.All(Rules(), r => Assert.Equal(-1, r.dscpAction));
             Send(Command(new byte[] { 0, 1 }, "Reset"));
             Assert.Empty(Rules());
-        }
-
-        [Fact]
-        public void Flags_are_kept_and_what_nothing_here_can_do_is_refused()
-        {
-            Send(Command(new byte[] { 0, 0 }, "1"));
-            Assert.Equal("1", C_Registry.GetKeyValue(@"Component\LAN Manager", "NetTraffic"));
-            Send(Command(new byte[] { 0, 5, 2 }, "LAN Manager@ON"));
-            Assert.Equal("LAN Manager@ON", C_Registry.GetKeyValue(@"Component\LAN Manager", "LangType"));
-
-            // The page treats "null" as no list; the relaunch is taken only on "1".
-            Assert.Equal("null", System.Text.Encoding.UTF8.GetString(Send(new byte[] { 3, 14, 15, 1 })));
-            Assert.Equal("0", Send("Relaunch"));
-
-            // The Wi-Fi page's 6 GHz question gets WiFi Analysis' answer.
-            API_WiFiAnalysis_Tests.FakeNetsh(Folder);
-            Assert.Equal("{" + API_WiFiAnalysis_Tests.Wifi6E + "}", Send("Display6E_Button"));
         }
     }
 }

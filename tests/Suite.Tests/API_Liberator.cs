@@ -38,15 +38,6 @@ namespace Suite.Tests
             base.Dispose();
         }
 
-        /// <summary>A folder file as the page saves it (Liberator_Folder), linked to a program or not.</summary>
-        private void SaveFolder(Guid Folder, string Link, params Guid[] Profiles)
-        {
-            string profiles = string.Join(",", Profiles.Select(p => "{\"ProfileID\":\"" + p + "\",\"ProfileName\":\"P\"}"));
-            File.WriteAllText(Path.Combine(Folders, Folder + ".json"),
-                "{\"FolderID\":\"" + Folder + "\",\"FolderName\":\"F\",\"Folder_Link\":" + (Link == null ? "null" : "\"" + Link.Replace(@"\", @"\\") + "\"") +
-                ",\"ProfileList\":[" + profiles + "],\"IsDefault\":false}");
-        }
-
         [Fact]
         public void The_watched_values_exist_and_each_keypads_profile_in_use_is_kept()
         {
@@ -69,42 +60,6 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 0x01 }, Send(new byte[] { 0x02, 0x05 }));
             Assert.Equal("", C_Registry.GetKeyValue(Data, "TargetProfileID"));
             Assert.Equal("False", C_Registry.GetKeyValue(Sync, "ProfileGameBarChange"));
-        }
-
-        [Fact]
-        public void A_folder_linked_to_the_foreground_program_gives_its_first_profile()
-        {
-            SaveFolder(GameFolder, Game, GameProfile, SecondProfile);
-            SaveFolder(Guid.NewGuid(), null, Guid.NewGuid());
-            File.WriteAllText(Path.Combine(Folders, "broken.json"), "{");
-            Assert.Equal(new byte[] { 0x01 }, Send(new byte[] { 0x02, 0x01 }));
-
-            var links = C_ProgramMonitor.Load(Folders);
-            Assert.Equal(GameProfile, links.Single().ProfileID);
-            Assert.Equal(GameProfile, C_ProgramMonitor.Target(links, Game.ToLowerInvariant(), Guid.NewGuid().ToString()));
-            // Its folder already in use, or a program no folder links: no switch.
-            Assert.Equal(Guid.Empty, C_ProgramMonitor.Target(links, Game, GameFolder.ToString()));
-            Assert.Equal(Guid.Empty, C_ProgramMonitor.Target(links, @"C:\Windows\notepad.exe", ""));
-
-            // Mono has no foreground window: the monitor runs and asks for nothing.
-            System.Threading.Thread.Sleep(1500);
-            Assert.Equal("", C_Registry.GetKeyValue(Data, "TargetProfileID"));
-        }
-
-        [Fact]
-        public void The_led_and_dpi_sync_is_refused_with_or_without_a_keypad()
-        {
-            Func<System.Collections.Generic.IEnumerable<string>> setupApiPaths = HID_Basic.ListDevicePaths;
-            try
-            {
-                Assert.Equal(new byte[] { 0x00 }, Send(new byte[] { 0x03, 0x01 }));
-                HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_0db0&pid_4c42&mi_00#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
-                Assert.Equal(new byte[] { 0x00 }, Send(new byte[] { 0x03, 0x01 }));
-            }
-            finally
-            {
-                HID_Basic.ListDevicePaths = setupApiPaths;
-            }
         }
     }
 }

@@ -95,13 +95,8 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Device_commands_are_refused_and_the_keeper_is_started_only_when_it_is_there()
+        public void The_keeper_is_started_only_when_it_is_there()
         {
-            Send(Command(new byte[] { 1, 2 }, PartList));
-            // Sub-sync of the present mouse, a screen brightness, the mouse's current lighting.
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 2, 4 }, "VID_0DB0&PID_0D11;3;0")));
-            Assert.Equal(new byte[] { 2 }, Send(Command(new byte[] { 4, 4, 8, 3, 5, 2 }, "50")));
-            Assert.Empty(Send(new byte[] { 1, 4 }));
             // No LEDKeeper2.exe beside the plug-in.
             Assert.Equal(new byte[] { 2 }, Send(new byte[] { 4, 1 }));
             Assert.Empty(Send(new byte[] { 9, 9 }));

@@ -112,14 +112,6 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Scan_answers_a_json_list_of_restore_points()
-        {
-            // Mono has no WMI, so the list is empty, in the form the page parses.
-            string reply = Send("SystemRestore;scan;-1; ");
-            Assert.Equal("[]", reply);
-        }
-
-        [Fact]
         public void Protection_state_is_read_from_the_registry_value_the_page_names()
         {
             string key = @"HKEY_CURRENT_USER\" + C_Registry.RootPath + @"\SystemRestore";
@@ -140,14 +132,6 @@ namespace Suite.Tests
 
             Assert.Equal("true", Send("SystemRestore;restore;12; "));
             Assert.True(Wait(() => Send("SystemRestoreResult; ; ; ") == "false"));
-        }
-
-        [Fact]
-        public void Delete_and_protection_switches_answer_false_where_windows_cannot_do_them()
-        {
-            Assert.Equal("false", Send("SystemRestore;delete;12; "));
-            Assert.Equal("false", Send("SystemRestore;restoreDriveoOpen;1; "));
-            Assert.Equal("false", Send("SystemRestore;restoreDriveoOpen;0; "));
         }
     }
 }

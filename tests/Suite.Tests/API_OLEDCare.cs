@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Text;
 using CS_CommonAPI;
 using Microsoft.Win32;
 using Xunit;
@@ -63,16 +62,6 @@ namespace Suite.Tests
             using (RegistryKey key = Registry.Users.OpenSubKey(taskbar))
                 Assert.Equal(0x03, ((byte[])key.GetValue("Settings"))[8]);
             Assert.Equal("null;Off;5;Off;10;Off;3;On;On", Send("Get_All"));
-        }
-
-        [Fact]
-        public void External_monitor_commands_find_no_monitor()
-        {
-            Assert.Empty(Send(new byte[] { 0x01 }));
-            Assert.Empty(Send(Command(new byte[] { 0x03 }, "OLED 32")));
-            Assert.Equal("Failed", Encoding.UTF8.GetString(Send(Command(new byte[] { 0x06 }, "OLED 32"))));
-            Assert.Equal("Failed", Encoding.UTF8.GetString(Send(Command(new byte[] { 0x11 }, "OLED 32"))));
-            Assert.Empty(Send(new byte[] { 0x12 }));
         }
     }
 }

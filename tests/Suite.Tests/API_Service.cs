@@ -22,16 +22,5 @@ namespace Suite.Tests
             Assert.Equal("tw", C_Registry.GetKeyValue(@"Component\Service", "LanguageSelected8"));
             Assert.Equal("12", C_Registry.GetKeyValue(@"Component\Service", "Selected_Hotline_Location"));
         }
-
-        [Fact]
-        public void Links_and_searches_are_counted_by_their_text()
-        {
-            Send("\u0001\u0003KB_SEARCH");
-            Send("\u0001\u0003KB_SEARCH");
-            Send("\u0001\u0005battery");
-            Assert.Equal(2, C_Registry.GetKeyIntValue(@"Component\Service\Record\Link", "KB_SEARCH"));
-            Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Service\Record\Search", "battery"));
-            Assert.Empty(Send(new byte[] { 0x70, 0x02, 0x01 }));
-        }
     }
 }

@@ -1,19 +1,24 @@
+extern alias API_Engine;
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using CS_CommonAPI;
 using Xunit;
 using API_System_Diagnosis;
+using Engine = API_Engine::API_Engine;
 using ServerData = PELRAVEL.CentralServer.DataCenter;
 
 namespace Suite.Tests
 {
     /// <summary>
     /// The desktop System Diagnosis back end (API_System Diagnosis.dll), loaded by the central
-    /// server and sent 043's two-byte codes through its router; then the disk lists in the form
-    /// 043's page splits them.
+    /// server and sent 043's two-byte codes through its router.
     /// </summary>
     public class API_SystemDiagnosis_Tests : SdkBackendTests
     {
@@ -82,14 +87,15 @@ namespace Suite.Tests
         [Fact]
         public void Each_disk_list_carries_the_kind_prefix_the_page_strips()
         {
+            // The disks a scan leaves (Mono has no storage management to find them).
             var disks = new List<C_Disk>
             {
                 new C_Disk { Kind = "SSD", Model = "Fast, Drive", Temperature = "41", LifeCycle = 97, TotalMB = 476940, FreeMB = 238470, BusType = 17, Letters = { "C:", "D:" } },
                 new C_Disk { Kind = "HDD", Model = "Big", TotalMB = 1000, FreeMB = 250, BusType = 11 },
                 new C_Disk { Kind = "RAD", Model = "Volume", TotalMB = 2000, FreeMB = 1000, BusType = 8 }
             };
-            string data = C_Feedback.GetData(disks);
-            Dictionary<string, string[]> lists = data.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+            typeof(C_Disk).Assembly.GetType("API_System_Diagnosis.DataCenter").GetField("Disks", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, disks);
+            Dictionary<string, string[]> lists = Code(0x03).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
                 .ToDictionary(x => x.Split('=')[0], x => x.Split('=')[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
 
             Assert.Equal("3", lists["DiskCount"].Single());
@@ -101,7 +107,61 @@ namespace Suite.Tests
             Assert.Equal(new[] { "SSD_50", "HDD_75", "RAD_50" }, lists["SizeUsage"]);
             Assert.Equal(new[] { "SSD_238470", "HDD_750", "RAD_1000" }, lists["UseSize"]);
             Assert.Equal(new[] { "SSD_NVMe", "HDD_SATA", "RAD_RAID" }, lists["TransferMode"]);
-            Assert.Equal("SSD_C:D:,HDD_,RAD_,", C_Disk.List(disks, x => string.Concat(x.Letters)));
+            Assert.Equal("SSD_C:D:,HDD_,RAD_,", Code(0x09));
+
+            Assert.Equal("True", Code(0x02));
+            Assert.Equal("0", Code(0x05));
+        }
+
+        [Fact]
+        public void The_load_reply_gives_the_disk_counters_load_capped_at_100()
+        {
+            // The disk time counter that the page's load gauge reads (Mono has none: made here, for
+            // this process only).
+            if (!PerformanceCounterCategory.Exists("PhysicalDisk"))
+            {
+                var counters = new CounterCreationDataCollection { new CounterCreationData("% Disk Time", "", PerformanceCounterType.NumberOfItems32) };
+                PerformanceCounterCategory.Create("PhysicalDisk", "", PerformanceCounterCategoryType.MultiInstance, counters);
+            }
+            var disk = new PerformanceCounter("PhysicalDisk", "% Disk Time", "_Total", false) { RawValue = 37 };
+            try
+            {
+                Assert.Equal("True", Code(0x06));
+                Assert.Equal(2, C_Registry.GetKeyIntValue(Reg, "Performance_init"));
+                // The page splits the reply at '|' and strips each part's name.
+                Assert.StartsWith("Disk Usage:37|RAM Usage:", Code(0x07));
+                disk.RawValue = 250;
+                Assert.StartsWith("Disk Usage:100|RAM Usage:", Code(0x07));
+            }
+            finally
+            {
+                disk.RawValue = 0;
+                disk.Dispose();
+            }
+        }
+
+        [Fact]
+        public void Free_up_memory_answers_the_engines_freed_megabytes_in_the_form_the_page_reads()
+        {
+            // The engine (016) beside it, as the loader records it; the page's request goes to it
+            // through the central server's "Kernel" route.
+            ServerData.DynamicLoading.List_IPlugin_SDK.Add(new PELRAVEL.CentralServer.Struct_IPlugin_SDK { ComponentName = "Engine", ID = 1001, _IPlugin = new Engine.PluginClass(), Initialized = 1 });
+            ServerData.IPlugin_Engine_Index = ServerData.DynamicLoading.List_IPlugin_SDK.Count - 1;
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                // Mono trims no working set, so the figure is the rise in available memory over the
+                // trim, never below 0, with at most two decimals and a point whatever the culture.
+                string freed = Code(0x22);
+                double megabytes = double.Parse(freed, CultureInfo.InvariantCulture);
+                Assert.True(megabytes >= 0);
+                Assert.Equal(megabytes.ToString("0.##", CultureInfo.InvariantCulture), freed);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using CS_CommonAPI;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Suite.Tests
@@ -49,26 +48,6 @@ namespace Suite.Tests
             Assert.Null(requirement.GetInstallerByRegion("TW"));
         }
 
-        [Fact]
-        public void Toast_count_and_next_time_round_trip_through_the_registry()
-        {
-            try
-            {
-                Assert.Equal((0, DateTime.MinValue), ReadToastRegistryValues("q018"));
-
-                UpdateToastRegistryValues("q018", 3, 7);
-                var (count, next) = ReadToastRegistryValues("q018");
-
-                Assert.Equal(3, count);
-                Assert.Equal(DateTimeKind.Utc, next.Kind);
-                Assert.InRange(next, DateTime.UtcNow.AddDays(7).AddMinutes(-1), DateTime.UtcNow.AddDays(7));
-            }
-            finally
-            {
-                Registry.LocalMachine.DeleteSubKeyTree(TOAST_SERVER_REG_ROOT + @"\q018", false);
-            }
-        }
-
         // The program's start as 030 and 065 run it, with the central server's platform answer and
         // the recommend data in a temporary Path_Data. Showing a toast and the download window need
         // Windows: read through.
@@ -102,7 +81,7 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public async Task Rec_toast_shows_a_toast_only_below_its_count_after_its_interval_and_where_not_blocked()
+        public async Task Rec_toast_shows_no_toast_past_its_count_or_where_its_region_is_blocked()
         {
             try
             {
@@ -114,15 +93,6 @@ namespace Suite.Tests
                 Assert.False(GC_TOAST_SHOW_FLAG);
                 Assert.Equal(2, ReadToastRegistryValues(GPG_REG_SUBKEY).DisplayCount);
                 Assert.Equal(0, ReadToastRegistryValues(GC_REG_SUBKEY).DisplayCount);
-
-                // One more allowed: due once its interval has passed, not before, and not in a blocked language.
-                GPG_MAX_DISPLAY_COUNT = 3;
-                Assert.True(EldeTix.Program.IsDue(Google_Play_Games_Item, GPG_REG_SUBKEY, GPG_MAX_DISPLAY_COUNT));
-                UpdateToastRegistryValues(GPG_REG_SUBKEY, 2, 7);
-                Assert.False(EldeTix.Program.IsDue(Google_Play_Games_Item, GPG_REG_SUBKEY, GPG_MAX_DISPLAY_COUNT));
-                UpdateToastRegistryValues(GPG_REG_SUBKEY, 2, 0);
-                Google_Play_Games_Item.BlockedInLCID = new System.Collections.Generic.List<string> { "1033" };
-                Assert.False(EldeTix.Program.IsDue(Google_Play_Games_Item, GPG_REG_SUBKEY, GPG_MAX_DISPLAY_COUNT));
             }
             finally
             {

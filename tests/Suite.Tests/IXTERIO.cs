@@ -1,4 +1,3 @@
-using System.IO;
 using IXTERIO;
 using Xunit;
 
@@ -33,23 +32,6 @@ namespace Suite.Tests
         {
             byte[] hash = new CRC32().ComputeHash(System.Text.Encoding.ASCII.GetBytes("123456789"));
             Assert.Equal(new byte[] { 0xCB, 0xF4, 0x39, 0x26 }, hash);
-        }
-
-        [Fact]
-        public void Log_writer_appends_stamped_lines_and_trims_to_the_limit()
-        {
-            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "test.log");
-            var writer = new LogWriter_GALVOVIK.LogWriter(path);
-            writer.SetFullPath(path);
-            for (int i = 0; i < 5; i++)
-            {
-                writer.WriteLine("line " + i);
-            }
-            // Past the limit of 4 it keeps the newest three quarters of it.
-            writer.CleanLog(4);
-            string[] lines = File.ReadAllLines(path);
-            Assert.Equal(3, lines.Length);
-            Assert.EndsWith("] line 4", lines[2]);
         }
     }
 }

@@ -3,7 +3,6 @@ extern alias UC_Gaming_Mode;
 
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -104,20 +103,23 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void The_start_gives_the_knob_controllers_log_LanneRias_file_so_the_hardware_monitor_starts()
+        public void The_start_gives_the_knob_controllers_log_LanneRias_file_so_the_hardware_monitor_runs()
         {
             // As in a fresh process: the knob controller's log has no file until the start sets it.
             typeof(Class_Log).GetField("Path_Log_File", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, string.Empty);
             Environment.SetEnvironmentVariable("CS_COMMONAPI_PORT", "47683");
-            // The engine answers that its service is running, so the monitor's start-up task ends at once.
-            C_Server.Start(request => new byte[] { 1 });
+            // The engine's board readings; any other request is answered "running", so the monitor's
+            // start-up task ends at once.
+            byte[] board = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(new Struct_CC_Engine { MBSupport = 3, CPUusage = new float[] { 12 }, CurFanSpeed = new float[] { 900, 1800 }, TemperatureValue = new[] { 61 } }));
+            C_Server.Start(request => request.Data.SequenceEqual(new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x00, 0x01 }) ? board : new byte[] { 1 });
             try
             {
                 // App.Application_Startup (WPF, read through), then the window's Initial().
                 Class_Log.Class_Log_Init(C_API.C_Log.Log_FilePath);
                 HWMonitor.Init();
 
-                Assert.Contains("HWMonitor Init Finish", File.ReadAllText(C_API.C_Log.Log_FilePath));
+                // The monitor's loop takes the engine's readings for the panel.
+                Assert.True(SpinWait.SpinUntil(() => HWMonitor.CPU_Temp == 61, 5000));
             }
             finally
             {

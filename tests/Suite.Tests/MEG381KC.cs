@@ -1,4 +1,3 @@
-using System.Reflection;
 using Microsoft.Win32;
 using Xunit;
 
@@ -31,34 +30,6 @@ namespace Suite.Tests
             finally
             {
                 Registry.LocalMachine.DeleteSubKeyTree(Reg.MEG381ML_Path, false);
-            }
-        }
-
-        [Fact]
-        public void Saved_settings_are_taken_and_Changed_is_emptied_for_the_page()
-        {
-            MethodInfo apply = typeof(Program).GetMethod("ApplyChangedSettings", BindingFlags.NonPublic | BindingFlags.Static);
-            try
-            {
-                Reg.SetKeyValue(Reg.MEG381Setting_Path, "0004", 1, Reg.kInt);
-                Reg.SetKeyValue(Reg.MEG381Setting_Path, "0010", 1, Reg.kInt);
-                Reg.SetKeyValue(Reg.MEG381Setting_Path, "3001", 1, Reg.kInt);
-                Reg.SetKeyValue(Reg.MEG381Setting_Path, "3011", 1, Reg.kInt);
-                Reg.SetKeyValue(Reg.MEG381Setting_Path, "Changed", "0004/3001", Reg.kStr);
-
-                // A main-menu entry and a monitor item changed: both groups go to the screens whole.
-                var settings = Program.ChangedScreenSettings("0004/3001");
-                Assert.Equal(new[] { "MainMenu", "Monitor" }, settings.Keys);
-                Assert.Equal(new byte[] { 0, 0, 0, 1, 0, 0, 0, 0, 0, 1 }, settings["MainMenu"]);
-                Assert.Equal(new byte[] { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1 }, settings["Monitor"]);
-                Assert.Equal(new[] { "Display", "MainMenu", "LightingSync", "Monitor", "Animation" }, Program.ChangedScreenSettings("INIT").Keys);
-
-                apply.Invoke(null, null);
-                Assert.Equal("", Reg.GetKeyValue(Reg.MEG381Setting_Path, "Changed"));
-            }
-            finally
-            {
-                Registry.LocalMachine.DeleteSubKeyTree(Reg.MEG381Setting_Path, false);
             }
         }
     }

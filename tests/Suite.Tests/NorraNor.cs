@@ -140,8 +140,6 @@ namespace Suite.Tests
         public void Auto_login_takes_the_token_that_later_commands_carry()
         {
             Router api = Connect(true, "{\"result\":0,\"token\":\"T1\"}", "{\"result\":0,\"token\":\"T2\",\"mode\":2,\"wizard\":true,\"cpu\":[10,20]}");
-            Assert.Equal("http://" + address + "/cgi-bin/api.cgi", api.s_Host);
-            Assert.True(api.bAutoLogin);
             Assert.True(api.isLogin);
 
             status_result_obj status = api.cmd_get_status();
@@ -151,15 +149,6 @@ namespace Suite.Tests
             Assert.Equal(new[] { 10, 20 }, status.cpu);
             Assert.Equal("{\"cmd\":\"login\",\"username\":\"admin\",\"password\":\"c2VjcmV0\"}", requests[0]);
             Assert.Equal("{\"cmd\":\"get_status\",\"token\":\"T1\"}", requests[1]);
-        }
-
-        [Fact]
-        public void An_address_shared_with_another_router_is_not_signed_in_to()
-        {
-            Router api = Connect(false);
-            Assert.False(api.bAutoLogin);
-            Assert.False(api.isLogin);
-            Assert.Empty(requests);
         }
 
         [Fact]

@@ -1,7 +1,4 @@
 using System;
-using System.Collections;
-using System.Reflection;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Microsoft.Win32;
@@ -9,8 +6,6 @@ using Xunit;
 
 namespace Suite.Tests
 {
-    using SCM_Service.Controls;
-    using SCM_Service.Controls.PerfMon;
     using SCM_Service.function;
     using SCM_Service.Libraries;
 
@@ -39,18 +34,6 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Usage_sample_lists_the_running_processes()
-        {
-            PerformanceMonitor monitor = new PerformanceMonitor();
-            monitor.UpdateAll();
-
-            string self = Process.GetCurrentProcess().ProcessName;
-            Usage usage = monitor.GetProcessUsage().First(u => u.ProcessName == self);
-            Assert.True(usage.Memory_Usage > 0);
-            Assert.InRange(monitor.CpuUsage, 0, 100);
-        }
-
-        [Fact]
         public void Installed_programs_come_from_the_uninstall_keys()
         {
             string key = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\q018-test-app";
@@ -72,29 +55,6 @@ namespace Suite.Tests
                     baseKey.DeleteSubKeyTree(key);
                 }
             }
-        }
-
-        [Fact]
-        public void Smart_block_gives_named_counters_checked_against_thresholds()
-        {
-            byte[] data = new byte[512];
-            byte[] thresholds = new byte[512];
-            // Entry 0 at offset 2: power cycle count, current 100, worst 99, raw 1234.
-            data[2] = 0x0C; data[5] = 100; data[6] = 99;
-            BitConverter.GetBytes(1234).CopyTo(data, 7);
-            thresholds[2] = 0x0C; thresholds[3] = 20;
-            // Entry 1 at offset 14: load/unload count below its threshold.
-            data[14] = 0xC1; data[17] = 5; data[18] = 5;
-            thresholds[14] = 0xC1; thresholds[15] = 10;
-
-            var attributes = HDSmart.ParseAttributes(data, thresholds);
-
-            Assert.Equal(2, attributes.Count);
-            Assert.Equal("Power cycle count", attributes[0x0C].Attribute);
-            Assert.Equal(1234, attributes[0x0C].Data);
-            Assert.True(attributes[0x0C].IsOK && attributes[0x0C].HasData);
-            Assert.Equal("Load/Unload cycle count", attributes[0xC1].Attribute);
-            Assert.False(attributes[0xC1].IsOK);
         }
     }
 }

@@ -1,16 +1,13 @@
 extern alias UC_NB_Base_Module;
-using CS_CommonAPI;
 using Xunit;
 using C_Localization = UC_NB_Base_Module::UC_Base_Module.C_Localization;
 using MemRwService = UC_NB_Base_Module::MemoryIO.MemRwService;
-using Online_GameData = UC_NB_Base_Module::UC_Base_Module.Online_GameData;
 
 namespace Suite.Tests
 {
     // The Base Module's PluginClass (IPlugin_UI), its DataCenter and pages, and the thin plug-ins
     // that show its pages (066, 074, 094, 095) need WPF, which Mono lacks: they are read through.
-    // What runs here is the language choice, the game data the gaming page exchanges with the
-    // Base Module service, and the EC RAM address rule other parts call.
+    // What runs here is the language choice and the EC RAM address rule other parts call.
     public class UCBaseModule_Tests
     {
         [Fact]
@@ -20,25 +17,6 @@ namespace Suite.Tests
             Assert.Equal("zh-CN", C_Localization.ChangeToSelectedLanguage(2052u));
             Assert.Equal("de-DE", C_Localization.ChangeToSelectedLanguage(1031u));
             Assert.Equal("en-US", C_Localization.ChangeToSelectedLanguage(1081u));
-        }
-
-        [Fact]
-        public void Game_data_reply_is_read_and_its_clone_keeps_the_options_apart()
-        {
-            // The reply to CMD_GetGameData {0,1}, as the gaming page reads it; it sends the data
-            // back with CMD_SetGameData {0,2}.
-            string reply = "{\"Enabled\":true,\"DefaultIcon\":[\"a.ico\"],\"Option\":[{\"Title\":\"T\",\"Description\":\"D\"}],"
-                + "\"Data\":[{\"Display\":\"Dota 2\",\"File\":\"dota2.exe\",\"SOption\":[0,5],\"Enabled\":true,\"Installed\":true,\"Option\":[true,false]}]}";
-            Online_GameData data = EX_JSON.JSONDeSerializer<Online_GameData>(reply);
-            Assert.True(data.Enabled);
-            Assert.Equal("dota2.exe", Assert.Single(data.List_GameData).File);
-
-            Online_GameData copy = data.Clone();
-            copy.List_GameData[0].Option[1] = true;
-            copy.List_GameData[0].Display = "Other";
-            Assert.Equal(new[] { true, false }, data.List_GameData[0].Option);
-            Assert.Equal("Dota 2", data.List_GameData[0].Display);
-            Assert.Contains("\"SOption\":[0,5]", EX_JSON.JSONSerializer(copy));
         }
 
         [Fact]

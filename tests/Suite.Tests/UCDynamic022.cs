@@ -9,8 +9,8 @@ namespace Suite.Tests
 {
     // 022's plug-in (UC_Knowledge Base) shares the namespace UC_Dynamic with other parts and its
     // AssemblyName has a space: types by reflection. The page and PluginClass need WPF, which Mono
-    // lacks; they are read through. What runs here is the page's search: the language code, the signed
-    // FAQ query (081's request) and the title clean-up.
+    // lacks; they are read through. What runs here is the page's search: the language code, the FAQ
+    // query (081's signed request, tested there) and the title clean-up.
     public class UCDynamic022_Tests
     {
         static readonly Assembly Asm = Assembly.Load("UC_Knowledge Base");
@@ -30,7 +30,7 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public async Task Search_posts_the_signed_FAQ_query_as_the_Service_page_does_and_lists_the_articles()
+        public async Task Search_lists_the_articles_the_FAQ_service_answers_with_their_titles_cleaned()
         {
             using (HttpListener listener = UCDynamic045_Tests.Listen(out string url))
             {
@@ -39,10 +39,7 @@ namespace Suite.Tests
                 string lang = (string)Call("ChangeToSelectedLanguage", 1028u);
                 IList faqs = (IList)Call("QueryServer", "common", lang, "wi fi", Settings(url));
 
-                var (headers, body) = await served;
-                Assert.Equal("{\"product_name\":\"common\",\"lang\":\"tw\",\"keyword\":\"wi fi\"}", body);
-                Assert.Equal(new[] { "common", "tw", "wi fi" }, new[] { headers["product_name"], headers["lang"], headers["keyword"] });
-                Assert.StartsWith("AWS4-HMAC-SHA256 Credential=", headers["Authorization"]);
+                await served;
                 dynamic faq = Assert.Single(faqs);
                 Assert.Equal("Wi-Fi drops", Call("StripHTML", (string)faq.title));
                 Assert.Equal("2024-01-02", faq.publishdate);

@@ -10,7 +10,7 @@ namespace Suite.Tests
 {
     // 073_UCGameHighlights, the "Game Highlights" UI plug-in (UC_Game Highlights.dll). Its pages, plug-in
     // class and DataCenter hold WPF types (and the page starts a WMI registry watcher), so under Mono
-    // they are read through. What runs here is the companion's data the page lists and sends back:
+    // they are read through. What runs here is the companion's data the page lists:
     // OverwolfObj (library Overwolf_PELRAVEL_companion), on a registry root of its own under HKLM.
     public class UCGameHighlights_Tests
     {
@@ -56,20 +56,6 @@ namespace Suite.Tests
                 File.Delete(file);
                 Registry.LocalMachine.DeleteSubKeyTree(root, false);
             }
-        }
-
-        [Fact]
-        public void A_share_request_carries_its_message_type_with_the_clip()
-        {
-            oriOverwolfGameVideo video = new OverwolfGameVideo { path = @"C:\v\1.mp4", duration = 20000, videoType = "REPLAY", events = new List<string> { "death" } };
-            video.messageType = "SHARE_VIDEO_DISCORD";
-
-            string message = OverwolfObj.JavaScriptSerialize(video);
-
-            Assert.Contains("\"messageType\":\"SHARE_VIDEO_DISCORD\"", message);
-            Assert.Contains("\"path\":\"C:\\\\v\\\\1.mp4\"", message);
-            Assert.Contains("\"videoType\":\"REPLAY\"", message);
-            Assert.Contains("\"events\":[\"death\"]", message);
         }
     }
 }

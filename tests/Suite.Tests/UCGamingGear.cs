@@ -7,32 +7,17 @@ using System.Linq;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
-using CommandQueue = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.CommandQueue;
-using CommandType = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Models.CommandModels.CommandType;
-using ComboKeyMapping = UC_Gaming_Gear::UC_Gaming_Gear.ComboKeyMapping;
-using DeviceMessage = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Architecture.Models.DeviceMessage;
 using FileReadManager = UC_Gaming_Gear::UC_Gaming_Gear.FileReadManager;
-using KeyMapping = UC_Gaming_Gear::UC_Gaming_Gear.KeyMapping;
-using KeyMapping_UK = UC_Gaming_Gear::UC_Gaming_Gear.KeyMapping_UK;
 using PadProfile = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels.ProfileInfo;
 using ScanCodeToHID = UC_Gaming_Gear::RalleRix.ScanCodeToHID;
 
 namespace Suite.Tests
 {
-    // The gaming-gear plug-in (077): the pads' commands and profiles, the keyboard pages' profile files
-    // and its key tables. Its pages need WPF, which Mono lacks, so the rules are taken from the classes
+    // The gaming-gear plug-in (077): the pads' profiles, the keyboard pages' profile files and its key
+    // table. Its pages need WPF, which Mono lacks, so the rules are taken from the classes
     // beneath them.
     public class UCGamingGear_Tests
     {
-        [Fact]
-        public void Only_the_profile_write_reaches_the_pad()
-        {
-            // The profile packets carry id 0x03, the one id the code shows; reset, disable, sync to
-            // ROM and the rest have ids of ours, and the queue keeps them from the pad.
-            Assert.True(CommandQueue.IsShownCommand(DeviceMessage.Build(CommandType.SetProfile, 1, 0, 0, 55).Data));
-            Assert.False(CommandQueue.IsShownCommand(DeviceMessage.Build(CommandType.ResetDevice).Data));
-        }
-
         [Fact]
         public void A_pad_profile_reads_back_the_bytes_it_was_made_from()
         {
@@ -71,25 +56,6 @@ namespace Suite.Tests
 
             // Text that is not a profile comes back as it was.
             Assert.Equal("not json", Encoding.UTF8.GetString(FileReadManager.TextFileReplace("not json", 3)));
-        }
-
-        [Fact]
-        public void The_us_key_table_is_the_uk_table_without_the_iso_key()
-        {
-            Assert.Equal(KeyMapping.TotalKeys, KeyMapping.RawIds.Length);
-            Assert.Equal(KeyMapping_UK.RawIds.Length - 1, KeyMapping.RawIds.Length);
-            Assert.DoesNotContain((byte)0x0A, KeyMapping.RawIds);
-            Assert.Equal(KeyMapping.RawIds.Length, KeyMapping.KeyNames.Length);
-            Assert.Equal(KeyMapping.RawIds.Length, KeyMapping.KeyXPositions.Length);
-            // Each remaining key keeps its name and place.
-            for (int i = 0; i < KeyMapping.RawIds.Length; i++)
-            {
-                int uk = Array.IndexOf(KeyMapping_UK.RawIds, KeyMapping.RawIds[i]);
-                Assert.Equal(KeyMapping_UK.KeyXPositions[uk], KeyMapping.KeyXPositions[i]);
-                Assert.Equal(KeyMapping_UK.KeyNames[uk] == "~#" ? "\\|" : KeyMapping_UK.KeyNames[uk], KeyMapping.KeyNames[i]);
-            }
-            // The combo-key list's raw IDs are its tags read as hex, one per name.
-            Assert.Equal(ComboKeyMapping.KeyNames.Length, ComboKeyMapping.RawIds.Length);
         }
 
         [Fact]

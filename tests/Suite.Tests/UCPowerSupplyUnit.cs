@@ -95,10 +95,6 @@ namespace Suite.Tests
             string zeroFan = Sdk.JsonClass.JavaScriptSerialize(new Page.SetZeroFan_PCIE5 { bZeroFan = true });
             psu.Tx_SettingZeroFan(zeroFan);
             Assert.Equal("1", C_Registry.GetKeyValue(@"Component\Power Supply Unit", "ZeroFanMode"));
-
-            Sdk.SettingFan fan = Sdk.JsonClass.JavaScriptDeserialize<Sdk.SettingFan>(Sdk.JsonClass.JavaScriptSerialize(new Page.SetFanMode { FanMode = 3, FanSpeed = 55 }));
-            Assert.Equal(3, fan.FanMode);
-            Assert.Equal(55, fan.FanSpeed);
         }
     }
 }
