@@ -1,6 +1,11 @@
 using System;
 
+// Also built in the Case plug-in (028, which defines API_CASE), in its namespace.
+#if API_CASE
+namespace API_Case
+#else
 namespace API_Coreliquid
+#endif
 {
     #region Structs 
 

@@ -2,7 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 
+// Also built in the Case plug-in (028, which defines API_CASE), in its namespace.
+#if API_CASE
+namespace API_Case
+#else
 namespace API_Coreliquid
+#endif
 {
     /// <summary>
     /// Structs default to sequential layout, so the field order and types here set the marshaled
