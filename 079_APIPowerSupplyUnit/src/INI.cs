@@ -3,11 +3,17 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 
+// Also built in the UI plug-in (042, which defines UC_POWER_SUPPLY_UNIT), in its namespace.
+#if UC_POWER_SUPPLY_UNIT
+namespace UC_Power_Supply_Unit
+#else
 namespace API_Power_Supply_Unit
+#endif
 {
     /// <summary>
     /// Win32 private-profile file in the plug-in's Profile folder under the common application
-    /// data, where Profile and C_PSU look for Profile.cfg and Profile_CW.cfg.
+    /// data, where Profile and C_PSU look for Profile.cfg and Profile_CW.cfg, and the UI's
+    /// Profile_Load for Profile.cfg.
     /// </summary>
     class INI
     {
