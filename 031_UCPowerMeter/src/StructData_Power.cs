@@ -2,7 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
+// Also built in the Power Meter back end (088, which defines API_POWER_METER), in its namespace.
+#if API_POWER_METER
+namespace API_Power_Meter
+#else
 namespace UC_Power_Meter
+#endif
 {
     /// <summary>
     /// Serialised names below are the JSON field names in Profile.cfg; renaming them breaks reading
