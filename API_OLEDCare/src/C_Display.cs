@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using CS_CommonAPI;
 using Microsoft.Win32;
 
@@ -7,48 +6,19 @@ namespace API_OLED_Care
 {
     /// <summary>
     /// What Windows itself does for the panel's care: the display timeouts of the active power
-    /// plan (powrprof), and the signed-in user's dark mode and taskbar auto-hide (the user's
-    /// registry hive, as the service running the plug-in sees it). Each returns false when the
-    /// setting could not be written.
+    /// plan (through Speed Up's C_PowerPlan), and the signed-in user's dark mode and taskbar
+    /// auto-hide (the user's registry hive, as the service running the plug-in sees it). Each
+    /// returns false when the setting could not be written.
     /// </summary>
     internal static class C_Display
     {
-        [DllImport("powrprof.dll")]
-        private static extern uint PowerGetActiveScheme(IntPtr UserRootPowerKey, out IntPtr ActivePolicyGuid);
-
-        [DllImport("powrprof.dll")]
-        private static extern uint PowerSetActiveScheme(IntPtr UserRootPowerKey, ref Guid SchemeGuid);
-
-        [DllImport("powrprof.dll")]
-        private static extern uint PowerWriteACValueIndex(IntPtr RootPowerKey, ref Guid SchemeGuid, ref Guid SubGroupOfPowerSettingsGuid, ref Guid PowerSettingGuid, uint AcValueIndex);
-
-        [DllImport("powrprof.dll")]
-        private static extern uint PowerWriteDCValueIndex(IntPtr RootPowerKey, ref Guid SchemeGuid, ref Guid SubGroupOfPowerSettingsGuid, ref Guid PowerSettingGuid, uint DcValueIndex);
-
-        [DllImport("kernel32.dll")]
-        private static extern IntPtr LocalFree(IntPtr hMem);
-
         /// <summary>
         /// Idle seconds after which the active plan dims or turns off the display (Setting), on
         /// mains and battery alike; 0 never. The plan is activated again so that it takes effect.
         /// </summary>
         internal static bool SetIdleTimeout(Guid Setting, int Seconds)
         {
-            try
-            {
-                if (PowerGetActiveScheme(IntPtr.Zero, out IntPtr active) != 0)
-                    return false;
-                Guid scheme = (Guid)Marshal.PtrToStructure(active, typeof(Guid));
-                LocalFree(active);
-                return PowerWriteACValueIndex(IntPtr.Zero, ref scheme, ref DataCenter.GUID_VIDEO_SUBGROUP, ref Setting, (uint)Seconds) == 0
-                    && PowerWriteDCValueIndex(IntPtr.Zero, ref scheme, ref DataCenter.GUID_VIDEO_SUBGROUP, ref Setting, (uint)Seconds) == 0
-                    && PowerSetActiveScheme(IntPtr.Zero, ref scheme) == 0;
-            }
-            catch (Exception ex)
-            {
-                C_Log.Print("OLED Care power plan : " + ex.Message);
-                return false;
-            }
+            return C_PowerPlan.Set(DataCenter.GUID_VIDEO_SUBGROUP, Setting, true, (uint)Seconds);
         }
 
         /// <summary>Apps and Windows in dark colours (light theme values 0) or light ones (1).</summary>

@@ -2,7 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 using CS_CommonAPI;
 
+// Also built in the OLED Care back end (which defines API_OLED_CARE), in its namespace.
+#if API_OLED_CARE
+namespace API_OLED_Care
+#else
 namespace API_Speed_Up
+#endif
 {
     /// <summary>
     /// One setting of the active power plan, through the power-management API (powrprof), for
@@ -57,7 +62,7 @@ namespace API_Speed_Up
             }
             catch (Exception ex)
             {
-                C_Log.Print("Speed Up power plan : " + ex.Message);
+                C_Log.Print(DataCenter.ComponentName + " power plan : " + ex.Message);
                 return false;
             }
         }
