@@ -237,6 +237,11 @@ namespace UC_Gaming_Gear
                                                                                        
         #region Path DATA
 
+        // The fields under OTHER_VERSION in this file are typed after another program's classes,
+        // which exist nowhere here; nothing reads them.
+#if OTHER_VERSION
+        private List<UI_Path_Name> UI_Map_Path_List = new List<UI_Path_Name>();
+#endif
         public List<string> Key_Mapping_Apply_Path_Name = new List<string>();
 
         public List<byte> Key_Mapping_ButtonVK = new List<byte>();
@@ -247,15 +252,58 @@ namespace UC_Gaming_Gear
 
         #endregion
 
+#if OTHER_VERSION
+        #region Write DATA
 
+        private List<UI_MSG_Byte_Data> About_UI_Byte_Data_List = new List<UI_MSG_Byte_Data>();
+
+        private List<UI_MSG_Byte_Data> Apply_Mapping_UI_Byte_Data_List = new List<UI_MSG_Byte_Data>();
+
+        /// <summary>
+        /// This list is static, so every instance of this page and any other code using the class
+        /// share it. Clear it or rebuild it before each use.
+        /// </summary>
+        public static List<UI_MSG_Byte_Data> Apply_Mapping_UI_Byte_Data_List_KeyBoard = new List<UI_MSG_Byte_Data>();
+
+        /// <summary>
+        /// This list is static and shared in the same way as the one above.
+        /// </summary>
+        public static List<UI_MSG_Byte_Data> Apply_UI_Byte_Data_List_KeyBoard = new List<UI_MSG_Byte_Data>();
+
+        #endregion
+
+        #region Initialization of SLEEP MODE DATA
+
+        private List<SleepMode_Path_Name> sleepMode_Lists = new List<SleepMode_Path_Name>();
+
+        private List<SleepMode_Path_Name> Apply_SleepMode_Path_Data = new List<SleepMode_Path_Name>();
+
+        private List<SleepMode_Byte> sleepMode_Byte_Lists = new List<SleepMode_Byte>();
+
+        private List<SleepMode_Byte> Apply_SleepMode_Byte_Data = new List<SleepMode_Byte>();
+
+        #endregion
+#endif
 
         #region Initialization of Low Battery OSD DATA
 
         Border PreProcessingObject;
 
+#if OTHER_VERSION
+        private List<LowBatteryOSD_Path_Name> LowBatteryOSD_Lists = new List<LowBatteryOSD_Path_Name>();
+
+        private List<LowBatteryOSD_Path_Name> Apply_LowBatteryOSD_Path_Data = new List<LowBatteryOSD_Path_Name>();
+
+        private List<LowBatteryOSD_Data> LowBatteryOSD_Byte_Lists = new List<LowBatteryOSD_Data>();
+
+        private List<LowBatteryOSD_Data> Apply_LowBatteryOSD_Byte_Data = new List<LowBatteryOSD_Data>();
+#endif
         #endregion
 
         #region Initialization of Time Set DATA
+#if OTHER_VERSION
+        private List<LEDTimeset_Path_Name> LEDTimeset_UI_Path_Name = new List<LEDTimeset_Path_Name>();
+#endif
 
         public List<string> Applying_Switch_LedTimeset = new List<string>();
 
@@ -263,8 +311,26 @@ namespace UC_Gaming_Gear
 
         #endregion
 
+#if OTHER_VERSION
+        #region Initialization of POWWR DATA
+
+        private List<POWER_Path_Name> POWER_MODE_Path_List = new List<POWER_Path_Name>();
+
+        private List<POWER_Path_Name> Apply_POWER_MODE_Path_List = new List<POWER_Path_Name>();
+
+        private List<POWER_MODE_Byte_Data> POWER_MODE_Byte_List = new List<POWER_MODE_Byte_Data>();
+
+        private List<POWER_MODE_Byte_Data> Apply_POWER_MODE_Byte_List = new List<POWER_MODE_Byte_Data>();
+
+        #endregion
+#endif
 
         #region Initialization of Battery DATA
+#if OTHER_VERSION
+        private List<Battery_UI_Name_Config> Battery_UI_Name_Config_List = new List<Battery_UI_Name_Config>();
+        
+        private List<Battery_UI_Info> BatteryINFO = new List<Battery_UI_Info>();
+#endif
 
         private bool Battery_GetDataRun = false;
 
@@ -339,7 +405,22 @@ namespace UC_Gaming_Gear
 
         #endregion
 
+#if OTHER_VERSION
+        #region Default Reset
 
+        private List<POWER_Path_Name> POWER_MODE_Path_List_RESET_Path_Default = new List<POWER_Path_Name>();
+
+        private List<POWER_Path_Name> POWER_MODE_Path_List_RESET_Path = new List<POWER_Path_Name>();
+
+        #endregion
+
+        IO IO = new IO();
+        DeviceConstant DC = new DeviceConstant();
+        DeviceConstant_ColorData DevColor = new DeviceConstant_ColorData();
+        LedControlPage_Item LC = new LedControlPage_Item();
+        Brightness_Data Brightness_D = new Brightness_Data();
+        ProgramSettings_Item ps = new ProgramSettings_Item();
+#endif
         /// <summary>
         /// Holds one open HID stream for writes and reads. The shown code never creates or closes
         /// it, so check for null before use.

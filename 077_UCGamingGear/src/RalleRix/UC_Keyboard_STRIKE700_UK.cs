@@ -1,6 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
@@ -670,98 +672,200 @@ namespace UC_Gaming_Gear
             Button_MacroData_MacroNameSave.Click += Button_Click_MacroNameSave;
             Button_MacroData_MacroNameCancel.Click += Button_Click_MacroNameCancel;
 
-            // The page's content: the elements above, in one grid.
-            Grid layoutRoot = new Grid();
+            // The key lists' item templates: one control a key, its Tag the item's raw id (or hex tag)
+            // and its text the key name, as the handlers and the code that walks the lists read them.
+            FrameworkElementFactory key = KeyFactory(typeof(RadioButton), "RawId", "KeyName");
+            key.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(RadioButton_KeyboardButton_Click));
+            key.AddHandler(MouseEnterEvent, new MouseEventHandler(RadioButton_MouseEnter));
+            key.AddHandler(MouseLeaveEvent, new MouseEventHandler(RadioButton_MouseLeave));
+            Group_Button_KeyMapping.ItemTemplate = new DataTemplate { VisualTree = key };
+
+            key = KeyFactory(typeof(CheckBox), "RawId", "KeyName");
+            key.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(CheckBox_Ketboard_Click));
+            key.AddHandler(PreviewMouseLeftButtonDownEvent,
+                new MouseButtonEventHandler(MagneticKey_PreviewMouseLeftButtonDown));
+            key.AddHandler(MouseEnterEvent, new MouseEventHandler(MagneticKey_MouseEnter));
+            key.AddHandler(MouseLeaveEvent, new MouseEventHandler(MagneticKey_MouseLeave));
+            Group_Button_Magnetic.ItemTemplate = new DataTemplate { VisualTree = key };
+
+            key = KeyFactory(typeof(RadioButton), "RawId", "KeyName");
+            key.AddHandler(MouseEnterEvent, new MouseEventHandler(TestKey_MouseEnter));
+            key.AddHandler(MouseLeaveEvent, new MouseEventHandler(TestKey_MouseLeave));
+            Group_Button_Test.ItemTemplate = new DataTemplate { VisualTree = key };
+
+            key = KeyFactory(typeof(RadioButton), "RawTag", null);
+            key.SetBinding(UidProperty, new Binding("KeyName"));
+            FrameworkElementFactory icon = new FrameworkElementFactory(typeof(Image));
+            icon.SetBinding(Image.SourceProperty, new Binding("IconPath"));
+            key.AppendChild(icon);
+            key.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(RadioButton_Function_Click));
+            key.AddHandler(MouseEnterEvent, new MouseEventHandler(RadioButton_Function_MouseEnter));
+            key.AddHandler(MouseLeaveEvent, new MouseEventHandler(RadioButton_Function_MouseLeave));
+            FunctionKeys_Normal_ItemsControl.ItemTemplate = new DataTemplate { VisualTree = key };
+            FunctionKeys_Mouse_ItemsControl.ItemTemplate = FunctionKeys_Normal_ItemsControl.ItemTemplate;
+
+            foreach (var list in new (ItemsControl Basic, ItemsControl Extended, RoutedEventHandler Select)[]
+            {
+                (ComboKeys_Basic_ItemsControl, ComboKeys_Extended_ItemsControl, CheckBox_ComboKey_Select),
+                (DKSKeys_Basic_ItemsControl, DKSKeys_Extended_ItemsControl, CheckBox_DKS_Select),
+                (MTKeys_Basic_ItemsControl, MTKeys_Extended_ItemsControl, CheckBox_MT_Select),
+                (TGLKeys_Basic_ItemsControl, TGLKeys_Extended_ItemsControl, CheckBox_TGL_Select)
+            })
+            {
+                key = KeyFactory(typeof(CheckBox), "RawId", "KeyName");
+                key.AddHandler(ToggleButton.CheckedEvent, list.Select);
+                key.AddHandler(ToggleButton.UncheckedEvent, list.Select);
+                list.Basic.ItemTemplate = new DataTemplate { VisualTree = key };
+                list.Extended.ItemTemplate = list.Basic.ItemTemplate;
+            }
+
+            key = KeyFactory(typeof(RadioButton), "RawTag", "KeyName");
+            key.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler(RadioButton_Snap_Click));
+            SnapKeys_Basic_ItemsControl.ItemTemplate = new DataTemplate { VisualTree = key };
+            SnapKeys_Extended_ItemsControl.ItemTemplate = SnapKeys_Basic_ItemsControl.ItemTemplate;
+
+            // The pop-ups, overlays and hints that the code shows on demand start collapsed.
+            foreach (UIElement element in new UIElement[]
+            {
+                ResetPopupOverlay, Reset_One_Profile_PopupOverlay, GameMode_PopupOverlay, HoverInfoPanel,
+                Hover_Function_InfoPanel, Hover_SnapKey_InfoPanel, Macro_error_Hint, HoverMagneticPanel, HoverTestPanel,
+                FirstTimeProfileSetupDisplay, DKSSlider, DeadzoneSlider, CalibrationInstructionOverlay,
+                CalibrationFirstLoadingOverlay, CalibrationFullDisplay, Disconnected_Overlay, RTStab_Hint,
+                AntiAccidental_Hint, RapidTrigger_Hint, DKS_Hint, Dongle_Hint, Border_Disable_Rename,
+                Border_MacroDisable_Rename
+            })
+            {
+                element.Visibility = Visibility.Collapsed;
+            }
+
+            // The page's content: each pop-up holds its own buttons, and the rest flows in one wrap
+            // panel, so that no element lies over another.
+            WrapPanel layoutRoot = new WrapPanel();
             foreach (UIElement element in new UIElement[]
             {
                 Canvas_PopContent, Button_Close, Reset_To_Factory, image_ic_reset,
-                ResetPopupOverlay, Button_Reset_PopupCancel, Button_Reset_PopupYes,
-                Reset_One_Profile_PopupOverlay, Button_Reset_One_Profile_PopupCancel,
-                Button_Reset_One_Profile_PopupYes, GameMode_PopupOverlay,
-                Button_GameMode_PopupCancel, Button_GameMode_PopupYes, RadioButton_Keyboard,
-                RadioButton_MagneticSwitch, RadioButton_Test, RadioButton_Setting,
-                Border_Disable_Rename, StackPanel_Rename, Profile_Combobox,
-                Button_Profile_ProfileNameEdit, img_ProfileEditIcon, Button_Profile_ProfileNameSave,
-                Button_Profile_ProfileNameCancel, Btn_OpenMenu, img_MenuIcon, Dongle_Warning,
-                TextBox_GetFWVersion, img_key, image_img_key, MenuPopup, Btn_Menu_Export,
-                Btn_Menu_Import, Btn_Menu_FPS, img_FPS_Icon, Btn_Menu_Rhythm, img_Rhythm_Icon,
-                Btn_Menu_Reset, Keyboard_figure, Image_img_ID, Button_Calibration, Dongle_Hint,
-                UI_Button_Battery_Chargeing_Icon, UI_Button_Battery_ChargingIcon_Object,
-                UI_Button_Battery_Icon, TextBox_Battery, Mapping_tab, Group_Button_KeyMapping,
-                HoverInfoPanel, Hover_KeyName, Hover_BindDesc, Hover_Function_InfoPanel,
-                Hover_Function_InfoText, Hover_SnapKey_InfoPanel, Group_SelectedKey, Text_Btn_Key,
-                Btn_Key, Button_MappingButtons, Btn_Key_Selected, Button_Default, Image_ic_default,
-                Button_ComboKey, Image_ic_Combo_Key, Button_Macro, Image_ic_Macro, Button_Function,
-                Image_ic_function, Button_Disable, Image_ic_Disable, Button_Snapkey,
-                Image_ic_Snap_Key, Button_DKS, Image_ic_DKS, Button_MT, Image_ic_MT, Button_TGL,
-                Image_ic_TGL, Group_ComboKeys_Settings, ComboKeys_Basic_ItemsControl,
-                ComboKeys_Extended_ItemsControl, MacroProfile, Macro_Add_Button, Image_ic_add_macro,
-                BtnImportMacro, Image_ic_import, List_MacroDataProfile, MacroEdit,
-                Button_MacroData_EdiBack, Image_ic_back_1, CheckBox_MacroRecord, img_Record,
-                Toggle_FixedInterval, TextBox_FixedInterval, Button_MacroData_Clean,
-                ListView_MacroSetting, Button_ComboBox_MarcoMode, TextBox_LoopTime,
-                Button_MacroData_Save, Group_Function_Settings, FunctionKeys_Normal_ItemsControl,
+                Hold(ResetPopupOverlay, Button_Reset_PopupYes, Button_Reset_PopupCancel),
+                Hold(Reset_One_Profile_PopupOverlay,
+                    Button_Reset_One_Profile_PopupYes, Button_Reset_One_Profile_PopupCancel),
+                Hold(GameMode_PopupOverlay, Button_GameMode_PopupYes, Button_GameMode_PopupCancel),
+                RadioButton_Keyboard, RadioButton_MagneticSwitch, RadioButton_Test, RadioButton_Setting,
+                Border_Disable_Rename, StackPanel_Rename, Profile_Combobox, Button_Profile_ProfileNameEdit,
+                img_ProfileEditIcon, Button_Profile_ProfileNameSave, Button_Profile_ProfileNameCancel, Btn_OpenMenu,
+                img_MenuIcon, Dongle_Warning, TextBox_GetFWVersion, img_key, image_img_key,
+                Hold(MenuPopup,
+                    Btn_Menu_FPS, img_FPS_Icon, Btn_Menu_Rhythm, img_Rhythm_Icon, Btn_Menu_Import, Btn_Menu_Export,
+                    Btn_Menu_Reset),
+                Keyboard_figure, Image_img_ID, Button_Calibration, Dongle_Hint, UI_Button_Battery_Chargeing_Icon,
+                UI_Button_Battery_ChargingIcon_Object, UI_Button_Battery_Icon, TextBox_Battery, Mapping_tab,
+                Group_Button_KeyMapping, Hold(HoverInfoPanel, Hover_KeyName, Hover_BindDesc),
+                Hold(Hover_Function_InfoPanel, Hover_Function_InfoText), Hover_SnapKey_InfoPanel, Group_SelectedKey,
+                Text_Btn_Key, Btn_Key, Button_MappingButtons, Btn_Key_Selected, Button_Default, Image_ic_default,
+                Button_ComboKey, Image_ic_Combo_Key, Button_Macro, Image_ic_Macro, Button_Function, Image_ic_function,
+                Button_Disable, Image_ic_Disable, Button_Snapkey, Image_ic_Snap_Key, Button_DKS, Image_ic_DKS,
+                Button_MT, Image_ic_MT, Button_TGL, Image_ic_TGL, Group_ComboKeys_Settings,
+                ComboKeys_Basic_ItemsControl, ComboKeys_Extended_ItemsControl, MacroProfile, Macro_Add_Button,
+                Image_ic_add_macro, BtnImportMacro, Image_ic_import, List_MacroDataProfile, MacroEdit,
+                Button_MacroData_EdiBack, Image_ic_back_1, CheckBox_MacroRecord, img_Record, Toggle_FixedInterval,
+                TextBox_FixedInterval, Button_MacroData_Clean, ListView_MacroSetting, Button_ComboBox_MarcoMode,
+                TextBox_LoopTime, Button_MacroData_Save, Group_Function_Settings, FunctionKeys_Normal_ItemsControl,
                 FunctionKeys_Mouse_ItemsControl, Group_Snap_Settings, SnapKeys_Basic_ItemsControl,
-                SnapKeys_Extended_ItemsControl, Btn_Key1, Btn_Key2, Group_DKS_Settings,
-                Btn_DKS_Notice, img_InfoIcon_1, DKSKeys_Basic_ItemsControl,
-                DKSKeys_Extended_ItemsControl, RadioButton_DKS_Choose, RadioButton_DKS_1,
-                Text_DKS_1, RadioButton_DKS_2, Text_DKS_2, RadioButton_DKS_3, Text_DKS_3,
-                RadioButton_DKS_4, Text_DKS_4, Slider1, Slider2, Slider3, Slider4,
-                Image_img_press_release, Image_img_release_press, Image_img_press_release_1,
-                Image_img_release_press_1, DKS_Slider_press_1, DKS_Slider_press_2,
-                Group_PressClick_Settings, RadioButton_MT_PressMode, Text_Press,
-                RadioButton_MT_ClickMode, Text_Click, MT_Slider, MT_Slider_TextBlock,
-                MTKeys_Basic_ItemsControl, MTKeys_Extended_ItemsControl,
-                Group_ToggleSwitch_Settings, TGLKeys_Basic_ItemsControl,
-                TGLKeys_Extended_ItemsControl, RB_TGL_Mode_LongPress, RB_TGL_Mode_RapidFire,
-                RB_TGL_Assign, Text_TGL, SetKeyMapping, BackKeyMapping, Image_ic_back_2,
-                Macro_error_Hint, Text_MacroError, Magnetic_tab, Group_Button_Magnetic,
-                HoverMagneticPanel, Image_img_Press_pop_1, HoverMag_PressTriggerValue,
-                HoverMag_Row2, HoverMag_Row2_RTText, Image_img_release_pop_1, HoverMag_Row2_Value,
-                HoverMag_Line2, HoverMag_Row3, Image_img_release_pop_2, HoverMag_Row3_Value,
-                Button_SelectAll, Button_ClearAll, Magnetic_Reset_Key, image_ic_reset_1,
-                Button_MagneticButtons, Btn_AntiAccidental_Notice, img_InfoIcon_2,
-                CheckBox_AATrigger, Btn_RTStab_Notice, img_InfoIcon_3, RaddioButton_RT_0,
-                RaddioButton_RT_1, RaddioButton_RT_2, RaddioButton_RT_3, RaddioButton_RT_4,
-                txt_SelectedCount, Image_img_700_Magnetic_Switch_01,
-                Image_img_700_Magnetic_Switch_02, Image_img_700_Magnetic_Switch_03,
-                Grid_StandardPress, PressTrigger_Slider, Image_img_arrow_btn_1,
-                Image_img_arrow_btn_2, PressTrigger_Slider_TextBlock, Grid_StandardRelease,
-                ReleaseTrigger_Slider, Image_img_arrow_btn_3, Image_img_arrow_btn_4,
-                ReleaseTrigger_Slider_TextBlock, Button_Deadzone, Btn_RapidTrigger_Notice,
-                img_InfoIcon_4, CheckBox_RT_Switch, CheckBox_ReleaseSwitch, Grid_RTPress,
-                RTPressTrigger_Slider, RTPressTrigger_TextBox, Grid_RTRelease,
-                RTReleaseTrigger_Slider, RTReleaseTrigger_TextBox, RTStab_Hint, AntiAccidental_Hint,
-                RapidTrigger_Hint, Testing_tab, Group_Button_Test, HoverTestPanel,
-                Image_img_Press_pop_2, HoverTest_PressTriggerValue, HoverTest_Row2,
-                HoverTest_Row2_RTText, Image_img_release_pop_3, HoverTest_Row2_Value,
-                HoverTest_Line2, HoverTest_Row3, Image_img_release_pop_4, HoverTest_Row3_Value,
-                Test_icon_Toggle, Image_img_700_Magnetic_Switch_01_1,
-                Image_img_700_Magnetic_Switch_02_1, Image_img_700_Magnetic_Switch_03_1,
-                grid_SimulationSettings, border_DepthMask, rect_BottomDeadzone, Image_img_scale_1,
-                Image_img_scale_2, ic_LiveStatus, scroll_HistoryLog, ic_HistoryLog, Button_ClearLog,
+                SnapKeys_Extended_ItemsControl, Btn_Key1, Btn_Key2, Group_DKS_Settings, Btn_DKS_Notice, img_InfoIcon_1,
+                DKSKeys_Basic_ItemsControl, DKSKeys_Extended_ItemsControl, RadioButton_DKS_Choose, RadioButton_DKS_1,
+                Text_DKS_1, RadioButton_DKS_2, Text_DKS_2, RadioButton_DKS_3, Text_DKS_3, RadioButton_DKS_4, Text_DKS_4,
+                Slider1, Slider2, Slider3, Slider4, Image_img_press_release, Image_img_release_press,
+                Image_img_press_release_1, Image_img_release_press_1, DKS_Slider_press_1, DKS_Slider_press_2,
+                Group_PressClick_Settings, RadioButton_MT_PressMode, Text_Press, RadioButton_MT_ClickMode, Text_Click,
+                MT_Slider, MT_Slider_TextBlock, MTKeys_Basic_ItemsControl, MTKeys_Extended_ItemsControl,
+                Group_ToggleSwitch_Settings, TGLKeys_Basic_ItemsControl, TGLKeys_Extended_ItemsControl,
+                RB_TGL_Mode_LongPress, RB_TGL_Mode_RapidFire, RB_TGL_Assign, Text_TGL, SetKeyMapping, BackKeyMapping,
+                Image_ic_back_2, Hold(Macro_error_Hint, Text_MacroError), Magnetic_tab, Group_Button_Magnetic,
+                Hold(HoverMagneticPanel,
+                    Image_img_Press_pop_1, HoverMag_PressTriggerValue,
+                    Hold(HoverMag_Row2, HoverMag_Row2_RTText, Image_img_release_pop_1, HoverMag_Row2_Value),
+                    HoverMag_Line2, Hold(HoverMag_Row3, Image_img_release_pop_2, HoverMag_Row3_Value)),
+                Button_SelectAll, Button_ClearAll, Magnetic_Reset_Key, image_ic_reset_1, Button_MagneticButtons,
+                Btn_AntiAccidental_Notice, img_InfoIcon_2, CheckBox_AATrigger, Btn_RTStab_Notice, img_InfoIcon_3,
+                RaddioButton_RT_0, RaddioButton_RT_1, RaddioButton_RT_2, RaddioButton_RT_3, RaddioButton_RT_4,
+                txt_SelectedCount, Image_img_700_Magnetic_Switch_01, Image_img_700_Magnetic_Switch_02,
+                Image_img_700_Magnetic_Switch_03, Grid_StandardPress, PressTrigger_Slider, Image_img_arrow_btn_1,
+                Image_img_arrow_btn_2, PressTrigger_Slider_TextBlock, Grid_StandardRelease, ReleaseTrigger_Slider,
+                Image_img_arrow_btn_3, Image_img_arrow_btn_4, ReleaseTrigger_Slider_TextBlock, Button_Deadzone,
+                Btn_RapidTrigger_Notice, img_InfoIcon_4, CheckBox_RT_Switch, CheckBox_ReleaseSwitch, Grid_RTPress,
+                RTPressTrigger_Slider, RTPressTrigger_TextBox, Grid_RTRelease, RTReleaseTrigger_Slider,
+                RTReleaseTrigger_TextBox, RTStab_Hint, AntiAccidental_Hint, RapidTrigger_Hint, Testing_tab,
+                Group_Button_Test,
+                Hold(HoverTestPanel,
+                    Image_img_Press_pop_2, HoverTest_PressTriggerValue,
+                    Hold(HoverTest_Row2, HoverTest_Row2_RTText, Image_img_release_pop_3, HoverTest_Row2_Value),
+                    HoverTest_Line2, Hold(HoverTest_Row3, Image_img_release_pop_4, HoverTest_Row3_Value)),
+                Test_icon_Toggle, Image_img_700_Magnetic_Switch_01_1, Image_img_700_Magnetic_Switch_02_1,
+                Image_img_700_Magnetic_Switch_03_1, grid_SimulationSettings, border_DepthMask, rect_BottomDeadzone,
+                Image_img_scale_1, Image_img_scale_2, ic_LiveStatus, scroll_HistoryLog, ic_HistoryLog, Button_ClearLog,
                 Setting_tab, Setting_Reset, PollingRate_Combobox, LEDOFFTime,
-                FirstTimeProfileSetupDisplay, Btn_FirstSetup_FPS, Image_img_FPS,
-                Btn_FirstSetup_Rhythm, Image_img_Rhythm, Btn_FirstSetup_Custom, Image_img_Custom,
-                Btn_FirstSetup_Skip, DKSSlider, Btn_DKS_Slider_Notice, img_InfoIcon_5, DKS_Slider,
-                DKS_Slider_TextBlock, Image_img_arrow_btn_5, Image_img_arrow_btn_6,
-                Button_DKS_Slider_Cancel, Button_DKS_Slider_Apply, DKS_Slider_Hint_Popup,
-                DeadzoneSlider, Btn_Deadzone_Notice, img_InfoIcon_6, Top_Deadzone_Slider,
-                Image_img_arrow_btn_7, Image_img_arrow_btn_8, Top_Deadzone_Slider_TextBlock,
-                Button_Deadzone_Slider, Button_Deadzone_Slider_TextBlock, Image_img_arrow_btn_9,
-                Image_img_arrow_btn_10, Button_Deadzone_Cancel, Button_Deadzone_Apply,
-                Deadzone_Hint_Popup, CalibrationInstructionOverlay, Btn_CalibCancel, Btn_CalibStart,
-                CalibrationFirstLoadingOverlay, UI_ScanImage, CalibrationFullDisplay,
-                Image_ic_Key_Travel, Image_img_ID_1, ic_CalibKeys, Btn_CloseFullCalib,
-                Btn_CloseOverlay, DKS_Hint, Disconnected_Overlay, Image_ic_keyboard_connecting,
-                Border_MacroDisable_Rename, Macro_Profile_Rename, TextBox_MacroName,
-                Button_MacroNameEdit, img_MacroNameEditIcon, Button_MacroData_MacroNameSave,
-                Button_MacroData_MacroNameCancel
+                Hold(FirstTimeProfileSetupDisplay,
+                    Btn_FirstSetup_FPS, Image_img_FPS, Btn_FirstSetup_Rhythm, Image_img_Rhythm, Btn_FirstSetup_Custom,
+                    Image_img_Custom, Btn_FirstSetup_Skip),
+                Hold(DKSSlider,
+                    Btn_DKS_Slider_Notice, img_InfoIcon_5, DKS_Slider, DKS_Slider_TextBlock, Image_img_arrow_btn_5,
+                    Image_img_arrow_btn_6, Button_DKS_Slider_Cancel, Button_DKS_Slider_Apply, DKS_Slider_Hint_Popup),
+                Hold(DeadzoneSlider,
+                    Btn_Deadzone_Notice, img_InfoIcon_6, Top_Deadzone_Slider, Image_img_arrow_btn_7,
+                    Image_img_arrow_btn_8, Top_Deadzone_Slider_TextBlock, Button_Deadzone_Slider,
+                    Button_Deadzone_Slider_TextBlock, Image_img_arrow_btn_9, Image_img_arrow_btn_10,
+                    Button_Deadzone_Cancel, Button_Deadzone_Apply, Deadzone_Hint_Popup),
+                Hold(CalibrationInstructionOverlay, Btn_CalibCancel, Btn_CalibStart),
+                Hold(CalibrationFirstLoadingOverlay, UI_ScanImage),
+                Hold(CalibrationFullDisplay,
+                    Image_ic_Key_Travel, Image_img_ID_1, ic_CalibKeys, Btn_CloseFullCalib, Btn_CloseOverlay),
+                DKS_Hint, Hold(Disconnected_Overlay, Image_ic_keyboard_connecting), Border_MacroDisable_Rename,
+                Macro_Profile_Rename, TextBox_MacroName, Button_MacroNameEdit, img_MacroNameEditIcon,
+                Button_MacroData_MacroNameSave, Button_MacroData_MacroNameCancel
             })
             {
                 layoutRoot.Children.Add(element);
             }
             Content = layoutRoot;
+        }
+
+        /// <summary>
+        /// One key of a key list: a control of the given type with its Tag bound to the item's
+        /// tagPath and, where a contentPath is given, its text to that property.
+        /// </summary>
+        private static FrameworkElementFactory KeyFactory(System.Type type, string tagPath, string contentPath)
+        {
+            FrameworkElementFactory key = new FrameworkElementFactory(type);
+            key.SetBinding(TagProperty, new Binding(tagPath));
+            if (contentPath != null)
+            {
+                key.SetBinding(ContentControl.ContentProperty, new Binding(contentPath));
+            }
+            return key;
+        }
+
+        /// <summary>
+        /// Puts the children in the container (in a stack panel where the container holds one
+        /// child) and returns the container.
+        /// </summary>
+        private static UIElement Hold(UIElement container, params UIElement[] children)
+        {
+            Panel panel = container as StackPanel ?? new StackPanel();
+            foreach (UIElement child in children)
+            {
+                panel.Children.Add(child);
+            }
+            if (container is Panel outer && outer != panel)
+            {
+                outer.Children.Add(panel);
+            }
+            else if (container is Decorator decorator)
+            {
+                decorator.Child = panel;
+            }
+            else if (container is Popup popup)
+            {
+                popup.Child = panel;
+            }
+            return container;
         }
     }
 }

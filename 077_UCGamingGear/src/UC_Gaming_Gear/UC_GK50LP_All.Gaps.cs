@@ -94,8 +94,8 @@ namespace UC_Gaming_Gear
                 case MainWindow.EnumKeyboardType.GK50_Elite: return "GK50Elite";
                 case MainWindow.EnumKeyboardType.GK50_EliteTKL: return "GK50EliteTKL";
                 case MainWindow.EnumKeyboardType.GK50_LPTKL: return "GK50LPTKL";
+                case MainWindow.EnumKeyboardType.GK41_Lite: return "GK41_Lite";
                 case MainWindow.EnumKeyboardType.GK41:
-                case MainWindow.EnumKeyboardType.GK41_Lite:
                 case MainWindow.EnumKeyboardType.GK41_STALKER2: return "GK41";
                 case MainWindow.EnumKeyboardType.STRIKE600: return "Strike600";
                 default: return "GK50LP";
@@ -110,18 +110,34 @@ namespace UC_Gaming_Gear
         private void RadioButtonList()
         {
             var kb = DataCenter._MainWindow.Device_Keyboard_GK50LP_All;
-            string prefix = KeyShapePrefix(DataCenter._MainWindow.KeyboardType) + "_RadioButton_";
-            Fill(kb.GK50_RadioButtonList_US, prefix, KeyOrder_US);
-            Fill(kb.GK50_RadioButtonList_EU, prefix, KeyOrder_EU);
-            Fill(kb.GK50_RadioButtonList_JP, prefix, KeyOrder_JP);
+            string model = KeyShapePrefix(DataCenter._MainWindow.KeyboardType);
+            Fill(kb.GK50_RadioButtonList_US, model, KeyOrder_US);
+            Fill(kb.GK50_RadioButtonList_EU, model, KeyOrder_EU);
+            Fill(kb.GK50_RadioButtonList_JP, model, KeyOrder_JP);
         }
 
-        private void Fill(System.Collections.Generic.List<System.Windows.Shapes.Path> list, string prefix, string[] order)
+        private void Fill(System.Collections.Generic.List<System.Windows.Shapes.Path> list, string model, string[] order)
         {
             list.Clear();
             foreach (string key in order)
             {
-                list.Add(FindName(prefix + key) as System.Windows.Shapes.Path ?? new System.Windows.Shapes.Path());
+                list.Add(FindName(model + "_RadioButton_" + key) as System.Windows.Shapes.Path
+                    ?? FindName(model + "_EU_RadioButton_" + EuKeyName(key)) as System.Windows.Shapes.Path
+                    ?? new System.Windows.Shapes.Path());
+            }
+        }
+
+        /// <summary>
+        /// The GK41 family's EU drawings name their keys model_EU_RadioButton_key, and call the two
+        /// ISO keys EU1 and EU2 TildeHashtag and Backslash.
+        /// </summary>
+        private static string EuKeyName(string key)
+        {
+            switch (key)
+            {
+                case "EU_EU1": return "TildeHashtag";
+                case "EU_EU2": return "Backslash";
+                default: return key.StartsWith("EU_") ? key.Substring(3) : key;
             }
         }
     }
