@@ -553,6 +553,125 @@ namespace UC_Gaming_Gear
             grid_PopMessageUserAccount.Visibility = Visibility.Hidden;
         }
 
+        private void Button_Close_B922FWUpdate_Click(object sender, RoutedEventArgs e)
+        {
+            Thread_Update = null;
+            grid_PopMessageB922FWUpdate.Visibility = Visibility.Hidden;
+            // Dispatcher.Invoke runs the delegate synchronously, so the description panel is
+            // restored before any device detection starts. Tag "1" means the panel was open before
+            // the popup covered it.
+            this.Dispatcher.Invoke((System.Action)(() =>
+            {
+                if (Grid_Gear_Description.Tag.ToString().Equals("1"))
+                {
+                    Grid_Gear_Description.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    Grid_Gear_Description.Visibility = Visibility.Hidden;
+                }
+            }));
+            this.Dispatcher.Invoke((System.Action)(() =>
+            {
+                // Re-detection runs only after a completed update. With a named device every USB
+                // device is scanned again; with no name only the normal detection runs. Without an
+                // update the stored device name is cleared so a later close does not act on it.
+                if (bUpdate == true)
+                {
+                    if (bUpdateDevice != "")
+                    {
+                        DetectAllUsbDevice();
+                    }
+                    else
+                    {
+                        Detect_MultipleDevice(false);
+                    }
+                }
+                else
+                   bUpdateDevice = "";
+            }));
+            // This is cleared last, after detection has already run on the dispatcher.
+            UpdateByMainwindow = false;
+        }
+
+        private void Button_Replug_Click(object sender, RoutedEventArgs e)
+        {
+            // Both worker references are dropped before the popup hides. The threads are not
+            // stopped here.
+            Thread_Update = null;
+            Thread_ExeZip = null;
+            grid_PopMessageFWUpdate.Visibility = Visibility.Hidden;
+            this.Dispatcher.Invoke((System.Action)(() =>
+            {
+                if (Grid_Gear_Description.Tag.ToString().Equals("1"))
+                {
+                    Grid_Gear_Description.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    Grid_Gear_Description.Visibility = Visibility.Hidden;
+                }
+            }));
+            // This mirrors the B922 close handler. After the full USB scan, USBEvent is also
+            // raised with false for the id of the device that was updated.
+            this.Dispatcher.Invoke((System.Action)(() =>
+            {
+                if(bUpdate == true)
+                {
+                    if (bUpdateDevice != "")
+                    {
+                        DetectAllUsbDevice();
+                        // Only the listed names raise an event. Any other non-empty name gets the
+                        // full scan and nothing more.
+                        switch (bUpdateDevice)
+                        {
+                            case "GH50":
+                                {
+                                    USBEvent("VID_0DB0&PID_0750", false);
+                                    break;
+                                }
+                            case "GM20_Elite":
+                                {
+                                    USBEvent("VID_0DB0&PID_0D2E", false);
+                                    break;
+                                }
+                            case "GM60":
+                                {
+                                    USBEvent("VID_0D22&PID_0D60", false);
+                                    break;
+                                }
+                            case "GM70_TI":
+                                {
+                                    USBEvent("VID_0D22&PID_0D7C", false);
+                                    break;
+                                }
+                            case "GM70_TIWL":
+                                {
+                                    USBEvent("VID_0D22&PID_0D7B", false);
+                                    break;
+                                }
+                            case "GM70_ND":
+                                {
+                                    USBEvent("VID_0D22&PID_0D7A", false);
+                                    break;
+                                }
+                            case "GM70_NDWL":
+                                {
+                                    USBEvent("VID_0D22&PID_0D70", false);
+                                    break;
+                                }
+                        }
+                    }
+                    else
+                    {
+                        Detect_MultipleDevice(false);
+                    }
+                }
+                else
+                    bUpdateDevice = "";
+            }));
+        }
+
         /// <summary>
         /// Confirms the language choice and starts the B922 update thread.
         /// </summary>
