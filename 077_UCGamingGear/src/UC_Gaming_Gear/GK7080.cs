@@ -1,9 +1,11 @@
-// Stand-in for the GK70/GK80 keyboards' HID helper library (class GK7080: HY_InitHID and
-// HY_HidCommunicate), which is not in the repo. Compiled into 039 (whose lighting page calls it
-// unqualified, hence its namespace) and into 077 (whose GK70/GK80 class sends its page's requests
-// through it). It opens the keyboard (vendor 0x0D22, the product given) through the HID library
-// PelravelHid, sends the request as an output report and reads the answer from the input report;
-// with no keyboard found the answer buffers stay as they are.
+// The lighting page's (039) own GK70/GK80 keyboards' HID class GK7080 (HY_InitHID and HY_HidCommunicate),
+// which no file of the repo holds, written from its callers. It keeps 039's namespace, where 039's
+// Multimedia calls it unqualified, and is built here, in 077, because 039 references 077; 077's
+// Class_Keyboard_GK7080 sends its GK70/GK80 page's requests through it too. A device class with a device
+// stand-in body: it finds the keyboard through HID_Basic by its IDs (VID 0D22 and the product its caller
+// names, GK70 0B70 or GK80 0B80) and carries only the requests its callers build, as an output report,
+// reading the answer from the input and feature reports (this report framing is our reading); with no
+// keyboard found it sends nothing and the answer buffers stay as they are.
 using System;
 using PelravelHid;
 
