@@ -112,5 +112,6 @@ public partial class UC_Panel_OLED3 : UserControl
 	{
 		InitializeComponent();
 		gridEditImage.Children.Add(ImageEditor);
+		AddPopupMenus();
 	}
 }

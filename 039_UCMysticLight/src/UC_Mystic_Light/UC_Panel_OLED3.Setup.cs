@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace UC_Mystic_Light
@@ -10,6 +11,24 @@ namespace UC_Mystic_Light
         /// added to the screen.
         /// </summary>
         internal UC_DYNAMIC_DASHBOARD.UC_Panel_ImageEditor ImageEditor = new UC_DYNAMIC_DASHBOARD.UC_Panel_ImageEditor();
+
+        /// <summary>
+        /// Places the pop-up menus the panel makes in code on its canvas, as the constructor places the image
+        /// editor: each shows only the part its name tells and starts collapsed until its button or info icon
+        /// opens it.
+        /// </summary>
+        private void AddPopupMenus()
+        {
+            UC_Popup_Menu[] popups = { Popup_Menu_HardwareMonitorLuckyInfo, Popup_Menu_ImageAdd, Popup_Menu_BannerTextInfo, Popup_Menu_BannerTextType, Popup_Menu_BannerTextColor, Popup_Menu_BannerTextLines, Popup_Menu_BannerTextSpeed };
+            for (int i = 0; i < popups.Length; i++)
+            {
+                Grid[] parts = { popups[i].gridHardwareMonitorLuckyInfo, popups[i].gridImageAdd, popups[i].gridBannerTextInfo, popups[i].gridBannerTextType, popups[i].gridBannerTextColor, popups[i].gridBannerTextLines, popups[i].gridBannerTextSpeed };
+                for (int j = 0; j < parts.Length; j++)
+                    parts[j].Visibility = i == j ? Visibility.Visible : Visibility.Collapsed;
+                popups[i].Visibility = Visibility.Collapsed;
+                CanvasMain.Children.Add(popups[i]);
+            }
+        }
 
         /// <summary>
         /// First-time set-up when the LCD page opens (the source calls it but does not ship it).
