@@ -2,7 +2,7 @@
 // its pages' calls: the members they call. The device is found for real among the HID devices (HID_Basic) by the
 // IDs the plug-in's detection list (MainWindow.Detect.cs) gives: the GK80 or GK70 (VID 0D22, PID 0B80 or 0B70).
 // The requests its page builds (macro key and macro reads) go to it through the keyboards' HID helper library
-// (stubs/GK7080, shared with 039); the other commands' bytes are not known, so each of those reports failure
+// (039's own `GK7080`, built in this part, GK7080.cs); the other commands' bytes are not known, so each of those reports failure
 // through DeviceStandIn (trace, the plug-in's error log) and leaves the values as they are.
 using System;
 using System.Collections.Generic;
