@@ -42,29 +42,18 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Screen_found_by_its_ids_is_written_where_the_page_watches()
-        {
-            IPlugin_SDK plugin = CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin;
-            HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4490#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
-            plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
-            Assert.Equal("1", C_Registry.GetKeyValue(LCD, "4490Ready"));
-
-            HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4491#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
-            plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
-            Assert.Equal(0, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
-        }
-
-        [Fact]
-        public void The_screen_is_written_as_connected_by_the_check_that_makes_it_ready()
+        public void Screen_found_by_its_ids_is_written_as_connected_and_ready_where_the_page_watches()
         {
             IPlugin_SDK plugin = CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin;
             HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4490#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
             plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal(1, C_Registry.GetKeyIntValue(LCD, "4490Connected"));
+            Assert.Equal("1", C_Registry.GetKeyValue(LCD, "4490Ready"));
 
-            HID_Basic.ListDevicePaths = () => new string[0];
+            HID_Basic.ListDevicePaths = () => new[] { @"\\?\hid#vid_1462&pid_4491#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}" };
             plugin.Transfer_Command(PELRAVEL.CentralServer.C_Features.CMD_USB_DeviceChange);
             Assert.Equal(0, C_Registry.GetKeyIntValue(LCD, "4490Connected"));
+            Assert.Equal(0, C_Registry.GetKeyIntValue(LCD, "4490Ready"));
         }
     }
 }
