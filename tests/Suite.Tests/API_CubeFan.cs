@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using CS_CommonAPI;
 using PelravelHid;
@@ -15,18 +13,11 @@ namespace Suite.Tests
     /// </summary>
     public class API_CubeFan_Tests : SdkBackendTests
     {
-        private static readonly Func<IEnumerable<string>> SetupApiPaths = HID_Basic.ListDevicePaths;
         private const string Hub = @"\\?\hid#vid_0db0&pid_1f1e#6&2&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}";
 
         public API_CubeFan_Tests() : base("Cube Fan", false)
         {
             ServerData.PlatformInfo.CurUser = "tester";
-        }
-
-        public override void Dispose()
-        {
-            HID_Basic.ListDevicePaths = SetupApiPaths;
-            base.Dispose();
         }
 
         private static byte[] Fan(byte Code, string Text = "")

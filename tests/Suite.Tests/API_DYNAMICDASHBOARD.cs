@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using CS_CommonAPI;
 using PelravelHid;
@@ -13,7 +11,6 @@ namespace Suite.Tests
     // protocol is not known, so its commands are refused.
     public class API_DYNAMICDASHBOARD_Tests : SdkBackendTests
     {
-        private static readonly Func<IEnumerable<string>> SetupApiPaths = HID_Basic.ListDevicePaths;
         private const string LCD = @"Component\DYNAMIC DASHBOARD\LCD";
 
         public API_DYNAMICDASHBOARD_Tests() : base("DYNAMIC DASHBOARD", false)
@@ -22,7 +19,6 @@ namespace Suite.Tests
 
         public override void Dispose()
         {
-            HID_Basic.ListDevicePaths = SetupApiPaths;
             CentralServer.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin.Release();
             base.Dispose();
         }

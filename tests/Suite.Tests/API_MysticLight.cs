@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CS_CommonAPI;
@@ -17,7 +16,6 @@ namespace Suite.Tests
     // command is refused.
     public class API_MysticLight_Tests : SdkBackendTests
     {
-        private static readonly Func<IEnumerable<string>> SetupApiPaths = HID_Basic.ListDevicePaths;
         private const string Mouse = @"\\?\hid#vid_0db0&pid_0d11#7&1&0000#{4d1e55b2-f16f-11cf-88cb-001111000030}";
 
         // Two parts as the page uploads them (039's Struct_PartItem): a mouse and a keyboard.
@@ -27,12 +25,6 @@ namespace Suite.Tests
         public API_MysticLight_Tests() : base("Mystic Light", false)
         {
             HID_Basic.ListDevicePaths = () => new[] { Mouse };
-        }
-
-        public override void Dispose()
-        {
-            HID_Basic.ListDevicePaths = SetupApiPaths;
-            base.Dispose();
         }
 
         private static IPlugin_SDK Plugin => DataCenter.DynamicLoading.List_IPlugin_SDK.Single()._IPlugin;

@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using CS_CommonAPI;
 using Microsoft.Win32;
+using PelravelHid;
 using PELRAVEL.CentralServer;
 using Xunit;
 using DataCenter = PELRAVEL.CentralServer.DataCenter;
@@ -23,6 +24,8 @@ namespace Suite.Tests
     public abstract class SdkBackendTests : IDisposable
     {
         internal const int ComponentID = 1100;
+        /// <summary>The HID path list as SetupAPI gives it; a test that hands HID_Basic its own paths gets it back on Dispose.</summary>
+        private static readonly Func<IEnumerable<string>> SetupApiPaths = HID_Basic.ListDevicePaths;
         private readonly string Folder;
 
         protected SdkBackendTests(string Name, bool Notebook)
@@ -64,6 +67,7 @@ namespace Suite.Tests
 
         public virtual void Dispose()
         {
+            HID_Basic.ListDevicePaths = SetupApiPaths;
             Directory.Delete(Folder, true);
             Registry.CurrentUser.DeleteSubKeyTree(C_Registry.RootPath, false);
         }
