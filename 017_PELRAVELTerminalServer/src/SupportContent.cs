@@ -1,13 +1,18 @@
 using System.Runtime.Serialization;
 
+// Also built in the host SDK's stand-in (stubs/CS_CommonAPI, which defines CS_COMMONAPI), in its namespace.
+#if CS_COMMONAPI
+namespace CS_CommonAPI
+#else
 namespace PELRAVEL.TerminalServer
+#endif
 {
     /// <summary>
     /// Deserialized from the package list; unset members stay at their defaults, so the arrays
     /// marked null stay null when the list omits them.
     /// </summary>
     [DataContract]
-    public class SupportContent
+    public partial class SupportContent
     {
         /// <summary>
         /// Kept as uint rather than bool, so the serialized form is a number, not true or false.
