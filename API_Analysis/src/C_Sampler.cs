@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Management;
-using System.Runtime.InteropServices;
 using System.Text;
 using CS_CommonAPI;
 using Microsoft.Win32;
@@ -20,23 +19,6 @@ namespace API_Analysis
     /// </summary>
     internal class C_Sampler
     {
-        [StructLayout(LayoutKind.Sequential)]
-        private struct MEMORYSTATUSEX
-        {
-            public uint dwLength;
-            public uint dwMemoryLoad;
-            public ulong ullTotalPhys;
-            public ulong ullAvailPhys;
-            public ulong ullTotalPageFile;
-            public ulong ullAvailPageFile;
-            public ulong ullTotalVirtual;
-            public ulong ullAvailVirtual;
-            public ulong ullAvailExtendedVirtual;
-        }
-
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool GlobalMemoryStatusEx(ref MEMORYSTATUSEX lpBuffer);
-
         internal string CPU_Name = "";
         internal string RAM_Name = "";
         internal double RAM_Size;
@@ -53,7 +35,7 @@ namespace API_Analysis
         internal C_Sampler()
         {
             CPU_Name = Try(() => Convert.ToString(Registry.GetValue(@"HKEY_LOCAL_MACHINE\HARDWARE\DESCRIPTION\System\CentralProcessor\0", "ProcessorNameString", "")).Trim(), "");
-            MEMORYSTATUSEX Memory = MemoryStatus();
+            C_Memory.MEMORYSTATUSEX Memory = C_Memory.Status();
             RAM_Size = Math.Round(Memory.ullTotalPhys / 1073741824.0);
             RAM_Name = Try(() => WMI("SELECT Speed FROM Win32_PhysicalMemory").Select(x => x["Speed"] + " MHz").FirstOrDefault() ?? "", "");
             GPU_Name = Try(() => WMI("SELECT Name, AdapterRAM FROM Win32_VideoController").OrderByDescending(x => Convert.ToInt64(x["AdapterRAM"] ?? 0L)).Select(x => (string)x["Name"]).FirstOrDefault() ?? "", "");
@@ -82,7 +64,7 @@ namespace API_Analysis
             Row[0] = ID;
             Row[1] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
             Row[2] = Next(CPU_Counter);
-            Row[9] = (double)MemoryStatus().dwMemoryLoad;
+            Row[9] = (double)C_Memory.Status().dwMemoryLoad;
             Row[10] = Next(Page_Counter);
             for (int i = 0; i < 4; i++)
             {
@@ -252,19 +234,6 @@ namespace API_Analysis
         private static double Next(PerformanceCounter Counter)
         {
             return Counter == null ? 0.0 : Try(() => Math.Round((double)Counter.NextValue(), 1), 0.0);
-        }
-
-        private static MEMORYSTATUSEX MemoryStatus()
-        {
-            MEMORYSTATUSEX Status = new MEMORYSTATUSEX { dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX)) };
-            try
-            {
-                GlobalMemoryStatusEx(ref Status);
-            }
-            catch (Exception)
-            {
-            }
-            return Status;
         }
 
         private static List<ManagementBaseObject> WMI(string Query)

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using CS_CommonAPI;
@@ -19,23 +18,6 @@ namespace API_System_Diagnosis
     /// </summary>
     internal static class C_Feedback
     {
-        [StructLayout(LayoutKind.Sequential)]
-        private struct MEMORYSTATUSEX
-        {
-            public uint dwLength;
-            public uint dwMemoryLoad;
-            public ulong ullTotalPhys;
-            public ulong ullAvailPhys;
-            public ulong ullTotalPageFile;
-            public ulong ullAvailPageFile;
-            public ulong ullTotalVirtual;
-            public ulong ullAvailVirtual;
-            public ulong ullAvailExtendedVirtual;
-        }
-
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool GlobalMemoryStatusEx(ref MEMORYSTATUSEX lpBuffer);
-
         private static PerformanceCounter DiskCounter;
         private static string DirectStorageResult = "";
         private static readonly Dictionary<int, string> BusNames = new Dictionary<int, string> { { 7, "USB" }, { 8, "RAID" }, { 10, "SAS" }, { 11, "SATA" }, { 17, "NVMe" } };
@@ -230,15 +212,7 @@ namespace API_System_Diagnosis
 
         private static int MemoryLoad()
         {
-            MEMORYSTATUSEX Status = new MEMORYSTATUSEX { dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX)) };
-            try
-            {
-                GlobalMemoryStatusEx(ref Status);
-            }
-            catch (Exception)
-            {
-            }
-            return (int)Status.dwMemoryLoad;
+            return (int)C_Memory.Status().dwMemoryLoad;
         }
 
         private static string ProgressFolder()
