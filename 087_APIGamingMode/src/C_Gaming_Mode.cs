@@ -85,9 +85,8 @@ namespace API_Gaming_Mode
             foreach (GameDataV4.GameData_Main main in online?.List_GameData ?? new List<GameDataV4.GameData_Main>())
             {
                 GameData saved = stored?.List_GameData?.FirstOrDefault(g => g.GUID == main.GUID);
-                var installed = main.List_GameData_Sub?.Select(e => new { Entry = e, Path = C_InstalledGame.InstallPath(e.RegName, e.File) }).FirstOrDefault(x => x.Path != null);
-                GameDataV4.GameData_Main.GameData_Sub entry = installed?.Entry ?? main.List_GameData_Sub?.FirstOrDefault() ?? new GameDataV4.GameData_Main.GameData_Sub();
-                string fullPath = installed?.Path;
+                GameDataV4.GameData_Main.GameData_Sub entry = C_InstalledGame.FirstInstalled(main.List_GameData_Sub, e => e.RegName, e => e.File, out string fullPath)
+                    ?? main.List_GameData_Sub?.FirstOrDefault() ?? new GameDataV4.GameData_Main.GameData_Sub();
                 list.List_GameData.Add(new GameData
                 {
                     GUID = main.GUID,

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using CS_CommonAPI;
+using OmApSvcBroker.CS;
 
 namespace API_Duet_Display
 {
@@ -35,11 +36,10 @@ namespace API_Duet_Display
         internal static bool SwitchPrimary()
         {
             string[] names = DataCenter.PlatformInfo.MonitorInfo.Select(m => m.DisplayID).ToArray();
-            DEVMODE[] modes = new DEVMODE[names.Length];
+            DisplayMode.DEVMODE[] modes = new DisplayMode.DEVMODE[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
-                modes[i].dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
-                if (!EnumDisplaySettings(names[i], ENUM_CURRENT_SETTINGS, ref modes[i]))
+                if (!DisplayMode.Read(names[i], DisplayMode.ENUM_CURRENT_SETTINGS, out modes[i]))
                 {
                     return false;
                 }
@@ -57,58 +57,15 @@ namespace API_Duet_Display
                 modes[i].dmPositionX -= x;
                 modes[i].dmPositionY -= y;
                 uint flags = CDS_UPDATEREGISTRY | CDS_NORESET | (i == next ? CDS_SET_PRIMARY : 0);
-                ok &= ChangeDisplaySettingsEx(names[i], ref modes[i], IntPtr.Zero, flags, IntPtr.Zero) == DISP_CHANGE_SUCCESSFUL;
+                ok &= DisplayMode.ChangeDisplaySettingsEx(names[i], ref modes[i], IntPtr.Zero, flags, IntPtr.Zero) == DisplayMode.DISP_CHANGE_SUCCESSFUL;
             }
-            return ChangeDisplaySettingsEx(null, IntPtr.Zero, IntPtr.Zero, 0, IntPtr.Zero) == DISP_CHANGE_SUCCESSFUL && ok;
+            return ChangeDisplaySettingsEx(null, IntPtr.Zero, IntPtr.Zero, 0, IntPtr.Zero) == DisplayMode.DISP_CHANGE_SUCCESSFUL && ok;
         }
 
-        private const int ENUM_CURRENT_SETTINGS = -1;
         private const int DM_POSITION = 0x20;
         private const uint CDS_UPDATEREGISTRY = 0x01;
         private const uint CDS_SET_PRIMARY = 0x10;
         private const uint CDS_NORESET = 0x10000000;
-        private const int DISP_CHANGE_SUCCESSFUL = 0;
-
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private struct DEVMODE
-        {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)] public string dmDeviceName;
-            public short dmSpecVersion;
-            public short dmDriverVersion;
-            public short dmSize;
-            public short dmDriverExtra;
-            public int dmFields;
-            public int dmPositionX;
-            public int dmPositionY;
-            public int dmDisplayOrientation;
-            public int dmDisplayFixedOutput;
-            public short dmColor;
-            public short dmDuplex;
-            public short dmYResolution;
-            public short dmTTOption;
-            public short dmCollate;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)] public string dmFormName;
-            public short dmLogPixels;
-            public int dmBitsPerPel;
-            public int dmPelsWidth;
-            public int dmPelsHeight;
-            public int dmDisplayFlags;
-            public int dmDisplayFrequency;
-            public int dmICMMethod;
-            public int dmICMIntent;
-            public int dmMediaType;
-            public int dmDitherType;
-            public int dmReserved1;
-            public int dmReserved2;
-            public int dmPanningWidth;
-            public int dmPanningHeight;
-        }
-
-        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
-        private static extern bool EnumDisplaySettings(string lpszDeviceName, int iModeNum, ref DEVMODE lpDevMode);
-
-        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
-        private static extern int ChangeDisplaySettingsEx(string lpszDeviceName, ref DEVMODE lpDevMode, IntPtr hwnd, uint dwflags, IntPtr lParam);
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
         private static extern int ChangeDisplaySettingsEx(string lpszDeviceName, IntPtr lpDevMode, IntPtr hwnd, uint dwflags, IntPtr lParam);

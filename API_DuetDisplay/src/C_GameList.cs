@@ -27,29 +27,21 @@ namespace API_Duet_Display
             var list = new Online_DuetData { Enabled = true, List_DefaultIcon = online.List_DefaultIcon ?? new List<string>(), List_GameData = new List<DuetData>() };
             foreach (DuetDataV1.GameData_Main main in online.List_GameData)
             {
-                var game = new DuetData
+                DuetDataV1.GameData_Main.GameData_Sub sub = C_InstalledGame.FirstInstalled(main.List_GameData_Sub, e => e.RegName, e => e.File, out string fullPath);
+                list.List_GameData.Add(new DuetData
                 {
                     Display = main.Display,
                     Type = main.Type,
                     Enabled = true,
                     ProfileName = (main.List_DuetProfile_Sub ?? new List<DuetDataV1.GameData_Main.DuetProfile_Sub>()).Select(p => p.ProfileName).ToList(),
-                    ProfileIndex = (main.List_DuetProfile_Sub ?? new List<DuetDataV1.GameData_Main.DuetProfile_Sub>()).Select(p => p.ProfileIndex).ToList()
-                };
-                foreach (DuetDataV1.GameData_Main.GameData_Sub sub in main.List_GameData_Sub ?? new List<DuetDataV1.GameData_Main.GameData_Sub>())
-                {
-                    string fullPath = C_InstalledGame.InstallPath(sub.RegName, sub.File);
-                    if (fullPath != null)
-                    {
-                        game.File = sub.File;
-                        game.RegName = sub.RegName;
-                        game.Platform = sub.Platform;
-                        game.FullPath = fullPath;
-                        game.Icon = game.FullPath;
-                        game.Installed = true;
-                        break;
-                    }
-                }
-                list.List_GameData.Add(game);
+                    ProfileIndex = (main.List_DuetProfile_Sub ?? new List<DuetDataV1.GameData_Main.DuetProfile_Sub>()).Select(p => p.ProfileIndex).ToList(),
+                    File = sub?.File,
+                    RegName = sub?.RegName,
+                    Platform = sub?.Platform ?? 0,
+                    FullPath = fullPath,
+                    Icon = fullPath,
+                    Installed = sub != null
+                });
             }
             return EX_JSON.JSONSerializer(list);
         }

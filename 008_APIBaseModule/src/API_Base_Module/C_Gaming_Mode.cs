@@ -95,21 +95,16 @@ namespace API_Base_Module
                     game.Icon = game.FullPath;
                     continue;
                 }
-                game.Installed = false;
                 GameDataV4.GameData_Main main = OnlineData?.List_GameData.FirstOrDefault(m => m.GUID == game.GUID);
-                foreach (GameDataV4.GameData_Main.GameData_Sub sub in main?.List_GameData_Sub ?? new List<GameDataV4.GameData_Main.GameData_Sub>())
+                GameDataV4.GameData_Main.GameData_Sub sub = C_InstalledGame.FirstInstalled(main?.List_GameData_Sub, e => e.RegName, e => e.File, out string fullPath);
+                game.Installed = sub != null;
+                if (sub != null)
                 {
-                    string fullPath = C_InstalledGame.InstallPath(sub.RegName, sub.File);
-                    if (fullPath != null)
-                    {
-                        game.File = sub.File;
-                        game.RegName = sub.RegName;
-                        game.Platform = sub.Platform;
-                        game.FullPath = fullPath;
-                        game.Icon = game.FullPath;
-                        game.Installed = true;
-                        break;
-                    }
+                    game.File = sub.File;
+                    game.RegName = sub.RegName;
+                    game.Platform = sub.Platform;
+                    game.FullPath = fullPath;
+                    game.Icon = game.FullPath;
                 }
             }
         }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using CS_CommonAPI;
 
@@ -30,6 +32,24 @@ namespace API_Base_Module
                     return Path.Combine(location, File);
                 }
             }
+            return null;
+        }
+
+        /// <summary>
+        /// The first of a game's entries (each a RegName and a File) whose program is there, and
+        /// that program; null and null when none is.
+        /// </summary>
+        internal static T FirstInstalled<T>(IEnumerable<T> entries, Func<T, string> RegName, Func<T, string> File, out string FullPath) where T : class
+        {
+            foreach (T entry in entries ?? new T[0])
+            {
+                FullPath = InstallPath(RegName(entry), File(entry));
+                if (FullPath != null)
+                {
+                    return entry;
+                }
+            }
+            FullPath = null;
             return null;
         }
     }

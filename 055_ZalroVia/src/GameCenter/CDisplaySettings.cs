@@ -61,7 +61,7 @@ namespace GameCenter
 		/// <param name="dwFlags"></param>
 		/// <returns></returns>
 		[DllImport("user32.dll", CharSet = CharSet.Auto)]
-		private static extern bool EnumDisplayDevices(
+		internal static extern bool EnumDisplayDevices(
             string lpDevice,
             uint iDevNum,
             ref DISPLAY_DEVICE lpDisplayDevice,
@@ -204,7 +204,7 @@ namespace GameCenter
 		/// the EnumDisplayDevices import so cb and the strings agree.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-		private struct DISPLAY_DEVICE
+		internal struct DISPLAY_DEVICE
 		{
 			public int cb;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
+using OmApSvcBroker.CS;
+using DEVMODE = OmApSvcBroker.CS.DisplayMode.DEVMODE;
 
 namespace ZalroVia
 {
@@ -11,52 +12,8 @@ namespace ZalroVia
     /// </summary>
     internal class DisplayMonitor
     {
-        private const int ENUM_CURRENT_SETTINGS = -1;
         private const int DM_DISPLAYFREQUENCY = 0x400000;
-        private const int CDS_UPDATEREGISTRY = 0x01;
-
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
-        private struct DEVMODE
-        {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-            public string dmDeviceName;
-            public short dmSpecVersion;
-            public short dmDriverVersion;
-            public short dmSize;
-            public short dmDriverExtra;
-            public int dmFields;
-            public int dmPositionX;
-            public int dmPositionY;
-            public int dmDisplayOrientation;
-            public int dmDisplayFixedOutput;
-            public short dmColor;
-            public short dmDuplex;
-            public short dmYResolution;
-            public short dmTTOption;
-            public short dmCollate;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
-            public string dmFormName;
-            public short dmLogPixels;
-            public int dmBitsPerPel;
-            public int dmPelsWidth;
-            public int dmPelsHeight;
-            public int dmDisplayFlags;
-            public int dmDisplayFrequency;
-            public int dmICMMethod;
-            public int dmICMIntent;
-            public int dmMediaType;
-            public int dmDitherType;
-            public int dmReserved1;
-            public int dmReserved2;
-            public int dmPanningWidth;
-            public int dmPanningHeight;
-        }
-
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        private static extern bool EnumDisplaySettings(string lpszDeviceName, int iModeNum, ref DEVMODE lpDevMode);
-
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        private static extern int ChangeDisplaySettings(ref DEVMODE lpDevMode, int dwFlags);
+        private const uint CDS_UPDATEREGISTRY = 0x01;
 
         /// <summary>How many different refresh rates EnumerateSupportedModes found.</summary>
         public int FrequencyCount { get; private set; }
@@ -72,8 +29,7 @@ namespace ZalroVia
         {
             DEVMODE current = CurrentMode();
             List<int> frequencies = new List<int>();
-            DEVMODE mode = NewMode();
-            for (int i = 0; EnumDisplaySettings(null, i, ref mode); i++)
+            for (int i = 0; DisplayMode.Read(null, i, out DEVMODE mode); i++)
             {
                 if (mode.dmPelsWidth == current.dmPelsWidth && mode.dmPelsHeight == current.dmPelsHeight &&
                     mode.dmBitsPerPel == current.dmBitsPerPel && !frequencies.Contains(mode.dmDisplayFrequency))
@@ -94,20 +50,12 @@ namespace ZalroVia
             DEVMODE mode = CurrentMode();
             mode.dmDisplayFrequency = Frequency;
             mode.dmFields = DM_DISPLAYFREQUENCY;
-            ChangeDisplaySettings(ref mode, CDS_UPDATEREGISTRY);
-        }
-
-        private static DEVMODE NewMode()
-        {
-            DEVMODE mode = new DEVMODE();
-            mode.dmSize = (short)Marshal.SizeOf(typeof(DEVMODE));
-            return mode;
+            DisplayMode.ChangeDisplaySettingsEx(null, ref mode, IntPtr.Zero, CDS_UPDATEREGISTRY, IntPtr.Zero);
         }
 
         private static DEVMODE CurrentMode()
         {
-            DEVMODE mode = NewMode();
-            EnumDisplaySettings(null, ENUM_CURRENT_SETTINGS, ref mode);
+            DisplayMode.Read(null, DisplayMode.ENUM_CURRENT_SETTINGS, out DEVMODE mode);
             return mode;
         }
     }
