@@ -91,6 +91,8 @@ namespace Suite.Tests
         {
             SetInitialized(true);
             Assert.Equal("", Send(new byte[] { 0x07, 0x07 }));
+            // The settings page's "IsSupport" marks the app present; its release clears the mark.
+            DataCenter.exists_UWP = true;
             Assert.Equal("1", Send(new byte[] { 0, 36 }));
             Assert.False(DataCenter.exists_UWP);
         }

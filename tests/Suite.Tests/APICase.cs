@@ -1,9 +1,8 @@
-using System;
 using System.Linq;
 using System.Text;
 using API_Case;
 using CS_CommonAPI;
-using Microsoft.Win32;
+using PELRAVEL.CentralServer;
 using Xunit;
 using DataCenter = API_Case.DataCenter;
 
@@ -13,14 +12,9 @@ namespace Suite.Tests
     // profile file (SetProfile) is written through kernel32 too and is read through.
     public class APICase_Tests
     {
-        private static readonly byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
-
         private static PluginClass NewPlugin(params string[] HardwareIDs)
         {
-            C_Registry.RootKey = Registry.CurrentUser;
-            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
-            var plugin = new PluginClass();
-            plugin.Transfer_StructData(new Struct_PlatformInfo { HIDInfo = HardwareIDs.Select(id => new Struct_DriverInfo { HardwareID = id }).ToList() });
+            var plugin = CentralServerTests.NewPlugin<PluginClass>(HardwareIDs);
             DataCenter._C_Case = new C_Case();
             return plugin;
         }
@@ -31,7 +25,7 @@ namespace Suite.Tests
             var plugin = NewPlugin(@"HID\VID_0DB0&PID_A1AB", @"HID\VID_0DB0&PID_EAC8", @"HID\VID_0DB0&PID_E749", @"USB\VID_0DB0&PID_6A04");
             Assert.Equal(0x63, C_Registry.GetKeyIntValue(@"Component\Case", "IsConnected"));
 
-            plugin.Transfer_Command(CMD_USB_DeviceChange);
+            plugin.Transfer_Command(C_Features.CMD_USB_DeviceChange);
 
             Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Case", "IsConnected"));
             Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Case\Service", "IsRunning"));

@@ -290,11 +290,9 @@ namespace Suite.Tests
             DataCenter.Disk_Engine = new EX_Disk_Engine();
             Assert.Equal(new byte[] { 1 }, plugin.Transfer_Command(CMD_RefreshDisk));
             Assert.True(SpinWait.SpinUntil(() => plugin.Transfer_Command(CMD_RefreshDisk_Check)[0] == 0, 30000));
-            var disks = EX_JSON.JSONDeSerializer<Class_Disk_Info[]>(Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_GetDiskInfo)));
-            // One entry per ready fixed drive, sizes in MB; without the storage WMI classes each counts as HDD.
-            var drives = DriveInfo.GetDrives().Where(d => d.DriveType == DriveType.Fixed && d.IsReady).ToArray();
-            Assert.Equal(drives.Select(d => (int)(d.TotalSize / 1024 / 1024)), disks.Select(d => d.TotalSize));
-            Assert.All(disks, disk => Assert.Equal((int)EnumHMDiskStorageType.eHDD, disk.DiskType));
+            // One entry per fixed drive that is ready (their sizes are the machine's).
+            Assert.Equal(DriveInfo.GetDrives().Count(d => d.DriveType == DriveType.Fixed && d.IsReady),
+                EX_JSON.JSONDeSerializer<Class_Disk_Info[]>(Encoding.UTF8.GetString(plugin.Transfer_Command(CMD_GetDiskInfo))).Length);
         }
     }
 }

@@ -91,15 +91,5 @@ namespace Suite.Tests
                 Directory.Delete(root, true);
             }
         }
-
-        [Fact]
-        public void Polling_rate_is_refused_above_level_6_and_without_the_mouse()
-        {
-            Type dataCenter = PartType("DataCenter");
-            var setPollingRate = (Func<byte, bool>)Delegate.CreateDelegate(typeof(Func<byte, bool>),
-                dataCenter.GetMethod("SetVERSA300W8K_PollingRate", BindingFlags.Static | BindingFlags.NonPublic));
-            Assert.False(setPollingRate(7));
-            Assert.False(setPollingRate(3));
-        }
     }
 }

@@ -111,20 +111,21 @@ namespace Suite.Tests
             var plugin = Started();
             LU.DataSet dataSet = LU.DataCenter._update.MyDataSet;
             dataSet.DrvLst_NeedToBeUpdated.Clear();
-            dataSet.DrvLst_InRegistry = new List<LU.Driver> { new LU.Driver { Name = "Control Center", Guid = "{0A4F2E4B-1C2D-4E5F-8A9B-0C1D2E3F4A5B}", DisplayVersion = "2.0.1", Upgrade_Guid = "" } };
-            dataSet.DrvLst_InPnPSignedDriver = new List<LU.PnPSignedDriver> { new LU.PnPSignedDriver { DeviceName = "Realtek Audio", HardWareID = @"HDAUDIO\FUNC_01&VEN_10EC&DEV_0295", DriverVersion = "6.0.9000.1" } };
+            dataSet.DrvLst_InRegistry = new List<LU.Driver> { new LU.Driver { Name = "Control Center", Guid = "{0A4F2E4B-1C2D-4E5F-8A9B-0C1D2E3F4A5B}", DisplayVersion = "2.0.9", Upgrade_Guid = "" } };
+            dataSet.DrvLst_InPnPSignedDriver = new List<LU.PnPSignedDriver> { new LU.PnPSignedDriver { DeviceName = "Realtek Audio", HardWareID = @"HDAUDIO\FUNC_01&VEN_10EC&DEV_0295", DriverVersion = "6.0.9000.10" } };
             string json = JsonConvert.SerializeObject(new[]
             {
                 new LU.Driver { Name = "Control Center", Guid = "{0a4f2e4b-1c2d-4e5f-8a9b-0c1d2e3f4a5b}", Version = "2.0.10", Type = "Utility", Description = "New tools <a href=\"/support\">notes</a>" },
-                new LU.Driver { Name = "Realtek Audio Driver", Guid = "AUDIO", DeviceID = @"HDAUDIO\FUNC_01&VEN_10EC&DEV_0295", Version = "6.0.9000.1", Type = "Audio" },
+                new LU.Driver { Name = "Realtek Audio Driver", Guid = "AUDIO", DeviceID = @"HDAUDIO\FUNC_01&VEN_10EC&DEV_0295", Version = "6.0.9000.9", Type = "Audio" },
                 new LU.Driver { Name = "Intel Bluetooth", Guid = "BT", Version = "23.1", Type = "Bluetooth" },
             });
             dataSet.CheckForDriverAndAppUpdates(json, LU.Driver.DriverCategory.Driver, "win11");
 
+            // Versions compare part by part as numbers: 2.0.9 is older than 2.0.10, 6.0.9000.10 newer than 6.0.9000.9.
             Assert.Equal(new[] { "Control Center", "Intel Bluetooth" }, dataSet.DrvLst_NeedToBeUpdated.Select(d => d.Name));
             LU.Driver app = dataSet.DrvLst_NeedToBeUpdated[0];
             Assert.Equal(LU.Driver.FoundInLocalBy.Registry, app.FoundIn);
-            Assert.Equal("2.0.1", app.InstalledVersion);
+            Assert.Equal("2.0.9", app.InstalledVersion);
             Assert.Equal("https://www.vendor.example/support", app.DescriptionLink);
             Assert.Equal("Not installed", dataSet.DrvLst_NeedToBeUpdated[1].InstalledVersion);
 
@@ -141,23 +142,13 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Compares_versions_part_by_part()
-        {
-            Assert.Equal(LU.Driver.VersionComparsionResult.ServerIsNwer, LU.DataSet.CompareVersion("1.0.9", "1.0.10"));
-            Assert.Equal(LU.Driver.VersionComparsionResult.LocalIsNewer, LU.DataSet.CompareVersion("31.0.101.5590", "31.0.101.5382"));
-            Assert.Equal(LU.Driver.VersionComparsionResult.SameVersion, LU.DataSet.CompareVersion("1.2", "1.2.0"));
-            Assert.Equal(LU.Driver.VersionComparsionResult.LocalIsMissing, LU.DataSet.CompareVersion("Not installed", "1.0"));
-            Assert.Equal(LU.Driver.VersionComparsionResult.ServerIsMissing, LU.DataSet.CompareVersion("1.0", ""));
-        }
-
-        [Fact]
         public void Finds_the_upgrade_code_of_an_installed_msi_product()
         {
             Guid product = new Guid("12345678-9ABC-DEF0-1234-56789ABCDEF0");
             Guid upgrade = new Guid("0FEDCBA9-8765-4321-0FED-CBA987654321");
-            Assert.Equal("87654321CBA90FED21436587A9CBED0F", CommonAPI.RegistryHelper.Pack(product));
-            string key = @"HKEY_LOCAL_MACHINE\SOFTWARE\Classes\Installer\UpgradeCodes\" + CommonAPI.RegistryHelper.Pack(upgrade);
-            Registry.SetValue(key, CommonAPI.RegistryHelper.Pack(product), "");
+            // The installer keeps both codes packed: the first three groups reversed, then each byte's two digits swapped.
+            const string packedUpgrade = "9ABCDEF056781234F0DEBC9A78563412";
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Classes\Installer\UpgradeCodes\" + packedUpgrade, "87654321CBA90FED21436587A9CBED0F", "");
             try
             {
                 Assert.Equal(upgrade, CommonAPI.RegistryHelper.GetUpgradeCode(product));
@@ -165,7 +156,7 @@ namespace Suite.Tests
             }
             finally
             {
-                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Classes\Installer\UpgradeCodes\" + CommonAPI.RegistryHelper.Pack(upgrade), false);
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Classes\Installer\UpgradeCodes\" + packedUpgrade, false);
             }
         }
     }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using API_Power_Supply_Unit;
 using CS_CommonAPI;
-using Microsoft.Win32;
+using PELRAVEL.CentralServer;
 using Xunit;
 using DataCenter = API_Power_Supply_Unit.DataCenter;
 
@@ -13,21 +13,10 @@ namespace Suite.Tests
     // MainEntry is not run here: its first check, IsWow64Process2, is a kernel32 call Mono lacks.
     public class APIPowerSupplyUnit_Tests
     {
-        private static readonly byte[] CMD_USB_DeviceChange = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x08 };
-
-        private static PluginClass NewPlugin(params string[] HardwareIDs)
-        {
-            C_Registry.RootKey = Registry.CurrentUser;
-            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
-            var plugin = new PluginClass();
-            plugin.Transfer_StructData(new Struct_PlatformInfo { HIDInfo = HardwareIDs.Select(id => new Struct_DriverInfo { HardwareID = id }).ToList() });
-            return plugin;
-        }
-
         [Fact]
         public void Stores_the_zero_fan_setting_and_answers_other_commands_with_a_zero_byte()
         {
-            var plugin = NewPlugin();
+            var plugin = CentralServerTests.NewPlugin<PluginClass>();
             byte[] reply = plugin.Transfer_Command(new byte[] { 6, 4 }.Concat(Encoding.UTF8.GetBytes("1")).ToArray());
             Assert.Equal(new byte[1], reply);
             Assert.Equal("1", C_Registry.GetKeyValue(@"Component\Power Supply Unit", "ZeroFanMode"));
@@ -40,18 +29,18 @@ namespace Suite.Tests
         [Fact]
         public void Device_change_keeps_only_HID_devices_and_drops_the_supply_when_its_model_leaves()
         {
-            var plugin = NewPlugin(@"HID\VID_0DB0&PID_E749", @"USB\VID_1234&PID_0001");
+            var plugin = CentralServerTests.NewPlugin<PluginClass>(@"HID\VID_0DB0&PID_E749", @"USB\VID_1234&PID_0001");
             DataCenter.MKT_List = new DataCenter.SupportList { models = new List<DataCenter.ModelList> { new DataCenter.ModelList { pid = "E749" } } };
             DataCenter.list_CurrentDevice = new List<string> { @"HID\VID_0DB0&PID_E749", @"HID\VID_2222&PID_0002" };
             DataCenter.isConnected = 3;
 
             // Another HID device left: the supply stays connected, and the snapshot keeps HID IDs only.
-            plugin.Transfer_Command(CMD_USB_DeviceChange);
+            plugin.Transfer_Command(C_Features.CMD_USB_DeviceChange);
             Assert.Equal(3, DataCenter.isConnected);
             Assert.Equal(new[] { @"HID\VID_0DB0&PID_E749" }, DataCenter.list_CurrentDevice);
 
             plugin.Transfer_StructData(new Struct_PlatformInfo());
-            plugin.Transfer_Command(CMD_USB_DeviceChange);
+            plugin.Transfer_Command(C_Features.CMD_USB_DeviceChange);
             Assert.Equal(0, DataCenter.isConnected);
             Assert.Empty(DataCenter.list_CurrentDevice);
             Assert.Equal(new byte[] { 0 }, plugin.Transfer_Command(new byte[] { 0, 0 }));

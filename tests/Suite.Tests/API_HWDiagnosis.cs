@@ -1,15 +1,21 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text;
+using API_Monitor;
+using CS_CommonAPI;
+using PELRAVEL.CentralServer;
 using UC_HW_Diagnosis;
 using Xunit;
+using ServerData = PELRAVEL.CentralServer.DataCenter;
 
 namespace Suite.Tests
 {
     // The Hardware Diagnosis page's back end (API_HW Diagnosis), loaded and reached through the central
     // server. The report is read back as the page reads it (its Check_File, in its result folder, under
     // Mono /usr/share with MONO_IOMAP=all). Mono has no WMI, Core Audio, power APIs or event log: the
-    // device check fails, the microphone has no kind, the sleep test has no sleep type.
+    // device check fails, and the microphone, HDMI and sleep checks are read through.
     public class API_HWDiagnosis_Tests : SdkBackendTests
     {
         private static readonly string History = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\MSI\PELRAVEL Center\HW Diagnosis\History\";
@@ -28,7 +34,7 @@ namespace Suite.Tests
             base.Dispose();
         }
 
-        private static string Text(byte Command) => System.Text.Encoding.UTF8.GetString(Send(new[] { Command }));
+        private static string Text(byte Command) => Encoding.UTF8.GetString(Send(new[] { Command }));
 
         [Fact]
         public void The_scan_report_holds_the_pages_battery_result_and_is_written_where_the_page_reads_it()
@@ -53,15 +59,36 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Fan_check_answers_no_turning_fan_without_the_monitor_and_checks_without_windows_answer_no_result()
+        public void The_fan_passes_only_when_the_monitors_sample_has_the_system_fan_turning()
         {
+            var monitor = new Monitor();
+            ServerData.DynamicLoading.List_IPlugin_SDK.Add(new Struct_IPlugin_SDK { ComponentName = "Monitor", ID = 1004, _IPlugin = monitor, Initialized = 1004 });
+            monitor.Sample.CpuFanSpeed = "0 RPM";
             Assert.Equal("0Fan", Text(0x20));
-            // The page takes a microphone kind and a sleep type only from replies longer than one byte.
-            Assert.Empty(Text(0x02));
-            Assert.Empty(Text(0x09));
-            Assert.Equal("Failed", Text(0x08));
-            // No sleep was started, so there is no result to read.
-            Assert.Empty(Text(0x15));
+            monitor.Sample.CpuFanSpeed = "1350 RPM";
+            Assert.Equal("1Fan", Text(0x20));
+        }
+
+        /// <summary>
+        /// The monitor plug-in (001) as the loader lists it, answering its "UpdateAll" sample; its own
+        /// fan reading is the firmware's, through WMI, which Mono lacks.
+        /// </summary>
+        private sealed class Monitor : IPlugin_SDK
+        {
+            internal readonly Define_MonitoringData Sample = new Define_MonitoringData();
+            public byte[] Transfer_Command(byte[] SourceData) => Encoding.ASCII.GetString(SourceData) == "UpdateAll" ? Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(Sample)) : null;
+            public void SESSIONCHANGE(WTSSESSION_CHANGE WTSSESSION) { }
+            public void DisplaySettingsChanged(List<Struct_MonitorInfo> List_MonitorInfo) { }
+            public void ComponentID(int ID) { }
+            public string ComponentName() => "Monitor";
+            public string[] DisplayName() => new[] { "Monitor" };
+            public int MainEntry() => 1004;
+            public void Release() { }
+            public void Transfer_StructData(Struct_PlatformInfo PlatformInfo) { }
+            public void Transfer_ToAPI(CommandHandler FeedBackHandler) { }
+            public void USB_Event_Arrived(USBEventType EventType, string DeviceID) { }
+            public void Power_Event_Arrived(PowerEventType EventType) { }
+            public void ProcessChange(string Type, string Process_Name, int Process_ID) { }
         }
     }
 }

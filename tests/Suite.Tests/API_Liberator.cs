@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using API_Liberator;
 using CS_CommonAPI;
@@ -83,16 +85,25 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void A_folder_linked_to_a_program_by_the_pages_save_switches_to_its_first_profile()
+        public void The_pages_save_gives_the_monitor_each_linked_folders_first_profile_and_no_link_stops_it()
         {
             SaveFolder(GameFolder, Game, GameProfile, SecondProfile);
             SaveFolder(Guid.NewGuid(), null, Guid.NewGuid());
             Assert.Equal(new byte[] { 0x01 }, Send(new byte[] { 0x02, 0x01 }));
 
-            // The program the page linked, in the foreground, gives its folder's first profile, unless that folder is in use.
-            var links = C_ProgramMonitor.Load(Folders);
-            Assert.Equal(GameProfile, C_ProgramMonitor.Target(links, Game.ToLowerInvariant(), Guid.NewGuid().ToString()));
-            Assert.Equal(Guid.Empty, C_ProgramMonitor.Target(links, Game, GameFolder.ToString()));
+            // What the monitor's tick matches the foreground program against (that program is Windows').
+            var link = Assert.Single((List<C_ProgramMonitor.Link>)Monitor("Links"));
+            Assert.Equal(new object[] { Game, GameFolder, GameProfile }, new object[] { link.Program, link.FolderID, link.ProfileID });
+            Assert.NotNull(Monitor("MonitorTimer"));
+
+            File.Delete(Path.Combine(Folders, GameFolder + ".json"));
+            Send(new byte[] { 0x02, 0x01 });
+            Assert.Null(Monitor("MonitorTimer"));
+        }
+
+        private static object Monitor(string Field)
+        {
+            return typeof(C_ProgramMonitor).GetField(Field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
     }
 }

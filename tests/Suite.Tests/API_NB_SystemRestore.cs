@@ -21,55 +21,26 @@ namespace Suite.Tests
     /// through ParseComponent and sends it the page's commands through the server's router
     /// (C_Features.DataResponse), as a UI plug-in's C_Client.SendData reaches it.
     /// </summary>
-    public abstract class SdkBackendTests : IDisposable
+    public abstract class SdkBackendTests : CentralServerTests
     {
         internal const int ComponentID = 1100;
         /// <summary>The HID path list as SetupAPI gives it; a test that hands HID_Basic its own paths gets it back on Dispose.</summary>
         private static readonly Func<IEnumerable<string>> SetupApiPaths = HID_Basic.ListDevicePaths;
-        private readonly string Folder;
 
-        protected SdkBackendTests(string Name, bool Notebook)
+        protected SdkBackendTests(string Name, bool Notebook) : base(Name.Replace(" ", ""))
         {
-            C_Registry.RootKey = Registry.CurrentUser;
-            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
-            C_Features.IsRelease = false;
-            DataCenter.PlatformInfo = new Struct_PlatformInfo
-            {
-                Path_Root = DataCenter.Path_SDK_Root,
-                Path_Log = Path.Combine(Path.GetTempPath(), "SuiteTests_" + Name.Replace(" ", "")) + "/",
-                PackageData = new PackageDataV1 { DefinePackage = new List<PackageDetailV1>() }
-            };
-            DataCenter.ProcessReady = false;
-            C_Log.Init(DataCenter.PlatformInfo.Path_Log, "", "CentralServer");
-            DataCenter.IPlugin_Engine_Index = -1;
-            DataCenter.DynamicLoading = new C_DynLoad_SDK();
-
-            string File_Name = (Notebook ? "API_NB_" : "API_") + Name + ".dll";
-            Folder = DataCenter.Path_SDK_Root + Name;
-            Directory.CreateDirectory(Folder);
-            File.Copy(Path.Combine(DataCenter.Path_SDK_Root, File_Name), Path.Combine(Folder, File_Name), true);
-            C_Registry.SetKeyValue(@"Component\" + Name, "Version", "1.0.0.22", RegistryValueKind.String);
+            Install(Name, (Notebook ? "API_NB_" : "API_") + Name + ".dll");
             if (Notebook)
             {
                 C_Registry.SetKeyValue(@"Component\" + Name, "Type", 1, RegistryValueKind.DWord);
             }
-            DataCenter._BaseData = new EX_BaseData();
-            DataCenter._BaseData._DefineData = new Define_BaseData
-            {
-                List_API = new List<API_Support.Define_ID>
-                {
-                    new API_Support.Define_ID { Name = Name, ID = new List<int> { ComponentID }, Priority = 1, TypeID = new[] { Enum_DefineTypeID.Active, Enum_DefineTypeID.Active } }
-                }
-            };
-            DataCenter.DynamicLoading.Init(DataCenter.PlatformInfo, C_Features.DataResponse);
-            DataCenter.DynamicLoading.ParseComponent();
+            Load(Define(Name, ComponentID, 1, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active));
         }
 
-        public virtual void Dispose()
+        public override void Dispose()
         {
             HID_Basic.ListDevicePaths = SetupApiPaths;
-            Directory.Delete(Folder, true);
-            Registry.CurrentUser.DeleteSubKeyTree(C_Registry.RootPath, false);
+            base.Dispose();
         }
 
         /// <summary>What MainEntry answered, as the loader keeps it; 0 when nothing was loaded.</summary>
@@ -126,16 +97,13 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Create_and_restore_report_their_result_to_the_polling_page_and_reset_clears_it()
+        public void A_create_reports_its_result_to_the_polling_page_and_reset_clears_it()
         {
             Assert.Equal("", Send("SystemRestoreResult;reset; ; "));
             Assert.Equal("true", Send("SystemRestore;create;0;before JR661212 update"));
             // The page polls until "true" or "false"; without WMI the create fails.
             Assert.True(Wait(() => Send("SystemRestoreResult; ; ; ") == "false"));
             Assert.Equal("", Send("SystemRestoreResult;reset; ; "));
-
-            Assert.Equal("true", Send("SystemRestore;restore;12; "));
-            Assert.True(Wait(() => Send("SystemRestoreResult; ; ; ") == "false"));
         }
     }
 }

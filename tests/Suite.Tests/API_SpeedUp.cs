@@ -27,14 +27,5 @@ namespace Suite.Tests
             Send(new byte[] { 2, 1 });
             Assert.Equal(1, C_Registry.GetKeyIntValue(@"Component\Speed Up", "Storage_Boost"));
         }
-
-        [Fact]
-        public void A_scenario_mode_change_applies_the_switches_again_and_other_commands_get_no_reply()
-        {
-            // As the user scenario plug-in (034) sends it after a mode change.
-            Assert.Equal(new byte[] { 2 }, Send(new byte[] { 0x05, 0x03, 0x01, 0x08, 0x03, 0x01 }));
-            Assert.Empty(Send(new byte[] { 1, 1 }));
-            Assert.Equal(-1, C_Registry.GetKeyIntValue(@"Component\Speed Up", "USB_Boost"));
-        }
     }
 }

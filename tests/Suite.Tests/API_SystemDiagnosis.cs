@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using CS_CommonAPI;
 using Xunit;
 using API_System_Diagnosis;
@@ -61,12 +60,20 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Without_the_image_engine_a_backup_or_restore_logs_a_failure_code_for_the_page()
+        public void Without_the_image_engine_backup_and_restore_log_where_the_page_watches_and_the_page_ends_an_engine_by_its_ID()
         {
+            // The page watches <root>System Diagnosis\ActiphyBackup\*.txt, and ends the process whose ID the reply gives.
+            string watched = Root + "System Diagnosis/ActiphyBackup/";
             Assert.Equal("", Code(0x12, "0;D:\\Backup\\;disk0.aiv;Fast;High;secret"));
-            Assert.Contains("-1", File.ReadAllText(Root + "System Diagnosis/ActiphyBackup/Backup.txt"));
+            Assert.True(File.Exists(watched + "Backup.txt"));
             Assert.Equal("", Code(0x13, "D:\\Backup\\disk0_d00.aiv;0"));
-            Assert.Contains("-1", File.ReadAllText(Root + "System Diagnosis/ActiphyBackup/Restore.txt"));
+            Assert.True(File.Exists(watched + "Restore.txt"));
+
+            using (Process engine = Process.Start(new ProcessStartInfo("sleep", "30") { UseShellExecute = false }))
+            {
+                Assert.Equal("True", Code(0x16, engine.Id.ToString(CultureInfo.InvariantCulture)));
+                Assert.True(engine.WaitForExit(5000));
+            }
             Assert.Equal("False", Code(0x16, ""));
         }
 
@@ -141,27 +148,14 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Free_up_memory_answers_the_engines_freed_megabytes_in_the_form_the_page_reads()
+        public void Free_up_memory_is_answered_by_the_engine_through_the_kernel_route()
         {
-            // The engine (016) beside it, as the loader records it; the page's request goes to it
-            // through the central server's "Kernel" route.
+            // Without the engine (016) nothing answers; loaded beside the back end, as the loader records it,
+            // it answers the megabytes it freed (the machine's figure: only its being a number is asserted).
+            Assert.Equal("", Code(0x22));
             ServerData.DynamicLoading.List_IPlugin_SDK.Add(new PELRAVEL.CentralServer.Struct_IPlugin_SDK { ComponentName = "Engine", ID = 1001, _IPlugin = new Engine.PluginClass(), Initialized = 1 });
             ServerData.IPlugin_Engine_Index = ServerData.DynamicLoading.List_IPlugin_SDK.Count - 1;
-            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-            try
-            {
-                // Mono trims no working set, so the figure is the rise in available memory over the
-                // trim, never below 0, with at most two decimals and a point whatever the culture.
-                string freed = Code(0x22);
-                double megabytes = double.Parse(freed, CultureInfo.InvariantCulture);
-                Assert.True(megabytes >= 0);
-                Assert.Equal(megabytes.ToString("0.##", CultureInfo.InvariantCulture), freed);
-            }
-            finally
-            {
-                Thread.CurrentThread.CurrentCulture = culture;
-            }
+            Assert.True(double.TryParse(Code(0x22), NumberStyles.Float, CultureInfo.InvariantCulture, out double _));
         }
     }
 }

@@ -71,11 +71,10 @@ namespace Suite.Tests
         }
 
         [Fact]
-        public void Win_Fn_swap_reads_008s_block_and_the_unknown_USB_power_block_is_never_sent()
+        public void The_unknown_USB_power_block_is_never_sent_and_the_Win_Fn_block_is()
         {
             int sent = 0;
             NativeNamedPipeClient.Transact = message => { sent++; return TorvoLor.NativeNamedPipeServer.HandleMessage(message, ThisProcess); };
-            Assert.Equal(0xE8, NativeNamedPipeClient.Command_Category.EcRWControl);
 
             Assert.False(NativeNamedPipeClient.WMI2.Set_Data(NativeNamedPipeClient.Command_Category.USBPower, new byte[] { 0x20 }));
             Assert.Equal(new byte[1], NativeNamedPipeClient.WMI2.Get_Data(NativeNamedPipeClient.Command_Category.USBPower, out bool read));

@@ -14,29 +14,24 @@ using Enum_DefineTypeID = API_Support.Enum_DefineTypeID;
 namespace Suite.Tests
 {
     /// <summary>
-    /// The central server's command router (C_Features.DataResponse) and SDK plug-in loader
-    /// (C_DynLoad_SDK). The loader looks for "<its folder><Name>\API_<Name>.dll", so each test
-    /// copies the built plug-ins that the test project references into such folders beside the
-    /// test assembly (MONO_IOMAP=all, as .ci/run sets it, maps the backslash).
+    /// The central server as its start leaves it, on a registry root of its own: its platform data,
+    /// log, router and plug-in loader (C_DynLoad_SDK). The loader looks for
+    /// "&lt;its folder&gt;&lt;Name&gt;\&lt;file&gt;", so Install copies a built plug-in that the test project
+    /// references into such a folder beside the test assembly (MONO_IOMAP=all, as .ci/run sets it,
+    /// maps the backslash; the test host's base folder has no closing separator).
     /// </summary>
-    public class PELRAVELCentralServer_Tests : IDisposable
+    public abstract class CentralServerTests : IDisposable
     {
-        private const int GamingModeID = 1003;
-        private const int SupportID = 1010;
-        private static readonly byte[] CMD_SendUWP_Version = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x06 };
-        private static readonly byte[] CMD_Store_Data_Get = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x02, 0x01, 0x01 };
-
         private readonly List<string> Folders = new List<string>();
 
-        public PELRAVELCentralServer_Tests()
+        protected CentralServerTests(string LogName)
         {
-            C_Registry.RootKey = Registry.CurrentUser;
-            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
+            NewRegistryRoot();
             C_Features.IsRelease = false;
             DataCenter.PlatformInfo = new Struct_PlatformInfo
             {
                 Path_Root = DataCenter.Path_SDK_Root,
-                Path_Log = Path.Combine(Path.GetTempPath(), "SuiteTests_CentralServer") + "/",
+                Path_Log = Path.Combine(Path.GetTempPath(), "SuiteTests_" + LogName) + "/",
                 PackageData = new PackageDataV1 { DefinePackage = new List<PackageDetailV1>() }
             };
             DataCenter._BaseData = null;
@@ -46,12 +41,69 @@ namespace Suite.Tests
             DataCenter.DynamicLoading = new C_DynLoad_SDK();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
-            C_Server.Stop();
             foreach (string folder in Folders)
                 Directory.Delete(folder, true);
             Registry.CurrentUser.DeleteSubKeyTree(C_Registry.RootPath, false);
+        }
+
+        /// <summary>The built plug-in in the folder the loader searches for Name, with a version installed.</summary>
+        protected void Install(string Name, string FileName)
+        {
+            string folder = DataCenter.Path_SDK_Root + Name;
+            Directory.CreateDirectory(folder);
+            Folders.Add(folder);
+            File.Copy(Path.Combine(DataCenter.Path_SDK_Root, FileName), Path.Combine(folder, FileName), true);
+            C_Registry.SetKeyValue(@"Component\" + Name, "Version", "1.0.0.0", RegistryValueKind.String);
+        }
+
+        protected static API_Support.Define_ID Define(string Name, int ID, int Priority, params Enum_DefineTypeID[] TypeID)
+        {
+            return new API_Support.Define_ID { Name = Name, ID = new List<int> { ID }, Priority = Priority, TypeID = TypeID };
+        }
+
+        /// <summary>The base data's component list, then the loader's start on it.</summary>
+        protected static void Load(params API_Support.Define_ID[] List_API)
+        {
+            DataCenter._BaseData = new EX_BaseData();
+            DataCenter._BaseData._DefineData = new Define_BaseData { List_API = List_API.ToList() };
+            DataCenter.DynamicLoading.Init(DataCenter.PlatformInfo, C_Features.DataResponse);
+            DataCenter.DynamicLoading.ParseComponent();
+        }
+
+        private static void NewRegistryRoot()
+        {
+            C_Registry.RootKey = Registry.CurrentUser;
+            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
+        }
+
+        /// <summary>A fresh registry root and an SDK plug-in given the HID hardware IDs in its platform data, as the server gives them.</summary>
+        internal static T NewPlugin<T>(params string[] HardwareIDs) where T : IPlugin_SDK, new()
+        {
+            NewRegistryRoot();
+            var plugin = new T();
+            plugin.Transfer_StructData(new Struct_PlatformInfo { HIDInfo = HardwareIDs.Select(id => new Struct_DriverInfo { HardwareID = id }).ToList() });
+            return plugin;
+        }
+    }
+
+    /// <summary>The central server's command router (C_Features.DataResponse) and SDK plug-in loader.</summary>
+    public class PELRAVELCentralServer_Tests : CentralServerTests
+    {
+        private const int GamingModeID = 1003;
+        private const int SupportID = 1010;
+        private static readonly byte[] CMD_SendUWP_Version = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x06 };
+        private static readonly byte[] CMD_Store_Data_Get = { 0x05, 0x03, 0x01, 0x08, 0x01, 0x02, 0x01, 0x01 };
+
+        public PELRAVELCentralServer_Tests() : base("CentralServer")
+        {
+        }
+
+        public override void Dispose()
+        {
+            C_Server.Stop();
+            base.Dispose();
         }
 
         private static byte[] Send(int DestID, byte[] Data)
@@ -59,42 +111,15 @@ namespace Suite.Tests
             return C_Features.DataResponse(new Struct_RequestData { SourceID = 1, DestID = DestID, Data = Data });
         }
 
-        /// <summary>
-        /// Puts the built plug-in beside the tests into the folder the loader searches: its root and
-        /// the name joined as they stand (the test host's base folder has no closing separator).
-        /// </summary>
-        private void Install(string Name, string AssemblyFile)
-        {
-            string folder = DataCenter.Path_SDK_Root + Name;
-            Directory.CreateDirectory(folder);
-            Folders.Add(folder);
-            File.Copy(Path.Combine(DataCenter.Path_SDK_Root, AssemblyFile), Path.Combine(folder, "API_" + Name + ".dll"), true);
-            C_Registry.SetKeyValue(@"Component\" + Name, "Version", "1.0.0.0", RegistryValueKind.String);
-        }
-
-        private static API_Support.Define_ID Define(string Name, int ID, int Priority, params Enum_DefineTypeID[] TypeID)
-        {
-            return new API_Support.Define_ID { Name = Name, ID = new List<int> { ID }, Priority = Priority, TypeID = TypeID };
-        }
-
         /// <summary>Gaming Mode (087) and Support (065) installed; two more defined but not installed.</summary>
         private void LoadComponents()
         {
             Install("Gaming Mode", "API_Gaming Mode.dll");
             Install("Support", "API_Support.dll");
-            DataCenter._BaseData = new EX_BaseData();
-            DataCenter._BaseData._DefineData = new Define_BaseData
-            {
-                List_API = new List<API_Support.Define_ID>
-                {
-                    Define("Gaming Mode", GamingModeID, 1, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active),
-                    Define("Not Installed", 1020, 3, Enum_DefineTypeID.Passive, Enum_DefineTypeID.Passive),
-                    Define("Registered Only", 1030, 0, Enum_DefineTypeID.All, Enum_DefineTypeID.Passive),
-                    Define("Support", SupportID, 2, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active)
-                }
-            };
-            DataCenter.DynamicLoading.Init(DataCenter.PlatformInfo, C_Features.DataResponse);
-            DataCenter.DynamicLoading.ParseComponent();
+            Load(Define("Gaming Mode", GamingModeID, 1, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active),
+                Define("Not Installed", 1020, 3, Enum_DefineTypeID.Passive, Enum_DefineTypeID.Passive),
+                Define("Registered Only", 1030, 0, Enum_DefineTypeID.All, Enum_DefineTypeID.Passive),
+                Define("Support", SupportID, 2, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active));
         }
 
         [Fact]
