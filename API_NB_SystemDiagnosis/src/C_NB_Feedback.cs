@@ -65,7 +65,7 @@ namespace API_System_Diagnosis
             }
             try
             {
-                DataCenter.Drives = C_SSD.Scan();
+                DataCenter.Drives = C_SSD.Scan<C_SSD>();
                 return true;
             }
             catch (Exception Exp)

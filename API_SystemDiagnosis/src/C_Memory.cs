@@ -1,7 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 
-// Also built in the Analysis back end (API_Analysis, which defines API_ANALYSIS), in its namespace.
+// Also built in the Analysis back end (API_Analysis, which defines API_ANALYSIS), in its namespace,
+// and in 006's page and 018's service, which read it from this namespace.
 #if API_ANALYSIS
 namespace API_Analysis
 #else
@@ -30,15 +31,22 @@ namespace API_System_Diagnosis
 
         internal static MEMORYSTATUSEX Status()
         {
-            MEMORYSTATUSEX Status = new MEMORYSTATUSEX { dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX)) };
+            MEMORYSTATUSEX Status = new MEMORYSTATUSEX();
             try
             {
-                GlobalMemoryStatusEx(ref Status);
+                Read(out Status);
             }
             catch (Exception)
             {
             }
             return Status;
+        }
+
+        /// <summary>The figures as Windows gives them; false where it refuses (its error in Marshal.GetLastWin32Error).</summary>
+        internal static bool Read(out MEMORYSTATUSEX Status)
+        {
+            Status = new MEMORYSTATUSEX { dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX)) };
+            return GlobalMemoryStatusEx(ref Status);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
+using API_System_Diagnosis;
 
 namespace DeskMemory
 {
@@ -24,30 +25,12 @@ namespace DeskMemory
         /// <summary>The share of physical memory in use.</summary>
         public int GetMemoryUsage()
         {
-            MEMORYSTATUSEX status = new MEMORYSTATUSEX();
-            status.dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX));
-            if (!GlobalMemoryStatusEx(ref status))
+            C_Memory.MEMORYSTATUSEX status;
+            if (!C_Memory.Read(out status))
             {
                 throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
             }
             return (int)status.dwMemoryLoad;
         }
-
-        [StructLayout(LayoutKind.Sequential)]
-        private struct MEMORYSTATUSEX
-        {
-            public uint dwLength;
-            public uint dwMemoryLoad;
-            public ulong ullTotalPhys;
-            public ulong ullAvailPhys;
-            public ulong ullTotalPageFile;
-            public ulong ullAvailPageFile;
-            public ulong ullTotalVirtual;
-            public ulong ullAvailVirtual;
-            public ulong ullAvailExtendedVirtual;
-        }
-
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool GlobalMemoryStatusEx(ref MEMORYSTATUSEX lpBuffer);
     }
 }

@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
+using API_System_Diagnosis;
 
 namespace SCM_Service.Controls.PerfMon
 {
@@ -34,20 +35,6 @@ namespace SCM_Service.Controls.PerfMon
         private const int SampleWindowMs = 1000;
 
         [StructLayout(LayoutKind.Sequential)]
-        private struct MEMORYSTATUSEX
-        {
-            public uint dwLength;
-            public uint dwMemoryLoad;
-            public ulong ullTotalPhys;
-            public ulong ullAvailPhys;
-            public ulong ullTotalPageFile;
-            public ulong ullAvailPageFile;
-            public ulong ullTotalVirtual;
-            public ulong ullAvailVirtual;
-            public ulong ullAvailExtendedVirtual;
-        }
-
-        [StructLayout(LayoutKind.Sequential)]
         private struct IO_COUNTERS
         {
             public ulong ReadOperationCount;
@@ -57,9 +44,6 @@ namespace SCM_Service.Controls.PerfMon
             public ulong WriteTransferCount;
             public ulong OtherTransferCount;
         }
-
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool GlobalMemoryStatusEx(ref MEMORYSTATUSEX lpBuffer);
 
         [DllImport("kernel32.dll", SetLastError = true)]
         private static extern bool GetProcessIoCounters(IntPtr hProcess, out IO_COUNTERS lpIoCounters);
@@ -136,7 +120,7 @@ namespace SCM_Service.Controls.PerfMon
             }
             _processUsage = list;
 
-            MemoryUsage = ReadMemoryLoad();
+            MemoryUsage = (int)C_Memory.Status().dwMemoryLoad;
             CpuTemperature = ReadCpuTemperature();
             GpuTemperature = ReadGpuTemperature();
             int cpuFan, gpuFan;
@@ -296,21 +280,6 @@ namespace SCM_Service.Controls.PerfMon
             {
             }
             return total;
-        }
-
-        private static int ReadMemoryLoad()
-        {
-            try
-            {
-                MEMORYSTATUSEX status = new MEMORYSTATUSEX();
-                status.dwLength = (uint)Marshal.SizeOf(typeof(MEMORYSTATUSEX));
-                if (GlobalMemoryStatusEx(ref status))
-                    return (int)status.dwMemoryLoad;
-            }
-            catch (Exception)
-            {
-            }
-            return 0;
         }
 
         /// <summary>
