@@ -1,9 +1,14 @@
 using System.Runtime.Serialization;
 
+// Also built in the host SDK's stand-in (stubs/CS_CommonAPI, which defines CS_COMMONAPI), in its namespace.
+#if CS_COMMONAPI
+namespace CS_CommonAPI
+#else
 namespace PELRAVEL.TerminalServer
+#endif
 {
     [DataContract]
-    public class PackageDependentV1
+    public partial class PackageDependentV1
     {
         /// <summary>
         /// No DataMember, so this parsed copy is never serialized and is rebuilt from the string on

@@ -1,10 +1,15 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
+// Also built in the host SDK's stand-in (stubs/CS_CommonAPI, which defines CS_COMMONAPI), in its namespace.
+#if CS_COMMONAPI
+namespace CS_CommonAPI
+#else
 namespace PELRAVEL.TerminalServer
+#endif
 {
     [DataContract]
-    public class PackageDetailV1
+    public partial class PackageDetailV1
     {
         /// <summary>
         /// A public field rather than a property, but DataContract still serializes it under this

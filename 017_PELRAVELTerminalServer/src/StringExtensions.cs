@@ -1,6 +1,11 @@
 using System;
 
+// Also built in the host SDK's stand-in (stubs/CS_CommonAPI, which defines CS_COMMONAPI), in its namespace.
+#if CS_COMMONAPI
+namespace CS_CommonAPI
+#else
 namespace PELRAVEL.TerminalServer
+#endif
 {
     public static class StringExtensions
     {

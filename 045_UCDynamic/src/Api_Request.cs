@@ -159,12 +159,12 @@ namespace UC_Dynamic
                return request;
         }
 
-        private string CreateRequestPayload(string jsonString)
+        internal string CreateRequestPayload(string jsonString)
         {
             return HexEncode(Hash(ToBytes(jsonString)));
         }
 
-        private string Sign(string hashedRequestPayload,
+        internal string Sign(string hashedRequestPayload,
             string requestMethod, string canonicalUri, string canonicalQueryString)
         {
             DateTime now = DateTime.UtcNow;

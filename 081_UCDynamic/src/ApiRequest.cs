@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
 using System.Text;
 
 namespace UC_Dynamic
@@ -34,15 +31,13 @@ namespace UC_Dynamic
     }
 
     /// <summary>
-    /// A POST to the support web service's gateway signed with AWS Signature Version 4 the way
-    /// ApiRequest_ServiceLocation (045) signs it: signed headers content-type, host, x-amz-date and
-    /// x-api-key over the SHA-256 of the JSON body. The request headers named in HeaderNames carry
-    /// the non-empty HeaderValues; they are not signed.
+    /// A POST to the support web service's gateway, signed by 045's ApiRequest_ServiceLocation
+    /// (Sign over the SHA-256 of the JSON body). The body is written as UTF-8, the bytes it hashes.
+    /// The request headers named in HeaderNames carry the non-empty HeaderValues; they are not signed.
     /// </summary>
     static class AwsApiGatewayPost
     {
         private const string ContentType = "application/json";
-        private const string SignedHeaders = "content-type;host;x-amz-date;x-api-key";
         private const int Timeout = 30000;
 
         internal static WebRequest Create(string Host, string AccessKey, string SecretKey, string Region, string Service,
@@ -51,36 +46,21 @@ namespace UC_Dynamic
         {
             string method = string.IsNullOrEmpty(RequestMethod) ? "POST" : RequestMethod;
             string body = JsonData ?? "";
-            DateTime now = DateTime.UtcNow;
-            string datestamp = now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
-            string timestamp = now.ToString("yyyyMMddTHHmmssZ", CultureInfo.InvariantCulture);
-            string payloadHash = HexEncode(Sha256(Encoding.UTF8.GetBytes(body)));
-
-            var headers = new SortedDictionary<string, string>
+            var signer = new ApiRequest_ServiceLocation(new AwsApiGatewayRequestParameters_ServiceLoaction
             {
-                { "content-type", ContentType },
-                { "host", Host ?? "" },
-                { "x-amz-date", timestamp },
-                { "x-api-key", xApiKey ?? "" }
-            };
-            string canonicalHeaders = string.Join("\n", headers.Select(x => x.Key + ":" + x.Value.Trim())) + "\n";
-            string canonicalRequest = method + "\n" + AbsolutePath + "\n" + QueryString + "\n" + canonicalHeaders + "\n" + SignedHeaders + "\n" + payloadHash;
-            string credentialScope = datestamp + "/" + Region + "/" + Service + "/aws4_request";
-            string stringToSign = Algorithm + "\n" + timestamp + "\n" + credentialScope + "\n" + HexEncode(Sha256(Encoding.UTF8.GetBytes(canonicalRequest)));
-
-            byte[] key = HmacSha256(Encoding.UTF8.GetBytes("AWS4" + SecretKey), datestamp);
-            key = HmacSha256(key, Region);
-            key = HmacSha256(key, Service);
-            key = HmacSha256(key, "aws4_request");
-            string signature = HexEncode(HmacSha256(key, stringToSign));
+                Host = Host ?? "", AccessKey = AccessKey, SecretKey = SecretKey, Region = Region, Service = Service,
+                xApiKey = xApiKey ?? "", Algorithm = Algorithm
+            });
+            string payloadHash = signer.CreateRequestPayload(body);
+            string authorization = signer.Sign(payloadHash, method, AbsolutePath, QueryString);
+            string timestamp = DateTime.UtcNow.ToString("yyyyMMddTHHmmssZ", CultureInfo.InvariantCulture);
 
             var request = WebRequest.Create(RequestUrl);
             request.Timeout = RequestTimeout ?? Timeout;
             request.Method = method;
             request.ContentType = ContentType;
             request.Headers.Add("X-Amz-date", timestamp);
-            request.Headers.Add("Authorization", Algorithm + " Credential=" + AccessKey + "/" + credentialScope +
-                ", SignedHeaders=" + SignedHeaders + ", Signature=" + signature);
+            request.Headers.Add("Authorization", authorization);
             request.Headers.Add("x-amz-content-sha256", payloadHash);
             for (int i = 0; i < HeaderNames.Length; i++)
             {
@@ -107,23 +87,6 @@ namespace UC_Dynamic
                 stream.Write(bytes, 0, bytes.Length);
             }
             return request;
-        }
-
-        private static byte[] Sha256(byte[] Data)
-        {
-            using (var sha = SHA256.Create())
-                return sha.ComputeHash(Data);
-        }
-
-        private static byte[] HmacSha256(byte[] Key, string Data)
-        {
-            using (var hmac = new HMACSHA256(Key))
-                return hmac.ComputeHash(Encoding.UTF8.GetBytes(Data));
-        }
-
-        private static string HexEncode(byte[] Bytes)
-        {
-            return BitConverter.ToString(Bytes).Replace("-", string.Empty).ToLowerInvariant();
         }
     }
 }

@@ -9,6 +9,7 @@ namespace CS_CommonAPI
 {
     public enum Enum_AppType
     {
+        None = 0, // the linked PackageDetailV1's default, as the terminal server's copy has it
         StoreApp = 2,
         Install_Dependent = 3,
         ThroughApp = 3,
