@@ -1,8 +1,8 @@
 // Shared part of the back ends' stand-ins for devices and companion apps whose protocols are not in
 // the repo (stubs/MysticLightDevices, DashboardLCD, CubeFanDevice, LiberatorDevice,
-// GameHighlightsCompanion, DuetDisplayApp): each refusal logged once, a device found by its VID/PID
-// pairs as 077's DeviceStandIn.FindFirst finds it, and the central server's notice on which the
-// back ends look for their devices again. Compiled into each back end that compiles one of them.
+// GameHighlightsCompanion, DuetDisplayApp) and of 077's DeviceStandIn: each refusal logged once, a
+// device found by its VID/PID pairs, and the central server's notice on which the back ends look for
+// their devices again. Compiled into each back end that compiles one of them, and into 077.
 using System.Collections.Generic;
 using CS_CommonAPI;
 using PelravelHid;
@@ -19,27 +19,36 @@ namespace StandIn
         /// <summary>Logs Text the first time Key (Text itself by default) is refused; false, the refused request's answer.</summary>
         internal static bool Refuse(string Text, string Key = null)
         {
-            lock (Logged)
-            {
-                if (!Logged.Add(Key ?? Text))
-                    return false;
-            }
-            C_Log.Print(Text);
+            if (IsFirst(Key ?? Text))
+                C_Log.Print(Text);
             return false;
+        }
+
+        /// <summary>True the first time Key is refused, false after: what is polled is logged once.</summary>
+        internal static bool IsFirst(string Key)
+        {
+            lock (Logged)
+                return Logged.Add(Key);
         }
 
         /// <summary>True while any of the (VID, PID) pairs is present on one of its first four interfaces.</summary>
         internal static bool IsPresent(params ushort[] VidPidPairs)
+        {
+            return FindFirst(VidPidPairs) != null;
+        }
+
+        /// <summary>The first of the (VID, PID) pairs present on one of its first four interfaces: { VID, PID, MI }, or null.</summary>
+        internal static ushort[] FindFirst(params ushort[] VidPidPairs)
         {
             for (int i = 0; i + 1 < VidPidPairs.Length; i += 2)
             {
                 for (ushort mi = 0; mi < 4; mi++)
                 {
                     if (HID_Basic.IsDeviceConnect(VidPidPairs[i], VidPidPairs[i + 1], mi, 0) == 1)
-                        return true;
+                        return new[] { VidPidPairs[i], VidPidPairs[i + 1], mi };
                 }
             }
-            return false;
+            return null;
         }
     }
 }

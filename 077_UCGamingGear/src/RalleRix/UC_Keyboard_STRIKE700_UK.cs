@@ -724,7 +724,7 @@ namespace UC_Gaming_Gear
             SnapKeys_Basic_ItemsControl.ItemTemplate = new DataTemplate { VisualTree = key };
             SnapKeys_Extended_ItemsControl.ItemTemplate = SnapKeys_Basic_ItemsControl.ItemTemplate;
 
-            // The pop-ups, overlays and hints that the code shows on demand start collapsed.
+            // The pop-ups, overlays, hints and settings groups that the code shows on demand start collapsed.
             foreach (UIElement element in new UIElement[]
             {
                 ResetPopupOverlay, Reset_One_Profile_PopupOverlay, GameMode_PopupOverlay, HoverInfoPanel,
@@ -732,76 +732,145 @@ namespace UC_Gaming_Gear
                 FirstTimeProfileSetupDisplay, DKSSlider, DeadzoneSlider, CalibrationInstructionOverlay,
                 CalibrationFirstLoadingOverlay, CalibrationFullDisplay, Disconnected_Overlay, RTStab_Hint,
                 AntiAccidental_Hint, RapidTrigger_Hint, DKS_Hint, Dongle_Hint, Border_Disable_Rename,
-                Border_MacroDisable_Rename
+                Border_MacroDisable_Rename, Group_ComboKeys_Settings, MacroProfile, MacroEdit, Group_Function_Settings,
+                Group_Snap_Settings, Group_DKS_Settings, Group_PressClick_Settings, Group_ToggleSwitch_Settings,
+                Macro_Profile_Rename
             })
             {
                 element.Visibility = Visibility.Collapsed;
             }
 
-            // The page's content: each pop-up holds its own buttons, and the rest flows in one wrap
-            // panel, so that no element lies over another.
-            WrapPanel layoutRoot = new WrapPanel();
+            // The page takes its sibling pages' size (1280x720), so that its panels wrap within it. The hint is
+            // placed by its width; the macro lists get the height the code gives them, and the key history
+            // scrolls (the code scrolls it to its end).
+            Width = 1280;
+            Height = 720;
+            RTStab_Hint.Width = 300;
+            ListView_MacroSetting.Height = 580;
+            List_MacroDataProfile.Height = 560;
+            scroll_HistoryLog.Width = 300;
+            scroll_HistoryLog.Height = 120;
+            scroll_HistoryLog.Content = ic_HistoryLog;
+            Macro_Profile_Rename.Orientation = Orientation.Horizontal;
+
+            // The key lists flow in rows within their panel's width; each tab's keys leave room above them for
+            // the bubble the code shows over a hovered key.
+            ItemsPanelTemplate rows = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(WrapPanel)));
+            foreach (ItemsControl list in new ItemsControl[]
+            {
+                Group_Button_KeyMapping, Group_Button_Magnetic, Group_Button_Test, ComboKeys_Basic_ItemsControl,
+                ComboKeys_Extended_ItemsControl, FunctionKeys_Normal_ItemsControl, FunctionKeys_Mouse_ItemsControl,
+                SnapKeys_Basic_ItemsControl, SnapKeys_Extended_ItemsControl, DKSKeys_Basic_ItemsControl,
+                DKSKeys_Extended_ItemsControl, MTKeys_Basic_ItemsControl, MTKeys_Extended_ItemsControl,
+                TGLKeys_Basic_ItemsControl, TGLKeys_Extended_ItemsControl, ic_LiveStatus, ic_HistoryLog, ic_CalibKeys
+            })
+            {
+                list.ItemsPanel = rows;
+            }
+            Group_Button_KeyMapping.Margin = Group_Button_Magnetic.Margin = Group_Button_Test.Margin =
+                new Thickness(60, 100, 60, 0);
+
+            // The common controls head the page; the four tabs share the area below (the code shows one at a
+            // time). The key-mapping tab has its settings groups beside its keys, one group at a time; the
+            // magnetic tab its info buttons in its right half, so that the hints they open lie within the page.
+            Grid mappingGroups = Rows(
+                Flow(SetKeyMapping, BackKeyMapping, Image_ic_back_2, Hold(Macro_error_Hint, Text_MacroError),
+                    Hold(Macro_Profile_Rename,
+                        TextBox_MacroName, Button_MacroNameEdit, img_MacroNameEditIcon, Button_MacroData_MacroNameSave,
+                        Button_MacroData_MacroNameCancel),
+                    Border_MacroDisable_Rename),
+                Hold(Group_ComboKeys_Settings, Flow(ComboKeys_Basic_ItemsControl, ComboKeys_Extended_ItemsControl)),
+                Hold(MacroProfile,
+                    Flow(Macro_Add_Button, Image_ic_add_macro, BtnImportMacro, Image_ic_import, List_MacroDataProfile)),
+                Hold(MacroEdit,
+                    Flow(Button_MacroData_EdiBack, Image_ic_back_1, CheckBox_MacroRecord, img_Record, Toggle_FixedInterval,
+                        TextBox_FixedInterval, Button_MacroData_Clean, Button_ComboBox_MarcoMode, TextBox_LoopTime,
+                        Button_MacroData_Save, ListView_MacroSetting)),
+                Hold(Group_Function_Settings, Flow(FunctionKeys_Normal_ItemsControl, FunctionKeys_Mouse_ItemsControl)),
+                Hold(Group_Snap_Settings,
+                    Flow(SnapKeys_Basic_ItemsControl, SnapKeys_Extended_ItemsControl, Btn_Key1, Btn_Key2)),
+                Hold(Group_DKS_Settings,
+                    Flow(Btn_DKS_Notice, img_InfoIcon_1, DKSKeys_Basic_ItemsControl, DKSKeys_Extended_ItemsControl,
+                        RadioButton_DKS_Choose, RadioButton_DKS_1, Text_DKS_1, RadioButton_DKS_2, Text_DKS_2,
+                        RadioButton_DKS_3, Text_DKS_3, RadioButton_DKS_4, Text_DKS_4, Slider1, Slider2, Slider3, Slider4,
+                        Image_img_press_release, Image_img_release_press, Image_img_press_release_1,
+                        Image_img_release_press_1, DKS_Slider_press_1, DKS_Slider_press_2)),
+                Hold(Group_PressClick_Settings,
+                    Flow(RadioButton_MT_PressMode, Text_Press, RadioButton_MT_ClickMode, Text_Click, MT_Slider,
+                        MT_Slider_TextBlock, MTKeys_Basic_ItemsControl, MTKeys_Extended_ItemsControl)),
+                Hold(Group_ToggleSwitch_Settings,
+                    Flow(TGLKeys_Basic_ItemsControl, TGLKeys_Extended_ItemsControl, RB_TGL_Mode_LongPress,
+                        RB_TGL_Mode_RapidFire, RB_TGL_Assign, Text_TGL)));
+            Halves(Mapping_tab,
+                Flow(Group_Button_KeyMapping, Group_SelectedKey, Text_Btn_Key, Btn_Key, Button_MappingButtons,
+                    Btn_Key_Selected, Button_Default, Image_ic_default, Button_ComboKey, Image_ic_Combo_Key, Button_Macro,
+                    Image_ic_Macro, Button_Function, Image_ic_function, Button_Disable, Image_ic_Disable, Button_Snapkey,
+                    Image_ic_Snap_Key, Button_DKS, Image_ic_DKS, Button_MT, Image_ic_MT, Button_TGL, Image_ic_TGL),
+                mappingGroups);
+            Halves(Magnetic_tab,
+                Flow(Group_Button_Magnetic, Button_SelectAll, Button_ClearAll, Magnetic_Reset_Key, image_ic_reset_1,
+                    Button_MagneticButtons, txt_SelectedCount, Image_img_700_Magnetic_Switch_01,
+                    Image_img_700_Magnetic_Switch_02, Image_img_700_Magnetic_Switch_03, Grid_StandardPress,
+                    PressTrigger_Slider, Image_img_arrow_btn_1, Image_img_arrow_btn_2, PressTrigger_Slider_TextBlock,
+                    Grid_StandardRelease, ReleaseTrigger_Slider, Image_img_arrow_btn_3, Image_img_arrow_btn_4,
+                    ReleaseTrigger_Slider_TextBlock, Button_Deadzone),
+                Flow(Btn_AntiAccidental_Notice, img_InfoIcon_2, CheckBox_AATrigger, Btn_RTStab_Notice, img_InfoIcon_3,
+                    RaddioButton_RT_0, RaddioButton_RT_1, RaddioButton_RT_2, RaddioButton_RT_3, RaddioButton_RT_4,
+                    Btn_RapidTrigger_Notice, img_InfoIcon_4, CheckBox_RT_Switch, CheckBox_ReleaseSwitch, Grid_RTPress,
+                    RTPressTrigger_Slider, RTPressTrigger_TextBox, Grid_RTRelease, RTReleaseTrigger_Slider,
+                    RTReleaseTrigger_TextBox));
+            Testing_tab.Children.Add(
+                Flow(Group_Button_Test, Test_icon_Toggle, Image_img_700_Magnetic_Switch_01_1,
+                    Image_img_700_Magnetic_Switch_02_1, Image_img_700_Magnetic_Switch_03_1, grid_SimulationSettings,
+                    border_DepthMask, rect_BottomDeadzone, Image_img_scale_1, Image_img_scale_2, ic_LiveStatus,
+                    scroll_HistoryLog, Button_ClearLog));
+            Setting_tab.Children.Add(Flow(Setting_Reset, PollingRate_Combobox, LEDOFFTime));
+
+            Grid tabs = new Grid();
+            foreach (Grid tab in new[] { Mapping_tab, Magnetic_tab, Testing_tab, Setting_tab })
+            {
+                tabs.Children.Add(tab);
+            }
+
+            // The pop-ups and overlays lie over the page, each holding its own buttons; the hints and hover
+            // bubbles, which the code places by Margin from the page's corner, lie on a canvas over it all.
+            Canvas hints = new Canvas();
             foreach (UIElement element in new UIElement[]
             {
-                Canvas_PopContent, Button_Close, Reset_To_Factory, image_ic_reset,
-                Hold(ResetPopupOverlay, Button_Reset_PopupYes, Button_Reset_PopupCancel),
-                Hold(Reset_One_Profile_PopupOverlay,
-                    Button_Reset_One_Profile_PopupYes, Button_Reset_One_Profile_PopupCancel),
-                Hold(GameMode_PopupOverlay, Button_GameMode_PopupYes, Button_GameMode_PopupCancel),
-                RadioButton_Keyboard, RadioButton_MagneticSwitch, RadioButton_Test, RadioButton_Setting,
-                Border_Disable_Rename, StackPanel_Rename, Profile_Combobox, Button_Profile_ProfileNameEdit,
-                img_ProfileEditIcon, Button_Profile_ProfileNameSave, Button_Profile_ProfileNameCancel, Btn_OpenMenu,
-                img_MenuIcon, Dongle_Warning, TextBox_GetFWVersion, img_key, image_img_key,
-                Hold(MenuPopup,
-                    Btn_Menu_FPS, img_FPS_Icon, Btn_Menu_Rhythm, img_Rhythm_Icon, Btn_Menu_Import, Btn_Menu_Export,
-                    Btn_Menu_Reset),
-                Keyboard_figure, Image_img_ID, Button_Calibration, Dongle_Hint, UI_Button_Battery_Chargeing_Icon,
-                UI_Button_Battery_ChargingIcon_Object, UI_Button_Battery_Icon, TextBox_Battery, Mapping_tab,
-                Group_Button_KeyMapping, Hold(HoverInfoPanel, Hover_KeyName, Hover_BindDesc),
-                Hold(Hover_Function_InfoPanel, Hover_Function_InfoText), Hover_SnapKey_InfoPanel, Group_SelectedKey,
-                Text_Btn_Key, Btn_Key, Button_MappingButtons, Btn_Key_Selected, Button_Default, Image_ic_default,
-                Button_ComboKey, Image_ic_Combo_Key, Button_Macro, Image_ic_Macro, Button_Function, Image_ic_function,
-                Button_Disable, Image_ic_Disable, Button_Snapkey, Image_ic_Snap_Key, Button_DKS, Image_ic_DKS,
-                Button_MT, Image_ic_MT, Button_TGL, Image_ic_TGL, Group_ComboKeys_Settings,
-                ComboKeys_Basic_ItemsControl, ComboKeys_Extended_ItemsControl, MacroProfile, Macro_Add_Button,
-                Image_ic_add_macro, BtnImportMacro, Image_ic_import, List_MacroDataProfile, MacroEdit,
-                Button_MacroData_EdiBack, Image_ic_back_1, CheckBox_MacroRecord, img_Record, Toggle_FixedInterval,
-                TextBox_FixedInterval, Button_MacroData_Clean, ListView_MacroSetting, Button_ComboBox_MarcoMode,
-                TextBox_LoopTime, Button_MacroData_Save, Group_Function_Settings, FunctionKeys_Normal_ItemsControl,
-                FunctionKeys_Mouse_ItemsControl, Group_Snap_Settings, SnapKeys_Basic_ItemsControl,
-                SnapKeys_Extended_ItemsControl, Btn_Key1, Btn_Key2, Group_DKS_Settings, Btn_DKS_Notice, img_InfoIcon_1,
-                DKSKeys_Basic_ItemsControl, DKSKeys_Extended_ItemsControl, RadioButton_DKS_Choose, RadioButton_DKS_1,
-                Text_DKS_1, RadioButton_DKS_2, Text_DKS_2, RadioButton_DKS_3, Text_DKS_3, RadioButton_DKS_4, Text_DKS_4,
-                Slider1, Slider2, Slider3, Slider4, Image_img_press_release, Image_img_release_press,
-                Image_img_press_release_1, Image_img_release_press_1, DKS_Slider_press_1, DKS_Slider_press_2,
-                Group_PressClick_Settings, RadioButton_MT_PressMode, Text_Press, RadioButton_MT_ClickMode, Text_Click,
-                MT_Slider, MT_Slider_TextBlock, MTKeys_Basic_ItemsControl, MTKeys_Extended_ItemsControl,
-                Group_ToggleSwitch_Settings, TGLKeys_Basic_ItemsControl, TGLKeys_Extended_ItemsControl,
-                RB_TGL_Mode_LongPress, RB_TGL_Mode_RapidFire, RB_TGL_Assign, Text_TGL, SetKeyMapping, BackKeyMapping,
-                Image_ic_back_2, Hold(Macro_error_Hint, Text_MacroError), Magnetic_tab, Group_Button_Magnetic,
+                RTStab_Hint, AntiAccidental_Hint, RapidTrigger_Hint, DKS_Hint,
+                Hold(HoverInfoPanel, Hover_KeyName, Hover_BindDesc),
+                Hold(Hover_Function_InfoPanel, Hover_Function_InfoText), Hover_SnapKey_InfoPanel,
                 Hold(HoverMagneticPanel,
                     Image_img_Press_pop_1, HoverMag_PressTriggerValue,
                     Hold(HoverMag_Row2, HoverMag_Row2_RTText, Image_img_release_pop_1, HoverMag_Row2_Value),
                     HoverMag_Line2, Hold(HoverMag_Row3, Image_img_release_pop_2, HoverMag_Row3_Value)),
-                Button_SelectAll, Button_ClearAll, Magnetic_Reset_Key, image_ic_reset_1, Button_MagneticButtons,
-                Btn_AntiAccidental_Notice, img_InfoIcon_2, CheckBox_AATrigger, Btn_RTStab_Notice, img_InfoIcon_3,
-                RaddioButton_RT_0, RaddioButton_RT_1, RaddioButton_RT_2, RaddioButton_RT_3, RaddioButton_RT_4,
-                txt_SelectedCount, Image_img_700_Magnetic_Switch_01, Image_img_700_Magnetic_Switch_02,
-                Image_img_700_Magnetic_Switch_03, Grid_StandardPress, PressTrigger_Slider, Image_img_arrow_btn_1,
-                Image_img_arrow_btn_2, PressTrigger_Slider_TextBlock, Grid_StandardRelease, ReleaseTrigger_Slider,
-                Image_img_arrow_btn_3, Image_img_arrow_btn_4, ReleaseTrigger_Slider_TextBlock, Button_Deadzone,
-                Btn_RapidTrigger_Notice, img_InfoIcon_4, CheckBox_RT_Switch, CheckBox_ReleaseSwitch, Grid_RTPress,
-                RTPressTrigger_Slider, RTPressTrigger_TextBox, Grid_RTRelease, RTReleaseTrigger_Slider,
-                RTReleaseTrigger_TextBox, RTStab_Hint, AntiAccidental_Hint, RapidTrigger_Hint, Testing_tab,
-                Group_Button_Test,
                 Hold(HoverTestPanel,
                     Image_img_Press_pop_2, HoverTest_PressTriggerValue,
                     Hold(HoverTest_Row2, HoverTest_Row2_RTText, Image_img_release_pop_3, HoverTest_Row2_Value),
-                    HoverTest_Line2, Hold(HoverTest_Row3, Image_img_release_pop_4, HoverTest_Row3_Value)),
-                Test_icon_Toggle, Image_img_700_Magnetic_Switch_01_1, Image_img_700_Magnetic_Switch_02_1,
-                Image_img_700_Magnetic_Switch_03_1, grid_SimulationSettings, border_DepthMask, rect_BottomDeadzone,
-                Image_img_scale_1, Image_img_scale_2, ic_LiveStatus, scroll_HistoryLog, ic_HistoryLog, Button_ClearLog,
-                Setting_tab, Setting_Reset, PollingRate_Combobox, LEDOFFTime,
+                    HoverTest_Line2, Hold(HoverTest_Row3, Image_img_release_pop_4, HoverTest_Row3_Value))
+            })
+            {
+                hints.Children.Add(element);
+            }
+
+            Grid layoutRoot = Rows(
+                Flow(Canvas_PopContent, Button_Close, Reset_To_Factory, image_ic_reset, RadioButton_Keyboard,
+                    RadioButton_MagneticSwitch, RadioButton_Test, RadioButton_Setting, Border_Disable_Rename,
+                    StackPanel_Rename, Profile_Combobox, Button_Profile_ProfileNameEdit, img_ProfileEditIcon,
+                    Button_Profile_ProfileNameSave, Button_Profile_ProfileNameCancel, Btn_OpenMenu, img_MenuIcon,
+                    Dongle_Warning, TextBox_GetFWVersion, img_key, image_img_key,
+                    Hold(MenuPopup,
+                        Btn_Menu_FPS, img_FPS_Icon, Btn_Menu_Rhythm, img_Rhythm_Icon, Btn_Menu_Import, Btn_Menu_Export,
+                        Btn_Menu_Reset),
+                    Keyboard_figure, Image_img_ID, Button_Calibration, Dongle_Hint, UI_Button_Battery_Chargeing_Icon,
+                    UI_Button_Battery_ChargingIcon_Object, UI_Button_Battery_Icon, TextBox_Battery),
+                tabs);
+            foreach (UIElement element in new UIElement[]
+            {
+                Hold(ResetPopupOverlay, Button_Reset_PopupYes, Button_Reset_PopupCancel),
+                Hold(Reset_One_Profile_PopupOverlay,
+                    Button_Reset_One_Profile_PopupYes, Button_Reset_One_Profile_PopupCancel),
+                Hold(GameMode_PopupOverlay, Button_GameMode_PopupYes, Button_GameMode_PopupCancel),
                 Hold(FirstTimeProfileSetupDisplay,
                     Btn_FirstSetup_FPS, Image_img_FPS, Btn_FirstSetup_Rhythm, Image_img_Rhythm, Btn_FirstSetup_Custom,
                     Image_img_Custom, Btn_FirstSetup_Skip),
@@ -817,14 +886,50 @@ namespace UC_Gaming_Gear
                 Hold(CalibrationFirstLoadingOverlay, UI_ScanImage),
                 Hold(CalibrationFullDisplay,
                     Image_ic_Key_Travel, Image_img_ID_1, ic_CalibKeys, Btn_CloseFullCalib, Btn_CloseOverlay),
-                DKS_Hint, Hold(Disconnected_Overlay, Image_ic_keyboard_connecting), Border_MacroDisable_Rename,
-                Macro_Profile_Rename, TextBox_MacroName, Button_MacroNameEdit, img_MacroNameEditIcon,
-                Button_MacroData_MacroNameSave, Button_MacroData_MacroNameCancel
+                Hold(Disconnected_Overlay, Image_ic_keyboard_connecting),
+                hints
             })
             {
+                Grid.SetRowSpan(element, 2);
                 layoutRoot.Children.Add(element);
             }
             Content = layoutRoot;
+        }
+
+        /// <summary>A wrap panel holding the elements in their order.</summary>
+        private static WrapPanel Flow(params UIElement[] elements)
+        {
+            WrapPanel panel = new WrapPanel();
+            foreach (UIElement element in elements)
+            {
+                panel.Children.Add(element);
+            }
+            return panel;
+        }
+
+        /// <summary>A grid of two rows: the head at its height, the body in the rest (each body in the same cell).</summary>
+        private static Grid Rows(UIElement head, params UIElement[] body)
+        {
+            Grid grid = new Grid();
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition());
+            grid.Children.Add(head);
+            foreach (UIElement element in body)
+            {
+                Grid.SetRow(element, 1);
+                grid.Children.Add(element);
+            }
+            return grid;
+        }
+
+        /// <summary>Puts the left and the right element in the two halves of the grid.</summary>
+        private static void Halves(Grid grid, UIElement left, UIElement right)
+        {
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            grid.ColumnDefinitions.Add(new ColumnDefinition());
+            Grid.SetColumn(right, 1);
+            grid.Children.Add(left);
+            grid.Children.Add(right);
         }
 
         /// <summary>

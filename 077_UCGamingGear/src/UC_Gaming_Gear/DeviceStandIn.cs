@@ -1,18 +1,16 @@
 // Shared part of the gaming-gear device stand-ins: finding a device among the HID devices by the
 // VID/PID pairs the plug-in's detection list (MainWindow.Detect.cs) gives, and reporting the
-// commands that cannot be sent because their bytes are shown nowhere in the repo.
+// commands that cannot be sent because their bytes are shown nowhere in the repo. The search and
+// the once-only record are the back ends' (stubs/StandIn/C_StandIn.cs, compiled in).
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using PelravelHid;
+using StandIn;
 
 namespace UC_Gaming_Gear
 {
     public static class DeviceStandIn
     {
-        private static readonly object Gate = new object();
-        private static readonly HashSet<string> logged = new HashSet<string>();
-
         /// <summary>
         /// Records that a command was not sent: its bytes are not known. Writes the reason to the
         /// trace and to the plug-in's error log (when the main window is up) the first time.
@@ -20,11 +18,8 @@ namespace UC_Gaming_Gear
         public static void Unsupported(string device, string command)
         {
             string text = device + "." + command + ": not sent, the device command's bytes are not in the repository";
-            bool first;
-            lock (Gate)
-                first = logged.Add(device + "." + command);
             // The pages poll some commands every few milliseconds: each is written to the logs once.
-            if (!first)
+            if (!C_StandIn.IsFirst(device + "." + command))
                 return;
             Trace.WriteLine(text);
             try
@@ -57,21 +52,13 @@ namespace UC_Gaming_Gear
         /// </summary>
         public static ushort[] FindFirst(params ushort[] vidPidPairs)
         {
-            for (int i = 0; i + 1 < vidPidPairs.Length; i += 2)
-            {
-                for (ushort mi = 0; mi < 4; mi++)
-                {
-                    if (HID_Basic.IsDeviceConnect(vidPidPairs[i], vidPidPairs[i + 1], mi, 0) == 1)
-                        return new[] { vidPidPairs[i], vidPidPairs[i + 1], mi };
-                }
-            }
-            return null;
+            return C_StandIn.FindFirst(vidPidPairs);
         }
 
         /// <summary>True when any of the (VID, PID) pairs is present among the HID devices.</summary>
         public static bool IsPresent(params ushort[] vidPidPairs)
         {
-            return FindFirst(vidPidPairs) != null;
+            return C_StandIn.IsPresent(vidPidPairs);
         }
 
         /// <summary>Opens the first present (VID, PID) pair; IntPtr.Zero when none is present or it cannot be opened.</summary>

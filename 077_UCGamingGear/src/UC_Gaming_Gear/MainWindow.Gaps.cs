@@ -676,7 +676,7 @@ namespace UC_Gaming_Gear
                     // effect without a restart. If the key is missing, GetValue below throws, and
                     // the catch logs it and waits for the next pass.
                     Microsoft.Win32.RegistryKey HKCU_MAIN_Registry = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64)
-                                      .OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Gaming Gear\Data\0xE77E_500".Replace(@"\", @"\\"));
+                                      .OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Gaming Gear\Data\0xE77E_300".Replace(@"\", @"\\"));
                     string showOSD = "";
 
                     // The device page exists only while it is open, so the icon update is skipped
