@@ -82,12 +82,12 @@ namespace UC_Dynamic
                 // the x-amz-content-sha256 header.
                 string RequestPayload = CreateRequestPayload(AwsApiGatewayRequest.JsonData);
 
+                DateTime now = DateTime.UtcNow;
+
                 // AbsolutePath and QueryString go into the signature as given, so they must
                 // already be in canonical, URI-encoded form.
                 string authorization = Sign(RequestPayload,
-                    AwsApiGatewayRequest.RequestMethod, AwsApiGatewayRequest.AbsolutePath, AwsApiGatewayRequest.QueryString);
-
-                DateTime now = DateTime.UtcNow;
+                    AwsApiGatewayRequest.RequestMethod, AwsApiGatewayRequest.AbsolutePath, AwsApiGatewayRequest.QueryString, now);
 
                 var timestamp = now.ToString(DateTimeFormat, CultureInfo.InvariantCulture);
 
@@ -165,10 +165,9 @@ namespace UC_Dynamic
         }
 
         internal string Sign(string hashedRequestPayload,
-            string requestMethod, string canonicalUri, string canonicalQueryString)
+            string requestMethod, string canonicalUri, string canonicalQueryString, DateTime now)
         {
-            DateTime now = DateTime.UtcNow;
-
+            // now is also the request's X-Amz-date, so the signed time and the sent one agree.
             var datestamp = now.ToString(DateFormat, CultureInfo.InvariantCulture);
             var requestTimeStamp = now.ToString(DateTimeFormat, CultureInfo.InvariantCulture);
             // For example, Region "us-east-1" and Service "execute-api" give

@@ -51,9 +51,10 @@ namespace UC_Dynamic
                 Host = Host ?? "", AccessKey = AccessKey, SecretKey = SecretKey, Region = Region, Service = Service,
                 xApiKey = xApiKey ?? "", Algorithm = Algorithm
             });
+            DateTime now = DateTime.UtcNow;
             string payloadHash = signer.CreateRequestPayload(body);
-            string authorization = signer.Sign(payloadHash, method, AbsolutePath, QueryString);
-            string timestamp = DateTime.UtcNow.ToString("yyyyMMddTHHmmssZ", CultureInfo.InvariantCulture);
+            string authorization = signer.Sign(payloadHash, method, AbsolutePath, QueryString, now);
+            string timestamp = now.ToString("yyyyMMddTHHmmssZ", CultureInfo.InvariantCulture);
 
             var request = WebRequest.Create(RequestUrl);
             request.Timeout = RequestTimeout ?? Timeout;
