@@ -411,6 +411,7 @@ namespace UC_Mystic_Light.Animation_3rd
         private static Path AddKey(Grid keyboardRoot, string name)
         {
             Path key = new Path { Name = name };
+            PlaceKey(keyboardRoot, key);
             keyboardRoot.Children.Add(key);
             return key;
         }
