@@ -12,6 +12,12 @@ namespace ZalroVia
         private static void Main()
         {
             System.Windows.Application app = new System.Windows.Application();
+            // The notice windows read their texts by TryFindResource, which reaches the application's
+            // dictionaries: the English language file is merged there.
+            app.Resources.MergedDictionaries.Add(new System.Windows.ResourceDictionary
+            {
+                Source = new Uri("pack://application:,,,/ZalroVia;component/Language/Resource_en-US.xaml", UriKind.Absolute)
+            });
             app.Startup += (sender, e) => new MainWindow();
             app.Run();
         }
