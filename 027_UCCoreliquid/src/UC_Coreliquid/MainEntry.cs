@@ -20,6 +20,9 @@ namespace UC_Coreliquid
             // dictionary and only trace the exception. Template is merged last, so on a duplicate
             // key its entry takes precedence.
             DataCenter._MainUI.Resources.MergedDictionaries.Add(DataCenter.ResDict_MultiLang);
+            // The P page reads its fan captions through Application.Current (MainWindow_P), so the
+            // same language dictionary is merged there too; FeatureSetsRelease takes it out again.
+            System.Windows.Application.Current?.Resources.MergedDictionaries.Add(DataCenter.ResDict_MultiLang);
 
             DataCenter.ResDict_Template = new System.Windows.ResourceDictionary();
             DataCenter._MainUI.Resources.MergedDictionaries.Add(DataCenter.ResDict_Template);
