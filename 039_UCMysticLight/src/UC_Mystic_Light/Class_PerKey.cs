@@ -590,6 +590,16 @@ namespace UC_Mystic_Light
         }
 
         /// <summary>
+        /// Builds both lists without asking the keyboard for its layout: the per-key panel's keys
+        /// (US and JP) take their Tags from them when they are made.
+        /// </summary>
+        internal void KB_List_Init_All()
+        {
+            KB_List_Init_US();
+            KB_List_Init_JP();
+        }
+
+        /// <summary>
         /// The list is cleared first, so repeated calls rebuild it instead of adding duplicates.
         /// The US list holds both Backslash_Up (0x31) and Backslash (0x64).
         /// </summary>

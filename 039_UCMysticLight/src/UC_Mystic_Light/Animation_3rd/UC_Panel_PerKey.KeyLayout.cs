@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -31,9 +32,12 @@ namespace UC_Mystic_Light.Animation_3rd
 
         /// <summary>
         /// Gives a key its rectangle, size and Margin: one step right of the key added before it, or
-        /// at the left of the next row when it begins one. The hover mask (the grid's first Path) is
-        /// not a key: it takes the hovered key's Data, size and Margin when the code shows it, so it
-        /// only gets the alignment that makes its Margin the place in the grid, and starts collapsed.
+        /// at the left of the next row when it begins one, and its LED number: the Tag (hex text) of
+        /// the entry with its name in Class_PerKey's key lists, which Array_PerKey_ColorBall_Init
+        /// reads. The hover mask (the grid's first Path) is not a key: it takes the hovered key's
+        /// Data, size and Margin when the code shows it, so it only gets the alignment that makes
+        /// its Margin the place in the grid, a light fill, a place above the keys, and starts
+        /// collapsed.
         /// </summary>
         private static void PlaceKey(Grid keyboardRoot, Path key)
         {
@@ -43,8 +47,16 @@ namespace UC_Mystic_Light.Animation_3rd
             {
                 key.IsHitTestVisible = false;
                 key.Visibility = Visibility.Collapsed;
+                key.Fill = new SolidColorBrush(Color.FromArgb(0x66, 0xFF, 0xFF, 0xFF));
+                Panel.SetZIndex(key, 1);
                 return;
             }
+
+            if (Class_PerKey.List_Perkey_KB_Button_US.Count == 0 || Class_PerKey.List_Perkey_KB_Button_JP.Count == 0)
+            {
+                Multimedia.Device_PerKey.KB_List_Init_All();
+            }
+            key.Tag = Class_PerKey.List_Perkey_KB_Button_US.Concat(Class_PerKey.List_Perkey_KB_Button_JP).FirstOrDefault(b => b.Name == key.Name)?.Tag;
 
             Path previous = null;
             for (int i = keyboardRoot.Children.Count - 1; i >= 0 && previous == null; i--)
