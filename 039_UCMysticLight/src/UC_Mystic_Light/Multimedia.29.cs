@@ -20,10 +20,10 @@ namespace UC_Mystic_Light
             // after the first, and positions would no longer line up with keys.
             MainData.main_window.Panel_STRIKE_700_WIRELESS_8K_HE.List_Device_Path.Clear();
 
-            // Only the exact, case-sensitive string "EN" selects the English layout. Any other
-            // stored value, including a missing setting, lower-case "en" or any other language
-            // code, falls through to the alternative layout in the else branch.
-            if (MainData.GetRegKey("LED", "Strike700_Language") == "EN")// 参照する言語が英語だったら
+            // Anything but the exact, case-sensitive string "EU", including a missing setting,
+            // selects the English (US) layout, as the panel's view and the keyboard's class do;
+            // only "EU" falls through to the alternative (EU) layout in the else branch.
+            if (MainData.GetRegKey("LED", "Strike700_Language") != "EU")// 参照する言語が英語だったら
             {
                 // The entries go in on-screen reading order, row by row and from left to right
                 // within each row: the number row, the Q row, the A row, the Z row, then the
