@@ -29,6 +29,7 @@ namespace UC_Mystic_Light
         public byte[][] Array_PerKey_CheckBox_ColorSetting_Color_Steady = new byte[8][] { new byte[] { 255, 0, 0 }, new byte[] { 0, 255, 0 }, new byte[] { 0, 0, 255 }, new byte[] { 255, 255, 255 }, new byte[] { 0, 0, 0 }, new byte[] { 255, 255, 0 }, new byte[] { 0, 255, 255 }, new byte[] { 255, 0, 255 }, };
         public byte[][] Array_PerKey_CheckBox_ColorSetting_Color_Wave = new byte[8][] { new byte[] { 255, 0, 0 }, new byte[] { 0, 255, 0 }, new byte[] { 0, 0, 255 }, new byte[] { 255, 255, 255 }, new byte[] { 0, 0, 0 }, new byte[] { 255, 255, 0 }, new byte[] { 0, 255, 255 }, new byte[] { 255, 0, 255 }, };
         public byte[][] Array_PerKey_ColorBlock = new byte[3][] { new byte[] { 239, 0, 0 }, new byte[] { 239, 0, 0 }, new byte[] { 239, 0, 0 } };
+        private Border Border_SelectedArea;
         public byte Breathing_G = 50, Breathing_B = 0;
         public UserControl_DeviceSelectAll CheckBox_SelectAll;
         private System.Windows.Controls.Primitives.ToggleButton ChosenTbtn = null;
