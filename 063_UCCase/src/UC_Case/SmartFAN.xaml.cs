@@ -55,6 +55,10 @@ namespace UC_Case
         public SmartFAN()
         {
             InitializeComponent();
+            // The pens below are read before this view joins the fan settings, when only its own and
+            // Application.Current's dictionaries reach it: the wizard page lends its theme file until
+            // they are made.
+            Resources.MergedDictionaries.Add(MainData.main_window_CW.resImageDictionary);
 
             BallColor[0] = TryFindResource("SmartFan_Ball_1") as System.Windows.Media.SolidColorBrush;
             BallColor[1] = TryFindResource("SmartFan_Ball_2") as System.Windows.Media.SolidColorBrush;
@@ -93,6 +97,7 @@ namespace UC_Case
             System.Windows.Media.SolidColorBrush _SolidColorBrush_T = TryFindResource("SmartFan_BallLine_T") as System.Windows.Media.SolidColorBrush;
 
             Pen_Line_White_T = new System.Windows.Media.Pen(_SolidColorBrush_T, 4);
+            Resources.MergedDictionaries.Remove(MainData.main_window_CW.resImageDictionary);
 
             RecordPoint[0] = new Point(1425, 315);
             bFirt = true;

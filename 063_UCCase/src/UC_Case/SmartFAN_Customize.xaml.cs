@@ -47,6 +47,10 @@ namespace UC_Case
         {
             this.InitializeComponent();
             ThisMainWindow = _MainWindow_CW;
+            // The pens below are read before this view joins the fan settings, when only its own and
+            // Application.Current's dictionaries reach it: the page lends its theme file until
+            // they are made.
+            this.Resources.MergedDictionaries.Add(_MainWindow_CW.resImageDictionary);
             BallColor[0] = (this.TryFindResource("SmartFan_Ball_1") as SolidColorBrush);
             BallColor[1] = (this.TryFindResource("SmartFan_Ball_2") as SolidColorBrush);
             BallColor[2] = (this.TryFindResource("SmartFan_Ball_3") as SolidColorBrush);
@@ -73,6 +77,7 @@ namespace UC_Case
             Pen_Line_White = new Pen(_White, 4);
             SolidColorBrush _White_T = this.TryFindResource("SmartFan_BallLine_T") as SolidColorBrush;
             Pen_Line_White_T = new Pen(_White_T, 4);
+            this.Resources.MergedDictionaries.Remove(_MainWindow_CW.resImageDictionary);
 
             RecordPoint[0] = new Point(418, 370);
 

@@ -30,6 +30,10 @@ namespace UC_Case
 		public SmartFAN_Silent()
 		{
 			this.InitializeComponent();
+			// The pens below are read before this view joins the fan settings, when only its own and
+			// Application.Current's dictionaries reach it: the wizard page lends its theme file until
+			// they are made.
+			Resources.MergedDictionaries.Add(MainData.main_window_CW.resImageDictionary);
 			BallColor[0] = TryFindResource("SmartFan_Ball_1") as SolidColorBrush;
 			BallColor[1] = TryFindResource("SmartFan_Ball_2") as SolidColorBrush;
 			BallColor[2] = TryFindResource("SmartFan_Ball_3") as SolidColorBrush;
@@ -56,6 +60,7 @@ namespace UC_Case
 			Pen_Line_White = new Pen(tmpbrush, 4);
 			SolidColorBrush tmpbrush2 = TryFindResource("SmartFan_BallLine_T") as SolidColorBrush;
 			Pen_Line_White_T = new Pen(tmpbrush2, 4);
+			Resources.MergedDictionaries.Remove(MainData.main_window_CW.resImageDictionary);
 
 
 

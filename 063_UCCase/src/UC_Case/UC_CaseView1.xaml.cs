@@ -47,6 +47,10 @@ namespace UC_Case
         {
             InitializeComponent();
             ThisMainWindow = _MainWindow;
+            // The pens below are read before this view joins the page, when only its own and
+            // Application.Current's dictionaries reach it: the page lends its theme file until
+            // they are made.
+            this.Resources.MergedDictionaries.Add(_MainWindow.resImageDictionary);
  
 
             BallColor[0] = this.TryFindResource("SmartFan_Ball_1") as SolidColorBrush;
@@ -76,6 +80,7 @@ namespace UC_Case
             Pen_Line_White = new Pen(WhiteColor, 4);
             SolidColorBrush WhiteColorT = this.TryFindResource("SmartFan_BallLine_T") as SolidColorBrush;
             Pen_Line_White_T = new Pen(WhiteColorT, 4);
+            this.Resources.MergedDictionaries.Remove(_MainWindow.resImageDictionary);
             RecordPoint[0] = new Point(1430, 0);
             bFirt = true;
 

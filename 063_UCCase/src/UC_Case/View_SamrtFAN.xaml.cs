@@ -38,6 +38,10 @@ namespace UC_Case {
         public View_SamrtFAN(UC_CaseMainWindow _MainWindow) {
             InitializeComponent();
             ThisMainWindow = _MainWindow;
+            // The pens below are read before this view joins the page, when only its own and
+            // Application.Current's dictionaries reach it: the page lends its theme file until
+            // they are made.
+            Resources.MergedDictionaries.Add(_MainWindow.resImageDictionary);
 
             BallColor[0] = TryFindResource("SmartFan_Ball_1") as SolidColorBrush;
             BallColor[1] = TryFindResource("SmartFan_Ball_2") as SolidColorBrush;
@@ -69,6 +73,7 @@ namespace UC_Case {
             Pen_Line_White = new Pen(_Color, 4);
             SolidColorBrush _ColorT = TryFindResource("SmartFan_BallLine_T") as SolidColorBrush;
             Pen_Line_White_T = new Pen(_ColorT, 4);
+            Resources.MergedDictionaries.Remove(_MainWindow.resImageDictionary);
             //setStartPoint
             RecordPoint[0] = new Point(1425, 0);
             bFirt = true;

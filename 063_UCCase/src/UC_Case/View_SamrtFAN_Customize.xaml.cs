@@ -81,6 +81,10 @@ new System.Windows.Media.SolidColorBrush[4] { Brushes.White, Brushes.White, Brus
         {
             InitializeComponent();
             this.ThisMainWindow = _MainWindow;
+            // The pens below are read before this view joins the page, when only its own and
+            // Application.Current's dictionaries reach it: the page lends its theme file until
+            // they are made.
+            this.Resources.MergedDictionaries.Add(_MainWindow.resImageDictionary);
 
             this.BallColor[0] = this.TryFindResource("SmartFan_Ball_1") as System.Windows.Media.SolidColorBrush;
             this.BallColor[1] = this.TryFindResource("SmartFan_Ball_2") as System.Windows.Media.SolidColorBrush;
@@ -109,6 +113,7 @@ new System.Windows.Media.SolidColorBrush[4] { Brushes.White, Brushes.White, Brus
 
             var color_T = this.TryFindResource("SmartFan_BallLine_T") as System.Windows.Media.SolidColorBrush;
             this.Pen_Line_White_T = new System.Windows.Media.Pen(color_T, 4);
+            this.Resources.MergedDictionaries.Remove(_MainWindow.resImageDictionary);
 
             // Without this, the history starts from the bottom-left corner until
             // SetRealBallStartPoint runs.
