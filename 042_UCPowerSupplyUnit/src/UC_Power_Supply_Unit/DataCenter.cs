@@ -2,6 +2,7 @@ using CS_CommonAPI;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Management;
 using System.Windows;
 
@@ -182,6 +183,26 @@ namespace UC_Power_Supply_Unit
 
         internal static string ComponentName = "Power Supply Unit";
         internal static string UC_ComponentName = "UC_Power Supply Unit";
+
+        /// <summary>
+        /// The main page's fan view reads its pens as it is built, before the page joins the host, when
+        /// only Application.Current's dictionaries reach it; MainEntry builds the wizard page first
+        /// (CoolWizardInit), so the wizard page's theme file goes there too, in place of one merged before.
+        /// </summary>
+        internal static void SetApplicationTheme(Uri source)
+        {
+            RemoveApplicationTheme();
+            Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary() { Source = source });
+        }
+
+        /// <summary>
+        /// Takes the theme file SetApplicationTheme merged out of Application.Current (PluginClass.Release).
+        /// </summary>
+        internal static void RemoveApplicationTheme()
+        {
+            foreach (ResourceDictionary RD in Application.Current.Resources.MergedDictionaries.Where(X => X.Source != null && X.Source.ToString().Contains(string.Format("pack://application:,,,/{0};Component/Resources/Img/", UC_ComponentName))).ToList())
+                Application.Current.Resources.MergedDictionaries.Remove(RD);
+        }
         internal static string[] FeatureName = new string[] { "Power Supply Unit" };
         internal static string[] DisplayName = new string[] { "Power Supply Unit" };
 

@@ -398,8 +398,7 @@ namespace UC_Power_Supply_Unit
         {
             // The theme file the wizard page merged into Application.Current for the fan views
             // goes with the plug-in.
-            foreach (ResourceDictionary RD in Application.Current.Resources.MergedDictionaries.Where(X => X.Source != null && X.Source.ToString().Contains(string.Format("pack://application:,,,/{0};Component/Resources/Img/", DataCenter.UC_ComponentName))).ToList())
-                Application.Current.Resources.MergedDictionaries.Remove(RD);
+            DataCenter.RemoveApplicationTheme();
 
             if (!DataCenter.bSupportPlatform)
                 return;

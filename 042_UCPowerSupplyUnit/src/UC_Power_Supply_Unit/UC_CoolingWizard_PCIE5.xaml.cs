@@ -117,12 +117,7 @@ namespace UC_Power_Supply_Unit
             if (resImageDictionary.Source != null)
             {
                 this.Resources.MergedDictionaries.Add(resImageDictionary);
-                // The main page's fan view reads its pens as it is built, before the page joins the
-                // host, when only Application.Current's dictionaries reach it; MainEntry builds this
-                // page first (CoolWizardInit), so the same theme file goes there too, in place of one
-                // merged before. PluginClass.Release takes it out.
-                Application.Current.Resources.MergedDictionaries.Remove(Application.Current.Resources.MergedDictionaries.FirstOrDefault(X => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_Power Supply Unit;Component/Resources/Img/")));
-                Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary() { Source = resImageDictionary.Source });
+                DataCenter.SetApplicationTheme(resImageDictionary.Source);
             }
             
             //Check device Type, and display corresponding image.
