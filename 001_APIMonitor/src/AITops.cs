@@ -250,9 +250,9 @@ namespace API_Monitor
                     {
                         WriteLog($"Attempting to connect to server...");
                         
-                        // Connect without a timeout waits until the server side of NVMLPipe1
-                        // exists.
-                        client.Connect();
+                        // Connect waits up to 5 s for the server side of NVMLPipe1 to exist,
+                        // then throws TimeoutException.
+                        client.Connect(5000);
                         WriteLog($"Connected to server.");
 
                         // AutoFlush sends the request line before ReadLine blocks for the one-line
