@@ -79,9 +79,10 @@ namespace API_Monitor
             if (_isInitPerfMon)
             {
                 _isInitPerfMon = false;
-                _perfMon = new PerformanceMonitor();
-                _perfMon.DoInit();
-                _perfMon.isInit = true;
+                PerformanceMonitor perfMon = new PerformanceMonitor();
+                perfMon.DoInit();
+                perfMon.isInit = true;
+                Volatile.Write(ref _perfMon, perfMon);
             }
             else if (_isUpdatingPerfMon)
             {
