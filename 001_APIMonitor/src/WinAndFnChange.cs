@@ -285,9 +285,11 @@ namespace API_Monitor
         internal static void Set_QC_Function(bool isChangeValue)
         {
             // The value at this address is stepped by one up or down, with no bound, so repeated
-            // calls in one direction keep drifting. A failed read returns 0, and decrementing that
-            // wraps to 0xFFFFFFFF.
-            uint Data = MSI_App_Service_ReadMemoryEC(0xFC00082C);
+            // calls in one direction keep drifting. A failed read writes nothing.
+            bool readOk;
+            uint Data = MSI_App_Service_ReadMemoryEC(0xFC00082C, out readOk);
+            if (!readOk)
+                return;
             if (isChangeValue == true)
                 Data++;
             else
@@ -308,7 +310,10 @@ namespace API_Monitor
         {
 
             //write to UEFI
-            byte[] EC = MSI_App_Service_ReadMemory(Flag_Of_WinAndFnKeyChange);
+            bool ecReadOk;
+            byte[] EC = BitConverter.GetBytes(MSI_App_Service_ReadMemoryEC(Flag_Of_WinAndFnKeyChange, out ecReadOk));
+            if (!ecReadOk)
+                return;
 
             // Newer firmware keeps both the UEFI byte and the EC bit; the two branches below are
             // mirror images, chosen by isChangeKey and bios_ChangeKey.
