@@ -97,7 +97,7 @@ namespace UC_General_Settings
                 // enumerated.
                 foreach (ResourceDictionary MergedItem in Application.Current.Resources.MergedDictionaries)
                 {
-                    if (MergedItem.Source.ToString().Contains(@"pack://application:,,,/UC_General Settings;Component/"))
+                    if (!ReferenceEquals(MergedItem.Source, null) && MergedItem.Source.ToString().Contains(@"pack://application:,,,/UC_General Settings;Component/"))
                     {
                         dictionaryList.Add(MergedItem);
                     }
@@ -143,7 +143,7 @@ namespace UC_General_Settings
             List<ResourceDictionary> dictionaryList = new List<ResourceDictionary>();
             foreach (ResourceDictionary MergedItem in Application.Current.Resources.MergedDictionaries)
             {
-                if (MergedItem.Source.ToString().Contains(@"pack://application:,,,/UC_General Settings;Component/"))
+                if (!ReferenceEquals(MergedItem.Source, null) && MergedItem.Source.ToString().Contains(@"pack://application:,,,/UC_General Settings;Component/"))
                 {
                     dictionaryList.Add(MergedItem);
                 }
