@@ -118,9 +118,9 @@ namespace UC_General_Settings
                 }
                 catch
                 {
-                    // The fallback Uri is built with UriKind.Relative even though the string is
-                    // absolute, so the Uri constructor itself throws inside this catch.
-                    ThemesResource.Source = new Uri("pack://application:,,,/UC_General Settings;Component/Resources/Dark.xaml", UriKind.Relative);
+                    // The fallback Uri is built with UriKind.RelativeOrAbsolute, like the other
+                    // theme Uris above.
+                    ThemesResource.Source = new Uri("pack://application:,,,/UC_General Settings;Component/Resources/Dark.xaml", UriKind.RelativeOrAbsolute);
                 }
 
                 Application.Current.Resources.MergedDictionaries.Add(ThemesResource);
