@@ -258,8 +258,8 @@ namespace UC_General_Settings
                     int i_lockByDisplay =  C_Registry.GetKeyIntValue("CC_Engine\\", "CurrentPowerLink2_Display");                    
                     int i_lockByPC = C_Registry.GetKeyIntValue("CC_Engine\\", "CurrentPowerLink2_PC");
 
-                    CB_PowerLink_New_By_PC.IsChecked = (i_lockByDisplay == 1);
-                    CB_PowerLink_New_By_Display.IsChecked = (i_lockByPC == 1);
+                    CB_PowerLink_New_By_PC.IsChecked = (i_lockByPC == 1);
+                    CB_PowerLink_New_By_Display.IsChecked = (i_lockByDisplay == 1);
                     // Handlers are attached only after IsChecked is restored from the registry, so
                     // showing the stored state sends nothing to the engine. Loaded runs on every
                     // load, and UserControl_Unloaded detaches these handlers so each stays
