@@ -77,7 +77,7 @@ namespace UC_Burn_Recovery
                         {
                             if (MergedDic.Source.OriginalString.Contains(aryUIStyle[i]))
                             {
-                                MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(aryUIStyle[i], strUI));
+                                MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(aryUIStyle[i], strUI), UriKind.Relative);
                             }
                         }
                     }
@@ -232,7 +232,7 @@ namespace UC_Burn_Recovery
                         }
                         if (MergedDic.Source.OriginalString.Contains(strSource))
                         {
-                            MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(strSource, lCID.ToString()));
+                            MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(strSource, lCID.ToString()), UriKind.Relative);
                         }
                     }
                 }
