@@ -497,19 +497,28 @@ namespace UC_Burn_Recovery
             bool bException = false;
             try
             {
-                ByteBuffer_process = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.UTF8.GetBytes(@"RunPELRAVELRecovery"));
-                while (true)
+                try
+                {
+                    ByteBuffer_process = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.UTF8.GetBytes(@"RunPELRAVELRecovery"));
+                }
+                catch (System.Exception ex)
+                {
+                    LogToFile.WriteLine(ex.Message);
+                    bException = true;
+                }
+                while (!bException)
                 {
                     try
                     {
                         Thread.Sleep(1000);
                         // A reply is only checked while count is between 5 and 8, which is roughly
-                        // 5 to 9 seconds in. Its content does not change the outcome.
+                        // 5 to 9 seconds in. A reply other than "True" counts as a failure.
                         if (4 < count && count <= 8)
                         {
                             if (ByteBuffer_process != null && ByteBuffer_process.Length != 0)
                             {
                                 bool boolReturn = Encoding.UTF8.GetString(ByteBuffer_process) == "True" ? true : false;
+                                bException = !boolReturn;
                                 break;
                             }
                         }
