@@ -149,15 +149,15 @@ namespace UC_Burn_Recovery
 
             if (File.Exists(win_re2_data_path))
             {
-                // The file version string is parsed with new Version, so it must have two to four
-                // numeric parts.
+                // The file version string is parsed with Version.TryParse; a null string or one
+                // without two to four numeric parts leaves WinRE2 unsupported.
                 var fver = FileVersionInfo.GetVersionInfo(win_re2_data_path).FileVersion;
-                var fileVersion = new Version(fver);
+                Version.TryParse(fver, out var fileVersion);
                 // WinRE2 is enabled only when the executable's file version is at least
                 // 1.1000.2105.701. Version compares field by field, so 1.1000.2105.700 fails the
                 // check and 1.1000.2106.0 passes it.
                 var minFileVersion = new Version(1, 1000, 2105, 701);
-                if (fileVersion >= minFileVersion)
+                if (fileVersion != null && fileVersion >= minFileVersion)
                 {
                     DataCenter.bSupportWinRE2 = true;
                 }
