@@ -1672,8 +1672,8 @@ namespace UC_Burn_Recovery
             System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 // ScanResult keeps the last reply, so success or failure is known here. On a
-                // timeout or an exception neither branch runs, and the progress display stays as
-                // it was.
+                // timeout or an exception the failure branch runs, which also hides the progress
+                // display.
                 if (ScanResult == "True")
                 {
 
@@ -1704,7 +1704,7 @@ namespace UC_Burn_Recovery
                     // shown.
                     Btn_back_Click(null, null);
                 }
-                else if (ScanResult == "False")
+                else
                 {
                     DataCenter.Transfer_ToUI("MainUI", this.CMD_UPDATE_UI_HIDE);
 
