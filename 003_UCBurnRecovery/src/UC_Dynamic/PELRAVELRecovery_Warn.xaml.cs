@@ -76,7 +76,7 @@ namespace UC_Dynamic
                         {
                             if (rdItem.Source.OriginalString.Contains("dark"))
                             {
-                                rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"));
+                                rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                                 }
 
                             }
@@ -118,7 +118,7 @@ namespace UC_Dynamic
                             {
                                 if (rdItem.Source.OriginalString.Contains("light"))
                                 {
-                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("light", "dark"));
+                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("light", "dark"), UriKind.Relative);
                                 }
 
                             }
@@ -147,7 +147,7 @@ namespace UC_Dynamic
                             {
                                 if (rdItem.Source.OriginalString.Contains("dark"))
                                 {
-                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"));
+                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                                 }
 
                             }
@@ -227,7 +227,7 @@ namespace UC_Dynamic
 
                         if (rdItem.Source.OriginalString.Contains(strLanguages))
                         {
-                            rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace(strLanguages, oS_LCID.ToString()));
+                            rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace(strLanguages, oS_LCID.ToString()), UriKind.Relative);
                         }
                     }
                 }
