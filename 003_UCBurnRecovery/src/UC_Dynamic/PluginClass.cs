@@ -208,7 +208,10 @@ namespace UC_Dynamic
                 }
             }
 
-            Grid_Content.Children.Add(DataCenter._burnRecovery);
+            if (DataCenter._burnRecovery != null)
+            {
+                Grid_Content.Children.Add(DataCenter._burnRecovery);
+            }
         }
 
         public void Release()
@@ -224,9 +227,9 @@ namespace UC_Dynamic
         {
             // Matches are collected first and removed afterwards, because removing items from
             // MergedDictionaries while enumerating it would throw.
-            List<Windows.UI.Xaml.ResourceDictionary> removePages = new List<Windows.UI.Xaml.ResourceDictionary>();
+            List<System.Windows.ResourceDictionary> removePages = new List<System.Windows.ResourceDictionary>();
             //移除已解除安装插件的插件包Page
-            foreach (Windows.UI.Xaml.ResourceDictionary resourceDictionary in Windows.UI.Xaml.Application.Current.Resources.MergedDictionaries)
+            foreach (System.Windows.ResourceDictionary resourceDictionary in System.Windows.Application.Current.Resources.MergedDictionaries)
             {
                 // Only dictionaries loaded from this plug-in's own assembly are removed.
                 if ((resourceDictionary.Source != null) && Convert.ToString(resourceDictionary.Source).Contains(@"pack://application:,,,/UC_NB_Burn Recovery;Component/"))
@@ -236,7 +239,7 @@ namespace UC_Dynamic
             }
             for (int i = 0; i < removePages.Count; i++)
             {
-                Windows.UI.Xaml.Application.Current.Resources.MergedDictionaries.Remove(removePages[i]);
+                System.Windows.Application.Current.Resources.MergedDictionaries.Remove(removePages[i]);
             }
         }
 
