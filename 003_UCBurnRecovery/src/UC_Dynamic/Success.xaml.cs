@@ -47,7 +47,7 @@ namespace UC_Dynamic
                             {
                                 if (rdItem.Source.OriginalString.Contains("light"))
                                 {
-                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("light", "dark"));
+                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("light", "dark"), UriKind.Relative);
                                 }
 
                             }
@@ -77,7 +77,7 @@ namespace UC_Dynamic
                             {
                                 if (rdItem.Source.OriginalString.Contains("dark"))
                                 {
-                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"));
+                                    rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                                 }
 
                             }
@@ -153,7 +153,7 @@ namespace UC_Dynamic
 
                         if (rdItem.Source.OriginalString.Contains(strLanguages))
                         {
-                            rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace(strLanguages, lCID.ToString()));
+                            rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace(strLanguages, lCID.ToString()), UriKind.Relative);
                         }
                     }
                 }
@@ -204,7 +204,7 @@ namespace UC_Dynamic
                         {
                             if (rdItem.Source.OriginalString.Contains("dark"))
                             {
-                                rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"));
+                                rdItem.Source = new Uri(rdItem.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                             }
 
                         }
