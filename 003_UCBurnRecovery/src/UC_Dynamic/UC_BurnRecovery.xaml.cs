@@ -347,7 +347,14 @@ namespace UC_Dynamic
             }
             catch (Exception ex)
             {
-                await Launcher.LaunchUriAsync(uri);
+                try
+                {
+                    await Launcher.LaunchUriAsync(uri);
+                }
+                catch (Exception ex2)
+                {
+                    LogToFile.WriteLine(ex2.Message);
+                }
                 LogToFile.WriteLine(ex.Message);
             }
         }
