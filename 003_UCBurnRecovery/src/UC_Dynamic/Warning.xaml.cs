@@ -41,7 +41,7 @@ namespace UC_Dynamic
                             {
                                 if (resourceDictionary.Source.OriginalString.Contains("light"))
                                 {
-                                    resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace("light", "dark"));
+                                    resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace("light", "dark"), UriKind.Relative);
                                 }
                             }
                         }
@@ -66,7 +66,7 @@ namespace UC_Dynamic
                             {
                                 if (resourceDictionary.Source.OriginalString.Contains("dark"))
                                 {
-                                    resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace("dark", "light"));
+                                    resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                                 }
                             }
                         }
@@ -148,7 +148,7 @@ namespace UC_Dynamic
                             }
                             if (resourceDictionary.Source.OriginalString.Contains(strResource))
                             {
-                                resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace(strResource, oS_LCID.ToString()));
+                                resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace(strResource, oS_LCID.ToString()), UriKind.Relative);
                             }
                         }
                     }
@@ -204,7 +204,7 @@ namespace UC_Dynamic
                         {
                             if (resourceDictionary.Source.OriginalString.Contains("dark"))
                             {
-                                resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace("dark", "light"));
+                                resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                             }
                         }
                     }
