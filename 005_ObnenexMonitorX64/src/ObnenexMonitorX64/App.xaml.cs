@@ -366,6 +366,7 @@ namespace ObnenexMonitorX64
         private bool CheckNH3APOExist()
         {
             ManagementObjectSearcher searcher = null;
+            ManagementObjectCollection queryCollection = null;
             // Up to 31 tries (0 to 30), with a 1 s sleep after each failure, so about 31 s at
             // most.
             for (int loopCount = 0; loopCount <= 30; loopCount++)
@@ -373,6 +374,7 @@ namespace ObnenexMonitorX64
                 try
                 {
                     searcher = new ManagementObjectSearcher(@"root\CIMV2", @"SELECT DeviceID FROM Win32_PnPEntity WHERE ClassGuid='{5c4c3332-344d-483c-8739-259e934c9cc8}'");
+                    queryCollection = searcher.Get();
                     if (searcher != null)
                     {
                         break;
@@ -390,7 +392,6 @@ namespace ObnenexMonitorX64
                 return false;
             }
 
-            ManagementObjectCollection queryCollection = searcher.Get();
             string sDeviceID = null;
 
             // Any of the three markers anywhere in DeviceID, ignoring case, counts as present. An
