@@ -65,15 +65,15 @@ namespace UC_System_Diagnosis
                             // These checks run in order and each overwrites result, so the most
                             // severe matching code wins: RecommendedHighly over Recommended over
                             // Healthy.
-                            if (gpuFanStatus2 == "Healthy" || cpuFanStatus2 == "Healthy")
+                            if (gpuFanStatus2 == "Healthy" || cpuFanStatus2 == "01")
                             {
                                 result = "Healthy";
                             }
-                            if (gpuFanStatus2 == "Recommended" || cpuFanStatus2 == "Recommended")
+                            if (gpuFanStatus2 == "Recommended" || cpuFanStatus2 == "10")
                             {
                                 result = "Recommended";
                             }
-                            if (gpuFanStatus2 == "RecommendedHighly" || cpuFanStatus2 == "RecommendedHighly")
+                            if (gpuFanStatus2 == "RecommendedHighly" || cpuFanStatus2 == "11")
                             {
                                 result = "RecommendedHighly";
                             }
