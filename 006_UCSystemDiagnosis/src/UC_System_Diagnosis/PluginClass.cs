@@ -196,15 +196,15 @@ namespace UC_System_Diagnosis
         }
 
         /// <summary>
-        /// Same cleanup as at the top of MainEntryFunction. There is no try/catch here, so a
-        /// dictionary without a Source throws to the host.
+        /// Same cleanup as at the top of MainEntryFunction. Dictionaries without a Source are
+        /// skipped.
         /// </summary>
         public void Release()
         {
             List<ResourceDictionary> MergedDictionaries_Remove = new List<ResourceDictionary>();
             foreach (ResourceDictionary resource in Application.Current.Resources.MergedDictionaries)
             {
-                if (resource.Source.ToString().Contains("pack://application:,,,/UC_NB_System Diagnosis;Component/")) MergedDictionaries_Remove.Add(resource);
+                if (resource.Source != null && resource.Source.ToString().Contains("pack://application:,,,/UC_NB_System Diagnosis;Component/")) MergedDictionaries_Remove.Add(resource);
             }
             for (int i = 0; i < MergedDictionaries_Remove.Count; i++)
                 Application.Current.Resources.MergedDictionaries.Remove(MergedDictionaries_Remove[i]);
