@@ -199,17 +199,20 @@ namespace UC_System_Diagnosis
                 {
                     return;
                 }
-                // Clear already remind mark first (when popup message appears.)
-                popupDoNotRemindClear(PopupInfoNumber.AIDetectMode_Mobility);
-
                 BatteryModeNumber batteryMode = GetSuggestedBatteryMode();
                 if (batteryMode == BatteryModeNumber.Unknown)
                 {
+                    // Clear already remind mark when no mode is suggested.
+                    popupDoNotRemindClear(PopupInfoNumber.AIDetectMode_Mobility);
                     return;
                 }
-                // The flag is set, and the grid and main-window mask are shown, before the
-                // per-mode do-not-remind check. An early return below therefore happens after they
-                // are already visible.
+                // The three AI mode notices share one do-not-remind flag. It is checked before the
+                // flag is set and the grid and main-window mask are shown, so a dismissed notice
+                // leaves no empty pop-up behind.
+                if (popupDoNotRemind(PopupInfoNumber.AIDetectMode_Mobility))
+                {
+                    return;
+                }
                 if (bPopupOnScreen == false)
                 {
                     bPopupOnScreen = true;
@@ -313,8 +316,8 @@ namespace UC_System_Diagnosis
 
         /// <summary>
         /// Each drive is checked in list order. The first Bad or Worse drive shows the notice or,
-        /// if it was dismissed, ends the loop. Drives at level 0 or Good earlier in the list clear
-        /// the dismissal first, so it can be cleared and then rechecked within the same pass.
+        /// if it was dismissed, ends the loop. Drives at level 0 or Good clear the dismissal only
+        /// when no drive in the list is Bad or Worse.
         /// </summary>
         public void popupInfoSSDReplacement()
         {
@@ -353,7 +356,7 @@ namespace UC_System_Diagnosis
                     }
                     else if ((int)ssdstatusmode.SSDHealthLevel == 0 || ssdstatusmode.SSDHealthLevel == SSDHealthLevelNumber.Good) // Clear mark
                     {
-                        if (bPopupOnScreen == false)
+                        if (bPopupOnScreen == false && !ssdStatusModes.Any(x => x.SSDHealthLevel == SSDHealthLevelNumber.Bad || x.SSDHealthLevel == SSDHealthLevelNumber.Worse))
                         {
                             popupDoNotRemindClear(PopupInfoNumber.ReplaceRecommended_SSD);
                         }
@@ -368,8 +371,8 @@ namespace UC_System_Diagnosis
 
         /// <summary>
         /// A drive at 75% used or more triggers the notice; below 75% clears the dismissal. For
-        /// example, 74 clears and 75 shows. As with the SSD check, the order of drives decides
-        /// whether a clear happens before the check.
+        /// example, 74 clears and 75 shows. As with the SSD check, a clear happens only when no
+        /// drive is at 75% used or more.
         /// </summary>
         public void popupInfoSSDLowDiskSpace()
         {
@@ -397,7 +400,7 @@ namespace UC_System_Diagnosis
                             break;
                         }
                     }
-                    else if (ssdstatusmode.SpaceUsedPercentage < 75 && bPopupOnScreen == false) // Clear mark
+                    else if (ssdstatusmode.SpaceUsedPercentage < 75 && bPopupOnScreen == false && !ssdStatusModes.Any(x => x.SpaceUsedPercentage >= 75)) // Clear mark
                     {
                         popupDoNotRemindClear(PopupInfoNumber.LowDiskSpace);
                     }
