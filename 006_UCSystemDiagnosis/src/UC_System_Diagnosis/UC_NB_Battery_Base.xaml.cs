@@ -982,8 +982,8 @@ namespace UC_System_Diagnosis
                     ssdHealthLevel = SSDHealthLevelNumber.Healthy;
                     break;
                 case "unhealthy":
-                    // "unhealthy" maps to Good and "warning" to Bad. Any other word stays Unknown.
-                    ssdHealthLevel = SSDHealthLevelNumber.Good;
+                    // "unhealthy" maps to Worse and "warning" to Bad. Any other word stays Unknown.
+                    ssdHealthLevel = SSDHealthLevelNumber.Worse;
                     break;
                 case "warning":
                     ssdHealthLevel = SSDHealthLevelNumber.Bad;
