@@ -16,7 +16,7 @@ namespace NB_Support
             // 反射取得型態下指定的欄位值
             var fieldValue = value.GetType().GetField(value.ToString());
             // 取得欄位上的 DescriptionAttribute 屬性
-            var attributes = (DescriptionAttribute[])fieldValue.GetCustomAttributes(typeof(DescriptionAttribute), false);
+            var attributes = fieldValue == null ? null : (DescriptionAttribute[])fieldValue.GetCustomAttributes(typeof(DescriptionAttribute), false);
 
             // 如果有設定 Attribute，則返回第一組 Description.
             if (attributes != null && attributes.Length > 0)
