@@ -511,7 +511,7 @@ namespace NB_Support
             {
                 // The data file sits under the registered SDK work directory, or next to the entry
                 // assembly when that value is absent.
-                var workDirValue = Registry.LocalMachine.GetValue(@"SOFTWARE\WOW6432Node\PELRAVEL\One Dragon Center\Component\SDK\WorkDir");
+                var workDirValue = GetRegValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\PELRAVEL\One Dragon Center\Component\SDK", "WorkDir", null);
                 if (workDirValue == null)
                 {
                     MsicBasePath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
