@@ -74,7 +74,7 @@ namespace UC_Dynamic
                 {
                     // ActualWidth and ActualHeight are only known once the window has been laid
                     // out; before that the window is not moved.
-                    if (!Double.IsNaN(In_Window.ActualWidth) && !Double.IsNaN(In_Window.ActualHeight))
+                    if (In_Window.ActualWidth > 0 && In_Window.ActualHeight > 0)
                     {
                         In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
                         In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
