@@ -1054,7 +1054,7 @@ namespace UC_Dynamic
             Thread_Scan = new Thread(new ThreadStart(ScanUpdate));
             this.IsScaning = true;
 
-            if (Thread_Scan != null && !Thread_Scan.IsAlive && Thread_Scan.ThreadState != System.Threading.ThreadState.Unstarted)
+            if (Thread_Scan != null && !Thread_Scan.IsAlive && Thread_Scan.ThreadState == System.Threading.ThreadState.Unstarted)
             {
                 if (File.Exists(FullFilename_StoredUpdateList))
                 {
@@ -1362,8 +1362,11 @@ namespace UC_Dynamic
 
             if (selectedDrivers.Count <= 0)
             {
-                // Nothing checked: the guard is released and no progress file is written.
+                // Nothing checked: the guard is released, the overlay is hidden and no progress
+                // file is written.
                 this.IsBtnInstallClicked = false;
+                this.uc_download.Visibility = Visibility.Collapsed;
+                ProgressPercentage = -1;
                 return;
             }
             needReboot = false;
@@ -1441,7 +1444,7 @@ namespace UC_Dynamic
                 {
                     Thread_Install = new Thread(new ThreadStart(InstallUpdate));
                     this.IsBtnInstallClicked = false;
-                    if (Thread_Install != null && !Thread_Install.IsAlive && Thread_Install.ThreadState != System.Threading.ThreadState.Unstarted)
+                    if (Thread_Install != null && !Thread_Install.IsAlive && Thread_Install.ThreadState == System.Threading.ThreadState.Unstarted)
 
                     {
                         Thread_Install.Start();
@@ -1470,10 +1473,10 @@ namespace UC_Dynamic
             if (DataCenter.Running)
             {
                 // A reply of "Installing" runs the progress loop on this same thread. Any other
-                // non-empty reply ends the install in the UI.
+                // reply, an empty or missing one included, ends the install in the UI.
                 this.ByteBuffer_Install = this.SendData("Install");
 
-                if (this.ByteBuffer_Install.Length != 0)
+                if (this.ByteBuffer_Install != null && this.ByteBuffer_Install.Length != 0)
                 {
                     string sReceive = Encoding.UTF8.GetString(this.ByteBuffer_Install);
                     switch (sReceive)
@@ -1490,6 +1493,10 @@ namespace UC_Dynamic
                             break;
                     }
 
+                }
+                else
+                {
+                    this.UpdateUI_StopInstalling();
                 }
             }
         }
@@ -2346,16 +2353,17 @@ namespace UC_Dynamic
                                 if (this.DrvLst_1st.Count > 0 || this.DrvLst_2nd.Count > 0)
                                 {
                                     this.lv_DrvLst_1.UnselectAll();
+                                    bool filterOs = this.DrvLst_NeedToBeUpdated.All(item => !string.IsNullOrEmpty(item.OS));
 
                                     if (this.DrvLst_1st.Count > 0)
                                     {
-                                        // These rebuild from the full list without the OS filter
+                                        // These rebuild from the full list with the same OS filter
                                         // used in UpdateList.
-                                        this.DrvLst_1st = this.DrvLst_NeedToBeUpdated.FindAll(item => item.ServerHasNewerVersion && !item.Guid.Equals("UWP", StringComparison.InvariantCultureIgnoreCase));
+                                        this.DrvLst_1st = this.DrvLst_NeedToBeUpdated.FindAll(item => item.ServerHasNewerVersion && !item.Guid.Equals("UWP", StringComparison.InvariantCultureIgnoreCase) && (!filterOs || item.OS.IgnoreCaseEquals("win11")));
                                     }
                                     if (this.DrvLst_2nd.Count > 0)
                                     {
-                                        this.DrvLst_2nd = this.DrvLst_NeedToBeUpdated.FindAll(item => !item.ServerHasNewerVersion && !item.Guid.Equals("UWP", StringComparison.InvariantCultureIgnoreCase));
+                                        this.DrvLst_2nd = this.DrvLst_NeedToBeUpdated.FindAll(item => !item.ServerHasNewerVersion && !item.Guid.Equals("UWP", StringComparison.InvariantCultureIgnoreCase) && (!filterOs || item.OS.IgnoreCaseEquals("win11")));
                                     }
                                     this.DrvLst_1st = RemoveDuplicates(this.DrvLst_1st);
                                     this.DrvLst_2nd = RemoveDuplicates(this.DrvLst_2nd);
