@@ -416,8 +416,11 @@ namespace UC_Live_Update
             /// We must set isUpdatingBIOS to false before each scan because Command.GetBIOSDriver() will not correctly detect if BIOS has been updated.
             isUpdatingBIOS = false;
 
-            // A fresh Thread object is created on every click before the checks below.
-            Thread_Scan = new Thread(new ThreadStart(ScanUpdate));
+            // A fresh Thread object is created only when no earlier scan thread is still alive.
+            if (Thread_Scan == null || Thread_Scan.IsAlive == false)
+            {
+                Thread_Scan = new Thread(new ThreadStart(ScanUpdate));
+            }
             // IsScaning is set before the thread starts so the animation call below sees the
             // scanning state.
             IsScaning = true;
@@ -511,8 +514,7 @@ namespace UC_Live_Update
             }
             else
             {
-                Thread_Scan.Interrupt();
-                Thread_Scan.Start();
+                Helpers.Log("Scan is already running.");
             }
         }
 
