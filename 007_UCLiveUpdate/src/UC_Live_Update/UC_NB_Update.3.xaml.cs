@@ -484,6 +484,8 @@ namespace UC_Live_Update
                 if (uc_warningMessage.AgreeToReboot == true)
                 {
                     uc_warningMessage.AgreeToReboot = false;
+                    uc_download.Visibility = Visibility.Visible;
+                    ProgressPercentage = 0;
                     StartInstallThread();
                 }
                 else
