@@ -1002,9 +1002,10 @@ namespace API_Base_Module
                         var InvokeResults = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Get_EC_Value, 1, new byte[6]);
                         if (InvokeResults.InvokeMethodResult && InvokeResults.Flag > 0)
                             ecValue = InvokeResults.Data[0];
+                        else
+                            return;
                         // A read of 0xFF is treated as invalid and aborts without a write. A
-                        // failed query leaves ecValue at 0, which is not 0xFF, so the code would
-                        // then write only the OD bit.
+                        // failed query also aborts without a write.
                         if (ecValue == 0xFF)
                             return;
                         ecValue |= 0x10;
@@ -1314,17 +1315,16 @@ namespace API_Base_Module
                     var InvokeResults = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Get_EC_Value, 1, new byte[6]);
                     if (InvokeResults.InvokeMethodResult && InvokeResults.Flag > 0)
                     {
-                        // When the read fails, writeValue stays 0 and a byte with only bit 2 set
-                        // or cleared is still written to 0x2F.
+                        // The byte is written to 0x2F only when the read succeeds.
                         writeValue = InvokeResults.Data[1];
                         if (qcS0 == 0)
                             writeValue = writeValue.SetBit(2, false);
                         else
                             writeValue = writeValue.SetBit(2, true);
+                        var ResultTemp = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC_Value, 0x2F, new byte[] { writeValue });
+                        if (!ResultTemp.InvokeMethodResult || ResultTemp.Flag <= 0)
+                            Console.WriteLine($"Failed to write data {writeValue} into EC address 0x2F. " + ResultTemp.Message);
                     }
-                    var ResultTemp = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC_Value, 0x2F, new byte[] { writeValue });
-                    if (!ResultTemp.InvokeMethodResult || ResultTemp.Flag <= 0)
-                        Console.WriteLine($"Failed to write data {writeValue} into EC address 0x2F. " + ResultTemp.Message);
                 }
                 else if (qcS0 == 0)
                     WinAndFnChange.Set_QC_Function(false);
@@ -2231,10 +2231,10 @@ namespace API_Base_Module
                                     C_Registry.SetKeyValue(REG_GeneralSettingPath, "QC_S0", "1", RegistryValueKind.DWord);
                                     writeValue = writeValue.SetBit(2, true);
                                 }
+                                var ResultTemp = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC_Value, 0x2F, new byte[] { writeValue });
+                                if (!ResultTemp.InvokeMethodResult || ResultTemp.Flag <= 0)
+                                    Console.WriteLine($"Failed to write data {writeValue} into EC address 0x2F. " + ResultTemp.Message);
                             }
-                            var ResultTemp = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC_Value, 0x2F, new byte[] { writeValue });
-                            if (!ResultTemp.InvokeMethodResult || ResultTemp.Flag <= 0)
-                                Console.WriteLine($"Failed to write data {writeValue} into EC address 0x2F. " + ResultTemp.Message);
                         }
                         else if (commands[2].Equals("0"))
                         {
@@ -2333,10 +2333,18 @@ namespace API_Base_Module
                                 break;
                             case "2":
                                 {
-                                    // Kill is not wrapped here, so an instance that exits between
-                                    // the lookup and the kill throws on this worker thread.
+                                    // A failed kill, such as for an instance that exits between
+                                    // the lookup and the kill, is ignored.
                                     foreach (Process process in Process.GetProcessesByName("MSI_Crosshair"))
-                                        process.Kill();
+                                    {
+                                        try
+                                        {
+                                            process.Kill();
+                                        }
+                                        catch
+                                        {
+                                        }
+                                    }
                                     int exitCode = -1;
                                     bool timeOut = false;
                                     NativeNamedPipeClient.RunExecutableByService(new ProcessStartInfo() { FileName = DataCenter.PlatformInfo.Path_Root + "MSI_Crosshair.exe", Arguments = "/disable" }, out exitCode, out timeOut);
