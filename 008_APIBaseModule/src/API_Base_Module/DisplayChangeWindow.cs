@@ -19,6 +19,7 @@ namespace API_Base_Module
             cp.Caption = "HiddenHDRListener";
             // A parent of HWND_MESSAGE makes this a message-only window, never shown.
             cp.Parent = HWND_MESSAGE;
+            CreateHandle(cp);
             // SystemEvents holds this handler statically, so the instance stays reachable until it
             // is unsubscribed.
             SystemEvents.DisplaySettingsChanged+=SystemEvents_DisplaySettingsChanged;
