@@ -18,10 +18,10 @@ namespace API_Base_Module
         /// </summary>
         System.Int32 GetRadioManagerSignature([System.Runtime.InteropServices.Out] out System.Guid pguidSignature);
         /// <summary>
-        /// Declared without out, so a BSTR written by the callee is not returned to the caller.
+        /// Declared with out, so a BSTR written by the callee is returned to the caller.
         /// </summary>
-        System.Int32 GetInstanceSignature([System.Runtime.InteropServices.Out] [System.Runtime.InteropServices.MarshalAs(UnmanagedType.BStr)] System.String pbstrId);
-        System.Int32 GetFriendlyName([System.Runtime.InteropServices.In] System.Int32 lcid, [System.Runtime.InteropServices.Out] [System.Runtime.InteropServices.MarshalAs(UnmanagedType.BStr)] System.String pbstrName);
+        System.Int32 GetInstanceSignature([System.Runtime.InteropServices.Out] [System.Runtime.InteropServices.MarshalAs(UnmanagedType.BStr)] out System.String pbstrId);
+        System.Int32 GetFriendlyName([System.Runtime.InteropServices.In] System.Int32 lcid, [System.Runtime.InteropServices.Out] [System.Runtime.InteropServices.MarshalAs(UnmanagedType.BStr)] out System.String pbstrName);
         /// <summary>
         /// The state type here is DEVICE_RADIO_STATE, not the SYSTEM_RADIO_STATE declared above.
         /// </summary>
