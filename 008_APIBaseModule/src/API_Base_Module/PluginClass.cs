@@ -834,12 +834,12 @@ namespace API_Base_Module
                 ManagementObjectCollection queryCollection = searcher.Get();
                 foreach (ManagementObject m in queryCollection)
                 {
-                    // Manufacturer or DeviceID may be missing on some devices. ToString on a null
-                    // property would throw and abort MainEntry.
-                    string Manufacturer = m["Manufacturer"].ToString().ToLower();
+                    // Manufacturer or DeviceID may be missing on some devices. A missing property
+                    // is read as an empty string.
+                    string Manufacturer = Convert.ToString(m["Manufacturer"]).ToLower();
                     if (Manufacturer.Contains("elan") || Manufacturer.Contains("synaptics"))
                     {
-                        string DeviceID = m["DeviceID"].ToString().ToLower();
+                        string DeviceID = Convert.ToString(m["DeviceID"]).ToLower();
                         if (DeviceID.Contains("acpi"))
                         {
                             existsTouchPad = false;
