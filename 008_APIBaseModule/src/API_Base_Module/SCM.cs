@@ -59,15 +59,15 @@ namespace API_Base_Module
                 IntPtr classname = Marshal.StringToHGlobalAnsi(tmpInstance);
                 IntPtr readBuffer = Marshal.AllocHGlobal(360);
                 int doFlag = 0;
-                // Up to 10 attempts with no delay between them. The reply buffer is read even if
-                // every attempt failed.
+                // Up to 10 attempts with no delay between them. The reply buffer is read only if
+                // an attempt succeeded.
                 while (!result && doFlag < 10)
                 {
                     doFlag++;
                     result = CallNamedPipe("\\\\.\\pipe\\simple", classname, (uint)(tmpInstance.Length + 1), readBuffer, 360, out bytesRead, 0);
                 }
               
-                string str = Marshal.PtrToStringAnsi(readBuffer);
+                string str = result ? Marshal.PtrToStringAnsi(readBuffer) : null;
                 Marshal.FreeHGlobal(classname);
                 Marshal.FreeHGlobal(readBuffer);
 
@@ -91,7 +91,7 @@ namespace API_Base_Module
                         doFlag++;
                         result = CallNamedPipe("\\\\.\\pipe\\simple", classname, (uint)(tmpInstance.Length + 1), readBuffer, 360, out bytesRead, 0);
                     }
-                    string str2 = Marshal.PtrToStringAnsi(readBuffer);
+                    string str2 = result ? Marshal.PtrToStringAnsi(readBuffer) : null;
                     Marshal.FreeHGlobal(classname);
                     Marshal.FreeHGlobal(readBuffer);
 
