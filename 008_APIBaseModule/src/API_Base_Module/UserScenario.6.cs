@@ -129,10 +129,10 @@ namespace API_Base_Module
                             //先關渦輪模式
                             bool status = false;
                             uint rp = WinAndFnChange.MSI_App_Service_ReadMemoryEC(0xFC0008F4, out status);
-                            // When the EC read fails, the whole method returns here. The
-                            // scenario-data steps below, and the release of the reentrancy flag,
-                            // are not reached on this path.
-                            if (!status) { return; }
+                            // When the EC read fails, the whole method returns here after the
+                            // reentrancy flag is released. The scenario-data steps below are not
+                            // reached on this path.
+                            if (!status) { seting_UserScenarioMode = false; return; }
                             if ((rp & 0x10) == 0x10)
                             {
                                 // Subtracting 0x10 clears bit 4 without a borrow, because the
@@ -215,7 +215,7 @@ namespace API_Base_Module
                             //先開啓渦輪模式
                             bool status = false;
                             uint rp = WinAndFnChange.MSI_App_Service_ReadMemoryEC(0xFC0008F4, out status);
-                            if (!status) { return; }
+                            if (!status) { seting_UserScenarioMode = false; return; }
                             if ((rp & 0x10) != 0x10)
                             {
                                 // Adding 0x10 sets bit 4 without a carry, because the check above
