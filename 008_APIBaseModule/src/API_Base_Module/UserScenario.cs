@@ -614,8 +614,10 @@ namespace API_Base_Module
                         Scenario_Info.Fan = C_Registry.GetKeyIntValue("Component\\Base Module\\4_Scenario\\", "Fan");
                     }
                     else
+                    {
                         Scenario_Info.Performance = C_Registry.GetKeyIntValue("Component\\Base Module\\3_Scenario\\", "Performance");
-                    Scenario_Info.Fan = C_Registry.GetKeyIntValue("Component\\Base Module\\3_Scenario\\", "Fan");
+                        Scenario_Info.Fan = C_Registry.GetKeyIntValue("Component\\Base Module\\3_Scenario\\", "Fan");
+                    }
                     Scenario_Info.KB = C_Registry.GetKeyIntValue("Component\\Base Module\\3_Scenario\\", "KB");
                     Scenario_Info.PB = C_Registry.GetKeyIntValue("Component\\Base Module\\3_Scenario\\", "PB");
                     break;
