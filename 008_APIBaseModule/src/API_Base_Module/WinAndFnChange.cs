@@ -253,15 +253,20 @@ namespace API_Base_Module
         internal static void Set_EC_Mem_Flag_Of_WinAndFnKeyChange(bool isChangeLoacation = false)
         {
             byte[] read = new byte[1] { 0xff };
+            bool readFailed = false;
 
             // WMI interface version 2 or later reads the flag through the ACPI method; older
-            // versions read EC memory over the pipe. If the method fails, read stays 0xFF.
+            // versions read EC memory over the pipe. If the method fails, the EC is not written.
             if (_wmiAcpiLib2.WmiMajorVersion >= 2)
             {
                 var result = _wmiAcpiLib2.InvokeWmiMethod(IXTERIO.WmiAcpiLib2.Methods.MM_Get_Modern_Standby_Value, 0x01, new byte[8]);
                 if (result.InvokeMethodResult && result.Flag > 0)
                 {
                     read = new byte[1] { result.Data[0] };
+                }
+                else
+                {
+                    readFailed = true;
                 }
             }
             else
@@ -332,6 +337,10 @@ namespace API_Base_Module
                 read[0] = BitConverter.GetBytes(writeValue)[0];
 
                 //寫EC
+                if (readFailed)
+                {
+                    return;
+                }
                 if (_wmiAcpiLib2.WmiMajorVersion >= 2)
                 {
                     // Version 2 or later writes through the ACPI method at EC offset 0xE8. A
@@ -354,6 +363,10 @@ namespace API_Base_Module
             {
                 // On the older path, !isChangeLoacation sets bit 4 and isChangeLoacation clears
                 // it, with no inversion for particular models.
+                if (readFailed)
+                {
+                    return;
+                }
                 int int_flagold = read[0];
                 int writeValueOld = 0;
                 if (!isChangeLoacation)
