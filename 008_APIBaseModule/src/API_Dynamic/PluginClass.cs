@@ -278,8 +278,8 @@ namespace API_Dynamic {
             // unsupported.
             using (ManagementObjectSearcher mosMoust = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_PnPEntity WHERE PNPClass = 'mouse'")) {
                 foreach (ManagementObject moMoust in mosMoust.Get()) {
-                    // Manufacturer may be null for some devices, which would throw here.
-                    string strCaption = moMoust["Manufacturer"].ToString().ToLower();
+                    // Manufacturer may be null for some devices; it is then treated as empty.
+                    string strCaption = (moMoust["Manufacturer"]?.ToString() ?? string.Empty).ToLower();
                     if (strCaption.Contains("elan") || strCaption.Contains("synaptics")) {
                         if (moMoust["DeviceID"].ToString().ToLower().Contains(@"acpi")) {
                             isSupportTouchPad = false;
@@ -1380,13 +1380,17 @@ namespace API_Dynamic {
                 // handled.
                 if (!isResume) {
                     isResume = true;//抑制觸控板只執行一次
-                    // isResume is 2 after resume and 1 on suspend, recorded for other components.
-                    C_Registry.SetKeyValue(@"Component\" + DataCenter.CMD_Count_Key + @"\User Scenario", "isResume", 2, Microsoft.Win32.RegistryValueKind.DWord);
-                    UserScenario.ResumeAutomatic();
-                    DataCenter._generalSettings.ResumeAutomatic();
-                    //更新風扇
-                    AggregateBattery_ReportUpdated(null, null);
-                    isResume = false;
+                    try {
+                        // isResume is 2 after resume and 1 on suspend, recorded for other components.
+                        C_Registry.SetKeyValue(@"Component\" + DataCenter.CMD_Count_Key + @"\User Scenario", "isResume", 2, Microsoft.Win32.RegistryValueKind.DWord);
+                        UserScenario.ResumeAutomatic();
+                        DataCenter._generalSettings?.ResumeAutomatic();
+                        //更新風扇
+                        AggregateBattery_ReportUpdated(null, null);
+                    }
+                    finally {
+                        isResume = false;
+                    }
                 }
             }
             else if (PowerEventType.PBT_APMSUSPEND == EventType) {//待機睡眠
