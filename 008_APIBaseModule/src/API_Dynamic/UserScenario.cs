@@ -2270,7 +2270,7 @@ namespace API_Dynamic
 
                 }
                 // Leaving scenario 3 clears bit 4 of 0xD4. On the legacy path a failed read
-                // returns from the whole method, leaving seting_UserScenarioMode set.
+                // clears seting_UserScenarioMode and returns from the whole method.
                 if (PreScenarioIndex == 3)
                 {
                     if (DataCenter._wmiAcpiLib2.WmiMajorVersion >= 2)
@@ -2299,6 +2299,7 @@ namespace API_Dynamic
 
                         if (!tf)
                         {
+                            seting_UserScenarioMode = false;
                             return;
                         }
                         if ((u3DataD4 & 16u) == 16u)
