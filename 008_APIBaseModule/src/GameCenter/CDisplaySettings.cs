@@ -157,9 +157,11 @@ namespace GameCenter
         public static void SetR(float R_Gamma)
         {
             ushort[] ramp = new ushort[768];
-            // This assignment discards the fresh array, so the loop writes into the shared saved
-            // ramp and later SetG, SetB and ResetRGB calls see the changed red channel.
-            ramp = ResetRBG_RampSaved;
+            // The fresh array starts from the ramp currently on the device, so the loop changes
+            // only the red channel and the saved reset ramp is left as it was.
+            IntPtr readCtx = GetDC(IntPtr.Zero);
+            if (!GetDeviceGamma(readCtx, ramp)) Array.Copy(ResetRBG_RampSaved, ramp, 768);
+            ReleaseDC(IntPtr.Zero, readCtx);
             int i;
             for (i = 0; i < 256; i++)
             {
@@ -173,7 +175,9 @@ namespace GameCenter
         public static void SetG(float R_Gamma)
         {
             ushort[] ramp = new ushort[768];
-            ramp = ResetRBG_RampSaved;
+            IntPtr readCtx = GetDC(IntPtr.Zero);
+            if (!GetDeviceGamma(readCtx, ramp)) Array.Copy(ResetRBG_RampSaved, ramp, 768);
+            ReleaseDC(IntPtr.Zero, readCtx);
             int i;
             for (i = 0; i < 256; i++)
             {
@@ -187,7 +191,9 @@ namespace GameCenter
         public static void SetB(float R_Gamma)
         {
             ushort[] ramp = new ushort[768];
-            ramp = ResetRBG_RampSaved;
+            IntPtr readCtx = GetDC(IntPtr.Zero);
+            if (!GetDeviceGamma(readCtx, ramp)) Array.Copy(ResetRBG_RampSaved, ramp, 768);
+            ReleaseDC(IntPtr.Zero, readCtx);
             int i;
             for (i = 0; i < 256; i++)
             {
@@ -204,8 +210,8 @@ namespace GameCenter
             {
                 case (int)eTrueColorMode.Cool:
                     // Each preset makes three separate SetDeviceGamma calls, one per channel.
-                    // Because the three calls write into the shared ramp, each one keeps the
-                    // channels already set.
+                    // Because each call starts from the ramp currently on the device, each one
+                    // keeps the channels already set.
                     SetR((float)Convert.ToDecimal(0.97));
                     SetG((float)Convert.ToDecimal(0.97));
                     SetB((float)Convert.ToDecimal(0.97));
@@ -240,8 +246,8 @@ namespace GameCenter
         public static void ResetRGB()
         {
             IntPtr devCtx = GetDC(IntPtr.Zero);
-            // This writes back whatever ResetRBG_RampSaved currently holds, which includes any
-            // per-channel edits already written into it and the last ramp read by GetGamma.
+            // This writes back whatever ResetRBG_RampSaved currently holds, which is the last
+            // ramp read by GetGamma.
             result = SetDeviceGamma(devCtx, ResetRBG_RampSaved);
             ReleaseDC(IntPtr.Zero, devCtx);
         }
