@@ -59,12 +59,20 @@ namespace HID
     
     // The SP_DEVICE_INTERFACE_DATA structure defines a device interface in a device information set.
 
+    [StructLayout(LayoutKind.Explicit)]
     public struct SP_DEVICE_INTERFACE_DATA
     {
+        [FieldOffset(0)]
         public int cbSize;
+        [FieldOffset(4)]
         public Guid interfaceClassGuid;
+        [FieldOffset(20)]
         public int flags;
+        [FieldOffset(24)]
         public int reserved;
+        // Reserved is pointer-sized in setupapi.h; this overlay gives the struct its native size.
+        [FieldOffset(24)]
+        private IntPtr reservedPtr;
     }
     // The SP_DEVICE_INTERFACE_DETAIL_DATA structure contains the path for a device interface.
     // from Setupapi.h
