@@ -32,9 +32,15 @@ namespace UC_Dynamic
         {
             // The existence check and file creation run before the lock, so two threads may both
             // try to create the file.
-            if (!File.Exists(RecordLogPath))
+            try
             {
-                JudgeAccessRights(RecordLogPath);
+                if (!File.Exists(RecordLogPath))
+                {
+                    JudgeAccessRights(RecordLogPath);
+                }
+            }
+            catch
+            {
             }
 
             // One lock is shared by both writers, so main log and Wi-Fi list writes within this
@@ -199,7 +205,6 @@ namespace UC_Dynamic
                      Directory.CreateDirectory(string.Format(@"{0}\MSI\PELRAVEL Center\WiFi Analysis\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)));
                     using (File.Create(dbpath)) { };
                     SetAccessRights(dbpath);
-                    Console.ReadLine();
                     return;
                 }
                 else
