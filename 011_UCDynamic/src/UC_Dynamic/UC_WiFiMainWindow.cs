@@ -265,10 +265,12 @@ namespace UC_Dynamic
 
         private async void Update_Wlan_Analysis_Enable_Handler(object sender, EventArgs e)
         {
-            // The Windows build number is read from the WOW6432Node view of the registry. Build
-            // 22000 or later is later required before the 6 GHz button can be shown.
+            // The Windows build number is read from the WOW6432Node view of the registry, or from
+            // the native view when that key does not exist. Build 22000 or later is later
+            // required before the 6 GHz button can be shown.
             string str = @"SOFTWARE\WOW6432Node\Microsoft\Windows NT\CurrentVersion";
-            string osver = Registry.LocalMachine.OpenSubKey(str).GetValue("CurrentBuild").ToString();
+            RegistryKey osKey = Registry.LocalMachine.OpenSubKey(str) ?? Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion");
+            string osver = osKey.GetValue("CurrentBuild").ToString();
             OSVer = Convert.ToInt32(osver);
             await IsWifiOn();
            if (bWifiStatus == false)
