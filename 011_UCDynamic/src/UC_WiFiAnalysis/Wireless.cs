@@ -368,7 +368,7 @@ namespace UC_WiFiAnalysis
                                                 NetworkInfo.ListBSSInfo.Add(nBssPos, BssInfo);
                                                 nBssPos++;
                                             }
-                                            else if (frequency >= 5000 && frequency < 6000)
+                                            else if (frequency >= 5000 && frequency < 5925)
                                             {
                                                 var parsedIEs = IeParser.ParseAC(bss.IEs);
                                                 //5.0*10^9 + 5*chan, where chan is the Channel Number (4915 < frequency < 5875)
