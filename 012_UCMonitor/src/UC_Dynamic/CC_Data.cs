@@ -690,7 +690,7 @@ namespace UC_Dynamic
                                             AddMonitorBindingData(BindingData);
                                         }
                                     }
-                                    else if (_IDwithName.Contains("SYS"))
+                                    else if (_IDwithName.Contains("SYS") || _IDwithName.Contains("EXT"))
                                     {
                                         if (DataCenter.SM_CC_Engine.CurFanSpeed[i] > 0)
                                         {
@@ -750,7 +750,7 @@ namespace UC_Dynamic
                         BindingData.TargetFeatures = EnumFeatures.VGA_Information;
                         BindingData.TargetArrayIndex = i;
                         BindingData.Title = Application.Current.TryFindResource("T_VGA_Information") as string;
-                        BindingData.CurValue = DataCenter.VGA_Engine.VGA_Info[i].Vender == VGA_Vender.Nvidia ? "NVIDIA" : "AMD";
+                        BindingData.CurValue = i < DataCenter.VGA_Engine.VGA_Info.Length && DataCenter.VGA_Engine.VGA_Info[i].Vender == VGA_Vender.Nvidia ? "NVIDIA" : "AMD";
 
                         BindingData = new BindingStruct_Commands();
                         BindingData.CType = EnumCType.VGA;
