@@ -90,7 +90,7 @@ namespace UC_Dynamic
             catch (Exception)
             {
                 // If the chosen theme fails to load, the dark theme is used.
-                rStyleDictionary.Source = new Uri(@"pack://application:,,,/UC_Monitor;Component/Resources/Img/Dark.xaml", UriKind.Relative);
+                rStyleDictionary.Source = new Uri(@"pack://application:,,,/UC_Monitor;Component/Resources/Img/Dark.xaml", UriKind.RelativeOrAbsolute);
             }
             Application.Current.Resources.MergedDictionaries.Add(rStyleDictionary);
         }
