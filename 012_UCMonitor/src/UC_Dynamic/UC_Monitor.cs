@@ -296,7 +296,7 @@ namespace UC_Dynamic
         ByteBuffer = C_Client.SendData(9999, new byte[] {
           5, 3, 1, 8, 2, 0, 0, 1
         });
-        if (ByteBuffer.Length > 1)
+        if (ByteBuffer != null && ByteBuffer.Length > 1)
         {
           // This raises the feature value when the graphics query answers. A board with MBSupport
           // above 0 and other than 2 later overwrites it with 3.
@@ -323,7 +323,7 @@ namespace UC_Dynamic
         while (check)
         {
           ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_Data_Cur);
-          if (ByteBuffer.Length > 1)
+          if (ByteBuffer != null && ByteBuffer.Length > 1)
           {
             DataCenter.SM_CC_Engine = EX_JSON.JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(ByteBuffer));
             if (DataCenter.SM_CC_Engine == null)
