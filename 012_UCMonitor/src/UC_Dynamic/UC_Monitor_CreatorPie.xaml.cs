@@ -35,18 +35,23 @@ namespace UC_Dynamic
         {
             bloaded = false;
         }
+
+        private double CurrentValue()
+        {
+            return (double)_progress.Dispatcher.Invoke(new Func<double>(() => _progress.Value));
+        }
         /// <summary>
         /// Moves the ring toward value in steps of 1 every 5 ms. This blocks the caller, so call it
-        /// from a background thread. It reads _progress.Value off the UI thread, and non-integer
+        /// from a background thread. It reads _progress.Value through the dispatcher, and non-integer
         /// targets overshoot by up to 1.
         /// </summary>
         public void ThreadUpdateUI(double value)
         {
             // nowValue is not used after this line.
-            double nowValue = _progress.Value;
-            if (_progress.Value > value)
+            double nowValue = CurrentValue();
+            if (CurrentValue() > value)
             {
-                while (_progress.Value > value)
+                while (CurrentValue() > value)
                 {
                     _progress.Dispatcher.Invoke(new Action(delegate ()
                     {
@@ -57,9 +62,9 @@ namespace UC_Dynamic
             }
             else
             {
-                if (_progress.Value < value)
+                if (CurrentValue() < value)
                 {
-                    while (_progress.Value < value)
+                    while (CurrentValue() < value)
                     {
                         _progress.Dispatcher.Invoke(new Action(delegate ()
                         {
