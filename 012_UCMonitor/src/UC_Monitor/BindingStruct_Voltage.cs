@@ -129,8 +129,9 @@ namespace UC_Monitor
                         }
                     }
                     // Subtracting Auto (assumed 0 or 1) turns the index back into a step number
-                    // before it is compared with WarningMaxIndex.
-                    if (_CurIndex < WarningMinIndex || _CurIndex - DataCenter.SM_CC_Engine_Set.VoltageItem[TargetArrayIndex].Auto >= WarningMaxIndex)
+                    // before it is compared with WarningMinIndex and WarningMaxIndex; the Auto
+                    // slot itself is not checked against WarningMinIndex.
+                    if ((!(_CurIndex == 0 && DataCenter.SM_CC_Engine_Set.VoltageItem[TargetArrayIndex].Auto > 0) && _CurIndex - DataCenter.SM_CC_Engine_Set.VoltageItem[TargetArrayIndex].Auto < WarningMinIndex) || _CurIndex - DataCenter.SM_CC_Engine_Set.VoltageItem[TargetArrayIndex].Auto >= WarningMaxIndex)
                     {
                         CurStatus = "Warning";
                     }
