@@ -97,14 +97,14 @@ namespace UC_Monitor
 
         /// <summary>
         /// Steps the ring by 1 every 5 ms toward value, blocking the caller, so call it off the UI
-        /// thread. The value is read here outside the dispatcher. A fractional target ends one step
+        /// thread. The value is read through the dispatcher. A fractional target ends one step
         /// past it, e.g. 10 rising to 10.5 stops at 11.
         /// </summary>
         public void ThreadUpdateUI(double value)
         {
-            if (_progress.Value > value)
+            if (ReadProgressValue() > value)
             {
-                while (_progress.Value > value)
+                while (ReadProgressValue() > value)
                 {
                     _progress.Dispatcher.Invoke(new Action(() =>
                     {
@@ -115,9 +115,9 @@ namespace UC_Monitor
             }
             else
             {
-                if (_progress.Value < value)
+                if (ReadProgressValue() < value)
                 {
-                    while (_progress.Value < value)
+                    while (ReadProgressValue() < value)
                     {
                         _progress.Dispatcher.Invoke(new Action(() =>
                         {
@@ -129,6 +129,11 @@ namespace UC_Monitor
             }
         }
 
+
+        private double ReadProgressValue()
+        {
+            return (double)_progress.Dispatcher.Invoke(new Func<double>(() => _progress.Value));
+        }
 
         /// <summary>
         /// Blocking animation like the Bar's version. With bCore the label scales i by
