@@ -373,7 +373,7 @@ namespace UC_Monitor
 
                 DataCenter.Print("Launch");
                 ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_VGA_Engine_GetCurDataV2);
-                if (ByteBuffer.Length > 1)
+                if ((ByteBuffer != null) && (ByteBuffer.Length > 1))
                 {
                     // Any graphics answer longer than one byte adds 2, turning the default 902
                     // into 904. A later supported board answer overwrites it with 3.
