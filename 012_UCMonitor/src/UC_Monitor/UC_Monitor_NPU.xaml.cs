@@ -401,7 +401,7 @@ namespace UC_Monitor
                 ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_VGA_Engine_GetCurDataV2);
                 // A reply longer than one byte counts as data from the VGA side; it marks the
                 // server ready and adds 2 to InitFeatures.
-                if (ByteBuffer.Length > 1)
+                if (ByteBuffer != null && ByteBuffer.Length > 1)
                 {
                     InitFeatures += 2;
                     DataCenter.Server_Ready = true;
@@ -465,7 +465,7 @@ namespace UC_Monitor
                 while (bWhile)
                 {
                     this.ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_Data_Cur);
-                    if (ByteBuffer.Length > 1)
+                    if (ByteBuffer != null && ByteBuffer.Length > 1)
                     {
                         DataCenter.SM_CC_Engine = EX_JSON.JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(this.ByteBuffer));
                         if (DataCenter.SM_CC_Engine == null)
@@ -1871,7 +1871,7 @@ namespace UC_Monitor
 
                                     // In the MB-only layout this dial is refreshed on every call,
                                     // not just on bRefresh calls.
-                                    double angle2 = Convert.ToDouble(DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio, DataCenter.TheCulture) * 360;
+                                    double angle2 = (DataCenter.SM_CC_Engine.HWCPUClock > 0 && DataCenter.SM_CC_Engine.MaxTruboRatio > 0) ? Convert.ToDouble(DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio, DataCenter.TheCulture) * 360 : 0;
                                     Pie_2._progress.Value = angle2;
                                     Pie_2._text_value.Text = DataCenter.SM_CC_Engine.CurFreqency.ToString("0", DataCenter.TheCulture);
 
