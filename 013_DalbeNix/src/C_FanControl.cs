@@ -107,10 +107,10 @@ namespace DalbeNix
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        // The counter only advances while the mutex handle exists; with a zero
-                        // handle this loop never ends.
-                        i++;
+                        // The counter advances on every pass, so a zero handle ends the loop
+                        // after three passes.
                     }
+                    i++;
                 }
             }
             catch
@@ -727,7 +727,7 @@ namespace DalbeNix
         {
             Log.LibLogWriter("iMode : " + iMode.ToString());
             bool result = false;
-            result = true;
+            result = false;
             device_EAC8.FanControl.Fan1.Mode = iMode;
             device_EAC8.FanControl.Fan2.Mode = iMode;
             device_EAC8.FanControl.Fan3.Mode = iMode;
@@ -823,15 +823,15 @@ namespace DalbeNix
                         {
                             // Fan modes and duties are written before temperature points, with 50
                             // ms between device commands.
-                            result &= device_EAC8.FanControl.Set_FanConfigure();
+                            result = device_EAC8.FanControl.Set_FanConfigure();
                             System.Threading.Thread.CurrentThread.Join(50);
                             result &= device_EAC8.FanControl.Set_FanTemperatureConfigure();
                             System.Threading.Thread.CurrentThread.Join(50);
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -884,8 +884,8 @@ namespace DalbeNix
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -1007,8 +1007,8 @@ namespace DalbeNix
                                 Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                 break;
                             }
-                            i++;
                         }
+                        i++;
                     }
                 }
                 catch
