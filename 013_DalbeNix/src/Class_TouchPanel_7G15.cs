@@ -2061,6 +2061,7 @@ namespace DalbeNix
             if (Thread_HeartBeat != null)
             {
                 Thread_HeartBeat.Abort();
+                Thread_HeartBeat = null;
             }
             Thread.Sleep(1);
         }
