@@ -95,10 +95,11 @@ namespace DalbeNix
         {
             try
             {
-                // Keeps a single weather thread: a second start while the thread is alive does
-                // nothing.
+                // Keeps a single weather thread: a second start while the thread is alive only
+                // keeps that thread running.
                 if (_thread != null && _thread.IsAlive)
                 {
+                    _running = true;
                     return;
                 }
                 _running = true;
@@ -1470,7 +1471,7 @@ namespace DalbeNix
             Log.LibLogWriter("GetForecastAsync start 14",false);
             if (client.BaseAddress == null)
             {
-                client.BaseAddress = new Uri("http://api.openweathermap.org/data/2.5/");
+                client.BaseAddress = new Uri("https://api.openweathermap.org/data/2.5/");
             }
 
             Log.LibLogWriter("GetForecastAsync start 11", false);
@@ -1541,7 +1542,7 @@ namespace DalbeNix
                 if (item.IndexOf("\"uvi\"") > -1)
                 {
                     string[] uvs = item.Split(':');
-                    _uv = (float)Convert.ToDouble(uvs[1]);
+                    _uv = (float)Convert.ToDouble(uvs[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
 
