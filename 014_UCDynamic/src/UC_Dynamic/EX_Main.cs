@@ -419,7 +419,7 @@ namespace UC_Dynamic
 
                         DataCenter.PackageData.DefinePackage[i].InstallStatus = Enum_InstallStatus.None;
                         DataCenter.PackageData.DefinePackage[i].DependentIndex = -1;
-                        DataCenter.PackageData.DefinePackage[i].Dependent.Sort(delegate (PackageDependentV1 x, PackageDependentV1 y) { return -x.UIVer.CompareTo(y.UIVer); });
+                        DataCenter.PackageData.DefinePackage[i].Dependent?.Sort(delegate (PackageDependentV1 x, PackageDependentV1 y) { return -x.UIVer.CompareTo(y.UIVer); });
 
                         // Program : Need process HiddenProcess.
                         if (DataCenter.PackageData.DefinePackage[i].HiddenSet != 1)
@@ -670,7 +670,7 @@ namespace UC_Dynamic
 
                     DataCenter.PlatformInfo.PackageData.DefinePackage[i].InstallStatus = Enum_InstallStatus.None;
                     DataCenter.PlatformInfo.PackageData.DefinePackage[i].DependentIndex = -1;
-                    DataCenter.PlatformInfo.PackageData.DefinePackage[i].Dependent.Sort(delegate (PackageDependentV1 x, PackageDependentV1 y) { return -x.UIVer.CompareTo(y.UIVer); });
+                    DataCenter.PlatformInfo.PackageData.DefinePackage[i].Dependent?.Sort(delegate (PackageDependentV1 x, PackageDependentV1 y) { return -x.UIVer.CompareTo(y.UIVer); });
 
                     // Program : Need process HiddenProcess.
                     if (DataCenter.PlatformInfo.PackageData.DefinePackage[i].HiddenSet != 1)
