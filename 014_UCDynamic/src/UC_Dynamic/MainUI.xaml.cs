@@ -510,10 +510,10 @@ namespace UC_Dynamic
 
                     for (Int32 i = 0; i < DataCenter._BS_Package.Count; i++)
                     {
-                        // This section takes every package that isn't waiting for an update, so
-                        // the test is broader than WaitInstall alone.
-                        if (DataCenter._BS_Package[i]._InstallStatus != Enum_InstallStatus.WaitStopAndUpdate &&
-                            DataCenter._BS_Package[i]._InstallStatus != Enum_InstallStatus.WaitUpdate)
+                        // This section takes every package that is waiting to be downloaded or
+                        // installed, so the test is broader than WaitInstall alone.
+                        if (DataCenter._BS_Package[i]._InstallStatus == Enum_InstallStatus.WaitInstall ||
+                            DataCenter._BS_Package[i]._InstallStatus == Enum_InstallStatus.WaitDownload)
                         {
                             Column = HaveInstallIndex % 4;
                             Row = HaveInstallIndex / 4;
