@@ -11,6 +11,8 @@ namespace UC_Dynamic
 {
     public class PluginClass : CS_CommonAPI.IPlugin_UI
     {
+        private static string[] DisplayName_Keys;
+
         public void ComponentID(int ID)
         {
             // 指派本項UC的ID
@@ -66,9 +68,10 @@ namespace UC_Dynamic
 
             // Rewrites DisplayName in place: "Feature Sets" is looked up as "T_Utility_Feature
             // Sets", and afterwards the array holds the localized text.
+            DisplayName_Keys = (string[])DataCenter.DisplayName.Clone();
             for (int i = 0; i < DataCenter.DisplayName.Length; i++)
             {
-                DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DataCenter.DisplayName[i]);
+                DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DisplayName_Keys[i]);
             }
 
             // Feature gate: major above 2, and then either the second part above 2022 or the
@@ -201,7 +204,7 @@ namespace UC_Dynamic
                     DataCenter._MainEntry.ReLoadResources();
                     for (int i = 0; i < DataCenter.DisplayName.Length; i++)
                     {
-                        DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DataCenter.DisplayName);
+                        DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DisplayName_Keys[i]);
                     }
 
                 }
