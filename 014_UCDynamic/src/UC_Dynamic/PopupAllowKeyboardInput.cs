@@ -38,21 +38,23 @@ namespace UC_Dynamic
             if (enable)
             {
                 IInputElement previousFocusedElement = null;
+                DependencyPropertyChangedEventHandler visibleHandler = delegate
+                {
+                    if (popup.Child.IsVisible)
+                    {
+                        // Captured each time the child becomes visible, so Closed restores
+                        // whatever held focus just before the latest opening.
+                        previousFocusedElement = Keyboard.FocusedElement;
+                        Keyboard.Focus(popup.Child);
+                    }
+                };
                 popup.Loaded += delegate
                 {
                     // Child is only read once the popup has loaded; a popup with no child would
                     // fail here.
                     popup.Child.Focusable = true;
-                    popup.Child.IsVisibleChanged += delegate
-                    {
-                        if (popup.Child.IsVisible)
-                        {
-                            // Captured each time the child becomes visible, so Closed restores
-                            // whatever held focus just before the latest opening.
-                            previousFocusedElement = Keyboard.FocusedElement;
-                            Keyboard.Focus(popup.Child);
-                        }
-                    };
+                    popup.Child.IsVisibleChanged -= visibleHandler;
+                    popup.Child.IsVisibleChanged += visibleHandler;
                 };
                 popup.Closed += delegate
                 {
