@@ -258,11 +258,12 @@ namespace UC_Dynamic
         /// <param name="e"></param>
         private void Btn_Cancel_Click(object sender, RoutedEventArgs e)
             {
-            // Restoring the Install/Update button applies only to packages that are not installed
-            // or are outdated. An installed package keeps its Open button hidden state unchanged.
+            // Restoring the Install/Update button applies to packages that are not installed or
+            // are outdated. An installed package gets its Open button back.
             CS_CommonAPI.Enum_InstallStatus Enum_InstalStatus = DataCenter.PackageData.DefinePackage[_Index].InstallStatus;
             switch (Enum_InstalStatus)
                 {
+                case CS_CommonAPI.Enum_InstallStatus.Installed:
                 case CS_CommonAPI.Enum_InstallStatus.NoInstalled:
                 case CS_CommonAPI.Enum_InstallStatus.Outdated:
                     (this.DataContext as BS_PackageItem).BtnUpdateVisibility = Visibility.Visible;
