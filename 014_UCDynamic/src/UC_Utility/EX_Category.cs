@@ -206,7 +206,7 @@ namespace UC_Utility
                                     // that reaches index j. For example, groups with 3 and 5
                                     // categories give 5 slots, slots 0–2 named from the first
                                     // group.
-                                    if (List_CategoryData.Count < list_TemplatePlatformData[i].List_CategoryData.Count)
+                                    if (List_CategoryData.Count <= j)
                                     {
                                         int index = List_CategoryData.Count;
 
