@@ -256,8 +256,13 @@ namespace UC_Utility
                 //==========================================================================
              
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                C_Log.Print(ex.Message);
+                DataCenter._MainUI.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    DataCenter._MainUI.SetLoadingTransform(Visibility.Collapsed);
+                }));
             }
 
             C_Log.Print("End parse feature sets package data.");
@@ -585,6 +590,7 @@ namespace UC_Utility
                                             // Only versions with the same number of segments are
                                             // compared. A mismatch leaves GameBar in the status it
                                             // was given by the catalogue.
+                                            DataCenter.PackageData.DefinePackage[T1_GameBarIndex].Dependent.Sort(this.SortVersion);
                                             if (DataCenter.PackageData.DefinePackage[T1_GameBarIndex]._LocalVer_Arr.Length == DataCenter.PackageData.DefinePackage[T1_GameBarIndex].Dependent[0]._OnlineVer_Arr.Length)
                                             {
                                                 DataCenter.PackageData.DefinePackage[T1_GameBarIndex].DependentIndex = 0;
@@ -1376,6 +1382,8 @@ namespace UC_Utility
 
                                 switch (DataCenter.PackageData.DefinePackage[T1_DownloadIndex].ProgressStatus)
                                 {
+                                    case Enum_ProgressStatus._DownloadFailedChecksum:
+                                    case Enum_ProgressStatus._DownloadFailedFileExist:
                                     case Enum_ProgressStatus._DownloadFailedUrl:
                                         {
                                             DataCenter.PackageData.DefinePackage[T1_DownloadIndex].ProgressRate = 0;
@@ -1860,7 +1868,7 @@ namespace UC_Utility
             {
                 // A reply longer than one byte is taken as the ready signal. A one-byte reply
                 // means keep waiting.
-                if (C_Client.SendData(9999, CMD_MonitorTerminalServer).Length > 1)
+                if (C_Client.SendData(9999, CMD_MonitorTerminalServer)?.Length > 1)
                 {
                     foreach (var cmd in DataCenter.List_ActionCMD)
                     {
