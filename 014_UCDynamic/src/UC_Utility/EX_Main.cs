@@ -288,8 +288,16 @@ namespace UC_Utility
                 }
                 );
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                C_Log.Print("Parse feature sets package data failed: " + ex.Message);
+
+                DataCenter._MainUI.Dispatcher.BeginInvoke(new Action(
+                    () =>
+                    {
+                        DataCenter._MainUI.SetLoadingTransform(Visibility.Collapsed);
+                    }
+                    ));
             }
 
             C_Log.Print("End parse feature sets package data.");
