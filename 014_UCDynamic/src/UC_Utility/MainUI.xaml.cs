@@ -177,10 +177,17 @@ namespace UC_Utility
                     // Wait up to 30 seconds, checking once a second, while a session change is
                     // still in progress. Parsing starts when the flag clears or the time runs out,
                     // whichever comes first.
-                    for (int i = 30; DataCenter.PlatformInfo.IsWTSSESSION_CHANGE && i > 0; --i)
+                    try
                     {
-                        C_Log.Print("Waiting for WTSSESSION_CHANGE.");
-                        Thread.Sleep(1000);
+                        for (int i = 30; DataCenter.PlatformInfo.IsWTSSESSION_CHANGE && i > 0; --i)
+                        {
+                            C_Log.Print("Waiting for WTSSESSION_CHANGE.");
+                            Thread.Sleep(1000);
+                        }
+                    }
+                    catch (ThreadInterruptedException)
+                    {
+                        return;
                     }
                     // A value of 2 sends the page through the category flow, but only when a web
                     // address can be resolved. A null or blank result from RefreshWebUrl counts as
@@ -236,10 +243,10 @@ namespace UC_Utility
         //***************************************************************************
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-            // Only a thread that is currently in the Running state is interrupted and joined here.
+            // A thread that is still alive, running or waiting, is interrupted and joined here.
             // Interrupt raises ThreadInterruptedException in that thread at its next blocking
             // call, and Join keeps the shared state below from being cleared while it still runs.
-            if (DataCenter.Thread_ParseFlow != null && DataCenter.Thread_ParseFlow.ThreadState == System.Threading.ThreadState.Running)
+            if (DataCenter.Thread_ParseFlow != null && DataCenter.Thread_ParseFlow.IsAlive)
             {
                 DataCenter.Thread_ParseFlow.Interrupt();
                 DataCenter.Thread_ParseFlow.Join();
