@@ -27,6 +27,8 @@ namespace UC_Utility
     /// </summary>
     public class PluginClass : IPlugin_UI
     {
+        private static string[] DisplayName_Keys;
+
         /// <summary>
         /// The host calls this to assign the component's numeric ID.
         /// </summary>
@@ -75,9 +77,9 @@ namespace UC_Utility
                 DataCenter.SDKVer_Arr = DataCenter.SDKVer.ToIntVer();
             }
 
-            // True when any single part is above its threshold. Each part is compared on its own,
-            // so for example 3.2022.500 qualifies through the third part alone.
-            DataCenter.IsNewAccountVerifyFlow = (DataCenter.SDKVer_Arr[0] > 3 || DataCenter.SDKVer_Arr[1] > 2023 || DataCenter.SDKVer_Arr[2] > 411);
+            // True when the version is above 3.2023.411. Parts are compared in order, so for example
+            // 3.2022.500 does not qualify.
+            DataCenter.IsNewAccountVerifyFlow = (DataCenter.SDKVer_Arr[0] > 3 || (DataCenter.SDKVer_Arr[0] == 3 && (DataCenter.SDKVer_Arr[1] > 2023 || (DataCenter.SDKVer_Arr[1] == 2023 && DataCenter.SDKVer_Arr[2] > 411))));
             C_Log.Print("Is newaccount verify flow : " + DataCenter.IsNewAccountVerifyFlow.ToString());
 
 
@@ -123,9 +125,10 @@ namespace UC_Utility
 
             // Needs the language resources loaded just above, so the "T_Utility_" + name keys
             // resolve.
+            DisplayName_Keys = (string[])DataCenter.DisplayName.Clone();
             for (int i = 0; i < DataCenter.DisplayName.Length; i++)
             {
-                DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DataCenter.DisplayName[i].ToString());
+                DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DisplayName_Keys[i].ToString());
             }
 
             // Needs a major version above 2, plus a second part above 2022, or exactly 2022 with a
@@ -272,7 +275,7 @@ namespace UC_Utility
 
                     for (int i = 0; i < DataCenter.DisplayName.Length; i++)
                     {
-                        DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DataCenter.DisplayName[i].ToString());
+                        DataCenter.DisplayName[i] = DataCenter._Main.ToMultiStr("T_Utility_" + DisplayName_Keys[i].ToString());
                     }
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_Utility_UnLoadUI, 0, 8) == 0)
