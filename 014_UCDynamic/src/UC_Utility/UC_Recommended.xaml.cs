@@ -175,6 +175,9 @@ namespace UC_Utility {
                     WrapPanel_Recommended_Installable.Margin = new Thickness(0, 20, 0, 0);
                     WrapPanel_Recommended_Installable.Visibility = Visibility.Visible;
                 }
+            } else {
+                ChkBox_Recommended_Install = new CheckBox[0];
+                ChkBox_Recommended_Installable = new CheckBox[0];
             }
             string _StrKey;
             //  設定返回按鈕
