@@ -382,13 +382,13 @@ namespace UC_Utility
                     break;
             }
 
-            // This overwrites any name that LoadHistoryData got from the component. Entries
-            // missing from the dictionary fall back to Component.
+            // Entries missing from the dictionary keep the name that LoadHistoryData got from the
+            // component, and fall back to Component only when that name is empty.
             for (int i = 0; i < DataCenter.ArrHistoryData.Count; i++)
             {
                 if (DataCenter.Dict_Component2DisplayName.ContainsKey(DataCenter.ArrHistoryData[i].Component))
                     DataCenter.ArrHistoryData[i].DisplayName = DataCenter.Dict_Component2DisplayName[DataCenter.ArrHistoryData[i].Component];
-                else
+                else if (string.IsNullOrWhiteSpace(DataCenter.ArrHistoryData[i].DisplayName))
                     DataCenter.ArrHistoryData[i].DisplayName = DataCenter.ArrHistoryData[i].Component;
             }
 
