@@ -413,9 +413,9 @@ namespace UC_Utility
             get { return _DisplayStr; }
             set
             {
-                // The backing field starts as "", so Equals is called on a string rather than on
-                // null the first time.
-                if (!_DisplayStr.Equals(value))
+                // The backing field starts as "", and string.Equals also copes with a null
+                // backing field.
+                if (!string.Equals(_DisplayStr, value))
                 {
                     _DisplayStr = value;
                     NotifyPropertyChanged("DisplayStr");
@@ -428,7 +428,7 @@ namespace UC_Utility
             get { return _VerStr; }
             set
             {
-                if (!_VerStr.Equals(value))
+                if (!string.Equals(_VerStr, value))
                 {
                     _VerStr = value;
                     NotifyPropertyChanged("VerStr");
@@ -441,7 +441,7 @@ namespace UC_Utility
             get { return _DescStr; }
             set
             {
-                if (!_DescStr.Equals(value))
+                if (!string.Equals(_DescStr, value))
                 {
                     _DescStr = value;
                     NotifyPropertyChanged("DescStr");
@@ -454,7 +454,7 @@ namespace UC_Utility
             get { return _Btn_DisplayStr; }
             set
             {
-                if (!_Btn_DisplayStr.Equals(value))
+                if (!string.Equals(_Btn_DisplayStr, value))
                 {
                     _Btn_DisplayStr = value;
                     NotifyPropertyChanged("Btn_DisplayStr");
