@@ -201,9 +201,8 @@ namespace RENNEZO_Cooling
                     }
                     else
                     {
-                        // Unlike CurValue and CurValue1, which reset to -1, invalid text here sets
-                        // CurValue2 to 0.
-                        this.CurValue2 = 0;
+                        // Like CurValue and CurValue1, invalid text here resets CurValue2 to -1.
+                        this.CurValue2 = -1;
                         this._CurStrValue2 = "";
                         this.MonitorValue2 = -1;
                     }
