@@ -239,6 +239,7 @@ namespace RENNEZO_Cooling
 
                 //[Fan]
                 int Index = -1;
+                int IndexEXT = -1;
                 // Walks the engine's fan slots. The slot number i is kept as TargetArrayIndex, so
                 // rows refer back into CurFanID, FanControl and FanName by that slot.
                 for (int i = 0; i < DataCenter.SM_CC_Engine.CurFanID.Length; i++)
@@ -318,11 +319,10 @@ namespace RENNEZO_Cooling
                                     {
                                         // EXT fans follow the same rule as SYS fans: one shared
                                         // row, which turns into an icon row when a second EXT fan
-                                        // is found. Index is reused, and it points at the EXT row
-                                        // from here on.
+                                        // is found. IndexEXT keeps the position of the EXT row.
                                         if (DataCenter.List_CC_FanIDIndex_EXT.Count == 0)
                                         {
-                                            Index = DataCenter.List_CC_BindingData.Count;
+                                            IndexEXT = DataCenter.List_CC_BindingData.Count;
 
                                             BindingData.TargetFeatures = EnumFeatures.FAN_EXT;
                                             BindingData.Title = System.Windows.Application.Current.TryFindResource("T_EXT_AC_Fan") as string;
@@ -332,10 +332,10 @@ namespace RENNEZO_Cooling
 
                                         if (DataCenter.List_CC_FanIDIndex_EXT.Count > 1)
                                         {
-                                            if (DataCenter.List_CC_BindingData[Index].UIType != EnumUIType.Setting_Icon)
+                                            if (DataCenter.List_CC_BindingData[IndexEXT].UIType != EnumUIType.Setting_Icon)
                                             {
-                                                DataCenter.List_CC_BindingData[Index].UIType = EnumUIType.Setting_Icon;
-                                                DataCenter.List_CC_BindingData[Index].TargetIcon = System.Windows.Application.Current.TryFindResource("PNG_CommandsIcon_FAN") as ImageSource;
+                                                DataCenter.List_CC_BindingData[IndexEXT].UIType = EnumUIType.Setting_Icon;
+                                                DataCenter.List_CC_BindingData[IndexEXT].TargetIcon = System.Windows.Application.Current.TryFindResource("PNG_CommandsIcon_FAN") as ImageSource;
                                             }
                                         }
                                     }
@@ -514,6 +514,7 @@ namespace RENNEZO_Cooling
                     // Overwrites the same CC_IGP_Ratio_Index that CreateBinding sets, so the index
                     // comes from whichever build ran last.
                     DataCenter.CC_IGP_Ratio_Index = BindingData.TargetArrayIndex;
+                    AddMonitorBindingData(BindingData);
                 }
 
 
