@@ -253,6 +253,11 @@ namespace RENNEZO_Cooling
 				if (!string.IsNullOrEmpty(sInPut))
 				{
 					StructData_SyncFan.StructData_Content value = CS_CommonAPI.EX_JSON.JSONDeSerializer<StructData_SyncFan.StructData_Content>(sInPut);
+					if (value == null)
+					{
+						DataCenter.Print("InPut_Profile : input could not be parsed");
+						return;
+					}
 					List_Profile_SycFAN[DataCenter.iCurIndex] = value;
 					DataCenter.ControlGPUSyncFan = List_Profile_SycFAN[DataCenter.iCurIndex]._Enabled > 0;
 					DataCenter.CurrentMode = List_Profile_SycFAN[DataCenter.iCurIndex]._Mode;
