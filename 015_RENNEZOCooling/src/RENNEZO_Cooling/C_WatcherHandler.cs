@@ -18,7 +18,7 @@ namespace RENNEZO_Cooling
 		{
 			try
 			{
-				string text = "SOFTWARE\\Wow6432Node\\PELRAVEL\\PELRAVEL Center\\Setting\\GPU Sync Fan\\";
+				string text = "SOFTWARE\\Wow6432Node\\PELRAVEL\\PELRAVEL Center\\Setting\\GPU Sync Fan";
 				if (CS_CommonAPI.C_Registry.IsKeyExist("Setting\\GPU Sync Fan\\"))
 				{
 					string text2 = Convert.ToString(In_CallbackFun.Method);
