@@ -208,10 +208,10 @@ namespace RENNEZO_Cooling
             while (Loading)
             {
                 ByteBuffer = CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_CC_Engine_Data_Cur);
-                DataCenter.Print("ByteBuffer.Length : " + ByteBuffer.Length.ToString());
+                DataCenter.Print("ByteBuffer.Length : " + (ByteBuffer == null ? 0 : ByteBuffer.Length).ToString());
                 // A one-byte reply is treated as a status byte elsewhere, so only longer replies
                 // are parsed as JSON.
-                if (ByteBuffer.Length > 1)
+                if (ByteBuffer != null && ByteBuffer.Length > 1)
                 {
                     DataCenter.SM_CC_Engine = CS_CommonAPI.EX_JSON.JSONDeSerializer<CS_CommonAPI.Struct_CC_Engine>(Encoding.UTF8.GetString(ByteBuffer, 0, ByteBuffer.Length));
                     if (DataCenter.SM_CC_Engine == null)
@@ -375,7 +375,7 @@ namespace RENNEZO_Cooling
 
             ByteBuffer = CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
             // Only a one-byte reply of 0x01 is logged as success. Any other reply is ignored.
-            if (ByteBuffer.Length == 1)
+            if (ByteBuffer != null && ByteBuffer.Length == 1)
             {
                 if (ByteBuffer[0] == 0x01)
                 {
@@ -645,7 +645,7 @@ namespace RENNEZO_Cooling
             Array.Resize<Byte>(ref DataCenter.CMD_ActionData, 8 + bytemessage1.Length);
             Array.Copy(bytemessage1, 0, DataCenter.CMD_ActionData, 8, bytemessage1.Length);
             byteResult = CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
-            if (byteResult.Length == 1)
+            if (byteResult != null && byteResult.Length == 1)
             {
                 if (byteResult[0] == 0x01)
                 {
