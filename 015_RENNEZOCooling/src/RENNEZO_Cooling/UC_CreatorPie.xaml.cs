@@ -34,6 +34,11 @@ namespace RENNEZO_Cooling
             bloaded = false;
         }
 
+        private double CurrentValue()
+        {
+            return (double)_progress.Dispatcher.Invoke(new Func<double>(() => _progress.Value));
+        }
+
         /// <summary>
         /// Moves the bar one unit per step, 5 ms apart, blocking the caller until it passes value;
         /// 0 to 100 takes about 0.5 s. A fractional target ends on the next whole step, e.g. 0 to
@@ -41,9 +46,9 @@ namespace RENNEZO_Cooling
         /// </summary>
         public void ThreadUpdateUI(double value)
         {
-            if (_progress.Value > value)
+            if (CurrentValue() > value)
             {
-                while (_progress.Value > value)
+                while (CurrentValue() > value)
                 {
                     _progress.Dispatcher.Invoke(new Action(() =>
                     {
@@ -52,9 +57,9 @@ namespace RENNEZO_Cooling
                     Thread.Sleep(5);
                 }
             }
-            else if (_progress.Value < value)
+            else if (CurrentValue() < value)
             {
-                while (_progress.Value < value)
+                while (CurrentValue() < value)
                 {
                     _progress.Dispatcher.Invoke(new Action(() =>
                     {
@@ -68,7 +73,7 @@ namespace RENNEZO_Cooling
         public void ProcessProgress(int value, int Real_Value, string sTag,bool bCore = true)
         {
             // The post-increment makes i run 1 to value+1; value 0 still runs one step and, in the
-            // core branch, divides by zero.
+            // core branch, shows Real_Value.
             short i = 0;
             _progress.Dispatcher.Invoke(new Action(() =>
             {
@@ -85,7 +90,7 @@ namespace RENNEZO_Cooling
                             _progress.Value = i;
                             // Integer maths, truncated: value 200, Real_Value 3000, i 100 shows
                             // "1500" followed by sTag.
-                            _text_value.Text = ((int)((i*Real_Value) / value)).ToString() + sTag;
+                            _text_value.Text = (value == 0 ? Real_Value : (int)((i*Real_Value) / value)).ToString() + sTag;
                         }));
                         Thread.Sleep(5);
                     }
