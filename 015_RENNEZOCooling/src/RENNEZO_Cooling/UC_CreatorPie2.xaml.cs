@@ -34,14 +34,19 @@ namespace RENNEZO_Cooling
             bloaded = false;
         }
 
+        private double ReadProgressValue()
+        {
+            return (double)_progress.Dispatcher.Invoke(new Func<double>(() => _progress.Value));
+        }
+
         /// <summary>
         /// Blocks until the bar passes value, one unit per 5 ms step; 0 to 100 takes about 0.5 s.
         /// </summary>
         public void ThreadUpdateUI(double value)
         {
-            if (_progress.Value > value)
+            if (ReadProgressValue() > value)
             {
-                while (_progress.Value > value)
+                while (ReadProgressValue() > value)
                 {
                     _progress.Dispatcher.Invoke(new Action(() =>
                     {
@@ -50,9 +55,9 @@ namespace RENNEZO_Cooling
                     Thread.Sleep(5);
                 }
             }
-            else if (_progress.Value < value)
+            else if (ReadProgressValue() < value)
             {
-                while (_progress.Value < value)
+                while (ReadProgressValue() < value)
                 {
                     _progress.Dispatcher.Invoke(new Action(() =>
                     {
@@ -65,7 +70,7 @@ namespace RENNEZO_Cooling
 
         public void ProcessProgress(int value, int Real_Value, string sTag, bool bCore = true)
         {
-            // i runs 1 to value+1; value 0 in the core branch divides by zero on the first step.
+            // i runs 1 to value+1; value 0 in the core branch shows Real_Value directly.
             short i = 0;
             _progress.Dispatcher.Invoke(new Action(() =>
             {
@@ -82,7 +87,7 @@ namespace RENNEZO_Cooling
                             _progress.Value = i;
                             // Number and unit go to separate text blocks of uc_small_fanspeed.
                             // Truncated: value 200, Real_Value 3000, i 100 shows 1500.
-                            uc_small_fanspeed._Value.Text = ((int)((i*Real_Value) / value)).ToString();
+                            uc_small_fanspeed._Value.Text = (value == 0 ? Real_Value : (int)((i*Real_Value) / value)).ToString();
                             uc_small_fanspeed._Uint.Text = sTag;
                         }));
                         Thread.Sleep(5);
