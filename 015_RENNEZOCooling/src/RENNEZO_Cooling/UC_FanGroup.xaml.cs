@@ -185,15 +185,18 @@ namespace RENNEZO_Cooling
                     // Even slots are temperatures. When the display is in Fahrenheit they are
                     // turned back into Celsius before they are stored, so the stored curve is
                     // always in Celsius. Odd slots are duties and are stored as typed.
+                    Int16 value;
                     if (i % 2 == 0)
                     {
-                        // Text that is not a whole number in the Int16 range throws here. That
-                        // stops the apply, so later groups are not sent.
-                        DataCenter.AI_Cooling.Array_Group_FanCurve[uc][i] = (DataCenter.CurrentDegree_Temp == 1 ? (DataCenter.FToC((Int16)Convert.ToInt16(uC_FanGroup_Contexts[uc].TextBox_FanCurve[i].Text))) : Convert.ToInt16(uC_FanGroup_Contexts[uc].TextBox_FanCurve[i].Text));
+                        // Text that is not a whole number in the Int16 range is skipped, so the
+                        // slot keeps its last stored value and later groups are still sent.
+                        if (Int16.TryParse(uC_FanGroup_Contexts[uc].TextBox_FanCurve[i].Text, out value))
+                            DataCenter.AI_Cooling.Array_Group_FanCurve[uc][i] = (DataCenter.CurrentDegree_Temp == 1 ? (DataCenter.FToC(value)) : value);
                     }
                     else
                     {
-                        DataCenter.AI_Cooling.Array_Group_FanCurve[uc][i] = Convert.ToInt16(uC_FanGroup_Contexts[uc].TextBox_FanCurve[i].Text);
+                        if (Int16.TryParse(uC_FanGroup_Contexts[uc].TextBox_FanCurve[i].Text, out value))
+                            DataCenter.AI_Cooling.Array_Group_FanCurve[uc][i] = value;
                     }                    
                 }
                 for (int i = 0; i < DataCenter.AI_Cooling.FanControlCount; i++)
