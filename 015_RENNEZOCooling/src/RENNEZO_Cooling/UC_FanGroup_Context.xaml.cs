@@ -363,7 +363,7 @@ namespace RENNEZO_Cooling
             case "0":
                if (string.IsNullOrWhiteSpace(curve_txt))
                {
-                  ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][0].ToString();
+                  ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][0]) : DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][0]).ToString();
                }
                else
                {
@@ -431,7 +431,7 @@ namespace RENNEZO_Cooling
             case "2":
                if (string.IsNullOrWhiteSpace(curve_txt))
                {
-                  ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][2].ToString();
+                  ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][2]) : DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][2]).ToString();
                }
                else
                {
@@ -490,7 +490,7 @@ namespace RENNEZO_Cooling
             case "4":
                if (string.IsNullOrWhiteSpace(curve_txt))
                {
-                  ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][4].ToString();
+                  ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][4]) : DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][4]).ToString();
                }
                else
                {
@@ -567,7 +567,7 @@ namespace RENNEZO_Cooling
             case "6":
                if (string.IsNullOrWhiteSpace(curve_txt))
                {
-                  ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][6].ToString();
+                  ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][6]) : DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][6]).ToString();
                }
                else
                {
@@ -642,7 +642,7 @@ namespace RENNEZO_Cooling
             case "8":
                if (string.IsNullOrWhiteSpace(curve_txt))
                {
-                  ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][8].ToString();
+                  ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][8]) : DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][8]).ToString();
                }
                else
                {
@@ -722,7 +722,7 @@ namespace RENNEZO_Cooling
             case "10":
                if (string.IsNullOrWhiteSpace(curve_txt))
                {
-                  ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][10].ToString();
+                  ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][10]) : DataCenter.AI_Cooling.Array_Group_FanCurve[group_index][10]).ToString();
                }
                else
                {
