@@ -39,19 +39,23 @@ namespace UC_Dynamic
             bloaded = false;
         }
 
+        private double ReadValue()
+        {
+            return (double)_progress.Dispatcher.Invoke(new System.Func<double>(() => _progress.Value));
+        }
+
         /// <summary>
         /// Meant to run off the UI thread: each one-unit step is marshalled through Invoke and then
         /// sleeps 5 ms, so a change of 90 takes at least 450 ms.
         /// </summary>
         public void ThreadUpdateUI(double value)
         {
-            double i = _progress.Value;
+            double i = ReadValue();
 
-            if (_progress.Value > value)
+            if (ReadValue() > value)
             {
-                // The progress value is read outside Invoke while being changed inside it, so this
-                // loop condition reads across threads.
-                while (_progress.Value > value)
+                // The progress value is read through Invoke on each check, as it is changed inside it.
+                while (ReadValue() > value)
                 {
                     _progress.Dispatcher.Invoke(() => {
                         _progress.Value--;
@@ -60,9 +64,9 @@ namespace UC_Dynamic
                 }
             }
 
-            else if (_progress.Value < value)
+            else if (ReadValue() < value)
             {
-                while (_progress.Value < value)
+                while (ReadValue() < value)
                 {
                     _progress.Dispatcher.Invoke(() =>
                     {
@@ -93,9 +97,9 @@ namespace UC_Dynamic
                     _progress.Dispatcher.Invoke(() =>
                     {
                         _progress.Value = i;
-                        // Integer division truncates the shown number, and a value of 0 throws
-                        // here.
-                        _text_value.Text = ((i * Real_Value / value).ToString()) + sTag;
+                        // Integer division truncates the shown number; a value of 0 shows
+                        // Real_Value.
+                        _text_value.Text = ((value == 0 ? Real_Value : i * Real_Value / value).ToString()) + sTag;
                     });
                     Thread.Sleep(5);
                 }
