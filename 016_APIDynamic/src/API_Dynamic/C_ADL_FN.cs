@@ -88,6 +88,7 @@ namespace API_Dynamic
                                         Fun_VGA.VR_VGA_Support = true;
                                     ListControlColorLED.Add(Fun_VGA.List_VGA_AdapterSettings[i].iControlColorLED);
                                     ListFanSetting = Fun_VGA.List_VGA_AdapterSettings[i].List_Array_VGA_FanSetting;
+                                    DListFanSetting = new List<int[]>();
                                     for (int Index = 0; Index < ListFanSetting.Count; Index++)
                                     {
                                         if (ListFanSetting[Index].Length > 0)
@@ -292,7 +293,6 @@ namespace API_Dynamic
                         {
                             if (!bSNOW_Change)
                             {
-                                bSNOW_Change = true;
                                 bSmartFAN_Change = true;
                                 if (Fun_VGA.List_VGA_AdapterSettings[i].bZero_Fan && !bZeroFrozr_Change)
                                 {
@@ -318,7 +318,6 @@ namespace API_Dynamic
                                 if (bSmartFAN_Change)
                                 {
                                     CS_CommonAPI.C_Log.Print("Switch zero frozr = off.");
-                                    bSmartFAN_Change = false;
                                     DLL_ADL.ADL_SetDefaultFanSpeed(List_Support_Index[i]);
                                     if (Fun_VGA.List_VGA_AdapterSettings[i].List_Array_VGA_FanSetting[0].Length == 3)
                                     {
@@ -339,6 +338,8 @@ namespace API_Dynamic
                             }
                         }
                     }
+                    if (Fun_VGA.Fan_VeryCool_Status)
+                        bSNOW_Change = true;
                     if (!Fun_VGA.Fan_VeryCool_Status)
                     { 
                         if (bSNOW_Change)
@@ -390,7 +391,7 @@ namespace API_Dynamic
         {
             if(DataCenter.Thread_TuningTimeout != null)
             {
-                if(DataCenter.Thread_TuningTimeout.ThreadState == System.Threading.ThreadState.Running)
+                if(DataCenter.Thread_TuningTimeout.ThreadState != System.Threading.ThreadState.Unstarted)
                 {
                     DataCenter.Thread_TuningTimeout.Interrupt();
                     DataCenter.Thread_TuningTimeout = null;
@@ -588,7 +589,7 @@ namespace API_Dynamic
             if (List_Support_Index != null && List_Support_Index.Count > 0)
             {
                 float Memory_Clock_Current = Array_SensorsInfo[iAdapterIndex].Memory_Clock_Current * 100;
-                float Memory_Clock_Max = Array_GraphicsInfo[iAdapterIndex].Memory_TotalSize;
+                float Memory_Clock_Max = Array_GraphicsInfo[iAdapterIndex].Memory_Clock_Max;
                 if (Memory_Clock_Current > 0 && Memory_Clock_Max > 0)
                     return Convert.ToInt16(Math.Round(Memory_Clock_Current / Memory_Clock_Max, 1));
             }
