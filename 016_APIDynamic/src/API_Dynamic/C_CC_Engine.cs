@@ -55,6 +55,10 @@ namespace API_Dynamic
                         for (int i = 0; i < VersionStr.Length; i++)
                         {
                             GetValue[i] = Convert.ToInt32(VersionStr[i]);
+                            if (GetValue[i] > CompareValue[i])
+                            {
+                                return true;
+                            }
                             if (GetValue[i] < CompareValue[i])
                             {
                                 return false;
