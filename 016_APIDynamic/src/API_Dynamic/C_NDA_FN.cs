@@ -108,17 +108,17 @@ namespace API_Dynamic
                 float gradient = 0;
                 int j = 0;
                 float up = 0;
+                int SupportStart = List_Support_Index.Count;
 
                 // The configured settings form the outer loop, so one GPU index can match several
-                // settings. The index list is de-duplicated later, keeping the first occurrence
-                // and its order.
+                // settings. Only the first matching setting is kept for each GPU index, and the
+                // index list is also de-duplicated later, keeping the first occurrence and its order.
                 for (int j2 = 0; j2 < Fun_VGA.List_VGA_AdapterSettings.Count; j2++)
                 {
                     for (int i = 0; i < GpuCounts; i++)
                     {
-                        // Compares against bState, which is true only if the interface was
-                        // initialised in this call.
-                        if (bState == DLL_NDA.NDA_GetInformation(i, out _NDA_Information))
+                        // Only cards whose information was read successfully are compared.
+                        if (DLL_NDA.NDA_GetInformation(i, out _NDA_Information))
                         {
 
                             by = _NDA_Information.Card_pDeviceId.Substring(4, 4).ToUpper();
@@ -149,6 +149,7 @@ namespace API_Dynamic
 
                             if ((PNPString_ID.IndexOf("PCI\\VEN_10DE") == 0) &&    //只處理NVIDIA部份  
                                    (PNPString_ID.Equals(SearchKey)) &&     //PNPString要過濾兩次
+                                   (List_Support_Index.IndexOf(i, SupportStart) < 0) &&
                                 //解決同PID但不同BIOS問題
                                    (string.IsNullOrEmpty(Fun_VGA.List_VGA_AdapterSettings[j2].BIOSNumber) || (BIOSNumberInput.Equals(BIOSNumber))))
                             {
@@ -475,6 +476,7 @@ namespace API_Dynamic
                     {
                         if ((Array_GraphicsInfo != null) && (Array_GraphicsInfo.Length > 0))
                         {
+                            bool bSNOW_Start = !bSNOW_Change;
                             for (int i = 0; i < List_Support_Index.Count; i++)
                             {
                                 NDA_Sensors Sensors_temp;
@@ -490,7 +492,7 @@ namespace API_Dynamic
                                     // Full speed is written only on the first pass after full
                                     // cooling starts. Setting the other two flags makes sure one
                                     // reset runs when the mode is left.
-                                    if (!bSNOW_Change)
+                                    if (bSNOW_Start)
                                     {
                                         bSNOW_Change = true;
                                         bSmartFAN_Change = true;
@@ -890,6 +892,8 @@ namespace API_Dynamic
             {
                 // Splits a part number of at least 10 characters into five dot-separated pairs.
                 // For example, 9504230012 becomes 95.04.23.00.12.
+                if (Array_GraphicsInfo[iAdapterIndex].Card_BIOS_PartNumber == null)
+                    return "";
                 BIOSParrNumber = Array_GraphicsInfo[iAdapterIndex].Card_BIOS_PartNumber.Substring(0, 2) + ".";
                 BIOSParrNumber += Array_GraphicsInfo[iAdapterIndex].Card_BIOS_PartNumber.Substring(2, 2) + ".";
                 BIOSParrNumber += Array_GraphicsInfo[iAdapterIndex].Card_BIOS_PartNumber.Substring(4, 2) + ".";
