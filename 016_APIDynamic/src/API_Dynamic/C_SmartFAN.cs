@@ -166,6 +166,11 @@ namespace API_Dynamic
         private string GetString = "";
 
         private bool bMatch = false;
+
+        private static int ModeFor(int controlType, int mode)
+        {
+            return (controlType == 12 || controlType == 13) ? mode % 10 : mode;
+        }
         
         /// <summary>
         /// Sends one command per fan of every entry, using the content that fits
@@ -201,7 +206,7 @@ namespace API_Dynamic
                             }
                             else
                             {
-                                GetOffset = List_Performance_SmartFAN[iLoop].List_Content.FindIndex(x => x._Mode == 2);
+                                GetOffset = List_Performance_SmartFAN[iLoop].List_Content.FindIndex(x => ModeFor(List_Performance_SmartFAN[iLoop]._ControlType, x._Mode) == 2);
                                 if (GetOffset > -1)
                                 {
                                     // A fan name that starts with "SYS", case-sensitive, and has
@@ -242,7 +247,7 @@ namespace API_Dynamic
                             }
                             else
                             {
-                                GetOffset = List_Performance_SmartFAN[iLoop].List_Content.FindIndex(x => x._Mode == 3);
+                                GetOffset = List_Performance_SmartFAN[iLoop].List_Content.FindIndex(x => ModeFor(List_Performance_SmartFAN[iLoop]._ControlType, x._Mode) == 3);
                                 if (GetOffset > -1)
                                 {
                                     if (List_Performance_SmartFAN[iLoop]._FAN[jLoop].IndexOf("SYS") == 0 && List_Performance_SmartFAN[iLoop]._FAN[jLoop].Length > 3)
@@ -280,7 +285,7 @@ namespace API_Dynamic
                             }
                             else
                             {
-                                GetOffset = List_Performance_SmartFAN[iLoop].List_Content.FindIndex(x => x._Mode == 1);
+                                GetOffset = List_Performance_SmartFAN[iLoop].List_Content.FindIndex(x => ModeFor(List_Performance_SmartFAN[iLoop]._ControlType, x._Mode) == 1);
                                 if (GetOffset > -1)
                                 {
                                     if (List_Performance_SmartFAN[iLoop]._FAN[jLoop].IndexOf("SYS") == 0 && List_Performance_SmartFAN[iLoop]._FAN[jLoop].Length > 3)
