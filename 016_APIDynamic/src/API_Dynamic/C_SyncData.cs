@@ -47,7 +47,14 @@ namespace API_Dynamic
                 }
 
                 // With the predicate always false, this simply waits about 1000 ms.
-                System.Threading.SpinWait.SpinUntil(() => (false), 1000);
+                try
+                {
+                    System.Threading.SpinWait.SpinUntil(() => (false), 1000);
+                }
+                catch (ThreadInterruptedException)
+                {
+                    break;
+                }
 
                 if (DataCenter.List_WriteRegData.Count == 0)
                 {
