@@ -431,9 +431,12 @@ namespace API_Dynamic
                         C_Registry.SetKeyValue(@"HWInfo\VGA", "AdapterName_" + i.ToString(), List_VGA_AdapterSettings[iFindIndex].AdapterName, RegistryValueKind.String);
 
                         // This uses the adapter-settings index to index VGAInfo. It relies on
-                        // VGAInfo having been rebuilt in that same order, and it goes out of range
-                        // for adapters beyond the second.
-                        C_Registry.SetKeyValue(@"HWInfo\VGA", "VRAM_" + i.ToString(), DataCenter.PlatformInfo.VGAInfo[iFindIndex].VRAM, RegistryValueKind.DWord);
+                        // VGAInfo having been rebuilt in that same order; an adapter with no VGAInfo
+                        // entry, or a null one, is skipped.
+                        if (iFindIndex < DataCenter.PlatformInfo.VGAInfo.Count && DataCenter.PlatformInfo.VGAInfo[iFindIndex] != null)
+                        {
+                            C_Registry.SetKeyValue(@"HWInfo\VGA", "VRAM_" + i.ToString(), DataCenter.PlatformInfo.VGAInfo[iFindIndex].VRAM, RegistryValueKind.DWord);
+                        }
                     }
                 }
             }
@@ -575,12 +578,12 @@ namespace API_Dynamic
 
                 //// First fan table.
                 FanCounts = int.Parse(Fields[9]);
+                FanSettings = new VGA_FanSetting[0];
                 if (FanCounts > 0)
                 {
                     // Each fan table entry takes two fields, a temperature and an RPM percent. If
-                    // this length check fails, FanSettings keeps the array from the previous
-                    // adapter (or null on the first one), and that array is still added below.
-                    if (Fields.Length >= 9 + FanCounts * 2)
+                    // this length check fails, an empty table is added below.
+                    if (Fields.Length >= 10 + FanCounts * 2)
                     {
                         FanSettings = new VGA_FanSetting[FanCounts];
                         for (int j = 0; j < FanCounts; j++)
@@ -629,7 +632,7 @@ namespace API_Dynamic
                     FanCounts = int.Parse(Fields[25]);
                     if (FanCounts > 0)
                     {
-                        if (Fields.Length >= 25 + FanCounts * 2)
+                        if (Fields.Length >= 26 + FanCounts * 2)
                         {
                             FanSettings = new VGA_FanSetting[FanCounts];
                             for (int j = 0; j < FanCounts; j++)
@@ -677,7 +680,7 @@ namespace API_Dynamic
                 if (Fields.Length > 38) newSettings.IsSupportSyncFAN = int.Parse(Fields[38]);
 
                 //// Modes synced with zero frozr, taken from the first adapter only.
-                if (i == 0 && Fields.Length > 40)
+                if (List_VGA_AdapterSettings.Count == 0 && Fields.Length > 40)
                 {
                     if (Fields[39].Contains("A")) ListSyncMode.Add("Performance");
                     if (Fields[39].Contains("B")) ListSyncMode.Add("Balanced");
