@@ -69,9 +69,10 @@ namespace API_Engine
                         for (int i = 0; i < GetArrayData.Length; ++i)
                         {
                             GetArrayValue[i] = Convert.ToInt32(GetArrayData[i]);
-                            // A lower part rejects at once, but a higher part does not accept
-                            // early; the loop keeps comparing the later parts.
+                            // A lower part rejects at once and a higher part accepts at once;
+                            // only an equal part moves on to compare the later parts.
                             if (GetArrayValue[i] < CheckVer[i]) return false;
+                            if (GetArrayValue[i] > CheckVer[i]) return true;
                         }
                         return true;
                     }
