@@ -185,6 +185,9 @@ namespace API_Engine
             {
                 try
                 {
+                    bool bSNOW_Pass = bSNOW_Change;
+                    bool bZeroFrozr_Pass = bZeroFrozr_Change;
+                    bool bSmartFAN_Pass = bSmartFAN_Change;
                     for (int iIndex = 0; iIndex < DataCenter.PlatformInfo.Graphics_CardSettings.Count; iIndex++)
                     {
                         switch (DataCenter.PlatformInfo.Graphics_CardSettings[iIndex].Manufacturer)
@@ -210,7 +213,7 @@ namespace API_Engine
                                                 // boost rather than on every pass. Raising the
                                                 // zero-RPM and smart-fan flags makes the normal
                                                 // curve be re-applied once the boost ends.
-                                                if (!bSNOW_Change)
+                                                if (!bSNOW_Pass)
                                                 {
                                                     bSNOW_Change = true;
                                                     bSmartFAN_Change = true;
@@ -245,7 +248,7 @@ namespace API_Engine
                                                     // With zero RPM on, the fans go back to the driver
                                                     // default only on a pass that follows a change, not
                                                     // on every pass.
-                                                    if (bZeroFrozr_Change) EX_NDA.NDA_SetDefaultFanSpeed_3(ArrCurDataV2[iIndex].SDKIndex);
+                                                    if (bZeroFrozr_Pass) EX_NDA.NDA_SetDefaultFanSpeed_3(ArrCurDataV2[iIndex].SDKIndex);
                                                 }
                                                 else
                                                 {
@@ -266,7 +269,7 @@ namespace API_Engine
                                             // only once.
                                             if (!Fan_VeryCool_Status)
                                             {
-                                                if (bSNOW_Change)
+                                                if (bSNOW_Pass)
                                                 {
                                                     bSNOW_Change = false;
                                                     EX_NDA.NDA_SetDefaultFanSpeed_3(ArrCurDataV2[iIndex].SDKIndex);
@@ -293,10 +296,10 @@ namespace API_Engine
                                         {
                                             if (Fan_VeryCool_Status)
                                             {
-                                                if (!bSNOW_Change)
+                                                if (!bSNOW_Pass)
                                                 {
                                                     // Zero RPM is switched off before forcing 100%.
-                                                    if (DataCenter.PlatformInfo.Graphics_CardSettings[iIndex].bSupportZero && !bZeroFrozr_Change) EX_ADLX.ADLX_SetZeroRPM(ArrCurDataV2[iIndex].SDKIndex, 0);
+                                                    if (DataCenter.PlatformInfo.Graphics_CardSettings[iIndex].bSupportZero && !bZeroFrozr_Pass) EX_ADLX.ADLX_SetZeroRPM(ArrCurDataV2[iIndex].SDKIndex, 0);
                                                     bSNOW_Change = true;
                                                     bSmartFAN_Change = true;
                                                     bZeroFrozr_Change = true;
@@ -311,7 +314,7 @@ namespace API_Engine
                                                 // with the switch on.
                                                 if (!DataCenter.PlatformInfo.Graphics_CardSettings[iIndex].bSupportZero || (DataCenter.PlatformInfo.Graphics_CardSettings[iIndex].bSupportZero && bZeroFrozr_Switch))
                                                 {
-                                                    if (bZeroFrozr_Change)
+                                                    if (bZeroFrozr_Pass)
                                                     {
                                                         C_Log.Print("  Switch zero frozr = on.");
                                                         EX_ADLX.ADLX_SetZeroRPM(ArrCurDataV2[iIndex].SDKIndex, 1);
@@ -319,7 +322,7 @@ namespace API_Engine
                                                 }
                                                 else
                                                 {
-                                                    if (bSmartFAN_Change)
+                                                    if (bSmartFAN_Pass)
                                                     {
                                                         C_Log.Print("  Switch zero frozr = off.");
                                                         bSmartFAN_Change = false;
@@ -336,7 +339,7 @@ namespace API_Engine
 
                                             if (!Fan_VeryCool_Status)
                                             {
-                                                if (bSNOW_Change)
+                                                if (bSNOW_Pass)
                                                 {
                                                     bSNOW_Change = false;
                                                     // Zero RPM is turned back on here only when the card
