@@ -31,6 +31,7 @@ namespace API_Engine
         internal int Fan_VeryCool_Run_Counts = 0;
         internal int Fan_VeryCool_WaitNext_Counts = 0;
         internal bool bSNOW_Change = false;
+        private HashSet<int> SnowCardIndexes = new HashSet<int>();
         /// <summary>
         /// Starting true makes the first Monitor tick apply the zero-mode or curve state once.
         /// </summary>
@@ -273,12 +274,12 @@ namespace API_Engine
                                         {
                                             if (Fan_VeryCool_Status)
                                             {
-                                                // bSNOW_Change latches the boost so full speed is
-                                                // written once rather than every tick. The flags are
-                                                // engine-wide, not per card. Raising both Change
-                                                // flags makes the first tick after the boost reapply
-                                                // zero mode or the curve.
-                                                if (!bSNOW_Change)
+                                                // SnowCardIndexes latches the boost so full speed is
+                                                // written once rather than every tick. The latch is
+                                                // kept per NV card; the Change flags are engine-wide.
+                                                // Raising both Change flags makes the first tick
+                                                // after the boost reapply zero mode or the curve.
+                                                if (SnowCardIndexes.Add(i))
                                                 {
                                                     bSNOW_Change = true;
                                                     bSmartFAN_Change = true;
@@ -334,7 +335,7 @@ namespace API_Engine
                                             // in a single tick.
                                             if (!Fan_VeryCool_Status)
                                             {
-                                                if (bSNOW_Change)
+                                                if (SnowCardIndexes.Remove(i))
                                                 {
                                                     bSNOW_Change = false;
                                                     EX_NDA.NDA_SetDefaultFanSpeed_3(ArrCurDataV2[i].SDKIndex);
