@@ -178,6 +178,7 @@ namespace API_Engine
                     DataCenter.SyncMode = 1;
                     break;
                 case "Balance":
+                case "Balanced":
                     DataCenter.SyncMode = 2;
                     break;
                 case "Silent":
