@@ -125,14 +125,15 @@ namespace API_Engine
                     DataCenter.For_SPB_85_Power = DataCenter.PlatformInfo.VGAInfo.FindIndex(x => x.HardwareID.Contains("VEN_10DE&DEV_2503&SUBSYS_8E901462") || x.HardwareID.Contains("VEN_10DE&DEV_2504&SUBSYS_8E901462") || x.HardwareID.Contains("VEN_10DE&DEV_2487&SUBSYS_8E901462"));
                 }
             }
-            // Here the match is on "Balance", while the default written above is "Balanced"; that
-            // default falls to the default case, SyncMode 5.
+            // Here the match is on "Balance", and the default written above, "Balanced", maps to the
+            // same SyncMode 2.
             switch (C_Registry.GetKeyValue(@"Component\User Scenario\User Scenario", "RealMode"))
             {
                 case "Performance":
                     DataCenter.SyncMode = 1;
                     break;
                 case "Balance":
+                case "Balanced":
                     DataCenter.SyncMode = 2;
                     break;
                 case "Silent":
