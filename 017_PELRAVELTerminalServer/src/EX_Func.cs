@@ -62,7 +62,7 @@ internal class EX_Func
                 try
                 {
                     var removal = pkgmanager.RemovePackageAsync(pp.Id.FullName);
-                    var result = removal.GetResults();
+                    var result = removal.AsTask().GetAwaiter().GetResult();
                     // Test it has worked
                     return result.ExtendedErrorCode == null;
                 }

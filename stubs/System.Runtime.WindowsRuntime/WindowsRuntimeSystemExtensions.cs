@@ -29,6 +29,27 @@ namespace System
             return completion.Task;
         }
 
+        public static Task<TResult> AsTask<TResult, TProgress>(this IAsyncOperationWithProgress<TResult, TProgress> source)
+        {
+            var completion = new TaskCompletionSource<TResult>();
+            source.Completed = (operation, status) =>
+            {
+                switch (status)
+                {
+                    case AsyncStatus.Completed:
+                        completion.TrySetResult(operation.GetResults());
+                        break;
+                    case AsyncStatus.Canceled:
+                        completion.TrySetCanceled();
+                        break;
+                    default:
+                        completion.TrySetException(operation.ErrorCode);
+                        break;
+                }
+            };
+            return completion.Task;
+        }
+
         public static TaskAwaiter<TResult> GetAwaiter<TResult>(this IAsyncOperation<TResult> source)
         {
             return source.AsTask().GetAwaiter();
