@@ -17,7 +17,7 @@ internal class EX_PowerNotification
     internal int RegisterNotification(IntPtr Hwnd)
     {
         var handle = RegisterSuspendResumeNotification(Hwnd, DEVICE_NOTIFY_WINDOW_HANDLE);
-        var error = handle.ToInt32();
+        var error = unchecked((int)handle.ToInt64());
         return error;
     }
 }
