@@ -33,7 +33,7 @@ internal class EX_VGAEngine
                     {
                         var elements = list[i].Split('|');
                         if (elements.Length > 4)
-                            if (elements[0].Equals("10DE") || (elements[0].Equals("1002") && elements[3].Equals("1462")))
+                            if ((elements[0].Equals("10DE") || elements[0].Equals("1002")) && elements[3].Equals("1462"))
                                 List_Graphics_SupportData.Add(
                                     $"VEN_{elements[0]}&DEV_{elements[1]}&SUBSYS_{elements[2]}1462");
                     }
@@ -63,7 +63,7 @@ internal class EX_VGAEngine
 
     internal bool HasPELRAVELCard()
     {
-        if (C_Registry.GetKeyIntValue("HWInfo\\VGA", "Counts") > 0)
+        if (List_Graphics_HWData.Count > 0)
         {
             C_Registry.SetKeyValue("Component\\SDK", "IsMSIVGA", 1, RegistryValueKind.DWord);
             return true;
