@@ -89,7 +89,7 @@ namespace SCM_Service
             BatteryInfoList batteryinfo = BatteryInfo.GetBatteryInfo();
 
             //記錄為csv
-            cfunction.InsertBatteryInfoToCSVFile(DateTime.Now.ToString("yyyy/MM/dd hh:mm:ss"), batteryinfo.DesignedCapacity.ToString(), batteryinfo.FullChargedCapacity.ToString(), batteryinfo.PowerLineStatus == "Online" ? "AC" : "DC", (SystemInformation.PowerStatus.BatteryLifePercent * 100).ToString()); //電量從NT端系統API取
+            cfunction.InsertBatteryInfoToCSVFile(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"), batteryinfo.DesignedCapacity.ToString(), batteryinfo.FullChargedCapacity.ToString(), batteryinfo.PowerLineStatus == "Online" ? "AC" : "DC", (SystemInformation.PowerStatus.BatteryLifePercent * 100).ToString()); //電量從NT端系統API取
         }
 
         private void Timer_backup_Elapsed(Object sender, ElapsedEventArgs e)
@@ -263,8 +263,11 @@ namespace SCM_Service
                 Timer_backup = null;
             }
 
-            this.Timer_AI_Battery.Stop();
-            Timer_AI_Battery = null;
+            if (Timer_AI_Battery != null)
+            {
+                this.Timer_AI_Battery.Stop();
+                Timer_AI_Battery = null;
+            }
         }
 
         /// <summary> 
