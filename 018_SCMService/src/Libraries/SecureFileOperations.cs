@@ -122,6 +122,13 @@ namespace SCM_Service.Libraries
             }
         }
 
+        private static bool IsWithinBase(string absPath, string baseFolder)
+        {
+            if (absPath.Equals(baseFolder, StringComparison.OrdinalIgnoreCase)) return true;
+            string prefix = baseFolder.EndsWith(Path.DirectorySeparatorChar.ToString()) ? baseFolder : baseFolder + Path.DirectorySeparatorChar;
+            return absPath.StartsWith(prefix, StringComparison.OrdinalIgnoreCase);
+        }
+
         /// <summary>
         /// Safely deletes a file, verifying it is not a symbolic link or outside the allowed directory boundary.
         /// </summary>
@@ -142,7 +149,7 @@ namespace SCM_Service.Libraries
                 string absPath = GetCanonicalPath(filePath);
                 string baseFolder = GetCanonicalPath(Constants.__FOLDER_PATH_TO_APPLICATION_SETTINGS__);
 
-                if (absPath == null || baseFolder == null || !absPath.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
+                if (absPath == null || baseFolder == null || !IsWithinBase(absPath, baseFolder))
                 {
                     Helpers.ShowDebug($"[SECURITY ALERT] Path traversal / junction redirection detected: {filePath} -> {absPath}", false);
                     return false;
@@ -178,7 +185,7 @@ namespace SCM_Service.Libraries
                 string absPath = GetCanonicalPath(directoryPath);
                 string baseFolder = GetCanonicalPath(Constants.__FOLDER_PATH_TO_APPLICATION_SETTINGS__);
 
-                if (absPath == null || baseFolder == null || !absPath.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase))
+                if (absPath == null || baseFolder == null || !IsWithinBase(absPath, baseFolder))
                 {
                     Helpers.ShowDebug($"[SECURITY ALERT] Directory outside allowed boundary: {directoryPath}", false);
                     return false;
