@@ -54,10 +54,14 @@ namespace UC_Dynamic
                     byte[] _vga = C_Client.SendData(9999, new byte[] { 5, 3, 1, 8, 2, 0, 0, 1 });
                     if (_vga.Length > 1)
                     {
-                        DataCenter.VGA_Engine = C_TransferStructData.BytesToStructData<Struct_VGA_Engine>(_vga);
-                        if (DataCenter.VGA_Engine.AdapterCounts < 100 && DataCenter.VGA_Engine.AdapterCounts != 0)
+                        Struct_VGA_Engine _vgaEngine = C_TransferStructData.BytesToStructData<Struct_VGA_Engine>(_vga);
+                        if (_vgaEngine.AdapterCounts < 100 && _vgaEngine.AdapterCounts != 0)
                         {
-                            DataCenter.SupportVGA = true;
+                            DataCenter.VGA_Engine = _vgaEngine;
+                        }
+                        else
+                        {
+                            DataCenter.SupportVGA = false;
                         }
                     }
 
