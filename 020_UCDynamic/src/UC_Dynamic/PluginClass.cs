@@ -328,10 +328,6 @@ namespace UC_Dynamic
                         byte[] TempArray = new byte[SourceData.Length - 8];
                         Array.Copy(SourceData, 8, TempArray, 0, TempArray.Length);
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(TempArray, 0);
-                        // Refreshes the display name before the language dictionary is swapped. As
-                        // a result, the name is looked up in the dictionaries that are still
-                        // loaded.
-                        DisplayName();
                         try
                         {
                             int Temp = -1;
@@ -348,6 +344,9 @@ namespace UC_Dynamic
                         {
                             Console.WriteLine(ex.Message.ToString());
                         }
+                        // Refreshes the display name after the language dictionary is swapped, so
+                        // the name is looked up in the new language.
+                        DisplayName();
                     }
                     else if (CS_CommonAPI.C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                     {
@@ -392,9 +391,15 @@ namespace UC_Dynamic
                 {
                     if (DataCenter.LoopCheck == true)
                     {
-                        // Cancelling the token throws inside this async void method, and nothing
-                        // here catches that exception.
-                        await Task.Delay(1000, token);
+                        // Cancelling the token ends the wait and leaves this method.
+                        try
+                        {
+                            await Task.Delay(1000, token);
+                        }
+                        catch (OperationCanceledException)
+                        {
+                            return;
+                        }
                         Console.WriteLine("AA");
                     }
                     else
