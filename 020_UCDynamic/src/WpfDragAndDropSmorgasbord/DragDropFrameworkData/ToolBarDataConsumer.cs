@@ -84,7 +84,7 @@ namespace WpfDragAndDropSmorgasbord.DragDropFrameworkData
                         Console.WriteLine("dragSourceObject index = " + dropTargetContainer.Items.IndexOf(dragSourceObject).ToString());
                         // Dropping an item on itself, or on something not in this container,
                         // changes nothing.
-                        if ((drag_index != drog_index) && (drog_index > -1))
+                        if ((drag_index != drog_index) && (drog_index > -1) && (drag_index > -1))
                         {
                             if (dropTarget == null)
                                 dropTargetContainer.Items.Add(dragSourceObject);
