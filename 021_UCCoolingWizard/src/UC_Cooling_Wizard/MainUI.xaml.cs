@@ -408,6 +408,8 @@ namespace UC_Cooling_Wizard {
                         }
                     }
                 }
+
+                DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
             }
         }
 
@@ -524,7 +526,8 @@ namespace UC_Cooling_Wizard {
                                         }
                                         else if (k == (StrSettings.Count - 1))
                                         {
-                                            DataCenter.Transfer_ToModule(DataCenter.PlatformInfo.CoolingWizard_Define.Module[i], "ImportProfile", StrSettings[k]);
+                                            StrBuffer.AppendLine(StrSettings[k]);
+                                            DataCenter.Transfer_ToModule(DataCenter.PlatformInfo.CoolingWizard_Define.Module[i], "ImportProfile", StrBuffer.ToString());
                                             break;
                                         }
                                         else
