@@ -66,7 +66,7 @@ namespace UC_Cooling_Wizard
                     {
                         DirectoryInfo infoDir = new DirectoryInfo(sDirectory);
                         DirectorySecurity dirsecurity = infoDir.GetAccessControl();
-                        dirsecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow)); // Everyone
+                        dirsecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow)); // Everyone
                         infoDir.SetAccessControl(dirsecurity);
                     }
                 }
