@@ -161,13 +161,12 @@ namespace VoiceCommand
         /// <param name="Content"></param>
         internal static void WriteStrToFile(string DestPath, string FilePath, string Content)
         {
-            // Deletes FilePath on its own, but the write below goes to DestPath + FilePath. The
-            // two refer to the same file only when DestPath is empty or FilePath is absolute.
-            if (System.IO.File.Exists(FilePath))
+            // Deletes DestPath + FilePath, the same path that the write below goes to.
+            if (System.IO.File.Exists(DestPath + FilePath))
             {
                 try
                 {
-                    System.IO.File.Delete(FilePath);
+                    System.IO.File.Delete(DestPath + FilePath);
                 }
                 catch (Exception) { }
             }
