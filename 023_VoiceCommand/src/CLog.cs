@@ -66,19 +66,18 @@ namespace VoiceCommand
             {
                 try
                 {
-                    // Log_FilePath is used here as the file itself, not as a folder. The directory
-                    // created on the next line is under the base directory, not one level up, so
-                    // it is not this file's parent.
-                    if (!File.Exists(Log_FilePath))
+                    // Error entries go to one file per day directly inside the Log_FilePath folder.
+                    string sLog = Log_FilePath + "\\Lib_" + DateTime.Now.ToString("yyyy_MM_dd") + ".txt";
+                    if (!File.Exists(sLog))
                     {
-                        Directory.CreateDirectory(string.Format(@"{0}\Log\Voice Control\",AppDomain.CurrentDomain.BaseDirectory));
-                        using (File.Create(Log_FilePath))
+                        Directory.CreateDirectory(Log_FilePath);
+                        using (File.Create(sLog))
                         {
                         }
                     }
-                    FileInfo oFileInfo = new FileInfo(Log_FilePath);
+                    FileInfo oFileInfo = new FileInfo(sLog);
                     if (oFileInfo.Exists) if (oFileInfo.Length > Log_MaxSize) oFileInfo.Delete();
-                    using (StreamWriter sw = new StreamWriter(Log_FilePath, true, Encoding.UTF8))
+                    using (StreamWriter sw = new StreamWriter(sLog, true, Encoding.UTF8))
                     {
                         sw.WriteLine($"{DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss.fff")}      {In_Explanation} : {In_Exception.ToString()}");
                         sw.Flush();
