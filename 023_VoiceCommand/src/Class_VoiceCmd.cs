@@ -269,6 +269,19 @@ namespace VoiceCommand
                         if (Thread_USB_Device != null)
                         {
                             CLog.Print(sAppToken, ">> voice controller restart.");
+                            // The running wake-word tool is ended so the controller thread returns
+                            // from WaitForExit.
+                            foreach (Process _Proc in Process.GetProcessesByName("ndp10x_winapp"))
+                            {
+                                try
+                                {
+                                    _Proc.Kill();
+                                }
+                                catch (Exception ex)
+                                {
+                                    CLog.Print(sAppToken, ">> " + ex.Message);
+                                }
+                            }
                             // Join blocks this event callback until the previous controller
                             // process has exited, so two controller threads never run at once.
                             Thread_USB_Device.Join();
