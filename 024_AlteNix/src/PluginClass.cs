@@ -112,9 +112,8 @@ namespace AlteNix
 
 			//Check VGA engine determine support graphics fan tool or not
 			byte[] bData = C_Client.SendData(0x270F, DataCenter.CMD_VGA_Engine_GetFanToolSupport);
-			// Any first byte other than 0x01 counts as unsupported. An empty reply throws here,
-			// since only the ZeroFrozr query below checks the length.
-			DataCenter.IsSupport_FanTool = (bData[0] == 0x01) ? true : false;
+			// Any first byte other than 0x01 counts as unsupported, and so does an empty reply.
+			DataCenter.IsSupport_FanTool = (bData.Length != 0 && bData[0] == 0x01) ? true : false;
 			if (DataCenter.IsSupport_FanTool)
 			{
 				// 1 shows the page on its own; the Cooling Wizard branch below may turn it back to
