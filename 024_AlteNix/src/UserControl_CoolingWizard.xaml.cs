@@ -101,8 +101,8 @@ namespace AlteNix
             _PanelInfo.IsSupport = true;
             this.Tag = _PanelInfo;
 
-            // When the file exists, a read failure leaves the lists as their empty constructed
-            // instances, and later indexing by iCurIndex then throws.
+            // When the file exists but cannot be parsed, Read_File recreates it with the device
+            // defaults and returns those.
             if (File.Exists(DataCenter._CoolingWizad_Profile))
             {
                 try
@@ -140,13 +140,13 @@ namespace AlteNix
                     DataCenter.Thread_Timer.Start();
                 }
 
-                // Indexes bResult[0] without a length check, so an empty reply throws here.
+                // An empty reply is treated as no cooler support.
                 byte[] bResult = C_Client.SendData(9999, DataCenter.CMD_VGA_Engine_GetSnow);
 
                 // The same byte drives both flags: 0 hides the cooler card, 1 shows it with the
                 // button locked, and any other value shows it with the button enabled.
-                bool bIsRunning = bResult[0] == 1 ? true : false;
-                bCooler_Support = bResult[0] == 0 ? false : true;
+                bool bIsRunning = (bResult.Length != 0 && bResult[0] == 1) ? true : false;
+                bCooler_Support = (bResult.Length == 0 || bResult[0] == 0) ? false : true;
                 Border_Cooler.Visibility = bCooler_Support ? Visibility.Visible : Visibility.Collapsed;
 
                 // Deferred to the Dispatcher so the button state is set after the visibility
@@ -286,9 +286,8 @@ namespace AlteNix
         }
 
         /// <summary>
-        /// Returns an empty list object when the file is missing; on a parse failure it also
-        /// returns that empty object, and the Create_File call does nothing because the file still
-        /// exists.
+        /// Returns an empty list object when the file is missing; on a parse failure the file is
+        /// recreated with the device defaults, which are returned.
         /// </summary>
         internal Class_List_CW_Profile Read_File(string path)
         {
@@ -310,9 +309,13 @@ namespace AlteNix
                 {
                     Console.WriteLine(ex.ToString());
 
+                    File.Delete(path);
+
                     Create_File(path);
 
                     SetAccessRights(path);
+
+                    _Setting_Data = Read_Default_ZeroFrozrStatus();
                 }
             }
             return _Setting_Data;
@@ -628,6 +631,11 @@ namespace AlteNix
             while (DataCenter.IsRunning)
             {
                 byte[] bResult = C_Client.SendData(9999, DataCenter.CMD_VGA_Engine_GetSnow);
+                if (bResult.Length == 0)
+                {
+                    Thread.Sleep(1000);
+                    continue;
+                }
 
                 // bResult[0] of 1 means a boost is running; any other non-zero value means
                 // supported but idle; 0 means cooler boost is not supported, which also stops this
