@@ -131,7 +131,7 @@ namespace UC_Dynamic
             List<ResourceDictionary> Remove_list = new List<ResourceDictionary>();
             foreach (ResourceDictionary rd in Application.Current.Resources.MergedDictionaries)
             {
-                if (rd.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/"))
+                if (rd.Source != null && rd.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/"))
                 {
                     Remove_list.Add(rd);
                 }
@@ -417,11 +417,11 @@ namespace UC_Dynamic
                             // This swaps the merged Light.xaml in place for Dark.xaml. When no
                             // Light.xaml is merged, both lookups throw, the outer catch logs the
                             // error, and the theme is left as it is.
-                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Light.xaml")));
+                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Light.xaml")));
                         }
                         catch
                         {
-                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Light.xaml")));
+                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Light.xaml")));
                         }
 
                         if (index != -1)
@@ -447,11 +447,11 @@ namespace UC_Dynamic
                             // This is the mirror of the dark command. Dark.xaml is swapped in
                             // place for Light.xaml, and nothing changes when Dark.xaml is not
                             // merged.
-                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Dark.xaml")));
+                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Dark.xaml")));
                         }
                         catch
                         {
-                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Dark.xaml")));
+                            index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/Resources/Dark.xaml")));
                         }
 
                         if (index != -1)
@@ -494,7 +494,7 @@ namespace UC_Dynamic
                         // The merged dictionary from this assembly's MultiLang folder is replaced
                         // in place, which keeps its position in the lookup order. If there is
                         // none, First throws and nothing is changed.
-                        index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/MultiLang/")));
+                        index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_GameBar;Component/MultiLang/")));
 
                         if (index != -1)
                         {
