@@ -59,8 +59,8 @@ namespace UC_EZ_Display
         }
 
         /// <summary>
-        /// The timeout only stops waiting; the write itself is not cancelled and keeps running if
-        /// the delay wins.
+        /// The timeout only stops waiting; the write itself is not cancelled, so the connection is
+        /// dropped if the delay wins.
         /// </summary>
         private async Task<bool> WriteLineWithTimeoutAsync(StreamWriter writer, string message, int timeoutMs)
         {
@@ -75,6 +75,7 @@ namespace UC_EZ_Display
                     return true;
                 }
                 DataCenter.Print("⏰ 發送資料逾時（.NET 4.8 模擬）");
+                Disconnect();
                 return false;
             }
         }
@@ -95,18 +96,20 @@ namespace UC_EZ_Display
                     return await readTask;
                 }
                 DataCenter.Print("⏰ 接收資料逾時（.NET 4.8 模擬）");
+                Disconnect();
                 return null;
             }
         }
 
         /// <summary>
         /// Null means not connected and reconnect failed, write timed out or failed, or no reply
-        /// arrived in time. Writing and reading take separate locks, so two callers may interleave
-        /// and take each other's replies.
+        /// arrived in time. The write lock is held through the read, so each caller gets its own
+        /// reply.
         /// </summary>
         public async Task<string> SendAndReceiveAsync(string data, int writeTimeoutMs = 3000, int readTimeoutMs = 3000)
         {
             string response = null;
+            bool sent = false;
 
             await _dataWriteLock.WaitAsync();
             try
@@ -124,18 +127,19 @@ namespace UC_EZ_Display
                     return null;
                 }
                 DataCenter.Print("📤 資料已發送：" + data);
+                sent = true;
             }
             catch (IOException ex)
             {
                 DataCenter.Print("資料發送失敗：" + ex.Message);
-                // Only a write IOException drops the connection; a read failure keeps it and just
-                // returns null.
+                // A write IOException or a timeout drops the connection; a read IOException keeps it
+                // and just returns null.
                 Disconnect();
                 return null;
             }
             finally
             {
-                _dataWriteLock.Release();
+                if (!sent) _dataWriteLock.Release();
             }
 
             await _dataReadLock.WaitAsync();
@@ -154,6 +158,7 @@ namespace UC_EZ_Display
             finally
             {
                 _dataReadLock.Release();
+                _dataWriteLock.Release();
             }
 
             return response;
