@@ -133,7 +133,9 @@ namespace UC_EZ_Display
 			if (string.IsNullOrEmpty(str_ResData))
 			{
 				// An empty reply clears the panel, closes any open device panel and reports byte 2
-				// to the host without going through the dispatcher.
+				// to the host on the dispatcher thread.
+				this.Dispatcher.Invoke(new Action(() =>
+				{
 				Close_Device_UC();
 				this.WP_Device_List.Children.Clear();
 				DataCenter.isFindP13 = false;
@@ -145,6 +147,7 @@ namespace UC_EZ_Display
 				Array.Resize(ref DataCenter.CMD_Show_EZDisplay, 8 + Data.Length);
 				Array.Copy(Data, 0, DataCenter.CMD_Show_EZDisplay, 8, Data.Length);
 				DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_EZDisplay);
+				}));
 				return;
 			}
 
