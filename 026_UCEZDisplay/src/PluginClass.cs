@@ -116,8 +116,6 @@ namespace UC_EZ_Display
                     byte[] input = new byte[SourceData.Length - 8];
                     Array.Copy(SourceData, 8, input, 0, input.Length);
                     DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(input, 0);
-                    //Set Feature Name By LCID
-                    DisplayName();
                     try
                     {
                         //Change Language Resources
@@ -140,6 +138,8 @@ namespace UC_EZ_Display
                     {
 
                     }
+                    //Set Feature Name By LCID
+                    DisplayName();
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_WndProc_S3S4, 0, 8) == 0)
                 {
@@ -289,12 +289,12 @@ namespace UC_EZ_Display
                 catch (Exception)
                 {
                     // Reached when no Resources dictionary is merged yet, because First threw; a
-                    // new theme is then appended instead of replaced. This mapping omits
-                    // NEW_UI_BLACK and HighContrast_b, so those and any unlisted platform get
+                    // new theme is then appended instead of replaced. Any unlisted platform gets
                     // Light.xaml here.
                     if (DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.NORMAL_BLACK ||
                    DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.EVA_BLACK ||
-                   DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.NEW_EVA_BLACK)
+                   DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.NEW_EVA_BLACK ||
+                   DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.NEW_UI_BLACK)
                     {
                         resourceDictionary.Source = new Uri("pack://application:,,,/UC_EZ Display;Component/Resources/Dark.xaml", UriKind.RelativeOrAbsolute);
                     }
@@ -316,6 +316,10 @@ namespace UC_EZ_Display
                     else if (DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.HighContrast_w)
                     {
                         resourceDictionary.Source = new Uri(string.Format("pack://application:,,,/UC_EZ Display;Component/Resources/HighContrast.xaml"), UriKind.RelativeOrAbsolute);
+                    }
+                    else if (DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.HighContrast_b)
+                    {
+                        resourceDictionary.Source = new Uri(string.Format("pack://application:,,,/UC_EZ Display;Component/Resources/NORDEVEX.xaml"), UriKind.RelativeOrAbsolute);
                     }
                     else if (DataCenter.PlatformInfo.UI_Platform == CS_GlobalVariable.C_UI_PLATFORM.MONSTER_HUNTER)
                     {
