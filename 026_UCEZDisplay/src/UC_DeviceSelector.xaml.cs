@@ -63,7 +63,9 @@ namespace UC_EZ_Display
                     // Takes the eight characters after the first underscore; for example,
                     // "X_20251210_A" gives "20251210". With no underscore, IndexOf gives -1, so
                     // reading starts at 0.
-                    tmpVersion = fwVersion.Substring(fwVersion.IndexOf("_") + 1, 8);
+                    int tmpStart = fwVersion.IndexOf("_") + 1;
+                    if (fwVersion.Length - tmpStart >= 8)
+                        tmpVersion = fwVersion.Substring(tmpStart, 8);
                 }
 
                 DateTime Configtime;
