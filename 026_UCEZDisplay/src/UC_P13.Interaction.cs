@@ -334,7 +334,7 @@ public partial class UC_P13
             // The memory temperature box stays shown only if the current temperature ID list holds
             // an ID from 21 to 28. The list ends at the first 0.
             var bCanChange = false;
-            for (var i = 0; i < DataCenter.SM_CC_Engine.TemperatureCounts; i++)
+            for (var i = 0; DataCenter.SM_CC_Engine != null && i < DataCenter.SM_CC_Engine.TemperatureCounts; i++)
             {
                 //Ryzen 5 7640HS 型號溫度: CPU \SMTSensor Ryzen 5 7640HS with Radeon Graphics; DIMM0 Temperature;
                 if (i < DataCenter.SM_CC_Engine.CurTempID.Length)
@@ -369,7 +369,7 @@ public partial class UC_P13
             // FanCount counts IDs 1–10 and 15–16 and only sets the expanded height of the fan
             // group.
             FanCount = 0;
-            for (var i = 0; i < DataCenter.SM_CC_Engine.FanCounts; i++)
+            for (var i = 0; DataCenter.SM_CC_Engine != null && i < DataCenter.SM_CC_Engine.FanCounts; i++)
             {
                 var current = DataCenter.SM_CC_Engine.CurFanID[i];
                 if (current >= 1 && current <= 10 || current >= 15 && current <= 16)
@@ -863,7 +863,7 @@ public partial class UC_P13
                     }
 
                     //pump fan
-                    if (itemList.Any( x => x.Contains( "PUMP_Fan" ) ) || itemList.Any( x => x.Contains( "PUMP_SYS_Fan" ) ))
+                    if (itemList.Any( x => x.Trim() == "PUMP_Fan" || x.Trim() == "PUMP_SYS_Fan" ) || itemList.Any( x => x.Contains( "PUMP_SYS_Fan1" ) ))
                     {
                         //pump fan
                         CB_Fan_PUMP.IsChecked = true;
