@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Runtime;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -65,6 +66,11 @@ namespace UC_EZ_Display
         double ImageHeigh;
 
         Storyboard story = new();
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public UC_Panel_ImageEditor()
         {
             InitializeComponent();
@@ -629,8 +635,8 @@ namespace UC_EZ_Display
                 foreach (var bmpFrame in gifDecoder.Frames)
                 {
                     FrameMetadata frameMetadata = ImageMethods.GetFrameMetadata(gifDecoder, file, i);
-                    // Milliseconds is the 0–999 millisecond part of the TimeSpan.
-                    delayData.Add(frameMetadata.Delay.Milliseconds);
+                    // TotalMilliseconds is the whole delay of the TimeSpan in milliseconds.
+                    delayData.Add((int)frameMetadata.Delay.TotalMilliseconds);
 
                     i++;
                 }
@@ -796,12 +802,14 @@ namespace UC_EZ_Display
 
 
                     // 裁切图片
+                    IntPtr hBitmap = sourceImage.GetHbitmap();
                     CroppedBitmap croppedBitmap = new CroppedBitmap(
                             System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                sourceImage.GetHbitmap(),
+                                hBitmap,
                                 IntPtr.Zero,
                                 Int32Rect.Empty,
                                 System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()), new Int32Rect(X, Y, Width, Height));
+                    DeleteObject(hBitmap);
                     // The System.Drawing bitmap is disposed before the same path is opened for
                     // writing, because FromFile keeps the file locked while the image is alive.
                     sourceImage.Dispose();
