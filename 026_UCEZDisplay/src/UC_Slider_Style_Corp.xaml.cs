@@ -292,11 +292,11 @@ namespace UC_EZ_Display
 
         public void SetEndTimePoint(double totalSec)
         {
-            // Totals up to 100 put the end marker at the far right (820). Above 100 the formula
-            // gives positions beyond 820, for example 200 gives 1620.
+            // Totals up to 100 put the end marker at the far right (820). Above 100 the marker
+            // sits at the 100-second point, for example 200 gives 420.
             if (totalSec > 100)
             {
-                double rate = totalSec / 100;
+                double rate = 100 / totalSec;
                 this._end.Margin = new Thickness(rate * 800 + 20, 9, 0, 0);
             }
             else
