@@ -1188,9 +1188,24 @@ Convert.ToByte(cur_SelectedContent_Temp.Substring(5, 2), 16), Convert.ToByte(cur
 
             // The file is removed before the UI changes, so an I/O exception here leaves the grid
             // and profile untouched.
-            if (File.Exists(cur_SelectWallpaper.SourcePath))
-            { 
-                File.Delete(cur_SelectWallpaper.SourcePath);
+            if (cur_SelectWallpaper.IsVideo)
+            {
+                cur_SelectWallpaper._Media.Stop();
+                cur_SelectWallpaper._Media.Close();
+                cur_SelectWallpaper._Media.Source = null;
+            }
+            try
+            {
+                if (File.Exists(cur_SelectWallpaper.SourcePath))
+                { 
+                    File.Delete(cur_SelectWallpaper.SourcePath);
+                }
+            }
+            catch (IOException)
+            {
+                if (cur_SelectWallpaper.IsVideo)
+                    cur_SelectWallpaper.SetupSource();
+                return;
             }
 
 
