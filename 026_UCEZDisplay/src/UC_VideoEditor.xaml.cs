@@ -657,11 +657,13 @@ namespace UC_EZ_Display
 			// Formatting as hh:mm:ss and parsing back truncates to whole seconds. For example,
 			// 75.9 s becomes 00:01:15.
 			mediaStart = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+			tb_VideoDuration_StartSeconds.Text = mediaStart.ToString(@"hh\:mm\:ss");
 		}
 
 		private void Bt_SetEndTime_Click(object sender, RoutedEventArgs e)
 		{
 			mediaEnd = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+			tb_VideoDuration_EndSeconds.Text = mediaEnd.ToString(@"hh\:mm\:ss");
 		}
 		/// <summary>
 		/// rate is a fraction of the loaded clip's duration. For example, 0.25 × 200 s sets the
