@@ -1695,8 +1695,8 @@ namespace UC_EZ_Display
         }
 
         /// <summary>
-        /// The overlay and locks cover the whole switch. Finally re-enables every control after the
-        /// delay, whatever state extend ended in.
+        /// The overlay and locks cover the whole switch. Finally re-enables direction and extend
+        /// after the delay, and the other controls only when extend ended off.
         /// </summary>
         private async void CB_Extend_Click(object sender, RoutedEventArgs e)
         {
@@ -1785,6 +1785,8 @@ namespace UC_EZ_Display
                 checkbox.Opacity = 1;
                 this.Btn_Direction.IsEnabled = true;
                 this.Btn_Direction.Opacity = 1;
+                if (!CB_Extend.IsChecked.GetValueOrDefault())
+                {
                 this.tb_Stealth_Title.IsEnabled = true;
                 this.Img_Stealth_Info.IsEnabled = true;
                 this.CBox_StealthMode.IsEnabled = true;
@@ -1810,6 +1812,7 @@ namespace UC_EZ_Display
                 this.CBox_District2_H.Opacity = 1;
                 this.CBox_District3_H.IsEnabled = true;
                 this.CBox_District3_H.Opacity = 1;
+                }
                 DataCenter._mainWindow.Canvas_Loading.Visibility = Visibility.Collapsed;
                 story.Stop();
             }            
