@@ -9,7 +9,7 @@ namespace UC_EZ_Display
     /// Holds one panel's settings. SetProperty raises PropertyChanged only when the value really
     /// changes.
     /// </summary>
-    public class VGA_ViewModel
+    public class VGA_ViewModel : INotifyPropertyChanged
     {
 		private string _lastAction;
         public string LastAction
