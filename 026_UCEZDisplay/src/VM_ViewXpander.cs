@@ -9,7 +9,7 @@ namespace UC_EZ_Display
 	/// Holds ViewXpander panel settings: per-orientation wallpapers, monitor groups, clock, modes
 	/// and frame/border/content choices.
 	/// </summary>
-	public class VM_ViewXpander
+	public class VM_ViewXpander : INotifyPropertyChanged
 	{
         private string _districtFirst;
         public string District_First
