@@ -83,6 +83,7 @@ namespace UC_Coreliquid
                 {
                     try
                     {
+                        myResourceStream.Stream.Position = 0;
                         using (BinaryReader br = new BinaryReader(myResourceStream.Stream))
                         {
                             GIFDataBytes = br.ReadBytes(nFileLen);
@@ -234,8 +235,8 @@ namespace UC_Coreliquid
                 if (_DispatcherTimer == null)
                 {
                     _DispatcherTimer = new DispatcherTimer(DispatcherPriority.Render);
+                    _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);// 显式的事件对应处理函数
                 }
-                _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);// 显式的事件对应处理函数
                 // A zero interval makes the first tick fire as soon as the dispatcher reaches
                 // Render priority.
                 _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 0);
