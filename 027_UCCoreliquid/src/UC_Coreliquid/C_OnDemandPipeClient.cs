@@ -24,8 +24,8 @@ namespace UC_Coreliquid
                     DataCenter.Print("❌ 無法連線至伺服器（已重試多次）");
             }
 
-            // After the last failed attempt client still holds that attempt's disposed stream, so
-            // the send below goes through its own reconnect check.
+            // After the last failed attempt the send below goes through its own reconnect check,
+            // which opens a fresh stream.
             await client.SendAndReceiveAsync(message);
             client.Disconnect();
         }

@@ -9,6 +9,7 @@ namespace UC_Coreliquid
         private System.IO.StreamWriter _dataWriter = null;
         public bool IsConnected => _dataClient?.IsConnected ?? false;
         private string _dataPipeName = "_DataPipe";
+        private string _fullPipeName = null;
 
         /// <summary>
         /// Separate read and write locks let one caller's read overlap another caller's write, but
@@ -21,7 +22,8 @@ namespace UC_Coreliquid
         {
             // The server pipe name is the caller's prefix with "_DataPipe" appended, on the local
             // machine.
-            _dataClient = new System.IO.Pipes.NamedPipeClientStream(".", spipename + _dataPipeName, System.IO.Pipes.PipeDirection.InOut);
+            _fullPipeName = spipename + _dataPipeName;
+            _dataClient = new System.IO.Pipes.NamedPipeClientStream(".", _fullPipeName, System.IO.Pipes.PipeDirection.InOut);
         }
 
         public async System.Threading.Tasks.Task<bool> ConnectAsync(int timeoutMs = 3000)
@@ -30,6 +32,8 @@ namespace UC_Coreliquid
             {
                 // Throws on timeout; the catch turns that into a false return after tearing down
                 // any half-opened state.
+                if (_dataClient == null)
+                    _dataClient = new System.IO.Pipes.NamedPipeClientStream(".", _fullPipeName, System.IO.Pipes.PipeDirection.InOut);
                 await _dataClient.ConnectAsync(timeoutMs);
                 System.Console.WriteLine("✅ 已成功連線到伺服器的資料管道");
 
@@ -96,6 +100,7 @@ namespace UC_Coreliquid
                 else
                 {
                     DataCenter.Print("⏰ 接收資料逾時（.NET 4.8 模擬）");
+                    Disconnect();
                     return null;
                 }
             }
@@ -116,8 +121,8 @@ namespace UC_Coreliquid
                 if (!IsConnected)
                 {
                     DataCenter.Print("❌ 尚未連線，重新連線中...");
-                    // A reconnect here reuses the existing stream object, which Disconnect may
-                    // already have disposed.
+                    // A reconnect here opens a fresh stream object if Disconnect has already
+                    // released the previous one.
                     if (!await ConnectAsync())
                         return null;
                 }
@@ -166,6 +171,7 @@ namespace UC_Coreliquid
             try { _dataReader?.Dispose(); } catch { }
             try { _dataWriter?.Dispose(); } catch { }
             try { _dataClient?.Dispose(); } catch { }
+            _dataClient = null;
             DataCenter.Print("❎ 已斷開連線");
         }
     }
