@@ -20,8 +20,8 @@ namespace UC_Coreliquid
                 case GifQuality.Grayscale:
                     q = new GrayscaleQuantizer(); break;
                 case GifQuality.Bit4:
-                    // Bit4 and any unlisted value use the same OctreeQuantizer(255, 8).
-                    q = new OctreeQuantizer(255, 8); break;
+                    // Bit4 uses a 4-bit palette: 16 entries, one kept for transparency.
+                    q = new OctreeQuantizer(15, 4); break;
                 case GifQuality.Default:
                 default:
                     q = new OctreeQuantizer(255, 8); break;
