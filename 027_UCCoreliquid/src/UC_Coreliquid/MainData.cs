@@ -602,8 +602,8 @@ namespace UC_Coreliquid
             string message = "";
             message = _CMD.ToString();
             byte[] arrayOfMSG = System.Text.Encoding.UTF8.GetBytes(message);
-            byte[] realCMD = new byte[CMD_GetSWeather.Length];
-            Buffer.BlockCopy(CMD_GetSWeather, 0, realCMD, 0, CMD_GetSWeather.Length);
+            byte[] realCMD = new byte[_CMD.Length];
+            Buffer.BlockCopy(_CMD, 0, realCMD, 0, _CMD.Length);
             CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, realCMD);
         }
 
