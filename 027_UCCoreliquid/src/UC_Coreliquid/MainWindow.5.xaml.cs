@@ -650,7 +650,8 @@ namespace UC_Coreliquid
 			// handlers.
 			if (num == 0)
 			{
-				MainData.SetRegKey_LCD("HM_list_K", "0;1;0;0;1;1;0;0");
+				text = "0;1;0;0;1;1;0;0";
+				MainData.SetRegKey_LCD("HM_list_K", text);
 				this.bInitial = false;
 				this.ckbCPU_Temperature.IsChecked = new bool?(true);
 				this.ckbFanSpeed_Pump.IsChecked = new bool?(true);
