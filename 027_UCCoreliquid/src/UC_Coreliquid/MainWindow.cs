@@ -542,11 +542,12 @@ namespace UC_Coreliquid
 
             if (rdb.Tag.ToString() == "1")
             {
-                // A stored picture is re-sent only when it exists under the .bmp name. A slot
-                // filled from another extension is still previewed, but it is not uploaded here.
-                if (File.Exists(gif_file_path + index + ".bmp"))
+                // The stored picture for this slot is re-sent whatever extension it was saved
+                // with, then previewed.
+                string stored_file = FindProfileImage(gif_file_path, index);
+                if (stored_file != null)
                 {
-                    gif_file_path = gif_file_path + index + ".bmp";
+                    gif_file_path = stored_file;
                     MainData.UploadProfile("Gif", gif_file_path);
                 }
 
@@ -795,9 +796,10 @@ namespace UC_Coreliquid
 
             if (rdb.Tag.ToString() == "1")
             {
-                if (File.Exists(gif_file_path + index + ".bmp"))
+                string stored_file = FindProfileImage(gif_file_path, index);
+                if (stored_file != null)
                 {
-                    gif_file_path = gif_file_path + index + ".bmp";
+                    gif_file_path = stored_file;
                     MainData.UploadProfile("Gif", gif_file_path);
                 }
 
@@ -939,6 +941,16 @@ namespace UC_Coreliquid
             // restored button's handler has already reset CurrentGifIndex, so the saved value is
             // unchanged.
             MainData.SetRegKey_LCD("CurrentGifIndex", CurrentGifIndex);
+        }
+
+        private static string FindProfileImage(string folder, string index)
+        {
+            if (File.Exists(folder + index + ".bmp"))
+                return folder + index + ".bmp";
+            if (!Directory.Exists(folder))
+                return null;
+            string[] files = Directory.GetFiles(folder, index + ".*");
+            return files.Length > 0 ? files[0] : null;
         }
 
         #endregion
