@@ -525,6 +525,11 @@ namespace UC_Coreliquid
                     LCD_Video.Close();
                     LCD_Video.Source = null;
                 }
+                else if (DataCenter.main_window_s.CurrentGifIndex > _listindex)
+                {
+                    DataCenter.main_window_s.CurrentGifIndex--;
+                    MainData.SetRegKey_LCD("CurrentGifIndex", CurrentGifIndex);
+                }
 
                 if (_direction.IndexOf("V") > -1)
                 {
