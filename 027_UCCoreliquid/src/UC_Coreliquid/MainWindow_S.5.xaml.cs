@@ -371,7 +371,7 @@ namespace UC_Coreliquid
                                                     {
                                                         if (DataCenter.bSseries && MainData.FWVer > 10 || DataCenter.bDseries && MainData.FWVer > 0)
                                                         {
-                                                            BitmapImage img = new BitmapImage(new Uri(img_resource + "16.png"));
+                                                            BitmapImage img = new BitmapImage(new Uri(img_resource + "19.png"));
                                                             LCD_previewH.Source = img;
                                                         }
                                                         else
