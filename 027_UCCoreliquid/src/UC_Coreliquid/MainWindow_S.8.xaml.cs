@@ -345,7 +345,7 @@ namespace UC_Coreliquid
         }
         #endregion
 
-        private void CkbWeather_Checked(object sender, RoutedEventArgs e)
+        private async void CkbWeather_Checked(object sender, RoutedEventArgs e)
         {
             if (!bInitial) return;
 
@@ -362,9 +362,20 @@ namespace UC_Coreliquid
             }
 
             else
-                QueryPrivacy();
+            {
+                try
+                {
+                    await QueryPrivacy();
+                }
+                catch (Exception)
+                {
+                    (sender as CheckBox).IsChecked = false;
+                }
+            }
 
         }
+
+        private FileSystemWatcher weatherWatcher;
 
         public async Task QueryPrivacy()
         {
@@ -404,6 +415,8 @@ namespace UC_Coreliquid
                 IncludeSubdirectories = false,
                 NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName | NotifyFilters.DirectoryName,
             };
+            weatherWatcher?.Dispose();
+            weatherWatcher = fileWatcher;
 
 
 
@@ -462,7 +475,8 @@ namespace UC_Coreliquid
                                 CoreliquidCAPI.ActiveCoreSoft("WEATHER_PRIVACY");
                                 Canvas_Loading.Visibility = System.Windows.Visibility.Hidden;
                             }));
-                            fileWatcher.EnableRaisingEvents = true;
+                            // A watcher the checkbox has released meanwhile stays off.
+                            try { fileWatcher.EnableRaisingEvents = true; } catch (ObjectDisposedException) { }
                             return;
                         }
                         else
@@ -515,7 +529,7 @@ namespace UC_Coreliquid
                 }
                 
 
-                fileWatcher.EnableRaisingEvents = true;
+                try { fileWatcher.EnableRaisingEvents = true; } catch (ObjectDisposedException) { }
             };
 
             // The request is issued on a worker thread; UI changes inside it go through the
@@ -535,7 +549,8 @@ namespace UC_Coreliquid
 
             // Raising is enabled only after the privacy request is sent, so changes made before
             // the request are not taken as an answer.
-            fileWatcher.EnableRaisingEvents = true;
+            if (weatherWatcher == fileWatcher)
+                fileWatcher.EnableRaisingEvents = true;
 
         }
 
@@ -609,6 +624,8 @@ namespace UC_Coreliquid
         {
             if (!bInitial) return;
             bUpdateWeather = false;
+            weatherWatcher?.Dispose();
+            weatherWatcher = null;
             _CGIFParseV.Stop();
             Canvas_CGIFParseV.Children.Clear();
             Canvas_CGIFParseV.Background = System.Windows.Media.Brushes.Transparent;
