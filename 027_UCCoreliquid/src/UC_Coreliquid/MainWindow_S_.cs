@@ -201,7 +201,8 @@ namespace UC_Coreliquid
                 #region Set Current Default Index
                 CurrentGifIndex = 1;
                 CurrentBannerIndex = 1;
-                CurrentClockType = 1;
+                if (CurrentClockType < 1)
+                    CurrentClockType = 1;
                 // The condition is true for indexes of 7 or more as well as 1. Custom banners are
                 // at 7 and up, so they also fall back to default entry 1 after a flip. Only
                 // indexes 2 to 6 are restored.
@@ -296,8 +297,8 @@ namespace UC_Coreliquid
                         }
                         break;
                     case LCDPage.Clock:
-                        // CurrentClockType was just set to 1, so on this path only the Analog
-                        // preview is shown.
+                        // CurrentClockType keeps the chosen style, falling back to 1 (Analog)
+                        // when unset.
                         switch (CurrentClockType.ToString())
                         {
                             case "1":       //Analog
@@ -542,12 +543,14 @@ namespace UC_Coreliquid
                             {
                                 case 1:
                                 case 3:
-                                    // There is no bounds check on CurrentGifIndex here, unlike in
-                                    // Direction_Close. An index at or past Children.Count throws.
-                                    sFileName = (WrapPanelImgH.Children[CurrentGifIndex] as UserControl_ImageVideoH).FilePath;
+                                    // As in Direction_Close, an index at or past Children.Count
+                                    // is skipped and leaves sFileName empty.
+                                    if (CurrentGifIndex < WrapPanelImgH.Children.Count)
+                                        sFileName = (WrapPanelImgH.Children[CurrentGifIndex] as UserControl_ImageVideoH).FilePath;
                                     break;
                                 default:
-                                    sFileName = (WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).FilePath;
+                                    if (CurrentGifIndex < WrapPanelImgV.Children.Count)
+                                        sFileName = (WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).FilePath;
                                     break;
                             }
                             if (sFileName != "")
