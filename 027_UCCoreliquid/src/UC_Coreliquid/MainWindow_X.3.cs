@@ -842,10 +842,10 @@ namespace UC_Coreliquid
 
 
             // Inverse of the CalculBallPoint mapping. Example: X=300 gives T=50, and Y=126 gives
-            // D=(315-126)/3.15=60. Convert.ToByte rounds, and it throws if the result falls
-            // outside 0 to 255.
-            MoveT = Convert.ToByte(CurPoint.X / 6);
-            MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+            // D=(315-126)/3.15=60. Convert.ToByte rounds; a press left of or below the plot
+            // is taken as 0.
+            MoveT = Convert.ToByte(Math.Max(0.0, CurPoint.X / 6));
+            MoveD = Convert.ToByte(Math.Max(0.0, (315 - CurPoint.Y) / 3.15));
             FocusIndex = -1;
 
 
