@@ -128,7 +128,7 @@ namespace UC_Coreliquid
 
                 // The plot is 315 px tall with duty rising upward, so Y = 0 gives 100 % and Y =
                 // 157.5 gives 50 %.
-                MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+                MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
                 if (MoveD > 100)
                     MoveD = 100;
                 else if (MoveD < 0)
