@@ -100,7 +100,7 @@ namespace UC_General_Settings
             }
             catch
             {
-                MyImageResources.Source = new Uri("pack://application:,,,/UC_General Settings;Component/Resources/Dark.xaml", UriKind.Relative);
+                MyImageResources.Source = new Uri("pack://application:,,,/UC_General Settings;Component/Resources/Dark.xaml", UriKind.RelativeOrAbsolute);
             }
 
             // UserControl_Loaded later finds this dictionary by its Resources path and fills it
