@@ -371,7 +371,7 @@ namespace UC_Burn_Recovery
                         {
                             if (MergedDic.Source.OriginalString.Contains(aryUIStyle[i]))
                             {
-                                MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(aryUIStyle[i], strTemp));
+                                MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(aryUIStyle[i], strTemp), UriKind.Relative);
                                 break;
                             }
                         }
@@ -428,7 +428,7 @@ namespace UC_Burn_Recovery
                             }
                             if (MergedDic.Source.OriginalString.Contains(strSource))
                             {
-                                MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(strSource, oS_LCID.ToString()));
+                                MergedDic.Source = new Uri(MergedDic.Source.OriginalString.Replace(strSource, oS_LCID.ToString()), UriKind.Relative);
                                 break;
                             }
                         }

@@ -151,7 +151,7 @@ namespace UC_Burn_Recovery
                         {
                             if (dict.Source.OriginalString.Contains(aryUIStyle[i]))
                             {
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(aryUIStyle[i], strUI));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(aryUIStyle[i], strUI), UriKind.Relative);
                             }
                         }
                     }
@@ -276,7 +276,7 @@ namespace UC_Burn_Recovery
                             }
                             if (dict.Source.OriginalString.Contains(strCurLCID))
                             {
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(strCurLCID, lcid.ToString()));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(strCurLCID, lcid.ToString()), UriKind.Relative);
                                 break;
                             }
 

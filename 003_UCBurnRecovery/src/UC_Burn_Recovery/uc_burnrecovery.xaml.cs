@@ -585,7 +585,7 @@ namespace UC_Burn_Recovery
                         {
                             if (dict.Source.OriginalString.Contains(this.aryUIStyle[i]))
                             {
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(this.aryUIStyle[i], strTemp));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(this.aryUIStyle[i], strTemp), UriKind.Relative);
                                 break;
                             }
                         }
@@ -707,7 +707,7 @@ namespace UC_Burn_Recovery
 
                             if (dict.Source.OriginalString.Contains(sourceP))
                             {
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(sourceP, index.ToString()));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(sourceP, index.ToString()), UriKind.Relative);
                                 return;
                             }
                         }

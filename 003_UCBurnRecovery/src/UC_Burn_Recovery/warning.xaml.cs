@@ -187,7 +187,7 @@ namespace UC_Burn_Recovery
                             {
                                 // Unlike Success, this branch breaks after the first match, so
                                 // only one style name is replaced per dictionary.
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(aryUIStyle[i], strTemp));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(aryUIStyle[i], strTemp), UriKind.Relative);
                                 break;
                             }
                         }
@@ -296,7 +296,7 @@ namespace UC_Burn_Recovery
                             }
                             if (dict.Source.OriginalString.Contains(strCurLCID))
                             {
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(strCurLCID, oS_LCID.ToString()));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(strCurLCID, oS_LCID.ToString()), UriKind.Relative);
                                 return;
                             }
 

@@ -77,7 +77,7 @@ namespace UC_Dynamic
                         {
                             if (R.Source.OriginalString.Contains("dark"))
                             {
-                                R.Source = new Uri(R.Source.OriginalString.Replace("dark", "light"));
+                                R.Source = new Uri(R.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                             }
                         }
                     }
@@ -282,7 +282,7 @@ namespace UC_Dynamic
                             {
                                 if (R.Source.OriginalString.Contains("light"))
                                 {
-                                    R.Source = new Uri(R.Source.OriginalString.Replace("light", "dark"));
+                                    R.Source = new Uri(R.Source.OriginalString.Replace("light", "dark"), UriKind.Relative);
                                 }
                             }
                         }
@@ -309,7 +309,7 @@ namespace UC_Dynamic
                             {
                                 if (R.Source.OriginalString.Contains("dark"))
                                 {
-                                    R.Source = new Uri(R.Source.OriginalString.Replace("dark", "light"));
+                                    R.Source = new Uri(R.Source.OriginalString.Replace("dark", "light"), UriKind.Relative);
                                 }
                             }
                         }
@@ -428,7 +428,7 @@ namespace UC_Dynamic
                             }
                             if (R.Source.OriginalString.Contains(lang_currentUIculture))
                             {
-                                R.Source = new Uri(R.Source.OriginalString.Replace(lang_currentUIculture, index.ToString()));
+                                R.Source = new Uri(R.Source.OriginalString.Replace(lang_currentUIculture, index.ToString()), UriKind.Relative);
                             }
                         }
                     }
