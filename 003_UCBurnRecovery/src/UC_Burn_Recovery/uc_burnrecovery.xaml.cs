@@ -1249,13 +1249,13 @@ namespace UC_Burn_Recovery
                 if (System.IO.File.Exists(sWinRE2Path))
                 {
                     var versionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(sWinRE2Path);
-                    // new Version throws if FileVersion is missing or not dotted numbers, and
-                    // nothing in this lambda catches it.
-                    System.Version curVersion = new Version(versionInfo.FileVersion);
+                    // A FileVersion that is missing or not dotted numbers leaves curVersion null,
+                    // and WinRE2 unsupported.
+                    System.Version.TryParse(versionInfo.FileVersion, out System.Version curVersion);
                     // Version compares component by component. For example, 1.1000.2105.700 is
                     // below this minimum and 1.1000.2106.0 is above it.
                     System.Version minVersion = new Version(1, 1000, 2105, 701);
-                    if (curVersion >= minVersion)
+                    if (curVersion != null && curVersion >= minVersion)
                         bSupportWinRE2 = true;
                     else
                         bSupportWinRE2 = false;

@@ -173,11 +173,11 @@ namespace UC_Dynamic
             string strPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + "\\RE_DRIVE\\RECOVERYCD_ISO\\pelravelRecovery.exe";
             if (System.IO.File.Exists(strPath))
             {
-                Version recoveryVersion = new Version(System.Diagnostics.FileVersionInfo.GetVersionInfo(strPath).FileVersion);
+                Version.TryParse(System.Diagnostics.FileVersionInfo.GetVersionInfo(strPath).FileVersion, out Version recoveryVersion);
                 // Version compares each part in order, so for example 1.1000.2106.0 passes and
                 // 1.1000.2105.700 does not.
                 Version targetVersion = new Version(1, 1000, 2105, 701);
-                if(recoveryVersion >= targetVersion)
+                if(recoveryVersion != null && recoveryVersion >= targetVersion)
                 {
                     DataCenter.bSupportWinRE2 = true;
                 }
