@@ -388,7 +388,10 @@ namespace UC_Burn_Recovery
             }
             
             // The same cached control instance is added on every call.
-            Grid_Content.Children.Add(DataCenter._burnRecovery);
+            if (DataCenter._burnRecovery != null)
+            {
+                Grid_Content.Children.Add(DataCenter._burnRecovery);
+            }
         }
 
         /// <summary>
