@@ -633,7 +633,14 @@ namespace UC_Burn_Recovery
             }
             catch (Exception ex)
             {
-                bool success = await Windows.System.Launcher.LaunchUriAsync(uri);
+                try
+                {
+                    bool success = await Windows.System.Launcher.LaunchUriAsync(uri);
+                }
+                catch (Exception ex2)
+                {
+                    LogToFile.WriteLine(ex2.Message);
+                }
                 LogToFile.WriteLine(ex.Message);
             }
 
