@@ -298,8 +298,16 @@ namespace UC_Dynamic
 
             // The call returns the reply bytes directly, so the loop below only inspects that
             // fixed buffer.
-            ByteBuffer_process = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.UTF8.GetBytes("RunPELRAVELRecovery"));
-            while (true)
+            try
+            {
+                ByteBuffer_process = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.UTF8.GetBytes("RunPELRAVELRecovery"));
+            }
+            catch (Exception Ex)
+            {
+                bException = true;
+                LogToFile.WriteLine(Ex.Message + ": Exception, run PELRAVEL Recovery failed.");
+            }
+            while (!bException)
             {
                 try
                 {
@@ -321,8 +329,9 @@ namespace UC_Dynamic
                             else
                             {
                                 LogToFile.WriteLine("Run PELRAVEL Recovery return false.");
+                                bException = true;
                             }
-                            // Either reply ends the wait, and no error box is shown for "false".
+                            // Either reply ends the wait; "false" shows the error box.
                             break;
                         }
                     }
@@ -348,8 +357,8 @@ namespace UC_Dynamic
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 LogToFile.WriteLine("No matter run PELRAVEL Recovery timeout or return value, recover UI.");
-                // An error box appears only on timeout or exception; a normal reply just hides the
-                // panel.
+                // An error box appears on timeout, exception or a "false" reply; "True" just hides
+                // the panel.
                 if (Count >= 20 || bException)
                 {
                     MessageBox.Show("Failed to enter the PELRAVEL Recovery of WinPE. Please check if there is an update of PELRAVEL Center. If yes, please update the PELRAVEL Center and try it again.");
