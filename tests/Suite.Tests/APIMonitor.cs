@@ -57,6 +57,31 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Stops_waiting_for_a_gpu_helper_that_never_opens_its_pipe()
+        {
+            const string monitorKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\Component\Monitor";
+            C_Registry.RootKey = Registry.CurrentUser;
+            C_Registry.RootPath = @"SOFTWARE\SuiteTests\" + Guid.NewGuid().ToString("N");
+            C_Registry.SetKeyValue(@"Component\Monitor\", "OnOff", "1", RegistryValueKind.DWord);
+            Registry.SetValue(monitorKey, "OnOff", 1, RegistryValueKind.DWord);
+            try
+            {
+                var aiTops = new AITops();
+                var client = new Thread(() => aiTops.StartClient()) { IsBackground = true };
+                client.Start();
+                // The client is waiting for NVMLPipe1, which no helper opens here; a stop must
+                // still be seen.
+                Thread.Sleep(1500);
+                aiTops._running = false;
+                Assert.True(client.Join(15000));
+            }
+            finally
+            {
+                Registry.LocalMachine.OpenSubKey(@"SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\Component\Monitor", true)?.DeleteValue("OnOff", false);
+            }
+        }
+
+        [Fact]
         public void Reads_the_ai_tables_by_name()
         {
             string gpuTable = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Data\GPUAITops.txt");
