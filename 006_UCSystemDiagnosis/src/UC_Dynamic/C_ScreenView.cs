@@ -48,13 +48,15 @@ namespace UC_Dynamic
                 In_Window.WindowStartupLocation = WindowStartupLocation.Manual;
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    // Centring uses ActualWidth and ActualHeight, so it only places the window
-                    // correctly once the window has been laid out. Passing (0,0) means centre, so
+                    // Centring uses ActualWidth and ActualHeight once the window has been laid
+                    // out, and the set Width and Height before that. Passing (0,0) means centre, so
                     // the window can never be explicitly placed at the origin.
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
