@@ -62,13 +62,16 @@ namespace UC_Live_Update
             {
                 In_Window.WindowStartupLocation = WindowStartupLocation.Manual;
                 // (0, 0) means centre, so a top-left corner of exactly 0,0 cannot be requested.
-                // Centring uses ActualWidth and ActualHeight, which stay 0 until layout has run.
+                // Centring uses ActualWidth and ActualHeight, which stay 0 until layout has run,
+                // so before that the set Width and Height are used instead.
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
