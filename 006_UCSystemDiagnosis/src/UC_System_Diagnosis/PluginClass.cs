@@ -131,12 +131,12 @@ namespace UC_System_Diagnosis
 
 
                 List<ResourceDictionary> MergedDictionaries_Remove = new List<ResourceDictionary>();
-                // A dictionary with no Source throws here and ends the scan early. Entries already
-                // collected are still removed below.
+                // Dictionaries without a Source are skipped.
                 try
                 {
                     foreach (ResourceDictionary resource in Application.Current.Resources.MergedDictionaries)
                     {
+                        if (resource.Source == null) continue;
                         WriteLog("UC_NB_System Diagnosis", "Log", "MainEntry", resource.Source.ToString());
                         // Matches are collected first and removed afterwards, because removing
                         // while enumerating MergedDictionaries would throw.
