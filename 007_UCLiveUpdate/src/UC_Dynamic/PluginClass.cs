@@ -94,7 +94,7 @@ namespace UC_Dynamic
             {
                 // Only the dictionaries loaded from this plug-in's assembly are removed; the
                 // host's own dictionaries stay.
-                if (DictionaryResource.Source.ToString().Contains(@"pack://application:,,,/UC_NB_Live Update;Component/"))
+                if (DictionaryResource.Source != null && DictionaryResource.Source.ToString().Contains(@"pack://application:,,,/UC_NB_Live Update;Component/"))
                     ListResource.Add(DictionaryResource);
             }
 
