@@ -1051,7 +1051,10 @@ namespace UC_Dynamic
         private void Btn_Scan_Click(object sender, RoutedEventArgs e)
         {
             this.tblk_netErrorMsg.Text = "";
-            Thread_Scan = new Thread(new ThreadStart(ScanUpdate));
+            if (Thread_Scan == null || Thread_Scan.IsAlive == false)
+            {
+                Thread_Scan = new Thread(new ThreadStart(ScanUpdate));
+            }
             this.IsScaning = true;
 
             if (Thread_Scan != null && !Thread_Scan.IsAlive && Thread_Scan.ThreadState == System.Threading.ThreadState.Unstarted)
@@ -1097,8 +1100,7 @@ namespace UC_Dynamic
             }
             else
             {
-                Thread_Scan.Interrupt();
-                Thread_Scan.Start();
+                Helpers.Log("Scan is already running.");
             }
         }
 
