@@ -1063,7 +1063,7 @@ namespace UC_Dynamic
                                 Panel.SetZIndex(myTextblock, 1);
                                 Cv_Wlan_Graphic.Children.Add(myTextblock);
                             }
-                            else if (bt_Wlan_50.IsChecked.Value && (_BSS.uCenterFreq > 5000 && _BSS.uCenterFreq < 6000))
+                            else if (bt_Wlan_50.IsChecked.Value && (_BSS.uCenterFreq > 5000 && _BSS.uCenterFreq < 5925))
                             {
                                 //WLAN 5GHz
                                 UInt32 uChannelNumber = _BSS.uChannelNumber;
