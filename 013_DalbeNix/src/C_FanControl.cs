@@ -854,7 +854,7 @@ namespace DalbeNix
         internal bool GetFanControl(ref byte iMode)
         {
             bool result = false;
-            result = true;
+            result = false;
             DataCenter.bIsMonitorRun = false;
             System.Threading.Thread.CurrentThread.Join(300);
 
@@ -877,7 +877,7 @@ namespace DalbeNix
                         }
                         if (DataCenter.MutexStatus == DataCenter.WAIT_OBJECT_0 || DataCenter.MutexStatus == DataCenter.WAIT_ABANDONED)
                         {
-                            result &= device_EAC8.FanControl.Get_FanConfigure();
+                            result = device_EAC8.FanControl.Get_FanConfigure();
                             System.Threading.Thread.CurrentThread.Join(50);
                             result &= device_EAC8.FanControl.Get_FanTemperatureConfigure();
                             System.Threading.Thread.CurrentThread.Join(50);
@@ -973,6 +973,7 @@ namespace DalbeNix
             bool bResult = true;
             if (DataCenter.FwVersion_Current >= 22112300)
             {
+                bResult = false;
                 DataCenter.bIsMonitorRun = false;
                 System.Threading.Thread.CurrentThread.Join(300);
                 try
