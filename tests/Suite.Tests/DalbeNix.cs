@@ -98,5 +98,15 @@ namespace Suite.Tests
             Assert.Equal("1", Encoding.UTF8.GetString(plugin.Transfer_Command(DalbeNix.DataCenter.CMD_Service_Monitor)));
             Assert.Equal("31;35;0;0;1200;0;0;0;0;0;0;60;", Encoding.UTF8.GetString(plugin.Transfer_Command(new byte[] { 1, 0 })));
         }
+
+        [Fact]
+        public void Fan_board_start_returns_when_the_shared_mutex_could_not_be_made()
+        {
+            var fans = new DalbeNix.C_FanControl();
+            DalbeNix.DataCenter.IntPtr_MCU = IntPtr.Zero;
+            var start = System.Threading.Tasks.Task.Run(() => fans.Init());
+            Assert.True(start.Wait(5000));
+            Assert.False(fans.init);
+        }
     }
 }
