@@ -1032,6 +1032,8 @@ namespace API_Base_Module
                         var InvokeResults = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Get_EC_Value, 1, new byte[6]);
                         if (InvokeResults.InvokeMethodResult && InvokeResults.Flag > 0)
                             ecValue = InvokeResults.Data[0];
+                        else
+                            return;
                         if (ecValue == 0xFF)
                             return;
                         // 0xEF clears bit 4 only. For example, 0x37 & 0xEF = 0x27.
@@ -1815,6 +1817,8 @@ namespace API_Base_Module
                     var InvokeResults = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Get_EC_Value, 1, new byte[6]);
                     if (InvokeResults.InvokeMethodResult && InvokeResults.Flag > 0)
                         ecValue = InvokeResults.Data[0];
+                    else
+                        return;
                     ecValue &= 0xDF;
                     var ResultTemp = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC_Value, 0x2E, new byte[] { (byte)ecValue });
                     if (!ResultTemp.InvokeMethodResult || ResultTemp.Flag <= 0)
@@ -1826,6 +1830,8 @@ namespace API_Base_Module
                 var InvokeResults = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Get_EC_Value, 1, new byte[6]);
                 if (InvokeResults.InvokeMethodResult && InvokeResults.Flag > 0)
                     ecValue = InvokeResults.Data[0];
+                else
+                    return;
                 ecValue |= 0x20;
                 var ResultTemp = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC_Value, 0x2E, new byte[] { (byte)ecValue });
                 if (!ResultTemp.InvokeMethodResult || ResultTemp.Flag <= 0)
