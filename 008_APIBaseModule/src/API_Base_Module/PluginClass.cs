@@ -341,34 +341,40 @@ namespace API_Base_Module
                     if (!isResume)
                     {
                         isResume = true;
-                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "isResume", (int)2, RegistryValueKind.DWord);
-                        UserScenario.ResumeAutomatic();
-                        DataCenter._generalSettings.ResumeAutomatic();
-                        if (System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus == PowerLineStatus.Online)
+                        try
                         {
-                            foreach (var item in Process.GetProcessesByName("CalvaRo"))
+                            C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "isResume", (int)2, RegistryValueKind.DWord);
+                            UserScenario.ResumeAutomatic();
+                            DataCenter._generalSettings.ResumeAutomatic();
+                            if (System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus == PowerLineStatus.Online)
                             {
-                                item.Kill();
-                            }
-                        }
-                        else
-                        {
-                            bool isSupport = CheckAdapterStatus();
-                            if (!isSupport)
-                            {
-                                int ret = -1;
-                                bool HasExited = false;
-                                NativeNamedPipeClient.RunExecutableByService(new ProcessStartInfo()
+                                foreach (var item in Process.GetProcessesByName("CalvaRo"))
                                 {
-                                    FileName = DataCenter.PlatformInfo.Path_Root + "CalvaRo.exe",
-                                }, out ret, out HasExited);
+                                    item.Kill();
+                                }
                             }
+                            else
+                            {
+                                bool isSupport = CheckAdapterStatus();
+                                if (!isSupport)
+                                {
+                                    int ret = -1;
+                                    bool HasExited = false;
+                                    NativeNamedPipeClient.RunExecutableByService(new ProcessStartInfo()
+                                    {
+                                        FileName = DataCenter.PlatformInfo.Path_Root + "CalvaRo.exe",
+                                    }, out ret, out HasExited);
+                                }
 
+                            }
+                            // The nulls simulate a battery report, so AC and battery policy are
+                            // re-evaluated after resume.
+                            AggregateBattery_ReportUpdated(null, null);
                         }
-                        // The nulls simulate a battery report, so AC and battery policy are
-                        // re-evaluated after resume.
-                        AggregateBattery_ReportUpdated(null, null);
-                        isResume = false;
+                        finally
+                        {
+                            isResume = false;
+                        }
                         //比電腦解鎖略慢一步
                         if (C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "Intelligent") == 2)
                         {
