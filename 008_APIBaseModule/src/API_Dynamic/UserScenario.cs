@@ -2394,6 +2394,7 @@ namespace API_Dynamic
 
                             if (!tf)
                             {
+                                seting_UserScenarioMode = false;
                                 return;
                             }
                             if ((u3DataD4 & 16u) != 16u)
