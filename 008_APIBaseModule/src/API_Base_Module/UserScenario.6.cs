@@ -199,7 +199,7 @@ namespace API_Base_Module
                             IXTERIO.WmiAcpiLib2.InvokeResults results = DataCenter._wmiAcpiLib2.InvokeWmiMethod(IXTERIO.WmiAcpiLib2.Methods.Get_Data, (byte)0x01, new byte[3]);
                             byte data = 0x00;
                             if (results.InvokeMethodResult && results.Flag > 0) { data = results.Data[0]; }
-                            if (data.GetBit(4) == false)
+                            if (results.InvokeMethodResult && results.Flag > 0 && data.GetBit(4) == false)
                             {
                                 data = data.SetBit(4, true);
                                 IXTERIO.WmiAcpiLib2.InvokeResults result;

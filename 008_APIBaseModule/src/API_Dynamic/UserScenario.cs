@@ -2376,9 +2376,8 @@ namespace API_Dynamic
                             {
                                 testbyte = getResult.Data[0];
                             }
-                            // If the v2 read failed, testbyte is 0 and the write sets only bit 4,
-                            // which also clears the other bits of 0xD4.
-                            if (!testbyte.GetBit(4))
+                            // If the v2 read failed, nothing is written.
+                            if (getResult.InvokeMethodResult && getResult.Flag > 0 && !testbyte.GetBit(4))
                             {
                                 testbyte = testbyte.SetBit(4, true);
                                 var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC, 0xD4, new byte[1] { testbyte });
