@@ -399,7 +399,7 @@ namespace UC_Dynamic
                 BindingData.TargetFeatures = EnumFeatures.VGA_Information;
                 BindingData.TargetArrayIndex = i;
                 BindingData.Title = Application.Current.TryFindResource("T_VGA_Information") as string;
-                BindingData.CurValue = DataCenter.VGA_Engine.VGA_Info[i].Vender == VGA_Vender.Nvidia ? "NVIDIA" : "AMD";
+                BindingData.CurValue = i < DataCenter.VGA_Engine.VGA_Info.Length && DataCenter.VGA_Engine.VGA_Info[i].Vender == VGA_Vender.Nvidia ? "NVIDIA" : "AMD";
                 AddBindingData(BindingData);
 
                 BindingData = new BindingStruct_Commands();
