@@ -312,7 +312,7 @@ namespace UC_Dynamic
           DataCenter.GPU_TotalCounts = DataCenter.VGA_Engine.AdapterCounts;
 
           ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_GetSupportExtVGA);
-          if (ByteBuffer.Length >= 2)
+          if (ByteBuffer != null && ByteBuffer.Length >= 2)
           {
             DataCenter.SupportExVGA = ByteBuffer[0];
             DataCenter.SupportExVGA_OC_Silent_Button = ByteBuffer[1];

@@ -108,7 +108,7 @@ namespace UC_Monitor
 				Byte[] rev = C_Client.SendData(DataCenter.ComponentID, 9999, DataCenter.CMD_CommonEngine_GetAMDNPUInfo);
 				// A first byte of 100 or less counts as an AMD AI processor being present; any
 				// larger value turns the AI-processor layout off.
-				if (rev[0] <= 100)
+				if (rev != null && rev[0] <= 100)
 				{
 					DataCenter.SupportNPU = true;
 				}

@@ -415,7 +415,7 @@ namespace UC_Monitor
                     ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_GetSupportExtVGA);
                     // The extended-graphics reply is only used when it carries at least two bytes:
                     // feature support first, then OC/Silent button support.
-                    if (ByteBuffer.Length >= 2)
+                    if ((ByteBuffer != null) && (ByteBuffer.Length >= 2))
                     {
                         DataCenter.SupportExVGA = ByteBuffer[0];
                         DataCenter.SupportExVGA_OC_Silent_Button = ByteBuffer[1];
@@ -428,7 +428,7 @@ namespace UC_Monitor
                 while (bTryLoop)
                 {
                     ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_Data_Cur);
-                    if (ByteBuffer.Length > 1)
+                    if ((ByteBuffer != null) && (ByteBuffer.Length > 1))
                     {
                         DataCenter.SM_CC_Engine = EX_JSON.JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(ByteBuffer));
                         if (DataCenter.SM_CC_Engine == null)

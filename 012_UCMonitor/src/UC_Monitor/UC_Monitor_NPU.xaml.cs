@@ -450,7 +450,7 @@ namespace UC_Monitor
 
                     ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_GetSupportExtVGA);
                     // Both bytes are read, so at least two are required.
-                    if (ByteBuffer.Length >= 2)
+                    if (ByteBuffer != null && ByteBuffer.Length >= 2)
                     {
                         DataCenter.SupportExVGA = ByteBuffer[0];
                         DataCenter.SupportExVGA_OC_Silent_Button = ByteBuffer[1];
