@@ -845,7 +845,7 @@ namespace UC_Dynamic
                 // The CPU dial is left unchanged while the first CPU ratio reads 0.
                 if (DataCenter.SM_CC_Engine.CurCPURatio[0] != 0)
                 {
-                  Pie_1._progress.Value = Math.Round(Convert.ToDouble(DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio, DataCenter.TheCulture) * 360);
+                  Pie_1._progress.Value = (DataCenter.SM_CC_Engine.HWCPUClock > 0 && DataCenter.SM_CC_Engine.MaxTruboRatio > 0) ? Math.Round(Convert.ToDouble(DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio, DataCenter.TheCulture) * 360) : 0;
                   Pie_1._text_value.Text = DataCenter.SM_CC_Engine.CurFreqency.ToString("0", DataCenter.TheCulture);
                 }
               }
@@ -927,7 +927,7 @@ namespace UC_Dynamic
                 }
                 Pie_1._progress.Value = Math.Round((DataCenter.SM_CC_Engine.CPUusage[0] * 360.0) / 100.0);
                 Pie_1._text_value.Text = DataCenter.SM_CC_Engine.CPUusage[0].ToString("0", DataCenter.TheCulture);
-                double cpufrequency = (DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio) * 360;
+                double cpufrequency = (DataCenter.SM_CC_Engine.HWCPUClock > 0 && DataCenter.SM_CC_Engine.MaxTruboRatio > 0) ? (DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio) * 360 : 0;
                 Pie_2._progress.Value = Math.Round(cpufrequency);
                 Pie_2._text_value.Text = DataCenter.SM_CC_Engine.CurFreqency.ToString("0", DataCenter.TheCulture);
                 // The Celsius value here comes from DataCenter.CPU_TempC, while the Fahrenheit

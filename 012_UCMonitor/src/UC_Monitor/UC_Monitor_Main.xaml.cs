@@ -1549,7 +1549,7 @@ namespace UC_Monitor
                             }
                             if ((DataCenter.SM_CC_Engine != null) && (DataCenter.SM_CC_Engine.CurCPURatio[0] > 0.0f))
                             {
-                                double div = Convert.ToDouble((DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio), DataCenter.TheCulture);
+                                double div = (DataCenter.SM_CC_Engine.HWCPUClock > 0 && DataCenter.SM_CC_Engine.MaxTruboRatio > 0) ? Convert.ToDouble((DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio), DataCenter.TheCulture) : 0;
                                 double value = (div * 360);
                                 // A computed angle of exactly 0 is replaced by 0.5, so the pie
                                 // value is never exactly zero.
@@ -1691,9 +1691,9 @@ namespace UC_Monitor
                                     }
                                 }
 
-                                // This runs on every call, not just refresh passes. Any of the
-                                // three divisors being zero gives infinity or NaN here.
-                                double div = (DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio);
+                                // This runs on every call, not just refresh passes. A zero
+                                // HWCPUClock or MaxTruboRatio gives 0 here.
+                                double div = (DataCenter.SM_CC_Engine.HWCPUClock > 0 && DataCenter.SM_CC_Engine.MaxTruboRatio > 0) ? (DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio) : 0;
                                 double value1 = (div * 360);
                                 if (value1 == 0)
                                 {

@@ -1729,7 +1729,7 @@ namespace UC_Monitor
                                 // positive; otherwise the last value stays.
                                 if (DataCenter.SM_CC_Engine.CurCPURatio[0] > 0)
                                 {
-                                    double angle = Convert.ToDouble(DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio, DataCenter.TheCulture) * 360;
+                                    double angle = (DataCenter.SM_CC_Engine.HWCPUClock > 0 && DataCenter.SM_CC_Engine.MaxTruboRatio > 0) ? Convert.ToDouble(DataCenter.SM_CC_Engine.CurFreqency / DataCenter.SM_CC_Engine.HWCPUClock / DataCenter.SM_CC_Engine.MaxTruboRatio, DataCenter.TheCulture) * 360 : 0;
                                     if (angle == 0)
                                     {
                                         angle = 0.5;
