@@ -783,7 +783,7 @@ namespace UC_Monitor
                                         AddMonitorBindingData(BindingData);
                                     }
                                 }
-                                else if (strTempFanID.Contains("SYS"))
+                                else if (strTempFanID.Contains("SYS") || strTempFanID.Contains("EXT"))
                                 {
                                     if (DataCenter.SM_CC_Engine.CurFanSpeed[i] > 0 || DataCenter.bDisplay)
                                     {
