@@ -87,6 +87,25 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void A_failed_EC_read_on_leaving_turbo_releases_the_scenario_switch_guard()
+        {
+            // Here the firmware has no WMI methods, so the EC is read over the service pipe, which
+            // does not answer.
+            DataCenter._wmiAcpiLib2 = new IXTERIO.WmiAcpiLib2();
+            UserScenario.Support_TDP = false;
+            UserScenario.Scenario_Info = new Scenario_Index { Index = 3 };
+            try
+            {
+                UserScenario.SetScenarioMode("{\"Index\":1}");
+                Assert.False(UserScenario.seting_UserScenarioMode);
+            }
+            finally
+            {
+                UserScenario.seting_UserScenarioMode = false;
+            }
+        }
+
+        [Fact]
         public void Data_commands_after_the_start_unknown_ones_get_an_empty_reply()
         {
             SetInitialized(true);
