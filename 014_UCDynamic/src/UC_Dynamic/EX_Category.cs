@@ -140,11 +140,11 @@ namespace UC_Dynamic
                     {
                         for (int j = 0; j < Select_PlatformData[i].List_CategoryData.Count; j++)
                         {
-                            // A new merged entry is added only while the merged list is shorter
-                            // than this group's category list, so the first selected group sets
-                            // the order and names. Later groups only add entries where they have
-                            // more categories than any group before them.
-                            if (List_CategoryData.Count < Select_PlatformData[i].List_CategoryData.Count)
+                            // A new merged entry is added only while the merged list has no
+                            // entry j yet, so the first selected group sets the order and names.
+                            // Later groups only add entries where they have more categories than
+                            // any group before them.
+                            if (List_CategoryData.Count <= j)
                             {
                                 int iNew = List_CategoryData.Count;
                                 List_CategoryData.Add(new CategoryDataV1.PlatformData.CategoryData());
