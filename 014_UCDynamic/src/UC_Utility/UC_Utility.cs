@@ -80,20 +80,22 @@ namespace UC_Utility
             if (enable)
             {
                 IInputElement focusElement = null;
+                DependencyPropertyChangedEventHandler visibleHandler = (o, ea) =>
+                {
+                    if (popup.Child.IsVisible)
+                    {
+                        // Record whatever held focus before moving it into the popup, so that
+                        // Closed can hand focus back to it.
+                        focusElement = Keyboard.FocusedElement;
+                        Keyboard.Focus(popup.Child);
+                    }
+                };
                 popup.Loaded += (sender, args) =>
                 {
                     // Child不能获取焦点，KeyboardNavigation.DirectionalNavigation="Cycle"和KeyboardNavigation.TabNavigation="Cycle"无效
                     popup.Child.Focusable = true;
-                    popup.Child.IsVisibleChanged += (o, ea) =>
-                    {
-                        if (popup.Child.IsVisible)
-                        {
-                            // Record whatever held focus before moving it into the popup, so that
-                            // Closed can hand focus back to it.
-                            focusElement = Keyboard.FocusedElement;
-                            Keyboard.Focus(popup.Child);
-                        }
-                    };
+                    popup.Child.IsVisibleChanged -= visibleHandler;
+                    popup.Child.IsVisibleChanged += visibleHandler;
                 };
 
                 // Return focus to the element that held it before the popup's content became
