@@ -54,23 +54,23 @@ namespace UC_Dynamic
 
         private string _DisplayStr = "";
         /// <summary>
-        /// Equals on the stored string throws if it is null, so these string setters must not be
-        /// given null first. StatusStr uses != and accepts null.
+        /// string.Equals also copes with a null stored string, so these string setters accept
+        /// null, as StatusStr does.
         /// </summary>
-        public string DisplayStr { get { return _DisplayStr; } set { if (!_DisplayStr.Equals(value)) { _DisplayStr = value; NotifyPropertyChanged("DisplayStr"); } } }
+        public string DisplayStr { get { return _DisplayStr; } set { if (!string.Equals(_DisplayStr, value)) { _DisplayStr = value; NotifyPropertyChanged("DisplayStr"); } } }
 
         private string _VerStr = "";
-        public string VerStr { get { return _VerStr; } set { if (!_VerStr.Equals(value)) { _VerStr = value; NotifyPropertyChanged("VerStr"); } } }
+        public string VerStr { get { return _VerStr; } set { if (!string.Equals(_VerStr, value)) { _VerStr = value; NotifyPropertyChanged("VerStr"); } } }
 
         private string _DescStr = "";
-        public string DescStr { get { return _DescStr; } set { if (!_DescStr.Equals(value)) { _DescStr = value; NotifyPropertyChanged("DescStr"); } } }
+        public string DescStr { get { return _DescStr; } set { if (!string.Equals(_DescStr, value)) { _DescStr = value; NotifyPropertyChanged("DescStr"); } } }
 
         private string _Btn_DisplayStr = "";
-        public string Btn_DisplayStr { get { return _Btn_DisplayStr; } set { if (!_Btn_DisplayStr.Equals(value)) { _Btn_DisplayStr = value; NotifyPropertyChanged("Btn_DisplayStr"); } } }
+        public string Btn_DisplayStr { get { return _Btn_DisplayStr; } set { if (!string.Equals(_Btn_DisplayStr, value)) { _Btn_DisplayStr = value; NotifyPropertyChanged("Btn_DisplayStr"); } } }
 
         private string _StatusStr = "";
         /// <summary>
-        /// Compared with != so null is allowed, unlike the other string properties.
+        /// Compared with != so null is allowed, like the other string properties.
         /// </summary>
         public string StatusStr { get { return _StatusStr; } set { if (_StatusStr != value) { _StatusStr = value; NotifyPropertyChanged("StatusStr"); } } }
 
