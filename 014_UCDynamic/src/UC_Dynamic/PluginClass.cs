@@ -270,7 +270,7 @@ namespace UC_Dynamic
                             while (true)
                             {
                                 byte[] bData = C_Client.SendData(9999, btmp);
-                                if (bData.Length > 1)
+                                if (bData?.Length > 1)
                                 {
                                     btmp = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x00, 0x00, 0x08, 0x01 };
                                     foreach (string item in DataCenter.List_ActionCMD)

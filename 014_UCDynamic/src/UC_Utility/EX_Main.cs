@@ -1925,7 +1925,7 @@ namespace UC_Utility
             // unload began. On timeout it only logs and leaves sdkRecoveryPending set.
             while (RecoveryTimer.ElapsedMilliseconds < 120000 && unloadTimer.ElapsedMilliseconds < 150000)
             {
-                if (C_Client.SendData(9999, CMD_QuerySdkStatus).Length > 1)
+                if (C_Client.SendData(9999, CMD_QuerySdkStatus)?.Length > 1)
                 {
                     foreach (string ActionCMD in DataCenter.List_ActionCMD)
                     {
