@@ -168,8 +168,18 @@ namespace UC_Dynamic
                 }));
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                C_Log.Print(ex.Message);
+                DataCenter._MainUI.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    if (DataCenter.Storyboard_LoadingTransform != null)
+                    {
+                        DataCenter._MainUI.Grid_Loading_Mask.Visibility = Visibility.Collapsed;
+                        DataCenter.Storyboard_LoadingTransform.Stop();
+                        DataCenter.Storyboard_LoadingTransform.Remove();
+                    }
+                }));
             }
         }
 
