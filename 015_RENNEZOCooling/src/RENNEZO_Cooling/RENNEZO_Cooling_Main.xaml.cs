@@ -217,7 +217,7 @@ namespace RENNEZO_Cooling
             for (int iTimes = 0; iTimes <= 10 && !DataCenter.SM_CC_Engine_Ready; iTimes++)
             {
                 byte[] ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_Data_Cur);
-                if (ByteBuffer.Length > 1)
+                if (ByteBuffer != null && ByteBuffer.Length > 1)
                 {
                     Struct_CC_Engine Engine = EX_JSON.JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(ByteBuffer));
                     if (Engine != null)
@@ -236,7 +236,7 @@ namespace RENNEZO_Cooling
             }
 
             byte[] Buffer = C_Client.SendData(9999, DataCenter.CMD_VGA_Engine_GetCurDataV2);
-            if (Buffer.Length > 1)
+            if (Buffer != null && Buffer.Length > 1)
             {
                 DataCenter.VGA_EngineV2 = EX_JSON.JSONDeSerializer<List<Struct_VGA_EngineV2>>(Encoding.UTF8.GetString(Buffer));
                 if (DataCenter.PlatformInfo.Graphics_CardSettings.Count < 100 && DataCenter.PlatformInfo.Graphics_CardSettings.Count != 0)

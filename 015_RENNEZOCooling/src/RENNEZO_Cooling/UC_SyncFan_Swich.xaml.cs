@@ -66,7 +66,7 @@ namespace RENNEZO_Cooling
                 Array.Resize<byte>(ref DataCenter.CMD_ActionData, 8 + BA_s.Length);
                 Array.Copy(BA_s, 0, DataCenter.CMD_ActionData, 8, BA_s.Length);
                 ByteBuffer = CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
-                if (ByteBuffer.Length == 1 && ByteBuffer[0] == 1)
+                if (ByteBuffer != null && ByteBuffer.Length == 1 && ByteBuffer[0] == 1)
                     DataCenter.Print("AI_Cooling SendData OK.");
             }
 

@@ -43,7 +43,7 @@ namespace UC_Dynamic
 				Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytes.Length);
 				Array.Copy(bytes, 0, DataCenter.CMD_ActionData, 8, bytes.Length);
 				ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_ActionData);
-				if (ByteBuffer.Length == 1 && ByteBuffer[0] == 1)
+				if (ByteBuffer != null && ByteBuffer.Length == 1 && ByteBuffer[0] == 1)
 				{
 					DataCenter._CC_Data.Print("AI_Cooling SendData OK.");
 				}
