@@ -145,7 +145,7 @@ namespace RENNEZO_Cooling
                             // value, so the array is left unchanged.
                             if (string.IsNullOrWhiteSpace(Text))
                             {
-                                ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_CurrentCPUTemp[0].ToString();
+                                ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_CurrentCPUTemp[0]) : DataCenter.AI_Cooling.Array_CurrentCPUTemp[0]).ToString();
                             }
                             else
                             {
@@ -194,7 +194,7 @@ namespace RENNEZO_Cooling
 
                             if (string.IsNullOrWhiteSpace(Text))
                             {
-                                ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_CurrentGPUTemp[0].ToString();
+                                ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_CurrentGPUTemp[0]) : DataCenter.AI_Cooling.Array_CurrentGPUTemp[0]).ToString();
                             }
                             else
                             {
@@ -280,7 +280,7 @@ namespace RENNEZO_Cooling
                         case "TextBox_CPUTemp":
                             if (string.IsNullOrWhiteSpace(Text))
                             {
-                                ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_CurrentCPUTemp[1].ToString();
+                                ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_CurrentCPUTemp[1]) : DataCenter.AI_Cooling.Array_CurrentCPUTemp[1]).ToString();
                             }
                             else
                             {
@@ -338,7 +338,7 @@ namespace RENNEZO_Cooling
 
                             if (string.IsNullOrWhiteSpace(Text))
                             {
-                                ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_CurrentGPUTemp[1].ToString();
+                                ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_CurrentGPUTemp[1]) : DataCenter.AI_Cooling.Array_CurrentGPUTemp[1]).ToString();
                             }
                             else
                             {
@@ -448,7 +448,7 @@ namespace RENNEZO_Cooling
                         case "TextBox_CPUTemp":
                             if (string.IsNullOrWhiteSpace(Text))
                             {
-                                ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_CurrentCPUTemp[2].ToString();
+                                ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_CurrentCPUTemp[2]) : DataCenter.AI_Cooling.Array_CurrentCPUTemp[2]).ToString();
                             }
                             else
                             {
@@ -497,7 +497,7 @@ namespace RENNEZO_Cooling
 
                             if (string.IsNullOrWhiteSpace(Text))
                             {
-                                ((TextBox)sender).Text = DataCenter.AI_Cooling.Array_CurrentGPUTemp[2].ToString();
+                                ((TextBox)sender).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.CToF(DataCenter.AI_Cooling.Array_CurrentGPUTemp[2]) : DataCenter.AI_Cooling.Array_CurrentGPUTemp[2]).ToString();
                             }
                             else
                             {

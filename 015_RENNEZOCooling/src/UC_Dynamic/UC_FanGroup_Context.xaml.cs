@@ -397,7 +397,7 @@ namespace UC_Dynamic
                 case "0":
                     if (string.IsNullOrWhiteSpace(text))
                     {
-                        (sender as TextBox).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][0].ToString();
+                        (sender as TextBox).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][0] * 9 / 5 + 32 : DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][0]).ToString();
                     }
                     else
                     {
@@ -457,7 +457,7 @@ namespace UC_Dynamic
                 case "2":
                     if (string.IsNullOrWhiteSpace(text))
                     {
-                        (sender as TextBox).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][2].ToString();
+                        (sender as TextBox).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][2] * 9 / 5 + 32 : DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][2]).ToString();
                     }
                     else
                     {
@@ -513,7 +513,7 @@ namespace UC_Dynamic
                 case "4":
                     if (string.IsNullOrWhiteSpace(text))
                     {
-                        (sender as TextBox).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][4].ToString();
+                        (sender as TextBox).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][4] * 9 / 5 + 32 : DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][4]).ToString();
                     }
                     else if (DataCenter.CurrentDegree_Temp == 1)
                     {
@@ -587,7 +587,7 @@ namespace UC_Dynamic
                 case "6":
                     if (string.IsNullOrWhiteSpace(text))
                     {
-                        (sender as TextBox).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][6].ToString();
+                        (sender as TextBox).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][6] * 9 / 5 + 32 : DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][6]).ToString();
                     }
                     else if (DataCenter.CurrentDegree_Temp == 1)
                     {
@@ -656,7 +656,7 @@ namespace UC_Dynamic
                 case "8":
                     if (string.IsNullOrWhiteSpace(text))
                     {
-                        (sender as TextBox).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][8].ToString();
+                        (sender as TextBox).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][8] * 9 / 5 + 32 : DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][8]).ToString();
                     }
                     else
                     {
@@ -728,7 +728,7 @@ namespace UC_Dynamic
                 case "10":
                     if (string.IsNullOrWhiteSpace(text))
                     {
-                        (sender as TextBox).Text = DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][10].ToString();
+                        (sender as TextBox).Text = (DataCenter.CurrentDegree_Temp == 1 ? DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][10] * 9 / 5 + 32 : DataCenter.AI_Cooling.Array_Group_FanCurve[igroup][10]).ToString();
                     }
                     else
                     {
