@@ -154,14 +154,17 @@ namespace UC_Dynamic
                 ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_REG_SetKeyValue);
 
                 // Twelve boxes hold three levels. Even indices are taken as temperatures and
-                // converted back to Celsius, so 122 becomes 50. Convert.ToInt16 throws on
-                // non-numeric text, and the throw leaves the wait cursor set.
+                // converted back to Celsius, so 122 becomes 50. Text that is not a whole number in
+                // the Int16 range is skipped, so the slot keeps its last stored value.
                 for (int k = 0; k < 12; k++)
                 {
+                    Int16 value;
+                    if (!Int16.TryParse(uC_FanGroup_Contexts[i].TextBox_FanCurve[k].Text, out value))
+                        continue;
                     if (k % 2 == 0)
-                        DataCenter.AI_Cooling.Array_Group_FanCurve[i][k] = (DataCenter.CurrentDegree_Temp == 1 ? ((Convert.ToInt16(uC_FanGroup_Contexts[i].TextBox_FanCurve[k].Text) - 32) * 5 / 9) : Convert.ToInt16(uC_FanGroup_Contexts[i].TextBox_FanCurve[k].Text));
+                        DataCenter.AI_Cooling.Array_Group_FanCurve[i][k] = (DataCenter.CurrentDegree_Temp == 1 ? ((value - 32) * 5 / 9) : value);
                     else
-                        DataCenter.AI_Cooling.Array_Group_FanCurve[i][k] = Convert.ToInt16(uC_FanGroup_Contexts[i].TextBox_FanCurve[k].Text);
+                        DataCenter.AI_Cooling.Array_Group_FanCurve[i][k] = value;
                 }
 
                 // Levels are sent up to FanControlCount, but only the first 12 entries (three
