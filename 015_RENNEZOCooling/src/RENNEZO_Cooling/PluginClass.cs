@@ -858,9 +858,6 @@ namespace RENNEZO_Cooling
                         byte[] C_Date = new byte[SourceData.Length - 8];
                         Array.Copy(SourceData, 8, C_Date, 0, C_Date.Length);
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(C_Date, 0);
-                        // This is called to refresh DisplayName[0] from the language resources
-                        // loaded so far.
-                        DisplayName();
 
                         try
                         {
@@ -956,6 +953,9 @@ namespace RENNEZO_Cooling
                         {
                             DataCenter.Print(E.Message.ToString());
                         }
+                        // Refreshes DisplayName[0] after the language dictionary is swapped, so
+                        // the name is looked up in the new language.
+                        DisplayName();
                     }
                     else
                     if (CS_CommonAPI.C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)

@@ -353,8 +353,6 @@ namespace UC_Dynamic
                         ByteData = new byte[SourceData.Length - 8];
                         Array.Copy(SourceData, 8, ByteData, 0, ByteData.Length);
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(ByteData, 0);
-                        // Refreshes DisplayName[0] so the title resource matches the new language.
-                        DisplayName();
                         try
                         {
                             int iResourceIndex = -1;
@@ -416,6 +414,9 @@ namespace UC_Dynamic
                             // the other log calls.
                             DataCenter._CC_Data.Print(ex.Message.ToString());
                         }
+                        // Refreshes DisplayName[0] after the language dictionary is swapped, so
+                        // the title resource matches the new language.
+                        DisplayName();
                     }
                     else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                     {
