@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Win32;
 using Xunit;
 
@@ -55,6 +56,14 @@ namespace Suite.Tests
                     baseKey.DeleteSubKeyTree(key);
                 }
             }
+        }
+
+        [Fact]
+        public void Stop_before_the_battery_timer_exists_does_not_throw()
+        {
+            // The service manager's stop, on a service whose start failed before its timers were made.
+            Type service = typeof(SCM_Service.AlroVio);
+            service.GetMethod("OnStop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Activator.CreateInstance(service), null);
         }
     }
 }
