@@ -630,6 +630,7 @@ namespace API_Dynamic
                 if (Fields.Length > 25)
                 {
                     FanCounts = int.Parse(Fields[25]);
+                    FanSettings = new VGA_FanSetting[0];
                     if (FanCounts > 0)
                     {
                         if (Fields.Length >= 26 + FanCounts * 2)
