@@ -256,6 +256,8 @@ namespace API_Engine
             {
                 try
                 {
+                    bool bZeroFrozr_Pass = bZeroFrozr_Change;
+                    bool bSmartFAN_Pass = bSmartFAN_Change;
                     for (int i = 0; i < DataCenter.PlatformInfo.Graphics_CardSettings.Count; i++)
                     {
                         switch (DataCenter.PlatformInfo.Graphics_CardSettings[i].Manufacturer)
@@ -276,7 +278,7 @@ namespace API_Engine
                                             {
                                                 // SnowCardIndexes latches the boost so full speed is
                                                 // written once rather than every tick. The latch is
-                                                // kept per NV card; the Change flags are engine-wide.
+                                                // kept per card; the Change flags are engine-wide.
                                                 // Raising both Change flags makes the first tick
                                                 // after the boost reapply zero mode or the curve.
                                                 if (SnowCardIndexes.Add(i))
@@ -365,12 +367,12 @@ namespace API_Engine
                                         {
                                             if (Fan_VeryCool_Status)
                                             {
-                                                if (!bSNOW_Change)
+                                                if (SnowCardIndexes.Add(i))
                                                 {
                                                     // Zero RPM is switched off before the full-speed
                                                     // write, but only when the card supports it and no
                                                     // zero-mode change is pending.
-                                                    if (DataCenter.PlatformInfo.Graphics_CardSettings[i].bSupportZero && !bZeroFrozr_Change) EX_ADLX.ADLX_SetZeroRPM(ArrCurDataV2[i].SDKIndex, 0);
+                                                    if (DataCenter.PlatformInfo.Graphics_CardSettings[i].bSupportZero && !bZeroFrozr_Pass) EX_ADLX.ADLX_SetZeroRPM(ArrCurDataV2[i].SDKIndex, 0);
                                                     bSNOW_Change = true;
                                                     bSmartFAN_Change = true;
                                                     bZeroFrozr_Change = true;
@@ -387,7 +389,7 @@ namespace API_Engine
                                                 // switch says.
                                                 if (!DataCenter.PlatformInfo.Graphics_CardSettings[i].bSupportZero || (DataCenter.PlatformInfo.Graphics_CardSettings[i].bSupportZero && bZeroFrozr_Switch))
                                                 {
-                                                    if (bZeroFrozr_Change)
+                                                    if (bZeroFrozr_Pass)
                                                     {
                                                         C_Log.Print("  Switch zero frozr = on.");
                                                         EX_ADLX.ADLX_SetZeroRPM(ArrCurDataV2[i].SDKIndex, 1);
@@ -395,7 +397,7 @@ namespace API_Engine
                                                 }
                                                 else
                                                 {
-                                                    if (bSmartFAN_Change)
+                                                    if (bSmartFAN_Pass)
                                                     {
                                                         C_Log.Print("  Switch zero frozr = off.");
                                                         bSmartFAN_Change = false;
@@ -414,7 +416,7 @@ namespace API_Engine
                                             }
                                             if (!Fan_VeryCool_Status)
                                             {
-                                                if (bSNOW_Change)
+                                                if (SnowCardIndexes.Remove(i))
                                                 {
                                                     bSNOW_Change = false;
                                                     // After a boost, zero RPM is restored only for a
