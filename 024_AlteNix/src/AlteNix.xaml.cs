@@ -78,9 +78,9 @@ namespace AlteNix
                 // The first reply byte carries two facts: 1 means a boost is running, and any
                 // non-zero value means the cooler is supported. For example, 2 gives supported but
                 // idle, and 0 gives unsupported and idle.
-                bool bSnow_Status = (ret_Data[0] == 1 ? true : false);
+                bool bSnow_Status = (ret_Data.Length != 0 && ret_Data[0] == 1 ? true : false);
 
-                bCooler_Support = (ret_Data[0] == 0 ? false : true);
+                bCooler_Support = (ret_Data.Length == 0 || ret_Data[0] == 0 ? false : true);
 
 
                 // This line touches a WPF element directly, so MainEntry has to be called on the
@@ -258,6 +258,11 @@ namespace AlteNix
             while (DataCenter.IsRunning)
             {
                 byte[] ret_Data = CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_VGA_Engine_GetSnow);
+                if (ret_Data.Length == 0)
+                {
+                    Thread.Sleep(1000);
+                    continue;
+                }
 
                 bool bSnow_Status = (ret_Data[0] == 1 ? true : false);
 
