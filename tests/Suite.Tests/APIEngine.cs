@@ -142,6 +142,14 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void A_desktop_app_newer_in_an_earlier_part_is_supported()
+        {
+            var check = typeof(C_CC_Engine).GetMethod("UI_Support", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.True((bool)check.Invoke(new C_CC_Engine(), new object[] { "2.1.0.0" }));
+            Assert.False((bool)check.Invoke(new C_CC_Engine(), new object[] { "2.0.26.9" }));
+        }
+
+        [Fact]
         public void User_clocks_are_kept_for_the_next_start()
         {
             var plugin = Start(new Struct_PlatformInfo());
