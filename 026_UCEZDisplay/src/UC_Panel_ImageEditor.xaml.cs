@@ -433,12 +433,14 @@ namespace UC_EZ_Display
             {
                 System.Drawing.Bitmap sourceImage = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(FilePath);
                 // 裁切图片
+                IntPtr hBitmap = sourceImage.GetHbitmap();
                 CroppedBitmap croppedBitmap = new CroppedBitmap(
                         System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            sourceImage.GetHbitmap(),
+                            hBitmap,
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()), cropRect);
+                DeleteObject(hBitmap);
                 // Disposing the source first releases the lock FromFile holds on the input file.
                 sourceImage.Dispose();
 
