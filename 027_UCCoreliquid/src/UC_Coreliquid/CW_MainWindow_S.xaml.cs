@@ -1099,11 +1099,10 @@ namespace UC_Coreliquid
 		/// </summary>
 		internal static int FindFanPoint(int FanModeIndex, int CurFanIndex, int Count, Point CurPoint)
 		{
-			// Inverse of the CalculBallPoint mapping. Convert.ToByte rounds, and it throws for
-			// a pointer outside 0..255; the callers' empty catch swallows that, so the click then
-			// starts no drag.
-			byte MoveT = Convert.ToByte(CurPoint.X / 6.0);
-			byte MoveD = Convert.ToByte((315.0 - CurPoint.Y) / 3.15);
+			// Inverse of the CalculBallPoint mapping. Convert.ToByte rounds; a press left of or
+			// below the plot is taken as 0.
+			byte MoveT = Convert.ToByte(Math.Max(0.0, CurPoint.X / 6.0));
+			byte MoveD = Convert.ToByte(Math.Max(0.0, (315.0 - CurPoint.Y) / 3.15));
 			for (int i = 0; i < Count; i++)
 			{
 				// A press within 3 degrees and 3% of a point starts dragging it. The first
@@ -1295,7 +1294,7 @@ namespace UC_Coreliquid
 			}
 			// Raw position is turned into degrees and duty, then clamped to the fan's
 			// limits before the neighbour check.
-			MoveT = Convert.ToByte(CurPoint.X / 6.0);
+			MoveT = Convert.ToByte(Math.Max(0.0, CurPoint.X / 6.0));
 			if (MoveT > 100)
 			{
 				MoveT = 100;
@@ -1312,7 +1311,7 @@ namespace UC_Coreliquid
 			{
 				MoveT = minValue2;
 			}
-			MoveD = Convert.ToByte((315.0 - CurPoint.Y) / 3.15);
+			MoveD = Convert.ToByte(Math.Max(0.0, (315.0 - CurPoint.Y) / 3.15));
 			if (MoveD > 100)
 			{
 				MoveD = 100;

@@ -113,7 +113,7 @@ namespace UC_Coreliquid
 
                 // The plot is 600 px wide for 0..100 degrees, so 6 px per unit. For example, X =
                 // 300 gives T = 50. Convert.ToByte rounds to the nearest value.
-                MoveT = Convert.ToByte(CurPoint.X / 6);
+                MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 6));
                 if (MoveT > 100)
                     MoveT = 100;
                 else if (MoveT < 0)
