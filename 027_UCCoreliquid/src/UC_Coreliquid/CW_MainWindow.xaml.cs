@@ -315,6 +315,7 @@ namespace UC_Coreliquid
         private void btn_Cancel(object sender, RoutedEventArgs e)
         {
             Grid_PopNotSaveMessage.Visibility = Visibility.Collapsed;
+            MainData.sFanMode = "Customize";
             rdbCustomize.Checked -= rdbMode_Checked;
             rdbCustomize.IsChecked = true;
             rdbCustomize.Checked += rdbMode_Checked;
