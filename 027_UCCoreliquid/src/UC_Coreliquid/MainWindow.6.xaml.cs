@@ -100,11 +100,12 @@ namespace UC_Coreliquid
 
             if (buttonTag == "1") // upload image (already had file)
             {
-                // Only a .bmp copy is sent again here. A slot filled from another extension keeps
-                // its preview but is not re-uploaded.
-                if (File.Exists(pathtemp + index + ".bmp"))
+                // The stored picture for this slot is re-sent whatever extension it was saved
+                // with.
+                var stored = FindProfileImage(pathtemp, index);
+                if (stored != null)
                 {
-                    pathtemp = pathtemp + index + ".bmp";
+                    pathtemp = stored;
                     UploadProfile("Banner", pathtemp);
                 }
                 switch (index)
@@ -281,9 +282,10 @@ namespace UC_Coreliquid
             var pathtemp = BasePath + "\\LCD\\BannerH\\";
             if (buttonTag == "1") // upload image (already had file)
             {
-                if (File.Exists(pathtemp + index + ".bmp"))
+                var stored = FindProfileImage(pathtemp, index);
+                if (stored != null)
                 {
-                    pathtemp = pathtemp + index + ".bmp";
+                    pathtemp = stored;
                     UploadProfile("Banner", pathtemp);
                 }
                 switch (index)
