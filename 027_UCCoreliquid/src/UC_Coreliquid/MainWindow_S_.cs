@@ -598,10 +598,12 @@ namespace UC_Coreliquid
                             {
                                 case 1:
                                 case 3:
-                                    sFileName = (WrapPanelBannerH.Children[CurrentBannerIndex] as UserControl_ImageVideoH).FilePath;
+                                    if (CurrentBannerIndex < WrapPanelBannerH.Children.Count)
+                                        sFileName = (WrapPanelBannerH.Children[CurrentBannerIndex] as UserControl_ImageVideoH).FilePath;
                                     break;
                                 default:
-                                    sFileName = (WrapPanelBannerV.Children[CurrentBannerIndex] as UserControl_ImageVideoV).FilePath;
+                                    if (CurrentBannerIndex < WrapPanelBannerV.Children.Count)
+                                        sFileName = (WrapPanelBannerV.Children[CurrentBannerIndex] as UserControl_ImageVideoV).FilePath;
                                     break;
                             }
                             // Same swap as in the image branch, but here sFileName is passed to
