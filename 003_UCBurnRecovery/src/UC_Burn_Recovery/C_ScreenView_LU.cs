@@ -68,11 +68,13 @@ namespace UC_Burn_Recovery
                 if (In_Left == 0 && In_Top == 0)
                 {
                     // Centering uses ActualWidth and ActualHeight, which are only meaningful after
-                    // layout has run.
-                    if (!Double.IsNaN(In_Window.ActualWidth) && !Double.IsNaN(In_Window.ActualHeight)) //To avoid the size isn't intialize.
+                    // layout has run, so before that the set Width and Height are used instead.
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!Double.IsNaN(Temp_Width) && !Double.IsNaN(Temp_Height)) //To avoid the size isn't intialize.
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;  //Align horizontal at screen center.
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;  //Align vertical at screen center.
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;  //Align horizontal at screen center.
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;  //Align vertical at screen center.
                     }
                 }
                 else

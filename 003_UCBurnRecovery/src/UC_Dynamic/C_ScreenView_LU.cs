@@ -72,12 +72,14 @@ namespace UC_Dynamic
                 In_Window.WindowStartupLocation = WindowStartupLocation.Manual;
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    // ActualWidth and ActualHeight are only meaningful after layout, so centering
-                    // is skipped when they are unset.
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    // ActualWidth and ActualHeight are only meaningful after layout, so before
+                    // that the set Width and Height are used instead.
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - (In_Window.ActualWidth)) / 2;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - (In_Window.ActualHeight)) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - (Temp_Width)) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - (Temp_Height)) / 2;
                     }
                 }
                 else
