@@ -51,8 +51,8 @@ namespace UC_OLED_Care
         #region - TransferWindowPostion -
         /// <summary>
         /// The point (0,0) means centre, so a window can never be placed at the top-left corner on
-        /// purpose. Centring uses ActualWidth/ActualHeight, which stay 0 until layout has run, and
-        /// ignores the work area offset.
+        /// purpose. Centring uses ActualWidth/ActualHeight, or the set Width/Height until layout has
+        /// run, and ignores the work area offset.
         /// </summary>
         public static void TransferWindowPostion(System.Windows.Window In_Window, double In_Left = 0, double In_Top = 0)
         {
@@ -62,10 +62,12 @@ namespace UC_OLED_Care
 
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
