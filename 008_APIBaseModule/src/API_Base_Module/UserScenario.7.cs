@@ -254,9 +254,8 @@ namespace API_Base_Module
                     {
                         savedata = result.Data[0];
                     }
-                    // When the read fails savedata stays 0, so bit 4 is treated as clear and gets
-                    // written as 0x10 alone.
-                    if (!savedata.GetBit(4))
+                    // When the read fails, nothing is written.
+                    if (result.InvokeMethodResult && result.Flag > 0 && !savedata.GetBit(4))
                     {
                         savedata = savedata.SetBit(4, true);
 
@@ -574,8 +573,12 @@ namespace API_Base_Module
                 {
                     byt = rlt.Data[0];
                     // Clearing bit 7 of 0xD4 returns fans to the automatic curve. If the read
-                    // fails, a 0 is written instead.
+                    // fails, nothing is written.
                     byt = byt.SetBit(7, false);
+                }
+                else
+                {
+                    return;
                 }
 
                 var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_data_memory_address, 0xd4, new byte[] { byt });
@@ -640,7 +643,7 @@ namespace API_Base_Module
                     channel = 0x02;
                 }
                 // The channel is 1 for the CPU and 2 for the GPU. Bytes 1–6 of the read block are
-                // the curve points. On a read failure the unmodified buffer is written.
+                // the curve points. On a read failure nothing is written.
                 var getResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Get_fan_adv, channel, new byte[8]);
                 if (getResult.InvokeMethodResult && getResult.Flag > 0)
                 {
@@ -654,6 +657,7 @@ namespace API_Base_Module
                 else
                 {
                     Console.WriteLine(string.Format("Failed to read data by Get_Fan({0}) method. ", channel) + getResult.Message);
+                    return;
                 }
 
                 var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_fan_adv, channel, getResult.Data);
@@ -669,6 +673,10 @@ namespace API_Base_Module
                     byt = rlt.Data[0];
                     // Setting bit 7 of 0xD4 enables the advanced curve that was just written.
                     byt = byt.SetBit(7, true);
+                }
+                else
+                {
+                    return;
                 }
 
                 var setResult2 = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_data_memory_address, 0xd4, new byte[] { byt });
@@ -805,9 +813,13 @@ namespace API_Base_Module
                             byt = byt.SetBit(7, false);
                         }
                     }
+                    else
+                    {
+                        return;
+                    }
 
-                    // The read-modify-write changes only bit 7 of 0x98. If the read fails, 0 or
-                    // 0x80 is written, which zeroes the other bits.
+                    // The read-modify-write changes only bit 7 of 0x98. If the read fails, nothing
+                    // is written.
                     var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_data_memory_address, 0x98, new byte[] { byt });
                     if (!setResult.InvokeMethodResult || setResult.Flag <= 0)
                     {

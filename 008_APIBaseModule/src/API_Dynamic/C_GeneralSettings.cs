@@ -526,10 +526,11 @@ namespace API_Dynamic
                         {
                             enableOD_flag = ret.Data[0];
                         }
+                        else
+                            return;
 
                         // A read of 255 (all bits set) is treated as invalid and aborts the write.
-                        // A failed F_GetFeatures call leaves the flag at 0, which does not abort,
-                        // so 0x10 alone would be written.
+                        // A failed F_GetFeatures call aborts it too.
                         if (enableOD_flag == 255)
                             return;
 
@@ -569,9 +570,10 @@ namespace API_Dynamic
                         {
                             enableOD_flag = ret.Data[0];
                         }
+                        else
+                            return;
 
-                        // As in the enable path, 255 aborts the write, but a failed read that left
-                        // 0 still writes 0 to 0x2E.
+                        // As in the enable path, 255 or a failed read aborts the write.
                         if (enableOD_flag == 255)
                             return;
 
@@ -876,8 +878,7 @@ namespace API_Dynamic
                 int iValueS0 = C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "QC_S0");
                 if (DataCenter._wmiAcpiLib2.WmiMajorVersion >= 2)
                 {
-                    // If the feature read fails, qcFuncFlag stays 0 and 0 is still written to EC
-                    // 47 (0x2F), which clears every flag in that byte.
+                    // If the feature read fails, nothing is written to EC 47 (0x2F).
                     byte qcFuncFlag = 0;
                     WmiAcpiLib2.InvokeResults ret = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.F_GetFeatures, 1, new byte[6]);
                     if (ret.InvokeMethodResult && ret.Flag > 0)
@@ -889,10 +890,10 @@ namespace API_Dynamic
                             qcFuncFlag = ByteExtensions.SetBit(qcFuncFlag, 2, false);
                         else
                             qcFuncFlag = ByteExtensions.SetBit(qcFuncFlag, 2, true);
+                        WmiAcpiLib2.InvokeResults ret1 = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.E_WriteEC, 47, qcFuncFlag);
+                        if (!ret1.InvokeMethodResult || ret1.Flag <= 0)
+                            Console.WriteLine(string.Format("Failed to write data {0} into EC address 0x2F. ", qcFuncFlag) + ret1.Message);
                     }
-                    WmiAcpiLib2.InvokeResults ret1 = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.E_WriteEC, 47, qcFuncFlag);
-                    if (!ret1.InvokeMethodResult || ret1.Flag <= 0)
-                        Console.WriteLine(string.Format("Failed to write data {0} into EC address 0x2F. ", qcFuncFlag) + ret1.Message);
                 }
                 else if (iValueS0 == 0)
                     WinAndFnChange.Set_QC_Function(false);
@@ -1535,9 +1536,8 @@ namespace API_Dynamic
                         {
                             if (DataCenter._wmiAcpiLib2.WmiMajorVersion >= 2)
                             {
-                                // As in ResumeAutomatic, a failed read leaves 0, and 0 is written
-                                // to 0x2F regardless. The registry is updated only when the read
-                                // succeeds.
+                                // As in ResumeAutomatic, 0x2F and the registry are written only
+                                // when the read succeeds.
                                 byte qcFuncFlag = 0;
                                 WmiAcpiLib2.InvokeResults ret = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.F_GetFeatures, 1, new byte[6]);
 
@@ -1554,10 +1554,10 @@ namespace API_Dynamic
                                         C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting", "QC_S0", "1", RegistryValueKind.DWord);
                                         qcFuncFlag = ByteExtensions.SetBit(qcFuncFlag, 2, true);
                                     }
+                                    WmiAcpiLib2.InvokeResults ret1 = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.E_WriteEC, 47, qcFuncFlag);
+                                    if (!ret1.InvokeMethodResult || ret1.Flag <= 0)
+                                        Console.WriteLine(string.Format("Failed to write data {0} into EC address 0x2F. ", qcFuncFlag) + ret1.Message);
                                 }
-                                WmiAcpiLib2.InvokeResults ret1 = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.E_WriteEC, 47, qcFuncFlag);
-                                if (!ret1.InvokeMethodResult || ret1.Flag <= 0)
-                                    Console.WriteLine(string.Format("Failed to write data {0} into EC address 0x2F. ", qcFuncFlag) + ret1.Message);
                             }
                             else
                             {

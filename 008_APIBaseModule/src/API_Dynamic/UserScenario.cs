@@ -2886,7 +2886,7 @@ namespace API_Dynamic
                     {
                         testbyte = getResult.Data[0];
                     }
-                    if (!testbyte.GetBit(4))
+                    if (getResult.InvokeMethodResult && getResult.Flag > 0 && !testbyte.GetBit(4))
                     {
                         testbyte = testbyte.SetBit(4, true);
                         var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC, 0xD4, new byte[1] { testbyte });
@@ -3158,7 +3158,9 @@ namespace API_Dynamic
                     testbyte = testbyte.SetBit(6, false);
                     testbyte = testbyte.SetBit(7, false);
                 }
-                // If the read fails, testbyte is 0 and the whole byte is written as 0.
+                else
+                    return;
+                // If the read fails, nothing is written.
                 var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC, 0xD4, new byte[1] { testbyte });
                 if (!setResult.InvokeMethodResult || setResult.Flag <= 0)
                     Console.WriteLine(string.Format("Failed to write data {0} into EC address 0xD4. ", testbyte) + setResult.Message);
@@ -3228,9 +3230,12 @@ namespace API_Dynamic
                     getResult.Data[6] = (byte)value5;
                 }
                 else
+                {
                     Console.WriteLine(string.Format("Failed to read data by Get_Fan({0}) method. ", zone) + getResult.Message);
+                    return;
+                }
 
-                // Set_Fan is called even after a failed read, with whatever Data holds.
+                // Set_Fan is called only after a successful read.
                 var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_Fan, zone, getResult.Data);
                 if (!setResult.InvokeMethodResult || setResult.Flag <= 0)
                     Console.WriteLine(string.Format("Failed to write data {0} by Set_Fan({1}) method. ", string.Join(", ", getResult.Data), zone) + setResult.Message);
@@ -3241,10 +3246,12 @@ namespace API_Dynamic
                 {
                     testbyte = setBitResult.Data[0];
                     // Custom-curve mode: bit 6 is set and bit 7 is cleared on 0xD4. On a read
-                    // failure only bit 6 is written and the other bits of the byte are 0.
+                    // failure nothing is written.
                     testbyte = testbyte.SetBit(6, true);
                     testbyte = testbyte.SetBit(7, false);
                 }
+                else
+                    return;
                 var setResult_Ec = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC, 0xD4, new byte[1] { testbyte });
                 if (!setResult_Ec.InvokeMethodResult || setResult_Ec.Flag <= 0)
                     Console.WriteLine(string.Format("Failed to write data {0} into EC address 0xD4. ", testbyte) + setResult_Ec.Message);
@@ -3375,8 +3382,9 @@ namespace API_Dynamic
                             testbyte = testbyte.SetBit(7, false);
                         }
                     }
-                    // The write goes to EC address 0x98. After a failed read it writes 0 or 0x80
-                    // with the other bits cleared.
+                    else
+                        return;
+                    // The write goes to EC address 0x98. After a failed read nothing is written.
                     var setResult = DataCenter._wmiAcpiLib2.InvokeWmiMethod(WmiAcpiLib2.Methods.Set_EC, 0x98, new byte[1] { testbyte });
                     if (!setResult.InvokeMethodResult || setResult.Flag <= 0)
                         Console.WriteLine(string.Format("Failed to write data {0} into EC address 0x98. ", testbyte) + setResult.Message);
