@@ -198,7 +198,7 @@ namespace PELRAVEL.CentralServer
                                     {
                                         DirectoryInfo tempDirInfo = new DirectoryInfo(UtilityPath);
                                         DirectorySecurity tempDirSecurity = tempDirInfo.GetAccessControl();
-                                        tempDirSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
+                                        tempDirSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                                         tempDirInfo.SetAccessControl(tempDirSecurity);
                                     }
                                 }
