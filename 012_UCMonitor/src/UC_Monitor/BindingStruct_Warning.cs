@@ -200,9 +200,8 @@ namespace UC_Monitor
                     }
                     else
                     {
-                        // A failed parse here stores 0, not -1, while MonitorValue2 still becomes
-                        // -1.
-                        CurValue2 = 0;
+                        // Like CurValue and CurValue1, a failed parse here resets CurValue2 to -1.
+                        CurValue2 = -1;
                         _CurStrValue2 = "";
                         MonitorValue2 = -1;
                     }
