@@ -263,9 +263,8 @@ namespace UC_Power_Meter
             }
             catch (Exception)
             {
-                // This fallback uses UriKind.Relative with an absolute pack URI, unlike the calls
-                // above.
-                rStyleDictionary.Source = new Uri(string.Format("pack://application:,,,/UC_Power Meter;Component/Resources/Img/Light.xaml"), UriKind.Relative);
+                // This fallback uses UriKind.RelativeOrAbsolute, like the calls above.
+                rStyleDictionary.Source = new Uri(string.Format("pack://application:,,,/UC_Power Meter;Component/Resources/Img/Light.xaml"), UriKind.RelativeOrAbsolute);
             }
             System.Windows.Application.Current.Resources.MergedDictionaries.Add(rStyleDictionary);
         }
