@@ -108,7 +108,7 @@ namespace UC_EZ_Display
 			}
 			catch
 			{
-				UI_Template.Source = new Uri(@"pack://application:,,,/UC_EZ Display;Component/Resources/Light.xaml", UriKind.Relative);
+				UI_Template.Source = new Uri(@"pack://application:,,,/UC_EZ Display;Component/Resources/Light.xaml", UriKind.RelativeOrAbsolute);
 			}
 			// Added after the language dictionary, so keys defined in both resolve from the theme.
 			Application.Current.Resources.MergedDictionaries.Add(UI_Template);
