@@ -395,7 +395,7 @@ namespace UC_Dynamic
             }
             catch (Exception)
             {
-                styleRd.Source = new Uri("pack://application:,,,/" + "UC_Coreliquid" + ";" + "Component" + "/Resources/Gaming.xaml", UriKind.Relative); ;
+                styleRd.Source = new Uri("pack://application:,,,/" + "UC_Coreliquid" + ";" + "Component" + "/Resources/Gaming.xaml", UriKind.RelativeOrAbsolute); ;
             }
             Application.Current.Resources.MergedDictionaries.Add(styleRd);
         }
