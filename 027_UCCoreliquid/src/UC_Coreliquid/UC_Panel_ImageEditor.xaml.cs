@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -67,6 +68,10 @@ namespace UC_Coreliquid
 
         private string functionMode = "";
         public Storyboard story = new Storyboard();
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public UC_Panel_ImageEditor()
         {
@@ -485,8 +490,10 @@ namespace UC_Coreliquid
         private void CropImageAndSave(String FilePath, String SaveFilePath, Color color, int width, int height)
         {
             System.Drawing.Bitmap SourceImage = (Bitmap)System.Drawing.Image.FromFile(FilePath);
-            // The HBITMAP from GetHbitmap is handed to WPF, and this method never frees it.
-            CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(SourceImage.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), new Int32Rect(Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Left)), Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Top)), Convert.ToInt16(Math.Floor(Crop_Rectangle.Width)), Convert.ToInt16(Math.Floor(Crop_Rectangle.Height))));
+            // The HBITMAP from GetHbitmap is copied by WPF, and this method frees it after.
+            IntPtr hBitmap = SourceImage.GetHbitmap();
+            CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), new Int32Rect(Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Left)), Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Top)), Convert.ToInt16(Math.Floor(Crop_Rectangle.Width)), Convert.ToInt16(Math.Floor(Crop_Rectangle.Height))));
+            DeleteObject(hBitmap);
             SourceImage.Dispose();
             Stream fileStream = new FileStream(SaveFilePath, FileMode.Create);
             PngBitmapEncoder BitmapEncoder = new PngBitmapEncoder();
@@ -749,7 +756,9 @@ namespace UC_Coreliquid
                 for (int i = 0; i < FilesPath.Length; i++)
                 {
                     System.Drawing.Bitmap SourceImage = (Bitmap)System.Drawing.Image.FromFile(FilesPath[i]);
-                    CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(SourceImage.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), new Int32Rect(X, Y, Width, Height));
+                    IntPtr hBitmap = SourceImage.GetHbitmap();
+                    CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), new Int32Rect(X, Y, Width, Height));
+                    DeleteObject(hBitmap);
                     SourceImage.Dispose();
                     Stream fileStream = new FileStream(FilesPath[i], FileMode.Create);
                     PngBitmapEncoder BitmapEncoder = new PngBitmapEncoder();

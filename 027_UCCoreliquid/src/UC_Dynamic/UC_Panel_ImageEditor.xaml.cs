@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows; 
 using System.Windows.Documents;
@@ -61,6 +62,10 @@ namespace UC_Dynamic
         #region GIF Variable
         private List<int> delayDatas;
         #endregion
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public UC_Panel_ImageEditor()
         {
@@ -739,7 +744,9 @@ namespace UC_Dynamic
                     //定义裁剪          
                     System.Windows.Int32Rect int32Rect = new System.Windows.Int32Rect(X, Y, Width, Height);
                     //实现裁剪           
-                    CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(Bitmap_Img.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), int32Rect);
+                    IntPtr hBitmap = Bitmap_Img.GetHbitmap();
+                    CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), int32Rect);
+                    DeleteObject(hBitmap);
                     Bitmap_Img.Dispose();
                     System.IO.Stream stream = new System.IO.FileStream(FilesPath[i], System.IO.FileMode.Create);
                     PngBitmapEncoder encoder = new PngBitmapEncoder();
@@ -810,7 +817,9 @@ namespace UC_Dynamic
                 (int)Convert.ToInt16(Math.Floor(Crop_Rectangle.Width)),
                 (int)Convert.ToInt16(Math.Floor(Crop_Rectangle.Height)));
             //实现裁剪           
-            CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(Bitmap_Img.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), int32Rect);
+            IntPtr hBitmap = Bitmap_Img.GetHbitmap();
+            CroppedBitmap cb = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()), int32Rect);
+            DeleteObject(hBitmap);
             Bitmap_Img.Dispose();
 
             System.IO.Stream stream = new System.IO.FileStream(SaveFilePath, System.IO.FileMode.Create);
