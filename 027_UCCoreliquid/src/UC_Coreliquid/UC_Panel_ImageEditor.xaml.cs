@@ -589,8 +589,8 @@ namespace UC_Coreliquid
             GifBitmapDecoder gifdecoder;
             GifFile gifMetadata;
             gifdecoder = ImageMethods.GetDecoder(GifFilePath, out gifMetadata) as GifBitmapDecoder;
-            // Only the Milliseconds component of each delay TimeSpan is kept, so a 1.5 s delay is
-            // stored as 500.
+            // The whole of each delay TimeSpan is kept in milliseconds, so a 1.5 s delay is stored
+            // as 1500.
             List<int> Datas = new List<int>();
             if (gifdecoder != null)
             {
@@ -598,7 +598,7 @@ namespace UC_Coreliquid
                 foreach (var frame in gifdecoder.Frames)
                 {
                     FrameMetadata sourceMetadata = ImageMethods.GetFrameMetadata(gifdecoder, gifMetadata, frameIndex);
-                    Datas.Add(sourceMetadata.Delay.Milliseconds);
+                    Datas.Add((int)sourceMetadata.Delay.TotalMilliseconds);
                     frameIndex++;
                 }
                 return Datas;

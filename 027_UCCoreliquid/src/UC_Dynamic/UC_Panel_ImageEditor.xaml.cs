@@ -584,10 +584,10 @@ namespace UC_Dynamic
                 foreach (var _frame in gifDecoder.Frames)
                 {
                     FrameMetadata metadata = ImageMethods.GetFrameMetadata(gifDecoder, gifFile, _index);
-                    // The GIF delay is read as TimeSpan.Milliseconds, which is only the
-                    // millisecond component (0 to 999), not the total duration; a delay of 1.5 s
-                    // yields 500 here.
-                    DelayDatas.Add(metadata.Delay.Milliseconds);
+                    // The GIF delay is read as TimeSpan.TotalMilliseconds, which is the whole
+                    // duration in milliseconds, not only its millisecond component; a delay of
+                    // 1.5 s yields 1500 here.
+                    DelayDatas.Add((int)metadata.Delay.TotalMilliseconds);
                     _index++;
                 }
                 return DelayDatas;
