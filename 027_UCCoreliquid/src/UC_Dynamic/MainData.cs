@@ -585,8 +585,8 @@ namespace UC_Dynamic
 
 			byte[] data_byte = System.Text.Encoding.UTF8.GetBytes(data);
 
-			byte[] CMD_content = new byte[CMD_GetSWeather.Length];
-			Buffer.BlockCopy(CMD_GetSWeather, 0, CMD_content, 0, CMD_GetSWeather.Length);
+			byte[] CMD_content = new byte[_CMD.Length];
+			Buffer.BlockCopy(_CMD, 0, CMD_content, 0, _CMD.Length);
 
 			// Data SendData
 			CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, (CMD_content));
