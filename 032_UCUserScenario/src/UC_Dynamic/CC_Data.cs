@@ -634,7 +634,7 @@ namespace UC_Dynamic
                                     AddBindingData(BindingData);
                                     DataCenter.List_CC_FanIDIndex_PUMP.Add(new Fan_IDIndex() { ID = GetID, Index = BindingData.TargetArrayIndex });
                                 }
-                                else if (GetIDName.Contains("SYS"))
+                                else if (GetIDName.Contains("SYS") || GetIDName.Contains("EXT"))
                                 {
                                     string FanName = Encoding.Default.GetString(DataCenter.SM_CC_Engine_Set.FanName[i].byFan_Name, 0, DataCenter.SM_CC_Engine_Set.FanName[i].FanNameLenth);
                                     // A fan whose ID name has SYS but whose board label lacks

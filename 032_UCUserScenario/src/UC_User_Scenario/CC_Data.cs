@@ -735,7 +735,7 @@ namespace UC_User_Scenario
                                         DataCenter.List_CC_FanIDIndex_PUMP.Add(new Fan_IDIndex() { ID = GetID, Index = BindingData.TargetArrayIndex });
                                     }
                                 }
-                                else if (GetIDName.Contains("SYS"))//SYS-0/1/2/3  EXT-0/1/2/3
+                                else if (GetIDName.Contains("SYS") || GetIDName.Contains("EXT"))//SYS-0/1/2/3  EXT-0/1/2/3
                                 {
                                     string GetFanName = System.Text.Encoding.Default.GetString(DataCenter.SM_CC_Engine.FanName[i].byFan_Name, 0, DataCenter.SM_CC_Engine.FanName[i].FanNameLenth);
                                     if (GetFanName.Contains("SYS"))
