@@ -1074,7 +1074,7 @@ namespace UC_Dynamic
             // This is the reverse of CalculBallPoint's mapping. Convert.ToByte rounds to the
             // nearest value: X 646 gives 50 °C, and Y 269.2 gives (673 - 269.2) / 6.73 = 60 %.
             MoveT = Convert.ToByte(CurPoint.X / 12.92);
-            MoveD = Convert.ToByte((673 - CurPoint.Y) / 6.73);
+            MoveD = Convert.ToByte(Math.Max(0d, (673 - CurPoint.Y) / 6.73));
 
             FocusIndex = -1;
             // Chipset and MOS curves cannot be dragged. FocusIndex stays -1, so mouse moves only
@@ -1118,7 +1118,7 @@ namespace UC_Dynamic
                 {
                     MoveT = 0;
                 }
-                MoveD = Convert.ToByte((673 - CurPoint.Y) / 6.73);
+                MoveD = Convert.ToByte(Math.Max(0d, (673 - CurPoint.Y) / 6.73));
                 if (MoveD > 100)
                 {
                     MoveD = 100;

@@ -1466,7 +1466,7 @@ namespace UC_User_Scenario
             // without the box offset. For example, X=646 gives T=50, and Y=404 gives
             // D=(673-404)/6.73, about 39.97, which Convert.ToByte rounds to 40.
             MoveT = Convert.ToByte(CurPoint.X / 12.92);
-            MoveD = Convert.ToByte((673 - CurPoint.Y) / 6.73);
+            MoveD = Convert.ToByte(Math.Max(0d, (673 - CurPoint.Y) / 6.73));
             FocusIndex = -1;
             // On Chipset and MOS fans FocusIndex stays -1, so their curve cannot be dragged; it
             // only follows the preset chosen in ComboBox_FanMode.
@@ -1518,7 +1518,7 @@ namespace UC_User_Scenario
                     MoveT = 0;
                 }
 
-                MoveD = Convert.ToByte((673 - CurPoint.Y) / 6.73);
+                MoveD = Convert.ToByte(Math.Max(0d, (673 - CurPoint.Y) / 6.73));
                 if (MoveD > 100)
                 {
                     MoveD = 100;
