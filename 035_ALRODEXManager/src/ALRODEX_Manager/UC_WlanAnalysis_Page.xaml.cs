@@ -1085,7 +1085,7 @@ namespace ALRODEX_Manager
                                 Cv_Wlan_Graphic.Children.Add(ssid);
 
                             }
-                            else if (bt_Wlan_50.IsChecked.Value && TempBSS.uCenterFreq > 5000 && TempBSS.uCenterFreq < 6000)
+                            else if (bt_Wlan_50.IsChecked.Value && TempBSS.uCenterFreq > 5000 && TempBSS.uCenterFreq < 5925)
                             {
                                 //5G hz
 

@@ -349,7 +349,7 @@ namespace AlroDexManager
                                                 wirelessNetworkInfo.ListBSSInfo.Add(k, wirelessBssInfo);
                                                 k++;
                                             }
-                                            else if (frequency >= 5000 && frequency < 6000)
+                                            else if (frequency >= 5000 && frequency < 5925)
                                             {
                                                 var settings = IeParser.ParseAC(data.IEs);
                                                 if (settings != null && settings.Operations != null)
