@@ -87,7 +87,7 @@ namespace UC_Dynamic
                     DirectoryInfo account = new DirectoryInfo(dirName);
                     DirectorySecurity tempSecurity = account.GetAccessControl();
                     tempSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier
-                      (WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
+                      (WellKnownSidType.WorldSid, null), FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                       PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                     account.SetAccessControl(tempSecurity);
                 }
@@ -107,7 +107,7 @@ namespace UC_Dynamic
                 if (rule.FileSystemRights != FileSystemRights.FullControl)
                 {
                     FileSecurity fileSecurity = File.GetAccessControl(fileName);
-                    FileSystemAccessRule accessRule = new FileSystemAccessRule(UserName, FileSystemRights.FullControl, AccessControlType.Allow);
+                    FileSystemAccessRule accessRule = new FileSystemAccessRule(UserName, FileSystemRights.Modify, AccessControlType.Allow);
                     fileSecurity.AddAccessRule(accessRule);
                     File.SetAccessControl(fileName, fileSecurity);
                 }
