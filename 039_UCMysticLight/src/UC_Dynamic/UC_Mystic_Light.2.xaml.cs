@@ -736,7 +736,7 @@ namespace UC_Dynamic
             }
             catch (Exception)
             {
-                dictionary_Theme.Source = new Uri("pack://application:,,,/UC_Mystic Light;Component/Resources/Img/Gaming.xaml", UriKind.Relative);
+                dictionary_Theme.Source = new Uri("pack://application:,,,/UC_Mystic Light;Component/Resources/Img/Gaming.xaml", UriKind.RelativeOrAbsolute);
             }
             Application.Current.Resources.MergedDictionaries.Add(dictionary_Theme);
         }

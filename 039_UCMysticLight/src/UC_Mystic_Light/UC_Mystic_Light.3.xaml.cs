@@ -895,9 +895,9 @@ namespace UC_Mystic_Light
             }
             catch (Exception)
             {
-                // This retry uses UriKind.Relative with an absolute pack URI, which Uri rejects;
-                // that exception escapes SetLanguageDictionary and so escapes the constructor.
-                ResDictionary.Source = new Uri("pack://application:,,,/UC_Mystic Light;Component/Resources/Img/Gaming.xaml", UriKind.Relative);
+                // This retry falls back to the Gaming theme; its pack URI is absolute, so it is
+                // built with UriKind.RelativeOrAbsolute like the theme Uris above.
+                ResDictionary.Source = new Uri("pack://application:,,,/UC_Mystic Light;Component/Resources/Img/Gaming.xaml", UriKind.RelativeOrAbsolute);
             }
             System.Windows.Application.Current.Resources.MergedDictionaries.Add(ResDictionary);
             #endregion MergedDictionariesUri
