@@ -103,7 +103,7 @@ namespace PriveNo
             }
             catch (Exception)
             {
-                rStyleDictionary.Source = new Uri("pack://application:,,,/RENNEZO Engine;Component/Resources/Img/Light.xaml", UriKind.Relative);
+                rStyleDictionary.Source = new Uri("pack://application:,,,/RENNEZO Engine;Component/Resources/Img/Light.xaml", UriKind.RelativeOrAbsolute);
             }
             Application.Current.Resources.MergedDictionaries.Add(rStyleDictionary);
         }
