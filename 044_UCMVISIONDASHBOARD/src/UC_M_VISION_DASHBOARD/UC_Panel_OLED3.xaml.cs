@@ -256,7 +256,7 @@ namespace UC_M_VISION_DASHBOARD
             }
             catch (Exception)
             {
-                rStyleDictionary.Source = new Uri("pack://application:,,,/UC_M-VISION DASHBOARD;Component/Resources/Img/Gaming.xaml", UriKind.Relative);
+                rStyleDictionary.Source = new Uri("pack://application:,,,/UC_M-VISION DASHBOARD;Component/Resources/Img/Gaming.xaml", UriKind.RelativeOrAbsolute);
             }
             // The theme is merged after the language dictionary. If both define the same key, the
             // theme wins, because the later merged dictionary is searched first.
