@@ -59,10 +59,12 @@ namespace UC_Dynamic
                 // (0,0) means centre in the work area; any other pair is used as given.
                 if (0 == In_Left && 0 == In_Top)
                 {
-                    if (!Double.IsNaN(In_Window.ActualWidth) && !Double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!Double.IsNaN(Temp_Width) && !Double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (System.Windows.SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (System.Windows.SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (System.Windows.SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (System.Windows.SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
