@@ -62,12 +62,14 @@ namespace UC_Dynamic
                 // be requested.
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    // ActualWidth and ActualHeight are 0 before layout, which would centre on the
-                    // window's top-left corner.
-                    if (double.IsNaN(In_Window.ActualWidth) == false && double.IsNaN(In_Window.ActualHeight) == false)
+                    // ActualWidth and ActualHeight are 0 before layout, so before that the set Width
+                    // and Height are used.
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (double.IsNaN(Temp_Width) == false && double.IsNaN(Temp_Height) == false)
                     {
-                        In_Window.Left = (System.Windows.SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (System.Windows.SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (System.Windows.SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (System.Windows.SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
