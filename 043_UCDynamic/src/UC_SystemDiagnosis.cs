@@ -140,7 +140,7 @@ namespace UC_Dynamic
                 {
                     DirectoryInfo dInfo = new DirectoryInfo(dirName);
                     DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
+                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.Modify, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                     dInfo.SetAccessControl(dSecurity);
                 }
                 return true;
@@ -172,7 +172,7 @@ namespace UC_Dynamic
 
                     //Add the FileSystemAccessRule to the security settings. 
                     System.Security.AccessControl.FileSystemAccessRule accessRule =
-                        new System.Security.AccessControl.FileSystemAccessRule(user, FileSystemRights.FullControl, AccessControlType.Allow);
+                        new System.Security.AccessControl.FileSystemAccessRule(user, FileSystemRights.Modify, AccessControlType.Allow);
                     fSecurity.AddAccessRule(accessRule);
 
                     //Set the new access settings.
