@@ -225,7 +225,7 @@ namespace API_My_Device
                     DirectoryInfo dInfo = new DirectoryInfo(dirName);
                     DirectorySecurity dSecurity = dInfo.GetAccessControl();
                     dSecurity.AddAccessRule(new FileSystemAccessRule(new
-                    SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl,
+                    SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.Modify,
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                     PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                     dInfo.SetAccessControl(dSecurity);
@@ -253,7 +253,7 @@ namespace API_My_Device
                 if (rule.FileSystemRights != System.Security.AccessControl.FileSystemRights.FullControl)
                 {
                     var line = File.GetAccessControl(fileName);
-                    FileSystemAccessRule rule2 = new FileSystemAccessRule(strUser, FileSystemRights.FullControl, AccessControlType.Allow);
+                    FileSystemAccessRule rule2 = new FileSystemAccessRule(strUser, FileSystemRights.Modify, AccessControlType.Allow);
                     line.AddAccessRule(rule2);
                     File.SetAccessControl(fileName, line);
                 }
