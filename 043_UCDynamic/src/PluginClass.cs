@@ -387,7 +387,7 @@ namespace UC_Dynamic
                     int OldIndex = -1;
                     // First() throws when no MultiLang dictionary from this assembly is merged.
                     // The outer catch then leaves the resources unchanged.
-                    OldIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source.ToString().Contains("pack://application:,,,/UC_System Diagnosis;Component/MultiLang/")));
+                    OldIndex = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_System Diagnosis;Component/MultiLang/")));
 
                     if (OldIndex != -1)
                     {
