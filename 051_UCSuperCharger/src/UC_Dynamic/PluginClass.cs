@@ -129,7 +129,7 @@ namespace UC_Dynamic
             // dictionaries of this assembly.
             foreach (var Dic in Application.Current.Resources.MergedDictionaries)
             {
-                if (Dic.Source.ToString().Contains(@"pack://application:,,,/UC_Super Charger;Component/"))
+                if (Dic.Source != null && Dic.Source.ToString().Contains(@"pack://application:,,,/UC_Super Charger;Component/"))
                 {
                     res_TempList.Add(Dic);
                 }
@@ -165,7 +165,7 @@ namespace UC_Dynamic
                         }
                         break;
                     case (byte)(int)(Enum_UI_Platform.Light):
-                        index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => (X.Source.ToString().Contains(@"pack://application:,,,/UC_Super Charger;Component/Resources/Img/"))));
+                        index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => (X.Source != null && X.Source.ToString().Contains(@"pack://application:,,,/UC_Super Charger;Component/Resources/Img/"))));
                         if (-1 != index)
                         {
                             res_ImgResource.Source = new Uri(string.Format(@"pack://application:,,,/UC_Super Charger;Component/Resources/Img/Light.xaml"), UriKind.RelativeOrAbsolute);
@@ -258,7 +258,7 @@ namespace UC_Dynamic
                             int index = -1;
                             try
                             {
-                                index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => (X.Source.ToString().Contains(@"pack://application:,,,/UC_Super Charger;Component/MultiLang/"))));
+                                index = Application.Current.Resources.MergedDictionaries.IndexOf(Application.Current.Resources.MergedDictionaries.First(X => (X.Source != null && X.Source.ToString().Contains(@"pack://application:,,,/UC_Super Charger;Component/MultiLang/"))));
                                 if (-1 != index)
                                 {
                                     ResourceDictionary res_Report = new ResourceDictionary();
