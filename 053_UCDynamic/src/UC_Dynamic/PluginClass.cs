@@ -109,7 +109,7 @@ namespace UC_Dynamic
             {
                 // Only dictionaries whose Source points into this plug-in's own pack URI are
                 // removed; the host's dictionaries stay merged.
-                if (dict.Source.ToString().Contains("pack://application:,,,/UC_NB_OLED Care;Component/"))
+                if (dict.Source != null && dict.Source.ToString().Contains("pack://application:,,,/UC_NB_OLED Care;Component/"))
                 {
                     removedResources.Add(dict);
                 }
