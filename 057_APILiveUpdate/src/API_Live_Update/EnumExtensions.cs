@@ -15,9 +15,9 @@ namespace API_Live_Update
 		public static string GetDescription(this Enum value)
 		{
 			// A value with no named field, such as an undefined number or combined flags, makes
-			// GetField return null and this line throw.
+			// GetField return null; it falls back to the value string.
 			DescriptionAttribute[] attributes = (DescriptionAttribute[])value.GetType().GetField(value.ToString())
-			   .GetCustomAttributes(typeof(DescriptionAttribute), false);
+			   ?.GetCustomAttributes(typeof(DescriptionAttribute), false);
 			if (attributes != null && attributes.Length > 0) return attributes[0].Description;
 			else return value.ToString().Replace("_", " ");
 		}
