@@ -62,13 +62,15 @@ namespace UC_Dynamic
             {
                 In_Window.WindowStartupLocation = WindowStartupLocation.Manual; //讓程式可以自由控制視窗起始位置。
                 // (0,0) means "centre in the work area", so that exact corner can't be requested.
-                // Centring uses the actual size, so the window needs a layout pass first.
+                // Centring uses the actual size, or the set Width/Height before the first layout pass.
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
