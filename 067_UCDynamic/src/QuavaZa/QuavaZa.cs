@@ -73,12 +73,14 @@ namespace QuavaZa
                 // origin cannot be requested.
                 if (In_Left == 0.0 && In_Top == 0.0)
                 {
-                    // ActualWidth and ActualHeight are read here, so centering only reflects the
-                    // window's size once it has been laid out.
-                    if ((!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight)))
+                    // ActualWidth and ActualHeight stay 0 until the window has been laid out, so the
+                    // set Width and Height are used before that.
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if ((!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height)))
                     {
-                        In_Window.Left = (double)((SystemParameters.WorkArea.Width - (double)(In_Window.ActualWidth)) / 2);
-                        In_Window.Top = (double)((SystemParameters.WorkArea.Height - (double)(In_Window.ActualHeight)) / 2);
+                        In_Window.Left = (double)((SystemParameters.WorkArea.Width - (double)(Temp_Width)) / 2);
+                        In_Window.Top = (double)((SystemParameters.WorkArea.Height - (double)(Temp_Height)) / 2);
                     }
                 }
                 else

@@ -79,13 +79,15 @@ namespace UC_Dynamic
                 if (In_Left == 0 && In_Top == 0)
                 {
                     //當未傳入指定 'In_Left','In_Top 時
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
                         //目前視窗大小不可為設成  NaN
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;
                         // Centers within the work area size only and ignores the work area's own
                         // Left/Top offset.
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
