@@ -151,7 +151,7 @@ namespace UC_Case
         }
 
         /// <summary>
-        /// Grants Everyone full control on an existing folder. Because of NoPropagateInherit, only
+        /// Grants Everyone modify rights on an existing folder. Because of NoPropagateInherit, only
         /// its direct files and subfolders inherit the rule. Returns true when the folder is
         /// missing and false only on an exception.
         /// </summary>
@@ -166,7 +166,7 @@ namespace UC_Case
 
                     tDirSec.AddAccessRule(new System.Security.AccessControl.FileSystemAccessRule(
                             new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null),
-                            System.Security.AccessControl.FileSystemRights.FullControl,
+                            System.Security.AccessControl.FileSystemRights.Modify,
                             System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit,
                             System.Security.AccessControl.PropagationFlags.NoPropagateInherit,
                             System.Security.AccessControl.AccessControlType.Allow));

@@ -84,8 +84,8 @@ namespace UC_Dynamic
 
 
         /// <summary>
-        /// @brief Set the directory specified to everyone full control
-        /// @input dirName - directory to set the rights (full control to everyone)
+        /// @brief Set the directory specified to everyone modify rights
+        /// @input dirName - directory to set the rights (modify to everyone)
         /// @return bool - true if function succeeds
         /// </summary>
         private static bool SetDirEveryoneAccess(string dirName)
@@ -100,7 +100,7 @@ namespace UC_Dynamic
                     // level down only, because of NoPropagateInherit.
                     dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(
                         WellKnownSidType.WorldSid, null),
-                        FileSystemRights.FullControl,
+                        FileSystemRights.Modify,
                         InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit,
                         PropagationFlags.NoPropagateInherit,
                         AccessControlType.Allow));
