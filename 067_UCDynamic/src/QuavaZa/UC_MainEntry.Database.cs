@@ -177,7 +177,7 @@ namespace QuavaZa
 
         }
 
-        //Folder自動拒絕的關鍵，賦予其所有群組完整權限
+        //Folder自動拒絕的關鍵，賦予其所有群組修改權限
         private static bool SetDirEveryoneAccess(string dirName)
         {
             try
@@ -192,7 +192,7 @@ namespace QuavaZa
                     // inherit it.
                     dirSecurity.AddAccessRule(new FileSystemAccessRule(
                         new SecurityIdentifier(WellKnownSidType.WorldSid, null),
-                        FileSystemRights.FullControl,
+                        FileSystemRights.Modify,
                         InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                         PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                     dirInfo.SetAccessControl(dirSecurity);

@@ -164,7 +164,7 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// This grants the Everyone group (WorldSid) FullControl on the directory. The rule is
+        /// This grants the Everyone group (WorldSid) Modify on the directory. The rule is
         /// inherited by child folders and files, but NoPropagateInherit limits it to direct
         /// children only.
         /// </summary>
@@ -176,7 +176,7 @@ namespace UC_Dynamic
                 {
                     DirectoryInfo directoryInfo = new DirectoryInfo(dirName);
                     DirectorySecurity direSec = directoryInfo.GetAccessControl();
-                    direSec.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
+                    direSec.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.Modify, InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                     directoryInfo.SetAccessControl(direSec);
                 }
                 // The method also returns true when the directory does not exist and nothing was
