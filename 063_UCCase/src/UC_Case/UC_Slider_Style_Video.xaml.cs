@@ -263,11 +263,11 @@ namespace UC_Case
         }
         public void SetEndTimePoint(double totalSec)
         {
-            // Example: 250 seconds gives a rate of 2.5, placing the marker at 2020 px, past the
-            // 840 px control.
+            // Above 100 seconds the marker sits at the 100-second point, for example 250 seconds
+            // gives a rate of 0.4 and places it at 340 px.
             if (totalSec > 100)
             {
-                var timeSpanRate_2 = totalSec / 100;
+                var timeSpanRate_2 = 100 / totalSec;
                 _end.Margin = new Thickness((timeSpanRate_2 * 800) + 20, 9, 0, 0);
             }
             else
