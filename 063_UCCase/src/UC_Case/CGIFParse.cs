@@ -71,14 +71,15 @@ namespace UC_Case
                 // frame order.
                 _GifBitmapDecoder = new GifBitmapDecoder(StreamRes.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                 _FramesCounts = _GifBitmapDecoder.Frames.Count;
-                // The stream is read again after the decoder was made from it. This depends on the
-                // stream position; with BitmapCacheOption.Default the decoder may still be using
-                // the stream when it is closed.
+                // The stream is rewound and read again after the decoder was made from it; with
+                // BitmapCacheOption.Default the decoder may still be using the stream when it is
+                // closed.
                 int StreamLength = (int)StreamRes.Stream.Length;
                 if (StreamLength > 0)
                 {
                     try
                     {
+                        StreamRes.Stream.Position = 0;
                         using (BinaryReader br = new BinaryReader(StreamRes.Stream))
                         {
                             GIFDataBytes = br.ReadBytes(StreamLength);
@@ -242,10 +243,8 @@ namespace UC_Case
                 if (_DispatcherTimer == null)
                 {
                     _DispatcherTimer = new DispatcherTimer(DispatcherPriority.Render);
+                    _DispatcherTimer.Tick += DispatcherTimer_Tick;
                 }
-                // The handler is added on every parse while the timer is reused, so loading twice
-                // makes each tick run the handler twice.
-                _DispatcherTimer.Tick += DispatcherTimer_Tick;
                 // GIF播放控制
                 _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 0);
                 

@@ -138,6 +138,7 @@ namespace UC_Dynamic
                 {
                     try
                     {
+                        sri.Stream.Position = 0;
                         using (BinaryReader reader = new BinaryReader(sri.Stream))
                         {
                             GIFDataBytes = reader.ReadBytes(Lenth);
@@ -308,8 +309,8 @@ namespace UC_Dynamic
                 if (_DispatcherTimer == null)
                 {
                     _DispatcherTimer = new DispatcherTimer(DispatcherPriority.Render);
+                    _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
                 }
-                _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
                 // A zero interval makes the first tick fire as soon as the dispatcher gets to it.
                 _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 0);
 
