@@ -168,9 +168,9 @@ namespace G_Key_API
         
         public static void WriteStrToFile(String DestPath, String FilePath, String Content)
         {
-            if (File.Exists(FilePath))
+            if (File.Exists(DestPath + FilePath))
             {
-                try { File.Delete(FilePath); }
+                try { File.Delete(DestPath + FilePath); }
                 catch (Exception) { }
             }
 
