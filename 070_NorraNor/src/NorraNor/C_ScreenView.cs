@@ -69,12 +69,14 @@ namespace NorraNor {
                 // (0,0) cannot be requested.
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    // ActualWidth and ActualHeight are zero before layout, which would centre the
-                    // top-left corner instead.
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    // ActualWidth and ActualHeight are zero before layout, so the set Width and
+                    // Height are used until then.
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else

@@ -54,10 +54,12 @@ namespace UC_Dynamic
                 // (0,0) means centre, so an explicit top-left origin cannot be set.
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    if ((double.IsNaN(In_Window.ActualWidth) == false) && (double.IsNaN(In_Window.ActualHeight) == false))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if ((double.IsNaN(Temp_Width) == false) && (double.IsNaN(Temp_Height) == false))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2;
                     }
                 }
                 else
