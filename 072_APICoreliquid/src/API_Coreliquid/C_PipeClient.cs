@@ -21,14 +21,18 @@ namespace API_Coreliquid
         private readonly SemaphoreSlim _dataReadLock = new SemaphoreSlim(1, 1);
         private readonly SemaphoreSlim _dataWriteLock = new SemaphoreSlim(1, 1);
         private string _dataPipeName = "_DataPipe";
+        private string _fullPipeName = null;
         public C_PipeClient(string spipename)
         {
-            _dataClient = new NamedPipeClientStream(".", spipename + _dataPipeName, PipeDirection.InOut);
+            _fullPipeName = spipename + _dataPipeName;
+            _dataClient = new NamedPipeClientStream(".", _fullPipeName, PipeDirection.InOut);
         }
         public async Task<bool> ConnectAsync(int timeoutMs = 3000)
         {
             try
             {
+                if (_dataClient == null)
+                    _dataClient = new NamedPipeClientStream(".", _fullPipeName, PipeDirection.InOut);
                 await _dataClient.ConnectAsync(timeoutMs);
                 Console.WriteLine("✅ 已成功連線到伺服器的資料管道");
                 _dataReader = new StreamReader(_dataClient);
@@ -40,7 +44,7 @@ namespace API_Coreliquid
             catch (Exception e)
             {
                 // This disposes the pipe stream, and a disposed stream cannot connect again.
-                // Retrying needs a new C_PipeClient.
+                // The next ConnectAsync opens a fresh one in its place.
                 Disconnect();
                 EX_Log.Print("ConnectAsync : " + e.Message);
                 return false;
@@ -147,14 +151,15 @@ namespace API_Coreliquid
             return response;
         }
         /// <summary>
-        /// Each dispose is wrapped so that one failure does not skip the rest. The fields are not
-        /// cleared.
+        /// Each dispose is wrapped so that one failure does not skip the rest. Only the stream
+        /// field is cleared, so that the next ConnectAsync opens a fresh stream.
         /// </summary>
         public void Disconnect()
         {
             try { _dataReader?.Dispose(); } catch { }
             try { _dataWriter?.Dispose(); } catch { }
             try { _dataClient?.Dispose(); } catch { }
+            _dataClient = null;
             EX_Log.Print("❎ 已斷開連線");
         }
     }
