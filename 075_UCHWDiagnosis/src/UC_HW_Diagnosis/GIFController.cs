@@ -51,8 +51,9 @@ namespace UC_HW_Diagnosis
 				{
 					try
 					{
-						// The read starts at the stream's current position, which assumes the
-						// decoder has left it rewindable or at the start.
+						// The decoder has moved the stream's position, so the read is rewound to
+						// the start first.
+						iinfo.Stream.Position = 0;
 						using (BinaryReader b = new BinaryReader(iinfo.Stream))
 						{
 							GIFDataBytes = b.ReadBytes(length32);
