@@ -191,10 +191,12 @@ namespace UC_HW_Diagnosis
 
 				CurFrameIndex = 0;
 				if (_DispatcherTimer == null)
+				{
 					_DispatcherTimer = new System.Windows.Threading.DispatcherTimer(System.Windows.Threading.DispatcherPriority.Render);
-				// The handler is added again on every parse, so reusing the same timer fires it
-				// several times per tick.
-				_DispatcherTimer.Tick += DispatcherTimer_Tick;
+					// The handler is added only with a new timer, so reusing the same timer fires it
+					// once per tick.
+					_DispatcherTimer.Tick += DispatcherTimer_Tick;
+				}
 				_DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 0);
 				if (AutoStart) _DispatcherTimer.Start();
 				return true;
