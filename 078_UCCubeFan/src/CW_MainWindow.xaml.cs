@@ -2251,6 +2251,7 @@ namespace UC_Cube_Fan
         private void btn_Cancel(object sender, RoutedEventArgs e)
         {
             Grid_PopNotSaveMessage.Visibility = Visibility.Collapsed;
+            DataCenter.sFanMode = "Customize";
             rdbCustomize.Checked -= rdbMode_Checked;
             rdbCustomize.IsChecked = true;
             rdbCustomize.Checked += rdbMode_Checked;
