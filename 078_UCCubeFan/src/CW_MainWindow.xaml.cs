@@ -740,10 +740,10 @@ namespace UC_Cube_Fan
                         Grid_Tip2.Visibility = Visibility.Hidden;
                         CurPoint = e.GetPosition(_View_SamrtFAN_Customize_Big);
                         // Pixel-to-unit conversion uses the same scales as CalculBallPoint.
-                        // Convert.ToByte rounds and throws for values outside 0 to 255, such as a
-                        // click above the plot. The empty catch then drops the click.
-                        MoveT = Convert.ToByte(CurPoint.X / 14.27);
-                        MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+                        // Convert.ToByte rounds; a press left of or below the plot is taken as 0,
+                        // and one that gives more than 255 throws, which the empty catch drops.
+                        MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 14.27));
+                        MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
                         FocusIndex = -1;
                         int MaxArraySize = 4;
                         for (int i = 0; i < MaxArraySize; i++)
@@ -771,8 +771,8 @@ namespace UC_Cube_Fan
                             id = (int)((View_SamrtFAN_Silent)sender).Tag;
                             CurPoint = e.GetPosition(_View_SamrtFAN[id]);
                         }
-                        MoveT = Convert.ToByte(CurPoint.X / 4.18);
-                        MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+                        MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 4.18));
+                        MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
                         FocusIndex = -1;
                         int MaxArraySize = 4;
                         for (int i = 0; i < MaxArraySize; i++)
@@ -937,7 +937,7 @@ namespace UC_Cube_Fan
                                 // The shared view is 14.27 px per unit across, against 4.18 on a
                                 // port view. A cursor past the right edge rounds above the cap and
                                 // is clamped.
-                                MoveT = Convert.ToByte(CurPoint.X / 14.27);
+                                MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 14.27));
                                 if (MoveT > 81)
                                 {
                                     MoveT = 81;
@@ -956,9 +956,9 @@ namespace UC_Cube_Fan
                                 }
 
                                 // 315 px is the plot height, so Y = 0 maps to 100 units and Y =
-                                // 315 maps to 0. A Y below the plot goes negative, which
-                                // Convert.ToByte rejects by throwing.
-                                MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+                                // 315 maps to 0. A Y below the plot would go negative, so it is
+                                // taken as 0.
+                                MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
                                 if (MoveD > 70)
                                 {
                                     MoveD = 70;
@@ -997,7 +997,7 @@ namespace UC_Cube_Fan
                                         MinTemp = 70;
                                     }
                                 }
-                                MoveT = Convert.ToByte(CurPoint.X / 14.27);
+                                MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 14.27));
                                 if (MoveT > 100)
                                 {
                                     MoveT = 100;
@@ -1015,7 +1015,7 @@ namespace UC_Cube_Fan
                                     MoveT = MinDuty;
                                 }
 
-                                MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+                                MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
                                 if (MoveD > 100)
                                 {
                                     MoveD = 100;
@@ -1130,7 +1130,7 @@ namespace UC_Cube_Fan
                                 }
                                 // On a port view the scale is 4.18 px per unit. For example, X =
                                 // 167.2 gives T = 40.
-                                MoveT = Convert.ToByte(CurPoint.X / 4.18);
+                                MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 4.18));
                                 if (MoveT > 81)
                                 {
                                     MoveT = 81;
@@ -1148,7 +1148,7 @@ namespace UC_Cube_Fan
                                     MoveT = MinDuty;
                                 }
 
-                                MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+                                MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
                                 if (MoveD > 70)
                                 {
                                     MoveD = 70;
@@ -1185,7 +1185,7 @@ namespace UC_Cube_Fan
                                         MinTemp = 70;
                                     }
                                 }
-                                MoveT = Convert.ToByte(CurPoint.X / 4.18);
+                                MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 4.18));
                                 if (MoveT > 100)
                                 {
                                     MoveT = 100;
@@ -1203,7 +1203,7 @@ namespace UC_Cube_Fan
                                     MoveT = MinDuty;
                                 }
 
-                                MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+                                MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
                                 if (MoveD > 100)
                                 {
                                     MoveD = 100;
