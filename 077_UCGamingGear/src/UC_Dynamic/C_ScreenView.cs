@@ -45,9 +45,11 @@ namespace UC_Dynamic {
                 // (0, 0) means centre; a window cannot be placed at the exact top left corner
                 // through this method.
                 if(In_Left == 0 && In_Top == 0) {
-                    if(!(double.IsNaN(In_Window.ActualWidth) || double.IsNaN(In_Window.ActualHeight))) {
-                        In_Window.Left = ( SystemParameters.WorkArea.Width - In_Window.ActualWidth ) / 2;
-                        In_Window.Top = ( SystemParameters.WorkArea.Height - In_Window.ActualHeight ) / 2;
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if(!(double.IsNaN(Temp_Width) || double.IsNaN(Temp_Height))) {
+                        In_Window.Left = ( SystemParameters.WorkArea.Width - Temp_Width ) / 2;
+                        In_Window.Top = ( SystemParameters.WorkArea.Height - Temp_Height ) / 2;
                     }
                 } else {
                     In_Window.Left = In_Left;

@@ -49,14 +49,16 @@ namespace UC_Gaming_Gear
             if (In_Window != null)
             {
                 In_Window.WindowStartupLocation = WindowStartupLocation.Manual;
-                // A position of (0,0) means centre the window in the work area; this uses
-                // ActualWidth and ActualHeight, so call it after layout.
+                // A position of (0,0) means centre the window in the work area; before layout,
+                // while ActualWidth and ActualHeight are 0, the set Width and Height are used.
                 if (In_Left == 0 && In_Top == 0)
                 {
-                    if (double.IsNaN(In_Window.ActualWidth) || double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (double.IsNaN(Temp_Width) || double.IsNaN(Temp_Height))
                         return;
-                    In_Window.Left = ((SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2);
-                    In_Window.Top = ((SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2);
+                    In_Window.Left = ((SystemParameters.WorkArea.Width - Temp_Width) / 2);
+                    In_Window.Top = ((SystemParameters.WorkArea.Height - Temp_Height) / 2);
                 }
                 else
                 {
