@@ -7,6 +7,7 @@ using System.Management;
 using System.Media;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
@@ -22,6 +23,10 @@ namespace UC_Gaming_Gear
     /// </summary>
     public partial class UC_AIHMI : UserControl
     {
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// Crops every file in place, then resizes it in place, and returns the first path. Each
         /// file is overwritten twice, so the originals are lost. An empty array gets through the
@@ -41,12 +46,14 @@ namespace UC_Gaming_Gear
                     // throws. For example, X=10, Width=100 needs a source at least 110 pixels
                     // wide. The HBITMAP is copied into a WPF BitmapSource, so Tmp no longer
                     // depends on bit after this line.
+                    IntPtr hBitmap = bit.GetHbitmap();
                     CroppedBitmap Tmp = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            bit.GetHbitmap(),
+                            hBitmap,
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromEmptyOptions()),
                             new Int32Rect(X, Y, Width, Height));
+                    DeleteObject(hBitmap);
                     // This has to come after the crop and before the overwrite. Disposing earlier
                     // would lose the pixels, and disposing later would leave the file locked.
                     bit.Dispose();

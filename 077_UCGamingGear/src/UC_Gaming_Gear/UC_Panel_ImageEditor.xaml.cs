@@ -11,6 +11,7 @@ using WD = System.Drawing;
 using WDI = System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
 using System.IO;
+using System.Runtime.InteropServices;
 using SWM = System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Animation;
@@ -78,6 +79,11 @@ namespace UC_Gaming_Gear
         private List<int> delayDatas;
 
         Storyboard story = new Storyboard();
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public UC_Panel_ImageEditor()
         {
             InitializeComponent();
@@ -489,13 +495,15 @@ namespace UC_Gaming_Gear
             tempimage = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(FilePath);
 
             // The HBITMAP is turned into a WPF bitmap and cut to the frame rectangle in pixels.
+            IntPtr hBitmap = ((System.Drawing.Bitmap)tempimage).GetHbitmap();
             cropimage = new System.Windows.Media.Imaging.CroppedBitmap(
-            System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(((System.Drawing.Bitmap)tempimage).GetHbitmap(),IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()),
+            System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()),
             new System.Windows.Int32Rect(
                 Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Left)),
                 Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Top)),
                 Convert.ToInt16(Math.Floor(Crop_Rectangle.Width)),
                 Convert.ToInt16(Math.Floor(Crop_Rectangle.Height))));
+            DeleteObject(hBitmap);
 
             tempimage.Dispose();
 
@@ -759,9 +767,11 @@ namespace UC_Gaming_Gear
                     
                     tempimage = (System.Drawing.Bitmap)System.Drawing.Image.FromFile(FilesPath[i]);
 
+                    System.IntPtr hBitmap = ((System.Drawing.Bitmap)tempimage).GetHbitmap();
                     cropimage = new System.Windows.Media.Imaging.CroppedBitmap(
-                    System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(((System.Drawing.Bitmap)tempimage).GetHbitmap(), System.IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()),
+                    System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, System.IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()),
                     new System.Windows.Int32Rect(X, Y, Width, Height));
+                    DeleteObject(hBitmap);
 
                     tempimage.Dispose();
 
