@@ -741,9 +741,8 @@ namespace UC_Gaming_Gear
                 foreach (BitmapFrame frame in gifDecoder.Frames)
                 {
                     FrameMetadata framemetadata = ImageMethods.GetFrameMetadata(gifDecoder, pgf, count);
-                    // Milliseconds is only the millisecond component of the TimeSpan (0 to 999).
-                    // For example, a 1.25 s delay is stored as 250.
-                    int delay = framemetadata.Delay.Milliseconds;
+                    // TotalMilliseconds is the whole delay of the TimeSpan in milliseconds.
+                    int delay = (int)framemetadata.Delay.TotalMilliseconds;
                     lst_Delay_Data.Add(delay);
                     count++;
                 }

@@ -623,7 +623,7 @@ namespace UC_Gaming_Gear
                 foreach (BitmapFrame backdropFrame in gifDecoder.Frames)
                 {
                     FrameMetadata meta = ImageMethods.GetFrameMetadata(gifDecoder, gif, Frame);
-                    ListReturn.Add(meta.Delay.Milliseconds);
+                    ListReturn.Add((int)meta.Delay.TotalMilliseconds);
                     Frame++;
                 }
             }
