@@ -345,7 +345,7 @@ namespace UC_Dynamic
         {
             if (totalSec > 100)
             {
-                double step = totalSec / 100;
+                double step = 100 / totalSec;
                 _end.Margin = new Thickness((step * 800) + 20, 9, 0, 0);
             }
             else

@@ -248,11 +248,11 @@ namespace UC_Gaming_Gear
         }
         public void SetEndTimePoint(double totalSec)
         {
-            // Above 100 s the end is placed at 800 * (totalSec / 100) + 20, e.g. 150 s gives 1220,
-            // past the 820 track edge.
+            // Above 100 s the end is placed at the 100-second point, 800 * (100 / totalSec) + 20,
+            // e.g. 200 s gives 420.
             if (totalSec > 100.0)
             {
-                double total = totalSec / 100.0;
+                double total = 100.0 / totalSec;
                 _end.Margin = new Thickness((total * 800.0) + 20.0, 9, 0, 0);
             }
             else
