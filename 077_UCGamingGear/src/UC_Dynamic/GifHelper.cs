@@ -315,8 +315,10 @@ namespace UC_Dynamic
 
                 CurFrameIndex = 0;
                 if (_DispatcherTimer == null)
+                {
                     _DispatcherTimer = new System.Windows.Threading.DispatcherTimer(System.Windows.Threading.DispatcherPriority.Render);
-                _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
+                    _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
+                }
                 // A zero interval shows the first frame as soon as the timer starts.
                 _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 0);
 
