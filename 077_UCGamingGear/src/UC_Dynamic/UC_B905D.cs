@@ -445,10 +445,10 @@ namespace UC_Dynamic {
             Border_Tip.Visibility = Visibility.Hidden;
             CurPoint = e.GetPosition(B905D_View_SmartFan);
             // Inverts the chart scale from CalculBallPoint. X / 13.8 gives temperature, and (725 -
-            // Y) / 7.2 gives duty, so 725 px is the duty-0 line. Convert.ToByte throws if the
-            // result is outside 0..255, for example when Y is above 725 + 7.2*0.5.
-            MoveT = Convert.ToByte(CurPoint.X / 13.8);
-            MoveD = Convert.ToByte((725 - CurPoint.Y) / 7.2);
+            // Y) / 7.2 gives duty, so 725 px is the duty-0 line. A point left of the chart or
+            // below it is taken as 0.
+            MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 13.8));
+            MoveD = Convert.ToByte(Math.Max(0d, (725 - CurPoint.Y) / 7.2));
 
             FocusIndex = -1;
             // While sync mode is on, no point can be grabbed. FocusIndex stays -1, so dragging
@@ -591,8 +591,8 @@ namespace UC_Dynamic {
         private void B905D_View_SmartFan_PreviewMouseMove(object sender, MouseEventArgs e) {
             if (FocusIndex > -1) {
                 CurPoint = e.GetPosition(B905D_View_SmartFan);
-                MoveT = Convert.ToByte(CurPoint.X / 13.8);
-                MoveD = Convert.ToByte((725 - CurPoint.Y) / 7.2);
+                MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 13.8));
+                MoveD = Convert.ToByte(Math.Max(0d, (725 - CurPoint.Y) / 7.2));
 
                 if (FocusIndex > -1) {
                     // The first point has no lower neighbour, so it is bounded only from above.

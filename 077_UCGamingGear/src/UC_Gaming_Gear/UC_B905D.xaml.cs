@@ -540,11 +540,10 @@ namespace UC_Gaming_Gear
 
             CurPoint = e.GetPosition(B905D_View_SmartFan);
             // Inverts the chart scale from the hit boxes: X / 13.8 gives degrees and (725 - Y) /
-            // 7.2 gives duty percent. Example: X 690 and Y 293 give 50°C and 60%. Convert.ToByte
-            // throws on values outside 0 to 255, such as a point above Y 725 that yields a
-            // negative duty.
-            MoveT = Convert.ToByte(CurPoint.X / 13.8);
-            MoveD = Convert.ToByte((725 - CurPoint.Y) / 7.2);
+            // 7.2 gives duty percent. Example: X 690 and Y 293 give 50°C and 60%. A point left
+            // of the chart or below Y 725 is taken as 0.
+            MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 13.8));
+            MoveD = Convert.ToByte(Math.Max(0d, (725 - CurPoint.Y) / 7.2));
 
             FocusIndex = -1;
             if (!bSyncMode)
@@ -702,8 +701,8 @@ namespace UC_Gaming_Gear
             {
                 //temp quick do for gui
                 CurPoint = e.GetPosition(B905D_View_SmartFan);
-                MoveT = Convert.ToByte(CurPoint.X / 13.8);
-                MoveD = Convert.ToByte((725 - CurPoint.Y) / 7.2);
+                MoveT = Convert.ToByte(Math.Max(0d, CurPoint.X / 13.8));
+                MoveD = Convert.ToByte(Math.Max(0d, (725 - CurPoint.Y) / 7.2));
 
                 if (FocusIndex > -1)
                 {
