@@ -32,9 +32,9 @@ namespace UC_Dynamic
                     case GifQuality.Grayscale:
                         quantizer = new GrayscaleQuantizer();
                         break;
-                    // Bit4 and any unlisted value use the same quantizer settings.
+                    // Bit4 uses a 4-bit palette: 16 entries, one kept for transparency.
                     case GifQuality.Bit4:
-                        quantizer = new OctreeQuantizer(255, 8);
+                        quantizer = new OctreeQuantizer(15, 4);
                         break;
                     default:
                         quantizer = new OctreeQuantizer(255, 8);
