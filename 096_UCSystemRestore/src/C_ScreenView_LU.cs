@@ -68,10 +68,12 @@ namespace UC_System_Restore
                 // exactly at the origin through this method.
                 if (In_Left == 0.0 && In_Top == 0.0)
                 {
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    double Temp_Width = In_Window.ActualWidth > 0 ? In_Window.ActualWidth : In_Window.Width;
+                    double Temp_Height = In_Window.ActualHeight > 0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(Temp_Width) && !double.IsNaN(Temp_Height))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - In_Window.ActualWidth) / 2.0;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - In_Window.ActualHeight) / 2.0;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - Temp_Width) / 2.0;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - Temp_Height) / 2.0;
                     }
                 }
                 else
