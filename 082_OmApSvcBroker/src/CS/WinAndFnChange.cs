@@ -204,8 +204,8 @@ namespace OmApSvcBroker.CS
             }
 
 
-            BitArray BA_WinAndFnKeyChange = new BitArray(MSI_App_Service_ReadMemory(Flag_Of_WinAndFnKeyChange));
-            BitArray ba = new BitArray(MSI_App_Service_ReadMemory(Flag_Of_WinAndFnKeyChange));
+            BitArray BA_WinAndFnKeyChange = new BitArray(MSI_App_Service_ReadMemory(Flag_Of_WinAndFnKeyChange, out _));
+            BitArray ba = new BitArray(MSI_App_Service_ReadMemory(Flag_Of_WinAndFnKeyChange, out _));
 
 
             // BitArray numbers bits from the LSB of byte 0, so index 4 is bit 4 of the low byte.
@@ -218,7 +218,10 @@ namespace OmApSvcBroker.CS
             byte[] Data_Flag = BitConverter.GetBytes(0);
             if (!MainWindow.bool_SupportNewEC)
             {
-                Data_Flag = MSI_App_Service_ReadMemory(Flag_Of_WinAndFnKeyChange);
+                bool isok;
+                Data_Flag = MSI_App_Service_ReadMemory(Flag_Of_WinAndFnKeyChange, out isok);
+                if (!isok)
+                    return;
             }
             if (isNewWinFnKeyFunction)
             {
@@ -411,12 +414,12 @@ namespace OmApSvcBroker.CS
         /// <summary>
         /// 讀EC register
         /// </summary>
-        private static byte[] MSI_App_Service_ReadMemory(ulong EcRamAddress)
+        private static byte[] MSI_App_Service_ReadMemory(ulong EcRamAddress, out bool isok_)
         {
             // One read plus up to three retries 1 s apart, so this can block about 3 s. On an
             // exception it returns four zero bytes, so every flag reads clear.
             uint uiStatus;
-            bool isok_ = false;
+            isok_ = false;
             /// Call servicelog to connect to OmApSvcBroker.
             NamedPipeClientLib.NativeNamedPipeClient.ConnectNamedPipeServer(IntPtr.Zero);
             try
@@ -461,14 +464,14 @@ namespace OmApSvcBroker.CS
             }
         }
 
-        public static uint MSI_App_Service_ReadMemoryEC(ulong ECRam)
+        public static uint MSI_App_Service_ReadMemoryEC(ulong ECRam, out bool isok)
         {
-            bool isok = false;
+            isok = false;
             NamedPipeClientLib.NativeNamedPipeClient.ConnectNamedPipeServer(IntPtr.Zero);
             try
             {
                 // One retry after 1 s. If an exception occurs, one more try after 2 s, then 0,
-                // which looks the same as a real zero value.
+                // with isok false.
                 var cc = NamedPipeClientLib.NativeNamedPipeClient.ReadMemory(ECRam, out isok);
                 if (!isok)
                 {
@@ -493,8 +496,12 @@ namespace OmApSvcBroker.CS
 
         internal static void Set_QC_Function(bool isChangeValue)
         {
-            uint cc = MSI_App_Service_ReadMemoryEC(0xFC00082C);
-            // Unsigned subtraction, so a read of 0 becomes 0xFFFFFFFF in an unchecked context.
+            bool isok;
+            uint cc = MSI_App_Service_ReadMemoryEC(0xFC00082C, out isok);
+            // A failed read writes nothing. Unsigned subtraction, so a read of 0 becomes
+            // 0xFFFFFFFF in an unchecked context.
+            if (!isok)
+                return;
             cc -= 1;
             MSI_App_Service_WriteMemory(0xFC00082C, cc);
         }
