@@ -10,6 +10,7 @@ using System.IO.Compression;
 using System.Globalization;
 using System.Management;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace API_Dynamic
@@ -2190,6 +2191,7 @@ namespace API_Dynamic
                 for (int i = 0; i < EX_CA.Byte_CA.Length; i++)
                     if ((ListCompare = Enumerable.SequenceEqual(_Key, EX_CA.Byte_CA[i])))
                         break;
+                ListCompare = ListCompare && IsFileSignatureValid(RunExePath);
                 if (!ListCompare)
                 {
                     UC_LOGPrint(String.Format(@"Verify {0} credentials {1}", RunExePath, (ListCompare ? "Pass." : "Fail.")));
@@ -2203,6 +2205,58 @@ namespace API_Dynamic
                 UC_LOGPrint(String.Format(@"Verify {0} credentials Fail.", RunExePath));
                 UC_LOGPrint(E.ToString());
                 return false;
+            }
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct WINTRUST_FILE_INFO
+        {
+            public uint cbStruct;
+            public string pcwszFilePath;
+            public IntPtr hFile;
+            public IntPtr pgKnownSubject;
+        }
+
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct WINTRUST_DATA
+        {
+            public uint cbStruct;
+            public IntPtr pPolicyCallbackData;
+            public IntPtr pSIPClientData;
+            public uint dwUIChoice;
+            public uint fdwRevocationChecks;
+            public uint dwUnionChoice;
+            public IntPtr pFile;
+            public uint dwStateAction;
+            public IntPtr hWVTStateData;
+            public IntPtr pwszURLReference;
+            public uint dwProvFlags;
+            public uint dwUIContext;
+            public IntPtr pSignatureSettings;
+        }
+
+        [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+        private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, IntPtr pWVTData);
+
+        private static bool IsFileSignatureValid(string FilePath)
+        {
+            Guid GenericVerifyV2 = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+            var FileInfo = new WINTRUST_FILE_INFO { cbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_FILE_INFO)), pcwszFilePath = FilePath };
+            IntPtr pFile = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINTRUST_FILE_INFO)));
+            IntPtr pData = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINTRUST_DATA)));
+            try
+            {
+                Marshal.StructureToPtr(FileInfo, pFile, false);
+                // WTD_UI_NONE = 2, WTD_REVOKE_NONE = 0, WTD_CHOICE_FILE = 1, WTD_STATEACTION_IGNORE = 0
+                var Data = new WINTRUST_DATA { cbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_DATA)), dwUIChoice = 2, fdwRevocationChecks = 0, dwUnionChoice = 1, pFile = pFile, dwStateAction = 0 };
+                Marshal.StructureToPtr(Data, pData, false);
+                return WinVerifyTrust(IntPtr.Zero, GenericVerifyV2, pData) == 0;
+            }
+            finally
+            {
+                Marshal.DestroyStructure(pFile, typeof(WINTRUST_FILE_INFO));
+                Marshal.FreeHGlobal(pFile);
+                Marshal.FreeHGlobal(pData);
             }
         }
 
