@@ -128,7 +128,7 @@ namespace UC_System_Restore
                         {
                             if (resourceDictionary.Source.OriginalString.Contains(this.aryUIStyle[num2]))
                             {
-                                resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace(this.aryUIStyle[num2], strStyle));
+                                resourceDictionary.Source = new Uri(resourceDictionary.Source.OriginalString.Replace(this.aryUIStyle[num2], strStyle), UriKind.Relative);
                                 break;
                             }
                             num2++;
@@ -263,7 +263,7 @@ namespace UC_System_Restore
                         }
                         if (rd.Source.OriginalString.Contains(strLCD))
                         {
-                            rd.Source = new Uri(rd.Source.OriginalString.Replace(strLCD, oS_LCID.ToString()));
+                            rd.Source = new Uri(rd.Source.OriginalString.Replace(strLCD, oS_LCID.ToString()), UriKind.Relative);
                         }
                     }
                 }

@@ -152,7 +152,7 @@ namespace UC_System_Restore
                             {
                                 // The relative form gets the same swap as the absolute branch, for
                                 // dictionaries that are still in their source-text form.
-                                dictionary.Source = new Uri(dictionary.Source.OriginalString.Replace(strLCID, oS_LCID.ToString()));
+                                dictionary.Source = new Uri(dictionary.Source.OriginalString.Replace(strLCID, oS_LCID.ToString()), UriKind.Relative);
                             }
                         }
                     }
@@ -190,7 +190,7 @@ namespace UC_System_Restore
                         {
                             if (dictionary.Source.OriginalString.Contains(aryUIStyle[iPos]))
                             {
-                                dictionary.Source = new Uri(dictionary.Source.OriginalString.Replace(aryUIStyle[iPos], strStyle));
+                                dictionary.Source = new Uri(dictionary.Source.OriginalString.Replace(aryUIStyle[iPos], strStyle), UriKind.Relative);
                                 break;
                             }
                         }

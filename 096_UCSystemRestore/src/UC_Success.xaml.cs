@@ -96,7 +96,7 @@ namespace UC_System_Restore
                         {
                             if (dict.Source.OriginalString.Contains(aryUIStyle[i1]))
                             {
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(aryUIStyle[i1], strStyle));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(aryUIStyle[i1], strStyle), UriKind.Relative);
                                 break;
                             }
                         }
@@ -220,7 +220,7 @@ namespace UC_System_Restore
 
                             if (dict.Source.OriginalString.Contains(lcidText))
                             {
-                                dict.Source = new Uri(dict.Source.OriginalString.Replace(lcidText, oS_LCID.ToString()));
+                                dict.Source = new Uri(dict.Source.OriginalString.Replace(lcidText, oS_LCID.ToString()), UriKind.Relative);
                             }
                         }
                     }

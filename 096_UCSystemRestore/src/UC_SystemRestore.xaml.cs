@@ -103,7 +103,7 @@ namespace UC_System_Restore
                         {
                             if (resource.Source.OriginalString.Contains(aryUIStyle[i]))
                             {
-                                resource.Source = new Uri(resource.Source.OriginalString.Replace(aryUIStyle[i], strStyle));
+                                resource.Source = new Uri(resource.Source.OriginalString.Replace(aryUIStyle[i], strStyle), UriKind.Relative);
                                 break;
                             }
                         }
@@ -288,7 +288,7 @@ namespace UC_System_Restore
                             }
                             if (resource.Source.OriginalString.Contains(str_LaguageID))
                             {
-                                resource.Source = new Uri(resource.Source.OriginalString.Replace(str_LaguageID, oS_LCID.ToString()));
+                                resource.Source = new Uri(resource.Source.OriginalString.Replace(str_LaguageID, oS_LCID.ToString()), UriKind.Relative);
                             }
                         }
                     }
