@@ -11,42 +11,14 @@ namespace System
         public static Task<TResult> AsTask<TResult>(this IAsyncOperation<TResult> source)
         {
             var completion = new TaskCompletionSource<TResult>();
-            source.Completed = (operation, status) =>
-            {
-                switch (status)
-                {
-                    case AsyncStatus.Completed:
-                        completion.TrySetResult(operation.GetResults());
-                        break;
-                    case AsyncStatus.Canceled:
-                        completion.TrySetCanceled();
-                        break;
-                    default:
-                        completion.TrySetException(operation.ErrorCode);
-                        break;
-                }
-            };
+            source.Completed = (operation, status) => Complete(completion, status, operation.GetResults, () => operation.ErrorCode);
             return completion.Task;
         }
 
         public static Task<TResult> AsTask<TResult, TProgress>(this IAsyncOperationWithProgress<TResult, TProgress> source)
         {
             var completion = new TaskCompletionSource<TResult>();
-            source.Completed = (operation, status) =>
-            {
-                switch (status)
-                {
-                    case AsyncStatus.Completed:
-                        completion.TrySetResult(operation.GetResults());
-                        break;
-                    case AsyncStatus.Canceled:
-                        completion.TrySetCanceled();
-                        break;
-                    default:
-                        completion.TrySetException(operation.ErrorCode);
-                        break;
-                }
-            };
+            source.Completed = (operation, status) => Complete(completion, status, operation.GetResults, () => operation.ErrorCode);
             return completion.Task;
         }
 
@@ -58,28 +30,30 @@ namespace System
         public static Task AsTask(this IAsyncAction source)
         {
             var completion = new TaskCompletionSource<bool>();
-            source.Completed = (action, status) =>
-            {
-                switch (status)
-                {
-                    case AsyncStatus.Completed:
-                        action.GetResults();
-                        completion.TrySetResult(true);
-                        break;
-                    case AsyncStatus.Canceled:
-                        completion.TrySetCanceled();
-                        break;
-                    default:
-                        completion.TrySetException(action.ErrorCode);
-                        break;
-                }
-            };
+            source.Completed = (action, status) => Complete(completion, status, () => { action.GetResults(); return true; }, () => action.ErrorCode);
             return completion.Task;
         }
 
         public static TaskAwaiter GetAwaiter(this IAsyncAction source)
         {
             return source.AsTask().GetAwaiter();
+        }
+
+        // Ends the task as the operation ended: with its results, cancelled, or with its error.
+        private static void Complete<TResult>(TaskCompletionSource<TResult> completion, AsyncStatus status, Func<TResult> getResults, Func<Exception> getError)
+        {
+            switch (status)
+            {
+                case AsyncStatus.Completed:
+                    completion.TrySetResult(getResults());
+                    break;
+                case AsyncStatus.Canceled:
+                    completion.TrySetCanceled();
+                    break;
+                default:
+                    completion.TrySetException(getError());
+                    break;
+            }
         }
     }
 }
