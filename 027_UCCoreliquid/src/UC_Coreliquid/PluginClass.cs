@@ -166,46 +166,49 @@ namespace UC_Coreliquid
             MainData.iDevice = 0;
             if (DataCenter._MainUI != null)
             {
-                // Unhooking is queued on the UI thread, but the window references are cleared just
-                // below, so the queued delegate may find them already null.
+                // Unhooking is queued on the UI thread, and the window references are cleared just
+                // below, so the queued delegate works on copies taken first.
+                var cwPage = DataCenter._CoolingWizard_Corequid;
+                var mainWindow = DataCenter.main_window;
+                var mainWindowS = DataCenter.main_window_s;
                 DataCenter._MainUI.Dispatcher.BeginInvoke
                 (new Action(() =>
                     {
-                        if (MainData.bCoolingWizard && DataCenter._CoolingWizard_Corequid != null && DataCenter._CoolingWizard_Corequid.Thread_Timer != null && DataCenter._CoolingWizard_Corequid.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
+                        if (MainData.bCoolingWizard && cwPage != null && cwPage.Thread_Timer != null && cwPage.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
                         {
-                            DataCenter._CoolingWizard_Corequid.Thread_Timer.Abort();
-                            DataCenter._CoolingWizard_Corequid.Thread_Timer = null;
+                            cwPage.Thread_Timer.Abort();
+                            cwPage.Thread_Timer = null;
                         }
 
                         if (MainData.bByModule == true || MainData.bCoolingWizard == false)
                         {
-                            if (DataCenter.main_window != null)
+                            if (mainWindow != null)
                             {
-                                DataCenter.main_window.Profile_Delete.UnHook();
+                                mainWindow.Profile_Delete.UnHook();
                             }
 
-                            if (DataCenter.main_window_s != null)
+                            if (mainWindowS != null)
                             {
                                 // Every delete button in the four image and banner panels is
                                 // unhooked so that no handler outlives the released window.
-                                for (int i = 0; i < DataCenter.main_window_s.WrapPanelImgV.Children.Count; i++)
+                                for (int i = 0; i < mainWindowS.WrapPanelImgV.Children.Count; i++)
                                 {
-                                    (DataCenter.main_window_s.WrapPanelImgV.Children[i] as UserControl_ImageVideoV).btnDelete.UnHook();
+                                    (mainWindowS.WrapPanelImgV.Children[i] as UserControl_ImageVideoV).btnDelete.UnHook();
                                 }
 
-                                for (int i = 0; i < DataCenter.main_window_s.WrapPanelImgH.Children.Count; i++)
+                                for (int i = 0; i < mainWindowS.WrapPanelImgH.Children.Count; i++)
                                 {
-                                    (DataCenter.main_window_s.WrapPanelImgH.Children[i] as UserControl_ImageVideoH).btnDelete.UnHook();
+                                    (mainWindowS.WrapPanelImgH.Children[i] as UserControl_ImageVideoH).btnDelete.UnHook();
                                 }
 
-                                for (int i = 0; i < DataCenter.main_window_s.WrapPanelBannerV.Children.Count; i++)
+                                for (int i = 0; i < mainWindowS.WrapPanelBannerV.Children.Count; i++)
                                 {
-                                    (DataCenter.main_window_s.WrapPanelBannerV.Children[i] as UserControl_ImageVideoV).btnDelete.UnHook();
+                                    (mainWindowS.WrapPanelBannerV.Children[i] as UserControl_ImageVideoV).btnDelete.UnHook();
                                 }
 
-                                for (int i = 0; i < DataCenter.main_window_s.WrapPanelBannerH.Children.Count; i++)
+                                for (int i = 0; i < mainWindowS.WrapPanelBannerH.Children.Count; i++)
                                 {
-                                    (DataCenter.main_window_s.WrapPanelBannerH.Children[i] as UserControl_ImageVideoH).btnDelete.UnHook();
+                                    (mainWindowS.WrapPanelBannerH.Children[i] as UserControl_ImageVideoH).btnDelete.UnHook();
                                 }
                             }
                         }
@@ -438,11 +441,11 @@ namespace UC_Coreliquid
                     {
                         DataCenter.Print("*** CMD_DeviceUpdated ***");
                         // The loading mask stays up until the queued ProcessLoading finishes on
-                        // the UI thread and dismisses it. When there is no main UI, nothing
-                        // dismisses the mask.
-                        DataCenter.Transfer_ToModule?.Invoke("Cooling Wizard", "Mask_Loading_Show", DataCenter.ComponentName);
+                        // the UI thread and dismisses it. When there is no main UI, the mask is
+                        // not shown.
                         if (DataCenter._MainUI != null)
                         {
+                            DataCenter.Transfer_ToModule?.Invoke("Cooling Wizard", "Mask_Loading_Show", DataCenter.ComponentName);
                             DataCenter._MainUI.Dispatcher.BeginInvoke
                             (new Action(() =>
                             {
@@ -657,9 +660,8 @@ namespace UC_Coreliquid
             {
                 case "ChangeProfile":
 
-                    // bLockEven is set to true and then cleared right after the task is queued,
-                    // not when the task ends. It therefore only stops reentrant calls made
-                    // synchronously, not overlapping background work.
+                    // bLockEven is set to true and cleared when the queued task ends, or at once
+                    // when no task is queued, so overlapping background work is refused.
                     if (MainData.iDevice <= 0 || MainData.iDevice == 5 || DataCenter.bLockEven) break;
                     DataCenter.bLockEven = true;
 
@@ -671,6 +673,8 @@ namespace UC_Coreliquid
                         DataCenter.Transfer_ToModule.Invoke("Cooling Wizard", "Mask_Loading_Show", DataCenter.ComponentName);
                         System.Threading.Tasks.Task.Run(async () =>
                         {
+                            try
+                            {
                             var sw = System.Diagnostics.Stopwatch.StartNew();
 
                             EX_ProfileData.Save(ProfileWay1.ProfileReload);
@@ -695,10 +699,17 @@ namespace UC_Coreliquid
                                 DataCenter._CoolingWizard_Corequid.Apply();
                                 DataCenter.Transfer_ToModule.Invoke("Cooling Wizard", "Mask_Loading_Dismiss", DataCenter.ComponentName);
                             }));
+                            }
+                            finally
+                            {
+                                DataCenter.bLockEven = false;
+                            }
                         });
                     }
-
-                    DataCenter.bLockEven = false;
+                    else
+                    {
+                        DataCenter.bLockEven = false;
+                    }
                     break;
 
                 case "ImportProfile":
@@ -799,6 +810,8 @@ namespace UC_Coreliquid
                         DataCenter.Transfer_ToModule.Invoke("Cooling Wizard", "Mask_Loading_Show", DataCenter.ComponentName);
                         System.Threading.Tasks.Task.Run(async () =>
                         {
+                            try
+                            {
                             var sw = System.Diagnostics.Stopwatch.StartNew();
 
                             EX_ProfileData.Save(ProfileWay1.ProfileApply);
@@ -815,10 +828,17 @@ namespace UC_Coreliquid
                                 DataCenter._CoolingWizard_Corequid.Apply();
                                 DataCenter.Transfer_ToModule.Invoke("Cooling Wizard", "Mask_Loading_Dismiss", DataCenter.ComponentName);
                             }));
+                            }
+                            finally
+                            {
+                                DataCenter.bLockEven = false;
+                            }
                         });
                     }
-
-                    DataCenter.bLockEven = false;
+                    else
+                    {
+                        DataCenter.bLockEven = false;
+                    }
                     break;
                 case "SupportStatus":
                     // This case returns the panel info directly, so it relies on the Cooling
