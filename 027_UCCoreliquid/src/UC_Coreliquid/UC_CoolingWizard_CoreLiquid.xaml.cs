@@ -65,6 +65,7 @@ namespace UC_Coreliquid
                     if (this.Thread_Timer == null)
                     {
                         Thread_Timer = new Thread(CW_ThreadUpdateUI);
+                        Thread_Timer.IsBackground = true;
                         Thread_Timer.Start();
                     }
                     break;
@@ -85,6 +86,7 @@ namespace UC_Coreliquid
                     if (this.Thread_Timer == null)
                     {
                         Thread_Timer = new Thread(CW_ThreadUpdateUI_S);
+                        Thread_Timer.IsBackground = true;
                         Thread_Timer.Start();
                     }
                     break;
@@ -96,8 +98,8 @@ namespace UC_Coreliquid
             DataCenter.Print("Cooling Wiazrd UnLoaded");
             MainData.bUploading = true;
             MainData.bOnCoolingWizardPage = false;
-            // The refresh loop has no exit of its own, so it ends only here. The thread is a
-            // foreground thread by default, so while it is alive it keeps the process running.
+            // The refresh loop has no exit of its own, so it ends here or when the process exits.
+            // The thread is a background thread, so it does not keep the process running.
             if (0 < MainData.iDevice && this.Thread_Timer != null && this.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
             {
                 this.Thread_Timer.Abort();
