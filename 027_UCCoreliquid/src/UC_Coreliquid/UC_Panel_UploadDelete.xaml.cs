@@ -60,9 +60,12 @@ namespace UC_Coreliquid
             DataCenter.main_window.DeleteUpload_Close();
 
             // FilePath is extended with the file name only when that .bmp exists; otherwise it
-            // stays the folder path and File.Delete gets a directory path.
-            if (File.Exists(FilePath + rdbIndex + ".bmp")) FilePath = FilePath + rdbIndex + ".bmp";
-            File.Delete(FilePath);
+            // stays the folder path and nothing is deleted.
+            if (File.Exists(FilePath + rdbIndex + ".bmp"))
+            {
+                FilePath = FilePath + rdbIndex + ".bmp";
+                File.Delete(FilePath);
+            }
         }
 
         private void Button_Upload_Click(object sender, RoutedEventArgs e)
