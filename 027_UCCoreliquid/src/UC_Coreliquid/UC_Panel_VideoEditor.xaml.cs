@@ -495,11 +495,11 @@ namespace UC_Coreliquid
         /// </summary>
         private void TranscodeComplete(IAsyncActionWithProgress<double> asyncInfo, AsyncStatus status)
         {
-            // GetResults rethrows the error of a failed transcode. With no catch here, that
-            // exception escapes this handler.
-            asyncInfo.GetResults();
+            // GetResults is only called after a successful transcode, since it rethrows the
+            // error of a failed one.
             if (asyncInfo.Status == AsyncStatus.Completed)
             {
+                asyncInfo.GetResults();
                 this.Dispatcher.Invoke(() =>
                 {
                     // This blocks the UI thread for 100 ms before the spinner is stopped.
@@ -518,14 +518,16 @@ namespace UC_Coreliquid
 
                 });
             }
-            else if (asyncInfo.Status == AsyncStatus.Canceled)
+            else
             {
-                System.Windows.MessageBox.Show("Transcode cancel.");
-                story.Stop();
-                Canvas_Loading.Visibility = Visibility.Hidden;
-                DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
-                Button_Cancel_Click(null, null);
-
+                this.Dispatcher.Invoke(() =>
+                {
+                    System.Windows.MessageBox.Show("Transcode cancel.");
+                    story.Stop();
+                    Canvas_Loading.Visibility = Visibility.Hidden;
+                    DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
+                    Button_Cancel_Click(null, null);
+                });
             }
         }
 
@@ -567,12 +569,14 @@ namespace UC_Coreliquid
         private void Bt_SetStartTime_Click(object sender, RoutedEventArgs e)
         {
             // The round trip through hh\:mm\:ss truncates to whole seconds. Example: 00:01:07.8
-            // becomes 00:01:07. Only mediaStart changes; the label is not updated.
+            // becomes 00:01:07. The label is updated to match mediaStart.
             mediaStart = TimeSpan.Parse(mediaElement_Input.Position.ToString("hh\\:mm\\:ss"));
+            tb_VideoDuration_StartSeconds.Text = mediaStart.ToString("hh\\:mm\\:ss");
         }
         private void Bt_SetEndTime_Click(object sender, RoutedEventArgs e)
         {
             mediaEnd = TimeSpan.Parse(mediaElement_Input.Position.ToString("hh\\:mm\\:ss"));
+            tb_VideoDuration_EndSeconds.Text = mediaEnd.ToString("hh\\:mm\\:ss");
         }
 
         /// <summary>
