@@ -98,6 +98,13 @@ namespace UC_Coreliquid
             catch (Exception ex)
             {
                 MainData.Print("Button_ImageAddImage_Click error : " + ex.Message);
+                if (DataCenter.main_window_s != null)
+                {
+                    DataCenter.main_window_s.Canvas_Loading.Visibility = System.Windows.Visibility.Collapsed;
+                    DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
+                    DataCenter.main_window_s.story.Stop(); // Stop gif loading animation
+                    DataCenter.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
+                }
             }
             this.Visibility = System.Windows.Visibility.Collapsed;
         }
