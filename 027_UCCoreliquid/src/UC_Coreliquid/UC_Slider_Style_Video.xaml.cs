@@ -281,9 +281,9 @@ namespace UC_Coreliquid
         {
             if (totalSec > 100)
             {
-                // For clips longer than 100 seconds, the end is placed at totalSec / 100 of the
-                // 800-pixel track, offset by 20; e.g. 200 seconds gives 2 * 800 + 20 = 1820.
-                double time = totalSec / 100;//總時間 切100份
+                // For clips longer than 100 seconds, the end is placed at 100 / totalSec of the
+                // 800-pixel track, offset by 20; e.g. 200 seconds gives 0.5 * 800 + 20 = 420.
+                double time = 100 / totalSec;//總時間 切100份
                 //end線 總長*time+20
                 _end.Margin = new Thickness((time * 800) + 20, 9, 0, 0);
                 
