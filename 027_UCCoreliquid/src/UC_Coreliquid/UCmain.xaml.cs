@@ -208,7 +208,11 @@ namespace UC_Coreliquid
             if (bFirstLoad)
             {
                 // Uses the first byte of the reply as the firmware version.
-                MainData.FWVer = Convert.ToInt32(CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, MainData.CMD_GetFWVer)[0]);
+                byte[] recvdatafw = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, MainData.CMD_GetFWVer);
+                if (recvdatafw != null && recvdatafw.Length > 0)
+                {
+                    MainData.FWVer = Convert.ToInt32(recvdatafw[0]);
+                }
 
                 //initial
                 ProcessLoading("UserControl_Loaded");
@@ -386,7 +390,7 @@ namespace UC_Coreliquid
                 // Check MB SPO Support PSU information
                 byte[] SendCmd = Encoding.ASCII.GetBytes("GetPSUSetting");
                 byte[] recvdatapsu = CS_CommonAPI.C_Client.SendData(psuID, SendCmd);
-                string recvdatapsustring = Encoding.UTF8.GetString(recvdatapsu);
+                string recvdatapsustring = recvdatapsu != null ? Encoding.UTF8.GetString(recvdatapsu) : "";
 
                 // Only this exact reply counts as not connected. Any other text, including an
                 // empty one, shows the PSU options.
