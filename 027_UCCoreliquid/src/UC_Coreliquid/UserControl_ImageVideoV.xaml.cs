@@ -86,7 +86,7 @@ namespace UC_Coreliquid
                             case 3: ImgView.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Coreliquid;Component/Images" + MainData.sS_SP + "/Gif/Image/" + "img_coreliquid_d_gif_01_v.png"      , UriKind.Absolute)); break;
                             case 4: ImgView.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Coreliquid;Component/Images" + MainData.sS_SP + "/Gif/Image/" + "img_coreliquid_d_gif_02_v.png"      , UriKind.Absolute)); break;
                             case 5: ImgView.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Coreliquid;Component/Images" + MainData.sS_SP + "/Gif/Image/" + "coreliquid_d_defaultimg_v_02.png"  , UriKind.Absolute)); break;
-                            case 6: ImgView.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Coreliquid;Component/Images" + MainData.sS_SP + "/Gif/Image/" + "coreliquid_d_defaultimg_h_01.png"  , UriKind.Absolute)); break;
+                            case 6: ImgView.Source = new BitmapImage(new Uri("pack://application:,,,/UC_Coreliquid;Component/Images" + MainData.sS_SP + "/Gif/Image/" + "coreliquid_d_defaultimg_v_01.png"  , UriKind.Absolute)); break;
 
                             //User
                             default:
