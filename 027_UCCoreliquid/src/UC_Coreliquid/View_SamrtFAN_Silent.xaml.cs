@@ -91,7 +91,7 @@ namespace UC_Coreliquid
             // first ball.
             if (iBall == 1)
                 BallPoint[0].Y = BallPoint[iBall].Y;
-            else if (iBall == 7) //將X100Y100的球的後一顆點的Y座標設成和X100Y100相同
+            else if (iBall == BallPoint.Length - 4) //將X100Y100的球的後一顆點的Y座標設成和X100Y100相同
             { BallPoint[iBall + 1].Y = BallPoint[iBall].Y; }
             // OnRender is the only place the curve is drawn, so every coordinate change must
             // invalidate.
