@@ -233,7 +233,7 @@ namespace UC_Dynamic
             if (HIDPanel.SetOutputData_Flag == false)
                 return;
             // Only the response handlers or CheckFWVer set the flag back to true. The LCD branch
-            // below sets no handler that would reopen it.
+            // below sends no command, so it reopens the gate itself.
             HIDPanel.SetOutputData_Flag = false;
 
             switch (((RadioButton)sender).Tag)
@@ -276,6 +276,7 @@ namespace UC_Dynamic
                         rdbGifImage.IsEnabled = true;
                         rdbBanner.IsEnabled = true;
                         rdbClock.IsEnabled = true;
+                        HIDPanel.SetOutputData_Flag = true;
                     }
                     break;
             }
