@@ -107,6 +107,7 @@ namespace UC_Dynamic {
                     Task.Factory.StartNew(() => {
                         // Only fans 0–2 take part in all-sync. The pump curves (indices 3 and 4)
                         // always go through ApplyFanControl.
+                        try {
                         if (MainData.iAllsync == 1 &&
                             CurFanIndex < 3) {
                             ApplySyncFanControl();
@@ -118,6 +119,14 @@ namespace UC_Dynamic {
                         Array.Resize(ref MainData.CMD_SetCustomize, 2 + JSON_Bytes.Length);
                         Array.Copy(JSON_Bytes, 0, MainData.CMD_SetCustomize, 2, JSON_Bytes.Length);
                         ByteBuffer = C_Client.SendData(DataCenter.ComponentID, MainData.CMD_SetCustomize);
+                        } catch (Exception ex) {
+                            MainData.Print("_View_SamrtFAN_PreviewMouseLeftButtonUp error : " + ex.Message);
+                            Application.Current.Dispatcher.BeginInvoke(new Action(() => {
+                                Canvas_Loading.Visibility = Visibility.Hidden;
+                                story.Stop();
+                            }));
+                            return;
+                        }
 
                         // UI elements may only be touched on the dispatcher thread. This block
                         // also hides the loading overlay that was shown before the task started.
