@@ -78,8 +78,8 @@ namespace UC_Dynamic
                     if (FileSize > 20)
                     {
                         MessageBox.Show("The .gif file is bigger than 20 MB");
-                        // This hides the whole control, not just the loading canvas.
-                        this.Visibility = Visibility.Hidden;
+                        // This hides the image editor along with the loading canvas.
+                        gridEditImage.Visibility = Visibility.Collapsed;
                         Canvas_Loading.Visibility = Visibility.Hidden;
                         story.Stop();
                         ImageEditor.Button_OK.IsEnabled = true;
