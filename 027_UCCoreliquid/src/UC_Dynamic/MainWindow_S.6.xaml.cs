@@ -60,8 +60,8 @@ namespace UC_Dynamic
                         gr_MessageBox.Visibility = Visibility.Visible;
                         PopMessage.Visibility = Visibility.Visible;
                         PopMessage.tb_Message.Text = "The .gif file is bigger than 20 MB";
-                        // Hides this whole control so that only the message box stays visible.
-                        Visibility = Visibility.Collapsed;
+                        // Hides the image editor so that only the message box stays visible.
+                        gridEditImage.Visibility = Visibility.Hidden;
                         Canvas_Loading.Visibility = Visibility.Collapsed;
                         story.Stop();
                         ImageEditor.Button_OK.IsEnabled = true;
