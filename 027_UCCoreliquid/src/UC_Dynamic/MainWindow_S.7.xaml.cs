@@ -139,7 +139,7 @@ namespace UC_Dynamic
 
                 // Y grows downward and 3.15 pixels make one duty percent, so Y = 0 gives 100, Y =
                 // 157.5 gives 50 and Y = 315 gives 0.
-                MoveD = Convert.ToByte((315d - CurPoint.Y) / 3.15);
+                MoveD = Convert.ToByte(Math.Max(0d, (315d - CurPoint.Y) / 3.15));
                 if (MoveD > 100)
                 {
                     MoveD = 100;
