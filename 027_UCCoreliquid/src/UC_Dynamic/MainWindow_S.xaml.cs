@@ -615,7 +615,7 @@ public partial class MainWindow_S : System.Windows.Controls.UserControl, System.
 		if (currentDirection == 1 || currentDirection == 3)
 		{
 			// Index 0 is never selected, and an out-of-range index falls back to 1. That fallback
-			// needs the panel to hold at least two children, or the cast below throws.
+			// is selected only when the panel holds at least two children.
 			if (CurrentGifIndex > 0 && CurrentGifIndex < WrapPanelImgH.Children.Count)
 			{
 				((UserControl_ImageVideoH)WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
@@ -624,8 +624,11 @@ public partial class MainWindow_S : System.Windows.Controls.UserControl, System.
 			else
 			{
 				CurrentGifIndex = 1;
-				((UserControl_ImageVideoH)WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
-				((UserControl_ImageVideoH)WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+				if (CurrentGifIndex < WrapPanelImgH.Children.Count)
+				{
+					((UserControl_ImageVideoH)WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
+					((UserControl_ImageVideoH)WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+				}
 			}
 		}
 		else if (CurrentGifIndex > 0 && CurrentGifIndex < WrapPanelImgV.Children.Count)
@@ -636,8 +639,11 @@ public partial class MainWindow_S : System.Windows.Controls.UserControl, System.
 		else
 		{
 			CurrentGifIndex = 1;
-			((UserControl_ImageVideoV)WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
-			((UserControl_ImageVideoV)WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+			if (CurrentGifIndex < WrapPanelImgV.Children.Count)
+			{
+				((UserControl_ImageVideoV)WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
+				((UserControl_ImageVideoV)WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+			}
 		}
 		if (DataCenter.sSDK_Version.Minor <= 2021 && (DataCenter.sSDK_Version.Minor != 2021 || DataCenter.sSDK_Version.Build < 502))
 		{
