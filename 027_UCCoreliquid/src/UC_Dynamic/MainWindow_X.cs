@@ -782,6 +782,8 @@ namespace UC_Dynamic
                             case 0:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbCPU_Frequency.IsChecked == true)
                                     {
                                         // Title and unit are loaded only for a ticked reading. An
@@ -811,12 +813,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 1:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbCPU_Temperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -843,12 +851,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 2:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbGPU_Frequency.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -875,12 +889,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 3:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbGPU_Usage.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -907,12 +927,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 4:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbFanSpeed_Pump.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -939,12 +965,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 5:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbFanSpeed_Radiator.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -971,12 +1003,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 6:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbFanSpeed_WaterBlock.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1003,12 +1041,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 7:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbFanSpeed_GISmart.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1035,12 +1079,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 8:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbMore_LiquidTemperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1067,12 +1117,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 9:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbMore_FPS.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1093,12 +1149,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 10:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbPSU_PSUTemperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1125,12 +1187,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 11:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbPSU_PSUOutputWattage.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1157,12 +1225,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 12:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbPSU_PSUEffeciency.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1189,12 +1263,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 13:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbCPU_Usage.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1221,12 +1301,18 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                             case 14:
                                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                 {
+                                    try
+                                    {
                                     if (ckbGPU_Temperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1253,7 +1339,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    bWait = false;
+                                    }
+                                    finally
+                                    {
+                                        bWait = false;
+                                    }
                                 }));
                                 break;
                         }
