@@ -632,8 +632,11 @@ namespace UC_Dynamic
 					else
 					{
 						this.CurrentGifIndex = 1;
-						(this.WrapPanelImgH.Children[CurrentGifIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = new bool?(false);
-						(this.WrapPanelImgH.Children[CurrentGifIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = new bool?(true);
+						if (this.WrapPanelImgH.Children.Count > 1)
+						{
+							(this.WrapPanelImgH.Children[CurrentGifIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = new bool?(false);
+							(this.WrapPanelImgH.Children[CurrentGifIndex] as UserControl_ImageVideoH).rdbFrame.IsChecked = new bool?(true);
+						}
 					}
 					break;
 				default:
@@ -645,8 +648,11 @@ namespace UC_Dynamic
 					else
 					{
 						this.CurrentGifIndex = 1;
-						(this.WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = new bool?(false);
-						(this.WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = new bool?(true);
+						if (this.WrapPanelImgV.Children.Count > 1)
+						{
+							(this.WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = new bool?(false);
+							(this.WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = new bool?(true);
+						}
 					}
 					break;
 				}
