@@ -148,7 +148,7 @@ namespace UC_Dynamic
 
             // Stops the UI refresh thread so it cannot keep touching controls after the plugin is
             // released.
-            if (DataCenter._Coreliquid.Thread_Timer != null && DataCenter._Coreliquid.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
+            if (DataCenter._Coreliquid != null && DataCenter._Coreliquid.Thread_Timer != null && DataCenter._Coreliquid.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
             {
                 DataCenter._Coreliquid.Thread_Timer.Abort();
                 DataCenter._Coreliquid.Thread_Timer = null;
