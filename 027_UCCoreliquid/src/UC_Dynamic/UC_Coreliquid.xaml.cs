@@ -253,6 +253,7 @@ namespace UC_Dynamic
                 GetPSUInfo();
 
                 Thread_Timer = new Thread(new ThreadStart(ThreadUpdateUI_S));
+                Thread_Timer.IsBackground = true;
                 Thread_Timer.Start();
             }
             else
@@ -275,6 +276,7 @@ namespace UC_Dynamic
                     GetPSUInfo();
 
                     Thread_Timer = new Thread(new ThreadStart(ThreadUpdateUI_X));
+                    Thread_Timer.IsBackground = true;
                     Thread_Timer.Start();
                 }
                 else
@@ -296,6 +298,7 @@ namespace UC_Dynamic
                         Cv_MainPage.Children.Add(MainData.main_window);
 
                         Thread_Timer = new Thread(new ThreadStart(ThreadUpdateUI));
+                        Thread_Timer.IsBackground = true;
                         Thread_Timer.Start();
                     }
                     else
@@ -329,7 +332,7 @@ namespace UC_Dynamic
             {
                 // Dictionaries loaded earlier from this assembly are removed first, so building
                 // the control again does not stack duplicate language and style entries.
-                if (dictionary.Source.ToString().Contains("pack://application:,,,/" + "UC_Coreliquid" + ";" + "Component" + "/"))
+                if (dictionary.Source != null && dictionary.Source.ToString().Contains("pack://application:,,,/" + "UC_Coreliquid" + ";" + "Component" + "/"))
                 {
                     dictionaryList.Add(dictionary);
                 }
@@ -511,11 +514,12 @@ namespace UC_Dynamic
                         // This tests the thread held by DataCenter._Coreliquid but assigns this
                         // instance's field, so the two refer to the same object only when this
                         // instance is the one registered there.
-                        if (DataCenter._Coreliquid.Thread_Timer == null)
+                        if (DataCenter._Coreliquid.Thread_Timer == null || !DataCenter._Coreliquid.Thread_Timer.IsAlive)
                         {
                             Thread_Timer = new Thread(new ThreadStart(ThreadUpdateUI_S));
+                            Thread_Timer.IsBackground = true;
+                            Thread_Timer.Start();
                         }
-                        Thread_Timer.Start();
 
                         byte[] param = { Convert.ToByte(InitFeatures) };
                         Array.Resize(ref MainData.CMD_Show_Coreliquid, 8 + param.Length);
@@ -546,11 +550,12 @@ namespace UC_Dynamic
                             })));
                         }
 
-                        if (DataCenter._Coreliquid.Thread_Timer == null)
+                        if (DataCenter._Coreliquid.Thread_Timer == null || !DataCenter._Coreliquid.Thread_Timer.IsAlive)
                         {
                             Thread_Timer = new Thread(new ThreadStart(ThreadUpdateUI_X));
+                            Thread_Timer.IsBackground = true;
+                            Thread_Timer.Start();
                         }
-                        Thread_Timer.Start();
 
                         byte[] param = { Convert.ToByte(InitFeatures) };
                         Array.Resize(ref MainData.CMD_Show_Coreliquid, 8 + param.Length);
@@ -571,11 +576,12 @@ namespace UC_Dynamic
                             })));                            
                         }
 
-                        if (DataCenter._Coreliquid.Thread_Timer == null)
+                        if (DataCenter._Coreliquid.Thread_Timer == null || !DataCenter._Coreliquid.Thread_Timer.IsAlive)
                         {
                             Thread_Timer = new Thread(new ThreadStart(ThreadUpdateUI));
+                            Thread_Timer.IsBackground = true;
+                            Thread_Timer.Start();
                         }
-                        Thread_Timer.Start();
 
                         byte[] param = { Convert.ToByte(InitFeatures) };
                         Array.Resize(ref MainData.CMD_Show_Coreliquid, 8 + param.Length);
