@@ -152,9 +152,21 @@ namespace UC_Dynamic
 			catch(Exception exc)
 			{
 				MainData.Print("Button_ImageAddImage_Click error : " + exc.Message);
+				if (MainData.main_window_s != null)
+				{
+					MainData.main_window_s.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
+					MainData.main_window_s.story.Stop();
+					MainData.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
+				}
+				else if (MainData.main_window_x != null)
+				{
+					MainData.main_window_x.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
+					MainData.main_window_x.story.Stop();
+					MainData.main_window_x.ImageEditor.Button_OK.IsEnabled = true;
+				}
             }
-            // Errors are logged only, and the menu is hidden in every case except the oversize GIF
-            // return above.
+            // Errors are logged and the loading state is undone. The menu is hidden in every case
+            // except the oversize GIF return above.
             this.Visibility = Visibility.Collapsed;
         }
 
