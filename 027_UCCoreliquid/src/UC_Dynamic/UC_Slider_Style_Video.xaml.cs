@@ -327,13 +327,13 @@ namespace UC_Dynamic
 
         /// <summary>
         /// Clips of 100 seconds or less put the end marker at the track end. Longer clips place it
-        /// at (totalSec / 100) * 800 + 20, which is beyond 820 for any totalSec over 100.
+        /// at (100 / totalSec) * 800 + 20, which marks the first 100 seconds within the track.
         /// </summary>
         public void SetEndTimePoint(double totalSec)
         {
             if (totalSec > 100)
             {
-                double TimeSpanRate = totalSec / 100;
+                double TimeSpanRate = 100 / totalSec;
                 _end.Margin = new Thickness(TimeSpanRate * 800 + 20, 9, 0, 0);
             }
             else
