@@ -122,7 +122,7 @@ namespace UC_Dynamic
                                         // OnLoad caching reads the whole image during EndInit, so
                                         // the stream can be closed right after and the user file
                                         // is not left locked, which lets it be deleted later.
-                                        System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open);
+                                        System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
                                         BitmapImage bitmapImage = new BitmapImage();
                                         bitmapImage.BeginInit();
                                         bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -165,7 +165,7 @@ namespace UC_Dynamic
                         default:
                             if (System.IO.File.Exists(FilePath))
                             {
-                                System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open);
+                                System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
                                 BitmapImage bitmapImage = new BitmapImage();
                                 bitmapImage.BeginInit();
                                 bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
