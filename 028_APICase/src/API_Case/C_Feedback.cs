@@ -147,6 +147,7 @@ namespace API_Case
                         {
                             SendData = new Byte[1] { (Byte)2 };
                         }
+                        return SendData;
                     }
                 }
                 #endregion
