@@ -541,7 +541,7 @@ namespace API_Case
                     // Action is taken only when the presence of both case devices differs from
                     // whether the case is currently initialised, so repeated device-change events
                     // with no net change do nothing here.
-                    if (IsFoundUSB != DataCenter._C_Case.init)
+                    if (IsFoundUSB != (DataCenter._C_Case != null && DataCenter._C_Case.init))
                     {
                         DataCenter.Print("Change Case USB Device");
                         if (IsFoundUSB)
@@ -835,7 +835,7 @@ namespace API_Case
                                 {
                                     myServC.Start();
                                     DataCenter.Print("Case service start() by S3/S4.");
-                                    myServC.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(1000));
+                                    myServC.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(1000));
                                 }
                             }
                             catch(Exception)
@@ -976,6 +976,10 @@ namespace API_Case
         {
             // An existing monitor thread is asked to stop and given up to five checks 500 ms
             // apart, about 2.5 seconds, to report that it has left before its device is closed.
+            if (DataCenter._C_Case == null)
+            {
+                return;
+            }
             if (DataCenter._C_Case.Thread_Monitor != null)
             {
                 DataCenter.bIsMonitorBreak = true;
