@@ -122,17 +122,15 @@ namespace API_Case
                             if (C_Registry.IsKeyExist("Component\\Case\\Fan\\Fan" + i.ToString()))
                             {
                                 isFan = true;
-                                for (int d = 1; d < 4; d++)
+                                for (int d = 1; d < 5; d++)
                                 {
                                     // The registry integer is cast to byte, so values above 255
                                     // wrap. For example, 300 becomes 44.
                                     Fan_SetDuty[i][d - 1] = (byte)C_Registry.GetKeyIntValue("Component\\Case\\Fan\\Fan" + i.ToString(), "D" + d.ToString());
                                     Fan_SetTemp[i][d - 1] = (byte)C_Registry.GetKeyIntValue("Component\\Case\\Fan\\Fan" + i.ToString(), "T" + d.ToString());
                                 }
-                                // Points 4 to 6 repeat point 3. The loop above fills only points 0
-                                // to 2 from the registry, so point 3 keeps whatever it held
-                                // before: zero on a fresh array, or the value last read back by
-                                // GetFanControl.
+                                // Points 4 to 6 repeat point 3, the last of the four points
+                                // (D1..D4, T1..T4) stored in the registry.
                                 for (int d = 4; d < 7; d++)
                                 {
                                     Fan_SetDuty[i][d] = Fan_SetDuty[i][3];
@@ -398,7 +396,7 @@ namespace API_Case
                                 if (C_Registry.IsKeyExist("Component\\Case\\Fan\\Fan" + i.ToString()))
                                 {
                                     isFan = true;
-                                    for (int d = 1; d < 4; d++)
+                                    for (int d = 1; d < 5; d++)
                                     {
                                         Fan_SetDuty[i][d - 1] = (byte)C_Registry.GetKeyIntValue("Component\\Case\\Fan\\Fan" + i.ToString(), "D" + d.ToString());
                                         Fan_SetTemp[i][d - 1] = (byte)C_Registry.GetKeyIntValue("Component\\Case\\Fan\\Fan" + i.ToString(), "T" + d.ToString());
