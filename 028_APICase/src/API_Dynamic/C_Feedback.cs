@@ -35,13 +35,14 @@ namespace API_Dynamic
                                 In_bHWMonitor[i] = _Data[i] == "1";
                             }
 
-                            // The 1/2 status built here is local and never returned; the caller
-                            // receives the fall-through { 0 } either way.
+                            // The 1/2 status built here is returned to the caller.
                             byte[] CMD_Response = {(byte)(DataCenter._C_Case.ShowSHWMonitor(In_bHWMonitor, true) ? 1 : 2 ) };
+                            return CMD_Response;
                         }
                         else
                         {
                             byte[] CMD_Response = { 2 };
+                            return CMD_Response;
                         }
                     }
                 }
