@@ -1599,6 +1599,7 @@ namespace IxriNex
                 // The timer is disabled before it is disposed, so no further callback is queued.
                 Timer_5s.Change(-1, -1);
                 Timer_5s.Dispose();
+                Timer_5s = null;
             }
         }
 
@@ -1906,7 +1907,7 @@ namespace IxriNex
                 Thread.Sleep(10);
 
                 result &= PelravelHid.HID_Basic.ReadDeviceInput_Overlapped(this.device, TxBuffer_Get_FanConfigure, (ushort)(TxBuffer_Get_FanConfigure.Length));
-                if (TxBuffer_Get_FanConfigure[0x01] != 0x32)
+                if (result != 1 || TxBuffer_Get_FanConfigure[0x01] != 0x32)
                 {
                     TxBuffer_Get_FanConfigure = null;
                     return false;
