@@ -344,11 +344,12 @@ namespace PELRAVEL.CentralServer
                     }
                 }
 
-                // Local accounts report the machine name as their domain, so only a different
-                // domain marks the user as a domain user.
-                if (DataCenter.PlatformInfo.MachineName.Equals(DataCenter.PlatformInfo.Domain, StringComparison.OrdinalIgnoreCase))
+                // Local accounts report the machine name as their domain, so only a different,
+                // non-empty domain marks the user as a domain user.
+                if (string.IsNullOrEmpty(DataCenter.PlatformInfo.Domain) || DataCenter.PlatformInfo.MachineName.Equals(DataCenter.PlatformInfo.Domain, StringComparison.OrdinalIgnoreCase))
                 {
                     DataCenter.PlatformInfo.CurUserFullName = DataCenter.PlatformInfo.MachineName + "\\" + DataCenter.PlatformInfo.CurUser;
+                    DataCenter.PlatformInfo.IsDomainUser = false;
                 }
                 else
                 {
