@@ -405,6 +405,7 @@ namespace PELRAVEL.CentralServer
                                     IPlugin_SDK_Buffer.ID = IPlugin_SDK_Buffer.Initialized;
 
                                     Derived_IPlugin_SDK.Release();
+                                    IPlugin_SDK_Buffer._IPlugin = null;
                                 }
 
                                 _Stopwatch.Stop();
