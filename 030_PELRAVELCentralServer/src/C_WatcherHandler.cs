@@ -165,6 +165,7 @@ namespace PELRAVEL.CentralServer
         //UI Change
         //-------------------------------------------------------------------------------------------
         static string IsUpdateUIVer = "";
+        static int UICheckPending = 0;
         /// <summary>
         /// UTC time of the last change seen under the package folder. The WindowsApps handler
         /// compares against it to tell an update from a removal.
@@ -186,6 +187,8 @@ namespace PELRAVEL.CentralServer
                     {
                         RemoveDateTime = DateTime.UtcNow;
                         C_Log.Print("Detect PELRAVEL Center UI changes.");
+                        if (Interlocked.CompareExchange(ref UICheckPending, 1, 0) != 0)
+                            return;
                         Task.Run(() =>
                         {
                             // The 15 seconds give the WindowsApps watcher time to report a new
@@ -207,6 +210,7 @@ namespace PELRAVEL.CentralServer
                                 // change.
                                 IsUpdateUIVer = "";
                             }
+                            Interlocked.Exchange(ref UICheckPending, 0);
                         });
                     }
                 }
