@@ -67,7 +67,8 @@ namespace PELRAVEL.CentralServer
                         {
                             try
                             {
-                                File.Copy(Path_DefineBase, Path_DefineBaseBak, true);
+                                if (File.Exists(Path_DefineBase))
+                                    File.Copy(Path_DefineBase, Path_DefineBaseBak, true);
 
                                 File.Delete(Path_DefineBase);
                                 File.Move(Path_WebDefineBase, Path_DefineBase);
