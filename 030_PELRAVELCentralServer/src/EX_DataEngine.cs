@@ -712,10 +712,12 @@ namespace PELRAVEL.CentralServer
                                     // back, so the days just sent are not uploaded again. This
                                     // write happens under balanceLock so it does not interleave
                                     // with CollectAction's writes to the same file.
+                                    PostData = EX_JSON.JSONDeSerializer<Azure_ActionData>(C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"ActionData.dat"));
                                     PostData.ActionDatas.RemoveAll(x => !x.Date.Equals(Date));
 
                                     JsonData_Old = EX_JSON.JSONSerializer<Azure_ActionData>(PostData);
                                     C_File.WriteStrToFile(DataCenter.PlatformInfo.Path_Data, "ActionData.dat", C_Encrypt.EncryptBase64(JsonData_Old, DataCenter.CryptoKey));
+                                    ActionData_Now = null;
                                 }
                             }
 
