@@ -45,10 +45,6 @@ namespace PELRAVEL.CentralServer
 
         public static void Main(string[] args)
         {
-            //--- Clear All Old Status ---
-            C_Registry.DeleteKey("Component\\SDK", "PID");
-            C_Registry.DeleteKey("Component\\SDK", "ErrorCode_AMD");
-
             // Any argument makes this run a one-shot command sender: it forwards the matching
             // command to the running instance and exits without taking the mutex, and an unknown
             // argument just exits.
@@ -86,6 +82,10 @@ namespace PELRAVEL.CentralServer
                     Environment.Exit(0);
                     return;
                 }
+
+                //--- Clear All Old Status ---
+                C_Registry.DeleteKey("Component\\SDK", "PID");
+                C_Registry.DeleteKey("Component\\SDK", "ErrorCode_AMD");
 
                 //---- Record first time to start SDK ----
                 if (!C_Registry.IsKeyNameExist("Component\\SDK", "FirstTime"))
@@ -586,8 +586,8 @@ namespace PELRAVEL.CentralServer
                 }
                 C_Log.Print("  Is Support Monitor : " + Parse_Flag.ToString());
                 C_Log.Print("Begin parse support gear.");
-                // Parse_Flag is reused across the gear, Coreliquid and power supply checks; after
-                // one match it stays true and each later search stops after its first device.
+                // Parse_Flag is reused across the gear, Coreliquid and power supply checks; it is
+                // cleared before the gear and Coreliquid searches.
                 Parse_Flag = false;
                 CS_CommonAPI.PackageDetailV1 Temp_PackageData_Gear = DataCenter.PlatformInfo.PackageData.DefinePackage.FirstOrDefault(x => x.Component.Equals("Gaming Gear"));
                 if ((Temp_PackageData_Gear != null) && (Temp_PackageData_Gear.Support != null))
@@ -668,6 +668,7 @@ namespace PELRAVEL.CentralServer
                     }
                     else
                     {
+                        Parse_Flag = false;
                         Temp_PackageData = DataCenter.PlatformInfo.PackageData.DefinePackage.FirstOrDefault(x => x.Component.Equals("Coreliquid"));
                         if ((Temp_PackageData != null) && (Temp_PackageData.Support != null))
                         {
@@ -832,14 +833,14 @@ namespace PELRAVEL.CentralServer
                             if(!string.IsNullOrWhiteSpace( DataCenter.PlatformInfo.PackageData.DefinePackage[i].Support.EndOSVersion))
                             {
                                 int[] TmpIntArr = DataCenter.PlatformInfo.PackageData.DefinePackage[i].Support.EndOSVersion.ToIntVer();
-                                // A package is removed when the OS reaches its end version; each
-                                // part is compared on its own, so 10.0.22000 against an end of
-                                // 6.3.9600 fails on the build part, and a leading 0 in the end
+                                // A package is removed when the OS reaches its end version; major,
+                                // minor and build are compared in order, so 10.0.22000 against an
+                                // end of 6.3.9600 passes, and a leading 0 in the end
                                 // version turns the check off.
                                 if ((TmpIntArr[0] > 0) &&
-                                    (DataCenter.PlatformInfo.OS_MajorVersion >= TmpIntArr[0]) &&
-                                    (DataCenter.PlatformInfo.OS_MinorVersion >= TmpIntArr[1]) &&
-                                    (DataCenter.PlatformInfo.OS_BuildNumber >= TmpIntArr[2]))
+                                    ((DataCenter.PlatformInfo.OS_MajorVersion > TmpIntArr[0]) ||
+                                    (DataCenter.PlatformInfo.OS_MajorVersion == TmpIntArr[0] && DataCenter.PlatformInfo.OS_MinorVersion > TmpIntArr[1]) ||
+                                    (DataCenter.PlatformInfo.OS_MajorVersion == TmpIntArr[0] && DataCenter.PlatformInfo.OS_MinorVersion == TmpIntArr[1] && DataCenter.PlatformInfo.OS_BuildNumber >= TmpIntArr[2])))
                                                                     
                                 {
                                     string UninsLocation = string.Format("{0}{1}\\unins000.exe", DataCenter.PlatformInfo.Path_Root, DataCenter.PlatformInfo.PackageData.DefinePackage[i].Component);
