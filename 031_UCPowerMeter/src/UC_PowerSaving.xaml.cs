@@ -172,7 +172,7 @@ namespace UC_Power_Meter
                 this.cpuUsageLimit_Max = Convert.ToUInt32(cpuUsageLimit_MaxString);
 
                 // Other users always send brightness 50.
-                if (DataCenter.PlatformInfo.CurUserIsAdmin && CS_CommonAPI.DataCenter.PlatformInfo.PlatformType == CS_CommonAPI.Enum_Platform.Venton && CS_CommonAPI.DataCenter.PlatformInfo.Model.Contains("MS-A"))
+                if (DataCenter.PlatformInfo.CurUserIsAdmin && CS_CommonAPI.DataCenter.PlatformInfo.PlatformType == CS_CommonAPI.Enum_Platform.Venton && CS_CommonAPI.DataCenter.PlatformInfo.MKT.Contains("MS-A"))
                 {
                     string brightnessString = this.tbx_ScreenBrightness.Text;
                     this.brightness = Convert.ToUInt32(brightnessString);
