@@ -624,7 +624,7 @@ namespace UC_Power_Meter
             // keeps the previous SM_CC_Engine.
             byte[] cmddata = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_Data_Cur);
 
-            if (cmddata.Length > 1)
+            if (cmddata != null && cmddata.Length > 1)
             {
                 var _data = EX_JSON.JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(cmddata));
                 if (_data != null)
@@ -649,14 +649,14 @@ namespace UC_Power_Meter
 
             if (ReadRecord())
             {
-                int cur_sec = 0;
-                int totWatt = 0;
-                // Sums seconds and watt-seconds across all recorded years. Convert.ToInt32 throws
-                // when either total exceeds int range.
+                long cur_sec = 0;
+                long totWatt = 0;
+                // Sums seconds and watt-seconds across all recorded years. The totals are 64-bit
+                // so months of records stay in range.
                 foreach (StructData_Power structData_Power in cJon_Profile.Array_StructData_Power)
                 {
-                    cur_sec += Convert.ToInt32(structData_Power._Time_Total);
-                    totWatt += Convert.ToInt32(structData_Power._Wattage_Total);
+                    cur_sec += Convert.ToInt64(structData_Power._Time_Total);
+                    totWatt += Convert.ToInt64(structData_Power._Wattage_Total);
                 }
 
 
@@ -2063,11 +2063,10 @@ namespace UC_Power_Meter
                         else
                         {
                             // Fewer than 12 weeks in three months: the month three back is also
-                            // counted. Note that the start date is still taken from the month two
-                            // back.
+                            // counted, and the start date is taken from that month.
                             currentweek = ((iweek4 + iweek3 + iweek2) + iweek1) - 12 + 1;
                             overweek = (iweek1 - currentweek) + 1;
-                            DateTime cpdt = DayOfYearMonthWeek(temp_dt3.Year, temp_dt3.Month, currentweek);
+                            DateTime cpdt = DayOfYearMonthWeek(temp_dt2.Year, temp_dt2.Month, currentweek);
                             if (cpdt > first_time)
                             {
                                 temp_dt1 = cpdt;
@@ -3091,7 +3090,7 @@ namespace UC_Power_Meter
                     TextBlocks_Record[i].Margin = new System.Windows.Thickness((128 + (133.23076923076923 * (i + 1))) - 50, 1466, 0, 0);
                 }
                 // Builds 12 week columns. The first is the weeks left in dt1's month; then come
-                // the weeks of the next two months, until 12 are filled.
+                // the weeks of the following months, until 12 are filled.
                 int j = 0;
                 int first_week = 0;
                 int last_week = 0;
@@ -3121,7 +3120,7 @@ namespace UC_Power_Meter
                     TextBlocks_Record[j].Text = string.Format("{0}/W{1}", dt1.Month, iw);
                     j += 1;
                 }
-                for (int i = 1; i < 3; i++)
+                for (int i = 1; i <= 3; i++)
                 {
                     if (j >= 12)
                     {
