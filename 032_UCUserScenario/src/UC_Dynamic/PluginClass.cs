@@ -524,6 +524,8 @@ namespace UC_Dynamic
                             DataCenter._CC_Data.Print("UC Get Command : Show");
                         }
 
+                        DataCenter.DCv2_WindowStatus = true;
+
                         // A new monitor thread is started only when none is held, so repeated Show
                         // commands do not start a second one.
                         if (DataCenter.Thread_Timer == null)
@@ -538,6 +540,8 @@ namespace UC_Dynamic
                         {
                             DataCenter._CC_Data.Print("UC Get Command : Hide");
                         }
+
+                        DataCenter.DCv2_WindowStatus = false;
 
                         if ((DataCenter.Thread_Timer != null) && (DataCenter.Thread_Timer.ThreadState != ThreadState.Stopped))
                         {
