@@ -385,6 +385,13 @@ namespace UC_Dynamic
             {
                 Array_Rect_Color[i].Width = (200 * 9);
             }
+            for (int r = 0; r < Array_Label_Table.Length; r++)
+            {
+                for (int c = 0; c < Array_Label_Table[r].Length; c++)
+                {
+                    Array_Label_Table[r][c].Text = "";
+                }
+            }
             for (int i = StartIndex; i < MemoryInfo_Buffer.SPDTableSize; i++)
             {
                 SPD_Buffer = MemoryInfo_Buffer.SPDTable[i];
@@ -452,7 +459,7 @@ namespace UC_Dynamic
                     CurRows++;
                 }
                 
-                if (SPD_Buffer.iTWR > 0)
+                if (SPD_Buffer.iTWR > 0 && CurRows < Array_Label_Table.Length)
                 {
                     Array_Label_Table[CurRows][0].Text = "tWR";
                     Array_Label_Table[CurRows][CurSPDIndex].Text = SPD_Buffer.iTWR.ToString(DataCenter.TheCulture);
