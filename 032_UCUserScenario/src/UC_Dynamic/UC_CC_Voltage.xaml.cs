@@ -53,6 +53,7 @@ namespace UC_Dynamic
 
             xto.BeginAnimation(TranslateTransform.XProperty, CreateAnimation(-(DataCenter.User_Scenario.Canvas_PopContent.ActualWidth), 0));
             xfrom.BeginAnimation(TranslateTransform.XProperty, CreateAnimation(-(DataCenter.User_Scenario.Canvas_PopContent.ActualWidth), 0));
+            DataCenter._CC_CurFeatures = EnumFeatures.Main;
         }
 
         /// <summary>
@@ -62,8 +63,8 @@ namespace UC_Dynamic
         /// </summary>
         private AnimationTimeline CreateAnimation(double from, double to, EventHandler whenDone = null)
         {
-            // Every animation built here marks the current feature as Voltage, including the ones
-            // started by Back and Close right after they set Main.
+            // Every animation built here marks the current feature as Voltage; the slide back
+            // used by Back and Close sets Main again once its animations are started.
             DataCenter._CC_CurFeatures = EnumFeatures.Voltage; // Add for CrazyCoder, remark for double touch back button
 
             var easingFunction = new BackEase
