@@ -1298,6 +1298,7 @@ namespace UC_Dynamic
             // branch sees an empty list and so does not touch the check states.
             if (DataCenter.SupportMB || DataCenter.SupportVGA)
             {
+                List_UserScenario_Mode.Clear();
                 List_UserScenario_Mode.Add(Performance_Mode);
                 List_UserScenario_Mode.Add(Balanced_Mode);
                 List_UserScenario_Mode.Add(Silent_Mode);
