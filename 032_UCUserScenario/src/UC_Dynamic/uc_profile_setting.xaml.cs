@@ -725,9 +725,9 @@ namespace UC_Dynamic
                 {
                     for (int j = 0; j < 4; j++)
                     {
-                        // Every adapter is reset to the defaults of adapter 0, covering four clock
+                        // Every adapter is reset to its own defaults, covering four clock
                         // entries per adapter.
-                        DataCenter.DArray_CC_BD_GPU_Clock[i][j].SetStrValue = DataCenter.DArray_CC_BD_GPU_Clock[0][j].Default.ToString(DataCenter.TheCulture);
+                        DataCenter.DArray_CC_BD_GPU_Clock[i][j].SetStrValue = DataCenter.DArray_CC_BD_GPU_Clock[i][j].Default.ToString(DataCenter.TheCulture);
                     }
                 }
             }
