@@ -18,10 +18,10 @@ namespace UC_User_Scenario
 
             try
             {
-                // Counts as Arm64 only when the CPU reports ARM64 and the native-machine check
-                // does not. IsX64RunsFromUWP returns true exactly when IsWow64Process2 reports an
+                // Counts as Arm64 when the CPU reports ARM64 or the native-machine check
+                // does. IsX64RunsFromUWP returns true exactly when IsWow64Process2 reports an
                 // ARM64 native machine.
-                _isArm64 = HasArm64Cpu() && !IsX64RunsFromUWP();
+                _isArm64 = HasArm64Cpu() || IsX64RunsFromUWP();
             }
             catch (Exception)
             {
