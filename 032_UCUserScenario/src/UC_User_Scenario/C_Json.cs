@@ -657,6 +657,11 @@ namespace UC_User_Scenario
                                 if (_ArrProfileData[i]._Model.Equals(tmpModel) && !string.IsNullOrEmpty(tmpData))
                                 {
                                     StructData_SyncFan.StructData_Content tmpMKTdata = CS_CommonAPI.EX_JSON.JSONDeSerializer<StructData_SyncFan.StructData_Content>(tmpData);
+                                    if (tmpMKTdata == null)
+                                    {
+                                        DataCenter.Print("InPut_Profile : invalid profile data");
+                                        break;
+                                    }
 
                                     // The import overwrites the entry for the current fan-mode
                                     // index only, and the other modes are kept. It is then copied
@@ -704,6 +709,11 @@ namespace UC_User_Scenario
                             // The legacy import takes bare JSON for one content entry, with no
                             // model check.
                             StructData_SyncFan.StructData_Content tmpData = CS_CommonAPI.EX_JSON.JSONDeSerializer<StructData_SyncFan.StructData_Content>(sInPut);
+                            if (tmpData == null)
+                            {
+                                DataCenter.Print("InPut_Profile : invalid profile data");
+                                return;
+                            }
                             List_Profile_SycFAN[DataCenter.iCurIndex] = tmpData;
                             DataCenter.iCW_FanMode = List_Profile_SycFAN[DataCenter.iCurIndex]._US_Mode;
                             DataCenter.ChipsetFanMode = List_Profile_SycFAN[DataCenter.iCurIndex]._ChipsetFan_Mode_Mode;
