@@ -65,10 +65,9 @@ namespace UC_User_Scenario
                 {
                     string q = "";
                     #region Stop_Watcher
-                    // StopWatcher only handles the Mode watcher, so an existing cooling-wizard
-                    // watcher isn't stopped here before it is replaced.
+                    // Stops any existing cooling-wizard watcher before it is replaced.
                     q = Convert.ToString(In_CallbackFun.Method, DataCenter.TheCulture);
-                    StopWatcher(q);
+                    StopWatcher_CoolingWizard(q);
                     #endregion
 
                     #region Start_Watcher
@@ -101,9 +100,9 @@ namespace UC_User_Scenario
                 {
                     string q = "";
                     #region Stop_Watcher
-                    // As above, the NV watcher isn't released by StopWatcher.
+                    // As above, any existing NV watcher is released before it is replaced.
                     q = Convert.ToString(In_CallbackFun.Method, DataCenter.TheCulture);
-                    StopWatcher(q);
+                    StopWatcher_NV(q);
                     #endregion
 
                     #region Start_Watcher
@@ -128,8 +127,8 @@ namespace UC_User_Scenario
         }
 
         /// <summary>
-        /// Stop matches only when the text begins with the handler name (IndexOf == 0). A full
-        /// method signature starts with the return type, so its name isn't at index 0.
+        /// Stop matches the handler name anywhere in the text (IndexOf > -1), so a full method
+        /// signature that starts with the return type still matches.
         /// </summary>
         public static void StopWatcher(string MethodName)
         {
@@ -138,7 +137,7 @@ namespace UC_User_Scenario
                 //User Mode
                 if (CS_CommonAPI.C_Registry.IsKeyExist(@"Component\User Scenario\User Scenario\"))
                 {
-                    if (MethodName.IndexOf("UserModeEventWatcher") == 0)
+                    if (MethodName.IndexOf("UserModeEventWatcher") > -1)
                     {
                         if (Reg_Mode_Watcher != null)
                         {
@@ -161,7 +160,7 @@ namespace UC_User_Scenario
             {
                 if (CS_CommonAPI.C_Registry.IsKeyExist(@"Component\Engine\"))
                 {
-                    if (MethodName.IndexOf("CoolingWizardEventWatcher") == 0)
+                    if (MethodName.IndexOf("CoolingWizardEventWatcher") > -1)
                     {
                         if (Reg_CoolingWizard_Watcher != null)
                         {
@@ -184,7 +183,7 @@ namespace UC_User_Scenario
             {
                 if (CS_CommonAPI.C_Registry.IsKeyExist(@"Component\Engine\"))
                 {
-                    if (MethodName.IndexOf("NV_EventWatcher") == 0)
+                    if (MethodName.IndexOf("NV_EventWatcher") > -1)
                     {
                         if (Reg_NV_Watcher != null)
                         {
