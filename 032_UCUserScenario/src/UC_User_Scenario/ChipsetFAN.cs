@@ -117,7 +117,7 @@ namespace UC_User_Scenario
 
             // Fallback when no revision matched: the first entry with the same model is used,
             // ignoring the PCB list.
-            if (DataCenter.ChipsetFanMode < 1)
+            if (List_Performance_ChipsetFAN.Count == 0)
             {
               for (int i = 0; i < _Data.Length; i++)
               {
