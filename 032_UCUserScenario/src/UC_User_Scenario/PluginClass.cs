@@ -644,7 +644,10 @@ namespace UC_User_Scenario
                             }
                             DataCenter.User_Scenario.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                DataCenter.User_Scenario.LoadStoryboard_Performance();
+                                if (DataCenter.PlatformInfo.UI_Platform != 14)
+                                {
+                                    DataCenter.User_Scenario.LoadStoryboard_Performance();
+                                }
                                 DataCenter.User_Scenario.LoadStoryboard_Balanced();
                                 DataCenter.User_Scenario.LoadStoryboard_Silent();
                                 DataCenter.User_Scenario.LoadStoryboard_User();
@@ -824,13 +827,6 @@ namespace UC_User_Scenario
                                     }
                                 }), null);
                             }
-                            DataCenter.User_Scenario.Dispatcher.BeginInvoke(new Action(() =>
-                            {
-                                DataCenter.User_Scenario.LoadStoryboard_Performance();
-                                DataCenter.User_Scenario.LoadStoryboard_Balanced();
-                                DataCenter.User_Scenario.LoadStoryboard_Silent();
-                                DataCenter.User_Scenario.LoadStoryboard_User();
-                            }), null);
                         }
                     }
                     else if (DataCenter.PlatformInfo.UI_Platform == 12)
