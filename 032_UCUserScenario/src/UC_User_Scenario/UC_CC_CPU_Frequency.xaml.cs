@@ -541,7 +541,10 @@ namespace UC_User_Scenario
                 int num4 = 0;
                 for (int m = 0; m < List_UIElement.Count; m++)
                 {
-                    num4 += (int)List_UIElement[m].Height;
+                    if (!double.IsNaN(List_UIElement[m].Height))
+                    {
+                        num4 += (int)List_UIElement[m].Height;
+                    }
                 }
                 Canvas_Frequency.Height = num4;
             }
@@ -1095,11 +1098,11 @@ namespace UC_User_Scenario
                     // Copies the ratio from before this edit into the set structure; Apply writes
                     // the final value again before sending.
                     DataCenter.SM_CC_Engine_Set.FrequencyItem[1].CurValue = DataCenter.CC_CurRatio;
-                    if (DataCenter.SM_CC_Engine.FrequencyItem[1].FrequencyOption[0].ValueOffset < 1f)
+                    if (DataCenter.SM_CC_Engine.FrequencyItem[1].FrequencyOption[0].ValueOffset < 1f && List_CPURatio.Count > 0)
                     {
                         // Snaps to the nearest list step, since sqrt((a-b)^2) is |a-b|. Example:
-                        // 30.3 with steps of 0.25 gives 30.25. First() throws when the list is
-                        // empty, which is possible when no option has a positive step.
+                        // 30.3 with steps of 0.25 gives 30.25. An empty list, possible when no
+                        // option has a positive step, takes the min/max clamp below instead.
                         DataCenter.CC_CurRatio = (from c in List_CPURatio.OrderBy((float p) => GetVoltageDiscount(GetFloatValue, p))
                                                   select c).First();
                         // The snapped value comes from the list, so this fallback clamp only runs
