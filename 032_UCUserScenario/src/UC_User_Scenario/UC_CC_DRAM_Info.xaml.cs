@@ -29,8 +29,8 @@ namespace UC_User_Scenario
         private int CurSPDIndex;
         private Border[] Border_Container_Name = new Border[10];
         private Border[] Border_Container_Value = new Border[10];
-        private Border[][] Border_Container_Table = new Border[10][];
-        private TextBlock[][] Array_Label_Table = new TextBlock[10][];
+        private Border[][] Border_Container_Table = new Border[11][];
+        private TextBlock[][] Array_Label_Table = new TextBlock[11][];
         private Rectangle[] Array_Rect_Color = new Rectangle[5];
         private int CurRows = 2;
 
@@ -171,7 +171,7 @@ namespace UC_User_Scenario
                     this.Canvas_Main.Children.Add(this.Array_Rect_Color[i]);
                 }
                 //Generate SPD Table
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < 11; i++)
                 {
                     this.Border_Container_Table[i] = new Border[6];
                     this.Array_Label_Table[i] = new TextBlock[6];
@@ -208,9 +208,9 @@ namespace UC_User_Scenario
                 }
 
                 // Checking the first button fires RadioButton_DIMM_Checked, which fills the panel.
-                // This assumes at least one slot produced a button; with none, the list is empty
-                // and indexing it throws.
-                this.List_RadioButton_DIMM[0].IsChecked = true;
+                // When no slot produced a button, the list is empty and nothing is checked.
+                if (this.List_RadioButton_DIMM.Count > 0)
+                    this.List_RadioButton_DIMM[0].IsChecked = true;
                 this.LayoutUpdated += UserControl_LayoutUpdated;
             }        
         }
@@ -318,6 +318,10 @@ namespace UC_User_Scenario
 
             for (int i = 0; i < 5; i++)
                 this.Array_Rect_Color[i].Width = 1800;
+
+            for (int i = 0; i < this.Array_Label_Table.Length; i++)
+                for (int j = 0; j < this.Array_Label_Table[i].Length; j++)
+                    this.Array_Label_Table[i][j].Text = "";
 
             // Column 0 of the table holds row labels, so profiles start at column 1 (CurSPDIndex
             // is reset to 1 above) and the grid's six columns allow at most five profiles.
