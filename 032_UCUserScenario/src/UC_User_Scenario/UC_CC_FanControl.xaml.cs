@@ -1172,6 +1172,7 @@ namespace UC_User_Scenario
                     break;
                 }
             }
+            DataCenter.SM_CC_Engine.DefFan_TempID.CopyTo(DataCenter.SM_CC_Engine_Set.DefFan_TempID, 0);
             bRestoreCombobox = false;
 
         }
@@ -1319,10 +1320,7 @@ namespace UC_User_Scenario
                     // Smart default leaves the fan on its default curve.
                     DataCenter.SM_CC_Engine_Set.CurMode[CurFanIndex] = DataCenter.SM_CC_Engine.DefMode[CurFanIndex];
 
-                    if (DataCenter.SM_CC_Engine_Set.CurMode[CurFanIndex] == 1) //Smart
-                    {
-                        ApplyFanControl();
-                    }
+                    ApplyFanControl();
                 }
             }
         }
@@ -2237,7 +2235,7 @@ namespace UC_User_Scenario
                             Console.WriteLine(DataCenter.Thread_Timer.ThreadState);
                             Console.WriteLine(DataCenter.Thread_Timer.IsAlive);
 
-                            if (DataCenter.Thread_Timer.ThreadState != ThreadState.Running)
+                            if (!DataCenter.Thread_Timer.IsAlive)
                             {
                                 DataCenter.Thread_Timer = new Thread(CTimerUpdate.FunTimer);
                                 DataCenter.Thread_Timer.Start();
