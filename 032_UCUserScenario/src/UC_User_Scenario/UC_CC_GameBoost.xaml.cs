@@ -943,9 +943,10 @@ namespace UC_User_Scenario
 
                     break;
             }
-            // FirstSelectNPUSection is captured from the engine, but SelectedNPUSection is only
-            // set by the NPU handlers. Until a box is clicked it keeps its prior value.
+            // FirstSelectNPUSection is captured from the engine, and SelectedNPUSection starts
+            // from it until an NPU box is clicked.
             FirstSelectNPUSection = DataCenter.SM_CC_Engine.GAME_BOOST_Item[0].NPU_Position;
+            SelectedNPUSection = FirstSelectNPUSection;
 
             chk_NPU1.IsChecked = DataCenter.SM_CC_Engine.GAME_BOOST_Item[0].NPU_Position == 1;
             chk_NPU2.IsChecked = DataCenter.SM_CC_Engine.GAME_BOOST_Item[0].NPU_Position == 2;
