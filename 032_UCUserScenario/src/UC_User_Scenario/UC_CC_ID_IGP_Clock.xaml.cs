@@ -31,11 +31,11 @@ namespace UC_User_Scenario
             sAuto = Convert.ToString(TryFindResource("T_Auto"));
 
             // Seeds the bound text from the numeric ratio before binding, so the box opens on the
-            // current value. Format "0" drops the fraction, e.g. 24.6 shows as "25".
-            DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("0", DataCenter.TheCulture);
+            // current value. Format "R" keeps the fraction, e.g. 24.6 shows as "24.6".
+            DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("R", DataCenter.TheCulture);
             this.DataContext = DataCenter.List_CC_BindingData[BindingData_Index];
             // The tooltip lists range and default to one decimal, e.g. "Ratio Range : 10.0 ~ 30.0"
-            // and "Default : 22.0", while the box shows whole numbers.
+            // and "Default : 22.0", while the box shows the stored value in full.
             RangeTip.ToolTip = String.Format(DataCenter.TheCulture, "{0} {1} : {2:0.0} ~ {3:0.0}\r\n{4} : {5:0.0}", Application.Current.TryFindResource("T_Ratio") as string,
                                                                                                                     Application.Current.TryFindResource("T_Range") as string,
                                                                                                                     DataCenter.CC_IGP_Ratio_Min,
@@ -54,7 +54,7 @@ namespace UC_User_Scenario
                 DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue += DataCenter.CC_IGP_Ratio_Offset;
                 // After every change the text is refreshed from the numeric value, so the box
                 // always shows the stored number.
-                DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("0", DataCenter.TheCulture);
+                DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("R", DataCenter.TheCulture);
             }
         }
 
@@ -64,7 +64,7 @@ namespace UC_User_Scenario
             if (DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue - DataCenter.CC_IGP_Ratio_Offset >= DataCenter.CC_IGP_Ratio_Min)
             {
                 DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue -= DataCenter.CC_IGP_Ratio_Offset;
-                DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("0", DataCenter.TheCulture);
+                DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("R", DataCenter.TheCulture);
             }
         }
 
@@ -104,7 +104,7 @@ namespace UC_User_Scenario
             }
             // Rewrites the text even when clamped or unparsed, so the box never keeps a value that
             // was not stored.
-            DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("0", DataCenter.TheCulture);
+            DataCenter.List_CC_BindingData[BindingData_Index].CurValue = DataCenter.SM_CC_Engine_Set.FrequencyItem[3].CurValue.ToString("R", DataCenter.TheCulture);
             DataCenter._Profile_Setting.TextBox_LostFocus(sender, e);
         }
         private void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
