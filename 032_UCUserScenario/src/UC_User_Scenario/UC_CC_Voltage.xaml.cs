@@ -44,9 +44,6 @@ namespace UC_User_Scenario
        
         private AnimationTimeline CreateAnimation(double from, double to, EventHandler whenDone = null)
         {
-            // This setter runs on every animation created, so a Back or Close that has just set
-            // Main leaves the feature as Voltage once the slide starts.
-            DataCenter._CC_CurFeatures = EnumFeatures.Voltage;
             IEasingFunction _ease = new BackEase() { Amplitude = 0.1, EasingMode = EasingMode.EaseOut };
             Duration d = new Duration(TimeSpan.FromSeconds(0.5d));
             var result = new DoubleAnimation(from, to, d) { EasingFunction = _ease };
