@@ -39,6 +39,7 @@ namespace UC_User_Scenario
         bool bApply = false;
         bool bLockApply = false;
         private readonly object _applyLock = new object();
+        private static readonly object _cmdBufferLock = new object();
         public UC_CoolingWizard_CC_FanControl()
         {
             InitializeComponent();
@@ -109,9 +110,12 @@ namespace UC_User_Scenario
             // Same framing as every engine command. The first 8 bytes of the shared buffer stay as
             // they are, and the text starts at offset 8.
             byte[] arrayBytes = System.Text.Encoding.UTF8.GetBytes("DC_Launch");
-            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-            Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-            C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+            lock (_cmdBufferLock)
+            {
+                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
+                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
+                C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+            }
             DataCenter.IsRunning = true;
             try
             {
@@ -164,9 +168,12 @@ namespace UC_User_Scenario
             DataCenter.Print("Cooling Wiazrd UnLoaded");
             DataCenter.IsRunning = false;
             byte[] arrayBytes = System.Text.Encoding.UTF8.GetBytes("DC_Close");
-            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-            Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-            ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+            lock (_cmdBufferLock)
+            {
+                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
+                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
+                ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+            }
             // The timer thread is aborted only if it is not already stopped. The reference is
             // cleared so the next load starts a new thread.
             if (DataCenter.Thread_Timer != null && DataCenter.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
@@ -251,10 +258,13 @@ namespace UC_User_Scenario
                         // Array.Resize keeps the existing first 8 bytes, so only the text after
                         // them is replaced. The shared buffer is resized to exactly 8 + text
                         // length, so no tail from a longer earlier command survives.
-                        JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
-                        Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + JSON_Bytes.Length);
-                        Array.Copy(JSON_Bytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, JSON_Bytes.Length);
-                        ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                        lock (_cmdBufferLock)
+                        {
+                            JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
+                            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + JSON_Bytes.Length);
+                            Array.Copy(JSON_Bytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, JSON_Bytes.Length);
+                            ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                        }
                         // An imported profile forces a single layout refresh, and the flag is then
                         // cleared.
                         DataCenter.bChange_ImportProfile = false;
@@ -292,13 +302,31 @@ namespace UC_User_Scenario
                         // UpdateUI may fall back to mode 2 when a radio button is hidden. In that
                         // case the command below sends that fallback mode.
                         UpdateUI();
-                        JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
-                        Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + JSON_Bytes.Length);
-                        Array.Copy(JSON_Bytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, JSON_Bytes.Length);
-                        ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                        lock (_cmdBufferLock)
+                        {
+                            JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
+                            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + JSON_Bytes.Length);
+                            Array.Copy(JSON_Bytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, JSON_Bytes.Length);
+                            ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                        }
+                        if (DataCenter.iCW_FanMode != (int)EnumCoolingWizardMode.Customize)
+                        {
+                            RadioButton_FanMode2.ToolTip = null;
+                            canvas_fancontrol.Visibility = Visibility.Collapsed;
+                            canvas_fanspeed.Visibility = Visibility.Visible;
+                            Canvas.SetTop(btn_left, 306);
+                            Canvas.SetTop(btn_right, 306);
+                            Grid_Main.Height = 456;
+                            Canvas_Main.Height = 456;
+                            if (DataCenter.SM_CC_Engine.FanCounts <= 4)
+                            {
+                                Grid_Main.Height -= 137;
+                                Canvas_Main.Height -= 137;
+                            }
+                        }
                         // Only Customize pushes per-fan curves. The other modes leave bApply
                         // false, so CheckModeApply skips Apply.
-                        bApply = true;
+                        bApply = DataCenter.iCW_FanMode == (int)EnumCoolingWizardMode.Customize;
                     }
                     CheckModeApply(sw);
                 }));
@@ -434,10 +462,10 @@ namespace UC_User_Scenario
                             if(DataCenter_iTotalCount == 8)
                             {
                                 DataCenter_iCount = 0;
+                                top = 0;
+                                top1 = 0;
                             }
                             iCanvas = 2;
-                            top = 0;
-                            top1 = 0;
                         }
                     }
                     // After four panels the row wraps. The control panels move down 226 px and the
@@ -790,19 +818,25 @@ namespace UC_User_Scenario
                             {
                                 arrayBytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetSmartFAN;{0};{1}", index, SmartFAN_Info));
                             }
-                            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-                            Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-                            Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;"));
-                            C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                            lock (_cmdBufferLock)
+                            {
+                                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
+                                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
+                                Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;"));
+                                C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                            }
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;End"));
                             break;
                         // Modes other than Smart and FixedRPMPercentage send nothing.
                         case (int)EnumFanControlMode.FixedRPMPercentage:
                             arrayBytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
-                            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-                            Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-                            Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
-                            C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                            lock (_cmdBufferLock)
+                            {
+                                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
+                                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
+                                Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
+                                C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+                            }
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;End"));
                             break;
                     }
