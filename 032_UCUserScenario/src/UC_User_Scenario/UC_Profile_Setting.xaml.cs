@@ -119,7 +119,7 @@ namespace UC_User_Scenario
                     Console.WriteLine(DataCenter.Thread_Timer.IsAlive);
                     // Only one shared update thread is kept. If one is found running, it is
                     // stopped before a new one starts.
-                    if (DataCenter.Thread_Timer.ThreadState != System.Threading.ThreadState.Running)
+                    if (!DataCenter.Thread_Timer.IsAlive)
                     {
                         DataCenter.Thread_Timer = new Thread(new ThreadStart(CTimerUpdate.FunTimer));
                         DataCenter.Thread_Timer.Start();
@@ -763,7 +763,7 @@ namespace UC_User_Scenario
                 {
                     for (int j = 0; j < 4; j++)
                     {
-                        DataCenter.DArray_CC_BD_GPU_Clock[i][j].SetStrValue = DataCenter.DArray_CC_BD_GPU_Clock[0][j].Default.ToString(DataCenter.TheCulture);
+                        DataCenter.DArray_CC_BD_GPU_Clock[i][j].SetStrValue = DataCenter.DArray_CC_BD_GPU_Clock[i][j].Default.ToString(DataCenter.TheCulture);
                     }
                 }
             }
