@@ -1912,6 +1912,7 @@ namespace UC_User_Scenario
 
             if (DataCenter.SupportMB || DataCenter.SupportVGA)
             {
+                List_UserScenario_Mode.Clear();
                 List_UserScenario_Mode.Add(Performance_Mode);
                 List_UserScenario_Mode.Add(Balanced_Mode);
                 List_UserScenario_Mode.Add(Silent_Mode);
@@ -2241,7 +2242,7 @@ namespace UC_User_Scenario
                     //Thread Reusing
                     Console.WriteLine(DataCenter.Thread_Timer.ThreadState);
                     Console.WriteLine(DataCenter.Thread_Timer.IsAlive);
-                    if (DataCenter.Thread_Timer.ThreadState != System.Threading.ThreadState.Running)
+                    if (!DataCenter.Thread_Timer.IsAlive)
                     {
                         DataCenter.Thread_Timer = new Thread(CTimerUpdate.FunTimer);
                         DataCenter.Thread_Timer.Start();
@@ -2287,7 +2288,7 @@ namespace UC_User_Scenario
                         }
                         else
                         {
-                            string ModeStr2 = List_UserScenario_Mode[List_UserScenario_Mode.IndexOf(Chk_Current_Mode)].Content.ToString();
+                            ModeStr = List_UserScenario_Mode[List_UserScenario_Mode.IndexOf(Chk_Current_Mode)].Content.ToString();
                         }
                         Mode_Apply(Chk_UserSelect_Mode);
                         Mode_Setting(ModeStr);
