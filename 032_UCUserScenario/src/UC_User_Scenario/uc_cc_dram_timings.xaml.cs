@@ -285,6 +285,8 @@ namespace UC_User_Scenario
                     buffer_c[0] = Convert.ToByte(DataCenter.SM_CC_Engine.OtherStatus[4]);
                     List_ItemCurValue[i].Text += Encoding.UTF8.GetString(buffer_c, 0, 1);
                 }
+                List_ItemSetValue[i].SelectedValue = DataCenter.SM_CC_Engine_Set.ChannelItem[Channel_Index].SetTimingValue[GetArrayIndex];
+                if (List_ItemSetValue[i].SelectedIndex == -1) List_ItemSetValue[i].SelectedIndex = 0;
             }
         }
 
@@ -422,8 +424,8 @@ namespace UC_User_Scenario
                     }
                 }
                 // The comparison uses the selected channel's baseline, not channel i's baseline.
-                // Non-Auto values are copied from the engine's last channel SetTimingValue rather
-                // than from the combo box. No pairs are added to Commands for these channels.
+                // Non-Auto values are copied from the selected channel's newly set value. No pairs
+                // are added to Commands for these channels.
                 for (int i = 0; i < DataCenter.SM_CC_Engine.ChannelItemCounts - 1; i++)
                 {
                     for (int j = 0; j < TimingItemCounts; j++)
@@ -444,7 +446,7 @@ namespace UC_User_Scenario
                             if (List_ItemSetValue[j].SelectedValue.Equals(StrAuto))
                                 DataCenter.SM_CC_Engine_Set.ChannelItem[i].SetTimingValue[GetArrayIndex] = 0;
                             else
-                                DataCenter.SM_CC_Engine_Set.ChannelItem[i].SetTimingValue[GetArrayIndex] = DataCenter.SM_CC_Engine.ChannelItem[DataCenter.SM_CC_Engine.ChannelItemCounts - 1].SetTimingValue[GetArrayIndex];
+                                DataCenter.SM_CC_Engine_Set.ChannelItem[i].SetTimingValue[GetArrayIndex] = DataCenter.SM_CC_Engine_Set.ChannelItem[Channel_Index].SetTimingValue[GetArrayIndex];
                         }
                     }
                 }
