@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -412,7 +413,7 @@ namespace UC_User_Scenario
                 {
                     // The text is parsed with TheCulture, the same culture used to format it, so
                     // the decimal separator matches.
-                    if (Convert.ToDouble(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, DataCenter.TheCulture) > fECoreVolOver)
+                    if (double.TryParse(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, NumberStyles.Float | NumberStyles.AllowThousands, DataCenter.TheCulture, out double dVol) && dVol > fECoreVolOver)
                     {
                         DataCenter.User_Scenario.button_Cancel.Visibility = Visibility.Hidden;
                         DataCenter.User_Scenario.button_OK.Visibility = Visibility.Visible;
@@ -444,7 +445,7 @@ namespace UC_User_Scenario
                 // Same clamp for slot 89 against the P-core limit.
                 if (fPCoreVolOver > 0 && !DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage.Equals(sAuto))
                 {
-                    if (Convert.ToDouble(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, DataCenter.TheCulture) > fPCoreVolOver)
+                    if (double.TryParse(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, NumberStyles.Float | NumberStyles.AllowThousands, DataCenter.TheCulture, out double dVol) && dVol > fPCoreVolOver)
                     {
                         DataCenter.User_Scenario.button_Cancel.Visibility = Visibility.Hidden;
                         DataCenter.User_Scenario.button_OK.Visibility = Visibility.Visible;
@@ -472,7 +473,7 @@ namespace UC_User_Scenario
                 // Same clamp for slot 15. It applies only when OtherStatus[19] is 1.
                 if (fRingVolOver > 0 && !DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage.Equals(sAuto))
                 {
-                    if (Convert.ToDouble(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, DataCenter.TheCulture) > fRingVolOver)
+                    if (double.TryParse(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, NumberStyles.Float | NumberStyles.AllowThousands, DataCenter.TheCulture, out double dVol) && dVol > fRingVolOver)
                     {
                         DataCenter.User_Scenario.button_Cancel.Visibility = Visibility.Hidden;
                         DataCenter.User_Scenario.button_OK.Visibility = Visibility.Visible;
@@ -500,7 +501,7 @@ namespace UC_User_Scenario
                 // Same clamp for slot 92 against the SA limit.
                 if (fSAVolOver > 0 && !DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage.Equals(sAuto))
                 {
-                    if (Convert.ToDouble(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, DataCenter.TheCulture) > fSAVolOver)
+                    if (double.TryParse(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, NumberStyles.Float | NumberStyles.AllowThousands, DataCenter.TheCulture, out double dVol) && dVol > fSAVolOver)
                     {
                         DataCenter.User_Scenario.button_Cancel.Visibility = Visibility.Hidden;
                         DataCenter.User_Scenario.button_OK.Visibility = Visibility.Visible;
@@ -528,7 +529,7 @@ namespace UC_User_Scenario
                 // Same clamp for slot 86 against the NGU limit.
                 if (fNGUVolOver > 0 && !DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage.Equals(sAuto))
                 {
-                    if (Convert.ToDouble(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, DataCenter.TheCulture) > fNGUVolOver)
+                    if (double.TryParse(DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage, NumberStyles.Float | NumberStyles.AllowThousands, DataCenter.TheCulture, out double dVol) && dVol > fNGUVolOver)
                     {
                         DataCenter.User_Scenario.button_Cancel.Visibility = Visibility.Hidden;
                         DataCenter.User_Scenario.button_OK.Visibility = Visibility.Visible;
