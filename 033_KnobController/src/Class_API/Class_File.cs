@@ -42,7 +42,7 @@ namespace Class_API
                 if (File.Exists(_FilePath))
                 {
                     byte[] Hash_Result = null;
-                    using (var fs = new FileStream(_FilePath, FileMode.Open))
+                    using (var fs = new FileStream(_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         using (var sha256CryptoServiceProvider = new SHA256CryptoServiceProvider())
                         {
@@ -77,7 +77,7 @@ namespace Class_API
                 if (File.Exists(_FilePath))
                 {
                     byte[] Hash_Result = null;
-                    using (var fs = new FileStream(_FilePath, FileMode.Open))
+                    using (var fs = new FileStream(_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         using (var sha1CryptoServiceProvider = new SHA1CryptoServiceProvider())
                         {
