@@ -386,11 +386,11 @@ namespace KnobController
                         List_Menus_Level3_OSDControl_Modes[i][j].previousMenu = (Menus_Level2_OSDControl_Monitor.Count == 1) ?Menu_OSDControl: Menus_Level2_OSDControl_Monitor[i];
                         List_Menus_Level3_OSDControl_Modes[i][j].LeftMenu = List_Menus_Level3_OSDControl_Modes[i][index_3];
                         List_Menus_Level3_OSDControl_Modes[i][j].RightMenu = List_Menus_Level3_OSDControl_Modes[i][index_4];
-                        // Reads element 0 of the mode's item list, so every mode that was added
-                        // must have at least one item. Game, pro and input source lists are
+                        // Reads element 0 of the mode's item list, or returns to the mode itself
+                        // when that list is empty. Game, pro and input source lists are
                         // filtered by what the monitor reports, and screen assistance is filled
                         // only for the two handled aim types.
-                        List_Menus_Level3_OSDControl_Modes_Transition[i][j].NextMenu = List_Menus_Level4_OSDControl_ModeItems[i][j][0];
+                        List_Menus_Level3_OSDControl_Modes_Transition[i][j].NextMenu = (List_Menus_Level4_OSDControl_ModeItems[i][j].Count > 0) ? List_Menus_Level4_OSDControl_ModeItems[i][j][0] : List_Menus_Level3_OSDControl_Modes[i][j];
                         List_Menus_Level3_OSDControl_Modes_Transition[i][j].previousMenu = List_Menus_Level3_OSDControl_Modes[i][j];
                     }
                 }
