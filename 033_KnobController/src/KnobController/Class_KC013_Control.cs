@@ -1132,6 +1132,10 @@ namespace KnobController
             graphics.DrawString(drawStr, drawFont, drawBrush, x, y);
 
             bitmap.Save(outputImagePath, codecInfo, encoderParameters);
+            drawBrush.Dispose();
+            drawFont.Dispose();
+            graphics.Dispose();
+            bitmap.Dispose();
         }
 
         /// <summary>
@@ -1204,7 +1208,11 @@ namespace KnobController
                 {
                     if (graphics != null)
                     {
-                        graphics.DrawString(List_StringToDraw[i], new System.Drawing.Font("Trebuchet MS", FontSize, FontStyle.Regular, GraphicsUnit.World), new SolidBrush(Color.FromArgb(255, r, g, b)), List_Location_X[i], List_Location_Y[i]);
+                        using (System.Drawing.Font drawFont = new System.Drawing.Font("Trebuchet MS", FontSize, FontStyle.Regular, GraphicsUnit.World))
+                        using (SolidBrush drawBrush = new SolidBrush(Color.FromArgb(255, r, g, b)))
+                        {
+                            graphics.DrawString(List_StringToDraw[i], drawFont, drawBrush, List_Location_X[i], List_Location_Y[i]);
+                        }
 
                     }
                 }
@@ -1215,6 +1223,14 @@ namespace KnobController
 
                     bitmap_Destination0.Save(sPath_OutputImage, AppIcon.GetEncoderInfo("image/jpeg"), new EncoderParameters { Param = new[] { new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 50L) } });
 
+                }
+                if (graphics != null)
+                {
+                    graphics.Dispose();
+                }
+                if (bitmap_Destination0 != null)
+                {
+                    bitmap_Destination0.Dispose();
                 }
 
 
