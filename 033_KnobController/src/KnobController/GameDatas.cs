@@ -221,7 +221,7 @@ namespace KnobController
                     // If the Icon constructor throws, DisplayIcon_KnobController keeps whatever it
                     // held before. The fallback then depends on whether that file exists.
                     System.Drawing.Icon tmpIcon = new System.Drawing.Icon(tref.DisplayIcon, 114, 114);
-                    tref.DisplayIcon_KnobController = Class_KC013.MainMenu.ImageFloderPath_GameDatas + "\\" + tref.DisplayName + ".jpg";
+                    tref.DisplayIcon_KnobController = Class_KC013.MainMenu.ImageFloderPath_GameDatas + "\\" + ToSafeFileName(tref.DisplayName) + ".jpg";
                     isDone = SaveIconToJpg(tmpIcon, tref.DisplayIcon_KnobController, 114, 114);
                 }
                 catch
@@ -242,7 +242,7 @@ namespace KnobController
                 try
                 {
                     System.Drawing.Icon tmpIcon = new System.Drawing.Icon(tref.DisplayIcon, 114, 114);
-                    tref.DisplayIcon_KnobController = Class_KC013.MainMenu.ImageFloderPath_GameDatas + "\\" + tref.DisplayName + ".jpg";
+                    tref.DisplayIcon_KnobController = Class_KC013.MainMenu.ImageFloderPath_GameDatas + "\\" + ToSafeFileName(tref.DisplayName) + ".jpg";
                     isDone = SaveIconToJpg(tmpIcon, tref.DisplayIcon_KnobController, 114, 114);
                 }
                 catch
@@ -263,7 +263,7 @@ namespace KnobController
                     // through AppIcon.GetIcon instead of the Icon constructor.
                     if (AppIcon.GetIcon(tref.DisplayIcon, 114, 114, out var tIcon))
                     {
-                        tref.DisplayIcon_KnobController = Class_KC013.MainMenu.ImageFloderPath_GameDatas + "\\" + tref.DisplayName + ".jpg";
+                        tref.DisplayIcon_KnobController = Class_KC013.MainMenu.ImageFloderPath_GameDatas + "\\" + ToSafeFileName(tref.DisplayName) + ".jpg";
                         if (!SaveIconToJpg(tIcon, tref.DisplayIcon_KnobController, 114, 114) && !File.Exists(tref.DisplayIcon_KnobController))
                         {
                             tref.DisplayIcon_KnobController = Class_KC013.MainMenu.ImageFloderPath_GameDatas + "\\EpicGames.jpg";
@@ -345,6 +345,15 @@ namespace KnobController
                     return encoders[j];
             }
             return null;
+        }
+
+        private static string ToSafeFileName(string name)
+        {
+            foreach (char c in Path.GetInvalidFileNameChars())
+            {
+                name = name.Replace(c, '_');
+            }
+            return name;
         }
     }
 }
