@@ -216,6 +216,9 @@ namespace KnobController
                 // order.
                 foreach (CheckBox CB in StackPanel_EnableData_Level1.Children.OfType<CheckBox>())
                     Sort_List_CheckBox_MainFunction_Checked(CB);
+                // On first run, save again so the stored state matches the capability checks above.
+                if (NumericKeypad_EnableData == "")
+                    Button_Apply_Click(null, null);
                 GetGameDatasFromRegedit();
             }
             catch (Exception ex)
@@ -356,7 +359,7 @@ namespace KnobController
             }
             catch (Exception ex)
             {
-                Class_API.Class_Log.Print(Path.GetFileName(MethodBase.GetCurrentMethod().Name + " Error : " + ex.ToString()));
+                Class_API.Class_Log.Print(MethodBase.GetCurrentMethod().Name + " Error : " + ex.ToString());
             }
         }
 
