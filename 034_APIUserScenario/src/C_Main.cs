@@ -101,13 +101,15 @@ namespace API_User_Scenario
                 DateTime DateOut = DateNow.AddMonths(-1);
 
                 //移除今日、過期的資料
-                List_CodeData.RemoveAll(x => x.Ticks == DateNow.Ticks);
-                List_CodeData.RemoveAll(x => x.Ticks < DateOut.Ticks);
+                List<CodeData> List_Post;
+                lock (BalanceLock) { List_Post = new List<CodeData>(List_CodeData); }
+                List_Post.RemoveAll(x => x.Ticks == DateNow.Ticks);
+                List_Post.RemoveAll(x => x.Ticks < DateOut.Ticks);
 
-                if (List_CodeData.Count > 0)
+                if (List_Post.Count > 0)
                 {
                     //序列化資料
-                    string CodeData = CS_CommonAPI.EX_JSON.JSONSerializer<List<CodeData>>(List_CodeData);
+                    string CodeData = CS_CommonAPI.EX_JSON.JSONSerializer<List<CodeData>>(List_Post);
                     byte[] CodeDataBytes = Encoding.UTF8.GetBytes(CodeData);
 
                     //組合data
@@ -120,13 +122,14 @@ namespace API_User_Scenario
                     // A one-byte 0x01 reply means the kernel accepted the upload.
                     if ((RequestData.Length == 1) && (RequestData[0] == 0x01))
                     {
-                        // The list is rebuilt from the file content read at load time, keeping
-                        // only today's records, so the uploaded days are removed from the file.
-                        List_CodeData = CS_CommonAPI.EX_JSON.JSONDeSerializer<List<CodeData>>(CodeDataContent);
-
-                        List_CodeData.RemoveAll(x => x.Ticks < DateNow.Ticks);
-                        CodeDataContent = CS_CommonAPI.EX_JSON.JSONSerializer<List<CodeData>>(List_CodeData);
-                        CS_CommonAPI.C_File.WriteStrToFile(CollectFilePath, CollectFileName, CS_CommonAPI.C_Encrypt.EncryptBase64(CodeDataContent, CryptoKey));
+                        // Only today's records are kept in the list, so the uploaded days are
+                        // removed from the file.
+                        lock (BalanceLock)
+                        {
+                            List_CodeData.RemoveAll(x => x.Ticks < DateNow.Ticks);
+                            CodeDataContent = CS_CommonAPI.EX_JSON.JSONSerializer<List<CodeData>>(List_CodeData);
+                            CS_CommonAPI.C_File.WriteStrToFile(CollectFilePath, CollectFileName, CS_CommonAPI.C_Encrypt.EncryptBase64(CodeDataContent, CryptoKey));
+                        }
                     }
                 }
             }
