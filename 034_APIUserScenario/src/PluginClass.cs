@@ -89,8 +89,8 @@ namespace API_User_Scenario
 
                     byte[] CMD_CC_Engine_CheckMBSupport = new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x00, 0x01 };
                     RequestData = (byte[])DataCenter.Transfer_ToAPI("Engine", CMD_CC_Engine_CheckMBSupport);
-                    // Here the reply is not checked for null before its length is read.
-                    if (RequestData.Length > 1)
+                    // The reply is read only when it is present and longer than one byte.
+                    if ((RequestData != null) && (RequestData.Length > 1))
                     {
                         Struct_CC_Engine SM_CC_Engine = null;
                         try
