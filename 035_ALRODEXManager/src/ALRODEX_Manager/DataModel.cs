@@ -241,9 +241,6 @@ namespace ALRODEX_Manager {
                     using (System.IO.File.Create(dbpath)) {
                     }
                     SetAccessRights(dbpath);
-                    // Blocks until a line is read from the console, only on the administrator
-                    // path.
-                    System.Console.ReadLine();
                     return;
                 } else {
                     System.IO.Directory.CreateDirectory(string.Format("{0}\\PELRAVEL\\PELRAVEL Center\\LAN Manager\\", System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData)));
