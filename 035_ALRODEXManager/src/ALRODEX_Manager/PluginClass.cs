@@ -575,7 +575,21 @@ namespace ALRODEX_Manager
             else
             {
                 DataCenter.res_LANLangDictionary.Clear();
-                DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/{1}.xaml", DataCenter.ComponentName, DataCenter.PlatformInfo.DisplayLCID.ToString()), UriKind.RelativeOrAbsolute);
+                try
+                {
+                    DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/{1}.xaml", DataCenter.ComponentName, DataCenter.PlatformInfo.DisplayLCID.ToString()), UriKind.RelativeOrAbsolute);
+                }
+                catch
+                {
+                    try
+                    {
+                        DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/1033.xaml", DataCenter.ComponentName), UriKind.RelativeOrAbsolute);
+                    }
+                    catch
+                    {
+
+                    }
+                }
             }
         }
     }
