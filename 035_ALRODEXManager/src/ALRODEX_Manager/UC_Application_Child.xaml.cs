@@ -216,6 +216,8 @@ namespace ALRODEX_Manager
             // trigger the limit handlers.
             ThisMainWindow.c_setting.c_remove_class_filter_limit(cfos.cTX, cfos.cType_PROG, sModuleName);
             ThisMainWindow.c_setting.c_remove_class_filter_limit(cfos.cRX, cfos.cType_PROG, sModuleName);
+            currentLimit.iTx = -1;
+            currentLimit.iRx = -1;
 
             bEnableEdit = true;
         }
@@ -281,6 +283,7 @@ namespace ALRODEX_Manager
                 // The level is the selected index; the type, name and description kept from
                 // construction are reused.
                 ThisMainWindow.c_setting.c_add_priority(currentPriority.sType, cb_App_Priority.SelectedIndex, currentPriority.sName, currentPriority.sDesc);
+                currentPriority.iLevel = cb_App_Priority.SelectedIndex;
             }
         }
 
