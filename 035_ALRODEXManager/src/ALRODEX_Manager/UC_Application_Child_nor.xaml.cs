@@ -223,7 +223,11 @@ namespace ALRODEX_Manager
                     ComboBox currentSelected = sender as ComboBox;
 
                     if (currentSelected != null)
+                    {
+                        if (currentSelected.SelectedIndex >= 0)
+                            currentDSCPLevel = currentSelected.SelectedIndex;
                         CheckDSCPIndex(currentSelected.SelectedIndex);
+                    }
                 }
             }
         }
@@ -280,8 +284,7 @@ namespace ALRODEX_Manager
                 this.cb_App_Priority.Items.Add(CB_Word[5]);
                 this.cb_App_Priority.Items.Add(CB_Word[6]);
 
-                // Shows the level read at construction. Later choices made by the user do not
-                // update currentDSCPLevel.
+                // Shows the level read at construction, or the last choice saved by the user.
                 this.cb_App_Priority.SelectedIndex = currentDSCPLevel;
                 bInit = true;
             }
