@@ -36,6 +36,7 @@ namespace ALRODEX_Manager
         private bool bNewProcessFlag;
         private bool bShowAllFlag;
         private int DelayLoadCount = 10;
+        private readonly object oTickLock = new object();
 
         public UC_Application_Page(UC_EntryInterface_cfos _MainWindow)
         {
@@ -62,6 +63,13 @@ namespace ALRODEX_Manager
 
         private void OnTimedEvent(Object sender, EventArgs e)
         {
+            // A tick that starts while the previous one is still running is skipped.
+            if (!System.Threading.Monitor.TryEnter(oTickLock))
+            {
+                return;
+            }
+            try
+            {
             // Nothing is polled or redrawn while the page is hidden.
             if (IsVisible == false)
             {
@@ -188,6 +196,11 @@ namespace ALRODEX_Manager
             // Elapsed runs on a thread-pool thread, so the controls are updated through the
             // dispatcher. Invoke blocks the timer thread until the UI pass ends.
             this.Dispatcher.Invoke(DispatcherPriority.Normal, new TimerDispatcherDelegate(UpdateGraphicPathUI));
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(oTickLock);
+            }
         }
 
         private void UpdateGraphicPathUI()
