@@ -75,8 +75,9 @@ namespace ALRODEX_Manager
 				{
 					tbMarquee = _tbTraget.Text;
 					tborig = _tbTraget.Text;
+					readDataTimer.Tick -= timer1_Tick;
 					readDataTimer.Tick += timer1_Tick;
-					readDataTimer.Interval += new TimeSpan(0, 0, 0, 0, 100);
+					readDataTimer.Interval = new TimeSpan(0, 0, 0, 0, 100);
 					readDataTimer.Start();
 				}
 			}
