@@ -298,7 +298,9 @@ namespace ALRODEX_Manager
             // An empty path is left when nothing is plotted. Geometry.Parse then fails inside
             // UpdateGraphicPathUI, and that failure is swallowed there.
             sPath = "";
-            if (Cv_Application_Usage.IsVisible)
+            bool bAppVisible = (bool)Dispatcher.Invoke(new Func<bool>(() => Cv_Application_Usage.IsVisible));
+            bool bTotalVisible = (bool)Dispatcher.Invoke(new Func<bool>(() => Cv_Total_Usage.IsVisible));
+            if (bAppVisible)
             {
                 if (bApp_Upload)
                 {
@@ -319,7 +321,7 @@ namespace ALRODEX_Manager
                     }
                 }
             }
-            else if (Cv_Total_Usage.IsVisible)
+            else if (bTotalVisible)
             {
                 if (bTotal_Upload)
                 {
