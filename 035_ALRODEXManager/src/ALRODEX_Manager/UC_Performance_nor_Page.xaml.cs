@@ -57,6 +57,7 @@ namespace ALRODEX_Manager
         private AlroDexMainWindow ThisMainWindow;
         private String BasePath = @"C:\PELRAVEL\PELRAVEL Center\LAN Manager";
         private bool bPageActive;
+        private volatile bool bClearHistory;
         public System.Timers.Timer AppTimer;
         private int iCurrent_Tx_Index;
         private int iCurrent_Rx_Index;
@@ -93,7 +94,8 @@ namespace ALRODEX_Manager
 
         /// <summary>
         /// Runs on a thread-pool thread once a second, so every change to controls goes through the
-        /// Dispatcher. Order of work: push a placeholder for every known app, request data, fold
+        /// Dispatcher. Order of work: apply any clear requested by a hide, push a placeholder for
+        /// every known app, request data, fold
         /// the current speeds into slot 0, record totals, prune idle apps, re-find the selected
         /// apps, then draw.
         /// </summary>
@@ -104,6 +106,16 @@ namespace ALRODEX_Manager
             this.dCurrent_Level = 2.0;
             this.bsocket = true;
             IPEndPoint remoteEP = new IPEndPoint(Dns.GetHostEntry(Dns.GetHostName()).AddressList[0], 11000);
+
+            // Histories are cleared here, on the timer thread, so they never change mid-tick.
+            if (this.bClearHistory)
+            {
+                this.bClearHistory = false;
+                dApp_tx.Clear();
+                dApp_rx.Clear();
+                lTotal_tx.Clear();
+                lTotal_rx.Clear();
+            }
 
             for (int index = 0; index < dApp_tx.Count<KeyValuePair<string, List<long>>>(); ++index)
             {
@@ -598,6 +610,7 @@ namespace ALRODEX_Manager
                 }
                 else if(dCurrent_Level > 1 && dCurrent_Level < 1000)
                 {
+                    dCurrent_Unit = 1;
                     tk_Per_App_Level_0.Text = (dCurrent_Level * dCurrent_Unit).ToString("N1");
                     tk_Per_App_Level_1.Text = ((dCurrent_Level / 10) * 9 * dCurrent_Unit).ToString("N1");
                     tk_Per_App_Level_2.Text = ((dCurrent_Level / 10) * 8 * dCurrent_Unit).ToString("N1");
@@ -613,6 +626,7 @@ namespace ALRODEX_Manager
                 }
                 else
                 {
+                    dCurrent_Unit = 0.001;
                     tk_Per_App_Level_0.Text = (dCurrent_Level * dCurrent_Unit).ToString("N1");
                     tk_Per_App_Level_1.Text = ((dCurrent_Level / 10) * 9 * dCurrent_Unit).ToString("N1");
                     tk_Per_App_Level_2.Text = ((dCurrent_Level / 10) * 8 * dCurrent_Unit).ToString("N1");
@@ -760,8 +774,8 @@ namespace ALRODEX_Manager
         }
 
         /// <summary>
-        /// Called when the page hides. It sets LanTask to 0 and clears the per-app and total
-        /// histories so the next visit starts empty. dApp_txrx and the dashboard lists are kept.
+        /// Called when the page hides. It sets LanTask to 0 and has the next timer tick clear the
+        /// per-app and total histories so the next visit starts empty. dApp_txrx and the dashboard lists are kept.
         /// The timer is not stopped here.
         /// </summary>
         private void Initialize_Handler(object sender, EventArgs e)
@@ -773,10 +787,7 @@ namespace ALRODEX_Manager
                      RegistryValueKind.String,
                     RegistryView.Registry32);
             Cv_Per_App_List.Children.Clear();
-            dApp_tx.Clear();
-            dApp_rx.Clear();
-            lTotal_tx.Clear();
-            lTotal_rx.Clear();
+            bClearHistory = true;
             Cv_App_Graphic.Children.Clear();
             bPageActive = false;
         }
