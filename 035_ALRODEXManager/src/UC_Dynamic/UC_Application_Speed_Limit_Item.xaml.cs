@@ -54,9 +54,12 @@ namespace UC_Dynamic
             if (tb_App_Speed_Limit.Text != "")
             {
                 // Only digits reach the box, since typing is filtered, paste is blocked and spaces
-                // are stripped. A long run of digits can still overflow Int64 and throw here.
-                Int64 iValue_K = Convert.ToInt64(tb_App_Speed_Limit.Text);
-                Send_App_Speed_Limit_Item_Click_Handler(iValue_K, e);
+                // are stripped. A long run of digits can still overflow Int64, and then no value is sent.
+                Int64 iValue_K;
+                if (Int64.TryParse(tb_App_Speed_Limit.Text, out iValue_K))
+                {
+                    Send_App_Speed_Limit_Item_Click_Handler(iValue_K, e);
+                }
             }
             else if (tb_App_Speed_Limit.Text == "")
             {
