@@ -32,6 +32,9 @@ namespace cfos_obj
         public bool strict_rtp_check { get; protected set; } // [strg+c] strict_rtp_check 1|0 [-save]
         public bool user1 { get; protected set; } // [strg+c] user1 1|0 [-save]
 
+        // Set while CheckResponse writes user1 back, so the nested CheckResponse does not couple again.
+        private bool bUser1Coupling = false;
+
 
         public void refresh()
         {
@@ -172,6 +175,7 @@ namespace cfos_obj
             // reads an older response. Each line is expected as "name = value". Lines that match
             // no option are ignored, and an option absent from the response keeps its previous
             // value.
+            bool bUser1Reported = false;
             foreach ( string sLine in sResponseData.Split('\n') )
             {
                 // Every prefix carries a trailing space and must sit at the start of the line.
@@ -246,27 +250,34 @@ namespace cfos_obj
                 else if ( sLine.IndexOf("user1 ", StringComparison.InvariantCultureIgnoreCase) == 0 )
                 {
                     // When the service reports user1 out of step with shape, the matching value is
-                    // written back at once. c_user1 re-enters CheckResponse, so this repeats until
-                    // the reported user1 equals shape. The check uses whatever shape holds at this
-                    // point, so it is only current if the shape line came earlier in the same
-                    // response.
+                    // written back once after the loop, when shape from the same response has been
+                    // read.
+                    bUser1Reported = true;
                     if ( sLine.Substring(sLine.IndexOf("=", StringComparison.InvariantCultureIgnoreCase)).Replace(" ",string.Empty).Replace("=","") == "1" )
                     {
                     user1 = true;
-                    // mit shape koppeln
-                    if (! shape )
-                    c_user1(false);
                     }
                     else
                     {
                     user1 = false;
-                    // mit shape koppeln
-                    if (shape )
-                    c_user1(true);
                     }
 
                 }
             } // foreach
+
+            // mit shape koppeln
+            if ( bUser1Reported && user1 != shape && !bUser1Coupling )
+            {
+                bUser1Coupling = true;
+                try
+                {
+                    c_user1(shape);
+                }
+                finally
+                {
+                    bUser1Coupling = false;
+                }
+            }
 
         } // function CheckResponse
 
