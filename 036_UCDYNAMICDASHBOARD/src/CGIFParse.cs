@@ -70,7 +70,8 @@ namespace UC_DYNAMIC_DASHBOARD
                 _media.Height = TargetCanvas.Height;
                 // The MediaElement is added before any frame, so the frames follow it among the
                 // canvas children.
-                TargetCanvas.Children.Add(_media);
+                if (!TargetCanvas.Children.Contains(_media))
+                    TargetCanvas.Children.Add(_media);
                 // Frames are later taken from this decoder in the order the image descriptors are
                 // found, so the byte walk and the decoder must see the same file.
                 _GifBitmapDecoder = new GifBitmapDecoder(fs, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);           //Converted to system images, data saved
@@ -239,14 +240,14 @@ namespace UC_DYNAMIC_DASHBOARD
                 // The first decoded frame becomes the background, so something shows before the
                 // first tick.
                 TargetCanvas.Background = new ImageBrush(_GifBitmapDecoder.Frames[0]);
-                TargetCanvas.Width = (TargetCanvas.Children[0] as Image).Width;
-                TargetCanvas.Height = (TargetCanvas.Children[0] as Image).Height;
+                TargetCanvas.Width = ImageWidth;
+                TargetCanvas.Height = ImageHeight;
                 CurFrameIndex = 0;
                 if (_DispatcherTimer == null)
                 {
                     _DispatcherTimer = new DispatcherTimer(DispatcherPriority.Render);
+                    _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
                 }
-                _DispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
                 // A zero interval makes the first tick fire as soon as the dispatcher reaches
                 // Render priority.
                 _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 0);
@@ -432,12 +433,14 @@ namespace UC_DYNAMIC_DASHBOARD
         {
             // The timer is stopped so the new interval applies from the restart.
             _DispatcherTimer.Stop();
+            // The frames follow the MediaElement when SetGIFAnimation added it to the canvas.
+            int first = TargetCanvas.Children.IndexOf(_media) + 1;
             if (CurFrameIndex < this.FramesCounts)
             {
-                TargetCanvas.Children[CurFrameIndex].Visibility = Visibility.Visible;
+                TargetCanvas.Children[first + CurFrameIndex].Visibility = Visibility.Visible;
                 // Delays of 10 ms or less are raised to 10 ms, so a zero delay still paces the
                 // frames.
-                int tt = (TargetCanvas.Children[CurFrameIndex] as GIFFrame).DelayTime <= 10 ? 10 : (TargetCanvas.Children[CurFrameIndex] as GIFFrame).DelayTime;
+                int tt = (TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime <= 10 ? 10 : (TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime;
                 _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, tt);     //It took a certain amount of time to show this picture.
                 _DispatcherTimer.Start();
                 CurFrameIndex++;
@@ -449,8 +452,8 @@ namespace UC_DYNAMIC_DASHBOARD
                 if (Enforce == true || AutoRepeat == true)
                 {
                     Enforce = false;
-                    // Hiding starts at child 1, so child 0 is never hidden on replay.
-                    for (int i = 1; i < FramesCounts; i++)
+                    // Hiding starts at the second frame, so the first frame is never hidden on replay.
+                    for (int i = first + 1; i < first + FramesCounts; i++)
                     {
                         TargetCanvas.Children[i].Visibility = Visibility.Hidden;
                     }
