@@ -51,6 +51,11 @@ namespace UC_DYNAMIC_DASHBOARD
                 }
                 DestroyIcon(hIcon[i]);
             }
+            // The other extracted icons are not used, but their native handles are freed.
+            for (int i = 1; i < hIcon.Length; i++)
+            {
+                if (hIcon[i] != IntPtr.Zero) DestroyIcon(hIcon[i]);
+            }
 
             // The icon of a .url file may not be obtained above, so fall back to ExtractAssociatedIcon for it.
             if (n < 1)
