@@ -51,11 +51,11 @@ namespace UC_DYNAMIC_DASHBOARD
             // 等待 initial 完成
             Task.Factory.StartNew(() =>
             {
-                while ((MainData.Panel_OLED3.ckbHWM_Temperature.Template.FindName("_Label", MainData.Panel_OLED3.ckbHWM_Temperature) as System.Windows.Controls.Label) is null)
+                while (MainData.Panel_OLED3.Dispatcher.Invoke(() => (MainData.Panel_OLED3.ckbHWM_Temperature.Template.FindName("_Label", MainData.Panel_OLED3.ckbHWM_Temperature) as System.Windows.Controls.Label) is null))
                 {
                     Thread.Sleep(50);
                 }
-                MainData.Panel_OLED3.HWMonitorSetTitle();
+                MainData.Panel_OLED3.Dispatcher.Invoke(() => MainData.Panel_OLED3.HWMonitorSetTitle());
             });
             #endregion
 
@@ -207,6 +207,8 @@ namespace UC_DYNAMIC_DASHBOARD
                 }
 
                 //Download new package
+                // A package that fails to download keeps the old backup list, so the next start tries it again.
+                bool allDownloaded = true;
                 for (int i = 0; i < onlinePackage_4483_install.List_4490.Count; i++)
                 {
                     if (!IsInstallPathValid(onlinePackage_4483_install.List_4490[i]))
@@ -215,9 +217,21 @@ namespace UC_DYNAMIC_DASHBOARD
                         continue;
                     }
                     C_Log.Print("Download : " + onlinePackage_4483_install.List_4490[i]);
-                    C_Web.Download(onlinePackage_4483_install.List_4490[i].DownloadPath, DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4490[i].InstallPath, onlinePackage_4483_install.List_4490[i].FileName + ".zip");
+                    if (!C_Web.Download(onlinePackage_4483_install.List_4490[i].DownloadPath, DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4490[i].InstallPath, onlinePackage_4483_install.List_4490[i].FileName + ".zip"))
+                    {
+                        C_Log.Print("Download Fail : " + onlinePackage_4483_install.List_4490[i]);
+                        allDownloaded = false;
+                        continue;
+                    }
                     C_Log.Print("Unzip : " + onlinePackage_4483_install.List_4490[i]);
-                    System.IO.Compression.ZipFile.ExtractToDirectory(DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4490[i].InstallPath + "\\" + onlinePackage_4483_install.List_4490[i].FileName + ".zip", DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4490[i].InstallPath);
+                    try
+                    {
+                        System.IO.Compression.ZipFile.ExtractToDirectory(DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4490[i].InstallPath + "\\" + onlinePackage_4483_install.List_4490[i].FileName + ".zip", DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4490[i].InstallPath);
+                    }
+                    catch (Exception ex)
+                    {
+                        C_Log.Print("Unzip Fail : " + onlinePackage_4483_install.List_4490[i] + " " + ex.Message);
+                    }
                 }
 
                 //Delete zip
@@ -235,6 +249,9 @@ namespace UC_DYNAMIC_DASHBOARD
 
                     }
                 }
+
+                if (!allDownloaded)
+                    return;
 
                 //Delete old package
                 try
@@ -371,12 +388,16 @@ namespace UC_DYNAMIC_DASHBOARD
                 if (bStatuts == false)
                 {
                     bStatuts = true;
-
-                    string[] status = new string[] { mediaProperties.Title, mediaProperties.Artist };
-                    StatusImgTrans2(status, "C:\\PELRAVEL\\PELRAVEL Center\\DYNAMIC DASHBOARD\\LCD\\Music\\Music");
-                    C_Client.SendData(DataCenter.ComponentID, MainData.CMD_SetMusicOn);
-
-                    bStatuts = false;
+                    try
+                    {
+                        string[] status = new string[] { mediaProperties.Title, mediaProperties.Artist };
+                        StatusImgTrans2(status, "C:\\PELRAVEL\\PELRAVEL Center\\DYNAMIC DASHBOARD\\LCD\\Music\\Music");
+                        C_Client.SendData(DataCenter.ComponentID, MainData.CMD_SetMusicOn);
+                    }
+                    finally
+                    {
+                        bStatuts = false;
+                    }
                 }
             }
         }
