@@ -413,7 +413,7 @@ public partial class UC_Panel_OLED3
             this.Canvas_CGIFParseV.Background = Brushes.Transparent;
             // The stored index is reused only if it lies from 1 up to one less than the child
             // count. Slot 0 is never picked. Otherwise the choice falls back to slot 1, which
-            // throws if the panel has fewer than two children.
+            // is checked only when the panel has at least two children.
             if (this.CurrentGifIndex > 0 && this.CurrentGifIndex < this.WrapPanelImgV.Children.Count)
             {
                 ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[this.CurrentGifIndex]).rdbFrame.IsChecked = false;
@@ -421,8 +421,11 @@ public partial class UC_Panel_OLED3
                 return;
             }
             this.CurrentGifIndex = 1;
-            ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[this.CurrentGifIndex]).rdbFrame.IsChecked = false;
-            ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[this.CurrentGifIndex]).rdbFrame.IsChecked = true;
+            if (this.WrapPanelImgV.Children.Count > 1)
+            {
+                ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[this.CurrentGifIndex]).rdbFrame.IsChecked = false;
+                ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[this.CurrentGifIndex]).rdbFrame.IsChecked = true;
+            }
         }
     }
 
@@ -476,8 +479,11 @@ public partial class UC_Panel_OLED3
                 return;
             }
             this.CurrentBannerIndex = 1;
-            ((UserControl_ImageVideoV)this.WrapPanelBannerV.Children[this.CurrentBannerIndex]).rdbFrame.IsChecked = false;
-            ((UserControl_ImageVideoV)this.WrapPanelBannerV.Children[this.CurrentBannerIndex]).rdbFrame.IsChecked = true;
+            if (this.WrapPanelBannerV.Children.Count > 1)
+            {
+                ((UserControl_ImageVideoV)this.WrapPanelBannerV.Children[this.CurrentBannerIndex]).rdbFrame.IsChecked = false;
+                ((UserControl_ImageVideoV)this.WrapPanelBannerV.Children[this.CurrentBannerIndex]).rdbFrame.IsChecked = true;
+            }
         }
     }
 
