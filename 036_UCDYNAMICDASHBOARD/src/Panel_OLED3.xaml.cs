@@ -715,7 +715,7 @@ namespace UC_DYNAMIC_DASHBOARD
                     else
                     {
                         picture.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipNone);
-                        float TempWidth = CoverWidth;
+                        float TempWidth = VideoWidth;
                         // With a 90 or 270 degree rotation the displayed frame is turned, so width
                         // and height trade places in the cover size.
                         CoverWidth = (int)(picture.Height * AutoRatio);
@@ -755,8 +755,7 @@ namespace UC_DYNAMIC_DASHBOARD
                     CoverHeight = (int)(picture.Height * AutoRatio);
 
                     TrimmerLength = (int)(clip.OriginalDuration.Value.TotalSeconds);
-                    TrimmerOffsetPercent = (float)picture.PropertyItems.First(x => x.Id == 34853).Value[6];
-                    TrimmerOffsetPercent = (float)(picture.PropertyItems.First(x => x.Id == 34853).Value[5] / TrimmerOffsetPercent);
+                    TrimmerOffsetPercent = 0;
                     TrimmerOffset = TrimmerOffsetPercent * TrimmerLength;
 
                     picture.Save(DirPath + @"VideoTempV\" + filename + ".png", System.Drawing.Imaging.ImageFormat.Png);
@@ -851,7 +850,7 @@ namespace UC_DYNAMIC_DASHBOARD
                                 DirectoryInfo BaseDir = new DirectoryInfo(DirPath + @"VideoTempV");
                                 foreach (FileInfo NextFile in BaseDir.GetFiles())
                                 {
-                                    if (NextFile.Extension == ".mp4")
+                                    if (NextFile.Extension == ".mp4" && NextFile.Name != filename + ".mp4")
                                     {
                                         NextFile.Delete();
                                     }
