@@ -820,15 +820,11 @@ namespace UC_DYNAMIC_DASHBOARD
                 }
             }
                 
-            // The overlay changes are posted to the dispatcher, so they always run on the UI
-            // thread, whichever thread the task uses.
-            Task.Factory.StartNew((Action)(() => Application.Current.Dispatcher.BeginInvoke(((Delegate)(new Action(() =>
-            {
-                Canvas_Loading.Visibility = Visibility.Visible;
-                DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
+            // The overlay changes run here on the UI thread, before any file is written.
+            Canvas_Loading.Visibility = Visibility.Visible;
+            DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
 
-                story.Begin();
-            }))))));
+            story.Begin();
 
             // Written before any file, so the chosen values stay in Panel_OLED3 even if a later
             // step throws.
@@ -1235,10 +1231,11 @@ namespace UC_DYNAMIC_DASHBOARD
                 StatusImgTrans(MainData.GetRegKey("LED", "App.DDR_Info"), MainData.Panel_OLED3.BasePath + TargetPath + @"C_DDR");
             }
 
-            // The panel is closed before the spin stops and the overlay is hidden.
+            // The panel is closed before the spin stops and the overlay and mask are hidden.
             MainData.Panel_OLED3.Close_HWCustomize(true);
             story.Stop();
             Canvas_Loading.Visibility = Visibility.Collapsed;
+            DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
         }
 
         /// <summary>
@@ -1667,8 +1664,8 @@ namespace UC_DYNAMIC_DASHBOARD
             BitmapSource srs = (BitmapSource)imageSource;
             // The buffer holds 4 bytes per pixel. CopyPixels writes the source bytes in the
             // source's own pixel format, so the source is expected to be 32 bits per pixel.
-            System.Drawing.Bitmap btmap = new System.Drawing.Bitmap(srs.PixelWidth, srs.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-            System.Drawing.Imaging.BitmapData data = btmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, btmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            System.Drawing.Bitmap btmap = new System.Drawing.Bitmap(srs.PixelWidth, srs.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            System.Drawing.Imaging.BitmapData data = btmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, btmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // Int32Rect.Empty copies the whole image. The buffer size is height times stride: a
             // 100 by 40 image has stride 400, which makes 16000 bytes.
             srs.CopyPixels(Int32Rect.Empty, data.Scan0, data.Height * data.Stride, data.Stride);
@@ -1699,7 +1696,7 @@ namespace UC_DYNAMIC_DASHBOARD
             System.Drawing.Text.PrivateFontCollection privateFonts = new System.Drawing.Text.PrivateFontCollection();
             switch (cmbFontFamily.SelectedIndex)
             {
-                case 0:
+                case 1:
                     privateFonts.AddFontFile(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\Font\ONE_CND_Fonts-Regular.ttf");
                     // tbxStatusText_Copy is hidden. It only carries the text. The image is drawn
                     // with the GDI+ font loaded above.
