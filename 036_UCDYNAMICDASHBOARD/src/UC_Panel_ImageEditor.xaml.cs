@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
@@ -63,6 +64,10 @@ namespace UC_DYNAMIC_DASHBOARD
         public bool bIsFrameOnlyOne = false;
         string functionMode = "";
         private System.Windows.Media.Animation.Storyboard story = new System.Windows.Media.Animation.Storyboard();
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public UC_Panel_ImageEditor()
         {
@@ -243,17 +248,19 @@ namespace UC_DYNAMIC_DASHBOARD
             }
             else
             {
-                // Width and height are capped one at a time, and the whole image is drawn into the
-                // capped size, so capping only one side squeezes the picture. For example,
-                // 2000x500 becomes 1594x500.
+                // Width and height are capped one at a time, and the other side is scaled by the
+                // same factor, so the picture keeps its proportions. For example, 2000x500
+                // becomes 1594x398.
                 if (imageWidth > MaxWidth)
                 {
+                    imageHeight = Math.Max(1, (int)((long)imageHeight * MaxWidth / imageWidth));
                     imageWidth = MaxWidth;
                     isResize = true;
                 }
 
                 if (imageHeight > MaxHeight)
                 {
+                    imageWidth = Math.Max(1, (int)((long)imageWidth * MaxHeight / imageHeight));
                     imageHeight = MaxHeight;
                     isResize = true;
                 }
@@ -424,7 +431,7 @@ namespace UC_DYNAMIC_DASHBOARD
         {
             // The stream is closed right after loading. This only works because InitImage uses
             // OnLoad caching, which also leaves the file free to be deleted or overwritten.
-            FileStream fs = new FileStream(ImageFilePath, FileMode.Open);
+            FileStream fs = new FileStream(ImageFilePath, FileMode.Open, FileAccess.Read);
             BitmapImage bi = InitImage(fs);
             fs.Close();
             fs.Dispose();
@@ -471,8 +478,8 @@ namespace UC_DYNAMIC_DASHBOARD
 
                     var meta = ImageMethods.GetFrameMetadata(gifDecoderAsBmp, gifMetadata, i);
 
-                    // TimeSpan.Milliseconds is the millisecond component, 0 to 999, of the delay.
-                    tempData.Add((int)(meta.Delay.Milliseconds));
+                    // TimeSpan.TotalMilliseconds is the whole delay in milliseconds.
+                    tempData.Add((int)(meta.Delay.TotalMilliseconds));
 
                     i++;
                 }
@@ -641,10 +648,12 @@ namespace UC_DYNAMIC_DASHBOARD
                 {
                     System.Drawing.Bitmap Img = (System.Drawing.Bitmap)Image.FromFile(FilesPath[i]);
 
-                    CroppedBitmap Crop_Image = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(Img.GetHbitmap(),
+                    IntPtr hBitmap = Img.GetHbitmap();
+                    CroppedBitmap Crop_Image = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                                                     IntPtr.Zero, Int32Rect.Empty,
                                                     System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()),
                                                     new Int32Rect(X, Y, Width, Height));
+                    DeleteObject(hBitmap);
                     // The frame file is still locked by Image.FromFile. It has to be released
                     // here, before FileMode.Create below reopens the same path.
                     Img.Dispose();
