@@ -177,7 +177,7 @@ namespace UC_DYNAMIC_DASHBOARD
                     // gives 1.2°.
                     if (sizeForCal_Pre.Width <= 110.0F)
                     {
-                        colorStep = 360.0 / ((double)sizeForCal_Pre.Width - (20 - 5));
+                        colorStep = 360.0 / Math.Max((double)sizeForCal_Pre.Width - (20 - 5), 1.0);
                     }
                     else if (sizeForCal_Pre.Width <= 220.0F)
                     {
@@ -369,7 +369,7 @@ namespace UC_DYNAMIC_DASHBOARD
                     // This uses the same width bands and divisors as the multi-line path.
                     if (sizeForCal_Pre.Width <= 110.0F)
                     {
-                        colorStep = 360.0 / ((double)sizeForCal_Pre.Width - (20 - 5));
+                        colorStep = 360.0 / Math.Max((double)sizeForCal_Pre.Width - (20 - 5), 1.0);
                     }
                     else if (sizeForCal_Pre.Width <= 220.0F)
                     {
