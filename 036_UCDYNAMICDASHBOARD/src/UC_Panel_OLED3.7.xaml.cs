@@ -130,7 +130,7 @@ namespace UC_DYNAMIC_DASHBOARD
             System.Version OldVersion;
             // version 1.2024.1023.0202 was created in this time.
             System.Version.TryParse(CS_CommonAPI.C_Registry.GetKeyValue("Component\\DYNAMIC DASHBOARD", "Version"), out OldVersion);
-            if (OldVersion.Major <= 1 && OldVersion.Minor <= 2024 && OldVersion.Build <= 1023)
+            if (OldVersion != null && OldVersion.Major <= 1 && OldVersion.Minor <= 2024 && OldVersion.Build <= 1023)
             {
                 if (bMusic)
                 {
@@ -237,7 +237,7 @@ namespace UC_DYNAMIC_DASHBOARD
                 case LCDPage.Music:
                     System.Version.TryParse(CS_CommonAPI.C_Registry.GetKeyValue("Component\\DYNAMIC DASHBOARD", "Version"), out OldVersion);
                  
-                    if (OldVersion.Major <= 1 && OldVersion.Minor <= 2024 && OldVersion.Build <= 1023)
+                    if (OldVersion != null && OldVersion.Major <= 1 && OldVersion.Minor <= 2024 && OldVersion.Build <= 1023)
                     {                       
                         if (MainData._MediaStart == null)
                         {
