@@ -435,7 +435,7 @@ namespace UC_DYNAMIC_DASHBOARD
             {
 
                 Thread.Sleep(100);
-                story.Stop();
+                Dispatcher.Invoke(new Action(() => story.Stop()));
 
                 // FFmpeg writes to a separate "_" file, because it cannot overwrite the input it
                 // is reading.
@@ -961,10 +961,10 @@ namespace UC_DYNAMIC_DASHBOARD
                     {
                         br_Source.Height = mediaElement_Input.Height;
                         // For a portrait source the preview is fitted to the player height, and
-                        // the crop box takes the full width at a 400:864 height ratio.
+                        // the crop box takes the largest 400:864 size that fits inside it.
                         br_Source.Width = ((double)(SourceProperty.Width) / (double)(SourceProperty.Height)) * br_Source.Height;
 
-                        Crop_Rectangle.Width = br_Source.Width;
+                        Crop_Rectangle.Width = Math.Min(br_Source.Width, br_Source.Height * (crop_width_ratio / crop_height_ratio));
                         Crop_Rectangle.Height = Crop_Rectangle.Width * (crop_height_ratio / crop_width_ratio);
                     }
                 }
