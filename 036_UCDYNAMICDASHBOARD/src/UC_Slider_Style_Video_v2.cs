@@ -100,7 +100,9 @@ namespace UC_DYNAMIC_DASHBOARD
             _playbackSlider.Value = 0;
             _playbackSlider.Visibility = System.Windows.Visibility.Hidden;
             windowStartSeconds = 0;
+            windowSpanSeconds = Math.Min(selectionSpanSeconds, totalVideoSeconds);
             _slider.Value = 0;
+            UpdateAbsoluteClipTimes();
         }
 
         private void UpdateAbsoluteClipTimes()
