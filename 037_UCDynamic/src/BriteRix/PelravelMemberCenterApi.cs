@@ -1443,7 +1443,7 @@ namespace BriteRix
                     { "role", "redeem" },
                     { "product_sn", product_sn },
                     { "uuid", uuid },
-                    { DataCenter.PlatformInfo.DisplayLCID.ToString(), "LCID"}
+                    { "LCID", DataCenter.PlatformInfo.DisplayLCID.ToString() }
                 };
                 ret_response = API_Request("POST", token.user_token, request_url + "/match-event", ret_body, 30000); // use std api for timeout==30s since one response wait at least 9 sec
                 sError = ret_response;
@@ -1495,7 +1495,7 @@ namespace BriteRix
                     { "role", "redeem_chk" },
                     { "product_sn", product_sn },
                     { "uuid", uuid },
-                     { DataCenter.PlatformInfo.DisplayLCID.ToString(), "LCID"}
+                     { "LCID", DataCenter.PlatformInfo.DisplayLCID.ToString() }
                 };
                 ret_response = API_Request("POST", token.user_token, request_url + "/match-event", ret_body, 30000); // use std api for timeout==30s since one response wait at least 9 sec
                 sError = ret_response;
