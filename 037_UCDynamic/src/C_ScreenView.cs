@@ -58,10 +58,12 @@ namespace UC_Dynamic
                 // origin.
                 if (In_Left == 0.0 && In_Top == 0.0)
                 {
-                    if (!double.IsNaN(In_Window.ActualWidth) && !double.IsNaN(In_Window.ActualHeight))
+                    double w = In_Window.ActualWidth > 0.0 ? In_Window.ActualWidth : In_Window.Width;
+                    double h = In_Window.ActualHeight > 0.0 ? In_Window.ActualHeight : In_Window.Height;
+                    if (!double.IsNaN(w) && !double.IsNaN(h))
                     {
-                        In_Window.Left = (SystemParameters.WorkArea.Width - (In_Window.ActualWidth)) / 2.0;
-                        In_Window.Top = (SystemParameters.WorkArea.Height - (In_Window.ActualHeight)) / 2.0;
+                        In_Window.Left = (SystemParameters.WorkArea.Width - (w)) / 2.0;
+                        In_Window.Top = (SystemParameters.WorkArea.Height - (h)) / 2.0;
                     }
                 }
                 else
