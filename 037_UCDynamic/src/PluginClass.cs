@@ -194,7 +194,7 @@ namespace UC_Dynamic
             // MergedDictionaries while enumerating it would invalidate the loop.
             foreach (var item in Application.Current.Resources.MergedDictionaries)
             {
-                if (item.Source.ToString().Contains("pack://application:,,,/UC_My Device;Component/"))
+                if (item.Source != null && item.Source.ToString().Contains("pack://application:,,,/UC_My Device;Component/"))
                 {
                     resources.Add(item);
                 }
