@@ -208,7 +208,7 @@ namespace UC_Dynamic
                     iSelect_Month = icurrent_month;
                 }
 
-                int icurrent_day = DateTime.UtcNow.Day;
+                int icurrent_day = (iSelect_Month >= 1 && iSelect_Month < icurrent_month) ? DateTime.DaysInMonth(icurrent_Year, iSelect_Month) : DateTime.UtcNow.Day;
 
                 int iSelect_Day = day_box.SelectedIndex + 1;
 
