@@ -423,10 +423,6 @@ namespace UC_Dynamic
             if (vecBundle.Count != DataCenter._st_Registration.Count)
             {
                 DataCenter._Product_Registration = new UC_Product_Registration(DataCenter._notRegister[0], false);
-                DataCenter._MyDevice.Canvas_Main.Children.Clear();
-                DataCenter._MyDevice.Canvas_Main.Children.Add(DataCenter._Product_Registration);
-
-                DataCenter._MyDevice.grid_pop_window.Visibility = Visibility.Visible;
             }
             else
             {
@@ -446,8 +442,8 @@ namespace UC_Dynamic
 
 
             clear();
-            // A new UC_MyDevice replaces the old one. The registration view added to the previous
-            // instance above goes away with it.
+            // A new UC_MyDevice replaces the old one. The registration view is added to the new
+            // instance below.
             DataCenter._MyDevice = new UC_MyDevice(false);
             DataCenter._MyDevice.Devicer_UI();
 
@@ -455,6 +451,14 @@ namespace UC_Dynamic
             Class_Login._Container.ReplaceUC(DataCenter._MyDevice);
 
             DataCenter._MyDevice.SetLoadingTransform(Visibility.Collapsed);
+
+            if (vecBundle.Count != DataCenter._st_Registration.Count)
+            {
+                DataCenter._MyDevice.Canvas_Main.Children.Clear();
+                DataCenter._MyDevice.Canvas_Main.Children.Add(DataCenter._Product_Registration);
+
+                DataCenter._MyDevice.grid_pop_window.Visibility = Visibility.Visible;
+            }
 
         }
 
