@@ -333,9 +333,8 @@ namespace UC_Dynamic
 					}
 					else
 					{
-						DataCenter._api.getUserToken_MD5Login(Class_Login._st_Account.csEmail, "", Class_Login._st_Account.csLoginPlatform, Class_Login._st_Account.csId, Class_Login._st_Account.facebookList);
-						Class_Login._st_Account.isMember = true;
-						_loginResult = true;
+						_loginResult = DataCenter._api.getUserToken_MD5Login(Class_Login._st_Account.csEmail, "", Class_Login._st_Account.csLoginPlatform, Class_Login._st_Account.csId, Class_Login._st_Account.facebookList);
+						Class_Login._st_Account.isMember = _loginResult;
 					}
 				}
 				if (!_loginResult)
