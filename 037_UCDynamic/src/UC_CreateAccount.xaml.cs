@@ -236,8 +236,17 @@ namespace UC_Dynamic
 
                         }
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    {
+                        C_Log.Print("Create Account(13):" + ex.Message);
+                        if (country_box.Items.Count == 0)
+                        {
+                            foreach (string s in UC_Dynamic.Country._Country)
+                            {
+                                country_box.Items.Add(s);
+                            }
+                        }
+                    }
                 }
                 else
                 {
