@@ -314,7 +314,7 @@ namespace UC_Dynamic
                 {
                     // Reached only while signed in with bMyDevice false. Device_Registration is
                     // false on this path, so the count is normally zero and the else branch runs.
-                    if (DataCenter._st_Registration.Count != 0)
+                    if (DataCenter._st_Registration != null && DataCenter._st_Registration.Count != 0)
                     {
                         C_Log.Print("Have Device:" + DataCenter._st_Registration.Count);
                         Dispatcher.Invoke(() =>
@@ -355,10 +355,12 @@ namespace UC_Dynamic
                             stack_registeration.Children.Add(uc_banner);
                         });
                     }
-                    // Runs on the calling thread rather than through the dispatcher, so it touches
-                    // UI elements directly. This is only valid when Devicer_UI was entered from
-                    // the UI thread.
-                    DataCenter._MyDevice.SetLoadingTransform(Visibility.Collapsed);
+                    // Runs through the dispatcher, so it touches UI elements on the UI thread
+                    // whichever thread Devicer_UI was entered from.
+                    Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MyDevice.SetLoadingTransform(Visibility.Collapsed);
+                    });
                 }
             }
             else
@@ -437,7 +439,10 @@ namespace UC_Dynamic
                     // page through DataCenter._MyDevice then targets the control that was just
                     // filled.
                     DataCenter._MyDevice = this;
-                    DataCenter._MyDevice.SetLoadingTransform(Visibility.Collapsed);
+                    Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MyDevice.SetLoadingTransform(Visibility.Collapsed);
+                    });
                 }
             }
         }
