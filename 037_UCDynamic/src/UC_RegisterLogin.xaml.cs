@@ -359,8 +359,8 @@ namespace UC_Dynamic {
                     if (TextChangeBuffer.AddedLength > 0)
                     {
                         // When lengths are equal and nonzero, an overwrite, the removed slice is
-                        // not cut above. In that case the old characters stay in the hidden
-                        // password.
+                        // not cut above. In that case the new characters replace the old ones at
+                        // that offset.
                         if (TextChangeBuffer.AddedLength != TextChangeBuffer.RemovedLength)
                         {
                             if (System.String.IsNullOrEmpty(POP_StrPassword))
@@ -373,6 +373,10 @@ namespace UC_Dynamic {
                                 // with "cr" inserted at 2 becomes "secrt".
                                 POP_StrPassword = POP_StrPassword.Substring(0, TextChangeBuffer.Offset) + POP_StrPassword_TextBox + POP_StrPassword.Substring(TextChangeBuffer.Offset);
                             }
+                        }
+                        else
+                        {
+                            POP_StrPassword = POP_StrPassword.Substring(0, TextChangeBuffer.Offset) + POP_StrPassword_TextBox + POP_StrPassword.Substring(TextChangeBuffer.Offset + TextChangeBuffer.AddedLength);
                         }
                         POP_login_password_textbox.Text = StrHideSymbol.Substring(0, POP_login_password_textbox.Text.Length);
                         // The caret is placed just after the inserted text, matching where the
@@ -1219,7 +1223,7 @@ namespace UC_Dynamic {
                 if (POP_login_password_textbox.Text != (string)TryFindResource("T_String_Pwd"))
                 {
                     // The plain text is saved before masking. The asterisk assignment below then
-                    // runs with bEeye false, so TextChanged sees a same-length replacement.
+                    // runs with ChangeHidden set, so TextChanged leaves the hidden password alone.
                     POP_StrPassword = POP_login_password_textbox.Text;
                     string getPw = "";
                     
@@ -1229,7 +1233,9 @@ namespace UC_Dynamic {
                     }
                     // The asterisk string is as long as the plain text, so later edit offsets
                     // still line up with POP_StrPassword.
+                    ChangeHidden = true;
                     POP_login_password_textbox.Text = getPw;
+                    ChangeHidden = false;
                 }
             }
         }
