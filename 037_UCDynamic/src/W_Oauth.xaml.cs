@@ -24,7 +24,7 @@ namespace UC_Dynamic
             // Sizes 0 and 0 are passed here, unlike W_Oauth2.
             C_ScreenView.TransferWindowSize(window, 0, 0);
             // The owner is the window active at construction; if none is active it is null and
-            // Window_LocationChanged would then throw when it reads Owner.
+            // Window_LocationChanged then matches this window's type alone.
             window.Owner = Application.Current.Windows.OfType<Window>().SingleOrDefault(x => x.IsActive);
             this.g_Usercontrol = uc;
         }
@@ -50,7 +50,7 @@ namespace UC_Dynamic
             // owner's type follows this one.
             foreach (Window w in Application.Current.Windows)
             {
-                if (w.GetType().Name == this.GetType().Name || w.GetType().Name == this.Owner.GetType().Name)
+                if (w.GetType().Name == this.GetType().Name || (this.Owner != null && w.GetType().Name == this.Owner.GetType().Name))
                 {
                     w.Top = this.Top;
                     w.Left = this.Left;
