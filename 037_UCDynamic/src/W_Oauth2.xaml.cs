@@ -23,7 +23,7 @@ namespace UC_Dynamic
             // The design size is 1300 by 1566, and it is reapplied when display settings change.
             C_ScreenView.TransferWindowSize(window, 1300, 1566);
             // The owner is the window active at construction; if none is active it is null and
-            // Window_LocationChanged would then throw when it reads Owner.
+            // Window_LocationChanged then moves only windows of this type.
             window.Owner = Application.Current.Windows.OfType<Window>().SingleOrDefault(x => x.IsActive);
             this.g_Usercontrol = uc;
         }
@@ -50,7 +50,7 @@ namespace UC_Dynamic
             // moves to the same position.
             foreach (Window w in Application.Current.Windows)
             {
-                if (w.GetType().Name == this.GetType().Name || w.GetType().Name == this.Owner.GetType().Name)
+                if (w.GetType().Name == this.GetType().Name || (this.Owner != null && w.GetType().Name == this.Owner.GetType().Name))
                 {
                     w.Top = this.Top;
                     w.Left = this.Left;
