@@ -81,11 +81,12 @@ namespace UC_Dynamic
             if (bActive) return;
 
             // Every window whose type name matches this pop-up or its owner is moved to this
-            // position and pinned topmost; a null Owner throws here.
+            // position and pinned topmost; with no Owner only the pop-up type matches.
             foreach (Window win in Application.Current.Windows)
             {
                 if (win.GetType().Name == Class_Login._W_PopContent.GetType().Name ||
-                    win.GetType().Name == Class_Login._W_PopContent.Owner.GetType().Name)
+                    (Class_Login._W_PopContent.Owner != null &&
+                     win.GetType().Name == Class_Login._W_PopContent.Owner.GetType().Name))
                 {
                     win.Left = Class_Login._W_PopContent.Left;
                     win.Top = Class_Login._W_PopContent.Top;
