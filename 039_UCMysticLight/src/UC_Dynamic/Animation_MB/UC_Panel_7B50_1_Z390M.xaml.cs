@@ -367,6 +367,10 @@ namespace UC_Dynamic.Animation_MB
 
                     // Whole-board storyboards are stored only in slot 0 and are looked up by the
                     // bare style name, with no zone suffix.
+                    if (Array_Storyboard[0] != null)
+                    {
+                        Array_Storyboard[0].Stop();
+                    }
                     Array_Storyboard[0] = TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard;
                     if (Array_Storyboard[0] != null)
                     {
