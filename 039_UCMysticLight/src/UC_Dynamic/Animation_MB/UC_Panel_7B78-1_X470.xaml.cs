@@ -285,11 +285,15 @@ namespace UC_Dynamic.Animation_MB
             // anything is stopped or changed.
             if (In_Area > 7) return;
 
-            // Every storyboard from the previous effect is stopped first, so a per-area storyboard
-            // cannot keep running under a newly applied style or fill.
+            // Storyboards from the previous effect are stopped first, so a per-area storyboard
+            // cannot keep running under a newly applied style or fill. A single-area effect only
+            // stops that area's storyboard; a whole-board effect stops them all.
+            bool wholeBoard = In_AllArea || Animations
+                || (ItemStylesName[In_StyleIndex].IndexOf("Animations") == 0 && !ItemStylesName[In_StyleIndex].Equals("Animations_Lighting"))
+                || ItemStylesName[In_StyleIndex].Equals("Animation_CPUTemp") || ItemStylesName[In_StyleIndex].Equals("Animation_Music");
             for (int i = 0; i < Array_Storyboard.Length; i++)
             {
-                if (Array_Storyboard[i] != null)
+                if (Array_Storyboard[i] != null && (wholeBoard || i == In_Area))
                     Array_Storyboard[i].Stop();
             }
             // An all-zero colour becomes fully transparent rather than opaque black. For example,
