@@ -342,7 +342,7 @@ namespace UC_Dynamic.Animation_MB
                                 Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Area-to-path mapping used throughout: 0 covers Path3 to Path6, 1 is
                         // Path2, 2 is Path1, 3 is Path_jrgb1 and 4 is Path_jrgb2. Only the chosen
