@@ -452,6 +452,13 @@ namespace UC_Dynamic.Animation_MB
                 }
                 // Here Animations is set before the lookup. This makes the next non-storyboard
                 // call stop this effect and reset the zones, even if the resource was not found.
+                for (int i = 0; i < Array_Storyboard.Length; i++)
+                {
+                    if (Array_Storyboard[i] != null)
+                    {
+                        Array_Storyboard[i].Stop();
+                    }
+                }
                 Animations = true;
                 Array_Storyboard[0] = TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard;
                 if (Array_Storyboard[0] != null)
