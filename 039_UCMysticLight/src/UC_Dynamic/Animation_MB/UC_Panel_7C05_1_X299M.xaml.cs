@@ -363,7 +363,7 @@ namespace UC_Dynamic.Animation_MB
               }
             }
           }
-          else
+          else if (In_Area > -1)
           {
             switch (In_Area)
             {
@@ -418,6 +418,10 @@ namespace UC_Dynamic.Animation_MB
             Animation.Visibility = Visibility.Visible;
             // Only slot 0 is used for overlay effects, and any storyboards in slots 1 to 3 are not
             // stopped here.
+            if (Array_Storyboard[0] != null)
+            {
+              Array_Storyboard[0].Stop();
+            }
             Array_Storyboard[0] = TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard;
 
             if (Array_Storyboard[0] != null)
