@@ -498,6 +498,13 @@ namespace UC_Dynamic.Animation_MB
                     // A standalone effect runs in the Animation layer as a single storyboard named
                     // after the style itself, in slot 0. Animations is flagged so the next call
                     // tears it down.
+                    for (int i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null)
+                        {
+                            Array_Storyboard[i].Stop();
+                        }
+                    }
                     Animations = true;
                     this.Animation.Visibility = Visibility.Visible;
                     Array_Storyboard[0] = this.TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard;
