@@ -379,6 +379,13 @@ namespace UC_Dynamic.Animation_MB
                     // Single-storyboard effects use slot 0 only and show the Animation canvas.
                     // Setting Animations marks that the next call must stop this storyboard and
                     // reset the paths.
+                    for (int i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null)
+                        {
+                            Array_Storyboard[i].Stop();
+                        }
+                    }
                     Animations = true;
                     Animation.Visibility = Visibility.Visible;
                     Array_Storyboard[0] = (TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard);
