@@ -359,8 +359,12 @@ namespace UC_Dynamic.Animation_MB
                     // Path1..Path3 before applying its own effect.
                     Animations = true;
                     Animation.Visibility = Visibility.Visible;
-                    // Slot 0 is overwritten without first stopping whatever it held. Slots 1 and 2
-                    // are left as they were.
+                    // Every slot is stopped before slot 0 is overwritten. Slots 1 and 2 keep their
+                    // stopped storyboards.
+                    for (Int32 index = 0; index < this.Array_Storyboard.Length; index++)
+                    {
+                        if (this.Array_Storyboard[index] != null) this.Array_Storyboard[index].Stop();
+                    }
                     this.Array_Storyboard[0] = this.TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard;
                     if (this.Array_Storyboard[0] != null) this.Array_Storyboard[0].Begin();
                 }
