@@ -143,9 +143,17 @@ namespace UC_Dynamic.Animation_MB
                 }
 
                 // Lighting looks up a per-area key (area 0 gives "Animations_Lighting_0"). It
-                // starts without stopping other storyboards and leaves the animation layer hidden.
+                // stops the storyboard in its slot first and leaves the animation layer hidden.
                 if (ItemStylesName[In_StyleIndex].Equals("Animations_Lighting"))
                 {
+                    if (In_Area < 0)
+                    {
+                        return;
+                    }
+                    if (Array_Storyboard[In_Area] != null)
+                    {
+                        Array_Storyboard[In_Area].Stop();
+                    }
                     Array_Storyboard[In_Area] = this.TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area.ToString()) as Storyboard;
                     // If the key is missing, nothing else happens: the layer stays hidden and no
                     // storyboard starts.
