@@ -13,10 +13,10 @@ namespace UC_Dynamic.Animation_Sync
     public partial class UC_Panel_Sync6 : UserControl
     {
         /// <summary>
-        /// Fixed at 8 slots; slot 1 is shared by the graphics card and keyboard codes, so each
-        /// overwrites the other's entry.
+        /// Fixed at 9 slots; the graphics card and keyboard codes each have their own slot, so
+        /// neither overwrites the other's entry.
         /// </summary>
-        Storyboard[] Array_Storyboard = new Storyboard[8];
+        Storyboard[] Array_Storyboard = new Storyboard[9];
 
         int SleepTime = 10;
 
@@ -50,7 +50,7 @@ namespace UC_Dynamic.Animation_Sync
                     if (Array_Storyboard[0] != null)
                         Array_Storyboard[0].Begin();
                     break;
-                // V01 and V02 share a storyboard, stored in slot 1, the same slot T06 uses;
+                // V01 and V02 share a storyboard, stored in slot 1;
                 // starting one after the other replaces the slot entry, and only the one still
                 // stored is halted by a stop.
                 case "V01":
@@ -60,11 +60,11 @@ namespace UC_Dynamic.Animation_Sync
                         Array_Storyboard[1].Begin();
                     break;
                 case "T06":
-                    // Overwrites slot 1, so a graphics card storyboard started earlier is no
-                    // longer reached by a stop.
-                    Array_Storyboard[1] = TryFindResource("Animations_Rainbow_keyboard") as Storyboard;
-                    if (Array_Storyboard[1] != null)
-                        Array_Storyboard[1].Begin();
+                    // Uses its own slot, so a graphics card storyboard started earlier is still
+                    // reached by a stop.
+                    Array_Storyboard[8] = TryFindResource("Animations_Rainbow_keyboard") as Storyboard;
+                    if (Array_Storyboard[8] != null)
+                        Array_Storyboard[8].Begin();
                     break;
                 case "T07":
                     Array_Storyboard[2] = TryFindResource("Animations_Rainbow_mouse") as Storyboard;
