@@ -16,7 +16,7 @@ namespace UC_Dynamic.Animation_Sync
         /// Slot index per device animation as assigned in the switch. Only storyboards held here
         /// are stopped by SetStyleEffect(_, false).
         /// </summary>
-        Storyboard[] Array_Storyboard = new Storyboard[8];
+        Storyboard[] Array_Storyboard = new Storyboard[9];
         /// <summary>
         /// Milliseconds slept on the calling thread before any start.
         /// </summary>
@@ -68,9 +68,9 @@ namespace UC_Dynamic.Animation_Sync
                     {
                         // Calling Begin again on a running storyboard restarts it from the
                         // beginning.
-                        Array_Storyboard[1] = TryFindResource("Animations_Rainbow_keyboard") as Storyboard;
-                        if (Array_Storyboard[1] != null)
-                            Array_Storyboard[1].Begin();
+                        Array_Storyboard[8] = TryFindResource("Animations_Rainbow_keyboard") as Storyboard;
+                        if (Array_Storyboard[8] != null)
+                            Array_Storyboard[8].Begin();
                     }
                     break;
                 case "T07":
