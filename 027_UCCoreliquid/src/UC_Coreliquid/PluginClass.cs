@@ -370,11 +370,13 @@ namespace UC_Coreliquid
                                 // The full-size Cooling Wizard window takes precedence; the small
                                 // window loop runs only when the full window is absent.
                                 DataCenter._CoolingWizard_Corequid.Thread_Timer = new Thread(new ThreadStart(DataCenter._CoolingWizard_Corequid.CW_ThreadUpdateUI));
+                                DataCenter._CoolingWizard_Corequid.Thread_Timer.IsBackground = true;
                                 DataCenter._CoolingWizard_Corequid.Thread_Timer.Start();
                             }
                             else if (DataCenter.cw_main_window_s != null)
                             {
                                 DataCenter._CoolingWizard_Corequid.Thread_Timer = new Thread(new ThreadStart(DataCenter._CoolingWizard_Corequid.CW_ThreadUpdateUI_S));
+                                DataCenter._CoolingWizard_Corequid.Thread_Timer.IsBackground = true;
                                 DataCenter._CoolingWizard_Corequid.Thread_Timer.Start();
                             }
                         }
