@@ -472,6 +472,7 @@ namespace UC_Cube_Fan
                                 if(DataCenter._CW_MainWindow != null)
                                 {
                                     DataCenter._CoolingWizard_Main.Thread_Timer = new Thread(new ThreadStart(DataCenter._CoolingWizard_Main.CW_ThreadUpdateUI));
+                                    DataCenter._CoolingWizard_Main.Thread_Timer.IsBackground = true;
                                     DataCenter._CoolingWizard_Main.Thread_Timer.Start();
                                 }
                                 
@@ -623,6 +624,7 @@ namespace UC_Cube_Fan
                                         if (DataCenter._CoolingWizard_Main.Thread_Timer == null && data[0] == 1)
                                         {
                                             DataCenter._CoolingWizard_Main.Thread_Timer = new Thread(new ThreadStart(DataCenter._CoolingWizard_Main.CW_ThreadUpdateUI));
+                                            DataCenter._CoolingWizard_Main.Thread_Timer.IsBackground = true;
                                             DataCenter._CoolingWizard_Main.Thread_Timer.Start();
                                         }
                                     }
@@ -843,6 +845,7 @@ namespace UC_Cube_Fan
                                 if (DataCenter._CoolingWizard_Main != null && DataCenter._CoolingWizard_Main.Thread_Timer == null)
                                 {
                                     DataCenter._CoolingWizard_Main.Thread_Timer = new Thread(new ThreadStart(DataCenter._CoolingWizard_Main.CW_ThreadUpdateUI));
+                                    DataCenter._CoolingWizard_Main.Thread_Timer.IsBackground = true;
                                     DataCenter._CoolingWizard_Main.Thread_Timer.Start();
                                 }
                             }

@@ -89,6 +89,7 @@ namespace UC_Cube_Fan
             if (DataCenter.iDevice == 1 && Thread_Timer == null)
             {
                 Thread_Timer = new Thread(CW_ThreadUpdateUI);
+                Thread_Timer.IsBackground = true;
                 Thread_Timer.Start();
             }
         }
@@ -163,7 +164,7 @@ namespace UC_Cube_Fan
                     }));
                 }
                 // Join on the current thread simply sleeps for 1 s. The loop never exits on its
-                // own and ends only through Abort in UserControl_Unloaded.
+                // own and ends through Abort in UserControl_Unloaded, or with the process.
                 Thread.CurrentThread.Join(1000);
             }
         }
