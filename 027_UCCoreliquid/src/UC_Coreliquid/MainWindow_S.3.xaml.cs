@@ -116,11 +116,13 @@ namespace UC_Coreliquid
 
                 // The first byte of the reply is stored as the firmware version.
                 // UpdateWeatherDegree compares it (>= 10 on S series, > 0 on D series) to decide
-                // whether the Fahrenheit weather GIF can be used. If the reply is empty, this
-                // throws, and the outer catch skips everything after it, including the monitor
-                // thread and the temperature-unit setup.
+                // whether the Fahrenheit weather GIF can be used. With no or an empty reply the
+                // version is left as it is.
                 byte[] ReceiveByte = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, MainData.CMD_GetFWVer);
-                MainData.FWVer = Convert.ToInt32(ReceiveByte[0]);
+                if (ReceiveByte != null && ReceiveByte.Length > 0)
+                {
+                    MainData.FWVer = Convert.ToInt32(ReceiveByte[0]);
+                }
 
                 // The monitor thread is started only when none exists. Unloaded aborts it and sets
                 // the field to null, so each Loaded after an Unloaded starts exactly one new
@@ -139,7 +141,7 @@ namespace UC_Coreliquid
 
                 byte[] cmd = System.Text.Encoding.ASCII.GetBytes("CheckFWver");
                 ReceiveByte = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, cmd);
-                string temp = System.Text.Encoding.UTF8.GetString(ReceiveByte);
+                string temp = ReceiveByte != null ? System.Text.Encoding.UTF8.GetString(ReceiveByte) : "";
                 // The reply is compared as UTF-8 text, and only the exact string "1" shows the
                 // CPU-usage and GPU-temperature options. Any other reply, including an empty one,
                 // hides them.
