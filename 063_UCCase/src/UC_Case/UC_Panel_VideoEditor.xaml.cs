@@ -432,10 +432,11 @@ namespace UC_Case
         /// </summary>
         private void TranscodeComplete(IAsyncActionWithProgress<double> asyncInfo, AsyncStatus status)
         {
-            // For a failed operation, GetResults rethrows the transcode error.
-            asyncInfo.GetResults();
+            // GetResults is only called after a successful transcode, since it rethrows the
+            // error of a failed one.
             if (asyncInfo.Status == AsyncStatus.Completed)
             {
+                asyncInfo.GetResults();
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     Thread.Sleep(100);
@@ -466,12 +467,15 @@ namespace UC_Case
                     // updateFlag is set last, after the path and index are already recorded.
                     MainData.main_window.UploadVideo.updateFlag = 1;
                 }));
-            }else if(asyncInfo.Status == AsyncStatus.Canceled)
+            }else
             {
-                MessageBox.Show("Transcode cancel.");
-                story.Stop();
-                Canvas_Loading.Visibility = Visibility.Hidden;
-                Button_Cancel_Click(null, null);
+                this.Dispatcher.Invoke(new Action(() =>
+                {
+                    MessageBox.Show("Transcode cancel.");
+                    story.Stop();
+                    Canvas_Loading.Visibility = Visibility.Hidden;
+                    Button_Cancel_Click(null, null);
+                }));
             }
         }
 
