@@ -517,6 +517,7 @@ namespace UC_Case
             // Formatting to hh:mm:ss and parsing back drops the fraction of a second. For example,
             // 00:01:05.73 becomes 00:01:05.
             mediaStart = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+            tb_VideoDuration_StartSeconds.Text = mediaStart.ToString(@"hh\:mm\:ss");
         }
 
         private void Bt_SetEndTime_Click(object sender, RoutedEventArgs e)
