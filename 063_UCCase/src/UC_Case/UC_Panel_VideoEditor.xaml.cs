@@ -525,6 +525,7 @@ namespace UC_Case
             // Whole seconds are used here too, so the end point can land up to one second before
             // the playhead.
             mediaEnd = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+            tb_VideoDuration_EndSeconds.Text = mediaEnd.ToString(@"hh\:mm\:ss");
         }
         public void SetClipStartTime(double rate)
         {
