@@ -574,15 +574,14 @@ namespace UC_Dynamic
 		}
 
 		/// <summary>
-		/// Runs on a WinRT thread. GetResults rethrows an encoder error, and in that case neither
-		/// branch below runs.
+		/// Runs on a WinRT thread. GetResults rethrows an encoder error, so it is only called for a
+		/// finished operation.
 		/// </summary>
 		private void TranscodeComplete(Windows.Foundation.IAsyncActionWithProgress<double> asyncInfo, Windows.Foundation.AsyncStatus status)
 		{
-			asyncInfo.GetResults();
-
 			if (asyncInfo.Status == Windows.Foundation.AsyncStatus.Completed)
 			{
+				asyncInfo.GetResults();
 				this.Dispatcher.Invoke(() =>
 				{
 					System.Threading.Thread.Sleep(100);
@@ -622,13 +621,15 @@ namespace UC_Dynamic
 				});
 
 			}
-			else if (asyncInfo.Status == Windows.Foundation.AsyncStatus.Canceled)
+			else
 			{
-				System.Windows.MessageBox.Show("Transcode cancel.");
-				story.Stop();
-				Canvas_Loading.Visibility = Visibility.Hidden;
-				Button_Cancel_Click(null, null);
-
+				this.Dispatcher.Invoke(() =>
+				{
+					System.Windows.MessageBox.Show("Transcode cancel.");
+					story.Stop();
+					Canvas_Loading.Visibility = Visibility.Hidden;
+					Button_Cancel_Click(null, null);
+				});
 			}
 		}
 

@@ -416,11 +416,11 @@ namespace UC_Gaming_Gear
         }
         private void TranscodeComplete(Windows.Foundation.IAsyncActionWithProgress<double> asyncInfo, Windows.Foundation.AsyncStatus status)
         {
-            // GetResults rethrows any transcode error here on the completion thread, so the steps
-            // below run only for a finished operation.
-            asyncInfo.GetResults();
+            // GetResults is only called after a successful transcode, since it rethrows the
+            // error of a failed one.
             if (asyncInfo.Status == Windows.Foundation.AsyncStatus.Completed)
             {
+                asyncInfo.GetResults();
                 // Completion arrives off the UI thread. The ffmpeg run, the file copy request and
                 // the wallpaper add must run on the dispatcher because they touch controls and
                 // shared state.
@@ -480,12 +480,15 @@ namespace UC_Gaming_Gear
                     isLoading = false;
                 }));
             }
-            else if (asyncInfo.Status == Windows.Foundation.AsyncStatus.Canceled)
+            else
             {
-                System.Windows.MessageBox.Show("Transcode cancel.");
-                story.Stop();
-                Canvas_Loading.Visibility = Visibility.Hidden;
-                Button_Cancel_Click(null, null);
+                this.Dispatcher.Invoke(() =>
+                {
+                    System.Windows.MessageBox.Show("Transcode cancel.");
+                    story.Stop();
+                    Canvas_Loading.Visibility = Visibility.Hidden;
+                    Button_Cancel_Click(null, null);
+                });
             }
         }
         /// <summary>
