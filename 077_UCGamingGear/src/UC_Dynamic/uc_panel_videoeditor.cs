@@ -673,6 +673,7 @@ namespace UC_Dynamic
 			// The round trip through hh:mm:ss drops fractional seconds, matching the text that
 			// addvideo parses.
 			mediaStart = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+			tb_VideoDuration_StartSeconds.Text = mediaStart.ToString(@"hh\:mm\:ss");
 		}
 
 		private void Bt_SetEndTime_Click(object sender, RoutedEventArgs e)

@@ -529,6 +529,7 @@ namespace UC_Gaming_Gear
             // The hh:mm:ss round trip drops fractional seconds, so start and end snap to whole
             // seconds.
             mediaStart = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+            tb_VideoDuration_StartSeconds.Text = mediaStart.ToString(@"hh\:mm\:ss");
         }
 
         private void Bt_SetEndTime_Click(object sender, RoutedEventArgs e)
