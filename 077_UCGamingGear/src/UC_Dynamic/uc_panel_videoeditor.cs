@@ -679,6 +679,7 @@ namespace UC_Dynamic
 		private void Bt_SetEndTime_Click(object sender, RoutedEventArgs e)
 		{
 			mediaEnd = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+			tb_VideoDuration_EndSeconds.Text = mediaEnd.ToString(@"hh\:mm\:ss");
 		}
 
 		/// <summary>

@@ -535,6 +535,7 @@ namespace UC_Gaming_Gear
         private void Bt_SetEndTime_Click(object sender, RoutedEventArgs e)
         {
             mediaEnd = TimeSpan.Parse(mediaElement_Input.Position.ToString(@"hh\:mm\:ss"));
+            tb_VideoDuration_EndSeconds.Text = mediaEnd.ToString(@"hh\:mm\:ss");
         }
 
         /// <summary>
