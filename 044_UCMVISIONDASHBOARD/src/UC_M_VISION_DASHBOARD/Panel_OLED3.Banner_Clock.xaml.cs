@@ -216,8 +216,8 @@ namespace UC_M_VISION_DASHBOARD
                     if (new FileInfo(dlg.FileName).Length / 1024 / 1024 > 20)
                     {
                         MessageBox.Show("The .gif file is bigger than 20 MB");
-                        // A rejected file hides this whole control and skips ImageEditor entirely.
-                        this.Visibility = Visibility.Hidden;
+                        // A rejected file hides the edit grid and skips ImageEditor entirely.
+                        gridEditImage.Visibility = Visibility.Hidden;
                         return;
                     }
                 }
