@@ -841,7 +841,7 @@ namespace UC_Dynamic
 
             // Transform Ball Position
             MoveT = Convert.ToByte(CurPoint.X / 6);
-            MoveD = Convert.ToByte((315 - CurPoint.Y) / 3.15);
+            MoveD = Convert.ToByte(Math.Max(0d, (315 - CurPoint.Y) / 3.15));
 
             // Check Value Of Ball Position
             FocusIndex = -1;

@@ -711,7 +711,7 @@ namespace UC_Dynamic
             // T=50 and Y=157.5 gives D=(315-157.5)/3.15=50. Convert.ToByte rounds, and it throws
             // if the point lands left of the chart.
             MoveT = Convert.ToByte(CurPoint.X / 6);
-            MoveD = Convert.ToByte((100 * 3.15 - CurPoint.Y) / 3.15);
+            MoveD = Convert.ToByte(Math.Max(0d, (100 * 3.15 - CurPoint.Y) / 3.15));
             FocusIndex = -1;
             // Silent mode curves have five points and all other modes have four. Every loop over
             // Level_T/Level_D has to use the same count, or it reads the wrong number of points.
