@@ -484,8 +484,8 @@ namespace UC_M_VISION_DASHBOARD
                 if (checkdirection == 1 || checkdirection == 3)
                 {
                     // Only index 0 is never selected: the valid range is 1 up to Count-1. Any
-                    // other value falls back to item 1, which throws if the panel has fewer than
-                    // two children.
+                    // other value falls back to item 1, which is selected only when the panel
+                    // holds at least two children.
                     if (CurrentGifIndex > 0 && CurrentGifIndex < this.WrapPanelImgH.Children.Count)
                     {
                         ((UserControl_ImageVideoH)this.WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
@@ -496,8 +496,11 @@ namespace UC_M_VISION_DASHBOARD
                         // Resetting to 1 keeps the stored index in range for the next time this
                         // page is opened.
                         CurrentGifIndex = 1;
-                        ((UserControl_ImageVideoH)this.WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
-                        ((UserControl_ImageVideoH)this.WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+                        if (CurrentGifIndex < this.WrapPanelImgH.Children.Count)
+                        {
+                            ((UserControl_ImageVideoH)this.WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
+                            ((UserControl_ImageVideoH)this.WrapPanelImgH.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+                        }
                     }
                 }
                 else
@@ -510,8 +513,11 @@ namespace UC_M_VISION_DASHBOARD
                     else
                     {
                         CurrentGifIndex = 1;
-                        ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
-                        ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+                        if (CurrentGifIndex < this.WrapPanelImgV.Children.Count)
+                        {
+                            ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = false;
+                            ((UserControl_ImageVideoV)this.WrapPanelImgV.Children[CurrentGifIndex]).rdbFrame.IsChecked = true;
+                        }
                     }
                 }
             }
