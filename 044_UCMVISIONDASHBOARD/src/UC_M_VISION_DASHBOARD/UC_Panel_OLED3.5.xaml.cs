@@ -317,33 +317,39 @@ namespace UC_M_VISION_DASHBOARD
                             // dispatcher. The Visible set here wins over the Hidden set there.
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                ToggleButton checkBox = CustomCheckBoxes(bIsIntel)[Index];
-                                string unit = (bIsIntel ? intelUnits : otherUnits)[Index];
-                                // A null entry is one of the unused non-Intel slots 28..31 and
-                                // counts as unticked.
-                                if (checkBox != null && checkBox.IsChecked == true)
+                                try
                                 {
-                                    if (unit != null)
+                                    ToggleButton checkBox = CustomCheckBoxes(bIsIntel)[Index];
+                                    string unit = (bIsIntel ? intelUnits : otherUnits)[Index];
+                                    // A null entry is one of the unused non-Intel slots 28..31 and
+                                    // counts as unticked.
+                                    if (checkBox != null && checkBox.IsChecked == true)
                                     {
-                                        HardwareMonitor_1.Visibility = Visibility.Visible;
-                                        HardwareMonitor_2.Visibility = Visibility.Visible;
-                                        HardwareMonitor_3.Visibility = Visibility.Visible;
-                                        HardwareMonitor_4.Visibility = Visibility.Visible;
+                                        if (unit != null)
+                                        {
+                                            HardwareMonitor_1.Visibility = Visibility.Visible;
+                                            HardwareMonitor_2.Visibility = Visibility.Visible;
+                                            HardwareMonitor_3.Visibility = Visibility.Visible;
+                                            HardwareMonitor_4.Visibility = Visibility.Visible;
+                                        }
+                                        // The title number is Index + 11, padded to two digits. For
+                                        // example, Index 5 loads "title\5\M0-S1-O-R016.png" and Index
+                                        // 0 loads "R011".
+                                        HardwareMonitor_title.Source = LoadBitmap(new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\" + Index + "\\M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open));
+                                        if (unit != null)
+                                        {
+                                            HardwareMonitor_unit.Source = LoadBitmap(new FileStream(BasePath + @"\LCD\HWMonitor\unit\" + unit + ".png", FileMode.Open));
+                                        }
                                     }
-                                    // The title number is Index + 11, padded to two digits. For
-                                    // example, Index 5 loads "title\5\M0-S1-O-R016.png" and Index
-                                    // 0 loads "R011".
-                                    HardwareMonitor_title.Source = LoadBitmap(new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\" + Index + "\\M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open));
-                                    if (unit != null)
+                                    else
                                     {
-                                        HardwareMonitor_unit.Source = LoadBitmap(new FileStream(BasePath + @"\LCD\HWMonitor\unit\" + unit + ".png", FileMode.Open));
+                                        bSleep = false;
                                     }
                                 }
-                                else
+                                finally
                                 {
-                                    bSleep = false;
+                                    bWait = false;
                                 }
-                                bWait = false;
                             }));
                         }
                         else
