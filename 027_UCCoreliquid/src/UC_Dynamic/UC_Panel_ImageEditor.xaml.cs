@@ -354,17 +354,13 @@ namespace UC_Dynamic
                 }
                 else
                 {
-                    // Still images larger than 1594×760 are clamped per axis independently, so an
-                    // oversized image is stretched to the clamped size rather than scaled
-                    // uniformly; for example 3000×1000 becomes 1594×760.
-                    if (imageWidth > MaxWidth)
+                    // Still images larger than 1594×760 are scaled uniformly to fit inside that
+                    // size, keeping their aspect ratio; for example 3000×1000 becomes 1594×531.
+                    if (imageWidth > MaxWidth || imageHeight > MaxHeight)
                     {
-                        imageWidth = MaxWidth;
-                        needResize = true;
-                    }
-                    if (imageHeight > MaxHeight)
-                    {
-                        imageHeight = MaxHeight;
+                        double scale = Math.Min((double)MaxWidth / imageWidth, (double)MaxHeight / imageHeight);
+                        imageWidth = Math.Max(1, (int)(imageWidth * scale));
+                        imageHeight = Math.Max(1, (int)(imageHeight * scale));
                         needResize = true;
                     }
 
@@ -463,14 +459,11 @@ namespace UC_Dynamic
                 }
                 else
                 {
-                    if (imageWidth > MaxWidth)
+                    if (imageWidth > MaxWidth || imageHeight > MaxHeight)
                     {
-                        imageWidth = MaxWidth;
-                        needResize = true;
-                    }
-                    if (imageHeight > MaxHeight)
-                    {
-                        imageHeight = MaxHeight;
+                        double scale = Math.Min((double)MaxWidth / imageWidth, (double)MaxHeight / imageHeight);
+                        imageWidth = Math.Max(1, (int)(imageWidth * scale));
+                        imageHeight = Math.Max(1, (int)(imageHeight * scale));
                         needResize = true;
                     }
 
