@@ -336,15 +336,12 @@ namespace UC_Gaming_Gear
                 {
 
                     // Images larger than MaxWidth x MaxHeight are first scaled down into a temp
-                    // PNG. Each axis is capped separately, so the aspect ratio can change.
-                    if (imageWidth > MaxWidth)
+                    // PNG, scaled uniformly so the aspect ratio is kept.
+                    if (imageWidth > MaxWidth || imageHeight > MaxHeight)
                     {
-                        imageWidth = MaxWidth;
-                        isResize = true;
-                    }
-                    if (imageHeight > MaxHeight)
-                    {
-                        imageHeight = MaxHeight;
+                        double scale = Math.Min((double)MaxWidth / imageWidth, (double)MaxHeight / imageHeight);
+                        imageWidth = Math.Max(1, (int)(imageWidth * scale));
+                        imageHeight = Math.Max(1, (int)(imageHeight * scale));
                         isResize = true;
                     }
                     if (isResize)
@@ -413,14 +410,11 @@ namespace UC_Gaming_Gear
                 }
                 else
                 {
-                    if (imageWidth > MaxWidth)
+                    if (imageWidth > MaxWidth || imageHeight > MaxHeight)
                     {
-                        imageWidth = MaxWidth;
-                        isResize = true;
-                    }
-                    if (imageHeight > MaxHeight)
-                    {
-                        imageHeight = MaxHeight;
+                        double scale = Math.Min((double)MaxWidth / imageWidth, (double)MaxHeight / imageHeight);
+                        imageWidth = Math.Max(1, (int)(imageWidth * scale));
+                        imageHeight = Math.Max(1, (int)(imageHeight * scale));
                         isResize = true;
                     }
                     if (isResize)
