@@ -120,7 +120,7 @@ namespace UC_Dynamic
                                         default:
                                             // FileMode.Open throws if the file vanishes after the
                                             // Exists check, or if the file cannot be opened.
-                                            FileStream fs1 = new FileStream(FilePath, FileMode.Open);
+                                            FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                                             BitmapImage imgs1 = new BitmapImage();
                                             imgs1.BeginInit();
                                             // OnLoad decodes the whole image during EndInit, so
@@ -177,7 +177,7 @@ namespace UC_Dynamic
                                 {
                                     // Same OnLoad load as the image tiles. Banners have no MP4
                                     // branch, so every user banner is decoded as a bitmap.
-                                    FileStream fs1 = new FileStream(FilePath, FileMode.Open);
+                                    FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                                     BitmapImage imgs1 = new BitmapImage();
                                     imgs1.BeginInit();
                                     imgs1.CacheOption = BitmapCacheOption.OnLoad;
