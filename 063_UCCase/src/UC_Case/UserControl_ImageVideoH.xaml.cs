@@ -177,10 +177,10 @@ namespace UC_Case
                                 }
                                 else
                                 {
-                                    // The file is opened without a share mode, so it fails if
-                                    // another process has it open for writing; OnLoad reads it
+                                    // The file is opened for reading only, so a read-only file
+                                    // or one another process reads still opens; OnLoad reads it
                                     // fully before the close.
-                                    FileStream fs = new FileStream(FilePath, FileMode.Open);
+                                    FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                                     BitmapImage msp = new BitmapImage();
                                     msp.BeginInit();
                                     msp.CacheOption = BitmapCacheOption.OnLoad;
