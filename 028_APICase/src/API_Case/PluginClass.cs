@@ -230,7 +230,7 @@ namespace API_Case
                 {
                     myServC.Start();
                     DataCenter.Print("Case service start().");
-                    myServC.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(1000));
+                    myServC.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(1000));
                 }
             }
             catch (Exception ex)
