@@ -1980,7 +1980,7 @@ namespace IxriNex
 
                 result &= PelravelHid.HID_Basic.ReadDeviceInput_Overlapped(this.device, TxBuffer_Get_FanTemperatureConfigure, (ushort)(TxBuffer_Get_FanTemperatureConfigure.Length));
                 // A reply echoing 0x32, the duty-configure command, is also accepted here.
-                if (TxBuffer_Get_FanTemperatureConfigure[0x01] != 0x33 && TxBuffer_Get_FanTemperatureConfigure[0x01] != 0x32)
+                if (result != 1 || (TxBuffer_Get_FanTemperatureConfigure[0x01] != 0x33 && TxBuffer_Get_FanTemperatureConfigure[0x01] != 0x32))
                 {
                     TxBuffer_Get_FanTemperatureConfigure = null;
                     return false;
