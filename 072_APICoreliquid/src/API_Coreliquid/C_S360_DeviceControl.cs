@@ -838,6 +838,7 @@ namespace API_Coreliquid
 			{
                 Timer_5s.Change(-1, -1);//停止计时器
                 Timer_5s.Dispose();//释放计时器资源
+                Timer_5s = null;
             }
         }
 

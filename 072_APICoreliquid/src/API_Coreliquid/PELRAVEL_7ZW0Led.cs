@@ -2988,6 +2988,7 @@ namespace API_Coreliquid
                 // disposed, though a callback already running can still finish.
                 Timer_5s.Change(-1, -1);
                 Timer_5s.Dispose();
+                Timer_5s = null;
             }
         }
 
