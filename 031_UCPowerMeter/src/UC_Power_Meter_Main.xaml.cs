@@ -2113,7 +2113,7 @@ namespace UC_Power_Meter
                         {
                             currentweek = ((iweek4 + iweek3 + iweek2) + iweek1) - 12 + 1;
                             overweek = (iweek1 - currentweek) + 1;
-                            DateTime cpdt = DayOfYearMonthWeek(temp_dt3.Year, temp_dt3.Month, currentweek);
+                            DateTime cpdt = DayOfYearMonthWeek(temp_dt2.Year, temp_dt2.Month, currentweek);
                             if (cpdt > first_time)
                             {
                                 temp_dt1 = cpdt;
