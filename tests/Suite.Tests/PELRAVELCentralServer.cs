@@ -255,5 +255,38 @@ namespace Suite.Tests
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void Uploading_past_action_days_keeps_todays_counts_in_the_file()
+        {
+            // ActionData.dat holds yesterday's and today's counts; only yesterday is uploaded.
+            string today = DateTime.Now.ToString("yyyyMMdd"), yesterday = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");
+            DataCenter.PlatformInfo.Path_Data = DataCenter.PlatformInfo.Path_Log;
+            Directory.CreateDirectory(DataCenter.PlatformInfo.Path_Data);
+            File.WriteAllText(DataCenter.PlatformInfo.Path_Data + "ActionData.dat", "{\"ActionDatas\":[" +
+                "{\"Date\":\"" + yesterday + "\",\"Ticks\":1,\"Actions\":[\"A\"],\"Datas\":[1]}," +
+                "{\"Date\":\"" + today + "\",\"Ticks\":2,\"Actions\":[\"B\"],\"Datas\":[3]}]}");
+
+            var listener = new System.Net.HttpListener();
+            int port = 47600 + new Random().Next(300);
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            try
+            {
+                EX_DataEngine.Cloud_URL = $"http://127.0.0.1:{port}/";
+                var answered = System.Threading.Tasks.Task.Run(() => listener.GetContext().Response.Close());
+                EX_DataEngine.Post_ActionData();
+                answered.Wait();
+            }
+            finally
+            {
+                listener.Stop();
+            }
+
+            string kept = C_Encrypt.DecryptBase64(File.ReadAllText(DataCenter.PlatformInfo.Path_Data + "ActionData.dat"), DataCenter.CryptoKey);
+            var days = EX_JSON.JSONDeSerializer<EX_DataEngine.Azure_ActionData>(kept).ActionDatas;
+            Assert.Equal(new[] { today }, days.Select(x => x.Date));
+            Assert.Equal(new[] { 3 }, days[0].Datas);
+        }
     }
 }
