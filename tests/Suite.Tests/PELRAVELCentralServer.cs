@@ -122,6 +122,17 @@ namespace Suite.Tests
                 Define("Support", SupportID, 2, Enum_DefineTypeID.Active, Enum_DefineTypeID.Active));
         }
 
+        /// <summary>A listener on a local port, set as the cloud that EX_DataEngine posts to.</summary>
+        private static System.Net.HttpListener ListenAsCloud()
+        {
+            var listener = new System.Net.HttpListener();
+            int port = 47600 + new Random().Next(300);
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            EX_DataEngine.Cloud_URL = $"http://127.0.0.1:{port}/";
+            return listener;
+        }
+
         [Fact]
         public void Switches_data_collection_off_and_on_and_records_it()
         {
@@ -229,13 +240,9 @@ namespace Suite.Tests
             const string records = "[{\"Date\":\"20261212\",\"Ticks\":1,\"Code\":\"A\",\"Data\":\"1\"}]";
             DataCenter.ProcessReady = true;
 
-            var listener = new System.Net.HttpListener();
-            int port = 47600 + new Random().Next(300);
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            listener.Start();
+            var listener = ListenAsCloud();
             try
             {
-                EX_DataEngine.Cloud_URL = $"http://127.0.0.1:{port}/";
                 var received = System.Threading.Tasks.Task.Run(() =>
                 {
                     var context = listener.GetContext();
@@ -267,13 +274,9 @@ namespace Suite.Tests
                 "{\"Date\":\"" + yesterday + "\",\"Ticks\":1,\"Actions\":[\"A\"],\"Datas\":[1]}," +
                 "{\"Date\":\"" + today + "\",\"Ticks\":2,\"Actions\":[\"B\"],\"Datas\":[3]}]}");
 
-            var listener = new System.Net.HttpListener();
-            int port = 47600 + new Random().Next(300);
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-            listener.Start();
+            var listener = ListenAsCloud();
             try
             {
-                EX_DataEngine.Cloud_URL = $"http://127.0.0.1:{port}/";
                 var answered = System.Threading.Tasks.Task.Run(() => listener.GetContext().Response.Close());
                 EX_DataEngine.Post_ActionData();
                 answered.Wait();
