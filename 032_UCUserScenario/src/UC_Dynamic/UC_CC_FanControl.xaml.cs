@@ -1339,12 +1339,16 @@ namespace UC_Dynamic
             }
             DataCollection.DataCollectionSave("4a", "");
             // The settings are read back from the service after every apply, so SM_CC_Engine_Set
-            // holds what the service accepted. A reply of one byte or less leaves the local copy
-            // as it is.
+            // holds what the service accepted. A missing, short or unparsable reply leaves the
+            // local copy as it is.
             byteBuffer = C_Client.SendData(9999, new Byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x00, 0x02 });
-            if (byteBuffer.Length > 1)
+            if (byteBuffer != null && byteBuffer.Length > 1)
             {
-                DataCenter.SM_CC_Engine_Set = EX_JSON.JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(byteBuffer));
+                Struct_CC_Engine SetBuffer = EX_JSON.JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(byteBuffer));
+                if (SetBuffer != null)
+                {
+                    DataCenter.SM_CC_Engine_Set = SetBuffer;
+                }
             }
 
             #region User Scenario Apply

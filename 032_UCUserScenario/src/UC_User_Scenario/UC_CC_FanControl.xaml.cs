@@ -1804,9 +1804,13 @@ namespace UC_User_Scenario
                     // This fixed request asks the engine for a sync and returns the Set data as
                     // JSON.
                     ByteBuffer_Set = C_Client.SendData(9999, new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x00, 0x02 }); //SYNC
-                    if (ByteBuffer_Set.Length > 1)
+                    if (ByteBuffer_Set != null && ByteBuffer_Set.Length > 1)
                     {
-                        DataCenter.SM_CC_Engine_Set = JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(ByteBuffer_Set));
+                        Struct_CC_Engine SetBuffer = JSONDeSerializer<Struct_CC_Engine>(Encoding.UTF8.GetString(ByteBuffer_Set));
+                        if (SetBuffer != null)
+                        {
+                            DataCenter.SM_CC_Engine_Set = SetBuffer;
+                        }
                     }
                     DataCenter.User_Scenario.SyncModeButton();
                 }
