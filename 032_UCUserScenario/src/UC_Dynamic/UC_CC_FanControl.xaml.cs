@@ -1601,8 +1601,11 @@ namespace UC_Dynamic
                 DataCenter.CurrentDegree_Temp = 0;
             }
             // Shares ThreadUpdateUI's integer °F conversion, so both show the same number.
-            int TempDisplayValue = DataCenter.CurrentDegree_Temp == 1 ? (DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex] * 9 / 5 + 32) : (DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex]);
-            FAN_TempValue.Text = (TempDisplayValue).ToString();
+            if (GetTempIDIndex > -1)
+            {
+                int TempDisplayValue = DataCenter.CurrentDegree_Temp == 1 ? (DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex] * 9 / 5 + 32) : (DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex]);
+                FAN_TempValue.Text = (TempDisplayValue).ToString();
+            }
             FAN_TempUnit.Text = DataCenter.CurrentDegree_Temp == 1 ? "°F" : "°C";
             if (DataCenter.CurrentDegree_Temp == 1)
             {

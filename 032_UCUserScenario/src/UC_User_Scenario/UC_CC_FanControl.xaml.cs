@@ -2102,10 +2102,13 @@ namespace UC_User_Scenario
                 DataCenter.CurrentDegree_Temp = 0;
             }
 
-            int iTempValue = DataCenter.CurrentDegree_Temp == 1
-                ? DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex] * 9 / 5 + 32
-                : DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex];
-            FAN_TempValue.Text = iTempValue.ToString();
+            if (GetTempIDIndex > -1)
+            {
+                int iTempValue = DataCenter.CurrentDegree_Temp == 1
+                    ? DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex] * 9 / 5 + 32
+                    : DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex];
+                FAN_TempValue.Text = iTempValue.ToString();
+            }
             FAN_TempUnit.Text = (DataCenter.CurrentDegree_Temp == 1 ? "°F" : "°C");
 
             //Set img by CurrentDegree_Temp 
