@@ -123,9 +123,9 @@ namespace UC_User_Scenario
                 {
                     Console.WriteLine(DataCenter.Thread_Timer.ThreadState);
                     Console.WriteLine(DataCenter.Thread_Timer.IsAlive);
-                    // The timer thread is started fresh on every load. A running one is aborted
-                    // first, so only one timer loop runs.
-                    if (DataCenter.Thread_Timer.ThreadState != System.Threading.ThreadState.Running)
+                    // The timer thread is started fresh on every load. A live one, running or
+                    // sleeping, is aborted first, so only one timer loop runs.
+                    if (!DataCenter.Thread_Timer.IsAlive)
                     {
                         DataCenter.Thread_Timer = new Thread(new ThreadStart(CTimerUpdate.FunTimer));
                         DataCenter.Thread_Timer.Start();
