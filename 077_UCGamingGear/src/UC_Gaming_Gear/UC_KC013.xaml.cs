@@ -109,9 +109,8 @@ namespace UC_Gaming_Gear
             {
                 JavaScriptSerializer ser = new JavaScriptSerializer();
                 string JsonDatasStr = Common_API.GetRegKey_String(KC013_Path, "EnableData");
-                // An empty EnableData means first run. The defaults below are checked, then Apply
-                // is run straight away so the registry and the service start from the same state
-                // as the screen.
+                // An empty EnableData means first run. The defaults below are checked, and Apply
+                // runs at the end of the load.
                 if (JsonDatasStr == "")
                 {
                     checkBox_MysticLight_Sync_Off.IsChecked = true;
@@ -143,10 +142,6 @@ namespace UC_Gaming_Gear
 
                     CheckBox_Animation_Default.IsChecked = true;
                     CheckBox_Animation_User.IsChecked = false;
-
-                    // The null sender and args are never read by Button_Apply_Click, so calling it
-                    // directly is enough. This also starts the Apply handshake on first load.
-                    Button_Apply_Click(null, null);
                 }
                 else
                 {
@@ -566,6 +561,11 @@ namespace UC_Gaming_Gear
                 {
                     Sort_List_CheckBox_MainFunction_Checked(item);
                 }
+                // On first run Apply is called here, after the availability rules, so the registry
+                // and the service start from the same state as the screen. The null sender and
+                // args are never read by Button_Apply_Click.
+                if (JsonDatasStr == "")
+                    Button_Apply_Click(null, null);
                 // The game list is filled last, so the selection dialog only ever shows data read
                 // from the registry at load time or after a rescan.
                 GetGameDatasFromRegedit();
