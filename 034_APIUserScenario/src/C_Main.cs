@@ -120,7 +120,7 @@ namespace API_User_Scenario
                     //送出傳輸
                     byte[] RequestData = DataCenter.Transfer_ToAPI("Kernel", FeedbackData);
                     // A one-byte 0x01 reply means the kernel accepted the upload.
-                    if ((RequestData.Length == 1) && (RequestData[0] == 0x01))
+                    if ((RequestData != null) && (RequestData.Length == 1) && (RequestData[0] == 0x01))
                     {
                         // Only today's records are kept in the list, so the uploaded days are
                         // removed from the file.
