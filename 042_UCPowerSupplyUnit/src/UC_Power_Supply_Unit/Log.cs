@@ -182,7 +182,6 @@ namespace UC_Power_Supply_Unit
                     {
                     }
                     SetAccessRights(dbpath);
-                    System.Console.ReadLine();
                 }
                 else
                 {
