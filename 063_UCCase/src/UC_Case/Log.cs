@@ -235,7 +235,6 @@ namespace UC_Case
                     {
                     }
                     SetAccessRights(dbpath);
-                    Console.ReadLine();
                 }
                 else
                 {

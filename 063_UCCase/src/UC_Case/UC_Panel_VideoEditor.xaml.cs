@@ -1340,7 +1340,6 @@ namespace UC_Case
                     {
                         Directory.CreateDirectory(string.Format(@"{0}\MSI\PELRAVEL Center\Case\Video\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)));
                         SetAccessRights(dbpath);
-                        Console.ReadLine();
                     }
                     else
                     {
