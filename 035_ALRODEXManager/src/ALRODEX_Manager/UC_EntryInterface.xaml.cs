@@ -951,8 +951,9 @@ namespace ALRODEX_Manager
         /// <summary>
         /// Picks the axis unit from dCurrent_Level: up to 2 the labels are scaled by 1000 and shown
         /// as Kbps (for example 1.5 gives 1500, 1200, 900, 600, 300, 0); above 2 and up to 1000 the
-        /// value is used as is in Mbps; above 1000 the value is used as is in Gbps. The six labels
-        /// are the top value and its 4/5, 3/5, 2/5, 1/5 and zero steps, rounded to whole numbers.
+        /// value is used as is in Mbps; above 1000 it is divided by 1000 and shown in Gbps. The six
+        /// labels are the top value and its 4/5, 3/5, 2/5, 1/5 and zero steps, rounded to whole
+        /// numbers (to one decimal in Gbps).
         /// </summary>
         public void showUsageAllUnit(double dCurrent_Level)
         {
@@ -978,11 +979,11 @@ namespace ALRODEX_Manager
             }
             else
             {
-                this.tk_Per_Total_Level_0.Text = dCurrent_Level.ToString();
-                this.tk_Per_Total_Level_1.Text = Math.Round(dCurrent_Level / 5 * 4).ToString();
-                this.tk_Per_Total_Level_2.Text = Math.Round(dCurrent_Level / 5 * 3).ToString();
-                this.tk_Per_Total_Level_3.Text = Math.Round(dCurrent_Level / 5 * 2).ToString();
-                this.tk_Per_Total_Level_4.Text = Math.Round(dCurrent_Level / 5 * 1).ToString();
+                this.tk_Per_Total_Level_0.Text = (dCurrent_Level / 1000).ToString();
+                this.tk_Per_Total_Level_1.Text = Math.Round(dCurrent_Level / 1000 / 5 * 4, 1).ToString();
+                this.tk_Per_Total_Level_2.Text = Math.Round(dCurrent_Level / 1000 / 5 * 3, 1).ToString();
+                this.tk_Per_Total_Level_3.Text = Math.Round(dCurrent_Level / 1000 / 5 * 2, 1).ToString();
+                this.tk_Per_Total_Level_4.Text = Math.Round(dCurrent_Level / 1000 / 5 * 1, 1).ToString();
                 this.tk_Per_Total_Level_5.Text = 0.ToString();
                 this.tk_Total_Unit.Text = "Gbps";
             }
