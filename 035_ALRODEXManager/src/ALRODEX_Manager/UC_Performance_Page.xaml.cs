@@ -26,6 +26,7 @@ namespace ALRODEX_Manager
     {
         private UC_EntryInterface_cfos ThisMainWindow = null;
         private bool bPageActive = false;
+        private volatile bool bClearHistory = false;
         private System.Timers.Timer AppTimer = null;
         private delegate void TimerDispatcherDelegate();
 
@@ -158,6 +159,15 @@ namespace ALRODEX_Manager
         /// </summary>
         private void OnTimedEvent(object sender, EventArgs e)
         {
+            // Histories are cleared here, on the timer thread, so they never change mid-tick.
+            if (bClearHistory)
+            {
+                bClearHistory = false;
+                dApp_tx.Clear();
+                dApp_rx.Clear();
+                this.lTotal_tx.Clear();
+                this.lTotal_rx.Clear();
+            }
             // Resets the scale every tick, so the axis can shrink again once large samples leave
             // the window.
             dCurrent_Level = 2;
@@ -643,7 +653,7 @@ namespace ALRODEX_Manager
         }
 
         /// <summary>
-        /// Called when the page is hidden. It stops the timer, discards all histories and plays the
+        /// Called when the page is hidden. It stops the timer, has the next tick discard all histories and plays the
         /// shrink animations built on the last show. The arrays are then replaced, so a later hide
         /// without a show plays nothing.
         /// </summary>
@@ -651,10 +661,7 @@ namespace ALRODEX_Manager
         {
             AppTimer.Enabled = false;
             Cv_Per_App_List.Children.Clear();
-            dApp_tx.Clear();
-            dApp_rx.Clear();
-            lTotal_tx.Clear();
-            lTotal_rx.Clear();
+            bClearHistory = true;
             Cv_App_Graphic.Children.Clear();
             Cv_Total_Graphic.Children.Clear();
             bPageActive = false;
