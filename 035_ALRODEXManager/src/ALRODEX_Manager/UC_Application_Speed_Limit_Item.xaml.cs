@@ -93,8 +93,13 @@ namespace ALRODEX_Manager
             if (this.tb_App_Speed_Limit.Text != "")
             {
                 // Reports the typed kB/s number as the sender argument, or -1 when the box is
-                // empty; the text holds digits only, so Convert.ToInt64 sees no spaces or signs.
-                this.Send_App_Speed_Limit_Item_Click_Handler(Convert.ToInt64(this.tb_App_Speed_Limit.Text), e);
+                // empty; the text holds digits only, so Int64.TryParse sees no spaces or signs.
+                // A run of digits too long for Int64 sends no value.
+                Int64 iValue_K;
+                if (Int64.TryParse(this.tb_App_Speed_Limit.Text, out iValue_K))
+                {
+                    this.Send_App_Speed_Limit_Item_Click_Handler(iValue_K, e);
+                }
             }
             else if (this.tb_App_Speed_Limit.Text == "")
             {
