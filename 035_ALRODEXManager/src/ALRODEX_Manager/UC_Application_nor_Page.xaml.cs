@@ -29,6 +29,7 @@ namespace ALRODEX_Manager
     {
         private AlroDexMainWindow ThisMainWindow;
         private bool bNewProcessFlag;
+        private readonly object oTickLock = new object();
         private Dictionary<string, string> dicTotalProcess = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         public System.Timers.Timer AppTimer;
@@ -98,6 +99,13 @@ namespace ALRODEX_Manager
         /// </summary>
         private void OnTimedEvent(object sender, EventArgs e)
         {
+            // A tick that starts while the previous one is still running is skipped.
+            if (!System.Threading.Monitor.TryEnter(oTickLock))
+            {
+                return;
+            }
+            try
+            {
             if (this.IsVisible && this.iStatusType == -1)
             {
                 this.ThisMainWindow._UC_EntryInterface.SendToWebServer("get_Data");
@@ -178,6 +186,11 @@ namespace ALRODEX_Manager
                 // tempdicTotalProcessCount records how many processes the last tick saw.
                 tempdicTotalProcessCount = dicTotalProcess.Count;
                 base.Dispatcher.Invoke(DispatcherPriority.Normal, new TimerDispatcherDelegate(this.UpdateGraphicPathUI));
+            }
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(oTickLock);
             }
         }
 
