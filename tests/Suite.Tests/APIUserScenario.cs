@@ -75,6 +75,33 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void Keeps_todays_count_made_after_load_when_the_earlier_days_are_posted()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            string dataFile = root + "CodeData.dat";
+            Directory.CreateDirectory(root);
+            DateTime yesterday = DateTime.Today.AddDays(-1);
+            var usage = new List<EX_DataEngine.CodeData> { new EX_DataEngine.CodeData { Date = yesterday.ToString("yyyyMMdd"), Ticks = yesterday.Ticks, Code = "8a", Data = "3" } };
+            File.WriteAllText(dataFile, C_Encrypt.EncryptBase64(EX_JSON.JSONSerializer(usage), EX_DataEngine.CryptoKey));
+            new PluginClass().Transfer_ToAPI((component, data) => new byte[] { 1 });
+
+            try
+            {
+                EX_DataEngine.CollectFullPath = dataFile;
+                EX_DataEngine.LoadData();
+                EX_DataEngine.IncreaseGameModeOnData();
+                EX_DataEngine.PostData();
+
+                var stored = EX_JSON.JSONDeSerializer<List<EX_DataEngine.CodeData>>(C_Encrypt.DecryptBase64(File.ReadAllText(dataFile), EX_DataEngine.CryptoKey));
+                Assert.Equal(DateTime.Today.Ticks, Assert.Single(stored).Ticks);
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void Stores_the_display_string_and_deletes_its_key_but_acts_on_no_unknown_command()
         {
             IsolateRegistry();
