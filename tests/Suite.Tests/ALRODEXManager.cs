@@ -40,6 +40,23 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void User1_follows_the_shape_of_the_same_reply_when_the_user1_line_comes_first()
+        {
+            var sent = new List<string>();
+            Cfos.cfos.Reply = sCommand => { sent.Add(sCommand); return sCommand.Contains("user1 1") ? "user1 = 1\nshape = 1" : "user1 = 0\nshape = 1"; };
+            try
+            {
+                var gset = new Cfos.cfos_gset();
+                Assert.True(gset.user1);
+                Assert.Equal("spd?gset user1 1 -save", sent[sent.Count - 1]);
+            }
+            finally
+            {
+                Cfos.cfos.Reply = null;
+            }
+        }
+
+        [Fact]
         public void Connection_table_sums_bytes_per_program_and_skips_short_or_unreadable_lines()
         {
             var transmission = new Cfos.cfos_transmission_data();
