@@ -48,6 +48,14 @@ namespace LanneRia
                     GetAppIcon.DestroyIcon(iconHandles[i]);
                 }
             }
+            // The other extracted icons are not used, but their native handles are freed.
+            for (int i = 1; i < iconHandles.Length; i++)
+            {
+                if (iconHandles[i] != IntPtr.Zero)
+                {
+                    GetAppIcon.DestroyIcon(iconHandles[i]);
+                }
+            }
             // This is the fallback for paths containing ".url" or ".URL" anywhere when no icon was
             // extracted. Mixed-case extensions do not match.
             if (extractedCount < 1 && (AppPath.Contains(".url") || AppPath.Contains(".URL")))
