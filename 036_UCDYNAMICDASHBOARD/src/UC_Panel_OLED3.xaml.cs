@@ -419,11 +419,13 @@ namespace UC_DYNAMIC_DASHBOARD
                 }
                 else
                 {
-                    // The fallback needs at least two children. With fewer, Children[1] throws
-                    // ArgumentOutOfRangeException, and no try surrounds it.
+                    // The fallback slot is checked only when the panel has at least two children.
                     CurrentGifIndex = 1;
-                    (WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = false;
-                    (WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
+                    if (WrapPanelImgV.Children.Count > 1)
+                    {
+                        (WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = false;
+                        (WrapPanelImgV.Children[CurrentGifIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
+                    }
                 }
             }
         }
@@ -475,11 +477,13 @@ namespace UC_DYNAMIC_DASHBOARD
                 }
                 else
                 {
-                    // The fallback needs at least two children. With fewer, Children[1] throws
-                    // ArgumentOutOfRangeException, and no try surrounds it.
+                    // The fallback slot is checked only when the panel has at least two children.
                     CurrentBannerIndex = 1;
-                    (WrapPanelBannerV.Children[CurrentBannerIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = false;
-                    (WrapPanelBannerV.Children[CurrentBannerIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
+                    if (WrapPanelBannerV.Children.Count > 1)
+                    {
+                        (WrapPanelBannerV.Children[CurrentBannerIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = false;
+                        (WrapPanelBannerV.Children[CurrentBannerIndex] as UserControl_ImageVideoV).rdbFrame.IsChecked = true;
+                    }
                 }
             }
         }
