@@ -616,15 +616,10 @@ namespace UC_M_VISION_DASHBOARD
         /// </summary>
         internal void Button_OK_Click(object sender, RoutedEventArgs e)
         {
-            _ = Task.Factory.StartNew(() =>
-            {
-                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
-                {
-                    DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
-                    Canvas_Loading.Visibility = Visibility.Visible;
-                    story.Begin();
-                }));
-            });
+            // The overlay is shown here on the UI thread, before any file is written.
+            DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
+            Canvas_Loading.Visibility = Visibility.Visible;
+            story.Begin();
 
             // The choices are stored before any image is written, so they stay set even if a later
             // load or save throws part way through.
