@@ -407,16 +407,9 @@ namespace UC_Gaming_Gear
 
         private void Button_OK_Click(object sender, RoutedEventArgs e)
         {
-            // The overlay is shown through the dispatcher, but the work below runs on the UI
-            // thread, so the overlay may not appear until that work has finished.
-            Task.Factory.StartNew(() =>
-            {
-                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
-                {
-                    Canvas_Loading.Visibility = Visibility.Visible;
-                    story.Begin();
-                }));
-            });
+            // The overlay is shown here on the UI thread, before any file is written.
+            Canvas_Loading.Visibility = Visibility.Visible;
+            story.Begin();
             // The chosen values and images are saved before the panel is closed, so the closing
             // code sees the new colours.
             GetHWCustomize();
