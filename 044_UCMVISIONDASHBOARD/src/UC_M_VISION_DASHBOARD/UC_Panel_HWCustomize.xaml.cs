@@ -999,7 +999,7 @@ namespace UC_M_VISION_DASHBOARD
         }
 
         /// <summary>
-        /// Copies the pixels of a WPF bitmap into a new 32bpp premultiplied ARGB GDI+ bitmap, which
+        /// Copies the pixels of a WPF bitmap into a new 32bpp ARGB GDI+ bitmap, which
         /// the caller owns and must dispose. The cast throws InvalidCastException when the source
         /// is not a BitmapSource. CopyPixels writes the source bytes into the locked buffer without
         /// converting them. The buffer holds Height × Stride bytes: for example, 100 by 40 pixels
@@ -1008,8 +1008,8 @@ namespace UC_M_VISION_DASHBOARD
         public static System.Drawing.Bitmap ImageSourceToBitmap(ImageSource imageSource)
         {
             BitmapSource bitmapSource = (BitmapSource)imageSource;
-            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(bitmapSource.PixelWidth, bitmapSource.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-            System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(bitmapSource.PixelWidth, bitmapSource.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             bitmapSource.CopyPixels(System.Windows.Int32Rect.Empty, bitmapData.Scan0,
                    bitmapData.Height * bitmapData.Stride, bitmapData.Stride);
             // The bits must be unlocked before GetPixel, SetPixel or Save can be used on the
