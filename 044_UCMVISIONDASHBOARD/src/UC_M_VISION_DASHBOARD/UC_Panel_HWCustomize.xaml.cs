@@ -1046,7 +1046,7 @@ namespace UC_M_VISION_DASHBOARD
             // in the drawing.
             switch (cmbFontFamily.SelectedIndex)
             {
-                case 0:
+                case 1:
                     // The font files are read from a fixed folder under the root of the system
                     // drive. With a system directory of C:\Windows\system32, the path starts at
                     // C:\. AddFontFile throws when the file is missing, and then no image is
