@@ -691,15 +691,14 @@ namespace UC_Gaming_Gear
 
         /// <summary>
         /// The copy assumes the source pixels are 32 bits each; the cast throws when imageSource is
-        /// not a BitmapSource. The bitmap is created with premultiplied alpha, so GetPixel on it
-        /// returns colours converted back from that form.
+        /// not a BitmapSource. The bitmap is created with straight alpha, as the PNG sources hold it.
         /// </summary>
         public static System.Drawing.Bitmap ImageSourceToBitmap(System.Windows.Media.ImageSource imageSource)
         {
             var source = (BitmapSource)imageSource;
 
-            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(source.PixelWidth, source.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-            var data = bmp.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bmp.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(source.PixelWidth, source.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            var data = bmp.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bmp.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // Int32Rect.Empty copies the whole image, and the buffer size is the row stride times
             // the number of rows.
             source.CopyPixels(Int32Rect.Empty, data.Scan0, data.Height * data.Stride, data.Stride);
