@@ -723,7 +723,7 @@ namespace UC_Gaming_Gear
             System.Drawing.Text.PrivateFontCollection privateFonts = new System.Drawing.Text.PrivateFontCollection();
             switch (cmbFontFamily.SelectedIndex)
             {
-                case 0:
+                case 1:
                     privateFonts.AddFontFile("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\Font\\ONE_CND_Fonts-Regular.ttf");
                     tbxStatusText_Copy.FontFamily = new FontFamily(new Uri("pack://application:,,,/UC_Coreliquid;Component/Font/"), "./#ONE_CND_Fonts");
                     break;
