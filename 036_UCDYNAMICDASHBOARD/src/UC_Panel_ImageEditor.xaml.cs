@@ -343,13 +343,15 @@ namespace UC_DYNAMIC_DASHBOARD
 
             // The crop rectangle comes from the on-screen frame in image pixels, floored. A
             // rectangle that reaches past the bitmap makes CroppedBitmap throw.
-            CroppedBitmap Crop_Image = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(Img.GetHbitmap(),
+            IntPtr hBitmap = Img.GetHbitmap();
+            CroppedBitmap Crop_Image = new CroppedBitmap(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                                             IntPtr.Zero, Int32Rect.Empty,
                                             System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()),
                                             new Int32Rect(Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Left)),
                                                           Convert.ToInt16(Math.Floor(Crop_Rectangle.Margin.Top)),
                                                           Convert.ToInt16(Math.Floor(Crop_Rectangle.Width)),
                                                           Convert.ToInt16(Math.Floor(Crop_Rectangle.Height))));
+            DeleteObject(hBitmap);
             Img.Dispose();
             Stream myStream = new FileStream(SaveFilePath, FileMode.Create);
 
