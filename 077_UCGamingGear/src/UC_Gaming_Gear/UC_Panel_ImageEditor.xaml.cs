@@ -582,7 +582,7 @@ namespace UC_Gaming_Gear
         private void SetImageSource(string ImageFilePath, System.Windows.Controls.Image ImageControl)
         {
             // FileMode.Open requires the file to exist.
-            FileStream fs = new FileStream(ImageFilePath, FileMode.Open);
+            FileStream fs = new FileStream(ImageFilePath, FileMode.Open, FileAccess.Read);
             BitmapImage bitmapimage = InitImage(fs);
             fs.Close();
             fs.Dispose();
