@@ -1032,7 +1032,7 @@ namespace UC_Dynamic
 						br_Source.Height = mediaElement_Input.Height;
 						br_Source.Width = ((double)SourceProperty.Width / (double)SourceProperty.Height) * br_Source.Height;
 
-						Crop_Rectangle.Width = br_Source.Width;
+						Crop_Rectangle.Width = Math.Min(br_Source.Width, br_Source.Height * (crop_width_ratio / crop_height_ratio));
 						Crop_Rectangle.Height = Crop_Rectangle.Width * (crop_height_ratio / crop_width_ratio);
 					}
 				}

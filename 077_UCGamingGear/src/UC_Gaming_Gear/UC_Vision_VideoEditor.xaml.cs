@@ -808,9 +808,9 @@ namespace UC_Gaming_Gear
                         //vertical
                         br_Source.Height = mediaElement_Input.Height;
                         // A portrait source fills the player height instead. The crop frame takes
-                        // the full width, and its height is width * 800 / 480.
+                        // the largest 480:800 size that fits inside it.
                         br_Source.Width = ((double)SourceProperty.Width / (double)SourceProperty.Height) * br_Source.Height;
-                        Crop_Rectangle.Width = br_Source.Width;
+                        Crop_Rectangle.Width = Math.Min(br_Source.Width, br_Source.Height * (crop_width_ratio / crop_height_ratio));
                         Crop_Rectangle.Height = Crop_Rectangle.Width * (crop_height_ratio / crop_width_ratio);
                     }
                 }
