@@ -308,10 +308,9 @@ namespace UC_Dynamic
 
 
                 TargetCanvas.Background = new ImageBrush(_GifBitmapDecoder.Frames[0]);   //用背景图像填充Canvas的背景
-                // Children[0] must be an Image here, because the canvas is sized from its Width
-                // and Height.
-                TargetCanvas.Width = (TargetCanvas.Children[0] as Image).Width;
-                TargetCanvas.Height = (TargetCanvas.Children[0] as Image).Height;
+                // The canvas takes the overall GIF size; its first child may be the media element.
+                TargetCanvas.Width = ImageWidth;
+                TargetCanvas.Height = ImageHeight;
 
                 CurFrameIndex = 0;
                 if (_DispatcherTimer == null)
@@ -555,13 +554,14 @@ namespace UC_Dynamic
         {
             // The timer fires once per frame. It is restarted only after the next interval is set.
             _DispatcherTimer.Stop();
+            // The frames follow the media element when SetGIFAnimation added it to the canvas.
+            int first = TargetCanvas.Children.IndexOf(_media) + 1;
             if (CurFrameIndex < FramesCounts)
             {
-                // This assumes frame i is Children[i].
-                TargetCanvas.Children[CurFrameIndex].Visibility = Visibility.Visible;
+                TargetCanvas.Children[first + CurFrameIndex].Visibility = Visibility.Visible;
                 // Delays of 10 ms or less become 10 ms. For example, a GIF delay of 0 still waits
                 // 10 ms.
-                int tmp = ((TargetCanvas.Children[CurFrameIndex] as GIFFrame).DelayTime <= 10) ? 10 : (TargetCanvas.Children[CurFrameIndex] as GIFFrame).DelayTime;
+                int tmp = ((TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime <= 10) ? 10 : (TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime;
                 _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, tmp);
                 _DispatcherTimer.Start();
                 CurFrameIndex += 1;
@@ -576,7 +576,7 @@ namespace UC_Dynamic
                     Enforce = false;
                     // Starting at 1 keeps frame 0 visible as the base while the other frames are
                     // hidden for the next pass.
-                    for (int i = 1; i < FramesCounts; i++)
+                    for (int i = first + 1; i < first + FramesCounts; i++)
                         TargetCanvas.Children[i].Visibility = Visibility.Hidden;
 
                     _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 0);
