@@ -620,13 +620,13 @@ namespace UC_Dynamic
                             // unchanged.
                             index = Application.Current.Resources.MergedDictionaries.IndexOf(
                                  Application.Current.Resources.MergedDictionaries.Cast<ResourceDictionary>()
-                                     .First(X => X.Source.ToString().Contains("pack://application:,,,/UC_My Device;Component/Resources/Img/Lightmode.xaml")));
+                                     .First(X => X != null && X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_My Device;Component/Resources/Img/Lightmode.xaml")));
                         }
                         catch
                         {
                             index = Application.Current.Resources.MergedDictionaries.IndexOf(
                                  Application.Current.Resources.MergedDictionaries.Cast<ResourceDictionary>()
-                                     .First(X => X.Source.ToString().Contains("pack://application:,,,/UC_My Device;Component/Resources/Img/Lightmode.xaml")));
+                                     .First(X => X != null && X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_My Device;Component/Resources/Img/Lightmode.xaml")));
                         }
 
 
