@@ -907,10 +907,6 @@ namespace UC_Dynamic
             else
             {
                 DataCenter._Product_Registration = new UC_Product_Registration(DataCenter._notRegister[0], false);
-
-                DataCenter._MyDevice.Canvas_Main.Children.Clear();
-                DataCenter._MyDevice.Canvas_Main.Children.Add(DataCenter._Product_Registration);
-                DataCenter._MyDevice.grid_pop_window.Visibility = Visibility.Visible;
             }
             Class_Login.Popup_flag = false;
             DataCenter._RegisterLogin.Canvas_Main.Children.Clear();
@@ -923,6 +919,12 @@ namespace UC_Dynamic
             Class_Login._Container.ReplaceUC(DataCenter._MyDevice);
 
             DataCenter._MyDevice.SetLoadingTransform(Visibility.Collapsed);
+            if (aaa.Count != DataCenter._st_Registration.Count)
+            {
+                DataCenter._MyDevice.Canvas_Main.Children.Clear();
+                DataCenter._MyDevice.Canvas_Main.Children.Add(DataCenter._Product_Registration);
+                DataCenter._MyDevice.grid_pop_window.Visibility = Visibility.Visible;
+            }
         }
 
         private void CreateAccount_SelectionChanged(object sender, RoutedEventArgs e)
