@@ -225,6 +225,13 @@ namespace UC_Dynamic
                     }
                     catch
                     {
+                        if (wherebuy_country_combo.Items.Count == 0)
+                        {
+                            foreach (string item_data in Country._Country)
+                            {
+                                wherebuy_country_combo.Items.Add(item_data);
+                            }
+                        }
                     }
                     ixleRex.C_Log.Print("Product Registration(8)");
                 }
