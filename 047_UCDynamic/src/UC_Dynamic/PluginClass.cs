@@ -159,9 +159,7 @@ namespace UC_Dynamic
                 List<ResourceDictionary> rdToRemove = new List<ResourceDictionary>();
                 foreach (var dic in Application.Current.Resources.MergedDictionaries)
                 {
-                    // A dictionary without Source would throw here and the catch would stop
-                    // removal of the rest.
-                    if (dic.Source.ToString().Contains("pack://application:,,,/UC_Forum Channel;Component/"))
+                    if (dic.Source != null && dic.Source.ToString().Contains("pack://application:,,,/UC_Forum Channel;Component/"))
                     {
                         rdToRemove.Add(dic);
                     }
