@@ -1021,8 +1021,7 @@ namespace UC_Base_Module
 
             foreach (var dict in Application.Current.Resources.MergedDictionaries)
             {
-                // A merged dictionary with a null Source throws here.
-                if (dict.Source.ToString().Contains("pack://application:,,,/UC_NB_Base Module;Component/"))
+                if (dict.Source != null && dict.Source.ToString().Contains("pack://application:,,,/UC_NB_Base Module;Component/"))
                 {
                     removeItems.Add(dict);
                 }
