@@ -266,7 +266,7 @@ namespace UC_Dynamic
                     // Removes only the dictionaries this assembly merged, leaving the host's own
                     // resources. Matches are collected first and removed in a second pass, because
                     // changing MergedDictionaries inside the foreach would throw.
-                    if(res.Source.ToString().Contains("pack://application:,,,/UC_Contact Us;Component/"))
+                    if(res.Source != null && res.Source.ToString().Contains("pack://application:,,,/UC_Contact Us;Component/"))
                     {
                         remove.Add(res);
                     }
