@@ -187,7 +187,7 @@ namespace UC_User_Scenario
             // the foreach would change the collection while it is being enumerated.
             foreach (ResourceDictionary dictionary in Application.Current.Resources.MergedDictionaries)
             {
-                if (dictionary.Source.ToString().Contains("pack://application:,,,/UC_NB_User Scenario;Component/"))
+                if (dictionary.Source != null && dictionary.Source.ToString().Contains("pack://application:,,,/UC_NB_User Scenario;Component/"))
                 {
                     List_Remove.Add(dictionary);
                     continue;
