@@ -192,8 +192,7 @@ namespace UC_Dynamic
 
             foreach (ResourceDictionary rd in Application.Current.Resources.MergedDictionaries)
             {
-                // A dictionary whose Source is null throws here.
-                if (rd.Source.ToString().Contains("pack://application:,,,/UC_NB_Monitor;Component/"))
+                if (rd.Source != null && rd.Source.ToString().Contains("pack://application:,,,/UC_NB_Monitor;Component/"))
                     resourseCN.Add(rd);
             }
             // Matches are gathered first and removed afterwards, because removing during the
