@@ -140,8 +140,7 @@ namespace UC_Speed_Up
             var res = new List<ResourceDictionary>();
             foreach (var rd in Application.Current.Resources.MergedDictionaries)
             {
-                // Any merged dictionary with a null Source throws NullReferenceException here.
-                if (rd.Source.ToString().Contains("pack://application:,,,/UC_Speed Up;Component/"))
+                if (rd.Source != null && rd.Source.ToString().Contains("pack://application:,,,/UC_Speed Up;Component/"))
                 {
                     res.Add(rd);
                 }
