@@ -498,6 +498,8 @@ namespace UC_Mystic_Light.Animation_MB
 
                     // Whole-effect storyboards are keyed by the bare style name and always stored
                     // in slot 0, so the per-zone slots 1 and 2 may still hold earlier storyboards.
+                    if (Array_Storyboard[0] != null)
+                        Array_Storyboard[0].Stop();
                     Array_Storyboard[0] = (Storyboard)this.TryFindResource(ItemStylesName[In_StyleIndex]);
                     if (Array_Storyboard[0] != null)
                         Array_Storyboard[0].Begin();
