@@ -435,11 +435,14 @@ namespace UC_Mystic_Light.Animation_MB
                 return;
 
             Byte MinBrightness;
-            // Every running storyboard is stopped before any change, so only the effect requested
-            // now is animated.
+            // Running storyboards are stopped before any change. A single-area effect only stops
+            // that area's storyboard; a whole-board effect stops them all.
+            bool wholeBoard = In_AllArea || Animations
+                || (ItemStylesName[In_StyleIndex].IndexOf("Animations") == 0 && !ItemStylesName[In_StyleIndex].Equals("Animations_Lighting"))
+                || ItemStylesName[In_StyleIndex].Equals("Animation_CPUTemp") || ItemStylesName[In_StyleIndex].Equals("Animation_Music");
             for (int i = 0; i < Array_Storyboard.Length; i++)
             {
-                if (Array_Storyboard[i] != null)
+                if (Array_Storyboard[i] != null && (wholeBoard || i == In_Area))
                     Array_Storyboard[i].Stop();
             }
             // Alpha is used as an on/off switch. Pure black (0,0,0) gives alpha 0, so the zone
