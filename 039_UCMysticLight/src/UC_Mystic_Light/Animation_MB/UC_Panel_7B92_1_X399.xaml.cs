@@ -648,7 +648,15 @@ namespace UC_Mystic_Light.Animation_MB
                         return;
                     }
                     // Marks a whole-board effect so that the next change of style stops every
-                    // storyboard first.
+                    // storyboard first. The storyboards still running are stopped before slot 0
+                    // is replaced.
+                    for (int i = 0; i < this.Array_Storyboard.Length; i++)
+                    {
+                        if (this.Array_Storyboard[i] != null)
+                        {
+                            this.Array_Storyboard[i].Stop();
+                        }
+                    }
                     this.Animations = true;
                     // Whole-board effects use one storyboard named after the style, kept in slot
                     // 0.
