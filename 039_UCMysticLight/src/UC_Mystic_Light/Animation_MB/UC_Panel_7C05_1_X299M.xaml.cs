@@ -450,6 +450,7 @@ namespace UC_Mystic_Light.Animation_MB
                         }//for(
                         return;
                     }//All
+                    if (In_Area < 0) { return; }
                     // Area 2 drives Path4 and area 3 drives Path3, not the other way round. The
                     // same swap is used in the single-area colour switch below.
                     switch (In_Area)//stop animation
@@ -481,11 +482,12 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     // Marks that the layer is in use, so the next non-layer effect resets the zone
                     // paths first. All layer animations share slot 0, so any storyboard already in
-                    // that slot is replaced without being stopped.
+                    // that slot is stopped before it is replaced.
                     Animations = true;
 
                     this.Animation.Visibility = System.Windows.Visibility.Visible;
 
+                    if (Array_Storyboard[0] != null) { Array_Storyboard[0].Stop(); }
                     Array_Storyboard[0] = TryFindResource(this.ItemStylesName[In_StyleIndex]) as Storyboard;
                     if (Array_Storyboard[0] != null) { Array_Storyboard[0].Begin(); }
                     return;
