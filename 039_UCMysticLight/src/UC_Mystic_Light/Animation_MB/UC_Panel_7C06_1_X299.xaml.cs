@@ -571,6 +571,13 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     else
                     {
+                        // The storyboards still in the slots are stopped before slot 0 is replaced.
+                        for (int i = 0; i < Array_Storyboard.Length; i++)
+                        {
+                            if (Array_Storyboard[i] != null)
+                            { Array_Storyboard[i].Stop(); }
+                        }
+
                         //設定為動畫
                         Animations = true;
 
