@@ -610,6 +610,13 @@ namespace UC_Mystic_Light.Animation_MB
                                 // Every other "Animations" style is a single storyboard on the
                                 // Animation canvas, kept in slot 0. The Animations flag records
                                 // this, so the next style change resets the zone paths.
+                                for (int l = 0; l < this.Array_Storyboard.Length; l++)
+                                {
+                                    if (this.Array_Storyboard[l] != null)
+                                    {
+                                        this.Array_Storyboard[l].Stop();
+                                    }
+                                }
                                 this.Animations = true;
                                 this.Animation.Visibility = Visibility.Visible;
                                 this.Array_Storyboard[0] = (base.TryFindResource(this.ItemStylesName[In_StyleIndex]) as Storyboard);
