@@ -530,7 +530,15 @@ namespace UC_Mystic_Light.Animation_MB
                 else
                 {
                     // This marks that a whole-picture storyboard now owns the display. The next
-                    // call must stop it and reset the paths before applying anything else.
+                    // call must stop it and reset the paths before applying anything else. The
+                    // storyboards still in the slots are stopped before slot 0 is replaced.
+                    for (int i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null)
+                        {
+                            Array_Storyboard[i].Stop();
+                        }
+                    }
                     Animations = true;
 
                     Animation.Visibility = System.Windows.Visibility.Visible;
