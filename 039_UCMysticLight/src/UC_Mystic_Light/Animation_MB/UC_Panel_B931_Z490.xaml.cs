@@ -136,6 +136,15 @@ namespace UC_Mystic_Light.Animation_MB
                     // The key carries an area suffix, e.g. "Animations_Lighting" + "_" + 0 gives
                     // "Animations_Lighting_0". A missing resource yields null, and Begin is
                     // skipped. The Animation grid was hidden above and stays hidden on this path.
+                    // The storyboard already in the slot is stopped before it is replaced.
+                    if (In_Area < 0)
+                    {
+                        return;
+                    }
+                    if (Array_Storyboard[In_Area] != null)
+                    {
+                        Array_Storyboard[In_Area].Stop();
+                    }
                     Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area) as System.Windows.Media.Animation.Storyboard;
                     if (Array_Storyboard[In_Area] != null)
                     {
