@@ -10,10 +10,10 @@ namespace UC_Mystic_Light.Animation_Sync
     public partial class UC_Panel_Sync1 : UserControl
     {
         /// <summary>
-        /// Eight slots, 0 to 7. The stop request walks all of them, so only storyboards stored here
-        /// are stopped.
+        /// Nine slots, 0 to 8; the graphics card and keyboard codes each have their own. The stop
+        /// request walks all of them, so only storyboards stored here are stopped.
         /// </summary>
-        System.Windows.Media.Animation.Storyboard[] Array_Storyboard = new System.Windows.Media.Animation.Storyboard[8];
+        System.Windows.Media.Animation.Storyboard[] Array_Storyboard = new System.Windows.Media.Animation.Storyboard[9];
         int SleepTime = 10;
         public UC_Panel_Sync1()
         {
@@ -61,11 +61,11 @@ namespace UC_Mystic_Light.Animation_Sync
                     break;
 
                 case "T06":
-                    // This also writes slot 1. After it runs, only the keyboard storyboard is
-                    // reachable from the array.
-                    Array_Storyboard[1] = TryFindResource("Animations_Rainbow_keyboard") as System.Windows.Media.Animation.Storyboard;
-                    if (Array_Storyboard[1] != null)
-                        Array_Storyboard[1].Begin();
+                    // Uses its own slot, so a graphics card storyboard started earlier is still
+                    // reached by a stop.
+                    Array_Storyboard[8] = TryFindResource("Animations_Rainbow_keyboard") as System.Windows.Media.Animation.Storyboard;
+                    if (Array_Storyboard[8] != null)
+                        Array_Storyboard[8].Begin();
                     break;
 
                 case "T07":
