@@ -935,9 +935,9 @@ namespace UC_Mystic_Light
     Unknow = 0x0,
     EnteringSuspend = 0x04,
     ResumeFromSuspend = 0x07,
-    PowerStatusChange = 0x00010,
-    OEMEvent = 0x00011,
-    ResumeAutomatic = 0x00018,
+    PowerStatusChange = 0x0000A,
+    OEMEvent = 0x0000B,
+    ResumeAutomatic = 0x00012,
   }
 
   public enum ShutdownEvent
