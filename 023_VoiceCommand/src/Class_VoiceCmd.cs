@@ -194,7 +194,7 @@ namespace VoiceCommand
         protected Online_GameDataV2 GameData;
 
         /// <summary>
-        /// Numbering differs from PowerEventType; GetPowerEventType parses WMI EventType values
+        /// Numbering matches PowerEventType; GetPowerEventType parses WMI EventType values
         /// against these, so both suspend and resume codes must stay 4 and 7.
         /// </summary>
         public enum PowerEvent
@@ -202,9 +202,9 @@ namespace VoiceCommand
             Unknow = 0,
             EnteringSuspend = 4,
             ResumeFromSuspend = 7,
-            PowerStatusChange = 16,
-            OEMEvent = 17,
-            ResumeAutomatic = 24
+            PowerStatusChange = 10,
+            OEMEvent = 11,
+            ResumeAutomatic = 18
         }
         /// <summary>
         /// Rebuilds List_Culture with only the installed recognizer cultures that have a profile
