@@ -192,9 +192,9 @@ namespace API_HDR
             Unknow = 0,
             EnteringSuspend = 4,            // 系統進入暫停模式
             ResumeFromSuspend = 7,          // 系統暫停後回復正常模式
-            PowerStatusChange = 16,         // 系統從電池電源轉換為 AC 電源或從 AC 電源轉換為電池電源
-            OEMEvent = 17,                  // 偵測到 ACPI 指定的 OEM 事件
-            ResumeAutomatic = 24,           // 自動喚醒
+            PowerStatusChange = 10,         // 系統從電池電源轉換為 AC 電源或從 AC 電源轉換為電池電源
+            OEMEvent = 11,                  // 偵測到 ACPI 指定的 OEM 事件
+            ResumeAutomatic = 18,           // 自動喚醒
         }
 
 
