@@ -40,9 +40,9 @@ namespace G_Key_API
             Unknow = 0,
             EnteringSuspend = 4,
             ResumeFromSuspend = 7,
-            PowerStatusChange = 16,
-            OEMEvent = 17,
-            ResumeAutomatic = 24
+            PowerStatusChange = 10,
+            OEMEvent = 11,
+            ResumeAutomatic = 18
         }
         #endregion
 
