@@ -157,7 +157,7 @@ namespace C_API
         }
 
         /// <summary>
-        /// Enum.TryParse accepts any numeric text, so an EventType with no member, such as 18,
+        /// Enum.TryParse accepts any numeric text, so an EventType with no member, such as 9,
         /// comes back as that raw number. Unknow is returned only when the text does not parse at
         /// all, for example a missing EventType.
         /// </summary>
@@ -178,9 +178,9 @@ namespace C_API
             Unknow = 0,
             EnteringSuspend = 4,
             ResumeFromSuspend = 7,
-            PowerStatusChange = 16,
-            OEMEvent = 17,
-            ResumeAutomatic = 24,
+            PowerStatusChange = 10,
+            OEMEvent = 11,
+            ResumeAutomatic = 18,
         }
     }
 }
