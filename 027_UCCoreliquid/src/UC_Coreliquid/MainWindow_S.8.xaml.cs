@@ -166,7 +166,7 @@ namespace UC_Coreliquid
                         PopMessage.Visibility = Visibility.Visible;
                         PopMessage.tb_Message.Text = @"The .gif file is bigger than 20 MB";
                         DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
-                        this.Visibility = Visibility.Collapsed;
+                        gridEditImage.Visibility = Visibility.Hidden;
                         Canvas_Loading.Visibility = Visibility.Collapsed;
                         story.Stop();
                         ImageEditor.Button_OK.IsEnabled = true;
