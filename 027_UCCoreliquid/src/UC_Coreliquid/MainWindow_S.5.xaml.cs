@@ -850,6 +850,8 @@ namespace UC_Coreliquid
                                         // this runs.
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbCPU_Frequency.IsChecked == true)
                                             {
                                                 // The title file for this reading is S plus Index
@@ -876,16 +878,22 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            // Cleared on both paths so the worker never waits
-                                            // forever. A disabled reading leaves the previous
-                                            // title and unit images in place and skips the 3
-                                            // second hold.
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                // Cleared on every path, a missing or locked file
+                                                // included, so the worker never waits forever. A
+                                                // disabled reading leaves the previous title and
+                                                // unit images in place and skips the 3 second hold.
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 1:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbCPU_Temperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -907,12 +915,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 2:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbGPU_Frequency.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -934,12 +948,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 3:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbGPU_Usage.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -961,12 +981,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 4:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbFanSpeed_Pump.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -988,12 +1014,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 5:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbFanSpeed_Radiator.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1015,12 +1047,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 6:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbFanSpeed_WaterBlock.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1042,12 +1080,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 7:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbFanSpeed_GISmart.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1069,12 +1113,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 8:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbMore_LiquidTemperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1096,12 +1146,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 9:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbMore_FPS.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1120,12 +1176,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 10:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbPSU_PSUTemperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1147,12 +1209,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 11:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbPSU_PSUOutputWattage.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1174,12 +1242,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 12:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbPSU_PSUEffeciency.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1201,12 +1275,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 13:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbCPU_Usage.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1228,12 +1308,18 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                     case 14:
                                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         {
+                                            try
+                                            {
                                             if (ckbGPU_Temperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1255,7 +1341,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            bWait = false;
+                                            }
+                                            finally
+                                            {
+                                                bWait = false;
+                                            }
                                         }));
                                         break;
                                 }
