@@ -577,16 +577,9 @@ namespace UC_Coreliquid
 
 		private void Button_OK_Click(object sender, RoutedEventArgs e)
 		{
-			// The loading overlay is queued to the dispatcher from a worker task. The rest of this
-			// handler runs synchronously on the UI thread.
-			Task.Factory.StartNew(delegate
-			{
-				Application.Current.Dispatcher.BeginInvoke((Action)delegate
-				{
-					Canvas_Loading.Visibility = Visibility.Visible;
-					story.Begin();
-				}, Array.Empty<object>());
-			});
+			// The overlay is shown here on the UI thread, before any file is written.
+			Canvas_Loading.Visibility = Visibility.Visible;
+			story.Begin();
 			Update_Display_Items();
 			if (DataCenter.main_window_s != null)
 			{
