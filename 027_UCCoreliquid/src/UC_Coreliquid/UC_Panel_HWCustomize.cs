@@ -709,10 +709,11 @@ namespace UC_Coreliquid
 		public static System.Drawing.Bitmap ImageSourceToBitmap(ImageSource imageSource)
 		{
 			// Throws InvalidCastException if the source is not a BitmapSource. The result is
-			// premultiplied 32-bit ARGB, and the caller owns and must dispose it.
+			// straight (not premultiplied) 32-bit ARGB, as the PNG sources decode, and the caller
+			// owns and must dispose it.
 			BitmapSource obj = (BitmapSource)imageSource;
-			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(obj.PixelWidth, obj.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-			System.Drawing.Imaging.BitmapData obj2 = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(obj.PixelWidth, obj.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+			System.Drawing.Imaging.BitmapData obj2 = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			// Int32Rect.Empty copies the whole image. The buffer size is Height * Stride bytes of
 			// the locked bitmap, so a 100 x 50 image with a stride of 400 takes 20000 bytes.
 			obj.CopyPixels(Int32Rect.Empty, obj2.Scan0, obj2.Height * obj2.Stride, obj2.Stride);
