@@ -308,17 +308,13 @@ namespace UC_Coreliquid
                 }
                 else
                 {
-                    // A still image larger than 1594×760 is clamped on each axis separately.
-                    // Because the axes are clamped independently, the rescaled copy can be
-                    // distorted; for example, 3000×700 becomes 1594×700.
-                    if (imageWidth > MaxWidth)
+                    // A still image larger than 1594×760 is scaled uniformly to fit inside that
+                    // size, keeping its aspect ratio; for example, 3000×700 becomes 1594×371.
+                    if (imageWidth > MaxWidth || imageHeight > MaxHeight)
                     {
-                        imageWidth = MaxWidth;
-                        flag = true;
-                    }
-                    if (imageHeight > MaxHeight)
-                    {
-                        imageHeight = MaxHeight;
+                        double scale = Math.Min((double)MaxWidth / imageWidth, (double)MaxHeight / imageHeight);
+                        imageWidth = Math.Max(1, (int)(imageWidth * scale));
+                        imageHeight = Math.Max(1, (int)(imageHeight * scale));
                         flag = true;
                     }
                     // The resized copy is written into the same temp folder that Cancel and OK
@@ -406,14 +402,11 @@ namespace UC_Coreliquid
                 }
                 else
                 {
-                    if (imageWidth > MaxWidth)
+                    if (imageWidth > MaxWidth || imageHeight > MaxHeight)
                     {
-                        imageWidth = MaxWidth;
-                        flag = true;
-                    }
-                    if (imageHeight > MaxHeight)
-                    {
-                        imageHeight = MaxHeight;
+                        double scale = Math.Min((double)MaxWidth / imageWidth, (double)MaxHeight / imageHeight);
+                        imageWidth = Math.Max(1, (int)(imageWidth * scale));
+                        imageHeight = Math.Max(1, (int)(imageHeight * scale));
                         flag = true;
                     }
                     String strTempFile = Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\resizeImage.png";
