@@ -546,7 +546,7 @@ namespace UC_Coreliquid
         {
             // OnLoad caching reads all pixels during EndInit, which is why the stream can be
             // closed right after this.
-            FileStream fileStream = new FileStream(ImageFilePath, FileMode.Open);
+            FileStream fileStream = new FileStream(ImageFilePath, FileMode.Open, FileAccess.Read);
             BitmapImage bitmapImage = InitImage(fileStream);
             fileStream.Close();
             fileStream.Dispose();
