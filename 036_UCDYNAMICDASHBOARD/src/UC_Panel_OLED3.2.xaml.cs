@@ -793,7 +793,7 @@ namespace UC_DYNAMIC_DASHBOARD
                 if (dlg.FileName.ToLower().Contains(".gif") == true && new FileInfo(dlg.FileName).Length / 1024 / 1024 > 20)
                 {
                     System.Windows.MessageBox.Show("The .gif file is bigger than 20 MB");
-                    this.Visibility = Visibility.Hidden;
+                    gridEditImage.Visibility = Visibility.Hidden;
                     return;
                 }
                 ImageEditor.InputImage(dlg.FileName, "Banner");
