@@ -112,7 +112,7 @@ namespace UC_DYNAMIC_DASHBOARD
                                             break;
                                         default:
                                             {
-                                                FileStream fs = new FileStream(FilePath, FileMode.Open);
+                                                FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                                                 BitmapImage bitmap = new BitmapImage();
                                                 bitmap.BeginInit();
                                                 // OnLoad decodes the whole stream during EndInit, so
@@ -171,7 +171,7 @@ namespace UC_DYNAMIC_DASHBOARD
                                 // FileFormat says.
                                 if (File.Exists(FilePath))
                                 {
-                                    FileStream fs = new FileStream(FilePath, FileMode.Open);
+                                    FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                                     BitmapImage bitmap = new BitmapImage();
                                     bitmap.BeginInit();
                                     bitmap.CacheOption = BitmapCacheOption.OnLoad;
