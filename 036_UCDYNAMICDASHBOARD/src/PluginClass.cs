@@ -213,7 +213,7 @@ public class PluginClass : CS_CommonAPI.IPlugin_UI
 			{
 				// The prefix covers both MultiLang and Resources/Img dictionaries, so language and
 				// theme resources are removed together.
-				if (mergedDictionary.Source.ToString().Contains("pack://application:,,,/UC_DYNAMIC DASHBOARD;Component/"))
+				if (mergedDictionary.Source != null && mergedDictionary.Source.ToString().Contains("pack://application:,,,/UC_DYNAMIC DASHBOARD;Component/"))
 				{
 					list.Add(mergedDictionary);
 				}
