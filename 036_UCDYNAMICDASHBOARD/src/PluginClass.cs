@@ -437,7 +437,7 @@ public class PluginClass : CS_CommonAPI.IPlugin_UI
 					int num = -1;
 					// When no MultiLang dictionary is merged, First throws and the catch skips the
 					// swap. The LCID and display name are still updated.
-					num = System.Windows.Application.Current.Resources.MergedDictionaries.IndexOf(System.Windows.Application.Current.Resources.MergedDictionaries.First((ResourceDictionary X) => X.Source.ToString().Contains("pack://application:,,,/UC_DYNAMIC DASHBOARD;Component/MultiLang/")));
+					num = System.Windows.Application.Current.Resources.MergedDictionaries.IndexOf(System.Windows.Application.Current.Resources.MergedDictionaries.First((ResourceDictionary X) => X.Source != null && X.Source.ToString().Contains("pack://application:,,,/UC_DYNAMIC DASHBOARD;Component/MultiLang/")));
 					if (num != -1)
 					{
 						ResourceDictionary resourceDictionary = new ResourceDictionary();
