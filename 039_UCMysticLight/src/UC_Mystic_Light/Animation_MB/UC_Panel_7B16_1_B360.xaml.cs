@@ -585,7 +585,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Area n maps to Path(n+1), and area 6 maps to Path_extend; the cases are
                         // not in numeric order, but the mapping is the same as in the colour

@@ -543,7 +543,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Area 0 maps to Path3, area 1 to Path1 and area 2 to Path2; this mapping
                         // is the same in the per-path branch below.
@@ -560,8 +560,9 @@ namespace UC_Mystic_Light.Animation_MB
                                 break;
                         }
 
-                        // In_Area is 0 to 2 at this point, because larger areas returned early, so
-                        // it is a valid index into the three-slot array.
+                        // In_Area is 0 to 2 at this point, because larger areas returned early and
+                        // a negative one skips this branch, so it is a valid index into the
+                        // three-slot array.
                         Array_Storyboard[In_Area] = this.TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area) as Storyboard;
                         if (Array_Storyboard[In_Area] != null)
                         {

@@ -498,7 +498,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else//單一分區就不會有彩虹效果，為了以防萬一，如果要做紙則是前端傳入修改彩虹顏色
+                    else if (In_Area > -1)//單一分區就不會有彩虹效果，為了以防萬一，如果要做紙則是前端傳入修改彩虹顏色
                     {
                         // Maps Area values to Path shapes: PCH to Path_all3, MysticLight to
                         // Path_all1, JRGB1 to Path_all4, JRGB2 to Path_all2.

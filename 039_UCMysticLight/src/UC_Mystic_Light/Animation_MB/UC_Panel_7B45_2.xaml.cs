@@ -559,7 +559,7 @@ namespace UC_Mystic_Light.Animation_MB
                             if (Array_Storyboard[i] != null) Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Area to path mapping: 0 is Path6, 1 is Path1, 2 is Path7 to Path10, 3 is
                         // Path2 to Path5, and 4 is Path_extend. The Style branch below uses the

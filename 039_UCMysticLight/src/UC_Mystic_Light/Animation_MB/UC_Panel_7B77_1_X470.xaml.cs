@@ -646,7 +646,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // In this branch area 0 maps to path10 and area 1 to path9, then Path8
                         // down to Path1. Area 10 covers both extend paths.

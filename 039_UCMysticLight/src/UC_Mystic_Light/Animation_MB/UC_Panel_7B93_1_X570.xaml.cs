@@ -594,7 +594,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Only the targeted LED's Tag is set to "Stop". The other LEDs keep their
                         // running storyboards.
