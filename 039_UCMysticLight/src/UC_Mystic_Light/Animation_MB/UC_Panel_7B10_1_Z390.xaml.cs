@@ -606,6 +606,12 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     else
                     {
+                        // The storyboards still in the slots are stopped before slot 0 is replaced.
+                        for (int i = 0; i < Array_Storyboard.Length; i++)
+                        {
+                            if (Array_Storyboard[i] != null)
+                                Array_Storyboard[i].Stop();
+                        }
                         // Setting the flag here means the next call stops these storyboards and
                         // resets the Andy shapes first.
                         Animations = true;
@@ -613,7 +619,7 @@ namespace UC_Mystic_Light.Animation_MB
                         Animation2.Visibility = Visibility.Visible;
                         Animation3.Visibility = Visibility.Visible;
                         // A style storyboard found by name replaces whatever was in slot 0. Slots
-                        // 1 and 2 keep any per-area storyboard that may still be running.
+                        // 1 and 2 keep their per-area storyboards, stopped above.
                         Array_Storyboard[0] = TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard;
                         if (Array_Storyboard[0] != null)
                         {

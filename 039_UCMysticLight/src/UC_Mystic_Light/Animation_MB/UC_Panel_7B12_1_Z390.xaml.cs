@@ -657,6 +657,14 @@ namespace UC_Mystic_Light.Animation_MB
                 }
                 else
                 {
+                    // The storyboards still in the slots are stopped before slot 0 is replaced.
+                    for (int i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null)
+                        {
+                            Array_Storyboard[i].Stop();
+                        }
+                    }
                     // Animations marks the three zone paths as hidden or overridden, so the next
                     // static style first restores them to Animation_NoAnimation with a red fill.
                     // Only slot 0 of Array_Storyboard is used here.

@@ -642,6 +642,12 @@ namespace UC_Mystic_Light.Animation_MB
                         return;
                     }
 
+                    // The storyboards still in the slots are stopped before slot 0 is replaced.
+                    for (int i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null)
+                            Array_Storyboard[i].Stop();
+                    }
                     // Other storyboard styles use one storyboard named exactly like the style,
                     // kept in slot 0. The flag tells the next call to stop it and reset the paths
                     // first.

@@ -517,6 +517,12 @@ namespace UC_Mystic_Light.Animation_MB
                 }
                 else
                 {
+                    // The storyboards still in the slots are stopped before slot 0 is replaced.
+                    for (int i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null)
+                            Array_Storyboard[i].Stop();
+                    }
                     // Other Animations styles use one storyboard named after the style itself,
                     // stored in slot 0 so later calls can stop it.
                     Animations = true;

@@ -588,6 +588,13 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     
                    
+                    // The storyboards still in the slots are stopped before slot 0 is replaced.
+                    for (Int32 i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null) {
+                            Array_Storyboard[i].Stop();
+                        }
+                    }
                     // Marks that a storyboard is running, so the next effect change knows it must
                     // stop it and reset the paths first.
                     Animations = true;

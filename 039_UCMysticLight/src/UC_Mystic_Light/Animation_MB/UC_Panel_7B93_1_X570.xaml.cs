@@ -634,6 +634,14 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     else
                     {
+                        // The storyboards still in the slots are stopped before slot 0 is replaced.
+                        for (int i = 0; i < Array_Storyboard.Length; i++)
+                        {
+                            if (Array_Storyboard[i] != null)
+                            {
+                                Array_Storyboard[i].Stop();
+                            }
+                        }
                         // Whole-panel effects use a single storyboard named exactly after the
                         // style, kept in slot 0, and need the Animation canvas visible.
                         Animations = true;

@@ -640,6 +640,14 @@ namespace UC_Mystic_Light.Animation_MB
                         }
                         return;
                     }
+                    // The storyboards still in the slots are stopped before slot 0 is replaced.
+                    for (int i = 0; this.Array_Storyboard.Length > i; i++)
+                    {
+                        if (this.Array_Storyboard[i] != null)
+                        {
+                            this.Array_Storyboard[i].Stop();
+                        }
+                    }
                     //開啟動畫
                     this.Animations = true;
                     this.Animation.Visibility = Visibility.Visible;

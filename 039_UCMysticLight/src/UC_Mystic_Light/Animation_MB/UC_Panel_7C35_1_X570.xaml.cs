@@ -547,11 +547,19 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     else
                     {
+                        // The storyboards still in the slots are stopped before slot 0 is replaced.
+                        for (int i = 0; i < Array_Storyboard.Length; i++)
+                        {
+                            if ((Storyboard)Array_Storyboard[i] != null)
+                            {
+                                Array_Storyboard[i].Stop();
+                            }
+                        }
                         // Single-storyboard effects play on the Animation canvas, which is made
                         // visible again only on this path.
                         Animations = true;
                         Animation.Visibility = System.Windows.Visibility.Visible;
-                        // Only slot 0 is replaced here. Slot 1 keeps whatever it held before.
+                        // Only slot 0 is replaced here. Slot 1 keeps its storyboard, stopped above.
                         Array_Storyboard[0] = TryFindResource(ItemStylesName[In_StyleIndex]) as Storyboard;
                         if ((Storyboard)Array_Storyboard[0] != null)
                         {

@@ -610,6 +610,14 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     else
                     {
+                        // The storyboards still in the slots are stopped before slot 0 is replaced.
+                        for (int i = 0; i < this.Array_Storyboard.Length; i++)
+                        {
+                            if (this.Array_Storyboard[i] != null)
+                            {
+                                this.Array_Storyboard[i].Stop();
+                            }
+                        }
                         this.Animations = true;
                         this.Animation.Visibility = Visibility.Visible;
                         // Any other "Animations" effect uses a single storyboard keyed by its bare

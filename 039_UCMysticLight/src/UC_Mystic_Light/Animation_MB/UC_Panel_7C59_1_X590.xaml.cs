@@ -533,6 +533,14 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     else
                     {
+                        // The storyboards still in the slots are stopped before slot 0 is replaced.
+                        for (int i = 0; i < Array_Storyboard.Length; i++)
+                        {
+                            if (Array_Storyboard[i] != null)
+                            {
+                                Array_Storyboard[i].Stop();
+                            }
+                        }
                         // Marks that a storyboard is running, so the next style or
                         // Lighting/Rainbow call stops it and resets the zones first.
                         Animations = true;
