@@ -571,7 +571,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {
@@ -587,9 +587,9 @@ namespace UC_Mystic_Light.Animation_MB
                             default:
                                 break;
                         }
-                        // In_Area indexes the three storyboard slots, so values outside 0 to 2
-                        // throw here. The gate at the top only rejects areas above 2 when the
-                        // style is not 29.
+                        // In_Area indexes the three storyboard slots, so values above 2 would
+                        // throw here (a negative area skips this branch). The gate at the top
+                        // only rejects areas above 2 when the style is not 29.
                         Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area.ToString()) as Storyboard;
                         if (Array_Storyboard[In_Area] != null)
                         {

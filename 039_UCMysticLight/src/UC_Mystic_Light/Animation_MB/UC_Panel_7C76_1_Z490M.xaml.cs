@@ -528,7 +528,7 @@ namespace UC_Mystic_Light.Animation_MB
                             if (Array_Storyboard[i] != null) Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {

@@ -484,7 +484,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 Array_Storyboard[index].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // The area numbers map as 0 PCH, 1 JRGB 1 and 2 JRGB 2, the same order as
                         // the storyboard slots.

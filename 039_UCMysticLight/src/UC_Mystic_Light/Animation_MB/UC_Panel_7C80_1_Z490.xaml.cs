@@ -480,7 +480,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {

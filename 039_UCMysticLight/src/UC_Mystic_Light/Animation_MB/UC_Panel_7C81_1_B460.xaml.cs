@@ -501,7 +501,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // For a single zone, only that zone's Tag is set to "Stop" and only its
                         // slot is restarted. The other zones keep whatever they were running.

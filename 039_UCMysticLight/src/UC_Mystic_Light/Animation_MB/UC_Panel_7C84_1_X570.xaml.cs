@@ -522,7 +522,7 @@ namespace UC_Mystic_Light.Animation_MB
 							}
 						}
 					}
-					else
+					else if (In_Area > -1)
 					{
 
 						switch (In_Area)
@@ -538,8 +538,7 @@ namespace UC_Mystic_Light.Animation_MB
 								break;
 						}
 
-						// In_Area is not checked for negative values in this path, and a negative
-						// value would fail here.
+						// A negative In_Area skips this path, as it would fail here.
 						Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area.ToString()) as System.Windows.Media.Animation.Storyboard;
 						if (Array_Storyboard[In_Area] != null)
 						{

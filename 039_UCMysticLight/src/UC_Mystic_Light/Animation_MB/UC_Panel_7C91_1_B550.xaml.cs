@@ -579,7 +579,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Area 1 maps to J2_for_Andy and area 2 maps to J1_for_Andy. The same
                         // mapping is used in the style branch below.

@@ -554,7 +554,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Zone numbering: 0 is PCH, 1 is JRGB_1 and 2 is JRGB_2. This matches the
                         // order of the storyboard slots.

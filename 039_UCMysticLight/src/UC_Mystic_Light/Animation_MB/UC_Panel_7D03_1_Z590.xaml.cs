@@ -360,10 +360,10 @@ public partial class UC_Panel_7D03_1_Z590 : UserControl
 						}
 					}
 				}
-				else
+				else if (In_Area > -1)
 				{
-					// Only areas 0..2 set a Tag. Any other In_Area goes on to index
-					// Array_Storyboard with it, which throws outside 0..2.
+					// Only areas 0..2 set a Tag. A negative In_Area skips this branch; any
+					// other goes on to index Array_Storyboard with it, which throws outside 0..2.
 					switch (In_Area)
 					{
 					case 0:

@@ -379,7 +379,7 @@ namespace UC_Mystic_Light.Animation_MB
                 Array_Storyboard[loop].Begin();
             }
           }
-          else
+          else if (In_Area > -1)
           {
             switch (In_Area)
             {

@@ -417,7 +417,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Only the chosen zone's path is stopped. The other zones keep whatever
                         // they were running.

@@ -386,7 +386,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {

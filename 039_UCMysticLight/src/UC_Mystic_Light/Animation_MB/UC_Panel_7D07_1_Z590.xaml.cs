@@ -379,7 +379,7 @@ namespace UC_Mystic_Light.Animation_MB
 
 
 					}
-					else//指定區域，只有指定的storyboard開始執行
+					else if (In_Area > -1)//指定區域，只有指定的storyboard開始執行
 					{
 						switch (In_Area)
 						{
@@ -400,7 +400,7 @@ namespace UC_Mystic_Light.Animation_MB
 						}
 
 						// In_Area indexes Array_Storyboard directly, so it must be 0 to 3 here. A
-						// negative area would throw.
+						// negative area skips this branch.
 						this.Array_Storyboard[In_Area] = (this.TryFindResource(this.ItemStylesName[In_StyleIndex] + "_" + In_Area.ToString()) as Storyboard);
 						if (this.Array_Storyboard[In_Area] != null)
 						{

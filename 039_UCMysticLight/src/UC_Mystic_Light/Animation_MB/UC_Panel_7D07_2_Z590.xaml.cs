@@ -380,11 +380,11 @@ namespace UC_Mystic_Light.Animation_MB
                                 Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Outside 0..2 no Tag is set. The check at the top of the method stops
-                        // most such values, but a negative In_Area would still reach the array
-                        // index below.
+                        // most such values, and a negative In_Area skips this branch before the
+                        // array index below.
                         switch (In_Area)
                         {
                             case 0:

@@ -411,7 +411,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 Array_Storyboard[r].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Only the chosen area's path is tagged "Stop" before its storyboard
                         // starts. The other areas keep running.

@@ -427,7 +427,7 @@ namespace UC_Mystic_Light.Animation_MB
                         }
                         return;
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         { 

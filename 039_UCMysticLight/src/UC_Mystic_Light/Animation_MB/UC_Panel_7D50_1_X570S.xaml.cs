@@ -427,7 +427,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {
@@ -452,8 +452,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 break;
                         }
 
-                        // In_Area must be 0 to 2 here. A negative area, with all-area off, would
-                        // throw at this index.
+                        // In_Area must be 0 to 2 here. A negative area, with all-area off, skips
+                        // this branch.
                         Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area) as Storyboard;
                         if ((Storyboard)Array_Storyboard[In_Area] != null)
                         {

@@ -382,7 +382,7 @@ namespace UC_Mystic_Light.Animation_MB
                             if (Array_Storyboard[i] != null) Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {
@@ -397,9 +397,9 @@ namespace UC_Mystic_Light.Animation_MB
                                 break;
                         }
 
-                        // In_Area is used as an array index here without the area > -1 guard that
-                        // the static path has. Only areas 0 to 2 reach this point through the
-                        // check at the top.
+                        // In_Area is used as an array index here behind the same area > -1 guard
+                        // that the static path has. Only areas 0 to 2 reach this point through it
+                        // and the check at the top.
                         Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area) as Storyboard;
                         if (Array_Storyboard[In_Area] != null) Array_Storyboard[In_Area].Begin();
                     }

@@ -432,7 +432,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // For a single zone, In_Area must be 0, 1 or 2 here, because it indexes
                         // the three-slot array directly.

@@ -362,7 +362,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {
@@ -378,7 +378,7 @@ namespace UC_Mystic_Light.Animation_MB
                             default:
                                 break;
                         }
-                        // This indexes the array directly, so a negative area throws here. Any
+                        // This indexes the array directly, so a negative area skips this branch. Any
                         // area other than 0 to 2 changes no Tag.
                         Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area) as Storyboard;
                         if (Array_Storyboard[In_Area] != null)

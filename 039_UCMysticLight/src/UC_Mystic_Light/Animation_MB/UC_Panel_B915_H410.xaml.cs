@@ -71,6 +71,10 @@ namespace UC_Mystic_Light.Animation_MB
                 if (ItemStylesName[In_StyleIndex].Equals("Animations_Lighting"))
                 {
                     // Example: area 0 looks up "Animations_Lighting_0".
+                    if (In_Area < 0)
+                    {
+                        return;
+                    }
                     Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex]+"_"+ In_Area.ToString()) as System.Windows.Media.Animation.Storyboard;
 
                     if (Array_Storyboard[In_Area] != null)

@@ -134,6 +134,10 @@ namespace UC_Mystic_Light.Animation_MB
                     // "Animations_Lighting_0" for area 0. This branch returns before the stop,
                     // hide and show steps below. Earlier storyboards keep running, and the basic
                     // shapes stay visible.
+                    if (In_Area < 0)
+                    {
+                        return;
+                    }
                     Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area.ToString()) as Storyboard;
                     if (Array_Storyboard[In_Area] != null)
                     {

@@ -149,9 +149,10 @@ namespace UC_Mystic_Light.Animation_MB
               }
             }
           }
-          else
+          else if (In_Area > -1)
           {
-            // In_Area outside 0..6 changes no tag, and the array index below then throws.
+            // A negative In_Area skips this branch. Above 6 it changes no tag, and the array
+            // index below then throws.
             switch (In_Area)
             {
               case 0:

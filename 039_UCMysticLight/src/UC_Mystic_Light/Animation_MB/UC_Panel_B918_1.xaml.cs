@@ -126,9 +126,10 @@ namespace UC_Mystic_Light.Animation_MB
               }
             }
           }
-          else
+          else if (In_Area > -1)
           {
-            // In_Area outside 0..4 throws when the storyboard array is indexed below.
+            // In_Area above 4 throws when the storyboard array is indexed below; a negative one
+            // skips this branch.
             switch (In_Area)
             {
               case 0:
