@@ -67,13 +67,17 @@ namespace UC_Mystic_Light.Animation_MB
                
 
                 // Lighting looks up a per-area storyboard named with the suffix "_" plus the area,
-                // and does not stop the storyboard that is already running.
+                // and stops the storyboard already in its slot first.
                 if (ItemStylesName[In_StyleIndex].Equals("Animations_Lighting"))
                 {
                     // Example: area 0 looks up "Animations_Lighting_0".
                     if (In_Area < 0)
                     {
                         return;
+                    }
+                    if (Array_Storyboard[In_Area] != null)
+                    {
+                        Array_Storyboard[In_Area].Stop();
                     }
                     Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex]+"_"+ In_Area.ToString()) as System.Windows.Media.Animation.Storyboard;
 

@@ -132,11 +132,15 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // The Lighting storyboard is looked up per area, for example
                     // "Animations_Lighting_0" for area 0. This branch returns before the stop,
-                    // hide and show steps below. Earlier storyboards keep running, and the basic
-                    // shapes stay visible.
+                    // hide and show steps below. The storyboard already in its slot is stopped
+                    // first, and the basic shapes stay visible.
                     if (In_Area < 0)
                     {
                         return;
+                    }
+                    if (Array_Storyboard[In_Area] != null)
+                    {
+                        Array_Storyboard[In_Area].Stop();
                     }
                     Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area.ToString()) as Storyboard;
                     if (Array_Storyboard[In_Area] != null)
