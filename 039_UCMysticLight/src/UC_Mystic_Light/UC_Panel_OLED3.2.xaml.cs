@@ -110,9 +110,9 @@ namespace UC_Mystic_Light
                 if(openFile.FileName.ToLower().Contains(".gif") == true && (new FileInfo(openFile.FileName).Length / 1024 / 1024) > 20)
                 {
                     MessageBox.Show("The .gif file is bigger than 20 MB");
-                    // After the message, this control is collapsed rather than the dialog being
+                    // After the message, the edit grid is collapsed rather than the dialog being
                     // reopened.
-                    this.Visibility = Visibility.Collapsed;
+                    gridEditImage.Visibility = Visibility.Collapsed;
                 }
                 else
                 {
