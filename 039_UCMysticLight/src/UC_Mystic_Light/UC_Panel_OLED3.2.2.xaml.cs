@@ -141,10 +141,16 @@ namespace UC_Mystic_Light
                 MainData.SetRegKey("LCD", "CurrentGifIndex", CurrentGifIndex, RegistryValueKind.String);
                 MainData.SetRegKey("LCD", "CurrentBannerIndex", CurrentBannerIndex, RegistryValueKind.String);
                 MainData.SetRegKey("LCD", "ClockType", CurrentClockType, RegistryValueKind.String);
-                ((UserControl_ImageVideoV)WrapPanelImgV.Children[1]).rdbFrame.IsChecked = false;
-                ((UserControl_ImageVideoV)WrapPanelImgV.Children[1]).rdbFrame.IsChecked = true;
-                ((UserControl_ImageVideoH)WrapPanelImgH.Children[1]).rdbFrame.IsChecked = false;
-                ((UserControl_ImageVideoH)WrapPanelImgH.Children[1]).rdbFrame.IsChecked = true;
+                if (WrapPanelImgV.Children.Count > 1)
+                {
+                    ((UserControl_ImageVideoV)WrapPanelImgV.Children[1]).rdbFrame.IsChecked = false;
+                    ((UserControl_ImageVideoV)WrapPanelImgV.Children[1]).rdbFrame.IsChecked = true;
+                }
+                if (WrapPanelImgH.Children.Count > 1)
+                {
+                    ((UserControl_ImageVideoH)WrapPanelImgH.Children[1]).rdbFrame.IsChecked = false;
+                    ((UserControl_ImageVideoH)WrapPanelImgH.Children[1]).rdbFrame.IsChecked = true;
+                }
                 LCD_Video.Stop();
                 LCD_Video.Close();
                 LCD_Video.Visibility = Visibility.Collapsed;

@@ -439,17 +439,20 @@ namespace UC_Mystic_Light
                 if (iDirection == 1 || iDirection == 3)
                 {
                     // Index 0 is never accepted, so only positions 1 through Count-1 are valid and
-                    // anything else falls back to 1. This assumes the panel always holds at least
-                    // two children; with fewer, the cast below throws an out-of-range exception.
+                    // anything else falls back to 1, which is selected only when the panel holds
+                    // at least two children.
                     if (!(CurrentGifIndex > 0 && CurrentGifIndex < WrapPanelImgH.Children.Count))
                     {
                         CurrentGifIndex = 1;
                     }
-                    UserControl_ImageVideoH _ImageVideo = (UserControl_ImageVideoH)WrapPanelImgH.Children[CurrentGifIndex];
-                    // Setting IsChecked to false and then true forces the Checked event to fire
-                    // again even when the frame was already selected, so its preview is reloaded.
-                    _ImageVideo.rdbFrame.IsChecked = false;
-                    _ImageVideo.rdbFrame.IsChecked = true;
+                    if (CurrentGifIndex < WrapPanelImgH.Children.Count)
+                    {
+                        UserControl_ImageVideoH _ImageVideo = (UserControl_ImageVideoH)WrapPanelImgH.Children[CurrentGifIndex];
+                        // Setting IsChecked to false and then true forces the Checked event to fire
+                        // again even when the frame was already selected, so its preview is reloaded.
+                        _ImageVideo.rdbFrame.IsChecked = false;
+                        _ImageVideo.rdbFrame.IsChecked = true;
+                    }
                 }
                 else
                 {
@@ -457,9 +460,12 @@ namespace UC_Mystic_Light
                     {
                         CurrentGifIndex = 1;
                     }
-                    UserControl_ImageVideoV _ImageVideo = (UserControl_ImageVideoV)WrapPanelImgV.Children[CurrentGifIndex];
-                    _ImageVideo.rdbFrame.IsChecked = false;
-                    _ImageVideo.rdbFrame.IsChecked = true;
+                    if (CurrentGifIndex < WrapPanelImgV.Children.Count)
+                    {
+                        UserControl_ImageVideoV _ImageVideo = (UserControl_ImageVideoV)WrapPanelImgV.Children[CurrentGifIndex];
+                        _ImageVideo.rdbFrame.IsChecked = false;
+                        _ImageVideo.rdbFrame.IsChecked = true;
+                    }
                 }
             }
         }
@@ -504,9 +510,12 @@ namespace UC_Mystic_Light
                     {
                         CurrentBannerIndex = 1;
                     }
-                    UserControl_ImageVideoH _ImageVideo = (UserControl_ImageVideoH)WrapPanelBannerH.Children[CurrentBannerIndex];
-                    _ImageVideo.rdbFrame.IsChecked = false;
-                    _ImageVideo.rdbFrame.IsChecked = true;
+                    if (CurrentBannerIndex < WrapPanelBannerH.Children.Count)
+                    {
+                        UserControl_ImageVideoH _ImageVideo = (UserControl_ImageVideoH)WrapPanelBannerH.Children[CurrentBannerIndex];
+                        _ImageVideo.rdbFrame.IsChecked = false;
+                        _ImageVideo.rdbFrame.IsChecked = true;
+                    }
                 }
                 else
                 {
@@ -514,9 +523,12 @@ namespace UC_Mystic_Light
                     {
                         CurrentBannerIndex = 1;
                     }
-                    UserControl_ImageVideoV _ImageVideo = (UserControl_ImageVideoV)WrapPanelBannerV.Children[CurrentBannerIndex];
-                    _ImageVideo.rdbFrame.IsChecked = false;
-                    _ImageVideo.rdbFrame.IsChecked = true;
+                    if (CurrentBannerIndex < WrapPanelBannerV.Children.Count)
+                    {
+                        UserControl_ImageVideoV _ImageVideo = (UserControl_ImageVideoV)WrapPanelBannerV.Children[CurrentBannerIndex];
+                        _ImageVideo.rdbFrame.IsChecked = false;
+                        _ImageVideo.rdbFrame.IsChecked = true;
+                    }
                 }
             }
         }
