@@ -884,6 +884,8 @@ namespace UC_Mystic_Light
                         case 0:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 // Temperature slots 0 to 10 pair their title with the unit image
                                 // from unit\C. Index 0's title is R011 and Index 10's is R021.
                                 if (ckbTemperature_CPU_CORE.IsChecked == true)
@@ -920,15 +922,21 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                // bWait is cleared as the last step, after every image for the
-                                // slot has been set. The loop therefore moves on only once this
-                                // slot's picture is complete.
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    // bWait is cleared as the last step, after every image for the
+                                    // slot has been set, or after a missing or locked image threw,
+                                    // so the loop moves on only once this slot's action has run.
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 1:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_CPU_Socket.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -956,12 +964,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 2:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_System.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -989,12 +1003,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 3:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_MOS.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1022,12 +1042,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 4:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_PCH.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1055,12 +1081,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 5:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_PCIE1.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1088,12 +1120,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 6:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_PCIE2.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1121,12 +1159,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 7:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_M21.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1154,12 +1198,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 8:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_M23.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1187,12 +1237,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 9:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_TSEN1.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1220,12 +1276,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 10:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbTemperature_TSEN2.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1253,7 +1315,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         // Slots 11 to 20 are the fan speeds and take the unit image from unit\RPM.
@@ -1261,6 +1327,8 @@ namespace UC_Mystic_Light
                         case 11:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_CPU.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1288,12 +1356,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 12:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_PUMP.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1321,12 +1395,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 13:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System1.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1354,12 +1434,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 14:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System2.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1387,12 +1473,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 15:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System3.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1420,12 +1512,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 16:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System4.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1453,12 +1551,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 17:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System5.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1486,12 +1590,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 18:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System6.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1519,12 +1629,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 19:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System7.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1552,12 +1668,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 20:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_System8.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1585,7 +1707,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         // Slot 21 alone takes the unit image from unit\LM. Its title is
@@ -1593,6 +1719,8 @@ namespace UC_Mystic_Light
                         case 21:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbFanSpeed_WFLOW.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1620,7 +1748,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         // Slots 22 and 23 are the voltages and take the unit image from unit\V.
@@ -1628,6 +1760,8 @@ namespace UC_Mystic_Light
                         case 22:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbVoltage_CPU.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1655,12 +1789,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 23:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbVoltage_DDR.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1688,7 +1828,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         // Status slots load only a title and never set the digits visible, so the
@@ -1697,6 +1841,8 @@ namespace UC_Mystic_Light
                         case 24:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbHMStatus_CPU.IsChecked == true)
                                 {
                                     FileStream fileStream = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + Index + @"\" + "M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open);
@@ -1710,12 +1856,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 25:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbHMStatus_DDR.IsChecked == true)
                                 {
                                     FileStream fileStream = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + Index + @"\" + "M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open);
@@ -1729,12 +1881,18 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                         case 26:
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 if (ckbHMStatus_GPU.IsChecked == true)
                                 {
                                     FileStream fileStream = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + Index + @"\" + "M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open);
@@ -1748,7 +1906,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                bWait = false;
+                                }
+                                finally
+                                {
+                                    bWait = false;
+                                }
                             }));
                             break;
                     }
