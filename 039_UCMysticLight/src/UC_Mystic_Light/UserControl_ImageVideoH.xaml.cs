@@ -171,7 +171,7 @@ namespace UC_Mystic_Light
 							}
 							else
 							{
-								FileStream fileStream = new FileStream(FilePath, FileMode.Open);
+								FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
 								BitmapImage bmp = new BitmapImage();
 								bmp.BeginInit();
 								// OnLoad decodes the whole stream inside EndInit, which is what
@@ -297,7 +297,7 @@ namespace UC_Mystic_Light
 						// bitmaps and VideoView is never moved or shown.
 						if (File.Exists(FilePath))
 						{
-							FileStream fileStream = new FileStream(FilePath, FileMode.Open);
+							FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
 							BitmapImage bmp = new BitmapImage();
 							bmp.BeginInit();
 							bmp.CacheOption = BitmapCacheOption.OnLoad;

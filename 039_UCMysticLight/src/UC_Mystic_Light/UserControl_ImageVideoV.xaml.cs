@@ -202,7 +202,7 @@ namespace UC_Mystic_Light
                                 // Unlike the built-in cases, this block is not wrapped in
                                 // try/catch. A failure to open or decode the file propagates out
                                 // of the constructor.
-                                FileStream fileStream = new FileStream(FilePath, FileMode.Open);
+                                FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                                 BitmapImage bitmapImage = new BitmapImage();
                                 bitmapImage.BeginInit();
                                 bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -329,7 +329,7 @@ namespace UC_Mystic_Light
                             // whatever its FileFormat is.
                             if (File.Exists(FilePath))
                             {
-                                FileStream fileStream = new FileStream(FilePath, FileMode.Open);
+                                FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
                                 BitmapImage bitmapImage = new BitmapImage();
                                 bitmapImage.BeginInit();
                                 bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
