@@ -353,15 +353,10 @@ namespace UC_Mystic_Light
 
         private void Button_OK_Click(object sender, RoutedEventArgs e)
         {
-            Task.Factory.StartNew(() =>
-            {
-                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
-                {
-                    DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
-                    Canvas_Loading.Visibility = Visibility.Visible;
-                    story.Begin();
-                }));
-            });
+            // The overlay is shown here on the UI thread, before any file is written.
+            DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
+            Canvas_Loading.Visibility = Visibility.Visible;
+            story.Begin();
 
             // Selections are copied to Panel_OLED3 before any file is written, so they are kept
             // even if writing throws partway.
