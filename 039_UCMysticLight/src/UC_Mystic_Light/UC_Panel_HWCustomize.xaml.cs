@@ -563,13 +563,13 @@ namespace UC_Mystic_Light
             // never returns null.
             BitmapSource bitmapSource = (BitmapSource)imageSource;
 
-            Bitmap bitmap = new Bitmap(bitmapSource.PixelWidth, bitmapSource.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            Bitmap bitmap = new Bitmap(bitmapSource.PixelWidth, bitmapSource.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
-            System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             // CopyPixels with Int32Rect.Empty copies the whole source without converting its
             // format. The source must already be 4 bytes per pixel, since its bytes are taken as
-            // premultiplied BGRA exactly as stored. The buffer size is Height times Stride of the
+            // straight-alpha BGRA exactly as stored. The buffer size is Height times Stride of the
             // target, which is 4 times the width per row.
             bitmapSource.CopyPixels(System.Windows.Int32Rect.Empty, data.Scan0, data.Height * data.Stride, data.Stride);
 
