@@ -36,6 +36,14 @@ namespace KnobController
                     outputIcon = (Icon)icon.Clone();
                 }
                 DestroyIcon(iconHandles[0]);
+                // The other extracted icons are not used, but their native handles are freed.
+                for (int i = 1; i < iconHandles.Length; i++)
+                {
+                    if (iconHandles[i] != IntPtr.Zero)
+                    {
+                        DestroyIcon(iconHandles[i]);
+                    }
+                }
                 return true;
             }
             if (AppPath.EndsWith(".url", StringComparison.OrdinalIgnoreCase) && File.Exists(AppPath))
