@@ -999,11 +999,10 @@ namespace UC_Mystic_Light
         public static Bitmap ImageSourceToBitmap(ImageSource imageSource)
         {
             BitmapSource m = (BitmapSource)imageSource;
-            // The target uses premultiplied ARGB. A WPF image decoded as straight Bgra32 is copied
-            // byte for byte, so GetPixel on semi-transparent edge pixels can return altered
-            // colours.
-            Bitmap bitmap = new Bitmap(m.PixelWidth, m.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-            System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            // The target uses straight ARGB, as a WPF image decoded as Bgra32 is, so the bytes copied
+            // one for one keep the colours of semi-transparent edge pixels for GetPixel.
+            Bitmap bitmap = new Bitmap(m.PixelWidth, m.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // Int32Rect.Empty copies the whole source. The buffer size is height * stride of the
             // locked GDI data, which must equal the source's stride for the copy to succeed.
             m.CopyPixels(Int32Rect.Empty, data.Scan0, data.Height * data.Stride, data.Stride);

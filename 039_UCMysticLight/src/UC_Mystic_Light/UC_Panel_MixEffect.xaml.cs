@@ -752,8 +752,8 @@ namespace UC_Mystic_Light
             // This throws InvalidCastException for an ImageSource that is not a BitmapSource. The
             // caller must dispose the returned Bitmap.
             var source = (System.Windows.Media.Imaging.BitmapSource)imageSource;
-            var bitmap = new System.Drawing.Bitmap(source.PixelWidth, source.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
-            var data = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+            var bitmap = new System.Drawing.Bitmap(source.PixelWidth, source.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            var data = bitmap.LockBits(new System.Drawing.Rectangle(System.Drawing.Point.Empty, bitmap.Size), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // CopyPixels copies in the source's own pixel format with no conversion, so the result
             // matches only a 32-bit-per-pixel source. Int32Rect.Empty copies the whole image, and
             // the buffer size is height times the locked stride.
