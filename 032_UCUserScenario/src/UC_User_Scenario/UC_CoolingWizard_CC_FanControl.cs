@@ -40,6 +40,38 @@ namespace UC_User_Scenario
         bool bLockApply = false;
         private readonly object _applyLock = new object();
         private static readonly object _cmdBufferLock = new object();
+
+        // Sends one engine command: the shared buffer keeps its 8-byte header and takes the text
+        // from offset 8. It is resized to exactly 8 + text length, so no tail from a longer
+        // earlier command survives. The lock keeps the timer thread and the UI thread from
+        // filling the buffer at the same time.
+        private static byte[] SendEngineCommand(byte[] text)
+        {
+            lock (_cmdBufferLock)
+            {
+                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + text.Length);
+                Array.Copy(text, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, text.Length);
+                return C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+            }
+        }
+
+        // The fan-speed view replaces the control view. The page buttons move up to sit beside it
+        // (306 here, against 395 for the control view). With four fans or fewer only one row of
+        // speed panels exists: 456 - 137 = 319, matching GenerateUIData.
+        private void ShowFanSpeedView()
+        {
+            canvas_fancontrol.Visibility = Visibility.Collapsed;
+            canvas_fanspeed.Visibility = Visibility.Visible;
+            Canvas.SetTop(btn_left, 306);
+            Canvas.SetTop(btn_right, 306);
+            Grid_Main.Height = 456;
+            Canvas_Main.Height = 456;
+            if (DataCenter.SM_CC_Engine.FanCounts <= 4)
+            {
+                Grid_Main.Height -= 137;
+                Canvas_Main.Height -= 137;
+            }
+        }
         public UC_CoolingWizard_CC_FanControl()
         {
             InitializeComponent();
@@ -110,12 +142,7 @@ namespace UC_User_Scenario
             // Same framing as every engine command. The first 8 bytes of the shared buffer stay as
             // they are, and the text starts at offset 8.
             byte[] arrayBytes = System.Text.Encoding.UTF8.GetBytes("DC_Launch");
-            lock (_cmdBufferLock)
-            {
-                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-                C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
-            }
+            SendEngineCommand(arrayBytes);
             DataCenter.IsRunning = true;
             try
             {
@@ -168,12 +195,7 @@ namespace UC_User_Scenario
             DataCenter.Print("Cooling Wiazrd UnLoaded");
             DataCenter.IsRunning = false;
             byte[] arrayBytes = System.Text.Encoding.UTF8.GetBytes("DC_Close");
-            lock (_cmdBufferLock)
-            {
-                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-                ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
-            }
+            ByteBuffer = SendEngineCommand(arrayBytes);
             // The timer thread is aborted only if it is not already stopped. The reference is
             // cleared so the next load starts a new thread.
             if (DataCenter.Thread_Timer != null && DataCenter.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
@@ -236,35 +258,12 @@ namespace UC_User_Scenario
                                     SlideTransition(wrappanel_fanspeed);
                                 }
                             }
-                            canvas_fancontrol.Visibility = Visibility.Collapsed;
-                            canvas_fanspeed.Visibility = Visibility.Visible;
-                            // The page buttons move up to sit beside the shorter fan-speed view
-                            // (306 here, against 395 for the control view).
-                            Canvas.SetTop(btn_left, 306);
-                            Canvas.SetTop(btn_right, 306);
-                            Grid_Main.Height = 456;
-                            Canvas_Main.Height = 456;
+                            ShowFanSpeedView();
                             btn_left.IsEnabled = false;
                             btn_right.IsEnabled = true;
-                            // With four fans or fewer only one row of speed panels exists: 456 -
-                            // 137 = 319, matching GenerateUIData.
-                            if (DataCenter.SM_CC_Engine.FanCounts <= 4)
-                            {
-                                Grid_Main.Height -= 137;
-                                Canvas_Main.Height -= 137;
-                            }
                         }
-                        // The engine command frame is an 8-byte header followed by the UTF-8 text.
-                        // Array.Resize keeps the existing first 8 bytes, so only the text after
-                        // them is replaced. The shared buffer is resized to exactly 8 + text
-                        // length, so no tail from a longer earlier command survives.
-                        lock (_cmdBufferLock)
-                        {
-                            JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
-                            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + JSON_Bytes.Length);
-                            Array.Copy(JSON_Bytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, JSON_Bytes.Length);
-                            ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
-                        }
+                        JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
+                        ByteBuffer = SendEngineCommand(JSON_Bytes);
                         // An imported profile forces a single layout refresh, and the flag is then
                         // cleared.
                         DataCenter.bChange_ImportProfile = false;
@@ -302,27 +301,12 @@ namespace UC_User_Scenario
                         // UpdateUI may fall back to mode 2 when a radio button is hidden. In that
                         // case the command below sends that fallback mode.
                         UpdateUI();
-                        lock (_cmdBufferLock)
-                        {
-                            JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
-                            Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + JSON_Bytes.Length);
-                            Array.Copy(JSON_Bytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, JSON_Bytes.Length);
-                            ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
-                        }
+                        JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
+                        ByteBuffer = SendEngineCommand(JSON_Bytes);
                         if (DataCenter.iCW_FanMode != (int)EnumCoolingWizardMode.Customize)
                         {
                             RadioButton_FanMode2.ToolTip = null;
-                            canvas_fancontrol.Visibility = Visibility.Collapsed;
-                            canvas_fanspeed.Visibility = Visibility.Visible;
-                            Canvas.SetTop(btn_left, 306);
-                            Canvas.SetTop(btn_right, 306);
-                            Grid_Main.Height = 456;
-                            Canvas_Main.Height = 456;
-                            if (DataCenter.SM_CC_Engine.FanCounts <= 4)
-                            {
-                                Grid_Main.Height -= 137;
-                                Canvas_Main.Height -= 137;
-                            }
+                            ShowFanSpeedView();
                         }
                         // Only Customize pushes per-fan curves. The other modes leave bApply
                         // false, so CheckModeApply skips Apply.
@@ -818,25 +802,15 @@ namespace UC_User_Scenario
                             {
                                 arrayBytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetSmartFAN;{0};{1}", index, SmartFAN_Info));
                             }
-                            lock (_cmdBufferLock)
-                            {
-                                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-                                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-                                Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;"));
-                                C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
-                            }
+                            Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;"));
+                            SendEngineCommand(arrayBytes);
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;End"));
                             break;
                         // Modes other than Smart and FixedRPMPercentage send nothing.
                         case (int)EnumFanControlMode.FixedRPMPercentage:
                             arrayBytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
-                            lock (_cmdBufferLock)
-                            {
-                                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + arrayBytes.Length);
-                                Array.Copy(arrayBytes, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, arrayBytes.Length);
-                                Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
-                                C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
-                            }
+                            Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
+                            SendEngineCommand(arrayBytes);
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;End"));
                             break;
                     }
