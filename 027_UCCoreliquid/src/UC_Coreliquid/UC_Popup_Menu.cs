@@ -55,13 +55,7 @@ namespace UC_Coreliquid
                         var fileInfo = new FileInfo(openFileDialog.FileName);
                         if (fileInfo.Length / 1024/1024 > 20) // if > 20MB
                         {
-                            if (DataCenter.main_window_s != null)
-                            {
-                                DataCenter.main_window_s.Canvas_Loading.Visibility = System.Windows.Visibility.Collapsed;
-                                DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
-                                DataCenter.main_window_s.story.Stop(); // Stop gif loading animation
-                                DataCenter.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
-                            }
+                            StopGifLoading();
                             System.Windows.MessageBox.Show("The .gif file is bigger than 20 MB");
                             this.Visibility = System.Windows.Visibility.Collapsed;
                             return;
@@ -98,15 +92,21 @@ namespace UC_Coreliquid
             catch (Exception ex)
             {
                 MainData.Print("Button_ImageAddImage_Click error : " + ex.Message);
-                if (DataCenter.main_window_s != null)
-                {
-                    DataCenter.main_window_s.Canvas_Loading.Visibility = System.Windows.Visibility.Collapsed;
-                    DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
-                    DataCenter.main_window_s.story.Stop(); // Stop gif loading animation
-                    DataCenter.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
-                }
+                StopGifLoading();
             }
             this.Visibility = System.Windows.Visibility.Collapsed;
+        }
+
+        // Undoes the GIF loading state: the spinner, the mask and the disabled OK button.
+        private void StopGifLoading()
+        {
+            if (DataCenter.main_window_s != null)
+            {
+                DataCenter.main_window_s.Canvas_Loading.Visibility = System.Windows.Visibility.Collapsed;
+                DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
+                DataCenter.main_window_s.story.Stop(); // Stop gif loading animation
+                DataCenter.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
+            }
         }
         private async void Button_ImageAddVideo_Click(object sender, System.Windows.RoutedEventArgs e)
         {

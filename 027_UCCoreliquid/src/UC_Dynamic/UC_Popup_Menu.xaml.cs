@@ -76,18 +76,7 @@ namespace UC_Dynamic
 						// or more are rejected. A 20.9 MB file divides to 20 and is accepted.
 						if ((fInfo.Length / 1024 / 1024) > 20)
 						{
-							if (MainData.main_window_s != null)
-							{
-								MainData.main_window_s.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
-								MainData.main_window_s.story.Stop();
-								MainData.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
-							}
-							else if(MainData.main_window_x != null)
-							{
-								MainData.main_window_x.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
-								MainData.main_window_x.story.Stop();
-								MainData.main_window_x.ImageEditor.Button_OK.IsEnabled = true;
-							}
+							StopGifLoading();
 							MessageBox.Show("The .gif file is bigger than 20 MB");
 							// The oversize path returns early, so it hides the menu itself instead
 							// of reaching the Collapsed call at the end of the method.
@@ -152,22 +141,28 @@ namespace UC_Dynamic
 			catch(Exception exc)
 			{
 				MainData.Print("Button_ImageAddImage_Click error : " + exc.Message);
-				if (MainData.main_window_s != null)
-				{
-					MainData.main_window_s.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
-					MainData.main_window_s.story.Stop();
-					MainData.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
-				}
-				else if (MainData.main_window_x != null)
-				{
-					MainData.main_window_x.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
-					MainData.main_window_x.story.Stop();
-					MainData.main_window_x.ImageEditor.Button_OK.IsEnabled = true;
-				}
+				StopGifLoading();
             }
             // Errors are logged and the loading state is undone. The menu is hidden in every case
             // except the oversize GIF return above.
             this.Visibility = Visibility.Collapsed;
+        }
+
+        // Undoes the GIF loading state: the spinner, the disabled OK button and the animation.
+        private void StopGifLoading()
+        {
+			if (MainData.main_window_s != null)
+			{
+				MainData.main_window_s.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
+				MainData.main_window_s.story.Stop();
+				MainData.main_window_s.ImageEditor.Button_OK.IsEnabled = true;
+			}
+			else if (MainData.main_window_x != null)
+			{
+				MainData.main_window_x.Canvas_Loading.Visibility = Visibility.Collapsed;//open file loading
+				MainData.main_window_x.story.Stop();
+				MainData.main_window_x.ImageEditor.Button_OK.IsEnabled = true;
+			}
         }
 
         private async void Button_ImageAddVideo_Click(object sender, RoutedEventArgs e)
