@@ -55,7 +55,7 @@ namespace UC_DYNAMIC_DASHBOARD
                 {
                     Thread.Sleep(50);
                 }
-                MainData.Panel_OLED3.Dispatcher.Invoke(() => MainData.Panel_OLED3.HWMonitorSetTitle());
+                MainData.Panel_OLED3.HWMonitorSetTitle();
             });
             #endregion
 
