@@ -788,11 +788,11 @@ namespace UC_Dynamic
             SetSpeed(Convert.ToInt32(pINI.IniReadValue(vid_pid, "Speed", "2")));
             SetBrightness(Convert.ToInt32(pINI.IniReadValue(vid_pid, "Brightness", "3")));
             SetFadeOut(Convert.ToInt32(pINI.IniReadValue(vid_pid, "GM51 Fadeout", "1")));
-            // This overrides the Color_RGB value set by SetColor: RGB mode always gives 0x08 here,
-            // whatever the style.
+            // This sets Color_RGB in the same way SetColor does: RGB mode gives 0x08 for Reactive
+            // and 0x01 for the other styles.
             if (bColorRGB)
             {
-                Color_RGB = 0x08;
+                Color_RGB = (byte)(Style == 6 ? 0x08 : 0x01);
             }
             else
             {
@@ -927,13 +927,36 @@ namespace UC_Dynamic
             System.Threading.Thread.Sleep(10);
             DisableRemoteControl();
 
-            // LED_CustomData is a class, so slots 9..11 refer to the same objects as the profile's
-            // slots, not to copies. Later edits to those groups also show in slots 9..11.
+            // Slots 9..11 hold copies of the profile's groups, so later edits to those groups do
+            // not change slots 9..11.
             // CurrentProfileIndex must be 1 to 3 and the slots must be filled, or the index falls
             // outside 0..8 or the copy is null.
-            LED_Custom_Group[9] = LED_Custom_Group[(MainData.main_window.CurrentProfileIndex-1) * 3];
-            LED_Custom_Group[10] = LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 1];
-            LED_Custom_Group[11] = LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 2];
+            LED_Custom_Group[9] = CopyCustomData(LED_Custom_Group[(MainData.main_window.CurrentProfileIndex-1) * 3]);
+            LED_Custom_Group[10] = CopyCustomData(LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 1]);
+            LED_Custom_Group[11] = CopyCustomData(LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 2]);
+        }
+
+        private static LED_Style_CustomData CopyStyleData(LED_Style_CustomData s)
+        {
+            return new LED_Style_CustomData() { Speed = s.Speed, Dir = s.Dir, R = s.R, G = s.G, B = s.B, RGB = s.RGB, Brightness = s.Brightness, fadeout = s.fadeout };
+        }
+
+        private static LED_CustomData CopyCustomData(LED_CustomData d)
+        {
+            if (d == null)
+            {
+                return null;
+            }
+            return new LED_CustomData()
+            {
+                SteadyData = CopyStyleData(d.SteadyData),
+                BreathData = CopyStyleData(d.BreathData),
+                ColorCycleData = CopyStyleData(d.ColorCycleData),
+                WaveData = CopyStyleData(d.WaveData),
+                ReactiveData = CopyStyleData(d.ReactiveData),
+                DanceData = CopyStyleData(d.DanceData),
+                RadarData = CopyStyleData(d.RadarData)
+            };
         }
 
         /// <summary>
