@@ -448,11 +448,11 @@ namespace UC_Dynamic
             Speed = SwitchInttoSpeed(Style, Speed_index);
             Direction = (byte)Multimedia.GM51W_Direction;
             FadeOutSpeed = SwitchInttoFadeOut(Style, fadeout_index);
-            // RGB mode is encoded as 0x08 here. SetColor uses 0x08 only for Reactive and 0x01 for
-            // the other effects.
+            // RGB mode is encoded as in SetColor: 0x08 for Reactive and 0x01 for the other
+            // effects.
             if (MainData.List_PartItem[PartItem].RGBMode)
             {
-                Color_RGB = 0x08;
+                Color_RGB = (Style == 0x06) ? (byte)0x08 : (byte)0x01;
             }
             else
             {
@@ -1141,11 +1141,35 @@ namespace UC_Dynamic
 
             // Slots 9..11 are a scratch copy of the current profile's three zone groups (profile n
             // owns groups (n-1)*3 .. (n-1)*3+2, e.g. profile 2 owns 3,4,5). The slots hold
-            // references, not copies, so later edits to the profile group also change slots 9..11.
+            // copies, so later edits to the profile group do not change slots 9..11.
             // CurrentProfileIndex 0 gives index -3 and throws.
-            LED_Custom_Group[9] = LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 0];
-            LED_Custom_Group[10] = LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 1];
-            LED_Custom_Group[11] = LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 2];
+            LED_Custom_Group[9] = CopyCustomData(LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 0]);
+            LED_Custom_Group[10] = CopyCustomData(LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 1]);
+            LED_Custom_Group[11] = CopyCustomData(LED_Custom_Group[(MainData.main_window.CurrentProfileIndex - 1) * 3 + 2]);
+        }
+
+        private static LED_Style_CustomData CopyStyleData(LED_Style_CustomData s)
+        {
+            if (s == null)
+                return null;
+            return new LED_Style_CustomData
+            { Speed = s.Speed, Dir = s.Dir, R = s.R, G = s.G, B = s.B, RGB = s.RGB, Brightness = s.Brightness, fadeout = s.fadeout };
+        }
+
+        private static LED_CustomData CopyCustomData(LED_CustomData d)
+        {
+            if (d == null)
+                return null;
+            return new LED_CustomData
+            {
+                SteadyData = CopyStyleData(d.SteadyData),
+                BreathData = CopyStyleData(d.BreathData),
+                ColorCycleData = CopyStyleData(d.ColorCycleData),
+                WaveData = CopyStyleData(d.WaveData),
+                ReactiveData = CopyStyleData(d.ReactiveData),
+                DanceData = CopyStyleData(d.DanceData),
+                RadarData = CopyStyleData(d.RadarData)
+            };
         }
 
         public void SetLED_Customize_Data(byte Group, LED_CustomData data)
