@@ -493,7 +493,10 @@ namespace UC_Dynamic
                             if (MainData.List_PartItem[iAutoSelDevice].MainDevice == "VID_1462&PID_1565" ||
                                 MainData.List_PartItem[iAutoSelDevice].MainDevice == "VID_1462&PID_1601")
                             {
-                                iAutoSelDevice++;
+                                if (iAutoSelDevice + 1 < StackButtonArray.Length && StackButtonArray[iAutoSelDevice + 1] != null)
+                                {
+                                    iAutoSelDevice++;
+                                }
                             }
                         }
                         stack_button_Click(StackButtonArray[iAutoSelDevice].stack_button, null);
@@ -509,7 +512,10 @@ namespace UC_Dynamic
                         if (MainData.List_PartItem[0].MainDevice == "VID_1462&PID_1565" ||
                             MainData.List_PartItem[0].MainDevice == "VID_1462&PID_1601")
                         {
-                            iAutoSelDevice++;
+                            if (iAutoSelDevice + 1 < StackButtonArray.Length && StackButtonArray[iAutoSelDevice + 1] != null)
+                            {
+                                iAutoSelDevice++;
+                            }
                         }
                     }
                     stack_button_Click(StackButtonArray[iAutoSelDevice].stack_button, null);
