@@ -682,25 +682,30 @@ namespace UC_Dynamic
             return CS_CommonAPI.C_Registry.GetExternKeyIntValue(ExternalKeyPath, KeyName);
         }
 
+        private static readonly object lock_PartItem = new object();
+
         public static void SaveData(bool bInitial)
         {
             Task.Factory.StartNew(() =>
             {
                 //PartItem轉Storage
-                PartItemToStructPartItem();
+                byte[] matchByte;
+                lock (lock_PartItem)
+                {
+                    PartItemToStructPartItem();
+                    matchByte = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer<List<Struct_PartItem>>(DataCenter.List_Struct_PartItem));
+                }
 
                 #region //傳list_partitem
-                byte[] matchByte = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer<List<Struct_PartItem>>(DataCenter.List_Struct_PartItem));
                 byte[] send_bytes = new byte[CMD_UI_Send_List_PartItem.Length + matchByte.Length];
                 Buffer.BlockCopy(CMD_UI_Send_List_PartItem, 0, send_bytes, 0, CMD_UI_Send_List_PartItem.Length);
                 Buffer.BlockCopy(matchByte, 0, send_bytes, CMD_UI_Send_List_PartItem.Length, matchByte.Length);
 
                 byte[] get_value;
                 get_value = C_Client.SendData(DataCenter.ComponentID, send_bytes);
-                // A first reply byte of 0x00 makes the same list be sent again. The save command
-                // below goes out only after a nonzero reply, so the service already holds the
-                // current list.
-                while (get_value[0] == 0x00)
+                // A first reply byte of 0x00 makes the same list be sent again, up to 10 times.
+                // The save command below goes out after that.
+                for (int retry = 0; retry < 10 && get_value.Length > 0 && get_value[0] == 0x00; retry++)
                 {
                     get_value = C_Client.SendData(DataCenter.ComponentID, send_bytes);
                 }
@@ -722,19 +727,22 @@ namespace UC_Dynamic
             Task.Factory.StartNew(() =>
             {
                 //PartItem轉Storage
-                PartItemToStructPartItem();
+                byte[] matchByte;
+                lock (lock_PartItem)
+                {
+                    PartItemToStructPartItem();
+                    matchByte = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer<List<Struct_PartItem>>(DataCenter.List_Struct_PartItem));
+                }
 
                 #region //傳list_partitem
-                byte[] matchByte = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer<List<Struct_PartItem>>(DataCenter.List_Struct_PartItem));
                 byte[] send_bytes = new byte[CMD_UI_Send_List_PartItem.Length + matchByte.Length];
                 Buffer.BlockCopy(CMD_UI_Send_List_PartItem, 0, send_bytes, 0, CMD_UI_Send_List_PartItem.Length);
                 Buffer.BlockCopy(matchByte, 0, send_bytes, CMD_UI_Send_List_PartItem.Length, matchByte.Length);
 
                 byte[] get_value;
                 get_value = C_Client.SendData(DataCenter.ComponentID, send_bytes);
-                // Same wait as in SaveData: the sync status goes out only after the list has been
-                // accepted.
-                while (get_value[0] == 0x00)
+                // Same bounded resend as in SaveData before the sync status goes out.
+                for (int retry = 0; retry < 10 && get_value.Length > 0 && get_value[0] == 0x00; retry++)
                 {
                     get_value = C_Client.SendData(DataCenter.ComponentID, send_bytes);
                 }
@@ -773,11 +781,14 @@ namespace UC_Dynamic
                 struct_PartItem.StyleText = List_PartItem[i].StyleText.ToArray();
                 struct_PartItem.StyleSelectIndex = List_PartItem[i].StyleSelectIndex;
 
-                // ExtendParameter1 is copied only when it holds a List<int>. Any other type leaves
-                // the field unset, and the exception is swallowed.
+                // ExtendParameter1 is copied only when it holds a List<int> or a byte array. Any
+                // other type leaves the field unset, and the exception is swallowed.
                 try
                 {
-                    struct_PartItem.ExtendParameter1 = ((List<int>)List_PartItem[i].ExtendParameter1).ToArray();
+                    if (List_PartItem[i].ExtendParameter1 is byte[])
+                        struct_PartItem.ExtendParameter1 = ((byte[])List_PartItem[i].ExtendParameter1).Select(b => (int)b).ToArray();
+                    else
+                        struct_PartItem.ExtendParameter1 = ((List<int>)List_PartItem[i].ExtendParameter1).ToArray();
                 }
                 catch { }
 
