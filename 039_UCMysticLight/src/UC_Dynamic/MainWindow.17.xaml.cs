@@ -278,12 +278,12 @@ namespace UC_Dynamic
 				// Polls every 50 ms until the check box's template yields its "_Label" part, which
 				// exists only after the template has been applied, then sets the hardware monitor
 				// title.
-				while ((Label)MainData.Panel_OLED3.ckbHWM_Temperature.Template.FindName("_Label",
-					MainData.Panel_OLED3.ckbHWM_Temperature) == null)
+				while (this.Dispatcher.Invoke(() => (Label)MainData.Panel_OLED3.ckbHWM_Temperature.Template.FindName("_Label",
+					MainData.Panel_OLED3.ckbHWM_Temperature)) == null)
 				{
 					System.Threading.Thread.Sleep(50);
 				}
-				MainData.Panel_OLED3.HWMonitorSetTitle();
+				this.Dispatcher.Invoke(() => MainData.Panel_OLED3.HWMonitorSetTitle());
 			});
 		}
 
