@@ -2565,12 +2565,12 @@ namespace UC_Dynamic
                     {
                         case "VID_0DB0&PID_0D08":
                         {
-                            // When the saved style is "Off", the style index of the entry at
-                            // position UIndex is reset to 0.
+                            // When the saved style is "Off", the style index of the entry just
+                            // appended at the end of the list is reset to 0.
                             string str = MainData.GetRegKey("LED", "GM08_SaveStyle");
                             if (!string.IsNullOrEmpty(str) && str == "Off")
                             {
-                                MainData.List_PartItem[UIndex].StyleSelectIndex = 0;
+                                MainData.List_PartItem[MainData.List_PartItem.Count - 1].StyleSelectIndex = 0;
                             }
                             break;
                         }
@@ -2579,7 +2579,7 @@ namespace UC_Dynamic
                             string str3 = MainData.GetRegKey("LED", "DM07_SaveStyle");
                             if (!string.IsNullOrEmpty(str3) && str3 == "Off")
                             {
-                                MainData.List_PartItem[UIndex].StyleSelectIndex = 0;
+                                MainData.List_PartItem[MainData.List_PartItem.Count - 1].StyleSelectIndex = 0;
                             }
                             break;
                         }
