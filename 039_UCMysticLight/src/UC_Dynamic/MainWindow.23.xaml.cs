@@ -655,6 +655,7 @@ namespace UC_Dynamic
                                     if (Class_GM51.Version == VersionSet)
                                     {
                                         s1_Name = "Style_Button_Mouse";
+                                        bAdd = true;
                                     }
                                     else
                                     {
