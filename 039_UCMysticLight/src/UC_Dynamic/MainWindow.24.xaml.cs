@@ -178,7 +178,7 @@ namespace UC_Dynamic
                     LightB = Convert.ToByte(split_jargb_advanced_info[i + 3]);
                     i += 3;
                 }
-                else if (LightStyle.Equals("Breathing") || LightStyle.Equals("Flashing") || LightStyle.Equals("Lapped") || LightStyle.Equals("Sequence") || LightStyle.Equals("Off") || LightStyle.Equals("NoAnimation") || LightStyle.Equals("ColorShift") || LightStyle.Equals("Marquee"))
+                else if (LightStyle.Equals("Breathing") || LightStyle.Equals("Flashing") || LightStyle.Equals("Lapped") || LightStyle.Equals("Sequence") || LightStyle.Equals("Off") || LightStyle.Equals("NoAnimation") || LightStyle.Equals("ColorShift") || LightStyle.Equals("Marquee") || LightStyle.Equals("CPUTemp"))
                 {
                     MainData.Custom_Led_Setting[jargb_v2_index, Convert.ToInt32(split_jargb_advanced_info[i])].tag = split_jargb_advanced_info[i];
                     MainData.Custom_Led_Setting[jargb_v2_index, Convert.ToInt32(split_jargb_advanced_info[i])].style = LightStyle;
