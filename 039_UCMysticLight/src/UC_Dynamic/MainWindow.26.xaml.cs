@@ -484,12 +484,15 @@ namespace UC_Dynamic
                                     {
                                         if (item[i] == 0)
                                         {
-                                            list_All[style_index].Clear();
-                                            foreach (var item2 in item)
+                                            if (!ReferenceEquals(item, list_All[style_index]))
                                             {
-                                                list_All[style_index].Add(item2);
+                                                list_All[style_index].Clear();
+                                                foreach (var item2 in item)
+                                                {
+                                                    list_All[style_index].Add(item2);
+                                                }
+                                                item.Clear();
                                             }
-                                            item.Clear();
                                             isFind = true;
                                             break;
                                         }
