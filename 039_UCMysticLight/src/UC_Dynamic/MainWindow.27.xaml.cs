@@ -144,15 +144,17 @@ namespace UC_Dynamic
 											if (each[j] == arrayIndex)
 											{
 												// When the found group is the target slot itself,
-												// Clear() empties it before the copy, so the group
-												// ends up empty.
-												this.list_All[led_style_index].Clear();
-												foreach (int item in each)
+												// it is left as it is.
+												if (!ReferenceEquals(each, this.list_All[led_style_index]))
 												{
-													this.list_All[led_style_index].Add(item);
-												}
+													this.list_All[led_style_index].Clear();
+													foreach (int item in each)
+													{
+														this.list_All[led_style_index].Add(item);
+													}
 
-												each.Clear();
+													each.Clear();
+												}
 												bDelete = true;
 
 												break;
@@ -224,13 +226,16 @@ namespace UC_Dynamic
 										// instead of being looked up by its ID.
 										if (each[j] == 0)
 										{
-											this.list_All[led_style_index].Clear();
-											foreach (int item in each)
+											if (!ReferenceEquals(each, this.list_All[led_style_index]))
 											{
-												this.list_All[led_style_index].Add(item);
-											}
+												this.list_All[led_style_index].Clear();
+												foreach (int item in each)
+												{
+													this.list_All[led_style_index].Add(item);
+												}
 
-											each.Clear();
+												each.Clear();
+											}
 											bDelete = true;
 
 											break;
