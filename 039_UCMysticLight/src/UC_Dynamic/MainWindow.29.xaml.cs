@@ -378,6 +378,7 @@ namespace UC_Dynamic
                             this.IsSyncGm31 = true;
                             this.IsSyncGm31W = true;
                             this.IsSyncGm41 = true;
+                            this.IsSyncGm51 = true;
                             this.IsSyncGm51W = true;
                             this.IsSyncGk50LP = true;
                             this.IsSyncGk50E = true;
@@ -499,7 +500,7 @@ namespace UC_Dynamic
             string methodName = Convert.ToString(In_CallbackFun.Method);
             // Stopping any existing watcher first keeps a restart from leaving two live watchers
             // calling the same handler.
-            StopWatcher(methodName);
+            StopWatcher(In_CallbackFun.Method.Name);
             if (methodName.IndexOf(@"RegEvent_CorsairSDKWatcher") > -1)
             {
                 // In WQL string literals each backslash must be doubled, and KeyPath is relative
