@@ -1533,11 +1533,9 @@ namespace UC_Dynamic
                         {
                             System.Threading.Thread.Sleep(10);
                         }
-                        // Guards the combo box index, which can be past the end or -1. A -1 index
-                        // fails this check's intent only if the list is empty; otherwise
-                        // jargbChecking stays empty and the block below is skipped only when the
-                        // name lacks both markers.
-                        if (MainData.List_PartItem.Count > currentDevIdx)
+                        // Guards the combo box index, which can be past the end or -1. Without a
+                        // valid index jargbChecking stays empty and the block below is skipped.
+                        if ((currentDevIdx >= 0) && (MainData.List_PartItem.Count > currentDevIdx))
                         {
                             jargbChecking = MainData.List_PartItem[currentDevIdx].ShowName;
                         }
