@@ -58,7 +58,7 @@ namespace UC_Dynamic
                 // The label TextBlock lives inside the control template, which exists only after
                 // the template is applied, so this background task polls every 50 ms until
                 // FindName returns it; it never times out if the template never supplies "_Label".
-                while (RadioButton_MainDevicesProfile1.Template.FindName("_Label", RadioButton_MainDevicesProfile1) as TextBlock == null)
+                while ((bool)Application.Current.Dispatcher.Invoke((Func<bool>)(() => RadioButton_MainDevicesProfile1.Template.FindName("_Label", RadioButton_MainDevicesProfile1) as TextBlock == null)))
                 {
                     Thread.Sleep(50);
                 }
@@ -581,7 +581,7 @@ namespace UC_Dynamic
                 }
 
                 Class_INI ProfileInfoINI = new Class_INI("ProfileInfo.cfg");
-                ProfileInfoINI.IniWriteValue("Profile_" + CurrentProfileIndex.ToString(), "ProfileName", Text_ProfileEdit.Text);
+                ProfileInfoINI.IniWriteValue("Profile_" + iEditProfileIndex.ToString(), "ProfileName", Text_ProfileEdit.Text);
 
                 switch (iEditProfileIndex)
                 {
