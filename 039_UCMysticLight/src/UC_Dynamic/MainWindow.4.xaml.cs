@@ -456,15 +456,15 @@ namespace UC_Dynamic
 
                 bDone = true;
             });
-            // This blocks the calling thread for up to about 5 seconds waiting on the task. If
-            // this is the UI thread, the Dispatcher action queued above has not yet run when this
-            // method returns.
+            // This waits for up to about 5 seconds on the task while still processing window
+            // messages, so the loading animation keeps rendering. The Dispatcher action queued
+            // above may run before this method returns.
             for (int i = 0; i < 100; i++)
             {
                 if (bDone.Equals(true))
                     break;
 
-                Thread.Sleep(50);
+                WaitWithMessagePump(50);
             }
 
             // The result comes from _status as last written by the task; a timeout or other reply
@@ -473,6 +473,18 @@ namespace UC_Dynamic
                 return true;
             else
                 return false;
+        }
+
+        private void WaitWithMessagePump(int milliseconds)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DispatcherTimer timer = new DispatcherTimer(TimeSpan.FromMilliseconds(milliseconds), DispatcherPriority.Background, (s, e) =>
+            {
+                ((DispatcherTimer)s).Stop();
+                frame.Continue = false;
+            }, this.Dispatcher);
+            timer.Start();
+            Dispatcher.PushFrame(frame);
         }
         #endregion
 
