@@ -665,6 +665,9 @@ namespace UC_Dynamic {
                                         case 255:
                                             ColorPalette2.GridViewSelectIndex = 5;
                                             break;
+                                        default:
+                                            ColorPalette2.GridViewSelectIndex = 0;
+                                            break;
                                     }
                                     break;
                             }
