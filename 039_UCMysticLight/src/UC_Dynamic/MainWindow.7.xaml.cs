@@ -575,14 +575,14 @@ namespace UC_Dynamic
 							List_SwitchIndex = List_SwitchIndex + MainData.List_PartItem[list_temp[i]].Index.ToString() + ",";
 							// The devices attached to a graphics card are taken to follow it
 							// directly in List_PartItem. For example, a card at position 5 with
-							// DeviceName.Count 3 also switches off positions 6, 7 and 8. For each
-							// of them, the card's own Index is appended again.
+							// DeviceName.Count 3 also switches off positions 6 and 7. For each
+							// of them, that device's own Index is appended.
 							if (MainData.List_PartItem[list_temp[i]].DeviceName.Count > 1)
 							{
-								for (int j = 1; j <= MainData.List_PartItem[list_temp[i]].DeviceName.Count; j++)
+								for (int j = 1; j < MainData.List_PartItem[list_temp[i]].DeviceName.Count; j++)
 								{
 									MainData.List_PartItem[list_temp[i] + j].LEDEffect = false;
-									List_SwitchIndex = List_SwitchIndex + MainData.List_PartItem[list_temp[i]].Index.ToString() + ",";
+									List_SwitchIndex = List_SwitchIndex + MainData.List_PartItem[list_temp[i] + j].Index.ToString() + ",";
 								}
 							}
 						}
