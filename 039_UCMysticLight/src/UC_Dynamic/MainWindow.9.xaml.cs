@@ -1194,10 +1194,11 @@ namespace UC_Mystic_Light
                         tempListString = "";
                         tempListString = ClassIni.IniReadValue("CurrentPartTag", "CurrentPartTag", "");
 
-                        if (CurrentPartTag == "Style_Button_ABLdevice")
+                        if (tempListString == "Style_Button_ABLdevice")
                         {
                             if (Style_Button_ABLdevice.Visibility == Visibility.Visible)
                             {
+                                CurrentPartTag = tempListString;
                                 ABLdevice_Stack_button_Click(Style_Button_ABLdevice, null);
                             }
                         }
@@ -1205,7 +1206,7 @@ namespace UC_Mystic_Light
                         {
                             for (int i = 0; i < StackButtonArray.Length; i++)
                             {
-                                if (StackButtonArray[i] != null && StackButtonArray[i].stack_button.Tag.ToString() == CurrentPartTag)
+                                if (StackButtonArray[i] != null && StackButtonArray[i].stack_button.Tag.ToString() == tempListString)
                                 {
                                     CurrentPartTag = tempListString;
                                     CurrentTbtn = StackButtonArray[i].stack_button;
