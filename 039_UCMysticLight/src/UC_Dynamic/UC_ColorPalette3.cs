@@ -130,11 +130,12 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Leaving the wheel also ends the drag and sends the colour, so releasing the button
+        /// Leaving the wheel during a drag also ends the drag and sends the colour, so releasing the button
         /// outside the wheel still commits the last picked colour.
         /// </summary>
         private void Image_ColorPalette_MouseLeave(object sender, MouseEventArgs e)
         {
+            if (!ColorPalette_Focus) { return; }
             ColorPalette_Focus = false;
 
             if (MainData.main_window.CurrentPartIndex < 0) { return; }
@@ -222,11 +223,12 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Leaving the bar ends the drag and commits the colour, the same as releasing the mouse
+        /// Leaving the bar during a drag ends the drag and commits the colour, the same as releasing the mouse
         /// button.
         /// </summary>
         private void Rectangle_Brightness_MouseLeave(object sender, MouseEventArgs e)
         {
+            if (!BrightnessBar_Focus) { return; }
             BrightnessBar_Focus = false;
 
             if (MainData.main_window.CurrentPartIndex < 0) { return; }
