@@ -193,6 +193,10 @@ namespace UC_Dynamic
                 {
                     JargbV2_ColorPalette.RainbowColor.IsChecked = true;
                 }
+                else
+                {
+                    JargbV2_ColorPalette.RainbowColor.IsChecked = false;
+                }
 
                 //幻彩燈效
                 JargbV2_canCycleNumber.Visibility = System.Windows.Visibility.Collapsed;
