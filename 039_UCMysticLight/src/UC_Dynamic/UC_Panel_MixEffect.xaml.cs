@@ -667,6 +667,7 @@ namespace UC_Dynamic
                         ListColorPath[1].Stroke = Brushes.Transparent;
                         ListColorPath[0].Tag = "S";
                         ListColorPath[1].Tag = "S";
+                        SetSlotSolidRed(0); SetSlotSolidRed(1);
 
                         // If the selected slot belongs to this effect, it is deselected so that
                         // palette and bar input stop writing to it.
@@ -684,6 +685,7 @@ namespace UC_Dynamic
                         ListColorPath[3].Stroke = Brushes.Transparent;
                         ListColorPath[2].Tag = "S";
                         ListColorPath[3].Tag = "S";
+                        SetSlotSolidRed(2); SetSlotSolidRed(3);
 
                         if (iCurrentSelectPath == 2 || iCurrentSelectPath == 3)
                         {
@@ -699,6 +701,7 @@ namespace UC_Dynamic
                         ListColorPath[5].Stroke = Brushes.Transparent;
                         ListColorPath[4].Tag = "S";
                         ListColorPath[5].Tag = "S";
+                        SetSlotSolidRed(4); SetSlotSolidRed(5);
 
                         if (iCurrentSelectPath == 4 || iCurrentSelectPath == 5)
                         {
@@ -707,6 +710,17 @@ namespace UC_Dynamic
                         break;
                 }
             }
+        }
+
+        private void SetSlotSolidRed(int i)
+        {
+            ListColorPath[i].Fill = new SolidColorBrush(Color.FromRgb(255, 0, 0));
+            ListColorPathR[i].IsEnabled = true;
+            ListColorPathG[i].IsEnabled = true;
+            ListColorPathB[i].IsEnabled = true;
+            ListColorBorderR[i].Background = new SolidColorBrush(Color.FromRgb(207, 209, 213));
+            ListColorBorderG[i].Background = new SolidColorBrush(Color.FromRgb(207, 209, 213));
+            ListColorBorderB[i].Background = new SolidColorBrush(Color.FromRgb(207, 209, 213));
         }
 
         private void Image_ColorPalette_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
