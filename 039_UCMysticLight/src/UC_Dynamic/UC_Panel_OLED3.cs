@@ -784,8 +784,8 @@ namespace UC_Dynamic
                     }
                     else
                     {
-                        if (!System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R6.png")) continue;
-                        if (!System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R7.png")) continue;
+                        if (!System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R6.png")) { System.Threading.Thread.Sleep(3000); continue; }
+                        if (!System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R7.png")) { System.Threading.Thread.Sleep(3000); continue; }
 
                         double margX = 0, margY = 0, offset0 = 0, offset4 = 0, offset1 = 0, offset2 = 0, offset3 = 0;
 
