@@ -114,7 +114,7 @@ namespace UC_Dynamic
                                     // The stream is read fully at EndInit because of OnLoad
                                     // caching, so it can be closed after that without keeping the
                                     // user's file locked.
-                                    FileStream ImageStream = new FileStream(FilePath, FileMode.Open);
+                                    FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                                     BitmapImage myBitmap = new BitmapImage();
                                     myBitmap.BeginInit();
                                     myBitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -162,7 +162,7 @@ namespace UC_Dynamic
                         default:
                             if (File.Exists(FilePath))
                             {
-                                FileStream ImageStream = new FileStream(FilePath, FileMode.Open);
+                                FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                                 BitmapImage myBitmap = new BitmapImage();
                                 myBitmap.BeginInit();
                                 myBitmap.CacheOption = BitmapCacheOption.OnLoad;
