@@ -107,7 +107,7 @@ namespace UC_Dynamic
                                 {
                                     // OnLoad caching reads the whole stream during EndInit, so
                                     // closing it afterwards is fine and leaves the file unlocked.
-                                    FileStream ImageStream = new FileStream(FilePath, FileMode.Open);
+                                    FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                                     BitmapImage myBitmap = new BitmapImage();
                                     myBitmap.BeginInit();
                                     myBitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -154,7 +154,7 @@ namespace UC_Dynamic
                         default:
                             if (File.Exists(FilePath))
                             {
-                                FileStream ImageStream = new FileStream(FilePath, FileMode.Open);
+                                FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                                 BitmapImage myBitmap = new BitmapImage();
                                 myBitmap.BeginInit();
                                 myBitmap.CacheOption = BitmapCacheOption.OnLoad;
