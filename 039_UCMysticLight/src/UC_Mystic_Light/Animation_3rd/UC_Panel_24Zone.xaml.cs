@@ -2637,7 +2637,7 @@ namespace UC_Mystic_Light.Animation_3rd
                             Set_Zone_SelectedKey(4);
                             Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone5);
                             Set_Zone_SelectedKey(17);
-                            Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone4);
+                            Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone5);
 
                             Set_Zone_SelectedKey(5);
                             Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone6);
@@ -2647,7 +2647,7 @@ namespace UC_Mystic_Light.Animation_3rd
                             Set_Zone_SelectedKey(6);
                             Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone7);
                             Set_Zone_SelectedKey(19);
-                            Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone6);
+                            Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone7);
 
                             Set_Zone_SelectedKey(7);
                             Multimedia.Device_24Zone.Set_KeyEffect(Class_24Zone.LED_Effect_CMD, Class_24Zone.LightSpeed_Value, Class_24Zone.KeyCenter_X_Value, Class_24Zone.KeyCenter_Y_Value, Class_24Zone.WaveLenth_Value, Class_24Zone.WaveMode_Value, Class_24Zone.WaveDirection_Value, Class_24Zone.list_Color_Zone8);
