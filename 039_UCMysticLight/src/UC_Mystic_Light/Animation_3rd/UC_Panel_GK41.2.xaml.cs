@@ -411,45 +411,45 @@ namespace UC_Mystic_Light.Animation_3rd
                     break;
                 // A name that matches no case leaves GK41LP_US_Number_Checked at its previous
                 // value.
-                case "RadioButton_dragon":
+                case "RadioButton_MM":
                     Class_GK41.GK41LP_US_Number_Checked = 103;
                     break;
             }
-            // The branch below acts on the row indexed by GK41LP_US_Number. Any non-zero channel
+            // The branch below acts on the row indexed by GK41LP_US_Number_Checked. Any non-zero channel
             // means the key is lit, so this click turns it off.
-            if (Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 2] != 0 || Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 3] != 0 || Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 4] != 0)
+            if (Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 2] != 0 || Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 3] != 0 || Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 4] != 0)
             {
                 // Switching off paints the key black and removes its outline. The 0.4 opacity is
                 // kept so the key still matches the other dimmed keys.
-                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number].Fill = new SolidColorBrush(Color.FromRgb(0, 0, 0));
-                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number].StrokeThickness = 0.0;
-                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number].Opacity = 0.4;
+                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number_Checked].Fill = new SolidColorBrush(Color.FromRgb(0, 0, 0));
+                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number_Checked].StrokeThickness = 0.0;
+                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number_Checked].Opacity = 0.4;
                 // Column 0 is set to 1 in both branches.
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 0] = 1u;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 0] = 1u;
                 // Clearing all three channels to 0 makes the key read as unlit on the next repaint
                 // and the next click.
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 2] = 0u;
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 3] = 0u;
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 4] = 0u;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 2] = 0u;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 3] = 0u;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 4] = 0u;
                 // The lit flag is cleared here because the repaint only ever sets it, never clears
                 // it.
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 5] = 0u;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 5] = 0u;
             }
             else
             {
                 // The palette's GetCurrentRGB is read as red, green, blue at indexes 0, 1 and 2.
                 // If the palette colour is 0,0,0, the key is stored as black but still flagged lit
                 // with an outline, so the next click takes this branch again.
-                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number].Fill = new SolidColorBrush(Color.FromRgb(MainData.main_window.ColorPalette.GetCurrentRGB[0], MainData.main_window.ColorPalette.GetCurrentRGB[1], MainData.main_window.ColorPalette.GetCurrentRGB[2]));
-                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number].StrokeThickness = 4.0;
-                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number].Opacity = 0.4;
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 0] = 1u;
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
+                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number_Checked].Fill = new SolidColorBrush(Color.FromRgb(MainData.main_window.ColorPalette.GetCurrentRGB[0], MainData.main_window.ColorPalette.GetCurrentRGB[1], MainData.main_window.ColorPalette.GetCurrentRGB[2]));
+                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number_Checked].StrokeThickness = 4.0;
+                Class_GK41.GK41_RadioButtonList_US[Class_GK41.GK41LP_US_Number_Checked].Opacity = 0.4;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 0] = 1u;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
                 // The lit flag is set here without checking the colour, unlike the repaint method,
                 // which sets it only for a non-black colour.
-                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number, 5] = 1u;
+                Class_GK41.GK41LP_US[Class_GK41.GK41LP_US_Number_Checked, 5] = 1u;
             }
         }
     }
