@@ -35,7 +35,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     {
                         Class_GK41Lite.GK41_RadioButtonList_US[index].Opacity = 0.4;
                         Class_GK41Lite.GK41_RadioButtonList_US[index].StrokeThickness = 0D;
-                        Class_GK41Lite.GK41LP_EU[index, 5] = 0;
+                        Class_GK41Lite.GK41LP_US[index, 5] = 0;
                         // Columns 2, 3 and 4 hold red, green and blue. Convert.ToByte throws
                         // OverflowException for any stored value outside 0 to 255, so every value
                         // written into these columns must stay in byte range or the whole refresh
@@ -422,10 +422,11 @@ namespace UC_Mystic_Light.Animation_3rd
                         Class_GK41Lite.GK41LP_US_Number_Checked = 102;
                         break;
                     // The last index, 103, is the final slot of the 104-key US/KR table.
-                    case "RadioButton_dragon":
+                    case "RadioButton_MM":
                         Class_GK41Lite.GK41LP_US_Number_Checked = 103;
                         break;
                 }
+                Class_GK41Lite.GK41LP_US_Number = Class_GK41Lite.GK41LP_US_Number_Checked;
                 // A key counts as painted when any of its three color columns (2, 3, 4) is
                 // non-zero, so clicking toggles: a painted key is cleared, an unpainted one takes
                 // the palette color. Pure black (0, 0, 0) therefore cannot be stored as a painted
