@@ -404,7 +404,7 @@ namespace UC_Mystic_Light.Animation_3rd
                         case "RadioButton_RightAlt": Class_GK41Lite.GK41LP_US_Number_Checked = 100; break;
                         case "RadioButton_RightGui": Class_GK41Lite.GK41LP_US_Number_Checked = 101; break;
                         case "RadioButton_RightCtrl": Class_GK41Lite.GK41LP_US_Number_Checked = 102; break;
-                        case "RadioButton_dragon": Class_GK41Lite.GK41LP_US_Number_Checked = 103; break;
+                        case "RadioButton_MM": Class_GK41Lite.GK41LP_US_Number_Checked = 103; break;
 
                     }
 
