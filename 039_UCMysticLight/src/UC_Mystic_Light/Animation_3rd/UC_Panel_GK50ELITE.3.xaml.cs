@@ -417,49 +417,49 @@ namespace UC_Mystic_Light.Animation_3rd
                         break;
                 }
      
-                // The row indexed here is GK50LP_US_Number, not the GK50LP_US_Number_Checked set
-                // by the switch above. A key with any non-zero channel counts as lit and is turned
+                // The row indexed here is GK50LP_US_Number_Checked, the index set by the switch
+                // above. A key with any non-zero channel counts as lit and is turned
                 // off. Only an all-zero row counts as dark.
-                if (Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 2] != 0 ||
-                   Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 3] != 0 ||
-                   Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 4] != 0)
+                if (Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 2] != 0 ||
+                   Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 3] != 0 ||
+                   Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 4] != 0)
                 {
                     // Darkening paints the key black and removes the outline. The opacity stays
                     // the same as in the repaint pass, so lit and dark keys still match.
-                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number].Fill = (new SolidColorBrush(Color.FromRgb(0, 0, 0)));
-                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number].StrokeThickness = 0;
-                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number].Opacity = 0.4;
+                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number_Checked].Fill = (new SolidColorBrush(Color.FromRgb(0, 0, 0)));
+                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number_Checked].StrokeThickness = 0;
+                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number_Checked].Opacity = 0.4;
                     // Column 0 is set to 1 in both branches, so it records that the key was
                     // touched, not whether it is lit.
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 0] = 1;
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 0] = 1;
                     // Zeroing all three channels makes the next click on this key take the dark
                     // branch. It also makes the repaint pass treat the key as black.
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 2] = 0;
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 3] = 0;
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 4] = 0;
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 2] = 0;
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 3] = 0;
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 4] = 0;
                     // Clears the lit flag to match the black colour.
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 5] = 0;
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 5] = 0;
                 }
                 else
                 {
                     // GetCurrentRGB is read fresh for each channel here and again when the row is
                     // stored. If the palette changes between reads, the painted colour and the
                     // stored colour could differ.
-                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number].Fill = (new SolidColorBrush(Color.FromRgb(MainData.main_window.ColorPalette.GetCurrentRGB[0],
+                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number_Checked].Fill = (new SolidColorBrush(Color.FromRgb(MainData.main_window.ColorPalette.GetCurrentRGB[0],
                     MainData.main_window.ColorPalette.GetCurrentRGB[1], MainData.main_window.ColorPalette.GetCurrentRGB[2])));
                     // A thickness of 4 restores the outline of a lit key. The stroke brush itself
                     // is not set here, so the key keeps the brush it already had.
-                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number].StrokeThickness = 4;
-                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number].Opacity = 0.4;
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 0] = 1;
+                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number_Checked].StrokeThickness = 4;
+                    Class_GK50ELITE.GK50_RadioButtonList_US[Class_GK50ELITE.GK50LP_US_Number_Checked].Opacity = 0.4;
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 0] = 1;
                     // If the palette's current colour is pure black, the key is stored as dark
                     // even though its flag says lit. The next click on it would then take this
                     // branch again.
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
                     // Sets the lit flag to match the colour just applied.
-                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number, 5] = 1;
+                    Class_GK50ELITE.GK50LP_US[Class_GK50ELITE.GK50LP_US_Number_Checked, 5] = 1;
                 }
             }            
         }
