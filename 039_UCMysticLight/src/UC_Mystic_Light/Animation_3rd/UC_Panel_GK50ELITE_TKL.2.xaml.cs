@@ -398,9 +398,11 @@ namespace UC_Mystic_Light.Animation_3rd
                         break;
                 }
 
+                Class_GK50ELITE_TKL.GK50LP_US_Number = Class_GK50ELITE_TKL.GK50LP_US_Number_Checked;
+
                 // The toggle reads the stored colour rather than the outline or column 5, so a key
                 // counts as lit whenever any component is non-zero. The row used is
-                // GK50LP_US_Number, not the value assigned in the switch above.
+                // GK50LP_US_Number, which takes the value assigned in the switch above.
                 if (Class_GK50ELITE_TKL.GK50ELITE_TKL_US[Class_GK50ELITE_TKL.GK50LP_US_Number, 2] != 0 || Class_GK50ELITE_TKL.GK50ELITE_TKL_US[Class_GK50ELITE_TKL.GK50LP_US_Number, 3] != 0 || Class_GK50ELITE_TKL.GK50ELITE_TKL_US[Class_GK50ELITE_TKL.GK50LP_US_Number, 4] != 0)
                 {
                     // Turning a key off resets both the look and the data. The fill goes black,
