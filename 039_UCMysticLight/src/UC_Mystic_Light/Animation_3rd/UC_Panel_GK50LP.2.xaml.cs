@@ -424,53 +424,53 @@ namespace UC_Mystic_Light.Animation_3rd
                         break;
                 }
 
-                // The row is chosen by GK50LP_US_Number, and the branch depends on whether that
+                // The row is chosen by GK50LP_US_Number_Checked, and the branch depends on whether that
                 // row is lit. Any non-zero channel means lit, so the click turns the key off.
                 // Otherwise the click lights it. Example: a row of (0, 0, 0) with palette (255, 0,
                 // 0) becomes (255, 0, 0) with flag 1. A second click returns it to (0, 0, 0) with
                 // flag 0.
-                if (Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 2] != 0 || Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 3] != 0 || Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 4] != 0)
+                if (Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 2] != 0 || Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 3] != 0 || Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 4] != 0)
                 {
                     // Turning off paints the shape black and removes the border, so it looks like
                     // an unlit key after a full repaint.
-                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number].Fill = new SolidColorBrush(Color.FromRgb(0, 0, 0));
-                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number].StrokeThickness = 0;
+                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number_Checked].Fill = new SolidColorBrush(Color.FromRgb(0, 0, 0));
+                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number_Checked].StrokeThickness = 0;
                     // Opacity stays at 0.4 so the key matches the dimming used by the full
                     // repaint.
-                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number].Opacity = 0.4;
+                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number_Checked].Opacity = 0.4;
                     // Column 0 is set to 1 in both branches, so it records that the row was
                     // touched, not whether it is lit.
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 0] = 1;
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 0] = 1;
                     // Zeroing all three channels is what makes the next click take the lighting
                     // branch.
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 2] = 0;
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 3] = 0;
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 4] = 0;
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 2] = 0;
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 3] = 0;
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 4] = 0;
                     // The lit flag is cleared to match the black colour.
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 5] = 0;
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 5] = 0;
                 }
                 else
                 {
                     // Lighting reads the palette's current colour. The same three values are also
                     // stored below, so the shape and the table stay equal.
-                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number].Fill = new SolidColorBrush(Color.FromRgb(MainData.main_window.ColorPalette.GetCurrentRGB[0], MainData.main_window.ColorPalette.GetCurrentRGB[1], MainData.main_window.ColorPalette.GetCurrentRGB[2]));
+                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number_Checked].Fill = new SolidColorBrush(Color.FromRgb(MainData.main_window.ColorPalette.GetCurrentRGB[0], MainData.main_window.ColorPalette.GetCurrentRGB[1], MainData.main_window.ColorPalette.GetCurrentRGB[2]));
                     // The border thickness of 4 matches lit keys in the full repaint. The stroke
                     // brush itself is not set here, so the border uses whatever stroke the shape
                     // already has.
-                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number].StrokeThickness = 4;
+                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number_Checked].StrokeThickness = 4;
                     // Same 0.4 dimming as every other key.
-                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number].Opacity = 0.4;
+                    Class_GK50LP.GK50_RadioButtonList_US[Class_GK50LP.GK50LP_US_Number_Checked].Opacity = 0.4;
                     // Marks the row as touched, the same as in the off branch.
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 0] = 1;
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 0] = 1;
                     // The stored red, green and blue take the palette's values. If the palette
                     // colour is (0, 0, 0), the key still counts as unlit on the next click,
                     // because the lit test reads these channels.
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
                     // The lit flag is set to 1 even when the palette colour is black. The lit test
                     // itself reads only the colour channels.
-                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number, 5] = 1;
+                    Class_GK50LP.GK50LP_US[Class_GK50LP.GK50LP_US_Number_Checked, 5] = 1;
                 }
             }
         }
