@@ -466,28 +466,28 @@ namespace UC_Mystic_Light.Animation_3rd
                 // non-zero. Pure black (0,0,0) is therefore treated the same as no colour, so
                 // painting a key black and clicking it again paints it again instead of clearing
                 // it.
-                if (Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 2] != 0
-                 || Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 3] != 0
-                 || Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 4] != 0)
+                if (Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 2] != 0
+                 || Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 3] != 0
+                 || Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 4] != 0)
                 {
                     // Clearing branch: the key is drawn black with no outline and keeps the same
                     // 0.4 opacity as every other key shape.
-                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number].Fill =
+                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number_Checked].Fill =
                         new SolidColorBrush(Color.FromRgb(0, 0, 0));
-                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number].StrokeThickness = 0;
-                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number].Opacity = 0.4;
+                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number_Checked].StrokeThickness = 0;
+                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number_Checked].Opacity = 0.4;
 
                     // Column 0 is set to 1 in both branches, so it is set whenever a key is
                     // clicked, whichever way the toggle goes.
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 0] = 1;
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 0] = 1;
                     // Zeroing columns 2 to 4 makes the next click on this key take the colouring
                     // branch. It also makes Set_GK71_Customize_UI skip the outline for this key.
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 2] = 0;
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 3] = 0;
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 4] = 0;
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 2] = 0;
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 3] = 0;
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 4] = 0;
                     // Column 5 is the "has colour" flag. It is cleared here together with the RGB
                     // values so the two never disagree.
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 5] = 0;
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 5] = 0;
                     // 255 is written after a clear in place of a key number. It lies outside the 0
                     // to 107 range the switch assigns.
                     Class_GK71.GK71_US_Number_Checked = 255;
@@ -497,25 +497,25 @@ namespace UC_Mystic_Light.Animation_3rd
                     // Colouring branch: the fill takes the palette's current RGB. The same three
                     // bytes are stored in columns 2 to 4 below, so a later redraw reproduces this
                     // exact colour.
-                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number].Fill =
+                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number_Checked].Fill =
                         new SolidColorBrush(Color.FromRgb(MainData.main_window.ColorPalette.GetCurrentRGB[0],
                             MainData.main_window.ColorPalette.GetCurrentRGB[1],
                             MainData.main_window.ColorPalette.GetCurrentRGB[2]));
 
                     // Only the thickness is set here. The outline colour is whatever Stroke the
                     // shape already has, and Set_GK71_Customize_UI sets it to white.
-                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number].StrokeThickness = 4;
-                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number].Opacity = 0.4;
+                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number_Checked].StrokeThickness = 4;
+                    Class_GK71.GK71_RadioButtonList_US[Class_GK71.GK71_US_Number_Checked].Opacity = 0.4;
 
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 0] = 1;
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 0] = 1;
                     // Each component is read from GetCurrentRGB again, once for the brush and once
                     // for the store. If the palette changed between these reads, the fill and the
                     // stored colour could differ.
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 2] = MainData.main_window.ColorPalette.GetCurrentRGB[0];
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 3] = MainData.main_window.ColorPalette.GetCurrentRGB[1];
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 4] = MainData.main_window.ColorPalette.GetCurrentRGB[2];
                     // Column 5 marks the key as coloured, matching the non-zero RGB just stored.
-                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number, 5] = 1;
+                    Class_GK71.GK71_US[Class_GK71.GK71_US_Number_Checked, 5] = 1;
                 }
             }
         }
