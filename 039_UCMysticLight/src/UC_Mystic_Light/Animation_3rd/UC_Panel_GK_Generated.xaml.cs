@@ -113,7 +113,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     // Maps the clicked Path's name to a row index 0–107, matching the 108 rows the
                     // US/KR loop paints. Any other name hits default and leaves
                     // GK_Strike_US_Number_Checked at its previous value. The toggle below indexes
-                    // rows with GK_Strike_US_Number, not with this field.
+                    // rows with GK_Strike_US_Number, which is copied from this field.
                     case "RadioButton_Escape": Class_GK_Strike.GK_Strike_US_Number_Checked = 0; break;
                     case "RadioButton_F1": Class_GK_Strike.GK_Strike_US_Number_Checked = 1; break;
                     case "RadioButton_F2": Class_GK_Strike.GK_Strike_US_Number_Checked = 2; break;
@@ -224,6 +224,7 @@ namespace UC_Mystic_Light.Animation_3rd
                     case "RadioButton_next": Class_GK_Strike.GK_Strike_US_Number_Checked = 107; break;
                     default: break;
                 }
+                Class_GK_Strike.GK_Strike_US_Number = Class_GK_Strike.GK_Strike_US_Number_Checked;
 
                 // Toggle selected state
                 if (Class_GK_Strike.GK_Strike_US[Class_GK_Strike.GK_Strike_US_Number, 2] != 0 ||
