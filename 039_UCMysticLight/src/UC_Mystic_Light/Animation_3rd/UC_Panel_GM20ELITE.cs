@@ -312,7 +312,7 @@ namespace UC_Mystic_Light.Animation_3rd
         {
             String pickcolor = "";
 
-            for (int i = 0; i < list_ell.Count; i++)
+            for (int i = 0; i < list_ell.Count - 1; i++)
             {
                 // A SolidColorBrush prints as "#AARRGGBB". Skipping three characters drops the '#'
                 // and the alpha, leaving RRGGBB. For example, "#FFFF8000" becomes "FF8000", which
