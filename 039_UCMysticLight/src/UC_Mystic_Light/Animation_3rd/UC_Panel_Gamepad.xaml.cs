@@ -309,11 +309,14 @@ namespace UC_Mystic_Light.Animation_3rd
                         }
                         List_Zone.Add(zoneItem);
                         // Each zone's outline takes the first colour of its saved style at alpha
-                        // 102. A saved StyleSelectedIndex of 4 (Off) or more has no entry in
+                        // 102. A saved StyleSelectedIndex of 4 (Off) has no entry in
                         // List_StyleItem, because that list only holds Style.Count - 2 items, so
-                        // the indexer throws for it.
-                        Class_Gamepad.List_Zone_Path[i].Fill = new SolidColorBrush(Color.FromArgb(102, zoneItem.List_StyleItem[zoneItem.StyleSelectedIndex].ColorBall_RGB[0].R,
-                        zoneItem.List_StyleItem[zoneItem.StyleSelectedIndex].ColorBall_RGB[0].G, zoneItem.List_StyleItem[zoneItem.StyleSelectedIndex].ColorBall_RGB[0].B));
+                        // an Off zone is drawn fully transparent instead.
+                        if (zoneItem.StyleSelectedIndex == (int)EnumStyle_Gamepad.Off)
+                            Class_Gamepad.List_Zone_Path[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
+                        else
+                            Class_Gamepad.List_Zone_Path[i].Fill = new SolidColorBrush(Color.FromArgb(102, zoneItem.List_StyleItem[zoneItem.StyleSelectedIndex].ColorBall_RGB[0].R,
+                            zoneItem.List_StyleItem[zoneItem.StyleSelectedIndex].ColorBall_RGB[0].G, zoneItem.List_StyleItem[zoneItem.StyleSelectedIndex].ColorBall_RGB[0].B));
                         Class_Gamepad.List_Zone_Path[i].Stroke = new SolidColorBrush((System.Windows.Media.Color)ColorConverter.ConvertFromString("#FFFFFFFF"));
                         Class_Gamepad.List_Zone_Path[i].StrokeThickness = 0;
                     }
@@ -1110,6 +1113,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                 // DeviceZone tells SetLedCustomizeData which zone the values are
                                 // for: 1 or 2.
                                 Multimedia.Device_Gamepad.ledSetting.DeviceZone = 2;
+                                SetLedCustomizeData();
                                 zoneItem = Class_Gamepad.List_Profile_Zone[currentIndex][0];
                                 if (zoneItem.StyleSelectedIndex != (int)EnumStyle_Gamepad.Off)
                                 {
@@ -1134,6 +1138,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                 if (Multimedia.Device_Gamepad.ledSetting.Customize_style > 4)
                                     Multimedia.Device_Gamepad.ledSetting.Customize_style = (int)Multimedia.Device_Gamepad.LED_STYLE.LED_OFF;
                                 Multimedia.Device_Gamepad.ledSetting.DeviceZone = 1;
+                                SetLedCustomizeData();
                             }
                             else
                             {
@@ -1333,10 +1338,14 @@ namespace UC_Mystic_Light.Animation_3rd
             // The combos and zone items are set from the styles the device reports for each zone.
             // Setting SelectedIndex here does not reach the device, because the change handler
             // ignores selections made from code.
+            // A profile index of 0 or less falls back to slot 0.
+            int currentIndex = MainData.main_window.CurrentProfileIndex - 1;
+            if (currentIndex < 0)
+                currentIndex = 0;
             ComboBox_Style_Zone2.SelectedIndex = Convert.ToInt32(Multimedia.Device_Gamepad.LED_Zone2_Style);
-            Class_Gamepad.List_Profile_Zone[MainData.main_window.CurrentProfileIndex - 1][1].StyleSelectedIndex = Multimedia.Device_Gamepad.LED_Zone2_Style;
+            Class_Gamepad.List_Profile_Zone[currentIndex][1].StyleSelectedIndex = Multimedia.Device_Gamepad.LED_Zone2_Style;
             ComboBox_Style_Zone1.SelectedIndex = Convert.ToInt32(Multimedia.Device_Gamepad.LED_Zone1_Style);
-            Class_Gamepad.List_Profile_Zone[MainData.main_window.CurrentProfileIndex - 1][0].StyleSelectedIndex = Multimedia.Device_Gamepad.LED_Zone1_Style;
+            Class_Gamepad.List_Profile_Zone[currentIndex][0].StyleSelectedIndex = Multimedia.Device_Gamepad.LED_Zone1_Style;
         }
 
         private void ComboBox_Style_ZoneArea_Changed(object sender, SelectionChangedEventArgs e)
