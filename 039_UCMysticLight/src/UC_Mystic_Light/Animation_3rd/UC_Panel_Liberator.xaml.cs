@@ -322,11 +322,9 @@ namespace UC_Mystic_Light.Animation_3rd
                                         List<Class_Liberator.ColorBall_RGB> listColorCycle = new List<Class_Liberator.ColorBall_RGB>();
                                         for (int k = 0; k < tmp_ColorCycleRGBSetting.Count; k++)
                                         {
-                                            // ColorCycle colours are read from the MainDeviceName
-                                            // section, while the other styles read from
-                                            // MainDeviceName_Num. Values saved under the numbered
-                                            // section are therefore not seen here.
-                                            string[] strColorCycle = AP.IniReadValue(MainDeviceName, "Zone" + (ii + 1).ToString() + "_ColorCycle_Cust_Color" + (k + 1).ToString(), tmp_ColorCycleRGBSetting[k].R.ToString() + "," + tmp_ColorCycleRGBSetting[k].G.ToString() + "," + tmp_ColorCycleRGBSetting[k].B.ToString() + "," + (tmp_ColorCycleRGBSetting[k].ToggleButton ? "True" : "False").ToString()).Split(',');
+                                            // ColorCycle colours are read from the
+                                            // MainDeviceName_Num section, like the other styles.
+                                            string[] strColorCycle = AP.IniReadValue(MainDeviceName_Num, "Zone" + (ii + 1).ToString() + "_ColorCycle_Cust_Color" + (k + 1).ToString(), tmp_ColorCycleRGBSetting[k].R.ToString() + "," + tmp_ColorCycleRGBSetting[k].G.ToString() + "," + tmp_ColorCycleRGBSetting[k].B.ToString() + "," + (tmp_ColorCycleRGBSetting[k].ToggleButton ? "True" : "False").ToString()).Split(',');
 
                                             Class_Liberator.ColorBall_RGB tmp_ColorBallRGB = new Class_Liberator.ColorBall_RGB();
                                             tmp_ColorBallRGB.R = Convert.ToByte(strColorCycle[0]);
@@ -536,14 +534,13 @@ namespace UC_Mystic_Light.Animation_3rd
                 MainData.List_PartItem[index].RGBValue[3] = Multimedia.Device_Liberator.ledSetting.ColorRGB[1].R;
                 MainData.List_PartItem[index].RGBValue[4] = Multimedia.Device_Liberator.ledSetting.ColorRGB[1].G;
                 MainData.List_PartItem[index].RGBValue[5] = Multimedia.Device_Liberator.ledSetting.ColorRGB[1].B;
-                // These copy from a ledSetting that was just created, so brightness, speed and
-                // RGBToggle hold that type's defaults, not the local values set above.
-                MainData.List_PartItem[index].Brightness[1] = Multimedia.Device_Liberator.ledSetting.brightness;
-                MainData.List_PartItem[index].Speed[1] = Multimedia.Device_Liberator.ledSetting.speed;
-                MainData.List_PartItem[index].RGBMode = Multimedia.Device_Liberator.ledSetting.RGBToggle;
+                // These copy the factory values set in the locals above.
+                MainData.List_PartItem[index].Brightness[1] = brightness;
+                MainData.List_PartItem[index].Speed[1] = lightspeed;
+                MainData.List_PartItem[index].RGBMode = RGBToggle;
                 // Only direction and colour 2 get their own registry values here. Everything else
                 // goes through the JSON preview at the end of the method.
-                MainData.SetRegKey("LED", "Liberator DIRECTION", Multimedia.Device_Liberator.ledSetting.direction.ToString(), RegistryValueKind.String);
+                MainData.SetRegKey("LED", "Liberator DIRECTION", direction.ToString(), RegistryValueKind.String);
 
                 MainData.SetRegKey("LED", "Liberator R2", MainData.List_PartItem[index].RGBValue[3].ToString(), RegistryValueKind.String);
                 MainData.SetRegKey("LED", "Liberator G2", MainData.List_PartItem[index].RGBValue[4].ToString(), RegistryValueKind.String);
@@ -641,7 +638,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                     if (index_RGB == 0)
                                     {
                                         checkbox.Background = new SolidColorBrush(Color.FromArgb(51, Red_B, Green_B, Blue_B));
-                                        checkbox.Style = TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall") as Style;
+                                        checkbox.Style = TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall_Disable") as Style;
                                     }
                                     else
                                     {
@@ -657,7 +654,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                     if (index_RGB == 0)
                                     {
                                         checkbox.Background = new SolidColorBrush(Color.FromArgb(255, Red_B, Green_B, Blue_B));
-                                        checkbox.Style = TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall_Disable") as Style;
+                                        checkbox.Style = TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall") as Style;
                                     }
                                     else
                                     {
@@ -1587,17 +1584,15 @@ namespace UC_Mystic_Light.Animation_3rd
 
                 foreach (RadioButton btn in wrapPanel_RadioButton.Children.OfType<RadioButton>())
                 {
-                    // index_style takes each button's Uid in turn. After the loop it always holds
-                    // the Uid of the last button in the panel (the Off button, Uid 0), not the
-                    // checked one, so any code that reads index_style afterwards sees that last
-                    // value.
-                    index_style = Convert.ToInt32(btn.Uid);
+                    // index_style takes the checked button's Uid, so after the loop it holds the
+                    // chosen style.
 
                     // Only the checked button does any work. WPF raises Checked once per newly
                     // checked button, so this loop finds that button by its IsChecked state rather
                     // than by sender.
                     if (btn.IsChecked == true)
                     {
+                        index_style = Convert.ToInt32(btn.Uid);
                         MainData.main_window.CurrentStyleIndex = index_style;
 
                         // Customize is detected by the sender's name, not its Uid. Renaming the
