@@ -1066,6 +1066,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         // The redraw runs while index_style still holds the checked button's Uid.
                         Advanced_Style_UI_Default();
+                        break;
                     }
                 }
             }
