@@ -113,10 +113,11 @@ namespace UC_Mystic_Light.Animation_3rd
             byte red = 255;
             byte green = 0;
             byte blue = 0;
-            // This index is offset by Monitor_DeviceNum from the first matching PartItem, and it
-            // is used unchecked below; if no item matches, FindIndex gives -1 and the sum can
-            // still land on an unrelated entry or go out of range.
-            int index = MainData.List_PartItem.FindIndex((PartItem x) => x.MainDevice == MainDeviceName) + Multimedia.Device_Monitor.Monitor_DeviceNum;
+            // This index is offset by Monitor_DeviceNum from the first matching PartItem; if no
+            // item matches, FindIndex gives -1 and nothing is set up.
+            int index = MainData.List_PartItem.FindIndex((PartItem x) => x.MainDevice == MainDeviceName);
+            if (index < 0) return;
+            index += Multimedia.Device_Monitor.Monitor_DeviceNum;
             int num = 2;
             int num2 = 5;
 
