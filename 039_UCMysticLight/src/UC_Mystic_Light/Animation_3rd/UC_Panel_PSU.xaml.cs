@@ -182,7 +182,8 @@ namespace UC_Mystic_Light.Animation_3rd
                 var g = MainData.List_PartItem[DeviceIndex].RGBValue[1];
                 var b = MainData.List_PartItem[DeviceIndex].RGBValue[2];
 
-                styleSelectIndex_Default = MainData.List_PartItem[DeviceIndex].StyleSelectIndex;
+                // gStyleIndex is this panel's style, set by Button_Style_Click before this call.
+                styleSelectIndex_Default = this.gStyleIndex;
                 rgbMode_Default = MainData.List_PartItem[DeviceIndex].RGBMode;
 
             }
@@ -202,8 +203,8 @@ namespace UC_Mystic_Light.Animation_3rd
             {
                 styleSettingsIndex = styleSettings.FindIndex(delegate (StyleSetting x)
                 {
-                    // styleSelectIndex_Default is 3 until a saved profile supplies
-                    // StyleSelectIndex. If the device lists fewer than four styles and no profile
+                    // styleSelectIndex_Default is 3 until a saved profile exists, and then it is
+                    // gStyleIndex. If the device lists fewer than four styles and no profile
                     // exists yet, this lookup throws, and the caller's catch swallows the
                     // exception.
                     return x.Style == MainData.List_PartItem[DeviceIndex].Style[styleSelectIndex_Default];
@@ -756,8 +757,8 @@ namespace UC_Mystic_Light.Animation_3rd
             MainData.SetRegKey("LED", "ML_DATA", json, Microsoft.Win32.RegistryValueKind.String);
 
             // The command names the effect and the device, for example "PreviewEffect_" followed
-            // by MainDeviceName. MainDeviceName is static, so the last panel constructed decides
-            // the suffix for every instance.
+            // by MainDeviceName. MainDeviceName belongs to each panel, so every instance uses its
+            // own device for the suffix.
             MainData.SetRegKey("LED", "ML_CMD", "PreviewEffect_" + MainDeviceName, Microsoft.Win32.RegistryValueKind.String);
             MainData.LogMessage.WriteErrLog("PreviewSetting: " + MainDeviceName);
         }
@@ -769,10 +770,9 @@ namespace UC_Mystic_Light.Animation_3rd
         }
 
         /// <summary>
-        /// This field is static, so every UC_Panel_PSU instance shares one device name, and the
-        /// last constructor call sets it.
+        /// Each UC_Panel_PSU instance keeps its own device name, set by its constructor.
         /// </summary>
-        public static string MainDeviceName = "DefaultName";
+        public string MainDeviceName = "DefaultName";
 
         public int gDirection;
         public int gStyleIndex = 1;
