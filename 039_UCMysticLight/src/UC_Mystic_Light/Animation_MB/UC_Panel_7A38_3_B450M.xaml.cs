@@ -96,7 +96,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // If the loading indicator is already visible, this panel neither starts it
                     // nor stops it later. That leaves control with whoever showed it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
