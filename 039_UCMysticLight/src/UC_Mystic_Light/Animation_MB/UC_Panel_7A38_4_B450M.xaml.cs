@@ -93,7 +93,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // If the indicator is already visible, this panel leaves starting and stopping
                     // it to whoever showed it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
