@@ -95,7 +95,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // An indicator that is already visible is left for its owner to stop. This
                     // panel only manages one that it started.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
