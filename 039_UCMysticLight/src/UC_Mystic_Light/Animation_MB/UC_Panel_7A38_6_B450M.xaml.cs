@@ -91,7 +91,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Remembers whether the loading overlay was already up, so this control only
                     // stops and hides an overlay it started itself.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke((Action)(() =>
