@@ -95,7 +95,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Records whether this task turned the loading overlay on, so it only turns
                     // off an overlay it started.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
