@@ -91,7 +91,7 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() =>
                 {
                     // Only the task that showed the loading overlay hides it again.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
