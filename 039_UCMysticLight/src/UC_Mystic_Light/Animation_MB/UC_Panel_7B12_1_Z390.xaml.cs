@@ -146,10 +146,10 @@ namespace UC_Mystic_Light.Animation_MB
                 // dispatcher.
                 Task.Factory.StartNew(() =>
                 {
-                    // This reads a dependency property of the main window off the UI thread. The
+                    // This reads a dependency property of the main window on the UI thread. The
                     // result decides whether this panel owns the loading overlay. If another
                     // caller already showed it, this panel neither starts nor stops it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(
@@ -315,10 +315,7 @@ namespace UC_Mystic_Light.Animation_MB
                     MainData.iCheckedCallBackIndex = 3;
                     CheckedCallback();
                     break;
-                // No radio button shown here is named "JCORSAIR_STRIP", so the JCORSAIR button
-                // falls to the default case. That case sets index 4 and does not invoke
-                // CheckedCallback.
-                case "JCORSAIR_STRIP":
+                case "JCORSAIR":
                     // Here the shared index moves only if it is 4 or lower. An index above 4,
                     // perhaps set by another panel, is left unchanged.
                     if (MainData.iCheckedCallBackIndex <= 4)
