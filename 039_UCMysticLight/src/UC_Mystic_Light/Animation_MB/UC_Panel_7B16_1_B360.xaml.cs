@@ -90,7 +90,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // This records whether the loading overlay was already showing. Only a call
                     // that turned it on turns it off again at the end, so an overlay started
                     // elsewhere is left alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke((Action)(() =>
