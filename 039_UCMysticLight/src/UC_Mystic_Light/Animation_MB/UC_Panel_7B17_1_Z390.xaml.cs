@@ -129,10 +129,10 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 Task.Factory.StartNew(() =>
                 {
-                    // The loading overlay state is read from a worker thread. It is shown and
+                    // The loading overlay state is read on the UI thread. It is shown and
                     // later hidden only if it was not already visible, so an overlay owned by
                     // another caller is left alone.
-                    var loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    var loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
