@@ -92,10 +92,10 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() =>
                 {
 
-                    // Visibility is read here off the UI thread. The overlay is only hidden at the
+                    // Visibility is read on the UI thread. The overlay is only hidden at the
                     // end if this panel was the one that showed it, so an overlay started by
                     // someone else is left running.
-                    Boolean bLoadingIsRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    Boolean bLoadingIsRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (bLoadingIsRun == false)
                     {
