@@ -77,7 +77,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Remembers whether another panel already showed the loading canvas, so only
                     // the panel that showed it hides it again.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
