@@ -69,7 +69,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // True when another panel's loading animation is already running, so this
                     // panel leaves it alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
