@@ -91,9 +91,9 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() =>
                 {
                     bool loadingisRun = false;
-                    // This check runs off the UI thread. If the shared loading overlay is already
+                    // This check runs on the UI thread. If the shared loading overlay is already
                     // visible, another caller owns it and this panel must not hide it later.
-                    if (!MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible))
+                    if (!System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)))
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
