@@ -88,9 +88,9 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() =>
                 {
                     bool loadingisRun = false;
-                    // This check runs off the UI thread. If the loading overlay is already
+                    // This check is marshalled to the UI thread. If the loading overlay is already
                     // visible, another caller owns it and this panel leaves it alone.
-                    if (!MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible))
+                    if (!System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)))
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
