@@ -73,13 +73,13 @@ namespace UC_Mystic_Light.Animation_MB
             }
             if (imageName != string.Empty)
             {
-                // The picture is fetched on a worker thread. Visibility is only read here; all UI
-                // changes are sent to the dispatcher.
+                // The picture is fetched on a worker thread. Visibility is read through the
+                // dispatcher; all UI changes are sent to the dispatcher.
                 Task.Factory.StartNew(new Action(() =>
                 {
                     // The loading overlay is hidden afterwards only if this panel was the one that
                     // showed it; an overlay that was already running is left alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility == System.Windows.Visibility.Visible;
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility == System.Windows.Visibility.Visible);
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
