@@ -123,7 +123,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Remembers whether a loading overlay was already running so this control only
                     // stops the one it started.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (loadingisRun == false)
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
