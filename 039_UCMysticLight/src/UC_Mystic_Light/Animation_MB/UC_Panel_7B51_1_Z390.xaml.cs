@@ -67,10 +67,10 @@ namespace UC_Mystic_Light.Animation_MB
                 // controls goes back through the dispatcher.
                 Task.Factory.StartNew(() =>
                 {
-                    // Reading Visibility here is a cross-thread read of a WPF element. The value
+                    // Visibility is read through the dispatcher on the UI thread. The value
                     // is kept so that only a loading overlay started by this panel is later
                     // stopped.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
