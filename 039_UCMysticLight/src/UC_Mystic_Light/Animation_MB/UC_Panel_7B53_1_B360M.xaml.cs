@@ -64,9 +64,9 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 Task.Factory.StartNew(() =>
                 {
-                    // The worker thread reads Visibility here. Remembering it means only an
-                    // overlay this panel started gets stopped below.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    // The worker thread reads Visibility through the dispatcher. Remembering it
+                    // means only an overlay this panel started gets stopped below.
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
