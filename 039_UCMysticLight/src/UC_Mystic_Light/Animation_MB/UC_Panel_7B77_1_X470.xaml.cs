@@ -69,7 +69,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // 檢查Loading是否被啟用
                     // case 1.非被啟用 (main中要求profile)
                     // case 2.已經啟用 (被tray或animation要求)
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility == Visibility.Visible;
+                    bool loadingisRun = System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility == Visibility.Visible);
                     // The loading overlay is shared with the main window. If something else
                     // already showed it, this task neither shows it again nor hides it later, so
                     // that other owner's spinner is left alone.
