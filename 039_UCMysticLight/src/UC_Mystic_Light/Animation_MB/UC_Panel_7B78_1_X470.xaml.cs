@@ -92,7 +92,7 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 Task.Factory.StartNew(() =>
                 {
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -534,7 +534,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Zone numbers run against the path numbers: area 0 is Path7 and area 6 is
                         // Path1. Area 7 is Path_extend. The same map is used in the switch further
