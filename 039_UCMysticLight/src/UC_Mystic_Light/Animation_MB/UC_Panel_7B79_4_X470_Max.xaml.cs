@@ -94,10 +94,10 @@ namespace UC_Mystic_Light.Animation_MB
                 // back through the dispatcher.
                 Task.Factory.StartNew(() =>
                 {
-                    // This reads a UI property from a worker thread. If the overlay was already
+                    // The UI property is read on the UI thread through the dispatcher. If the overlay was already
                     // visible, this task neither starts nor stops it, so another owner keeps
                     // control of it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
