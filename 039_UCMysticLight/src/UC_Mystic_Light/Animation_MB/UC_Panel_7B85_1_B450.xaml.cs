@@ -107,7 +107,7 @@ namespace UC_Mystic_Light.Animation_MB
 			{
 				new System.Threading.Tasks.Task(() => {
 
-					bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+					bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 					if (!loadingisRun)
 					{
 						Application.Current.Dispatcher.BeginInvoke(new Action(() => {
