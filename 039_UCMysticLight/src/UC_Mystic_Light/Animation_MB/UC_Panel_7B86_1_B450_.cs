@@ -114,7 +114,7 @@ namespace UC_Mystic_Light.Animation_MB
                 var imageTask = System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     // loading
-                    var loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    var loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     // Only the panel that started the loading indicator stops it later, so a panel
                     // created while another is loading leaves the indicator to that one.
                     if (!loadingisRun)
