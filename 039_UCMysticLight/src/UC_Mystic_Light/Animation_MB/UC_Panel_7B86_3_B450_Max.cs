@@ -106,7 +106,7 @@ namespace UC_Mystic_Light.Animation_MB
                 var imageTask = System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     // loading
-                    var loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    var loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     // Only the panel that showed the loading indicator stops it.
                     if (!loadingisRun)
                     {
