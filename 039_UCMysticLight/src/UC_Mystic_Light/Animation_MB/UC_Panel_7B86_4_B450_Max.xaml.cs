@@ -74,7 +74,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // If another panel already shows the loading overlay, this panel neither
                     // starts nor stops it, so the first owner ends it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         // 執行顯示Loading
