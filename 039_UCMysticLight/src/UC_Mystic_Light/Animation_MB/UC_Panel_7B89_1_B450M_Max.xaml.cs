@@ -95,7 +95,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Only the call that showed the loading overlay hides it again, so an overlay
                     // that some other caller started is left running.
-                    var loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    var loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)//如果目前Loading 沒有顯示，就要先顯示
                     {
                         Application.Current.Dispatcher.BeginInvoke((Action)(() =>
