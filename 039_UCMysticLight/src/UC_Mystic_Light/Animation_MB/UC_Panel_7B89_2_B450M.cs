@@ -99,7 +99,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Records whether the loading overlay was already up, so this panel only stops
                     // an overlay it started itself.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
