@@ -102,7 +102,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Captured before the overlay is shown, so the later stop runs only when this
                     // panel started it. Another panel's overlay is left alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -366,7 +366,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Records whether the overlay was already visible, so only an overlay started
                     // here gets stopped.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
