@@ -154,7 +154,7 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 // The loading overlay is shown and later hidden only when it was not already
                 // visible, so this panel never hides an overlay that another caller opened.
-                bool loadingisRun = (MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)) ? true : false;
+                bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                 if (!loadingisRun)
                 {
