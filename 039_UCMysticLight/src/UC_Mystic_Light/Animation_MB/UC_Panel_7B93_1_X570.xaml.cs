@@ -143,7 +143,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // If the loading overlay was already visible, this panel neither starts nor
                     // stops it, so the other code that showed it stays in control.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
