@@ -70,9 +70,9 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
-                    // Read from the worker thread. It records whether the loading overlay was
+                    // Read on the UI thread through the dispatcher. It records whether the loading overlay was
                     // already up, so only the panel that raised it takes it down again.
-                    var loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    var loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
