@@ -101,7 +101,7 @@ namespace UC_Mystic_Light.Animation_MB
                     bool loadingisRun = false;
                     // Records whether another caller already shows the loading canvas, so this
                     // panel only hides it if it showed it.
-                    if (MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible))
+                    if (Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)))
                         loadingisRun = true;
                     else
                     {
