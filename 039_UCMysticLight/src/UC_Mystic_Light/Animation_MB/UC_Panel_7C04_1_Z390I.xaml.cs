@@ -86,7 +86,7 @@ namespace UC_Mystic_Light.Animation_MB
                     bool loadingisRun = false;
                     // Remembers whether the loading canvas was already visible, so it is hidden
                     // only by the panel that showed it.
-                    if (MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible))
+                    if (Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)))
                         loadingisRun = true;
                     else
                     {
