@@ -93,7 +93,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // The overlay is started and stopped here only when it was not already
                     // visible. This keeps an overlay started by another caller from being hidden
                     // by this panel.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible) ? true : false;
+                    bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible)));
 
                     if (!loadingisRun)
                     {
