@@ -82,7 +82,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // The overlay is started and stopped here only when it was not already
                     // visible, so an overlay started by another caller is left alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible) ? true : false;
+                    bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible) ? true : false));
 
                     if (!loadingisRun)
                     {
