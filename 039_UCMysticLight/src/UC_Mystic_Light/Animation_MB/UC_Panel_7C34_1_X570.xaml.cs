@@ -141,7 +141,7 @@ namespace UC_Mystic_Light.Animation_MB
                     bool loadingisRun = false;
 
                     //設置Loading畫面
-                    loadingisRun = (MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)) ? true : false;
+                    loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => (MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)) ? true : false));
                     if (loadingisRun == false)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
