@@ -67,7 +67,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Records whether this panel started the shared loading overlay. Only then
                     // does it stop the overlay, so another owner's spinner is left running.
-                    bool flag2 = !MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool flag2 = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => !MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
                     if (flag2)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(delegate ()
@@ -103,7 +103,7 @@ namespace UC_Mystic_Light.Animation_MB
                     });
                     this.SaveName = imageName;
                     // A cached file is reused, so the picture is downloaded only once per install.
-                    // A partial or corrupt file is kept as it is.
+                    // A partial or corrupt file is removed when it fails to load below.
                     bool flag4 = !File.Exists(this.SavePath + this.SaveName);
                     if (flag4)
                     {
@@ -154,9 +154,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(this.SavePath + this.SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(this.SavePath + this.SaveName))
                         {
                             try
                             {
