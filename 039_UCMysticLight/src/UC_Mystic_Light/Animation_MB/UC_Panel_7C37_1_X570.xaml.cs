@@ -115,10 +115,11 @@ namespace UC_Mystic_Light.Animation_MB
                 // goes back through the Dispatcher.
                 Task.Factory.StartNew(() =>
                 {
-                    // This reads a UI element's property from a worker thread without the
-                    // Dispatcher. Only a loading overlay that this panel turned on itself is later
+                    // This reads a UI element's property through the Dispatcher. Only a loading
+                    // overlay that this panel turned on itself is later
                     // turned off by it, so an overlay started by another panel is left running.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() =>
+                        MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
 
                     if (loadingisRun == false)
                     {
