@@ -149,7 +149,7 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() =>
                 {
                     //取得Loading是否有出現
-                    Boolean loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    Boolean loadingisRun = (Boolean)Application.Current.Dispatcher.Invoke(new Func<Boolean>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
 
                     // This remembers whether the loading overlay was already showing, so that only
                     // an overlay started here is stopped and collapsed again at the end.
