@@ -50,7 +50,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // Remembers whether the loading indicator was already visible. This panel then
                     // hides it only if it was the one that showed it, so another loader's
                     // indicator stays up.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
 
                     if (!loadingisRun)
                     {
