@@ -96,7 +96,7 @@ namespace UC_Mystic_Light.Animation_MB {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     //顯示loading動畫
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible);
+                    bool loadingisRun = System.Windows.Application.Current.Dispatcher.Invoke<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible));
                     if (!loadingisRun)
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => {
