@@ -48,9 +48,9 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
-                    // This visibility is read on the worker thread. Only the call that turns the
+                    // This visibility is read through the dispatcher thread. Only the call that turns the
                     // loading overlay on will turn it off again at the end.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
