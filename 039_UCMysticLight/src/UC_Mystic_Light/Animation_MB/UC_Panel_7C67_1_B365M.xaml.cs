@@ -49,7 +49,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // The overlay state is captured before showing it, so that only the panel that
                     // turned the overlay on turns it off again and one already running is left
                     // alone.
-                    bool loadingisRun = (MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
