@@ -165,7 +165,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // If the loading overlay was already up, its owner hides it, so this task only
                     // stops an overlay it started itself.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible) ? true : false;
+                    bool loadingisRun = (bool)System.Windows.Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible) ? true : false));
 
                     if (!loadingisRun)
                     {
