@@ -84,7 +84,8 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = (bool)System.Windows.Application.Current.Dispatcher.Invoke(new Func<bool>(() =>
+                        MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
                     if (!loadingisRun)
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
@@ -248,10 +249,9 @@ namespace UC_Mystic_Light.Animation_MB
                     this.CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // JCORSAIR reports index 5 only while the shared index is 5 or below; a larger
-                    // value, which SetMouseEnterStyle and SetCheckedStyle treat as out of range,
-                    // is left untouched and no callback is raised.
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    // JCORSAIR reports index 5 unless the shared index is 6 to 8, which
+                    // SetCheckedStyle also shows on this button, so that index is kept.
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         this.CheckedCallback();
@@ -297,16 +297,16 @@ namespace UC_Mystic_Light.Animation_MB
             if (MainData.iLeaveCallBackIndex > 8)
                 return;
 
-            // Indexes 5 to 8 restore rectangle 4 and read radio button 4, while SetMouseEnterStyle
-            // sets rectangle 5 for the same indexes.
+            // Indexes 5 to 8 restore rectangle 5 and read radio button 5, matching
+            // SetMouseEnterStyle for the same indexes.
             if (MainData.iLeaveCallBackIndex >= 5)
             {
                 // IsChecked.Value would throw if the radio button were in the indeterminate (null)
                 // state. Plain radio buttons here are only set to true or false.
-                if (listRadio[4].IsChecked.Value)
-                    listRest[4].Opacity = 0.1;
+                if (listRadio[5].IsChecked.Value)
+                    listRest[5].Opacity = 0.1;
                 else
-                    listRest[4].Opacity = 0;
+                    listRest[5].Opacity = 0;
             }
             else
             {
@@ -330,7 +330,7 @@ namespace UC_Mystic_Light.Animation_MB
             // Setting IsChecked raises Checked on that radio button, which runs
             // UC_Panel_7C71_1_Z490_Checked and the host callback again.
             if (MainData.iCheckedCallBackIndex >= 5)
-                listRadio[4].IsChecked = true;
+                listRadio[5].IsChecked = true;
             else
                 listRadio[MainData.iCheckedCallBackIndex].IsChecked = true;
 
