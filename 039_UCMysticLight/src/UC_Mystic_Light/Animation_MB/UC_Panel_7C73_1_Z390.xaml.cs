@@ -63,10 +63,10 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() =>
             {
                 // Records whether the shared loading overlay was already up, so that this panel
-                // takes it down only if it was the one that raised it. This property is read from
-                // a worker thread.
-                bool loadingisRun =
-                MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                // takes it down only if it was the one that raised it. This property is read on
+                // the UI thread.
+                bool loadingisRun = Application.Current.Dispatcher.Invoke(new Func<bool>(() =>
+                MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
                 if (!loadingisRun)
                 {
                     Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
@@ -328,13 +328,13 @@ namespace UC_Mystic_Light.Animation_MB
                 return;
             if (MainData.iLeaveCallBackIndex >= 5)
             {
-                if (listRadio[4].IsChecked.Value)
+                if (listRadio[5].IsChecked.Value)
                 {
-                    listRest[4].Opacity = 0.1;
+                    listRest[5].Opacity = 0.1;
                 }
                 else
                 {
-                    listRest[4].Opacity = 0;
+                    listRest[5].Opacity = 0;
                 }
             }
             else
@@ -365,7 +365,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Setting IsChecked raises Checked, which calls CheckedCallback again with the
                     // index of that button.
-                    listRadio[4].IsChecked = true;
+                    listRadio[5].IsChecked = true;
                 }
                 else
                 {
