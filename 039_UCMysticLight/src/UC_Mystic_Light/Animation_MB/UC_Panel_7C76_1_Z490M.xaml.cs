@@ -126,9 +126,9 @@ namespace UC_Mystic_Light.Animation_MB
                 // the dispatcher.
                 Task.Factory.StartNew(() =>
                 {
-                    // This check runs on a worker thread. If another loader already showed the
+                    // This check is read through the UI dispatcher. If another loader already showed the
                     // overlay, this control leaves it alone and does not hide it either.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
