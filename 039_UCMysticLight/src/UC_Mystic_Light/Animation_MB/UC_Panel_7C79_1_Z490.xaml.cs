@@ -188,7 +188,7 @@ namespace UC_Mystic_Light.Animation_MB
                         // The overlay state is read here so that this control only starts and
                         // stops the loading overlay it showed itself. An overlay that was already
                         // running belongs to someone else and is left alone.
-                        bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible) ? true : false;
+                        bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible) ? true : false));
 
                         if (!loadingisRun)
                         {
