@@ -81,7 +81,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // loadingisRun records whether the overlay was already up. This panel only
                     // starts it when it was off, and only stops it in that same case, so it never
                     // hides an overlay someone else owns.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = (bool)System.Windows.Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
                     if (!loadingisRun)
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
