@@ -56,7 +56,7 @@ namespace UC_Mystic_Light.Animation_MB
 					// The loading state is read before this task touches it, so only the call that
 					// turned the overlay on turns it off again, and a load started elsewhere is
 					// not cut short.
-					bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible) ? true : false;
+					bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible) ? true : false));
 
 					if (!loadingisRun)
 					{
