@@ -113,7 +113,7 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() => {
                     // Only the call that raised the loading overlay lowers it again below, so an
                     // overlay already shown by someone else is left alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = (bool)Application.Current.Dispatcher.Invoke(new Func<bool>(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible)));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -350,7 +350,7 @@ namespace UC_Mystic_Light.Animation_MB
             }
         }
         /// <summary>
-        /// Indices above 8 are ignored. Indices 5 to 8 use the fifth rectangle and radio button. A
+        /// Indices above 8 are ignored. Indices 5 to 8 use the sixth rectangle and radio button. A
         /// checked zone keeps a faint 0.1 highlight; otherwise it is cleared.
         /// </summary>
         public void SetMouseLeaveStyle()
@@ -358,13 +358,13 @@ namespace UC_Mystic_Light.Animation_MB
             if (MainData.iLeaveCallBackIndex > 8) { return; }
             if (MainData.iLeaveCallBackIndex >= 5)
             {
-                if (listRadio[4].IsChecked.Value)
+                if (listRadio[5].IsChecked.Value)
                 {
-                    listRest[4].Opacity = 0.1;
+                    listRest[5].Opacity = 0.1;
                 }
                 else
                 {
-                    listRest[4].Opacity = 0.0;
+                    listRest[5].Opacity = 0.0;
                 }
             }
             else
@@ -381,7 +381,7 @@ namespace UC_Mystic_Light.Animation_MB
         }
 
         /// <summary>
-        /// Indices above 8 clear all selection. Indices 5 to 8 check the fifth radio button. Every
+        /// Indices above 8 clear all selection. Indices 5 to 8 check the sixth radio button. Every
         /// highlight rectangle is reset after the check.
         /// </summary>
         public void SetCheckedStyle()
@@ -394,7 +394,7 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 if (MainData.iCheckedCallBackIndex >= 5)
                 {
-                    listRadio[4].IsChecked = true;
+                    listRadio[5].IsChecked = true;
                 }
                 else
                 {
