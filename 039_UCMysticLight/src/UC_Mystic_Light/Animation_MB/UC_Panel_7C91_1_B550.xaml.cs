@@ -140,7 +140,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // Records whether the loading overlay was already showing. This control then
                     // hides only an overlay it opened itself, and leaves one owned by another
                     // caller alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         _ = Application.Current.Dispatcher.BeginInvoke(new Action(() =>
