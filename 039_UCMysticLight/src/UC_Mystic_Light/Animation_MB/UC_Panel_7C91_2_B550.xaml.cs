@@ -128,7 +128,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // The overlay is shown, and later hidden, only when it was not already
                     // visible, so an overlay started by another caller is left running.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() => {
