@@ -108,7 +108,7 @@ public partial class UC_Panel_7D03_1_Z590 : UserControl
 			{
 				// Records whether the loading overlay was already showing, so this control only
 				// hides an overlay it started itself.
-				bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+				bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 				if (!loadingisRun)
 				{
 					Application.Current.Dispatcher.BeginInvoke(new Action(delegate
