@@ -258,6 +258,8 @@ namespace UC_Mystic_Light.Animation_MB
       // three Array_Storyboard slots used below.
       if (In_Area > 2 && In_StyleIndex != 30)
         return;
+      if (In_StyleIndex >= ItemStylesName.Length)
+        return;
 
       byte OffLineEffect = 0xff;
       byte HardwareEffect = 0x7f;
