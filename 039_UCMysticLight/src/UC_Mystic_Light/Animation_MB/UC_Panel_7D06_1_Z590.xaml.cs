@@ -152,7 +152,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // If the loading overlay was already visible, someone else owns it. This call
                     // then neither shows nor hides it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);//若為 TRUE 代表已經執行中
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));//若為 TRUE 代表已經執行中
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
