@@ -149,7 +149,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Remembers whether the loading overlay was already showing, so this view only
                     // hides it again if it was the one that showed it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
@@ -284,6 +284,8 @@ namespace UC_Mystic_Light.Animation_MB
             // Only areas 0 to 2 have zone paths, so larger area indices return early unless the
             // style index is 30.
             if (In_Area > 2 && In_StyleIndex != 30)
+                return;
+            if (In_StyleIndex >= ItemStylesName.Length)
                 return;
             // L1 is drawn at half opacity (127) in the all-area static case; the other zones use
             // full opacity.
