@@ -99,7 +99,7 @@ namespace UC_Mystic_Light.Animation_MB
 					// This remembers whether some other caller already showed the overlay. If so,
 					// this control neither starts nor hides it, which keeps it from closing
 					// another caller's loading screen.
-					bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+					bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 					if (!loadingisRun)//如果loading畫面還沒有執行就要設定為顯示
 					{
 						Application.Current.Dispatcher.BeginInvoke(new Action(() => {
