@@ -155,7 +155,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Remembers whether the loading overlay was already up. That way only an
                     // overlay this control raised is closed again further down.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                         Application.Current.Dispatcher.BeginInvoke(new System.Action(() => {
                             MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible;
