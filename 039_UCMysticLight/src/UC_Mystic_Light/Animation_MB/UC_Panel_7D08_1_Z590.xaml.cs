@@ -124,7 +124,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // The loading spinner is shown, and later hidden, only if it was not already
                     // running. That way another task's spinner is not stopped from here.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (loadingisRun == false)
                     {
                         Application.Current.Dispatcher.BeginInvoke((Action)(() =>
@@ -279,8 +279,12 @@ namespace UC_Mystic_Light.Animation_MB
             // Area indices 0–2 map to path_for_Velnefen, path_for_Velnefen_JRGB_1 and
             // path_for_Velnefen_JRGB_2, and Array_Storyboard has exactly three slots. A larger area
             // is let through only when In_StyleIndex is 30. ItemStylesName has 30 entries (0–29),
-            // so index 30 is outside the table.
+            // so index 30 is outside the table and returns below.
             if (In_Area > 2 && In_StyleIndex != 30)
+            {
+                return;
+            }
+            if (In_StyleIndex >= ItemStylesName.Length)
             {
                 return;
             }
@@ -560,7 +564,7 @@ namespace UC_Mystic_Light.Animation_MB
                 else
                 {
                     // A negative In_Area in single-zone mode does nothing. Only 0–2 can reach here
-                    // because of the earlier check, unless the style index is 30.
+                    // because of the earlier checks.
                     if (In_Area > -1)
                     {
                         // Stopping this zone's storyboard frees its path so the Style below can
