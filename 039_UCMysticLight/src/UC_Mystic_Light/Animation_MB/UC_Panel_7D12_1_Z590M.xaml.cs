@@ -76,10 +76,10 @@ namespace UC_Mystic_Light.Animation_MB
                 Task.Factory.StartNew(() =>
                 {
                     bool loadingisRun = false;
-                    // Read off the dispatcher thread, so the result only decides whether this
+                    // Read on the dispatcher thread, so the result only decides whether this
                     // control owns the loading overlay; if it was already showing, someone else
                     // started it and this control must not stop it later.
-                    loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -269,7 +269,9 @@ namespace UC_Mystic_Light.Animation_MB
                                             "Animations_JCORSAIR_Visor",
                                             "Animations_RainbowFlashing",
                                             "Animations_RainbowDoubleflashing",
-                                            "Animations_Rainbow"};// 29
+                                            "Animations_Rainbow",// 29
+
+                                            "Animations_Weather"};// 30
 
         // 下載 string
         string DownloadUrl = string.Empty;
