@@ -142,7 +142,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // The panel only takes ownership of the loading overlay if it was hidden on
                     // entry. It is stopped again at the end only in that case, so a loader shown
                     // by someone else is left running.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() => 
