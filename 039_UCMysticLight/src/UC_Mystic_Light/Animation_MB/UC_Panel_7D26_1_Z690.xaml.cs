@@ -58,7 +58,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Records whether another caller already shows the loading overlay, so this
                     // panel only hides the overlay it showed itself.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (loadingisRun == false)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
