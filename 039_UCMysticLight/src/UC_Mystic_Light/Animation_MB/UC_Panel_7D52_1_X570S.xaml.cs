@@ -130,7 +130,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // The loading overlay is shown only if it was not already visible. The same
                     // flag decides whether it is hidden at the end, so an overlay started
                     // elsewhere is left running.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke((Action)(() =>
