@@ -143,7 +143,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // This records whether the loading overlay was already showing. The overlay is
                     // hidden at the end only if this control turned it on, so it never closes one
                     // started elsewhere.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -220,17 +220,18 @@ namespace UC_Mystic_Light.Animation_MB
                                 bitmapImage.EndInit();
                                 bg.Source = bitmapImage;
                                 // The board's own picture is shown, so the zone overlays are shown
-                                // with it. If loading throws, the overlays stay hidden and only
-                                // the log records it.
+                                // with it. If loading throws, the cached file is removed so it is
+                                // fetched again, and the built-in picture is shown instead.
                                 ShowAnimation();
                             }
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
 
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {
