@@ -50,7 +50,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Remember whether the loading overlay was already up, so this panel only
                     // hides it again when it was the one that showed it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
