@@ -61,7 +61,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // Records whether the loading indicator was already up. Only a call that
                     // showed it hides it again, so overlapping loads don't end each other's
                     // indicator.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
