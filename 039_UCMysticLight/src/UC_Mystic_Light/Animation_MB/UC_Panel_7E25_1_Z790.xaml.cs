@@ -37,7 +37,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Only the panel that finds the overlay hidden starts it, and only that panel
                     // stops it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         // 執行顯示Loading
