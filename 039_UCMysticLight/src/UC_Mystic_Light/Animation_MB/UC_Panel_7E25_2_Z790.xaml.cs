@@ -37,7 +37,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // Whoever finds the loading overlay hidden owns it, and only that panel hides
                     // it again below.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         // 執行顯示Loading
