@@ -48,10 +48,10 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
-                    // Reads a UI element from a worker thread. Its result decides whether this
+                    // Reads a UI element through the dispatcher. Its result decides whether this
                     // panel owns showing and later hiding the loading overlay, so an overlay that
                     // is already running is left alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
