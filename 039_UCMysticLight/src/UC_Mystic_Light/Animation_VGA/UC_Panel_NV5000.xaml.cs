@@ -261,7 +261,7 @@ public partial class UC_Panel_NV5000 : UserControl
             return;
         }
 
-        Direction = ProfileSettingData[MainData.main_window.CurrentStyleIndex].Direction;
+        Direction = ProfileSettingData[StyleIndex].Direction;
         // Each case adds exactly the colour swatches its effect uses, and the matching default
         // list in SetDefaultProfile has the same number of colours. For example, Wave uses three,
         // Breath two and Flashing one.
@@ -617,12 +617,12 @@ public partial class UC_Panel_NV5000 : UserControl
         gColorRGB = new List<ColorSetting>();
         // The colours are copied as fresh ColorSetting objects, so later edits to gColorRGB do not
         // change the entries in ProfileSettingData.
-        for (var i = 0; i < ProfileSettingData[MainData.main_window.CurrentStyleIndex].Color.Count; i++)
+        for (var i = 0; i < ProfileSettingData[StyleIndex].Color.Count; i++)
             gColorRGB.Add(new ColorSetting()
             {
-                ColorR = (byte)ProfileSettingData[MainData.main_window.CurrentStyleIndex].Color[i].ColorR,
-                ColorG = (byte)ProfileSettingData[MainData.main_window.CurrentStyleIndex].Color[i].ColorG,
-                ColorB = (byte)ProfileSettingData[MainData.main_window.CurrentStyleIndex].Color[i].ColorB
+                ColorR = (byte)ProfileSettingData[StyleIndex].Color[i].ColorR,
+                ColorG = (byte)ProfileSettingData[StyleIndex].Color[i].ColorG,
+                ColorB = (byte)ProfileSettingData[StyleIndex].Color[i].ColorB
             });
     }
 
