@@ -124,10 +124,12 @@ namespace UC_Mystic_Light
             UInt16 productID = 0;
             UInt16 versionNumber = 0;
 
-            // This blocks until the device opens, checking every 50 ms. If the device never
-            // appears, the call never returns.
+            // This blocks until the device opens, checking every 50 ms. If the device is not
+            // connected, the call returns an empty string.
             while (temp == IntPtr.Zero)
             {
+                if (!IsGH50Connected())
+                    return string.Empty;
                 temp = HID_Basic.openMyDevice(VID_GH50, PID_GH50, MI_GH50, COL_GH50, 1);
                 System.Threading.Thread.Sleep(50);
             }
