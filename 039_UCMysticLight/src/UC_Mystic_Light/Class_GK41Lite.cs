@@ -363,33 +363,34 @@ namespace UC_Mystic_Light
                     break;
                 case 3:
                     GetPages(2);
-                    CurrentR = Page_2[33];
-                    CurrentG = Page_2[34];
-                    CurrentB = Page_2[35];
-                    CurrentBrightness = Page_2[36];
-                    CurrentRGBColor = Page_2[37];
-                    CurrentDirection = Page_2[38];
-                    CurrentSpeed = Page_2[29];
+                    CurrentR = Page_2[61];
+                    CurrentG = Page_2[62];
+                    CurrentB = Page_2[63];
+                    CurrentBrightness = Page_2[64];
+                    CurrentSpeed = Page_2[57];
+                    GetPages(3);
+                    CurrentRGBColor = Page_3[5];
+                    CurrentDirection = Page_3[6];
                     break;
                 case 4:
-                    GetPages(2);
-                    CurrentR = Page_2[57];
-                    CurrentG = Page_2[58];
-                    CurrentB = Page_2[59];
-                    CurrentBrightness = Page_2[60];
-                    CurrentDirection = Page_2[62];
-                    CurrentFadeOutSpeed = Page_2[63];
-                    CurrentSpeed = Page_2[53];
+                    GetPages(3);
+                    CurrentR = Page_3[25];
+                    CurrentG = Page_3[26];
+                    CurrentB = Page_3[27];
+                    CurrentBrightness = Page_3[28];
+                    CurrentDirection = Page_3[30];
+                    CurrentFadeOutSpeed = Page_3[31];
+                    CurrentSpeed = Page_3[21];
                     break;
                 case 5:
                     GetPages(3);
-                    CurrentR = Page_3[21];
-                    CurrentG = Page_3[22];
-                    CurrentB = Page_3[23];
-                    CurrentBrightness = Page_3[24];
-                    CurrentDirection = Page_3[26];
-                    CurrentFadeOutSpeed = Page_3[27];
-                    CurrentSpeed = Page_3[17];
+                    CurrentR = Page_3[49];
+                    CurrentG = Page_3[50];
+                    CurrentB = Page_3[51];
+                    CurrentBrightness = Page_3[52];
+                    CurrentDirection = Page_3[54];
+                    CurrentFadeOutSpeed = Page_3[55];
+                    CurrentSpeed = Page_3[45];
                     break;
                 case 6:
                     GetPages(3);
@@ -404,39 +405,40 @@ namespace UC_Mystic_Light
                     CurrentSpeed = Page_4[13];
                     break;
                 case 8:
-                    GetPages(4);
-                    CurrentR = Page_4[45];
-                    CurrentG = Page_4[46];
-                    CurrentB = Page_4[47];
-                    CurrentBrightness = Page_4[48];
-                    CurrentDirection = Page_4[50];
-                    CurrentFadeOutSpeed = Page_4[51];
-                    CurrentSpeed = Page_4[41];
+                    GetPages(5);
+                    CurrentR = Page_5[13];
+                    CurrentG = Page_5[14];
+                    CurrentB = Page_5[15];
+                    CurrentBrightness = Page_5[16];
+                    CurrentDirection = Page_5[18];
+                    CurrentFadeOutSpeed = Page_5[19];
+                    CurrentSpeed = Page_5[9];
                     break;
                 case 9:
                     GetPages(5);
-                    CurrentR = Page_5[9];
-                    CurrentG = Page_5[10];
-                    CurrentB = Page_5[11];
-                    CurrentBrightness = Page_5[12];
-                    CurrentDirection = Page_5[14];
-                    CurrentFadeOutSpeed = Page_5[19];
-                    CurrentSpeed = Page_5[5];
+                    CurrentR = Page_5[37];
+                    CurrentG = Page_5[38];
+                    CurrentB = Page_5[39];
+                    CurrentBrightness = Page_5[40];
+                    CurrentDirection = Page_5[42];
+                    CurrentFadeOutSpeed = Page_5[47];
+                    CurrentSpeed = Page_5[33];
                     break;
                 case 10:
                     GetPages(5);
-                    CurrentR = Page_5[33];
-                    CurrentG = Page_5[34];
-                    CurrentB = Page_5[35];
-                    CurrentBrightness = Page_5[36];
-                    CurrentDirection = Page_5[42];
-                    CurrentSpeed = Page_5[29];
+                    CurrentR = Page_5[61];
+                    CurrentG = Page_5[62];
+                    CurrentB = Page_5[63];
+                    CurrentBrightness = Page_5[64];
+                    CurrentSpeed = Page_5[57];
+                    GetPages(6);
+                    CurrentDirection = Page_6[10];
                     break;
                 case 11:
-                    GetPages(5);
+                    GetPages(6);
                     // The Customize style keeps only brightness here. Its colour fields are fixed
                     // to pure red because per-key colours are read through GetCustomize.
-                    CurrentBrightness = Page_5[60];
+                    CurrentBrightness = Page_6[28];
                     CurrentR = 0xff;
                     CurrentG = 0x00;
                     CurrentB = 0x00;
@@ -924,51 +926,56 @@ namespace UC_Mystic_Light
         }
 
         /// <summary>
-        /// Reads brightness from page 5. It then copies 60 bytes from each of pages 6 to 12,
-        /// starting at byte 5, into Page_Customize positions 0 to 419. Finally it fills columns 2
+        /// Reads brightness from page 6. It then copies pages 6 to 13, in the layout SetCustomize
+        /// writes, into Page_Customize positions 0 to 419. Finally it fills columns 2
         /// to 4 (R, G, B) of the active layout table from the offset in column 1. An Error language
         /// fills no table.
         /// </summary>
         public void GetCustomize()
         {
-            GetPages(5);
-            CurrentBrightness = Page_5[60];
+            GetPages(6);
+            CurrentBrightness = Page_6[28];
 
             GetPages(6);
             uint tmpUS = 0;
-            for (int i = 0; i < 60; i++)
+            for (int i = 0; i < 32; i++)
             {
-                Page_Customize[i] = Page_6[i + 5];
+                Page_Customize[i] = Page_6[i + 33];
             }
             GetPages(7);
             for (int i = 0; i < 60; i++)
             {
-                Page_Customize[60 + i] = Page_7[i + 5];
+                Page_Customize[32 + i] = Page_7[i + 5];
             }
             GetPages(8);
             for (int i = 0; i < 60; i++)
             {
-                Page_Customize[120 + i] = Page_8[i + 5];
+                Page_Customize[92 + i] = Page_8[i + 5];
             }
             GetPages(9);
             for (int i = 0; i < 60; i++)
             {
-                Page_Customize[180 + i] = Page_9[i + 5];
+                Page_Customize[152 + i] = Page_9[i + 5];
             }
             GetPages(10);
             for (int i = 0; i < 60; i++)
             {
-                Page_Customize[240 + i] = Page_10[i + 5];
+                Page_Customize[212 + i] = Page_10[i + 5];
             }
             GetPages(11);
             for (int i = 0; i < 60; i++)
             {
-                Page_Customize[300 + i] = Page_11[i + 5];
+                Page_Customize[272 + i] = Page_11[i + 5];
             }
             GetPages(12);
             for (int i = 0; i < 60; i++)
             {
-                Page_Customize[360 + i] = Page_12[i + 5];
+                Page_Customize[332 + i] = Page_12[i + 5];
+            }
+            GetPages(13);
+            for (int i = 0; i < 28; i++)
+            {
+                Page_Customize[392 + i] = Page_13[i + 5];
             }
             tmpUS = 0;
 
