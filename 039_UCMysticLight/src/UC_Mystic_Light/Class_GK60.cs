@@ -416,7 +416,9 @@ namespace UC_Mystic_Light
 
             Disable();
 
-            if ((Data[5] == 0x46) && (Data[6] == 0x41)) return false;
+            if (((Customize_Page1[5] == 0x46) && (Customize_Page1[6] == 0x41)) ||
+                ((Customize_Page2[5] == 0x46) && (Customize_Page2[6] == 0x41)) ||
+                ((Customize_Page3[5] == 0x46) && (Customize_Page3[6] == 0x41))) return false;
 
             return true;
         }
