@@ -441,8 +441,9 @@ namespace UC_Mystic_Light
         {
             EnableRemoteControl();
 
-            // Unlike the bounded loops elsewhere, this loop has no retry limit. It repeats until
+            // Like the bounded loops elsewhere, this loop stops after 10 attempts. It repeats until
             // the reply echoes 0x51 0x90 and the Enable value.
+            int retry = 0;
             do
             {
                 Array.Clear(SetFeatureData, 0, 65);
@@ -457,7 +458,7 @@ namespace UC_Mystic_Light
                 HID_Basic.ReadDeviceInput_Overlapped(device, GetFeatureData, (ulong)GetFeatureData.Length);
                 Thread.Sleep(2);
             }
-            while (!((GetFeatureData[1] == 0x51) && (GetFeatureData[2] == 0x90) && (GetFeatureData[5] == Enable)));
+            while (++retry < 10 && !((GetFeatureData[1] == 0x51) && (GetFeatureData[2] == 0x90) && (GetFeatureData[5] == Enable)));
 
             Save();
             DisableRemoteControl();
