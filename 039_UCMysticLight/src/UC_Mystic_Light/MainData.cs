@@ -398,11 +398,10 @@ namespace UC_Mystic_Light
                 Buffer.BlockCopy(byteData, 0, sendData, CMD_UI_Send_List_PartItem.Length, byteData.Length);
                 byte[] receiveData = C_Client.SendData(DataCenter.ComponentID, sendData);
                 // The send is repeated whenever the first reply byte is 0, up to 10 more times,
-                // with no delay. An empty reply throws IndexOutOfRange inside the task, and the
-                // save command is then never sent.
+                // with no delay. After an empty reply the save command is sent at once.
                 for (int i = 0; i < 10; i++) // 20211201 Retry 10 times
                 {
-                    if (receiveData[0] == 0)
+                    if (receiveData.Length > 0 && receiveData[0] == 0)
                     {
                         receiveData = C_Client.SendData(DataCenter.ComponentID, sendData);
                     }
@@ -450,7 +449,7 @@ namespace UC_Mystic_Light
                 byte[] receiveData = C_Client.SendData(DataCenter.ComponentID, sendData);
                 for (int i = 0; i < 10; i++) // 20211201 Retry 10 times
                 {
-                    if (receiveData[0] == 0)
+                    if (receiveData.Length > 0 && receiveData[0] == 0)
                     {
                         receiveData = C_Client.SendData(DataCenter.ComponentID, sendData);
                     }
