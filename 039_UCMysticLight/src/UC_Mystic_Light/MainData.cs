@@ -376,6 +376,8 @@ namespace UC_Mystic_Light
         {
             return C_Registry.GetExternKeyIntValue(ExternalKeyPath, KeyName);
         }
+        private static readonly object lock_PartItem = new object();
+
         /// <summary>
         /// Runs on a worker thread and returns at once. It sends the whole part list as JSON
         /// (0102), then the save command (0203) carrying "1" for an initial save and "0" otherwise.
@@ -385,8 +387,12 @@ namespace UC_Mystic_Light
             Task.Factory.StartNew(() =>
             {
                 // UI -> FW
-                PartItemToStructPartItem();
-                byte[] byteData = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(DataCenter.List_Struct_PartItem));
+                byte[] byteData;
+                lock (lock_PartItem)
+                {
+                    PartItemToStructPartItem();
+                    byteData = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(DataCenter.List_Struct_PartItem));
+                }
                 if (byteData.Length == 0)
                 {
                     MainData.LogMessage.WriteErrLog("SetSubSyncStatus List_PartItem Count: " + MainData.List_PartItem.Count.ToString());
@@ -435,8 +441,12 @@ namespace UC_Mystic_Light
             Task.Factory.StartNew(() =>
             {
                 // UI -> FW
-                PartItemToStructPartItem();
-                byte[] byteData = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(DataCenter.List_Struct_PartItem));
+                byte[] byteData;
+                lock (lock_PartItem)
+                {
+                    PartItemToStructPartItem();
+                    byteData = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(DataCenter.List_Struct_PartItem));
+                }
                 if (byteData.Length == 0)
                 {
                     MainData.LogMessage.WriteErrLog("SetSubSyncStatus List_PartItem Count: " + MainData.List_PartItem.Count.ToString());
@@ -1109,7 +1119,10 @@ namespace UC_Mystic_Light
                 }
                 // The struct list is refreshed so that CheckAmbientLinkSupportDevice and later
                 // uploads see the loaded values.
-                PartItemToStructPartItem();
+                lock (lock_PartItem)
+                {
+                    PartItemToStructPartItem();
+                }
             }
             catch
             {
