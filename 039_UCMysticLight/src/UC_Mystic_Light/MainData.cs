@@ -498,12 +498,15 @@ namespace UC_Mystic_Light
                 tempData.StyleID = MainData.List_PartItem[i].StyleID.ToArray();
                 tempData.StyleText = MainData.List_PartItem[i].StyleText.ToArray();
                 tempData.StyleSelectIndex = MainData.List_PartItem[i].StyleSelectIndex;
-                // ExtendParameter1 is copied only when it holds a List<int>. LoadData can store a
-                // byte[] there for T02, which makes this cast throw, so the field is quietly left
-                // unset.
+                // ExtendParameter1 is copied when it holds a List<int> or the byte[] that LoadData
+                // stores for T02.
                 try
                 {
-                    if ((List<int>)MainData.List_PartItem[i].ExtendParameter1 != null)
+                    if (MainData.List_PartItem[i].ExtendParameter1 is byte[])
+                    {
+                        tempData.ExtendParameter1 = ((byte[])MainData.List_PartItem[i].ExtendParameter1).Select(b => (int)b).ToArray();
+                    }
+                    else if ((List<int>)MainData.List_PartItem[i].ExtendParameter1 != null)
                     {
                         tempData.ExtendParameter1 = ((List<int>)MainData.List_PartItem[i].ExtendParameter1).ToArray();
                     }
