@@ -650,9 +650,11 @@ namespace UC_Mystic_Light
                                 MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_2633" || MainData.List_PartItem[index].MainDevice == "VID_1462&PID_1603" ||
                                 MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_1607" || MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_1801" || MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_2654" || MainData.List_PartItem[index].MainDevice == Class_26Zone.DeviceID)
                             {
-                                // This moves one step only. The button after it is opened without
-                                // being checked again.
-                                index++;
+                                // This moves one step only, and only when a button follows.
+                                if (index + 1 < StackButtonArray.Length && StackButtonArray[index + 1] != null)
+                                {
+                                    index++;
+                                }
                             }
                         }
                         // The page is opened by raising the button's click handler directly with
@@ -674,7 +676,10 @@ namespace UC_Mystic_Light
                             MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_2633" || MainData.List_PartItem[index].MainDevice == "VID_1462&PID_1603" ||
                             MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_1607" || MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_1801" || MainData.List_PartItem[index].MainDevice == "VID_0DB0&PID_2654" || MainData.List_PartItem[index].MainDevice == Class_26Zone.DeviceID)
                         {
-                            index++;
+                            if (index + 1 < StackButtonArray.Length && StackButtonArray[index + 1] != null)
+                            {
+                                index++;
+                            }
                         }
                     }
                     stack_button_Click(StackButtonArray[index].stack_button, null);
