@@ -419,7 +419,7 @@ namespace UC_Mystic_Light
                                             if (!String.IsNullOrEmpty(registrationstyle) && registrationstyle == "Off")
                                             {
                                                 // Preset Standard.
-                                                MainData.List_PartItem[deviceIndex].StyleSelectIndex = 0;
+                                                MainData.List_PartItem[MainData.List_PartItem.Count - 1].StyleSelectIndex = 0;
                                             }
 
                                             break;
@@ -432,7 +432,7 @@ namespace UC_Mystic_Light
                                             if (!String.IsNullOrEmpty(registrationstyle) && registrationstyle == "Off")
                                             {
                                                 // Preset Static.
-                                                MainData.List_PartItem[deviceIndex].StyleSelectIndex = 0;
+                                                MainData.List_PartItem[MainData.List_PartItem.Count - 1].StyleSelectIndex = 0;
                                             }
 
                                             break;
