@@ -198,20 +198,22 @@ namespace UC_Mystic_Light
                         // Moves the whole group that contains part 0 into the chosen style's slot.
                         // The target is cleared, the found group is copied into it, and the source
                         // is emptied. The loop stops at the first match, so only one group moves.
-                        // If the source is the target itself, clearing it first empties both, and
-                        // nothing is copied.
+                        // If the source is the target itself, it is left as it is.
                         foreach (List<int> item in list_All)
                         {
                             for (int j = 0; j < item.Count; j++)
                             {
                                 if (item[j] == 0)
                                 {
-                                    list_All[Style_Index].Clear();
-                                    foreach (int item_part in item)
+                                    if (!ReferenceEquals(item, list_All[Style_Index]))
                                     {
-                                        list_All[Style_Index].Add(item_part);
+                                        list_All[Style_Index].Clear();
+                                        foreach (int item_part in item)
+                                        {
+                                            list_All[Style_Index].Add(item_part);
+                                        }
+                                        item.Clear();
                                     }
-                                    item.Clear();
                                     ContantPart_0 = true;
                                     break;
                                 }
@@ -393,14 +395,17 @@ namespace UC_Mystic_Light
                                             {
                                                 if (item[j] == ItemIndex)
                                                 {
-                                                    // 删除所有目标列表中的关联
-                                                    list_All[Style_Index].Clear();
-                                                    // 将发现的关联 copy 至目标列表中
-                                                    foreach (int item_part in item)
+                                                    if (!ReferenceEquals(item, list_All[Style_Index]))
                                                     {
-                                                        list_All[Style_Index].Add(item_part);
+                                                        // 删除所有目标列表中的关联
+                                                        list_All[Style_Index].Clear();
+                                                        // 将发现的关联 copy 至目标列表中
+                                                        foreach (int item_part in item)
+                                                        {
+                                                            list_All[Style_Index].Add(item_part);
+                                                        }
+                                                        item.Clear();
                                                     }
-                                                    item.Clear();
                                                     // 指示已经找到 item index
                                                     ContantPart_0 = true;
                                                     break;
