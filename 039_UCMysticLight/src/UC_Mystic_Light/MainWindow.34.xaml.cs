@@ -597,16 +597,17 @@ public partial class MainWindow : UserControl, IComponentConnector
 							// part 0 follows the knob's all-sync style.
 							if (item[j] == 0)
 							{
-								list_All[num2].Clear();
+								if (!ReferenceEquals(item, list_All[num2]))
 								{
+									list_All[num2].Clear();
 									foreach (int item2 in item)
 									{
 										list_All[num2].Add(item2);
 									}
 									item.Clear();
-									flag = true;
-									break;
 								}
+								flag = true;
+								break;
 							}
 						}
 						if (flag)

@@ -471,14 +471,17 @@ namespace UC_Mystic_Light
                                         {
                                             if (item[j] == 0)
                                             {
-                                                // 删除所有目标列表中的关联
-                                                list_All[Style_Index1].Clear();
-                                                // 将发现的关联 copy 至目标列表中
-                                                foreach (int item_part in item)
+                                                if (!ReferenceEquals(item, list_All[Style_Index1]))
                                                 {
-                                                    list_All[Style_Index1].Add(item_part);
+                                                    // 删除所有目标列表中的关联
+                                                    list_All[Style_Index1].Clear();
+                                                    // 将发现的关联 copy 至目标列表中
+                                                    foreach (int item_part in item)
+                                                    {
+                                                        list_All[Style_Index1].Add(item_part);
+                                                    }
+                                                    item.Clear();
                                                 }
-                                                item.Clear();
                                                 // 指示已经找到 item index
                                                 ContantPart_0 = true;
                                                 break;
