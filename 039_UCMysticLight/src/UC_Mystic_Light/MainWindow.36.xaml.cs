@@ -419,13 +419,13 @@ namespace UC_Mystic_Light
                             }
                             // Every IsSync flag is set back to true here, whatever device branch
                             // cleared one, so a flag is only false while its load is running.
-                            // IsSyncGm51 is not in this list.
                             this.IsSyncGm50 = true;
                             this.IsSyncGm11 = true;
                             this.IsSyncGm30 = true;
                             this.IsSyncGm31 = true;
                             this.IsSyncGm31W = true;
                             this.IsSyncGm41 = true;
+                            this.IsSyncGm51 = true;
                             this.IsSyncGm51W = true;
                             this.IsSyncGk50LP = true;
                             this.IsSyncGk50E = true;
