@@ -1917,8 +1917,9 @@ namespace UC_Mystic_Light
 							Thread.Sleep(10);
 
 						// The index taken from the combo box is checked against the list bounds
-						// before it is used. With no selection, SelectedIndex is -1.
-						if (MainData.List_PartItem.Count > dIndex)
+						// before it is used. With no selection, SelectedIndex is -1, and itemStr
+						// stays empty.
+						if ((dIndex >= 0) && (MainData.List_PartItem.Count > dIndex))
 							itemStr = MainData.List_PartItem[dIndex].ShowName;
 
 						// Only JRAINBOW, JARGB_V2 or EZ Conn devices take the JARGB palette
