@@ -470,9 +470,9 @@ namespace UC_Mystic_Light
 
                 Class_INI ProfileINI = new Class_INI("ProfileInfo.cfg");
 
-                // The name is stored under CurrentProfileIndex rather than iEditProfileIndex. An
-                // empty entry is saved empty, while the label shows the localized default name.
-                ProfileINI.IniWriteValue("Profile_" + CurrentProfileIndex, "ProfileName", Text_ProfileEdit.Text);
+                // The name is stored under the edited profile, iEditProfileIndex. An empty entry
+                // is saved empty, while the label shows the localized default name.
+                ProfileINI.IniWriteValue("Profile_" + iEditProfileIndex, "ProfileName", Text_ProfileEdit.Text);
                 if (Text_ProfileEdit.Text == "")
                 {
                     Text_ProfileEdit.Text = TryFindResource("StringLabelProfile" + iEditProfileIndex) as string;
