@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Threading;
 
 namespace UC_Mystic_Light
 {
@@ -768,15 +769,17 @@ namespace UC_Mystic_Light
                 bDone = true;
             });
 
-            // The calling thread blocks for up to 100 checks at 50 ms, about 5 seconds, until the
-            // task sets bDone.
+            // The calling thread waits for up to 100 checks at 50 ms, about 5 seconds, until the
+            // task sets bDone. Window messages are still processed meanwhile, so the loading
+            // animation keeps rendering and the queued Dispatcher action may run before this
+            // returns.
             for (int i = 0; i < 100; i++)
             {
                 if (bDone.Equals(true))
                 {
                     break;
                 }
-                Thread.Sleep(50);
+                WaitWithMessagePump(50);
             }
 
             // The result comes from the last value the task read. If the wait times out, that
@@ -786,6 +789,18 @@ namespace UC_Mystic_Light
                 return true;
             }
             return false;
+        }
+
+        private void WaitWithMessagePump(int milliseconds)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DispatcherTimer timer = new DispatcherTimer(TimeSpan.FromMilliseconds(milliseconds), DispatcherPriority.Background, (s, e) =>
+            {
+                ((DispatcherTimer)s).Stop();
+                frame.Continue = false;
+            }, this.Dispatcher);
+            timer.Start();
+            Dispatcher.PushFrame(frame);
         }
         #endregion
 
