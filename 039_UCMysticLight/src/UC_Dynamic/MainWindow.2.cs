@@ -281,8 +281,8 @@ namespace UC_Dynamic
 					{
 						// This device uses a different slot order, and a green value of 128 has
 						// its own slot. For example, (255,128,0) gives 1 and (255,255,255) gives
-						// 7. If red is below 255 and green and blue are not 255, the slot is left
-						// as it was.
+						// 7. If red is below 255 and green and blue are not 255, slot 0 is
+						// selected.
 						if (MainData.List_PartItem[CurrentPartIndex].RGBValue[0] == 255)
 						{
 							if (MainData.List_PartItem[CurrentPartIndex].RGBValue[1] == 255)
@@ -323,6 +323,10 @@ namespace UC_Dynamic
 						else if (MainData.List_PartItem[CurrentPartIndex].RGBValue[2] == 255)
 						{
 							ColorPalette2.GridViewSelectIndex = 5;
+						}
+						else
+						{
+							ColorPalette2.GridViewSelectIndex = 0;
 						}
 					}
 					else if (tempList.Count > 0 && tempList[0].MainDevice == "VID_0DB0&PID_0B41")

@@ -364,7 +364,7 @@ namespace UC_Mystic_Light
                             // red is 255. (255,255,255)→7, (255,255,x)→2, (255,128,x)→1,
                             // (255,x,255)→6, (255,x,x)→0, (x,255,255)→4, (x,255,x)→3, (x,x,255)→5.
                             // Green 128 is tested before blue, so (255,128,255)→1. With no channel
-                            // at 255 the previous selection is left unchanged.
+                            // at 255 cell 0 is selected.
                             if (MainData.List_PartItem[this.CurrentPartIndex].RGBValue[0] == 255)
                             {
                                 if (MainData.List_PartItem[this.CurrentPartIndex].RGBValue[1] == 255)
@@ -405,6 +405,10 @@ namespace UC_Mystic_Light
                             else if (MainData.List_PartItem[this.CurrentPartIndex].RGBValue[2] == 255)
                             {
                                 this.ColorPalette2.GridViewSelectIndex = 5;
+                            }
+                            else
+                            {
+                                this.ColorPalette2.GridViewSelectIndex = 0;
                             }
                         }
                         else if (this.tempList[0].MainDevice == "VID_0DB0&PID_0B41")

@@ -120,8 +120,7 @@ namespace UC_Mystic_Light
                         // This device uses a different grid order with one extra slot, so the
                         // indices are shifted against the branch above. A red channel of 255 with
                         // green of 128 picks index 1, which comes before the plain 255/255 case.
-                        // If red is not 255 and neither green nor blue is 255, no index is set and
-                        // the previous selection stays.
+                        // If red is not 255 and neither green nor blue is 255, index 0 is set.
                         if (MainData.List_PartItem[(CurrentPartIndex)].RGBValue[0] == 255)
                         {
                             if (MainData.List_PartItem[(CurrentPartIndex)].RGBValue[1] == 255)
@@ -162,6 +161,10 @@ namespace UC_Mystic_Light
                         else if (MainData.List_PartItem[(CurrentPartIndex)].RGBValue[2] == 255)
                         {
                             ColorPalette2.GridViewSelectIndex = 5; // Blue
+                        }
+                        else
+                        {
+                            ColorPalette2.GridViewSelectIndex = 0; // Red
                         }
                     }
                 }
