@@ -55,9 +55,10 @@ namespace UC_Mystic_Light
                             if (MainData.List_PartItem[list[i]].DeviceName.Count > 1)
                             {
                                 // A V0 part with more than one device name also switches off the
-                                // next DeviceName.Count entries after it. This relies on those
-                                // entries following it directly in List_PartItem.
-                                for (int j = 1; j <= MainData.List_PartItem[list[i]].DeviceName.Count; j++)
+                                // next DeviceName.Count - 1 entries after it, as the count includes
+                                // the part itself. This relies on those entries following it
+                                // directly in List_PartItem.
+                                for (int j = 1; j < MainData.List_PartItem[list[i]].DeviceName.Count; j++)
                                 {
                                     MainData.List_PartItem[list[i] + j].LEDEffect = false;
                                     List_SwitchIndex += MainData.List_PartItem[list[i] + j].Index.ToString() + ",";
