@@ -528,8 +528,9 @@ namespace UC_Mystic_Light
                     case "ComboBox_Style1":
                         CheckSupportSpeedBright(0, this.ComboBox_Style1.SelectedIndex);
                         CheckSupportMultiColors(0, this.ComboBox_Style1.SelectedIndex);
-                        // A new style resets both colours of the stage to red. The text changes
-                        // repaint the swatches, and Tag "S" marks them as solid again.
+                        // A new style resets both colours of the stage to red. Tag "S" marks the
+                        // swatches as solid again, and SetSlotSolidRed repaints them and enables
+                        // their boxes, even where the text did not change.
                         ListColorPathR[0].Text = "255";
                         ListColorPathG[0].Text = "0";
                         ListColorPathB[0].Text = "0";
@@ -541,6 +542,8 @@ namespace UC_Mystic_Light
                         ListColorPath[1].Stroke = Brushes.Transparent;
                         ListColorPath[0].Tag = "S";
                         ListColorPath[1].Tag = "S";
+                        SetSlotSolidRed(0);
+                        SetSlotSolidRed(1);
                         // If the selected swatch belongs to this stage, the selection is dropped
                         // so later wheel or bar moves do not recolour it.
                         if (iCurrentSelectPath.Equals(0) || iCurrentSelectPath.Equals(1))
@@ -561,6 +564,8 @@ namespace UC_Mystic_Light
                         ListColorPath[3].Stroke = Brushes.Transparent;
                         ListColorPath[2].Tag = "S";
                         ListColorPath[3].Tag = "S";
+                        SetSlotSolidRed(2);
+                        SetSlotSolidRed(3);
                         if (iCurrentSelectPath.Equals(2) || iCurrentSelectPath.Equals(3))
                         {
                             iCurrentSelectPath = -1;
@@ -579,6 +584,8 @@ namespace UC_Mystic_Light
                         ListColorPath[5].Stroke = Brushes.Transparent;
                         ListColorPath[4].Tag = "S";
                         ListColorPath[5].Tag = "S";
+                        SetSlotSolidRed(4);
+                        SetSlotSolidRed(5);
                         if (iCurrentSelectPath.Equals(4) || iCurrentSelectPath.Equals(5))
                         {
                             iCurrentSelectPath = -1;
@@ -588,6 +595,17 @@ namespace UC_Mystic_Light
                         break;
                 }
             }
+        }
+
+        private void SetSlotSolidRed(int i)
+        {
+            ListColorPath[i].Fill = new SolidColorBrush(Color.FromRgb(255, 0, 0));
+            ListColorPathR[i].IsEnabled = true;
+            ListColorPathG[i].IsEnabled = true;
+            ListColorPathB[i].IsEnabled = true;
+            ListColorBorderR[i].Background = TryFindResource("ML_Style_Color_Palette3_Border") as SolidColorBrush;
+            ListColorBorderG[i].Background = TryFindResource("ML_Style_Color_Palette3_Border") as SolidColorBrush;
+            ListColorBorderB[i].Background = TryFindResource("ML_Style_Color_Palette3_Border") as SolidColorBrush;
         }
         
         //左鍵點擊色盤
