@@ -407,9 +407,10 @@ namespace UC_Mystic_Light.Animation_3rd
                         case "RadioButton_MM": Class_GK41Lite.GK41LP_US_Number_Checked = 103; break;
 
                     }
+                    Class_GK41Lite.GK41LP_US_Number = Class_GK41Lite.GK41LP_US_Number_Checked;
 
-                    // A click toggles the key last entered by the mouse, whose index
-                    // GK41_MouseEnter stored. If any of its stored R, G, B (columns 2 to 4) is
+                    // A click toggles the key just clicked, whose index the switch above
+                    // stored. If any of its stored R, G, B (columns 2 to 4) is
                     // nonzero, the key is cleared to black with no outline. Otherwise it takes the
                     // palette's current color. Either way column 0 is set to 1.
                     if ((Class_GK41Lite.GK41LP_US[Class_GK41Lite.GK41LP_US_Number, 2]) != 0 || (Class_GK41Lite.GK41LP_US[Class_GK41Lite.GK41LP_US_Number, 3]) != 0 || (Class_GK41Lite.GK41LP_US[Class_GK41Lite.GK41LP_US_Number, 4]) != 0)

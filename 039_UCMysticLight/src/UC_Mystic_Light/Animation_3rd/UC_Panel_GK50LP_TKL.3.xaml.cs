@@ -552,6 +552,7 @@ namespace UC_Mystic_Light.Animation_3rd
                             break;
                         }
                 }
+                Class_GK50LP_TKL.GK50LP_TKL_US_Number = Class_GK50LP_TKL.GK50LP_TKL_US_Number_Checked;
 
                 // A key counts as off only when all three colour columns (2, 3, 4 as red, green,
                 // blue) are zero, so a click on an off key paints it and a click on any lit key

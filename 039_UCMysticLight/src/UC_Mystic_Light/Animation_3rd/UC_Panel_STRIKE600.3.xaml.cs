@@ -510,7 +510,8 @@ namespace UC_Mystic_Light.Animation_3rd {
                         break;
                     }
                 }
-                // The toggle reads and writes the row at STRIKE600_US_Number, not
+                Class_STRIKE600.STRIKE600_US_Number = Class_STRIKE600.STRIKE600_US_Number_Checked;
+                // The toggle reads and writes the row at STRIKE600_US_Number, which takes
                 // STRIKE600_US_Number_Checked. It touches only the US list and table, whatever
                 // layout is active. A row with any non-zero channel counts as on and is switched
                 // off; otherwise it is switched on.
