@@ -102,7 +102,7 @@ namespace UC_Mystic_Light.Animation_3rd
                         Class_GK41.GK41LP_JP_Number_Checked = 17;
                         break;
 
-                    case "RadioButton_JP_PagJPp":
+                    case "RadioButton_JP_PageUp":
                         Class_GK41.GK41LP_JP_Number_Checked = 18;
                         break;
 

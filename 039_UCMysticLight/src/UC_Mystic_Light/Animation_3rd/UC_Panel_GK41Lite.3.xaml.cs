@@ -87,7 +87,7 @@ namespace UC_Mystic_Light.Animation_3rd
 						break;
 					// The case string must equal the Path's Name in XAML exactly, spelling
 					// included, or this key never gets its index.
-					case "RadioButton_JP_PagJPp":
+					case "RadioButton_JP_PageUp":
 						Class_GK41Lite.GK41LP_JP_Number_Checked = 18;
 						break;
 					case "RadioButton_JP_Delete":

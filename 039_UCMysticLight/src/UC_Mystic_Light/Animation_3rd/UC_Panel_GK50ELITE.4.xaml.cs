@@ -89,7 +89,7 @@ namespace UC_Mystic_Light.Animation_3rd
           break;
         // This case matches the shape name exactly as spelled. It must stay equal to the Name set
         // on the shape, or this key falls through without updating the index.
-        case "RadioButton_JP_PagJPp":
+        case "RadioButton_JP_PageUp":
           Class_GK50ELITE.GK50LP_JP_Number_Checked = 18;
           break;
         case "RadioButton_JP_Delete":

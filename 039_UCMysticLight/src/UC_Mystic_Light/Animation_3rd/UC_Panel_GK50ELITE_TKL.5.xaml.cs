@@ -86,7 +86,7 @@ namespace UC_Mystic_Light.Animation_3rd
                 case "RadioButton_EU_K": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 61; break; }
                 case "RadioButton_EU_L": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 62; break; }
                 case "RadioButton_EU_SemicolonAndColon": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 63; break; }
-                case "RadioButton_EU_ApostropheAndDoubleQue": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 64; break; }
+                case "RadioButton_EU_ApostropheAndDoubleQuote": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 64; break; }
                 case "RadioButton_EU_Enter": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 65; break; }
                 case "RadioButton_EU_LeftShift": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 66; break; }
                 case "RadioButton_EU_Z": { Class_GK50ELITE_TKL.GK50LP_EU_Number = 67; break; }

@@ -119,7 +119,7 @@ namespace UC_Mystic_Light.Animation_3rd
 						}
 					// This case string must match the shape's x:Name character for character, so
 					// it can only be changed together with the markup.
-					case "RadioButton_JP_PagJPp":
+					case "RadioButton_JP_PageUp":
 						{
 							Class_GK50LP.GK50LP_JP_Number_Checked = 18;
 							break;

@@ -225,7 +225,7 @@ namespace UC_Mystic_Light.Animation_3rd
                 case "RadioButton_EU_SemicolonAndColon":
                     Class_GK50LP_TKL.GK50LP_TKL_EU_Number = 63;
                     break;
-                case "RadioButton_EU_ApostropheAndDoubleQue":
+                case "RadioButton_EU_ApostropheAndDoubleQuote":
                     Class_GK50LP_TKL.GK50LP_TKL_EU_Number = 64;
                     break;
                 case "RadioButton_EU_Enter":
