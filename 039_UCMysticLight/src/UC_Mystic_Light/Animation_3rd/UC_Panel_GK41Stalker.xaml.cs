@@ -256,7 +256,7 @@ namespace UC_Mystic_Light.Animation_3rd
             {
                 Class_GK41Lite.GK41_RadioButtonList_US[i].Opacity = 0.4;
                 Class_GK41Lite.GK41_RadioButtonList_US[i].StrokeThickness = 0;
-                Class_GK41Lite.GK41LP_EU[i, 5] = 0;
+                Class_GK41Lite.GK41LP_US[i, 5] = 0;
                 // The key's own stored color is applied first. The colored-key branch below then
                 // overrides it.
                 Class_GK41Lite.GK41_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromRgb(Convert.ToByte(Class_GK41Lite.GK41LP_US[i, 2]), Convert.ToByte(Class_GK41Lite.GK41LP_US[i, 3]), Convert.ToByte(Class_GK41Lite.GK41LP_US[i, 4])));
