@@ -230,16 +230,14 @@ namespace UC_Mystic_Light.Animation_3rd
                 MainData.List_PartItem[ListIndex].RGBValue[3] = Multimedia.Device_Liberator.ledSetting.ColorRGB[1].R;
                 MainData.List_PartItem[ListIndex].RGBValue[4] = Multimedia.Device_Liberator.ledSetting.ColorRGB[1].G;
                 MainData.List_PartItem[ListIndex].RGBValue[5] = Multimedia.Device_Liberator.ledSetting.ColorRGB[1].B;
-                // Brightness, speed and RGB mode are copied from the freshly created
-                // LedSettingData, so they carry that type's initial values. The local Speed,
-                // Brightness and RGBMode reach ledSetting only near the end of this method.
-                MainData.List_PartItem[ListIndex].Brightness[1] = Multimedia.Device_Liberator.ledSetting.brightness;
-                MainData.List_PartItem[ListIndex].Speed[1] = Multimedia.Device_Liberator.ledSetting.speed;
-                MainData.List_PartItem[ListIndex].RGBMode = Multimedia.Device_Liberator.ledSetting.RGBToggle;
+                // Brightness, speed and RGB mode are copied from the factory values set in the
+                // locals above.
+                MainData.List_PartItem[ListIndex].Brightness[1] = Brightness;
+                MainData.List_PartItem[ListIndex].Speed[1] = Speed;
+                MainData.List_PartItem[ListIndex].RGBMode = RGBMode;
 
-                // Like the lines above, DIRECTION is written from the new LedSettingData, not from
-                // the local Direction.
-                MainData.SetRegKey("LED", "Liberator DIRECTION", Multimedia.Device_Liberator.ledSetting.direction.ToString(), Microsoft.Win32.RegistryValueKind.String);
+                // Like the lines above, DIRECTION is written from the local Direction.
+                MainData.SetRegKey("LED", "Liberator DIRECTION", Direction.ToString(), Microsoft.Win32.RegistryValueKind.String);
                 MainData.SetRegKey("LED", "Liberator R2", MainData.List_PartItem[ListIndex].RGBValue[3].ToString(), Microsoft.Win32.RegistryValueKind.String);
                 MainData.SetRegKey("LED", "Liberator G2", MainData.List_PartItem[ListIndex].RGBValue[4].ToString(), Microsoft.Win32.RegistryValueKind.String);
                 MainData.SetRegKey("LED", "Liberator B2", MainData.List_PartItem[ListIndex].RGBValue[5].ToString(), Microsoft.Win32.RegistryValueKind.String);
