@@ -1051,9 +1051,9 @@ namespace UC_Mystic_Light.Animation_3rd
 
                 foreach (var item in Enumerable.OfType<RadioButton>(wrapPanel_RadioButton.Children))
                 {
-                    // index_style is reassigned for every button in the panel. Once the loop ends
-                    // it holds the Uid of the last button, "0" for Off, unless the checked
-                    // button's branch changed it through Load_Style_UI_Default.
+                    // index_style takes each button's Uid until the checked one is found; the loop
+                    // then stops, so it keeps the checked style, or the one that the checked
+                    // button's branch set through Load_Style_UI_Default.
                     index_style = Convert.ToInt32(item.Uid);
                     if (item.IsChecked == true)
                     {
@@ -1170,6 +1170,7 @@ namespace UC_Mystic_Light.Animation_3rd
                         {
                             Load_Style_UI_Default();
                         }
+                        break;
                     }
                 }
                 bLoadUI = false;

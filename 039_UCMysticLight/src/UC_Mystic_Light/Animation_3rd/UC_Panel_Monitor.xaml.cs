@@ -353,15 +353,14 @@ namespace UC_Mystic_Light.Animation_3rd
             {
                 foreach (RadioButton radioButton2 in wrapPanel_RadioButton.Children.OfType<RadioButton>())
                 {
-                    // index_style is overwritten for every button in the loop, not only the
-                    // checked one, so after the loop it holds the Uid of the last button in the
-                    // panel ("Off", 0); Style_UI_Default reads it while it still holds the checked
-                    // button's Uid.
+                    // index_style takes each button's Uid until the checked one is found; the loop
+                    // then stops, so it keeps the checked button's Uid for later redraws.
                     index_style = Convert.ToInt32(radioButton2.Uid);
                     if (radioButton2.IsChecked == true)
                     {
                         MainData.main_window.CurrentStyleIndex = index_style;
                         Style_UI_Default();
+                        break;
                     }
                 }
             }

@@ -684,8 +684,8 @@ namespace UC_Mystic_Light.Animation_3rd
                 foreach (RadioButton myRadioButton in wrapPanel_RadioButton.Children.OfType<RadioButton>())
                 {
                     // index_style is set before the IsChecked test because Load_Style_UI_Default
-                    // reads it. After the loop it holds the Uid of the last button (0), not the
-                    // checked style.
+                    // reads it. The loop stops at the checked button, so index_style keeps its
+                    // style.
                     index_style = Convert.ToInt32(myRadioButton.Uid);
 
                     if (myRadioButton.IsChecked == true)
@@ -694,6 +694,7 @@ namespace UC_Mystic_Light.Animation_3rd
                         // Load_Style_UI_Default may replace index_style with the stored style when
                         // this device already has a profile entry.
                         Load_Style_UI_Default();
+                        break;
                     }
                 }
 
