@@ -143,8 +143,11 @@ namespace UC_Mystic_Light.Animation_3rd
 
             // The entry used is the first item whose MainDevice matches, shifted by Device_Num -
             // 1. This relies on the items for each device number sitting one after another in
-            // List_PartItem; with Device_Num 2 it takes the item just after the first match.
-            ListIndex = MainData.List_PartItem.FindIndex(x => x.MainDevice == this.MainDeviceName) + Multimedia.Device_Liberator.Device_Num - 1;
+            // List_PartItem; with Device_Num 2 it takes the item just after the first match. If no
+            // item matches, nothing is set up.
+            ListIndex = MainData.List_PartItem.FindIndex(x => x.MainDevice == this.MainDeviceName);
+            if (ListIndex < 0) return;
+            ListIndex += Multimedia.Device_Liberator.Device_Num - 1;
 
             // Shows only the basic per-key settings area and hides the other parts of the main
             // window. Each later case turns back on just the grids its style uses.
