@@ -226,11 +226,8 @@ namespace UC_Mystic_Light.Animation_3rd
                 return;
             }
 
-            // Direction and, further down, gColorRGB are read through CurrentStyleIndex, not
-            // styleSettingsIndex. This is correct only while the stored StyleData order matches
-            // the device's Style list. SetDefaultProfile builds StyleData in that same order, so a
-            // mismatch in count or order gives the wrong entry or an out-of-range exception.
-            direction_Default = styleSettings[MainData.main_window.CurrentStyleIndex].Direction;
+            // Direction and, further down, gColorRGB are read from the entry found for this style.
+            direction_Default = styleSettings[styleSettingsIndex].Direction;
 
             switch (MainData.List_PartItem[DeviceIndex].Style[styleSelectIndex_Default])
             {
@@ -421,15 +418,15 @@ namespace UC_Mystic_Light.Animation_3rd
             this.gDirection = direction_Default;
 
             this.gColorRGB = new List<ColorSetting>();
-            // The colour count comes from the entry at CurrentStyleIndex. Each channel is cast to
+            // The colour count comes from the entry found for this style. Each channel is cast to
             // byte, so values above 255 wrap; for example 256 becomes 0.
-            for (int i=0;i< styleSettings[MainData.main_window.CurrentStyleIndex].Color.Count; i++)
+            for (int i=0;i< styleSettings[styleSettingsIndex].Color.Count; i++)
             {
                 this.gColorRGB.Add(new ColorSetting()
                 {
-                    ColorR = (byte)styleSettings[MainData.main_window.CurrentStyleIndex].Color[i].ColorR,
-                    ColorG = (byte)styleSettings[MainData.main_window.CurrentStyleIndex].Color[i].ColorG,
-                    ColorB = (byte)styleSettings[MainData.main_window.CurrentStyleIndex].Color[i].ColorB
+                    ColorR = (byte)styleSettings[styleSettingsIndex].Color[i].ColorR,
+                    ColorG = (byte)styleSettings[styleSettingsIndex].Color[i].ColorG,
+                    ColorB = (byte)styleSettings[styleSettingsIndex].Color[i].ColorB
                 });
             }
         }
