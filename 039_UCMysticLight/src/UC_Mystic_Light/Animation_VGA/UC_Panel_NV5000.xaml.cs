@@ -92,7 +92,7 @@ public partial class UC_Panel_NV5000 : UserControl
             try
             {
                 // The profile has to be loaded before Style_UI_Default reads the part's Speed,
-                // Brightness, StyleSelectIndex and RGBMode.
+                // Brightness and RGBMode.
                 MainData.main_window.profileFunction.LoadProfile(1);
 
                 Style_UI_Default();
@@ -223,7 +223,8 @@ public partial class UC_Panel_NV5000 : UserControl
             _ = MainData.List_PartItem[DeviceIndex].RGBValue[0];
             _ = MainData.List_PartItem[DeviceIndex].RGBValue[1];
             _ = MainData.List_PartItem[DeviceIndex].RGBValue[2];
-            index_style = MainData.List_PartItem[DeviceIndex].StyleSelectIndex;
+            // gStyleIndex is this panel's style, set by Button_Style_Click before this call.
+            index_style = gStyleIndex;
             RGBMode = MainData.List_PartItem[DeviceIndex].RGBMode;
         }
 
@@ -629,7 +630,7 @@ public partial class UC_Panel_NV5000 : UserControl
     /// <summary>
     /// Marks the clicked button as the only checked one and maps its style to an index in the
     /// part's Style list. It then rebuilds the controls and sends a preview. The order matters,
-    /// because Style_UI_Default reads CurrentStyleIndex and PreviewSetting reads the g* fields it
+    /// because Style_UI_Default reads gStyleIndex and PreviewSetting reads the g* fields it
     /// sets.
     /// </summary>
     private void Button_Style_Click(object sender, RoutedEventArgs e)
