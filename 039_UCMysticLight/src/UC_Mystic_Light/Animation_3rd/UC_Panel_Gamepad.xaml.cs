@@ -506,7 +506,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                     if (current_style_advanced == 0)
                                     {
                                         item1.Background = new SolidColorBrush(Color.FromArgb((byte)51, ColorR1, ColorG1, ColorB1));
-                                        item1.Style = this.TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall") as Style;
+                                        item1.Style = this.TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall_Disable") as Style;
                                     }
                                     else
                                     {
@@ -522,7 +522,7 @@ namespace UC_Mystic_Light.Animation_3rd
                                     if (current_style_advanced == 0)
                                     {
                                         item1.Background = new SolidColorBrush(Color.FromArgb((byte)255, ColorR1, ColorG1, ColorB1));
-                                        item1.Style = this.TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall_Disable") as Style;
+                                        item1.Style = this.TryFindResource("Style_CheckBox_PerKey_ColorSetting_ColorBall") as Style;
                                     }
                                     else
                                     {
