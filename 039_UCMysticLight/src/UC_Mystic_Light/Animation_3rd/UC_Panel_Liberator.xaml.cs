@@ -206,9 +206,9 @@ namespace UC_Mystic_Light.Animation_3rd
                         // Cust_Selected_Zone_Index, which defaults to "0". With no saved value,
                         // zone 1 is the selected zone.
                         tmp_ZoneItem.IsSelected = AP.IniReadValue(MainDeviceName_Num, "Cust_Selected_Zone_Index", "0") == ii.ToString();
-                        // StyleSelectedIndex indexes List_StyleItem below. A saved value at or
-                        // above the style count makes the fill lookup at the end of the zone loop
-                        // throw.
+                        // StyleSelectedIndex indexes List_StyleItem below. A saved value other than
+                        // Off at or above the style count makes the fill lookup at the end of the
+                        // zone loop throw.
                         tmp_ZoneItem.StyleSelectedIndex = Convert.ToInt32(AP.IniReadValue(MainDeviceName_Num, "Zone" + (ii + 1).ToString() + "_StyleSelectedIndex", "0"));
 
                         if (index > -1)
@@ -389,8 +389,12 @@ namespace UC_Mystic_Light.Animation_3rd
 
                         // The zone outline is painted with the first colour of the selected style,
                         // at alpha 102 of 255, which is about 40 % opacity. This needs at least
-                        // one colour in that style item.
-                        Class_Liberator.List_Zone_Path[ii].Fill = new SolidColorBrush(Color.FromArgb(102, tmp_ZoneItem.List_StyleItem[tmp_ZoneItem.StyleSelectedIndex].ColorBall_RGB[0].R,
+                        // one colour in that style item. Off has no style item and is drawn fully
+                        // transparent.
+                        if (tmp_ZoneItem.StyleSelectedIndex == (int)Class_Liberator.LED_Style.Off)
+                            Class_Liberator.List_Zone_Path[ii].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
+                        else
+                            Class_Liberator.List_Zone_Path[ii].Fill = new SolidColorBrush(Color.FromArgb(102, tmp_ZoneItem.List_StyleItem[tmp_ZoneItem.StyleSelectedIndex].ColorBall_RGB[0].R,
                                                        tmp_ZoneItem.List_StyleItem[tmp_ZoneItem.StyleSelectedIndex].ColorBall_RGB[0].G,
                                                        tmp_ZoneItem.List_StyleItem[tmp_ZoneItem.StyleSelectedIndex].ColorBall_RGB[0].B));
                         // StrokeThickness 0 hides the white stroke until something else sets a
