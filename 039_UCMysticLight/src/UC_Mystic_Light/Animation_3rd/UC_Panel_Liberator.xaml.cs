@@ -1835,10 +1835,13 @@ namespace UC_Mystic_Light.Animation_3rd
 
             // Setting SelectedIndex here raises SelectionChanged. That handler acts only while the
             // drop-down is open or the combo has focus, so this start-up selection sends nothing.
+            // A profile index of 0 or less falls back to slot 0.
+            int Customize_Count = MainData.main_window.CurrentProfileIndex - 1;
+            if (Customize_Count < 0) Customize_Count = 0;
             ComboBox_Style_Zone2.SelectedIndex = Multimedia.Device_Liberator.LED_Zone2_Style;
-            Class_Liberator.List_Profile_Zone[MainData.main_window.CurrentProfileIndex - 1][1].StyleSelectedIndex = Multimedia.Device_Liberator.LED_Zone2_Style;
+            Class_Liberator.List_Profile_Zone[Customize_Count][1].StyleSelectedIndex = Multimedia.Device_Liberator.LED_Zone2_Style;
             ComboBox_Style_Zone1.SelectedIndex = Multimedia.Device_Liberator.LED_Zone1_Style;
-            Class_Liberator.List_Profile_Zone[MainData.main_window.CurrentProfileIndex - 1][0].StyleSelectedIndex = Multimedia.Device_Liberator.LED_Zone1_Style;
+            Class_Liberator.List_Profile_Zone[Customize_Count][0].StyleSelectedIndex = Multimedia.Device_Liberator.LED_Zone1_Style;
         }
 
         private void ComboBox_Style_ZoneArea_Changed(object sender, SelectionChangedEventArgs e)
