@@ -87,7 +87,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // The loading overlay is shown and later hidden only when it was not already
                     // visible, so this panel never hides an overlay something else started.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (loadingisRun == false)
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(

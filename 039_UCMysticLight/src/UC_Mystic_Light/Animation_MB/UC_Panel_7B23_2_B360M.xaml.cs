@@ -68,7 +68,7 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 Task.Factory.StartNew(() =>
                 {
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {

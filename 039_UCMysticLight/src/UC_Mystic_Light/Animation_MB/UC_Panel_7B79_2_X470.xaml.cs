@@ -89,7 +89,7 @@ namespace UC_Mystic_Light.Animation_MB {
                 Task.Factory.StartNew(() => {
                     // If a loading indicator is already showing, this panel neither starts nor
                     // stops it.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun) {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() => {
                             MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible;
