@@ -411,9 +411,8 @@ namespace UC_Mystic_Light.Animation_MB
                 #endregion
 
                 #region Set Animation
-                // Of the names in ItemStylesName, neither "Animations_Lighting" nor
-                // "Animations_Rainbow" is present, so with the table as it stands this branch,
-                // like the "Animations_Default" one, is reached only if the table changes.
+                // Of the names in ItemStylesName only "Animations_Lighting" (8) takes this branch;
+                // "Animations_Rainbow" and "Animations_Default" are not in the table.
                 if (ItemStylesName[In_StyleIndex].Equals("Animations_Lighting") || ItemStylesName[In_StyleIndex].Equals("Animations_Rainbow"))
                 {
                     if (Animations) //只有在Animations為true時才需要使用下面的做法把全部的動畫清掉
@@ -459,7 +458,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 Array_Storyboard[i].Begin();
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {
