@@ -496,9 +496,12 @@ namespace UC_Mystic_Light.Animation_MB
                     this.Animation.Visibility = System.Windows.Visibility.Visible;
 
                     // Whole-effect storyboards are keyed by the bare style name and always stored
-                    // in slot 0, so the per-zone slots 1 and 2 may still hold earlier storyboards.
-                    if (Array_Storyboard[0] != null)
-                        Array_Storyboard[0].Stop();
+                    // in slot 0; the storyboards still in the slots are stopped first.
+                    for (int i = 0; i < Array_Storyboard.Length; i++)
+                    {
+                        if (Array_Storyboard[i] != null)
+                            Array_Storyboard[i].Stop();
+                    }
                     Array_Storyboard[0] = (Storyboard)this.TryFindResource(ItemStylesName[In_StyleIndex]);
                     if (Array_Storyboard[0] != null)
                         Array_Storyboard[0].Begin();
