@@ -37,7 +37,7 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 Task.Factory.StartNew(() =>
                 {
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible);
+                    bool loadingisRun = System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible));
                     if (!loadingisRun)
                     {
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => {

@@ -71,9 +71,9 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
-                    // Recorded off the UI thread so that the overlay is hidden only by the panel
+                    // Read on the UI thread so that the overlay is hidden only by the panel
                     // that showed it.
-                    var loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    var loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>

@@ -82,7 +82,7 @@ namespace UC_Mystic_Light.Animation_MB
                 // only shown and later hidden when it was not already visible, so this panel never
                 // hides an overlay another caller put up.
                 Task.Factory.StartNew(() => {
-                    Boolean loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    Boolean loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                         { Application.Current.Dispatcher.BeginInvoke(new Action(() => { MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible; MainData.main_window.story.Begin(); })); }
                     // The CN image server is chosen when the OS or display language has LCID 2052
