@@ -597,7 +597,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {

@@ -532,7 +532,7 @@ namespace UC_Mystic_Light.Animation_MB
                             { Array_Storyboard[i].Begin(); }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         switch (In_Area)
                         {
@@ -550,8 +550,8 @@ namespace UC_Mystic_Light.Animation_MB
                         }
 
                         // Here In_Area must be 0, 1 or 2, which the earlier check ensures unless
-                        // the style was remapped to 29. The Tag switch only stops the paths of
-                        // that area.
+                        // the style was remapped to 29 (a negative area skips this branch). The
+                        // Tag switch only stops the paths of that area.
                         Array_Storyboard[In_Area] = TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area.ToString()) as Storyboard;
                         if (Array_Storyboard[In_Area] != null)
                         { Array_Storyboard[In_Area].Begin(); }
