@@ -98,7 +98,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // This records whether the loading overlay was already showing, so this panel
                     // hides only an overlay it showed itself.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible);
+                    bool loadingisRun = System.Windows.Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(System.Windows.Visibility.Visible));
 
                     if (!loadingisRun)
                     {
