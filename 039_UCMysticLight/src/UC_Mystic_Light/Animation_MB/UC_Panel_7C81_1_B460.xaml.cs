@@ -79,7 +79,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // The loading overlay is started here only if it was not already showing. The
                     // same flag later decides whether to stop it, so an overlay started by someone
                     // else is not ended by this panel.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
