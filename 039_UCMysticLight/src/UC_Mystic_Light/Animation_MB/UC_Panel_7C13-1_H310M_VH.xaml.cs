@@ -80,7 +80,7 @@ namespace UC_Mystic_Light.Animation_MB
                     bool loadingisRun;
 
                     //if loading_animation is visibled won't effect it.
-                    loadingisRun = main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    loadingisRun = Application.Current.Dispatcher.Invoke(() => main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     if (!loadingisRun)
                     {
