@@ -555,7 +555,7 @@ namespace UC_Mystic_Light.Animation_MB
                                     }
                                 }
                             }
-                            else
+                            else if (In_Area > -1)
                             {
                                 // For a single zone, only that zone's Tag is set to "Stop" before
                                 // its own storyboard starts. Area 0 is Path2, area 1 is Path4 and

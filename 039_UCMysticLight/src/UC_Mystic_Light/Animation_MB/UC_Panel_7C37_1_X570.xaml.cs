@@ -487,7 +487,7 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                         }
                     }
-                    else
+                    else if (In_Area > -1)
                     {
                         // Area indexes do not map to path numbers in order. Area 0 is Path2, area
                         // 1 is Path1, and area 2 is Path3. The same mapping is used in the
@@ -505,9 +505,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 break;
                         }
 
-                        // In_Area is 0 to 2 here only when the caller passes a non-negative value.
-                        // A negative area index with In_AllArea false would throw on this array
-                        // access.
+                        // In_Area is 0 to 2 here; a negative area skips this branch.
                         Array_Storyboard[In_Area] = this.TryFindResource(ItemStylesName[In_StyleIndex] + "_" + In_Area) as Storyboard;
 
                         if (Array_Storyboard[In_Area] != null)
