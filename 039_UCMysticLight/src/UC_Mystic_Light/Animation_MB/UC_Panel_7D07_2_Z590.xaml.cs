@@ -138,7 +138,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // The spinner is only shown and later hidden by this control if it was not
                     // already running. This way it does not stop a loading sequence started
                     // elsewhere.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (loadingisRun == false)
                         Application.Current.Dispatcher.BeginInvoke(new Action(()=> { MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible; MainData.main_window.story.Begin(); }));
 
@@ -264,7 +264,7 @@ namespace UC_Mystic_Light.Animation_MB
                 return;
 
             //表示這個機種不支援All，而且選到了不是audio的部分
-            if (In_Area > 2 && In_StyleIndex != 30)
+            if ((In_Area > 2 && In_StyleIndex != 30) || In_StyleIndex >= ItemStylesName.Length)
             {
                 return;
             }
