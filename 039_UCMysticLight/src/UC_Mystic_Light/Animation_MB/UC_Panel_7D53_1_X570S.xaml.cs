@@ -106,7 +106,7 @@ namespace UC_Mystic_Light.Animation_MB
                     // The shared loading overlay is shown and later hidden only when this panel
                     // was the one that turned it on, so an overlay that was already running is
                     // left alone.
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!loadingisRun)
                     { Application.Current.Dispatcher.BeginInvoke(new Action(() => { MainData.main_window.Canvas_Loading.Visibility = Visibility.Visible; MainData.main_window.story.Begin(); }), null); }
 
