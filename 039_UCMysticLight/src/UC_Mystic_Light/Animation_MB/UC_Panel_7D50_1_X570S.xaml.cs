@@ -125,7 +125,7 @@ namespace UC_Mystic_Light.Animation_MB
                 // Every control change is marshalled back through the Dispatcher.
                 Task.Factory.StartNew(() =>
                 {
-                    bool loadingisRun = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool loadingisRun = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
 
                     // Only the call that switched the loading overlay on switches it off later, so
                     // an overlay already shown by another caller is left running.

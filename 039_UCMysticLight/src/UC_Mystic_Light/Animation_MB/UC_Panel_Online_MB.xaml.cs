@@ -58,7 +58,7 @@ namespace UC_Mystic_Light.Animation_MB
                 {
                     // If the loading overlay is already showing, someone else owns it, so this
                     // code neither starts nor stops it.
-                    bool _bIsLoadingRuning = MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible);
+                    bool _bIsLoadingRuning = Application.Current.Dispatcher.Invoke(() => MainData.main_window.Canvas_Loading.Visibility.Equals(Visibility.Visible));
                     if (!_bIsLoadingRuning)
                     {
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
