@@ -300,7 +300,7 @@ namespace UC_Mystic_Light.Animation_MB
             }
             // Only zones 0 to 2 have shapes on this board, so any higher zone index is ignored
             // unless the style index is 30.
-            if (In_Area > 2 && In_StyleIndex != 30)//外圍mb
+            if ((In_Area > 2 && In_StyleIndex != 30) || In_StyleIndex >= this.ItemStylesName.Length)//外圍mb
                 return;
 
             byte AlphaControl = 255;//RGB效果 用來控制透明度

@@ -254,8 +254,8 @@ namespace UC_Mystic_Light.Animation_MB
 				return;
             }
 			// Only areas 0 to 3 are accepted, except with style index 0x1E. That index is past the
-			// last entry of ItemStylesName, so it would fail when the array is read further down.
-			if (In_Area > 0x03 && In_StyleIndex != 0x1E)
+			// last entry of ItemStylesName, so it returns here as well.
+			if ((In_Area > 0x03 && In_StyleIndex != 0x1E) || In_StyleIndex >= this.ItemStylesName.Length)
 			{
 				return;
 			}

@@ -299,9 +299,8 @@ namespace UC_Mystic_Light.Animation_MB
             }
             // Only zones 0, 1 and 2 exist (one storyboard slot each in Array_Storyboard), so a
             // higher area is dropped unless the style index is 30. Index 30 is one past the last
-            // entry of ItemStylesName (30 entries, 0..29), so the lookup below would throw for it;
-            // callers must keep In_StyleIndex within 0..29.
-            if (In_Area > 2 && In_StyleIndex != 30)
+            // entry of ItemStylesName (30 entries, 0..29), so it returns here as well.
+            if ((In_Area > 2 && In_StyleIndex != 30) || In_StyleIndex >= ItemStylesName.Length)
             {
                 return;
             }
