@@ -287,10 +287,10 @@ namespace UC_Mystic_Light.Animation_MB
                     MainData.iCheckedCallBackIndex = 4;
                     CheckedCallback();
                     break;
-                // The strip zone writes index 5 only when the current index is 5 or less. A value
-                // above 5 is left as it is, and in that case no callback fires.
+                // The strip zone writes index 5 unless the current index is 6 to 8. Such a value
+                // is left as it is, and in that case no callback fires.
                 case "JCORSAIR_STRIP":
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         CheckedCallback();

@@ -316,9 +316,9 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // Here the shared index moves only if it is 4 or lower. An index above 4,
+                    // Here the shared index moves unless it is 5 to 7. Such an index,
                     // perhaps set by another panel, is left unchanged.
-                    if (MainData.iCheckedCallBackIndex <= 4)
+                    if (MainData.iCheckedCallBackIndex <= 4 || MainData.iCheckedCallBackIndex > 7)
                     {
                         MainData.iCheckedCallBackIndex = 4;
                         CheckedCallback();

@@ -277,10 +277,10 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback.Invoke();
                     break;
                 case "JCORSAIR_STRIP":
-                    // JCORSAIR_STRIP sets index 8 only when the current index is 8 or less. A
-                    // higher index already set elsewhere is kept, and the callback is then not
+                    // JCORSAIR_STRIP sets index 8 unless the current index is 9 to 11. Such an
+                    // index already set elsewhere is kept, and the callback is then not
                     // invoked.
-                    if (MainData.iCheckedCallBackIndex <= 8)
+                    if (MainData.iCheckedCallBackIndex <= 8 || MainData.iCheckedCallBackIndex > 11)
                     {
                         MainData.iCheckedCallBackIndex = 8;
                         CheckedCallback.Invoke();

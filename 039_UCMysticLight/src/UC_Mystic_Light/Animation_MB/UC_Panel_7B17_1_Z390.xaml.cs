@@ -279,9 +279,9 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // Once the checked index is above 5 (set elsewhere), checking JCORSAIR leaves
-                    // it alone and raises no callback, so the larger index is kept.
-                    if (MainData.iCheckedCallBackIndex > 5)
+                    // Once the checked index is 6 to 8 (set elsewhere), checking JCORSAIR leaves
+                    // it alone and raises no callback, so that index is kept.
+                    if (MainData.iCheckedCallBackIndex > 5 && MainData.iCheckedCallBackIndex <= 8)
                         break;
                     MainData.iCheckedCallBackIndex = 5;
                     CheckedCallback();

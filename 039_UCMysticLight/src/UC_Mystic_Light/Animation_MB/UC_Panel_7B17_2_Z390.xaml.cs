@@ -276,10 +276,10 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback.Invoke();
                     break;
                 case "JCORSAIR":
-                    // An index above 4 is kept as it stands, so the shared JCORSAIR button can
+                    // An index of 5 to 7 is kept as it stands, so the shared JCORSAIR button can
                     // stand for the higher headers without being reset to 4 or raising the
                     // callback again.
-                    if (UC_Mystic_Light.MainData.iCheckedCallBackIndex > 4)
+                    if (UC_Mystic_Light.MainData.iCheckedCallBackIndex > 4 && UC_Mystic_Light.MainData.iCheckedCallBackIndex <= 7)
                         break;
                     UC_Mystic_Light.MainData.iCheckedCallBackIndex = 4; 
                     CheckedCallback.Invoke();

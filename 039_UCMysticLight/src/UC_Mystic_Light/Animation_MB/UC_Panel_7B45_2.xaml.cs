@@ -276,9 +276,9 @@ namespace UC_Mystic_Light.Animation_MB
                     MainData.iCheckedCallBackIndex = 5; CheckedCallback();
                     break;
                 case "JCORSAIR_STRIP":
-                    // JCORSAIR_STRIP only reports itself when the current index is 6 or below, so
-                    // a higher index set elsewhere is not overwritten.
-                    if (MainData.iCheckedCallBackIndex <= 6) //如果第二區也只有這個jcorsair才賦予index&執行callback
+                    // JCORSAIR_STRIP reports itself unless the current index is 7 to 9, so such
+                    // an index set elsewhere is not overwritten.
+                    if (MainData.iCheckedCallBackIndex <= 6 || MainData.iCheckedCallBackIndex > 9) //如果第二區也只有這個jcorsair才賦予index&執行callback
                     { MainData.iCheckedCallBackIndex = 6; CheckedCallback(); }
                     break;
                 default: MainData.iCheckedCallBackIndex = 6;

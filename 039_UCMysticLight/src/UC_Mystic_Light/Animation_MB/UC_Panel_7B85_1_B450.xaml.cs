@@ -265,7 +265,7 @@ namespace UC_Mystic_Light.Animation_MB
 					CheckedCallback();
 					break;
 				case "JCORSAIR_STRIP":
-					if (MainData.iCheckedCallBackIndex > 6)
+					if (MainData.iCheckedCallBackIndex > 6 && MainData.iCheckedCallBackIndex <= 9)
 					{
 						break;
 					}

@@ -324,9 +324,9 @@ namespace UC_Mystic_Light.Animation_MB
 					CheckedCallback();
 					break;
 				case "JCORSAIR_STRIP":
-					// Indices above 6 also land on this one strip radio. Checking it keeps such an
+					// Indices 7 to 9 also land on this one strip radio. Checking it keeps such an
 					// index and skips the callback, so the strip does not reset it to 6.
-					if (MainData.iCheckedCallBackIndex > 6)
+					if (MainData.iCheckedCallBackIndex > 6 && MainData.iCheckedCallBackIndex <= 9)
 						break;
 					MainData.iCheckedCallBackIndex = 6;
 					CheckedCallback();

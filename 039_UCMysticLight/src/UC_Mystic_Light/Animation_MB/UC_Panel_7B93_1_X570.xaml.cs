@@ -323,9 +323,9 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // An index already above 5 is kept and no callback fires. Otherwise JCORSAIR
+                    // An index of 6 to 8 is kept and no callback fires. Otherwise JCORSAIR
                     // sets index 5 and notifies the callback.
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         CheckedCallback();

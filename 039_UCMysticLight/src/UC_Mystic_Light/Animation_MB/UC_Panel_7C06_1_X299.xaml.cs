@@ -266,10 +266,10 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR_STRIP":
-                    // For JCORSAIR_STRIP, the index is set to 5 and the callback raised only while
-                    // the current index is 5 or lower. If an index above 5 is already set, it is
+                    // For JCORSAIR_STRIP, the index is set to 5 and the callback raised unless
+                    // the current index is 6 to 8. If such an index is already set, it is
                     // kept and the callback is not raised.
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         CheckedCallback();

@@ -322,9 +322,9 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback.Invoke();
                     break;
                 case "JCORSAIR":
-                    // An index already above 5 is left untouched and no callback fires. This keeps
-                    // a higher index set elsewhere from being replaced by this button.
-                    if (MainData.iCheckedCallBackIndex > 5)
+                    // An index of 6 to 8 is left untouched and no callback fires. This keeps
+                    // such an index set elsewhere from being replaced by this button.
+                    if (MainData.iCheckedCallBackIndex > 5 && MainData.iCheckedCallBackIndex <= 8)
                     {
                         break;
                     }

@@ -270,9 +270,9 @@ namespace UC_Mystic_Light.Animation_MB
                     break;
                 case "JCORSAIR":
                     {
-                        // Indices above 4 also map to the fifth zone. A JCORSAIR check leaves such
+                        // Indices 5 to 7 also map to the fifth zone. A JCORSAIR check leaves such
                         // an index as it is and does not call back again.
-                        if (MainData.iCheckedCallBackIndex > 4)
+                        if (MainData.iCheckedCallBackIndex > 4 && MainData.iCheckedCallBackIndex <= 7)
                             break;
 
                         MainData.iCheckedCallBackIndex = 4;

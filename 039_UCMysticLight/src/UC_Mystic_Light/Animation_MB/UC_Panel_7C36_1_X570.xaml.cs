@@ -253,9 +253,9 @@ namespace UC_Mystic_Light.Animation_MB
                     this.CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // JCORSAIR fires the callback only when the stored index is 5 or less. A
-                    // higher index left by another panel suppresses it.
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    // JCORSAIR fires the callback unless the stored index is 6 to 8, which
+                    // SetCheckedStyle also shows on this button.
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         this.CheckedCallback();

@@ -252,9 +252,9 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // JCORSAIR reports only when the current index is 4 or lower. A larger stored
-                    // index is left unchanged and the host is not called.
-                    if (MainData.iCheckedCallBackIndex <= 4)
+                    // JCORSAIR reports unless the current index is 5 to 7. Such a stored index
+                    // is left unchanged and the host is not called.
+                    if (MainData.iCheckedCallBackIndex <= 4 || MainData.iCheckedCallBackIndex > 7)
                     {
                         MainData.iCheckedCallBackIndex = 4;
                         CheckedCallback();

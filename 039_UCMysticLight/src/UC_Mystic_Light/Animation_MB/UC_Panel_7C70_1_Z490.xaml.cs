@@ -352,9 +352,9 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback.Invoke();
                     break;
                 case "JCORSAIR":
-                    // JCORSAIR only claims index 5 when the current index is 5 or lower. A higher
-                    // index (6 to 8) set elsewhere is kept, and no callback is made.
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    // JCORSAIR claims index 5 unless the current index is 6 to 8. That index,
+                    // set elsewhere, is kept, and no callback is made.
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         CheckedCallback.Invoke();

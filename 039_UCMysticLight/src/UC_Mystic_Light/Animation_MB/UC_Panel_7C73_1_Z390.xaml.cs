@@ -278,7 +278,7 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         CheckedCallback();

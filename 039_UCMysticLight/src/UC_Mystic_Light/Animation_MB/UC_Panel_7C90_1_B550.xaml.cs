@@ -311,8 +311,8 @@ namespace UC_Mystic_Light.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // JCORSAIR leaves any index above 5 in place and then fires no callback.
-                    if (MainData.iCheckedCallBackIndex > 5)
+                    // JCORSAIR leaves an index of 6 to 8 in place and then fires no callback.
+                    if (MainData.iCheckedCallBackIndex > 5 && MainData.iCheckedCallBackIndex <= 8)
                     {
                         break;
                     }
