@@ -173,8 +173,8 @@ namespace UC_Mystic_Light.Animation_MB
                         {
                             try
                             {
-                                // If decoding fails, the error is logged and ShowAnimation is
-                                // never reached, so LayoutRoot stays hidden.
+                                // If decoding fails, the error is logged and the cached file is
+                                // removed, so it is fetched again and the default picture is shown.
                                 BitmapImage bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad; /// load to memory not flock to file, release file
@@ -186,9 +186,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -167,8 +167,8 @@ namespace UC_Mystic_Light.Animation_MB
                         {
                             try
                             {
-                                // Load errors are logged, and ShowAnimation is skipped, so
-                                // LayoutRoot stays hidden.
+                                // Load errors are logged and the cached file is removed, so it is
+                                // fetched again and the default picture is shown.
                                 BitmapImage bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad; /// load to memory not flock to file, release file
@@ -180,9 +180,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -170,8 +170,8 @@ namespace UC_Mystic_Light.Animation_MB
                         {
                             try
                             {
-                                // If loading throws, the error is logged and ShowAnimation is not
-                                // reached, so the panel stays hidden.
+                                // If loading throws, the error is logged and the cached file is
+                                // removed, so it is fetched again and the default picture is shown.
                                 BitmapImage bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad; /// load to memory not flock to file, release file
@@ -183,9 +183,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -107,9 +107,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bitmap.EndInit();
                                 bg.Source = bitmap;
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -183,9 +183,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bg.Source = bi3;
                                 ShowAnimation();
                             }
-                            catch { }
+                            catch
+                            {
+                                try { System.IO.File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!System.IO.File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -156,9 +156,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bg.Source = bi;
                                 ShowAnimation();
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (File.Exists(SavePath + SaveName) == false)
                         {
                             try
                             {

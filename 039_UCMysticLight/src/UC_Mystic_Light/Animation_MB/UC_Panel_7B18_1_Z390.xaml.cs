@@ -153,9 +153,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 // call shows an animation.
                                 HiddenAnimation();
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

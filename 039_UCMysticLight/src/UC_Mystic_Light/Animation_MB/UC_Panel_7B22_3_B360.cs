@@ -139,9 +139,11 @@ namespace UC_Mystic_Light.Animation_MB
                                 ShowAnimation();
                             }
                             catch
-                            { }
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (File.Exists(SavePath + SaveName) == false)
                         {
                             try
                             {

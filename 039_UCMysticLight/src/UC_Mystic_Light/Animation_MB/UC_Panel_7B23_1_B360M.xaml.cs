@@ -139,9 +139,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 ShowAnimation();
 
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             //完全找不到，使用預設圖式
                             try

@@ -154,9 +154,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 this.bg.Source = bit;
                                 this.ShowAnimation();
                             }
-                            catch { }
+                            catch
+                            {
+                                try { System.IO.File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!System.IO.File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -153,9 +153,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 Path_extend_rainbow.Visibility = System.Windows.Visibility.Visible;
                                 Radio.Visibility = System.Windows.Visibility.Visible;
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -178,9 +178,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bg.Source = bmi;
                                 ShowAnimation();
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

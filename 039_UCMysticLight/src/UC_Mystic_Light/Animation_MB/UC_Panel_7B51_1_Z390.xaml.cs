@@ -125,14 +125,16 @@ namespace UC_Mystic_Light.Animation_MB
                                 uriSource.EndInit();
                                 bg.Source = uriSource;
                                 // The overlay paths are shown only when the board's own picture
-                                // loaded. If decoding throws, the empty catch leaves both the
-                                // image and the paths unchanged.
+                                // loaded. If decoding throws, the cached file is removed, so it is
+                                // fetched again, and the built-in image is shown.
                                 ShowAnimation();
                             }
                             catch
-                            { }
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -117,14 +117,17 @@ namespace UC_Mystic_Light.Animation_MB
                                 uriSource.UriSource = new Uri(System.IO.Path.Combine(SavePath, SaveName));
                                 uriSource.EndInit();
                                 bg.Source = uriSource;
-                                // Path1 is shown only when the board's picture loaded. Decode
-                                // errors are swallowed and leave the panel unchanged.
+                                // Path1 is shown only when the board's picture loaded. On a decode
+                                // error the cached file is removed, so it is fetched again, and the
+                                // default picture is shown.
                                 ShowAnimation();
                             }
                             catch
-                            { }
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

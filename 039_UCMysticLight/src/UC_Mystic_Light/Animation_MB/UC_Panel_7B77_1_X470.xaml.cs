@@ -178,13 +178,14 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                             catch (Exception ex)
                             {
-                                // A corrupt or unreadable file is only logged. LayoutRoot then
-                                // stays hidden, because ShowAnimation was never reached.
+                                // A corrupt or unreadable file is logged and removed, so it is
+                                // fetched again, and the default picture below is shown instead.
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { System.IO.File.Delete(SavePath + SaveName); } catch { }
                             }
 
                         }
-                        else//失敗則顯示預設圖片
+                        if (!System.IO.File.Exists(SavePath + SaveName))//失敗則顯示預設圖片
                         {
                             try
                             {

@@ -157,9 +157,10 @@ namespace UC_Mystic_Light.Animation_MB {
                             }
                             catch (Exception ex) {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else {
+                        if (!File.Exists(SavePath + SaveName)) {
                             try {
                                 BitmapImage Temp = new BitmapImage();
                                 Temp.BeginInit();

@@ -172,15 +172,17 @@ namespace UC_Mystic_Light.Animation_MB
 
                                 this.bg.Source = bmp;
                                 // The zones are shown only once the board's own picture has
-                                // loaded. A load error is logged and leaves the control hidden.
+                                // loaded. A load error is logged, the cached file is removed so it
+                                // is fetched again, and the built-in picture is shown.
                                 this.ShowAnimation();
                             }
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(this.SavePath + this.SaveName); } catch { }
                             }
                         }
-                        else  //如果圖片沒有下載回來的話，就給他下預設
+                        if (!File.Exists(this.SavePath + this.SaveName))  //如果圖片沒有下載回來的話，就給他下預設
                         {
                             try
                             {

@@ -216,9 +216,9 @@ namespace UC_Mystic_Light.Animation_MB
                             // board's picture.
                             ShowAnimation();
                         }
-                        catch { }
+                        catch { try { File.Delete(SavePath + SaveName); } catch { } }
                     }
-                    else
+                    if (!File.Exists(SavePath + SaveName))
                     {
                         try
                         {

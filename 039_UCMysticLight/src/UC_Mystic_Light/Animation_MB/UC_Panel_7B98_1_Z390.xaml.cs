@@ -103,9 +103,10 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                             catch
                             {
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

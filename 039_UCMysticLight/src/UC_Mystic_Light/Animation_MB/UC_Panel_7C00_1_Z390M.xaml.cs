@@ -122,9 +122,9 @@ namespace UC_Mystic_Light.Animation_MB
                                 bi3.EndInit();
                                 bg.Source = bi3;
                                 ShowAnimation();
-                            } catch { }
+                            } catch { try { System.IO.File.Delete(SavePath + SaveName); } catch { } }
                         }
-                        else
+                        if (!System.IO.File.Exists(SavePath + SaveName))
                         {
                             try {
                                 BitmapImage bi3 = new BitmapImage();

@@ -142,9 +142,9 @@ namespace UC_Mystic_Light.Animation_MB
                                 bg.Source = bi3;
                                 ShowAnimation();
                             }
-                            catch { }
+                            catch { try { File.Delete(SavePath + SaveName); } catch { } }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             // Built-in picture: the light area is hidden because its shape matches
                             // this board only.

@@ -102,8 +102,8 @@ namespace UC_Mystic_Light.Animation_MB
                             MainData.LogMessage.WriteErrLog("Download Image Fail: " + SavePath + SaveName);
                     }
                     // WPF elements must be changed on the UI thread, so the picture is loaded back
-                    // through the dispatcher. Any load error is swallowed and bg keeps its
-                    // previous source.
+                    // through the dispatcher. A load error removes the cached file, so it is
+                    // fetched again, and the built-in picture is shown.
                     Application.Current.Dispatcher.BeginInvoke(new Action(() => {   
                         if (File.Exists(SavePath + SaveName))
                         {
@@ -124,10 +124,10 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                             catch
                             {
-
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -166,9 +166,9 @@ namespace UC_Mystic_Light.Animation_MB
                                 ShowAnimation();
                             }
                             catch
-                            { }
+                            { try { File.Delete(SavePath + SaveName); } catch { } }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             //沒有下載到圖片
                             try

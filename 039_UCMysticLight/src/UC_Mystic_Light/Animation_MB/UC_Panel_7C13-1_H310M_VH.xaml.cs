@@ -135,9 +135,11 @@ namespace UC_Mystic_Light.Animation_MB
                                 ShowAnimation();
                             }
                             catch
-                            { }
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

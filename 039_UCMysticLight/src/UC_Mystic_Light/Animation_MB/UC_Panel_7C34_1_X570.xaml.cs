@@ -222,9 +222,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(this.SavePath + this.SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(this.SavePath + this.SaveName))
                         {
                             try
                             {

@@ -199,9 +199,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception e)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + e.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

@@ -111,9 +111,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bmi.EndInit();
                                 bg.Source = bmi;
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

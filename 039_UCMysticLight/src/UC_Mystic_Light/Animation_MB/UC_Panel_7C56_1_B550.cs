@@ -166,9 +166,10 @@ namespace UC_Mystic_Light.Animation_MB {
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { System.IO.File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!System.IO.File.Exists(SavePath + SaveName))
                         {
                             try
                             {

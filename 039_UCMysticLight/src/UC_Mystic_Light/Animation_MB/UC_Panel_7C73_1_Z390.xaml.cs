@@ -131,8 +131,8 @@ namespace UC_Mystic_Light.Animation_MB
                             BitmapImage bi3 = new BitmapImage();
                             bi3.BeginInit();
                             // OnLoad reads the whole file during EndInit, so the cached file is
-                            // not held open afterwards. A decode failure is caught and logged, and
-                            // in that case the panel stays hidden.
+                            // not held open afterwards. A decode failure is caught and logged, the
+                            // file is removed so it is fetched again, and the fallback is shown.
                             bi3.CacheOption = BitmapCacheOption.OnLoad;
                             bi3.UriSource = new Uri(System.IO.Path.Combine(SavePath, SaveName));
                             bi3.EndInit();
@@ -143,9 +143,10 @@ namespace UC_Mystic_Light.Animation_MB
                         catch (Exception ex)
                         {
                             MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                            try { File.Delete(SavePath + SaveName); } catch { }
                         }
                     }
-                    else
+                    if (!File.Exists(SavePath + SaveName))
                     {
                         // The built-in generic picture has no zone shapes that line up with it, so
                         // the overlays stay hidden.

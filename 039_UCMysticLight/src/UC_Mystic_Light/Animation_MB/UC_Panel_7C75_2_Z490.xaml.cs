@@ -129,9 +129,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { System.IO.File.Delete(this.SavePath + this.SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!System.IO.File.Exists(this.SavePath + this.SaveName))
                         {
                             try
                             {

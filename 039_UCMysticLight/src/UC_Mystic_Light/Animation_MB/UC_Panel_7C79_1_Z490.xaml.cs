@@ -256,15 +256,17 @@ namespace UC_Mystic_Light.Animation_MB
                                     bi.EndInit();
                                     bg.Source = bi;
                                     // The zones are shown only when the real board picture loaded.
-                                    // An exception here leaves the layout hidden.
+                                    // An exception here removes the file, so it is fetched
+                                    // again, and shows the fallback picture.
                                     ShowAnimation();
                                 }
                                 catch (Exception ex)
                                 {
                                     MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                    try { File.Delete(SavePath + SaveName); } catch { }
                                 }
                             }
-                            else
+                            if (!File.Exists(SavePath + SaveName))
                             {
                                 try
                                 {

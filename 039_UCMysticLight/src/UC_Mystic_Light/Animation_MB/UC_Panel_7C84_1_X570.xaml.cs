@@ -145,12 +145,13 @@ namespace UC_Mystic_Light.Animation_MB
 							catch (Exception ex)
 							{
 								MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+								try { File.Delete(SavePath + SaveName); } catch { }
 							}
 						}
-						else
+						if (!File.Exists(SavePath + SaveName))
 						{
-							// Download never produced a file: the built-in picture is shown
-							// without zone shapes or radio buttons.
+							// No file from the download, or a bad one removed above: the built-in
+							// picture is shown without zone shapes or radio buttons.
 							try
 							{
 								BitmapImage image = new BitmapImage();

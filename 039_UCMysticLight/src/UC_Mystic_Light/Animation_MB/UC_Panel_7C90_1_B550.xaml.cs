@@ -185,9 +185,10 @@ namespace UC_Mystic_Light.Animation_MB
                                    catch (Exception e)
                                    {
                                        MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + e.Message);
+                                       try { File.Delete(this.SavePath + this.SaveName); } catch { }
                                    }
                                }
-                               else
+                               if (!File.Exists(this.SavePath + this.SaveName))
                                {
                                    try
                                    {

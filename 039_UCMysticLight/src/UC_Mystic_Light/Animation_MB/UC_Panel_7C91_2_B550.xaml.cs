@@ -202,9 +202,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else//隐藏发光部分
+                        if (!File.Exists(SavePath + SaveName))//隐藏发光部分
                         {
                             try
                             {

@@ -181,9 +181,10 @@ public partial class UC_Panel_7D03_1_Z590 : UserControl
 						catch (Exception ex)
 						{
 							MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+							try { File.Delete(SavePath + SaveName); } catch { }
 						}
 					}
-					else
+					if (!File.Exists(SavePath + SaveName))
 					{
 						try
 						{

@@ -232,9 +232,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception e)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + e.Message);
+                                try { System.IO.File.Delete(this.SavePath + this.SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!System.IO.File.Exists(this.SavePath + this.SaveName))
                         {
                             try
                             {

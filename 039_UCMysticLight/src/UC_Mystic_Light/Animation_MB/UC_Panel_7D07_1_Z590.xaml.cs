@@ -179,9 +179,10 @@ namespace UC_Mystic_Light.Animation_MB
 							catch (Exception e)
 							{
 								MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + e.Message);
+								try { System.IO.File.Delete(SavePath + SaveName); } catch { }
 							}
 						}
-						else//如果檔案不存在執行原本的canvas資料
+						if (!System.IO.File.Exists(SavePath + SaveName))//如果檔案不存在執行原本的canvas資料
 						{
 							try
 							{

@@ -170,9 +170,10 @@ namespace UC_Mystic_Light.Animation_MB
                             catch (Exception ex)
                             {
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { System.IO.File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (!System.IO.File.Exists(SavePath + SaveName))
                         {
                             // 下載失敗且本機端沒有圖片檔，改顯示原始圖片檔
                             try

@@ -116,10 +116,10 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                             catch
                             {
-
+                                try { System.IO.File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (System.IO.File.Exists(SavePath + SaveName) == false)
                         {
                             try
                             {

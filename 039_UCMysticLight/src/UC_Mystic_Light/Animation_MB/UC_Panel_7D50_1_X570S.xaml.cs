@@ -210,12 +210,13 @@ namespace UC_Mystic_Light.Animation_MB
                             }
                             catch (Exception ex)
                             {
-                                // A corrupt or unreadable cached file is only logged. The overlays
-                                // then stay hidden because LayoutRoot is never shown.
+                                // A corrupt or unreadable cached file is logged and removed, so it
+                                // is fetched again, and the built-in picture is shown instead.
                                 MainData.LogMessage.WriteErrLog("Update Middle Image ex: " + ex.Message);
+                                try { File.Delete(SavePath + SaveName); } catch { }
                             }
                         }
-                        else
+                        if (File.Exists(SavePath + SaveName) == false)
                         {
                             try
                             {

@@ -118,9 +118,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bi3.EndInit();
                                 bg.Source = bi3;
                             }
-                            catch { }
+                            catch
+                            {
+                                try { System.IO.File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!System.IO.File.Exists(SavePath + SaveName))
                         {
                             // A missing file, for example after a failed download, falls back to
                             // the packaged default.

@@ -90,9 +90,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bi.EndInit();
                                 bg.Source = bi;
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {

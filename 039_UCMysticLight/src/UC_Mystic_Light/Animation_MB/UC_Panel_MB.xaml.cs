@@ -81,7 +81,7 @@ namespace UC_Mystic_Light.Animation_MB
                     SaveName = imageName;
 
                     // Acts as a local cache: an existing file is never downloaded again, so a
-                    // stale or corrupt file stays until it is deleted.
+                    // stale file stays until it is deleted. A corrupt one is deleted below.
                     if (!File.Exists(SavePath + SaveName))
                     {
                         if (CS_CommonAPI.C_Web.Download(DownloadUrl, SavePath, SaveName))
@@ -112,9 +112,12 @@ namespace UC_Mystic_Light.Animation_MB
                                 bmp.EndInit();
                                 bg.Source = bmp;
                             }
-                            catch { }
+                            catch
+                            {
+                                try { File.Delete(SavePath + SaveName); } catch { }
+                            }
                         }
-                        else
+                        if (!File.Exists(SavePath + SaveName))
                         {
                             try
                             {
