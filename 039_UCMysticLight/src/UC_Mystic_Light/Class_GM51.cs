@@ -349,8 +349,8 @@ namespace UC_Mystic_Light
         /// <summary>
         /// Fills the fields from the profile list without touching the device. Speed and brightness
         /// come from index 1 of the part item's arrays, and direction and fade-out come from the
-        /// shared Multimedia values. A colour-mode part is sent as RGB flag 8, and any other part
-        /// as 0.
+        /// shared Multimedia values. A colour-mode part is sent as RGB flag 8 for Reactive and 1
+        /// for the other styles, as SetColor does, and any other part as 0.
         /// </summary>
         public void GetProfileStyle(int PartItem, byte Style)
         {
@@ -366,7 +366,7 @@ namespace UC_Mystic_Light
             FadeOutSpeed = SwitchInttoFadeOut(Style, fadeoutselect);
             if (MainData.List_PartItem[PartItem].RGBMode == true)
             {
-                Color_RGB = 8;
+                Color_RGB = (byte)(Style == 6 ? 8 : 1);
             }
             else
             {

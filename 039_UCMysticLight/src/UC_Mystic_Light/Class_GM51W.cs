@@ -506,7 +506,7 @@ namespace UC_Mystic_Light
             Direction = (byte)Multimedia.GM51W_Direction;
             FadeOutSpeed = SwitchInttoFadeOut(Style, UI_index_out);
             if (MainData.List_PartItem[PartItem].RGBMode)
-                Color_RGB = 8;
+                Color_RGB = (byte)(Style == 6 ? 8 : 1);
             else
                 Color_RGB = 0;
             Brightness = SwitchInttoBright(Style, UI_index_Bright);

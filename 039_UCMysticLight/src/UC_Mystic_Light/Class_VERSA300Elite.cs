@@ -388,10 +388,10 @@ namespace UC_Mystic_Light {
             Speed = SwitchInttoSpeed(Style, speedIndex);
             Direction = (byte)Multimedia.VERSA300Elite_Direction;
             FadeOutSpeed = SwitchInttoFadeOut(Style, fadeOutIndex);
-            // The profile's RGB mode is stored as 8, which is the Reactive form of the flag. It is
-            // used for every style loaded from a profile.
+            // The profile's RGB mode is set as SetColor does: 8 for Reactive and 1 for the other
+            // styles.
             if (MainData.List_PartItem[PartItem].RGBMode) {
-                Color_RGB = 8;
+                Color_RGB = (byte)(Style == 6 ? 8 : 1);
             }
             else {
                 Color_RGB = 0;

@@ -595,7 +595,8 @@ namespace UC_Mystic_Light
         /// Builds the fields from the stored part item and the Multimedia fade-out and direction
         /// values without talking to the device. Style must be an LED_Effect code, because the
         /// SwitchInto... tables are keyed that way. Speed[1] and Brightness[1] are used as slider
-        /// levels. RGB mode maps to the flag 0x08.
+        /// levels. RGB mode maps to the flag 0x08 for Reactive and 0x01 for the other styles, as in
+        /// SetColor.
         /// </summary>
         public void GetProfileStyle(int PartItem, byte Style)
         {
@@ -608,7 +609,7 @@ namespace UC_Mystic_Light
             FadeOutSpeed = SwitchInttoFadeOut(Style, fadeout);
             if (MainData.List_PartItem[PartItem].RGBMode)
             {
-                Color_RGB = 0x08;
+                Color_RGB = (byte)(Style == 0x06 ? 0x08 : 0x01);
             }
             else
             {
