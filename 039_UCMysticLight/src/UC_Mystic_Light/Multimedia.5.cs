@@ -1194,9 +1194,9 @@ namespace UC_Mystic_Light
                         if (val != "")
                         {
                             string[] st_color = val.Split(',');
-                            // The stored value is 24 comma-separated bytes; a missing or
-                            // non-numeric entry becomes 0, so a short list such as "255,0" still
-                            // yields 24 bytes padded with zeros.
+                            // The stored value is 21 comma-separated bytes, seven R,G,B triples.
+                            // 24 entries are read; a missing or non-numeric entry becomes 0, so a
+                            // short list such as "255,0" still yields 24 bytes padded with zeros.
                             byte[] b_color = new byte[24];
                             for (int i = 0; i < 24; i++)
                             {
