@@ -695,12 +695,8 @@ namespace UC_Mystic_Light
                     // Both background files must exist whatever the direction is. If either is
                     // missing, the pass waits three seconds and is abandoned before Index is
                     // advanced, so the cycle stays on the same slot until the file is present.
-                    if (!System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\" + "M0-S0-V-R6.png"))
-                    {
-                        Thread.Sleep(3000);
-                        continue;
-                    }
-                    if (!System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\" + "M0-S0-V-R7.png"))
+                    if (!System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\" + "M0-S0-V-R6.png") ||
+                        !System.IO.File.Exists(BasePath + @"\LCD\HWMonitor\background\" + "M0-S0-V-R7.png"))
                     {
                         Thread.Sleep(3000);
                         continue;
