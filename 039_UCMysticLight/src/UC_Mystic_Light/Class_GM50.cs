@@ -85,7 +85,7 @@ namespace UC_Mystic_Light
 
         /// <summary>
         /// Macro report buffers. Reads store chunk j at index j, and Set_Macro_Data reads index
-        /// Button * 10 + i. The list must already hold arrays at those indexes, because the reads
+        /// i. The list must already hold arrays at those indexes, because the reads
         /// fill existing arrays and nothing here adds entries.
         /// </summary>
         public List<byte[]> Macro_Data = new List<byte[]>();
@@ -841,6 +841,7 @@ namespace UC_Mystic_Light
                 Sensor_Data[12] = DPI_Data_1[9];
                 Sensor_Data[14] = DPI_Data_1[10];
                 Sensor_Data[16] = DPI_Data_1[11];
+                DPI_Data_1[7 + Level] = Step;
             }
             else if (Profile == 1)
             {
@@ -850,6 +851,7 @@ namespace UC_Mystic_Light
                 Sensor_Data[12] = DPI_Data_2[9];
                 Sensor_Data[14] = DPI_Data_2[10];
                 Sensor_Data[16] = DPI_Data_2[11];
+                DPI_Data_2[7 + Level] = Step;
             }
             else if (Profile == 2)
             {
@@ -858,6 +860,7 @@ namespace UC_Mystic_Light
                 Sensor_Data[12] =   DPI_Data_3[9];
                 Sensor_Data[14] =   DPI_Data_3[10];
                 Sensor_Data[16] =   DPI_Data_3[11];
+                DPI_Data_3[7 + Level] = Step;
             }
             else if (Profile == 3)
             {
@@ -866,6 +869,7 @@ namespace UC_Mystic_Light
                 Sensor_Data[12] =   DPI_Data_4[9];
                 Sensor_Data[14] =   DPI_Data_4[10];
                 Sensor_Data[16] =   DPI_Data_4[11];
+                DPI_Data_4[7 + Level] = Step;
             }
             else if (Profile == 4)
             {
@@ -874,6 +878,7 @@ namespace UC_Mystic_Light
                 Sensor_Data[12] =   DPI_Data_5[9];
                 Sensor_Data[14] =   DPI_Data_5[10];
                 Sensor_Data[16] =   DPI_Data_5[11];
+                DPI_Data_5[7 + Level] = Step;
             }
 
             Sensor_Data[1] = 0x01;
@@ -1313,9 +1318,8 @@ namespace UC_Mystic_Light
             int i = 0;
             while (i<=(Length-1)/5)
             {
-                // Chunk i of button Button is taken from Macro_Data[Button * 10 + i], which allows
-                // up to ten packets per button.
-                HID_Basic.WriteDeviceOutput(device, Macro_Data[Button * 10 + i], 65);
+                // Chunk i is taken from Macro_Data[i], where the last macro read stored it.
+                HID_Basic.WriteDeviceOutput(device, Macro_Data[i], 65);
                 HID_Basic.ReadDeviceInput(device, Data, 65);
 
 
