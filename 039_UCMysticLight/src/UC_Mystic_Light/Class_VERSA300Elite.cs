@@ -1856,9 +1856,9 @@ namespace UC_Mystic_Light {
             // The three custom groups for a profile start at (profile index - 1) * 3. Profile 2,
             // for example, writes groups 3, 4 and 5. Slots 9, 10 and 11 of LED_Custom_Group hold
             // the middle, left and right zone data that SetProfileStyle_Customize loaded, so this
-            // order pairs middle with the base group, left with base + 1 and right with base + 2.
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[9]);
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[10]);
+            // order pairs left with the base group, middle with base + 1 and right with base + 2.
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[10]);
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[9]);
             SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 2), LED_Custom_Group[11]);
             SetCustomize(LED_Zone_Middle_init, LED_Zone_Left_init, LED_Zone_Right_init, (byte)((MainData.main_window.CurrentProfileIndex - 1) * 3));
             DisableRemoteControl();
