@@ -1646,7 +1646,7 @@ namespace UC_Mystic_Light
             {
                 foreach (Enum_OLED_HWMonitorOffset_7C70 Offset in Enum.GetValues(typeof(Enum_OLED_HWMonitorOffset_7C70)))
                 {
-                    if (Offset != Enum_OLED_HWMonitorOffset_7C70.Enum_Maximum)
+                    if (Offset != Enum_OLED_HWMonitorOffset_7C70.Enum_Maximum && (byte)Offset < showArea.Length)
                     {
                         if (showArea[(byte)Offset] == true)
                         {
@@ -2060,7 +2060,7 @@ namespace UC_Mystic_Light
             featureData[2] = GetLowByte(Speed);
             featureData[3] = GetHighByte(Speed);
             featureData[4] = GetLowByte(Temp);
-            featureData[5] = GetLowByte(Temp);
+            featureData[5] = GetHighByte(Temp);
             featureData[6] = GetLowByte(Volt);
             featureData[7] = GetHighByte(Volt);
             if (HID_Basic.WriteDeviceOutput(device, featureData, (UInt16)featureData.Length) == 1)
@@ -2424,6 +2424,7 @@ namespace UC_Mystic_Light
         Timer Timer_5s;
         public void Timer_ReConnect_Start()
         {
+            Timer_ReConnect_Stop();
             callback = new TimerCallback(this.Timer_ReConnect_Task);
             this.Timer_5s = new Timer(callback, null, 5000, 5000); //TimerCallback timerCallback:Times called   object:statedata    time:after first call, wait 5sec and enter   5000 for next 5sec alive
         }
@@ -2436,6 +2437,7 @@ namespace UC_Mystic_Light
                 // The timer is stopped before disposal so no further callbacks are queued.
                 this.Timer_5s.Change(Timeout.Infinite, Timeout.Infinite);
                 Timer_5s.Dispose();
+                Timer_5s = null;
             }
 
 
