@@ -614,7 +614,7 @@ namespace UC_Mystic_Light
                         GetCurrentModelIndex();
 
                         // Init is also called from the reconnect task, so each successful reopen
-                        // starts another timer.
+                        // replaces the previous timer.
                         Timer_ReConnect_Start();
 
                         return true;
@@ -1984,6 +1984,8 @@ namespace UC_Mystic_Light
         }
         public void Timer_ReConnect_Start()
         {
+            if (Timer_5s != null)
+                Timer_5s.Dispose();
             callback = new TimerCallback(this.Timer_ReConnect_Task);  //背景計時回傳
             Timer_5s = new System.Threading.Timer(callback, null, 5000, 5000);
         }
