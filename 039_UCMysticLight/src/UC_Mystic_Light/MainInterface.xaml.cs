@@ -19,7 +19,7 @@ namespace UC_Mystic_Light
         {
             // Both guards must pass before anything is touched. A board with no 7B10 device
             // continues only when its first part uses the NUC126_MB800 chip.
-            if (Device_7B10 == null && MainData.List_PartItem[0].Chipest[0] != EnumChipest.NUC126_MB800)
+            if (Device_7B10 == null && (MainData.List_PartItem.Count == 0 || MainData.List_PartItem[0].Chipest[0] != EnumChipest.NUC126_MB800))
             {
                 return;
             }
