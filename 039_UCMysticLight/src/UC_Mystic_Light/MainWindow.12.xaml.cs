@@ -105,6 +105,7 @@ namespace UC_Mystic_Light
                     if (startIndex < 0) { startIndex = 0; }
                 }
                 catch (Exception) { startIndex = (MainData.List_PartItem.Count - 1); }
+                CurrentPartStartIndex = startIndex;
             }
             // The zone count can reach past the end of the list. Items beyond it are skipped, so
             // tempList may hold fewer than deciceCount items, or none.
