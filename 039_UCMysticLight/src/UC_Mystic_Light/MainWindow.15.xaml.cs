@@ -54,6 +54,7 @@ namespace UC_Mystic_Light
                             // device.
                             if (!profileFunction.CheckProfile($"VID_0DB0&PID_0B41_{MainData.List_PartItem[x].ShowName}", true))
                                 Multimedia.GM41_LoadDataFromProfile();
+                            main_section = MainData.List_PartItem[x].MainDevice + "_0";
                             var tempColors = cfg_ini.IniReadValue(main_section, "GK41 CUSTCOLOR", "");
                             if (!string.IsNullOrEmpty(tempColors))
                             {
