@@ -352,6 +352,7 @@ namespace UC_Mystic_Light
 
                 for (int j = iDeviceIndex; j < MainData.List_PartItem.Count; j++)
                 {
+                    strStylePath = "";
                     strItemType = MainData.List_PartItem[j].ItemType;
                     // Only three-character types are mapped to a button style.
                     if (strItemType.Length == 3)
