@@ -770,6 +770,11 @@ namespace UC_Mystic_Light
                             canMultiColors.IsEnabled = false;
                             canMultiColors.Opacity = 0.3;
                         }
+                        else
+                        {
+                            canMultiColors.IsEnabled = true;
+                            canMultiColors.Opacity = 1;
+                        }
                     }
                     else if (MainData.List_PartItem[CurrentPartIndex].Style[CurrentStyleIndex] == EnumStyle.Off)
                     {
