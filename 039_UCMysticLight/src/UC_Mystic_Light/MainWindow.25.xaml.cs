@@ -580,10 +580,11 @@ namespace UC_Mystic_Light
                 {
                     if (bAllSyncSwitchChecked == true)
                     {
-                        // With all-sync on, the value is stored as typed with no Fahrenheit
-                        // conversion, then the method returns early. The DRAM and MB fields are
+                        // With all-sync on, the value is stored in Celsius, then the method
+                        // returns early. The DRAM and MB fields are
                         // left alone.
-                        iAll_CPUTemp1 = Convert.ToInt32(((TextBox)sender).Text);
+                        if (MainData.TempUnit == 1) iAll_CPUTemp1 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
+                        else iAll_CPUTemp1 = Convert.ToInt32(((TextBox)sender).Text);
                         return;
                     }
                     if (CurrentPartTag.IndexOf("Style_Button_DRAM") > -1)
@@ -599,17 +600,18 @@ namespace UC_Mystic_Light
                     }
                     else
                     {
-                        // Board thresholds in this layout are stored as typed, while DRAM
-                        // thresholds are converted from Fahrenheit. iMB values can therefore be in
-                        // either unit, depending on TempUnit.
-                        iMB_CPUTemp1 = Convert.ToInt32(((TextBox)sender).Text);
+                        // Board thresholds in this layout are converted from Fahrenheit, like
+                        // DRAM thresholds, so iMB values are always in Celsius.
+                        if (MainData.TempUnit == 1) iMB_CPUTemp1 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
+                        else iMB_CPUTemp1 = Convert.ToInt32(((TextBox)sender).Text);
                     }
                 }
                 else if (((TextBox)sender).Name.IndexOf("2") > -1)
                 {
                     if (bAllSyncSwitchChecked == true)
                     {
-                        iAll_CPUTemp2 = Convert.ToInt32(((TextBox)sender).Text);
+                        if (MainData.TempUnit == 1) iAll_CPUTemp2 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
+                        else iAll_CPUTemp2 = Convert.ToInt32(((TextBox)sender).Text);
                         return;
                     }
                     if (CurrentPartTag.IndexOf("Style_Button_DRAM") > -1)
@@ -625,7 +627,8 @@ namespace UC_Mystic_Light
                     }
                     else
                     {
-                        iMB_CPUTemp2 = Convert.ToInt32(((TextBox)sender).Text);
+                        if (MainData.TempUnit == 1) iMB_CPUTemp2 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
+                        else iMB_CPUTemp2 = Convert.ToInt32(((TextBox)sender).Text);
                     }
                 }
             }
