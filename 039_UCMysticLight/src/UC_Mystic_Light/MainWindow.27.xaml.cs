@@ -252,9 +252,12 @@ namespace UC_Mystic_Light
                 JargbV2_Setting_Grid.Visibility = Visibility.Collapsed;
                 JargbV2_Basic_Gen1_Grid.Visibility = Visibility.Visible;
 
-                // This indexes List_PartItem without the bounds check used above, so it expects
-                // index to be valid whenever this branch runs.
-                Jargb_V2_Gen1_ComboBox_Style.SelectedIndex = MainData.List_PartItem[index].StyleSelectIndex;
+                // This indexes List_PartItem with the same bounds check used above, and keeps the
+                // current selection when index is out of range.
+                if (MainData.List_PartItem.Count > index)
+                {
+                    Jargb_V2_Gen1_ComboBox_Style.SelectedIndex = MainData.List_PartItem[index].StyleSelectIndex;
+                }
 
                 JargbV2_Basic_Gen2_Grid.Visibility = Visibility.Hidden;
 
