@@ -114,8 +114,8 @@ namespace UC_Mystic_Light
             {
                 case 1:
                     // Only the first part's first chipset decides which scan-error wording is
-                    // used; an empty list throws here.
-                    if (MainData.List_PartItem != null && MainData.List_PartItem[0].Chipest[0] == EnumChipest.NUC126_MB800)
+                    // used; an empty list gets the default wording.
+                    if (MainData.List_PartItem != null && MainData.List_PartItem.Count > 0 && MainData.List_PartItem[0].Chipest[0] == EnumChipest.NUC126_MB800)
                     {
                         MainData.mb_message_style1.tb_Message_Style1.Text = TryFindResource("ML_StringLabelScanErrorMessage1_MB800") as string;
                     }
