@@ -668,6 +668,7 @@ namespace UC_Mystic_Light
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
                                 bModified_PerKey = false;
+                                bModified_PerKey_Profile = false;
                                 DataCenter.Transfer_ToUI("MainUI", CMD_MysticLight_UnLockUI_ML);
                                 // Checking the button fires its own handler, which switches to the
                                 // chosen profile. bModified_PerKey is cleared first so the switch
