@@ -39,11 +39,11 @@ namespace UC_Mystic_Light
             {
                 bGM51_AllsyncCancel = false;
             }
-            else if (bVERSA300Elite_AllsyncCancel)
+            if (bVERSA300Elite_AllsyncCancel)
             {
                 bVERSA300Elite_AllsyncCancel = false;
             }
-            else if (bVERSA_WIRELESS_MLG_EDITION_AllsyncCancel)
+            if (bVERSA_WIRELESS_MLG_EDITION_AllsyncCancel)
             {
                 bVERSA_WIRELESS_MLG_EDITION_AllsyncCancel = false;
             }
@@ -51,17 +51,33 @@ namespace UC_Mystic_Light
             {
                 bMOUSE_VERSA_PRO_WIRELESS_AllsyncCancel = false;
             }
+            if (bVERSA_300_WIRELESS_8K_AllsyncCancel)
+            {
+                bVERSA_300_WIRELESS_8K_AllsyncCancel = false;
+            }
             if (bMOUSEDOCKPRO_AllsyncCancel)
             {
                 bMOUSEDOCKPRO_AllsyncCancel = false;
             }
-            else if (bLiberator_AllsyncCancel)
+            if (bLiberator_AllsyncCancel)
             {
                 bLiberator_AllsyncCancel = false;
             }
-            else if (bMonitor_AllsyncCancel)
+            if (bMonitor_AllsyncCancel)
             {
                 bMonitor_AllsyncCancel = false;
+            }
+            if (bVGA_AllSyncCancel)
+            {
+                bVGA_AllSyncCancel = false;
+            }
+            if (bPSU_AllSyncCancel)
+            {
+                bPSU_AllSyncCancel = false;
+            }
+            if (bCubeFan_AllSyncCancel)
+            {
+                bCubeFan_AllSyncCancel = false;
             }
 
             ShowPopWindow_LeaveAllSync(false);
