@@ -443,8 +443,10 @@ namespace UC_Mystic_Light
                     MainData.main_window.profileFunction.UpdateMBSelectAll(DataCenter.CurrentMainDeviceName);
                     SaveProfile_Device();
 
-                    // Only the unsuffixed page key is written on the Basic path.
+                    // The page is stored twice, as the unsuffixed key and the key for the current
+                    // profile.
                     MainData.SetRegKey("LED", "MB_JARGB_V2_Page" + index_device.ToString(), "Basic", RegistryValueKind.String);
+                    MainData.SetRegKey("LED", "MB_JARGB_V2_Page" + index_device.ToString() + "_" + CurrentProfileIndex.ToString(), "Basic", RegistryValueKind.String);
                     Thread.Sleep(10);
 
                     // Each zone becomes 21 comma-separated fields: Fixed_ID as 8-digit uppercase
