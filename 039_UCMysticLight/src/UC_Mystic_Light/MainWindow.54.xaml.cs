@@ -1304,9 +1304,9 @@ namespace UC_Mystic_Light
                     }
                 }
                 ini.IniWriteValue("CycleNumber", "CycleNumber", tbxCycleNumber.Text);
-                // List_PartItem[0] throws on an empty list, and the outer catch then drops the
-                // remaining keys, including CurrentPartTag.
-                if (MainData.List_PartItem[0].ItemType.IndexOf("M") > -1 && ComboBox_Device.Items.Count > 0)
+                // The device index is stored only when the first part item is an "M" item.
+                // An empty list skips it, and the remaining keys are still written.
+                if (MainData.List_PartItem.Count > 0 && MainData.List_PartItem[0].ItemType.IndexOf("M") > -1 && ComboBox_Device.Items.Count > 0)
                 {
                     ini.IniWriteValue("CurrentDeviceIndex", "CurrentDeviceIndex", ComboBox_Device.SelectedIndex.ToString());
                 }
