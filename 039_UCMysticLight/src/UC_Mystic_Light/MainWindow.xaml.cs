@@ -292,17 +292,22 @@ namespace UC_Mystic_Light
 						Jargb_V2_Gen1_ComboBox_Style.Items.Add(text);
 					}
 				}
-				// The same StyleSelectIndex is applied to all nine boxes, even though the per-port
-				// boxes may hold fewer items than Gen1. If the index is past their end, WPF
-				// selects nothing rather than throwing.
-				Jargb_V2_ComboBox_Style1.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
-				Jargb_V2_ComboBox_Style2.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
-				Jargb_V2_ComboBox_Style3.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
-				Jargb_V2_ComboBox_Style4.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
-				Jargb_V2_ComboBox_Style5.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
-				Jargb_V2_ComboBox_Style6.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
-				Jargb_V2_ComboBox_Style7.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
-				Jargb_V2_ComboBox_Style8.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
+				// StyleSelectIndex applies directly to Gen1. The per-port boxes may hold fewer
+				// items, so the saved style is looked up in listJargbV2BasicStyleString; a style
+				// they do not hold selects nothing.
+				int portStyleIndex = MainData.List_PartItem[i].StyleSelectIndex;
+				if (portStyleIndex >= 0 && portStyleIndex < MainData.List_PartItem[i].Style.Count)
+				{
+					portStyleIndex = listJargbV2BasicStyleString.IndexOf(MainData.List_PartItem[i].Style[portStyleIndex].ToString());
+				}
+				Jargb_V2_ComboBox_Style1.SelectedIndex = portStyleIndex;
+				Jargb_V2_ComboBox_Style2.SelectedIndex = portStyleIndex;
+				Jargb_V2_ComboBox_Style3.SelectedIndex = portStyleIndex;
+				Jargb_V2_ComboBox_Style4.SelectedIndex = portStyleIndex;
+				Jargb_V2_ComboBox_Style5.SelectedIndex = portStyleIndex;
+				Jargb_V2_ComboBox_Style6.SelectedIndex = portStyleIndex;
+				Jargb_V2_ComboBox_Style7.SelectedIndex = portStyleIndex;
+				Jargb_V2_ComboBox_Style8.SelectedIndex = portStyleIndex;
 				Jargb_V2_Gen1_ComboBox_Style.SelectedIndex = MainData.List_PartItem[i].StyleSelectIndex;
 				// Only the first part whose name contains JARGB_V2_ or EZ Conn fills the boxes.
 				// Without this break, a later matching part would append a second copy of its
