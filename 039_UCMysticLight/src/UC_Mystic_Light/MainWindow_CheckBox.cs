@@ -405,13 +405,19 @@ namespace UC_Mystic_Light
                     System.IO.Directory.Delete(DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4483[j].InstallPath + "\\" + onlinePackage_4483_install.List_4483[j].FileName, true);
                 }
                 // install new file
+                bool bAllInstalled = true;
                 for (int k = 0; k < onlinePackage_4483_install.List_4483.Count; k++)
                 {
                     //Log
                     MainData.LogMessage.WriteErrLog("Download : " + onlinePackage_4483_install.List_4483[k]?.ToString()); // install new one
                     //Download
-                    C_Web.Download(onlinePackage_4483_install.List_4483[k].DownloadPath, DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4483[k].InstallPath,
-                                           onlinePackage_4483_install.List_4483[k].FileName + ".zip");
+                    if (!C_Web.Download(onlinePackage_4483_install.List_4483[k].DownloadPath, DataCenter.PlatformInfo.Path_ProgramData + onlinePackage_4483_install.List_4483[k].InstallPath,
+                                           onlinePackage_4483_install.List_4483[k].FileName + ".zip"))
+                    {
+                        MainData.LogMessage.WriteErrLog("Download fail : " + onlinePackage_4483_install.List_4483[k]?.ToString());
+                        bAllInstalled = false;
+                        continue;
+                    }
                     //Log
                     MainData.LogMessage.WriteErrLog("Unzip : " + onlinePackage_4483_install.List_4483[k]?.ToString());
                     //Unzip
@@ -430,6 +436,7 @@ namespace UC_Mystic_Light
                     }
                 }
                 //刪除備檔
+                if (bAllInstalled)
                 try
                 {
                     MainData.LogMessage.WriteErrLog("Delete backup package");
@@ -438,6 +445,7 @@ namespace UC_Mystic_Light
                 catch
                 { }
                 //新檔名改備檔
+                if (bAllInstalled)
                 try
                 {
                     MainData.LogMessage.WriteErrLog("Rename backup package");
