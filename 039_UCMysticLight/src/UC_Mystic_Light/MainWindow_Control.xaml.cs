@@ -384,7 +384,7 @@ namespace UC_Mystic_Light
                             DataCenter.bModified_PerKey_Profile = false;
                             break;
                         case "VID_1462&PID_3FA4":
-                            Panel_Monitor.UI_Loaded();
+                            Application.Current.Dispatcher.Invoke(new Action(() => Panel_Monitor.UI_Loaded()));
                             break;
                         case "VID_0DB0&PID_B231":
                         case "VID_0DB0&PID_1620":
