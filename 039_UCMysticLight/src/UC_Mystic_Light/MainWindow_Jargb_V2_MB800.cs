@@ -97,7 +97,7 @@ namespace UC_Mystic_Light
                     chbColor4.Visibility = Visibility.Visible;
                     break;
                 // Steady has no speed setting and uses one colour. Its swatch is filled here from
-                // Color[0], so a saved setting with no colours throws in this case.
+                // Color[0] when a saved colour exists.
                 case EnumStyle.Steady:
                     Grid_MB800_ColorSetting.Visibility = Visibility.Visible;
                     Grid_MB800_Brightness.Visibility = Visibility.Visible;
@@ -109,7 +109,8 @@ namespace UC_Mystic_Light
                     chbColor2.Visibility = Visibility.Hidden;
                     chbColor3.Visibility = Visibility.Hidden;
                     chbColor4.Visibility = Visibility.Hidden;
-                    chbColor1.Background = new SolidColorBrush(Color.FromArgb(255, (byte)DataCenter.CurrentStyleSetting.Color[0].ColorR, (byte)DataCenter.CurrentStyleSetting.Color[0].ColorG, (byte)DataCenter.CurrentStyleSetting.Color[0].ColorB));
+                    if (DataCenter.CurrentStyleSetting.Color != null && DataCenter.CurrentStyleSetting.Color.Count > 0)
+                        chbColor1.Background = new SolidColorBrush(Color.FromArgb(255, (byte)DataCenter.CurrentStyleSetting.Color[0].ColorR, (byte)DataCenter.CurrentStyleSetting.Color[0].ColorG, (byte)DataCenter.CurrentStyleSetting.Color[0].ColorB));
                     chbColor1.IsChecked = true;
                     break;
                 // Flame shows two colour swatches and the cycle-number control, but no direction
