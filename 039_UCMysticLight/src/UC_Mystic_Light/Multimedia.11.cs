@@ -490,8 +490,8 @@ namespace UC_Mystic_Light
             ColorMode = false;
             Device_GK50ELITE.Init();
             string Radar_style = "0";
-            // Converts the app index to a device code. 0 becomes 12 (off), 6 stays 6, and 7-10
-            // become 8-11. For 1-5 the result depends on the profile's Radar_style setting. Any
+            // Converts the app index to a device code. 0 becomes 12 (off), 1-4 become 0-3, 6 stays
+            // 6, and 7-10 become 8-11. For 5 the result depends on the profile's Radar_style setting. Any
             // index outside 0-10 leaves CurrentStyle as Init set it.
             switch (style)
             {
@@ -507,10 +507,10 @@ namespace UC_Mystic_Light
                     // 2 reads "Profile_2.cfg". A missing key reads as "0".
                     Class_INI ini = new Class_INI("Profile_" + MainData.main_window.CurrentProfileIndex.ToString() +".cfg");
                     Radar_style = ini.IniReadValue(Device, "GK50ELITE Radar_style", "0");
-                    // When Radar_style is "3" or "4", the app index is used directly as the device
-                    // code. Otherwise it is reduced by one. For example, app style 5 becomes
+                    // For app style 5 with Radar_style "3" or "4", the app index is used directly as
+                    // the device code. Otherwise it is reduced by one. For example, app style 5 becomes
                     // device 5 (Ripple) with "3" or "4", and device 4 (Radar) otherwise.
-                    if (Radar_style == "3" || Radar_style == "4")
+                    if (style == 5 && (Radar_style == "3" || Radar_style == "4"))
                     {
                         Device_GK50ELITE.CurrentStyle = (byte)style;
                     }
