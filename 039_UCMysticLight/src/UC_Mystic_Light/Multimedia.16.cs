@@ -657,12 +657,13 @@ namespace UC_Mystic_Light
                         // each profile keeps its own Radar_style value.
                         Class_INI class_INI = new Class_INI("Profile_" + MainData.main_window.CurrentProfileIndex.ToString() + ".cfg");
                         // UI indices 1–5 map to device styles 0–5, but two device codes share each
-                        // of UI indices 5 and 6. The saved Radar_style value decides the offset:
+                        // of UI indices 5 and 6. UI 1–4 always use index - 1. For UI 5 the saved
+                        // Radar_style value decides the offset:
                         // "3" or "4" uses the index as is, and anything else, including the "0"
                         // default, uses index - 1. For example, UI 5 becomes device 5 when
                         // Radar_style is "3", and device 4 otherwise.
                         text = class_INI.IniReadValue(device, "GK50ELITE Radar_style", "0");
-                        if (text == "3" || text == "4")
+                        if (style == 5 && (text == "3" || text == "4"))
                         {
                             Device_GK50ELITE_TKL.CurrentStyle = (byte)style;
                         }
