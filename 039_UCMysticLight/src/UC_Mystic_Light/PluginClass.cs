@@ -907,7 +907,7 @@ namespace UC_Mystic_Light
                                 // non-admin user forces ML_1 and AB_1.
                                 if (MainData.GetRegKey("LED", "MCU FW Check Error").ToUpperInvariant() == "FAIL" || DataCenter.PlatformInfo.CurUserIsAdmin.Equals(false))
                                 {
-                                    DataCenter.str_device = "ML_1" + ";" + DataCenter._Mystic_Light.TryFindResource("StringLabelMysticLight")?.ToString() + "";
+                                    DataCenter.str_device = "ML_1" + ";" + (DataCenter._Mystic_Light?.TryFindResource("StringLabelMysticLight")?.ToString() ?? "Mystic Light");
                                     DataCenter.str_device += ";AB_1";
                                 }
 
