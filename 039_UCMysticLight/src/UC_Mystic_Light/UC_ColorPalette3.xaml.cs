@@ -1201,10 +1201,10 @@ namespace UC_Mystic_Light
                 Arrow.Opacity = 0;
             }
             Rectangle_Brightness.Fill = LinearGradientBrush_Brush;
-            // The arrow sits at Top + Height * offset, centred by half its height. ParseRGB stores
+            // The arrow sits at Left + Width * offset, centred by half its width. ParseRGB stores
             // offset inverted (1 = dark), while ParseRectanglePoint stores it non-inverted, so the
             // two paths place the arrow from opposite ends.
-            Arrow.Margin = new Thickness(Arrow.Margin.Left, Rectangle_Brightness.Margin.Top + (Rectangle_Brightness.Height * BrightnessOffest - Arrow.ActualHeight / 2), 0, 0);
+            Arrow.Margin = new Thickness(Rectangle_Brightness.Margin.Left + (Rectangle_Brightness.Width * BrightnessOffest - Arrow.ActualWidth / 2), Arrow.Margin.Top, 0, 0);
         }
 
         /// <summary>
