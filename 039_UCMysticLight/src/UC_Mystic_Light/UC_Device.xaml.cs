@@ -2709,15 +2709,18 @@ namespace UC_Mystic_Light
 							RadioButton_PerKey_Basic_down.Visibility = Visibility.Hidden;
 							PerKey_Button_Cancel.Visibility = Visibility.Visible;
 							// When the 24-zone device is not connected, Panel_24Zone can stay
-							// null, and the Add and PerKey_UI_Loaded calls after it depend on it
-							// being set.
+							// null, and the Add and PerKey_UI_Loaded calls after it are then
+							// skipped.
 							if (Panel_24Zone == null)
 								if (Class_24Zone.IsDeviceConnected())
 									Panel_24Zone = new Animation_3rd.UC_Panel_24Zone();
 							Multimedia.Device_24Zone.List_KB_Button_Init();
 							Multimedia.List_24Zone_Path_Init();
-							Canvas_DevicePanel_PerKey.Children.Add(Panel_24Zone);
-							Panel_24Zone.PerKey_UI_Loaded();
+							if (Panel_24Zone != null)
+							{
+								Canvas_DevicePanel_PerKey.Children.Add(Panel_24Zone);
+								Panel_24Zone.PerKey_UI_Loaded();
+							}
 						}
 						break;
 					case "VID_0DB0&PID_2654":
