@@ -210,6 +210,7 @@ namespace UC_Mystic_Light
         //外部設定勾選狀態的樣式
         public void SetState(bool state)
         {
+            PartName.IsChecked = state;
             if (state)  //選中
             {
                 lblName.Foreground = new SolidColorBrush(Color.FromRgb(237, 28, 36));                
