@@ -307,7 +307,7 @@ namespace UC_Mystic_Light
                 case "VID_0DB0&PID_1620": //for QTV monitor strike pro            
                 case "VID_0DB0&PID_B231":       // MB Gaming LED
                     {
-                        foreach (Class_STRIKE_PRO_WIRELESS.Enum_ComboBox_LED_Style item in Enum.GetValues(typeof(Class_26Zone.Enum_ComboBox_LED_Style)))
+                        foreach (Class_STRIKE_PRO_WIRELESS.Enum_ComboBox_LED_Style item in Enum.GetValues(typeof(Class_STRIKE_PRO_WIRELESS.Enum_ComboBox_LED_Style)))
                         {
                             name = item.ToString();
                             str = (string)MainData.main_entry.TryFindResource("StringStyle" + name);
@@ -318,7 +318,7 @@ namespace UC_Mystic_Light
                 case "VID_0DB0&PID_32C0": //for QTV monitor strike 700           
                 case "VID_0DB0&PID_8E9A":       // MB Gaming LED2
                     {
-                        foreach (Class_STRIKE_700_WIRELESS_8K_HE.Enum_ComboBox_LED_Style item in Enum.GetValues(typeof(Class_26Zone.Enum_ComboBox_LED_Style)))
+                        foreach (Class_STRIKE_700_WIRELESS_8K_HE.Enum_ComboBox_LED_Style item in Enum.GetValues(typeof(Class_STRIKE_700_WIRELESS_8K_HE.Enum_ComboBox_LED_Style)))
                         {
                             name = item.ToString();
                             str = (string)MainData.main_entry.TryFindResource("StringStyle" + name);
