@@ -431,8 +431,9 @@ namespace UC_Mystic_Light
                         break;
                 }
 
-                // Removes the copied source once the conversion has read it.
-                if (File.Exists(tempPath))
+                // Removes the copied source once the conversion has read it, unless the picked
+                // file itself is at the copy location.
+                if (string.Compare(screenshotSFD.FileName, tempPath) != 0 && File.Exists(tempPath))
                     File.Delete(tempPath);
             }
             catch
@@ -592,6 +593,8 @@ namespace UC_Mystic_Light
 
             // The mask and spinner are shown before the conversions, which run synchronously on
             // the UI thread.
+            // Releases any file the preview player still holds, so the Temp files can be moved.
+            player.Close();
             DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
             Canvas_Loading.Visibility = Visibility.Visible;
             story.Begin();
