@@ -203,6 +203,7 @@ namespace UC_Mystic_Light
                 // A new preview thread is started on each Apply; the previous one has just been
                 // interrupted.
                 Thread_ShowHW = new Thread(ThreadStart_ShowHW);
+                Thread_ShowHW.IsBackground = true;
                 Thread_ShowHW.Start();
             }
             else if (rdbDisable.IsChecked == true)
