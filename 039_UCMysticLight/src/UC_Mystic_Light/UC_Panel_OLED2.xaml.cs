@@ -289,6 +289,7 @@ namespace UC_Mystic_Light
                 #endregion
 
                 Thread_ShowHW = new Thread(ThreadStart_ShowHW);
+                Thread_ShowHW.IsBackground = true;
                 Thread_ShowHW.Start();
 
             return;
@@ -636,6 +637,7 @@ namespace UC_Mystic_Light
             MainData.SetRegKey("LED", "OLED_Cammand", "3", Microsoft.Win32.RegistryValueKind.String);
             MainData.SetRegKey("LED", "OLED_Function", "Set", Microsoft.Win32.RegistryValueKind.String);
             Thread_ShowHW = new Thread(this.ThreadStart_ShowHW);
+            Thread_ShowHW.IsBackground = true;
             Thread_ShowHW.Start();
         }
 
