@@ -118,6 +118,7 @@ namespace UC_Mystic_Light
             if (rdbHardware.IsChecked == true)
             {
                 Thread_ShowHW = new Thread(ThreadStart_ShowHW);
+                Thread_ShowHW.IsBackground = true;
                 Thread_ShowHW.Start();
             }
             else if (rdbDisable.IsChecked == true)
@@ -210,6 +211,7 @@ namespace UC_Mystic_Light
                 MainData.SetRegKey("LED", "VGA_OLED_Function", "Set", RegistryValueKind.String);
 
                 Thread_ShowHW = new Thread(ThreadStart_ShowHW);
+                Thread_ShowHW.IsBackground = true;
                 Thread_ShowHW.Start();
             }
             else if (rdbDisable.IsChecked == true)
@@ -450,6 +452,7 @@ namespace UC_Mystic_Light
                         Thread_UPLOAD.Interrupt();
 
                     Thread_UPLOAD = new Thread(ThreadStart_UPLOAD);
+                    Thread_UPLOAD.IsBackground = true;
                     Thread_UPLOAD.Start();
 
                     // The progress panel is created and added once, then reused; initial resets it
@@ -505,6 +508,7 @@ namespace UC_Mystic_Light
                         Thread_UPLOAD.Interrupt();
 
                     Thread_UPLOAD = new Thread(ThreadStart_UPLOAD);
+                    Thread_UPLOAD.IsBackground = true;
                     Thread_UPLOAD.Start();
 
                     if (Panel_Progress == null)
