@@ -235,6 +235,7 @@ namespace UC_Mystic_Light
             ThreadStart_Monitor = new System.Threading.ThreadStart(TimerMonitor);
             // A new monitor thread starts every time initial() runs. Button_Back_Click stops it.
             Thread_Monitor = new System.Threading.Thread(ThreadStart_Monitor);
+            Thread_Monitor.IsBackground = true;
             Thread_Monitor.Start();
 
             SetAnimation();
