@@ -1277,9 +1277,11 @@ namespace UC_Mystic_Light
             //為避免語音同步尚未完成同時觸發，進行了延遲處理
             Thread.Sleep(1000);
 
-            // lblName holds the voice id. CurrentVoicemod is a list position, so this sends
-            // whichever id currently sits at that position.
-            msiVoicemod.selectVoice(list_VoicemodImage[CurrentVoicemod].lblName.Text);
+            // lblName holds the voice id. The highlighted item is found by its "Selected" tag,
+            // so the id sent follows the selection even after the list is re-sorted or reloaded.
+            UserControl_VoiceModImage _selected = list_VoicemodImage.Find(x => "Selected".Equals(x._Border.Tag));
+            if (_selected != null)
+                msiVoicemod.selectVoice(_selected.lblName.Text);
 
             MainData.LogMessage.WriteErrLog("Voicemod Apply");
         }
