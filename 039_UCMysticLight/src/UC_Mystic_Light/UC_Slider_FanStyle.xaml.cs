@@ -48,10 +48,10 @@ namespace UC_Mystic_Light
             int h2 = (int)MainData.Panel_NormalDevice.FanSet2._slider.Value;
             int h3 = (int)MainData.Panel_NormalDevice.FanSet3._slider.Value;
             int h4 = (int)MainData.Panel_NormalDevice.FanSet4._slider.Value;
-            // Sum over all four fan sliders. The change is undone only when they already exceed
-            // 18, e.g. 6+6+5+2 = 19.
+            // Sum over all four fan sliders. The change is refused when they already reach
+            // 18, since one more would exceed it.
             int hTotal = h1 + h2 + h3 + h4;
-            if (hTotal > 18)
+            if (hTotal >= 18)
             {
                 System.Console.WriteLine("PART_IncreaseRepeatButton_Click");
                 _slider.Value = CurrentValue;
@@ -135,7 +135,7 @@ namespace UC_Mystic_Light
             int h3 = (int)MainData.Panel_NormalDevice.FanSet3._slider.Value;
             int h4 = (int)MainData.Panel_NormalDevice.FanSet4._slider.Value;
             int hTotal = h1 + h2 + h3 + h4;
-            if (hTotal > 18)
+            if (hTotal >= 18)
             {
                 System.Console.WriteLine("Border_MouseLeftButtonUp");
                 _slider.Value = CurrentValue;
