@@ -97,8 +97,22 @@ namespace UC_Mystic_Light.UC_TabPages
             // Ignores the -1 selection left after Items.Clear.
             if ((sender as ComboBox).SelectedIndex > -1 && (sender as ComboBox).Name == "ComboBox_Style")
             {
-                StyleName_Checked2(ComboBox_Style.SelectedIndex);
+                StyleName_Checked2(ToEventIndex(ComboBox_Style.SelectedIndex));
             }
+        }
+
+        /// <summary>
+        /// Maps a combo box index, which counts only non-device events, to the index in all events.
+        /// </summary>
+        private int ToEventIndex(int comboIndex)
+        {
+            int n = -1;
+            for (int i = 0; i < MainData.lightobjEx_list[iCurrentToken].event_count; i++)
+            {
+                if (MainData.lightobjEx_list[iCurrentToken].events.ElementAt(i).Value.eventtype.device == false && ++n == comboIndex)
+                    return i;
+            }
+            return comboIndex;
         }
 
         /// <summary>
@@ -190,7 +204,7 @@ namespace UC_Mystic_Light.UC_TabPages
         private void SetAmbiProfile()
         {
             int profileIndex = -1;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < ProfileColorZone.Children.Count && i < 3; i++)
             {
                 if ((ProfileColorZone.Children[i] as UserControl_ProfileColorBTN).StyleName.IsChecked == true)
                 {
