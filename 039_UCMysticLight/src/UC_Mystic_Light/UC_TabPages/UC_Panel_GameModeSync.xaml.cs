@@ -73,7 +73,7 @@ namespace UC_Mystic_Light.UC_TabPages
             {
                 if (tCB.Name == "ComboBox_Style")
                 {
-                    StyleName_Checked2(ComboBox_Style.SelectedIndex);
+                    StyleName_Checked2(EventIndexOf(ComboBox_Style.SelectedIndex));
                 }
             }
         }
@@ -91,7 +91,7 @@ namespace UC_Mystic_Light.UC_TabPages
             for (int i = 0; i < MainData.lightobjEx_list[iCurrentToken].event_count; i++)
             {
                 // Only events whose eventtype.device is false are listed. The combo position is
-                // later passed on as an index into events.
+                // later mapped back to an index into events.
                 if(MainData.lightobjEx_list[iCurrentToken].events.ElementAt(i).Value.eventtype.device == false)
                 {
                     ComboBox_Style.Items.Add(MainData.lightobjEx_list[iCurrentToken].events.ElementAt(i).Value.description);
@@ -99,6 +99,18 @@ namespace UC_Mystic_Light.UC_TabPages
             }
 
             ComboBox_Style.SelectedIndex = index;
+        }
+
+        private int EventIndexOf(int comboIndex)
+        {
+            for (int i = 0; i < MainData.lightobjEx_list[iCurrentToken].event_count; i++)
+            {
+                if (MainData.lightobjEx_list[iCurrentToken].events.ElementAt(i).Value.eventtype.device == false && comboIndex-- == 0)
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         /// <summary>
@@ -144,12 +156,18 @@ namespace UC_Mystic_Light.UC_TabPages
             }
 
 
-            // current_profile is used as a position in ProfileColorZone.Children, so a skipped
-            // button shifts the positions after it. Checking the button raises StyleName_Checked3,
+            // current_profile is a profile index, so the button whose Tag carries that profile
+            // is checked. Checking the button raises StyleName_Checked3,
             // which sets CurrentStyleIndex.
             int current_profile = MainData.lightobjEx_list[iCurrentToken].events.ElementAt(index).Value.vfx_infos.current_profile;
-            UserControl_ProfileColorBTN ctm = ProfileColorZone.Children[current_profile] as UserControl_ProfileColorBTN;
-            ctm.StyleName.IsChecked = true;
+            foreach (UserControl_ProfileColorBTN ctm in ProfileColorZone.Children)
+            {
+                if (Convert.ToInt32(ctm.StyleName.Tag.ToString().Split(',')[1]) == current_profile)
+                {
+                    ctm.StyleName.IsChecked = true;
+                    break;
+                }
+            }
 
 
 
@@ -200,8 +218,8 @@ namespace UC_Mystic_Light.UC_TabPages
         }
 
         /// <summary>
-        /// Saves the first checked button among the first three. The stored value is the child
-        /// position, the same one read back in StyleName_Checked2. With nothing checked, nothing is
+        /// Saves the first checked button among the first three. The stored value is the profile
+        /// index from the button's Tag, the same one read back in StyleName_Checked2. With nothing checked, nothing is
         /// saved or posted. A checked button means StyleName_Checked3 has already set
         /// CurrentStyleIndex.
         /// </summary>
@@ -213,7 +231,7 @@ namespace UC_Mystic_Light.UC_TabPages
                 UserControl_ProfileColorBTN uc = ProfileColorZone.Children[i] as UserControl_ProfileColorBTN;
                 if (uc.StyleName.IsChecked == true)
                 {
-                    index = i;
+                    index = Convert.ToInt32(uc.StyleName.Tag.ToString().Split(',')[1]);
                     break;
                 }
             }
