@@ -63,7 +63,7 @@ namespace UC_Mystic_Light
 
         private void _Border_MouseEnter(object sender, MouseEventArgs e)
         {
-            lblName.Text = "enter";
+
         }
 
         
