@@ -73,14 +73,19 @@ namespace UC_Mystic_Light
                 }
 
                 MainData.lightobjEx_list = new List<LightObjEx>();
-                // Profiles are only added when a response is non-empty, so lightobjEx_list can end
-                // up shorter than loader and its indexes no longer match loader's order.
+                // Profiles are only added when a response is non-empty, and a device whose profile
+                // comes back empty is dropped from loader so both keep the same order.
                 for (int i = 0; i < MainData.loader.Count; i++)
                 {
                     respString = WebClient.WebRequestGet("http://localhost:1462/sdk/" + MainData.loader.ElementAt(i).Key + "/profile", 500);
                     if (!string.IsNullOrEmpty(respString))
                     {
                         MainData.lightobjEx_list.Add(JavaScriptDeserialize<LightObjEx>(respString));
+                    }
+                    else
+                    {
+                        MainData.loader.Remove(MainData.loader.ElementAt(i).Key);
+                        i--;
                     }
                 }
                 urlString = WebClient.WebRequestGet("http://localhost:1462/sdk/setting", 500);  //get all switch status
@@ -299,6 +304,7 @@ namespace UC_Mystic_Light
                     {
                         if (Panel_GameMode == null)
                             Panel_GameMode = new UC_Panel_GameMode();
+                        canTabContent.Children.Add(Panel_GameMode);
                         break;
                     }
                 case "Style_Button_AmbiMode":
