@@ -76,7 +76,7 @@ namespace UC_Mystic_Light
                     string TargetFile = System.IO.Path.GetPathRoot(Environment.SystemDirectory) + "PELRAVEL\\PELRAVEL Center\\Mystic Light\\" + openFileDialog.SafeFileName;
                     // The copy is skipped when the chosen file already is the target, because
                     // deleting the target first would remove the source.
-                    if (string.Compare(openFileDialog.FileName, TargetFile) != 0)
+                    if (string.Compare(openFileDialog.FileName, TargetFile, StringComparison.OrdinalIgnoreCase) != 0)
                     {
                         File.Delete(TargetFile);
                         File.Copy(openFileDialog.FileName, TargetFile, true);
