@@ -1384,6 +1384,13 @@ namespace API_HDR
                     displayInfo.IsSupportHDR = colorInfo.advancedColorSupported;
                     displayInfo.HDRStatus = colorInfo.advancedColorEnabled;
                     displayInfo.OutputType = path.targetInfo.outputTechnology.ToString();
+                    DISPLAYCONFIG_SOURCE_DEVICE_NAME sourceName = new DISPLAYCONFIG_SOURCE_DEVICE_NAME();
+                    sourceName.header.type = DISPLAYCONFIG_DEVICE_INFO_TYPE.DISPLAYCONFIG_DEVICE_INFO_GET_SOURCE_NAME;
+                    sourceName.header.size = Marshal.SizeOf(typeof(DISPLAYCONFIG_SOURCE_DEVICE_NAME));
+                    sourceName.header.adapterId = path.sourceInfo.adapterId;
+                    sourceName.header.id = path.sourceInfo.id;
+                    if (DisplayConfigGetDeviceInfo(ref sourceName) == 0)
+                        displayInfo.DeviceName = sourceName.viewGdiDeviceName;
                     // Number is the position among listed paths only, not the path index from
                     // QueryDisplayConfig.
                     displayInfo.Number = count;
@@ -1427,23 +1434,28 @@ namespace API_HDR
                         d.cb = Marshal.SizeOf(d);
 
                         Class_HDR.DEVMODE vDevMode = new Class_HDR.DEVMODE();
+                        vDevMode.dmSize = (short)Marshal.SizeOf(typeof(Class_HDR.DEVMODE));
                         // Mode number -1 asks for the current settings. The return value is
                         // ignored, so a failed call leaves width and height at 0.
                         EnumDisplaySettings(d.DeviceName, -1, ref vDevMode);
                         Console.WriteLine("Name:{0} Width:{1} Height:{2} Color:{3} Frequency:{4}", vDevMode.dmDeviceName, vDevMode.dmPelsWidth, vDevMode.dmPelsHeight, 1 << vDevMode.dmBitsPerPel, vDevMode.dmDisplayFrequency);
                         C_Log.Print(string.Format("Name:{0} Width:{1} Height:{2} Color:{3} Frequency:{4}", vDevMode.dmDeviceName, vDevMode.dmPelsWidth, vDevMode.dmPelsHeight, 1 << vDevMode.dmBitsPerPel, vDevMode.dmDisplayFrequency));
 
-                        // count indexes the list built above from active paths. An index past its
-                        // end throws, and the catch below only writes to the console.
-                        Class_variable._DisplayInfo[count].Height = vDevMode.dmPelsHeight;
-                        Class_variable._DisplayInfo[count].Width = vDevMode.dmPelsWidth;
-                        Class_variable._DisplayInfo[count].DeviceName = d.DeviceName;
-                        // This matches the text of the PrimaryDevice flag name in the flags'
-                        // string form.
-                        if (d.StateFlags.ToString().Contains("Primary"))
-                            Class_variable._DisplayInfo[count].Primary = true;
-                        else
-                            Class_variable._DisplayInfo[count].Primary = false;
+                        // Entries of the list built above from active paths are matched by
+                        // their source GDI device name.
+                        string gdiName = d.DeviceName;
+                        foreach (Class_variable.DisplayInfo entry in Class_variable._DisplayInfo.FindAll(x => x.DeviceName == gdiName))
+                        {
+                            entry.Height = vDevMode.dmPelsHeight;
+                            entry.Width = vDevMode.dmPelsWidth;
+                            entry.DeviceName = gdiName;
+                            // This matches the text of the PrimaryDevice flag name in the flags'
+                            // string form.
+                            if (d.StateFlags.ToString().Contains("Primary"))
+                                entry.Primary = true;
+                            else
+                                entry.Primary = false;
+                        }
                     }
                 }
             }
