@@ -65,6 +65,7 @@ namespace PriveNo
         private DispatcherTimer readDataTimer_uxVisualCB = new DispatcherTimer();
         private DispatcherTimer readDataTimer_uxPerCB = new DispatcherTimer();
         private bool ui_Dark = true;
+        private static ManagementEventWatcher MasterWatcher = null;
 
         /// <summary>
         /// InitList must run before InitializeComponent and before setAIbtn_UI, because setAIbtn_UI
@@ -1180,9 +1181,9 @@ namespace PriveNo
                     //Add new WatcherEvent to monitor custom item
                     if (C_Registry.IsKeyNameExist(@"Component\AI Engine\", @"ProfileData"))
                     {
-                        // This assignment replaces the reference to the master watcher, so
-                        // DataCenter.ConnectedWatcher ends up holding only the last watcher
-                        // started, and StopWatcher only reaches that one.
+                        // This assignment replaces the reference to the master watcher, so it is
+                        // kept in MasterWatcher first and StopWatcher reaches both watchers.
+                        MasterWatcher = DataCenter.ConnectedWatcher;
                         DataCenter.ConnectedWatcher = new ManagementEventWatcher(
                     new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\\\WOW6432Node\\\\PELRAVEL\\\\PELRAVEL Center\\\\Component\\\\AI Engine' AND ValueName='ProfileData'"));
                         DataCenter.ConnectedWatcher.EventArrived += new EventArrivedEventHandler(ConnectedWatcher_EventArrived);
@@ -1217,6 +1218,7 @@ namespace PriveNo
                         {
                             if (C_Registry.IsKeyNameExist(@"Component\AI Engine\", @"ProfileData"))
                             {
+                                MasterWatcher = DataCenter.ConnectedWatcher;
                                 DataCenter.ConnectedWatcher = new ManagementEventWatcher(
                             new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\\\WOW6432Node\\\\PELRAVEL\\\\PELRAVEL Center\\\\Component\\\\AI Engine' AND ValueName='ProfileData'"));
                                 DataCenter.ConnectedWatcher.EventArrived += new EventArrivedEventHandler(ConnectedWatcher_EventArrived);
@@ -1433,7 +1435,7 @@ namespace PriveNo
 
 
         /// <summary>
-        /// Stops and disposes the watcher currently held in DataCenter.ConnectedWatcher. Exceptions
+        /// Stops and disposes the watchers held in DataCenter.ConnectedWatcher and MasterWatcher. Exceptions
         /// are logged and not rethrown, so a later StartWatcher still goes ahead.
         /// </summary>
         public void StopWatcher()
@@ -1449,6 +1451,12 @@ namespace PriveNo
                     DataCenter.ConnectedWatcher.Stop();
                     DataCenter.ConnectedWatcher.Dispose();
                     DataCenter.ConnectedWatcher = null;
+                }
+                if (MasterWatcher != null)
+                {
+                    MasterWatcher.Stop();
+                    MasterWatcher.Dispose();
+                    MasterWatcher = null;
                 }
 
             }
