@@ -113,6 +113,7 @@ namespace UC_Dynamic
         private int flag_Axis_GPU = 100;
         //-------------------
         private string sCustPath = "";
+        private string sCSVPath = "";
         private int count_CSV_saveTimes = 0;
         private int target_CSV_saveTimes = 0;
         System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
@@ -940,7 +941,7 @@ namespace UC_Dynamic
             // at Save time comes on top of these.
             count_CSV_saveTimes++;
 
-            if (count_CSV_saveTimes == target_CSV_saveTimes)
+            if (count_CSV_saveTimes >= target_CSV_saveTimes)
             {
                 this.bt_Save_CSV.IsEnabled = true;
                 this.bt_Save_CSV.Content = this.TryFindResource("Str_bt_Save") as string;
@@ -1000,6 +1001,8 @@ namespace UC_Dynamic
             {
                 if (TestCreatFile())
                 {
+                    sCSVPath = sCustPath;
+
                     // Save the temp item first.
                     CheckRecordItem();
 
@@ -1169,45 +1172,45 @@ namespace UC_Dynamic
 
             // There are 8 items can select, any of them.
             if (this.cb_OutputWattage_CPU.IsChecked == true)
-                sRecord += string.Format(",{0}", iCount_CPU);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", iCount_CPU);
             else
                 sRecord += ",";
 
             if (bOutputW_GPU)
-                sRecord += string.Format(",{0}", iCount_GPU);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", iCount_GPU);
             else
                 sRecord += ",";
 
             if (bOutput12V)
-                sRecord += string.Format(",{0}", iCount_12V);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", iCount_12V);
             else
                 sRecord += ",";
 
             if (bOutput5V)
-                sRecord += string.Format(",{0}", iCount_5V);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", iCount_5V);
             else
                 sRecord += ",";
 
             if (bOutput3V)
-                sRecord += string.Format(",{0}", iCount_3V);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", iCount_3V);
             else
                 sRecord += ",";
 
             if (bTemperature)
-                sRecord += string.Format(",{0}", iCount_Tem);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", iCount_Tem);
             else
                 sRecord += ",";
 
             // Writes the raw fan speed from the main window, not the percentage shown in the
             // chart.
             if (bFanSpeed)
-                sRecord += string.Format(",{0}", ThisMainWindow.dFanSpeed_tfr);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", ThisMainWindow.dFanSpeed_tfr);
             else
                 sRecord += ",";
 
             if (bEfficiency)
             {
-                sRecord += string.Format(",{0}", iCount_Eff);
+                sRecord += string.Format(CultureInfo.InvariantCulture, ",{0}", iCount_Eff);
             }
             else
                 sRecord += ",";
@@ -1298,7 +1301,7 @@ namespace UC_Dynamic
             string sCSVName = string.Format(@"PSU_" + System.DateTime.Now.ToString("yyyyMMdd") + ".csv");
 
             //Copy selected csv file to custom path.
-            string CSVDest = System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, sCSVName);
+            string CSVDest = System.IO.Path.Combine(sCSVPath, sCSVName);
 
             if (File.Exists(TempSource))
             {
@@ -1327,14 +1330,14 @@ namespace UC_Dynamic
             string sCSVName = string.Format(@"PSU_" + System.DateTime.Now.ToString("yyyyMMdd") + ".csv");
 
             int index = 1;
-            while (File.Exists(System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, sCSVName)))
+            while (File.Exists(System.IO.Path.Combine(sCSVPath, sCSVName)))
             {
                 sCSVName = string.Format(@"PSU_" + System.DateTime.Now.ToString("yyyyMMdd") + "_" + index.ToString("D3") + ".csv");
                 index++;
             }
 
             string TempSource = System.IO.Path.Combine(sPath, sTempName);
-            string CSVDest = System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, sCSVName);
+            string CSVDest = System.IO.Path.Combine(sCSVPath, sCSVName);
 
             File.Copy(TempSource, CSVDest, true);
         }
