@@ -235,7 +235,7 @@ namespace UC_Dynamic
             if (bFirstLoad == true)
             {
                 LoadFanSetting();
-                ScanDev();
+                new Thread(ScanDev) { IsBackground = true }.Start();
                 // Smart fan
                 _timerProfile.Interval = new TimeSpan(0, 0, 1, 0);
                 _timerProfile.Tick += _timerProfile_Tick;
@@ -788,7 +788,14 @@ namespace UC_Dynamic
                             this.Dispatcher.Invoke(DispatcherPriority.Normal, new UpdateUIDispatcherDelegate(this.HiddenLoadingPage));
                         }
                     }
-                    DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Hide_PSU);
+                    if (Count >= 3)
+                    {
+                        this.Dispatcher.Invoke(() => { DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Hide_PSU); });
+                    }
+                    else
+                    {
+                        ScanDev();
+                    }
                 }
                 else
                 {
@@ -857,13 +864,16 @@ namespace UC_Dynamic
 
                 Log.RecordLogWriter("Get PSU Setting fail.", true);
 
-                bDCOutput_MultiSingle = false;
-                dFanSpeed_Duty_Calc = 0;
-                dFanSpeed_Actual = 0;
-                bFanSpeed_Cus = false;
-                dFanSpeed_Custom = 50;
-                Slider_FanSpeed.Value = dFanSpeed_Custom;
-                Change_FanMode_Style();
+                this.Dispatcher.Invoke(() =>
+                {
+                    bDCOutput_MultiSingle = false;
+                    dFanSpeed_Duty_Calc = 0;
+                    dFanSpeed_Actual = 0;
+                    bFanSpeed_Cus = false;
+                    dFanSpeed_Custom = 50;
+                    Slider_FanSpeed.Value = dFanSpeed_Custom;
+                    Change_FanMode_Style();
+                });
             }
         }
 
@@ -1179,6 +1189,10 @@ namespace UC_Dynamic
             catch (Exception ex)
             {
                 Log.RecordLogWriter(ex.ToString(), true);
+                if (Profile_Data == null)
+                {
+                    Profile_Data = new Dictionary<string, float>() { { "0", 0 }, { "1", 0 }, { "2", 0 }, { "3", 0 }, { "4", 0 }, { "5", 0 }, { "6", 0 }, { "7", 0 }, { "8", 0 }, { "9", 0 }, { "10", 0 }, { "11", 0 }, { "12", 0 }, { "13", 0 }, };
+                }
             }
         }
 
