@@ -1841,9 +1841,10 @@ namespace UC_Power_Supply_Unit
                         Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                         {
                             Log.RecordLogWriter("[Debug] Recive PSU alert event : start");
-                            // Accesses _PSU_PCIE5 directly; the alert applies only to the PCIE5
+                            // Shown only when _PSU_PCIE5 exists; the alert applies only to the PCIE5
                             // dashboard.
-                            DataCenter._PSU_PCIE5.WarnningDTMaskCanvas.Visibility = Visibility.Visible;
+                            if (DataCenter._PSU_PCIE5 != null)
+                                DataCenter._PSU_PCIE5.WarnningDTMaskCanvas.Visibility = Visibility.Visible;
                             Log.RecordLogWriter("[Debug] Recive PSU alert event : end");
                         }));
                     }
@@ -2124,8 +2125,8 @@ namespace UC_Power_Supply_Unit
                             if (DataCenter.deviceModel != 99)
                             {
                                 // This uses the stored iCurIndex. An index outside the dictionary
-                                // throws here, before the try.
-                                var _objRefer = DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.dic_profileData.ElementAt(DataCenter.iCurIndex);
+                                // gives a default entry.
+                                var _objRefer = DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.dic_profileData.ElementAtOrDefault(DataCenter.iCurIndex);
                                 try
                                 {
                                     CurrentObj _objTemp = new CurrentObj();
@@ -2165,7 +2166,7 @@ namespace UC_Power_Supply_Unit
                         {
                             if (DataCenter.deviceModel != 99)
                             {
-                                var _objRefer = DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.ElementAt(DataCenter.iCurIndex);
+                                var _objRefer = DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.ElementAtOrDefault(DataCenter.iCurIndex);
                                 try
                                 {
                                     CurrentObj _objTemp = new CurrentObj();
@@ -2370,8 +2371,9 @@ namespace UC_Power_Supply_Unit
                             }
                             else
                             {
-                                // When the wizard is null, this writes through the null reference
-                                // and throws to the caller.
+                                // When the wizard is null, one is created so that unsupported can
+                                // still be reported.
+                                DataCenter._UC_CoolingWizard_PCIE5 = new UC_CoolingWizard_PCIE5();
                                 DataCenter._UC_CoolingWizard_PCIE5._PanelInfo.IsSupport = false;
                             }
                             // Returns the panel info object itself, so the wizard sees later
@@ -2386,6 +2388,7 @@ namespace UC_Power_Supply_Unit
                             }
                             else
                             {
+                                DataCenter._UC_CoolingWizard = new UC_CoolingWizard();
                                 DataCenter._UC_CoolingWizard._PanelInfo.IsSupport = false;
                             }
                             return DataCenter._UC_CoolingWizard._PanelInfo;
