@@ -645,7 +645,7 @@ namespace UC_Power_Supply_Unit
 
         public void CheckSettingToShowMessage()
         {
-            if (_profileCWObj != null && _profileCWObj.currentObj != null && _profileCWObj.dic_profileData != null)
+            if (_profileCWObj != null && _profileCWObj.currentObj != null && _profileCWObj.dic_profileData != null && _profileCWObj.dic_profileData.Count > DataCenter.iCurIndex)
             {
                 // The stored profile at the current index is the baseline that decides whether the
                 // panel shows unsaved changes.
