@@ -636,10 +636,10 @@ namespace UC_Power_Supply_Unit
         //判斷當前設定是否與profile值相同，相同則隱藏提示
         public void CheckSettingToShowMessage()
         {
-            if (_profileCWObj != null && _profileCWObj.currentObj != null && _profileCWObj.dic_profileData != null)
+            if (_profileCWObj != null && _profileCWObj.currentObj != null && _profileCWObj.dic_profileData != null && _profileCWObj.dic_profileData.Count > DataCenter.iCurIndex)
             {
                 // ElementAt follows the dictionary's enumeration order, not the key text.
-                // DataCenter.iCurIndex must be smaller than the profile count, or this throws.
+                // When DataCenter.iCurIndex is not smaller than the profile count, no status is sent.
                 ProfileData cur_profile = _profileCWObj.dic_profileData.ElementAt(DataCenter.iCurIndex).Value;
                 if (cur_profile.fanDuty == _profileCWObj.currentObj.fanDuty && cur_profile.mode == _profileCWObj.currentObj.mode)
                 {
