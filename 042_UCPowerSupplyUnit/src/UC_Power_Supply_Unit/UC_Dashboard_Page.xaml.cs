@@ -827,7 +827,7 @@ namespace UC_Power_Supply_Unit
             // An empty sCustPath means the picker was cancelled.
             if (sCustPath != string.Empty)
             {
-                if (TestCreatFile())
+                if (_saveCSV_timer.IsEnabled || TestCreatFile())
                 {
                     // save image to file
                     save_FrameworkElement_as_Screenshot_File(this);
@@ -891,7 +891,7 @@ namespace UC_Power_Supply_Unit
 
                     index_png++;
                 }
-                string filePath2 = System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, imgName);
+                string filePath2 = System.IO.Path.Combine(sCustPath, imgName);
 
 
                 if (imgPath != src_filepath)
@@ -1123,24 +1123,27 @@ namespace UC_Power_Supply_Unit
         // Sow folder picker.
         private void FolderBrowser()
         {
-            folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-            folderBrowserDialog1.Description = "Select the directory that you want to use as the default.";
-            folderBrowserDialog1.ShowNewFolderButton = false;
+            System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
+            dialog.Description = "Select the directory that you want to use as the default.";
+            dialog.ShowNewFolderButton = false;
             if (bMyDocuments)
-                folderBrowserDialog1.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                dialog.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             else
-                folderBrowserDialog1.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+                dialog.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
 
-            // On cancel, sCustPath is emptied. folderBrowserDialog1 still holds the dialog, and
-            // the later copy steps read its SelectedPath.
-            if (folderBrowserDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            // On cancel, sCustPath is emptied. folderBrowserDialog1 still takes the dialog unless a
+            // recording is running, and the later CSV copy steps read its SelectedPath.
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                sCustPath = folderBrowserDialog1.SelectedPath;
+                sCustPath = dialog.SelectedPath;
             }
             else
             {
                 sCustPath = string.Empty;
             }
+
+            if (bMyDocuments || !_saveCSV_timer.IsEnabled)
+                folderBrowserDialog1 = dialog;
 
         }
 
