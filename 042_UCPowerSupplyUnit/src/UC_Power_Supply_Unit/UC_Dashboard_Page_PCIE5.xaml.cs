@@ -137,6 +137,8 @@ namespace UC_Power_Supply_Unit
 
         //Camera
         string sCustPath = "";
+        string sCsvPath = "";
+        bool bScreenshotSaved = false;
 
         double[] posY = new double[9];
 
@@ -837,10 +839,13 @@ namespace UC_Power_Supply_Unit
                         _enable_timer.Start();
                     }
 
-                    tb_content_Save_Screenshot_Hint.Visibility = Visibility.Visible;
-                    if (_hint_timer != null)
+                    if (bScreenshotSaved)
                     {
-                        _hint_timer.Start();
+                        tb_content_Save_Screenshot_Hint.Visibility = Visibility.Visible;
+                        if (_hint_timer != null)
+                        {
+                            _hint_timer.Start();
+                        }
                     }
                 }
                 else
@@ -853,6 +858,7 @@ namespace UC_Power_Supply_Unit
         // Save Screenshot
         private void save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
         {
+            bScreenshotSaved = false;
             try
             {
                 string CMD_OpenFolder_PSU = String.Format("{0}\\PELRAVEL\\PELRAVEL Center\\Power Supply Unit\\Screenshot\\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
@@ -886,17 +892,18 @@ namespace UC_Power_Supply_Unit
                 {
                     FileStream fs = new FileStream(bsPath, FileMode.Create);
                     pngEncoder.Save(fs);
+                    fs.Close();
                     System.IO.File.Copy(bsPath, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, csvFilePath), true);
                     index_png = 1;
-                    fs.Close();
                 }
                 else
                 {
                     FileStream fs = new FileStream(sPath, FileMode.Create);
                     pngEncoder.Save(fs);
-                    System.IO.File.Copy(sPath, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, csvFilePath), true);
                     fs.Close();
+                    System.IO.File.Copy(sPath, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, csvFilePath), true);
                 }
+                bScreenshotSaved = true;
                 sCustPath = string.Empty;
             }
             catch (Exception ex)
@@ -1048,6 +1055,7 @@ namespace UC_Power_Supply_Unit
                 {
                     // The order matters. Item flags must be set before Save_temp_File writes the
                     // first row, and the tick count before the timer starts.
+                    sCsvPath = sCustPath;
                     CheckRecordItem();
                     Save_temp_File();
                     Check_Save_Times();
@@ -1376,7 +1384,7 @@ namespace UC_Power_Supply_Unit
                 // save as .CSV 
                 string nameTextCsv = String.Format("PSU_" + DateTime.Now.ToString("yyyyMMdd") + ".csv");
                 // The copy overwrites a CSV of the same name in the chosen folder.
-                string csvFilePath = System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, nameTextCsv);
+                string csvFilePath = System.IO.Path.Combine(sCsvPath, nameTextCsv);
 
                 if (File.Exists(filePath))
                 {
@@ -1415,14 +1423,14 @@ namespace UC_Power_Supply_Unit
 
                 // The search starts with suffix _001 and rises until a name is free in the chosen
                 // folder.
-                while (File.Exists(System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, nameTextCsv)))
+                while (File.Exists(System.IO.Path.Combine(sCsvPath, nameTextCsv)))
                 {
                     nameTextCsv = String.Format("PSU_" + DateTime.Now.ToString("yyyyMMdd") + "_" + dex.ToString("D3") + ".csv");
                     dex += 1;
                 }
 
                 string filePath = System.IO.Path.Combine(String.Format("{0}\\PELRAVEL\\PELRAVEL Center\\Power Supply Unit\\Record\\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)), nameText);
-                string csvFilePath = System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, nameTextCsv);
+                string csvFilePath = System.IO.Path.Combine(sCsvPath, nameTextCsv);
 
                 File.Copy(filePath, csvFilePath, true);
                 bSaveFromDesktop = true;
