@@ -81,9 +81,9 @@ namespace UC_Dynamic
             }
             else
             {
-                LifeImage.Source = (ImageSource)TryFindResource("PNG_SSD_LifeCycle_Healthy");
-                SSD_Healthy.Foreground = (SolidColorBrush)TryFindResource("Style_Color_SysDiagnosis_LifeCycle_Healthy");
-                SSD_Healthy.Text = (string)TryFindResource("T_String_Healthy");
+                LifeImage.Source = (ImageSource)TryFindResource("PNG_SSD_LifeCycle_Bad");
+                SSD_Healthy.Foreground = (SolidColorBrush)TryFindResource("Style_Color_SysDiagnosis_LifeCycle_Bad");
+                SSD_Healthy.Text = (string)TryFindResource("T_String_Bad");
             }
            
 
