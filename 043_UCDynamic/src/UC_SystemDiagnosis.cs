@@ -1295,7 +1295,7 @@ namespace UC_Dynamic
                             DataCenter._SystemDiagnosis.bar_1.UpdateValue(disk);
                             DataCenter._SystemDiagnosis.Disk_Value.Text = Info[0];
                             DataCenter._SystemDiagnosis.bar_2.UpdateValue(RAM);
-                            DataCenter._SystemDiagnosis.Memory_Value.Text = Info[1];
+                            DataCenter._SystemDiagnosis.Memory_Value.Text = Info.Length > 1 ? Info[1] : string.Empty;
                         }));
                 }
                 Thread.Sleep(1000);
@@ -1770,9 +1770,9 @@ namespace UC_Dynamic
                                     #region Insert to SQLite
                                     string createFileTime = string.Empty;
 
-                                    if (File.Exists(dig.SelectedPath + Tb_FileName._Tbox.Text + "_d0" + str_SectorTag + ".aiv"))
+                                    if (File.Exists(Path.Combine(dig.SelectedPath, Tb_FileName._Tbox.Text + "_d0" + str_SectorTag + ".aiv")))
                                     {
-                                        createFileTime = File.GetCreationTime(dig.SelectedPath + Tb_FileName._Tbox.Text + "_d0" + str_SectorTag + ".aiv").ToString("yyyyMMddhhmmss");
+                                        createFileTime = File.GetCreationTime(Path.Combine(dig.SelectedPath, Tb_FileName._Tbox.Text + "_d0" + str_SectorTag + ".aiv")).ToString("yyyyMMddhhmmss");
                                     }
                                     try
                                     {
