@@ -148,8 +148,8 @@ namespace UC_Dynamic
 
                 // Must be set before GetRequestStream, because length and headers cannot change
                 // once the stream is open.
-                request.ContentLength = AwsApiGatewayRequest.JsonData.Length;
-                var bytes = new ASCIIEncoding().GetBytes(AwsApiGatewayRequest.JsonData);
+                var bytes = ToBytes(AwsApiGatewayRequest.JsonData);
+                request.ContentLength = bytes.Length;
                 using (var requestStream = request.GetRequestStream())
                 {
                     requestStream.Write(bytes, 0, bytes.Length);

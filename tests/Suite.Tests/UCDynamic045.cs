@@ -93,6 +93,20 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public async Task Service_location_body_with_accents_goes_as_the_utf8_that_was_hashed()
+        {
+            string json = "{\"type\":\"Service Location\",\"action\":\"get_country\",\"state\":\"Zürich\"}";
+            using (HttpListener listener = Listen(out string url))
+            {
+                var served = Serve(listener, 200, "[]");
+                Post(Request(url, json), "Service Location", "get_country", null, null, null).Close();
+                var (headers, body) = await served;
+                Assert.Equal(json, body);
+                Assert.Equal(BitConverter.ToString(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(body))).Replace("-", "").ToLowerInvariant(), headers["x-amz-content-sha256"]);
+            }
+        }
+
+        [Fact]
         public async Task Hotline_query_refused_for_the_clock_throws_with_the_403_and_its_message_readable()
         {
             string refusal = "{\"message\":\"Signature expired: 20240101T000000Z is now earlier than 20240101T000500Z\"}";
