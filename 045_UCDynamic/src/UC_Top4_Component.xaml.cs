@@ -33,9 +33,15 @@ namespace UC_Dynamic
                 // text always starts at offset 8, so a 30-byte action gives a 38-byte buffer.
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + cmd_str_CMD.Length);
                 Array.Copy(cmd_str_CMD, 0, DataCenter.CMD_ActionData, 8, cmd_str_CMD.Length);
-                CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
-                // This runs only after SendData returns without throwing, and any exception from
-                // either call is swallowed, so a click can fail silently.
+                try
+                {
+                    CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                }
+                catch
+                {
+                }
+                // This runs even when SendData throws, and any exception from
+                // Process.Start is swallowed, so a click can fail silently.
                 Process.Start(_top4.url);
             }
             catch
