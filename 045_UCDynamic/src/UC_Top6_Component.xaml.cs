@@ -35,7 +35,14 @@ namespace UC_Dynamic
                 // action text exactly.
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + cmd_str_CMD.Length);
                 Array.Copy(cmd_str_CMD, 0, DataCenter.CMD_ActionData, 8, cmd_str_CMD.Length);
-                CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try
+                {
+                    CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                }
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex);
+                }
                 Process.Start(_top6.url);
             }
             catch
