@@ -99,6 +99,34 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void A_single_minidump_is_zipped_too()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "SuiteTests_" + Guid.NewGuid().ToString("N"));
+            string dumps = Path.Combine(folder, "Minidump");
+            Directory.CreateDirectory(dumps);
+            File.WriteAllText(Path.Combine(dumps, "a.dmp"), "a");
+            object oldDir = Registry.GetValue(Cfunction.reg_path_CrashControl, Cfunction.reg_value_MinidumpDir, null);
+            var plugin = NewPlugin();
+            plugin.MainEntry();
+            try
+            {
+                Send(plugin, "SetMinidumpFile@True");
+                Registry.SetValue(Cfunction.reg_path_CrashControl, Cfunction.reg_value_MinidumpDir, dumps);
+                Assert.Equal("true", Encoding.UTF8.GetString(Send(plugin, "ExportInfo@" + Path.Combine(folder, "report.txt"))));
+                using (var zip = Ionic.Zip.ZipFile.Read(Path.Combine(folder, "report.zip")))
+                {
+                    Assert.Equal(1, zip.Count);
+                }
+            }
+            finally
+            {
+                Send(plugin, "SetMinidumpFile@False");
+                Registry.SetValue(Cfunction.reg_path_CrashControl, Cfunction.reg_value_MinidumpDir, oldDir ?? "");
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void Call_centre_request_holds_the_report_as_valid_JSON_and_a_token_goes_once()
         {
             var ds = new DataSet { MarketingName = "Model \"X\" \\ 15" };

@@ -101,7 +101,7 @@ namespace API_Dynamic
                                             {
                                                 string str_filename = str_savePath.Replace("txt", "zip");
                                                 string[] str_files = Directory.GetFiles(str_sourcePath);
-                                                if (str_files.Length > 1)
+                                                if (str_files.Length > 0)
                                                 {
                                                     using (Ionic.Zip.ZipFile ZipFile = new Ionic.Zip.ZipFile(Encoding.Default))
                                                     {
@@ -215,7 +215,7 @@ namespace API_Dynamic
                             API_NB_System_Info.Cfunction.WriteLog("str_savePath = " + str_savePath);
                             if (str_savePath != "")
                             {
-                                string SystemInfo = strFlag[2];
+                                string SystemInfo = strFlag.Length > 2 ? strFlag[2] : "";
                                 File.AppendAllText(str_savePath, SystemInfo);
                             }
 
@@ -345,7 +345,7 @@ namespace API_Dynamic
                             API_NB_System_Info.Cfunction.WriteLog("str_savePath = " + str_savePath);
                             if (str_savePath != "")
                             {
-                                string SystemInfo = strFlag[2];
+                                string SystemInfo = strFlag.Length > 2 ? strFlag[2] : "";
                                 File.AppendAllText(str_savePath, SystemInfo);
                             }
 
