@@ -146,6 +146,10 @@ namespace UC_Dynamic
             if (DataCenter._mainWindow == null)
                 DataCenter._mainWindow = new MainWindow();
 
+            Panel aOldParent = DataCenter._mainWindow.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._mainWindow);
+
             Grid_Content.Children.Add(DataCenter._mainWindow);
         }
 
