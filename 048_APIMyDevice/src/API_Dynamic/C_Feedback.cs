@@ -94,7 +94,8 @@ namespace API_Dynamic
                     C_Registry.SetKeyValue(@"Component\SDK", "IsSupport_Router", Send_Str, RegistryValueKind.String);
                 }
 
-                Send_Str = System.Text.Encoding.ASCII.GetString(RequestData, 0x08, RequestData.Length - 8);
+                if (RequestData.Length >= 8)
+                    Send_Str = System.Text.Encoding.ASCII.GetString(RequestData, 0x08, RequestData.Length - 8);
             }
 
             return new Byte[1] { 0 };
