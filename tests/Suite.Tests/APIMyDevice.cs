@@ -108,6 +108,27 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void A_new_error_window_counts_its_errors_from_zero()
+        {
+            var plugin = NewPlugin();
+            Type feedback = typeof(PluginClass).Assembly.GetType("API_My_Device.C_Feedback");
+            Send(plugin, 0x27);
+            for (int i = 0; i < 4; i++)
+            {
+                Send(plugin, 0x24);
+            }
+            // The ten minutes run out: the window's timer thread is ended here and its last pass run at once.
+            ((Thread)feedback.GetField("TenMin_CountDown", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Abort();
+            feedback.GetField("iFirstTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 1);
+            feedback.GetMethod("TenMinCountDown", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+            Assert.Equal(new byte[] { 0 }, Send(plugin, 0x24));
+            Assert.Equal(new byte[] { 0 }, Send(plugin, 0x24));
+            Assert.Equal(new byte[] { 0 }, Send(plugin, 0x26));
+            Send(plugin, 0x27);
+        }
+
+        [Fact]
         public void Router_list_from_the_page_is_read_back_into_the_device_list()
         {
             Type crypt = typeof(PluginClass).Assembly.GetType("ALRODEX_Manager.StringEncryptDecrypt");

@@ -72,6 +72,7 @@ namespace API_My_Device
                 Thread.Sleep(60000);
             }
             iFirstTime = 11;
+            StError.iErrorCount = 0;
             StError.bFirstError = false;
         }
         private static void ReleaseTime()
