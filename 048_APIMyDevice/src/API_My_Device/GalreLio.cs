@@ -89,6 +89,7 @@ namespace API_My_Device
                 ixleRex.C_Log.Print("Start new query(2)");
 
                 String s_devlist = "";
+                lock (device_list)
                 foreach (var item in device_list)
                 {
                     ixleRex.C_Log.Print("Start new query(3)");
@@ -214,6 +215,7 @@ namespace API_My_Device
                 {
                     if (!String.IsNullOrEmpty(s_IP) && Regex.IsMatch(s_IP, @"^(([0-9]|[1-9][0-9]|1[0-9]{2}|2[0-4][0-9]|25[0-5])\.){3}([0-9]|[1-9][0-9]|1[0-9]{2}|2[0-4][0-9]|25[0-5])$"))
                     {
+                        lock (device_list)
                         if (!device_list.ContainsKey(s_SN))
                         {
                             SSDP_Device device = new SSDP_Device();
