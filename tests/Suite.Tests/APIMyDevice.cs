@@ -11,9 +11,8 @@ using Router = API_My_Device.GalreLio;
 
 namespace Suite.Tests
 {
-    // 048_APIMyDevice, the "My Device" SDK plug-in (API_My Device.dll). MainEntry is not run here: its
-    // first check, IsWow64Process2, is a kernel32 call Mono lacks. The router scan (ScanSSDP) is not run
-    // either: it sends to the SSDP multicast address.
+    // 048_APIMyDevice, the "My Device" SDK plug-in (API_My Device.dll). MainEntry is not run here, nor the
+    // router scan (ScanSSDP) that it starts: the scan sends to the SSDP multicast address.
     public class APIMyDevice_Tests : IDisposable
     {
         private const string Key = @"Component\My Device";
@@ -126,6 +125,13 @@ namespace Suite.Tests
             Assert.Equal(new byte[] { 0 }, Send(plugin, 0x24));
             Assert.Equal(new byte[] { 0 }, Send(plugin, 0x26));
             Send(plugin, 0x27);
+        }
+
+        [Fact]
+        public void Release_with_no_router_list_leaves_no_list_to_restore()
+        {
+            NewPlugin().Release();
+            Assert.NotEqual(1, C_Registry.GetKeyIntValue(Key, "PowerOff"));
         }
 
         [Fact]

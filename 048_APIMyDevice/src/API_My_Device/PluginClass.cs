@@ -59,7 +59,7 @@ namespace API_My_Device
             // Failure => retVal = 0.
             var retVal = IsWow64Process2(hCurrentProcess, out processMachine, out nativeMachine);
 
-            // A failed call throws, and MainEntry does not catch it, so startup stops here.
+            // A failed call throws; MainEntry catches it and treats the platform as not ARM64.
             if (retVal == false)
             {
                 // Get error code.
@@ -91,7 +91,15 @@ namespace API_My_Device
 
             C_Log.Print("===================API My Device===================");
 
-            DataCenter.isArm64 = IsArm64();
+            try
+            {
+                DataCenter.isArm64 = IsArm64();
+            }
+            catch (Exception ex)
+            {
+                DataCenter.isArm64 = false;
+                C_Log.Print("IsArm64 exception:" + ex.ToString());
+            }
 
             if (DataCenter.isArm64)
             {
@@ -251,10 +259,10 @@ namespace API_My_Device
                 {
                     string tmpFile = DataCenter.PlatformInfo.Path_ProgramData + @"PELRAVEL Center\MyDevice\device_list.txt";
                     C_WriteTemp.EncryptFile(xmlstr, tmpFile);
+                    CS_CommonAPI.C_Registry.SetKeyValue(@"\Component\My Device", "PowerOff", 1, RegistryValueKind.DWord);
                 }
-                // PowerOff is set even when the list was empty, so the next start clears it
-                // without restoring anything.
-                CS_CommonAPI.C_Registry.SetKeyValue(@"\Component\My Device", "PowerOff", 1, RegistryValueKind.DWord);
+                // PowerOff is left unset when the list was empty, so the next start restores
+                // nothing.
             }
             catch
             {
