@@ -45,7 +45,7 @@ namespace API_My_Device
         public override string ToString()
         {
             string serviceType = headers.FirstOrDefault(h => h.Key.ToLowerInvariant() == "st").Value ?? "Unknown service type";
-            return RemoteEndPoint.Address.ToString() + " -> " + serviceType;
+            return (RemoteEndPoint?.Address.ToString() ?? "Unknown endpoint") + " -> " + serviceType;
         }
 
         /// <summary>
