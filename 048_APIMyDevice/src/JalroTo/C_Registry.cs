@@ -195,7 +195,7 @@ namespace JalroTo
 
         public static bool SetKeyValue(string KeyPath, string KeyName, object KeyValue, RegistryValueKind Kind)
         {
-            using (RegistryKey Registry_key = Registry_Base.OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\" + KeyPath, true))
+            using (RegistryKey Registry_key = Registry_Base.OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\" + KeyPath, true))
             {
                 if (Registry_key != null)
                 {
