@@ -49,7 +49,7 @@ namespace NamedPipeRpc
             catch(Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                return Encoding.UTF8.GetBytes(ex.Message);
+                throw;
             }
         }
 
@@ -69,7 +69,7 @@ namespace NamedPipeRpc
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                return Encoding.UTF8.GetBytes(ex.Message);
+                throw;
             }
         }
     }
