@@ -51,7 +51,7 @@ namespace UC_Liberator
     /// <summary>
     /// 設置文件
     /// </summary>
-    public class Liberator_Profile
+    public class Liberator_Profile : INotifyPropertyChanged
     {
         [DataMember(Name = "ProfileID")] public Guid ProfileID { get; set; }
         [DataMember(Name = "ProfileName")] public string ProfileName { get; set; }
@@ -74,9 +74,9 @@ namespace UC_Liberator
         public event PropertyChangedEventHandler PropertyChanged;
         protected virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
-            // The event sender is the main UI, not this profile, so handlers cannot identify the
-            // changed profile from the sender.
-            PropertyChanged?.Invoke(DataCenter._MainUI, new PropertyChangedEventArgs(propertyName));
+            // The event sender is this profile, so handlers can identify the changed profile
+            // from the sender.
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
         [DataMember(Name = "LeftButtonName")] public string LeftButtonName { get; set; } = "Left Button";
         [DataMember(Name = "LeftButtonMacro")] public List<Liberator_MacroItem> LeftButtonMacro { get; set; }
