@@ -1381,7 +1381,7 @@ namespace UC_Liberator
                 Thread.Sleep(10);
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-                com_index = 0;
+                com_index = Convert.ToByte((GetFeatureData[4] >> 4) & 15);
                 trycount++;
             }
 
@@ -1429,6 +1429,10 @@ namespace UC_Liberator
         /// </summary>
         public void SetMacro(MainUI.EnumLiberatorNumber DeviceNum, byte KeyNumber, List<Liberator_MacroItem> liberator_MacroItems)
         {
+            IsWritting = true;
+            mutex.WaitOne();
+            try
+            {
             SetMacro_Empty(DeviceNum, KeyNumber);
 
             for (int i = 0; i < Macro_Max; i++)
@@ -1455,6 +1459,12 @@ namespace UC_Liberator
                 {
                     SetMacro_Command(DeviceNum, KeyNumber, i, 0, 0, 0, 0, 0, 0, 0, 0, 0);
                 }
+            }
+            }
+            finally
+            {
+                IsWritting = false;
+                mutex.ReleaseMutex();
             }
 
         }
