@@ -319,6 +319,8 @@ namespace UC_Liberator
         /// </summary>
         private void MenuItem_Click_Rename(object sender, RoutedEventArgs e)
         {
+            if (!(Profile_ListView.SelectedItem is Liberator_Profile))
+                return;
             DataCenter._MainUI.EditProfile_ProfileName.Text = (Profile_ListView.SelectedItem as Liberator_Profile).ProfileName;
             DataCenter._MainUI.targetID = FolderID;
             DataCenter._MainUI.targetProfile = (Profile_ListView.SelectedItem as Liberator_Profile).ProfileName;
