@@ -14,17 +14,25 @@ namespace UC_Liberator
     {
         [DllImport("shell32.dll", EntryPoint = "ExtractIcon")]
         public static extern IntPtr ExtractIcon(IntPtr hInst, string lpszExeFileName, int nIconIndex);
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
         /// <summary>
         /// Takes the first icon in the file; returns null when the file has no icon or cannot be
         /// read.
         /// </summary>
         public static System.Drawing.Icon GetIconFromFilePath(string filePath)
         {
-            // ExtractIcon returns zero when no icon is found.
+            // ExtractIcon returns zero when no icon is found, and 1 when the file is not an icon source.
             IntPtr iconHandle = ExtractIcon(IntPtr.Zero, filePath, 0); // 0 is the index of the icon
-            if (iconHandle != IntPtr.Zero)
+            if (iconHandle != IntPtr.Zero && iconHandle != new IntPtr(1))
             {
-                return System.Drawing.Icon.FromHandle(iconHandle);
+                using (var icon = System.Drawing.Icon.FromHandle(iconHandle))
+                {
+                    var owned = (System.Drawing.Icon)icon.Clone();
+                    DestroyIcon(iconHandle);
+                    return owned;
+                }
             }
             else
             {
