@@ -12,7 +12,9 @@ namespace UC_Liberator
             if (values.Length != 2)
                 return DataCenter._MainUI.Resources["Liberator_PNG_Mouse_foc"];
 
-            // These unboxing casts throw unless the values are a boxed byte and a boxed bool.
+            // Until the values are a boxed byte and a boxed bool, the binding is left unset.
+            if (!(values[0] is byte) || !(values[1] is bool))
+                return DependencyProperty.UnsetValue;
             byte numb = (byte)values[0];
             bool isFocused = (bool)values[1];
             if (isFocused)
