@@ -176,8 +176,12 @@ namespace UC_Liberator
             try
             {
                 // Clears the existing list in place rather than replacing it, so other holders of
-                // the same list see the change; ProfileList must not be null, and if
+                // the same list see the change; a null ProfileList is created first, and if
                 // NewProfileList is null the list is left empty.
+                if (ProfileList == null)
+                {
+                    ProfileList = new List<Liberator_Profile>();
+                }
                 ProfileList.Clear();
 
                 foreach (var profile in NewProfileList)
