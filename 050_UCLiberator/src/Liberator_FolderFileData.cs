@@ -37,7 +37,8 @@ namespace UC_Liberator
                 founder = item.founder,
                 buildtime = item.buildtime,
                 Modifiedtime = item.Modifiedtime,
-                ProfileList = item.ProfileList,
+                ProfileList = DeepCopy(item.ProfileList),
+                IsDefault = item.IsDefault,
             };
             return newItem;
         }
@@ -51,13 +52,13 @@ namespace UC_Liberator
                 ProfileID = item.ProfileID,
                 ProfileName = item.ProfileName,
                 DeviceApply = item.DeviceApply,
-                LeftButtonMacro = item.LeftButtonMacro,
+                LeftButtonMacro = DeepCopy(item.LeftButtonMacro),
                 LeftButtonName = item.LeftButtonName,
                 LeftButtonIcon = item.LeftButtonIcon,
-                MiddleButtonMacro = item.MiddleButtonMacro,
+                MiddleButtonMacro = DeepCopy(item.MiddleButtonMacro),
                 MiddleButtonName = item.MiddleButtonName,
                 MiddleButtonIcon = item.MiddleButtonIcon,
-                RightButtonMacro = item.RightButtonMacro,
+                RightButtonMacro = DeepCopy(item.RightButtonMacro),
                 RightButtonName = item.RightButtonName,
                 RightButtonIcon = item.RightButtonIcon,
                 Content = item.Content,
@@ -153,7 +154,21 @@ namespace UC_Liberator
                 {
                     folder.SetFolder_FolderName("");
                 }
+                else
+                {
+                    folder.SetFolder_FolderName(Foldername);
+                }
+                folder.UpdateFolder_Buildtime(DateTime.Now.ToUniversalTime());
+                folder.UpdateFolder_Modifiedtime();
                 folder.SetFolder_Link(Linkpath);
+
+                //創造預設設定檔案
+                Liberator_Profile profile = new Liberator_Profile();
+                profile.SetProfile_NewID();
+                profile.ProfileName = (string)DataCenter._MainUI.TryFindResource(resourceKey: "T_Liberator_Profile");
+                profile.buildtime = folder.buildtime;
+                profile.Modifiedtime = folder.Modifiedtime;
+                folder.Add_Folder_ProfileListItem(profile);
                 DataCenter.Liberator_Folder_List_D1.Add(folder);
 
                 //儲存新的資料夾
@@ -369,7 +384,6 @@ namespace UC_Liberator
                 {
                     Directory.CreateDirectory(DataCenter.IconsListFilePath);
                     SetDirEveryoneAccess(DataCenter.IconsListFilePath);
-                    return;
                 }
                 if (!String.IsNullOrEmpty(DataCenter.BuildinIconsFolderListPath) && !String.IsNullOrEmpty(DataCenter.IconsListFilePath))
                 {

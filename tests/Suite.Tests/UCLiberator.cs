@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UC_Liberator;
@@ -42,6 +43,18 @@ namespace Suite.Tests
         {
             var names = new[] { "Profile 10", "Profile 2", "Profile", "Macro 1" };
             Assert.Equal(new[] { "Macro 1", "Profile", "Profile 2", "Profile 10" }, names.OrderBy(n => n, new NaturalStringComparer()).ToArray());
+        }
+
+        [Fact]
+        public void Copied_folder_has_its_own_profile_list_and_keeps_IsDefault()
+        {
+            var folder = new Liberator_Folder { FolderName = "F", IsDefault = true, ProfileList = new List<Liberator_Profile>() };
+
+            Liberator_Folder copy = FolderFileData.DeepCopy(folder);
+
+            Assert.NotSame(folder.ProfileList, copy.ProfileList);
+            Assert.Empty(copy.ProfileList);
+            Assert.True(copy.IsDefault);
         }
     }
 }
