@@ -315,7 +315,6 @@ namespace UC_Liberator
                     }
                     Pop_Macro_Edit_MacroName_Textblock.Text = CurrentProfile.LeftButtonName;
                     Pop_Macro_Edit_ButtonName_Textblock.Text = CurrentProfile.LeftButtonName;
-                    MacroItemTemp_List = new ObservableCollection<Liberator_MacroItem>(CurrentProfile.LeftButtonMacro);
                 }
             }
             catch (Exception ex)
@@ -376,7 +375,6 @@ namespace UC_Liberator
 
                     Pop_Macro_Edit_MacroName_Textblock.Text = CurrentProfile.RightButtonName;
                     Pop_Macro_Edit_ButtonName_Textblock.Text = CurrentProfile.RightButtonName;
-                    MacroItemTemp_List = new ObservableCollection<Liberator_MacroItem>(CurrentProfile.RightButtonMacro);
                 }
             }
             catch (Exception ex)
@@ -433,7 +431,6 @@ namespace UC_Liberator
                     }
                     Pop_Macro_Edit_MacroName_Textblock.Text = CurrentProfile.MiddleButtonName;
                     Pop_Macro_Edit_ButtonName_Textblock.Text = CurrentProfile.MiddleButtonName;
-                    MacroItemTemp_List = new ObservableCollection<Liberator_MacroItem>(CurrentProfile.MiddleButtonMacro);
                 }
             }
             catch (Exception ex)
