@@ -77,6 +77,8 @@ namespace UC_Liberator
                                         item.Profile_ListView.SelectedIndex = i;
                                         b_DeviceProfileExist = true;
 
+                                        bool b_FolderFound = false;
+
                                         // Searches the folder data for the same profile, so its
                                         // flag and default icons are kept there too.
                                         foreach (Liberator_Folder folder in DataCenter.Liberator_Folder_List_D1)
@@ -164,13 +166,14 @@ namespace UC_Liberator
 
                                                     // CurrentFolder becomes the folder holding the
                                                     // matched profile. The check below ends the folder
-                                                    // scan once CurrentFolder has a value.
+                                                    // scan once the matching profile has been found.
                                                     DataCenter.CurrentFolder = FolderFileData.DeepCopy(folder);
+                                                    b_FolderFound = true;
                                                     break;
                                                 }
                                             }
 
-                                            if (DataCenter.CurrentFolder != null)
+                                            if (b_FolderFound)
                                                 break;
                                         }
                                     }
