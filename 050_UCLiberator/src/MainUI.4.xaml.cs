@@ -295,7 +295,11 @@ namespace UC_Liberator
                             if (LiberatorFolder.ProfileList[ProfileIndex].ProfileID == DataCenter.CurrentProfile.ProfileID)
                             {
                                 // ! 참고. Default Profile에는 무조건 1개 이상의 Profile이 존재해야 한다.
-                                if (LiberatorFolder.ProfileList[ProfileIndex].DeviceApply)
+                                bool WasDeviceApply = LiberatorFolder.ProfileList[ProfileIndex].DeviceApply;
+
+                                // Profile 삭제
+                                LiberatorFolder.ProfileList.RemoveAt(ProfileIndex);
+                                if (WasDeviceApply)
                                 {
                                     // If the deleted profile was the one applied to the device,
                                     // the first profile of the first folder takes over the flag;
@@ -303,9 +307,6 @@ namespace UC_Liberator
                                     // profile.
                                     DataCenter.Liberator_Folder_List_D1[0].ProfileList[0].DeviceApply = true;
                                 }
-
-                                // Profile 삭제
-                                LiberatorFolder.ProfileList.RemoveAt(ProfileIndex);
                                 // Breaking right after RemoveAt avoids skipping or misindexing the
                                 // next element.
                                 break;
@@ -547,6 +548,7 @@ namespace UC_Liberator
 
                 #region 런처 매크로 쓰기
                 // 매크로 쓰기
+                bool MacroWritten = false;
                 try
                 {
                     // Button numbers 1, 2 and 3 map to the left, middle and right macros, and Save
@@ -555,6 +557,7 @@ namespace UC_Liberator
                     DataCenter.class_Liberator.SetMacro(DataCenter.CurrentLiberatorNumber, 2, DataCenter.CurrentProfile.MiddleButtonMacro);
                     DataCenter.class_Liberator.SetMacro(DataCenter.CurrentLiberatorNumber, 3, DataCenter.CurrentProfile.RightButtonMacro);
                     DataCenter.class_Liberator.Save(DataCenter.CurrentLiberatorNumber);
+                    MacroWritten = true;
                 }
                 catch (Exception ex)
                 {
@@ -563,6 +566,7 @@ namespace UC_Liberator
                 #endregion
 
                 #region 장치에 Profile 적용
+                if (MacroWritten)
                 try
                 {
                     Guid DeviceProfileID = Guid.Empty;
