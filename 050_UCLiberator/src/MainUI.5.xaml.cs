@@ -516,9 +516,8 @@ namespace UC_Liberator
             if (!DataCenter.IsIconEditPage)
             {
                 // In choose mode, closing with an icon other than the one held when the popup
-                // opened asks the user about the unsaved change. CurrentChooseIcon must not be
-                // null here.
-                if (CurrentChooseIcon.ID != CurrentChooseIcon_Temp.ID)
+                // opened asks the user about the unsaved change. Either icon may be null here.
+                if (CurrentChooseIcon?.ID != CurrentChooseIcon_Temp?.ID)
                 {
                     IconChangeNotSave_Message_Canvas.Visibility = Visibility.Visible;
                 }
@@ -642,6 +641,8 @@ namespace UC_Liberator
                 {
                     List<Action> updates = new List<Action>();
                     // Handle the selection update after all icons are added.
+                    Dispatcher.Invoke(new Action(() =>
+                    {
                     foreach (IconListItem Iconfolder in IconList_Listview.Items)
                     {
                         if (Iconfolder.TargetFolderID == CurrentChooseIcon.FolderID)
@@ -680,6 +681,7 @@ namespace UC_Liberator
                         }
 
                     }
+                    }));
                     // Selection is applied asynchronously on the UI thread, after the folder items
                     // queued above have been added.
                     Application.Current.Dispatcher.InvokeAsync(async () =>
