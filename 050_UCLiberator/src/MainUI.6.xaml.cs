@@ -83,7 +83,7 @@ namespace UC_Liberator
                         {
                             // The new icon inherits the lock state of the first icon already shown
                             // in that folder's list item.
-                            New.IsLock = IconListItem.IconList.First().IsLock;
+                            if (IconListItem.IconList.Any()) New.IsLock = IconListItem.IconList.First().IsLock;
                             break;
                         }
                     }
