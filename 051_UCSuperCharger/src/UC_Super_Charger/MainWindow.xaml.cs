@@ -26,9 +26,10 @@ namespace UC_Super_Charger
         /// </summary>
         private bool isAOTImagePackAvailable = false;
         /// <summary>
-        /// Raised by the polling task and cleared on Unloaded to end it.
+        /// Raised when polling starts and cleared on Unloaded to end it.
         /// </summary>
         bool bSCP_ValueDetection_Run = false;
+        private CancellationTokenSource ctsSCP_ValueDetection = null;
 
         public MainWindow()
         {
@@ -108,6 +109,7 @@ namespace UC_Super_Charger
                 // The loop ends after its current pass; a send already under way still completes,
                 // and its queued UI update still runs.
                 bSCP_ValueDetection_Run = false;
+                if (ctsSCP_ValueDetection != null) ctsSCP_ValueDetection.Cancel();
             }
         }
 
@@ -116,10 +118,13 @@ namespace UC_Super_Charger
             // Polls the component about once a second until Unloaded clears the flag. The send
             // runs on this worker thread. The reply is handed to the UI thread with BeginInvoke,
             // so the loop does not wait for the screen update.
+            if (ctsSCP_ValueDetection != null) ctsSCP_ValueDetection.Cancel();
+            ctsSCP_ValueDetection = new CancellationTokenSource();
+            CancellationToken token = ctsSCP_ValueDetection.Token;
+            bSCP_ValueDetection_Run = true;
             Task.Factory.StartNew(() =>
             {
-                bSCP_ValueDetection_Run = true;
-                while (bSCP_ValueDetection_Run)
+                while (bSCP_ValueDetection_Run && !token.IsCancellationRequested)
                 {
                     byte[] arrybSRC = DataCenter.CMD_SuperChargerPlus_GetValue;
                     // A fresh buffer each pass, so every queued UI callback parses its own reply.
