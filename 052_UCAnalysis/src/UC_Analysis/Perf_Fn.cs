@@ -103,7 +103,7 @@ namespace UC_Analysis
                 // Names are split on '_' and need at least six parts: part 2 is the length in
                 // minutes, part 3 the date as yyyyMMdd, part 4 the time as HHmmss, part 5 a number
                 // before the extension.
-                result_split = result[i].Split('_');
+                result_split = Path.GetFileName(result[i]).Split('_');
                 if (result_split.Count() > 5)
                 {
                     // A later date always wins; on the same date, a time that is not earlier is
