@@ -205,9 +205,9 @@ namespace UC_Analysis
         /// </summary>
         private void uc_product_register_month_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            if (e.Delta > 0) ScrollBar.LineDownCommand.Execute(null, e.OriginalSource as IInputElement);
+            if (e.Delta > 0) ScrollBar.LineUpCommand.Execute(null, e.OriginalSource as IInputElement);
 
-            if (e.Delta < 0) ScrollBar.LineUpCommand.Execute(null, e.OriginalSource as IInputElement);
+            if (e.Delta < 0) ScrollBar.LineDownCommand.Execute(null, e.OriginalSource as IInputElement);
             e.Handled = true;
         }
     }
