@@ -114,7 +114,7 @@ namespace UC_Analysis
                 data_item8.Add(DataCenter.data_Input.Disk_Data[i].read4);
                 data_item9.Add(DataCenter.data_Input.Disk_Data[i].write4);
             }
-            item = data_item.Max();
+            item = data_item.DefaultIfEmpty().Max();
             // This result is overwritten on the next line, so only Scale decides the paging
             // divisor.
             ratio = 100 / item;
@@ -127,26 +127,26 @@ namespace UC_Analysis
             ratio = ratio / 20;
             // Read and write for one disk share one divisor, taken from the larger of their two
             // maxima. This lets both lines be compared on the same scale.
-            if (data_item2.Max() > data_item3.Max()) item = data_item2.Max();
-            else item = data_item3.Max();
+            if (data_item2.DefaultIfEmpty().Max() > data_item3.DefaultIfEmpty().Max()) item = data_item2.Max();
+            else item = data_item3.DefaultIfEmpty().Max();
             ratio2 = 0;
             ratio2 = Scale(item);
             DataCenter.data_Input.scale_disk = ratio2;
             ratio2 = ratio2 / 20;
-            if (data_item4.Max() > data_item5.Max()) item = data_item4.Max();
-            else item = data_item5.Max();
+            if (data_item4.DefaultIfEmpty().Max() > data_item5.DefaultIfEmpty().Max()) item = data_item4.Max();
+            else item = data_item5.DefaultIfEmpty().Max();
             ratio3 = 0;
             ratio3 = Scale(item);
             DataCenter.data_Input.scale_disk2 = ratio3;
             ratio3 = ratio3 / 20;
-            if (data_item6.Max() > data_item7.Max()) item = data_item6.Max();
-            else item = data_item7.Max();
+            if (data_item6.DefaultIfEmpty().Max() > data_item7.DefaultIfEmpty().Max()) item = data_item6.Max();
+            else item = data_item7.DefaultIfEmpty().Max();
             ratio4 = 0;
             ratio4 = Scale(item);
             DataCenter.data_Input.scale_disk3 = ratio4;
             ratio4 = ratio4 / 20;
-            if (data_item8.Max() > data_item9.Max()) item = data_item8.Max();
-            else item = data_item9.Max();
+            if (data_item8.DefaultIfEmpty().Max() > data_item9.DefaultIfEmpty().Max()) item = data_item8.Max();
+            else item = data_item9.DefaultIfEmpty().Max();
             ratio5 = 0;
             ratio5 = Scale(item);
             DataCenter.data_Input.scale_disk4 = ratio5;
@@ -198,7 +198,7 @@ namespace UC_Analysis
             }
             // This flag records whether disk temperature was recorded, judged only by the first
             // sample of disk 1. A zero reading there counts as no temperature data.
-            if (DataCenter.data_Input.Disk_Data[0].temp == 0) DataCenter.data_Input.disk_temp = 0;
+            if (DataCenter.data_Input.count == 0 || DataCenter.data_Input.Disk_Data[0].temp == 0) DataCenter.data_Input.disk_temp = 0;
             else DataCenter.data_Input.disk_temp = 1;
         }
         /// <summary>
