@@ -226,7 +226,7 @@ namespace UC_Dynamic
 
                 // When disk_temp is 0 the no-temperature disk styles are used and the Line_6
                 // series is hidden. PerfRec_Load later sets Btn_Disk and the disk tooltip style
-                // again from the temperature unit.
+                // again from the temperature unit only when disk_temp is not 0.
                 if (DataCenter.data_Input.disk_temp == 0)
                 {
                     Btn_Disk.Style = FindResource("Style_Button_PA_Disk_NT") as Style;
@@ -1045,22 +1045,22 @@ namespace UC_Dynamic
             if (DataCenter.PlatformInfo.Degree_Temperature == 0)
             {
                 Btn_CPU.Style = FindResource("Style_Button_PA_CPU") as Style;
-                Btn_Disk.Style = FindResource("Style_Button_PA_Disk") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) Btn_Disk.Style = FindResource("Style_Button_PA_Disk") as Style;
                 Btn_Disk2.Style = FindResource("Style_Button_PA_Disk2") as Style;
                 Btn_GPU.Style = FindResource("Style_Button_PA_GPU") as Style;
                 ToolTip_CPU_Button.Style = FindResource("Style_Button_ToolTip_CPU") as Style;
-                ToolTip_Disk1_Button.Style = FindResource("Style_Button_ToolTip_Disk") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) ToolTip_Disk1_Button.Style = FindResource("Style_Button_ToolTip_Disk") as Style;
                 ToolTip_Disk2_Button.Style = FindResource("Style_Button_ToolTip_Disk") as Style;
                 ToolTip_GPU_Button.Style = FindResource("Style_Button_ToolTip_GPU") as Style;
             }
             else if (DataCenter.PlatformInfo.Degree_Temperature == 1)
             {
                 Btn_CPU.Style = FindResource("Style_Button_PA_CPU_F") as Style;
-                Btn_Disk.Style = FindResource("Style_Button_PA_Disk_F") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) Btn_Disk.Style = FindResource("Style_Button_PA_Disk_F") as Style;
                 Btn_Disk2.Style = FindResource("Style_Button_PA_Disk2_F") as Style;
                 Btn_GPU.Style = FindResource("Style_Button_PA_GPU_F") as Style;
                 ToolTip_CPU_Button.Style = FindResource("Style_Button_ToolTip_CPU_F") as Style;
-                ToolTip_Disk1_Button.Style = FindResource("Style_Button_ToolTip_Disk_F") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) ToolTip_Disk1_Button.Style = FindResource("Style_Button_ToolTip_Disk_F") as Style;
                 ToolTip_Disk2_Button.Style = FindResource("Style_Button_ToolTip_Disk_F") as Style;
                 ToolTip_GPU_Button.Style = FindResource("Style_Button_ToolTip_GPU_F") as Style;
             }
