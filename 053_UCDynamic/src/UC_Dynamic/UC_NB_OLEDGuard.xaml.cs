@@ -236,9 +236,9 @@ namespace UC_Dynamic
                 {
                     try
                     {
-                        // This flag is cleared only when the reply has been handled, either inside
-                        // the dispatched delegate or in the short-reply branch. Until then, later
-                        // passes of the loop only wait.
+                        // This flag is cleared once the reply has been handled, inside the
+                        // dispatched delegate or in the short-reply branch, or when Get_All fails.
+                        // Until then, later passes of the loop only wait.
                         this.Flag_UpdatingStatus = true;
                         this.UpdateAll();
                     }
@@ -637,11 +637,13 @@ namespace UC_Dynamic
                 catch (Exception ex)
                 {
                     Helpers.Log(ex.Message);
+                    this.Flag_UpdatingStatus = false;
                 }
             }
             else
             {
                 Helpers.Log("Failed to Get_All");
+                this.Flag_UpdatingStatus = false;
             }
         }
 
@@ -1522,7 +1524,12 @@ namespace UC_Dynamic
         /// </summary>
         private void DisplayCareFinishedCounter()
         {
-            SpinWait.SpinUntil(() => false, this.DisplayCareFinishedTimeout);
+            try
+            {
+                SpinWait.SpinUntil(() => false, this.DisplayCareFinishedTimeout);
+            }
+            catch (ThreadInterruptedException)
+            { }
             Dispatcher.BeginInvoke(new Action(delegate
             {
                 uc_DisplayerCareFinished.Visibility = Visibility.Collapsed;
