@@ -173,7 +173,8 @@ namespace UC_System_Info
             DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_UPDATE_UI_HIDE);
             // The reply text must parse as a boolean ("true" or "false", in any letter case). True
             // marks success and hides the dialog. Otherwise the error state is shown.
-            if (Convert.ToBoolean(e.Result.ToString()))
+            bool bool_result;
+            if (e.Error == null && bool.TryParse(e.Result as string, out bool_result) && bool_result)
             {
                 this.InputError = false;
                 this.bool_transuccess = true;
