@@ -198,7 +198,7 @@ namespace UC_System_Info
                 for (_count = 0; _count < 100; _count++)
                 {
                     Thread.Sleep(3000);
-                    if (Registry.GetValue(Cfunction.reg_path_FoundationService, Cfunction.reg_value_ExportInfoState, null).ToString() == "2")
+                    if (Convert.ToString(Registry.GetValue(Cfunction.reg_path_FoundationService, Cfunction.reg_value_ExportInfoState, null)) == "2")
                         break;
                 }
                 StringBuilder uwpdrivers = new StringBuilder();
