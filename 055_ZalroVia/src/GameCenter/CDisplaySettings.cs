@@ -240,9 +240,9 @@ namespace GameCenter
 					{
 						result = GetDeviceGamma(hdc, _RampSaved);
 
-						ResetRBG_RampSaved = _RampSaved;
+						ResetRBG_RampSaved = (ushort[])_RampSaved.Clone();
 
-						GammaDictionary.Add(deviceInfo.DeviceName, _RampSaved);
+						GammaDictionary.Add(deviceInfo.DeviceName, (ushort[])_RampSaved.Clone());
 
 						DeleteDC(hdc);
 						StringBuilder g = new StringBuilder();
@@ -272,9 +272,10 @@ namespace GameCenter
 					IntPtr hdc = CreateDC(null, deviceInfo.DeviceName, null, IntPtr.Zero);
 					if (hdc != IntPtr.Zero)
 					{
-						if (GammaDictionary.TryGetValue(deviceInfo.DeviceName, out _RampSaved))
+						ushort[] savedRamp;
+						if (GammaDictionary.TryGetValue(deviceInfo.DeviceName, out savedRamp))
 						{
-							result = SetDeviceGamma(hdc, _RampSaved);
+							result = SetDeviceGamma(hdc, savedRamp);
 							DeleteDC(hdc);
 						}
 					}
@@ -364,10 +365,13 @@ namespace GameCenter
 					if (hdc != IntPtr.Zero)
 					{
 						result = GetDeviceGamma(hdc, _RampSaved);
-						ResetRBG_RampSaved = _RampSaved;
-						// The indexer is used rather than Add, so repeated calls overwrite the
-						// entry for a display instead of throwing.
-						GammaDictionary[deviceInfo.DeviceName] = _RampSaved;
+						if (!GammaDictionary.ContainsKey(deviceInfo.DeviceName))
+						{
+							ResetRBG_RampSaved = (ushort[])_RampSaved.Clone();
+							// The indexer is used rather than Add. A display already recorded
+							// keeps its first saved ramp.
+							GammaDictionary[deviceInfo.DeviceName] = (ushort[])_RampSaved.Clone();
+						}
 
 						DeleteDC(hdc);
 						StringBuilder g = new StringBuilder();
@@ -394,7 +398,7 @@ namespace GameCenter
 			// not DeleteDC.
 			IntPtr hdc = GetDC(IntPtr.Zero);
 			result = GetDeviceGamma(hdc, _RampSaved);
-			ResetRBG_RampSaved = _RampSaved;
+			ResetRBG_RampSaved = (ushort[])_RampSaved.Clone();
 			ReleaseDC(IntPtr.Zero, hdc);
 			// If the ramp cannot be read, every channel is reported as gamma 1.0.
 			float[] Maximum = new[] { 1.0F, 1.0F, 1.0F };
