@@ -172,9 +172,9 @@ namespace UC_Dynamic
             this.Height = windowH;
 
             byte[] val =
-                (byte[])Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\StuckRects3",
+                Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\StuckRects3",
                     "Settings",
-                    "0");
+                    "0") as byte[];
 
             try
             {
