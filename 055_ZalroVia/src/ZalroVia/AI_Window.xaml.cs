@@ -30,7 +30,7 @@ namespace ZalroVia
     {
         /// <summary>
         /// Drives the frame animation. It runs as a background loop that restarts itself whenever
-        /// it finishes.
+        /// it finishes, unless a cancel is pending.
         /// </summary>
         BackgroundWorker AI_bw = new BackgroundWorker();
         /// <summary>
@@ -1011,6 +1011,7 @@ namespace ZalroVia
         }
         private void UxMeetingSP_Completed(object sender, EventArgs e)
         {
+            AI_bw.CancelAsync();
             Close();
         }
         /// <summary>
@@ -1071,7 +1072,10 @@ namespace ZalroVia
             // Index 178 is the last frame and must match the upper bound in both the loading loop
             // and DoWork.
             uxOSD_imag.Source = AI_bmList[178];
-            AI_bw.RunWorkerAsync();
+            if (!AI_bw.CancellationPending)
+            {
+                AI_bw.RunWorkerAsync();
+            }
         }
 
         /// <summary>
@@ -1112,8 +1116,8 @@ namespace ZalroVia
         }
         /// <summary>
         /// Lets a click dismiss the overlay early. The worker is cancelled first so its loop stops
-        /// before the window closes. If the click lands during RunWorkerCompleted's restart window,
-        /// a new cycle may still begin.
+        /// before the window closes. A pending cancel also keeps RunWorkerCompleted from starting
+        /// a new cycle.
         /// </summary>
         private void UxOSD_imag_MouseDown(object sender, MouseButtonEventArgs e)
         {
