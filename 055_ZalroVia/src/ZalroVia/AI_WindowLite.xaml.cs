@@ -575,6 +575,7 @@ namespace ZalroVia
 
         private void UxMeetingSP_Completed(object sender, EventArgs e)
         {
+            AI_bw.CancelAsync();
             Close();
         }
 
@@ -603,8 +604,8 @@ namespace ZalroVia
             this.Height = Rate;
 
             //OSD位置改版 2023.12.26
-            byte[] stuckRect3Settings = (byte[])Microsoft.Win32.Registry.GetValue(
-           @"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\StuckRects3", "Settings", "0");
+            byte[] stuckRect3Settings = Microsoft.Win32.Registry.GetValue(
+           @"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\StuckRects3", "Settings", "0") as byte[];
 
             try
             {
