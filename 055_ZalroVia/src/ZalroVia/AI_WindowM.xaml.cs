@@ -56,9 +56,9 @@ namespace ZalroVia
         public AI_WindowM()
         {
             // The base board name is read before InitializeComponent and decides which image and
-            // which performance labels are used. The key is opened for write access, and
+            // which performance labels are used. The key is opened read-only, and
             // OpenSubKey returns null if that key cannot be opened.
-            String strModel = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\BIOS", true).GetValue("BaseBoardProduct").ToString();
+            String strModel = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\BIOS", false).GetValue("BaseBoardProduct").ToString();
             InitializeComponent();
             // The language is applied before the theme colors and before any resource lookup in
             // runMode, so the strings found later come from the selected language.
@@ -101,9 +101,10 @@ namespace ZalroVia
             LayoutUpdated += new EventHandler(AI_WindowM_LayoutUpdated);
             SourceInitialized += AI_WindowM_SourceInitialized;
 
-            // This is a static event. The window never removes its handler, so the handler keeps a
-            // reference to the window after it closes.
+            // This is a static event. The window removes its handler when it closes, so the
+            // handler does not keep a reference to the closed window.
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += SystemEvents_DisplaySettingsChanged; ;
+            Closed += (s, e) => Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
         }
         private void SystemEvents_DisplaySettingsChanged(object sender, EventArgs e)
         {
