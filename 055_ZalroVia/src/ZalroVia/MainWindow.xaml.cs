@@ -178,9 +178,9 @@ namespace ZalroVia
         private bool Get_Ini_Panel()
         {
            
-            // This throws if the BIOS key or its value is missing. The key is opened writable, so
-            // the process needs write access to HKLM for the read to succeed.
-            if (!(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"HARDWARE\DESCRIPTION\System\BIOS", true).GetValue("BaseBoardProduct")).ToString().Contains("15PL"))
+            // This throws if the BIOS key or its value is missing. The key is opened read-only, so
+            // no write access to HKLM is needed for the read.
+            if (!(Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"HARDWARE\DESCRIPTION\System\BIOS", false).GetValue("BaseBoardProduct")).ToString().Contains("15PL"))
             {
                 return false;//非紅龍
             }
