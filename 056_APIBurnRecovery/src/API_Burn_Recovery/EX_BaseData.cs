@@ -176,7 +176,7 @@ namespace API_Burn_Recovery
                                         crc = C_File.GetSHA256(DataCenter.PlatformInfo.Path_Root + item.LocalPath + item.File);
                                     }
 
-                                    if (isChange)
+                                    if (isChange && string.Equals(crc, item.CRC))
                                     {
                                         C_Log.Print("Download \"" + item.File + "\" file successfully [" + crc + "].");
                                         break;
