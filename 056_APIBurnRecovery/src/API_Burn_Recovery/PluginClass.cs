@@ -509,6 +509,8 @@ namespace API_Burn_Recovery
                 // 3. content = 6 F3_Upgrade.exe run for Windows 11, but OS won't update to 24H2, the customer may restart for several times, runtime will run F3_upgrade.exe previously due to the reason
                 // 4. content = 2 OEM run upgrade F3_Upgrade.exe in other image preinstall time
                 string Content;
+                try
+                {
                 using (StreamReader sr = new StreamReader(Path_FThree, Encoding.UTF8))
                 {
                     Content = sr.ReadToEnd();
@@ -528,6 +530,11 @@ namespace API_Burn_Recovery
                     p.WaitForExit(120000);
                     p.Close();
                     LogToFile.WriteLine("Finish to run F3_Upgrade.exe for Windows 11.");
+                }
+                }
+                catch (Exception ex)
+                {
+                    LogToFile.WriteLine(ex.Message);
                 }
             }
         }
