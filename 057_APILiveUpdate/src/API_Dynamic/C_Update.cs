@@ -365,6 +365,8 @@ namespace API_Live_Update
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex.Message);
+                            SetScanResult("Failed", ex.Message);
+                            Thread_CheckUpdate.Interrupt();
                         }
                     }
                 }
@@ -780,7 +782,7 @@ namespace API_Live_Update
                                 }
 
                                 Helpers.Log($"Found FW \"{support_list.info[s_count].Name}\"; install status:{support_list.info[s_count].Installed}");
-                                rebootFlag[s_count] = itemDrv.reboot.ToLower().Equals("true");
+                                rebootFlag[s_count] = support_list.info[s_count].Installed != 2 && itemDrv.reboot.ToLower().Equals("true");
                                 if (support_list.info[s_count].Installed != 2)
                                 {
                                     lock (SyncObject)
@@ -1636,12 +1638,12 @@ namespace API_Live_Update
                 try
                 {
                     string filecontent = File.ReadAllText(Path.Combine(execWorkingDirectory, execFilename));
-                    string newFilename = execFilename.Replace(".bat", "_remove_pause.bat");
+                    string newFilename = Regex.Replace(execFilename, "\\.bat", "_remove_pause.bat", RegexOptions.IgnoreCase);
                     //check existing filename
                     int i = 0;
                     while (File.Exists(Path.Combine(execWorkingDirectory, newFilename)))
                     {
-                        newFilename = execFilename.Replace(".bat", $"_remove_pause_{i}.bat");
+                        newFilename = Regex.Replace(execFilename, "\\.bat", $"_remove_pause_{i}.bat", RegexOptions.IgnoreCase);
                         i++;
                     }
                     if (filecontent.IgnoreCaseContains("pause"))
