@@ -332,7 +332,7 @@ namespace API_Live_Update
                                 ".", "RollbackPipe1", PipeDirection.InOut))
                             {
                                 Helpers.Log("Attempting to connect to server...");
-                                clientKernal.Connect();
+                                clientKernal.Connect(30000);
                                 Helpers.Log("Connected to server.");
 
                                 var writer = new StreamWriter(clientKernal, Encoding.UTF8);
