@@ -43,7 +43,7 @@ namespace API_Live_Update
             Rev     = 4,
         };
             
-        const string PATTERN = @"(Ven_(?<Ven>[0-9A-F]{1,4}))|(Dev_(?<Dev>[0-9A-F]{1,4}))|(Subsys_(?<Subsys>[0-9]{1,8}))|(Rev_(?<Rev>[0-9A-F]{1,2}))";
+        const string PATTERN = @"(Ven_(?<Ven>[0-9A-F]{1,4}))|(Dev_(?<Dev>[0-9A-F]{1,4}))|(Subsys_(?<Subsys>[0-9A-F]{1,8}))|(Rev_(?<Rev>[0-9A-F]{1,2}))";
 
         public RegHardwareID_PCI() : base(PATTERN, OPTIONS)
         {
