@@ -788,7 +788,7 @@ namespace API_Live_Update
                                 DeviceName = !string.IsNullOrEmpty(device.mLastDriverName) ? device.mLastDriverName + ExceptionText : "",
                                 DriverDate = reg != null && reg.TryGetValue("DriverDate", out var drvDate) ? drvDate?.ToString() : "",
                                 DriverProviderName = reg != null && reg.TryGetValue("ProviderName", out var provider) ? provider?.ToString() : "",
-                                DriverVersion = device.DriverVersion.Equals("1.0.0.0") ? reg != null && reg.TryGetValue("DriverVersion", out var ver) ? ver?.ToString() : "" : "1.0.0.0",
+                                DriverVersion = device.DriverVersion.Equals("1.0.0.0") ? reg != null && reg.TryGetValue("DriverVersion", out var ver) ? ver?.ToString() : "" : device.DriverVersion,
                                 HardWareID = device.mDeviceId ?? "",
                                 HardWareID_FullLength = device.mDeviceId ?? "",
                                 InfName = reg != null && reg.TryGetValue("InfPath", out var inf) ? inf?.ToString() : "",
