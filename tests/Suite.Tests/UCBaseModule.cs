@@ -1,4 +1,9 @@
 extern alias UC_NB_Base_Module;
+using System;
+using System.Diagnostics;
+using System.Text;
+using NamedPipeClientLib;
+using NamedPipeRpc;
 using Xunit;
 using C_Localization = UC_NB_Base_Module::UC_Base_Module.C_Localization;
 using MemRwService = UC_NB_Base_Module::MemoryIO.MemRwService;
@@ -26,6 +31,46 @@ namespace Suite.Tests
             Assert.Null(MemRwService.Read_To_Byte_Array("9"));
             Assert.Null(MemRwService.Read_To_Byte_Array("ZZ"));
             Assert.Equal("00000000", MemRwService.Read_To_Hex_String("A00", 16ul));
+        }
+
+        [Fact]
+        public void A_zero_word_keeps_its_place_in_a_hex_read()
+        {
+            // Each word is a connect and a read; the service gives 0x11223344, a stored zero,
+            // then 0x55667788.
+            string[] words = { "287454020", "0", "1432778632" };
+            int calls = 0;
+            byte[] entropy = Encoding.UTF8.GetBytes(Process.GetCurrentProcess().ProcessName);
+            Func<byte[], byte[]> transact = NativeNamedPipeClient.Transact;
+            NativeNamedPipeClient.Transact = message => Protect.Encrypt(Encoding.UTF8.GetBytes(
+                "{\"Result\":true,\"Value\":\"" + words[calls++ / 2] + "\"}"), entropy);
+            try
+            {
+                Assert.Equal("112233440000000055667788", MemRwService.Read_To_Hex_String("A0", 12ul));
+            }
+            finally
+            {
+                NativeNamedPipeClient.Transact = transact;
+            }
+        }
+
+        [Fact]
+        public void A_byte_write_whose_read_back_fails_writes_nothing()
+        {
+            // The service fails every request: a connect, the read and its three retries are
+            // sent, and no write of a zeroed word follows.
+            int calls = 0;
+            Func<byte[], byte[]> transact = NativeNamedPipeClient.Transact;
+            NativeNamedPipeClient.Transact = message => { calls++; return new byte[0]; };
+            try
+            {
+                MemRwService.Write("98", "2");
+                Assert.Equal(5, calls);
+            }
+            finally
+            {
+                NativeNamedPipeClient.Transact = transact;
+            }
         }
     }
 }

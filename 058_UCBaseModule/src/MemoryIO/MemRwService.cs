@@ -25,7 +25,17 @@ namespace MemoryIO
         {
             // A value of 0 means both a failed read and a real zero, and callers cannot tell them
             // apart.
-            UInt32 result = 0;
+            UInt32 result;
+            TryReadMemory(EcRamAddress, out result);
+            return result;
+        }
+
+        /// <summary>
+        /// Reads one word and tells a failed read (false) from a stored zero.
+        /// </summary>
+        private static bool TryReadMemory(ulong EcRamAddress, out UInt32 result)
+        {
+            result = 0;
             try
             {
                 bool isSuccess = false;
@@ -40,10 +50,9 @@ namespace MemoryIO
                     Thread.Sleep(1000);
                     result = NativeNamedPipeClient.ReadMemory(EcRamAddress, out isSuccess);
                 }
+                return isSuccess;
             }
-            catch { result = 0; }
-
-            return result;
+            catch { result = 0; return false; }
         }
 
         /// <summary>
@@ -69,9 +78,8 @@ namespace MemoryIO
         {
             UInt32 result = Service_ReadMemory_To_UINT32(EcRamAddress);
 
-            if (result == 0) return null;
-            // Pads to eight hex digits, e.g. 0x1A becomes "0000001A", so callers can split it at
-            // fixed positions.
+            // Pads to eight hex digits, e.g. 0x1A becomes "0000001A" and a zero word "00000000", so
+            // callers can split it at fixed positions.
             return result.ToString("X").PadLeft(8, '0');
         }
 
@@ -115,8 +123,8 @@ namespace MemoryIO
                 for (UInt64 i = 0; i < length / 4; i++)
                 {
                     UInt64 currOffset = EcRamAddress + offset * i;
-                    // A word read as zero or failed adds nothing, so the string can be shorter
-                    // than length * 2 characters.
+                    // A word read as zero or failed adds eight zeros, so every word keeps its
+                    // position.
                     returnString += Service_ReadMemory_To_HexString(currOffset);
                 }
 
@@ -184,8 +192,8 @@ namespace MemoryIO
 
                 for (int i = 0; i < returnString.Length; i += 2)
                 {
-                    // The pairs come out most significant byte first; a skipped zero word shifts
-                    // every later index.
+                    // The pairs come out most significant byte first; a zero word gives "00"
+                    // pairs in its place.
                     result.Add(returnString.Substring(i, 2));
                 }
                 return result;
@@ -255,9 +263,10 @@ namespace MemoryIO
             {
                 // This is a read, modify, write: it keeps the upper three bytes of the current
                 // word and replaces only the lowest one.
-                string readStr = Read_To_Hex_String(ECRAM, 4);
-                // Remove(6) needs at least six characters; a zero read gives "00000000", so the
-                // lowest byte is overwritten with zeros too.
+                UInt32 current;
+                if (!TryReadMemory(EcRamAddress, out current)) return;
+                string readStr = current.ToString("X").PadLeft(8, '0');
+                // A failed read writes nothing; a stored zero keeps its upper three bytes as zeros.
                 readStr = readStr.Remove(6);
                 // Data that passes parsing but is longer than two characters makes the word longer
                 // than eight digits, and the UInt32 parse in Write64 can then overflow.
