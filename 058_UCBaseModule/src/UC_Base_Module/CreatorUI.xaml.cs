@@ -105,8 +105,7 @@ namespace UC_Base_Module
         }
 
         /// <summary>
-        /// The icon drawn here comes from imagePath, not from the value passed in, so ICON_Path
-        /// must be set first. Otherwise the Uri constructor gets null and throws.
+        /// The icon drawn here is the value passed in.
         /// </summary>
         public System.Windows.Media.ImageSource Icon
         {
@@ -115,7 +114,7 @@ namespace UC_Base_Module
             {
                 icon = value;
                 ImageBrush isvIB = new ImageBrush();
-                isvIB.ImageSource = new System.Windows.Media.Imaging.BitmapImage(new Uri(imagePath, UriKind.Absolute));
+                isvIB.ImageSource = value;
                 Game_ICON.Fill = isvIB;
             }
         }
