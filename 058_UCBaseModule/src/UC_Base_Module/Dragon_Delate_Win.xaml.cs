@@ -52,12 +52,14 @@ namespace UC_Base_Module
                     // swap reports UserStatus true, the same as a delete.
                     case MessageBoxStatus.WinFn:
                             uxDelGrid.Visibility = Visibility.Hidden;
+                            uxRepeatGrid.Visibility = Visibility.Hidden;
                             uxWinFnImg.Visibility = Visibility.Visible;
                             uxFnWinImg.Visibility = Visibility.Hidden;
                             uxWinFn.Visibility = Visibility.Visible;
                         break;
                     case MessageBoxStatus.FnWin:
                             uxDelGrid.Visibility = Visibility.Hidden;
+                            uxRepeatGrid.Visibility = Visibility.Hidden;
                             uxWinFnImg.Visibility = Visibility.Hidden;
                             uxFnWinImg.Visibility = Visibility.Visible;
                             uxWinFn.Visibility = Visibility.Visible;
