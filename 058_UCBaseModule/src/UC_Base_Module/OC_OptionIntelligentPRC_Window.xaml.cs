@@ -324,9 +324,10 @@ namespace UC_Base_Module
             }
 
             checkStatus(defalutTemp, userFans);
-            // This runs last, so the Power Limit tab ends up selected even when a branch above
-            // picked CPU, GPU or Fan. The radio group OC_Tab unchecks the others.
-            TDP_RB.IsChecked = true;
+            // This runs last, so when power limits are supported outside scenario 1 the Power Limit
+            // tab ends up selected. The radio group OC_Tab unchecks the others.
+            if (IsSupportTDP && scenarioMode != 1)
+                TDP_RB.IsChecked = true;
 
         }
 
