@@ -1160,11 +1160,11 @@ namespace UC_Base_Module
                 {
                     if (DataCenter.isGaming)
                     {
-                        DataCenter.User_Scenario.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_EXTREME);
+                        DataCenter.User_Scenario?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_EXTREME);
                     }
                     else
                     {
-                        DataCenter.User_Scenario_P.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_EXTREME);
+                        DataCenter.User_Scenario_P?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_EXTREME);
                     }
 
                 }
@@ -1200,11 +1200,11 @@ namespace UC_Base_Module
                 {
                     if (DataCenter.isGaming)
                     {
-                        DataCenter.User_Scenario.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_BALANCE);
+                        DataCenter.User_Scenario?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_BALANCE);
                     }
                     else
                     {
-                        DataCenter.User_Scenario_P.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_BALANCE);
+                        DataCenter.User_Scenario_P?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_BALANCE);
                     }
 
                 }
@@ -1212,11 +1212,11 @@ namespace UC_Base_Module
                 {
                     if (DataCenter.isGaming)
                     {
-                        DataCenter.User_Scenario.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_SILENT);
+                        DataCenter.User_Scenario?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_SILENT);
                     }
                     else
                     {
-                        DataCenter.User_Scenario_P.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_SILENT);
+                        DataCenter.User_Scenario_P?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_SILENT);
                     }
 
                 }
@@ -1224,11 +1224,11 @@ namespace UC_Base_Module
                 {
                     if (DataCenter.isGaming)
                     {
-                        DataCenter.User_Scenario.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ECO);
+                        DataCenter.User_Scenario?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ECO);
                     }
                     else
                     {
-                        DataCenter.User_Scenario_P.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ECO);
+                        DataCenter.User_Scenario_P?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ECO);
                     }
 
                 }
@@ -1236,11 +1236,11 @@ namespace UC_Base_Module
                 {
                     if (DataCenter.isGaming)
                     {
-                        DataCenter.User_Scenario.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ADVANCE);
+                        DataCenter.User_Scenario?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ADVANCE);
                     }
                     else
                     {
-                        DataCenter.User_Scenario_P.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ADVANCE);
+                        DataCenter.User_Scenario_P?.ScenarioIndex((int)EnumIDList.APCI_SUB.IDI_ADVANCE);
                     }
 
                 }
