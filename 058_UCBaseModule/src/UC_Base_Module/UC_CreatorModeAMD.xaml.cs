@@ -62,8 +62,20 @@ namespace UC_Base_Module
             {
                 this.CreatorData = CS_CommonAPI.EX_JSON.JSONDeSerializer<CreatorDataList>(System.Text.Encoding.ASCII.GetString(receive));
             }
-            // CreatorData stays unset if the service returns an empty reply. The lines from here
-            // on read it without a null check.
+            // CreatorData stays unset if the service returns an empty reply. In that case there is
+            // nothing to show yet.
+            if (null == CreatorData)
+            {
+                return InitFeatures;
+            }
+            // A detail window built for an earlier load is dropped so a new one is built from the
+            // current data.
+            if (null != uxCreatorDeatilWin)
+            {
+                uxCreatorDeatilWin.IsVisibleChanged -= UxCreatorDeatilWin_IsVisibleChanged;
+                uxCreatorDeatilWin.Close();
+                uxCreatorDeatilWin = null;
+            }
             if (CreatorData.Enabled == 1)
             {
                 this.uxApplyCB.IsChecked = true;
