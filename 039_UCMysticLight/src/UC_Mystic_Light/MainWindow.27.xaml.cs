@@ -44,7 +44,7 @@ namespace UC_Mystic_Light
 
             // Guards the lookup. With an out-of-range index, deviceNameStr stays empty, no port
             // branch runs and no scan is requested.
-            if (MainData.List_PartItem.Count > index)
+            if (index >= 0 && MainData.List_PartItem.Count > index)
             {//fix index out of range exception
                 deviceNameStr = MainData.List_PartItem[index].ShowName;
             }
@@ -254,7 +254,7 @@ namespace UC_Mystic_Light
 
                 // This indexes List_PartItem with the same bounds check used above, and keeps the
                 // current selection when index is out of range.
-                if (MainData.List_PartItem.Count > index)
+                if (index >= 0 && MainData.List_PartItem.Count > index)
                 {
                     Jargb_V2_Gen1_ComboBox_Style.SelectedIndex = MainData.List_PartItem[index].StyleSelectIndex;
                 }
