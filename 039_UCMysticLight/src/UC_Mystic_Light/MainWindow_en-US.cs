@@ -170,8 +170,9 @@ namespace UC_Mystic_Light
             {
                 // Polls every 50 ms until the radio button's template has been applied and exposes
                 // its "_Label" text block. The label writes below would fail on a null before
-                // that. The template is read on the dispatcher, as this runs on a pool thread.
-                while ((bool)Application.Current.Dispatcher.Invoke((Func<bool>)(() => RadioButton_MainDevicesProfile1.Template.FindName("_Label", RadioButton_MainDevicesProfile1) as TextBlock == null)))
+                // that. The template is applied and read on the dispatcher, as this runs on a pool
+                // thread, so a button that has not been laid out yet does not keep the loop waiting.
+                while ((bool)Application.Current.Dispatcher.Invoke((Func<bool>)(() => { RadioButton_MainDevicesProfile1.ApplyTemplate(); return RadioButton_MainDevicesProfile1.Template.FindName("_Label", RadioButton_MainDevicesProfile1) as TextBlock == null; })))
                 {
                     Thread.Sleep(50);
                 }
