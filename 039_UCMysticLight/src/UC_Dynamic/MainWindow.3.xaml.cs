@@ -55,10 +55,10 @@ namespace UC_Dynamic
 
             Task.Factory.StartNew(() =>
             {
-                // The label TextBlock lives inside the control template, which exists only after
-                // the template is applied, so this background task polls every 50 ms until
+                // The label TextBlock lives inside the control template, which is applied first,
+                // as the button may not be laid out yet, and this background task polls every 50 ms until
                 // FindName returns it; it never times out if the template never supplies "_Label".
-                while ((bool)Application.Current.Dispatcher.Invoke((Func<bool>)(() => RadioButton_MainDevicesProfile1.Template.FindName("_Label", RadioButton_MainDevicesProfile1) as TextBlock == null)))
+                while ((bool)Application.Current.Dispatcher.Invoke((Func<bool>)(() => { RadioButton_MainDevicesProfile1.ApplyTemplate(); return RadioButton_MainDevicesProfile1.Template.FindName("_Label", RadioButton_MainDevicesProfile1) as TextBlock == null; })))
                 {
                     Thread.Sleep(50);
                 }
