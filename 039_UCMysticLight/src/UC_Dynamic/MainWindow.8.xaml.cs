@@ -1065,7 +1065,7 @@ namespace UC_Mystic_Light
 
 
                     //改為207制
-                    if ((MainData.List_PartItem[0].ItemType.IndexOf("M") > -1) && (this.ComboBox_Device.Items.Count > 0))
+                    if ((MainData.List_PartItem.Count > 0) && (MainData.List_PartItem[0].ItemType.IndexOf("M") > -1) && (this.ComboBox_Device.Items.Count > 0))
                         ini.IniWriteValue("CurrentDeviceIndex", "CurrentDeviceIndex", ComboBox_Device.SelectedIndex.ToString());
 
 
