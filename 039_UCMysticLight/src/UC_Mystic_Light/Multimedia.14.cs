@@ -38,13 +38,13 @@ namespace UC_Mystic_Light
                 case 3:
                 case 4:
                 case 5:
-                    // Indexes 1 to 5 depend on the Radar_style saved for this device in the
-                    // current profile file. When it is "3" or "4" the index passes through
-                    // unchanged; otherwise it is shifted down by one. For example, panel 3 becomes
-                    // device style 3 or device style 2.
+                    // Indexes 1 to 4 are shifted down by one. Index 5 depends on the Radar_style
+                    // saved for this device in the current profile file. When it is "3" or "4" the
+                    // index passes through unchanged; otherwise it is shifted down by one. For
+                    // example, panel 3 becomes device style 2, panel 5 device style 5 or 4.
                     Class_INI C = new Class_INI("Profile_" + MainData.main_window.CurrentProfileIndex + ".cfg");
                     Type = C.IniReadValue(device, "GK50LP_TKL Radar_style", "0");
-                    if (Type == "3" || Type == "4")
+                    if (style == 5 && (Type == "3" || Type == "4"))
                         Device_GK50LP_TKL.CurrentStyle = (byte)style;
                     else
                         Device_GK50LP_TKL.CurrentStyle = (byte)(style - 1);

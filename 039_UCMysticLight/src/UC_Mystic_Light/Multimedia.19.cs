@@ -36,10 +36,10 @@ namespace UC_Mystic_Light
                     // current profile index, so profile 2 reads Profile_2.cfg.
                     Class_INI ini = new Class_INI(string.Format("Profile_{0}.cfg", MainData.main_window.CurrentProfileIndex));
                     key = ini.IniReadValue(Device, "GK71 Radar_style", "0");
-                    // With the saved radar style at "3" or "4", the list index is used as the
-                    // device style without the minus one, so index 5 becomes device style 5 rather
-                    // than 4.
-                    if (key == "3" || key == "4")
+                    // For index 5 with the saved radar style at "3" or "4", the list index is used
+                    // as the device style without the minus one, so index 5 becomes device style 5
+                    // rather than 4. Indexes 1 to 4 always take the minus one.
+                    if (style == 5 && (key == "3" || key == "4"))
                     {
                         Device_GK71.CurrentStyle = ((byte)style);
                     }

@@ -495,9 +495,9 @@ namespace UC_Mystic_Light
                     Class_INI Ini = new Class_INI("Profile_" + MainData.main_window.CurrentProfileIndex.ToString() + ".cfg");
                     TStyle = Ini.IniReadValue(Class_STRIKE600.DeviceID, "STRIKE600 Radar_style", "0");
 
-                    // A saved value of "3" or "4" keeps the panel index unchanged, so 4 reads code
-                    // 4 and 5 reads code 5. Any other value subtracts one, so 5 reads code 4.
-                    if (TStyle == "3" || TStyle == "4")
+                    // For index 5, a saved value of "3" or "4" keeps the panel index unchanged, so 5
+                    // reads code 5. Indexes 1-4, and any other value, subtract one, so 5 reads code 4.
+                    if (style == 5 && (TStyle == "3" || TStyle == "4"))
                     {
                         Device_STRIKE600.CurrentStyle = (byte)style;
                     }

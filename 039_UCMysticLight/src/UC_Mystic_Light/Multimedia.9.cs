@@ -48,10 +48,11 @@ namespace UC_Mystic_Light
                     Class_INI INI = new Class_INI("Profile_" + MainData.main_window.CurrentProfileIndex.ToString() + ".cfg");
 
                     tmp = INI.IniReadValue(device, "GK50LP Radar_style", "0");
-                    // Radar_style values "3" and "4" make the shared style index equal the device
-                    // style; any other value, including the default "0", shifts it down by one.
-                    // Example: style 2 with preset gives device style 2, without it gives 1.
-                    if (tmp == "3" || tmp == "4")
+                    // For style 5, Radar_style values "3" and "4" make the shared style index equal
+                    // the device style; styles 1 to 4, and any other value, including the default
+                    // "0", shift it down by one. Example: style 5 with preset gives device style 5,
+                    // without it gives 4.
+                    if (style == 5 && (tmp == "3" || tmp == "4"))
                     {
                         //Preset
                         Device_GK50LP.CurrentStyle = (byte)style;
