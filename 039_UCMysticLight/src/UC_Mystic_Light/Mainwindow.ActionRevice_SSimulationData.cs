@@ -573,6 +573,8 @@ namespace UC_Mystic_Light
 
                             List<int> indexs = new List<int>();
 
+                            bool removalQueued = false;
+
                             int deviceIndex = -1;
 
                             // Mode 1 returns the PartItem index of the support entry being
@@ -1022,6 +1024,7 @@ namespace UC_Mystic_Light
                                     // buttons is queued on the dispatcher, so it runs after this
                                     // loop has finished.
                                     iUSB_Flag = 1;
+                                    removalQueued = true;
 
                                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                     {
@@ -1137,11 +1140,12 @@ namespace UC_Mystic_Light
                             #endregion
 
                             // After a removal the same slot i is checked again, because the
-                            // buttons after it have shifted down one place. j caps this at 20
+                            // buttons after it have shifted down one place. A queued removal
+                            // shifts no button yet, so its slot is not checked again. j caps this at 20
                             // extra passes per call, so the loop always ends even if a slot never
                             // matches. For example, with three buttons and two unplugged devices,
                             // slot 1 is checked up to three times (j goes 0→1→2) before moving on.
-                            if (j < 20)
+                            if (j < 20 && !removalQueued)
                             {
                                 // Set i value to not jump the loop when data mismatch.
                                 i--;
