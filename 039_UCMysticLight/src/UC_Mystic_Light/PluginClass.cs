@@ -876,7 +876,7 @@ namespace UC_Mystic_Light
                             {
                                 DataCenter.str_device = "ML_";
                                 DataCenter.str_device += DataCenter.List_Struct_PartItem.Count > 0 ? "1" : "0";
-                                DataCenter.str_device += ";" + DataCenter._Mystic_Light.TryFindResource("StringLabelMysticLight")?.ToString() + "";
+                                DataCenter.str_device += ";" + (DataCenter._Mystic_Light?.TryFindResource("StringLabelMysticLight")?.ToString() ?? "Mystic Light");
                                 DataCenter.str_device += MainData.CheckAmbientLinkList() ? ";AB_1" : ";AB_0";
                                 byte[] Tmp = Encoding.UTF8.GetBytes(DataCenter.str_device);
                                 Array.Resize<byte>(ref ByteArray, 8 + Tmp.Length);
@@ -889,7 +889,7 @@ namespace UC_Mystic_Light
                                 DataCenter.str_device += DataCenter.List_Struct_PartItem.Count > 0 ? "1" : "0";
                                 if (MainData.CheckAmbientLinkList())
                                 {
-                                    DataCenter.str_device = "ML_1" + ";" + DataCenter._Mystic_Light.TryFindResource("StringLabelAmbientLink")?.ToString() + "";
+                                    DataCenter.str_device = "ML_1" + ";" + DataCenter._Mystic_Light?.TryFindResource("StringLabelAmbientLink")?.ToString() + "";
                                     DataCenter.str_device += ";AB_1";
                                 }
                                 else if (DataCenter._Mystic_Light == null)
