@@ -494,9 +494,9 @@ namespace UC_Mystic_Light
             }
 
             Rectangle_Brightness.Fill = LinearGradientBrush_Brush;
-            // The arrow top equals the bar top plus height times BrightnessOffest, minus half the
-            // arrow height. Before the first layout, ActualHeight is 0.
-            Arrow.Margin = new Thickness(Arrow.Margin.Left, Rectangle_Brightness.Margin.Top + Rectangle_Brightness.Height * BrightnessOffest - Arrow.ActualHeight / 2, 0, 0);
+            // The arrow left equals the bar left plus width times BrightnessOffest, minus half the
+            // arrow width. Before the first layout, ActualWidth is 0.
+            Arrow.Margin = new Thickness(Rectangle_Brightness.Margin.Left + Rectangle_Brightness.Width * BrightnessOffest - Arrow.ActualWidth / 2, Arrow.Margin.Top, 0, 0);
         }
 
         /// <summary>
