@@ -731,8 +731,8 @@ namespace UC_Mystic_Light
             System.Drawing.Bitmap bitmap = null;
             bitmap = ImageSourceToBitmap(new BitmapImage(new Uri(@"pack://application:,,,/UC_Mystic Light;Component/Images/ParameterZone/NewPalette_Default.png", UriKind.Absolute)));
             // Coordinates relative to the Ellipse are used directly as pixel coordinates of the
-            // palette image. A point past its right or bottom edge yields white.
-            if (X <= bitmap.Size.Width && Y <= bitmap.Size.Height)
+            // palette image. A point on or past its right or bottom edge yields white.
+            if (X < bitmap.Size.Width && Y < bitmap.Size.Height)
             {
                 System.Drawing.Color pixel = bitmap.GetPixel((int)X, (int)Y);
                 Array_CurrentColorValue = new byte[] { pixel.R, pixel.G, pixel.B };
@@ -959,7 +959,7 @@ namespace UC_Mystic_Light
                 int EffectNum = Convert.ToInt32((sender as TextBox).Name.Substring(11, 1)) - 1;//Effect組別
                 int ColorNum = Convert.ToInt32((sender as TextBox).Name.Substring(17, 1)) - 1;//Color Index
                 int path = EffectNum * 2 + ColorNum;
-                ListColorPath[path].Fill = new SolidColorBrush(Color.FromRgb(Array_CurrentColorValue[0], Array_CurrentColorValue[1], Array_CurrentColorValue[2]));
+                ListColorPath[path].Fill = new SolidColorBrush(Color.FromRgb(Convert.ToByte(ListColorPathR[path].Text), Convert.ToByte(ListColorPathG[path].Text), Convert.ToByte(ListColorPathB[path].Text)));
             }
         }
 
