@@ -957,10 +957,9 @@ namespace UC_Mystic_Light
             bitmap = ImageSourceToBitmap(new BitmapImage(
             new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/ParameterZone/NewPalette_Default.png", UriKind.Absolute)) as ImageSource);
 
-            // Points past the bitmap's width or height give white. The check is inclusive, so a
-            // point exactly on the size would still reach GetPixel; negative points are not tested
-            // here.
-            if (X <= bitmap.Size.Width && Y <= bitmap.Size.Height)
+            // Points on or past the bitmap's width or height give white; negative points are not
+            // tested here.
+            if (X < bitmap.Size.Width && Y < bitmap.Size.Height)
             {
                 System.Drawing.Color tColor = bitmap.GetPixel((int)X, (int)Y);
                 Array_CurrentColorValue = new byte[3] { tColor.R, tColor.G, tColor.B };
