@@ -1498,6 +1498,12 @@ namespace UC_Mystic_Light
             }
             ResortClean();
 
+            // CurrentVoicemod follows the highlighted voice to its new position, so the profile
+            // and the applied voice stay the selected one.
+            int selectedVoice = list_VoicemodImage.FindIndex(x => "Selected".Equals(x._Border.Tag));
+            if (selectedVoice >= 0)
+                CurrentVoicemod = selectedVoice;
+
             switch (SelectedIndex)
             {
                 //All
