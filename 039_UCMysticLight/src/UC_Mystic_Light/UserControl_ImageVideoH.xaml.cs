@@ -171,16 +171,25 @@ namespace UC_Mystic_Light
 							}
 							else
 							{
-								FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-								BitmapImage bmp = new BitmapImage();
-								bmp.BeginInit();
-								// OnLoad decodes the whole stream inside EndInit, which is what
-								// allows the stream to be closed right after.
-								bmp.CacheOption = BitmapCacheOption.OnLoad;
-								bmp.StreamSource = fileStream;
-								bmp.EndInit();
-								ImgView.Source = bmp;
-								fileStream.Close();
+								try
+								{
+									using (FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+									{
+										BitmapImage bmp = new BitmapImage();
+										bmp.BeginInit();
+										// OnLoad decodes the whole stream inside EndInit, which is what
+										// allows the stream to be closed right after.
+										bmp.CacheOption = BitmapCacheOption.OnLoad;
+										bmp.StreamSource = fileStream;
+										bmp.EndInit();
+										ImgView.Source = bmp;
+										fileStream.Close();
+									}
+								}
+								catch (Exception ex)
+								{
+									MainData.LogMessage.WriteErrLog("UserControl_ImageVideoH Ex: " + ex.ToString());
+								}
 
 							}
 						}
@@ -297,14 +306,23 @@ namespace UC_Mystic_Light
 						// bitmaps and VideoView is never moved or shown.
 						if (File.Exists(FilePath))
 						{
-							FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-							BitmapImage bmp = new BitmapImage();
-							bmp.BeginInit();
-							bmp.CacheOption = BitmapCacheOption.OnLoad;
-							bmp.StreamSource = fileStream;
-							bmp.EndInit();
-							ImgView.Source = bmp;
-							fileStream.Close();
+							try
+							{
+								using (FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+								{
+									BitmapImage bmp = new BitmapImage();
+									bmp.BeginInit();
+									bmp.CacheOption = BitmapCacheOption.OnLoad;
+									bmp.StreamSource = fileStream;
+									bmp.EndInit();
+									ImgView.Source = bmp;
+									fileStream.Close();
+								}
+							}
+							catch (Exception ex)
+							{
+								MainData.LogMessage.WriteErrLog("UserControl_ImageVideoH Ex: " + ex.ToString());
+							}
 						}
 						break;
 				}
