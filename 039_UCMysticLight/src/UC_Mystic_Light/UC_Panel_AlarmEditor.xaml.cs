@@ -370,7 +370,7 @@ namespace UC_Mystic_Light
 
                 // When the picked file already is the copy location, the delete and copy are
                 // skipped, so the source is not deleted before it is read.
-                if (string.Compare(screenshotSFD.FileName, tempPath) != 0)
+                if (string.Compare(screenshotSFD.FileName, tempPath, StringComparison.OrdinalIgnoreCase) != 0)
                 {
                     // File.Delete does not throw when the file is missing. It does throw if the
                     // folder is missing, which ends in the outer catch.
@@ -433,7 +433,7 @@ namespace UC_Mystic_Light
 
                 // Removes the copied source once the conversion has read it, unless the picked
                 // file itself is at the copy location.
-                if (string.Compare(screenshotSFD.FileName, tempPath) != 0 && File.Exists(tempPath))
+                if (string.Compare(screenshotSFD.FileName, tempPath, StringComparison.OrdinalIgnoreCase) != 0 && File.Exists(tempPath))
                     File.Delete(tempPath);
             }
             catch
