@@ -21,6 +21,8 @@ namespace API_HDR
 
         private static ManagementEventWatcher UseHDREventWatcher = null;
 
+        private static readonly List<ManagementEventWatcher> UseHDREventWatchers = new List<ManagementEventWatcher>();
+
         private static ManagementEventWatcher StreamHDREventWatcher = null;
 
         private static ManagementEventWatcher AutoHDREventWatcher = null;
@@ -56,6 +58,7 @@ namespace API_HDR
                         // The WQL string literal needs every backslash doubled, so "A\B" becomes
                         // "A\\B".
                         UseHDREventWatcher = new ManagementEventWatcher(new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive = 'HKEY_LOCAL_MACHINE' AND KeyPath = '" + (@"SYSTEM\CurrentControlSet\Control\GraphicsDrivers\MonitorDataStore\" + Path).Replace(@"\", @"\\") + "' AND ValueName = 'AdvancedColorEnabled'"));
+                        UseHDREventWatchers.Add(UseHDREventWatcher);
                         UseHDREventWatcher.EventArrived += new EventArrivedEventHandler(In_CallbackFun);
                         UseHDREventWatcher.Start();
                     }
@@ -116,6 +119,16 @@ namespace API_HDR
                 USBEventWatcher.Stop();
                 USBEventWatcher.Dispose();
                 USBEventWatcher = null;
+            }
+            else if ((MethodName.IndexOf(nameof(UseHDREventWatcher)) > -1) && UseHDREventWatchers.Count > 0)
+            {
+                foreach (ManagementEventWatcher Watcher in UseHDREventWatchers)
+                {
+                    Watcher.Stop();
+                    Watcher.Dispose();
+                }
+                UseHDREventWatchers.Clear();
+                UseHDREventWatcher = null;
             }
             else if ((MethodName.IndexOf(nameof(PowerEventWatcher)) > -1) && PowerEventWatcher != null)
             {
