@@ -185,9 +185,15 @@ namespace UC_Power_Supply_Unit
                 }
                 else
                 {
-                    Directory.CreateDirectory(string.Format(@"{0}\MSI\PELRAVEL Center\Power Supply Unit\Log\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)));
-                    //使⽤using語句確保⽂件被正常關閉
-                    using (FileStream fs = File.Create(dbpath))
+                    try
+                    {
+                        Directory.CreateDirectory(string.Format(@"{0}\MSI\PELRAVEL Center\Power Supply Unit\Log\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)));
+                        //使⽤using語句確保⽂件被正常關閉
+                        using (FileStream fs = File.Create(dbpath))
+                        {
+                        }
+                    }
+                    catch (Exception)
                     {
                     }
                 }
