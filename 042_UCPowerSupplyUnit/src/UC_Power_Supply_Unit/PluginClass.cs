@@ -2197,7 +2197,7 @@ namespace UC_Power_Supply_Unit
                         if (DataCenter.deviceModel >= 3)
                         {
                             Log.RecordCWLogWriter("[Notify] Export profile.");
-                            if (DataCenter._UC_CoolingWizard_PCIE5 != null && DataCenter._UC_CoolingWizard_PCIE5._profileCWObj != null)
+                            if (DataCenter._UC_CoolingWizard_PCIE5 != null && DataCenter._UC_CoolingWizard_PCIE5._profileCWObj != null && DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.dic_profileData.Count > DataCenter.iCurIndex)
                             {
                                 // Export does not check dic_profileData for null, unlike Import.
                                 var _objRefer = DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.dic_profileData.ElementAt(DataCenter.iCurIndex);
@@ -2216,7 +2216,7 @@ namespace UC_Power_Supply_Unit
                         else
                         {
                             Log.RecordCWLogWriter("[Notify] Export profile.");
-                            if (DataCenter._UC_CoolingWizard != null && DataCenter._UC_CoolingWizard._profileCWObj != null)
+                            if (DataCenter._UC_CoolingWizard != null && DataCenter._UC_CoolingWizard._profileCWObj != null && DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.Count > DataCenter.iCurIndex)
                             {
                                 var _objRefer = DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.ElementAt(DataCenter.iCurIndex);
 
