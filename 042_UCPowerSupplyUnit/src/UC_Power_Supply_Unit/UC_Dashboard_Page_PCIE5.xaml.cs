@@ -830,7 +830,7 @@ namespace UC_Power_Supply_Unit
 
             if (sCustPath != string.Empty)
             {
-                if (TestCreatFile())
+                if (_saveCSV_timer.IsEnabled || TestCreatFile())
                 {
                     save_FrameworkElement_as_Screenshot_File(this);
                     bt_Save_Screenshot.IsEnabled = false;
