@@ -113,6 +113,7 @@ namespace UC_Dynamic
         private int flag_Axis_GPU = 100;
         //-------------------
         private string sCustPath = "";
+        private bool bScreenshotSaved = false;
         private string sCSVPath = "";
         private int count_CSV_saveTimes = 0;
         private int target_CSV_saveTimes = 0;
@@ -678,7 +679,7 @@ namespace UC_Dynamic
         /// <summary>
         /// Asks for a destination folder (starting in Pictures) and checks that it is writable
         /// before taking the screenshot. The button is then disabled for one second, and the hint
-        /// shows for five.
+        /// shows for five once the screenshot is saved.
         /// </summary>
         private void Bt_Save_PNG_Click(object sender, RoutedEventArgs e)
         {
@@ -696,8 +697,11 @@ namespace UC_Dynamic
                     bt_Save_Screenshot.IsEnabled = false;
                     _enable_timer.Start();
 
-                    tb_content_Save_Screenshot_Hint.Visibility = Visibility.Visible;
-                    _hint_timer.Start();
+                    if (bScreenshotSaved)
+                    {
+                        tb_content_Save_Screenshot_Hint.Visibility = Visibility.Visible;
+                        _hint_timer.Start();
+                    }
                 }
                 else
                 {
@@ -714,6 +718,7 @@ namespace UC_Dynamic
         /// </summary>
         private void save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
         {
+            bScreenshotSaved = false;
             try
             {
                 string fullscreenPath = string.Format(@"{0}\MSI\PELRAVEL Center\Power Supply Unit\Screenshot\",
@@ -778,6 +783,7 @@ namespace UC_Dynamic
                     File.Copy(screenshotFile, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, path), true);
                 }
 
+                bScreenshotSaved = true;
                 // Clearing the chosen path means the next save must go through the folder dialog
                 // again.
                 sCustPath = string.Empty;

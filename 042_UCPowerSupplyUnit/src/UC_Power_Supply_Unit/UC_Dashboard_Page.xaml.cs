@@ -150,6 +150,7 @@ namespace UC_Power_Supply_Unit
 
         int index_png = 1;
         string sCustPath = "";
+        bool bScreenshotSaved = false;
 
         #endregion
 
@@ -836,9 +837,12 @@ namespace UC_Power_Supply_Unit
                     if (_enable_timer != null)
                         _enable_timer.Start();
                     // file saved hint.
-                    tb_content_Save_Screenshot_Hint.Visibility = Visibility.Visible;
-                    if (_hint_timer != null)
-                        _hint_timer.Start();
+                    if (bScreenshotSaved)
+                    {
+                        tb_content_Save_Screenshot_Hint.Visibility = Visibility.Visible;
+                        if (_hint_timer != null)
+                            _hint_timer.Start();
+                    }
                 }
                 else
                 { MessageBox.Show("Destination folder access denied. Please choose other folder."); }
@@ -848,10 +852,11 @@ namespace UC_Power_Supply_Unit
         /// <summary>
         /// Renders the element to a PNG at 96 DPI. It writes the file to the ProgramData Screenshot
         /// folder and then copies it into the folder chosen in the picker, overwriting any file of
-        /// the same name there. Any failure is only logged.
+        /// the same name there. Any failure is only logged, and no saved hint is shown.
         /// </summary>
         private void save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
         {
+            bScreenshotSaved = false;
             try
             {
                 // Check target Floder.
@@ -915,6 +920,7 @@ namespace UC_Power_Supply_Unit
                     File.Copy(src_filepath, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, filePath2), true);
                 }
 
+                bScreenshotSaved = true;
                 // Cleared so the next save must go through the picker again.
                 sCustPath = string.Empty;
             }
