@@ -153,6 +153,10 @@ namespace UC_Dynamic
             if (DataCenter._SystemDiagnosis == null)
                 DataCenter._SystemDiagnosis = new UC_SystemDiagnosis();
 
+            Panel aOldParent = DataCenter._SystemDiagnosis.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._SystemDiagnosis);
+
             Grid_Content.Children.Add(DataCenter._SystemDiagnosis);
         }
         /// <summary>
