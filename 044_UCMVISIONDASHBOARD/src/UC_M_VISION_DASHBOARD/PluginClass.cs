@@ -373,6 +373,10 @@ namespace UC_M_VISION_DASHBOARD
             #region
             if (DataCenter._MainWindow == null) { DataCenter._MainWindow = new MainWIndow(); }
 
+            Panel aOldParent = DataCenter._MainWindow.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._MainWindow);
+
             Grid_Content.Children.Add(DataCenter._MainWindow);
             #endregion
         }
