@@ -90,6 +90,10 @@ namespace UC_Dynamic
                 else if (DataCenter.PlatformInfo.UI_Platform == 2) { DataCenter.IsLightTheme = true; DataCenter._oledGuard = new UC_NB_OledGuard(true); }
             }
 
+            Panel aOldParent = DataCenter._oledGuard?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._oledGuard);
+
             Grid_Content.Children.Add(DataCenter._oledGuard);
         }
         /// <summary>
