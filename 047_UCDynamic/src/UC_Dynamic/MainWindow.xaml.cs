@@ -91,7 +91,8 @@ namespace UC_Dynamic
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + aUDM.Length);
                 // Copying starts at 8 so the header bytes stay intact ahead of the UTF-8 label.
                 Array.Copy(aUDM, 0, DataCenter.CMD_ActionData, 8, aUDM.Length);
-                CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { ixleRex.C_Log.Print("Forum click report exception!"); }
 
                 // Forum choice follows DisplayLCID; French, Japanese, Korean and others fall to
                 // the English forum.
@@ -138,7 +139,8 @@ namespace UC_Dynamic
                 byte[] aUDM = Encoding.UTF8.GetBytes("Forum Channel_Click");
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + aUDM.Length);
                 Array.Copy(aUDM, 0, DataCenter.CMD_ActionData, 8, aUDM.Length);
-                CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { ixleRex.C_Log.Print("Channel click report exception!"); }
 
                 //setting for CN user 
                 string aCountry = Windows.System.UserProfile.GlobalizationPreferences.HomeGeographicRegion;
