@@ -387,6 +387,8 @@ namespace UC_Liberator
                                         item.Profile_ListView.SelectedIndex = i;
                                         b_DeviceProfileExist = true;
 
+                                        bool b_FolderFound = false;
+
                                         foreach (Liberator_Folder folder in DataCenter.Liberator_Folder_List_D1)
                                         {
                                             foreach (Liberator_Profile folder_profile in folder.ProfileList)
@@ -457,11 +459,12 @@ namespace UC_Liberator
 
 
                                                     DataCenter.CurrentFolder = FolderFileData.DeepCopy(folder);
+                                                    b_FolderFound = true;
                                                     break;
                                                 }
                                             }
 
-                                            if (DataCenter.CurrentFolder != null)
+                                            if (b_FolderFound)
                                                 break;
                                         }
                                     }
@@ -627,6 +630,8 @@ namespace UC_Liberator
                                         item.Profile_ListView.SelectedIndex = i;
                                         b_DeviceProfileExist = true;
 
+                                        bool b_FolderFound = false;
+
                                         foreach (Liberator_Folder folder in DataCenter.Liberator_Folder_List_D1)
                                         {
                                             foreach (Liberator_Profile folder_profile in folder.ProfileList)
@@ -696,11 +701,12 @@ namespace UC_Liberator
                                                     }
 
                                                     DataCenter.CurrentFolder = FolderFileData.DeepCopy(folder);
+                                                    b_FolderFound = true;
                                                     break;
                                                 }
                                             }
 
-                                            if (DataCenter.CurrentFolder != null)
+                                            if (b_FolderFound)
                                                 break;
                                         }
                                     }
@@ -864,6 +870,8 @@ namespace UC_Liberator
                                         item.Profile_ListView.SelectedIndex = i;
                                         b_DeviceProfileExist = true;
 
+                                        bool b_FolderFound = false;
+
                                         foreach (Liberator_Folder folder in DataCenter.Liberator_Folder_List_D1)
                                         {
                                             foreach (Liberator_Profile folder_profile in folder.ProfileList)
@@ -933,11 +941,12 @@ namespace UC_Liberator
                                                     }
 
                                                     DataCenter.CurrentFolder = FolderFileData.DeepCopy(folder);
+                                                    b_FolderFound = true;
                                                     break;
                                                 }
                                             }
 
-                                            if (DataCenter.CurrentFolder != null)
+                                            if (b_FolderFound)
                                                 break;
                                         }
                                     }
