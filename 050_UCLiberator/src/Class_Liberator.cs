@@ -1179,6 +1179,7 @@ namespace UC_Liberator
         public void Save(MainUI.EnumLiberatorNumber DeviceNum)
         {
             IsWritting = true;
+            mutex.WaitOne();
             Thread.Sleep(10);
             // Save pages are also spaced 16 apart: 24, 40, 56, 72.
             byte pagenum = 0;
@@ -1216,6 +1217,7 @@ namespace UC_Liberator
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             Thread.Sleep(10);
             IsWritting = false;
+            mutex.ReleaseMutex();
         }
         public void Save_C(MainUI.EnumLiberatorNumber DeviceNum)
         {
