@@ -1677,19 +1677,19 @@ namespace UC_Analysis
             Fan4_origin = -1;
 
             // Picks Celsius (0) or Fahrenheit (1) styles. Other values keep the styles set
-            // earlier. This runs after the constructor, so the disk style set there with no disk
-            // temperature is replaced here.
+            // earlier. This runs after the constructor; the disk styles set there for a recording
+            // with no disk temperature are kept.
             if (DataCenter.PlatformInfo.Degree_Temperature == 0)
             {
                 Btn_CPU.Style = this.FindResource("Style_Button_PA_CPU") as Style;
-                Btn_Disk.Style = this.FindResource("Style_Button_PA_Disk") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) Btn_Disk.Style = this.FindResource("Style_Button_PA_Disk") as Style;
                 Btn_Disk2.Style = this.FindResource("Style_Button_PA_Disk2") as Style;
                 Btn_Disk3.Style = this.FindResource("Style_Button_PA_Disk2") as Style;
                 Btn_Disk4.Style = this.FindResource("Style_Button_PA_Disk2") as Style;
                 Btn_GPU.Style = this.FindResource("Style_Button_PA_GPU") as Style;
 
                 ToolTip_CPU_Button.Style = this.FindResource("Style_Button_ToolTip_CPU") as Style;
-                ToolTip_Disk1_Button.Style = this.FindResource("Style_Button_ToolTip_Disk") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) ToolTip_Disk1_Button.Style = this.FindResource("Style_Button_ToolTip_Disk") as Style;
                 ToolTip_Disk2_Button.Style = this.FindResource("Style_Button_ToolTip_Disk") as Style;
                 ToolTip_Disk3_Button.Style = this.FindResource("Style_Button_ToolTip_Disk") as Style;
                 ToolTip_Disk4_Button.Style = this.FindResource("Style_Button_ToolTip_Disk") as Style;
@@ -1698,14 +1698,14 @@ namespace UC_Analysis
             else if (DataCenter.PlatformInfo.Degree_Temperature == 1)
             {
                 Btn_CPU.Style = this.FindResource("Style_Button_PA_CPU_F") as Style;
-                Btn_Disk.Style = this.FindResource("Style_Button_PA_Disk_F") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) Btn_Disk.Style = this.FindResource("Style_Button_PA_Disk_F") as Style;
                 Btn_Disk2.Style = this.FindResource("Style_Button_PA_Disk2_F") as Style;
                 Btn_Disk3.Style = this.FindResource("Style_Button_PA_Disk2_F") as Style;
                 Btn_Disk4.Style = this.FindResource("Style_Button_PA_Disk2_F") as Style;
                 Btn_GPU.Style = this.FindResource("Style_Button_PA_GPU_F") as Style;
 
                 ToolTip_CPU_Button.Style = this.FindResource("Style_Button_ToolTip_CPU_F") as Style;
-                ToolTip_Disk1_Button.Style = this.FindResource("Style_Button_ToolTip_Disk_F") as Style;
+                if (DataCenter.data_Input.disk_temp != 0) ToolTip_Disk1_Button.Style = this.FindResource("Style_Button_ToolTip_Disk_F") as Style;
                 ToolTip_Disk2_Button.Style = this.FindResource("Style_Button_ToolTip_Disk_F") as Style;
                 ToolTip_Disk3_Button.Style = this.FindResource("Style_Button_ToolTip_Disk_F") as Style;
                 ToolTip_Disk4_Button.Style = this.FindResource("Style_Button_ToolTip_Disk_F") as Style;
