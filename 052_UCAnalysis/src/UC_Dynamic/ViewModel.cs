@@ -736,9 +736,8 @@ namespace UC_Dynamic
         internal List<string> Get_File()
         {
             get_file.Clear();
-            // Names are split on '_' across the full path, so the folder path must not contain
-            // '_'. Index 2 is the length in minutes, 3 the date as yyyyMMdd, 4 the start time as
-            // HHmmss, and 5 ends with the extension.
+            // File names are split on '_'. Index 2 is the length in minutes, 3 the date as
+            // yyyyMMdd, 4 the start time as HHmmss, and 5 ends with the extension.
             result = System.IO.Directory.GetFiles(DataCenter.perf_file_path);//get history_file folder
 
             date = 0;
@@ -747,7 +746,7 @@ namespace UC_Dynamic
             for (int i = 0; i < result.Count(); i++)
             {
 
-                result_split = result[i].Split('_');
+                result_split = System.IO.Path.GetFileName(result[i]).Split('_');
 
                 // Files with fewer than six parts are ignored.
                 if (result_split.Count() > 5)
