@@ -58,8 +58,8 @@ namespace UC_Dynamic
             List<double> List_DiskWrite = new List<double>();
             List<double> List_DiskRead2 = new List<double>();
             List<double> List_DiskWrite2 = new List<double>();
-            // These lists exist only to find the peak values used for scaling. Max() throws on an
-            // empty list, so at least one row is required.
+            // These lists exist only to find the peak values used for scaling. With no rows each
+            // peak counts as 0.
             for (int j = 0; j < DataCenter.data_Input.count; j++)
             {
                 List_Page.Add(DataCenter.data_Input.RAM_Data[j].page);
@@ -71,7 +71,7 @@ namespace UC_Dynamic
 
             // The peak page-fault value chooses a display step. For example, a peak of 3000 gives
             // Scale 1000, then a divisor of 50, so a reading of 2600 is drawn as 52.
-            item = List_Page.Max();
+            item = List_Page.DefaultIfEmpty().Max();
             double test = 100d / item;
 
             test = Scale(item);
@@ -83,26 +83,26 @@ namespace UC_Dynamic
 
             // Read and write share one divisor per disk, so the two lines stay comparable on the
             // same axis.
-            if (List_DiskRead.Max() > List_DiskWrite.Max())
+            if (List_DiskRead.DefaultIfEmpty().Max() > List_DiskWrite.DefaultIfEmpty().Max())
             {
                 item = List_DiskRead.Max();
             }
             else
             {
-                item = List_DiskWrite.Max();
+                item = List_DiskWrite.DefaultIfEmpty().Max();
             }
             double t = 0;
             t = Scale(item);
             DataCenter.data_Input.scale_disk = t;
             t = t / 20;
 
-            if (List_DiskRead2.Max() > List_DiskWrite2.Max())
+            if (List_DiskRead2.DefaultIfEmpty().Max() > List_DiskWrite2.DefaultIfEmpty().Max())
             {
                 item = List_DiskRead2.Max();
             }
             else
             {
-                item = List_DiskWrite2.Max();
+                item = List_DiskWrite2.DefaultIfEmpty().Max();
             }
             double t2 = 0;
             t2 = Scale(item);
@@ -281,7 +281,7 @@ namespace UC_Dynamic
 
             // Only the first row decides whether disk temperature is shown. A zero there is
             // treated as no sensor for the whole recording.
-            if (DataCenter.data_Input.Disk_Data[0].temp == 0)
+            if (DataCenter.data_Input.count == 0 || DataCenter.data_Input.Disk_Data[0].temp == 0)
             {
                 DataCenter.data_Input.disk_temp = 0;
             }
