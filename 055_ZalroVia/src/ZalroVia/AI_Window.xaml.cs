@@ -1038,9 +1038,9 @@ namespace ZalroVia
             double chWint = (450) * (AI_ScreenHeight / 1080) / AI_DPI * 0.8;
             this.Width = chWint;
             this.Height = chHint;
-            // The registry value is read as raw bytes. If it is missing or not binary, the cast or
-            // the index below fails, and the catch uses a fixed 40-unit offset instead.
-            var bytes_BTNPlayLoc = (byte[])Registry.GetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\StuckRects3", "Settings", "0");
+            // The registry value is read as raw bytes. If it is missing or not binary, the index
+            // below fails, and the catch uses a fixed 40-unit offset instead.
+            var bytes_BTNPlayLoc = Registry.GetValue(@"HKEY_CURRENT_USER\Software\Microsoft\Windows\CurrentVersion\Explorer\StuckRects3", "Settings", "0") as byte[];
             try
             {
                 // The byte at index 20 is taken as a bottom offset in physical pixels and
