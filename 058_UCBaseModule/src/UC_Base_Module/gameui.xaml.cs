@@ -171,9 +171,7 @@ namespace UC_Base_Module
             set
             {
                 this.icon = value;
-                // Uses imagePath rather than the value passed in, so ICON_Path must be set first
-                // or the Uri constructor throws.
-                Game_ICON.Fill = new ImageBrush() { ImageSource = new BitmapImage(new Uri(imagePath, UriKind.Absolute)) };
+                Game_ICON.Fill = new ImageBrush() { ImageSource = value };
             }
 
         }

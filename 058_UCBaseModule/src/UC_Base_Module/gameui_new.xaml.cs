@@ -161,9 +161,7 @@ namespace UC_Base_Module
                 this.icon = value;
                 try
                 {
-                    // Builds the brush from imagePath, not from the value passed in, so ICON_Path
-                    // must be set first for an icon to show.
-                    Game_ICON.Fill = new ImageBrush() { ImageSource = new BitmapImage(new Uri(imagePath, UriKind.Absolute)) };
+                    Game_ICON.Fill = new ImageBrush() { ImageSource = value };
                 }
                 catch { }
             }
