@@ -916,8 +916,8 @@ namespace UC_Dynamic
             {
                 if (C_API.CompareBytes(SourceData, DataCenter.CMD_SetExtremeMode, 0, 2) == 0)
                 {
-                    if (DataCenter.isGaming) DataCenter.User_Scenario.ScenarioIndex(1);
-                    else DataCenter.User_Scenario_P.ScenarioIndex(1);
+                    if (DataCenter.isGaming) DataCenter.User_Scenario?.ScenarioIndex(1);
+                    else DataCenter.User_Scenario_P?.ScenarioIndex(1);
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_Base_Init, 0, 8) == 0)
                 {
@@ -943,23 +943,23 @@ namespace UC_Dynamic
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SetBalancedMode, 0, 2) == 0)
                 {
-                    if (DataCenter.isGaming) DataCenter.User_Scenario.ScenarioIndex(2);
-                    else DataCenter.User_Scenario_P.ScenarioIndex(2);
+                    if (DataCenter.isGaming) DataCenter.User_Scenario?.ScenarioIndex(2);
+                    else DataCenter.User_Scenario_P?.ScenarioIndex(2);
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SetSlientMode, 0, 2) == 0)
                 {
-                    if (DataCenter.isGaming) DataCenter.User_Scenario.ScenarioIndex(3);
-                    else DataCenter.User_Scenario_P.ScenarioIndex(3);
+                    if (DataCenter.isGaming) DataCenter.User_Scenario?.ScenarioIndex(3);
+                    else DataCenter.User_Scenario_P?.ScenarioIndex(3);
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SetBatteryMode, 0, 2) == 0)
                 {
-                    if (DataCenter.isGaming) DataCenter.User_Scenario.ScenarioIndex(4);
-                    else DataCenter.User_Scenario_P.ScenarioIndex(4);
+                    if (DataCenter.isGaming) DataCenter.User_Scenario?.ScenarioIndex(4);
+                    else DataCenter.User_Scenario_P?.ScenarioIndex(4);
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SetUserMode, 0, 2) == 0)
                 {
-                    if (DataCenter.isGaming) DataCenter.User_Scenario.ScenarioIndex(5);
-                    else DataCenter.User_Scenario_P.ScenarioIndex(5);
+                    if (DataCenter.isGaming) DataCenter.User_Scenario?.ScenarioIndex(5);
+                    else DataCenter.User_Scenario_P?.ScenarioIndex(5);
                 }
 
 
