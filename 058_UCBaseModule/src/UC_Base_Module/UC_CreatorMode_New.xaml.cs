@@ -127,7 +127,7 @@ namespace UC_Base_Module
             this.Dispatcher.BeginInvoke(new Action(() => {
 
                 // Data is fetched from the service only if an earlier step has not already loaded
-                // it. An empty reply leaves NewCreatorData unset.
+                // it. An empty reply leaves NewCreatorData unset, and there is nothing to show yet.
                 if (this.NewCreatorData == null)
                 {
                     byte[] ByteBuffer = C_Client.SendData(DataCenter.ComponentID, CMD_GetCreatorData);
@@ -135,6 +135,10 @@ namespace UC_Base_Module
                     if (ByteBuffer.Length != 0)
                     {
                         this.NewCreatorData = EX_JSON.JSONDeSerializer<Online_CreatorDataV2>(System.Text.Encoding.UTF8.GetString(ByteBuffer));
+                    }
+                    if (this.NewCreatorData == null)
+                    {
+                        return;
                     }
                 }
 

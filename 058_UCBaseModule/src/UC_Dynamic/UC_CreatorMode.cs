@@ -105,6 +105,11 @@ namespace UC_Dynamic
             {
                 CreatorData = EX_JSON.JSONDeSerializer<CreatorDataList>(Encoding.ASCII.GetString(Data));
             }
+            // An empty reply on the first load leaves CreatorData unset: nothing to show yet.
+            if (CreatorData == null)
+            {
+                return InitFeatures;
+            }
 
             #region 檢查是否開啟CreatorMode
             if (CreatorData.Enabled == (int)CreatorEable.On)
