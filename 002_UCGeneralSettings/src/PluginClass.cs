@@ -131,6 +131,10 @@ namespace UC_General_Settings
             // Created lazily here when MainEntry did not create it, for example after an
             // unsupported result.
             if (DataCenter.MainEntry == null) DataCenter.MainEntry = new UC_MainEntry();
+            Panel aOldParent = DataCenter.MainEntry.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter.MainEntry);
+
             Grid_Main.Children.Add(DataCenter.MainEntry);
         }
 
