@@ -390,6 +390,10 @@ namespace UC_Burn_Recovery
             // The same cached control instance is added on every call.
             if (DataCenter._burnRecovery != null)
             {
+                Panel aOldParent = DataCenter._burnRecovery.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._burnRecovery);
+
                 Grid_Content.Children.Add(DataCenter._burnRecovery);
             }
         }

@@ -210,6 +210,10 @@ namespace UC_Dynamic
 
             if (DataCenter._burnRecovery != null)
             {
+                Panel aOldParent = DataCenter._burnRecovery.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._burnRecovery);
+
                 Grid_Content.Children.Add(DataCenter._burnRecovery);
             }
         }
