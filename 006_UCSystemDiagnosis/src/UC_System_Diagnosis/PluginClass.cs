@@ -192,6 +192,10 @@ namespace UC_System_Diagnosis
             // The return code is ignored, so the panel is added to the grid even when init
             // reported -1.
             MainEntryFunction();
+            Panel aOldParent = DataCenter._battery?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._battery);
+
             Grid_Content.Children.Add(DataCenter._battery);
         }
 
