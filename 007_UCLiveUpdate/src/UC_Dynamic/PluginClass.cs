@@ -76,6 +76,10 @@ namespace UC_Dynamic
                 }
             }
 
+            Panel aOldParent = DataCenter._update?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._update);
+
             Grid_Content.Children.Add(DataCenter._update);
         }
 

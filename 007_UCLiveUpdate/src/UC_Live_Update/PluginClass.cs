@@ -109,9 +109,12 @@ namespace UC_Live_Update
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
             Helpers.Log("Process command MapToContent start");
-            // Makes sure _update exists before it is added. WPF throws if the control is still the
-            // child of another panel, so the host must detach it from any previous grid first.
+            // Makes sure _update exists before it is added, then takes it off any previous grid.
             ChangeToSelectedLayout();
+            Panel aOldParent = DataCenter._update.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._update);
+
             Grid_Content.Children.Add(DataCenter._update);
             Helpers.Log("Process command MapToContent Finished");
         }
