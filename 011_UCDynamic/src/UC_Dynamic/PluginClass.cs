@@ -126,6 +126,10 @@ namespace UC_Dynamic
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
             // Expects MainEntry to have built the window first; DisplayName is not used.
+            Panel aOldParent = DataCenter._WiFiAnalysis?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._WiFiAnalysis);
+
             Grid_Content.Children.Add(DataCenter._WiFiAnalysis);
         }
 
