@@ -260,10 +260,18 @@ namespace UC_Monitor
 							// The page is created here if MainEntry did not build it, so the grid
 							// is never given a null child.
 							if (DataCenter.Monitor == null) DataCenter.Monitor = new UC_Monitor_Main();
+							Panel aOldParent = DataCenter.Monitor.Parent as Panel;
+							if (aOldParent != null)
+								aOldParent.Children.Remove(DataCenter.Monitor);
+
 							Grid_Content.Children.Add(DataCenter.Monitor);
 							break;
 						case DataCenter.eSkinType.NPU:
 							if (DataCenter.Monitor_NPU == null) DataCenter.Monitor_NPU = new UC_Monitor_NPU();
+							Panel aOldParentNPU = DataCenter.Monitor_NPU.Parent as Panel;
+							if (aOldParentNPU != null)
+								aOldParentNPU.Children.Remove(DataCenter.Monitor_NPU);
+
 							Grid_Content.Children.Add(DataCenter.Monitor_NPU);
 							break;
 					}
