@@ -109,11 +109,15 @@ namespace UC_Dynamic
 
         /// <summary>
         /// The DisplayName argument is not used. A WPF element can have only one parent, so the
-        /// control must be detached before it is mapped into another grid.
+        /// control is taken off its earlier grid before it is mapped into another one.
         /// </summary>
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
             // 將本項功能元件加入傳入的Grid內
+            Panel aOldParent = DataCenter._MainUI?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._MainUI);
+
             Grid_Content.Children.Add(DataCenter._MainUI);
         }
 
