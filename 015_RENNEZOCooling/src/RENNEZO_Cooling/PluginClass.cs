@@ -163,7 +163,13 @@ namespace RENNEZO_Cooling
             // The control is added only for the "AI Cooling" feature and only when both devices
             // are supported. Each call adds it again to the grid that is passed in.
             if (FeatureName == "AI Cooling" && DataCenter.SupportMB && DataCenter.SupportVGA)
+            {
+                Panel aOldParent = DataCenter.AI_Cooling?.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter.AI_Cooling);
+
                 Grid_Content.Children.Add(DataCenter.AI_Cooling);
+            }
         }
 
         public void Release()

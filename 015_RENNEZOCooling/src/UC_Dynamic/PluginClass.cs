@@ -85,7 +85,13 @@ namespace UC_Dynamic
             // The control is added only for the "AI Cooling" feature and when both board and
             // graphics card are supported.
             if (FeatureName == "AI Cooling" && DataCenter.SupportMB && DataCenter.SupportVGA)
+            {
+                Panel aOldParent = DataCenter.AI_Cooling?.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter.AI_Cooling);
+
                 Grid_Content.Children.Add(DataCenter.AI_Cooling);
+            }
         }
         public void Release()
         {
