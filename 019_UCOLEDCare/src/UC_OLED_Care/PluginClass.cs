@@ -274,8 +274,10 @@ namespace UC_OLED_Care
             if (DataCenter._oledGuard == null)
                 DataCenter._oledGuard = new UC_NB_OledGuard(Compatibility: true);
 
-            // Adding the same control to a second parent would throw, so the host must detach it
-            // before mapping it again.
+            Panel aOldParent = DataCenter._oledGuard.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._oledGuard);
+
             Grid_Content.Children.Add(DataCenter._oledGuard);
             return;
         }
