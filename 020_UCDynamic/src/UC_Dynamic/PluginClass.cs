@@ -179,6 +179,10 @@ namespace UC_Dynamic
             // MainEntry created it.
             if (FeatureName == "Creator Mode" && DataCenter.Creator_Mode_V2 != null)
             {
+                Panel aOldParent = DataCenter.Creator_Mode_V2.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter.Creator_Mode_V2);
+
                 Grid_Content.Children.Add(DataCenter.Creator_Mode_V2);
             }
         }
