@@ -48,6 +48,10 @@ namespace UC_Dynamic
             {
                 Knowledge_Base = new UC_Knowledge_Base();
             }
+            Panel aOldParent = Knowledge_Base.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(Knowledge_Base);
+
             Grid_Content.Children.Add(Knowledge_Base);
         }
 
