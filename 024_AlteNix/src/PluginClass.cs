@@ -172,8 +172,10 @@ namespace AlteNix
 				DataCenter._Graphics_Fan_Tool.MainEntry();
 			}
 
-			// A WPF element can have only one logical parent; the caller is expected to have
-			// removed it from any earlier grid.
+			Panel aOldParent = DataCenter._Graphics_Fan_Tool.Parent as Panel;
+			if (aOldParent != null)
+				aOldParent.Children.Remove(DataCenter._Graphics_Fan_Tool);
+
 			Grid_Content.Children.Add(DataCenter._Graphics_Fan_Tool);
 		}
 
