@@ -120,6 +120,10 @@ namespace UC_Dynamic
             {
                 DataCenter._UC_GameBar = new UC_GameBar();
             }
+            Panel aOldParent = DataCenter._UC_GameBar.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._UC_GameBar);
+
             Grid_Content.Children.Add(DataCenter._UC_GameBar);
         }
 
