@@ -52,6 +52,10 @@ namespace UC_EZ_Display
             // Created lazily when the host maps content before MainEntry has run; otherwise the
             // same instance is reused.
             if (DataCenter._mainWindow == null) { DataCenter._mainWindow = new MainWindow(); }
+            Panel aOldParent = DataCenter._mainWindow.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._mainWindow);
+
             Grid_Main.Children.Add(DataCenter._mainWindow);
         }
 
