@@ -123,6 +123,10 @@ namespace UC_Dynamic
                 // other value leaves the page loaded but unthemed.
                 DataCenter.bSupportUI = (iRet == 1) ? true : false;
             }
+            Panel aOldParent = DataCenter._Coreliquid.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._Coreliquid);
+
             Grid_Content.Children.Add(DataCenter._Coreliquid);
         }
 
