@@ -147,6 +147,10 @@ namespace UC_Power_Meter
             // the grid.
             if (FeatureName == "Power Meter")
             {
+                Panel aOldParent = DataCenter._Power_Meter?.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._Power_Meter);
+
                 Grid_Content.Children.Add(DataCenter._Power_Meter);
             }
         }
