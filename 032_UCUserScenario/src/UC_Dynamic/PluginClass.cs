@@ -197,9 +197,13 @@ namespace UC_Dynamic
             if (FeatureName == "User Scenario")
             {
                 // The control is added only when a board or graphics card is supported. It is a
-                // single shared instance, so it can only have one parent.
+                // single shared instance, so it is taken off its earlier grid first.
                 if (DataCenter.SupportMB || DataCenter.SupportVGA)
                 {
+                    Panel aOldParent = DataCenter.User_Scenario.Parent as Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(DataCenter.User_Scenario);
+
                     Grid_Content.Children.Add(DataCenter.User_Scenario);
                 }
             }

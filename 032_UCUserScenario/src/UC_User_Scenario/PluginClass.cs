@@ -531,9 +531,10 @@ namespace UC_User_Scenario
                 {
                     if (DataCenter.SupportMB || DataCenter.SupportVGA)
                     {
-                        // Adding the same control to a second grid while it is still parented
-                        // elsewhere makes WPF throw. The outer catch would only log that
-                        // exception.
+                        Panel aOldParent = DataCenter.User_Scenario.Parent as Panel;
+                        if (aOldParent != null)
+                            aOldParent.Children.Remove(DataCenter.User_Scenario);
+
                         Grid_Content.Children.Add(DataCenter.User_Scenario);
                     }
                 }
