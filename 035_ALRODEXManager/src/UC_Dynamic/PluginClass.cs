@@ -202,6 +202,10 @@ namespace UC_Dynamic
         /// </summary>
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
+            Panel aOldParent = DataCenter._LanManager?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._LanManager);
+
             Grid_Content.Children.Add(DataCenter._LanManager);
         }
 
