@@ -201,6 +201,10 @@ public class PluginClass : CS_CommonAPI.IPlugin_UI
 		{
 			DataCenter._MainWindow = new MainWIndow();
 		}
+		System.Windows.Controls.Panel aOldParent = DataCenter._MainWindow.Parent as System.Windows.Controls.Panel;
+		if (aOldParent != null)
+			aOldParent.Children.Remove(DataCenter._MainWindow);
+
 		Grid_Content.Children.Add(DataCenter._MainWindow);
 	}
 
