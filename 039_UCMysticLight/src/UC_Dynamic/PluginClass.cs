@@ -286,9 +286,12 @@ namespace UC_Dynamic
             
             if (DataCenter._Mystic_Light != null)
             {
-                // The single shared control is added to whatever grid the host passes. WPF allows
-                // only one logical parent, so the host has to detach it before mapping it
-                // elsewhere.
+                // The single shared control is added to whatever grid the host passes, taken off
+                // its earlier grid first.
+                Panel aOldParent = DataCenter._Mystic_Light.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._Mystic_Light);
+
                 Grid_Content.Children.Add(DataCenter._Mystic_Light);
             }
         }

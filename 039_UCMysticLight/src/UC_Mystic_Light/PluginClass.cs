@@ -346,7 +346,13 @@ namespace UC_Mystic_Light
             // Added even when initialization was skipped, so repeated calls re-place the same
             // control.
             if (DataCenter._Mystic_Light != null)
+            {
+                Panel aOldParent = DataCenter._Mystic_Light.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._Mystic_Light);
+
                 Grid_Content.Children.Add(DataCenter._Mystic_Light);
+            }
             MainData.LogMessage.WriteErrLog("MapToContent End");
         }
 
