@@ -226,6 +226,10 @@ namespace UC_Dynamic
                 }
             }
             // Runs even when construction failed and _PSU is still null.
+            Panel aOldParent = DataCenter._PSU?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._PSU);
+
             Grid_Content.Children.Add(DataCenter._PSU);
         }
 

@@ -377,10 +377,18 @@ namespace UC_Power_Supply_Unit
 
                 if (DataCenter.deviceModel >= 3)
                 {
+                    Panel aOldParent = DataCenter._PSU_PCIE5?.Parent as Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(DataCenter._PSU_PCIE5);
+
                     Grid_Content.Children.Add(DataCenter._PSU_PCIE5);
                 }
                 else
                 {
+                    Panel aOldParent = DataCenter._PSU?.Parent as Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(DataCenter._PSU);
+
                     Grid_Content.Children.Add(DataCenter._PSU);
                 }
             }
