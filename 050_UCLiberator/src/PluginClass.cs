@@ -60,6 +60,10 @@ namespace UC_Liberator
 
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
+            Panel aOldParent = DataCenter._MainUI?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._MainUI);
+
             Grid_Content.Children.Add(DataCenter._MainUI);
         }
 
