@@ -116,7 +116,11 @@ namespace UC_Dynamic
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
             // The single shared panel is added here. WPF lets an element have only one parent, so
-            // it must be detached from any earlier grid before this runs again.
+            // it is taken off any earlier grid first.
+            Panel aOldParent = DataCenter.UC_SC_MainEntry.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter.UC_SC_MainEntry);
+
             Grid_Content.Children.Add(DataCenter.UC_SC_MainEntry);
         }
 

@@ -173,8 +173,11 @@ namespace UC_Super_Charger
 
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
-            // The same window instance is added on every call; WPF throws if it already has a
-            // logical parent.
+            // The same window instance is added on every call, taken off its earlier grid first.
+            Panel aOldParent = DataCenter._MainWindow.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._MainWindow);
+
             Grid_Content.Children.Add(DataCenter._MainWindow);
         }
 

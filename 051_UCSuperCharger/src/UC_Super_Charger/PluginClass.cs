@@ -208,6 +208,10 @@ namespace UC_Super_Charger
         {
             // The DisplayName argument is not used. The same window instance is added for every
             // call.
+            System.Windows.Controls.Panel aOldParent = DataCenter._MainWindow.Parent as System.Windows.Controls.Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._MainWindow);
+
             Grid_Content.Children.Add(DataCenter._MainWindow);
         }
 
