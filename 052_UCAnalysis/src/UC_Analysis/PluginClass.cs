@@ -122,8 +122,10 @@ namespace UC_Analysis
             // unchanged.
             if (FeatureName == DataCenter.FeatureName[0])
             {
-                // A WPF element can have only one logical parent. The host must remove it from the
-                // previous grid before mapping it into another one.
+                Panel aOldParent = DataCenter._UC_MainEntry._UC_Performance.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._UC_MainEntry._UC_Performance);
+
                 Grid_Content.Children.Add(DataCenter._UC_MainEntry._UC_Performance);
             }
         }

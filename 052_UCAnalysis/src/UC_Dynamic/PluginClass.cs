@@ -149,6 +149,10 @@ namespace UC_Dynamic
             // the grid.
             if (FeatureName == DataCenter.FeatureName[0])
             {     
+                Panel aOldParent = DataCenter._UC_MainEntry._UC_Performance.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._UC_MainEntry._UC_Performance);
+
                 Grid_Content.Children.Add(DataCenter._UC_MainEntry._UC_Performance);
             }    
         }
