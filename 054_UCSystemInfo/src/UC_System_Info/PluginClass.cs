@@ -49,6 +49,10 @@ namespace UC_System_Info
             {
                 System_Info = new _UC_System_Info();
             }
+            Panel aOldParent = System_Info.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(System_Info);
+
             Grid_Content.Children.Add(System_Info);
         }
 
