@@ -973,16 +973,32 @@ namespace UC_Base_Module
                     case "Gaming Mode":
                         if (isNewDragon)
                         {
+                            Panel aOldParent = DataCenter.Gaming_Mode_New?.Parent as Panel;
+                            if (aOldParent != null)
+                                aOldParent.Children.Remove(DataCenter.Gaming_Mode_New);
+
                             Grid_Content.Children.Add(DataCenter.Gaming_Mode_New);
                         }
                         break;
                     case "User Scenario":
+                        Panel aOldParentScenario = DataCenter.User_Scenario?.Parent as Panel;
+                        if (aOldParentScenario != null)
+                            aOldParentScenario.Children.Remove(DataCenter.User_Scenario);
+
                         Grid_Content.Children.Add(DataCenter.User_Scenario);
                         break;
                     case "General Setting":
+                        Panel aOldParentSetting = DataCenter.General_Setting?.Parent as Panel;
+                        if (aOldParentSetting != null)
+                            aOldParentSetting.Children.Remove(DataCenter.General_Setting);
+
                         Grid_Content.Children.Add(DataCenter.General_Setting);
                         break;
                     case "Creator Mode":
+                        Panel aOldParentCreator = DataCenter.Creator_Mode_New?.Parent as Panel;
+                        if (aOldParentCreator != null)
+                            aOldParentCreator.Children.Remove(DataCenter.Creator_Mode_New);
+
                         Grid_Content.Children.Add(DataCenter.Creator_Mode_New);
                         break;
 
@@ -995,13 +1011,25 @@ namespace UC_Base_Module
                     case "Creator Mode":
                         if (isNewCreator)
                         {
+                            Panel aOldParent = DataCenter.Creator_Mode_New?.Parent as Panel;
+                            if (aOldParent != null)
+                                aOldParent.Children.Remove(DataCenter.Creator_Mode_New);
+
                             Grid_Content.Children.Add(DataCenter.Creator_Mode_New);
                         }
                         break;
                     case "User Scenario":
+                        Panel aOldParentScenario = DataCenter.User_Scenario_P?.Parent as Panel;
+                        if (aOldParentScenario != null)
+                            aOldParentScenario.Children.Remove(DataCenter.User_Scenario_P);
+
                         Grid_Content.Children.Add(DataCenter.User_Scenario_P);
                         break;
                     case "General Setting":
+                        Panel aOldParentSetting = DataCenter.General_Setting_P?.Parent as Panel;
+                        if (aOldParentSetting != null)
+                            aOldParentSetting.Children.Remove(DataCenter.General_Setting_P);
+
                         Grid_Content.Children.Add(DataCenter.General_Setting_P);
                         break;
                 }
