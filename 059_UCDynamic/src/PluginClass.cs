@@ -253,6 +253,10 @@ namespace UC_Dynamic
             {
                 DataCenter._mainWindow = new MainWindow();
             }
+            Panel aOldParent = DataCenter._mainWindow.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._mainWindow);
+
             Grid_Content.Children.Add(DataCenter._mainWindow);
         }
 
