@@ -144,13 +144,17 @@ namespace UC_Dynamic
         #region === 塞入呼應功能的頁面 ===
         /// <summary>
         /// Gaming_Mode_V2 is created only on MainEntry's supported path, so this expects that path
-        /// to have run. A WPF element has one parent at a time, so adding it to a second grid
-        /// throws while it is still in the first.
+        /// to have run. A WPF element has one parent at a time, so it is taken off its earlier grid
+        /// before it is added to another.
         /// </summary>
         public void MapToContent(string FeatureName, Grid Grid_Content)
         {
             if (FeatureName == "Gaming Mode")
             {
+                Panel aOldParent = DataCenter.Gaming_Mode_V2?.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter.Gaming_Mode_V2);
+
                 Grid_Content.Children.Add(DataCenter.Gaming_Mode_V2);
             }
         }
