@@ -60,6 +60,10 @@ namespace UC_Dynamic
             {
                 DataCenter.MainEntry = new UC_MainEntry();
             }
+            Panel aOldParent = DataCenter.MainEntry.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter.MainEntry);
+
             Grid_Content.Children.Add(DataCenter.MainEntry);
         }
 
