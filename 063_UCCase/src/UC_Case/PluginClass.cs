@@ -363,6 +363,10 @@ namespace UC_Case
                 MainData.main_window = new UC_CaseMainWindow();
                 MainData.main_window.CheckFWVer();
             }
+            Panel aOldParent = MainData.main_window.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(MainData.main_window);
+
             Grid_Content.Children.Add(MainData.main_window);
         }
 

@@ -115,6 +115,10 @@ namespace UC_Dynamic
                 MainData.main_window = new UC_CaseMainWindow();
             }
 
+            Panel aOldParent = MainData.main_window.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(MainData.main_window);
+
             Grid_Content.Children.Add(MainData.main_window);
         }
         /// <summary>
