@@ -67,6 +67,10 @@ namespace UC_Creator_Mode
             if (BasicClass.Creator_Mode_New != null)
             {
                 BasicClass.Creator_Mode_New.MainEntry(true);
+                Panel aOldParent = BasicClass.Creator_Mode_New.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(BasicClass.Creator_Mode_New);
+
                 Grid_Content.Children.Add(BasicClass.Creator_Mode_New);
             }
             else
