@@ -155,13 +155,16 @@ namespace QuavaZa
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
             // One view instance is created lazily and reused across calls. A WPF element can have
-            // only one parent, so it must be detached from a previous Grid before being mapped
-            // again.
+            // only one parent, so it is taken off a previous Grid before being mapped again.
             if (DataCenter.SIF_MainEntry == null)
             {
                 DataCenter.SIF_MainEntry = new UC_MainEntry();
             }
             // Adding the view does not clear existing children of the host Grid.
+            Panel aOldParent = DataCenter.SIF_MainEntry.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter.SIF_MainEntry);
+
             Grid_Content.Children.Add(DataCenter.SIF_MainEntry);
         }
 

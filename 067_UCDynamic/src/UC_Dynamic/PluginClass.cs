@@ -129,8 +129,12 @@ namespace UC_Dynamic
             if (DataCenter.SIF_MainEntry == null)
                 DataCenter.SIF_MainEntry = new UC_MainEntry();
 
-            // The same instance is added to each grid passed in; a WPF element can have only one
-            // parent at a time.
+            // The same instance is added to each grid passed in, taken off the earlier one first; a
+            // WPF element can have only one parent at a time.
+            Panel aOldParent = DataCenter.SIF_MainEntry.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter.SIF_MainEntry);
+
             Grid_Content.Children.Add(DataCenter.SIF_MainEntry);
         }
 
