@@ -199,8 +199,12 @@ namespace NorraNor
                 DataCenter._PELRAVEL_Router.MapToConect_AutoLogin();
             }
 
-            // The same page instance is added to whichever grid the host passes in, so the host
-            // must remove it from any earlier parent first.
+            // The same page instance is added to whichever grid the host passes in, so it is
+            // taken off any earlier parent first.
+            Panel aOldParent = DataCenter._PELRAVEL_Router?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._PELRAVEL_Router);
+
             Grid_Content.Children.Add(DataCenter._PELRAVEL_Router);
         }
 
