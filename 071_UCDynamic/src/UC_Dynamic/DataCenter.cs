@@ -324,6 +324,10 @@ namespace UC_Dynamic
                         DataCenter._UC_System_Info = new UC_System_Info();
                     }
                     // Add Child
+                    System.Windows.Controls.Panel aOldParent = DataCenter._UC_Live_Update.Parent as System.Windows.Controls.Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(DataCenter._UC_Live_Update);
+
                     if (!Grid_Content.Children.Contains(DataCenter._UC_Live_Update))
                         Grid_Content.Children.Add(DataCenter._UC_Live_Update);
                     break;
@@ -341,6 +345,10 @@ namespace UC_Dynamic
                         DataCenter._UC_System_Info = new UC_System_Info();
                     }
                     // Add Child
+                    System.Windows.Controls.Panel aOldParentInfo = DataCenter._UC_System_Info.Parent as System.Windows.Controls.Panel;
+                    if (aOldParentInfo != null)
+                        aOldParentInfo.Children.Remove(DataCenter._UC_System_Info);
+
                     if (!Grid_Content.Children.Contains(DataCenter._UC_System_Info))
                         Grid_Content.Children.Add(DataCenter._UC_System_Info);
                     break;
