@@ -99,6 +99,10 @@ namespace UC_Game_Highlights
         {
             // Adds the single shared page instance; it depends on MainEntry having returned 1
             // first, or a null child is added.
+            Panel aOldParent = DataCenter._Game_Summary?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._Game_Summary);
+
             Grid_Content.Children.Add(DataCenter._Game_Summary);
         }
 
