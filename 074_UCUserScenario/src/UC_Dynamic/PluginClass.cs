@@ -60,6 +60,10 @@ namespace UC_Dynamic
             {
                 if (BasicClass.User_Scenario_Intelligent != null)
                 {
+                    Panel aOldParent = BasicClass.User_Scenario_Intelligent.Parent as Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(BasicClass.User_Scenario_Intelligent);
+
                     Grid_Content.Children.Add(BasicClass.User_Scenario_Intelligent);
                 }
                 else
@@ -98,6 +102,10 @@ namespace UC_Dynamic
             {
                 if (BasicClass.User_Scenario != null)
                 {
+                    Panel aOldParent = BasicClass.User_Scenario.Parent as Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(BasicClass.User_Scenario);
+
                     Grid_Content.Children.Add(BasicClass.User_Scenario);
                 }
                 else

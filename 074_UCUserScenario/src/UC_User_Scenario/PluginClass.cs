@@ -97,6 +97,10 @@ namespace UC_User_Scenario
             {
                 if (UC_Base_Module.BasicClass.User_Scenario_Intelligent != null)
                 {
+                    Panel aOldParent = UC_Base_Module.BasicClass.User_Scenario_Intelligent.Parent as Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(UC_Base_Module.BasicClass.User_Scenario_Intelligent);
+
                     Grid_Content.Children.Add(UC_Base_Module.BasicClass.User_Scenario_Intelligent);
                     // A panel that already exists is mounted directly, and InitLoading is not
                     // started again.
@@ -134,6 +138,10 @@ namespace UC_User_Scenario
             {
                 if (UC_Base_Module.BasicClass.User_Scenario != null)
                 {
+                    Panel aOldParent = UC_Base_Module.BasicClass.User_Scenario.Parent as Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(UC_Base_Module.BasicClass.User_Scenario);
+
                     Grid_Content.Children.Add(UC_Base_Module.BasicClass.User_Scenario);
                     return;
                 }
