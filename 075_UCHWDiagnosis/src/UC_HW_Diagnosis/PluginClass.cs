@@ -161,8 +161,10 @@ namespace UC_HW_Diagnosis
             //Controll My Child UI by Multi Instence
             if (DisplayName == "HW Diagnosis")
             {
-                // Adding the same _HD_Diag to a second Grid without removing it from the first
-                // throws in WPF, because an element can have only one logical parent.
+                Panel aOldParent = DataCenter._HD_Diag.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter._HD_Diag);
+
                 Grid_Content.Children.Add(DataCenter._HD_Diag);//All plugins has Display Name parameter
             }
         }
