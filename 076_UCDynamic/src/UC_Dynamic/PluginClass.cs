@@ -173,10 +173,16 @@ namespace UC_Dynamic
                 DataCenter.MainEntry = new UC_MainEntry();
                 DataCenter.MainEntry.MainEntry();
             }
-            // The same control instance is added each time, so it must not still sit in another
-            // panel.
+            // The same control instance is added each time, so it is taken off any other panel
+            // first.
             if (DataCenter.isGaming)
+            {
+                Panel aOldParent = DataCenter.MainEntry.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter.MainEntry);
+
                 Grid_Content.Children.Add(DataCenter.MainEntry);
+            }
             else
                 Grid_Content.Children.Add(DataCenter.pMainEntry);
         }

@@ -200,6 +200,10 @@ namespace UC_Monitor
             }
             if (DataCenter.isGaming)
             {
+                Panel aOldParent = DataCenter.MainEntry.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(DataCenter.MainEntry);
+
                 Grid_Content.Children.Add(DataCenter.MainEntry);
             }
             else
