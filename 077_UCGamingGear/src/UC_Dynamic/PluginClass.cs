@@ -75,6 +75,10 @@ namespace UC_Dynamic
         }
         public void MapToContent(string DisplayName, System.Windows.Controls.Grid Grid_Content)//Controls
         {
+            Panel aOldParent = DataCenter._Device?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._Device);
+
             Grid_Content.Children.Add(DataCenter._Device);
         }
 

@@ -95,8 +95,12 @@ namespace UC_Gaming_Gear
         /// <param name="Grid_Content"></param>
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
-            // The same device instance is added, whatever display name is passed. A second add
-            // fails if it already has a parent.
+            // The same device instance is added, whatever display name is passed, taken off its
+            // earlier parent first.
+            Panel aOldParent = DataCenter._Device?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._Device);
+
             Grid_Content.Children.Add((UC_Device)DataCenter._Device);
         }
 
