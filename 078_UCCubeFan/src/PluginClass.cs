@@ -143,6 +143,10 @@ namespace UC_Cube_Fan
 
         public void MapToContent(string FeatureName, Grid Grid_Content)
         {
+            Panel aOldParent = DataCenter._CoolingWizard_Main?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._CoolingWizard_Main);
+
             Grid_Content.Children.Add(DataCenter._CoolingWizard_Main);
         }
 
