@@ -118,8 +118,12 @@ namespace UC_Dynamic
                 DataCenter._mainWindow = new MainWindow();
             }
             // The single MainWindow instance is reused across calls. A WPF element can have only
-            // one parent, so the Grid it was last added to must have released it before it is
-            // mapped again.
+            // one parent, so it is taken off the Grid it was last added to before it is mapped
+            // again.
+            Panel aOldParent = DataCenter._mainWindow.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._mainWindow);
+
             Grid_Content.Children.Add(DataCenter._mainWindow);
         }
         public void Release()
