@@ -55,6 +55,10 @@ namespace UC_Gaming_Mode
         {
             if (BasicClass.Gaming_Mode_New != null)
             {             
+                Panel aOldParent = BasicClass.Gaming_Mode_New.Parent as Panel;
+                if (aOldParent != null)
+                    aOldParent.Children.Remove(BasicClass.Gaming_Mode_New);
+
                 Grid_Content.Children.Add(BasicClass.Gaming_Mode_New); 
             }
             else
