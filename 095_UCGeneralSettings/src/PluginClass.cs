@@ -60,6 +60,10 @@ public class PluginClass : IPlugin_UI
     {
         if (BasicClass.General_Setting != null)
         {
+            Panel aOldParent = BasicClass.General_Setting.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(BasicClass.General_Setting);
+
             Grid_Content.Children.Add(BasicClass.General_Setting);
         }
         else
