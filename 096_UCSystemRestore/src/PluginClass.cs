@@ -215,6 +215,10 @@ namespace UC_System_Restore
                     }
                 }
             }
+            Panel aOldParent = DataCenter._systemRestore?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter._systemRestore);
+
             Grid_Content.Children.Add(DataCenter._systemRestore);
         }
 
