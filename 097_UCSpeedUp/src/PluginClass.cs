@@ -129,7 +129,11 @@ namespace UC_Speed_Up
                 DataCenter.Speed_Up.MainEntry();
             }
             // Adds the same control instance each time; a WPF element can have only one parent, so
-            // the host must remove it from any earlier grid first.
+            // it is taken off any earlier grid first.
+            Panel aOldParent = DataCenter.Speed_Up.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(DataCenter.Speed_Up);
+
             Grid_Content.Children.Add(DataCenter.Speed_Up);
         }
         //插件準備離開，先解除Resource引用
