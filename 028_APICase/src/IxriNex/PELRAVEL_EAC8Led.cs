@@ -1587,8 +1587,9 @@ namespace IxriNex
 
         public void Timer_ReConnect_Start()
         {
+            // Each start stops and disposes any earlier timer first, so only one keeps running.
+            Timer_ReConnect_Stop();
             callback = new TimerCallback(Timer_ReConnect_Task);
-            // Each start creates a new timer without disposing any earlier one.
             Timer_5s = new System.Threading.Timer(callback, null, 5000, 5000);
         }
 
