@@ -204,8 +204,8 @@ namespace LorsaRo
                         // every reconnect, so it has to be re-initialised whenever the device
                         // handle changes.
                         FanControl.Init(device);
-                        // Each successful Init starts a new 5-second timer without stopping an
-                        // earlier one.
+                        // Each successful Init starts a new 5-second timer in place of an earlier
+                        // one.
                         Timer_ReConnect_Start();
                         return true;
                     }
@@ -2960,6 +2960,7 @@ namespace LorsaRo
         }
         public void Timer_ReConnect_Start()
         {
+            Timer_ReConnect_Stop();
             callback = new TimerCallback(Timer_ReConnect_Task);
             // The first check runs 5 seconds after start and then every 5 seconds, on a
             // thread-pool thread. It can overlap with calls that use the same handle.
@@ -2973,6 +2974,7 @@ namespace LorsaRo
                 // queued. A callback already running may still finish.
                 Timer_5s.Change(Timeout.Infinite, Timeout.Infinite);
                 Timer_5s.Dispose();
+                Timer_5s = null;
             }
         }
         public bool IsHandleAvailable()

@@ -1382,7 +1382,7 @@ namespace ZalvoLia
         #region reconnect
         /// <summary>
         /// Every 5 s: when the open handle still reports a supported VID, nothing is done.
-        /// Otherwise Init is run again if a supported device enumerates, which also starts new
+        /// Otherwise Init is run again if a supported device enumerates, which also replaces the
         /// timers.
         /// </summary>
         public void Timer_ReConnect_Task(object obj)
@@ -1413,7 +1413,7 @@ namespace ZalvoLia
 
         public void Timer_ReConnect_Start()
         {
-
+            if (Timer_5s != null) { Timer_5s.Dispose(); }
             callback = new System.Threading.TimerCallback(Timer_ReConnect_Task);
             Timer_5s = new System.Threading.Timer(callback, null, 5000, 5000);
         }
