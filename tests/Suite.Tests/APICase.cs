@@ -8,7 +8,7 @@ using DataCenter = API_Case.DataCenter;
 
 namespace Suite.Tests
 {
-    // MainEntry is not run: its first step, IsWow64Process2, is a kernel32 call Mono lacks. The
+    // MainEntry is not run: it starts Init on a background task that would race the tests. The
     // profile file (SetProfile) is written through kernel32 too and is read through.
     public class APICase_Tests
     {

@@ -60,7 +60,15 @@ namespace API_Case
         /// </summary>
         public int MainEntry()
         {
-            DataCenter.isArm64 = IsArm64();
+            try
+            {
+                DataCenter.isArm64 = IsArm64();
+            }
+            catch (Exception ex)
+            {
+                DataCenter.isArm64 = false;
+                DataCenter.Print("IsArm64 exception:" + ex.ToString());
+            }
             if (DataCenter.isArm64)
             {
                 DataCenter.Print("It is ARM64 platform and return.");
