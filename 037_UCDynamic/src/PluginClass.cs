@@ -87,7 +87,15 @@ namespace UC_Dynamic
 
 
             // The result is stored in DataCenter.isArm64 for other code to read.
-            DataCenter.isArm64 = IsArm64();
+            try
+            {
+                DataCenter.isArm64 = IsArm64();
+            }
+            catch (Exception ex)
+            {
+                DataCenter.isArm64 = false;
+                ixleRex.C_Log.Print("IsArm64 exception:" + ex.ToString());
+            }
             if(DataCenter.isArm64)
             {
                 ixleRex.C_Log.Print(@"It is ARM64 platform.");
