@@ -32,7 +32,8 @@ namespace API_Power_Supply_Unit
             ushort processMachine;
             ushort nativeMachine;
 
-            // Throws a Win32Exception if the call fails, and MainEntry does not catch it.
+            // Throws a Win32Exception if the call fails; MainEntry catches it and treats the
+            // platform as not ARM64.
             var success = IsWow64Process2(Process.GetCurrentProcess().Handle, out processMachine, out nativeMachine);
             if (!success)
             {
@@ -47,7 +48,8 @@ namespace API_Power_Supply_Unit
         #endregion
         public int MainEntry()
         {
-            DataCenter.isArm64 = IsArm64();
+            try { DataCenter.isArm64 = IsArm64(); }
+            catch (Exception ex) { DataCenter.isArm64 = false; Log.LibLogWriter("IsArm64 exception:" + ex.ToString(), false); }
             if (DataCenter.isArm64) { Log.LibLogWriter("It is ARM64 platform and return.", false); return 0; }
             Log.LibLogWriter("It is x86 / x64 platform.", false);
             // A 32-bit host platform is marked unsupported before any registry or device work

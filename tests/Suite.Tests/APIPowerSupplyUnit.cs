@@ -10,9 +10,18 @@ using DataCenter = API_Power_Supply_Unit.DataCenter;
 
 namespace Suite.Tests
 {
-    // MainEntry is not run here: its first check, IsWow64Process2, is a kernel32 call Mono lacks.
     public class APIPowerSupplyUnit_Tests
     {
+        [Fact]
+        public void Start_goes_on_where_the_ARM64_check_is_missing()
+        {
+            // Mono has no kernel32 IsWow64Process2, as older Windows lacks it: the platform counts
+            // as not ARM64, and with no SDK version in the registry the start ends there with 0.
+            var plugin = CentralServerTests.NewPlugin<PluginClass>();
+            Assert.Equal(0, plugin.MainEntry());
+            Assert.False(DataCenter.isArm64);
+        }
+
         [Fact]
         public void Stores_the_zero_fan_setting_and_answers_other_commands_with_a_zero_byte()
         {
