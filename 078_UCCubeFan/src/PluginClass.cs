@@ -704,6 +704,8 @@ namespace UC_Cube_Fan
         }
         #endregion
 
+        private static ManagementEventWatcher MasterWatcher = null;
+
         public void StartWatcher()
         {
             DataCenter.Print("OnStart");
@@ -725,7 +727,9 @@ namespace UC_Cube_Fan
                     if (C_Registry.IsKeyNameExist(@"Component\Mystic Light\LED", "CubeFanCount"))
                     {
                         // When both keys exist, this assignment replaces the IsConnected watcher
-                        // reference set above.
+                        // reference set above, so it is kept in MasterWatcher first and
+                        // StopWatcher reaches both watchers.
+                        MasterWatcher = DataCenter.ConnectedWatcher;
                         DataCenter.ConnectedWatcher = new ManagementEventWatcher(new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\WOW6432Node\\PELRAVEL\\PELRAVEL Center\\Component\\Mystic Light\\LED' AND ValueName='CubeFanCount'"));
                         DataCenter.ConnectedWatcher.EventArrived += new EventArrivedEventHandler(ConnectedWatcher_EventArrived);
                         DataCenter.ConnectedWatcher.Start();
@@ -747,6 +751,7 @@ namespace UC_Cube_Fan
                         {
                             if (C_Registry.IsKeyNameExist(@"Component\Mystic Light\LED", "CubeFanCount"))
                             {
+                                MasterWatcher = DataCenter.ConnectedWatcher;
                                 DataCenter.ConnectedWatcher = new ManagementEventWatcher(new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\WOW6432Node\\PELRAVEL\\PELRAVEL Center\\Component\\Mystic Light\\LED' AND ValueName='CubeFanCount'"));
                                 DataCenter.ConnectedWatcher.EventArrived += new EventArrivedEventHandler(ConnectedWatcher_EventArrived);
                                 DataCenter.ConnectedWatcher.Start();
@@ -941,6 +946,12 @@ namespace UC_Cube_Fan
                     // This short pause after Dispose gives the stopped watcher time to finish
                     // before a new one is created.
                     Thread.Sleep(50);
+                }
+                if (MasterWatcher != null)
+                {
+                    MasterWatcher.Stop();
+                    MasterWatcher.Dispose();
+                    MasterWatcher = null;
                 }
             }
             catch (Exception Ex)
