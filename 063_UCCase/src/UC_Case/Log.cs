@@ -62,8 +62,8 @@ namespace UC_Case
                     {
                         if (!File.Exists(RecordLogPath_nor))
                         {
-                            // The folder may not exist yet if JudgeAccessRights threw before
-                            // creating it.
+                            // The folder may not exist yet if JudgeAccessRights could not
+                            // create it.
                             Directory.CreateDirectory(string.Format("{0}\\PELRAVEL\\PELRAVEL Center\\Case\\Log\\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)));
                             using (var fs = File.Create(RecordLogPath_nor))
                             {
@@ -238,8 +238,14 @@ namespace UC_Case
                 }
                 else
                 {
-                    Directory.CreateDirectory(string.Format("{0}\\PELRAVEL\\PELRAVEL Center\\Case\\Log\\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)));
-                    using (var fs = File.Create(dbpath))
+                    try
+                    {
+                        Directory.CreateDirectory(string.Format("{0}\\PELRAVEL\\PELRAVEL Center\\Case\\Log\\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)));
+                        using (var fs = File.Create(dbpath))
+                        {
+                        }
+                    }
+                    catch
                     {
                     }
                     return;

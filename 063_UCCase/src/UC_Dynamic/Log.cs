@@ -157,10 +157,16 @@ namespace UC_Dynamic
                 {
                     // Without administrator rights the file is still created, but its access rules
                     // are left unchanged.
-                    Directory.CreateDirectory($@"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\MSI\PELRAVEL Center\Case\Log\");
-                    using (FileStream fs = File.Create(dbpath))
+                    try
                     {
+                        Directory.CreateDirectory($@"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\MSI\PELRAVEL Center\Case\Log\");
+                        using (FileStream fs = File.Create(dbpath))
+                        {
 
+                        }
+                    }
+                    catch
+                    {
                     }
                 }
             }
