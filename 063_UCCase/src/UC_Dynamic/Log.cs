@@ -150,8 +150,6 @@ namespace UC_Dynamic
 
                     }
                     SetAccessRights(dbpath);
-                    // Blocks until a line arrives on standard input.
-                    Console.ReadLine();
                 }
                 else
                 {
