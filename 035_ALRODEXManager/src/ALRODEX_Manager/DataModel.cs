@@ -243,9 +243,12 @@ namespace ALRODEX_Manager {
                     SetAccessRights(dbpath);
                     return;
                 } else {
-                    System.IO.Directory.CreateDirectory(string.Format("{0}\\PELRAVEL\\PELRAVEL Center\\LAN Manager\\", System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData)));
-                    using (System.IO.File.Create(dbpath)) {
+                    try {
+                        System.IO.Directory.CreateDirectory(string.Format("{0}\\PELRAVEL\\PELRAVEL Center\\LAN Manager\\", System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData)));
+                        using (System.IO.File.Create(dbpath)) {
 
+                        }
+                    } catch {
                     }
                 }
             }
