@@ -261,7 +261,7 @@ namespace UC_Base_Module
             // The taskbar height is read from byte 20 of the StuckRects3 blob. If the value is
             // missing or too short, the indexer throws and the catch falls back to a fixed 40-unit
             // offset.
-            byte[] stuckrects_byte = (byte[])Registry.GetValue(sub_key, "Settings", "0");
+            byte[] stuckrects_byte = Registry.GetValue(sub_key, "Settings", "0") as byte[];
             try
             {
                 int height = stuckrects_byte[20];
