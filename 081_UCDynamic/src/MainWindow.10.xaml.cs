@@ -59,7 +59,8 @@ namespace UC_Dynamic
                 var bytes = Encoding.UTF8.GetBytes(tempLogStr);
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytes.Length);
                 Array.Copy(bytes, 0, DataCenter.CMD_ActionData, 8, bytes.Length);
-                C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { C_Log.Print("After sales click report exception!"); }
                 string lcid = DataCenter.PlatformInfo.DisplayLCID.ToString();
                 if (lcid == "1028")
                 {
@@ -92,7 +93,8 @@ namespace UC_Dynamic
                 var bytes = Encoding.UTF8.GetBytes(tempLogStr);
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytes.Length);
                 Array.Copy(bytes, 0, DataCenter.CMD_ActionData, 8, bytes.Length);
-                C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { C_Log.Print("Support article click report exception!"); }
                 string lcid = DataCenter.PlatformInfo.DisplayLCID.ToString();
                 switch (DataCenter.PlatformInfo.PlatformType)
                 {
@@ -241,7 +243,8 @@ namespace UC_Dynamic
                 var bytes = Encoding.UTF8.GetBytes(tempLogStr);
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytes.Length);
                 Array.Copy(bytes, 0, DataCenter.CMD_ActionData, 8, bytes.Length);
-                C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { C_Log.Print("Knowledge base click report exception!"); }
                 string lcid = DataCenter.PlatformInfo.DisplayLCID.ToString();
                 if (lcid == "1028")
                 {
@@ -384,7 +387,8 @@ namespace UC_Dynamic
                 var bytes = Encoding.UTF8.GetBytes("Service_Forum Forum_Click");
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytes.Length);
                 Array.Copy(bytes, 0, DataCenter.CMD_ActionData, 8, bytes.Length);
-                C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { C_Log.Print("Forum click report exception!"); }
                 try
                 {
                     lcid = DataCenter.PlatformInfo.DisplayLCID.ToString();
@@ -528,7 +532,8 @@ namespace UC_Dynamic
                 var bytes = Encoding.UTF8.GetBytes("Service_Forum Channel_Click");
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytes.Length);
                 Array.Copy(bytes, 0, DataCenter.CMD_ActionData, 8, bytes.Length);
-                C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { C_Log.Print("Channel click report exception!"); }
                 if (DataCenter.homeGeographicRegion == "CN")
                 {
                     try
@@ -609,7 +614,8 @@ namespace UC_Dynamic
                 var bytes = Encoding.UTF8.GetBytes("Service_WebTicket_Click");
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytes.Length);
                 Array.Copy(bytes, 0, DataCenter.CMD_ActionData, 8, bytes.Length);
-                C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try { C_Client.SendData(9999, DataCenter.CMD_ActionData); }
+                catch { C_Log.Print("WebTicket click report exception!"); }
                 try
                 {
                     string token = C_Registry.GetKeyValue("Component\\My Device", "token");//取出保存的token

@@ -31,11 +31,17 @@ namespace UC_Dynamic
             try
             {
                 // The action name is written after the first 8 bytes of the shared buffer, which
-                // Array.Resize keeps. If sending throws, the page is not opened.
+                // Array.Resize keeps. The page is opened even when sending throws.
                 byte[] actionBytes = Encoding.UTF8.GetBytes("Service_Troubleshooting_After_Sales_Service_Click_Button_" + _top4.UniqueId);
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + actionBytes.Length);
                 Array.Copy(actionBytes, 0, DataCenter.CMD_ActionData, 8, actionBytes.Length);
-                CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try
+                {
+                    CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                }
+                catch
+                {
+                }
 
                 System.Diagnostics.Process.Start((_top4.url));
             }

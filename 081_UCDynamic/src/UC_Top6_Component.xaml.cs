@@ -33,12 +33,18 @@ namespace UC_Dynamic
             //先執行動作後再進相應介面
             try
             {
-                // Same report as the top-4 buttons with a different prefix. The link opens only if
-                // the report is sent without an exception.
+                // Same report as the top-4 buttons with a different prefix. The link opens even if
+                // sending the report throws.
                 byte[] actionBytes = Encoding.UTF8.GetBytes("Service_Troubleshooting_Support_Article_Click_Button_" + _top6.UniqueId);
                 Array.Resize(ref DataCenter.CMD_ActionData, 8 + actionBytes.Length);
                 Array.Copy(actionBytes, 0, DataCenter.CMD_ActionData, 8, actionBytes.Length);
-                CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                try
+                {
+                    CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
+                }
+                catch
+                {
+                }
 
                 System.Diagnostics.Process.Start((_top6.url));
             }
