@@ -998,6 +998,7 @@ namespace UC_OLED_Care
                 catch (Exception ee)
                 {
                     Helpers.Log(ee.Message);
+                    Flag_UpdatingStatus = false;
                 }
             }
             else
