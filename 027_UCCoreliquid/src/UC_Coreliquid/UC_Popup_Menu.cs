@@ -63,7 +63,7 @@ namespace UC_Coreliquid
                     }
                     string s_filename = Path.GetPathRoot(Environment.SystemDirectory) + "PELRAVEL\\PELRAVEL Center\\Coreliquid\\" + openFileDialog.SafeFileName;
 
-                    if(String.Compare(openFileDialog.FileName, s_filename) !=0 )
+                    if(String.Compare(openFileDialog.FileName, s_filename, StringComparison.OrdinalIgnoreCase) !=0 )
                     {
                         File.Delete(s_filename);
                         File.Copy(openFileDialog.FileName, s_filename, true);

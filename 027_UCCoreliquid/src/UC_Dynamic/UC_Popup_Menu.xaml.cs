@@ -90,7 +90,7 @@ namespace UC_Dynamic
 					string srcImage = "C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\" + dig.SafeFileName;
 					// When the user picks the working copy itself, it is neither deleted nor
 					// copied onto itself. File.Delete does not throw when the target is missing.
-					if (string.Compare(dig.FileName, srcImage) != 0)
+					if (string.Compare(dig.FileName, srcImage, StringComparison.OrdinalIgnoreCase) != 0)
 					{
 						File.Delete(srcImage);
                         File.Copy(dig.FileName, srcImage, true);
