@@ -77,7 +77,7 @@ namespace UC_DYNAMIC_DASHBOARD
                     // Copying a file onto itself would have the delete below remove the only copy,
                     // so the copy is skipped when the picked file already sits in the target
                     // folder.
-                    if (String.Compare(openFileDialog.FileName, saveDir) != 0)
+                    if (String.Compare(openFileDialog.FileName, saveDir, StringComparison.OrdinalIgnoreCase) != 0)
                     {
                         File.Delete(saveDir);
                         // Overwrite is true, so a same-named file from an earlier pick is
