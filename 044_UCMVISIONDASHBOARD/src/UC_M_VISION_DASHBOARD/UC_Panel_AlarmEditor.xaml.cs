@@ -360,7 +360,7 @@ namespace UC_M_VISION_DASHBOARD
                     // If the user picked the staging copy itself, copying it onto itself is
                     // skipped. Otherwise any older staged file is replaced, and the old temp clip
                     // is removed so a failed conversion cannot leave a stale preview behind.
-                    if (string.Compare(dlg.FileName, mp3InFileName) != 0)
+                    if (string.Compare(dlg.FileName, mp3InFileName, StringComparison.OrdinalIgnoreCase) != 0)
                     {
                         File.Delete(mp3InFileName);
                         File.Copy(dlg.FileName, mp3InFileName, true);
