@@ -326,9 +326,9 @@ namespace UC_Dynamic
                     // folder. Two sources with the same name overwrite each other there.
                     string safeDestFilePath = "C:\\PELRAVEL\\PELRAVEL Center\\Gaming Gear\\" + dlg.SafeFileName;
                     // Skip the copy when the chosen file already sits at the destination. Deleting
-                    // it first would remove the user's only copy. The compare is case-sensitive,
-                    // so the same path in another case still counts as different.
-                    if(string.Compare(dlg.FileName, safeDestFilePath) != 0)
+                    // it first would remove the user's only copy. The compare ignores letter
+                    // case, so the same path in another case counts as the same.
+                    if(string.Compare(dlg.FileName, safeDestFilePath, StringComparison.OrdinalIgnoreCase) != 0)
                     {
                         File.Delete(safeDestFilePath);
                         File.Copy(dlg.FileName, safeDestFilePath, true);

@@ -84,7 +84,7 @@ namespace UC_Dynamic
 
                     // Skipped when the chosen file already is the target path; deleting it first
                     // would remove the source before the copy.
-                    if (string.Compare(dlg.FileName, file_path) != 0)
+                    if (string.Compare(dlg.FileName, file_path, StringComparison.OrdinalIgnoreCase) != 0)
                     {
                         // File.Delete does not throw when the target is missing, so the first copy
                         // of a name works too.

@@ -361,7 +361,7 @@ namespace UC_Gaming_Gear
 					string text2 = "C:\\PELRAVEL\\PELRAVEL Center\\Gaming Gear\\" + openFileDialog.SafeFileName;
 					// When the user picked the staging copy itself, it is not deleted and copied
 					// over itself, which would otherwise destroy the source before conversion.
-					if (string.Compare(openFileDialog.FileName, text2) != 0)
+					if (string.Compare(openFileDialog.FileName, text2, StringComparison.OrdinalIgnoreCase) != 0)
 					{
 						File.Delete(text2);
 						File.Copy(openFileDialog.FileName, text2, overwrite: true);

@@ -84,9 +84,9 @@ namespace UC_Gaming_Gear
                     // file.
                     string tempPath = "C:\\PELRAVEL\\PELRAVEL Center\\Gaming Gear\\" + selectFileName;
                     // If the user picked the file already in that folder, delete-then-copy would
-                    // destroy the source. The compare skips that case; it is ordinal and
-                    // case-sensitive.
-                    if(String.Compare(selectFileFullName, tempPath) != 0)
+                    // destroy the source. The compare skips that case; it ignores letter case,
+                    // as the file system does.
+                    if(String.Compare(selectFileFullName, tempPath, StringComparison.OrdinalIgnoreCase) != 0)
                     {
                         // File.Delete does not throw when the target is missing, so the first
                         // import also works.
