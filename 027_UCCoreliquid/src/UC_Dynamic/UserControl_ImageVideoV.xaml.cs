@@ -120,17 +120,25 @@ namespace UC_Dynamic
                                         default:
                                             // FileMode.Open throws if the file vanishes after the
                                             // Exists check, or if the file cannot be opened.
-                                            FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                                            BitmapImage imgs1 = new BitmapImage();
-                                            imgs1.BeginInit();
-                                            // OnLoad decodes the whole image during EndInit, so
-                                            // the stream can be closed right after. The file is
-                                            // not held open while the tile lives.
-                                            imgs1.CacheOption = BitmapCacheOption.OnLoad;
-                                            imgs1.StreamSource = fs1;
-                                            imgs1.EndInit();
-                                            ImgView.Source = imgs1;
-                                            fs1.Close();
+                                            try
+                                            {
+                                                using (FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                                                {
+                                                    BitmapImage imgs1 = new BitmapImage();
+                                                    imgs1.BeginInit();
+                                                    // OnLoad decodes the whole image during EndInit, so
+                                                    // the stream can be closed right after. The file is
+                                                    // not held open while the tile lives.
+                                                    imgs1.CacheOption = BitmapCacheOption.OnLoad;
+                                                    imgs1.StreamSource = fs1;
+                                                    imgs1.EndInit();
+                                                    ImgView.Source = imgs1;
+                                                    fs1.Close();
+                                                }
+                                            }
+                                            catch
+                                            {
+                                            }
                                             break;
                                     }
                                 }
@@ -177,14 +185,22 @@ namespace UC_Dynamic
                                 {
                                     // Same OnLoad load as the image tiles. Banners have no MP4
                                     // branch, so every user banner is decoded as a bitmap.
-                                    FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                                    BitmapImage imgs1 = new BitmapImage();
-                                    imgs1.BeginInit();
-                                    imgs1.CacheOption = BitmapCacheOption.OnLoad;
-                                    imgs1.StreamSource = fs1;
-                                    imgs1.EndInit();
-                                    ImgView.Source = imgs1;
-                                    fs1.Close(); 
+                                    try
+                                    {
+                                        using (FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                                        {
+                                            BitmapImage imgs1 = new BitmapImage();
+                                            imgs1.BeginInit();
+                                            imgs1.CacheOption = BitmapCacheOption.OnLoad;
+                                            imgs1.StreamSource = fs1;
+                                            imgs1.EndInit();
+                                            ImgView.Source = imgs1;
+                                            fs1.Close(); 
+                                        }
+                                    }
+                                    catch
+                                    {
+                                    }
                                 }
                                 break;
                         }
