@@ -114,14 +114,22 @@ namespace UC_Dynamic
                                     // The stream is read fully at EndInit because of OnLoad
                                     // caching, so it can be closed after that without keeping the
                                     // user's file locked.
-                                    FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-                                    BitmapImage myBitmap = new BitmapImage();
-                                    myBitmap.BeginInit();
-                                    myBitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                    myBitmap.StreamSource = ImageStream;
-                                    myBitmap.EndInit();
-                                    ImgView.Source = myBitmap;
-                                    ImageStream.Close();
+                                    try
+                                    {
+                                        using (FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+                                        {
+                                            BitmapImage myBitmap = new BitmapImage();
+                                            myBitmap.BeginInit();
+                                            myBitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                            myBitmap.StreamSource = ImageStream;
+                                            myBitmap.EndInit();
+                                            ImgView.Source = myBitmap;
+                                            ImageStream.Close();
+                                        }
+                                    }
+                                    catch
+                                    {
+                                    }
                                 }
                             }
                             break;
@@ -162,14 +170,22 @@ namespace UC_Dynamic
                         default:
                             if (File.Exists(FilePath))
                             {
-                                FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-                                BitmapImage myBitmap = new BitmapImage();
-                                myBitmap.BeginInit();
-                                myBitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                myBitmap.StreamSource = ImageStream;
-                                myBitmap.EndInit();
-                                ImgView.Source = myBitmap;
-                                ImageStream.Close();
+                                try
+                                {
+                                    using (FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+                                    {
+                                        BitmapImage myBitmap = new BitmapImage();
+                                        myBitmap.BeginInit();
+                                        myBitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                        myBitmap.StreamSource = ImageStream;
+                                        myBitmap.EndInit();
+                                        ImgView.Source = myBitmap;
+                                        ImageStream.Close();
+                                    }
+                                }
+                                catch
+                                {
+                                }
                             }
                             break;
                     }

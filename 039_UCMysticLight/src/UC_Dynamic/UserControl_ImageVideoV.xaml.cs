@@ -107,14 +107,22 @@ namespace UC_Dynamic
                                 {
                                     // OnLoad caching reads the whole stream during EndInit, so
                                     // closing it afterwards is fine and leaves the file unlocked.
-                                    FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-                                    BitmapImage myBitmap = new BitmapImage();
-                                    myBitmap.BeginInit();
-                                    myBitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                    myBitmap.StreamSource = ImageStream;
-                                    myBitmap.EndInit();
-                                    ImgView.Source = myBitmap;
-                                    ImageStream.Close();
+                                    try
+                                    {
+                                        using (FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+                                        {
+                                            BitmapImage myBitmap = new BitmapImage();
+                                            myBitmap.BeginInit();
+                                            myBitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                            myBitmap.StreamSource = ImageStream;
+                                            myBitmap.EndInit();
+                                            ImgView.Source = myBitmap;
+                                            ImageStream.Close();
+                                        }
+                                    }
+                                    catch
+                                    {
+                                    }
                                 }
                             }
                             break;
@@ -154,14 +162,22 @@ namespace UC_Dynamic
                         default:
                             if (File.Exists(FilePath))
                             {
-                                FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
-                                BitmapImage myBitmap = new BitmapImage();
-                                myBitmap.BeginInit();
-                                myBitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                myBitmap.StreamSource = ImageStream;
-                                myBitmap.EndInit();
-                                ImgView.Source = myBitmap;
-                                ImageStream.Close();
+                                try
+                                {
+                                    using (FileStream ImageStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
+                                    {
+                                        BitmapImage myBitmap = new BitmapImage();
+                                        myBitmap.BeginInit();
+                                        myBitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                        myBitmap.StreamSource = ImageStream;
+                                        myBitmap.EndInit();
+                                        ImgView.Source = myBitmap;
+                                        ImageStream.Close();
+                                    }
+                                }
+                                catch
+                                {
+                                }
                             }
                             break;
                     }

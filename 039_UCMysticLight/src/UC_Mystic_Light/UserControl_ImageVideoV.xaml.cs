@@ -199,20 +199,28 @@ namespace UC_Mystic_Light
                                     break;
                                 }
 
-                                // Unlike the built-in cases, this block is not wrapped in
-                                // try/catch. A failure to open or decode the file propagates out
-                                // of the constructor.
-                                FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                                BitmapImage bitmapImage = new BitmapImage();
-                                bitmapImage.BeginInit();
-                                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                bitmapImage.StreamSource = fileStream;
-                                bitmapImage.EndInit();
-                                ImgView.Source = bitmapImage;
-                                // Closing is valid only after EndInit, because OnLoad has already
-                                // copied the pixels by then. Closing earlier would leave nothing
-                                // to decode.
-                                fileStream.Close();
+                                // Like the built-in cases, a failure to open or decode the file
+                                // is logged, and the tile is still built without a picture.
+                                try
+                                {
+                                    using (FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                                    {
+                                        BitmapImage bitmapImage = new BitmapImage();
+                                        bitmapImage.BeginInit();
+                                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                                        bitmapImage.StreamSource = fileStream;
+                                        bitmapImage.EndInit();
+                                        ImgView.Source = bitmapImage;
+                                        // Closing is valid only after EndInit, because OnLoad has already
+                                        // copied the pixels by then. Closing earlier would leave nothing
+                                        // to decode.
+                                        fileStream.Close();
+                                    }
+                                }
+                                catch (Exception msg2)
+                                {
+                                    MainData.LogMessage.WriteErrLog("UserControl_ImageVideoV Ex: " + msg2.ToString());
+                                }
                             }
                             break;
                     }
@@ -329,14 +337,23 @@ namespace UC_Mystic_Light
                             // whatever its FileFormat is.
                             if (File.Exists(FilePath))
                             {
-                                FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                                BitmapImage bitmapImage = new BitmapImage();
-                                bitmapImage.BeginInit();
-                                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                bitmapImage.StreamSource = fileStream;
-                                bitmapImage.EndInit();
-                                ImgView.Source = bitmapImage;
-                                fileStream.Close();
+                                try
+                                {
+                                    using (FileStream fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                                    {
+                                        BitmapImage bitmapImage = new BitmapImage();
+                                        bitmapImage.BeginInit();
+                                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                                        bitmapImage.StreamSource = fileStream;
+                                        bitmapImage.EndInit();
+                                        ImgView.Source = bitmapImage;
+                                        fileStream.Close();
+                                    }
+                                }
+                                catch (Exception msg2)
+                                {
+                                    MainData.LogMessage.WriteErrLog("UserControl_ImageVideoV Ex: " + msg2.ToString());
+                                }
                             }
                             break;
                     }
