@@ -648,10 +648,10 @@ namespace UC_Dynamic
                 Arrow.Opacity = 0;
             }
             Rectangle_Brightness.Fill = LinearGradientBrush_Brush;
-            // The arrow slides down the 12-high bar by the offset and is centred on that point.
-            // With top 230, offset 0.5 and an arrow 10 high, its top is 230 + 6 - 5 = 231. Before
-            // the first layout pass ActualHeight is 0, so the arrow is not centred yet.
-            Arrow.Margin = new Thickness(Arrow.Margin.Left, (Rectangle_Brightness.Margin.Top + (Rectangle_Brightness.Height * BrightnessOffest)) - (Arrow.ActualHeight / 2), 0, 0);
+            // The arrow slides along the 432-wide bar by the offset and is centred on that point.
+            // With left 10, offset 0.5 and an arrow 8 wide, its left is 10 + 216 - 4 = 222. Before
+            // the first layout pass ActualWidth is 0, so the arrow is not centred yet.
+            Arrow.Margin = new Thickness((Rectangle_Brightness.Margin.Left + (Rectangle_Brightness.Width * BrightnessOffest)) - (Arrow.ActualWidth / 2), Arrow.Margin.Top, 0, 0);
         }
         #endregion
 
