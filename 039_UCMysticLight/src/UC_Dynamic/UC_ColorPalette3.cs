@@ -467,11 +467,11 @@ namespace UC_Dynamic
             // read in bitmap coordinates from element-relative mouse positions.
             data = ImageSourceToBitmap(new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/ParameterZone/NewPalette_Default.png", UriKind.Absolute)));
 
-            // Points past the bitmap's right or bottom edge give white for both the current and
-            // base colour.
-            if (X <= data.Size.Width)
+            // Points on or past the bitmap's right or bottom edge give white for both the current
+            // and base colour.
+            if (X < data.Size.Width)
             {
-                if (Y <= data.Size.Height)
+                if (Y < data.Size.Height)
                 {
                     System.Drawing.Color pixelcolor = data.GetPixel((int)X, (int)Y);
                     Array_CurrentColorValue = new byte[] { pixelcolor.R, pixelcolor.G, pixelcolor.B };

@@ -826,11 +826,11 @@ namespace UC_Dynamic
 
 
             // Coordinates are relative to the 200 × 200 palette ellipse and are only checked
-            // against the bitmap's upper bounds. Any point beyond the width or height is taken as
-            // white.
-            if (X <= bitmap.Size.Width)
+            // against the bitmap's upper bounds. Any point on or beyond the width or height is
+            // taken as white.
+            if (X < bitmap.Size.Width)
             {
-                if (Y <= bitmap.Size.Height)
+                if (Y < bitmap.Size.Height)
                 {
                     System.Drawing.Color color;
                     // GetPixel reads from the bitmap's own pixel grid, so it depends on the image

@@ -307,9 +307,9 @@ namespace UC_Mystic_Light
             // is read from this image, not from the brush painted in ControlUI.
             BitmapImage = ImageSourceToBitmap(new BitmapImage(new Uri("pack://application:,,,/UC_Mystic Light;Component/Images/ParameterZone/NewPalette_Default.png", UriKind.Absolute)));
 
-            // Only the far edges are tested. A point past the bitmap yields white for both base
+            // Only the far edges are tested. A point on or past them yields white for both base
             // and current.
-            if (X <= BitmapImage.Size.Width && Y <= BitmapImage.Size.Height)
+            if (X < BitmapImage.Size.Width && Y < BitmapImage.Size.Height)
             {
                 System.Drawing.Color Color = BitmapImage.GetPixel((int)X, (int)Y);
                 Array_CurrentColorValue = new byte[3] { Color.R, Color.G, Color.B };
