@@ -662,7 +662,7 @@ namespace UC_Mystic_Light
                         // "3" or "4" uses the index as is, and anything else, including the "0"
                         // default, uses index - 1. For example, UI 5 becomes device 5 when
                         // Radar_style is "3", and device 4 otherwise.
-                        text = class_INI.IniReadValue(device, "GK50ELITE Radar_style", "0");
+                        text = class_INI.IniReadValue(device, "GK50ELITE_TKL Radar_style", "0");
                         if (style == 5 && (text == "3" || text == "4"))
                         {
                             Device_GK50ELITE_TKL.CurrentStyle = (byte)style;
