@@ -112,18 +112,26 @@ namespace UC_DYNAMIC_DASHBOARD
                                             break;
                                         default:
                                             {
-                                                FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                                                BitmapImage bitmap = new BitmapImage();
-                                                bitmap.BeginInit();
-                                                // OnLoad decodes the whole stream during EndInit, so
-                                                // the stream can be closed right after and the file
-                                                // is not held open.
-                                                bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                                bitmap.StreamSource = fs;
-                                                bitmap.EndInit();
+                                                try
+                                                {
+                                                    using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                                                    {
+                                                        BitmapImage bitmap = new BitmapImage();
+                                                        bitmap.BeginInit();
+                                                        // OnLoad decodes the whole stream during EndInit, so
+                                                        // the stream can be closed right after and the file
+                                                        // is not held open.
+                                                        bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                                        bitmap.StreamSource = fs;
+                                                        bitmap.EndInit();
 
-                                                ImgView.Source = bitmap;
-                                                fs.Close();
+                                                        ImgView.Source = bitmap;
+                                                        fs.Close();
+                                                    }
+                                                }
+                                                catch
+                                                {
+                                                }
                                             }
                                             break;
                                     }
@@ -171,15 +179,23 @@ namespace UC_DYNAMIC_DASHBOARD
                                 // FileFormat says.
                                 if (File.Exists(FilePath))
                                 {
-                                    FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
-                                    BitmapImage bitmap = new BitmapImage();
-                                    bitmap.BeginInit();
-                                    bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                    bitmap.StreamSource = fs;
-                                    bitmap.EndInit();
+                                    try
+                                    {
+                                        using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                                        {
+                                            BitmapImage bitmap = new BitmapImage();
+                                            bitmap.BeginInit();
+                                            bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                                            bitmap.StreamSource = fs;
+                                            bitmap.EndInit();
 
-                                    ImgView.Source = bitmap;
-                                    fs.Close();
+                                            ImgView.Source = bitmap;
+                                            fs.Close();
+                                        }
+                                    }
+                                    catch
+                                    {
+                                    }
                                 }
                                 break;
                         }
