@@ -122,15 +122,23 @@ namespace UC_Dynamic
                                         // OnLoad caching reads the whole image during EndInit, so
                                         // the stream can be closed right after and the user file
                                         // is not left locked, which lets it be deleted later.
-                                        System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
-                                        BitmapImage bitmapImage = new BitmapImage();
-                                        bitmapImage.BeginInit();
-                                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                        bitmapImage.StreamSource = fs;
-                                        bitmapImage.EndInit();
+                                        try
+                                        {
+                                            using (System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+                                            {
+                                                BitmapImage bitmapImage = new BitmapImage();
+                                                bitmapImage.BeginInit();
+                                                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                                                bitmapImage.StreamSource = fs;
+                                                bitmapImage.EndInit();
 
-                                        ImgView.Source = bitmapImage;
-                                        fs.Close();
+                                                ImgView.Source = bitmapImage;
+                                                fs.Close();
+                                            }
+                                        }
+                                        catch
+                                        {
+                                        }
 
                                         break;
                                 }
@@ -165,15 +173,23 @@ namespace UC_Dynamic
                         default:
                             if (System.IO.File.Exists(FilePath))
                             {
-                                System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
-                                BitmapImage bitmapImage = new BitmapImage();
-                                bitmapImage.BeginInit();
-                                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                bitmapImage.StreamSource = fs;
-                                bitmapImage.EndInit();
+                                try
+                                {
+                                    using (System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+                                    {
+                                        BitmapImage bitmapImage = new BitmapImage();
+                                        bitmapImage.BeginInit();
+                                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                                        bitmapImage.StreamSource = fs;
+                                        bitmapImage.EndInit();
 
-                                ImgView.Source = bitmapImage;
-                                fs.Close();
+                                        ImgView.Source = bitmapImage;
+                                        fs.Close();
+                                    }
+                                }
+                                catch
+                                {
+                                }
                             }
                             break;
                     }
