@@ -45,12 +45,18 @@ namespace UC_M_VISION_DASHBOARD
             else if (FileFormat != "AVI" && File.Exists(FilePath))
             {
                 // Decoded at once, so the file is not held open (a GIF shows its first frame).
-                BitmapImage bitmap = new BitmapImage();
-                bitmap.BeginInit();
-                bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                bitmap.UriSource = new Uri(FilePath);
-                bitmap.EndInit();
-                ImgView.Source = bitmap;
+                try
+                {
+                    BitmapImage bitmap = new BitmapImage();
+                    bitmap.BeginInit();
+                    bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmap.UriSource = new Uri(FilePath);
+                    bitmap.EndInit();
+                    ImgView.Source = bitmap;
+                }
+                catch
+                {
+                }
             }
             else
                 rdbFrame.Content = Path.GetFileName(FilePath);
