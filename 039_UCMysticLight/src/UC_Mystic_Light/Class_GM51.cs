@@ -1886,8 +1886,8 @@ namespace UC_Mystic_Light
             // The group base is (CurrentProfileIndex - 1) * 3 truncated to a byte, so each profile
             // owns three consecutive groups. Profile 1 uses 0 to 2 and profile 2 uses 3 to 5. The
             // profile index must be at least 1 for the base to stay small.
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[10]);
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[9]);
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[9]);
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[10]);
             SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 2), LED_Custom_Group[11]);
 
             // Zones are reassigned after all three group payloads have been written, so the device

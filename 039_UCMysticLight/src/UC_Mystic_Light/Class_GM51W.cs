@@ -2034,8 +2034,8 @@ namespace UC_Mystic_Light
             // - 1) * 3. For example, profile 2 uses groups 3, 4 and 5. Slots 9 to 11 of
             // LED_Custom_Group hold the middle, left and right zone data that
             // SetProfileStyle_Customize loaded.
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[10]);
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[9]);
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[9]);
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[10]);
             SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 2), LED_Custom_Group[11]);
             // The zone layout must be sent after the three group blocks so that it refers to
             // groups whose settings are already written.

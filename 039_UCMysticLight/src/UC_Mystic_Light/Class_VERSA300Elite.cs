@@ -1855,10 +1855,11 @@ namespace UC_Mystic_Light {
             EnableRemoteControl();
             // The three custom groups for a profile start at (profile index - 1) * 3. Profile 2,
             // for example, writes groups 3, 4 and 5. Slots 9, 10 and 11 of LED_Custom_Group hold
-            // the middle, left and right zone data that SetProfileStyle_Customize loaded, so this
-            // order pairs left with the base group, middle with base + 1 and right with base + 2.
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[10]);
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[9]);
+            // the Zone_Middle, Zone_Left and Zone_Right data that SetProfileStyle_Customize loaded.
+            // The profile save stores groups 0, 1 and 2 under those names, so each slot goes back
+            // to the group it was saved from.
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[9]);
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 1), LED_Custom_Group[10]);
             SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3 + 2), LED_Custom_Group[11]);
             SetCustomize(LED_Zone_Middle_init, LED_Zone_Left_init, LED_Zone_Right_init, (byte)((MainData.main_window.CurrentProfileIndex - 1) * 3));
             DisableRemoteControl();

@@ -2275,9 +2275,8 @@ namespace UC_Mystic_Light
         }
 
         /// <summary>
-        /// Writes the saved groups back: entries 10, 9 and 11 (left, middle, right) go to device
-        /// groups base, base+1 and base+2, as SetCustomize assigns them, where base = (profile
-        /// index - 1) * 3. It then sends the initial zone map.
+        /// Writes the saved groups back: entries 9, 10 and 11 go to device groups base, base+1 and
+        /// base+2, where base = (profile index - 1) * 3. It then sends the initial zone map.
         /// SetProfileStyle_Customize must have filled entries 9-11 and the _init zone values first.
         /// </summary>
         public void ReSetCustomize()
@@ -2286,8 +2285,8 @@ namespace UC_Mystic_Light
             EnableRemoteControl();
 
             // Base group = (profile index - 1) * 3, so profile 1 writes groups 0, 1 and 2.
-            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[10]);
-            SetLED_Customize_Data((byte)(((MainData.main_window.CurrentProfileIndex - 1) * 3) + 1), LED_Custom_Group[9]);
+            SetLED_Customize_Data((byte)((MainData.main_window.CurrentProfileIndex - 1) * 3), LED_Custom_Group[9]);
+            SetLED_Customize_Data((byte)(((MainData.main_window.CurrentProfileIndex - 1) * 3) + 1), LED_Custom_Group[10]);
             SetLED_Customize_Data((byte)(((MainData.main_window.CurrentProfileIndex - 1) * 3) + 2), LED_Custom_Group[11]);
 
             SetCustomize(LED_Zone_Middle_init, LED_Zone_Left_init, LED_Zone_Right_init, (byte)(((MainData.main_window.CurrentProfileIndex - 1) * 3)));
