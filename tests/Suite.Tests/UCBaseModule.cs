@@ -46,7 +46,7 @@ namespace Suite.Tests
                 "{\"Result\":true,\"Value\":\"" + words[calls++ / 2] + "\"}"), entropy);
             try
             {
-                Assert.Equal("112233440000000055667788", MemRwService.Read_To_Hex_String("A0", 12ul));
+                Assert.Equal(new[] { "55", "66", "77", "88", "00", "00", "00", "00", "11", "22", "33", "44" }, MemRwService.Read_To_Hex_String_List("A0", 12ul));
             }
             finally
             {

@@ -123,9 +123,10 @@ namespace MemoryIO
                 for (UInt64 i = 0; i < length / 4; i++)
                 {
                     UInt64 currOffset = EcRamAddress + offset * i;
-                    // A word read as zero or failed adds eight zeros, so every word keeps its
-                    // position.
-                    returnString += Service_ReadMemory_To_HexString(currOffset);
+                    // A word read as zero or failed adds nothing, so the string can be shorter
+                    // than length * 2 characters. Callers store it as an identity (ECversion).
+                    string word = Service_ReadMemory_To_HexString(currOffset);
+                    if (word != "00000000") returnString += word;
                 }
 
                 // When nothing is read at all, eight zeros are returned in place of an empty
