@@ -419,8 +419,8 @@ namespace UC_M_VISION_DASHBOARD
                     }
 
                     // The staged copy is only needed as encoder input and is removed once the clip
-                    // is written.
-                    if (File.Exists(mp3InFileName))
+                    // is written, unless the picked file itself is that copy.
+                    if (string.Compare(dlg.FileName, mp3InFileName, StringComparison.OrdinalIgnoreCase) != 0 && File.Exists(mp3InFileName))
                         File.Delete(mp3InFileName);
                 }
             }

@@ -376,8 +376,8 @@ namespace UC_Dynamic
                             break;
                     }
                     // The intermediate copy is only needed as encoder input, so it is removed once
-                    // the row is updated.
-                    if(File.Exists(safeDestFilePath)) File.Delete(safeDestFilePath);
+                    // the row is updated, unless the picked file itself is that copy.
+                    if(string.Compare(dlg.FileName, safeDestFilePath, StringComparison.OrdinalIgnoreCase) != 0 && File.Exists(safeDestFilePath)) File.Delete(safeDestFilePath);
                 }
             }
             catch { }

@@ -410,7 +410,8 @@ namespace UC_Gaming_Gear
 						ckbBOOTAlarm_PlaySound.IsEnabled = true;
 						break;
 					}
-					if (File.Exists(text2))
+					// The picked file itself stays when it is the staging copy.
+					if (string.Compare(openFileDialog.FileName, text2, StringComparison.OrdinalIgnoreCase) != 0 && File.Exists(text2))
 					{
 						File.Delete(text2);
 					}
