@@ -210,7 +210,7 @@ namespace UC_Dynamic
 
             if (DataCenter._burnRecovery != null)
             {
-                Panel aOldParent = DataCenter._burnRecovery.Parent as Panel;
+                System.Windows.Controls.Panel aOldParent = DataCenter._burnRecovery.Parent as System.Windows.Controls.Panel;
                 if (aOldParent != null)
                     aOldParent.Children.Remove(DataCenter._burnRecovery);
 
