@@ -325,7 +325,7 @@ namespace UC_Dynamic
                     }
                     // Add Child
                     System.Windows.Controls.Panel aOldParent = DataCenter._UC_Live_Update.Parent as System.Windows.Controls.Panel;
-                    if (aOldParent != null)
+                    if (aOldParent != null && aOldParent != Grid_Content)
                         aOldParent.Children.Remove(DataCenter._UC_Live_Update);
 
                     if (!Grid_Content.Children.Contains(DataCenter._UC_Live_Update))
@@ -346,7 +346,7 @@ namespace UC_Dynamic
                     }
                     // Add Child
                     System.Windows.Controls.Panel aOldParentInfo = DataCenter._UC_System_Info.Parent as System.Windows.Controls.Panel;
-                    if (aOldParentInfo != null)
+                    if (aOldParentInfo != null && aOldParentInfo != Grid_Content)
                         aOldParentInfo.Children.Remove(DataCenter._UC_System_Info);
 
                     if (!Grid_Content.Children.Contains(DataCenter._UC_System_Info))
