@@ -84,10 +84,6 @@ namespace PriveNo
                 DataCenter.MainEntry = new RENNEZO_Main();
                 System.Threading.SpinWait.SpinUntil(() => { return false; }, 600);
             }
-            Panel aOldParent = DataCenter.MainEntry.Parent as Panel;
-            if (aOldParent != null)
-                aOldParent.Children.Remove(DataCenter.MainEntry);
-
             Grid_Content.Children.Add(DataCenter.MainEntry);
             return;
         }
