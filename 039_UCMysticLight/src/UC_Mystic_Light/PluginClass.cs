@@ -895,7 +895,7 @@ namespace UC_Mystic_Light
                                 DataCenter.str_device += DataCenter.List_Struct_PartItem.Count > 0 ? "1" : "0";
                                 if (MainData.CheckAmbientLinkList())
                                 {
-                                    DataCenter.str_device = "ML_1" + ";" + DataCenter._Mystic_Light?.TryFindResource("StringLabelAmbientLink")?.ToString() + "";
+                                    DataCenter.str_device = "ML_1" + ";" + (DataCenter._Mystic_Light?.TryFindResource("StringLabelAmbientLink")?.ToString() ?? "Ambient Link");
                                     DataCenter.str_device += ";AB_1";
                                 }
                                 else if (DataCenter._Mystic_Light == null)
