@@ -72,7 +72,13 @@ namespace UC_Dynamic
             // graphics card is supported; otherwise the grid stays empty.
             if (FeatureName == "Monitor")
                 if (DataCenter.SupportMB || DataCenter.SupportVGA)
+                {
+                    System.Windows.Controls.Panel aOldParent = DataCenter.Monitor?.Parent as System.Windows.Controls.Panel;
+                    if (aOldParent != null)
+                        aOldParent.Children.Remove(DataCenter.Monitor);
+
                     Grid_Content.Children.Add(DataCenter.Monitor);
+                }
         }
         public void Release()
         {
