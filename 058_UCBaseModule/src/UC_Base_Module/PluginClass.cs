@@ -962,6 +962,19 @@ namespace UC_Base_Module
             }
         }
 
+        /// <summary>
+        /// The screens are created once and reused, so each is taken off the grid it was last
+        /// added to before it is added to this one.
+        /// </summary>
+        private static void AddReusedPage(Grid Grid_Content, FrameworkElement page)
+        {
+            Panel aOldParent = page?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(page);
+
+            Grid_Content.Children.Add(page);
+        }
+
         public void MapToContent(String FeatureName, Grid Grid_Content)
         {
             // In gaming mode each matching screen is added to the grid; an unknown name adds
@@ -973,33 +986,17 @@ namespace UC_Base_Module
                     case "Gaming Mode":
                         if (isNewDragon)
                         {
-                            Panel aOldParent = DataCenter.Gaming_Mode_New?.Parent as Panel;
-                            if (aOldParent != null)
-                                aOldParent.Children.Remove(DataCenter.Gaming_Mode_New);
-
-                            Grid_Content.Children.Add(DataCenter.Gaming_Mode_New);
+                            AddReusedPage(Grid_Content, DataCenter.Gaming_Mode_New);
                         }
                         break;
                     case "User Scenario":
-                        Panel aOldParentScenario = DataCenter.User_Scenario?.Parent as Panel;
-                        if (aOldParentScenario != null)
-                            aOldParentScenario.Children.Remove(DataCenter.User_Scenario);
-
-                        Grid_Content.Children.Add(DataCenter.User_Scenario);
+                        AddReusedPage(Grid_Content, DataCenter.User_Scenario);
                         break;
                     case "General Setting":
-                        Panel aOldParentSetting = DataCenter.General_Setting?.Parent as Panel;
-                        if (aOldParentSetting != null)
-                            aOldParentSetting.Children.Remove(DataCenter.General_Setting);
-
-                        Grid_Content.Children.Add(DataCenter.General_Setting);
+                        AddReusedPage(Grid_Content, DataCenter.General_Setting);
                         break;
                     case "Creator Mode":
-                        Panel aOldParentCreator = DataCenter.Creator_Mode_New?.Parent as Panel;
-                        if (aOldParentCreator != null)
-                            aOldParentCreator.Children.Remove(DataCenter.Creator_Mode_New);
-
-                        Grid_Content.Children.Add(DataCenter.Creator_Mode_New);
+                        AddReusedPage(Grid_Content, DataCenter.Creator_Mode_New);
                         break;
 
                 }
@@ -1011,26 +1008,14 @@ namespace UC_Base_Module
                     case "Creator Mode":
                         if (isNewCreator)
                         {
-                            Panel aOldParent = DataCenter.Creator_Mode_New?.Parent as Panel;
-                            if (aOldParent != null)
-                                aOldParent.Children.Remove(DataCenter.Creator_Mode_New);
-
-                            Grid_Content.Children.Add(DataCenter.Creator_Mode_New);
+                            AddReusedPage(Grid_Content, DataCenter.Creator_Mode_New);
                         }
                         break;
                     case "User Scenario":
-                        Panel aOldParentScenario = DataCenter.User_Scenario_P?.Parent as Panel;
-                        if (aOldParentScenario != null)
-                            aOldParentScenario.Children.Remove(DataCenter.User_Scenario_P);
-
-                        Grid_Content.Children.Add(DataCenter.User_Scenario_P);
+                        AddReusedPage(Grid_Content, DataCenter.User_Scenario_P);
                         break;
                     case "General Setting":
-                        Panel aOldParentSetting = DataCenter.General_Setting_P?.Parent as Panel;
-                        if (aOldParentSetting != null)
-                            aOldParentSetting.Children.Remove(DataCenter.General_Setting_P);
-
-                        Grid_Content.Children.Add(DataCenter.General_Setting_P);
+                        AddReusedPage(Grid_Content, DataCenter.General_Setting_P);
                         break;
                 }
 
