@@ -798,6 +798,19 @@ namespace UC_Dynamic
 
 
         /// <summary>
+        /// The screens are created once and reused, so each is taken off the grid it was last
+        /// added to before it is added to this one.
+        /// </summary>
+        private static void AddReusedPage(Grid Grid_Content, FrameworkElement page)
+        {
+            Panel aOldParent = page?.Parent as Panel;
+            if (aOldParent != null)
+                aOldParent.Children.Remove(page);
+
+            Grid_Content.Children.Add(page);
+        }
+
+        /// <summary>
         /// 介接回傳UserControl給Host做成不同程式體驗畫面
         /// </summary>
         /// <param name="FeatureName">UserControl索引</param>
@@ -811,19 +824,19 @@ namespace UC_Dynamic
                     case "Gaming Mode":
                         {
                             if (isNewDragon)
-                                Grid_Content.Children.Add(DataCenter.Gaming_Mode_New);
+                                AddReusedPage(Grid_Content, DataCenter.Gaming_Mode_New);
                             else
-                                Grid_Content.Children.Add(DataCenter.Gaming_Mode);
+                                AddReusedPage(Grid_Content, DataCenter.Gaming_Mode);
                             break;
                         }
                     case "User Scenario":
-                        Grid_Content.Children.Add(DataCenter.User_Scenario);
+                        AddReusedPage(Grid_Content, DataCenter.User_Scenario);
                         break;
                     case "General Setting":
-                        Grid_Content.Children.Add(DataCenter.General_Setting);
+                        AddReusedPage(Grid_Content, DataCenter.General_Setting);
                         break;
                     case "Creator Mode":
-                        Grid_Content.Children.Add(DataCenter.Creator_Mode_New);
+                        AddReusedPage(Grid_Content, DataCenter.Creator_Mode_New);
                         break;
                 }
             }
@@ -834,16 +847,16 @@ namespace UC_Dynamic
                     case "Creator Mode":
                         {
                             if (isNewCreator)
-                                Grid_Content.Children.Add(DataCenter.Creator_Mode_New);
+                                AddReusedPage(Grid_Content, DataCenter.Creator_Mode_New);
                             else
-                                Grid_Content.Children.Add(DataCenter.Creator_Mode);
+                                AddReusedPage(Grid_Content, DataCenter.Creator_Mode);
                             break;
                         }
                     case "User Scenario":
-                        Grid_Content.Children.Add(DataCenter.User_Scenario_P);
+                        AddReusedPage(Grid_Content, DataCenter.User_Scenario_P);
                         break;
                     case "General Setting":
-                        Grid_Content.Children.Add(DataCenter.General_Setting_P);
+                        AddReusedPage(Grid_Content, DataCenter.General_Setting_P);
                         break;
                 }
             }
