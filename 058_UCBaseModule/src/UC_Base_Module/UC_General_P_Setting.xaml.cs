@@ -167,6 +167,7 @@ namespace UC_Base_Module
             // anything else selects Hybrid.
             if (!isFirstLoad)
             {
+                Thread_Init?.Join();
                 if (IsSupported_GraphicsSwithc)
                 {
                     if (GetCurrentStatus("VGA_Type") > 0)
@@ -339,11 +340,14 @@ namespace UC_Base_Module
         {
             byte[] cmd = Encoding.UTF8.GetBytes(string.Join(";",
                         new string[] { "IsSupport", name }));
-            Array.Resize(ref CMD_GeneralSettings, 2 + cmd.Length);
-            Array.Copy(cmd, 0, CMD_GeneralSettings, 2, cmd.Length);
             bool supportedFlag = true;
             byte[] rbuf = null;
-            rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
+            lock (syncObject)
+            {
+                Array.Resize(ref CMD_GeneralSettings, 2 + cmd.Length);
+                Array.Copy(cmd, 0, CMD_GeneralSettings, 2, cmd.Length);
+                rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
+            }
             if (rbuf.Length > 0)
             {
                 var allOUTput = Encoding.UTF8.GetString(rbuf);
@@ -490,11 +494,13 @@ namespace UC_Base_Module
                         new string[] { "Get", name }));
             // Resizing first keeps the two prefix bytes. The copy then overwrites everything after
             // them with this command.
-            Array.Resize(ref CMD_GeneralSettings, 2 + cmd.Length);
-            Array.Copy(cmd, 0, CMD_GeneralSettings, 2, cmd.Length);
-
             byte[] rbuf = null;
-            rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
+            lock (syncObject)
+            {
+                Array.Resize(ref CMD_GeneralSettings, 2 + cmd.Length);
+                Array.Copy(cmd, 0, CMD_GeneralSettings, 2, cmd.Length);
+                rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
+            }
             if (rbuf.Length > 0)
             {
                 var allOUTput = Encoding.UTF8.GetString(rbuf);
@@ -523,12 +529,13 @@ namespace UC_Base_Module
             string output = "";
 
             byte[] ftmp = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "Set", methodstr, featurestr }));
-            Array.Resize(ref CMD_GeneralSettings, 2 + ftmp.Length);
-            Array.Copy(ftmp, 0, CMD_GeneralSettings, 2, ftmp.Length);
-
-
             byte[] rbuf = null;
-            rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
+            lock (syncObject)
+            {
+                Array.Resize(ref CMD_GeneralSettings, 2 + ftmp.Length);
+                Array.Copy(ftmp, 0, CMD_GeneralSettings, 2, ftmp.Length);
+                rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
+            }
         }
         
         /// <summary>
