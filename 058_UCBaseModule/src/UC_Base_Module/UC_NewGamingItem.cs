@@ -190,7 +190,7 @@ namespace UC_Base_Module
                 icon = value;
 
 
-                Game_ICON.Fill = new ImageBrush() { ImageSource = new BitmapImage(new Uri(imagePath, UriKind.Absolute)) };
+                Game_ICON.Fill = new ImageBrush() { ImageSource = icon };
 
 
             }
