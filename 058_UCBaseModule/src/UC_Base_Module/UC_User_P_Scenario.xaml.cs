@@ -427,7 +427,7 @@ namespace UC_Base_Module
         /// </summary>
         private void Brightness()
         {
-            while (isVisual)
+            while (isVisual && Thread_Timer == Thread.CurrentThread)
             {
                 if (userChangeKB == false)
                 {
@@ -475,7 +475,7 @@ namespace UC_Base_Module
                     }
                 }
                 // Unloaded interrupts the sleep. The loop then continues and exits at the while
-                // test, because isVisual has already been cleared.
+                // test, because isVisual has been cleared or a newer refresh thread replaced this one.
                 try
                 {
                     Thread.Sleep(1500);
