@@ -643,8 +643,8 @@ namespace UC_Base_Module
                 uxControl.changeLanguage();
             }
             //Change UI color
-            C_Localization.ChangeUI_Color(uc_isDark, this);
-            C_Localization.ChangeUI_Color(uc_isDark, uxControl);
+            C_Localization.ChangeUI_Color(DataCenter.IsDark, this);
+            C_Localization.ChangeUI_Color(DataCenter.IsDark, uxControl);
 
             if (setting != null)
             {
