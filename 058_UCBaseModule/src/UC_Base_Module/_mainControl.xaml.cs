@@ -2386,14 +2386,15 @@ namespace UC_Base_Module
         {
 
             byte[] tempBuff = Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            // Array.Resize keeps the first two bytes of CMD_GeneralSettings, which are the command
-            // header, and the text payload is copied in after them. For example, "IsSupport;OD" is
-            // 12 bytes, so the buffer becomes 14 bytes long.
-            Array.Resize(ref CMD_GeneralSettings, 2 + tempBuff.Length);
-            Array.Copy(tempBuff, 0, CMD_GeneralSettings, 2, tempBuff.Length);
+            // The command takes the first two bytes of CMD_GeneralSettings, which are the command
+            // header, and the text payload after them. For example, "IsSupport;OD" is 12 bytes, so
+            // the command is 14 bytes long.
+            byte[] cmdBuff = new byte[2 + tempBuff.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(tempBuff, 0, cmdBuff, 2, tempBuff.Length);
             bool supportedFlag = true;
             byte[] ReadBuff = null;
-            ReadBuff = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            ReadBuff = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
             // An empty reply, or one whose first two fields do not echo the request, leaves the
             // flag true. Only an explicit "NotSupported" in the third field turns a feature off.
             if (ReadBuff.Length != 0)
@@ -2606,10 +2607,11 @@ namespace UC_Base_Module
         private int GetCurrentStatus(string name)
         {
             byte[] tempBuff = Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            Array.Resize(ref CMD_GeneralSettings, 2 + tempBuff.Length);
-            Array.Copy(tempBuff, 0, CMD_GeneralSettings, 2, tempBuff.Length);
+            byte[] cmdBuff = new byte[2 + tempBuff.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(tempBuff, 0, cmdBuff, 2, tempBuff.Length);
             byte[] ReadBuff = null;
-            ReadBuff = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            ReadBuff = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
 
             if (ReadBuff.Length != 0)
             {
@@ -2636,9 +2638,10 @@ namespace UC_Base_Module
             string value = strs[1];
 
             byte[] tempBuff = Encoding.UTF8.GetBytes(string.Join(";", "Set", name, value));
-            Array.Resize(ref CMD_GeneralSettings, 2 + tempBuff.Length);
-            Array.Copy(tempBuff, 0, CMD_GeneralSettings, 2, tempBuff.Length);
-            C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            byte[] cmdBuff = new byte[2 + tempBuff.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(tempBuff, 0, cmdBuff, 2, tempBuff.Length);
+            C_Client.SendData(DataCenter.ComponentID, cmdBuff);
         }
 
         private void ChkBox_obnenex_Click(object sender, RoutedEventArgs e)
