@@ -104,10 +104,9 @@ namespace UC_Dynamic
             set
             {
                 icon = value;
-                BitmapImage bitmap_path = new BitmapImage(new Uri(imagePath, UriKind.Absolute));
                 Game_ICON.Fill = new ImageBrush()
                 {
-                    ImageSource = bitmap_path
+                    ImageSource = value
                 };
             }
         }
