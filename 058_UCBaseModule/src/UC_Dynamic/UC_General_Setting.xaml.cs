@@ -1821,7 +1821,7 @@ namespace UC_Dynamic
                     IsOn_usbPowerShare = false;
                 }
             }
-            if (!IsSupported_BackLight)
+            if (IsSupported_BackLight)
             {
                 state = GetCurrentStatus("Backlight");
                 if (state > 0)
