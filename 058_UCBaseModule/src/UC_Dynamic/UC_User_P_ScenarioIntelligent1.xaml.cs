@@ -1607,20 +1607,23 @@ namespace UC_Dynamic
                     dbValue.Text = "Error";
                 }));
                 ACA_Error = true;
-                _intelAcaWrapper = IntelAcaWrapper_UWP.IntelAcaWrapper.GlobalInstance;
-                if (detectorGetCaps() == true)
+                Dispatcher.BeginInvoke((Action)(() =>
                 {
-                    // The handlers are detached before detection restarts and attached again
-                    // afterwards, so that each handler is registered only once.
-                    _intelAcaWrapper.ExceptionEvent -= _intelAcaWrapper_ExceptionEvent;
-                    _intelAcaWrapper.AcaEventReceived -= _intelAcaWrapper_AcaEventReceived;
-                    SetThreshold(1, 30);
-                    SetThreshold(2, 40);
-                    _intelAcaWrapper.RegisterNotificationHandle();
-                    _intelAcaWrapper.StartSoundDetect();
-                    _intelAcaWrapper.ExceptionEvent += _intelAcaWrapper_ExceptionEvent;
-                    _intelAcaWrapper.AcaEventReceived += _intelAcaWrapper_AcaEventReceived;
-                }
+                    _intelAcaWrapper = IntelAcaWrapper_UWP.IntelAcaWrapper.GlobalInstance;
+                    if (detectorGetCaps() == true)
+                    {
+                        // The handlers are detached before detection restarts and attached again
+                        // afterwards, so that each handler is registered only once.
+                        _intelAcaWrapper.ExceptionEvent -= _intelAcaWrapper_ExceptionEvent;
+                        _intelAcaWrapper.AcaEventReceived -= _intelAcaWrapper_AcaEventReceived;
+                        SetThreshold(1, 30);
+                        SetThreshold(2, 40);
+                        _intelAcaWrapper.RegisterNotificationHandle();
+                        _intelAcaWrapper.StartSoundDetect();
+                        _intelAcaWrapper.ExceptionEvent += _intelAcaWrapper_ExceptionEvent;
+                        _intelAcaWrapper.AcaEventReceived += _intelAcaWrapper_AcaEventReceived;
+                    }
+                }));
             }
         }
 
