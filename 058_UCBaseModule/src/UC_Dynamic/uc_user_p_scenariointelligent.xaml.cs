@@ -1925,13 +1925,13 @@ namespace UC_Dynamic
             try
             {
                 bool result = _intelAcaWrapper.DetectorGetCaps();
-                dbValue.Text = ".DetectorGetCaps: " + result;
+                this.Dispatcher.Invoke(new Action(() => { dbValue.Text = ".DetectorGetCaps: " + result; }));
                 // This counts as a success only when DetectorGetCaps succeeds and at least one
                 // sound is listed. Exceptions count as false.
                 if (result)
                 {
                     UInt32 SoundsCount = _intelAcaWrapper._acaSoundList.SoundsCount;
-                    dbValue.Text = ".SoundsCount: " + SoundsCount;
+                    this.Dispatcher.Invoke(new Action(() => { dbValue.Text = ".SoundsCount: " + SoundsCount; }));
 
                     if (SoundsCount > 0)
                     {
