@@ -1366,12 +1366,12 @@ namespace UC_Dynamic
                             IsSupportOC = Visibility.Visible;
                             break;
                         case 2:
-                            this.isCPU_SupportOC = Visibility.Visible;
+                            this.IsCPU_SupportOC = Visibility.Visible;
                             IsSupportOC = Visibility.Visible;
                             break;
                         case 3:
                             IsGPU_SupportOC = Visibility.Visible;
-                            isCPU_SupportOC = Visibility.Visible;
+                            IsCPU_SupportOC = Visibility.Visible;
                             IsSupportOC = Visibility.Visible;
                             break;
                     }
