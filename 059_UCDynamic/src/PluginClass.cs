@@ -410,9 +410,9 @@ namespace UC_Dynamic
                     {
                         int SearchIndex = -1;
                         // The language dictionary is located by URI prefix and replaced at the
-                        // same index, e.g. LCID 1031 loads MultiLang/1031.xaml. A dictionary with
-                        // a null Source, or no match, throws and is swallowed by the catch.
-                        SearchIndex = Application.Current.Resources.MergedDictionaries.IndexOf( Application.Current.Resources.MergedDictionaries.First( X => X.Source.ToString().Contains("pack://application:,,,/UC_Contact Us;Component/MultiLang/") ) );
+                        // same index, e.g. LCID 1031 loads MultiLang/1031.xaml. Dictionaries
+                        // without a Source are skipped; no match throws and is swallowed by the catch.
+                        SearchIndex = Application.Current.Resources.MergedDictionaries.IndexOf( Application.Current.Resources.MergedDictionaries.First( X => X.Source != null && Convert.ToString(X.Source).Contains("pack://application:,,,/UC_Contact Us;Component/MultiLang/") ) );
                         if(SearchIndex != -1)
                         {
                             ResourceDictionary myResourceDictionary = new ResourceDictionary();
