@@ -97,7 +97,7 @@ namespace UC_Dynamic
                     {
                         RCountry = temp[2];
                         C_Log.Print("Hotline  Country:" + RCountry);
-                        Hotline_country = DataCenter.JsonDeserialize<List<ServiceLocation_Country>>(temp[2]);
+                        Hotline_country = DataCenter.JsonDeserialize<List<ServiceLocation_Country>>(temp[2]) ?? new List<ServiceLocation_Country>();
                         // This mirrors the Oceania entry that Query_ServiceLoaction adds in memory
                         // but never writes into RCountry. Keep the ID and name identical in both
                         // places.
