@@ -175,7 +175,7 @@ namespace UC_Dynamic
             {
                 // Neighbouring heights are paired as (i, i+1), and both take the larger value, so
                 // entries shown side by side get the same height.
-                for (int i = 0; i < DataCenter.Hotline_List_Count / 2; i += 2)
+                for (int i = 0; i + 1 < DataCenter.Hotline_List_Count; i += 2)
                 {
                     if (DataCenter.PreStack_Hotline_ListHeight[i] > DataCenter.PreStack_Hotline_ListHeight[i + 1])
                     {
