@@ -854,7 +854,7 @@ namespace UC_Dynamic
                                 if (_storeList == null) _storeList = new List<ServiceLocation_Store>();
                                 else if (_storeList.Count != 0) _storeList.Clear();
 
-                                _storeList = DataCenter.JsonDeserialize<List<ServiceLocation_Store>>(json);
+                                if (json != "false") _storeList = DataCenter.JsonDeserialize<List<ServiceLocation_Store>>(json);
                                 if (_countryTable != null)
                                 {
                                     foreach (ServiceLocation_Store sub in _storeList)
