@@ -257,7 +257,7 @@ namespace UC_Dynamic
             {
                 // Neighbouring entries i and i+1 are set to the larger of the two. For example,
                 // heights 120 and 90 both become 120.
-                for (int i = 0; i < DataCenter.ServiceLocation_List_Count / 2; i += 2)
+                for (int i = 0; i + 1 < DataCenter.ServiceLocation_List_Count; i += 2)
                 {
                     if (DataCenter.PreStack_ServiceLocation_ListHeight[i] > DataCenter.PreStack_ServiceLocation_ListHeight[i + 1])
                     {
