@@ -25,9 +25,9 @@ namespace UC_Dynamic
 
                 if (MethodName.IndexOf("GamingModeEventWatcher") > -1)
                 {
-                    // WQL string literals need doubled backslashes, which also doubles the
-                    // trailing one.
-                    Reg_GamingMode_Watcher = new ManagementEventWatcher(new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive = 'HKEY_LOCAL_MACHINE' AND KeyPath = '" + PELRAVEL_GamingMode_Reg_Root.Replace(@"\", @"\\") + @"' AND ValueName = 'Enabled'"));
+                    // WQL string literals need doubled backslashes; the trailing one is
+                    // trimmed first.
+                    Reg_GamingMode_Watcher = new ManagementEventWatcher(new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive = 'HKEY_LOCAL_MACHINE' AND KeyPath = '" + PELRAVEL_GamingMode_Reg_Root.TrimEnd('\\').Replace(@"\", @"\\") + @"' AND ValueName = 'Enabled'"));
                     // EventArrived is raised off the WPF UI thread, so the callback must dispatch
                     // before touching controls.
                     Reg_GamingMode_Watcher.EventArrived += new EventArrivedEventHandler(In_CallbackFun);
