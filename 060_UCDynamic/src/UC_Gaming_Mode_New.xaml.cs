@@ -176,7 +176,7 @@ namespace UC_Dynamic
                 }
 
                 // The wait cursor set in MainEntry is cleared on the UI thread because this code
-                // runs on the probe thread. On the exception path it is not cleared here.
+                // runs on the probe thread. On the exception path it is cleared in the catch below.
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     Mouse.OverrideCursor = null;
@@ -186,6 +186,10 @@ namespace UC_Dynamic
             {
                 InitFeatures = 0;
                 DataCenter.Print("Process_Timer error " + ex.Message);
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    Mouse.OverrideCursor = null;
+                }), null);
             }
         }
 
@@ -304,9 +308,9 @@ namespace UC_Dynamic
             while (t)
             {
                 byte[] pData_Buf = C_Client.SendData(DataCenter.ComponentID, CMD_GetGameAllData);
-                DataCenter.Print("GameData : " + System.Text.Encoding.UTF8.GetString(pData_Buf));
-                // pData_Buf is read here without a null check, and so is the logging line above.
-                if (pData_Buf.Length > 1)
+                DataCenter.Print("GameData : " + System.Text.Encoding.UTF8.GetString(pData_Buf ?? new byte[0]));
+                // A null reply is treated like a short one and the request is retried.
+                if (pData_Buf != null && pData_Buf.Length > 1)
                 {
 
                     // bCheckItem asks the main UI to show the User Scenario and True Color entries
@@ -607,7 +611,7 @@ namespace UC_Dynamic
                     byte[] pData_Buf = C_Client.SendData(DataCenter.ComponentID, CMD_SetGameUserData);
                     // Reply byte 0x80 triggers a refresh with bAdd true, and the known-game report
                     // is not sent. Reply 0x01 and other values change nothing in the UI.
-                    if (pData_Buf.Length > 0x00)
+                    if (pData_Buf != null && pData_Buf.Length > 0x00)
                     {
                         if (pData_Buf[0] == 0x01)
                         {
