@@ -17,6 +17,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 using UC_Dynamic.Class;
@@ -694,7 +695,7 @@ namespace UC_Dynamic
                     }));
                 }
             }
-            catch (IOException ex)
+            catch (Exception ex)
             {
                 C_Log.Print("AddProfile: " + ex.Message);
             }
@@ -744,9 +745,9 @@ namespace UC_Dynamic
             {
                 if (isOpen)
                 {
-                    if (CheckProfileIndex(temp))
+                    this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
                     {
-                        this.Dispatcher.BeginInvoke(new Action(() =>
+                        if (CheckProfileIndex(temp))
                         {
                             active_pIndex = temp;
                             Duet_Profile[int.Parse(active_pIndex)].radiobtn.Style = (Style)FindResource("Style_Duet_RadioButton2");
@@ -755,8 +756,8 @@ namespace UC_Dynamic
                             // Each profile card is taken as 140 px high, so index 3 scrolls to
                             // 420.
                             _scrollviewer_ListProfile.ScrollToVerticalOffset(double.Parse(active_pIndex) * 140);
-                        }));
-                    }
+                        }
+                    }));
                 }
                 else
                 {
@@ -1091,6 +1092,8 @@ namespace UC_Dynamic
                     Duet_Profile[int.Parse(SelectIndex)].radiobtn.IsChecked = false;
                 }
                 AddProfile();
+                grid_profile.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+                {
                 // The newly created profile is assumed to be the last card, and it becomes both
                 // selected and active.
                 int i = Duet_Profile.Count - 1;
@@ -1107,6 +1110,7 @@ namespace UC_Dynamic
                     isOpen = true;
                 }
                 DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_DCv2_SetWindowShow);
+                }));
             }));
         }
         #endregion
@@ -1208,6 +1212,8 @@ namespace UC_Dynamic
             grid_profile.Dispatcher.BeginInvoke(new Action(() =>
            {
                AddProfile();
+               grid_profile.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+               {
                if (Duet_Profile.Count > 0)
                {
                    if (isOpen)
@@ -1267,6 +1273,7 @@ namespace UC_Dynamic
                    SendData("2", Duet_SendMessage_Mode);
                    isOpen = false;
                }
+               }));
            }));
         }
         #endregion
