@@ -67,10 +67,10 @@ namespace NVChecker
                             StreamReader reader = new StreamReader(pipeServer, Encoding.UTF8);
                             command = reader.ReadLine();
 
-                            // An empty or missing command line exits the loop for good. The server
-                            // then stops listening until the app restarts.
+                            // An empty or missing command line is skipped, and the server goes
+                            // back to waiting for the next client.
                             if (string.IsNullOrWhiteSpace(command))
-                                break;
+                                continue;
                             WriteLog("Received command: " + command);
 
                             // Process request
