@@ -328,6 +328,7 @@ namespace NVChecker
             public struct NV_GPU_CLOCK_FREQUENCIES_V2
             {
                 public uint Version;
+                public uint ClockType; // bits 0-3: clock type, 0 = current clocks; the rest reserved
                 [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)] // NVAPI_MAX_GPU_PUBLIC_CLOCKS
                 public NV_GPU_CLOCK_FREQUENCIES_DOMAIN_INFO[] Domain;
             }
@@ -379,7 +380,7 @@ namespace NVChecker
                 {
                     var clockFrequencies = new NV_GPU_CLOCK_FREQUENCIES_V2();
                     // Set the version required by this specific API call.
-                    clockFrequencies.Version = 2;
+                    clockFrequencies.Version = (uint)(Marshal.SizeOf(typeof(NV_GPU_CLOCK_FREQUENCIES_V2)) | (2 << 16));
 
                     int result = NvAPI_GPU_GetAllClockFrequencies(gpuHandle, ref clockFrequencies);
 
