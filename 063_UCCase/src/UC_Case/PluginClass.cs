@@ -39,6 +39,11 @@ namespace UC_Case
         /// byte of CMD_Show_Case in CheckConnectedKeyValue.
         /// </summary>
         int DisplayFeatures;
+        /// <summary>
+        /// The Cooling Wizard's "ByCooling Wizard" gate, set by ChangeSupport and cleared where that value is not 1;
+        /// the wizard shows the case only while it is connected and this is true.
+        /// </summary>
+        bool bCWSupport = true;
 
         #region =====IMain===== //
         public void ComponentID(int ID)
@@ -272,6 +277,7 @@ namespace UC_Case
                             }
                             else
                             {
+                                bCWSupport = false;
                                 ChangeNotSupport();
                             }
                         }
@@ -956,6 +962,7 @@ namespace UC_Case
                                         }
                                         else
                                         {
+                                            bCWSupport = false;
                                             ChangeNotSupport();
                                         }
                                     }
@@ -1230,6 +1237,7 @@ namespace UC_Case
                             }
                             else
                             {
+                                bCWSupport = false;
                                 ChangeNotSupport();
                             }
                         }
@@ -1533,11 +1541,12 @@ namespace UC_Case
                 case "SupportStatus":
                     if (MainData.main_window_CW != null)
                     {
-                        MainData.main_window_CW._PanelInfo.IsSupport = MainData.bCaseConnected;
+                        MainData.main_window_CW._PanelInfo.IsSupport = MainData.bCaseConnected && bCWSupport;
                     }
                     else
                     {
                         //Not support => Not connected.
+                        MainData.main_window_CW = new UC_CoolingWizard();
                         MainData.main_window_CW._PanelInfo.IsSupport = false;
                     }
                     return MainData.main_window_CW._PanelInfo;
@@ -1554,6 +1563,8 @@ namespace UC_Case
         UserControl IPlugin_UI_CoolingWizard.RetCoolingPage()
         {
             MainData.main_window_CW = new UC_CoolingWizard();
+            MainData.main_window_CW._PanelInfo.IsSupport &= bCWSupport;
+            MainData.main_window_CW.Tag = MainData.main_window_CW._PanelInfo;
             return MainData.main_window_CW;
         }
 
@@ -1578,7 +1589,6 @@ namespace UC_Case
             {
                 Log.RecordLogWriter("Notify Cooling Wizard hide Case module.", false);
 
-                MainData.bCaseConnected = false;
                 MainData.main_window_CW._PanelInfo.IsSupport = false;
                 MainData.main_window_CW.Tag = MainData.main_window_CW._PanelInfo;
                 if (DataCenter.Transfer_ToModule != null)
@@ -1612,6 +1622,7 @@ namespace UC_Case
             {
                 Log.RecordLogWriter("Notify Cooling Wizard show Case module.", false);
 
+                bCWSupport = true;
                 MainData.main_window_CW._PanelInfo.IsSupport = true;
                 MainData.main_window_CW.Tag = MainData.main_window_CW._PanelInfo;
                 if (DataCenter.Transfer_ToModule != null)
