@@ -511,6 +511,7 @@ namespace UC_Case
         {
             bMouseDown = true;
             _gr_ball = sender as Grid;
+            MainData.main_window_CW._UC_FanSetting.tempThickness = _gr_ball.Margin;
         }
 
         private void Gr_ball_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
