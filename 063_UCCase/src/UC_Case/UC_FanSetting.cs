@@ -582,6 +582,8 @@ namespace UC_Case
                     _Struct_Coreliquid[0][i].Level_D[j-1] = Convert.ToByte(50);
 
                     _SmartFAN_Customize[i].SetSmartBall(j + 1, 100, 50);
+                    _Struct_Coreliquid[0][i].Level_T[j] = Convert.ToByte(100);
+                    _Struct_Coreliquid[0][i].Level_D[j] = Convert.ToByte(50);
                 }
             }
 
@@ -624,6 +626,8 @@ namespace UC_Case
                         _Struct_Coreliquid[0][i].Level_D[j - 1] = Convert.ToByte(50);
 
                         _SmartFAN_Customize[i].SetSmartBall(j + 1, 100, 50);
+                        _Struct_Coreliquid[0][i].Level_T[j] = Convert.ToByte(100);
+                        _Struct_Coreliquid[0][i].Level_D[j] = Convert.ToByte(50);
                     }
                 }
             }
