@@ -123,6 +123,7 @@ namespace UC_Case
         /// </summary>
         private void Bt_RandioButton_view_Click(object sender, RoutedEventArgs e)
         {
+            bd_Preview_ScreenSaver4.Visibility = Visibility.Collapsed;
             RadioButton radioButton = sender as RadioButton;
             if (radioButton.Name == "bt_RandioButton_view1")
             {
@@ -172,6 +173,7 @@ namespace UC_Case
                 }
             }
 
+            CheckSelectedIcon();
         }
 
         private async void Bt_Add_Video_Click(object sender, RoutedEventArgs e)
