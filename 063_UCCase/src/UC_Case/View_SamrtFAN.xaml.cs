@@ -106,7 +106,7 @@ namespace UC_Case {
 
             // RecordPoint[1] duplicates the start point so the trail begins with one zero-length
             // segment. The next sample is then written at index 1.
-            RecordPoint[0] = new Point((CurTemp / 10) * 143, 315 - (CurFanDuty * 3.15));
+            RecordPoint[0] = new Point((CurTemp / 10.0) * 143, 315 - (CurFanDuty * 3.15));
             RecordPoint[1] = RecordPoint[0];
             double _x = RecordPoint[0].X - 20 - 75;
             // The label's left offset is clamped so the label stays between -20 and 1430.
@@ -245,7 +245,7 @@ namespace UC_Case {
             string Tip_Str = string.Format("{0}% {1}°C/{2}°F", Math.Round(DutyValue, 0, MidpointRounding.AwayFromZero),
                                                                 
                                                               Math.Round(Temp, 0, MidpointRounding.AwayFromZero),
-                                                              Math.Round(Temp * 9 / 5 + 21, 0, MidpointRounding.AwayFromZero));
+                                                              Math.Round(Temp * 9 / 5 + 32, 0, MidpointRounding.AwayFromZero));
             ThisMainWindow.Label_FAN_Tip.Text = Tip_Str;
 
             double TipLeft = 0;
