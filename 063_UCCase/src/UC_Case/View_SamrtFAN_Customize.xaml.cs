@@ -575,6 +575,7 @@ new System.Windows.Media.SolidColorBrush[4] { Brushes.White, Brushes.White, Brus
             bMouseDown = true;
 
             _gr_ball = sender as Grid;
+            MainData.main_window.tempThickness = _gr_ball.Margin;
         }
         private void Gr_ball_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
