@@ -1277,7 +1277,7 @@ namespace UC_Case
                 if (!string.IsNullOrEmpty(Location))
                     break;
                 else
-                    Thread.Sleep(1000);
+                    await Task.Delay(1000);
             }
             while (true)
             {
@@ -1331,7 +1331,7 @@ namespace UC_Case
                 }
                 else
                 {
-                    Thread.Sleep(60 * 1000);
+                    await Task.Delay(60 * 1000);
                 }
             }
             }
@@ -1348,6 +1348,7 @@ namespace UC_Case
                 // The result is used directly as the query string, for example
                 // "lat=12.5&lon=34.25". It is empty when the position cannot be read.
                 strLocation = string.Format(
+                            CultureInfo.InvariantCulture,
                             "lat={0}&lon={1}",
                             latLon.Latitude,
                             latLon.Longitude);
@@ -1438,7 +1439,7 @@ namespace UC_Case
                 if (s.IndexOf("\"uvi\"") > -1)
                 {
                     string[] s1 = s.Split(':');
-                    _uv = (float)Convert.ToDouble(s1[1]);
+                    _uv = (float)Convert.ToDouble(s1[1], CultureInfo.InvariantCulture);
                 }
             }
             return forecastlist;
