@@ -128,9 +128,9 @@ namespace UC_Dynamic
                                 player.Close();
                                 break;
                             default:
-                                // The file is opened read-only in effect; closing it right after
+                                // The file is opened read-only; closing it right after
                                 // EndInit is fine only because OnLoad already pulled all bytes.
-                                var fileStream = new FileStream(FilePath, FileMode.Open);
+                                var fileStream = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                                 BitmapImage src = new BitmapImage();
 
                                 src.BeginInit();
