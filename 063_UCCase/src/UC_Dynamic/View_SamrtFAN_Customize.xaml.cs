@@ -528,6 +528,7 @@ namespace UC_Dynamic
         {
             bMouseDown = true;
             _gr_ball = sender as Grid;
+            MainData.main_window.tempThickness = _gr_ball.Margin;
         }
 
         private void Gr_ball_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
