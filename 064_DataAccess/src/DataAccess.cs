@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Text;
 using Microsoft.Data.Sqlite;
 using System.IO;
+using System.Globalization;
 
 
 namespace DataAccess
 {
     public class DataAccess
     {
+        [ThreadStatic]
+        private static int Retry_Depth;
         /// <summary>
         /// Errors are logged and swallowed, so callers cannot tell whether the tables exist.
         /// </summary>
@@ -417,7 +420,18 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                PathUpdate(dbpath, FolderPath, LoadCheck, Import);
+                if (Retry_Depth < 5)
+                {
+                    Retry_Depth++;
+                    try
+                    {
+                        PathUpdate(dbpath, FolderPath, LoadCheck, Import);
+                    }
+                    finally
+                    {
+                        Retry_Depth--;
+                    }
+                }
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
@@ -454,7 +468,18 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                StorgeImageTable(dbpath, FileName,FilePath);
+                if (Retry_Depth < 5)
+                {
+                    Retry_Depth++;
+                    try
+                    {
+                        StorgeImageTable(dbpath, FileName,FilePath);
+                    }
+                    finally
+                    {
+                        Retry_Depth--;
+                    }
+                }
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
@@ -493,7 +518,18 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                StorgeModeTable(dbpath, Temp,Mode);
+                if (Retry_Depth < 5)
+                {
+                    Retry_Depth++;
+                    try
+                    {
+                        StorgeModeTable(dbpath, Temp,Mode);
+                    }
+                    finally
+                    {
+                        Retry_Depth--;
+                    }
+                }
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
@@ -511,12 +547,12 @@ namespace DataAccess
                     using (SqliteCommand insertCommand = new SqliteCommand())
                     {
                         insertCommand.Connection = db;
-                        // Score is bound as float.ToString() text. The FLOAT column stores it as a
+                        // Score is bound as invariant-culture text. The FLOAT column stores it as a
                         // number when the text parses as one.
                         insertCommand.CommandText = "INSERT OR IGNORE INTO TagTable (ImageName, Tag, Score) VALUES (@ImageName, @Tag, @Score);";
                         insertCommand.Parameters.AddWithValue("@ImageName", Filename ?? "");
                         insertCommand.Parameters.AddWithValue("@Tag", tagname ?? "");
-                        insertCommand.Parameters.AddWithValue("@Score", score.ToString());
+                        insertCommand.Parameters.AddWithValue("@Score", score.ToString(CultureInfo.InvariantCulture));
                         insertCommand.ExecuteReader();
                     }
                     db.Close();
@@ -531,7 +567,18 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                StorgeTagtable( dbpath, Filename, tagname, score);
+                if (Retry_Depth < 5)
+                {
+                    Retry_Depth++;
+                    try
+                    {
+                        StorgeTagtable( dbpath, Filename, tagname, score);
+                    }
+                    finally
+                    {
+                        Retry_Depth--;
+                    }
+                }
             }
             GC.Collect();
             GC.WaitForPendingFinalizers();
@@ -756,7 +803,7 @@ namespace DataAccess
 
                         // An existing FolderPath is left unchanged, including its LoadCheck and
                         // Import. Use PathUpdate to change them. Import must exist as a column, or
-                        // this throws and the retry repeats.
+                        // this throws; the call is then retried at most five times.
                         insertCommand.CommandText = "INSERT OR IGNORE INTO PathTable (FolderPath, LoadCheck, Import) VALUES (@FolderPath, @LoadCheck, @Import);";
                         insertCommand.Parameters.AddWithValue("@FolderPath", FolderPath ?? "");
                         insertCommand.Parameters.AddWithValue("@LoadCheck", Loadcheck ?? "");
@@ -775,7 +822,18 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                StorgePathtable(dbpath, FolderPath, Loadcheck, Import);
+                if (Retry_Depth < 5)
+                {
+                    Retry_Depth++;
+                    try
+                    {
+                        StorgePathtable(dbpath, FolderPath, Loadcheck, Import);
+                    }
+                    finally
+                    {
+                        Retry_Depth--;
+                    }
+                }
             }
             GC.Collect();
             GC.WaitForPendingFinalizers();
