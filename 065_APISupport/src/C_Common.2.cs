@@ -120,11 +120,14 @@ namespace API_Support
                             {
                                 C_Log.Print("Notify CC_Engine : Suspend MCU");
                                 DataCenter.IsSuspendMCU = true;
+                                bool IsDisableDisplay = false;
+                                try
+                                {
                                 DataCenter.Transfer_ToAPI("Kernel", DataCenter.CMD_CC_Engine_SuspendMCU);
                                 // The display is turned off only when some VGA entry has a
                                 // non-empty hardware ID containing "10DE". An empty VGAInfo leaves
                                 // it on.
-                                bool IsDisableDisplay = DataCenter.PlatformInfo.VGAInfo.Any(x => !String.IsNullOrEmpty(x.HardwareID) && x.HardwareID.Contains("10DE"));
+                                IsDisableDisplay = DataCenter.PlatformInfo.VGAInfo.Any(x => !String.IsNullOrEmpty(x.HardwareID) && x.HardwareID.Contains("10DE"));
                                 if (IsDisableDisplay)
                                 {
                                     C_Log.Print("Notify EZ Display : Disable PELRAVEL Display");
@@ -226,10 +229,12 @@ namespace API_Support
                                         }
                                     }
                                 }
-
+                                }
+                                finally
+                                {
                                 // The scan steps above run only while the MCU is suspended and,
-                                // when needed, the display is disabled. Both are restored only
-                                // when the thread reaches here without an exception.
+                                // when needed, the display is disabled. Both are restored here,
+                                // even when the scan throws.
                                 if (DataCenter.IsSuspendMCU)
                                 {
                                     C_Log.Print("Notify CC_Engine : Resume MCU");
@@ -241,6 +246,7 @@ namespace API_Support
                                     C_Log.Print("Notify EZ Display : Enable PELRAVEL Display");
                                     IsDisableDisplay = false;
                                     DataCenter.Transfer_ToAPI("EZ Display", DataCenter.CMD_EZ_Display_Enable);
+                                }
                                 }
                             }
                         }
