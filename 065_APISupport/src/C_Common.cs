@@ -149,12 +149,15 @@ namespace API_Support
                                     // IsSuspendMCU records that a resume is still owed.
                                     C_Log.Print("Notify CC_Engine : Suspend MCU");
                                     DataCenter.IsSuspendMCU = true;
+                                    bool IsNvidiaEnable = false;
+                                    try
+                                    {
                                     DataCenter.Transfer_ToAPI("Kernel", DataCenter.CMD_CC_Engine_SuspendMCU);
 
                                     // The display is paused only when some VGA hardware ID
                                     // contains "10DE". Null or empty IDs are skipped. The same
                                     // flag decides whether it is re-enabled after the scan.
-                                    bool IsNvidiaEnable = DataCenter.PlatformInfo.VGAInfo.Any(x => !string.IsNullOrEmpty(x.HardwareID) && x.HardwareID.Contains("10DE"));
+                                    IsNvidiaEnable = DataCenter.PlatformInfo.VGAInfo.Any(x => !string.IsNullOrEmpty(x.HardwareID) && x.HardwareID.Contains("10DE"));
                                     if (IsNvidiaEnable)
                                     {
                                         C_Log.Print("Notify EZ Display : Disable PELRAVEL Display");
@@ -257,6 +260,9 @@ namespace API_Support
                                         }
                                     }
 
+                                    }
+                                    finally
+                                    {
                                     if (DataCenter.IsSuspendMCU)
                                     {
                                         C_Log.Print("Notify CC_Engine : Resume MCU");
@@ -269,6 +275,7 @@ namespace API_Support
                                         C_Log.Print("Notify EZ Display : Enable PELRAVEL Display");
                                         IsNvidiaEnable = false;                                        
                                         DataCenter.Transfer_ToAPI("EZ Display", DataCenter.CMD_EZ_Display_Enable);
+                                    }
                                     }
                                 }
                             }
