@@ -167,6 +167,7 @@ namespace API_Support
 
                             // inform API to prepare update
                             string[] ComponentArray = new string[0];
+                            List<string> ResumeComponents = new List<string>();
 
                             if (List_InstallData.Exists(x => !string.IsNullOrEmpty(x.Component)))
                             {
@@ -177,6 +178,7 @@ namespace API_Support
                                     if (!string.IsNullOrEmpty(Item.Component))
                                     {
                                         ComponentArray = Item.Component.Split(','); // Components are delimited by commas.
+                                        ResumeComponents.AddRange(ComponentArray);
 
                                         if (ComponentArray.Length > 0)
                                         {
@@ -286,7 +288,7 @@ namespace API_Support
                                     if (Item.iType != 101)
                                     {
                                         strUrl = Item.WebPath;                                              // strUrl = WebPath
-                                        FileName = Item.WebPath.Substring(Item.WebPath.LastIndexOf("/") + 1);   // FileName = WebPath的檔名 - 如 *******.exe
+                                        FileName = Item.WebPath.Substring(Item.WebPath.LastIndexOfAny(new char[] { '/', '\\' }) + 1);   // FileName = WebPath的檔名 - 如 *******.exe
                                     }
 
                                     if (!String.IsNullOrWhiteSpace(strUrl))
@@ -636,6 +638,7 @@ namespace API_Support
                             }
 
                             // API resume notification
+                            ComponentArray = ResumeComponents.Distinct().ToArray();
                             if (ComponentArray.Length > 0)
                             {
                                 for (int idx = 0; idx < ComponentArray.Length; idx++)
