@@ -304,7 +304,7 @@ namespace API_Support
                     {
                         string tmpStr = Convert.ToString(regKey.GetValue(String.Format(@"AdapterName_{0}", vgaIdx))).Trim();
                         // VRAM may be stored in bytes, KB or MB; the steps below bring it to MB.
-                        Int32 tmpVram = Convert.ToInt32(regKey.GetValue(String.Format(@"VRAM_{0}", vgaIdx).Trim()));
+                        Int64 tmpVram = Convert.ToInt64(regKey.GetValue(String.Format(@"VRAM_{0}", vgaIdx).Trim()));
                         string tmpHwId = Convert.ToString(regKey.GetValue(String.Format(@"HardwareID_{0}", vgaIdx))).Trim();
 
                         if (tmpStr.IndexOf('\0') != -1)
@@ -325,8 +325,8 @@ namespace API_Support
                         {
                             if (tmpVram > 0)
                             {
-                                // 2147483648 bytes or more cannot fit Int32 and makes Convert
-                                // throw, ending the graphics section.
+                                // The value is read as Int64, so 2147483648 bytes or more
+                                // still converts.
                                 if (tmpVram >= 1073741824)
                                 {
                                     // Values of 1073741824 or more are taken as bytes, e.g.
