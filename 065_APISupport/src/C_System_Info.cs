@@ -352,9 +352,8 @@ namespace API_Support
                             string adapterName = adapterObj != null ? adapterObj.ToString().Trim() : "";
 
                             object vramObj = regVGA.GetValue(string.Format("VRAM_{0}", i));
-                            // Convert.ToInt32 throws on values past int range. The catch below
-                            // then skips all remaining graphics lines.
-                            int vramMB = vramObj != null ? Convert.ToInt32(vramObj) : 0;
+                            // Convert.ToInt64 keeps values past int range, such as large byte counts.
+                            long vramMB = vramObj != null ? Convert.ToInt64(vramObj) : 0;
 
                             object hwidObj = regVGA.GetValue(string.Format("HardwareID_{0}", i));
                             string vgaHardwareID = hwidObj != null ? hwidObj.ToString().Trim() : "";
