@@ -111,12 +111,19 @@ namespace API_Support
                 Array_UpdateMinVer = new int[4];
                 if (!string.IsNullOrEmpty(value))
                 {
-                    // There is no try/catch here, unlike the other setters; a bad part or more
-                    // than four parts throws while deserialising.
-                    string[] Array_Version = value.Split('.');
-                    for (int i = 0; i < Array_Version.Length; i++)
+                    // As in the other setters, a bad part or more than four parts falls back to
+                    // all zeros.
+                    try
                     {
-                        Array_UpdateMinVer[i] = Convert.ToInt32(Array_Version[i]);
+                        string[] Array_Version = value.Split('.');
+                        for (int i = 0; i < Array_Version.Length; i++)
+                        {
+                            Array_UpdateMinVer[i] = Convert.ToInt32(Array_Version[i]);
+                        }
+                    }
+                    catch
+                    {
+                        Array_UpdateMinVer = new int[4];
                     }
                 }
             }
