@@ -389,14 +389,22 @@ namespace QuavaZa.Helper
 
                     // GetThumbnailImage scales to exactly 64 by 64 whatever the aspect ratio. The
                     // abort callback never cancels.
-                    System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(file.Path).GetThumbnailImage(64, 64, () => false, IntPtr.Zero));
-
-                    New_AverageColor(bmp);
+                    using (System.Drawing.Image img = System.Drawing.Image.FromFile(file.Path))
+                    using (System.Drawing.Image thumb = img.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
+                    using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(thumb))
+                    {
+                        New_AverageColor(bmp);
+                    }
                 }
                 else
                 {
-                    System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(file.Path).GetThumbnailImage(64, 64, () => false, IntPtr.Zero));
-                    New_AverageColor(bmp);
+                    TagData = new List<string>();
+                    using (System.Drawing.Image img = System.Drawing.Image.FromFile(file.Path))
+                    using (System.Drawing.Image thumb = img.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
+                    using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(thumb))
+                    {
+                        New_AverageColor(bmp);
+                    }
                 }
                 return true;
             }
@@ -774,7 +782,11 @@ namespace QuavaZa.Helper
         {
             // GetThumbnailImage scales to exactly 8 wide by 9 tall, ignoring the aspect ratio. The
             // extra row gives each column 8 comparisons.
-            System.Drawing.Image result = System.Drawing.Image.FromFile(imageName).GetThumbnailImage(8, 9, () => false, IntPtr.Zero);
+            System.Drawing.Image result;
+            using (System.Drawing.Image source = System.Drawing.Image.FromFile(imageName))
+            {
+                result = source.GetThumbnailImage(8, 9, () => false, IntPtr.Zero);
+            }
             return result;
         }
 
