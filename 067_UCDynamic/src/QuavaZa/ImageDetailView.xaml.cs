@@ -687,6 +687,7 @@ namespace QuavaZa
                 }
                 BitmapImage img = new BitmapImage();
                 img.BeginInit();
+                img.CacheOption = BitmapCacheOption.OnLoad;
                 if (resultItem.Path.EndsWith(@"\"))
                 {
                     img.UriSource = new Uri(resultItem.Path + resultItem.FileName);
