@@ -125,7 +125,16 @@ namespace QuavaZa
                 {
                     // This is reached when no language pack is present yet. The pack is appended
                     // once and then replaced in place on later calls.
-                    res.Source = new Uri($"pack://application:,,,/{DataCenter.Register_DLL_ComponentFolderAssemblyName};Component/MultiLang/{displayLCID}.xaml", UriKind.RelativeOrAbsolute);
+                    try
+                    {
+                        res.Source = new Uri($"pack://application:,,,/{DataCenter.Register_DLL_ComponentFolderAssemblyName};Component/MultiLang/{displayLCID}.xaml", UriKind.RelativeOrAbsolute);
+                    }
+                    catch (Exception)
+                    {
+                        // An LCID without its own file falls back to the 1033 pack.
+                        res = new ResourceDictionary();
+                        res.Source = new Uri($"pack://application:,,,/{DataCenter.Register_DLL_ComponentFolderAssemblyName};Component/MultiLang/1033.xaml", UriKind.RelativeOrAbsolute);
+                    }
                     System.Windows.Application.Current.Resources.MergedDictionaries.Add(res);
                 }
 
