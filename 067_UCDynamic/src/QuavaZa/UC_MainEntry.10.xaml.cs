@@ -158,7 +158,7 @@ namespace QuavaZa
                             }
                         }
 
-                        for (int i = 0; i < SearchresultList.Count(); i++)
+                        for (int i = 0; SearchresultList != null && i < SearchresultList.Count(); i++)
                         {
                             if ((SearchresultList[i].Path + SearchresultList[i].FileName) == path)
                             {
@@ -189,6 +189,8 @@ namespace QuavaZa
                 // On failure the delete popup is hidden and the folder list and watcher are
                 // restored, so the view stays usable.
                 UI_Popup_DeleteMessageBox.Visibility = Visibility.Hidden;
+                UI_Popup_ScanImage.Visibility = Visibility.Hidden;
+                UI_ScanImageText.Text = (String)FindResource("SIF_T_AnalyingImage");
                 UI_FolderCombobox.Items.Clear();
                 FoldercheckboxAdd();
                 UI_FolderCombobox.UpdateLayout();
@@ -269,8 +271,6 @@ namespace QuavaZa
                             {
                                 WriteLog(" | [ERROR] New Folder Yes Button Fail\n" + ex.Message);
                             }
-
-                            DataBaseItemList.Add(resultItem);
                         }
 
                         files.Clear();
@@ -325,6 +325,7 @@ namespace QuavaZa
                 DataCenter.SIF_MainEntry.WriteLog("\n\n" + $"\t[ ERROR ]" + $"\n\tFunction : UI_Popup_NewFolderYes_Btn_Click" +
                     $"\n\tInnerException : " + ex.InnerException + $"\n\tSource : " + ex.Source +
                                      $"\n\tMessage : " + ex.Message + "\n");
+                UI_Popup_ScanImage.Visibility = Visibility.Hidden;
             }
         }
 
