@@ -279,8 +279,19 @@ namespace QuavaZa
             UI_Popup_ScanImage.Visibility = Visibility.Visible;
             Cursor = Cursors.Wait;
             // CurrentFolderPath must name a file here, not a folder; GetFileFromPathAsync fails
-            // otherwise, and nothing here catches it.
-            StorageFile file = await StorageFile.GetFileFromPathAsync(CurrentFolderPath);
+            // otherwise, and the reload is then abandoned with the failure logged.
+            StorageFile file;
+            try
+            {
+                file = await StorageFile.GetFileFromPathAsync(CurrentFolderPath);
+            }
+            catch (Exception es)
+            {
+                WriteLog(" | [ERROR] " + "\n" + es.Message + "\n" + es.StackTrace);
+                Cursor = Cursors.Arrow;
+                UI_Popup_ScanImage.Visibility = Visibility.Hidden;
+                return;
+            }
             Dictionary<string, string> filterSetting = new Dictionary<string, string>();
             //Update Setting
             string currentArrangement = Properties.Settings.Default.Arrangement;
