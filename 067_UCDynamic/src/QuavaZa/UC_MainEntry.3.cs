@@ -124,8 +124,9 @@ namespace QuavaZa
                             WriteLog(" | 【SELECTED PATH】 " + CurrentFolderPath);
                             processStartEvent.Start();
                             // Doubled backslashes are collapsed, so an escaped path such as
-                            // C:\\\\Pics becomes C:\\Pics before it is sent.
-                            byte[] path_cmd = Encoding.UTF8.GetBytes(CurrentFolderPath.Replace(@"\\", @"\"));
+                            // C:\\\\Pics becomes C:\\Pics before it is sent. A leading network
+                            // share pair is kept.
+                            byte[] path_cmd = Encoding.UTF8.GetBytes(CurrentFolderPath.StartsWith(@"\\") ? @"\\" + CurrentFolderPath.Substring(2).Replace(@"\\", @"\") : CurrentFolderPath.Replace(@"\\", @"\"));
                             byte[] bytedata = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + path_cmd.Length];
                             for (int i = 0; i < bytedata.Length; i++)
                                 bytedata[i] = (i < DataCenter.SIF_SET_CURRENT_FOLDER.Length ? DataCenter.SIF_SET_CURRENT_FOLDER[i] : path_cmd[i - DataCenter.SIF_SET_CURRENT_FOLDER.Length]);
@@ -230,8 +231,12 @@ namespace QuavaZa
             }
             catch (Exception ex)
             {
-                // Every failure in the analysis run ends here and is only logged. The popup may
-                // stay visible if the failure happens after it is shown.
+                // Every failure in the analysis run ends here, is logged and the scan popup is
+                // closed.
+                Dispatcher.InvokeAsync(() =>
+                {
+                    UI_Popup_ScanImage.Visibility = Visibility.Collapsed;
+                });
                 DataCenter.SIF_MainEntry.WriteLog("\n\n" + "\t[ ERROR ]" + "\n" +
                                                     "\t" + "Function : AnalyzeFolderAsync_RE" + "\n" +
                                                     "\t" + "InnerException : " + ex.InnerException + "\n" +
