@@ -334,6 +334,11 @@ namespace QuavaZa
 				}
 				else
 				{
+					if (UIautoList_New.SelectedIndex <= -1)
+					{
+						CloseAutoSuggestionBox();
+						return;
+					}
 					// The chosen suggestion overwrites whatever the user had typed before the
 					// search runs.
 					UIautoTextBox.Text = UIautoList_New.SelectedItem.ToString();
@@ -376,10 +381,10 @@ namespace QuavaZa
 						where w.TagData.Where((string t) => t.Contains(UIautoTextBox.Text)).Any()
 						select w).ToList<ResultItemUserControl>();
 					}
-					// This branch leaves UI_NoSearchItemText unchanged, so the notice can still
-					// show terms from an earlier search.
+					// The notice names each keyword of this search in quotes, joined by commas.
 					if (SearchresultList.Count<ResultItemUserControl>() == 0 || SearchresultList == null)
 					{
+						UI_NoSearchItemText.Text = searchText != null ? "'" + string.Join("','", searchText.Where((string s) => s != "")) + "'" : "'" + UIautoTextBox.Text + "'";
 						UINOSearchItemIcon.Visibility = Visibility.Visible;
 						UIResultView.ItemsSource = null;
 						UIResultView.Visibility = Visibility.Collapsed;
