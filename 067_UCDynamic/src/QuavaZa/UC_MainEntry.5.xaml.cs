@@ -153,9 +153,9 @@ namespace QuavaZa
 
                     foreach (ResultItemUserControl temp in UIResultView.SelectedItems)
                     {
-                        // An item is only tagged if none of its tags already contains the new tag
-                        // text. This prevents adding the same tag twice to one item.
-                        if (!temp.TagData.Exists(t => t.Contains(newtag)))
+                        // An item is only tagged if none of its tags already has this name.
+                        // This prevents adding the same tag twice to one item.
+                        if (!temp.TagData.Exists(t => System.Text.RegularExpressions.Regex.Split(t, "(?<!/);")[0] == newtag))
                         {
                             //RI에 새로운 태그 추가
                             temp.AddNewTag(newtag);
@@ -219,7 +219,7 @@ namespace QuavaZa
 
                     foreach (ResultItemUserControl temp in UIResultView.SelectedItems)
                     {
-                        if (!temp.TagData.Exists(t => t.Contains(newtag)))
+                        if (!temp.TagData.Exists(t => System.Text.RegularExpressions.Regex.Split(t, "(?<!/);")[0] == newtag))
                         {
                             //RI에 새로운 태그 추가
                             temp.AddNewTag(newtag);
