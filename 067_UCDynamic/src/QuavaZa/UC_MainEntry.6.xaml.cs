@@ -240,6 +240,7 @@ namespace QuavaZa
                         FilePath = ResultItem.Path + ResultItem.FileName;
                     }
 
+                    if (ResultItem.TagData != null)
                     foreach (var tag in ResultItem.TagData)
                     {
                         // Single quotes are doubled so the values can sit inside SQL string
@@ -249,6 +250,7 @@ namespace QuavaZa
                         DataAccess.DataAccess.RemoveTagTable(dbpath, safeString2, safeString1);
                     }
                     DataBaseItemList.Remove(ResultItem);
+                    SearchresultList.Remove(ResultItem);
                     if (ShowItemList.Contains(ResultItem))
                     {
                         ShowItemList.Remove(ResultItem);
