@@ -342,9 +342,12 @@ namespace QuavaZa
                             ResultItemUserControl ResultItem = new();
 
                             // FileName is a shared field that each dispatched item writes in turn.
-                            // It is copied into ResultItem.FileName inside the later BeginInvoke.
+                            // Its value is kept in a local that is copied into ResultItem.FileName
+                            // inside the later BeginInvoke.
                             FileName = ImageList[Path];
+                            string ItemFileName = FileName;
 
+                            try
                             {
                                 Image thumbnail;
 
@@ -380,7 +383,7 @@ namespace QuavaZa
                                         // greater than 2, so it is decoded along the arranged
                                         // axis. The remainder test also catches a height more than
                                         // 1000 above a multiple of the width. A zero width throws
-                                        // here and drops this item through the outer catch.
+                                        // here, and the catch after this block drops the item.
                                         if ((generator.ImageHight / generator.ImageWidth) > 2 || generator.ImageHight % generator.ImageWidth > 1000)
                                         {
                                             // Arrangement 0 fixes the decode width, and every
@@ -426,7 +429,7 @@ namespace QuavaZa
                                                     break;
 
                                                 default:
-                                                    ResultItem.UI_ThumbnailItem.Rotation = Rotation.Rotate180;
+                                                    ResultItem.UI_ThumbnailItem.Rotation = Rotation.Rotate0;
                                                     break;
                                             }
                                         }
@@ -444,11 +447,22 @@ namespace QuavaZa
                                             Path);
                                 }
                             }
+                            catch (Exception er)
+                            {
+                                WriteLog(" | [ERROR] Load Image Thumbnail Fail - " + Path + " => " + er.Message);
+                                if (Interlocked.Increment(ref count) == ImageList.Keys.Count())
+                                {
+                                    wait = false;
+                                }
+                                return;
+                            }
 
                             // The item is filled in a second queued call. Setting its fields does
                             // not depend on the thumbnail work above having finished.
                             await this.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                try
+                                {
                                 // The resolution combo follows the arrangement setting: 1 selects
                                 // index 1, and every other value selects index 0.
                                 switch (Arrangement)
@@ -467,7 +481,7 @@ namespace QuavaZa
                                 }
 
                                 UI_FolderComboboxAdd(ResultItem);
-                                ResultItem.FileName = FileName;
+                                ResultItem.FileName = ItemFileName;
 
                                 ResultItem.LabelToolTip = new ToolTip() { Content = Path, Placement = System.Windows.Controls.Primitives.PlacementMode.Top };
                                 // ImageList values are read by the same path key in every block.
@@ -582,11 +596,15 @@ namespace QuavaZa
                                 ResultItem.ImagePath = Path.Substring(0, Path.LastIndexOf("\\"));
                                 ResultItem.Label = Path.Substring(0, Path.LastIndexOf("\\"));
                                 DataBaseItemList.Add(ResultItem);
+                                }
+                                catch (Exception er)
+                                {
+                                    WriteLog(" | [ERROR] Load Image Item Fail - " + Path + " => " + er.Message);
+                                }
 
-                                count = count + 1;
                                 // This counter is shared with the skipped-path branch. Whichever
                                 // of them reaches the key count last releases the wait loop.
-                                if (count == ImageList.Keys.Count())
+                                if (Interlocked.Increment(ref count) == ImageList.Keys.Count())
                                 {
                                     wait = false;
                                 }
@@ -599,8 +617,7 @@ namespace QuavaZa
                     }
                     else
                     {
-                        count = count + 1;
-                        if (count == ImageList.Keys.Count())
+                        if (Interlocked.Increment(ref count) == ImageList.Keys.Count())
                         {
                             wait = false;
                         }
@@ -609,7 +626,7 @@ namespace QuavaZa
                 }
                 // Spins on this thread until every item has been counted. The dispatched additions
                 // must be processed for the loop to end, so this must not run on the UI thread.
-                while (wait == true)
+                while (wait == true && ImageList.Keys.Count() != 0)
                 {
                     Thread.Sleep(1);
                 }
@@ -692,8 +709,12 @@ namespace QuavaZa
 
                         ResultItemUserControl ResultItem = new();
 
-                        // FileName is set to the last segment of the current folder path.
-                        FileName = CurrentFolderPath.Substring(CurrentFolderPath.LastIndexOf(@"\") + 1);
+                        // FileName is set to the last segment of the new image path, and the
+                        // item takes its name, folder path and label from that path.
+                        FileName = CreateimagePath.Substring(CreateimagePath.LastIndexOf(@"\") + 1);
+                        ResultItem.FileName = FileName;
+                        ResultItem.ImagePath = CreateimagePath.Substring(0, CreateimagePath.LastIndexOf(@"\"));
+                        ResultItem.Label = CreateimagePath.Substring(0, CreateimagePath.LastIndexOf(@"\"));
 
                         if (DataCenter.PlatformInfo.PreviewMode != "file")
                         {
@@ -750,7 +771,7 @@ namespace QuavaZa
                                             break;
 
                                         default:
-                                            ResultItem.UI_ThumbnailItem.Rotation = Rotation.Rotate180;
+                                            ResultItem.UI_ThumbnailItem.Rotation = Rotation.Rotate0;
                                             break;
                                     }
                                 }
@@ -1384,8 +1405,8 @@ namespace QuavaZa
 
             catch (Exception er)
             {
-                // This runs on the event thread.
-                UI_Popup_ScanImage.Visibility = Visibility.Collapsed;
+                // This runs on the event thread, so the popup is hidden through the dispatcher.
+                this.Dispatcher.Invoke(() => UI_Popup_ScanImage.Visibility = Visibility.Collapsed);
                 WriteLog(" | [ERROR] Analyze_Sataus_SIF_EventWatcher Fail => " + er.Message);
             }
         }
