@@ -32,7 +32,7 @@ namespace QuavaZa
         private void UI_Popup_ShowScanImage(object sender, RoutedEventArgs e)
         {
             //選擇掃描模式
-            UI_Popup_ScanImage.Visibility = Visibility.Collapsed;
+            UI_Popup_ScanImage.Visibility = Visibility.Visible;
         }
         private void UI_Popup_CloseScanImage(object sender, RoutedEventArgs e)
         {
@@ -365,6 +365,7 @@ namespace QuavaZa
                                 else
                                 {
                                     DataBaseItemList.Remove(result);
+                                    index--;
                                 }
                             }));
                         }
@@ -391,6 +392,7 @@ namespace QuavaZa
                                 else
                                 {
                                     DataBaseItemList.Remove(result);
+                                    index--;
                                 }
                             }));
                         }
