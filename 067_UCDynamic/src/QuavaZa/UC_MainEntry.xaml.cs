@@ -495,6 +495,7 @@ namespace QuavaZa
                     if (Thread_FolderCheck == null)
                     {
                         Thread_FolderCheck = new Thread(Foldercheck);
+                        Thread_FolderCheck.IsBackground = true;
                         Thread_FolderCheck.Start();
                     }
                     else
@@ -504,6 +505,7 @@ namespace QuavaZa
                             Thread_FolderCheck.Abort();
                         }
                         Thread_FolderCheck = new Thread(Foldercheck);
+                        Thread_FolderCheck.IsBackground = true;
                         Thread_FolderCheck.Start();
                     }
                 }
