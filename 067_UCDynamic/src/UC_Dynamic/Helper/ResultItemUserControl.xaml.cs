@@ -424,13 +424,18 @@ namespace UC_Dynamic.Helper
 
                     // A 64x64 thumbnail caps the per-pixel scan in GetMostUsedColor at 4096
                     // pixels.
-                    Bitmap picture = new Bitmap(Image.FromFile(file.Path).GetThumbnailImage(64, 64, () => false, IntPtr.Zero));
-                    New_AverageColor(picture);
+                    using (Image source = Image.FromFile(file.Path))
+                    using (Image thumb = source.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
+                    using (Bitmap picture = new Bitmap(thumb))
+                        New_AverageColor(picture);
                 }
                 else
                 {
-                    Bitmap picture = new Bitmap(Image.FromFile(file.Path).GetThumbnailImage(64, 64, () => false, IntPtr.Zero));
-                    New_AverageColor(picture);
+                    TagData = new List<string>();
+                    using (Image source = Image.FromFile(file.Path))
+                    using (Image thumb = source.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
+                    using (Bitmap picture = new Bitmap(thumb))
+                        New_AverageColor(picture);
                 }
 
 
@@ -716,7 +721,7 @@ namespace UC_Dynamic.Helper
                 { ColorCategory.Blue, Tuple.Create(Tuple.Create(150f, 0.3f, 0.2f), Tuple.Create(210f, 1f, 1f)) },
                 { ColorCategory.Indigo, Tuple.Create(Tuple.Create(210f, 0.3f, 0.2f), Tuple.Create(265f, 1f, 1f)) },
                 { ColorCategory.Purple, Tuple.Create(Tuple.Create(265f, 0.3f, 0.2f), Tuple.Create(315f, 1f, 1f)) },
-                { ColorCategory.White, Tuple.Create(Tuple.Create(315f, 0f, 0.8f), Tuple.Create(345f, 0.1f, 1f)) },
+                { ColorCategory.White, Tuple.Create(Tuple.Create(0f, 0f, 0.8f), Tuple.Create(360f, 0.1f, 1f)) },
                 { ColorCategory.Black, Tuple.Create(Tuple.Create(0f, 0f, 0f), Tuple.Create(360f, 0f, 0.2f)) },
                 { ColorCategory.Pink, Tuple.Create(Tuple.Create(300f, 0.3f, 0.2f), Tuple.Create(345f, 1f, 1f)) },
                 { ColorCategory.Brown, Tuple.Create(Tuple.Create(10f, 0.7f, 0.2f), Tuple.Create(30f, 1f, 0.6f)) },
@@ -725,6 +730,11 @@ namespace UC_Dynamic.Helper
 
             // Adding 360 before the modulo keeps a negative hue inside 0 to 360.
             hue = (hue + 360) % 360;
+
+            // Red wraps past 360, so hues above Pink's top use Red's saturation and brightness
+            // limits.
+            if (hue > 345f && saturation >= 0.8f && brightness >= 0.2f)
+                return ColorCategory.Red;
 
             // The first range that contains the values wins, in the dictionary's enumeration
             // order. Ranges overlap, so Pink's 300 to 315 hues also fall in Purple, and Brown
@@ -858,7 +868,8 @@ namespace UC_Dynamic.Helper
         {
             // The thumbnail is 8 wide and 9 high to match the width and height used by
             // GetImageHashCode. The callback never aborts.
-            return Image.FromFile(imageName).GetThumbnailImage(8, 9, () => false, IntPtr.Zero);
+            using (Image source = Image.FromFile(imageName))
+                return source.GetThumbnailImage(8, 9, () => false, IntPtr.Zero);
         }
 
         /// <summary>
@@ -882,7 +893,9 @@ namespace UC_Dynamic.Helper
             // A 9-pixel-high column gives 8 vertical differences. Eight columns give 64 bits,
             // which become a 16-character hex fingerprint.
             int width = 8, height = 9;
-            Bitmap bmp = new Bitmap(Thumb(file.Path));
+            Bitmap bmp;
+            using (Image thumb = Thumb(file.Path))
+                bmp = new Bitmap(thumb);
             int[] pixels = new int[width * height]; //image pixel gray 
             for (int i = 0; i < width; i++)
             {
