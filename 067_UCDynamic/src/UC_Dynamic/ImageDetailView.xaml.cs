@@ -336,11 +336,10 @@ namespace UC_Dynamic
                             if (DelStr == "" || DelStr == null)
                             {
                                 // The fallback handles entries that carry extra fields after the
-                                // tag. It picks the last entry that contains the tag anywhere,
-                                // which can be a different tag that includes this text.
+                                // tag. It picks the last entry whose first field equals the tag.
                                 foreach (string itemTag in item.TagData)
                                 {
-                                    if (itemTag.Contains(_tag.Replace(";", "/;")))
+                                    if (Regex.Split(itemTag, @"(?<!/);")[0] == _tag.Replace(";", "/;"))
                                     {
                                         DelStr = itemTag;
                                     }
@@ -690,7 +689,7 @@ namespace UC_Dynamic
                 {
                     try
                     {
-                        Windows.Storage.StorageFile file = await Windows.Storage.StorageFile.GetFileFromPathAsync(resultItem.Path + resultItem.FileName);
+                        Windows.Storage.StorageFile file = await Windows.Storage.StorageFile.GetFileFromPathAsync(resultItem.Path.EndsWith("\\") ? resultItem.Path + resultItem.FileName : resultItem.Path);
                         await file.DeleteAsync();
                         file = null;
                     }
