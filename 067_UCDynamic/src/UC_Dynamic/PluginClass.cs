@@ -146,8 +146,8 @@ namespace UC_Dynamic
             List<ResourceDictionary> rd = new List<ResourceDictionary>();
             foreach (ResourceDictionary rd2 in System.Windows.Application.Current.Resources.MergedDictionaries)
             {
-                // Source is not null-checked here, unlike the First lookups elsewhere.
-                if (rd2.Source.ToString().Contains("pack://application:,,,/CalteLor Image Finder;Component/"))
+                // Source is null-checked here, like the First lookups elsewhere.
+                if (rd2.Source != null && rd2.Source.ToString().Contains("pack://application:,,,/CalteLor Image Finder;Component/"))
                 {
                     rd.Add(rd2);
                 }
