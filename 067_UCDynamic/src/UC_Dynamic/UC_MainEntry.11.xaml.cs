@@ -263,9 +263,10 @@ namespace UC_Dynamic
             }
             catch (Exception ex)
             {
-                // Every failure, including a folder the Windows Runtime cannot open, ends here and
-                // only goes to the log; the scan popup is not hidden on this path.
+                // Every failure, including a folder the Windows Runtime cannot open, ends here,
+                // goes to the log and hides the scan popup.
                 DataCenter.SIF_MainEntry.WriteLog("\n\n\t" + "[ ERROR ]" + "\n\t" + "Function : " + "AnalyzeFolderAsync_RE" + "\n\t" + "InnerException : " + ex.InnerException + "\n\t" + "Source : " + ex.Source + "\n\t" + "Message : " + ex.Message + "\n");
+                Dispatcher.InvokeAsync(new Action(() => UI_Popup_ScanImage.Visibility = Visibility.Collapsed));
             }
         }
 
