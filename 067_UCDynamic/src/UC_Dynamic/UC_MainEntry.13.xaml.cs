@@ -259,12 +259,13 @@ namespace UC_Dynamic
                     ImageListBC.Add(fe);
                 }
 
-                // One task runs per image, and all of them share DataBaseItemList, FileNameList,
-                // TagSetlist, FolderPathList and count, with no locks.
+                // Each image is filled in by its own dispatcher call on the UI thread, so
+                // DataBaseItemList, FileNameList, TagSetlist, FolderPathList and count are touched
+                // from one thread.
                 foreach (string temp in ImageListBC)
                 {
                     ImageListGreaterInit = true;
-                    Fff1.Add(Task.Run(async () =>
+                    Fff1.Add(Dispatcher.InvokeAsync(async () =>
                     {
                         try
                         {
@@ -308,8 +309,7 @@ namespace UC_Dynamic
 
                                         string dbStr = (resultItem.Path + resultItem.FileName).Replace("'", "''");
                                         List<string> tagdb = DataAccess.DataAccess.TagTableGetData(dbpath, dbStr);
-                                        // These pauses add 200 ms per image inside each task.
-                                        Thread.Sleep(100);
+                                        await Task.Delay(100);
 
                                         if (tagdb != null)
                                         {
@@ -341,7 +341,7 @@ namespace UC_Dynamic
                                         }
 
                                         bool canloaditem = false;
-                                        Thread.Sleep(100);
+                                        await Task.Delay(100);
                                         // The item is added only when updateResultColor returns
                                         // true. Otherwise it is dropped without a log entry.
                                         canloaditem = resultItem.updateResultColor(file);
@@ -418,7 +418,7 @@ namespace UC_Dynamic
                         {
                             wait = false;
                         }
-                    }));
+                    }).Task.Unwrap());
                 }
                 // Tag views, autocomplete and filters are rebuilt only after every task ends, so
                 // the tag counts are complete.
