@@ -248,8 +248,8 @@ namespace UC_Dynamic
                 this.FolderPathList = await Task.Run(() => DataAccess.DataAccess.selectPathTable(this.dbpath));
                 var TagData = await Task.Run(() => DataAccess.DataAccess.selectTagTable(this.dbpath));
 
-                // Rows are checked in parallel, but DB_FileNameList is a plain List written from
-                // several threads. Only Dup_DeleteList is a concurrent collection.
+                // Rows are checked in parallel. DB_FileNameList is a plain List, so it is read and
+                // written under a lock. Dup_DeleteList is a concurrent collection.
                 Parallel.For(0, dt.Rows.Count,i =>
                 {
                     DataRow row = dt.Rows[i];
@@ -263,11 +263,14 @@ namespace UC_Dynamic
                         // collected by a case-insensitive substring match. The first missing row
                         // with a given name is recorded, and later matches are queued for
                         // deletion.
-                        var match = DB_FileNameList.FirstOrDefault(name => name.ToLower().Contains(Convert.ToString(row[0]).ToLower()));
-                        if (match == null)
-                            DB_FileNameList.Add(Convert.ToString(row["FileName"]));
-                        else
-                            Dup_DeleteList.TryAdd(Convert.ToString(row["FileName"]), " ");
+                        lock (DB_FileNameList)
+                        {
+                            var match = DB_FileNameList.FirstOrDefault(name => name.ToLower().Contains(Convert.ToString(row[0]).ToLower()));
+                            if (match == null)
+                                DB_FileNameList.Add(Convert.ToString(row["FileName"]));
+                            else
+                                Dup_DeleteList.TryAdd(Convert.ToString(row["FileName"]), " ");
+                        }
                     }
                 });
 
@@ -289,9 +292,9 @@ namespace UC_Dynamic
                             ConcurrentBag<string> cb_fileArray = new ConcurrentBag<string>();
                             ConcurrentBag<string> cb_fileArray1 = new ConcurrentBag<string>();
 
-                            // When sub-folders are included, the sub-folder paths themselves are
-                            // added to fileArray alongside the image files. The FileInfo.Exists
-                            // check below then drops those directory entries.
+                            // When sub-folders are included, the image files found in each
+                            // sub-folder are added to fileArray alongside the top-level image
+                            // files.
                             if (this.UIsubFolderInclude.IsChecked.Value)
                             {
                                     await Task.Run(() =>
@@ -299,7 +302,8 @@ namespace UC_Dynamic
                                         string[] SubFolders = FileSystemExtension.GetAllSubFoldersWithUMPC.GetAllSubFolders(FolderKey,true, false);
                                         SubFolders.All(s =>
                                         {
-                                            cb_fileArray.Add(s);
+                                            foreach (string f in FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(s, "*.png", false, false, false).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(s, "*.jpg", false, false, false)).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(s, "*.jpeg", false, false, false)))
+                                                cb_fileArray.Add(f);
                                             return true;
                                         });
                                     });
@@ -390,10 +394,9 @@ namespace UC_Dynamic
                 {
                     DataCenter.AnalyzePage.UI_AnalyzePage_Stack_Complete.Visibility = Visibility.Visible;
                     DataCenter.AnalyzePage.UI_FileName_Textblock.Text = text_message;
-                    // This reads images[images.Count - 1]. When no new images were found the index
-                    // is out of range, the exception propagates, and stage one ends at this point
-                    // with a logged error.
-                    DataRow[] drcPath = DataCenter.FolderLevel.Select("Path= '" + Path.GetDirectoryName(images[images.Count - 1]).Replace("'", "''") + "'");
+                    // This reads images[images.Count - 1], and is skipped when no new images were
+                    // found.
+                    DataRow[] drcPath = images.Count == 0 ? new DataRow[0] : DataCenter.FolderLevel.Select("Path= '" + Path.GetDirectoryName(images[images.Count - 1]).Replace("'", "''") + "'");
                     if (drcPath.Length != 0)
                     {
                         DataRow rowCheck = drcPath[0];
