@@ -333,6 +333,8 @@ namespace UC_Dynamic
                 } else {
                     // A suggestion was picked. Its text replaces what was typed and becomes the
                     // search.
+                    if (UIautoList_New.SelectedItem == null)
+                        return;
                     UIautoTextBox.Text = UIautoList_New.SelectedItem.ToString();
 
                     string[] searchText = null;
