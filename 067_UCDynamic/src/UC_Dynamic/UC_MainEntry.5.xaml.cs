@@ -719,10 +719,18 @@ namespace UC_Dynamic
             // The patterns "*.JPG*" and "*.PNG*" also match longer extensions such as .jpgx. The
             // sorted list is compared only by count against the database, so an equal count is
             // treated as nothing new to import.
-            FilePath = new List<string>(Directory.GetFiles((string)obj, "*.JPG*", SearchOption.AllDirectories)) { };
-            string[] temp = Directory.GetFiles((string)obj, "*.PNG*", SearchOption.AllDirectories);
+            try
+            {
+                FilePath = new List<string>(Directory.GetFiles((string)obj, "*.JPG*", SearchOption.AllDirectories)) { };
+                string[] temp = Directory.GetFiles((string)obj, "*.PNG*", SearchOption.AllDirectories);
 
-            Array.ForEach(temp, item => FilePath.Add(item));
+                Array.ForEach(temp, item => FilePath.Add(item));
+            }
+            catch (Exception ex)
+            {
+                WriteLog($"\n\n\t[ ERROR ]\n\tFunction : AnalyzeFolder_New\n\tInnerException : {ex.InnerException}\n\tSource : {ex.Source}\n\tMessage : {ex.Message}\n");
+                return;
+            }
 
             FilePath = FilePath.OrderByDescending(item => item).ToList();
             if (FilePath.Count() != DataBaseItemList.Count())
