@@ -265,6 +265,9 @@ namespace UC_Dynamic
             {
                 WriteLog(" | "+"[ERROR] UI_Popup_RemoveFolderYes_Btn_Click " + "\n" + ex.Message);
                 UI_Popup_RemoveFolderMessageBox.Visibility = System.Windows.Visibility.Collapsed;
+                UI_Popup_ScanImage.Visibility = Visibility.Collapsed;
+                UI_Popup_RemoveFolderYes_Btn.IsEnabled = true;
+                UI_Popup_RemoveFolderCancel_Btn.IsEnabled = true;
             }
         }
         #endregion
@@ -754,7 +757,7 @@ namespace UC_Dynamic
                     ImageList = DataAccess.DataAccess.ImageTableGetData(dbpath);
                 }
                 
-            bool wait = true;
+            bool wait = ImageList.Count() != 0;
             
             int count = 0;
             foreach (string temp in ImageList.Keys)
@@ -789,12 +792,12 @@ namespace UC_Dynamic
                     }
                     // Rows whose path matches no registered folder are deleted from the image
                     // table by the part after '?'.
-                    DataAccess.DataAccess.RemoveImageTable(dbpath, temp.ToString().Split('?')[1]);
+                    DataAccess.DataAccess.RemoveImageTable(dbpath, temp.ToString().Split('?')[1].Replace("'", "''"));
                 }
             }
 
             // The wait ends only when count reaches the key total. With an empty ImageList the
-            // loop never runs, wait stays true, and this thread spins forever.
+            // wait starts out false, so the loop below is skipped.
             while (wait)
             {
                 Thread.Sleep(1);
