@@ -171,9 +171,9 @@ namespace UC_Dynamic
                                 ResultItem.UI_RI_ImageName.Text = ResultItem.FileName;
                                 var Replace_FileName = ResultItem.FileName.Replace("'", "''");
                                 var Replace_ResultItem_Path = ResultItem.Path.Replace("'", "''");
-                                // The old name is passed as it came from the event, while the new
-                                // name and path have their quotes doubled.
-                                DataAccess.DataAccess.ImageNameUpdate(dbpath, OldFileName, Replace_FileName, Replace_ResultItem_Path);
+                                // The old name, the new name and the path all have their quotes
+                                // doubled.
+                                DataAccess.DataAccess.ImageNameUpdate(dbpath, OldFileName.Replace("'", "''"), Replace_FileName, Replace_ResultItem_Path);
                                 ResultItem.Tooltipupdate();
                                 UI_ReLoad_ResuleView(null, false);
                             }));
@@ -310,8 +310,8 @@ namespace UC_Dynamic
             }
             catch (Exception ex)
             {
-                // This runs on the watcher's thread, not through the Dispatcher.
-                UI_Popup_ScanImage.Visibility = Visibility.Collapsed;
+                // This runs on the watcher's thread, so the popup is touched through the Dispatcher.
+                this.Dispatcher.Invoke(new Action(() => UI_Popup_ScanImage.Visibility = Visibility.Collapsed));
                 WriteLog($" | [ERROR] Analyze_Sataus_SIF_EventWatcher Fail => {ex.Message}");
             }
         }
