@@ -121,8 +121,8 @@ namespace UC_Dynamic
                 Dispatcher.Invoke(DatabaseImage_UiStep2);
 
                 // DataBaseItemList.Count() is read again on each pass, and the loop below may
-                // remove items. A removal shifts later items down, so the item after a removed one
-                // is skipped.
+                // remove items. A removal shifts later items down, so the index is stepped back
+                // after one.
                 for (int index = 0; index < DataBaseItemList.Count(); index++)
                 {
                     ResultItemUserControl result = DataBaseItemList[index];
@@ -255,6 +255,8 @@ namespace UC_Dynamic
                             "\n");
                     }
                     #endregion
+
+                    if (!DataBaseItemList.Contains(result)) index--;
                 }
 
                 // The view is reloaded only after every item has been updated or removed, so it
