@@ -593,7 +593,8 @@ namespace UC_Dynamic {
                                 {
                                     this.Dispatcher.Invoke(new Action(async () => {
                                         WriteLog(" | [ERROR] Foldercheck \n" + exp.Message);
-                                        UI_Popup_RemoveFolderMessageBox.Visibility = Visibility.Hidden;
+                                        UI_Popup_ScanImage.Visibility = Visibility.Hidden;
+                                        UI_ScanImageText.Text = (string)FindResource("SIF_T_AnalyingImage");
                                     }));
 
                                 }
