@@ -138,6 +138,7 @@ namespace UC_Dynamic
                    ex.InnerException,
                    ex.Source,
                    ex.Message));
+                UI_Popup_ScanImage.Visibility = Visibility.Hidden;
             }
 
         }
@@ -264,9 +265,9 @@ namespace UC_Dynamic
                             }
                         }
 
-                        // Unlike the single-item path, SearchresultList is not checked for null
+                        // As in the single-item path, SearchresultList is checked for null
                         // here.
-                        for(int i = 0; i < SearchresultList.Count(); i++)
+                        for(int i = 0; SearchresultList != null && i < SearchresultList.Count(); i++)
                         {
                             if(SearchresultList[i].Path + SearchresultList[i].FileName == Fe)
                             {
@@ -294,6 +295,8 @@ namespace UC_Dynamic
             {
                 WriteLog(" | [ERROR] UI_Popup_DeleteYes_Btn_Click \n" + ex.Message);
                 UI_Popup_DeleteMessageBox.Visibility = Visibility.Hidden;
+                UI_Popup_ScanImage.Visibility = Visibility.Hidden;
+                UI_ScanImageText.Text = (string)this.FindResource("SIF_T_AnalyingImage");
                 UI_FolderCombobox.Items.Clear();
                 FoldercheckboxAdd();
                 UI_FolderCombobox.UpdateLayout();
