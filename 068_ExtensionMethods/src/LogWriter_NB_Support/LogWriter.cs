@@ -109,8 +109,13 @@ namespace LogWriter_NB_Support
         {
             try
             {
-                // AppendText creates the file if it is missing, but not its folder. Only
-                // SetFullPath creates the folder.
+                // AppendText creates the file if it is missing, but not its folder, so the
+                // folder is created here first when it is missing.
+                string logFolder = Path.GetDirectoryName(mFullPath);
+                if (!string.IsNullOrEmpty(logFolder) && !Directory.Exists(logFolder))
+                {
+                    Directory.CreateDirectory(logFolder);
+                }
                 using (StreamWriter log = File.AppendText(mFullPath))
                 {
                     string caller = "";
