@@ -863,9 +863,10 @@ namespace NB_Support
 
             try
             {
-                // The list is rebuilt from the built-in entries on every check, so it holds only
-                // those entries when Find runs below.
-                ReloadSpecialCasesList();
+                // The list is built from the built-in entries only when not yet built, so entries
+                // merged from the settings content are kept when Find runs below.
+                if (SpecialCasesList == null)
+                    ReloadSpecialCasesList();
 
                 if (SpecialCasesList != null && SpecialCasesList.Count > 0)
                 {
