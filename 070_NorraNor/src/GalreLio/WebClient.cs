@@ -56,6 +56,7 @@ namespace GalreLio
                 // The body is read in chunks of up to 8192 bytes until Read returns 0, which marks
                 // the end of the stream.
                 byte[] buf = new byte[8192];
+                Decoder decoder = Encoding.UTF8.GetDecoder();
                 int count = 0;
                 do
                 {
@@ -65,10 +66,12 @@ namespace GalreLio
                         byte[] tempBytes = new byte[count];
                         Array.Copy(buf, 0, tempBytes, 0, count);
 
-                        // Each chunk is decoded with the system ANSI code page on its own, so a
-                        // multi-byte character split across two chunks can decode wrongly.
+                        // Chunks are decoded as UTF-8 by one decoder that keeps state, so a
+                        // multi-byte character split across two chunks is joined correctly.
                         // Repeated string concatenation also copies the whole text on every chunk.
-                        strcontent += Encoding.Default.GetString(tempBytes);
+                        char[] chars = new char[decoder.GetCharCount(tempBytes, 0, count)];
+                        int charCount = decoder.GetChars(tempBytes, 0, count, chars, 0);
+                        strcontent += new string(chars, 0, charCount);
                     }
                 }
                 while (count > 0);
@@ -166,8 +169,9 @@ namespace GalreLio
         public static string WebRequestPost(string url, string sData, int iTimeOut = 30000)
         {
             IsException = false;
-            // The thread culture is switched to en-US and never restored, so every later number or
-            // date formatting on the calling thread uses en-US.
+            // The thread culture is switched to en-US for this request and restored afterwards.
+            System.Globalization.CultureInfo prevCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Globalization.CultureInfo prevUICulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
             System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
 
@@ -200,6 +204,11 @@ namespace GalreLio
             {
                 IsException = true;
                 return ex.Message;
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = prevCulture;
+                System.Threading.Thread.CurrentThread.CurrentUICulture = prevUICulture;
             }
             return result;
 
@@ -383,7 +392,7 @@ namespace GalreLio
             // as escaped, which keeps a \" inside a string from toggling the quote state.
             var result =
                 from ch in json ?? string.Empty
-                let escaped = (ch == '\\' ? escapeCount++ : escapeCount > 0 ? escapeCount-- : escapeCount) > 0
+                let escaped = (escapeCount > 0 ? escapeCount-- : ch == '\\' ? escapeCount++ : escapeCount) > 0
                 let quotes = ch == '"' && !escaped ? quoteCount++ : quoteCount
                 let unquoted = quotes % 2 == 0
                 let colon = ch == ':' && unquoted ? ": " : null
