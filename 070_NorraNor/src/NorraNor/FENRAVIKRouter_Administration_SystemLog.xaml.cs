@@ -66,7 +66,14 @@ namespace NorraNor
                             // The file name is the chosen folder plus the model name, for example
                             // "C:\Logs" and "X" give "C:\Logs\X.log". A file already there is
                             // overwritten.
-                            File.WriteAllText(Path + "\\" + MainWindow.sModel + ".log", tb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_result.Text);
+                            try
+                            {
+                                File.WriteAllText(Path + "\\" + MainWindow.sModel + ".log", tb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_result.Text);
+                            }
+                            catch (Exception)
+                            {
+                                // Do nothing
+                            }
                         }));                                
                     }
                 }
