@@ -72,7 +72,7 @@ namespace NorraNor
                 // The request is the opposite of the current state, so the same button toggles
                 // between connect and disconnect. This reads the cached record, so it reflects the
                 // last data received, not the live link.
-                _connect_data[1] = (!_IPv4.internet) ? 1 : 0; //未連線時要求連線
+                _connect_data[1] = (_IPv4 == null || !_IPv4.internet) ? 1 : 0; //未連線時要求連線
             }
 
             //IPv6
@@ -80,7 +80,7 @@ namespace NorraNor
             {
                 _connect_data[0] = 2; //網路類型 IPv6
                 // Same toggle rule as IPv4, applied to the cached IPv6 record.
-                _connect_data[1] = (!_IPv6.internet) ? 1 : 0; //未連線時要求連線
+                _connect_data[1] = (_IPv6 == null || !_IPv6.internet) ? 1 : 0; //未連線時要求連線
             }
 
             //預設
