@@ -379,7 +379,7 @@ namespace NorraNor
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_User_Name"), (int)MsgStatus.Blank);
                     return;
                 }
-                else if (!MainWindow.IsASCII(tbx_PELRAVELRouter_InternetWizard_PPPoE_Password.Text))
+                else if (!MainWindow.IsASCII(StrPassword_forWanPPPoE))
                 {
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Blank);
                     return;
@@ -418,7 +418,7 @@ namespace NorraNor
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_tb_PELRAVELRouter_InternetWizard_PPTP_Account"), (int)MsgStatus.Blank);
                     return;
                 }
-                else if (!MainWindow.IsASCII(tbx_PELRAVELRouter_InternetWizard_PPTP_Password.Text))
+                else if (!MainWindow.IsASCII(StrPassword_forWanPPTP))
                 {
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_tb_PELRAVELRouter_InternetWizard_PPTP_Password"), (int)MsgStatus.Blank);
                     return;
@@ -456,7 +456,7 @@ namespace NorraNor
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_tb_PELRAVELRouter_InternetWizard_L2TP_Account"), (int)MsgStatus.Blank);
                     return;
                 }
-                else if (!MainWindow.IsASCII(tbx_PELRAVELRouter_InternetWizard_L2TP_Password.Text))
+                else if (!MainWindow.IsASCII(StrPassword_forWanL2TP))
                 {
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_tb_PELRAVELRouter_InternetWizard_L2TP_Password"), (int)MsgStatus.Blank);
                     return;
@@ -707,7 +707,7 @@ namespace NorraNor
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Blank);
                     return;
                 }
-                else if (!MainWindow.IsPreSharedKey(tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_Smart.Text))
+                else if (!MainWindow.IsPreSharedKey(StrPassword_forWiFismart))
                 {
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Invalid);
                     return;
@@ -736,7 +736,7 @@ namespace NorraNor
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Blank);
                     return;
                 }
-                else if (!MainWindow.IsPreSharedKey(tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_24G.Text))
+                else if (!MainWindow.IsPreSharedKey(StrPassword_forWiFiband1))
                 {
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Invalid);
                     return;
@@ -756,7 +756,7 @@ namespace NorraNor
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Blank);
                     return;
                 }
-                else if (!MainWindow.IsPreSharedKey(tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_5G.Text))
+                else if (!MainWindow.IsPreSharedKey(StrPassword_forWiFiband2))
                 {
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Invalid);
                     return;
@@ -776,7 +776,7 @@ namespace NorraNor
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Blank);
                     return;
                 }
-                else if (!MainWindow.IsPreSharedKey(tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_6G.Text))
+                else if (!MainWindow.IsPreSharedKey(StrPassword_forWiFiband3))
                 {
                     MainWindow.InvalidMessageShow((string)this.FindResource("STR_Password"), (int)MsgStatus.Invalid);
                     return;
@@ -1077,8 +1077,8 @@ namespace NorraNor
         }
 
         /// <summary>
-        /// Same early Checked call during InitializeComponent as above. Next is not re-evaluated
-        /// here, so it keeps whatever the smart flag last set until a band password is edited.
+        /// Same early Checked call during InitializeComponent as above. Next is re-evaluated here
+        /// from the stored band flags.
         /// </summary>
         private void ch_PELRAVELRouter_InternetWizard_Wireless_Setting_SmartConnect_Off_Checked(object sender, RoutedEventArgs e)
         {
@@ -1086,6 +1086,10 @@ namespace NorraNor
             {
                 gr_PELRAVELRouter_InternetWizard_Wireless_Setting_SmartConnect_On.Visibility = Visibility.Collapsed;
                 gr_PELRAVELRouter_InternetWizard_Wireless_Setting_SmartConnect_Off.Visibility = Visibility.Visible;
+                if (NorraNor_MainWindow.isphase2Support && NorraNor_MainWindow.isIMDAusingCountry)
+                {
+                    SetBTWiFiNextStatus(true, -1);
+                }
             }
         }
 
@@ -1542,7 +1546,24 @@ namespace NorraNor
                     // only mask symbols.
                     Visibility _bo = (_box.Text == StrPassword_forAccount) ? Visibility.Visible : Visibility.Collapsed;
                     tb__PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Pre_Shared_Key_Rule_4.Visibility = _bo;
-                    bt_PELRAVELRouter_InternetWizard_Create_Account.IsEnabled = !(_bo== Visibility.Visible);
+                    bool _bEnable = !(_bo== Visibility.Visible);
+                    if (_bEnable && NorraNor_MainWindow.isphase2Support)
+                    {
+                        try
+                        {
+                            _bEnable = MainWindow.PW_allRule_Pass(StrPassword_forAccount,
+                                                                  _box.Text,
+                                                                  tb__PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Pre_Shared_Key_Rule_1,
+                                                                  tb__PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Pre_Shared_Key_Rule_2,
+                                                                  tb__PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Pre_Shared_Key_Rule_3,
+                                                                  tb__PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Pre_Shared_Key_Rule_4,
+                                                                  null);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                    bt_PELRAVELRouter_InternetWizard_Create_Account.IsEnabled = _bEnable;
                 }
             }
         }
