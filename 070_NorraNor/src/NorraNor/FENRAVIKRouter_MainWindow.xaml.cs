@@ -220,9 +220,12 @@ namespace NorraNor
                             {
                                 PercentageHour++;
                             }
-                            // A stop hour before the start hour makes PercentageHour zero or
-                            // negative, and a negative Height makes WPF throw, so ranges that
-                            // cross midnight cannot be drawn here.
+                            // A negative PercentageHour means the range crosses midnight, so the
+                            // bar is drawn only up to the end of the start day.
+                            if (PercentageHour < 0)
+                            {
+                                PercentageHour = 24 - StarteHour;
+                            }
                             rectangle.Height = 50 * PercentageHour;
                            
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
@@ -243,6 +246,10 @@ namespace NorraNor
                             {
                                 PercentageHour++;
                             }
+                            if (PercentageHour < 0)
+                            {
+                                PercentageHour = 24 - StarteHour;
+                            }
                             rectangle.Height = 50 * PercentageHour;
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -261,6 +268,10 @@ namespace NorraNor
                             if (Convert.ToInt32(StopeHourArray[1]) > 0)
                             {
                                 PercentageHour++;
+                            }
+                            if (PercentageHour < 0)
+                            {
+                                PercentageHour = 24 - StarteHour;
                             }
                             rectangle.Height = 50 * PercentageHour;
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
@@ -281,6 +292,10 @@ namespace NorraNor
                             {
                                 PercentageHour++;
                             }
+                            if (PercentageHour < 0)
+                            {
+                                PercentageHour = 24 - StarteHour;
+                            }
                             rectangle.Height = 50 * PercentageHour;
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -299,6 +314,10 @@ namespace NorraNor
                             if (Convert.ToInt32(StopeHourArray[1]) > 0)
                             {
                                 PercentageHour++;
+                            }
+                            if (PercentageHour < 0)
+                            {
+                                PercentageHour = 24 - StarteHour;
                             }
                             rectangle.Height = 50 * PercentageHour;
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
@@ -319,6 +338,10 @@ namespace NorraNor
                             {
                                 PercentageHour++;
                             }
+                            if (PercentageHour < 0)
+                            {
+                                PercentageHour = 24 - StarteHour;
+                            }
                             rectangle.Height = 50 * PercentageHour;
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -337,6 +360,10 @@ namespace NorraNor
                             if (Convert.ToInt32(StopeHourArray[1]) > 0)
                             {
                                 PercentageHour++;
+                            }
+                            if (PercentageHour < 0)
+                            {
+                                PercentageHour = 24 - StarteHour;
                             }
                             rectangle.Height = 50 * PercentageHour;
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
