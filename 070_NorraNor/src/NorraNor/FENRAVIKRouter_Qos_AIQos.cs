@@ -80,10 +80,10 @@ namespace NorraNor
                 {
                     MainWindow._child_PrivacyPopoup.gr_PELRAVELRouter_MainPage_Content_Privacy_Consent.Visibility = Visibility.Visible;
                     DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
-                    // This shows the generic Agree and hides the smart-priority Agree; both sit in
+                    // This hides the generic Agree and shows the smart-priority Agree; both sit in
                     // the same grid cell, so exactly one should be visible.
-                    MainWindow._child_PrivacyPopoup.bt_PELRAVELRouter_MainPage_Content_AIQos_Consent_Agree.Visibility = Visibility.Visible;
-                    MainWindow._child_PrivacyPopoup.bt_PELRAVELRouter_MainPage_Content_AIQos_Consent_Agree_ForAIQos.Visibility = Visibility.Hidden;
+                    MainWindow._child_PrivacyPopoup.bt_PELRAVELRouter_MainPage_Content_AIQos_Consent_Agree.Visibility = Visibility.Hidden;
+                    MainWindow._child_PrivacyPopoup.bt_PELRAVELRouter_MainPage_Content_AIQos_Consent_Agree_ForAIQos.Visibility = Visibility.Visible;
                 }
                 else
                     MainWindow.API_Query_Loading("bt_PELRAVELRouter_MainPage_Content_Advenced_QoS_AIQoS_Save");
