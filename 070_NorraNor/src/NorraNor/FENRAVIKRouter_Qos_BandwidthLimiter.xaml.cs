@@ -83,9 +83,15 @@ namespace NorraNor
                 _child_BandwidthLimiter.flag = 1;
                 _child_BandwidthLimiter.setValue(MainWindow.dConnectedClientList.ElementAt(cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Target.SelectedIndex).Value.mac, 
                     MainWindow.dConnectedClientList.ElementAt(cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Target.SelectedIndex).Value.name);
-                // Both boxes are parsed with Convert.ToInt32, so they must hold integer text.
-                _child_BandwidthLimiter.setBandwidth(Convert.ToInt32(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text), 
-                    Convert.ToInt32(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text));
+                // Both boxes must hold integer text, otherwise nothing is added.
+                int _upload, _download;
+                if (!int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text, out _upload) ||
+                    !int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text, out _download))
+                {
+                    MessageBox.Show("Please enter a whole number for both bandwidths.");
+                    return;
+                }
+                _child_BandwidthLimiter.setBandwidth(_upload, _download);
                 gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Add(_child_BandwidthLimiter);
                 // The parent grid's height is set by hand to cover all rows. For example, 3
                 // entries give 315.
@@ -187,14 +193,20 @@ namespace NorraNor
         {
             if (BandwidthLimiter_Child_Edit_index >= 0 && gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Count > BandwidthLimiter_Child_Edit_index)
             {
+                int _upload, _download;
+                if (!int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text, out _upload) ||
+                    !int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text, out _download))
+                {
+                    MessageBox.Show("Please enter a whole number for both bandwidths.");
+                    return;
+                }
                 // Only flag -1 is promoted to 2 on edit. Entries with flag 1 keep it, so an entry
                 // added and then edited still counts as added here.
                 if (((FENRAVIKRouter_BandwidthLimiter_Child)gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children[BandwidthLimiter_Child_Edit_index]).flag == -1)
                 {
                     ((FENRAVIKRouter_BandwidthLimiter_Child)gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children[BandwidthLimiter_Child_Edit_index]).flag = 2;
                 }
-                ((FENRAVIKRouter_BandwidthLimiter_Child)gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children[BandwidthLimiter_Child_Edit_index]).setBandwidth(Convert.ToInt32(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text), 
-                    Convert.ToInt32(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text));
+                ((FENRAVIKRouter_BandwidthLimiter_Child)gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children[BandwidthLimiter_Child_Edit_index]).setBandwidth(_upload, _download);
             }
             // The add/edit form is reset whether or not the index was still valid.
             if(gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Count >= 32)
