@@ -58,7 +58,7 @@ namespace NorraNor
                     e.Handled = regex.IsMatch(e.Text);
                     // Example: text "123", typing "4" at the end gives "1234", then "12:34".
                     // MaxLength 5 is not enforced on these direct Text assignments.
-                    if (tb.Text.Length > 2 && tb.Text.IndexOf(":") == -1)
+                    if (!e.Handled && tb.Text.Length > 2 && tb.Text.IndexOf(":") == -1)
                     {
                         e.Handled = false;
                         tb.Text = tb.Text.Insert(tb.CaretIndex, e.Text);
