@@ -122,6 +122,12 @@ namespace NorraNor
             if (PortForwarding_Child_Edit_index >= 0 && MainWindow.gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent != null &&
                 MainWindow.gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Count > PortForwarding_Child_Edit_index)
             {
+                int publicPort, privatePort;
+                if (!int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PublicPort_Edit.Text, out publicPort) ||
+                    !int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PrivatePort_Edit.Text, out privatePort))
+                {
+                    return;
+                }
                 // Only a flag of -1 is changed to 2. Any other flag value is kept, so after the
                 // first update the rule stays at 2.
                 if (((FENRAVIKRouter_PortForwarding_Child)MainWindow.gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children[PortForwarding_Child_Edit_index]).flag == -1)
@@ -131,11 +137,11 @@ namespace NorraNor
                 ((FENRAVIKRouter_PortForwarding_Child)MainWindow.gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children[PortForwarding_Child_Edit_index]).tb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_RuleName.Text = tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_RuleName_Edit.Text;
                 ((FENRAVIKRouter_PortForwarding_Child)MainWindow.gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children[PortForwarding_Child_Edit_index]).tb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_IP.Text = tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_IP_Edit.Text;
                 ((FENRAVIKRouter_PortForwarding_Child)MainWindow.gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children[PortForwarding_Child_Edit_index]).setValue(cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Protocol_Edit.SelectedIndex,
-                                                                                                                                                                        Convert.ToInt32(tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PublicPort_Edit.Text),
-                                                                                                                                                                        Convert.ToInt32(tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PrivatePort_Edit.Text),
+                                                                                                                                                                        publicPort,
+                                                                                                                                                                        privatePort,
                                                                                                                                                                         cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_InboundFilter_Edit.SelectedIndex);
-                // The panel is hidden only after setValue has run, so a conversion error leaves it
-                // open for correction.
+                // The panel is hidden only after setValue has run; ports that are not whole numbers
+                // return above and leave it open for correction.
                 gr_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Edit.Visibility = Visibility.Collapsed;
             }
         }
