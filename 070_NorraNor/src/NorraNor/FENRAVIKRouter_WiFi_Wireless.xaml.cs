@@ -387,15 +387,16 @@ namespace NorraNor
                     int channelIndex = this.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_FrequencyChannel.SelectedIndex;
 
                     // Each bandwidth_list entry is a bit set for one channel index. Bit 0 shows
-                    // Auto, bit 1 shows 20 MHz, bit 2 shows 40 MHz, and bit 3 is tested for the 80
-                    // and 160 MHz buttons. Example: the value 7 (binary 0111) shows Auto, 20 and
+                    // Auto, bit 1 shows 20 MHz, bit 2 shows 40 MHz, bit 3 shows 80 MHz and bit 4
+                    // shows 160 MHz. Example: the value 7 (binary 0111) shows Auto, 20 and
                     // 40, and hides 80 and 160. If SelectedIndex is -1 or past the end of the
                     // list, the lookup throws, and the catch only logs it.
-                    int index = bandwidth_list[channelIndex] % 2;
-                    int bw20 = (bandwidth_list[channelIndex] >> 1) %2;
-                    int bw40 = (bandwidth_list[channelIndex] >> 2) %2;
-                    int bw80 = (bandwidth_list[channelIndex] >> 3) % 2;
-                    int bw160 = (bandwidth_list[channelIndex] >> 3) % 2;
+                    List<int> bandwidth_buff = ch_PELRAVELRouter_Content_WiFiSetting_Wireless_Setting_PSC_On.IsChecked.Value ? bandwidthPSC_list : bandwidth_list;
+                    int index = bandwidth_buff[channelIndex] % 2;
+                    int bw20 = (bandwidth_buff[channelIndex] >> 1) %2;
+                    int bw40 = (bandwidth_buff[channelIndex] >> 2) %2;
+                    int bw80 = (bandwidth_buff[channelIndex] >> 3) % 2;
+                    int bw160 = (bandwidth_buff[channelIndex] >> 4) % 2;
 
                     this.ch_PELRAVELRouter_Content_WiFiSetting_Wireless_Setting_ChannelWidth_Auto.Visibility = (index == 1) ? Visibility.Visible : Visibility.Collapsed;
                     this.ch_PELRAVELRouter_Content_WiFiSetting_Wireless_Setting_ChannelWidth_20.Visibility = (bw20 == 1) ? Visibility.Visible : Visibility.Collapsed;
