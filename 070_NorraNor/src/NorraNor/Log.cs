@@ -111,11 +111,11 @@ namespace NorraNor
             {
                 string user = rule.IdentityReference.Value;
                 // Every listed identity that lacks full control, including inherited entries, is
-                // given an explicit FullControl allow rule on the file.
+                // given an explicit read and write allow rule on the file.
                 if (rule.FileSystemRights != FileSystemRights.FullControl)
                 {
                     FileSecurity security = File.GetAccessControl(fileName);
-                    FileSystemAccessRule accessRule = new FileSystemAccessRule(user, FileSystemRights.FullControl, AccessControlType.Allow);
+                    FileSystemAccessRule accessRule = new FileSystemAccessRule(user, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow);
                     security.AddAccessRule(accessRule);
                     File.SetAccessControl(fileName, security);
                 }
