@@ -704,21 +704,21 @@ namespace NorraNor
                     }
                     else if (r_obj.result == return_code.MALFORMED_REQUEST)
                     {
-                        // FindResource and MessageBox run here on the worker thread, not through
+                        // FindResource and MessageBox run on the UI thread, queued through
                         // the Dispatcher.
-                        MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_url_not_found"));
+                        Dispatcher.BeginInvoke(new Action(() => MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_url_not_found"))));
                     }
                     else if (r_obj.result == return_code.TOKEN_INVALID)
                     {
-                        MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_fail_to_download"));
+                        Dispatcher.BeginInvoke(new Action(() => MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_fail_to_download"))));
                     }
                     else if (r_obj.result == return_code.TOKEN_EXPIRED)
                     {
-                        MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_cfg_error"));
+                        Dispatcher.BeginInvoke(new Action(() => MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_cfg_error"))));
                     }
                     else if (r_obj.result == return_code.CONFIG_ERROR)
                     {
-                        MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_cfg_error"));
+                        Dispatcher.BeginInvoke(new Action(() => MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_cfg_error"))));
                     }
                     else
                     {
@@ -774,15 +774,15 @@ namespace NorraNor
                     }
                     else if (r.result == return_code.MALFORMED_REQUEST)
                     {
-                        MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_check_version"));
+                        Dispatcher.BeginInvoke(new Action(() => MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_check_version"))));
                     }
                     else if (r.result == return_code.TOKEN_INVALID)
                     {
-                        MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_fail_to_download"));
+                        Dispatcher.BeginInvoke(new Action(() => MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_fail_to_download"))));
                     }
-                    else if (r.result == return_code.TOKEN_INVALID)
+                    else if (r.result == return_code.TOKEN_EXPIRED)
                     {
-                        MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_fw_invalid"));
+                        Dispatcher.BeginInvoke(new Action(() => MessageBox.Show((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Check_msg_fw_invalid"))));
                     }
                     else
                     {
