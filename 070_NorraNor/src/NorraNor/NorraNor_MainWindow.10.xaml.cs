@@ -65,8 +65,8 @@ namespace NorraNor
                     // The file is named from sModel with a ".log" extension and replaces any file
                     // of that name already in the folder. The write is queued on the UI thread, so
                     // it runs after the finally block has re-enabled the control, and any
-                    // exception it throws is outside this try.
-                    this.Dispatcher.BeginInvoke(new Action(() => { File.WriteAllText(Path + "\\" + sModel + ".log", _child_Administration_SystemLog.tb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_result.Text); }));
+                    // exception it throws is caught inside the queued action.
+                    this.Dispatcher.BeginInvoke(new Action(() => { try { File.WriteAllText(Path + "\\" + sModel + ".log", _child_Administration_SystemLog.tb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_result.Text); } catch (Exception) { } }));
                 }
 
 
@@ -471,9 +471,9 @@ namespace NorraNor
                                 heights += 1;
                             }
                             // If the stop hour comes before the start hour, for example a schedule
-                            // running past midnight, heights is negative and the negative Height
-                            // is rejected by WPF with an exception.
-                            doRectangle.Height = 50 * heights;
+                            // running past midnight, the block is drawn only to the end of the
+                            // day.
+                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
                                 // Rectangles are added every time the chart is opened and nothing
                                 // here clears earlier ones, so reopening the chart stacks the same
                                 // blocks again.
@@ -494,7 +494,7 @@ namespace NorraNor
                             {
                                 heights += 1;
                             }
-                            doRectangle.Height = 50 * heights;
+                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Tuesday.IsChecked.Value)
@@ -509,7 +509,7 @@ namespace NorraNor
                             {
                                 heights += 1;
                             }
-                            doRectangle.Height = 50 * heights;
+                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Wednesday.IsChecked.Value)
@@ -524,7 +524,7 @@ namespace NorraNor
                             {
                                 heights += 1;
                             }
-                            doRectangle.Height = 50 * heights;
+                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Thursday.IsChecked.Value)
@@ -539,7 +539,7 @@ namespace NorraNor
                             {
                                 heights += 1;
                             }
-                            doRectangle.Height = 50 * heights;
+                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked.Value)
@@ -554,7 +554,7 @@ namespace NorraNor
                             {
                                 heights += 1;
                             }
-                            doRectangle.Height = 50 * heights;
+                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked.Value)
@@ -569,7 +569,7 @@ namespace NorraNor
                             {
                                 heights += 1;
                             }
-                            doRectangle.Height = 50 * heights;
+                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                     }
