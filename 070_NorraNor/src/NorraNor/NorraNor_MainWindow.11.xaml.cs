@@ -42,6 +42,7 @@ namespace NorraNor
 
 
             bool Flag = true;
+            List<schedule_item> addedSchedules = new List<schedule_item>();
 
             for (int i = 0; i < this.gr_PELRAVELRouter_PC_Connection_AddSchedule_Child_Content.Children.Count; i++)
             {
@@ -90,11 +91,20 @@ namespace NorraNor
 
 
 
-                int? tempStartTimeHour = Convert.ToInt32(tempStartTime[0]);
-                int? tempStartTimeMin = Convert.ToInt32(tempStartTime[1]);
+                int parsedStartHour, parsedStartMin, parsedStopHour, parsedStopMin;
+                if (!int.TryParse(tempStartTime[0], out parsedStartHour) || !int.TryParse(tempStartTime[1], out parsedStartMin) ||
+                    !int.TryParse(tempStopTime[0], out parsedStopHour) || !int.TryParse(tempStopTime[1], out parsedStopMin))
+                {
+                    this.InvalidMessageShow("Schedule set Time");
+                    Flag = false;
+                    return;
+                }
 
-                int? tempStopTimeHour = Convert.ToInt32(tempStopTime[0]);
-                int? tempStopTimeMin = Convert.ToInt32(tempStopTime[1]);
+                int? tempStartTimeHour = parsedStartHour;
+                int? tempStartTimeMin = parsedStartMin;
+
+                int? tempStopTimeHour = parsedStopHour;
+                int? tempStopTimeMin = parsedStopMin;
 
 
                 if (tempStartTimeHour >= 0 && tempStartTimeHour <= 23 &&
@@ -140,13 +150,16 @@ namespace NorraNor
                 _schedule.weekdays.Add(_PELRAVELRouter_Schedule_Child.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked.Value);
 
 
-                _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.schedule.Add(_schedule);
+                addedSchedules.Add(_schedule);
 
 
             }
 
             if (Flag)
             {
+
+                foreach (schedule_item addedSchedule in addedSchedules)
+                    _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.schedule.Add(addedSchedule);
 
                 _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.index = _child_ParentalControl_TimeSchedule.
                     gr_PELRAVELRouter_MainPage_Content_Advenced_ParentalControl_TimeSchedule_parent.Children.Count;
@@ -221,14 +234,6 @@ namespace NorraNor
 
             if (this.bt_PELRAVELRouter_MainPage_Content_PC_EditSchedule_Save != null)
             {
-                //將 新增 Time Schedule 的 Child 的 Panel Visibility 改成 Disable
-                {
-                    gr_PELRAVELRouter_PC_AddSchedule.Visibility = Visibility.Collapsed;
-
-                    DataCenter.Transfer_ToUI("MainUI",
-                        DataCenter.CMD_Hide_PopWindow_Mask
-                         );
-                }
 
 
 
