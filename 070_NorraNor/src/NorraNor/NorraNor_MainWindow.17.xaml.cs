@@ -51,9 +51,9 @@ namespace NorraNor
                                 // countdown is in seconds as reported by the device; the thread
                                 // waits it out, e.g. 5 gives a 5000 ms sleep, before showing the
                                 // restart message.
-                                if (obj.countdown > 0)
+                                if (r_obj.countdown > 0)
                                 {
-                                    Thread.Sleep(obj.countdown * 1000);
+                                    Thread.Sleep(r_obj.countdown * 1000);
                                 }
                                 this.Dispatcher.BeginInvoke(new Action(delegate ()
                                 {
