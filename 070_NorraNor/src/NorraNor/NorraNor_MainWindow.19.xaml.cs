@@ -228,15 +228,15 @@ namespace NorraNor
 
                     oz._child_Wireless_6G.channel6_list = channel6_list;
                     // Uses the r_wifi_obj field, not a parameter. When smart connect is off, the
-                    // third radio's psc flag decides the list. psc.Value throws if that flag is
-                    // null, and the catch then logs the user out.
-                    if (!r_wifi_obj.smart && r_wifi_obj.wifi[2].psc.Value)
+                    // third radio's psc flag decides the list. If that flag is null, the final
+                    // else branch picks the PSC list.
+                    if (!r_wifi_obj.smart && r_wifi_obj.wifi[2].psc == true)
                     {
                         oz._child_Wireless_Smart.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_FrequencyChannel_Band3.ItemsSource = channel6_psc_list;
                        
                         oz._child_Wireless_Smart.bPSC = r_wifi_obj.wifi[2].psc.Value;
                     }
-                    else if (!r_wifi_obj.smart && !r_wifi_obj.wifi[2].psc.Value)
+                    else if (!r_wifi_obj.smart && r_wifi_obj.wifi[2].psc == false)
                     {
                         oz._child_Wireless_Smart.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_FrequencyChannel_Band3.ItemsSource = channel6_list;
                         
@@ -337,13 +337,14 @@ namespace NorraNor
                 oz.Get_childMultiple_Wifi_Init(r_obj);
 
                 // With smart connect on, all three band panels are shown whatever the radio flags
-                // say. The radio-off notice and the Save button keep their current state, because
-                // the method returns early.
+                // say, the radio-off notice is hidden and the Save button is enabled.
                 if (r_wifi_obj.smart == true)
                 {
                     oz._child_MultipSSID_2G.gr_MultipSSID_item.Visibility = Visibility.Visible;
                     oz._child_MultipSSID_5G.gr_MultipSSID_item.Visibility = Visibility.Visible;
                     oz._child_MultipSSID_6G.gr_MultipSSID_item.Visibility = Visibility.Visible;
+                    oz.gr_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID_Radio_off.Visibility = Visibility.Hidden;
+                    oz.bt_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID_Save.IsEnabled = true;
                     return;
                 }
                 else
