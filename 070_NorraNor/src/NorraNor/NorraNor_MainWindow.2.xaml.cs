@@ -377,10 +377,8 @@ namespace NorraNor
             }
             else if (s_action_name == "ch_PELRAVELRouter_MainPage_Dashboard_Mode_QoS" || s_action_name == "Ch_PELRAVELRouter_MainPage_GameBoost_Mode_QoS_Checked")
             {
-                // This branch serves two action names and passes its own name through as state, so
-                // the follow-up re-entry repeats the caller's action name. That name selects this
-                // same branch again and calls setAutoConfig(0) once more, so the loop repeats as
-                // long as this branch stays reachable for it.
+                // This branch serves two action names and passes its own name through as state.
+                // The follow-up re-entry uses "setAutoConfig", like the other modes.
                 Task.Factory.StartNew((data_string) =>
                 {
                     App.Current.Dispatcher.BeginInvoke((Action)(() =>
@@ -406,9 +404,8 @@ namespace NorraNor
                         }
                     }));
                     galreLio.setAutoConfig(0);
-                    // Re-entering with the same action name runs this branch again, which calls
-                    // setAutoConfig(0) and re-enters once more.
-                    API_Query_Loading((string)data_string);
+                    // Re-entering with "setAutoConfig" signals that the call has finished.
+                    API_Query_Loading("setAutoConfig");
                 }, s_action_name);
             }
             else if (s_action_name == "ch_PELRAVELRouter_MainPage_Dashboard_Mode_None")
@@ -422,11 +419,11 @@ namespace NorraNor
                         DataCenter.Transfer_ToUI.Invoke("MainUI", DataCenter.CMD_Show_PopWindow_Mask);
                     }));
                     galreLio.setAutoConfig(0);
-                    // Unlike the other modes, the re-entry is posted to the UI thread, and it
-                    // repeats this same action name, so this branch runs again each time.
+                    // Unlike the other modes, the re-entry is posted to the UI thread. It uses
+                    // "setAutoConfig", like the other modes.
                     App.Current.Dispatcher.BeginInvoke((Action)(() =>
                     {
-                        API_Query_Loading("ch_PELRAVELRouter_MainPage_Dashboard_Mode_None");
+                        API_Query_Loading("setAutoConfig");
                     }));
                 });
             }
@@ -446,12 +443,12 @@ namespace NorraNor
                     galreLio.setPELRAVELFirst(sPELRAVELFirst);
 
                     // On the GameBoost tab with sub-page 0, re-entry uses "", which matches no
-                    // branch and ends the chain. Otherwise it re-enters with this same action name
-                    // and sends the settings again.
+                    // branch and ends the chain. Otherwise it re-enters with "setPELRAVELFirst",
+                    // which also matches no branch here.
                     if (_currPage == (int)eu_Device_Sub_Menu.Tab_GameBoost && _currPagePELRAVELGaming == 0)
                         API_Query_Loading("");
                     else
-                        API_Query_Loading("ch_PELRAVELRouter_MainPage_GameBoost_Mode_None");
+                        API_Query_Loading("setPELRAVELFirst");
                 }, set_PELRAVELFirst_ReslutData());
             }
             else if (s_action_name == "ch_PELRAVELRouter_MainPage_GameBoost_Mode_ai")
@@ -2408,13 +2405,13 @@ namespace NorraNor
             }
             else if (s_action_name == "bt_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_Online_Upload")
             {
-                Task.Factory.StartNew(() =>
+                Task.Factory.StartNew((data_string) =>
                 {
-                    // The online upload passes the file label's text, not tb_Firmware_path, and
+                    // The online upload passes tb_Firmware_path, read on the calling thread, and
                     // does not check that the file exists.
-                    galreLio.iapi_firmware_upgrage_upload_local(tb_PELRAVELRouter_MainPage_Content_FirmwareUpgrade_file.Text);
+                    galreLio.iapi_firmware_upgrage_upload_local((string)data_string);
                     API_Query_Loading("iapi_firmware_upgrage_upload_local");
-                });
+                }, tb_Firmware_path.Text);
             }
             else if (s_action_name == "ch_PELRAVELRouter_MainPage_GameBoost_Mode_QoS_Check")
             {
