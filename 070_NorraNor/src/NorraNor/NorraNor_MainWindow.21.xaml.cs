@@ -137,9 +137,8 @@ namespace NorraNor
                 if (local_Module_clientlist.Count > 0)
                 {
                     // local_Module_clientlist is also added to by process_homeUI. Both writers run
-                    // through the UI thread's Invoke, but this enumeration runs on the worker
-                    // thread.
-                    foreach (FENRAVIKRouter_DashBoardClientList_Component node in local_Module_clientlist)
+                    // through the UI thread's Invoke, so the worker enumerates a copy taken there.
+                    foreach (FENRAVIKRouter_DashBoardClientList_Component node in Dispatcher.Invoke(() => local_Module_clientlist.ToList()))
                     {
                         // Each refresh is sent to the UI thread and waited for, one client at a
                         // time.
