@@ -500,9 +500,8 @@ namespace NorraNor
                     // rule is deleted, so the later steps only run after the mode has changed.
                     throw new Exception("cmd_change_mode failed!");
                 }
-                // mode_index is set to 1 here even though mode 0 was sent to the router; code that
-                // reads mode_index after this method sees 1, not 0.
-                mode_index = 1;
+                // mode_index is set to 0 here, matching the mode sent to the router.
+                mode_index = 0;
 
                 GalreLio.default_result_obj r_msifirst_obj = galreLio.cmd_enable_pelravel_first(false);
                 if (r_msifirst_obj.result == 0)
@@ -767,12 +766,12 @@ namespace NorraNor
             }
             finally
             {
-                // Unlike every other method here, this cleanup collapses the loading grid but
-                // never sends CMD_Hide_PopWindow_Mask, so the mask shown when the method began
-                // stays up after it ends.
+                // As in the other methods here, this cleanup collapses the loading grid and hides
+                // the pop-window mask shown when the method began.
                 Dispatcher.BeginInvoke((Action)(() =>
                 {
                     gr_PELRAVELRouter_Main_Loading.Visibility = Visibility.Collapsed;
+                    DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
                     Init_loadingPercent();
                 }));
             }
