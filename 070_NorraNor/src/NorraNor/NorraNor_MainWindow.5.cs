@@ -77,9 +77,8 @@ namespace NorraNor
                     }
                     catch (Exception ex)
                     {
-                        // Shows the stack trace in a blocking box, then the connection error
-                        // prompt, so the user sees two dialogs.
-                        MessageBox.Show("Error : " + ex.StackTrace);
+                        // Logs the error, then shows the connection error prompt.
+                        Log.LibLogWriter(ex.Message, true);
                         Dispatcher.BeginInvoke((Action)(() =>
                         {
                             TopCenterMessageBoxResult tcmBoxResult = TopCenterMessageBox.Show(
@@ -158,7 +157,11 @@ namespace NorraNor
                     GalreLio.add_timeschedule_obj timeScheduleItemObj = (GalreLio.add_timeschedule_obj)o;
                     GalreLio.default_result_obj r_obj = galreLio.cmd_add_timeschedule_device(timeScheduleItemObj);
 
-                    if (r_obj.result == GalreLio.result_code.success && r_obj.countdown > 0)
+                    if (r_obj.result != GalreLio.result_code.success)
+                    {
+                        throw new Exception("cmd_add_timeschedule_device failed!");
+                    }
+                    else if (r_obj.countdown > 0)
                     {
                         Console.WriteLine("r_obj.countdown:" + r_obj.countdown);
 
@@ -191,7 +194,11 @@ namespace NorraNor
                     GalreLio.add_timeschedule_obj timeScheduleItemObj = (GalreLio.add_timeschedule_obj)o;
                     GalreLio.default_result_obj r_obj = galreLio.cmd_edit_timeschedule_device(timeScheduleItemObj);
 
-                    if (r_obj.result == GalreLio.result_code.success && r_obj.countdown > 0)
+                    if (r_obj.result != GalreLio.result_code.success)
+                    {
+                        throw new Exception("cmd_edit_timeschedule_device failed!");
+                    }
+                    else if (r_obj.countdown > 0)
                     {
                         Console.WriteLine("r_obj.countdown:" + r_obj.countdown);
 
@@ -223,7 +230,11 @@ namespace NorraNor
                     //Delete timeschedule rule                    
                     GalreLio.default_result_obj r_obj = galreLio.cmd_delete_timeschedule_device((string)o);
 
-                    if (r_obj.result == GalreLio.result_code.success && r_obj.countdown > 0)
+                    if (r_obj.result != GalreLio.result_code.success)
+                    {
+                        throw new Exception("cmd_delete_timeschedule_device failed!");
+                    }
+                    else if (r_obj.countdown > 0)
                     {
                         Console.WriteLine("r_obj.countdown:" + r_obj.countdown);
 
