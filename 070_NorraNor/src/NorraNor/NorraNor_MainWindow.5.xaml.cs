@@ -51,8 +51,8 @@ namespace NorraNor
             _child_MultipSSID_2G.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID1_Wireless_SecurityMode.SelectedIndex = _d1.security;
             if (_d1.security != 0)
             {
-                // Encryption 0 checks AES and any other value checks TKIP. Only one box is set
-                // here; the other keeps whatever state it already had.
+                // Encryption 0 checks AES and any other value checks TKIP. The two are radio
+                // buttons of one group, so checking one clears the other.
                 if (_d1.encryption == 0)
                 {
                     _child_MultipSSID_2G.ch_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Wireless_WPA_Cipher_AES.IsChecked = true;
@@ -67,10 +67,10 @@ namespace NorraNor
             }
             else
             {
-                // With no security, the router's key and interval are not shown. These fixed
-                // values fill the boxes instead, so the fields still hold something valid if the
-                // user later turns security on.
-                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "12345678";
+                // With no security, the router's key and interval are not shown. The key box is
+                // left empty and the interval gets a fixed value, so the user must enter a key if
+                // they later turn security on.
+                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = string.Empty;
                 _child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text = "86400";
             }
 
@@ -108,7 +108,7 @@ namespace NorraNor
             }
             else
             {
-                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = string.Empty;
                 _child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text = "86400";
             }
 
@@ -147,7 +147,7 @@ namespace NorraNor
             }
             else
             {
-                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = string.Empty;
                 _child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text = "86400";
             }
 
@@ -185,7 +185,7 @@ namespace NorraNor
             }
             else
             {
-                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = string.Empty;
                 _child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text = "86400";
             }
 
@@ -224,7 +224,7 @@ namespace NorraNor
             }
             else
             {
-                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = string.Empty;
                 _child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text = "86400";
             }
 
@@ -262,7 +262,7 @@ namespace NorraNor
             }
             else
             {
-                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = string.Empty;
                 _child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text = "86400";
             }
 
