@@ -161,7 +161,7 @@ namespace NorraNor
 
                 // The key update interval must be at least 60. For example, 59 is rejected and 60
                 // is accepted. The message passes "60" as the limit to show.
-                if (String.IsNullOrEmpty(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || int.Parse(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
+                if (String.IsNullOrEmpty(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || !int.TryParse(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MsgStatus.ValueMustOver, "60");
                     return;
@@ -182,7 +182,7 @@ namespace NorraNor
                     return;
                 }
 
-                if (String.IsNullOrEmpty(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || int.Parse(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
+                if (String.IsNullOrEmpty(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || !int.TryParse(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MsgStatus.ValueMustOver, "60");
                     return;
@@ -203,7 +203,7 @@ namespace NorraNor
                     return;
                 }
 
-                if (String.IsNullOrEmpty(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || int.Parse(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
+                if (String.IsNullOrEmpty(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) || !int.TryParse(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval") as string, (int)MsgStatus.ValueMustOver, "60");
                     return;
@@ -683,7 +683,7 @@ namespace NorraNor
         /// <returns> true or false </returns>
         public bool IsTime(string _Str)
         {
-            if (!string.IsNullOrEmpty(_Str) && !string.IsNullOrWhiteSpace(_Str) && Regex.IsMatch(_Str, "[0-2][0-9]:[0-5][0-9]"))
+            if (!string.IsNullOrEmpty(_Str) && !string.IsNullOrWhiteSpace(_Str) && Regex.IsMatch(_Str, "^([01][0-9]|2[0-3]):[0-5][0-9]$"))
             {
                 return true;
             }
