@@ -173,9 +173,8 @@ namespace NorraNor
                             });
 
                             GalreLio.status_result_obj r_status_obj = galreLio.cmd_get_status();
-                            // A failed status call is turned into an exception so the catch below
-                            // logs it and logs out. A failed opmode call does neither: it only
-                            // hides the loading mask in the finally block.
+                            // A failed status or opmode call is turned into an exception so the
+                            // catch below logs it and logs out.
                             if (r_status_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                             {
                                 GalreLio.get_opmode_object r_opmode_obj = galreLio.cmd_get_opmode();
@@ -274,6 +273,10 @@ namespace NorraNor
                                         }
 
                                     });
+                                }
+                                else
+                                {
+                                    throw new Exception("cmd_get_opmode failed!");
                                 }
                             }
                             else
