@@ -183,9 +183,8 @@ namespace NorraNor
                                         {
                                             GalreLio.get_opmode_object r_opmode_obj;
                                             r_opmode_obj = galreLio.cmd_get_opmode();
-                                            // If get_status succeeds but get_opmode fails, menus
-                                            // and the dashboard are not set up, yet the phase2
-                                            // dashboard code below still runs.
+                                            // If get_status succeeds but get_opmode fails, it
+                                            // throws as well, so the catch logs it and logs out.
                                             if (r_opmode_obj.result == GalreLio.GalreLio.return_code.NO_ERROR)
                                             {
                                                 galreLio.SendDataToSDK("PELRAVEL Router_IPV4_", r_status_obj.wanType.ToString());
@@ -288,6 +287,7 @@ namespace NorraNor
                                                     Log.LibLogWriter("Dispatcher check status UI end");
                                                 }));
                                             }
+                                            else throw new Exception("cmd_get_opmode failed!");
 
                                             // Device status is fetched only when phase2 is
                                             // supported. Without it, the device status controls
