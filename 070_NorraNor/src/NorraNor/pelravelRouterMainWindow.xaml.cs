@@ -102,17 +102,17 @@ namespace NorraNor
                         UInt32 widthCH = width / 2 / 5;
                         // 100 px per channel, offset 200. Despite its name, this is the left x of
                         // the curve. For channel 6 at 20 MHz: 5*100 - 2*100 + 200 = 500.
-                        UInt32 height = x_center * 100 - widthCH * 100 + 200;
+                        long height = (long)x_center * 100 - widthCH * 100 + 200;
                         // Slot 14 is pushed two extra channel widths to the right, leaving a gap
                         // before it on the axis.
                         if (x_center == 14)
                         {
                             height = (x_center + 2) * 100 - widthCH * 100 + 200;
                         }
-                        UInt32 width_start = height;
+                        long width_start = height;
                         // The right x is the left x plus the full bandwidth at 100 px per channel.
                         // For the channel 6, 20 MHz example this is 500 + 400 = 900.
-                        UInt32 width_end = height + widthCH * 2 * 100;
+                        long width_end = height + widthCH * 2 * 100;
 
                         // The dBm strength is shifted by 130 and capped at 100, so -60 dBm shows
                         // as 70%. Strengths below -130 go negative, ToUInt32 throws, and the
