@@ -43,10 +43,10 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Resets every wizard field to its starting state. Wi-Fi names and keys are prefilled
-        /// rather than cleared, so a user who accepts them still passes the SSID and key checks on
-        /// the wireless page. Show/hide toggles are unchecked again so each PasswordBox is the
-        /// visible editor.
+        /// Resets every wizard field to its starting state. Wi-Fi names are prefilled rather than
+        /// cleared, so a user who accepts them still passes the SSID checks on the wireless page;
+        /// keys are cleared and must be chosen. Show/hide toggles are unchecked again so each
+        /// PasswordBox is the visible editor.
         /// </summary>
         public void Internet_Wizard_Init()
         {
@@ -97,18 +97,18 @@ namespace UC_Dynamic
 
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_24_ON.IsChecked = true;
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_24G.Text = "PELRAVEL_24_00";
-            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_24G.Password = "12345678";
+            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_24G.Password = "";
             
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_5G_ON.IsChecked = true;
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_5G.Text = "PELRAVEL_5_00";
-            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_5G.Password = "12345678";
+            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_5G.Password = "";
             
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_6G_ON.IsChecked = true;
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_6G.Text = "PELRAVEL_6_00";
-            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_6G.Password = "12345678";
+            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_6G.Password = "";
 
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_Smart.Text = "PELRAVEL_00";
-            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_Smart.Password = "12345678";
+            pbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_Smart.Password = "";
 
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_24G_Hidden.IsChecked = false;
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_5G_Hidden.IsChecked = false;
