@@ -1297,11 +1297,16 @@ namespace UC_Dynamic {
 								API_Query_PELRAVELRouter_QoS_TrafficControl_Rule_Del(obj_MAC);
 							}, TraditionalQoS_Child_Delete_mac[i]));
 						}
-						// The task array is passed in as state. The reload does not wait on these
-						// tasks.
+						// The task array is passed in as state. The reload waits on these tasks and
+						// then runs on the UI thread.
 						Task.Factory.StartNew((obj_TaskArray) =>
 						{
-							API_Query_Loading("rb_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS");
+							try {
+								Task.WaitAll((Task[])obj_TaskArray);
+							} catch (AggregateException aex) {
+								Log.LibLogWriter(aex.Message, true);
+							}
+							Dispatcher.Invoke(() => API_Query_Loading("rb_PELRAVELRouter_MainPage_Content_Advenced_QoS_TraditionalQoS"));
 						}, taskArray.ToArray());
 					} catch (Exception ex) {
 						Log.LibLogWriter(ex.Message, true);
@@ -1417,20 +1422,19 @@ namespace UC_Dynamic {
 			//bt_PELRAVELRouter_MainPage_Content_Administration_SysManagement_Save
 			else if (s_action_name == "bt_PELRAVELRouter_MainPage_Content_Administration_SysManagement_Save") {
 				Task.Factory.StartNew((obj_GetObj) => {
-					// The form is packed as "acc=…$$pass=…$$name=…". RemoveEmptyEntries and fixed
-					// positions mean each part must be non-empty. An empty field would shift the
-					// positions or cut the array short.
-					string[] s_GetReqArray = obj_GetObj.ToString().Split(new string[] { "$$" }, StringSplitOptions.RemoveEmptyEntries);
+					// The form is passed as an array of account, password and device name, in
+					// that order, so each field keeps its text as entered.
+					string[] s_GetReqArray = (string[])obj_GetObj;
 					GalreLio.sysman_obj sysman_object = new GalreLio.sysman_obj();
-					sysman_object.user = s_GetReqArray[0].Replace("acc=", "");
-					sysman_object.password = s_GetReqArray[1].Replace("pass=", "");
+					sysman_object.user = s_GetReqArray[0];
+					sysman_object.password = s_GetReqArray[1];
 					sysman_object.wan_mac = "";
-					sysman_object.name = s_GetReqArray[2].Replace("name=", "");
+					sysman_object.name = s_GetReqArray[2];
 					API_Query_GalreLio_SysManagement_Save(sysman_object); ;
 
-				}, "acc=" + _child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_Account.Text +
-				 "$$pass=" + _child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_Password.Password +
-				 "$$name=" + _child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_DeviceName.Text);
+				}, new string[] { _child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_Account.Text,
+				 _child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_Password.Password,
+				 _child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_DeviceName.Text });
 			}
 
 			//bt_PELRAVELRouter_MainPage_Content_Administration_RestoreDef_LoadDef
