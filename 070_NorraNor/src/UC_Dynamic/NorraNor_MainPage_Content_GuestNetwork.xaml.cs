@@ -200,7 +200,8 @@ namespace UC_Dynamic
                         _WLAN_2_4_1.encryption = 1;
                     }
                     _WLAN_2_4_1.key = oUC_item.pbx_PELRAVELRouter_MainPage_GuestNetwork_Pre_Shared_Key.Password;
-                    _WLAN_2_4_1.keyinterval = int.Parse(oUC_item.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text);
+                    int _keyinterval;
+                    _WLAN_2_4_1.keyinterval = int.TryParse(oUC_item.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text, out _keyinterval) ? _keyinterval : 86400;
                 }
                 else
                 {
