@@ -72,9 +72,9 @@ namespace UC_Dynamic
             }
             else
             {
-                // With no security the router's key and interval are not shown. The fields get
-                // fixed placeholders so they are filled if the user switches security on.
-                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "12345678";
+                // With no security the router's key and interval are not shown. The key field is
+                // cleared and the interval gets a fixed placeholder if the user switches security on.
+                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "";
                 _child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text = "86400";
             }
 
@@ -103,7 +103,7 @@ namespace UC_Dynamic
             }
             else
             {
-                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_2G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "";
                 _child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text = "86400";
             }
 
@@ -132,7 +132,7 @@ namespace UC_Dynamic
             }
             else
             {
-                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "";
                 _child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text = "86400";
             }
 
@@ -161,7 +161,7 @@ namespace UC_Dynamic
             }
             else
             {
-                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_5G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "";
                 _child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text = "86400";
             }
 
@@ -190,7 +190,7 @@ namespace UC_Dynamic
             }
             else
             {
-                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Pre_Shared_Key.Password = "";
                 _child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text = "86400";
             }
 
@@ -219,7 +219,7 @@ namespace UC_Dynamic
             }
             else
             {
-                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "12345678";
+                _child_MultipSSID_6G.pbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Pre_Shared_Key.Password = "";
                 _child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text = "86400";
             }
 
