@@ -132,9 +132,9 @@ namespace UC_Dynamic
                     throw new Exception("cmd_change_mode failed!");
                 }
 
-                // The stored mode becomes 1 here even though mode 0 was sent. It is set before the
+                // The stored mode becomes 0 here, matching the mode sent. It is set before the
                 // second step, so it stays changed if that step fails.
-                mode_index = 1;
+                mode_index = 0;
 
                 if (galreLio.cmd_enable_pelravel_first(false).result == GalreLio.ERROR_NO_ERROR)
                 {
