@@ -773,18 +773,13 @@ namespace UC_Dynamic
 
             int temp = 0;
 
-            // Each fixed IP box is rewritten to its first run of digits as a whole number, e.g.
-            // "007x" becomes "7", and this happens before validation. A box with no digits gives
-            // an empty match and Convert.ToInt32 throws FormatException; a digit run too long for
-            // an int throws OverflowException.
-            temp = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text, @"\d+").Value);
-            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text = temp.ToString();
+            // In each fixed IP box, every run of digits loses its leading zeros before
+            // validation, e.g. "192.168.001.010" becomes "192.168.1.10". Empty boxes stay empty.
+            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text = System.Text.RegularExpressions.Regex.Replace(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text, @"\d+", m => m.Value.TrimStart('0').PadLeft(1, '0'));
 
-            temp = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text, @"\d+").Value);
-            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text = temp.ToString();
+            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text = System.Text.RegularExpressions.Regex.Replace(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text, @"\d+", m => m.Value.TrimStart('0').PadLeft(1, '0'));
 
-            temp = Convert.ToInt32(System.Text.RegularExpressions.Regex.Match(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text, @"\d+").Value);
-            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text = temp.ToString();
+            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text = System.Text.RegularExpressions.Regex.Replace(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text, @"\d+", m => m.Value.TrimStart('0').PadLeft(1, '0'));
 
             {
                 if (_child_InternetWizard.ValidationCheck() == true)
