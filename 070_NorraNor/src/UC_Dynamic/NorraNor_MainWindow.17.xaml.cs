@@ -117,6 +117,10 @@ namespace UC_Dynamic
                         akt.le._child_Qos_BandwidthLimiter.bt_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Add.Visibility = System.Windows.Visibility.Collapsed;
                     }
                 }
+                else
+                {
+                    akt.le._child_Qos_BandwidthLimiter.gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Clear();
+                }
             }
         }
 
@@ -580,7 +584,7 @@ namespace UC_Dynamic
                                         " data bytes",
                                         System.Environment.NewLine
                                     });
-                                    for (int i = 0; i < pingResult.ping.Count; i++)
+                                    for (int i = 0; pingResult.ping != null && i < pingResult.ping.Count; i++)
                                     {
                                         // Microseconds are padded to three digits, so time_ms 12
                                         // and time_us 45 print as "12.045". The min/avg/max lines
