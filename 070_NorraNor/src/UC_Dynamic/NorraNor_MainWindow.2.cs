@@ -86,10 +86,11 @@ namespace UC_Dynamic
             }
             else
             {
-                // With no wired clients, the old rows are kept and only the tab is disabled.
+                // With no wired clients, the old rows are cleared and the tab is disabled.
                 // Unlike the other two sections, the selection is not moved.
                 this.Dispatcher.BeginInvoke((Action)(() =>
                 {
+                    _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Wired_Clients_Child.Children.Clear();
                     _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Wired_Clients.Tag = "0";
                     _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Wired_Clients.IsEnabled = false;
                 }));
@@ -118,7 +119,8 @@ namespace UC_Dynamic
 
                         // Uptime is in seconds. For example, 3725 shows as "01:02:05". The fixed
                         // en-US culture keeps the separator the same on every system.
-                        tmp.tb_uptime.Text = TimeSpan.FromSeconds((double)r_status_with_scan_obj.wireless[i].uptime).ToString(@"hh\:mm\:ss", new CultureInfo("en-US")); ;
+                        TimeSpan uptimeSpan = TimeSpan.FromSeconds((double)r_status_with_scan_obj.wireless[i].uptime);
+                        tmp.tb_uptime.Text = ((long)uptimeSpan.TotalHours).ToString("00", new CultureInfo("en-US")) + uptimeSpan.ToString(@"\:mm\:ss", new CultureInfo("en-US"));
                         tmp.bBlock = r_status_with_scan_obj.wireless[i].blocked;
 
                         if (i % 2 == 0)
