@@ -300,12 +300,12 @@ namespace UC_Dynamic
                         // 8, 160 gives 16. Each slot is 100 wide with a 200 offset. For example,
                         // channel 6 at width 20 spans x 500 to 900.
                         UInt32 _Temp_uChannel_Width_half_MHz = _uChannel_Width / 2 / 5;
-                        UInt32 _XStart = (_uCenterFrequency_Index * 100) - (_Temp_uChannel_Width_half_MHz * 100) + 200;
+                        Int64 _XStart = (Int64)(_uCenterFrequency_Index * 100) - (_Temp_uChannel_Width_half_MHz * 100) + 200;
                         // Slot 14 is drawn two slots further right, at 16.
                         if(_uCenterFrequency_Index==14)
                             _XStart = ((_uCenterFrequency_Index+2) * 100) - (_Temp_uChannel_Width_half_MHz * 100) + 200;
 
-                        UInt32 _XEnd = _XStart + _Temp_uChannel_Width_half_MHz * 2 * 100;
+                        Int64 _XEnd = _XStart + _Temp_uChannel_Width_half_MHz * 2 * 100;
 
                         //get previous signal strength
                         UInt32 _SignalQuality = Convert.ToUInt32(Convert.ToInt32(r_obj.survey_result[i].strength) + 130);
