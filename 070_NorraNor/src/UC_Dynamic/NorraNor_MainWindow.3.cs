@@ -329,7 +329,7 @@ namespace UC_Dynamic
                 // The key update interval must be at least 60. The message gets code 3 together
                 // with the minimum "60".
                 if (string.IsNullOrEmpty(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) ||
-                    int.Parse(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
+                    !int.TryParse(_child_GuestNetwork_2G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text, out int iKeyInterval2G) || iKeyInterval2G < 60)
                 {
                     InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval").ToString(), 3, "60");
                     return;
@@ -350,7 +350,7 @@ namespace UC_Dynamic
                 }
 
                 if (string.IsNullOrEmpty(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) ||
-                    int.Parse(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
+                    !int.TryParse(_child_GuestNetwork_5G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text, out int iKeyInterval5G) || iKeyInterval5G < 60)
                 {
                     InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval").ToString(), 3, "60");
                     return;
@@ -372,7 +372,7 @@ namespace UC_Dynamic
                 }
 
                 if (string.IsNullOrEmpty(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) ||
-                    int.Parse(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text) < 60)
+                    !int.TryParse(_child_GuestNetwork_6G.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text, out int iKeyInterval6G) || iKeyInterval6G < 60)
                 {
                     InvalidMessageShow(this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval").ToString(), 3, "60");
                     return;
@@ -743,7 +743,7 @@ namespace UC_Dynamic
                 {
                     return true;
                 }
-                else if (username.Length < 64 && Regex.IsMatch(username, "^[\x20-\x7E]{1,63}"))
+                else if (username.Length < 64 && Regex.IsMatch(username, "^[\x20-\x7E]{1,63}$"))
                 {
                     return true;
                 }
