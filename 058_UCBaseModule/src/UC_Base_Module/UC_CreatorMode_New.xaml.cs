@@ -71,6 +71,7 @@ namespace UC_Base_Module
         private Boolean uc_isNORDEVEX = false;
         private Boolean isRunMainEntry = false;
         private Boolean isMainThread = false;
+        private readonly object saveLock = new object();
 
         public UC_CreatorMode_New()
         {
@@ -646,7 +647,7 @@ namespace UC_Base_Module
                             }
                         }
 
-                        for (int i = TempCount; i >= 0; i--)
+                        for (int i = this.listBox0.Items.Count - 1; i >= 0; i--)
                         {
                             if (this.listBox0.Items[i] is Creator_Center_Isv_UC_New)
                             {
@@ -792,7 +793,7 @@ namespace UC_Base_Module
                             }
                         }
 
-                        for (int i = TempCount; i >= 0; i--)
+                        for (int i = this.listBox0.Items.Count - 1; i >= 0; i--)
                         {
                             if (this.listBox0.Items[i] is Creator_Center_Isv_UC_New)
                             {
@@ -1042,7 +1043,7 @@ namespace UC_Base_Module
         private void SaveFile()
         {
             // Each save starts a new thread that serializes NewCreatorData as it is at that
-            // moment. Nothing orders one save thread against another.
+            // moment. The save threads run one after another on the shared command buffer.
             this.Thread_UI = new Thread(this.SaveFile_Thread);
             this.Thread_UI.Start();
         }
@@ -1079,10 +1080,13 @@ namespace UC_Base_Module
             // The command array keeps its two-byte header, and the JSON payload is copied in after
             // it. The field is resized in place on every save, so its length always matches the
             // latest payload. For example, a 300-byte JSON gives a 302-byte command.
-            byte[] resultC = Encoding.UTF8.GetBytes(CS_CommonAPI.EX_JSON.JSONSerializer<Online_CreatorDataV2>(this.NewCreatorData));
-            Array.Resize(ref CMD_SetCreatorData, 2 + resultC.Length);
-            Array.Copy(resultC, 0, CMD_SetCreatorData, 2, resultC.Length);
-            C_Client.SendData(DataCenter.ComponentID, CMD_SetCreatorData);
+            lock (this.saveLock)
+            {
+                byte[] resultC = Encoding.UTF8.GetBytes(CS_CommonAPI.EX_JSON.JSONSerializer<Online_CreatorDataV2>(this.NewCreatorData));
+                Array.Resize(ref CMD_SetCreatorData, 2 + resultC.Length);
+                Array.Copy(resultC, 0, CMD_SetCreatorData, 2, resultC.Length);
+                C_Client.SendData(DataCenter.ComponentID, CMD_SetCreatorData);
+            }
         }
 
         /// <summary>
