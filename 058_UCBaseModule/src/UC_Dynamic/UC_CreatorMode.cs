@@ -60,6 +60,7 @@ namespace UC_Dynamic
         public int ObnenexValue { get => obnenexValue; set => obnenexValue = value; }
         Thread Thread_UI;
         Thread Thread_Report;
+        readonly object SaveLock = new object();
         CreatorDataList CreatorData;
         byte[] CMD_GetGameData = { 0x00, 0x01 };
         byte[] CMD_SetGameData = { 0x00, 0x02 };
@@ -400,7 +401,7 @@ namespace UC_Dynamic
         private void SaveFile()
         {
             // Each save runs on a new thread so the service round trip does not block the UI;
-            // saves made close together can run at the same time and share the command buffer.
+            // saves made close together run one after another on the shared command buffer.
             Thread_UI = new Thread(SaveFile_Thread);
             Thread_UI.Start();
         }
@@ -410,17 +411,20 @@ namespace UC_Dynamic
         /// </summary>
         private void SaveFile_Thread()
         {
-            // The message is the two-byte command header followed by the ASCII JSON of the whole
-            // list.
-            byte[] TMPSend = Encoding.ASCII.GetBytes(EX_JSON.JSONSerializer(CreatorData));
+            lock (SaveLock)
+            {
+                // The message is the two-byte command header followed by the ASCII JSON of the whole
+                // list.
+                byte[] TMPSend = Encoding.ASCII.GetBytes(EX_JSON.JSONSerializer(CreatorData));
 
-            // Resizing keeps the first two bytes, so the header survives and the tail is replaced,
-            // e.g. 300 bytes of JSON gives a 302-byte message.
-            Array.Resize(ref CMD_SetCreatorData, 2 + TMPSend.Length);
+                // Resizing keeps the first two bytes, so the header survives and the tail is replaced,
+                // e.g. 300 bytes of JSON gives a 302-byte message.
+                Array.Resize(ref CMD_SetCreatorData, 2 + TMPSend.Length);
 
-            Array.Copy(TMPSend, 0, CMD_SetCreatorData, 2, TMPSend.Length);
+                Array.Copy(TMPSend, 0, CMD_SetCreatorData, 2, TMPSend.Length);
 
-            _ = C_Client.SendData(DataCenter.ComponentID, CMD_SetCreatorData);
+                _ = C_Client.SendData(DataCenter.ComponentID, CMD_SetCreatorData);
+            }
             return;
 
         }
