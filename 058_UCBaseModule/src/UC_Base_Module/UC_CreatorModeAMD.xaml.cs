@@ -23,6 +23,7 @@ namespace UC_Base_Module
     {
         private Thread Thread_UI;
         private Thread Thread_Report;
+        private readonly object saveLock = new object();
         private byte[] CMD_GetGameData = new byte[2] { 0x00, 0x01 };
         private byte[] CMD_SetGameData = new byte[2] { 0x00, 0x02 };
         private byte[] CMD_GetCreatorData = new byte[2] { 0x00, 0x09 };
@@ -354,13 +355,16 @@ namespace UC_Base_Module
 
         private void SaveFile_Thread()
         {
-            byte[] Data = System.Text.Encoding.ASCII.GetBytes(CS_CommonAPI.EX_JSON.JSONSerializer<CreatorDataList>(CreatorData));
-            // The command array is grown in place to hold the two-byte command code followed by
-            // the ASCII JSON payload. Bytes 0 and 1 keep the command code. A 500-byte payload
-            // gives a 502-byte array.
-            Array.Resize(ref CMD_SetCreatorData, 2 + Data.Length);
-            Array.Copy(Data, 0, CMD_SetCreatorData, 2, Data.Length);
-            byte[] recevice = C_Client.SendData(DataCenter.ComponentID, CMD_SetCreatorData);
+            lock (saveLock)
+            {
+                byte[] Data = System.Text.Encoding.ASCII.GetBytes(CS_CommonAPI.EX_JSON.JSONSerializer<CreatorDataList>(CreatorData));
+                // The command array is grown in place to hold the two-byte command code followed by
+                // the ASCII JSON payload. Bytes 0 and 1 keep the command code. A 500-byte payload
+                // gives a 502-byte array.
+                Array.Resize(ref CMD_SetCreatorData, 2 + Data.Length);
+                Array.Copy(Data, 0, CMD_SetCreatorData, 2, Data.Length);
+                byte[] recevice = C_Client.SendData(DataCenter.ComponentID, CMD_SetCreatorData);
+            }
         }
 
         private void ReportFile()
