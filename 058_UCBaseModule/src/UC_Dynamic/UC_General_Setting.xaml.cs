@@ -722,9 +722,9 @@ namespace UC_Dynamic
         bool ScanCode_Status = false;
 
         /// <summary>
-        /// The first two bytes are a fixed prefix that is kept. Every Get, Set or IsSupport request
-        /// resizes this shared static array to 2 + payload length and copies the UTF-8 payload
-        /// after the prefix. For example, "Get;OD" is 6 bytes, so the buffer becomes 8 bytes.
+        /// The first two bytes are a fixed prefix. Every Get, Set or IsSupport request copies them
+        /// into a buffer of its own, 2 + payload length, followed by the UTF-8 payload. For
+        /// example, "Get;OD" is 6 bytes, so the command is 8 bytes.
         /// </summary>
         private static byte[] CMD_GeneralSettings = { 0, 19 };
         public bool bool_Graphics_switch = false;
@@ -1683,11 +1683,12 @@ namespace UC_Dynamic
         private bool GetSupportedFlag(string name)
         {
             byte[] command_name = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            System.Array.Resize(ref CMD_GeneralSettings, 2 + command_name.Length);
-            System.Array.Copy(command_name, 0, CMD_GeneralSettings, 2, command_name.Length);
+            byte[] command = new byte[2 + command_name.Length];
+            System.Array.Copy(CMD_GeneralSettings, 0, command, 0, 2);
+            System.Array.Copy(command_name, 0, command, 2, command_name.Length);
             bool supportedFlag = true;
             byte[] result = null;
-            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, command);
             {
 
                 if (result.Length != 0)
@@ -1859,10 +1860,11 @@ namespace UC_Dynamic
         {
             int state = 0;
             byte[] command_name = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            System.Array.Resize(ref CMD_GeneralSettings, 2 + command_name.Length);
-            System.Array.Copy(command_name, 0, CMD_GeneralSettings, 2, command_name.Length);
+            byte[] command = new byte[2 + command_name.Length];
+            System.Array.Copy(CMD_GeneralSettings, 0, command, 0, 2);
+            System.Array.Copy(command_name, 0, command, 2, command_name.Length);
             byte[] result = null;
-            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, command);
             {
 
                 if (result.Length != 0)
@@ -1895,9 +1897,10 @@ namespace UC_Dynamic
             string name = everything[0];
             string value = everything[1];
             byte[] command_name = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Set", name, value));
-            System.Array.Resize(ref CMD_GeneralSettings, 2 + command_name.Length);
-            System.Array.Copy(command_name, 0, CMD_GeneralSettings, 2, command_name.Length);
-            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            byte[] command = new byte[2 + command_name.Length];
+            System.Array.Copy(CMD_GeneralSettings, 0, command, 0, 2);
+            System.Array.Copy(command_name, 0, command, 2, command_name.Length);
+            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, command);
         }
 
         private void ChkBox_obnenex_Click(object sender, RoutedEventArgs e)
