@@ -50,10 +50,9 @@ namespace UC_Base_Module
         public delegate void PropertiesEvenChange(string sender, GameUI GameInfoUI);
 
         /// <summary>
-        /// Raised with no null check; setting any notifying property before the host subscribes
-        /// throws NullReferenceException.
+        /// The empty starting handler lets the setters raise it before the host subscribes.
         /// </summary>
-        public event PropertiesEvenChange OnPropertiesEvenChange;
+        public event PropertiesEvenChange OnPropertiesEvenChange = (s, g) => { };
 
         public string Name_Game
         {
