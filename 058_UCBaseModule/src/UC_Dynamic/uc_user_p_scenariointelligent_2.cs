@@ -985,11 +985,11 @@ namespace UC_Dynamic
             {
 
                 bool sucess = _intelAcaWrapper.DetectorGetCaps();
-                dbValue.Text = ".DetectorGetCaps: " + sucess.ToString();
+                this.Dispatcher.Invoke(new Action(() => { dbValue.Text = ".DetectorGetCaps: " + sucess.ToString(); }));
                 if (sucess)
                 {
                     UInt32 soundCount = _intelAcaWrapper._acaSoundList.SoundsCount;
-                    dbValue.Text = ".SoundsCount: " + soundCount.ToString();
+                    this.Dispatcher.Invoke(new Action(() => { dbValue.Text = ".SoundsCount: " + soundCount.ToString(); }));
                     if (soundCount > 0)
                         st = true;
                 }
