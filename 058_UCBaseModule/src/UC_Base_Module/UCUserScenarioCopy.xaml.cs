@@ -2129,14 +2129,14 @@ namespace UC_Base_Module
 
             var sendValue = string.Join(";", new[] { "Set", name, val });
             var sendData = Encoding.UTF8.GetBytes(sendValue);
-            // CMD_GeneralSettings is a shared static buffer. Bytes 0 and 1 hold the command, and
-            // the rest is replaced on every call. For example, "Set;GraphicsSwithc;1" is 20 bytes,
-            // so the array becomes 22 long. Resize keeps the first two bytes, which is why the
-            // copy starts at offset 2.
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + sendData.Length);
-            Array.Copy(sendData, 0, CMD_GeneralSettings, 2, sendData.Length);
+            // Bytes 0 and 1 of CMD_GeneralSettings hold the command, and each call sends them in
+            // its own buffer followed by the text. For example, "Set;GraphicsSwithc;1" is 20 bytes,
+            // so the buffer is 22 long.
+            byte[] cmdBuff = new byte[2 + sendData.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(sendData, 0, cmdBuff, 2, sendData.Length);
 
-            _ = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            _ = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
         }
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -3007,13 +3007,14 @@ namespace UC_Base_Module
         {
             var sendValue = string.Join(";", new string[] { "Get", name });
             var sendData = Encoding.UTF8.GetBytes(sendValue);
-            // This reuses the same static buffer as SetStatus and GetSupportedFlag. It is resized
-            // to 2 plus the payload each time. "Get;VGA_Type" is 12 bytes, so 14 bytes are sent.
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + sendData.Length);
-            Array.Copy(sendData, 0, CMD_GeneralSettings, 2, sendData.Length);
+            // Like SetStatus and GetSupportedFlag, this sends the two command bytes and the payload
+            // in its own buffer. "Get;VGA_Type" is 12 bytes, so 14 bytes are sent.
+            byte[] cmdBuff = new byte[2 + sendData.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(sendData, 0, cmdBuff, 2, sendData.Length);
             byte[] returnData = null;
 
-            returnData = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            returnData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
 
             if (returnData.Length != 0)
             {
@@ -3503,12 +3504,13 @@ namespace UC_Base_Module
         {
             var sendValue = string.Join(";", new[] { "IsSupport", name });
             var sendData = Encoding.UTF8.GetBytes(sendValue);
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + sendData.Length);
-            Array.Copy(sendData, 0, CMD_GeneralSettings, 2, sendData.Length);
+            byte[] cmdBuff = new byte[2 + sendData.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(sendData, 0, cmdBuff, 2, sendData.Length);
             // Defaults to true so that a missing or unrecognised reply does not hide the feature.
             bool r = true;
             byte[] returnData = null;
-            returnData = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            returnData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
             if (returnData.Length != 0)
             {
                 var rTexts = Encoding.UTF8.GetString(returnData).Split(';');
