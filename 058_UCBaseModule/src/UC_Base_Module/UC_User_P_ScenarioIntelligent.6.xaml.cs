@@ -152,13 +152,14 @@ namespace UC_Base_Module
 				"Get",
 				name
 			}));
-			// The first two bytes of the command buffer are its header and are kept. The payload
-			// starts at offset 2 and the buffer is resized to fit it. For example, "Get;Fan" is 7
-			// bytes, so the buffer becomes 9 bytes.
-			Array.Resize(ref this.CMD_GeneralSettings, 2 + dataBytes.Length);
-			Array.Copy(dataBytes, 0,this.CMD_GeneralSettings,  2, dataBytes.Length);
+			// The first two bytes of the command buffer are its header. The payload starts at
+			// offset 2 of a buffer of this call's own. For example, "Get;Fan" is 7 bytes, so the
+			// buffer is 9 bytes.
+			byte[] cmdBuff = new byte[2 + dataBytes.Length];
+			Array.Copy(this.CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+			Array.Copy(dataBytes, 0, cmdBuff, 2, dataBytes.Length);
 			byte[] recvData = null;
-			recvData = C_Client.SendData(DataCenter.ComponentID,this. CMD_GeneralSettings);
+			recvData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
 			if (recvData.Length != 0) {
 				string[] recvStrArr = System.Text.Encoding.UTF8.GetString(recvData).Split(new char[]
 				{
@@ -680,11 +681,12 @@ namespace UC_Base_Module
 			   "IsSupport" ,
 			   name
 			}));
-			Array.Resize(ref this.CMD_GeneralSettings, 2 + dataBytes.Length);
-			Array.Copy(dataBytes, 0, this.CMD_GeneralSettings, 2, dataBytes.Length);
+			byte[] cmdBuff = new byte[2 + dataBytes.Length];
+			Array.Copy(this.CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+			Array.Copy(dataBytes, 0, cmdBuff, 2, dataBytes.Length);
 			bool supportFlag = true;
 			byte[] recvData = null;
-			recvData = C_Client.SendData(DataCenter.ComponentID, this.CMD_GeneralSettings);
+			recvData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
 			if (recvData.Length != 0) {
 				string[] recvStrArr = Encoding.UTF8.GetString(recvData).Split(new char[]
 				{

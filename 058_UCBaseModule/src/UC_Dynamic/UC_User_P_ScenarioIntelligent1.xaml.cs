@@ -1417,13 +1417,13 @@ namespace UC_Dynamic
             string status = _GpuMode[1];
             byte[] result;
             byte[] array = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Set", name, status));
-            // The shared command buffer is resized to the two-byte opcode plus the payload, so its
-            // length always matches the last request built. Because SetStatus, GetCurrentStatus
-            // and GetSupportedFlag all rewrite this one static array, two of them running at once
-            // on different threads can interleave and send a mixed payload.
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + array.Length);
-            Array.Copy(array, 0, CMD_GeneralSettings, 2, array.Length);
-            result = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            // SetStatus, GetCurrentStatus and GetSupportedFlag each send the two-byte opcode and
+            // the payload in a buffer of their own, so two of them running at once on different
+            // threads cannot mix their payloads.
+            byte[] cmdBuff = new byte[2 + array.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(array, 0, cmdBuff, 2, array.Length);
+            result = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
         }
 
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -2291,12 +2291,13 @@ namespace UC_Dynamic
             byte[] result;
             result = null;
             byte[] array = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            // The buffer is resized to the two opcode bytes plus the payload. Example:
-            // "Get;VGA_Type" is 12 bytes, so the buffer becomes 14 bytes with the opcode at 0-1
+            // The buffer holds the two opcode bytes plus the payload. Example:
+            // "Get;VGA_Type" is 12 bytes, so the buffer is 14 bytes with the opcode at 0-1
             // and the text at 2-13.
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + array.Length);
-            Array.Copy(array, 0, CMD_GeneralSettings, 2, array.Length);
-            result = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            byte[] cmdBuff = new byte[2 + array.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(array, 0, cmdBuff, 2, array.Length);
+            result = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
             if (result.Length != 0)
             {
                 string[] getData = System.Text.Encoding.UTF8.GetString(result).Split(';');
@@ -2699,10 +2700,11 @@ namespace UC_Dynamic
         private bool GetSupportedFlag(string name)
         {
             byte[] array = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + array.Length);
-            Array.Copy(array, 0, CMD_GeneralSettings, 2, array.Length);
+            byte[] cmdBuff = new byte[2 + array.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(array, 0, cmdBuff, 2, array.Length);
             bool isSupported = true;
-            byte[] result = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            byte[] result = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
             if (result.Length != 0)
             {
                 string[] getData = System.Text.Encoding.UTF8.GetString(result).Split(';');

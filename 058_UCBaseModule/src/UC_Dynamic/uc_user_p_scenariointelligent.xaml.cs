@@ -1677,12 +1677,12 @@ namespace UC_Dynamic
 
             byte[] TmpArray0 = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "Set", strName, strStatus }));
 
-            // The shared command buffer is resized so that it keeps its two leading command bytes,
-            // and the payload is copied in from offset 2. For example, a 20-byte payload gives a
-            // 22-byte command.
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + TmpArray0.Length);
-            Array.Copy(TmpArray0, 0, CMD_GeneralSettings, 2, TmpArray0.Length);
-            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            // The command takes the two leading bytes of the command buffer, and the payload from
+            // offset 2. For example, a 20-byte payload gives a 22-byte command.
+            byte[] cmdBuff = new byte[2 + TmpArray0.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(TmpArray0, 0, cmdBuff, 2, TmpArray0.Length);
+            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, cmdBuff);
         }
 
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -2531,13 +2531,14 @@ namespace UC_Dynamic
         private int GetCurrentStatus(string name)
         {
             byte[] TmpArray0 = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "Get", name }));
-            // This reuses the same static CMD_GeneralSettings buffer as SetStatus and
-            // GetSupportedFlag. Each call rewrites the payload after the two-byte prefix.
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + TmpArray0.Length);
-            Array.Copy(TmpArray0, 0, CMD_GeneralSettings, 2, TmpArray0.Length);
+            // Like SetStatus and GetSupportedFlag, this sends the two-byte prefix of
+            // CMD_GeneralSettings and the payload in a buffer of its own.
+            byte[] cmdBuff = new byte[2 + TmpArray0.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(TmpArray0, 0, cmdBuff, 2, TmpArray0.Length);
             Byte[] res = null;
 
-            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, cmdBuff);
 
             if (res.Length != 0)
             {
@@ -2965,13 +2966,14 @@ namespace UC_Dynamic
         private bool GetSupportedFlag(string name)
         {
             byte[] TmpArray0 = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "IsSupport", name }));
-            Array.Resize<byte>(ref CMD_GeneralSettings, 2 + TmpArray0.Length);
-            Array.Copy(TmpArray0, 0, CMD_GeneralSettings, 2, TmpArray0.Length);
+            byte[] cmdBuff = new byte[2 + TmpArray0.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(TmpArray0, 0, cmdBuff, 2, TmpArray0.Length);
             // Support is assumed by default. Only the exact reply "IsSupport;<name>;NotSupported"
             // turns the flag off, so an empty or malformed reply counts as supported.
             bool result = true;
             Byte[] res = null;
-            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, cmdBuff);
             if (res.Length != 0)
             {
                 string[] buff = Encoding.UTF8.GetString(res).Split(new char[] { ';' });

@@ -761,12 +761,12 @@ namespace UC_Dynamic
             string name = names[0];
             string value = names[1];
             byte[] names_Data = Encoding.UTF8.GetBytes(string.Join(";",  "Set", name, value));
-            // CMD_GeneralSettings is one static buffer shared by SetStatus, GetCurrentStatus and
-            // GetSupportedFlag. Resize keeps the two-byte opcode at the front, and the new
-            // "Set;name;value" payload overwrites everything after it.
-            Array.Resize(ref CMD_GeneralSettings, 2 + names_Data.Length);
-            Array.Copy(names_Data, 0, CMD_GeneralSettings, 2, names_Data.Length);
-            C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            // SetStatus, GetCurrentStatus and GetSupportedFlag each send the two-byte opcode of
+            // CMD_GeneralSettings and their payload, here "Set;name;value", in a buffer of their own.
+            byte[] cmdBuff = new byte[2 + names_Data.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(names_Data, 0, cmdBuff, 2, names_Data.Length);
+            C_Client.SendData(DataCenter.ComponentID, cmdBuff);
         }
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -1688,12 +1688,13 @@ namespace UC_Dynamic
             // The request is "Get;name". The reply must echo "Get;name;value" before the value is
             // trusted.
             byte[] names_Data = Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            Array.Resize(ref CMD_GeneralSettings, 2 + names_Data.Length);
-            Array.Copy(names_Data, 0, CMD_GeneralSettings, 2, names_Data.Length);
+            byte[] cmdBuff = new byte[2 + names_Data.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(names_Data, 0, cmdBuff, 2, names_Data.Length);
             byte[] ret_Data = null;
 
 
-            ret_Data = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+            ret_Data = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
 
             if (ret_Data.Length > 0)
             {
@@ -2039,17 +2040,18 @@ namespace UC_Dynamic
         }
         private bool GetSupportedFlag(string name)
         {
-            // The request is "IsSupport;name" on the same shared buffer as the other
+            // The request is "IsSupport;name" after the same two-byte opcode as the other
             // general-settings calls.
             byte[] names_Data = Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            Array.Resize(ref CMD_GeneralSettings, 2 + names_Data.Length);
-            Array.Copy(names_Data, 0, CMD_GeneralSettings, 2, names_Data.Length);
+            byte[] cmdBuff = new byte[2 + names_Data.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
+            Array.Copy(names_Data, 0, cmdBuff, 2, names_Data.Length);
             // Support is assumed by default. Only an explicit "IsSupport;name;NotSupported" reply
             // turns it off, so an empty reply counts as supported.
             bool ret_Status = true;
             byte[] ret_Data = null;
 
-                ret_Data = C_Client.SendData(DataCenter.ComponentID, CMD_GeneralSettings);
+                ret_Data = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
 
             if (ret_Data.Length > 0)
             {
