@@ -143,7 +143,7 @@ namespace UC_Dynamic
                         Array.Copy(Send_Msg, 0, DataCenter.CMD_ActionData, 8, Send_Msg.Length);
                         byte[] Recv_Msg = C_Client.SendData(9999, DataCenter.CMD_ActionData);
                         // Only a one-byte reply of 1 is logged. Any other reply is ignored.
-                        if (Recv_Msg.Length == 1)
+                        if (Recv_Msg != null && Recv_Msg.Length == 1)
                         {
                             if (Recv_Msg[0] == 1)
                             {
