@@ -761,7 +761,7 @@ namespace UC_Dynamic
                 }
                 else
                 {
-                    this.Dispatcher.BeginInvoke(new Action(() =>
+                    this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
                     {
                         if (CheckProfileIndex(SelectIndex))
                         {
