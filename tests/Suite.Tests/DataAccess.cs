@@ -66,5 +66,16 @@ namespace Suite.Tests
             Store.ModeChange(db, "Mode", "Tag");
             Assert.Equal("Tag", Store.GetCurrentMode(db));
         }
+
+        [Fact]
+        public void A_folder_store_that_keeps_failing_gives_up()
+        {
+            // A database from before the Import column: every insert into PathTable fails.
+            string db = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".db");
+            Store.InitializeDatabase(db);
+            Store.StorgePathtable(db, "C:\\pics", "0", "1");
+            Store.AddNewColumnIfNotExists(db);
+            Assert.Empty(Store.LoadFolderPath(db));
+        }
     }
 }
