@@ -69,11 +69,10 @@ namespace UC_Case
                 // The WPF decoder provides the frame bitmaps. ParseGIFData walks the raw bytes
                 // only to get each frame's position, delay and disposal, and the two must agree on
                 // frame order.
-                _GifBitmapDecoder = new GifBitmapDecoder(StreamRes.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                _GifBitmapDecoder = new GifBitmapDecoder(StreamRes.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                 _FramesCounts = _GifBitmapDecoder.Frames.Count;
                 // The stream is rewound and read again after the decoder was made from it; with
-                // BitmapCacheOption.Default the decoder may still be using the stream when it is
-                // closed.
+                // BitmapCacheOption.OnLoad the decoder no longer needs it when it is closed.
                 int StreamLength = (int)StreamRes.Stream.Length;
                 if (StreamLength > 0)
                 {
