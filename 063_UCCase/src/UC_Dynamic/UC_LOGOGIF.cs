@@ -126,7 +126,7 @@ namespace UC_Dynamic
 
                 //绘制GIF时需要的解码器
 
-                _GifBitmapDecoder = new GifBitmapDecoder(sri.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                _GifBitmapDecoder = new GifBitmapDecoder(sri.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
 
                 // The frame count comes from the WPF decoder. ParseBlockData indexes Frames with
                 // its own counter, so both must agree on the number of image blocks.
