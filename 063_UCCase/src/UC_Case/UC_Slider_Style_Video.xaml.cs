@@ -280,27 +280,23 @@ namespace UC_Case
 
         private void _start_MouseEnter(object sender, MouseEventArgs e)
         {
-            // Hover sets the flag too; MouseDown also checks IsMouseOver, and MouseLeave clears
-            // it.
-            IsOnStart = true;
+            // The drag flags are set by MouseDown and cleared by MouseUp, so a marker keeps
+            // following a pointer that slips off it, e.g. at a limit.
             _start.Source = TryFindResource("Case_VideoPlayer_BackwardBt_over") as ImageSource;
         }
 
         private void _start_MouseLeave(object sender, MouseEventArgs e)
         {
-            IsOnStart = false;
             _start.Source = TryFindResource("Case_VideoPlayer_BackwardBt_nor") as ImageSource;
         }
 
         private void _end_MouseEnter(object sender, MouseEventArgs e)
         {
-            IsOnEnd = true;
             _end.Source = TryFindResource("Case_VideoPlayer_ForwardBt_over") as ImageSource;
         }
 
         private void _end_MouseLeave(object sender, MouseEventArgs e)
         {
-            IsOnEnd = false;
             _end.Source = TryFindResource("Case_VideoPlayer_ForwardBt_nor") as ImageSource;
         }
     }
