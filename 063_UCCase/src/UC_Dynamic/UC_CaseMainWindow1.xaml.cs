@@ -1516,8 +1516,9 @@ namespace UC_Case
             else if (button.Name == "bt_Reset2") { button.Visibility = Visibility.Collapsed; iReset = 1; }
             else if (button.Name == "bt_Reset3") { button.Visibility = Visibility.Collapsed; iReset = 2; }
             else if (button.Name == "bt_Reset4") { button.Visibility = Visibility.Collapsed; iReset = 3; }
-            // Only the first three points are reset, to 85/25, 95/35 and 100/50. bReset is set on
-            // the view just before the first point is placed.
+            // The three balls are reset to 85/25, 95/35 and 100/50, and the fourth point, which
+            // repeats the third, to 100/50. bReset is set on the view just before the first point
+            // is placed.
             for (int i = 3; i>0;i--)
             { 
                 if (i == 1)
@@ -1538,6 +1539,8 @@ namespace UC_Case
                     _View_SamrtFAN_Customize[iReset].SetSmartBall(i, 100, 50);
                     _Struct_Coreliquid[0][iReset].Level_T[i - 1] = Convert.ToByte(100);
                     _Struct_Coreliquid[0][iReset].Level_D[i - 1] = Convert.ToByte(50);
+                    _Struct_Coreliquid[0][iReset].Level_T[i] = Convert.ToByte(100);
+                    _Struct_Coreliquid[0][iReset].Level_D[i] = Convert.ToByte(50);
                 }
             }
         }
