@@ -130,9 +130,8 @@ namespace UC_Case
             if (CurSpeed == 0)
             { CurFanDuty = 0; }
 
-            // CurTemp / 10 is integer division, so the start X snaps down to a multiple of 10
-            // degrees; 47 gives 4 * 143 = 572. A duty of 40 gives Y 315 - 126 = 189.
-            RecordPoint[0] = new Point(((CurTemp / 10) * 143), 315 - (CurFanDuty * 3.15));
+            // 47 degrees give X 4.7 * 143 = 672.1. A duty of 40 gives Y 315 - 126 = 189.
+            RecordPoint[0] = new Point(((CurTemp / 10.0) * 143), 315 - (CurFanDuty * 3.15));
             RecordPoint[1] = RecordPoint[0];
 
             double Left = RecordPoint[0].X - 95;
