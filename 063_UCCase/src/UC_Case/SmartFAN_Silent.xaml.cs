@@ -98,9 +98,8 @@ namespace UC_Case
 			PointIndex = 1;
 			// RPM=0 時要跟著 Duty=0
 			if (CurSpeed == 0) CurFanDuty = 0;
-			// CurTemp / 10 is integer division, so the start X snaps to steps of 143 px, e.g.
-			// CurTemp 57 gives 5*143 = 715.
-			RecordPoint[0] = new Point(CurTemp / 10 * 143, 320 - 5 - (CurFanDuty * 3.15));
+			// CurTemp 57 gives X 5.7*143 = 815.1.
+			RecordPoint[0] = new Point(CurTemp / 10.0 * 143, 320 - 5 - (CurFanDuty * 3.15));
 			RecordPoint[1] = RecordPoint[0];
 
 			double selft = (RecordPoint[0].X) - 95;
