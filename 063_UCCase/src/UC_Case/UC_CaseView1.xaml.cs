@@ -111,10 +111,8 @@ namespace UC_Case
             // A stopped fan is plotted at zero duty whatever duty was reported.
             if (CurSpeed == 0)
             { CurFanDuty = 0; }
-            // CurTemp / 10 is integer division, so the temperature is cut to whole tens before
-            // scaling. Example: 57 becomes 5, which gives X 715. Duty scales at 3.15 px per
-            // percent.
-            RecordPoint[0] = new Point((CurTemp / 10) * 143, 315 - ((CurFanDuty) * 3.15d));
+            // Example: 57 gives X 815.1. Duty scales at 3.15 px per percent.
+            RecordPoint[0] = new Point((CurTemp / 10.0) * 143, 315 - ((CurFanDuty) * 3.15d));
             RecordPoint[1] = RecordPoint[0];
 
 
