@@ -128,9 +128,8 @@ namespace UC_Dynamic
                 CurFanDuty = 0;
             }
 
-            // CurTemp / 10 is integer division, so X moves in 143 px steps, e.g. CurTemp 47 gives
-            // 4 * 143 = 572.
-            RecordPoint[0] =new System.Windows.Point( CurTemp/10 *143 ,315- (CurFanDuty* 3.15));
+            // CurTemp 47 gives X 4.7 * 143 = 672.1.
+            RecordPoint[0] =new System.Windows.Point( CurTemp/10.0 *143 ,315- (CurFanDuty* 3.15));
             RecordPoint[1] = RecordPoint[0];
             double x = RecordPoint[0].X - 195;
             // Keeps the label's left edge inside the plot. It goes to -20 when the point is near
