@@ -25,7 +25,7 @@ namespace G_Key_API
 
                 Version[0] = FileVer.FileMajorPart;
                 Version[1] = FileVer.FileMinorPart;
-                Version[2] = FileVer.ProductBuildPart;
+                Version[2] = FileVer.FileBuildPart;
                 Version[3] = FileVer.FilePrivatePart;
             }
 
