@@ -42,7 +42,7 @@ namespace G_Key_API
 
             if (File.Exists(_FilePath))
             {
-                using (FileStream txtfs = new FileStream(_FilePath, FileMode.Open))
+                using (FileStream txtfs = new FileStream(_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     using (SHA1 SHA1Hash = new SHA1CryptoServiceProvider())
                         HashBytes = SHA1Hash.ComputeHash(txtfs);
 
