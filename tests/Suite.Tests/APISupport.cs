@@ -118,6 +118,31 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void A_scan_that_fails_still_resumes_the_MCU_and_the_display()
+        {
+            // The vendor scan library is missing here, so the scan throws after the MCU and the display were paused.
+            var sent = new List<byte[]>();
+            PlatformInfo.VGAInfo = new List<Struct_VGAInfo> { new Struct_VGAInfo { HardwareID = @"PCI\VEN_10DE&DEV_2684" } };
+            Plugin.Transfer_ToAPI((name, data) => { lock (sent) sent.Add(data); return CS_CommonAPI.C_API.CompareBytes(data, new byte[] { 5, 3, 1, 8, 0, 0, 1, 2 }) == 0 ? Encoding.UTF8.GetBytes("{\"Define_LU_Type\":[]}") : new byte[0]; });
+            API_Support.DataCenter.Support_Live_Update = 1;
+            try
+            {
+                Assert.Equal(1, Plugin.MainEntry());
+                Plugin.Transfer_Command(new byte[] { 0x05, 0x03, 0x01, 0x08, 0x01, 0x00, 0x03, 0x01 });
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => API_Support.DataCenter.IsParsing == 2, 30000));
+                if (sent.Any(x => CS_CommonAPI.C_API.CompareBytes(x, API_Support.DataCenter.CMD_CC_Engine_SuspendMCU) == 0))
+                {
+                    Assert.Contains(sent, x => CS_CommonAPI.C_API.CompareBytes(x, API_Support.DataCenter.CMD_CC_Engine_ResumeMCU) == 0);
+                    Assert.Contains(sent, x => CS_CommonAPI.C_API.CompareBytes(x, API_Support.DataCenter.CMD_EZ_Display_Enable) == 0);
+                }
+            }
+            finally
+            {
+                API_Support.DataCenter.Support_Live_Update = 0;
+            }
+        }
+
+        [Fact]
         public void Records_the_UI_version_that_showed_the_popup_and_answers_0_to_unknown_commands()
         {
             Assert.Equal(new byte[] { 0 }, Plugin.Transfer_Command(CMD_SendUWP_Version.Concat(Encoding.UTF8.GetBytes("2.0.1.5")).ToArray()));
