@@ -51,6 +51,16 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void The_log_writer_creates_its_missing_folder()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "SuiteTests_NB_" + System.Guid.NewGuid().ToString("N"));
+            string file = System.IO.Path.Combine(folder, "NB_Support.log");
+            new LogWriter_NB_Support.LogWriter(file).WriteLine("first line");
+            Assert.True(System.IO.File.Exists(file));
+            System.IO.Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void Tender_cases_need_the_model_and_sometimes_the_exact_name()
         {
             Assert.True(Features.IsTenderCase("MS-14Q2", "venture 14 ai a1mg."));
