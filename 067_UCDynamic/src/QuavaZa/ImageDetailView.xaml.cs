@@ -333,7 +333,7 @@ namespace QuavaZa
                                 {
                                     // First looks for the stored entry equal to the escaped
                                     // display text. Only if none is found does it fall back to an
-                                    // entry that merely contains it, since stored entries may
+                                    // entry whose name is that text, since stored entries may
                                     // carry extra fields after the name. When several entries
                                     // match, the last one wins.
                                     if (tag == text.Replace(";", "/;"))
@@ -345,7 +345,7 @@ namespace QuavaZa
                                 {
                                     foreach (var tag in item.TagData)
                                     {
-                                        if (tag.Contains(text.Replace(";", "/;")))
+                                        if (Regex.Split(tag, "(?<!/);")[0] == text.Replace(";", "/;"))
                                         {
                                             tagData = tag;
                                         }
