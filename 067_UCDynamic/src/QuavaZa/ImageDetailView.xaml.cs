@@ -435,7 +435,7 @@ namespace QuavaZa
                                 {
                                     try
                                     {
-                                        Windows.Storage.StorageFile file = await Windows.Storage.StorageFile.GetFileFromPathAsync(resultItem.Path + resultItem.FileName);
+                                        Windows.Storage.StorageFile file = await Windows.Storage.StorageFile.GetFileFromPathAsync(resultItem.Path.EndsWith(@"\") ? resultItem.Path + resultItem.FileName : resultItem.Path);
                                         await file.DeleteAsync();
                                     }
                                     catch (Exception ex)
