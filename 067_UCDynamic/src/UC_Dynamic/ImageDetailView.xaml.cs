@@ -593,10 +593,9 @@ namespace UC_Dynamic
 
                 BitmapImage bitmapImage = new BitmapImage();
                 bitmapImage.BeginInit();
+                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
                 if (resultItem.Path.EndsWith("\\"))
                 {
-                    // Unlike Previous, Next loads through UriSource with the default cache option,
-                    // so the decoder may read the file lazily and can keep it open longer.
                     bitmapImage.UriSource = new Uri(resultItem.Path + resultItem.FileName);
                 }
                 else
