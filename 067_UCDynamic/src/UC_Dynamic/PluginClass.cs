@@ -96,7 +96,16 @@ namespace UC_Dynamic
                 }
                 catch (Exception ex)
                 {
-                    rdLangDictionary.Source = new Uri(string.Format("pack://application:,,,/CalteLor Image Finder;Component/MultiLang/{0}.xaml", strLang), UriKind.RelativeOrAbsolute);
+                    try
+                    {
+                        rdLangDictionary.Source = new Uri(string.Format("pack://application:,,,/CalteLor Image Finder;Component/MultiLang/{0}.xaml", strLang), UriKind.RelativeOrAbsolute);
+                    }
+                    catch (Exception)
+                    {
+                        // An LCID without its own file falls back to the 1033 pack.
+                        rdLangDictionary = new ResourceDictionary();
+                        rdLangDictionary.Source = new Uri("pack://application:,,,/CalteLor Image Finder;Component/MultiLang/1033.xaml", UriKind.RelativeOrAbsolute);
+                    }
                     // First load: appended last, so its keys take priority over earlier merged
                     // dictionaries.
                     Application.Current.Resources.MergedDictionaries.Add(rdLangDictionary);
