@@ -101,8 +101,8 @@ namespace UC_Dynamic
 
                         // The request sent to the analysis service is the SIF_SET_CURRENT_FOLDER
                         // prefix bytes followed by the UTF-8 folder path, with doubled backslashes
-                        // collapsed to single ones first.
-                        byte[] arr0 = Encoding.UTF8.GetBytes(buffer.Replace("\\\\","\\"));
+                        // collapsed to single ones first; a network share's leading pair is kept.
+                        byte[] arr0 = Encoding.UTF8.GetBytes(buffer.StartsWith(@"\\") ? @"\\" + buffer.Substring(2).Replace("\\\\", "\\") : buffer.Replace("\\\\","\\"));
                         byte[] t_arr1 = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + arr0.Length];
                         // Copies the prefix into the first bytes and the path after it. Example: a
                         // 4-byte prefix and a 10-byte path give 14 bytes, with path byte 0 at
