@@ -313,8 +313,11 @@ namespace QuavaZa
             }
             catch (Exception EX)
             {
-                // Any failure ends up logged here; the UI is not reset, so the scan popup stays as
-                // it was when the error happened.
+                // Any failure ends up logged here, and the scan popup is closed.
+                this.Dispatcher.InvokeAsync(() =>
+                {
+                    this.UI_Popup_ScanImage.Visibility = Visibility.Collapsed;
+                });
                 WriteLog("\n\n\t[ ERROR ]\n\tFunction : AnalyzeFolderAsync\n\tInnerException : " + EX.InnerException + "\n\tSource : " + EX.Source + "\n\tMessage : " + EX.Message + "\n");
             }
         }
