@@ -409,7 +409,7 @@ namespace QuavaZa
                 string DataPath = DataCenter.PlatformInfo.Path_ProgramData + @"PELRAVEL Center\AIFoldersqlite" + current.User.Value + ".db";
                 DataPath = DataCenter.PlatformInfo.Path_ProgramData + @"PELRAVEL Center\AIFoldersqlite.db";
                 // Each tag row of the image is removed before the image row itself.
-                if (resultItem.TagData.Count() > 0)
+                if (resultItem.TagData != null && resultItem.TagData.Count() > 0)
                 {
                     foreach (var tag in resultItem.TagData)
                     {

@@ -65,6 +65,7 @@ namespace QuavaZa
                         filepath = SelectedItem.Path + SelectedItem.FileName;
                     }
 
+                    if (SelectedItem.TagData != null)
                     foreach (string tag in SelectedItem.TagData)
                     {
                         // Single quotes are doubled so the tag and path can sit inside quoted SQL
@@ -114,6 +115,7 @@ namespace QuavaZa
                     {
                         removedDataBasePathList.Add(selectedItem.Path + selectedItem.FileName);
 
+                        if (selectedItem.TagData != null)
                         foreach (string tag in selectedItem.TagData)
                         {
                             string _filepath = (selectedItem.Path + selectedItem.FileName).Replace("'", "''");

@@ -277,6 +277,7 @@ namespace QuavaZa
                     {
                         Namelist.Add(((ResultItemUserControl)Result).Path + ((ResultItemUserControl)Result).FileName);
 
+                        if (((ResultItemUserControl)Result).TagData != null)
                         foreach (var tag in ((ResultItemUserControl)Result).TagData)
                         {
                             string safeString1 = tag.Replace("'", "''");

@@ -1099,6 +1099,7 @@ namespace QuavaZa
                                 {
                                     filepath = ResultItem.Path + ResultItem.FileName;
                                 }
+                                if (ResultItem.TagData != null)
                                 foreach (string item in ResultItem.TagData)
                                 {
                                     // Single quotes are doubled before reaching the tag table,
