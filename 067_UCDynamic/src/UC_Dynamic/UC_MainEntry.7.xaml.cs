@@ -60,6 +60,7 @@ namespace UC_Dynamic
                     {
                         filepath = resultitem.Path + resultitem.FileName;
                     }
+                    if (resultitem.TagData != null)
                     foreach (string tag in resultitem.TagData)
                     {
                         // Single quotes are doubled before the values reach DataAccess. The same
@@ -100,6 +101,7 @@ namespace UC_Dynamic
                         selectparthlist.Add(Item.Path + Item.FileName);
 
                         //remove tag table
+                        if (Item.TagData != null)
                         foreach (string tag in Item.TagData)
                         {
                             string tagtemp = tag.Replace("'", "''");
