@@ -914,9 +914,8 @@ namespace UC_Dynamic
 
                     foreach (ResultItemUserControl item in UIResultView.SelectedItems)
                     {
-                        // An item is skipped when one of its existing tags contains the new tag as
-                        // a substring.
-                        if (!item.TagData.Exists(t => t.Contains(newtag)))
+                        // An item is skipped when one of its existing tags already has this name.
+                        if (!item.TagData.Exists(t => System.Text.RegularExpressions.Regex.Split(t, "(?<!/);")[0] == newtag))
                         {
                             item.AddNewTag(newtag);
                             // Single quotes are doubled so that the tag and the path can sit
@@ -980,7 +979,7 @@ namespace UC_Dynamic
 
                         foreach (ResultItemUserControl item in UIResultView.SelectedItems)
                         {
-                            if (!item.TagData.Exists(t => t.Contains(newtag)))
+                            if (!item.TagData.Exists(t => System.Text.RegularExpressions.Regex.Split(t, "(?<!/);")[0] == newtag))
                             {
                                 item.AddNewTag(newtag);
                                 string Replace_Note = newtag.Replace("'", "''");
