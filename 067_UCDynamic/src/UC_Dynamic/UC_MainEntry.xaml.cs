@@ -408,6 +408,7 @@ namespace UC_Dynamic {
                     if (Thread_FolderCheck == null)
                     {
                         Thread_FolderCheck = new Thread(Foldercheck);
+                        Thread_FolderCheck.IsBackground = true;
                         Thread_FolderCheck.Start();
                     }
                     else
@@ -420,6 +421,7 @@ namespace UC_Dynamic {
                             Thread_FolderCheck.Abort();
                         }
                         Thread_FolderCheck = new Thread(Foldercheck);
+                        Thread_FolderCheck.IsBackground = true;
                         Thread_FolderCheck.Start();
                     }
                 }
