@@ -616,14 +616,14 @@ namespace QuavaZa.Helper
         /// </summary>
         public enum ColorCategory
         {
-            Red,//HSL：0-10,80-100,20-100
+            Red,//HSL：345-10,80-100,20-100
             Orange,//HSL：10-45,80-100,20-100
             Yellow,//HSL：45-75,80-100,20-100
             Green,//HSL：75-150,30-100,20-100
             Blue,//HSL：150-210,30-100,20-100
             Indigo,//HSL：210-265,30-100,20-100
             Purple,//HSL：265-315,30-100,20-100
-            White,//HSL：315-345,0-10,80-100
+            White,//HSL：0-360,0-10,80-100
             Black,//HSL：0-360,0,0-20
             Pink,//HSL：300-345,30-100,20-100
             Brown,//HSL：10-30,70-100,20-60
@@ -646,7 +646,7 @@ namespace QuavaZa.Helper
                     { ColorCategory.Blue, Tuple.Create(Tuple.Create(150f, 0.3f, 0.2f), Tuple.Create(210f, 1f, 1f)) },
                     { ColorCategory.Indigo, Tuple.Create(Tuple.Create(210f, 0.3f, 0.2f), Tuple.Create(265f, 1f, 1f)) },
                     { ColorCategory.Purple, Tuple.Create(Tuple.Create(265f, 0.3f, 0.2f), Tuple.Create(315f, 1f, 1f)) },
-                    { ColorCategory.White, Tuple.Create(Tuple.Create(315f, 0f, 0.8f), Tuple.Create(345f, 0.1f, 1f)) },
+                    { ColorCategory.White, Tuple.Create(Tuple.Create(0f, 0f, 0.8f), Tuple.Create(360f, 0.1f, 1f)) },
                     { ColorCategory.Black, Tuple.Create(Tuple.Create(0f, 0f, 0f), Tuple.Create(360f, 0f, 0.2f)) },
                     { ColorCategory.Pink, Tuple.Create(Tuple.Create(300f, 0.3f, 0.2f), Tuple.Create(345f, 1f, 1f)) },
                     { ColorCategory.Brown, Tuple.Create(Tuple.Create(10f, 0.7f, 0.2f), Tuple.Create(30f, 1f, 0.6f)) },
@@ -656,6 +656,10 @@ namespace QuavaZa.Helper
             // other callers. It maps -30 to 330 and leaves 360 as 0, so a hue of exactly 360 is
             // matched against the 0-degree end of the bands.
             hue = (hue + 360f) % 360f; // 将hue角度值调整到0-360度范围内
+            // Red wraps past 360, so hues above Pink's top use Red's saturation and brightness
+            // limits.
+            if (hue > 345f && saturation >= 0.8f && brightness >= 0.2f)
+                return ColorCategory.Red;
             // The first band that contains the colour wins, in insertion order. Where bands
             // overlap, the earlier one takes the colour. Hue 305 at saturation 0.5 is Purple, not
             // Pink. Hue 20 at saturation 0.9 is Orange, so Brown is only reached for saturation
