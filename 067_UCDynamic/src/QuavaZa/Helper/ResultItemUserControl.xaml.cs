@@ -814,7 +814,9 @@ namespace QuavaZa.Helper
         {
             int wide = 8;
             int height = 9;
-            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Thumb(file.Path));
+            System.Drawing.Bitmap bitmap;
+            using (System.Drawing.Image thumb = Thumb(file.Path))
+                bitmap = new System.Drawing.Bitmap(thumb);
             int[] pixels = new int[wide * height];
             for (int x = 0; x < wide; x++)
             {
