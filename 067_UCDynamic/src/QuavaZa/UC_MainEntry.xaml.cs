@@ -676,7 +676,8 @@ namespace QuavaZa
                                     Dispatcher.Invoke(new Action(async () =>
                                     {
                                         WriteLog($" | [ERROR] Foldercheck \n" + exz.Message);
-                                        UI_Popup_RemoveFolderMessageBox.Visibility = Visibility.Hidden;
+                                        UI_Popup_ScanImage.Visibility = Visibility.Hidden;
+                                        UI_ScanImageText.Text = (string)FindResource("SIF_T_AnalyingImage");
                                     }));
                                 }
                             }
