@@ -181,12 +181,12 @@ namespace UC_Dynamic
                     }
                     else
                     {
-                        // The interval is checked only after the key is accepted. The empty test
-                        // comes first so that, through short-circuit ||, int.Parse never receives
-                        // an empty string. The minimum is 60: "59" is rejected and "60" passes.
+                        // The interval is checked only after the key is accepted. Empty, non-numeric
+                        // and too large text is rejected, and so is anything under 60: "59" is
+                        // rejected and "60" passes.
                         // Kind 3 passes "60" as the value shown in the message.
                         if (string.IsNullOrEmpty(_child_Wireless_2G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) ||
-                            int.Parse(_child_Wireless_2G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) < 60)
+                            !int.TryParse(_child_Wireless_2G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text, out int iKeyInterval2G) || iKeyInterval2G < 60)
                         {
                             InvalidMessageShow((string)this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                             return;
@@ -212,7 +212,7 @@ namespace UC_Dynamic
                     else
                     {
                         if (string.IsNullOrEmpty(_child_Wireless_5G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) ||
-                            int.Parse(_child_Wireless_5G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) < 60)
+                            !int.TryParse(_child_Wireless_5G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text, out int iKeyInterval5G) || iKeyInterval5G < 60)
                         {
                             InvalidMessageShow((string)this.FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                             return;
@@ -237,7 +237,7 @@ namespace UC_Dynamic
                     else
                     {
                         if (string.IsNullOrEmpty(_child_Wireless_6G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) ||
-                            int.Parse(_child_Wireless_6G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) < 60)
+                            !int.TryParse(_child_Wireless_6G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text, out int iKeyInterval6G) || iKeyInterval6G < 60)
                         {
                             // 60.ToString() gives the same "60" that the other bands pass as a
                             // literal.

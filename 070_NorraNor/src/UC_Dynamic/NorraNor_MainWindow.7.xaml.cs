@@ -405,7 +405,7 @@ namespace UC_Dynamic
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
             }
             else if ((_child_MultipSSID_2G.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID1_Wireless_SecurityMode.SelectedIndex != 0)
-                && (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || Int32.Parse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) < 60))
+                && (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || !Int32.TryParse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text, out int iKeyInterval2G_1) || iKeyInterval2G_1 < 60))
             {
                 // Key update intervals must be at least 60. The "60" is passed so the message can
                 // show the minimum.
@@ -417,7 +417,7 @@ namespace UC_Dynamic
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
             }
             else if ((_child_MultipSSID_2G.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID2_Wireless_SecurityMode.SelectedIndex != 0)
-                && (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || Int32.Parse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) < 60))
+                && (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || !Int32.TryParse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text, out int iKeyInterval2G_2) || iKeyInterval2G_2 < 60))
             {
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
             }
@@ -427,7 +427,7 @@ namespace UC_Dynamic
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
             }
             else if ((_child_MultipSSID_5G.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID1_Wireless_SecurityMode.SelectedIndex != 0)
-                && (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || Int32.Parse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) < 60))
+                && (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || !Int32.TryParse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text, out int iKeyInterval5G_1) || iKeyInterval5G_1 < 60))
             {
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
             }
@@ -437,7 +437,7 @@ namespace UC_Dynamic
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
             }
             else if ((_child_MultipSSID_5G.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID2_Wireless_SecurityMode.SelectedIndex != 0)
-                && (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || Int32.Parse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) < 60))
+                && (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || !Int32.TryParse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text, out int iKeyInterval5G_2) || iKeyInterval5G_2 < 60))
             {
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
             }
@@ -447,7 +447,7 @@ namespace UC_Dynamic
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
             }
             else if ((_child_MultipSSID_6G.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID1_Wireless_SecurityMode.SelectedIndex != 0)
-                && (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || Int32.Parse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) < 60))
+                && (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || !Int32.TryParse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text, out int iKeyInterval6G_1) || iKeyInterval6G_1 < 60))
             {
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
             }
@@ -457,7 +457,7 @@ namespace UC_Dynamic
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
             }
             else if ((_child_MultipSSID_6G.cb_PELRAVELRouter_MainPage_Content_WiFiSetting_MultipleSSID2_Wireless_SecurityMode.SelectedIndex != 0)
-                && (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || Int32.Parse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) < 60))
+                && (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || !Int32.TryParse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text, out int iKeyInterval6G_2) || iKeyInterval6G_2 < 60))
             {
                 InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
             }
