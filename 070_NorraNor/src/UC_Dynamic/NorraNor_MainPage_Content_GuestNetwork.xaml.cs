@@ -117,7 +117,7 @@ namespace UC_Dynamic
             }
             else
             {
-                oUC_item.pbx_PELRAVELRouter_MainPage_GuestNetwork_Pre_Shared_Key.Password = "12345678";
+                oUC_item.pbx_PELRAVELRouter_MainPage_GuestNetwork_Pre_Shared_Key.Password = "";
                 oUC_item.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text = "86400";
             }
         }
