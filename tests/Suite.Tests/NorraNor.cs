@@ -165,6 +165,24 @@ namespace Suite.Tests
             Assert.True(api.isLogin);
         }
 
+        // A command sent from a thread in another culture leaves that thread's culture as it was.
+        [Fact]
+        public void A_command_keeps_the_callers_culture()
+        {
+            Router api = Connect(true, "{\"result\":0,\"token\":\"T1\"}", "{\"result\":0}");
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                api.cmd_get_status();
+                Assert.Equal("de-DE", Thread.CurrentThread.CurrentCulture.Name);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void System_management_settings_go_as_their_own_fields()
         {
