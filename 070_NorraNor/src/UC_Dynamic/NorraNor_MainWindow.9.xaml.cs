@@ -104,8 +104,14 @@ namespace UC_Dynamic
                         this.Dispatcher.BeginInvoke((Action)(() =>
                         {
                             // store system log to selected path
-                            System.IO.File.WriteAllText(Path + "\\" + sModel + ".log",
-                                ixleRex.tb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_result.Text);
+                            try
+                            {
+                                System.IO.File.WriteAllText(Path + "\\" + sModel + ".log",
+                                    ixleRex.tb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_result.Text);
+                            }
+                            catch (System.Exception)
+                            {
+                            }
                             return;
                         }));
                     }
