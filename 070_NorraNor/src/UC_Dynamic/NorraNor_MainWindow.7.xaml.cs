@@ -73,6 +73,11 @@ namespace UC_Dynamic
                             {
                                 stoptime = stoptime + 1;
                             }
+                            // A range that crosses midnight is drawn up to the end of the start day.
+                            if (stoptime < 0)
+                            {
+                                stoptime = 24 - starttime;
+                            }
                             // Example: start "08:00", stop "17:30" gives 17 - 8 = 9 hours, plus 1
                             // for the 30 minutes, so Height = 50 * 10 = 500.
                             rectangle.Height = 50 * (stoptime);
@@ -91,6 +96,10 @@ namespace UC_Dynamic
                             {
                                 stoptime = stoptime + 1;
                             }
+                            if (stoptime < 0)
+                            {
+                                stoptime = 24 - starttime;
+                            }
                             rectangle.Height = 50 * (stoptime);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -106,6 +115,10 @@ namespace UC_Dynamic
                             if (Convert.ToInt32(stoptimearray[1]) > 0)
                             {
                                 stoptime = stoptime + 1;
+                            }
+                            if (stoptime < 0)
+                            {
+                                stoptime = 24 - starttime;
                             }
                             rectangle.Height = 50 * (stoptime);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
@@ -123,6 +136,10 @@ namespace UC_Dynamic
                             {
                                 stoptime = stoptime + 1;
                             }
+                            if (stoptime < 0)
+                            {
+                                stoptime = 24 - starttime;
+                            }
                             rectangle.Height = 50 * (stoptime);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -138,6 +155,10 @@ namespace UC_Dynamic
                             if (Convert.ToInt32(stoptimearray[1]) > 0)
                             {
                                 stoptime = stoptime + 1;
+                            }
+                            if (stoptime < 0)
+                            {
+                                stoptime = 24 - starttime;
                             }
                             rectangle.Height = 50 * (stoptime);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
@@ -155,6 +176,10 @@ namespace UC_Dynamic
                             {
                                 stoptime = stoptime + 1;
                             }
+                            if (stoptime < 0)
+                            {
+                                stoptime = 24 - starttime;
+                            }
                             rectangle.Height = 50 * (stoptime);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -170,6 +195,10 @@ namespace UC_Dynamic
                             if (Convert.ToInt32(stoptimearray[1]) > 0)
                             {
                                 stoptime = stoptime + 1;
+                            }
+                            if (stoptime < 0)
+                            {
+                                stoptime = 24 - starttime;
                             }
                             rectangle.Height = 50 * (stoptime);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
