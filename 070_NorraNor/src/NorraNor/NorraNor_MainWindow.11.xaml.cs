@@ -300,11 +300,11 @@ namespace NorraNor
 
 
 
-                    int? tempStartTimeHour = Convert.ToInt32(tempStartTime[0]);
-                    int? tempStartTimeMin = Convert.ToInt32(tempStartTime[1]);
+                    int? tempStartTimeHour = int.TryParse(tempStartTime[0], out int iStartHour) ? iStartHour : (int?)null;
+                    int? tempStartTimeMin = int.TryParse(tempStartTime[1], out int iStartMin) ? iStartMin : (int?)null;
 
-                    int? tempStopTimeHour = Convert.ToInt32(tempStopTime[0]);
-                    int? tempStopTimeMin = Convert.ToInt32(tempStopTime[1]);
+                    int? tempStopTimeHour = int.TryParse(tempStopTime[0], out int iStopHour) ? iStopHour : (int?)null;
+                    int? tempStopTimeMin = int.TryParse(tempStopTime[1], out int iStopMin) ? iStopMin : (int?)null;
 
 
                     if (tempStartTimeHour >= 0 && tempStartTimeHour <= 23 &&
