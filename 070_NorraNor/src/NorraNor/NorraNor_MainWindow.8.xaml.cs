@@ -431,7 +431,7 @@ namespace NorraNor
                         // below 60 shows message kind 3 with "60" as the minimum, so 59 fails and
                         // 60 passes. This check runs only when the 2.4G key itself passed.
                         if (string.IsNullOrEmpty(_child_Wireless_2G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text)
-                            || int.Parse(_child_Wireless_2G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) < 60)
+                            || !int.TryParse(_child_Wireless_2G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                         {
 
                             InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"),
@@ -466,7 +466,7 @@ namespace NorraNor
                         // the 2.4G band has fully passed, because the bands are checked in order
                         // and the first failure returns.
                         if (string.IsNullOrEmpty(_child_Wireless_5G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text)
-                            || int.Parse(_child_Wireless_5G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) < 60)
+                            || !int.TryParse(_child_Wireless_5G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                         {
 
                             InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"),
@@ -498,7 +498,7 @@ namespace NorraNor
                         // This is the 6G interval floor. The minimum is passed here as
                         // 60.ToString(), which gives the same "60" text as the other bands.
                         if (string.IsNullOrEmpty(_child_Wireless_6G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text)
-                            || int.Parse(_child_Wireless_6G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text) < 60)
+                            || !int.TryParse(_child_Wireless_6G.tbx_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                         {
 
                             InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"),
