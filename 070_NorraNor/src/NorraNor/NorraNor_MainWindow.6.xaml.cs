@@ -107,8 +107,8 @@ namespace NorraNor
             // loaded.
             oUC_item.gr_PELRAVELRouter_MainPage_Content_GuestNetwork_TKIP_Warning.Visibility = System.Windows.Visibility.Collapsed;
             oUC_item.bt_PELRAVELRouter_MainPage_GuestNetwork_Pre_Shared_Key_Hidden.IsChecked = false;
-            // Security 0 is open. For open mode the key and interval fields get fallback values,
-            // so they are filled if the user later switches to a secured mode.
+            // Security 0 is open. For open mode the interval gets a fallback value and the key
+            // stays empty unless the router kept one, so a secured mode needs a key typed.
             if (oGuest_data.security != 0)
             {
                 if (oGuest_data.encryption == 0)
@@ -130,7 +130,7 @@ namespace NorraNor
                 if (!string.IsNullOrEmpty(oGuest_data.key))
                     oUC_item.tbx_PELRAVELRouter_MainPage_GuestNetwork_Pre_Shared_Key.Text = oGuest_data.key;
                 else
-                    oUC_item.tbx_PELRAVELRouter_MainPage_GuestNetwork_Pre_Shared_Key.Text = "12345678";
+                    oUC_item.tbx_PELRAVELRouter_MainPage_GuestNetwork_Pre_Shared_Key.Text = string.Empty;
                 if (oGuest_data.keyinterval > 0)
                     oUC_item.tbx_PELRAVELRouter_MainPage_GuestNetwork_Key_Update_Interval.Text = oGuest_data.keyinterval.ToString();
                 else
