@@ -491,6 +491,7 @@ namespace NorraNor
                                 Log.LibLogWriter("Dispatcher check status UI end");
                             }));
                         }
+                        else throw new Exception("cmd_get_opmode failed!");
 
                         // Device-status tabs are enabled only on models with phase-2
                         // support; other models have them disabled and unchecked.
