@@ -463,7 +463,7 @@ namespace NorraNor
                     if (_currPage == (int)eu_Device_Sub_Menu.Tab_GameBoost && _currPagePELRAVELGaming == 0)
                         API_Query_Loading("");
                     else
-                        API_Query_Loading("ch_PELRAVELRouter_MainPage_GameBoost_Mode_ai");
+                        API_Query_Loading("setPELRAVELFirst");
                 }, set_PELRAVELFirst_ReslutData());
             }
             else if (s_action_name == "ch_PELRAVELRouter_MainPage_GameBoost_Mode_gaming")
@@ -476,7 +476,7 @@ namespace NorraNor
                     if (_currPage == (int)eu_Device_Sub_Menu.Tab_GameBoost && _currPagePELRAVELGaming == 0)
                         API_Query_Loading("");
                     else
-                        API_Query_Loading("ch_PELRAVELRouter_MainPage_GameBoost_Mode_gaming");
+                        API_Query_Loading("setPELRAVELFirst");
                 }, set_PELRAVELFirst_ReslutData());
             }
             else if (s_action_name == "ch_PELRAVELRouter_MainPage_GameBoost_Mode_QoS")
@@ -493,7 +493,7 @@ namespace NorraNor
                     if (_currPage == (int)eu_Device_Sub_Menu.Tab_GameBoost && _currPagePELRAVELGaming == 0)
                         API_Query_Loading("");
                     else
-                        API_Query_Loading("ch_PELRAVELRouter_MainPage_GameBoost_Mode_QoS");
+                        API_Query_Loading("setPELRAVELFirst");
                 }, set_PELRAVELFirst_ReslutData());
             }
             //==============================================
