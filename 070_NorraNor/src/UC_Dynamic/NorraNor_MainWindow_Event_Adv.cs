@@ -116,6 +116,7 @@ namespace UC_Dynamic
         private void bt_PELRAVELRouter_MainPage_Content_PC_AddSchedule_Save_Click(object sender, RoutedEventArgs e)
         {
             bool flag_Time = true;
+            List<GalreLio.schedule_item> addedSchedules = new List<GalreLio.schedule_item>();
             for (int _item = 0; _item < gr_PELRAVELRouter_PC_Connection_AddSchedule_Child_Content.Children.Count; _item++)
             {
                 GalreLio.schedule_item _child_schedule = new GalreLio.schedule_item();
@@ -210,11 +211,12 @@ namespace UC_Dynamic
                 _child_schedule.weekdays.Add(_child.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked.Value);
                 _child_schedule.weekdays.Add(_child.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked.Value);
 
-                _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.schedule.Add(_child_schedule);
+                addedSchedules.Add(_child_schedule);
             }
 
             if (flag_Time)
             {
+                _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.schedule.AddRange(addedSchedules);
                 // Index and margin are taken from Count before the Add, so the new entry's index
                 // equals its position in the parent. The third entry gets index 2 and a top margin
                 // of 210. Height is taken after the Add: three entries make 315.
@@ -261,7 +263,6 @@ namespace UC_Dynamic
         {
             if (bt_PELRAVELRouter_MainPage_Content_PC_EditSchedule_Save != null)
             {
-                gr_PELRAVELRouter_PC_AddSchedule.Visibility = Visibility.Collapsed;
                 bool flag_Time = true;
                 // A separate list is built so the entry's current schedule is only replaced once
                 // every row has been read. An early return on a bad row leaves the old schedule in
