@@ -298,6 +298,10 @@ namespace UC_Dynamic
                                     }));
 
                                 }
+                                else
+                                {
+                                    throw new Exception("cmd_get_opmode failed!");
+                                }
                             }
                             else
                             {
