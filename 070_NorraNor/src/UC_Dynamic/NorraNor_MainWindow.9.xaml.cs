@@ -547,7 +547,7 @@ namespace UC_Dynamic
                             {
                                 iStopTime = iStopTime + 1;
                             }
-                            tmp_color.Height = 50 * iStopTime;
+                            tmp_color.Height = 50 * (iStopTime < 0 ? 24 - iStartTime : iStopTime);
                             this._child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(tmp_color);
                         }
 
@@ -567,7 +567,7 @@ namespace UC_Dynamic
                             {
                                 iStopTime = iStopTime + 1;
                             }
-                            tmp_color.Height = 50 * iStopTime;
+                            tmp_color.Height = 50 * (iStopTime < 0 ? 24 - iStartTime : iStopTime);
                             this._child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(tmp_color);
                         }
 
@@ -584,7 +584,7 @@ namespace UC_Dynamic
                             {
                                 iStopTime = iStopTime + 1;
                             }
-                            tmp_color.Height = 50 * iStopTime;
+                            tmp_color.Height = 50 * (iStopTime < 0 ? 24 - iStartTime : iStopTime);
                             this._child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(tmp_color);
                         }
 
@@ -601,7 +601,7 @@ namespace UC_Dynamic
                             {
                                 iStopTime = iStopTime + 1;
                             }
-                            tmp_color.Height = 50 * iStopTime;
+                            tmp_color.Height = 50 * (iStopTime < 0 ? 24 - iStartTime : iStopTime);
                             this._child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(tmp_color);
                         }
 
@@ -618,7 +618,7 @@ namespace UC_Dynamic
                             {
                                 iStopTime = iStopTime + 1;
                             }
-                            tmp_color.Height = 50 * iStopTime;
+                            tmp_color.Height = 50 * (iStopTime < 0 ? 24 - iStartTime : iStopTime);
                             this._child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(tmp_color);
                         }
 
@@ -635,7 +635,7 @@ namespace UC_Dynamic
                             {
                                 iStopTime = iStopTime + 1;
                             }
-                            tmp_color.Height = 50 * iStopTime;
+                            tmp_color.Height = 50 * (iStopTime < 0 ? 24 - iStartTime : iStopTime);
                             this._child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(tmp_color);
                         }
 
@@ -652,7 +652,7 @@ namespace UC_Dynamic
                             {
                                 iStopTime = iStopTime + 1;
                             }
-                            tmp_color.Height = 50 * iStopTime;
+                            tmp_color.Height = 50 * (iStopTime < 0 ? 24 - iStartTime : iStopTime);
                             this._child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(tmp_color);
                         }
                     }
