@@ -498,11 +498,17 @@ namespace NorraNor
         /// <summary>
         /// Appends the form's rule to the list as a new row (flag 1), filled as the edit dialog's
         /// Update fills a row; the page's save sends it to the router. Port text that is not a
-        /// number throws before the row is added, and the dialog stays open.
+        /// whole number adds no row, and the dialog stays open.
         /// </summary>
         internal void Bt_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Server_Add_Click(object sender, RoutedEventArgs e)
         {
             FENRAVIKRouter_WanPortForwarding_Add form = _child_WanPortForwarding_Add;
+            int publicPort, privatePort;
+            if (!int.TryParse(form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PublicPort.Text, out publicPort) ||
+                !int.TryParse(form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PrivatePort.Text, out privatePort))
+            {
+                return;
+            }
             FENRAVIKRouter_PortForwarding_Child child = new FENRAVIKRouter_PortForwarding_Child(this);
             child.flag = 1;
             child.index = gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Count;
@@ -510,8 +516,8 @@ namespace NorraNor
             child.tb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_RuleName.Text = form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_RuleName.Text;
             child.tb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_IP.Text = form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_IP.Text;
             child.setValue(form.cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_Protocol.SelectedIndex,
-                           System.Convert.ToInt32(form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PublicPort.Text),
-                           System.Convert.ToInt32(form.tbx_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_PrivatePort.Text),
+                           publicPort,
+                           privatePort,
                            form.cb_PELRAVELRouter_MainPage_Content_Advenced_WAN_PortForwarding_InboundFilter.SelectedIndex);
             gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Add(child);
             gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Height = 105 * gr_PELRAVELRouter_MainPage_Content_WAN_PortForwarding_Parent.Children.Count;
