@@ -580,10 +580,10 @@ namespace NorraNor
                     return;
                 }
 
-                // The interval must be at least 60. int.Parse throws on text that is not a number,
-                // or on a value that overflows an int, so the text box has to restrict its input.
+                // The interval must be at least 60. Text that is not a number, or a value that
+                // overflows an int, shows the same message.
                 // The "60" argument is the minimum inserted into the message.
-                if (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || int.Parse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) < 60)
+                if (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || !int.TryParse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                     return;
@@ -597,7 +597,7 @@ namespace NorraNor
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
                     return;
                 }
-                if (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || int.Parse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) < 60)
+                if (string.IsNullOrEmpty(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || !int.TryParse(_child_MultipSSID_2G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                     return;
@@ -612,7 +612,7 @@ namespace NorraNor
                     return;
                 }
 
-                if (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || int.Parse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) < 60)
+                if (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || !int.TryParse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                     return;
@@ -625,7 +625,7 @@ namespace NorraNor
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
                     return;
                 }
-                if (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || int.Parse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) < 60)
+                if (string.IsNullOrEmpty(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || !int.TryParse(_child_MultipSSID_5G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                     return;
@@ -642,7 +642,7 @@ namespace NorraNor
                     return;
                 }
 
-                if (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || int.Parse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) < 60)
+                if (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text) || !int.TryParse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID1_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                     return;
@@ -655,7 +655,7 @@ namespace NorraNor
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_Pre_SharedKey"), 2, "");
                     return;
                 }
-                if (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || int.Parse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) < 60)
+                if (string.IsNullOrEmpty(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text) || !int.TryParse(_child_MultipSSID_6G.tbx_PELRAVELRouter_MainPage_WiFiSetting_MultipleSSID2_Key_Update_Interval.Text, out int iKeyInterval) || iKeyInterval < 60)
                 {
                     InvalidMessageShow((string)FindResource("STR_tb_PELRAVELRouter_MainPage_Content_WiFiSetting_Wireless_Wireless_KeyUpdateInterval"), 3, "60");
                     return;
