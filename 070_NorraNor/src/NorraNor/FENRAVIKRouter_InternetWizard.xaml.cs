@@ -84,8 +84,8 @@ namespace NorraNor
         }
         /// <summary>
         /// Resets every wizard field to its start state each time the wizard opens. The Wi-Fi
-        /// password boxes get default text through Text, which raises Password_TextChanged; that
-        /// fills the stored band strings the same way as typing would.
+        /// password boxes are cleared through Text, which raises Password_TextChanged; that
+        /// clears the stored band strings the same way as deleting would, so keys must be chosen.
         /// </summary>
         public void Internet_Wizard_Init()
         {
@@ -134,18 +134,18 @@ namespace NorraNor
 
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_24_ON.IsChecked = true;
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_24G.Text = "PELRAVEL_24_00";
-            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_24G.Text = "12345678";
+            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_24G.Text = "";
             
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_5G_ON.IsChecked = true;
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_5G.Text = "PELRAVEL_5_00";
-            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_5G.Text = "12345678";
+            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_5G.Text = "";
             
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_6G_ON.IsChecked = true;
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_6G.Text = "PELRAVEL_6_00";
-            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_6G.Text = "12345678";
+            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_6G.Text = "";
             
             tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_SSID_Smart.Text = "PELRAVEL_00";
-            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_Smart.Text = "12345678";
+            tbx_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_Smart.Text = "";
 
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_24G_Hidden.IsChecked = false;
             bt_PELRAVELRouter_InternetWizard_Wireless_Setting_Password_5G_Hidden.IsChecked = false;
