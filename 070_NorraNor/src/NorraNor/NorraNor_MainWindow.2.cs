@@ -273,13 +273,14 @@ namespace NorraNor
                                 child.tb_dlul.Text = r_status_with_scan_obj.wireless[i].dlrate.ToString() + " / " + r_status_with_scan_obj.wireless[i].ulrate.ToString();
                                 // When uptime is null, the uptime text is left untouched, so a
                                 // reused row can keep the value from an earlier device. The value
-                                // is seconds; 3725 is shown as "01:02:05". The "hh" format shows
-                                // only the hours part of the day, so whole days are not included.
+                                // is seconds; 3725 is shown as "01:02:05". The hours count the
+                                // whole time, so 90000 is shown as "25:00:00".
                                 if (r_status_with_scan_obj.wireless[i].uptime != null)
                                 {
                                     // A fixed en-US culture keeps the time separator independent
                                     // of the user's locale.
-                                    child.tb_uptime.Text = TimeSpan.FromSeconds(r_status_with_scan_obj.wireless[i].uptime ?? 0).ToString(@"hh\:mm\:ss", new CultureInfo("en-US"));
+                                    TimeSpan uptimeSpan = TimeSpan.FromSeconds(r_status_with_scan_obj.wireless[i].uptime ?? 0);
+                                    child.tb_uptime.Text = ((long)uptimeSpan.TotalHours).ToString("00", new CultureInfo("en-US")) + uptimeSpan.ToString(@"\:mm\:ss", new CultureInfo("en-US"));
                                 }
 
                                 child.bBlock = r_status_with_scan_obj.wireless[i].blocked;
