@@ -74,7 +74,7 @@ namespace UC_Coreliquid
                 this.AutoStart = AutoStart;
                 this.AutoRepeat = AutoRepeat;
                 // 用GifBitmapDecoder可以得到GIF文件中的帧数
-                _GifBitmapDecoder = new GifBitmapDecoder(myResourceStream.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                _GifBitmapDecoder = new GifBitmapDecoder(myResourceStream.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                 _FramesCounts = _GifBitmapDecoder.Frames.Count;
 
                 // 读取二进制文件流
