@@ -74,7 +74,7 @@ namespace UC_DYNAMIC_DASHBOARD
                     TargetCanvas.Children.Add(_media);
                 // Frames are later taken from this decoder in the order the image descriptors are
                 // found, so the byte walk and the decoder must see the same file.
-                _GifBitmapDecoder = new GifBitmapDecoder(fs, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);           //Converted to system images, data saved
+                _GifBitmapDecoder = new GifBitmapDecoder(fs, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);           //Converted to system images, data saved
                 _FramesCounts = _GifBitmapDecoder.Frames.Count;
                 if ((int)fs.Length > 0)
                 {
@@ -89,8 +89,8 @@ namespace UC_DYNAMIC_DASHBOARD
                             GIFDataBytes = Reader.ReadBytes((int)Reader.BaseStream.Length);
                             fs.Close();
                             fs.Dispose();
-                            // The walk works only on the byte copy, so the file is already closed
-                            // at this point.
+                            // The walk reads the byte copy and the decoder's frames, cached on
+                            // load, so the file can be closed at this point.
                             ParseGIFData();
                         }
                     }
