@@ -98,7 +98,7 @@ namespace UC_Dynamic
                 TargetCanvas.Children.Add(_media);
 
                 // 读取图像数据源 
-                _GifBitmapDecoder = new GifBitmapDecoder(imageStreamSource, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                _GifBitmapDecoder = new GifBitmapDecoder(imageStreamSource, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
 
                 // 取得每一个图像文件
                 _FramesCounts = _GifBitmapDecoder.Frames.Count;
