@@ -698,14 +698,21 @@ namespace UC_Support
                 this._UpdateMinVer = value;
 
                 this.Array_UpdateMinVer = new int[4];
-                // Unlike the other two version setters, this one has no try/catch, so a parse
-                // exception here reaches the JSON reader.
+                // As in the other two version setters, a bad part or more than four parts falls
+                // back to all zeros.
                 if (string.IsNullOrEmpty(value) == false)
                 {
-                    var splitVer = value.Split('.');
-                    for (int i = 0; i < splitVer.Length; i++)
+                    try
                     {
-                        Array_UpdateMinVer[i] = Convert.ToInt32(splitVer[i]);
+                        var splitVer = value.Split('.');
+                        for (int i = 0; i < splitVer.Length; i++)
+                        {
+                            Array_UpdateMinVer[i] = Convert.ToInt32(splitVer[i]);
+                        }
+                    }
+                    catch
+                    {
+                        this.Array_UpdateMinVer = new int[4];
                     }
                 }
             }
