@@ -82,7 +82,7 @@ namespace LanneRia
             try
             {
                 BasicGeoposition basicGeoposition = (await new Geolocator().GetGeopositionAsync()).Coordinate.Point.Position;
-                location = string.Format("lat={0}&lon={1}", basicGeoposition.Latitude, basicGeoposition.Longitude);
+                location = string.Format(CultureInfo.InvariantCulture, "lat={0}&lon={1}", basicGeoposition.Latitude, basicGeoposition.Longitude);
             }
             catch (Exception)
             {
