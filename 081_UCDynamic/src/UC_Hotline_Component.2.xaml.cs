@@ -735,12 +735,12 @@ namespace UC_Dynamic
             // heights are changed.
             if (DataCenter.Hotline_List_Count == DataCenter.PreStack_Hotline_ListHeight.Count)
             {
-                // This walks pairs (0,1), (2,3) and so on while i is below Hotline_List_Count / 2.
+                // This walks pairs (0,1), (2,3) and so on while both items of the pair exist.
                 // Both items of a pair are then set to the taller of the two, so that cards placed
-                // side by side end up the same height. For example, with 8 cards, i takes 0 and 2
-                // and evens out pairs (0,1) and (2,3). With 2 cards, 2 / 2 is 1, so only pair
-                // (0,1) is evened.
-                for (int i = 0; i < DataCenter.Hotline_List_Count / 2; i += 2)
+                // side by side end up the same height. For example, with 8 cards, i takes 0, 2, 4
+                // and 6 and evens out all four pairs. With an odd count the last card has no
+                // partner and keeps its own height.
+                for (int i = 0; i + 1 < DataCenter.Hotline_List_Count; i += 2)
                 {
                     // On a tie the else branch copies i+1 into i, which leaves the same value, so
                     // equal heights stay as they are.

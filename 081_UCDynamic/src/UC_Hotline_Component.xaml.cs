@@ -821,7 +821,7 @@ namespace UC_Dynamic
             if (DataCenter.Hotline_List_Count == DataCenter.PreStack_Hotline_ListHeight.Count)
             {
 
-                for (int i = 0; i < DataCenter.Hotline_List_Count / 2; i += 2)
+                for (int i = 0; i + 1 < DataCenter.Hotline_List_Count; i += 2)
                 {
                     // Both cards of a pair get the larger of their two heights. For example, 120
                     // and 150 become 150 and 150.
