@@ -574,7 +574,7 @@ namespace UC_Dynamic
             #region "將寬高設為最大值"
             if (DataCenter.ServiceLocation_List_Count == DataCenter.PreStack_ServiceLocation_ListHeight.Count)
             {
-                for (int i = 0; i < DataCenter.ServiceLocation_List_Count / 2; i += 2)
+                for (int i = 0; i + 1 < DataCenter.ServiceLocation_List_Count; i += 2)
                 {
                     // Entries i and i+1 both end up with the larger of the two heights.
                     if (DataCenter.PreStack_ServiceLocation_ListHeight[i] > DataCenter.PreStack_ServiceLocation_ListHeight[i + 1])
