@@ -134,11 +134,10 @@ namespace UC_Dynamic
                         RCountry = result[2];
                         C_Log.Print("Hotline  Country:" + RCountry);
                         // Under 20 entries, the country list is taken from the cache's third
-                        // field. If that field is empty or invalid the list may become null, and
-                        // the null check before the row loop replaces it with an empty list.
+                        // field. If that field is empty or invalid the list becomes empty.
                         if (Hotline_country.Count < 20)
                         {
-                            Hotline_country = DataCenter.JsonDeserialize<List<cs_Struct.ServiceLocation_Country>>(result[2]);
+                            Hotline_country = DataCenter.JsonDeserialize<List<cs_Struct.ServiceLocation_Country>>(result[2]) ?? new List<cs_Struct.ServiceLocation_Country>();
                         }
                         // The Oceania selection always gets an "Australia" entry with ID "9" added
                         // locally, in addition to what the country data holds.
