@@ -119,7 +119,7 @@ namespace UC_Dynamic
 
         public static void SetAccessRights(string fileName)
         {
-            // Each rule that is not full control is widened to full control for the same account;
+            // Each rule that is not full control gets a read and write allow rule for the same account;
             // the security descriptor is reread for every rule so earlier changes are kept.
             foreach (FileSystemAccessRule item in File.GetAccessControl(fileName).GetAccessRules(true, true, typeof(NTAccount)))
             {
@@ -128,7 +128,7 @@ namespace UC_Dynamic
                 if (item.FileSystemRights != FileSystemRights.FullControl)
                 {
                     FileSecurity fs = File.GetAccessControl(fileName);
-                    FileSystemAccessRule fsar = new FileSystemAccessRule(user, FileSystemRights.FullControl, AccessControlType.Allow);
+                    FileSystemAccessRule fsar = new FileSystemAccessRule(user, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow);
                     fs.AddAccessRule(fsar);
                     File.SetAccessControl(fileName, fs);
                 }
