@@ -282,11 +282,12 @@ namespace GalreLio
         public get_opmode_object iapi_get_opmode_setting() => Send<get_opmode_object>("get_opmode");
         public default_result_obj iapi_set_opmode_setting(bool router) => Send<default_result_obj>("set_opmode", Args("router", router));
         public default_result_obj iapi_get_system_management_setting() => Send<default_result_obj>("get_system_management");
-        /// <summary>Sets the account, password and device name, given as "acc=...$$pass=...$$name=...".</summary>
+        /// <summary>Sets the account, password and device name, given as "acc=...$$pass=...$$name=...";
+        /// only a "$$" before the next key splits, so a value may hold "$$".</summary>
         public default_result_obj iapi_set_system_management_setting(string sSetting)
         {
             Dictionary<string, object> args = new Dictionary<string, object>();
-            foreach (string item in sSetting.Split(new[] { "$$" }, StringSplitOptions.None))
+            foreach (string item in System.Text.RegularExpressions.Regex.Split(sSetting, @"\$\$(?=(?:pass|name)=)"))
             {
                 int i = item.IndexOf('=');
                 if (i > 0)

@@ -136,11 +136,10 @@ namespace NorraNor
                     string sData = (string)data_string;
 
                     Dictionary<string, string> login_data = new Dictionary<string, string>();
-                    // RemoveEmptyEntries means an empty username leaves the password at index 0,
-                    // and index 1 then throws inside the task. A username or password that itself
-                    // contains "$$" splits into the wrong fields.
-                    login_data.Add("username", sData.Split(new string[] { "$$" }, StringSplitOptions.RemoveEmptyEntries)[0]);
-                    login_data.Add("password", sData.Split(new string[] { "$$" }, StringSplitOptions.RemoveEmptyEntries)[1]);
+                    // Only the first "$$" splits, so a password that holds "$$" is sent whole, as
+                    // the system management save now stores it.
+                    login_data.Add("username", sData.Split(new string[] { "$$" }, 2, StringSplitOptions.None)[0]);
+                    login_data.Add("password", sData.Split(new string[] { "$$" }, 2, StringSplitOptions.None)[1]);
 
                     // These fixed login options are sent on every sign-in; only the username and
                     // password come from the form.
@@ -2081,8 +2080,8 @@ namespace NorraNor
             else if (s_action_name == "bt_PELRAVELRouter_MainPage_Content_Administration_SysManagement_Save")
             {
                 // The settings are joined into one "key=value$$" string. Example:
-                // "acc=admin$$pass=xyz$$name=Home". A value that itself contains "$$" breaks the
-                // split on the receiving end.
+                // "acc=admin$$pass=xyz$$name=Home". The receiving end splits only at a "$$" that
+                // starts the next key, so a password holding "$$" is kept whole.
                 Task.Factory.StartNew((data_string) =>
                 {
                     galreLio.iapi_set_system_management_setting((string)data_string);
