@@ -183,7 +183,7 @@ namespace UC_Case
             }
         }
         /// <summary>
-        /// For each identity whose rule is not exactly FullControl, adds an Allow FullControl rule
+        /// For each identity whose rule is not exactly FullControl, adds an Allow read and write rule
         /// for it. The file's security is read again before each change, so earlier additions are
         /// kept.
         /// </summary>
@@ -208,7 +208,7 @@ namespace UC_Case
 
                     accessRule = new FileSystemAccessRule(
                         identities,
-                        FileSystemRights.FullControl,
+                        FileSystemRights.Read | FileSystemRights.Write,
                         AccessControlType.Allow);
 
                     security.AddAccessRule(accessRule);
