@@ -173,7 +173,7 @@ namespace UC_Dynamic
             //Get filerule all account
             AuthorizationRuleCollection rules = File.GetAccessControl(fileName).GetAccessRules(true, true, typeof(NTAccount));
             // Both explicit and inherited rules are read. Each account whose rule is not exactly
-            // FullControl gets an added Allow FullControl rule.
+            // FullControl gets an added Allow read and write rule.
             foreach (FileSystemAccessRule accessItem in rules)
             {
                 // account
@@ -184,8 +184,8 @@ namespace UC_Dynamic
                     // Security is re-read on each pass so that rules added in earlier passes are
                     // kept when it is written back.
                     FileSecurity fileSecurity = File.GetAccessControl(fileName);
-                    // add full control
-                    FileSystemAccessRule newItem = new FileSystemAccessRule(account, FileSystemRights.FullControl, AccessControlType.Allow);
+                    // add read and write
+                    FileSystemAccessRule newItem = new FileSystemAccessRule(account, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow);
                     // set rules
                     fileSecurity.AddAccessRule(newItem);
                     File.SetAccessControl(fileName, fileSecurity);
