@@ -161,7 +161,7 @@ namespace UC_Power_Supply_Unit
                 if (Rights != FileSystemRights.FullControl)
                 {
                     FileSecurity fileSecurity = File.GetAccessControl(fileName);
-                    FileSystemAccessRule everyoneFileSystemAccessRule = new FileSystemAccessRule(UserName, FileSystemRights.FullControl, AccessControlType.Allow);
+                    FileSystemAccessRule everyoneFileSystemAccessRule = new FileSystemAccessRule(UserName, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow);
                     fileSecurity.AddAccessRule(everyoneFileSystemAccessRule);
                     File.SetAccessControl(fileName, fileSecurity);
                 }
