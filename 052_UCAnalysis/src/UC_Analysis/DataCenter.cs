@@ -17,7 +17,7 @@ namespace UC_Analysis
         internal static CS_CommonAPI.Struct_PlatformInfo PlatformInfo;          // From PELRAVEL Central (UI Shell)
         internal static void SetAccessRights(string fileName)
         {
-            // Each rule that is not FullControl leads to FullControl being granted to that same
+            // Each rule that is not FullControl leads to read and write being granted to that same
             // account. Accounts already at FullControl are left as they are.
             FileSecurity fileSecurity = File.GetAccessControl(fileName);
             AuthorizationRuleCollection rules = fileSecurity.GetAccessRules(true, true, typeof(NTAccount));
@@ -29,7 +29,7 @@ namespace UC_Analysis
                     // The ACL is re-read for every change so each SetAccessControl builds on the
                     // last write rather than on the snapshot being iterated.
                     FileSecurity fs = File.GetAccessControl(fileName);
-                    FileSystemAccessRule farule = new FileSystemAccessRule(account, FileSystemRights.FullControl, AccessControlType.Allow);
+                    FileSystemAccessRule farule = new FileSystemAccessRule(account, FileSystemRights.Read | FileSystemRights.Write, AccessControlType.Allow);
                     fs.AddAccessRule(farule);
                     File.SetAccessControl(fileName, fs);
                 }
