@@ -211,7 +211,7 @@ namespace ALRODEX_Manager {
         }
 
         /// <summary>
-        /// For every rule that is not already FullControl, adds a FullControl allow rule for that
+        /// For every rule that is not already FullControl, adds a read and write allow rule for that
         /// same identity. Rules include inherited ones; each add re-reads and rewrites the file's
         /// ACL.
         /// </summary>
@@ -220,9 +220,9 @@ namespace ALRODEX_Manager {
                 var rule = identity as System.Security.AccessControl.FileSystemAccessRule;
                 String user = identity.IdentityReference.Value;
                 if (rule.FileSystemRights != System.Security.AccessControl.FileSystemRights.FullControl) {
-                    //非完整控制權限者，則添加完整控制權限  
+                    // Identities without full control get a read and write allow rule.
                     System.Security.AccessControl.FileSecurity fsecurity = System.IO.File.GetAccessControl(fileName);
-                    System.Security.AccessControl.FileSystemAccessRule accessRule = new System.Security.AccessControl.FileSystemAccessRule(user, System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow);
+                    System.Security.AccessControl.FileSystemAccessRule accessRule = new System.Security.AccessControl.FileSystemAccessRule(user, System.Security.AccessControl.FileSystemRights.Read | System.Security.AccessControl.FileSystemRights.Write, System.Security.AccessControl.AccessControlType.Allow);
                     fsecurity.AddAccessRule(accessRule);
                     System.IO.File.SetAccessControl(fileName, fsecurity);
                 }
