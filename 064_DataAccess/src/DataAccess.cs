@@ -13,6 +13,22 @@ namespace DataAccess
         [ThreadStatic]
         private static int Retry_Depth;
         /// <summary>
+        /// Runs a failed call again, at most five calls deep on this thread.
+        /// </summary>
+        private static void Retry(Action call)
+        {
+            if (Retry_Depth >= 5) return;
+            Retry_Depth++;
+            try
+            {
+                call();
+            }
+            finally
+            {
+                Retry_Depth--;
+            }
+        }
+        /// <summary>
         /// Errors are logged and swallowed, so callers cannot tell whether the tables exist.
         /// </summary>
         public static void InitializeDatabase(string dbpath)
@@ -420,18 +436,7 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                if (Retry_Depth < 5)
-                {
-                    Retry_Depth++;
-                    try
-                    {
-                        PathUpdate(dbpath, FolderPath, LoadCheck, Import);
-                    }
-                    finally
-                    {
-                        Retry_Depth--;
-                    }
-                }
+                Retry(() => PathUpdate(dbpath, FolderPath, LoadCheck, Import));
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
@@ -468,18 +473,7 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                if (Retry_Depth < 5)
-                {
-                    Retry_Depth++;
-                    try
-                    {
-                        StorgeImageTable(dbpath, FileName,FilePath);
-                    }
-                    finally
-                    {
-                        Retry_Depth--;
-                    }
-                }
+                Retry(() => StorgeImageTable(dbpath, FileName,FilePath));
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
@@ -518,18 +512,7 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                if (Retry_Depth < 5)
-                {
-                    Retry_Depth++;
-                    try
-                    {
-                        StorgeModeTable(dbpath, Temp,Mode);
-                    }
-                    finally
-                    {
-                        Retry_Depth--;
-                    }
-                }
+                Retry(() => StorgeModeTable(dbpath, Temp,Mode));
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
             }
@@ -567,18 +550,7 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                if (Retry_Depth < 5)
-                {
-                    Retry_Depth++;
-                    try
-                    {
-                        StorgeTagtable( dbpath, Filename, tagname, score);
-                    }
-                    finally
-                    {
-                        Retry_Depth--;
-                    }
-                }
+                Retry(() => StorgeTagtable( dbpath, Filename, tagname, score));
             }
             GC.Collect();
             GC.WaitForPendingFinalizers();
@@ -822,18 +794,7 @@ namespace DataAccess
                     db.Close();
                 }
                 ///重新呼叫
-                if (Retry_Depth < 5)
-                {
-                    Retry_Depth++;
-                    try
-                    {
-                        StorgePathtable(dbpath, FolderPath, Loadcheck, Import);
-                    }
-                    finally
-                    {
-                        Retry_Depth--;
-                    }
-                }
+                Retry(() => StorgePathtable(dbpath, FolderPath, Loadcheck, Import));
             }
             GC.Collect();
             GC.WaitForPendingFinalizers();
