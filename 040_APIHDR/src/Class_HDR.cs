@@ -1419,10 +1419,9 @@ namespace API_HDR
             d.cb = Marshal.SizeOf(d);
             try
             {
-                count = 0;
-                // Enumeration stops when EnumDisplayDevices returns false. id and count both
-                // advance for every adapter, including those not attached to the desktop.
-                for (uint id = 0; EnumDisplayDevices(null, id, ref d, 0); id++, count++)
+                // Enumeration stops when EnumDisplayDevices returns false. id advances for
+                // every adapter, including those not attached to the desktop.
+                for (uint id = 0; EnumDisplayDevices(null, id, ref d, 0); id++)
                 {
                     if (d.StateFlags.HasFlag(DisplayDeviceStateFlags.AttachedToDesktop))
                     {
@@ -1448,7 +1447,6 @@ namespace API_HDR
                         {
                             entry.Height = vDevMode.dmPelsHeight;
                             entry.Width = vDevMode.dmPelsWidth;
-                            entry.DeviceName = gdiName;
                             // This matches the text of the PrimaryDevice flag name in the flags'
                             // string form.
                             if (d.StateFlags.ToString().Contains("Primary"))
