@@ -26,9 +26,8 @@ namespace UC_Super_Charger
         /// </summary>
         private bool isAOTImagePackAvailable = false;
         /// <summary>
-        /// Raised when polling starts and cleared on Unloaded to end it.
+        /// Made when polling starts and cancelled on Unloaded, or by the next start, to end it.
         /// </summary>
-        bool bSCP_ValueDetection_Run = false;
         private CancellationTokenSource ctsSCP_ValueDetection = null;
 
         public MainWindow()
@@ -108,23 +107,21 @@ namespace UC_Super_Charger
             {
                 // The loop ends after its current pass; a send already under way still completes,
                 // and its queued UI update still runs.
-                bSCP_ValueDetection_Run = false;
                 if (ctsSCP_ValueDetection != null) ctsSCP_ValueDetection.Cancel();
             }
         }
 
         private void SCP_ValueDetection_Init()
         {
-            // Polls the component about once a second until Unloaded clears the flag. The send
+            // Polls the component about once a second until Unloaded cancels it. The send
             // runs on this worker thread. The reply is handed to the UI thread with BeginInvoke,
             // so the loop does not wait for the screen update.
             if (ctsSCP_ValueDetection != null) ctsSCP_ValueDetection.Cancel();
             ctsSCP_ValueDetection = new CancellationTokenSource();
             CancellationToken token = ctsSCP_ValueDetection.Token;
-            bSCP_ValueDetection_Run = true;
             Task.Factory.StartNew(() =>
             {
-                while (bSCP_ValueDetection_Run && !token.IsCancellationRequested)
+                while (!token.IsCancellationRequested)
                 {
                     byte[] arrybSRC = DataCenter.CMD_SuperChargerPlus_GetValue;
                     // A fresh buffer each pass, so every queued UI callback parses its own reply.
