@@ -174,18 +174,16 @@ namespace UC_Dynamic
                                       Thread.CurrentThread.Name);
                     Console.WriteLine();
                 }
-
-                // The wait cursor set in MainEntry is cleared on the UI thread because this code
-                // runs on the probe thread. On the exception path it is cleared in the catch below.
-                this.Dispatcher.BeginInvoke(new Action(() =>
-                {
-                    Mouse.OverrideCursor = null;
-                }), null);
             }
             catch (Exception ex)
             {
                 InitFeatures = 0;
                 DataCenter.Print("Process_Timer error " + ex.Message);
+            }
+            finally
+            {
+                // The wait cursor set in MainEntry is cleared on the UI thread because this code
+                // runs on the probe thread, on the exception path too.
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     Mouse.OverrideCursor = null;
