@@ -1413,7 +1413,7 @@ namespace ZalvoLia
 
         public void Timer_ReConnect_Start()
         {
-            if (Timer_5s != null) { Timer_5s.Dispose(); }
+            Timer_ReConnect_Stop();
             callback = new System.Threading.TimerCallback(Timer_ReConnect_Task);
             Timer_5s = new System.Threading.Timer(callback, null, 5000, 5000);
         }
@@ -1424,6 +1424,7 @@ namespace ZalvoLia
             {
                 Timer_5s.Change(-1, -1);
                 Timer_5s.Dispose();
+                Timer_5s = null;
             }
         }
 
