@@ -788,16 +788,8 @@ namespace UC_Dynamic
             SetSpeed(Convert.ToInt32(pINI.IniReadValue(vid_pid, "Speed", "2")));
             SetBrightness(Convert.ToInt32(pINI.IniReadValue(vid_pid, "Brightness", "3")));
             SetFadeOut(Convert.ToInt32(pINI.IniReadValue(vid_pid, "GM51 Fadeout", "1")));
-            // This sets Color_RGB in the same way SetColor does: RGB mode gives 0x08 for Reactive
-            // and 0x01 for the other styles.
-            if (bColorRGB)
-            {
-                Color_RGB = (byte)(Style == 6 ? 0x08 : 0x01);
-            }
-            else
-            {
-                Color_RGB = 0x00;
-            }
+            // SetColor sets Color_RGB from the RGB mode and the style; the colour stays as read.
+            SetColor(Color_R, Color_G, Color_B);
 
             string s;
             // 取得 Middle LED
