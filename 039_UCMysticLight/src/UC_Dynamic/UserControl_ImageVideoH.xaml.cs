@@ -124,7 +124,6 @@ namespace UC_Dynamic
                                             myBitmap.StreamSource = ImageStream;
                                             myBitmap.EndInit();
                                             ImgView.Source = myBitmap;
-                                            ImageStream.Close();
                                         }
                                     }
                                     catch
@@ -180,7 +179,6 @@ namespace UC_Dynamic
                                         myBitmap.StreamSource = ImageStream;
                                         myBitmap.EndInit();
                                         ImgView.Source = myBitmap;
-                                        ImageStream.Close();
                                     }
                                 }
                                 catch

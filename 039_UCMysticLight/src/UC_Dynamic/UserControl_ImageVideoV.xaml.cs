@@ -117,7 +117,6 @@ namespace UC_Dynamic
                                             myBitmap.StreamSource = ImageStream;
                                             myBitmap.EndInit();
                                             ImgView.Source = myBitmap;
-                                            ImageStream.Close();
                                         }
                                     }
                                     catch
@@ -172,7 +171,6 @@ namespace UC_Dynamic
                                         myBitmap.StreamSource = ImageStream;
                                         myBitmap.EndInit();
                                         ImgView.Source = myBitmap;
-                                        ImageStream.Close();
                                     }
                                 }
                                 catch
