@@ -91,20 +91,11 @@ namespace NorraNor
 
 
 
-                int parsedStartHour, parsedStartMin, parsedStopHour, parsedStopMin;
-                if (!int.TryParse(tempStartTime[0], out parsedStartHour) || !int.TryParse(tempStartTime[1], out parsedStartMin) ||
-                    !int.TryParse(tempStopTime[0], out parsedStopHour) || !int.TryParse(tempStopTime[1], out parsedStopMin))
-                {
-                    this.InvalidMessageShow("Schedule set Time");
-                    Flag = false;
-                    return;
-                }
+                int? tempStartTimeHour = int.TryParse(tempStartTime[0], out int iStartHour) ? iStartHour : (int?)null;
+                int? tempStartTimeMin = int.TryParse(tempStartTime[1], out int iStartMin) ? iStartMin : (int?)null;
 
-                int? tempStartTimeHour = parsedStartHour;
-                int? tempStartTimeMin = parsedStartMin;
-
-                int? tempStopTimeHour = parsedStopHour;
-                int? tempStopTimeMin = parsedStopMin;
+                int? tempStopTimeHour = int.TryParse(tempStopTime[0], out int iStopHour) ? iStopHour : (int?)null;
+                int? tempStopTimeMin = int.TryParse(tempStopTime[1], out int iStopMin) ? iStopMin : (int?)null;
 
 
                 if (tempStartTimeHour >= 0 && tempStartTimeHour <= 23 &&
@@ -158,8 +149,7 @@ namespace NorraNor
             if (Flag)
             {
 
-                foreach (schedule_item addedSchedule in addedSchedules)
-                    _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.schedule.Add(addedSchedule);
+                _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.schedule.AddRange(addedSchedules);
 
                 _child_ParentalControl_TimeSchedule.tempPCTimeScheduleChild_Add.index = _child_ParentalControl_TimeSchedule.
                     gr_PELRAVELRouter_MainPage_Content_Advenced_ParentalControl_TimeSchedule_parent.Children.Count;
