@@ -216,6 +216,7 @@ namespace UC_Dynamic
                                     // A picture that cannot be read is dropped from the result
                                     // list. Its path stays in FileNameList.
                                     DataBaseItemList.Remove(result);
+                                    index--;
                                 }
                             }));
                         }
@@ -240,7 +241,7 @@ namespace UC_Dynamic
                                 // tooltip is built.
                                 test = result.updateResultColor(DBstorageFile);
                                 if (test) result.Tooltipupdate();
-                                else DataBaseItemList.Remove(result);
+                                else { DataBaseItemList.Remove(result); index--; }
                             }));
                         }
                     }
@@ -255,8 +256,6 @@ namespace UC_Dynamic
                             "\n");
                     }
                     #endregion
-
-                    if (!DataBaseItemList.Contains(result)) index--;
                 }
 
                 // The view is reloaded only after every item has been updated or removed, so it
