@@ -281,7 +281,7 @@ namespace QuavaZa
                         // path as UTF-8 bytes. With a 3-element prefix and a 10-byte path,
                         // SendFolderPath is 13 bytes: indexes 0-2 hold the prefix and 3-12 hold
                         // the path.
-                        byte[] FolderPathByte = Encoding.UTF8.GetBytes(FolderPath.StartsWith(@"\\") ? @"\\" + FolderPath.Substring(2).Replace("\\\\", "\\") : FolderPath.Replace("\\\\", "\\"));
+                        byte[] FolderPathByte = Encoding.UTF8.GetBytes(AnalyserFolderPath(FolderPath));
                         byte[] SendFolderPath = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + FolderPathByte.Length];
 
                         for (int i = 0; i < SendFolderPath.Length; i++)

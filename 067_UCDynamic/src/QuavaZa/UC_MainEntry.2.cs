@@ -180,7 +180,7 @@ namespace QuavaZa
                             this.processStartEvent.Start();
                             // Doubled backslashes are collapsed to single ones so the engine
                             // receives an ordinary Windows path.
-                            Byte[] SendFolderData = System.Text.Encoding.UTF8.GetBytes(this.CurrentFolderPath.StartsWith(@"\\") ? @"\\" + this.CurrentFolderPath.Substring(2).Replace("\\\\", "\\") : this.CurrentFolderPath.Replace("\\\\", "\\"));
+                            Byte[] SendFolderData = System.Text.Encoding.UTF8.GetBytes(AnalyserFolderPath(this.CurrentFolderPath));
                             // Message layout: the SIF_SET_CURRENT_FOLDER prefix bytes followed
                             // directly by the UTF-8 path, with no separator or length field. A
                             // 4-byte prefix and a 10-byte path make a 14-byte message.

@@ -126,7 +126,7 @@ namespace QuavaZa
                             // Doubled backslashes are collapsed, so an escaped path such as
                             // C:\\\\Pics becomes C:\\Pics before it is sent. A leading network
                             // share pair is kept.
-                            byte[] path_cmd = Encoding.UTF8.GetBytes(CurrentFolderPath.StartsWith(@"\\") ? @"\\" + CurrentFolderPath.Substring(2).Replace(@"\\", @"\") : CurrentFolderPath.Replace(@"\\", @"\"));
+                            byte[] path_cmd = Encoding.UTF8.GetBytes(AnalyserFolderPath(CurrentFolderPath));
                             byte[] bytedata = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + path_cmd.Length];
                             for (int i = 0; i < bytedata.Length; i++)
                                 bytedata[i] = (i < DataCenter.SIF_SET_CURRENT_FOLDER.Length ? DataCenter.SIF_SET_CURRENT_FOLDER[i] : path_cmd[i - DataCenter.SIF_SET_CURRENT_FOLDER.Length]);

@@ -80,6 +80,15 @@ namespace QuavaZa
         }
 
         /// <summary>
+        /// The folder path as the analyser takes it: doubled backslashes collapsed, a network
+        /// share's leading pair kept.
+        /// </summary>
+        private static string AnalyserFolderPath(string path)
+        {
+            return path.StartsWith(@"\\") ? @"\\" + path.Substring(2).Replace(@"\\", @"\") : path.Replace(@"\\", @"\");
+        }
+
+        /// <summary>
         /// Adds a file created in a watched folder to the library through UI_ReLoad_CurrentImage,
         /// which takes its file from CurrentFolderPath; the folder path is put back once that call
         /// has read it (before its first await).

@@ -124,7 +124,7 @@ namespace UC_Dynamic
 
                                 // 啟動分享目錄
 
-                                byte[] SIF_Monitor_Data = Encoding.UTF8.GetBytes(CurrentFolderPath.StartsWith(@"\\") ? @"\\" + CurrentFolderPath.Substring(2).Replace(@"\\", @"\") : CurrentFolderPath.Replace(@"\\", @"\"));
+                                byte[] SIF_Monitor_Data = Encoding.UTF8.GetBytes(AnalyserFolderPath(CurrentFolderPath));
                                 byte[] SIF_Monitor_Command = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + SIF_Monitor_Data.Length];
                                 for (int i = 0; i < SIF_Monitor_Command.Length; i++)
                                     SIF_Monitor_Command[i] = (i < DataCenter.SIF_SET_CURRENT_FOLDER.Length) ? DataCenter.SIF_SET_CURRENT_FOLDER[i] : SIF_Monitor_Data[i - DataCenter.SIF_SET_CURRENT_FOLDER.Length];

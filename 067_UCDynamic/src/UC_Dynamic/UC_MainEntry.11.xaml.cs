@@ -141,7 +141,7 @@ namespace UC_Dynamic
                             //第一次分析
                             byte[] FolderPath;
                             // Doubled backslashes are collapsed to one before the path is sent.
-                            FolderPath = Encoding.UTF8.GetBytes(CurrentFolderPath.StartsWith(@"\\") ? @"\\" + CurrentFolderPath.Substring(2).Replace(@"\\", @"\") : CurrentFolderPath.Replace(@"\\", @"\"));
+                            FolderPath = Encoding.UTF8.GetBytes(AnalyserFolderPath(CurrentFolderPath));
 
                             byte[] sendMessage1 = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + FolderPath.Length];
                             for (int i = 0; i < sendMessage1.Length; i++)

@@ -102,7 +102,7 @@ namespace UC_Dynamic
                         // The request sent to the analysis service is the SIF_SET_CURRENT_FOLDER
                         // prefix bytes followed by the UTF-8 folder path, with doubled backslashes
                         // collapsed to single ones first; a network share's leading pair is kept.
-                        byte[] arr0 = Encoding.UTF8.GetBytes(buffer.StartsWith(@"\\") ? @"\\" + buffer.Substring(2).Replace("\\\\", "\\") : buffer.Replace("\\\\","\\"));
+                        byte[] arr0 = Encoding.UTF8.GetBytes(AnalyserFolderPath(buffer));
                         byte[] t_arr1 = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + arr0.Length];
                         // Copies the prefix into the first bytes and the path after it. Example: a
                         // 4-byte prefix and a 10-byte path give 14 bytes, with path byte 0 at
@@ -142,6 +142,15 @@ namespace UC_Dynamic
             }
 
         }
+        /// <summary>
+        /// The folder path as the analyser takes it: doubled backslashes collapsed, a network
+        /// share's leading pair kept.
+        /// </summary>
+        private static string AnalyserFolderPath(string path)
+        {
+            return path.StartsWith(@"\\") ? @"\\" + path.Substring(2).Replace(@"\\", @"\") : path.Replace(@"\\", @"\");
+        }
+
 
         /// <summary>
         /// Project - Delete Yes Button
