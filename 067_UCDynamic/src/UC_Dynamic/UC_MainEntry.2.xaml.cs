@@ -295,6 +295,8 @@ namespace UC_Dynamic
                             // When sub-folders are included, the image files found in each
                             // sub-folder are added to fileArray alongside the top-level image
                             // files.
+                            // The *.png, *.jpg and *.jpeg files of one folder, in that order.
+                            IEnumerable<string> ImageFiles(string dir) => FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(dir, "*.png", false, false, false).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(dir, "*.jpg", false, false, false)).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(dir, "*.jpeg", false, false, false));
                             if (this.UIsubFolderInclude.IsChecked.Value)
                             {
                                     await Task.Run(() =>
@@ -302,7 +304,7 @@ namespace UC_Dynamic
                                         string[] SubFolders = FileSystemExtension.GetAllSubFoldersWithUMPC.GetAllSubFolders(FolderKey,true, false);
                                         SubFolders.All(s =>
                                         {
-                                            foreach (string f in FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(s, "*.png", false, false, false).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(s, "*.jpg", false, false, false)).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(s, "*.jpeg", false, false, false)))
+                                            foreach (string f in ImageFiles(s))
                                                 cb_fileArray.Add(f);
                                             return true;
                                         });
@@ -311,7 +313,7 @@ namespace UC_Dynamic
                             // Only *.png, *.jpg and *.jpeg are collected. The three result sets
                             // are concatenated, and All(...) returning true is used only to visit
                             // every element.
-                            await Task.Run(() => FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(FolderKey,"*.png", false, false, false).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(FolderKey, "*.jpg", false, false, false).Concat(FileSystemExtension.GetAllFilesWithUMPC.GetAllFiles(FolderKey, "*.jpeg", false, false, false))).All(x =>
+                            await Task.Run(() => ImageFiles(FolderKey).All(x =>
                                 {
                                     cb_fileArray1.Add(x);
                                     return true;
