@@ -557,42 +557,25 @@ namespace ALRODEX_Manager
         {
             if (DataCenter.res_LANLangDictionary == null)
             {
-                try
-                {
-                    DataCenter.res_LANLangDictionary = new ResourceDictionary();
-                    DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/{1}.xaml", DataCenter.ComponentName, DataCenter.PlatformInfo.DisplayLCID.ToString()), UriKind.RelativeOrAbsolute);
-                }
-                catch
-                {
-                    try
-                    {
-                        DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/1033.xaml", DataCenter.ComponentName), UriKind.RelativeOrAbsolute);
-                    }
-                    catch
-                    {
-
-                    }
-
-                }
-
+                DataCenter.res_LANLangDictionary = new ResourceDictionary();
             }
             else
             {
                 DataCenter.res_LANLangDictionary.Clear();
+            }
+            try
+            {
+                DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/{1}.xaml", DataCenter.ComponentName, DataCenter.PlatformInfo.DisplayLCID.ToString()), UriKind.RelativeOrAbsolute);
+            }
+            catch
+            {
                 try
                 {
-                    DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/{1}.xaml", DataCenter.ComponentName, DataCenter.PlatformInfo.DisplayLCID.ToString()), UriKind.RelativeOrAbsolute);
+                    DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/1033.xaml", DataCenter.ComponentName), UriKind.RelativeOrAbsolute);
                 }
                 catch
                 {
-                    try
-                    {
-                        DataCenter.res_LANLangDictionary.Source = new Uri(string.Format(@"pack://application:,,,/{0};Component/Resources/Langs/1033.xaml", DataCenter.ComponentName), UriKind.RelativeOrAbsolute);
-                    }
-                    catch
-                    {
 
-                    }
                 }
             }
         }
