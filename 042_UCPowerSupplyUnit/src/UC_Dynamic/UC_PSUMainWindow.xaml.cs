@@ -1166,6 +1166,11 @@ namespace UC_Dynamic
             #endregion
         }
 
+        // The placeholder profile, a fresh one on each call: it has 14 entries because the chart
+        // reads the last eight. It also has no named keys, so UpdateCalculateData sees a zero first
+        // value and takes the live-reading branch.
+        private static Dictionary<string, float> NewPlaceholderProfileData() => new Dictionary<string, float>() { { "0", 0 }, { "1", 0 }, { "2", 0 }, { "3", 0 }, { "4", 0 }, { "5", 0 }, { "6", 0 }, { "7", 0 }, { "8", 0 }, { "9", 0 }, { "10", 0 }, { "11", 0 }, { "12", 0 }, { "13", 0 }, };
+
         private void ProfileRead()
         {
             try
@@ -1180,10 +1185,7 @@ namespace UC_Dynamic
                 }
                 else
                 {
-                    // This placeholder has 14 entries because the chart reads the last eight. It
-                    // also has no named keys, so UpdateCalculateData sees a zero first value and
-                    // takes the live-reading branch.
-                    Profile_Data = new Dictionary<string, float>() { { "0", 0 }, { "1", 0 }, { "2", 0 }, { "3", 0 }, { "4", 0 }, { "5", 0 }, { "6", 0 }, { "7", 0 }, { "8", 0 }, { "9", 0 }, { "10", 0 }, { "11", 0 }, { "12", 0 }, { "13", 0 }, };
+                    Profile_Data = NewPlaceholderProfileData();
                 }
             }
             catch (Exception ex)
@@ -1191,7 +1193,7 @@ namespace UC_Dynamic
                 Log.RecordLogWriter(ex.ToString(), true);
                 if (Profile_Data == null)
                 {
-                    Profile_Data = new Dictionary<string, float>() { { "0", 0 }, { "1", 0 }, { "2", 0 }, { "3", 0 }, { "4", 0 }, { "5", 0 }, { "6", 0 }, { "7", 0 }, { "8", 0 }, { "9", 0 }, { "10", 0 }, { "11", 0 }, { "12", 0 }, { "13", 0 }, };
+                    Profile_Data = NewPlaceholderProfileData();
                 }
             }
         }
