@@ -113,7 +113,6 @@ namespace UC_Dynamic
         private int flag_Axis_GPU = 100;
         //-------------------
         private string sCustPath = "";
-        private bool bScreenshotSaved = false;
         private string sCSVPath = "";
         private int count_CSV_saveTimes = 0;
         private int target_CSV_saveTimes = 0;
@@ -692,7 +691,7 @@ namespace UC_Dynamic
             {
                 if (TestCreatFile())
                 {
-                    save_FrameworkElement_as_Screenshot_File(this);
+                    bool bScreenshotSaved = save_FrameworkElement_as_Screenshot_File(this);
 
                     bt_Save_Screenshot.IsEnabled = false;
                     _enable_timer.Start();
@@ -716,9 +715,8 @@ namespace UC_Dynamic
         /// folder. That file is then copied, with overwrite, into the folder chosen in the dialog.
         /// Names follow PSU_Screen_yyyyMMdd_NNN.png with a three-digit suffix.
         /// </summary>
-        private void save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
+        private bool save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
         {
-            bScreenshotSaved = false;
             try
             {
                 string fullscreenPath = string.Format(@"{0}\MSI\PELRAVEL Center\Power Supply Unit\Screenshot\",
@@ -783,14 +781,15 @@ namespace UC_Dynamic
                     File.Copy(screenshotFile, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, path), true);
                 }
 
-                bScreenshotSaved = true;
                 // Clearing the chosen path means the next save must go through the folder dialog
                 // again.
                 sCustPath = string.Empty;
+                return true;
             }
             catch (Exception ex)
             {
                 Log.RecordLogWriter(ex.ToString(), true);
+                return false;
             }
         }
 

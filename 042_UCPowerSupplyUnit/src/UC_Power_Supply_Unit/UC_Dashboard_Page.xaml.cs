@@ -150,7 +150,6 @@ namespace UC_Power_Supply_Unit
 
         int index_png = 1;
         string sCustPath = "";
-        bool bScreenshotSaved = false;
 
         #endregion
 
@@ -831,7 +830,7 @@ namespace UC_Power_Supply_Unit
                 if (_saveCSV_timer.IsEnabled || TestCreatFile())
                 {
                     // save image to file
-                    save_FrameworkElement_as_Screenshot_File(this);
+                    bool bScreenshotSaved = save_FrameworkElement_as_Screenshot_File(this);
                     // Disabled save btn 1 sec, or it will save picture duplicately.
                     bt_Save_Screenshot.IsEnabled = false;
                     if (_enable_timer != null)
@@ -854,9 +853,8 @@ namespace UC_Power_Supply_Unit
         /// folder and then copies it into the folder chosen in the picker, overwriting any file of
         /// the same name there. Any failure is only logged, and no saved hint is shown.
         /// </summary>
-        private void save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
+        private bool save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
         {
-            bScreenshotSaved = false;
             try
             {
                 // Check target Floder.
@@ -920,13 +918,14 @@ namespace UC_Power_Supply_Unit
                     File.Copy(src_filepath, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, filePath2), true);
                 }
 
-                bScreenshotSaved = true;
                 // Cleared so the next save must go through the picker again.
                 sCustPath = string.Empty;
+                return true;
             }
             catch (Exception ex)
             {
                 Log.RecordLogWriter("save as File Exception: " + ex.ToString(), true);
+                return false;
             }
         }
 

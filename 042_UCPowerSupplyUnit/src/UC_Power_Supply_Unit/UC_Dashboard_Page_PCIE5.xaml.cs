@@ -138,7 +138,6 @@ namespace UC_Power_Supply_Unit
         //Camera
         string sCustPath = "";
         string sCsvPath = "";
-        bool bScreenshotSaved = false;
 
         double[] posY = new double[9];
 
@@ -832,7 +831,7 @@ namespace UC_Power_Supply_Unit
             {
                 if (_saveCSV_timer.IsEnabled || TestCreatFile())
                 {
-                    save_FrameworkElement_as_Screenshot_File(this);
+                    bool bScreenshotSaved = save_FrameworkElement_as_Screenshot_File(this);
                     bt_Save_Screenshot.IsEnabled = false;
                     if (_enable_timer != null)
                     {
@@ -856,9 +855,8 @@ namespace UC_Power_Supply_Unit
         }
 
         // Save Screenshot
-        private void save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
+        private bool save_FrameworkElement_as_Screenshot_File(FrameworkElement element)
         {
-            bScreenshotSaved = false;
             try
             {
                 string CMD_OpenFolder_PSU = String.Format("{0}\\PELRAVEL\\PELRAVEL Center\\Power Supply Unit\\Screenshot\\", Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData));
@@ -903,12 +901,13 @@ namespace UC_Power_Supply_Unit
                     fs.Close();
                     System.IO.File.Copy(sPath, System.IO.Path.Combine(folderBrowserDialog1.SelectedPath, csvFilePath), true);
                 }
-                bScreenshotSaved = true;
                 sCustPath = string.Empty;
+                return true;
             }
             catch (Exception ex)
             {
                 Log.RecordLogWriter("save as File Exception: " + ex.ToString(), true);
+                return false;
             }
         }
 
