@@ -127,26 +127,26 @@ namespace UC_Analysis
             ratio = ratio / 20;
             // Read and write for one disk share one divisor, taken from the larger of their two
             // maxima. This lets both lines be compared on the same scale.
-            if (data_item2.DefaultIfEmpty().Max() > data_item3.DefaultIfEmpty().Max()) item = data_item2.Max();
-            else item = data_item3.DefaultIfEmpty().Max();
+            double readMax1 = data_item2.DefaultIfEmpty().Max(), writeMax1 = data_item3.DefaultIfEmpty().Max();
+            item = readMax1 > writeMax1 ? readMax1 : writeMax1;
             ratio2 = 0;
             ratio2 = Scale(item);
             DataCenter.data_Input.scale_disk = ratio2;
             ratio2 = ratio2 / 20;
-            if (data_item4.DefaultIfEmpty().Max() > data_item5.DefaultIfEmpty().Max()) item = data_item4.Max();
-            else item = data_item5.DefaultIfEmpty().Max();
+            double readMax2 = data_item4.DefaultIfEmpty().Max(), writeMax2 = data_item5.DefaultIfEmpty().Max();
+            item = readMax2 > writeMax2 ? readMax2 : writeMax2;
             ratio3 = 0;
             ratio3 = Scale(item);
             DataCenter.data_Input.scale_disk2 = ratio3;
             ratio3 = ratio3 / 20;
-            if (data_item6.DefaultIfEmpty().Max() > data_item7.DefaultIfEmpty().Max()) item = data_item6.Max();
-            else item = data_item7.DefaultIfEmpty().Max();
+            double readMax3 = data_item6.DefaultIfEmpty().Max(), writeMax3 = data_item7.DefaultIfEmpty().Max();
+            item = readMax3 > writeMax3 ? readMax3 : writeMax3;
             ratio4 = 0;
             ratio4 = Scale(item);
             DataCenter.data_Input.scale_disk3 = ratio4;
             ratio4 = ratio4 / 20;
-            if (data_item8.DefaultIfEmpty().Max() > data_item9.DefaultIfEmpty().Max()) item = data_item8.Max();
-            else item = data_item9.DefaultIfEmpty().Max();
+            double readMax4 = data_item8.DefaultIfEmpty().Max(), writeMax4 = data_item9.DefaultIfEmpty().Max();
+            item = readMax4 > writeMax4 ? readMax4 : writeMax4;
             ratio5 = 0;
             ratio5 = Scale(item);
             DataCenter.data_Input.scale_disk4 = ratio5;

@@ -83,27 +83,15 @@ namespace UC_Dynamic
 
             // Read and write share one divisor per disk, so the two lines stay comparable on the
             // same axis.
-            if (List_DiskRead.DefaultIfEmpty().Max() > List_DiskWrite.DefaultIfEmpty().Max())
-            {
-                item = List_DiskRead.Max();
-            }
-            else
-            {
-                item = List_DiskWrite.DefaultIfEmpty().Max();
-            }
+            double readMax1 = List_DiskRead.DefaultIfEmpty().Max(), writeMax1 = List_DiskWrite.DefaultIfEmpty().Max();
+            item = readMax1 > writeMax1 ? readMax1 : writeMax1;
             double t = 0;
             t = Scale(item);
             DataCenter.data_Input.scale_disk = t;
             t = t / 20;
 
-            if (List_DiskRead2.DefaultIfEmpty().Max() > List_DiskWrite2.DefaultIfEmpty().Max())
-            {
-                item = List_DiskRead2.Max();
-            }
-            else
-            {
-                item = List_DiskWrite2.DefaultIfEmpty().Max();
-            }
+            double readMax2 = List_DiskRead2.DefaultIfEmpty().Max(), writeMax2 = List_DiskWrite2.DefaultIfEmpty().Max();
+            item = readMax2 > writeMax2 ? readMax2 : writeMax2;
             double t2 = 0;
             t2 = Scale(item);
             DataCenter.data_Input.scale_disk2 = t2;
