@@ -1984,8 +1984,7 @@ namespace UC_Mystic_Light
         }
         public void Timer_ReConnect_Start()
         {
-            if (Timer_5s != null)
-                Timer_5s.Dispose();
+            Timer_ReConnect_Stop();
             callback = new TimerCallback(this.Timer_ReConnect_Task);  //背景計時回傳
             Timer_5s = new System.Threading.Timer(callback, null, 5000, 5000);
         }
@@ -1997,6 +1996,7 @@ namespace UC_Mystic_Light
                 // disposed.
                 Timer_5s.Change(-1, -1);
                 Timer_5s.Dispose();
+                Timer_5s = null;
             }
         }
 
