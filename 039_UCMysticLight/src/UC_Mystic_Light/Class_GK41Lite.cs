@@ -936,7 +936,6 @@ namespace UC_Mystic_Light
             GetPages(6);
             CurrentBrightness = Page_6[28];
 
-            GetPages(6);
             uint tmpUS = 0;
             for (int i = 0; i < 32; i++)
             {
