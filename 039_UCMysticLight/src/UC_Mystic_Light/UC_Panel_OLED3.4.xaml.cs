@@ -43,6 +43,14 @@ namespace UC_Mystic_Light
             // same variables.
             bool bSleep = true;
             bool bWait = true;
+            // Queues a horizontal slot's action with BeginInvoke at the default priority. bWait is
+            // cleared as the action's last step, after every image for the slot has been set, or
+            // after a missing or locked image threw, so the loop moves on only once this slot's
+            // action has run.
+            Action<Action> postSlot = body => Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                try { body(); } finally { bWait = false; }
+            }));
 
             while (true)
             {
@@ -884,10 +892,8 @@ namespace UC_Mystic_Light
                     switch (Index)
                     {
                         case 0:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 // Temperature slots 0 to 10 pair their title with the unit image
                                 // from unit\C. Index 0's title is R011 and Index 10's is R021.
                                 if (ckbTemperature_CPU_CORE.IsChecked == true)
@@ -924,21 +930,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    // bWait is cleared as the last step, after every image for the
-                                    // slot has been set, or after a missing or locked image threw,
-                                    // so the loop moves on only once this slot's action has run.
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 1:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_CPU_Socket.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -966,18 +962,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 2:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_System.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1005,18 +994,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 3:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_MOS.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1044,18 +1026,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 4:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_PCH.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1083,18 +1058,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 5:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_PCIE1.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1122,18 +1090,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 6:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_PCIE2.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1161,18 +1122,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 7:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_M21.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1200,18 +1154,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 8:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_M23.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1239,18 +1186,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 9:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_TSEN1.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1278,18 +1218,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 10:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbTemperature_TSEN2.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1317,20 +1250,13 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         // Slots 11 to 20 are the fan speeds and take the unit image from unit\RPM.
                         // Index 11's title is title\11\M0-S1-O-R022.png.
                         case 11:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_CPU.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1358,18 +1284,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 12:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_PUMP.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1397,18 +1316,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 13:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System1.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1436,18 +1348,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 14:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System2.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1475,18 +1380,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 15:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System3.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1514,18 +1412,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 16:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System4.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1553,18 +1444,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 17:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System5.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1592,18 +1476,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 18:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System6.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1631,18 +1508,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 19:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System7.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1670,18 +1540,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 20:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_System8.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1709,20 +1572,13 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         // Slot 21 alone takes the unit image from unit\LM. Its title is
                         // title\21\M0-S1-O-R032.png.
                         case 21:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbFanSpeed_WFLOW.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1750,20 +1606,13 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         // Slots 22 and 23 are the voltages and take the unit image from unit\V.
                         // Their titles are R033 and R034.
                         case 22:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbVoltage_CPU.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1791,18 +1640,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 23:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbVoltage_DDR.IsChecked == true)
                                 {
                                     HardwareMonitor_1.Visibility = Visibility.Visible;
@@ -1830,21 +1672,14 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         // Status slots load only a title and never set the digits visible, so the
                         // hiding done by the layout action holds. Their titles run from R035 to
                         // R037.
                         case 24:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbHMStatus_CPU.IsChecked == true)
                                 {
                                     FileStream fileStream = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + Index + @"\" + "M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open);
@@ -1858,18 +1693,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 25:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbHMStatus_DDR.IsChecked == true)
                                 {
                                     FileStream fileStream = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + Index + @"\" + "M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open);
@@ -1883,18 +1711,11 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                         case 26:
-                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            postSlot(() =>
                             {
-                                try
-                                {
                                 if (ckbHMStatus_GPU.IsChecked == true)
                                 {
                                     FileStream fileStream = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + Index + @"\" + "M0-S1-O-R0" + (Index + 11).ToString("D2") + ".png", FileMode.Open);
@@ -1908,12 +1729,7 @@ namespace UC_Mystic_Light
                                 }
                                 else
                                     bSleep = false;
-                                }
-                                finally
-                                {
-                                    bWait = false;
-                                }
-                            }));
+                            });
                             break;
                     }
                 }
