@@ -31,54 +31,18 @@ namespace UC_Mystic_Light
             #region Version :  v3.0.36.4 add 2025/01/2        
             // Declining only clears the pending accessory flags. Nothing is written to the
             // registry, so sync stays on.
-            if (bSTRIKE_PRO_WIRELESS_AllsyncCancel)
-            {
-                bSTRIKE_PRO_WIRELESS_AllsyncCancel = false;
-            }
-            if (bGM51_AllsyncCancel)
-            {
-                bGM51_AllsyncCancel = false;
-            }
-            if (bVERSA300Elite_AllsyncCancel)
-            {
-                bVERSA300Elite_AllsyncCancel = false;
-            }
-            if (bVERSA_WIRELESS_MLG_EDITION_AllsyncCancel)
-            {
-                bVERSA_WIRELESS_MLG_EDITION_AllsyncCancel = false;
-            }
-            if (bMOUSE_VERSA_PRO_WIRELESS_AllsyncCancel)
-            {
-                bMOUSE_VERSA_PRO_WIRELESS_AllsyncCancel = false;
-            }
-            if (bVERSA_300_WIRELESS_8K_AllsyncCancel)
-            {
-                bVERSA_300_WIRELESS_8K_AllsyncCancel = false;
-            }
-            if (bMOUSEDOCKPRO_AllsyncCancel)
-            {
-                bMOUSEDOCKPRO_AllsyncCancel = false;
-            }
-            if (bLiberator_AllsyncCancel)
-            {
-                bLiberator_AllsyncCancel = false;
-            }
-            if (bMonitor_AllsyncCancel)
-            {
-                bMonitor_AllsyncCancel = false;
-            }
-            if (bVGA_AllSyncCancel)
-            {
-                bVGA_AllSyncCancel = false;
-            }
-            if (bPSU_AllSyncCancel)
-            {
-                bPSU_AllSyncCancel = false;
-            }
-            if (bCubeFan_AllSyncCancel)
-            {
-                bCubeFan_AllSyncCancel = false;
-            }
+            bSTRIKE_PRO_WIRELESS_AllsyncCancel = false;
+            bGM51_AllsyncCancel = false;
+            bVERSA300Elite_AllsyncCancel = false;
+            bVERSA_WIRELESS_MLG_EDITION_AllsyncCancel = false;
+            bMOUSE_VERSA_PRO_WIRELESS_AllsyncCancel = false;
+            bVERSA_300_WIRELESS_8K_AllsyncCancel = false;
+            bMOUSEDOCKPRO_AllsyncCancel = false;
+            bLiberator_AllsyncCancel = false;
+            bMonitor_AllsyncCancel = false;
+            bVGA_AllSyncCancel = false;
+            bPSU_AllSyncCancel = false;
+            bCubeFan_AllSyncCancel = false;
 
             ShowPopWindow_LeaveAllSync(false);
             #endregion
