@@ -578,57 +578,40 @@ namespace UC_Mystic_Light
                 // registry or device from this branch.
                 if (((TextBox)sender).Name.IndexOf("1") > -1)
                 {
+                    // The text is converted once, from Fahrenheit when TempUnit is 1, so the
+                    // all-sync, DRAM and MB thresholds in this layout are always in Celsius.
+                    int value = MainData.TempUnit == 1 ? (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9) : Convert.ToInt32(((TextBox)sender).Text);
                     if (bAllSyncSwitchChecked == true)
                     {
-                        // With all-sync on, the value is stored in Celsius, then the method
-                        // returns early. The DRAM and MB fields are
-                        // left alone.
-                        if (MainData.TempUnit == 1) iAll_CPUTemp1 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
-                        else iAll_CPUTemp1 = Convert.ToInt32(((TextBox)sender).Text);
+                        // With all-sync on, the value is stored, then the method returns early.
+                        // The DRAM and MB fields are left alone.
+                        iAll_CPUTemp1 = value;
                         return;
                     }
                     if (CurrentPartTag.IndexOf("Style_Button_DRAM") > -1)
                     {
-                        if (MainData.TempUnit == 1)
-                        {
-                            iDRAM_CPUTemp1 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
-                        }
-                        else
-                        {
-                            iDRAM_CPUTemp1 = Convert.ToInt32(((TextBox)sender).Text);
-                        }
+                        iDRAM_CPUTemp1 = value;
                     }
                     else
                     {
-                        // Board thresholds in this layout are converted from Fahrenheit, like
-                        // DRAM thresholds, so iMB values are always in Celsius.
-                        if (MainData.TempUnit == 1) iMB_CPUTemp1 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
-                        else iMB_CPUTemp1 = Convert.ToInt32(((TextBox)sender).Text);
+                        iMB_CPUTemp1 = value;
                     }
                 }
                 else if (((TextBox)sender).Name.IndexOf("2") > -1)
                 {
+                    int value = MainData.TempUnit == 1 ? (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9) : Convert.ToInt32(((TextBox)sender).Text);
                     if (bAllSyncSwitchChecked == true)
                     {
-                        if (MainData.TempUnit == 1) iAll_CPUTemp2 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
-                        else iAll_CPUTemp2 = Convert.ToInt32(((TextBox)sender).Text);
+                        iAll_CPUTemp2 = value;
                         return;
                     }
                     if (CurrentPartTag.IndexOf("Style_Button_DRAM") > -1)
                     {
-                        if (MainData.TempUnit == 1)
-                        {
-                            iDRAM_CPUTemp2 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
-                        }
-                        else
-                        {
-                            iDRAM_CPUTemp2 = Convert.ToInt32(((TextBox)sender).Text);
-                        }
+                        iDRAM_CPUTemp2 = value;
                     }
                     else
                     {
-                        if (MainData.TempUnit == 1) iMB_CPUTemp2 = (int)((Convert.ToDouble(((TextBox)sender).Text) - 32) * 5 / 9);
-                        else iMB_CPUTemp2 = Convert.ToInt32(((TextBox)sender).Text);
+                        iMB_CPUTemp2 = value;
                     }
                 }
             }
