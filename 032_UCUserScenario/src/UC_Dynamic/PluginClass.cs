@@ -831,24 +831,6 @@ namespace UC_Dynamic
                     #endregion
 
                     #region <<< DCv2 Command >>>
-                    else if (C_API.CompareBytes(SourceData, DataCenter.CMD_DCv2_Show, 0, 8) == 0)
-                    {
-                        if (DataCenter._CC_Data != null)
-                        {
-                            DataCenter._CC_Data.Print("UC Get Command : Show");
-                        }
-
-                        DataCenter.DCv2_WindowStatus = true;
-                    }
-                    else if (C_API.CompareBytes(SourceData, DataCenter.CMD_DCv2_Hide, 0, 8) == 0)
-                    {
-                        if (DataCenter._CC_Data != null)
-                        {
-                            DataCenter._CC_Data.Print("UC Get Command : Hide");
-                        }
-
-                        DataCenter.DCv2_WindowStatus = false;
-                    }
                     else if (C_API.CompareBytes(SourceData, DataCenter.CMD_Set_Performance_On, 0, 8) == 0)
                     {
                         if (DataCenter._CC_Data != null)
