@@ -171,6 +171,23 @@ namespace UC_User_Scenario
         internal static byte[] CMD_Restore_DCv2 = { 2, 0, 0, 0x01, 255, 255, 255, 0x0a }; //2, 0, 0, 0x01, -Broadcast (2DWindow), 0, 0, Class, D3DWindow = 255, 255, 255, Cmd_2DtoD3D_RestoreMSIUI = 0x0a  
                
         internal static byte[] CMD_CC_Engine_TransferCMD = { 5, 3, 1, 8, 1, 0, 1, 1 }; // 5, 3, 1, 8, --Wmi32DWindow, 3, 1, Codec, D3DWindow =  Codec_CCEngine_Transfer =  1
+        private static readonly object _cmdBufferLock = new object();
+
+        // Sends one engine command: the shared buffer keeps its 8-byte header and takes the text
+        // from offset 8. It is resized to exactly 8 + text length, so no tail from a longer
+        // earlier command survives. The lock keeps callers of this method from filling the buffer
+        // at the same time; writers that still fill CMD_CC_Engine_TransferCMD themselves do not
+        // take it.
+        internal static byte[] SendEngineCommand(byte[] text)
+        {
+            lock (_cmdBufferLock)
+            {
+                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + text.Length);
+                Array.Copy(text, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, text.Length);
+                return C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
+            }
+        }
+
         internal static byte[] CMD_Common_Engine_FreeMemory = { 5, 3, 1, 8, 3, 0, 0, 1 }; // D3DWindow(1071) - Common(3) - Codec - Common_Engine_FreeMemory(1)           
         /// <summary>
         /// Unlike the other 255, 255, 255 commands, this one starts with 0x04 rather than the 2, 0,

@@ -39,21 +39,6 @@ namespace UC_User_Scenario
         bool bApply = false;
         bool bLockApply = false;
         private readonly object _applyLock = new object();
-        private static readonly object _cmdBufferLock = new object();
-
-        // Sends one engine command: the shared buffer keeps its 8-byte header and takes the text
-        // from offset 8. It is resized to exactly 8 + text length, so no tail from a longer
-        // earlier command survives. The lock keeps the timer thread and the UI thread from
-        // filling the buffer at the same time.
-        private static byte[] SendEngineCommand(byte[] text)
-        {
-            lock (_cmdBufferLock)
-            {
-                Array.Resize(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + text.Length);
-                Array.Copy(text, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, text.Length);
-                return C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
-            }
-        }
 
         // The fan-speed view replaces the control view. The page buttons move up to sit beside it
         // (306 here, against 395 for the control view). With four fans or fewer only one row of
@@ -142,7 +127,7 @@ namespace UC_User_Scenario
             // Same framing as every engine command. The first 8 bytes of the shared buffer stay as
             // they are, and the text starts at offset 8.
             byte[] arrayBytes = System.Text.Encoding.UTF8.GetBytes("DC_Launch");
-            SendEngineCommand(arrayBytes);
+            DataCenter.SendEngineCommand(arrayBytes);
             DataCenter.IsRunning = true;
             try
             {
@@ -195,7 +180,7 @@ namespace UC_User_Scenario
             DataCenter.Print("Cooling Wiazrd UnLoaded");
             DataCenter.IsRunning = false;
             byte[] arrayBytes = System.Text.Encoding.UTF8.GetBytes("DC_Close");
-            ByteBuffer = SendEngineCommand(arrayBytes);
+            ByteBuffer = DataCenter.SendEngineCommand(arrayBytes);
             // The timer thread is aborted only if it is not already stopped. The reference is
             // cleared so the next load starts a new thread.
             if (DataCenter.Thread_Timer != null && DataCenter.Thread_Timer.ThreadState != System.Threading.ThreadState.Stopped)
@@ -263,7 +248,7 @@ namespace UC_User_Scenario
                             btn_right.IsEnabled = true;
                         }
                         JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
-                        ByteBuffer = SendEngineCommand(JSON_Bytes);
+                        ByteBuffer = DataCenter.SendEngineCommand(JSON_Bytes);
                         // An imported profile forces a single layout refresh, and the flag is then
                         // cleared.
                         DataCenter.bChange_ImportProfile = false;
@@ -302,7 +287,7 @@ namespace UC_User_Scenario
                         // case the command below sends that fallback mode.
                         UpdateUI();
                         JSON_Bytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetFanModebyCoolingWizard;{0};", DataCenter.iCW_FanMode));
-                        ByteBuffer = SendEngineCommand(JSON_Bytes);
+                        ByteBuffer = DataCenter.SendEngineCommand(JSON_Bytes);
                         if (DataCenter.iCW_FanMode != (int)EnumCoolingWizardMode.Customize)
                         {
                             RadioButton_FanMode2.ToolTip = null;
@@ -803,14 +788,14 @@ namespace UC_User_Scenario
                                 arrayBytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetSmartFAN;{0};{1}", index, SmartFAN_Info));
                             }
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;"));
-                            SendEngineCommand(arrayBytes);
+                            DataCenter.SendEngineCommand(arrayBytes);
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetSmartFAN;End"));
                             break;
                         // Modes other than Smart and FixedRPMPercentage send nothing.
                         case (int)EnumFanControlMode.FixedRPMPercentage:
                             arrayBytes = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;{0};{1};", index, DataCenter.SM_CC_Engine_Set.CurManualDuty[i]));
-                            SendEngineCommand(arrayBytes);
+                            DataCenter.SendEngineCommand(arrayBytes);
                             Console.WriteLine(String.Format(DataCenter.TheCulture, "SetManualFAN;End"));
                             break;
                     }
