@@ -1602,13 +1602,10 @@ namespace UC_Dynamic
             // ignored.
             if (ACA_Error == false)
             {
-                Dispatcher.BeginInvoke((Action)(() =>
-                {
-                    dbValue.Text = "Error";
-                }));
                 ACA_Error = true;
                 Dispatcher.BeginInvoke((Action)(() =>
                 {
+                    dbValue.Text = "Error";
                     _intelAcaWrapper = IntelAcaWrapper_UWP.IntelAcaWrapper.GlobalInstance;
                     if (detectorGetCaps() == true)
                     {
