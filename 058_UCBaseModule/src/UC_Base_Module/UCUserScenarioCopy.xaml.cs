@@ -275,6 +275,19 @@ namespace UC_Base_Module
         bool isRunMainEntry = false, isMainThread = false;
 
         private static byte[] CMD_GeneralSettings = new byte[] { 0x00, 0x13 };
+
+        // Bytes 0 and 1 of CMD_GeneralSettings hold the command. SetStatus, GetCurrentStatus and
+        // GetSupportedFlag each send them in a new buffer of their own followed by the text, so the
+        // shared static is never resized. For example, "Set;GraphicsSwithc;1" is 20 bytes, so the
+        // buffer is 22 long.
+        private static byte[] GeneralSettingsCommand(byte[] payload)
+        {
+            byte[] cmd = new byte[2 + payload.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmd, 0, 2);
+            Array.Copy(payload, 0, cmd, 2, payload.Length);
+            return cmd;
+        }
+
         private static byte[] CMD_GetScenarioData = new byte[] { 0x00, 0x05 };
         private static byte[] CMD_SetScenarioData = new byte[] { 0x00, 0x06 };
         private static byte[] CMD_SetScenarioMode = new byte[] { 0x00, 0x12 };
@@ -2129,14 +2142,8 @@ namespace UC_Base_Module
 
             var sendValue = string.Join(";", new[] { "Set", name, val });
             var sendData = Encoding.UTF8.GetBytes(sendValue);
-            // Bytes 0 and 1 of CMD_GeneralSettings hold the command, and each call sends them in
-            // its own buffer followed by the text. For example, "Set;GraphicsSwithc;1" is 20 bytes,
-            // so the buffer is 22 long.
-            byte[] cmdBuff = new byte[2 + sendData.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(sendData, 0, cmdBuff, 2, sendData.Length);
 
-            _ = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            _ = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(sendData));
         }
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -3007,14 +3014,9 @@ namespace UC_Base_Module
         {
             var sendValue = string.Join(";", new string[] { "Get", name });
             var sendData = Encoding.UTF8.GetBytes(sendValue);
-            // Like SetStatus and GetSupportedFlag, this sends the two command bytes and the payload
-            // in its own buffer. "Get;VGA_Type" is 12 bytes, so 14 bytes are sent.
-            byte[] cmdBuff = new byte[2 + sendData.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(sendData, 0, cmdBuff, 2, sendData.Length);
             byte[] returnData = null;
 
-            returnData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            returnData = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(sendData));
 
             if (returnData.Length != 0)
             {
@@ -3504,13 +3506,10 @@ namespace UC_Base_Module
         {
             var sendValue = string.Join(";", new[] { "IsSupport", name });
             var sendData = Encoding.UTF8.GetBytes(sendValue);
-            byte[] cmdBuff = new byte[2 + sendData.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(sendData, 0, cmdBuff, 2, sendData.Length);
             // Defaults to true so that a missing or unrecognised reply does not hide the feature.
             bool r = true;
             byte[] returnData = null;
-            returnData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            returnData = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(sendData));
             if (returnData.Length != 0)
             {
                 var rTexts = Encoding.UTF8.GetString(returnData).Split(';');

@@ -401,12 +401,7 @@ namespace UC_Base_Module
             string itemValue = strArray[1];
             string itemSetCommond = "Set" + ";" + itemName + ";" + itemValue;
             byte[] itemSetCommondTobyte = System.Text.Encoding.UTF8.GetBytes(itemSetCommond);
-            // The command buffer's two header bytes and the payload from offset 2 go into a buffer
-            // of this call's own, so two concurrent calls cannot overwrite each other's bytes.
-            byte[] cmdBuff = new byte[2 + itemSetCommondTobyte.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(itemSetCommondTobyte, 0, cmdBuff, 2, itemSetCommondTobyte.Length);
-            C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(itemSetCommondTobyte));
         }
 
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -152,14 +152,8 @@ namespace UC_Base_Module
 				"Get",
 				name
 			}));
-			// The first two bytes of the command buffer are its header. The payload starts at
-			// offset 2 of a buffer of this call's own. For example, "Get;Fan" is 7 bytes, so the
-			// buffer is 9 bytes.
-			byte[] cmdBuff = new byte[2 + dataBytes.Length];
-			Array.Copy(this.CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-			Array.Copy(dataBytes, 0, cmdBuff, 2, dataBytes.Length);
 			byte[] recvData = null;
-			recvData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+			recvData = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(dataBytes));
 			if (recvData.Length != 0) {
 				string[] recvStrArr = System.Text.Encoding.UTF8.GetString(recvData).Split(new char[]
 				{
@@ -681,12 +675,9 @@ namespace UC_Base_Module
 			   "IsSupport" ,
 			   name
 			}));
-			byte[] cmdBuff = new byte[2 + dataBytes.Length];
-			Array.Copy(this.CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-			Array.Copy(dataBytes, 0, cmdBuff, 2, dataBytes.Length);
 			bool supportFlag = true;
 			byte[] recvData = null;
-			recvData = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+			recvData = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(dataBytes));
 			if (recvData.Length != 0) {
 				string[] recvStrArr = Encoding.UTF8.GetString(recvData).Split(new char[]
 				{

@@ -27,6 +27,18 @@ namespace UC_Base_Module
         #region cmd Set
        
         static byte[] CMD_GeneralSettings = new byte[] { 0x00, 0x13 };
+
+        // The first two bytes of CMD_GeneralSettings are the command header. The payload starts at
+        // offset 2 of a new buffer for each call, so two concurrent calls cannot overwrite each
+        // other's bytes. For example, "Get;Fan" is 7 bytes, so the buffer is 9 bytes.
+        private static byte[] GeneralSettingsCommand(byte[] payload)
+        {
+            byte[] cmd = new byte[2 + payload.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmd, 0, 2);
+            Array.Copy(payload, 0, cmd, 2, payload.Length);
+            return cmd;
+        }
+
         static byte[] CMD_GetScenarioData = new byte[] { 0x00, 0x05 };
         static byte[] CMD_SetScenarioData = new byte[] { 0x00, 0x06 };
         static byte[] CMD_SetScenarioMode = new byte[] { 0x00, 0x12 };

@@ -982,6 +982,18 @@ namespace UC_Base_Module
         private static object syncObject = new Object();
         private static byte[] CMD_GeneralSettings = new byte[] { 0x00, 19 };
 
+        // A general-settings command: the first two bytes of CMD_GeneralSettings, which are the
+        // command header, and the text payload after them, in a new buffer for each call, so the
+        // shared static is never resized. For example, "IsSupport;OD" is 12 bytes, so the command is
+        // 14 bytes long.
+        private static byte[] GeneralSettingsCommand(byte[] payload)
+        {
+            byte[] cmd = new byte[2 + payload.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmd, 0, 2);
+            Array.Copy(payload, 0, cmd, 2, payload.Length);
+            return cmd;
+        }
+
         private static Obnenex3 Obnenex3_Setting;
 
         private static bool IsInitalizing = false;
@@ -2386,15 +2398,9 @@ namespace UC_Base_Module
         {
 
             byte[] tempBuff = Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            // The command takes the first two bytes of CMD_GeneralSettings, which are the command
-            // header, and the text payload after them. For example, "IsSupport;OD" is 12 bytes, so
-            // the command is 14 bytes long.
-            byte[] cmdBuff = new byte[2 + tempBuff.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(tempBuff, 0, cmdBuff, 2, tempBuff.Length);
             bool supportedFlag = true;
             byte[] ReadBuff = null;
-            ReadBuff = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            ReadBuff = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(tempBuff));
             // An empty reply, or one whose first two fields do not echo the request, leaves the
             // flag true. Only an explicit "NotSupported" in the third field turns a feature off.
             if (ReadBuff.Length != 0)
@@ -2607,11 +2613,8 @@ namespace UC_Base_Module
         private int GetCurrentStatus(string name)
         {
             byte[] tempBuff = Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            byte[] cmdBuff = new byte[2 + tempBuff.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(tempBuff, 0, cmdBuff, 2, tempBuff.Length);
             byte[] ReadBuff = null;
-            ReadBuff = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            ReadBuff = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(tempBuff));
 
             if (ReadBuff.Length != 0)
             {
@@ -2638,10 +2641,7 @@ namespace UC_Base_Module
             string value = strs[1];
 
             byte[] tempBuff = Encoding.UTF8.GetBytes(string.Join(";", "Set", name, value));
-            byte[] cmdBuff = new byte[2 + tempBuff.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(tempBuff, 0, cmdBuff, 2, tempBuff.Length);
-            C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(tempBuff));
         }
 
         private void ChkBox_obnenex_Click(object sender, RoutedEventArgs e)

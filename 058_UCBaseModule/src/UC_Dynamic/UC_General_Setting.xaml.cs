@@ -722,11 +722,20 @@ namespace UC_Dynamic
         bool ScanCode_Status = false;
 
         /// <summary>
-        /// The first two bytes are a fixed prefix. Every Get, Set or IsSupport request copies them
-        /// into a buffer of its own, 2 + payload length, followed by the UTF-8 payload. For
-        /// example, "Get;OD" is 6 bytes, so the command is 8 bytes.
+        /// The first two bytes are a fixed prefix. GeneralSettingsCommand copies them, for every
+        /// Get, Set or IsSupport request, into a buffer of its own, 2 + payload length, followed by
+        /// the UTF-8 payload. For example, "Get;OD" is 6 bytes, so the command is 8 bytes.
         /// </summary>
         private static byte[] CMD_GeneralSettings = { 0, 19 };
+
+        private static byte[] GeneralSettingsCommand(byte[] payload)
+        {
+            byte[] cmd = new byte[2 + payload.Length];
+            System.Array.Copy(CMD_GeneralSettings, 0, cmd, 0, 2);
+            System.Array.Copy(payload, 0, cmd, 2, payload.Length);
+            return cmd;
+        }
+
         public bool bool_Graphics_switch = false;
         private bool bool_HSR_Swtich = false;
         private ToggleButton tb, hsr_tb, Power_tb;
@@ -1683,12 +1692,9 @@ namespace UC_Dynamic
         private bool GetSupportedFlag(string name)
         {
             byte[] command_name = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            byte[] command = new byte[2 + command_name.Length];
-            System.Array.Copy(CMD_GeneralSettings, 0, command, 0, 2);
-            System.Array.Copy(command_name, 0, command, 2, command_name.Length);
             bool supportedFlag = true;
             byte[] result = null;
-            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, command);
+            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(command_name));
             {
 
                 if (result.Length != 0)
@@ -1860,11 +1866,8 @@ namespace UC_Dynamic
         {
             int state = 0;
             byte[] command_name = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            byte[] command = new byte[2 + command_name.Length];
-            System.Array.Copy(CMD_GeneralSettings, 0, command, 0, 2);
-            System.Array.Copy(command_name, 0, command, 2, command_name.Length);
             byte[] result = null;
-            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, command);
+            result = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(command_name));
             {
 
                 if (result.Length != 0)
@@ -1897,10 +1900,7 @@ namespace UC_Dynamic
             string name = everything[0];
             string value = everything[1];
             byte[] command_name = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Set", name, value));
-            byte[] command = new byte[2 + command_name.Length];
-            System.Array.Copy(CMD_GeneralSettings, 0, command, 0, 2);
-            System.Array.Copy(command_name, 0, command, 2, command_name.Length);
-            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, command);
+            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(command_name));
         }
 
         private void ChkBox_obnenex_Click(object sender, RoutedEventArgs e)

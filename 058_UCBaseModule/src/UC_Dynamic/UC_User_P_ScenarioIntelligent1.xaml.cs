@@ -24,6 +24,19 @@ namespace UC_Dynamic
     public partial class UC_User_P_ScenarioIntelligent1 : UserControl, INotifyPropertyChanged
     {
         private static byte[] CMD_GeneralSettings = new byte[] { 0x00, 0x13 };
+
+        // SetStatus, GetCurrentStatus and GetSupportedFlag each send the two-byte opcode and the
+        // payload in a new buffer of their own, so two of them running at once on different threads
+        // cannot mix their payloads. Example: "Get;VGA_Type" is 12 bytes, so the buffer is 14 bytes
+        // with the opcode at 0-1 and the text at 2-13.
+        private static byte[] GeneralSettingsCommand(byte[] payload)
+        {
+            byte[] cmd = new byte[2 + payload.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmd, 0, 2);
+            Array.Copy(payload, 0, cmd, 2, payload.Length);
+            return cmd;
+        }
+
         private static byte[] CMD_GetScenarioData = new byte[] { 0x00, 0x05 };
         private static byte[] CMD_SetScenarioData = new byte[] { 0x00, 0x06 };
         private static byte[] CMD_SetScenarioMode = new byte[] { 0x00, 0x12 };
@@ -1417,13 +1430,7 @@ namespace UC_Dynamic
             string status = _GpuMode[1];
             byte[] result;
             byte[] array = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Set", name, status));
-            // SetStatus, GetCurrentStatus and GetSupportedFlag each send the two-byte opcode and
-            // the payload in a buffer of their own, so two of them running at once on different
-            // threads cannot mix their payloads.
-            byte[] cmdBuff = new byte[2 + array.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(array, 0, cmdBuff, 2, array.Length);
-            result = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            result = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(array));
         }
 
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -2288,13 +2295,7 @@ namespace UC_Dynamic
             byte[] result;
             result = null;
             byte[] array = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            // The buffer holds the two opcode bytes plus the payload. Example:
-            // "Get;VGA_Type" is 12 bytes, so the buffer is 14 bytes with the opcode at 0-1
-            // and the text at 2-13.
-            byte[] cmdBuff = new byte[2 + array.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(array, 0, cmdBuff, 2, array.Length);
-            result = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            result = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(array));
             if (result.Length != 0)
             {
                 string[] getData = System.Text.Encoding.UTF8.GetString(result).Split(';');
@@ -2697,11 +2698,8 @@ namespace UC_Dynamic
         private bool GetSupportedFlag(string name)
         {
             byte[] array = System.Text.Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            byte[] cmdBuff = new byte[2 + array.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(array, 0, cmdBuff, 2, array.Length);
             bool isSupported = true;
-            byte[] result = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            byte[] result = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(array));
             if (result.Length != 0)
             {
                 string[] getData = System.Text.Encoding.UTF8.GetString(result).Split(';');

@@ -25,6 +25,17 @@ namespace UC_Dynamic
     {
         private static byte[] CMD_GeneralSettings = new byte[] { 0x00, 0x13 };
 
+        // SetStatus, GetCurrentStatus and GetSupportedFlag each send the two-byte prefix of
+        // CMD_GeneralSettings and the payload from offset 2 in a new buffer of their own. For
+        // example, a 20-byte payload gives a 22-byte command.
+        private static byte[] GeneralSettingsCommand(byte[] payload)
+        {
+            byte[] cmd = new byte[2 + payload.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmd, 0, 2);
+            Array.Copy(payload, 0, cmd, 2, payload.Length);
+            return cmd;
+        }
+
         private static byte[] CMD_GetScenarioData = new byte[] { 0x00, 0x05 };
         private static byte[] CMD_SetScenarioData = new byte[] { 0x00, 0x06 };
         private static byte[] CMD_SetScenarioMode = new byte[] { 0x00, 0x12 };
@@ -1677,12 +1688,7 @@ namespace UC_Dynamic
 
             byte[] TmpArray0 = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "Set", strName, strStatus }));
 
-            // The command takes the two leading bytes of the command buffer, and the payload from
-            // offset 2. For example, a 20-byte payload gives a 22-byte command.
-            byte[] cmdBuff = new byte[2 + TmpArray0.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(TmpArray0, 0, cmdBuff, 2, TmpArray0.Length);
-            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(TmpArray0));
         }
 
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -2531,14 +2537,9 @@ namespace UC_Dynamic
         private int GetCurrentStatus(string name)
         {
             byte[] TmpArray0 = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "Get", name }));
-            // Like SetStatus and GetSupportedFlag, this sends the two-byte prefix of
-            // CMD_GeneralSettings and the payload in a buffer of its own.
-            byte[] cmdBuff = new byte[2 + TmpArray0.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(TmpArray0, 0, cmdBuff, 2, TmpArray0.Length);
             Byte[] res = null;
 
-            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(TmpArray0));
 
             if (res.Length != 0)
             {
@@ -2966,14 +2967,11 @@ namespace UC_Dynamic
         private bool GetSupportedFlag(string name)
         {
             byte[] TmpArray0 = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "IsSupport", name }));
-            byte[] cmdBuff = new byte[2 + TmpArray0.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(TmpArray0, 0, cmdBuff, 2, TmpArray0.Length);
             // Support is assumed by default. Only the exact reply "IsSupport;<name>;NotSupported"
             // turns the flag off, so an empty or malformed reply counts as supported.
             bool result = true;
             Byte[] res = null;
-            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            res = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(TmpArray0));
             if (res.Length != 0)
             {
                 string[] buff = Encoding.UTF8.GetString(res).Split(new char[] { ';' });

@@ -85,6 +85,18 @@ namespace UC_Dynamic
         private byte[] CMD_GetGameData = new byte[] { 0, 1 };
         private byte[] CMD_SetGameData = new byte[] { 0, 2 };
         private static byte[] CMD_GeneralSettings = new byte[] { 0, 0x13 };
+
+        // SetStatus, GetCurrentStatus and GetSupportedFlag each send the two-byte opcode of
+        // CMD_GeneralSettings and their payload, such as "Set;name;value", in a new buffer of their
+        // own.
+        private static byte[] GeneralSettingsCommand(byte[] payload)
+        {
+            byte[] cmd = new byte[2 + payload.Length];
+            Array.Copy(CMD_GeneralSettings, 0, cmd, 0, 2);
+            Array.Copy(payload, 0, cmd, 2, payload.Length);
+            return cmd;
+        }
+
         private static byte[] CMD_GetScenarioData = new byte[] { 0, 0x5 };
         private static byte[] CMD_SetScenarioData = new byte[] { 0, 0x6 };
         private static byte[] CMD_SetScenarioMode = new byte[] { 0, 0x12 };
@@ -761,12 +773,7 @@ namespace UC_Dynamic
             string name = names[0];
             string value = names[1];
             byte[] names_Data = Encoding.UTF8.GetBytes(string.Join(";",  "Set", name, value));
-            // SetStatus, GetCurrentStatus and GetSupportedFlag each send the two-byte opcode of
-            // CMD_GeneralSettings and their payload, here "Set;name;value", in a buffer of their own.
-            byte[] cmdBuff = new byte[2 + names_Data.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(names_Data, 0, cmdBuff, 2, names_Data.Length);
-            C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(names_Data));
         }
         private void UxPopGrid_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -1688,13 +1695,10 @@ namespace UC_Dynamic
             // The request is "Get;name". The reply must echo "Get;name;value" before the value is
             // trusted.
             byte[] names_Data = Encoding.UTF8.GetBytes(string.Join(";", "Get", name));
-            byte[] cmdBuff = new byte[2 + names_Data.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(names_Data, 0, cmdBuff, 2, names_Data.Length);
             byte[] ret_Data = null;
 
 
-            ret_Data = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+            ret_Data = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(names_Data));
 
             if (ret_Data.Length > 0)
             {
@@ -2043,15 +2047,12 @@ namespace UC_Dynamic
             // The request is "IsSupport;name" after the same two-byte opcode as the other
             // general-settings calls.
             byte[] names_Data = Encoding.UTF8.GetBytes(string.Join(";", "IsSupport", name));
-            byte[] cmdBuff = new byte[2 + names_Data.Length];
-            Array.Copy(CMD_GeneralSettings, 0, cmdBuff, 0, 2);
-            Array.Copy(names_Data, 0, cmdBuff, 2, names_Data.Length);
             // Support is assumed by default. Only an explicit "IsSupport;name;NotSupported" reply
             // turns it off, so an empty reply counts as supported.
             bool ret_Status = true;
             byte[] ret_Data = null;
 
-                ret_Data = C_Client.SendData(DataCenter.ComponentID, cmdBuff);
+                ret_Data = C_Client.SendData(DataCenter.ComponentID, GeneralSettingsCommand(names_Data));
 
             if (ret_Data.Length > 0)
             {
