@@ -33,6 +33,11 @@ namespace UC_Coreliquid
             // The UI-thread action clears bWait as its last step, which releases the spin wait at
             // the end of the pass.
             bool bWait = true;
+            // Queues one custom-template reading action on the UI thread and clears bWait after it
+            // in a finally: on every path, a missing or locked file included, so the worker never
+            // waits forever.
+            void PostReading(Action show) =>
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => { try { show(); } finally { bWait = false; } }));
             while (true)
             {
                 // Off the Monitor page nothing is drawn and Index is left unchanged; the loop only
@@ -847,11 +852,10 @@ namespace UC_Coreliquid
                                     case 0:
                                         // The action reads Index through the closure. The wait at
                                         // the end of the pass stops Index from changing before
-                                        // this runs.
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        // this runs. A disabled reading leaves the previous title
+                                        // and unit images in place and skips the 3 second hold.
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbCPU_Frequency.IsChecked == true)
                                             {
                                                 // The title file for this reading is S plus Index
@@ -878,22 +882,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                // Cleared on every path, a missing or locked file
-                                                // included, so the worker never waits forever. A
-                                                // disabled reading leaves the previous title and
-                                                // unit images in place and skips the 3 second hold.
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 1:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbCPU_Temperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -915,18 +908,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 2:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbGPU_Frequency.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -948,18 +934,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 3:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbGPU_Usage.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -981,18 +960,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 4:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbFanSpeed_Pump.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1014,18 +986,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 5:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbFanSpeed_Radiator.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1047,18 +1012,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 6:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbFanSpeed_WaterBlock.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1080,18 +1038,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 7:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbFanSpeed_GISmart.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1113,18 +1064,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 8:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbMore_LiquidTemperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1146,18 +1090,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 9:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbMore_FPS.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1176,18 +1113,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 10:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbPSU_PSUTemperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1209,18 +1139,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 11:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbPSU_PSUOutputWattage.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1242,18 +1165,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 12:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbPSU_PSUEffeciency.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1275,18 +1191,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 13:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbCPU_Usage.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1308,18 +1217,11 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                     case 14:
-                                        Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        PostReading(() =>
                                         {
-                                            try
-                                            {
                                             if (ckbGPU_Temperature.IsChecked == true)
                                             {
                                                 FileStream FS = new FileStream(Path.GetPathRoot(Environment.SystemDirectory) + @"PELRAVEL\PELRAVEL Center\Coreliquid\LCD\HWMonitor\title\M0-S" + Index + "-O-R12.png", FileMode.Open);
@@ -1341,12 +1243,7 @@ namespace UC_Coreliquid
                                             }
                                             else
                                                 bSleep = false;
-                                            }
-                                            finally
-                                            {
-                                                bWait = false;
-                                            }
-                                        }));
+                                        });
                                         break;
                                 }
                             }

@@ -39,6 +39,10 @@ namespace UC_Dynamic
             // Cleared by the last callback posted in a pass. The worker polls it before it changes
             // Index. Both flags are shared with the UI thread through the lambdas.
             bool bWait = true;
+            // Posts one custom-design reading callback and clears bWait after it in a finally, so
+            // a missing or locked file cannot leave the worker waiting forever.
+            void PostReading(Action show) =>
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => { try { show(); } finally { bWait = false; } }));
 
             while (true)
             {
@@ -780,10 +784,8 @@ namespace UC_Dynamic
                         switch (Index)
                         {
                             case 0:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbCPU_Frequency.IsChecked == true)
                                     {
                                         // Title and unit are loaded only for a ticked reading. An
@@ -813,18 +815,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 1:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbCPU_Temperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -851,18 +846,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 2:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbGPU_Frequency.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -889,18 +877,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 3:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbGPU_Usage.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -927,18 +908,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 4:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbFanSpeed_Pump.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -965,18 +939,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 5:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbFanSpeed_Radiator.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1003,18 +970,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 6:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbFanSpeed_WaterBlock.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1041,18 +1001,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 7:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbFanSpeed_GISmart.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1079,18 +1032,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 8:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbMore_LiquidTemperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1117,18 +1063,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 9:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbMore_FPS.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1149,18 +1088,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 10:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbPSU_PSUTemperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1187,18 +1119,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 11:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbPSU_PSUOutputWattage.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1225,18 +1150,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 12:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbPSU_PSUEffeciency.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1263,18 +1181,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 13:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbCPU_Usage.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1301,18 +1212,11 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                             case 14:
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                PostReading(() =>
                                 {
-                                    try
-                                    {
                                     if (ckbGPU_Temperature.IsChecked == true)
                                     {
                                         FileStream ImageStream = new FileStream("C:\\PELRAVEL\\PELRAVEL Center\\Coreliquid\\LCD\\HWMonitor\\title\\M0-S" + Index.ToString()
@@ -1339,12 +1243,7 @@ namespace UC_Dynamic
                                     {
                                         bSleep = false;
                                     }
-                                    }
-                                    finally
-                                    {
-                                        bWait = false;
-                                    }
-                                }));
+                                });
                                 break;
                         }
                     }
