@@ -119,26 +119,7 @@ namespace UC_Dynamic
 
                                         break;
                                     default:
-                                        // OnLoad caching reads the whole image during EndInit, so
-                                        // the stream can be closed right after and the user file
-                                        // is not left locked, which lets it be deleted later.
-                                        try
-                                        {
-                                            using (System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
-                                            {
-                                                BitmapImage bitmapImage = new BitmapImage();
-                                                bitmapImage.BeginInit();
-                                                bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                                bitmapImage.StreamSource = fs;
-                                                bitmapImage.EndInit();
-
-                                                ImgView.Source = bitmapImage;
-                                                fs.Close();
-                                            }
-                                        }
-                                        catch
-                                        {
-                                        }
+                                        ShowImageFile(FilePath);
 
                                         break;
                                 }
@@ -173,29 +154,39 @@ namespace UC_Dynamic
                         default:
                             if (System.IO.File.Exists(FilePath))
                             {
-                                try
-                                {
-                                    using (System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
-                                    {
-                                        BitmapImage bitmapImage = new BitmapImage();
-                                        bitmapImage.BeginInit();
-                                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                                        bitmapImage.StreamSource = fs;
-                                        bitmapImage.EndInit();
-
-                                        ImgView.Source = bitmapImage;
-                                        fs.Close();
-                                    }
-                                }
-                                catch
-                                {
-                                }
+                                ShowImageFile(FilePath);
                             }
                             break;
                     }
 
                     break;
 
+            }
+        }
+
+        /// <summary>
+        /// Shows a user image file in ImgView, for the Image and Banner tiles alike. OnLoad caching
+        /// reads the whole image during EndInit, so the using closes the stream right after and the
+        /// user file is not left locked, which lets it be deleted later. A file that cannot be
+        /// opened or decoded leaves the tile as it is.
+        /// </summary>
+        private void ShowImageFile(string path)
+        {
+            try
+            {
+                using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+                {
+                    BitmapImage bitmapImage = new BitmapImage();
+                    bitmapImage.BeginInit();
+                    bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmapImage.StreamSource = fs;
+                    bitmapImage.EndInit();
+
+                    ImgView.Source = bitmapImage;
+                }
+            }
+            catch
+            {
             }
         }
 

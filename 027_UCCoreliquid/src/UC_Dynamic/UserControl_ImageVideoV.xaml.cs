@@ -118,27 +118,7 @@ namespace UC_Dynamic
                                             VideoView.Pause();
                                             break;
                                         default:
-                                            // FileMode.Open throws if the file vanishes after the
-                                            // Exists check, or if the file cannot be opened.
-                                            try
-                                            {
-                                                using (FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
-                                                {
-                                                    BitmapImage imgs1 = new BitmapImage();
-                                                    imgs1.BeginInit();
-                                                    // OnLoad decodes the whole image during EndInit, so
-                                                    // the stream can be closed right after. The file is
-                                                    // not held open while the tile lives.
-                                                    imgs1.CacheOption = BitmapCacheOption.OnLoad;
-                                                    imgs1.StreamSource = fs1;
-                                                    imgs1.EndInit();
-                                                    ImgView.Source = imgs1;
-                                                    fs1.Close();
-                                                }
-                                            }
-                                            catch
-                                            {
-                                            }
+                                            ShowImageFile(FilePath);
                                             break;
                                     }
                                 }
@@ -183,30 +163,41 @@ namespace UC_Dynamic
                             default:
                                 if (File.Exists(FilePath))
                                 {
-                                    // Same OnLoad load as the image tiles. Banners have no MP4
-                                    // branch, so every user banner is decoded as a bitmap.
-                                    try
-                                    {
-                                        using (FileStream fs1 = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
-                                        {
-                                            BitmapImage imgs1 = new BitmapImage();
-                                            imgs1.BeginInit();
-                                            imgs1.CacheOption = BitmapCacheOption.OnLoad;
-                                            imgs1.StreamSource = fs1;
-                                            imgs1.EndInit();
-                                            ImgView.Source = imgs1;
-                                            fs1.Close(); 
-                                        }
-                                    }
-                                    catch
-                                    {
-                                    }
+                                    // Same load as the image tiles. Banners have no MP4 branch,
+                                    // so every user banner is decoded as a bitmap.
+                                    ShowImageFile(FilePath);
                                 }
                                 break;
                         }
 
                     }
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Shows a user image file in ImgView, for the Image and Banner tiles alike. FileMode.Open
+        /// throws if the file vanishes after the Exists check, or if the file cannot be opened;
+        /// that, or a file that cannot be decoded, leaves the tile as it is.
+        /// </summary>
+        private void ShowImageFile(string path)
+        {
+            try
+            {
+                using (FileStream fs1 = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    BitmapImage imgs1 = new BitmapImage();
+                    imgs1.BeginInit();
+                    // OnLoad decodes the whole image during EndInit, so the using can close the
+                    // stream right after. The file is not held open while the tile lives.
+                    imgs1.CacheOption = BitmapCacheOption.OnLoad;
+                    imgs1.StreamSource = fs1;
+                    imgs1.EndInit();
+                    ImgView.Source = imgs1;
+                }
+            }
+            catch
+            {
             }
         }
 
