@@ -266,6 +266,11 @@ namespace UC_Dynamic
                 }));
             }
 
+            if (r_status_obj == null)
+            {
+                return;
+            }
+
             if (!string.IsNullOrEmpty(r_status_obj.devicename))
             {
                 _ = Dispatcher.BeginInvoke(new Action(() => {
