@@ -490,7 +490,7 @@ namespace UC_Dynamic
         private void Rb_PELRAVELRouter_MainPage_Content_Advenced_Administration_RestoreDef_Checked(object sender, RoutedEventArgs e)
         {
             if ((_child_Administration_OpMode != null) && (_child_Administration_SysManagement != null)
-                && (_child_Administration_RestoreDef != null) && (_child_Administration_SystemLog.gr_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog != null))
+                && (_child_Administration_RestoreDef != null) && (_child_Administration_SystemLog != null))
             {
                 _child_Administration_OpMode.gr_PELRAVELRouter_MainPage_Content_Advenced_Administration_OpMode.Visibility = Visibility.Collapsed;
                 _child_Administration_SysManagement.gr_PELRAVELRouter_MainPage_Content_Advenced_Administration_SysManagement.Visibility = Visibility.Collapsed;
@@ -506,7 +506,7 @@ namespace UC_Dynamic
         private void Rb_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog_Checked(object sender, RoutedEventArgs e)
         {
             if ((_child_Administration_OpMode != null) && (_child_Administration_SysManagement != null)
-                && (_child_Administration_RestoreDef != null) && (_child_Administration_SystemLog.gr_PELRAVELRouter_MainPage_Content_Advenced_Administration_SystemLog != null))
+                && (_child_Administration_RestoreDef != null) && (_child_Administration_SystemLog != null))
             {
                 _child_Administration_OpMode.gr_PELRAVELRouter_MainPage_Content_Advenced_Administration_OpMode.Visibility = Visibility.Collapsed;
                 _child_Administration_SysManagement.gr_PELRAVELRouter_MainPage_Content_Advenced_Administration_SysManagement.Visibility = Visibility.Collapsed;
