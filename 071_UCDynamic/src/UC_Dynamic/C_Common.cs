@@ -23,6 +23,7 @@ namespace UC_Dynamic
 		internal Thread Thread_ParseData;
 		internal Thread Thread_ParseStoreData;
 		internal Thread Thread_TimeOut;
+		private int PopupScanPage;
 
 		///////////////////////////////////////////////////////////////////////////
 		internal void LoadResource()
@@ -165,6 +166,7 @@ namespace UC_Dynamic
 				// through the dispatcher when it finishes, so the next scan gets a new one.
 				if(DataCenter._UC_UpdateContent == null)
 				{
+					PopupScanPage = DataCenter.ScanPage;
 					DataCenter._UC_UpdateContent = new UC_UpdateContent();
 					Grid.SetRow(DataCenter._UC_UpdateContent.Txt_ShowStr, 1);
 					DataCenter._UC_UpdateContent.SetTemplate(true, false);
@@ -213,6 +215,7 @@ namespace UC_Dynamic
 				// This is set before the thread starts, so a repeated call right after this one is
 				// ignored instead of aborting the new worker.
 				DataCenter.IsParsing = 1;
+				PopupScanPage = ScanPage;
 				
 				if(Thread_ParseData != null)
 				{
@@ -458,6 +461,8 @@ namespace UC_Dynamic
 				// On any failure, including a ThreadAbort from the timeout, the data is cleared
 				// and the screens are rebuilt empty. This way the UI never shows a half-parsed
 				// state.
+				if((Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+					{ Thread.ResetAbort(); }
 				DataCenter.Print("Parse Data : Fail.");
 
 				DataCenter.List_Define_LU = null;
@@ -483,6 +488,7 @@ namespace UC_Dynamic
 						System.Windows.Threading.DispatcherPriority.Normal, new Action(
 						delegate
 						{
+							if(DataCenter._UC_Advanced_Live_Update == null) { return; }
 							if(DataCenter._UC_Live_Update.grid_pop_window.Children.Contains(DataCenter._UC_Advanced_Live_Update) == false)
 							{
 								DataCenter.Print("Parse Data : Update Advanced Generate UI.");
@@ -503,7 +509,7 @@ namespace UC_Dynamic
 			
 
 			///////////////////////////////////////////////////////////////////////
-			if(DataCenter.ScanPage == 3)
+			if(PopupScanPage == 3)
 			{
 				DataCenter._UC_System_Info.Dispatcher.BeginInvoke(
 					System.Windows.Threading.DispatcherPriority.Normal, new Action(
@@ -529,8 +535,8 @@ namespace UC_Dynamic
 					} ) );
 			}
 
-			// Marks the scan as done so ParseData will accept a new one. This line is skipped if
-			// the thread is aborted, because ThreadAbort is re-raised after the catch block.
+			// Marks the scan as done so ParseData will accept a new one. An abort is reset in
+			// the catch block, so this line also runs after a timeout.
 			DataCenter.IsParsing = 2;
 		}
 
