@@ -171,14 +171,16 @@ namespace UC_Dynamic {
 							DataCenter.ScanPage = 0;
 							DataCenter._UC_Advanced_Live_Update.Dispatcher.BeginInvoke(new System.Action(() =>
 							{
+								// The reminder control is shared with the other live-update page,
+								// and a WPF element can have only one visual parent, so nothing
+								// is shown here while the main page still hosts it.
+								if (DataCenter._UC_Live_Update.grid_pop_window.Children.Contains(DataCenter._UC_Install_Reminder))
+									return;
 								DataCenter._UC_Advanced_Live_Update.Button_Close.IsEnabled = false;
 								DataCenter._UC_Advanced_Live_Update.Button_Scan.IsEnabled = false;
 								DataCenter._UC_Advanced_Live_Update.Button_Install.IsEnabled = DataCenter._UC_Advanced_Live_Update.List_CheckBox.FindIndex(x => (bool)x.IsChecked) > -1;
 								DataCenter._UC_Advanced_Live_Update.Border_Mask_Pop.Height = 1650;
 								DataCenter._UC_Advanced_Live_Update.Canvas_Mask_Pop.Visibility = System.Windows.Visibility.Visible;
-								// The reminder control is shared with the other live-update page,
-								// and a WPF element can have only one visual parent. Adding it
-								// here while it is still attached elsewhere throws.
 								DataCenter._UC_Advanced_Live_Update.grid_pop_window.Children.Add(DataCenter._UC_Install_Reminder);
 								DataCenter._UC_Advanced_Live_Update.grid_pop_window.Visibility = System.Windows.Visibility.Visible;
 								DataCenter._UC_Advanced_Live_Update.scrollviewer.IsEnabled = false;
