@@ -92,6 +92,7 @@ namespace UC_Dynamic
             }
             else
             {
+                DataCenter.LED_FW_MessagePage = false;
                 if (DataCenter._UC_Live_Update.List_CheckBox != null)
                 {
                     for (int i = 0; i < DataCenter._UC_Live_Update.List_CheckBox.Count; i++)
