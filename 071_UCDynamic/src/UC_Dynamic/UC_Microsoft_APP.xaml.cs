@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
@@ -33,10 +34,9 @@ namespace UC_Dynamic
                 for (int Index = 0; Index < DataCenter.List_StoreData.Count; Index++)
                 {
                     CheckBox_item = new CheckBox();
-                    // Spaces are replaced because an element Name cannot contain them. Other
-                    // characters that are invalid in a name would still make this assignment
-                    // throw.
-                    CheckBox_item.Name = "Store_" + DataCenter.List_StoreData[Index].DisplayStr.Replace(" ", "_");
+                    // Characters other than letters, digits and underscores are replaced because an
+                    // element Name cannot contain them.
+                    CheckBox_item.Name = "Store_" + Regex.Replace(DataCenter.List_StoreData[Index].DisplayStr, @"[^\p{L}\p{Nd}_]", "_");
                     CheckBox_item.Style = this.TryFindResource("Style_CheckBox_MicrosoftApp_Item") as Style;
                     CheckBox_item.DataContext = DataCenter.List_StoreData[Index];
                     // The list index is stored in Tag so a click can find its entry.
