@@ -237,7 +237,7 @@ namespace UC_Support
                 if (Thread_ParseData != null)
                 {
                     // Thread.Abort is supported on .NET Framework. It raises ThreadAbortException
-                    // inside T_ParseData, so the catch block there resets the data.
+                    // inside T_ParseData, which then ends without touching the shared data.
                     Thread_ParseData.Abort();
                     Thread_ParseData = null;
                 }
@@ -436,10 +436,14 @@ namespace UC_Support
                     DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
                 }
             }
+            catch (ThreadAbortException)
+            {
+                // A restart aborted this thread; the new parse thread owns the shared data.
+            }
             catch
             {
-                // Any failure, including the ThreadAbortException from a restart, clears the
-                // collected data and rebuilds the same UI with the empty lists.
+                // Any other failure clears the collected data and rebuilds the same UI with the
+                // empty lists.
                 DataCenter.Print("Parse Data : Fail.");
                 //Reset data
                 DataCenter.List_Define_LU = null;
