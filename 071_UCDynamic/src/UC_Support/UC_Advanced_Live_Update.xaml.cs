@@ -477,7 +477,8 @@ namespace UC_Support
 
                 // The reminder is added at once, but its content is set in the queued call above.
                 // For a moment it can show whatever it held before.
-                DataCenter._UC_Advanced_Live_Update.grid_pop_window.Children.Add(DataCenter._UC_Install_Reminder);
+                if (!DataCenter._UC_Advanced_Live_Update.grid_pop_window.Children.Contains(DataCenter._UC_Install_Reminder))
+                    DataCenter._UC_Advanced_Live_Update.grid_pop_window.Children.Add(DataCenter._UC_Install_Reminder);
                 DataCenter._UC_Advanced_Live_Update.grid_pop_window.Visibility = Visibility.Visible;
             }
             else
