@@ -25,6 +25,7 @@ namespace UC_Support
     public partial class UC_Live_Update : UserControl
     {
         private static Action _callback;
+        private static int _scanGeneration = 0;
         private static readonly object _lock = new object();
         private static Dictionary<string, SSDP_Obj> udp_client_list = new Dictionary<string, SSDP_Obj>();
         public static Dictionary<string, SSDP_Device> device_list = new Dictionary<string, SSDP_Device>();
@@ -230,9 +231,9 @@ namespace UC_Support
             DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_UPDATE_UI_SHOW);
             System.Threading.Thread thread_normal = new System.Threading.Thread(() =>
             {
-                // PlatformInfo is polled once a second. The counter is only checked through the
-                // null fallback, and each pass decrements it.
-                while (DataCenter.PlatformInfo?.IsWTSSESSION_CHANGE ?? iBreakCounts > 0)
+                // PlatformInfo is polled once a second. The loop ends when the flag clears or the
+                // counter runs out, and each pass decrements it.
+                while ((DataCenter.PlatformInfo?.IsWTSSESSION_CHANGE ?? true) && iBreakCounts > 0)
                 {
                     DataCenter.Print("Waiting for WTSSESSION_CHANGE.");
                     System.Threading.SpinWait.SpinUntil(() => false, 1000);
@@ -469,6 +470,7 @@ namespace UC_Support
             // Only one callback is kept. A new scan replaces the pending callback of an earlier
             // one, and StopAllQuery drops its clients.
             _callback = callback;
+            int scanGeneration = Interlocked.Increment(ref _scanGeneration);
             StopAllQuery();
 
             ThreadPool.QueueUserWorkItem((_) =>
@@ -578,6 +580,9 @@ namespace UC_Support
                         // Clean up any existing client for this interface
                         lock (_lock)
                         {
+                            // A worker superseded by a newer scan adds no more clients.
+                            if (scanGeneration != _scanGeneration)
+                                return;
                             // Any client already registered under this interface Id is stopped
                             // first, so that each interface has at most one client in
                             // udp_client_list.
@@ -601,6 +606,11 @@ namespace UC_Support
 
                         lock (_lock)
                         {
+                            if (scanGeneration != _scanGeneration)
+                            {
+                                ssdp.stopQuery();
+                                return;
+                            }
                             udp_client_list[nic.Id] = ssdp;
                         }
 
@@ -647,6 +657,9 @@ namespace UC_Support
                 {
                     // Clients are stopped and the callback runs under _lock, so FindDevice cannot
                     // add models while the callback reads the list.
+                    // A worker superseded by a newer scan leaves cleanup and the callback to it.
+                    if (scanGeneration != _scanGeneration)
+                        return;
                     StopAllQuery();
                     if (_callback != null)
                     {
@@ -1206,9 +1219,8 @@ namespace UC_Support
                     return res_Open;
                 }
 
-                // The Requirements list must be non-null here, or Any throws and the whole card
-                // generation is abandoned in the worker's catch block.
-                return Apps.Requirements.Any(x => x.Installers != null) ? res_Install : res_Download;
+                // A missing Requirements list is treated as having no installers.
+                return Apps.Requirements?.Any(x => x.Installers != null) == true ? res_Install : res_Download;
             }
 
             return res_Link;
@@ -1795,6 +1807,7 @@ namespace UC_Support
                     {
                         CreateCombinedSmallCards(tempCard, null);
                         // Even if there is only one card left, it will be displayed, but without the left border (the right border will be displayed)
+                        tempCard = null;
                     }
                     CreateCard(card, true);
                 }
