@@ -135,6 +135,12 @@ namespace API_Coreliquid
         private int retryCount = 0;
         private int retryCountTarget = 50;
 
+        /// <summary>
+        /// engine CurrentTick check
+        /// </summary>
+        private ulong checkTick = 0;
+        private int errorCount = 0;
+
         internal C_Coreliquid()
         {
             DataCenter.iMonitorFailCount = 0;
@@ -245,9 +251,6 @@ namespace API_Coreliquid
         #region 更新 engine
         internal void Refresh_Engine_CurData()
         {
-
-            ulong checkTick = 0;
-            int errorCount = 0;
 
             byte[] ByteBuffer = DataCenter.Transfer_ToAPI("Engine", CMD_CC_Engine_GetCurData);
 
@@ -967,11 +970,11 @@ namespace API_Coreliquid
                 //再次確認SDK的版本來確保是2025.12.18(含)之後的版本
                 szOldVersion = CS_CommonAPI.C_Registry.GetKeyValue(@"Component\SDK", "Version");
 
-                string[] spVersion = szOldVersion.Split('.');
+                string[] spVersion = szOldVersion?.Split('.');
 
                 //偵測是否為低版本SDK(2025.12.18(不含)前)的註冊表存在，若有，顯示錯誤訊息
-                if (Convert.ToInt16(spVersion[1]) > 2025 ||
-                    ((Convert.ToInt16(spVersion[1]) == 2025) && (Convert.ToInt16(spVersion[2]) >= 1218)))
+                if (!string.IsNullOrEmpty(szOldVersion) && (Convert.ToInt16(spVersion[1]) > 2025 ||
+                    ((Convert.ToInt16(spVersion[1]) == 2025) && (Convert.ToInt16(spVersion[2]) >= 1218))))
                 {
                     EX_Log.Print("Incompatible SDK Version");
 
@@ -2185,8 +2188,8 @@ namespace API_Coreliquid
                                                 Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                                 break;
                                             }
-                                            i++;
                                         }
+                                        i++;
                                     }
                                 }
                                 catch
@@ -2238,8 +2241,8 @@ namespace API_Coreliquid
                                                 Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                                 break;
                                             }
-                                            i++;
                                         }
+                                        i++;
                                     }
                                 }
                                 catch
@@ -2296,8 +2299,8 @@ namespace API_Coreliquid
                                                         Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                                         break;
                                                     }
-                                                    i++;
                                                 }
+                                                i++;
                                             }
                                         }
                                         catch
@@ -2351,8 +2354,8 @@ namespace API_Coreliquid
                                                     Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                                     break;
                                                 }
-                                                i++;
                                             }
+                                            i++;
                                         }
                                     }
                                     catch
@@ -2463,8 +2466,8 @@ namespace API_Coreliquid
                                                     Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                                     break;
                                                 }
-                                                i++;
                                             }
+                                            i++;
                                         }
                                     }
                                     catch
@@ -3299,8 +3302,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3348,8 +3351,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3473,8 +3476,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3525,8 +3528,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3567,8 +3570,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3613,8 +3616,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3663,8 +3666,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3711,8 +3714,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3756,8 +3759,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3802,8 +3805,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3847,8 +3850,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3890,8 +3893,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3935,8 +3938,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -3986,8 +3989,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -4041,8 +4044,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -4150,8 +4153,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -4239,8 +4242,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -4317,8 +4320,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -4379,8 +4382,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
@@ -4452,8 +4455,8 @@ namespace API_Coreliquid
                             Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                             break;
                         }
-                        i++;
                     }
+                    i++;
                 }
             }
             catch
