@@ -55,7 +55,7 @@ namespace API_Coreliquid
                 }
 
                 NDA_Sensors Sensors;
-                if (bInit == DLL_NDA.NDA_GetSensors(Index, out Sensors))
+                if (DLL_NDA.NDA_GetSensors(Index, out Sensors))
                 {
                     C_Marshal.StructClone(Sensors, ref Array_Sensors[0]);
                     Fun_VGA.Init_VGA_NVIDIA_Status = true;
