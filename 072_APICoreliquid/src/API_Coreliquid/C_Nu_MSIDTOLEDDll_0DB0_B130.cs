@@ -95,10 +95,7 @@ namespace API_Coreliquid
                                 iRet = _UploadTargetFile(_hWnd, 0x0DB0, 0xB130, (byte)fileType, GIFNumber, st.st_size, st.usCheckSum, st.vbuf);
                             }
 
-                            do
-                            {
-                                System.Threading.Thread.Sleep(100);
-                            } while (iRet == -1);
+                            System.Threading.Thread.Sleep(100);
 
                             // Subscribers receive the code before the GCHandle is freed and the
                             // method returns.
@@ -129,7 +126,7 @@ namespace API_Coreliquid
                     FILEINFO Info = new FILEINFO();
                     Info.filename = sFileName;
 
-                    using (FileStream fs = new FileStream(sFileName, FileMode.Open))
+                    using (FileStream fs = new FileStream(sFileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         //將檔案轉成bytes  
                         byte[] dataSource = new byte[fs.Length];
