@@ -52,8 +52,8 @@ namespace API_Coreliquid
         }
         /// <summary>
         /// WriteLineAsync on .NET Framework 4.8 takes no CancellationToken, so the timeout races a
-        /// Task.Delay. On timeout the write is not stopped and keeps running. Cancelling the token
-        /// frees the timer once the write wins.
+        /// Task.Delay. On timeout the write cannot be stopped, so the connection is closed. Cancelling
+        /// the token frees the timer once the write wins.
         /// </summary>
         private async Task<bool> WriteLineWithTimeoutAsync(StreamWriter writer, string message, int timeoutMs)
         {
@@ -72,13 +72,14 @@ namespace API_Coreliquid
                 else
                 {
                     EX_Log.Print("⏰ 發送資料逾時（.NET 4.8 模擬）");
+                    Disconnect();
                     return false;
                 }
             }
         }
         /// <summary>
         /// Returns null both on timeout and when the server closes the pipe, since ReadLineAsync
-        /// gives null at end of stream. A timed-out read keeps running.
+        /// gives null at end of stream. A timed-out read closes the connection.
         /// </summary>
         private async Task<string> ReadLineWithTimeoutAsync(StreamReader reader, int timeoutMs)
         {
@@ -96,6 +97,7 @@ namespace API_Coreliquid
                 else
                 {
                     EX_Log.Print("⏰ 接收資料逾時（.NET 4.8 模擬）");
+                    Disconnect();
                     return null;
                 }
             }
@@ -120,8 +122,9 @@ namespace API_Coreliquid
                     return null;
 
                 EX_Log.Print("📤 資料已發送：" + data);
+                await _dataReadLock.WaitAsync();
             }
-            catch (IOException e)
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
                 EX_Log.Print("資料發送失敗：" + e.Message);
                 Disconnect();
@@ -132,14 +135,13 @@ namespace API_Coreliquid
                 _dataWriteLock.Release();
             }
 
-            await _dataReadLock.WaitAsync();
             try
             {
                 response = await ReadLineWithTimeoutAsync(_dataReader, readTimeoutMs);
                 if (response != null)
                     EX_Log.Print("📨 接收到伺服器回應：" + response);
             }
-            catch (IOException e)
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException)
             {
                 EX_Log.Print("接收回應失敗：" + e.Message);
             }
