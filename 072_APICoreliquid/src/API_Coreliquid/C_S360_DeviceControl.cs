@@ -867,6 +867,7 @@ namespace API_Coreliquid
 
         System.Threading.TimerCallback callback_ClockSync;
         System.Threading.Timer Timer_ClockSync;
+        private int iClockHourFormat = (int)enum_HourFormat.Hour_24;
 
         public void Timer_ClockSync_Task(Object obj)
         {
@@ -883,9 +884,9 @@ namespace API_Coreliquid
             // dropped device causes no writes from this timer.
             if (ret == 1)
             {
-                // The periodic sync always uses 24-hour format, whatever format SwitchMode_Clock
-                // was last given.
-                Sync_ClockTime(1); // 1: Hour_24
+                // The periodic sync uses the format SwitchMode_Clock was last given, 24-hour by
+                // default.
+                Sync_ClockTime(iClockHourFormat);
             }
         }
 
@@ -935,6 +936,7 @@ namespace API_Coreliquid
             // above but throw here.
             screen[clockType] = 1;
 
+            iClockHourFormat = hourFormat;
             Sync_ClockTime(hourFormat);
 
             ret &= SetDisplayMode((byte)enum_Modes.Clock, slideShow, 5, screen);
