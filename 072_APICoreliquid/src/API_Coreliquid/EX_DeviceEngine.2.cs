@@ -99,13 +99,14 @@ namespace API_Coreliquid
         internal void Init()
         {
             // iDelayInit acts as a gate: 1 means an init was requested, 2 means this pass has
-            // claimed it. Any device init failure below sets it back to 1, which the retry step at
-            // the end checks.
+            // claimed it. A device init failure below sets bRetry, which the retry step at the
+            // end checks beside a new request (1) made meanwhile.
             if (DataCenter.iDelayInit == 1) //有要求再做初始化
             {
                 DataCenter.iDelayInit = 2; //讓Init可以做一次
                 EX_Log.Print("Init : " + DataCenter.sInitString + ".");
                 bool bHWType4 = false;
+                bool bRetry = false;
 
                 try
                 {
@@ -199,6 +200,7 @@ namespace API_Coreliquid
                                             if (DataCenter._Coreliquid.InitK())
                                             {
                                                 DataCenter.iRetryInit = 0;
+                                                bRetry = false;
 
                                                 // ArrModelIndex and ArrMKT are read in parallel. The
                                                 // display name is the ArrMKT entry at the position
@@ -219,7 +221,7 @@ namespace API_Coreliquid
                                                 DataCenter.ArrDeviceStatus[0].ConnectStatus = 9999;
                                                 DataCenter.ArrLastHWType.Add(DataCenter.ArrDeviceStatus[0].HWType);
                                             }
-                                            else DataCenter.iDelayInit = 1;
+                                            else bRetry = true;
 
                                             // Types 1 to 3 stop the P13 process whether or not
                                             // init succeeded.
@@ -229,10 +231,11 @@ namespace API_Coreliquid
                                             if (DataCenter._Coreliquid.InitS())
                                             {
                                                 DataCenter.iRetryInit = 0;
+                                                bRetry = false;
                                                 DataCenter.ArrDeviceStatus[0].ConnectStatus = 9999;
                                                 DataCenter.ArrLastHWType.Add(DataCenter.ArrDeviceStatus[0].HWType);
                                             }
-                                            else DataCenter.iDelayInit = 1;
+                                            else bRetry = true;
 
                                             DataCenter._Coreliquid.Kill_Coreliquid_P13(0);
                                             break;
@@ -240,17 +243,18 @@ namespace API_Coreliquid
                                             if (DataCenter._Coreliquid.InitD())
                                             {
                                                 DataCenter.iRetryInit = 0;
+                                                bRetry = false;
                                                 DataCenter.ArrDeviceStatus[0].ConnectStatus = 9999;
                                                 DataCenter.ArrLastHWType.Add(DataCenter.ArrDeviceStatus[0].HWType);
                                             }
-                                            else DataCenter.iDelayInit = 1;
+                                            else bRetry = true;
 
                                             DataCenter._Coreliquid.Kill_Coreliquid_P13(0);
                                             break;
                                         case 4:
                                             // Type 4 does not reset iRetryInit and does not set
-                                            // iDelayInit on failure, so a failed type 4 init is
-                                            // not retried through iDelayInit.
+                                            // bRetry on failure, so a failed type 4 init is
+                                            // not retried through bRetry.
                                             if (DataCenter._Coreliquid.InitP())
                                             {
                                                 DataCenter.ArrDeviceStatus[0].DeviceDisplay = DataCenter.ArrHWDevice_Definition[DataCenter.ArrTargetIndex[0]].ArrMKT[0];
@@ -337,7 +341,7 @@ namespace API_Coreliquid
 
                 // Retry the whole Init after one second, at most 5 times. It recurses, so up to 5
                 // nested calls can stack. Types 1 to 3 reset the counter on success.
-                if ((DataCenter.iDelayInit == 1 || DataCenter.bInitTimeOut) && DataCenter.iRetryInit < 5)
+                if ((bRetry || DataCenter.iDelayInit == 1 || DataCenter.bInitTimeOut) && DataCenter.iRetryInit < 5)
                 {
                     DataCenter.iRetryInit++;
                     EX_Log.Print(string.Format("有抓到裝置, 但Init fail, Retry {0}...", DataCenter.iRetryInit));
