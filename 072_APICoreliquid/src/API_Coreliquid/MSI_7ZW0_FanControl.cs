@@ -216,7 +216,7 @@ namespace API_Coreliquid
 			Thread.Sleep(10);
 			num &= HID_Basic.ReadDeviceInput_Overlapped(this.device, array, 64UL);
 			bool result;
-			if (array[1] != 50)
+			if (num != 1 || array[1] != 50)
 			{
 				array = null;
 				result = false;
@@ -264,7 +264,7 @@ namespace API_Coreliquid
 				this.Fan5.Configure_Duty_5 = array[40];
 				this.Fan5.Configure_Duty_6 = array[41];
 				array = null;
-				result = (num == 1);
+				result = true;
 			}
 			return result;
 		}
@@ -283,7 +283,7 @@ namespace API_Coreliquid
 			Thread.Sleep(10);
 			num &= HID_Basic.ReadDeviceInput_Overlapped(this.device, array, 64UL);
 			bool result;
-			if (array[1] != 51 && array[1] != 50)
+			if (num != 1 || (array[1] != 51 && array[1] != 50))
 			{
 				array = null;
 				result = false;
@@ -331,7 +331,7 @@ namespace API_Coreliquid
 				this.Fan5.Configure_Temp_5 = array[40];
 				this.Fan5.Configure_Temp_6 = array[41];
 				array = null;
-				result = (num == 1);
+				result = true;
 			}
 			return result;
 		}
