@@ -3692,10 +3692,10 @@ namespace API_Dynamic
             // Check Set Last Update Time
             if (regLastUpdateTime != null && regLastUpdateTime != string.Empty)
             {
-                // LastUpdateTime must parse under the current culture. If it does not,
-                // Convert.ToDateTime throws, and because this is outside any try, the mutex stays
-                // held and bIsMonitorRun stays false.
-                DateTime lastUpdateTime = Convert.ToDateTime(regLastUpdateTime);
+                // LastUpdateTime is parsed under the current culture. If it does not parse, it is
+                // treated as very old, so the weather source is restarted.
+                DateTime lastUpdateTime;
+                if (!DateTime.TryParse(regLastUpdateTime, out lastUpdateTime)) lastUpdateTime = DateTime.MinValue;
                 DateTime now = DateTime.Now;
                 long elapsedTicks = now.Ticks - lastUpdateTime.Ticks;
                 TimeSpan _elapsedTime = new TimeSpan(elapsedTicks);
