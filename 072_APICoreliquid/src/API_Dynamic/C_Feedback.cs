@@ -730,8 +730,8 @@ namespace API_Dynamic
                 }
                 else if (C_API.CompareBytes(RequestData, DataCenter.CMD_GetModelSeries, 0, 2) == 0)
                 {
-                    // This branch dereferences the cooler object without a null check. A series of
-                    // -1 replies with an empty array.
+                    if (DataCenter._Coreliquid == null) return new byte[] { 0x00 };
+                    // A series of -1 replies with an empty array.
                     if (DataCenter._Coreliquid.ModelSeries != -1)
                     {
                         RspData = new byte[1];
@@ -743,8 +743,8 @@ namespace API_Dynamic
             }
 
             // All paths that do not return earlier, including an empty request and unknown
-            // commands, end here and reply with a single 0x00.
-            return new byte[] { 0x00 };
+            // commands, end here and reply with RspData, or a single 0x00 when it was not set.
+            return RspData ?? new byte[] { 0x00 };
         }
     }
 }
