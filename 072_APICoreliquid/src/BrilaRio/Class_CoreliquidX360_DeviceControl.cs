@@ -24,6 +24,7 @@ namespace BrilaRio
 
         private Byte[] OutputReportBuffer = new Byte[64];
         private Byte[] InputReportBuffer = new Byte[64];
+        private readonly object HidLock = new object();
         private const int HidDataLength = 64;
 
         public int iCpu_Freq = 0;
@@ -434,46 +435,52 @@ namespace BrilaRio
         /// </summary>
         public bool SaveSetting()
         {
-            bool RetVal = false;
-
-            Byte[] buffer = Encoding.UTF8.GetBytes("PELRAVEL");
-
-            RetVal = HMI_SendFileNode(3, "HMI_FW_Setting.ini");
-            if (RetVal == false)
+            lock (HidLock)
             {
-                return false;
-            }
+                bool RetVal = false;
 
-            RetVal = HMI_StartSendData(buffer, (uint)3);
-            buffer = null;
-            if (RetVal == false)
-            {
-                return false;
-            }
+                Byte[] buffer = Encoding.UTF8.GetBytes("PELRAVEL");
 
-            return RetVal;
+                RetVal = HMI_SendFileNode(3, "HMI_FW_Setting.ini");
+                if (RetVal == false)
+                {
+                    return false;
+                }
+
+                RetVal = HMI_StartSendData(buffer, (uint)3);
+                buffer = null;
+                if (RetVal == false)
+                {
+                    return false;
+                }
+
+                return RetVal;
+            }
         }
         public bool SaveMode()
         {
-            bool RetVal = false;
-
-            Byte[] data = Encoding.UTF8.GetBytes("PELRAVEL");
-
-            RetVal = HMI_SendFileNode(3, "HMI_FW_Mode.ini");
-            if (RetVal == false)
+            lock (HidLock)
             {
+                bool RetVal = false;
+
+                Byte[] data = Encoding.UTF8.GetBytes("PELRAVEL");
+
+                RetVal = HMI_SendFileNode(3, "HMI_FW_Mode.ini");
+                if (RetVal == false)
+                {
+                    data = null;
+                    return false;
+                }
+
+                RetVal = HMI_StartSendData(data, (uint)3);
                 data = null;
-                return false;
-            }
+                if (RetVal == false)
+                {
+                    return false;
+                }
 
-            RetVal = HMI_StartSendData(data, (uint)3);
-            data = null;
-            if (RetVal == false)
-            {
-                return false;
+                return RetVal;
             }
-
-            return RetVal;
         }
         public bool ResetMCU()
         {
@@ -1005,19 +1012,22 @@ namespace BrilaRio
                 return false;
             }
 
-            //HMI_SendFileNode
-            bool result = HMI_SendFileNode(fileLength, NodeName);
-            Thread.Sleep(1);
-            if (!result)
+            lock (HidLock)
             {
-                return false;
-            }
-                
+                //HMI_SendFileNode
+                bool result = HMI_SendFileNode(fileLength, NodeName);
+                Thread.Sleep(1);
+                if (!result)
+                {
+                    return false;
+                }
 
-            //HMI_StartSendData
-            bool result2 = HMI_StartSendData(fileBuffer, (uint)fileLength);
-            Thread.Sleep(1);
-            return result2;
+
+                //HMI_StartSendData
+                bool result2 = HMI_StartSendData(fileBuffer, (uint)fileLength);
+                Thread.Sleep(1);
+                return result2;
+            }
         }
 
         //4.2
@@ -1463,10 +1473,13 @@ namespace BrilaRio
         {
             bool RetVal = false;
 
-            Array.Clear(OutputReportBuffer, 0, HidDataLength);
-            OutputReportBuffer[0] = 1;
-            Array.Copy(Data, 0, OutputReportBuffer, 1, length);
-            RetVal = HID_Basic.SetOutputReport(device, OutputReportBuffer, 64) == 1;
+            lock (HidLock)
+            {
+                Array.Clear(OutputReportBuffer, 0, HidDataLength);
+                OutputReportBuffer[0] = 1;
+                Array.Copy(Data, 0, OutputReportBuffer, 1, length);
+                RetVal = HID_Basic.SetOutputReport(device, OutputReportBuffer, 64) == 1;
+            }
 
             return RetVal;
         }
@@ -1479,11 +1492,14 @@ namespace BrilaRio
             bool RetVal = false;
             Data = new Byte[HidDataLength];
 
-            InputReportBuffer[0] = 1;
+            lock (HidLock)
+            {
+                InputReportBuffer[0] = 1;
 
-            RetVal = HID_Basic.GetInputReport(device, InputReportBuffer, 64) == 1 ? true : false;
+                RetVal = HID_Basic.GetInputReport(device, InputReportBuffer, 64) == 1 ? true : false;
 
-            Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
+                Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
+            }
             return RetVal;
         }
 
@@ -1562,7 +1578,7 @@ namespace BrilaRio
         }
         /// <summary>
         /// Resyncs the clock every minute in 24-hour format while the handle reads back attributes.
-        /// This can run at the same time as other commands on the shared report buffers.
+        /// Access to the shared report buffers is serialised with other commands.
         /// </summary>
         public void Timer_ClockSync_Task(object obj)
         {
@@ -1573,7 +1589,10 @@ namespace BrilaRio
             b = (HID_Basic.GetAttributes(device, ref Wvid, ref Wpid, ref rev) == 1);
             if (b)
             {
-                Sync_ClockTime((int)enum_HourFormat.Hour_24);
+                lock (HidLock)
+                {
+                    Sync_ClockTime((int)enum_HourFormat.Hour_24);
+                }
             }
         }
         public void Timer_ClockSync_Start()
