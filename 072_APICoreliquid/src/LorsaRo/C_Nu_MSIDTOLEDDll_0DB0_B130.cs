@@ -126,11 +126,7 @@ namespace LorsaRo
                                 // caught.
                                 return 0;
                             }
-                            // Wait process
-                            do
-                            {
-                                System.Threading.Thread.Sleep(100);
-                            } while (_iCb == -1);
+                            System.Threading.Thread.Sleep(100);
 
                             if (ResultEvent != null)
                             {
@@ -169,7 +165,7 @@ namespace LorsaRo
                 {
                     FILEINFO fINFO = new FILEINFO();
                     fINFO.filename = sFileName;
-                    using (FileStream fs = new FileStream(sFileName, FileMode.Open))
+                    using (FileStream fs = new FileStream(sFileName, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         byte[] byteArray = new byte[fs.Length];
                         fs.Read(byteArray, 0, byteArray.Length);
