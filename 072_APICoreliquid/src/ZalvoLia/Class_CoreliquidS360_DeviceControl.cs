@@ -19,6 +19,7 @@ namespace ZalvoLia
         private String SwapImagePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Images_75B6\\";
         private Byte[] OutputReportBuffer = new Byte[HidDataLength];
         private Byte[] InputReportBuffer = new Byte[HidDataLength];
+        private readonly object m_DeviceLock = new object();
 
         public int iCpu_Freq;
         public int iCpu_Temp;
@@ -309,46 +310,52 @@ namespace ZalvoLia
         /// </summary>
         public Boolean SaveSetting()
         {
-            Boolean isSuccessful = false;
-            // The device is given a 3-byte file under a fixed node name. It uses the same
-            // send-node-then-data sequence as a media upload.
-            Byte[] pbFindHWMonitor = new Byte[] { 0x4D, 0x53, 0x49 };
+            lock (m_DeviceLock)
+            {
+                Boolean isSuccessful = false;
+                // The device is given a 3-byte file under a fixed node name. It uses the same
+                // send-node-then-data sequence as a media upload.
+                Byte[] pbFindHWMonitor = new Byte[] { 0x4D, 0x53, 0x49 };
 
-            String WFileName = "HMI_FW_Setting.ini";
-            isSuccessful = HMI_SendFileNode(pbFindHWMonitor.Length, WFileName);
+                String WFileName = "HMI_FW_Setting.ini";
+                isSuccessful = HMI_SendFileNode(pbFindHWMonitor.Length, WFileName);
 
-            if (isSuccessful == false)
-                return false;
+                if (isSuccessful == false)
+                    return false;
 
-            isSuccessful = HMI_StartSendData(pbFindHWMonitor, (System.UInt32)pbFindHWMonitor.Length);
+                isSuccessful = HMI_StartSendData(pbFindHWMonitor, (System.UInt32)pbFindHWMonitor.Length);
 
-            pbFindHWMonitor = null;
-            if (isSuccessful == false)
-                return false;
+                pbFindHWMonitor = null;
+                if (isSuccessful == false)
+                    return false;
 
-            return isSuccessful;
+                return isSuccessful;
+            }
         }
 
         public Boolean SaveMode()
         {
-            Boolean isSuccessful = false;
-            Byte[] pbPlayList = new Byte[] { 0x4D, 0x53, 0x49 };
-
-            String WFileName1 = "HMI_FW_Mode.ini";
-            isSuccessful = HMI_SendFileNode(pbPlayList.Length, WFileName1);
-
-            if (isSuccessful == false)
+            lock (m_DeviceLock)
             {
+                Boolean isSuccessful = false;
+                Byte[] pbPlayList = new Byte[] { 0x4D, 0x53, 0x49 };
+
+                String WFileName1 = "HMI_FW_Mode.ini";
+                isSuccessful = HMI_SendFileNode(pbPlayList.Length, WFileName1);
+
+                if (isSuccessful == false)
+                {
+                    pbPlayList = null;
+                    return false;
+                }
+                isSuccessful = HMI_StartSendData(pbPlayList, (System.UInt32)pbPlayList.Length);
+
                 pbPlayList = null;
-                return false;
+                if (isSuccessful == false)
+                    return false;
+
+                return isSuccessful;
             }
-            isSuccessful = HMI_StartSendData(pbPlayList, (System.UInt32)pbPlayList.Length);
-
-            pbPlayList = null;
-            if (isSuccessful == false)
-                return false;
-
-            return isSuccessful;
         }
 
         /// <summary>
@@ -894,24 +901,27 @@ namespace ZalvoLia
         /// </summary>
         internal Boolean UpdateFile(String fileName, String NodeName)
         {
-            byte[] bufData = null;
-            int fileLength = 0;
-            ///(1) GetFileBuffer
-            if (GetFileBuffer(fileName, out bufData, out fileLength) == false)
+            lock (m_DeviceLock)
             {
-                return false;
+                byte[] bufData = null;
+                int fileLength = 0;
+                ///(1) GetFileBuffer
+                if (GetFileBuffer(fileName, out bufData, out fileLength) == false)
+                {
+                    return false;
+                }
+                ///(2) HMI_SendFileNode
+                Boolean isSuccessful = HMI_SendFileNode(fileLength, NodeName);
+                System.Threading.Thread.Sleep(1);
+                if (isSuccessful == false)
+                {
+                    return false;
+                }
+                ///(3) HMI_StartSendData
+                isSuccessful = HMI_StartSendData(bufData, (UInt32)(fileLength));
+                System.Threading.Thread.Sleep(1);
+                return isSuccessful;
             }
-            ///(2) HMI_SendFileNode
-            Boolean isSuccessful = HMI_SendFileNode(fileLength, NodeName);
-            System.Threading.Thread.Sleep(1);
-            if (isSuccessful == false)
-            {
-                return false;
-            }
-            ///(3) HMI_StartSendData
-            isSuccessful = HMI_StartSendData(bufData, (UInt32)(fileLength));
-            System.Threading.Thread.Sleep(1);
-            return isSuccessful;
         }
 
         /// <param name="fileName">Image (.png,.jpg,.bmp,.gif) or video (.mp4) file</param>
@@ -1355,11 +1365,14 @@ namespace ZalvoLia
         /// </summary>
         private Boolean WriteOutputReport(Byte[] Data, UInt32 length)
         {
-            Array.Clear(OutputReportBuffer, 0x00, HidDataLength);
-            OutputReportBuffer[0] = 0x01;
+            lock (m_DeviceLock)
+            {
+                Array.Clear(OutputReportBuffer, 0x00, HidDataLength);
+                OutputReportBuffer[0] = 0x01;
 
-            Array.Copy(Data, 0, OutputReportBuffer, 1, length);
-            return (HID_Basic.SetOutputReport(device, OutputReportBuffer, (UInt64)64) == 1);
+                Array.Copy(Data, 0, OutputReportBuffer, 1, length);
+                return (HID_Basic.SetOutputReport(device, OutputReportBuffer, (UInt64)64) == 1);
+            }
         }
 
         /// <summary>
@@ -1371,11 +1384,14 @@ namespace ZalvoLia
         {
             Data = new Byte[HidDataLength];
 
-            InputReportBuffer[0] = 0x01;
-            Boolean bResult = (HID_Basic.GetInputReport(device, InputReportBuffer, (UInt64)64) == 1);
+            lock (m_DeviceLock)
+            {
+                InputReportBuffer[0] = 0x01;
+                Boolean bResult = (HID_Basic.GetInputReport(device, InputReportBuffer, (UInt64)64) == 1);
 
-            Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
-            return bResult;
+                Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
+                return bResult;
+            }
         }
         #endregion
 
@@ -1459,10 +1475,13 @@ namespace ZalvoLia
             UInt16 vid = 0;
             UInt16 pid = 0;
             UInt16 version = 0;
-            if (iFind == HID_Basic.GetAttributes(device, ref vid, ref pid, ref version))
+            lock (m_DeviceLock)
             {
-                Sync_ClockTime(1);
+                if (iFind == HID_Basic.GetAttributes(device, ref vid, ref pid, ref version))
+                {
+                    Sync_ClockTime(1);
 
+                }
             }
         }
         public void Timer_ClockSync_Start()
