@@ -155,10 +155,11 @@ namespace UC_Dynamic
                 object objValue = RegistryReadValue(RegistryHive.LocalMachine, RootRegPath + "\\Component\\Game Highlights\\Settings\\Games\\" + ThisMainWindow.dicSupportGameInfos.ElementAt(i).Key, "IsEnable");
                 if (objValue != null)
                 {
-                    // Assumes any game that has an IsEnable value now also had one when the page
-                    // was built; otherwise game_ui_element is null and this throws.
+                    // Games that had no IsEnable value when the page was built have no child
+                    // control and are skipped.
                     UC_Settings_Games_Child _UC_Settings_Game = (UC_Settings_Games_Child)ThisMainWindow.dicSupportGameInfos.ElementAt(i).Value.game_ui_element;
-                    _UC_Settings_Game.ch_GS_Setting_Game_Enable.IsChecked = Convert.ToInt32(objValue) == 0 ? false : true;
+                    if (_UC_Settings_Game != null)
+                        _UC_Settings_Game.ch_GS_Setting_Game_Enable.IsChecked = Convert.ToInt32(objValue) == 0 ? false : true;
                 }
             }
         }
