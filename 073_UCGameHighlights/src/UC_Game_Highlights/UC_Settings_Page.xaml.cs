@@ -154,6 +154,8 @@ namespace UC_Game_Highlights
             {
                 for (int i = 0; i < ThisMainWindow.dicSupportGameInfos.Count; i++)
                 {
+                    if (ThisMainWindow.dicSupportGameInfos.ElementAt(i).Value.game_ui_element == null)
+                        continue;
                     ((UC_Settings_Games_Child)ThisMainWindow.dicSupportGameInfos.ElementAt(i).Value.game_ui_element).ch_GS_Setting_Game_Enable.IsEnabled = false;
                     ((UC_Settings_Games_Child)ThisMainWindow.dicSupportGameInfos.ElementAt(i).Value.game_ui_element).br_GS_Settings_Games_Child.Opacity = 0.3;
                 }
@@ -162,6 +164,8 @@ namespace UC_Game_Highlights
             {
                 for (int i = 0; i < ThisMainWindow.dicSupportGameInfos.Count; i++)
                 {
+                    if (ThisMainWindow.dicSupportGameInfos.ElementAt(i).Value.game_ui_element == null)
+                        continue;
                     object game_IsActive_Reg_Data = RegistryReadValue(RegistryHive.LocalMachine, RootRegPath + "\\Component\\Game Highlights\\Settings\\Games\\" + ThisMainWindow.dicSupportGameInfos.ElementAt(i).Key, "IsActive", RegistryView.Registry32);
                     if (game_IsActive_Reg_Data != null)
                     {
