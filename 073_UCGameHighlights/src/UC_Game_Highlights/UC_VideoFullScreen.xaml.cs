@@ -36,10 +36,10 @@ namespace UC_Game_Highlights
             Resources.MergedDictionaries.Add(_MainWindow.resCustomStyleDictionary);
             Resources.MergedDictionaries.Add(_MainWindow.resImageDictionary);
 
-            // The window is sized to the primary screen in WPF units taken from pixel bounds, with
+            // The window is sized to the primary screen in WPF device-independent units, with
             // Left and Top at 0.
-            Height = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
-            Width = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+            Height = SystemParameters.PrimaryScreenHeight;
+            Width = SystemParameters.PrimaryScreenWidth;
 
             eventHandler = _eventHandler;
 
