@@ -5,6 +5,7 @@ using System.Text;
 using System.Windows;
 using System.Threading;
 using System.Windows.Controls;
+using System.Windows.Threading;
 
 namespace UC_Dynamic
 {
@@ -76,7 +77,7 @@ namespace UC_Dynamic
                     //Waiting for loading...
                     for (int i = 0; i < 10; i++)
                     {
-                        SpinWait.SpinUntil(() => false, 1000);   //Wait for 1 seconds
+                        WaitWithDispatcher(1000);   //Wait for 1 seconds
                         if (BasicClass.User_Scenario_Intelligent != null) break;
                         DataCenter.Transfer_ToUI(@"Base Module", DataCenter.CMD_Base_Init);
                     }
@@ -95,7 +96,8 @@ namespace UC_Dynamic
                         Thread_Init.Start();
                     }
 
-                    Grid_Content.Children.Add(BasicClass.User_Scenario_Intelligent);
+                    if (BasicClass.User_Scenario_Intelligent.Parent == null)
+                        Grid_Content.Children.Add(BasicClass.User_Scenario_Intelligent);
                 }
             }
             else
@@ -116,7 +118,7 @@ namespace UC_Dynamic
                     //Waiting for loading...
                     for (int i = 0; i < 10; i++)
                     {
-                        SpinWait.SpinUntil(() => false, 1000);   //Wait for 1 seconds
+                        WaitWithDispatcher(1000);   //Wait for 1 seconds
                         if (BasicClass.User_Scenario != null) break;
                         DataCenter.Transfer_ToUI(@"Base Module", DataCenter.CMD_Base_Init);
                     }
@@ -129,9 +131,19 @@ namespace UC_Dynamic
                         Thread_Init.Start();
                     }
 
-                    Grid_Content.Children.Add(BasicClass.User_Scenario);
+                    if (BasicClass.User_Scenario.Parent == null)
+                        Grid_Content.Children.Add(BasicClass.User_Scenario);
                 }
             }
+        }
+
+        private static void WaitWithDispatcher(int milliseconds)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
+            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
+            timer.Start();
+            Dispatcher.PushFrame(frame);
         }
 
         /// <summary>
