@@ -433,18 +433,14 @@ namespace UC_Dynamic
 				});
 				SystemInfoDetect(out str_devInfo);
 				Thread.Sleep(200);
-			}
-			if (str_devInfo != null)
-			{
-				SystemInfoDetect(out str_devInfo);
-				if (str_devInfo == "1")
+				if (str_devInfo != null)
 				{
-					btn_Touchpad.Visibility = base.Visibility;
+					SystemInfoDetect(out str_devInfo);
+					if (str_devInfo == "1")
+					{
+						btn_Touchpad.Visibility = base.Visibility;
+					}
 				}
-				AT_exitProgram();
-			}
-			else
-			{
 				AT_exitProgram();
 			}
 			Audio_Prepare.Source = new Uri(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\PELRAVEL\\PELRAVEL Center\\HW Diagnosis\\MP4", "Hardware Diagnosis_Audio_prepare_only play once_1.mp4"), UriKind.RelativeOrAbsolute);
@@ -916,6 +912,7 @@ namespace UC_Dynamic
 				DataCenter.nB_Test.DC_ON();
 				DataCenter.nB_Test.WriteBatteryModeToEC(0);
 				battery_work = 1;
+				battery_time = 0;
 				time_battery.Interval = new TimeSpan(0, 0, 1);
 				time_battery.Start();
 			}
@@ -1272,6 +1269,7 @@ namespace UC_Dynamic
 			sleep_time++;
 			if (sleep_time > 120)
 			{
+				sleep_type = "Failed";
 				L_pop_Sleep_3.Visibility = Visibility.Visible;
 				L_pop_Sleep_2.Visibility = Visibility.Hidden;
 				time_sleep.Stop();
@@ -1285,6 +1283,7 @@ namespace UC_Dynamic
 			}
 			if (sleepResult == "Pass")
 			{
+				sleep_type = "Pass";
 				L_pop_Sleep_3.Visibility = Visibility.Visible;
 				L_pop_Sleep_2.Visibility = Visibility.Hidden;
 				time_sleep.Stop();
@@ -1310,6 +1309,7 @@ namespace UC_Dynamic
 		{
 			Line_2.Width = 0.0;
 			sleep_time = 0;
+			sleep_type = "";
 			line_2.Interval = TimeSpan.FromSeconds(0.01);
 			line_2.Start();
 			L_pop_Sleep_2.Visibility = Visibility.Visible;
@@ -1324,9 +1324,20 @@ namespace UC_Dynamic
 			L_pop_Sleep_3.Visibility = Visibility.Hidden;
 			string text = DataCenter.check_File.Get_File_Name("Suspend");
 			Check_File("Suspend", text);
-			Sleep_Result_P.Visibility = Visibility.Visible;
 			DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Click");
-			DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Pass");
+			if (sleep_type == "Failed")
+			{
+				Sleep_Result_P.Visibility = Visibility.Hidden;
+				Sleep_Result_F.Visibility = Visibility.Visible;
+				Fail_info.Visibility = Visibility.Visible;
+				DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Fail");
+			}
+			else
+			{
+				Sleep_Result_F.Visibility = Visibility.Hidden;
+				Sleep_Result_P.Visibility = Visibility.Visible;
+				DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Pass");
+			}
 			DataCenter.GTD.Working_End();
 		}
 
