@@ -23,8 +23,7 @@ namespace UC_HW_Diagnosis
 			result = 3;
 			start = DateTime.Now;
 
-			// check keeps its value from earlier calls because it is a field, so a 1 from a
-			// previous run can persist and change the sum.
+			// check is a field; Check_Info(1) resets it before computing the sum.
 			check = Check_Info(1);
 			origin = Check_Info(2);
 			result = check;
@@ -44,6 +43,7 @@ namespace UC_HW_Diagnosis
 					if (input == 1)
 					{
 						//是否在充電
+						check = 0;
 						if (batteryObject["BatteryStatus"].ToString() == "1")
 							check = 1;
 
