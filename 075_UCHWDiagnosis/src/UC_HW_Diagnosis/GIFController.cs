@@ -43,7 +43,7 @@ namespace UC_HW_Diagnosis
 
 				// The decoder supplies the bitmaps, while the manual parse of the same bytes
 				// supplies offsets and delays, which the decoder does not expose.
-				_GifBitmapDecoder = new GifBitmapDecoder(iinfo.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+				_GifBitmapDecoder = new GifBitmapDecoder(iinfo.Stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
 				_FramesCounts = _GifBitmapDecoder.Frames.Count;
 
 				int length32 = (int)iinfo.Stream.Length;
