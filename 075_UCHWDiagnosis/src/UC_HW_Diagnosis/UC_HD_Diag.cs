@@ -771,9 +771,9 @@ namespace UC_HW_Diagnosis
         }
 
         /// <summary>
-        /// Cancelling at any stage of the automatic scan restores the saved EC battery mode,
-        /// switches discharge off and stops both timers, so the battery step cannot keep running in
-        /// the background.
+        /// Cancelling at any stage of the automatic scan restores the saved EC battery mode while
+        /// the battery step is running, switches discharge off and stops both timers, so the
+        /// battery step cannot keep running in the background.
         /// </summary>
         private void AutoScan_Cancel_Click(object sender, RoutedEventArgs e)
         {
@@ -781,7 +781,10 @@ namespace UC_HW_Diagnosis
             L_pop_AutoScan_2.Visibility = Visibility.Hidden;
             L_pop_AutoScan_3.Visibility = Visibility.Hidden;
 
-            DataCenter.nB_Test.WriteBatteryModeToEC(battery_mode);
+            if (battery_work != 0)
+            {
+                DataCenter.nB_Test.WriteBatteryModeToEC(battery_mode);
+            }
             DataCenter.nB_Test.DC_OFF();
             battery_work = 0;
             time_battery.Stop();
@@ -839,6 +842,7 @@ namespace UC_HW_Diagnosis
                 DataCenter.nB_Test.DC_ON();// Discharge
                 DataCenter.nB_Test.WriteBatteryModeToEC(0);
                 battery_work = 1;
+                battery_time = 0;
                 // A one-second interval makes the tick counts in battery_Tick equal to seconds, so
                 // 600 is ten minutes and 300 is five.
                 time_battery.Interval = new TimeSpan(0, 0, 1);
