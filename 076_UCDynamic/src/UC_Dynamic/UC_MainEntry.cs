@@ -857,9 +857,9 @@ namespace UC_Dynamic
 				// loads or this line throws.
 				checkIntelSteamGameInitialized_timer.Enabled = true;
 			}
+			DataCenter.Running = true;
 			Thread_Timer = new Thread(Process_Timer);
 			Thread_Timer.Start();
-			DataCenter.Running = true;
 			int FanQuantity = 2;//預設風扇數量
 			// A registry value of -1 means not set and keeps the default of two fans. Counts
 			// outside 1 to 4 match no case and leave all four fan rows as they are.
@@ -917,21 +917,23 @@ namespace UC_Dynamic
 			// Polls once a second until the service reports a GPU name, with no retry limit.
 			// isSuccess_Load and the layout below wait for that. Short or unparsable replies just
 			// cause another round.
-			while (_monitoringData.GPU_Name == null)
+			byte[] firstBuffer;
+			Define_MonitoringData firstData = new Define_MonitoringData();
+			while (firstData.GPU_Name == null)
 			{
 				if (DataCenter.PlatformInfo.Degree_Temperature == 0)
 				{
-					ByteBuffer = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes(("UpdateAll")));
+					firstBuffer = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes(("UpdateAll")));
 				}
 				else
 				{
-					ByteBuffer = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes(("UpdateAll_F")));
+					firstBuffer = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes(("UpdateAll_F")));
 				}
-				if (ByteBuffer.Length != 0 && ByteBuffer.Length > 100)
+				if (firstBuffer.Length != 0 && firstBuffer.Length > 100)
 				{
 					try
 					{
-						_monitoringData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Define_MonitoringData>(Encoding.UTF8.GetString(ByteBuffer));
+						firstData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Define_MonitoringData>(Encoding.UTF8.GetString(firstBuffer));
 					}
 					catch
 					{
@@ -959,7 +961,7 @@ namespace UC_Dynamic
 							{
 								// GPU_Name is non-null here because the loop above exits only
 								// then.
-								if (_monitoringData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
+								if (firstData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
 									uxSupportCPU.Visibility = Visibility.Collapsed;
 								else
 								{
@@ -977,7 +979,7 @@ namespace UC_Dynamic
 
 						case 2: //Full
 							{
-								if (_monitoringData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
+								if (firstData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
 									uxSupportCPU.Visibility = Visibility.Collapsed;
 								else
 								{
@@ -992,7 +994,7 @@ namespace UC_Dynamic
 				}
 				else
 				{
-					if (_monitoringData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
+					if (firstData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
 						uxSupportCPU.Visibility = Visibility.Collapsed;
 
 				}
@@ -1140,14 +1142,14 @@ namespace UC_Dynamic
 									int SSD_Percentage = 0;
 									int HDD_Percentage = 0;
 									// Each drive reveals the next of the four placeholder
-									// rectangles in its WrapPanel. More than four SSDs or four
-									// HDDs would index past the panel's children and throw inside
-									// this dispatcher call.
+									// rectangles in its WrapPanel. Drives past the fourth SSD or
+									// fourth HDD reveal nothing but still count toward the totals.
 									foreach (Disk_Info info in this.UserDiskInfoList)
 									{
 										if (info.IsSSD)
 										{
-											((Rectangle)(uxSSDwp.Children[SSD_id])).Visibility = Visibility.Visible;
+											if (SSD_id < uxSSDwp.Children.Count)
+												((Rectangle)(uxSSDwp.Children[SSD_id])).Visibility = Visibility.Visible;
 											SSD_all += info.DiskSize;
 											SSD_available += info.Available;
 											SSD_id++;
@@ -1158,7 +1160,8 @@ namespace UC_Dynamic
 										}
 										else
 										{
-											((Rectangle)(uxHDDwp.Children[HD_id])).Visibility = Visibility.Visible;
+											if (HD_id < uxHDDwp.Children.Count)
+												((Rectangle)(uxHDDwp.Children[HD_id])).Visibility = Visibility.Visible;
 											HD_all += info.DiskSize;
 											HD_available += info.Available;
 											HD_id++;
@@ -1176,7 +1179,7 @@ namespace UC_Dynamic
 									}
 									else
 									{
-										if (SSD_available == 0)
+										if (SSD_all == 0)
 											uxSSDValueTB.Text = "0 %";
 										else
 										{
@@ -1217,7 +1220,7 @@ namespace UC_Dynamic
 									}
 									else
 									{
-										if (HD_available == 0)
+										if (HD_all == 0)
 											uxHDDValueTB.Text = "0 %";
 										else
 										{
