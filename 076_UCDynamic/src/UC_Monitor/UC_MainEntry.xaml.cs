@@ -144,7 +144,7 @@ namespace UC_Monitor
                 CPU_arc_arge = value;
                 if (Is_Hunter == true)
                 {
-                    uxNumberUC.NumberValue = value;
+                    Dispatcher.BeginInvoke(new Action(() => { uxNumberUC.NumberValue = value; }));
                 }
                 // While the intro animation runs, notifications are held back and the animation
                 // raises them itself.
@@ -294,7 +294,7 @@ namespace UC_Monitor
                 _gpuUsage = value;
                 if (Is_Hunter == true)
                 {
-                    uxNumberUC_GPU.NumberValue = value;
+                    Dispatcher.BeginInvoke(new Action(() => { uxNumberUC_GPU.NumberValue = value; }));
                 }
                 // Arc scaling happens here, because the GPU_arc_arge setter stores the value
                 // unscaled.
