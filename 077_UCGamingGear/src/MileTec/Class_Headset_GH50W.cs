@@ -87,7 +87,7 @@ namespace MileTec
 
         public Thread Thread_ReadInput = null;
         public int IntLoop = 0;
-        private byte[] SetFeatureData = new byte[4];
+        private byte[] SetFeatureData = new byte[9];
         private byte[] GetFeatureData = new byte[9];
 
         public string Version = "";
@@ -256,14 +256,20 @@ namespace MileTec
         
         public void ReadInput()
         {
-            Array.Clear(GetFeatureData, 0, 9);
             EventArgs e = EventArgs.Empty;
             while (true)
             {
+                Array.Clear(GetFeatureData, 0, 9);
                 // Reopens the read handle on every pass.
-                device = HID_Basic.openMyDevice_Read(VID_GH50W, PID_GH50W, 3, 3, 1); //device-path,vid,pid,usage, usage_page, sel(device order)
+                IntPtr readDevice = HID_Basic.openMyDevice_Read(VID_GH50W, PID_GH50W, 3, 3, 1); //device-path,vid,pid,usage, usage_page, sel(device order)
+                if (readDevice == IntPtr.Zero)
+                {
+                    Thread.Sleep(50);
+                    continue;
+                }
 
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 9);//hDevice, buffer, length
+                HID_Basic.ReadDeviceInput(readDevice, GetFeatureData, 9);//hDevice, buffer, length
+                HID_Basic.CloseDevice(readDevice);
                 
                 // A report whose first two bytes are both zero is treated as no data and skipped.
                 if ((GetFeatureData[0] == 0) && (GetFeatureData[1] == 0))
