@@ -112,6 +112,7 @@ namespace MileTec
         /// </summary>
         public bool Init()
         {
+            if (device != IntPtr.Zero) HID_Basic.CloseDevice(device);
             device = HID_Basic.openMyDevice_Read(VID_GM50, PID_GM50, 2, 0, 1);
 
             if (device != IntPtr.Zero) return true;
@@ -265,8 +266,9 @@ namespace MileTec
             Sensor_Data[5] = 0x00;
             Sensor_Data[6] = 0x0A;
             // The marker byte's position depends on DPILevel: level 0 writes 0x01 at index 7 and
-            // level 2 at index 11. Because the odd indexes 9, 11 and 13 are not rewritten here,
-            // whatever this buffer last held stays there unless it is cleared first.
+            // level 2 at index 11. Indexes 7 to 15 are cleared first so that only the marker for
+            // the current level is sent.
+            Array.Clear(Sensor_Data, 7, 9);
             Sensor_Data[7 + (DPILevel * 2)] = 0x01;
             Sensor_Data[8] = DPI_1;
             Sensor_Data[10] = DPI_2;
