@@ -43,8 +43,8 @@ namespace MileTec
         /// </summary>
         public byte[] SetFeatureData = new byte[65];   //Allocate a memory buffer equal to our endpoint size + 1
         /// <summary>
-        /// Filled by the ReadInput thread and also read directly by Save, GetFWVersion and
-        /// GetMacro, so its contents at any moment belong to whichever reply arrived last.
+        /// Filled by the ReadInput thread and also read directly by GetMacro, so its contents at
+        /// any moment belong to whichever reply arrived last.
         /// </summary>
         public byte[] GetFeatureData = new byte[65];   //Allocate a memory buffer equal to our endpoint size + 1
         public byte[] GetFeedbackData = new byte[65];   //Allocate a memory buffer equal to our endpoint size + 1
@@ -370,10 +370,10 @@ namespace MileTec
             VOL_INC = 0xf6
         }
         //等待固件回傳
-        private void WaitRead(ref bool b)
+        private bool WaitRead(ref bool b)
         {
             // Polls about every millisecond for at most 2000 rounds, which is two seconds or more.
-            // A timeout is not reported to the caller, and the flag is always cleared on exit so
+            // It returns whether the flag was raised, and the flag is always cleared on exit so
             // it is ready for the next command.
             int i = 0;
             while (!b && i < 2000)
@@ -381,7 +381,9 @@ namespace MileTec
                 System.Threading.Thread.Sleep(Convert.ToInt32(1));
                 i++;
             }
+            bool got = b;
             b = false;
+            return got;
         }
         //DataEventArgs
         public class ButtonDataEventArgs : EventArgs
@@ -628,6 +630,7 @@ namespace MileTec
                 if (Thread_ReadInput == null)
                 {
                 Thread_ReadInput = new Thread(ReadInput);
+                Thread_ReadInput.IsBackground = true;
 
                 Thread_ReadInput.Start();
                 }
@@ -668,8 +671,8 @@ namespace MileTec
                             if (GetFeatureData[2] == 0x20)
                             {
                                 // The version is assembled from the ASCII characters at bytes 11,
-                                // 15, 17, 21 and 23, in the shape "a.bc.de". GetFWVersion uses the
-                                // same layout.
+                                // 15, 17, 21 and 23, in the shape "a.bc.de". GetFWVersion returns
+                                // it.
                                 Version = Convert.ToChar(GetFeatureData[11]).ToString() + "." +
                                                 Convert.ToChar(GetFeatureData[15]).ToString() + Convert.ToChar(GetFeatureData[17]).ToString() + "." + Convert.ToChar(GetFeatureData[21]).ToString() + Convert.ToChar(GetFeatureData[23]).ToString();
                                 bVer = true;
@@ -828,6 +831,7 @@ namespace MileTec
                             switch (GetFeatureData[2])
                             {
                                 case 0x10:
+                                case 0x11:
                                     bMacro_R = true;
                                     break;
                                 case 0x00:
@@ -868,28 +872,27 @@ namespace MileTec
         //存檔
         public void Save()
         {
-            // The input buffer is cleared so that an old 0x50/0x55 echo cannot satisfy the loop
-            // below.
+            // The save flag is cleared so that an old echo cannot end the wait.
             System.Array.Clear(SetFeatureData, 0, 65);
-            System.Array.Clear(GetFeatureData, 0, 65);
             SetFeatureData[1] = 0x50;
             SetFeatureData[2] = 0x55;
+            bSave = false;
             WriteOutput();
             System.Threading.Thread.Sleep(10);
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            bool saved = WaitRead(ref bSave);
             System.Threading.Thread.Sleep(10);
-            // Resends until the device echoes 0x50/0x55. There is no retry limit, so an unplugged
-            // device keeps the caller here indefinitely. The reader thread reads input from the
-            // same device at the same time.
-            while (GetFeatureData[1] != 0x50 || GetFeatureData[2] != 0x55)
+            // Resends, at most 3 times as each wait takes 2 s or more, until the reader thread
+            // reports the 0x50/0x55 echo or the device is no longer connected.
+            int waitlevel = 0;
+            while (!saved && IsDeviceConnect() && waitlevel < 3)
             {
+                waitlevel++;
                 System.Array.Clear(SetFeatureData, 0, 65);
-                System.Array.Clear(GetFeatureData, 0, 65);
                 SetFeatureData[1] = 0x50;
                 SetFeatureData[2] = 0x55;
                 WriteOutput();
                 System.Threading.Thread.Sleep(10);
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                saved = WaitRead(ref bSave);
                 System.Threading.Thread.Sleep(10);
             }
             System.Threading.Thread.Sleep(100);
@@ -899,31 +902,30 @@ namespace MileTec
             System.Array.Clear(SetFeatureData, 0, 65);
             SetFeatureData[1] = 0x12;
             SetFeatureData[2] = 0x20;
-            // This bypasses WriteOutput, so no reopen happens and WritingCom is not set. It reads
-            // the reply directly, alongside the reader thread.
+            // This bypasses WriteOutput, so no reopen happens and WritingCom is not set. It waits
+            // for the reader thread to report the reply.
+            bVer = false;
             HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            bool got = WaitRead(ref bVer);
             System.Threading.Thread.Sleep(10);
             int waitlevel = 0;
-            // Gives up after about 101 retries. The version is then built from whatever the buffer
-            // holds, which may not be a version reply.
-            while (GetFeatureData[1] != 0x12 || GetFeatureData[2] != 0x20)
+            // Gives up after 3 retries, as each wait takes 2 s or more, and Version then keeps its
+            // previous value.
+            while (!got)
             {
                 System.Array.Clear(SetFeatureData, 0, 65);
                 SetFeatureData[1] = 0x12;
                 SetFeatureData[2] = 0x20;
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                got = WaitRead(ref bVer);
                 System.Threading.Thread.Sleep(10);
-                if (waitlevel >= 100)
+                if (waitlevel >= 2)
                 {
                     break;
                 }
                 waitlevel++;
             }
 
-            Version = Convert.ToChar(GetFeatureData[11]).ToString() + "." +
-                                                Convert.ToChar(GetFeatureData[15]).ToString() + Convert.ToChar(GetFeatureData[17]).ToString() + "." + Convert.ToChar(GetFeatureData[21]).ToString() + Convert.ToChar(GetFeatureData[23]).ToString();
             return Version;
         }
         //讀取按鍵資料
@@ -1216,8 +1218,8 @@ namespace MileTec
             }
             if (b == false)
             {
-                // Continuation chunks are not waited on. After a 10 ms pause, the method copies
-                // whatever reply the reader thread last stored.
+                // Each continuation chunk is waited on, and the method then copies the reply the
+                // reader thread stored.
                 for (int i = 1; i < 30; i++)
                 {
                     System.Array.Clear(MacroData[i], 0, 40);
@@ -1227,6 +1229,7 @@ namespace MileTec
                     SetFeatureData[3] = 0x0A;
                     WriteOutput();
                     System.Threading.Thread.Sleep(10);
+                    WaitRead(ref bMacro_R);
                     for (int j = 5; j < 45; j++)
                     {
                         MacroData[i][j-5] = GetFeatureData[j];
