@@ -598,7 +598,7 @@ namespace MileTec
                             break;
 
                         case 0x53:
-                            if (GetFeatureData[2] == 0x10) bMacro_R = true;
+                            if (GetFeatureData[2] == 0x10 || GetFeatureData[2] == 0x11) bMacro_R = true;
                             else if (GetFeatureData[2] == 0x00) bMacro_W = true;
                             break;
 
@@ -994,18 +994,25 @@ namespace MileTec
         /// </summary>
         public void Save()
         {
-            // Save reads replies on the caller's thread, on the same handle the reader thread also
-            // reads from. It resends 0x50/0x55 until a reply that this method reads itself echoes
-            // those two bytes.
+            // While the reader thread runs, Save waits for it to raise bSave. Otherwise it reads
+            // replies on the caller's thread and resends 0x50/0x55 until a reply echoes those two
+            // bytes, for up to 100 resends.
             Array.Clear(SetFeatureData, 0, 65);
             Array.Clear(GetFeatureData, 0, 65);
             SetFeatureData[1] = 0x50;
             SetFeatureData[2] = 0x55;
             WriteOutput();
             Thread.Sleep(10);
+            if (Thread_ReadInput != null && Thread_ReadInput.IsAlive)
+            {
+                WaitRead(ref bSave);
+                Thread.Sleep(100);
+                return;
+            }
 
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             Thread.Sleep(10);
+            int i = 0;
             while (GetFeatureData[1] != 0x50 || GetFeatureData[2] != 0x55)
             {
                 Array.Clear(SetFeatureData, 0, 65);
@@ -1017,6 +1024,9 @@ namespace MileTec
 
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
                 Thread.Sleep(10);
+                i++;
+                if (i >= 100)
+                    break;
             }
             Thread.Sleep(100);
         }
@@ -1089,10 +1099,22 @@ namespace MileTec
         /// <returns>固件版本号</returns>
         public String GetFWVersion(bool IsDongle = false)
         {
-            // Replies are read directly instead of through the reader thread. The request is tried
-            // up to 102 times in all. The version is then parsed from whatever the last reply
-            // holds.
-            if (!IsDongle)
+            // While the reader thread runs, it takes the replies and sets Version. Otherwise replies
+            // are read directly; the request is tried up to 102 times in all. The version is then
+            // parsed from whatever the last reply holds.
+            if (Thread_ReadInput != null && Thread_ReadInput.IsAlive)
+            {
+                if (IsDongle)
+                {
+                    SetDongleDisConnect();
+                }
+                Array.Clear(SetFeatureData, 0, 65);
+                SetFeatureData[1] = 0x12;
+                SetFeatureData[2] = 0x20;
+                WriteOutput();
+                WaitRead(ref bVer);
+            }
+            else if (!IsDongle)
             {
                 Array.Clear(SetFeatureData, 0, 65);
                 SetFeatureData[1] = 0x12;
@@ -1497,8 +1519,8 @@ namespace MileTec
                     SetFeatureData[3] = 0x0a;
                     WriteOutput();
                     Thread.Sleep(10);
-                    // There is no flag wait here. The block is taken from whatever GetFeatureData
-                    // holds 10 ms after the request.
+                    WaitRead(ref bMacro_R);
+                    // The block is taken from GetFeatureData once the reply has arrived.
                     for (int jj = 5; jj < 45; jj++)
                     {
                         MacroData[ii][jj - 5] = GetFeatureData[jj];
@@ -1676,9 +1698,9 @@ namespace MileTec
         public void GetDPI()
         {
             Array.Clear(SetFeatureData, 0, 65);
-            SetFeatureData[1] = 0x51;
+            SetFeatureData[1] = 0x52;
             SetFeatureData[2] = 0x94;
-            SetFeatureData[2] = 0x03;
+            SetFeatureData[3] = 0x03;
 
             WriteOutput();
             WaitRead(ref bDPIValue_R);
