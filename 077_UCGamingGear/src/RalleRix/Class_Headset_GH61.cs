@@ -159,15 +159,15 @@ namespace RalleRix
             ushort B = 0;
             ushort C = 0;
 
-            // This loop only ends once the GH61 opens, so the calling thread blocks while it is
-            // unplugged, polling every 50 ms.
-            while (device == IntPtr.Zero)
+            // If the GH61 is unplugged or cannot be opened, the last stored Version is returned
+            // without blocking the calling thread.
+            if (HID_Basic.IsDeviceConnect(VID_GH61, PID_GH61, 0, 0) == 1)
             {
-                if (HID_Basic.IsDeviceConnect(VID_GH61, PID_GH61, 0, 0) == 1)
-                {
-                    device = HID_Basic.openMyDevice(VID_GH61, PID_GH61, 3, 0, 1);
-                }
-                Thread.Sleep(50);
+                device = HID_Basic.openMyDevice(VID_GH61, PID_GH61, 3, 0, 1);
+            }
+            if (device == IntPtr.Zero)
+            {
+                return Version;
             }
             HID_Basic.GetAttributes(device, ref A, ref B, ref C);
             // Only the third value from GetAttributes is kept, as unpadded lower-case hexadecimal,
