@@ -914,8 +914,8 @@ namespace RalleRix
             Array.Clear(GetFeatureData, 0, 65);
             SetFeatureData[0] = 0x00;
             SetFeatureData[1] = 0x8A;
-            SetFeatureData[2] = 0x00;
-            SetFeatureData[3] = 0x00;
+            SetFeatureData[2] = profile;
+            SetFeatureData[3] = MappingLocation;
             SetFeatureData[4] = 0x00;
             SetFeatureData[5] = 0x00;
             SetFeatureData[6] = 0x00;
@@ -926,9 +926,6 @@ namespace RalleRix
             SetFeature_(SetFeatureData);
             Thread.Sleep(10);
             GetFeature_();
-            Thread.Sleep(10);
-            // Byte 2 of this reply is stored as the current profile.
-            CurrentProfile = GetFeatureData[2];
             Thread.Sleep(10);
         }
         /// <summary>
