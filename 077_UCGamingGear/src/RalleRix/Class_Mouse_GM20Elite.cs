@@ -550,10 +550,10 @@ namespace RalleRix
             uint cmdrVal = 0;
 			uint parameter = (uint)DEV_CTRL_CMD.HID_DEV_HOOK2_FUNC;
 			
-            // The reset sends two control writes with the same HOOK2 parameter: first 0x244, then
-            // 0. Only the second result decides whether the handle is closed. The first result is
-            // only logged.
-            if (PXILib.PXI_DevSetCtrl(_pxi_dev, parameter, 0x244))
+            // The reset sends two control writes: first 0x244 with the password parameter, then 0
+            // with the HOOK2 parameter. Only the second result decides whether the handle is closed.
+            // The first result is only logged.
+            if (PXILib.PXI_DevSetCtrl(_pxi_dev, (uint)DEV_CTRL_CMD.HID_DEV_PASSWORD, 0x244))
             {
                 Console.WriteLine("Set password success");
             }
@@ -822,8 +822,16 @@ namespace RalleRix
         {
 			byte[] buffer = new byte[LIGHT_DATA_SIZE];
 
-            // This method does not call init or open; it uses whatever _pxi_dev holds from an
-            // earlier operation.
+            HIDDeviceInit();
+            HIDDeviceOpen();
+
+            if (!isHIDOpened || !isInit)
+            {
+                Console.WriteLine("hidCtrl open fail");
+                return;
+            }
+
+            // Init and open above make sure _pxi_dev holds a live context before the read.
             bool Success_Vendor = PXILib.PXI_GetVendorData(_pxi_dev, buffer);			
 			
 			if (buffer != null && Success_Vendor)
