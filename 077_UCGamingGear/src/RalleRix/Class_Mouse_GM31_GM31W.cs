@@ -51,8 +51,9 @@ namespace RalleRix
 
         }
         /// <summary>
-        /// Sends SetFeatureData to the handle that matches the current mouse type. It stores a
-        /// freshly opened handle in this.device, which the reader thread also reads from. A report
+        /// Sends SetFeatureData to the handle that matches the current mouse type. It reuses
+        /// this.device, which the reader thread also reads from, and opens one only when none is
+        /// held. A report
         /// whose bytes 1 and 2 are both zero is dropped without sending, but WritingCom is still
         /// set. The 10 ms pause follows every call, even when no device opened.
         /// </summary>
@@ -67,15 +68,15 @@ namespace RalleRix
             switch (DataCenter._MainWindow.MouseType)
             {
                 case MainWindow.EnumMouseType.GM31:
-                    if ((this.device = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1)) != IntPtr.Zero)
+                    if (this.device != IntPtr.Zero || (this.device = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1)) != IntPtr.Zero)
                         HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                     break;
                 case MainWindow.EnumMouseType.GM31W_Mouse:
-                    if ((this.device = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1)) != IntPtr.Zero)
+                    if (this.device != IntPtr.Zero || (this.device = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1)) != IntPtr.Zero)
                         HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                     break;
                 case MainWindow.EnumMouseType.GM31W_Dongle:
-                    if ((this.device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1)) != IntPtr.Zero)
+                    if (this.device != IntPtr.Zero || (this.device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1)) != IntPtr.Zero)
                         HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                     break;
             }
@@ -605,8 +606,8 @@ namespace RalleRix
             MacroData_temp5.Add(MacroData_30_temp5);
         }
         /// <summary>
-        /// Handle shared by WriteOutput, the reader thread and the direct reads. WriteOutput and
-        /// GetBattery_Outside replace it on every call.
+        /// Handle shared by WriteOutput, the reader thread and the direct reads. GetBattery_Outside
+        /// replaces it on every call, and WriteOutput opens one only when none is held.
         /// </summary>
         public nint device = System.IntPtr.Zero;
         public ushort VID_GM31 = 0x0DB0, PID_GM31 = 0x0D31;
@@ -1500,8 +1501,9 @@ namespace RalleRix
         }
         /// <summary>
         /// Reads the reply directly after 10 ms instead of waiting on the reader. Both branches
-        /// open the receiver's pair and replace this.device with that handle. Bit 7 is stripped in
-        /// both branches, but only the receiver branch updates bCharging.
+        /// open a handle of their own on the receiver's pair and close it after the read, leaving
+        /// this.device alone. Bit 7 is stripped in both branches, but only the receiver branch
+        /// updates bCharging.
         /// </summary>
         public void GetBattery_Outside(bool IsDongle)
         {
@@ -1511,12 +1513,14 @@ namespace RalleRix
                 SetFeatureData[1] = 0x52;
                 SetFeatureData[2] = 0x97;
 
-                if ((this.device = HID_Basic.openMyDevice_Read(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.VID_GM31WD, DataCenter._MainWindow.Device_Mouse_GM31_GM31W.PID_GM31WD, 1, 0, 1)) != IntPtr.Zero)
-                    HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                IntPtr iTemp = HID_Basic.openMyDevice_Read(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.VID_GM31WD, DataCenter._MainWindow.Device_Mouse_GM31_GM31W.PID_GM31WD, 1, 0, 1);
+                if (iTemp != IntPtr.Zero)
+                    HID_Basic.WriteDeviceOutput(iTemp, SetFeatureData, 65);
 
                 System.Threading.Thread.Sleep(10);
 
-                HID_Basic.ReadDeviceInput(device, this.GetFeatureData, 65);
+                HID_Basic.ReadDeviceInput(iTemp, this.GetFeatureData, 65);
+                HID_Basic.CloseDevice(iTemp);
                 battery = GetFeatureData[5];
                 if (battery >= 0x80)
                     battery -= 0x80;
@@ -1527,12 +1531,14 @@ namespace RalleRix
                 SetFeatureData[1] = 0x0f;
                 SetFeatureData[2] = 0x20;
 
-                if ((this.device = HID_Basic.openMyDevice_Read(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.VID_GM31WD, DataCenter._MainWindow.Device_Mouse_GM31_GM31W.PID_GM31WD, 1, 0, 1)) != IntPtr.Zero)
-                    HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                IntPtr iTemp = HID_Basic.openMyDevice_Read(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.VID_GM31WD, DataCenter._MainWindow.Device_Mouse_GM31_GM31W.PID_GM31WD, 1, 0, 1);
+                if (iTemp != IntPtr.Zero)
+                    HID_Basic.WriteDeviceOutput(iTemp, SetFeatureData, 65);
 
                 System.Threading.Thread.Sleep(10);
 
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                HID_Basic.ReadDeviceInput(iTemp, GetFeatureData, 65);
+                HID_Basic.CloseDevice(iTemp);
                 battery = GetFeatureData[15];
                 if (battery >= 0x80)
                 {
