@@ -8,6 +8,8 @@ namespace RalleRix
     {
         // Variable
         private IntPtr device = IntPtr.Zero;
+        // Commands go out on a handle of their own, while ReadInput waits on device.
+        private IntPtr commandDevice = IntPtr.Zero;
 
         public ushort VID_GM41 = 0x0DB0;
         public ushort PID_GM41 = 0x0D41;
@@ -237,9 +239,11 @@ namespace RalleRix
         // Write Output
         private void WriteOutput()
         {
-            if ((device = HID_Basic.openMyDevice_Read(VID_GM41, PID_GM41, 0x01, 0x00, 1)) != IntPtr.Zero)
+            if (commandDevice == IntPtr.Zero)
+                commandDevice = HID_Basic.openMyDevice_Read(VID_GM41, PID_GM41, 0x01, 0x00, 1);
+            if (commandDevice != IntPtr.Zero)
             {
-                HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
             }
             // The 1 ms pause gives the device a moment before the next report is built, because
             // SetFeatureData is shared by every command.
@@ -251,9 +255,14 @@ namespace RalleRix
             Array.Clear(GetFeatureData, 0, 65);
             do
             {
-                // This blocks on the handle last stored in device, which WriteOutput replaces on
-                // each command; the loop runs for the life of the thread and never exits.
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                // This blocks on the handle stored in device, which Init opens; the loop runs for
+                // the life of the thread and never exits. A failed read (Init or CloseDevice closed
+                // the handle) leaves the previous report in GetFeatureData, so it is not decoded.
+                if (HID_Basic.ReadDeviceInput(device, GetFeatureData, 65) == 0)
+                {
+                    Thread.Sleep(10);
+                    continue;
+                }
 
                 // Byte 1 of each input report echoes the command group that was sent, and byte 2
                 // the sub-command; the matching flag is raised for the method waiting in WaitRead.
@@ -421,6 +430,7 @@ namespace RalleRix
                             {
                                 // Get Key
                                 case 0x10:
+                                case 0x11:
                                     bMacro_R = true;
                                     break;
                                 // Set Key + Data
@@ -597,15 +607,23 @@ namespace RalleRix
         // Setting Func
         public bool Init()
         {
-            device = HID_Basic.openMyDevice_Read(VID_GM41, PID_GM41, 0x01, 0x00, 1);
+            // The handles of an earlier Init are closed first. The reader's handle is overlapped, as
+            // GM41W's is, so closing it does not wait for the read pending on it.
+            if (device != IntPtr.Zero)
+                HID_Basic.CloseDevice(device);
+            if (commandDevice != IntPtr.Zero)
+                HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
+            device = HID_Basic.openMyDevice_Overlapped(VID_GM41, PID_GM41, 0x01, 0x00, 1);
             if (device != IntPtr.Zero)
             {
                 MacroDataToList();
-                // The reader thread is never stopped or marked as background, so it can keep the
-                // process alive after the window closes.
+                // The reader thread is never stopped; it runs as a background thread so it does
+                // not keep the process alive after the window closes.
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new Thread(new ThreadStart(ReadInput));
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                 }
                 return true;
@@ -627,6 +645,10 @@ namespace RalleRix
                     {
                         if (HID_Basic.CloseDevice(device) == 1)
                         {
+                            device = IntPtr.Zero;
+                            if (commandDevice != IntPtr.Zero)
+                                HID_Basic.CloseDevice(commandDevice);
+                            commandDevice = IntPtr.Zero;
                             return true;
                         }
                     }
@@ -812,8 +834,8 @@ namespace RalleRix
             }
             if (bend == false)
             {
-                // Follow-up chunks use sub-command 0x11 and are not awaited with WaitRead, so each
-                // one is parsed from whatever GetFeatureData holds after the 10 ms sleep.
+                // Follow-up chunks use sub-command 0x11 and each reply is awaited with WaitRead
+                // before it is parsed.
                 for (int p = 1; p < 20; p++)
                 {
                     Array.Clear(MacroData[p], 0, 40);
@@ -823,6 +845,7 @@ namespace RalleRix
                     SetFeatureData[3] = 0x0a;
                     WriteOutput();
                     Thread.Sleep(10);
+                    WaitRead(ref bMacro_R);
                     for (int i = 5; i < 45; i++)
                     {
                         MacroData[p][i - 5] = GetFeatureData[i];
