@@ -816,12 +816,12 @@ namespace RalleRix
 
             if (bGM60)
             {
-                // GM60 DPI bytes use steps of 50. X is first rounded down to a whole hundred, then
-                // divided by 50, minus 1. For example, 1650 becomes 1600, then 32, then 31.
+                // GM60 DPI bytes use steps of 50. X is first rounded down to a multiple of 50, then
+                // divided by 50, minus 1. For example, 1650 stays 1650, then 33, then 32.
                 // Convert.ToByte throws OverflowException when the result is below 0 or above 255.
-                // A DPI under 100 gives -1 and throws.
-                ProfileData[5 + DPILevel * 2] = Convert.ToByte((DPI_X - DPI_X % 100) / 50 - 1);
-                ProfileData[4 + DPILevel * 2] = Convert.ToByte((DPI_Y - DPI_Y % 100) / 50 - 1);
+                // A DPI under 50 gives -1 and throws.
+                ProfileData[5 + DPILevel * 2] = Convert.ToByte((DPI_X - DPI_X % 50) / 50 - 1);
+                ProfileData[4 + DPILevel * 2] = Convert.ToByte((DPI_Y - DPI_Y % 50) / 50 - 1);
             }
             else
             {
