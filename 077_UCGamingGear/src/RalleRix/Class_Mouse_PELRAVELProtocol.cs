@@ -362,38 +362,41 @@ namespace RalleRix
                                                 {
                                                     try
                                                     {
-                                                        MainWindow.EnumMouseType _EnumMouseType = DataCenter._MainWindow.MouseType;
-                                                        switch (_EnumMouseType)
+                                                        DataCenter._MainWindow.Dispatcher.Invoke(() =>
                                                         {
-                                                            case MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Mouse:
-                                                                {
-                                                                    if (DataCenter._MainWindow.UC_DeviceCardPanel.Children.Count != 0)
+                                                            MainWindow.EnumMouseType _EnumMouseType = DataCenter._MainWindow.MouseType;
+                                                            switch (_EnumMouseType)
+                                                            {
+                                                                case MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Mouse:
                                                                     {
-                                                                        foreach (UC_DeviceCard _UC_DeviceCard in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
+                                                                        if (DataCenter._MainWindow.UC_DeviceCardPanel.Children.Count != 0)
                                                                         {
-                                                                            if (_UC_DeviceCard.DeviceType == MainWindow.EnumDeviceType.Mouse && _UC_DeviceCard.MouseType == MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Mouse)
+                                                                            foreach (UC_DeviceCard _UC_DeviceCard in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
                                                                             {
-                                                                                _UC_DeviceCard.SetBattery(DataCenter._MainWindow.Device_Mouse_VERSAPROW.Battery_cur, true);
+                                                                                if (_UC_DeviceCard.DeviceType == MainWindow.EnumDeviceType.Mouse && _UC_DeviceCard.MouseType == MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Mouse)
+                                                                                {
+                                                                                    _UC_DeviceCard.SetBattery(DataCenter._MainWindow.Device_Mouse_VERSAPROW.Battery_cur, true);
+                                                                                }
                                                                             }
                                                                         }
+                                                                        break;
                                                                     }
-                                                                    break;
-                                                                }
-                                                            case MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Dongle:
-                                                                {
-                                                                    if (DataCenter._MainWindow.UC_DeviceCardPanel.Children.Count != 0)
+                                                                case MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Dongle:
                                                                     {
-                                                                        foreach (UC_DeviceCard _UC_DeviceCard in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
+                                                                        if (DataCenter._MainWindow.UC_DeviceCardPanel.Children.Count != 0)
                                                                         {
-                                                                            if (_UC_DeviceCard.DeviceType == MainWindow.EnumDeviceType.Mouse && _UC_DeviceCard.MouseType == MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Dongle)
+                                                                            foreach (UC_DeviceCard _UC_DeviceCard in DataCenter._MainWindow.UC_DeviceCardPanel.Children)
                                                                             {
-                                                                                _UC_DeviceCard.SetBattery(DataCenter._MainWindow.Device_Mouse_VERSAPROW.Battery_cur, DataCenter._MainWindow.Device_Mouse_VERSAPROW.IsCharging);
+                                                                                if (_UC_DeviceCard.DeviceType == MainWindow.EnumDeviceType.Mouse && _UC_DeviceCard.MouseType == MainWindow.EnumMouseType.VERSAPRO_WIRELESS_Dongle)
+                                                                                {
+                                                                                    _UC_DeviceCard.SetBattery(DataCenter._MainWindow.Device_Mouse_VERSAPROW.Battery_cur, DataCenter._MainWindow.Device_Mouse_VERSAPROW.IsCharging);
+                                                                                }
                                                                             }
                                                                         }
+                                                                        break;
                                                                     }
-                                                                    break;
-                                                                }
-                                                        }
+                                                            }
+                                                        });
                                                     }
                                                     catch (Exception _Exception)
                                                     {
@@ -642,7 +645,6 @@ namespace RalleRix
                                                     }
                                                     else
                                                     {
-                                                        MacroNum--;
                                                         break;
                                                     }
                                                 }
@@ -1901,9 +1903,9 @@ namespace RalleRix
                 SetFeatureData[10] = Convert.ToByte(num2);
                 SetFeatureData[11] = Convert.ToByte(num2);
 
-                // The last packet carries the remaining MacroLength % 13 events, starting at slot
-                // (num2 − 1) × 13.
-                for (int l = 0; l < MacroLength % 13; l++)
+                // The last packet carries the remaining MacroLength − (num2 − 1) × 13 events,
+                // starting at slot (num2 − 1) × 13.
+                for (int l = 0; l < MacroLength - (num2 - 1) * 13; l++)
                 {
                     SetFeatureData[12 + l * 4] = MacroData[(num2 - 1) * 13 + l][0];
                     SetFeatureData[13 + l * 4] = MacroData[(num2 - 1) * 13 + l][1];
@@ -2131,17 +2133,17 @@ namespace RalleRix
                         array[6] = 0x00;
                         array[7] = 0x06;
                         array[8] = 0x00;
-                        WriteOutput();
+                        HID_Basic.WriteDeviceOutput(device, array, 65);
                         HID_Basic.ReadDeviceInput(device, array2, 65);
-                        if (array2[1] == 0x0D && array2[2] == 0xB0 && array2[5] == 0x00 && array2[7] == 0x06)
+                        if (array2[1] == 0x0D && array2[2] == 0xB0 && array2[6] == 0x00 && array2[7] == 0x06)
                         {
-                            MouseData[Profile].DPILevel_cur = array2[9];
+                            MouseData[Profile].DPILevel_cur = Convert.ToByte(array2[9] - 1);
                             break;
                         }
                     }
-                    else if (array2[1] == 0x0D && array2[2] == 0xB0 && array2[3] == 0x00 && array2[4] == 0x06)
+                    else if (array2[1] == 0x0D && array2[2] == 0xB0 && array2[6] == 0x00 && array2[7] == 0x06)
                     {
-                        MouseData[Profile].DPILevel_cur = array2[9];
+                        MouseData[Profile].DPILevel_cur = Convert.ToByte(array2[9] - 1);
                         break;
                     }
                 }
@@ -2583,8 +2585,8 @@ namespace RalleRix
         }
 
         /// <summary>
-        /// This sends command 0x0E and waits on bGearMode_W, the same command and flag as
-        /// SetGearMode. Connected sends 0x01 and disconnected sends 0xFF.
+        /// This sends command 0x0F, as GetDongleConnectStatus does, and waits on bDonngleConnect_W,
+        /// which the reader raises for the write reply. Connected sends 0x01 and disconnected sends 0xFF.
         /// </summary>
         public void SetDongleConnectStatus(bool Status)
         {
@@ -2595,7 +2597,7 @@ namespace RalleRix
             SetFeatureData[4] = 0x00;
             SetFeatureData[5] = 0x00;
             SetFeatureData[6] = 0x00;
-            SetFeatureData[7] = 0x0E;
+            SetFeatureData[7] = 0x0F;
             SetFeatureData[8] = 0x01;
             if (Status == true)
             {
@@ -2608,7 +2610,7 @@ namespace RalleRix
             }
 
             WriteOutput();
-            WaitRead(ref bGearMode_W);
+            WaitRead(ref bDonngleConnect_W);
         }
 
         /// <summary>
