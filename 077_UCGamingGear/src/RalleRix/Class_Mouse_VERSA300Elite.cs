@@ -1156,14 +1156,23 @@ namespace RalleRix
             SetFeatureData[2] = 0x55;
             WriteOutput();
             Thread.Sleep(10);
+            if (Thread_ReadInput != null && Thread_ReadInput.IsAlive)
+            {
+                WaitRead(ref bSave);
+                Thread.Sleep(500);
+                return;
+            }
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             Thread.Sleep(10);
+            int j = 0;
 
-            // Save does not use the listener flags; it reads its own replies and resends the same
-            // 0x50/0x55 request until a reply echoes those two bytes. The loop has no retry limit,
-            // so it only ends once that echo arrives.
+            // With a running listener Save waits on bSave; otherwise it reads its own replies and
+            // resends the same 0x50/0x55 request until a reply echoes those two bytes, with at
+            // most 100 retries.
             while (GetFeatureData[1] != 0x50 || GetFeatureData[2] != 0x55)
             {
+                j++;
+                if (j > 100) { break; }
                 Array.Clear(SetFeatureData, 0, 65);
                 Array.Clear(GetFeatureData, 0, 65);
                 SetFeatureData[1] = 0x50;
@@ -2370,12 +2379,7 @@ namespace RalleRix
 
         public void GetGearMode()
         {
-            Array.Clear(SetFeatureData, 0, 65);
-            SetFeatureData[1] = 0x52;
-            SetFeatureData[2] = 0x94;
-            SetFeatureData[3] = 0x01;
-            WriteOutput();
-            WaitRead(ref bGearMode_R);
+            GetGearMode_New();
         }
 
         public void GetGearMode_New()
