@@ -1202,12 +1202,18 @@ namespace RalleRix
             SetFeatureData[2] = 0x55;
             WriteOutput();
             Thread.Sleep(10);
+            if (Thread_ReadInput != null && Thread_ReadInput.IsAlive)
+            {
+                WaitRead(ref bSave);
+                Thread.Sleep(500);
+                return;
+            }
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             Thread.Sleep(10);
 
-            // Save is retried with no limit until the device echoes 0x50 0x55, so an unplugged
-            // device keeps this loop running. The replies are read directly, so if a listener is
-            // running it can take the echo first.
+            // With a running listener Save waits on bSave; otherwise it reads its own replies and
+            // retries, for up to 100 more attempts, until the device echoes 0x50 0x55.
+            int cnt = 0;
             while (!(GetFeatureData[1] == 0x50 && GetFeatureData[2] == 0x55))
             {
                 Array.Clear(SetFeatureData, 0, 65);
@@ -1218,6 +1224,13 @@ namespace RalleRix
                 Thread.Sleep(10);
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
                 Thread.Sleep(10);
+
+                cnt++;
+
+                if (cnt >= 100)
+                {
+                    break;
+                }
             }
 
             // This longer pause after the echo gives the device time before the next command.
@@ -1587,8 +1600,11 @@ namespace RalleRix
                 }
                 // The wired level is taken unclamped from byte 5, and no event is raised on this
                 // path.
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-                Battery_cur = GetFeatureData[5];
+                if (!(Thread_ReadInput != null && Thread_ReadInput.IsAlive))
+                {
+                    HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                    Battery_cur = GetFeatureData[5];
+                }
             }
             else
             {
