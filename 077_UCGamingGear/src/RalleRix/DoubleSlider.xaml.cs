@@ -284,9 +284,8 @@ namespace UC_Gaming_Gear
                 {
                     LowerValue = Convert.ToInt32(UpperValue) - 1;
                 }
-                // Throws if no subscriber is attached, because the event is invoked without a null
-                // check.
-                Handler_UpperValueChange(this, e);
+                // The event is raised only when a subscriber is attached.
+                Handler_UpperValueChange?.Invoke(this, e);
                 UpperValueChange = false;
             }
         }
@@ -301,7 +300,7 @@ namespace UC_Gaming_Gear
                 {
                     UpperValue = Convert.ToInt32(LowerValue) + 1;
                 }
-                Handler_LowerValueChange(this, e);
+                Handler_LowerValueChange?.Invoke(this, e);
                 LowerValueChange = false;
             }
         }
