@@ -21,6 +21,7 @@ namespace RalleRix
     {
         //Timer 기능을 위한 쓰레드 추가
         Thread mThread;
+        private SynchronizationContext _uiContext;
 
         private SolidBrush _brush = null;
         private StringFormat _stringFormat = null;
@@ -588,6 +589,7 @@ namespace RalleRix
                 // the blink thread.
                 if (_timer != 0)
                 {
+                    _uiContext = SynchronizationContext.Current;
                     mThread = new Thread(new ParameterizedThreadStart(Illumination));
                     mThread.Start(_timer);
                 }
@@ -615,6 +617,10 @@ namespace RalleRix
             try
             {
                 bool _tmpCheck = false;
+                // A step queued on the UI thread just before viewTimer or a later Show_New replaces
+                // this thread runs after it; it is skipped then, so a closed window is not shown
+                // again.
+                Thread self = Thread.CurrentThread;
                 // Alternates between showing and hiding the window, one state change per delay. A
                 // 150 ms delay gives a full on/off cycle every 300 ms. The loop only ends when the
                 // thread is ended from outside. The catch then logs the resulting exception,
@@ -623,16 +629,22 @@ namespace RalleRix
                 {
                     if (_tmpCheck == false)
                     {
-                        Show();
+                        _uiContext.Send(delegate { if (mThread == self) Show(); }, null);
                         _tmpCheck = true;
 
                     }
                     else
                     {
-                        User32.ShowWindow(
-                        this.Handle, // The Window Handle
-                        0 // SW_HIDE (Hides the window)
-                        );
+                        _uiContext.Send(delegate
+                        {
+                            if (mThread == self)
+                            {
+                                User32.ShowWindow(
+                                this.Handle, // The Window Handle
+                                0 // SW_HIDE (Hides the window)
+                                );
+                            }
+                        }, null);
                         _tmpCheck = false;
                     }
                     // The delay arrives boxed through ParameterizedThreadStart, so it is converted
@@ -802,7 +814,7 @@ namespace RalleRix
         {
             if (mThread != null)
             {
-                mThread.Suspend();             //혹시 모를 쓰레드 동작을 다 멈춥니다.
+                mThread.Abort();             //혹시 모를 쓰레드 동작을 다 멈춥니다.
 
                 mThread = null;
             }
