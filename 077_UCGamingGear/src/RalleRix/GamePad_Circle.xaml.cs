@@ -206,7 +206,7 @@ namespace RalleRix
 
             ArcSegment arcSegment = new ArcSegment()
             {
-                SweepDirection = SweepDirection.Counterclockwise,
+                SweepDirection = SweepDirection.Clockwise,
                 Point = new Point(
                 centerX + radius * Math.Cos(EndAngle * Math.PI / 180),
                 centerY + radius * Math.Sin(EndAngle * Math.PI / 180)),
