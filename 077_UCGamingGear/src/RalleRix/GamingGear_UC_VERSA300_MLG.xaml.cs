@@ -139,14 +139,14 @@ namespace UC_Gaming_Gear
                     HookHandle.VERSA300EliteHIDCode = 178;
                     break;
 
-                // Side buttons are not decoded from the hook data; instead a one-shot WPF handler
-                // is attached, which records the button and detaches itself.
+                // Side buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case 523:
-                    MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
 
                 case 524:
-                    MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
 
@@ -364,6 +364,21 @@ namespace UC_Gaming_Gear
             HookHandle.VERSA300EliteHIDCode = hidCode;            
         }
 
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
+            HookHandle.Mouse_keyString += TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            HookHandle.VERSA300EliteHIDCode = (byte)(xButton == 1 ? 179 : 180);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
+        }
+
         /// <summary>
         /// Adds one recorded step when Mouse_showString is set and clears that flag so each event
         /// adds at most one step. Stops recording once MaxMacroCount steps exist; zero or less
@@ -458,54 +473,6 @@ namespace UC_Gaming_Gear
             }
         }
 
-        /// <summary>
-        /// Attached from the mouse hook for a single event and detached at the end, so a later hook
-        /// event must attach it again.
-        /// </summary>
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.VERSA300EliteHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.VERSA300EliteHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }            
-
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            MouseDown -= Window_MouseDown;
-        }
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.VERSA300EliteHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.VERSA300EliteHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }            
-
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            MouseUp -= Window_MouseUp;
-        }
         private void CheckBox_MacroRecord_Checked(object sender, RoutedEventArgs e)
         {
             // Recording starts only when the checkbox was toggled with the mouse; a keyboard
