@@ -602,10 +602,12 @@ namespace UC_Gaming_Gear
 
         /// <summary>
         /// Sends a table as five 56-byte chunks, 280 bytes in all, with chunk indexes 0 to 4. Parts
-        /// past the end of the data are sent as zeros.
+        /// past the end of the data are sent as zeros. A null table, from a profile that could not
+        /// be read, sends nothing.
         /// </summary>
         private void ExecuteBatchSend_Sequence(byte[] dataList, Action<byte, byte, byte[]> sendCmd, byte finalStopValue)
         {
+            if (dataList == null) return;
             for (int i = 0; i < 5; i++)
             {
                 byte[] chunk = new byte[56];
@@ -697,22 +699,41 @@ namespace UC_Gaming_Gear
                         foreach (var unit in profile.Keys)
                         {
                             int hwId = Convert.ToInt32(unit.HardwareID, 16) * 2;
-                            // Groups hold space-separated hex bytes such as "DC 05". Entries with
-                            // fewer than two bytes leave that key at 0.
-                            if (hwId + 1 < currentList.Length && unit.DataGroups.Count > dataGroupIndex)
+                            // Groups hold space-separated hex bytes such as "DC 05". An entry
+                            // without the group or with fewer than two bytes stops the batch.
+                            if (hwId + 1 < currentList.Length)
                             {
+                                if (unit.DataGroups == null || unit.DataGroups.Count <= dataGroupIndex)
+                                    throw new InvalidDataException("Missing data group " + dataGroupIndex + " for " + unit.HardwareID);
                                 string[] bytes = unit.DataGroups[dataGroupIndex].Split(' ');
                                 if (bytes.Length >= 2)
                                 {
                                     currentList[hwId] = Convert.ToByte(bytes[0], 16);     // Low
                                     currentList[hwId + 1] = Convert.ToByte(bytes[1], 16); // High
                                 }
+                                else
+                                {
+                                    throw new InvalidDataException("Incomplete data group " + dataGroupIndex + " for " + unit.HardwareID);
+                                }
                             }
                         }
                     }
+                    else
+                    {
+                        throw new InvalidDataException("Profile has no keys.");
+                    }
+                }
+                else
+                {
+                    throw new FileNotFoundException("Profile file not found.", jsonPath);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // No table is returned, so ExecuteBatchSend_Sequence sends nothing for this batch.
+                DataCenter._MainWindow.ErrorLogMessagePrint("Profile data could not be read: " + ex.Message);
+                return null;
+            }
 
             // 4. 將當前 Apply 介面設定的值覆蓋到被選取的目標上
             byte uiLow = (byte)(uiValue & 0xFF);
