@@ -242,59 +242,6 @@ namespace UC_Gaming_Gear
             }
         }
 
-        /// <summary>
-        /// One-shot handler for the side buttons, attached by the mouse hook on WM_XBUTTONDOWN. It
-        /// detaches itself at the end, so each hook event records at most one step. The X1 bit is
-        /// 0x08 and the X2 bit is 0x10 in GM41W_MouseButtonCode.
-        /// </summary>
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM41W_MouseButtonCode |= 0x08;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM41W_MouseButtonCode |= 0x10;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(true);
-            MouseDown -= Window_MouseDown;
-        }
-
-        /// <summary>
-        /// Release counterpart. 0xF7 and 0xEF clear exactly the 0x08 and 0x10 bits set on press,
-        /// and leave the other held buttons untouched.
-        /// </summary>
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = "    " + this.TryFindResource("T_String_Release") + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM41W_MouseButtonCode &= 0xF7;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = "    " + this.TryFindResource("T_String_Release") + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM41W_MouseButtonCode &= 0xEF;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(true);
-            MouseUp -= Window_MouseUp;
-        }
-
 
         /// <summary>
         /// Low-level mouse hook. Each press or release sets a bit in GM41W_MouseButtonCode (L 0x01,
@@ -356,13 +303,12 @@ namespace UC_Gaming_Gear
                     HookHandle.Mouse_showString = true;
                     HookHandle.GM41W_MouseButtonCode &= 0xFB;
                     break;
-                // Side buttons are not recorded here. Only the window handler is attached, and it
-                // reads which X button changed and then records the step.
+                // Side buttons are recorded here, from the hook data.
                 case HookHandle.WM_XBUTTONDOWN:
-                    MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case HookHandle.WM_XBUTTONUP:
-                    MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
 
@@ -390,6 +336,22 @@ namespace UC_Gaming_Gear
             }
             ShowMacroList(true);
             return 0;
+        }
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            // X1 is bit 0x08 and X2 bit 0x10 of the mouse code; a press sets it and a release clears it.
+            byte bit = (byte)(xButton == 1 ? 0x08 : 0x10);
+            HookHandle.Mouse_keyString = isDown ? (this.TryFindResource("T_String_Press") as string) + " " : "    " + this.TryFindResource("T_String_Release") + " ";
+            HookHandle.Mouse_keyString += (this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string);
+            HookHandle.GM41W_MouseButtonCode = (byte)(isDown ? HookHandle.GM41W_MouseButtonCode | bit : HookHandle.GM41W_MouseButtonCode & ~bit);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
         /// <summary>
         /// Low-level keyboard hook. Several key codes are filtered out and produce no step. A key
