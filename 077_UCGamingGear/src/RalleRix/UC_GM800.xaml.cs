@@ -41,7 +41,7 @@ namespace UC_Gaming_Gear
                 if (i == 0)
                 {
                     delaytime = 0;
-                    i += 4;
+                    i += 3;
                 }
                 else if (DataCenter._MainWindow.Device_Mouse_GM6070.MacroData[52 + i + 1] == 1)
                 {
@@ -49,7 +49,7 @@ namespace UC_Gaming_Gear
                     // why the read reaches back 4 bytes. MacroData writes the delay to the same
                     // place.
                     delaytime = (DataCenter._MainWindow.Device_Mouse_GM6070.MacroData[52 + i + 2 -4] + DataCenter._MainWindow.Device_Mouse_GM6070.MacroData[52 + i + 3 - 4] * 256);
-                    i += 4;
+                    i += 3;
                 }
                 else
                 {
