@@ -55,6 +55,10 @@ namespace UC_Gaming_Gear
             {
                 DataCenter._MainWindow.Device_GamePad_GC300W.DeviceNameData.ProfileName[Buffer] = TextBox_Rename.Text;
             }
+            else
+            {
+                DataCenter._MainWindow.Device_GamePad_GC300W.DeviceNameData.ProfileName[Buffer] = "";
+            }
 
             DataCenter._MainWindow.Device_GamePad_GC300W.DeviceNameData_Show.ProfileName[Buffer] = TextBox_Rename.Text;
 
