@@ -322,6 +322,10 @@ namespace UC_Gaming_Gear
                     KeyUnit matchedUnit = profile.Keys.FirstOrDefault(k => k.HardwareID.Equals(targetTag, StringComparison.OrdinalIgnoreCase));
 
                     // 初始化 DKS 陣列 (共 4 組)
+                    if (d.ComboKey_DKS1 == null) d.ComboKey_DKS1 = new byte[4];
+                    if (d.ComboKey_DKS2 == null) d.ComboKey_DKS2 = new byte[4];
+                    if (d.ComboKey_DKS3 == null) d.ComboKey_DKS3 = new byte[4];
+                    if (d.ComboKey_DKS4 == null) d.ComboKey_DKS4 = new byte[4];
                     byte[][] dksTargets = { d.ComboKey_DKS1, d.ComboKey_DKS2, d.ComboKey_DKS3, d.ComboKey_DKS4 };
                     for (int i = 0; i < 4; i++)
                         {
