@@ -125,31 +125,34 @@ namespace UC_Gaming_Gear
             // one-time setup below runs only while _is_init is still true, and it is cleared only
             // after every step succeeds.
             if (!_is_init)
+            {
+                // Unloaded closed the device, stopped polling and detached the state handler, so
+                // they are restored here once any running unload thread has finished.
+                Thread unloadThread = Thread_STRIKE700_Unload;
+                await Task.Run(() =>
+                {
+                    if (unloadThread != null && unloadThread.IsAlive)
+                        unloadThread.Join();
+                });
+                await StartDevice();
+                StartBatteryPolling();
+                // Unloaded handed battery polling to the main window; the page takes it back, as
+                // when it is opened.
+                DataCenter._MainWindow.bIsSTRIKE700_BatteryPolling = false;
                 return;
+            }
 
             if (DataCenter._MainWindow.UI_Popup_LoadImage != null)
             {
                 DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Visible;
             }
 
-            // The handler is attached before OpenDevice so a sleep or wake reported during
-            // connection still reaches the overlay; it is detached again in
-            // UsercontrolUnload_Background.
-            DataCenter._MainWindow.Device_Keyboard_Strike700.OnConnectionStateChanged += DeviceStateChanged;
-
             try
             {
 
-                // Opening the device, reading the battery and starting the receiver monitor run on
-                // a worker thread so the UI thread stays responsive; the text fields below are
-                // filled only after this finishes, so CurrentVersion and CurrentBattery hold the
-                // values just read.
-                await Task.Run(() =>
-                {                    
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.OpenDevice();                    
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.GetBattery();
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.Start24GBackgroundMonitor();
-                });
+                // The text fields below are filled only after the device steps finish, so
+                // CurrentVersion and CurrentBattery hold the values just read.
+                await StartDevice();
 
 
                 
@@ -183,14 +186,7 @@ namespace UC_Gaming_Gear
                 InitAllKeysBackground();
 
                 // 啟動背景執行緒 (只在 Loaded 時執行一次)
-                if (_batteryPollingThread == null || !_batteryPollingThread.IsAlive)
-                {
-                    _batteryPollingThread = new Thread(new ParameterizedThreadStart(this.STRIKE700_UC_BatteryPolling));
-                    // A background thread does not keep the process alive after the main window
-                    // closes.
-                    _batteryPollingThread.IsBackground = true;
-                    _batteryPollingThread.Start();
-                }
+                StartBatteryPolling();
                 // Set last so a failure in any earlier step leaves the page to retry its setup on
                 // the next Loaded.
                 _is_init = false;
@@ -204,6 +200,38 @@ namespace UC_Gaming_Gear
                     Dongle_Warning.Visibility = Visibility.Visible;
                 }
                 
+            }
+        }
+
+        /// <summary>
+        /// Run on the first load and on each reload, since Unloaded undoes these steps.
+        /// </summary>
+        private Task StartDevice()
+        {
+            // The handler is attached before OpenDevice so a sleep or wake reported during
+            // connection still reaches the overlay; it is detached again in
+            // UsercontrolUnload_Background.
+            DataCenter._MainWindow.Device_Keyboard_Strike700.OnConnectionStateChanged += DeviceStateChanged;
+
+            // Opening the device, reading the battery and starting the receiver monitor run on
+            // a worker thread so the UI thread stays responsive.
+            return Task.Run(() =>
+            {
+                DataCenter._MainWindow.Device_Keyboard_Strike700.OpenDevice();
+                DataCenter._MainWindow.Device_Keyboard_Strike700.GetBattery();
+                DataCenter._MainWindow.Device_Keyboard_Strike700.Start24GBackgroundMonitor();
+            });
+        }
+
+        private void StartBatteryPolling()
+        {
+            if (_batteryPollingThread == null || !_batteryPollingThread.IsAlive)
+            {
+                _batteryPollingThread = new Thread(new ParameterizedThreadStart(this.STRIKE700_UC_BatteryPolling));
+                // A background thread does not keep the process alive after the main window
+                // closes.
+                _batteryPollingThread.IsBackground = true;
+                _batteryPollingThread.Start();
             }
         }
 
