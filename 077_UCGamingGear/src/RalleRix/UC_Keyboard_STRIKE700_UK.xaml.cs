@@ -286,6 +286,10 @@ namespace UC_Gaming_Gear
                     var currentKeyUnit = data.Keys.FirstOrDefault(k => k.HardwareID.Equals(string.Format("0x{0:X2}", currentRawId), StringComparison.OrdinalIgnoreCase));
 
                     // 1. 清空 Class 暫存
+                    if (dc.ComboKey_DKS1 == null) dc.ComboKey_DKS1 = new byte[4];
+                    if (dc.ComboKey_DKS2 == null) dc.ComboKey_DKS2 = new byte[4];
+                    if (dc.ComboKey_DKS3 == null) dc.ComboKey_DKS3 = new byte[4];
+                    if (dc.ComboKey_DKS4 == null) dc.ComboKey_DKS4 = new byte[4];
                     byte[][] dksArrays = { dc.ComboKey_DKS1, dc.ComboKey_DKS2, dc.ComboKey_DKS3, dc.ComboKey_DKS4 };
                     for (int i = 0; i < 4; i++)
                     {
