@@ -249,7 +249,8 @@ namespace UC_Gaming_Gear
         DataCenter._MainWindow.Device_Keyboard_Strike700.SetMiniCalibration(1);
         await Task.Delay(2000);
         DataCenter._MainWindow.Device_Keyboard_Strike700.SetMiniCalibration(0);
-        DataCenter._MainWindow.Device_Keyboard_Strike700.SetMaxCalibration(1);
+        if (CalibrationInstructionOverlay.Visibility == Visibility.Visible)
+            DataCenter._MainWindow.Device_Keyboard_Strike700.SetMaxCalibration(1);
         
         string startText = Application.Current.TryFindResource("T_String_GamingGear_Start") as string;
         Btn_CalibStart.Content = !string.IsNullOrEmpty(startText) ? startText : "Start";
@@ -360,9 +361,11 @@ namespace UC_Gaming_Gear
                 {
                     Func<string, double> parseHex = valStr =>
                     {
-                        // Stored values are in units of 10 for the slider, so "2C 01" should give
-                        // 300 × 10. A two-byte string with a space, however, fails both parses and
-                        // returns 0. Only single hex tokens convert.
+                        // A two-byte string with a space is little-endian, so "2C 01" gives 300,
+                        // the same value the reset puts on the slider. Single hex tokens are
+                        // scaled by 10.
+                        var parts = valStr.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                        if (parts.Length == 2 && byte.TryParse(parts[0], System.Globalization.NumberStyles.HexNumber, null, out byte lo) && byte.TryParse(parts[1], System.Globalization.NumberStyles.HexNumber, null, out byte hi)) return hi << 8 | lo;
                         if (byte.TryParse(valStr, System.Globalization.NumberStyles.HexNumber, null, out byte b)) return b * 10.0;
                         if (int.TryParse(valStr, System.Globalization.NumberStyles.HexNumber, null, out int i)) return i * 10.0;
                         return 0;
