@@ -31,7 +31,7 @@ namespace UC_Gaming_Gear
                 DataCenter._MainWindow.ProgramLogMessagePrint($"按鍵以綁定SnapKey");
                 return;
             }   
-            else if (CursnapStatus != "Default")
+            else if (_isSnapMode == true && CursnapStatus != "Default")
             {
                 DataCenter._MainWindow.ProgramLogMessagePrint($"按鍵{DataCenter._MainWindow.Device_Keyboard_Strike700.SnapKeyLocation}以綁訂其他功能，無法設定");
                 _isSnapMode = false;
@@ -267,19 +267,19 @@ namespace UC_Gaming_Gear
                     if (DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation == 0x47)
                     {
                         DataCenter._MainWindow.Device_Keyboard_Strike700.Func = new byte[] { 0x0A, 0x18, 0x00, 0x00 };
-                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 1);
+                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 0);
                         jsonUpdates.Add(0, DataCenter._MainWindow.Device_Keyboard_Strike700.Func);
                     }
                     else if (DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation == 0x41)
                     {
                         DataCenter._MainWindow.Device_Keyboard_Strike700.Func = new byte[] { 0x0A, 0x01, 0x00, 0x00 };
-                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 1);
+                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 0);
                         jsonUpdates.Add(0, DataCenter._MainWindow.Device_Keyboard_Strike700.Func);
                     }
                     else
                     {
                         byte[] defaultBytes = new byte[] { 0x00, 0x00, Defaultmap(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation), 0x00 };
-                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetComboKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, defaultBytes, 1, 1);
+                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetComboKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, defaultBytes, 1, 0);
                         jsonUpdates.Add(0, defaultBytes);
                     }
                 }
