@@ -20,8 +20,8 @@ namespace UC_Gaming_Gear
         // ==== Page Init ====
         private void Usercontrolload()
         {
-            // Any exception from these steps is caught below and only logged, so the page can be
-            // left half-initialised without the caller knowing.
+            // Any exception from these steps is caught below, logged and the loading overlay hidden,
+            // so the page can be left half-initialised without the caller knowing.
             try
             {
                 // The profile and macro module hooks must be in place before the name lists are
@@ -203,13 +203,10 @@ namespace UC_Gaming_Gear
                         }
 
                         // == 檢查檔案是否為舊的(Mouse) 如果是，讀舊的幫新的建立data Json ==
-                        if (System.IO.Directory.Exists(oldDirMousePath))
+                        string oldDirMouseDataPath = oldDirMousePath + "\\" + devicename + "_Mouse.json";
+                        if (System.IO.File.Exists(oldDirMouseDataPath))
                         {
-                            string oldDirMouseDataPath = oldDirMousePath + "\\" + devicename + "_Mouse.json";
-                            if (System.IO.File.Exists(oldDirMouseDataPath))
-                            {
-                                System.IO.File.Copy(oldDirMouseDataPath, newDirRenamePath, true);
-                            }
+                            System.IO.File.Copy(oldDirMouseDataPath, newDirRenamePath, true);
                             DataCenter._MainWindow.ProgramLogMessagePrint("Exist Mouse.josn, Copy Mouse.json to new dir");
                         }
                         // == 檢查檔案是否為舊的(Dongle) 如果是，讀舊的幫新的建立data Json ==
@@ -358,14 +355,14 @@ namespace UC_Gaming_Gear
                 }));
                 Dispatcher.Invoke((Action)(() =>
                 {
-                    _ = DataCenter._MainWindow.Device_Mouse_VERSA3008K.Profile;
+                    byte selectedProfile = DataCenter._MainWindow.Device_Mouse_VERSA3008K.Profile;
+                    int startIndex = MacroBlockStart(selectedProfile);
                     string macroTextSource = TryFindResource("T_String_Macro_") as string;
-                    // Only the first block of seven macro names (indexes 0..6) is listed here,
-                    // whatever Profile holds. A null or empty entry falls back to the default
-                    // label.
+                    // Only the block of seven macro names for the current Profile is listed here.
+                    // A null or empty entry falls back to the default label.
                     for (int i = 0; i < 7; i++)
                     {
-                        string macroName = DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName[i];
+                        string macroName = DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName[startIndex + i];
                         if (string.IsNullOrEmpty(macroName)) macroName = macroTextSource + " " + (i + 1).ToString(); ;
                         MacroModule.ComboBox_MacroSwitch.Items.Add(macroName);
                     }
@@ -405,6 +402,14 @@ namespace UC_Gaming_Gear
             catch (Exception ex)
             {
                 DataCenter._MainWindow.ErrorLogMessagePrint(" [VERSA300Elite Usercontrolload ERROR] | " + ex.Message);
+                // A load aborted by a newer one leaves the overlay to that load.
+                if (!(ex is ThreadAbortException))
+                {
+                    Dispatcher.Invoke((Action)(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                    }));
+                }
             }
         }
 
@@ -436,6 +441,10 @@ namespace UC_Gaming_Gear
                 if (args.NewName != (TryFindResource("T_String_Profile_") as string) + " " + (args.SelectedIndex + 1).ToString())
                 {
                     DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+                }
+                else
+                {
+                    DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData.ProfileName[args.SelectedIndex] = "";
                 }
                 DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
                 NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData);
@@ -513,12 +522,8 @@ namespace UC_Gaming_Gear
                 // The device profile selects a block of seven macro slots out of the 22-slot
                 // array. Any value other than 0 or 1 maps to the third block.
                 byte selectedProfile = DataCenter._MainWindow.Device_Mouse_VERSA3008K.Profile; // 0 -> 1 -> 2
-                int startIndex;
+                int startIndex = MacroBlockStart(selectedProfile);
                 int count = 7;
-
-                if (selectedProfile == 0) startIndex = 0; // Profile 1 -> Macro 1
-                else if (selectedProfile == 1) startIndex = 7; // Profile 2 -> Macro 2
-                else startIndex = 14; // Profile 3 -> Macro 3
 
                 // For example, profile 1 with list item 3 gives 7 + 3 = 10. The bounds check keeps
                 // the list index within 0..6 and the target inside the array.
@@ -531,6 +536,10 @@ namespace UC_Gaming_Gear
                     if (args.NewName != (TryFindResource("T_String_Macro_") as string) + " " + (args.SelectedIndex + 1).ToString())
                     {
                         DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData.MacroName[targetIndex] = args.NewName;
+                    }
+                    else
+                    {
+                        DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData.MacroName[targetIndex] = "";
                     }
                     DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName[targetIndex] = args.NewName;
                 }
@@ -575,12 +584,8 @@ namespace UC_Gaming_Gear
                 IsEdit = false;
 
                 byte selectedProfile = DataCenter._MainWindow.Device_Mouse_VERSA3008K.Profile; // 0 -> 1 -> 2
-                int startIndex;
+                int startIndex = MacroBlockStart(selectedProfile);
                 int count = 7;
-
-                if (selectedProfile == 0) startIndex = 0; // Profile 1 -> Macro 1
-                else if (selectedProfile == 1) startIndex = 7; // Profile 2 -> Macro 2
-                else startIndex = 14; // Profile 3 -> Macro 3
 
                 int targetIndex = startIndex + args.SelectedIndex; // 真正要恢復的索引
                 if (args.SelectedIndex >= 0 && args.SelectedIndex < count && targetIndex >= 0 && targetIndex < DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName.Length)
@@ -618,6 +623,13 @@ namespace UC_Gaming_Gear
             MacroModule.MacroSelectionChanged += ComboBox_MacroSwitch_SelectionChanged;
 
             b_return = true;
+        }
+
+        // The first of the seven macro slots that a device profile selects: profile 0 gives
+        // 0, profile 1 gives 7, and any other value 14.
+        private static int MacroBlockStart(int profile)
+        {
+            return profile == 0 ? 0 : (profile == 1 ? 7 : 14);
         }
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
