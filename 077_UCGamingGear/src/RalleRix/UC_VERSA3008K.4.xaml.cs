@@ -384,7 +384,7 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.SendActionToSDK("Mouse_AngleSnapping_VERSA3008K_Off");
                 }
 
-                if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.MouseData[(int)DataCenter._MainWindow.Device_Mouse_VERSA3008K.Profile].MotionSync_Temp == 0)
+                if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.MouseData[(int)DataCenter._MainWindow.Device_Mouse_VERSA3008K.Profile].MotionSync_Temp == (byte)1)
                 {
                     DataCenter._MainWindow.SendActionToSDK("Mouse_MotionSync_VERSA3008K_On");
                 }
@@ -424,9 +424,18 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On failure the overlay is hidden and the error is logged. The remaining device
-                // commands in the sequence are not sent.
-                this.Dispatcher.InvokeAsync(() => DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden);
+                // On failure, unless a newer apply aborted this one, the overlay is hidden and the
+                // popup content and feedback reading are restored. The error is logged, and the
+                // remaining device commands in the sequence are not sent.
+                if (!(ex is ThreadAbortException))
+                {
+                    this.Dispatcher.InvokeAsync(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplySensor" + "\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
         }
