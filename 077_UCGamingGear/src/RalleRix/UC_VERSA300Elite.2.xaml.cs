@@ -512,8 +512,16 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]" + "\n\tFunction : ApplySensor" + "\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
+                if (!(ex is ThreadAbortException))
+                {
+                    this.Dispatcher.InvokeAsync(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    });
+                }
             }
         }
 
