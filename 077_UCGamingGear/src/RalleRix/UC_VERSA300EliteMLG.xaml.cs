@@ -44,8 +44,8 @@ namespace UC_Gaming_Gear
 
         /// <summary>
         /// Runs off the UI thread: every control read goes through Dispatcher.Invoke, and device
-        /// commands run on the calling thread. UI state is restored at the end only on success; on
-        /// failure only the loading popup is hidden.
+        /// commands run on the calling thread. UI state is restored at the end on success; on
+        /// failure the loading popup is hidden and the panel is re-enabled.
         /// </summary>
         private void ApplySensor()
         {
@@ -278,7 +278,15 @@ namespace UC_Gaming_Gear
             }
             catch (System.Exception err)
             {
-                DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                if (!(err is ThreadAbortException))
+                {
+                    this.Dispatcher.InvokeAsync(new Action(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        this.Canvas_PopContent.IsEnabled = true;
+                        this.ReadFeedbackData = true;
+                    }));
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplySensor\n\tInnerException : " + err.InnerException + "\n\tSource : " + err.Source + "\n\tMessage : " + err.Message + "\n");
             }
         }
