@@ -44,34 +44,34 @@ namespace UC_Gaming_Gear
             CheckBox_RenameMacro.Visibility = Visibility.Visible;
 
             // Temp_ButtonNumber picks which of the five temporary buffers gets a copy of
-            // MacroData, filled as 21 rows of 40 bytes. Any other value copies nothing.
+            // MacroData, filled with up to 21 rows of 40 bytes. Any other value copies nothing.
             if (DataCenter._MainWindow.Device_Mouse_VERSA5008K.Temp_ButtonNumber == 0xD0)
             {
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData_temp1[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA5008K.Temp_ButtonNumber == 0xD1)
             {
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData_temp2[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA5008K.Temp_ButtonNumber == 0xD2)
             {
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData_temp3[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA5008K.Temp_ButtonNumber == 0xD3)
             {
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData_temp4[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA5008K.Temp_ButtonNumber == 0xD4)
             {
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData_temp5[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA5008K.MacroData[i][j];
             }
@@ -123,21 +123,30 @@ namespace UC_Gaming_Gear
             // The file format is the model name, then the byte count, then the decimal bytes, all
             // separated by commas and encrypted as a whole. It must match what
             // Button_Macro_Export_Click writes.
-            string enc = File.ReadAllText(openFileDialog.FileName);
-            string[] arr = CryptorEngine.Decrypt(enc, true).Split(',');
+            byte[] data;
+            try
+            {
+                string enc = File.ReadAllText(openFileDialog.FileName);
+                string[] arr = CryptorEngine.Decrypt(enc, true).Split(',');
 
-            // Files for a different mouse model are ignored without a message, and so are files
-            // with fewer than three fields.
-            if (arr.Length < 3) return;
-            if (arr[0] != DataCenter._MainWindow.MouseType.ToString()) return;
+                // Files for a different mouse model are ignored without a message, and so are files
+                // with fewer than three fields.
+                if (arr.Length < 3) return;
+                if (arr[0] != DataCenter._MainWindow.MouseType.ToString()) return;
 
-            int len = int.Parse(arr[1]);
-            byte[] data = new byte[len];
+                int len = int.Parse(arr[1]);
+                data = new byte[len];
 
-            // When the file has fewer fields than the count says, the missing bytes stay zero. A
-            // field that is not a number makes byte.Parse throw.
-            for (int i = 0; i < len && (i + 2) < arr.Length; i++)
-                data[i] = byte.Parse(arr[i + 2]);
+                // When the file has fewer fields than the count says, the missing bytes stay zero. A
+                // field that is not a number makes byte.Parse throw.
+                for (int i = 0; i < len && (i + 2) < arr.Length; i++)
+                    data[i] = byte.Parse(arr[i + 2]);
+            }
+            catch (Exception ex)
+            {
+                DataCenter._MainWindow.ErrorLogMessagePrint("Button_Macro_Import_Click", ex);
+                return;
+            }
 
             // The flat bytes are split back into the four packet shape, so the import uses the
             // same decode path as macro data read from the device.
@@ -752,6 +761,9 @@ namespace UC_Gaming_Gear
 							catch (Exception readEx)
 							{
 								DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : RefreshUIKeyboardHookProc_500 - F18 GetDPIValue\n\tInnerException : " + readEx.InnerException?.ToString() + "\n\tSource : " + readEx.Source + "\n\tMessage : " + readEx.Message + "\n");
+								this.Dispatcher.BeginInvoke(new Action(() => {
+									bSyncingDPIFromFW = false;
+								}), System.Windows.Threading.DispatcherPriority.Render);
 							}
 						});
 					}
