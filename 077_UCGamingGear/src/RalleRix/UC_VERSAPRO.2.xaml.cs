@@ -32,15 +32,34 @@ namespace UC_Gaming_Gear
                     byte[] result = new byte[sourceStream.Length];
                     sourceStream.Read(result, 0, result.Length);
 
-                    // The whole file is decoded as UTF-8 text and decrypted as one string; Export
-                    // writes it in the same form.
-                    String Importstr = CryptorEngine.Decrypt(Encoding.UTF8.GetString(result, 0, result.Length), true);
-                    String[] MacroString = Importstr.Split(',');
-
-                    // A file exported for another mouse model is refused before anything is
-                    // cleared, so the current macro and lists stay as they were.
-                    if (MacroString[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
+                    int MacroLength;
+                    byte[] ImportData = new byte[800];
+                    try
                     {
+                        // The whole file is decoded as UTF-8 text and decrypted as one string;
+                        // Export writes it in the same form.
+                        String Importstr = CryptorEngine.Decrypt(Encoding.UTF8.GetString(result, 0, result.Length), true);
+                        String[] MacroString = Importstr.Split(',');
+
+                        // A file exported for another mouse model is refused before anything is
+                        // cleared, so the current macro and lists stay as they were.
+                        if (MacroString[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
+                        {
+                            DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                            DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                            return;
+                        }
+
+                        // The file text is comma separated: model, step count, then the values of
+                        // all 200 rows of 4 bytes in row order. Convert.ToByte throws on any value
+                        // outside 0 to 255.
+                        MacroLength = Convert.ToByte(MacroString[1]);
+                        for (int k = 0; k < 800 && k / 4 <= MacroLength; k++)
+                            ImportData[k] = Convert.ToByte(MacroString[2 + k]);
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Macro_Import", ex);
                         DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                         return;
@@ -57,10 +76,6 @@ namespace UC_Gaming_Gear
                         Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSAPROW.MacroData[i], 0, 4);
                     }
 
-                    // The file text is comma separated: model, step count, then the values of all
-                    // 200 rows of 4 bytes in row order. Convert.ToByte throws on any value outside
-                    // 0 to 255.
-                    int MacroLength = Convert.ToByte(MacroString[1]);     
                     int Count = 0;
                     for (int i = 0; i < 200; i++)
                     {
@@ -71,7 +86,7 @@ namespace UC_Gaming_Gear
                             // written by the reset loop above.
                             if (Count / 4 > MacroLength)
                                 break;
-                            DataCenter._MainWindow.Device_Mouse_VERSAPROW.MacroData[i][j] = Convert.ToByte(MacroString[2+Count]);
+                            DataCenter._MainWindow.Device_Mouse_VERSAPROW.MacroData[i][j] = ImportData[Count];
                             Count++;
                         }                        
                     }
