@@ -334,54 +334,70 @@ namespace UC_Gaming_Gear
                     // array.
                     byte[] buffer = new byte[fileStream.Length]; //declare arrary size
                     fileStream.Read(buffer, 0, buffer.Length); //read file
-                    // The whole file is decrypted as one UTF-8 string and split on commas; field 0
-                    // is the mouse type, field 1 the length, and from field 2 on come the macro
-                    // bytes in row order.
-                    string[] wordtest = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length), true).Split(',');//read file and split every ','
+                    try
+                    {
+                        // The whole file is decrypted as one UTF-8 string and split on commas; field 0
+                        // is the mouse type, field 1 the length, and from field 2 on come the macro
+                        // bytes in row order.
+                        string[] wordtest = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length), true).Split(',');//read file and split every ','
 
-                    // The first field holds the mouse type that exported the file; a file from
-                    // another model is rejected before any macro data is cleared.
-                    if (wordtest[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
-                    {
-                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
-                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
-                    }
-                    else
-                    {
-                        // The step lists and all 30 rows of 40 bytes are cleared first, so bytes
-                        // past the imported length read as zero and the rebuilt list holds only
-                        // the imported steps.
-                        HookHandle.Mouse_MacroAllStepList.Clear();
-                        HookHandle.Mouse_myStringLists.Clear();
-                        for (int i = 0; i < 30; i++)
+                        // The first field holds the mouse type that exported the file; a file from
+                        // another model is rejected before any macro data is cleared.
+                        if (wordtest[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
                         {
-                            Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MacroData[i], 0, 40);
+                            DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                            DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                         }
-                        // The second field is the step count written by export from
-                        // GM51WMacroLength; Convert.ToByte throws if it is above 255 or not
-                        // numeric.
-                        int length = Convert.ToByte(wordtest[1]);
-                        int readIndex = 0;
-
-
-                        for (int i = 0; i < 30; i++)
+                        else
                         {
-                            for (int j = 0; j < 40; j++)
+                            // The second field is the step count written by export from
+                            // GM51WMacroLength; Convert.ToByte throws if it is above 255 or not
+                            // numeric. The values are parsed before anything is cleared, so a bad
+                            // file leaves the current macro as it was.
+                            int length = Convert.ToByte(wordtest[1]);
+                            byte[] importData = new byte[1200];
+                            for (int k = 0; k < 1200 && k / 4 <= length; k++)
                             {
-                                // The loop stops once readIndex / 4 exceeds the stored step count,
-                                // so it reads (length + 1) * 4 values after the two header fields;
-                                // with length 3 that is 16 values, and a length above 299 reads
-                                // all 1200 bytes.
-                                if (readIndex / 4 > length)
-                                    break;
+                                importData[k] = Convert.ToByte(wordtest[2 + k]);
+                            }
+
+                            // The step lists and all 30 rows of 40 bytes are cleared first, so bytes
+                            // past the imported length read as zero and the rebuilt list holds only
+                            // the imported steps.
+                            HookHandle.Mouse_MacroAllStepList.Clear();
+                            HookHandle.Mouse_myStringLists.Clear();
+                            for (int i = 0; i < 30; i++)
+                            {
+                                Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MacroData[i], 0, 40);
+                            }
+                            int readIndex = 0;
+
+
+                            for (int i = 0; i < 30; i++)
+                            {
+                                for (int j = 0; j < 40; j++)
                                 {
-                                    DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MacroData[i][j] = Convert.ToByte(wordtest[2 + readIndex]);
-                                    readIndex = readIndex + 1;
+                                    // The loop stops once readIndex / 4 exceeds the stored step count,
+                                    // so it reads (length + 1) * 4 values after the two header fields;
+                                    // with length 3 that is 16 values, and a length above 299 reads
+                                    // all 1200 bytes.
+                                    if (readIndex / 4 > length)
+                                        break;
+                                    {
+                                        DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MacroData[i][j] = importData[readIndex];
+                                        readIndex = readIndex + 1;
+                                    }
                                 }
                             }
-                        }
 
-                        ShowMacro();
+                            ShowMacro();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Button_Macro_Import_Click", ex);
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
