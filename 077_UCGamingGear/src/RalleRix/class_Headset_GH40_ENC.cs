@@ -49,14 +49,13 @@ namespace RalleRix
             ushort Attributes_VID = 0;
             ushort Attributes_PID = 0;
             ushort Version_A = 0;
-            // Polls every 50 ms with no timeout and blocks the calling thread until the device
-            // opens.
-            while (device == IntPtr.Zero)
-            {
-                if (HID_Basic.IsDeviceConnect(VID_GH40ENC, PID_GH40ENC, 0, 0) == 1)
-                    device = HID_Basic.openMyDevice(VID_GH40ENC, PID_GH40ENC, 0x03, 0, 1);
-                Thread.Sleep(50);
-            }
+            // Returns the last known version when the device is not connected or cannot be
+            // opened.
+            if (HID_Basic.IsDeviceConnect(VID_GH40ENC, PID_GH40ENC, 0, 0) != 1)
+                return Version;
+            device = HID_Basic.openMyDevice(VID_GH40ENC, PID_GH40ENC, 0x03, 0, 1);
+            if (device == IntPtr.Zero)
+                return Version;
             // The GetAttributes result is ignored; on failure the method returns "0".
             HID_Basic.GetAttributes(device, ref Attributes_VID, ref Attributes_PID, ref Version_A);
             // Lowercase hex without padding, e.g. 0x0105 becomes "105".
