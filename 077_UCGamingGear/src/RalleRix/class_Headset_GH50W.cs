@@ -28,10 +28,10 @@ namespace RalleRix
         public ushort VID_GH50W = 3504; // 0x0DB0;
         public ushort PID_GH50W = 1882; // 0x075A;
         /// <summary>
-        /// The 4-byte command buffer is shared by all Get* calls, so two calls from different
+        /// The 9-byte command buffer is shared by all Get* calls, so two calls from different
         /// threads can overwrite each other's command.
         /// </summary>
-        private Byte[] SetFeatureData = new Byte[4];
+        private Byte[] SetFeatureData = new Byte[9];
         private Byte[] GetFeatureData = new Byte[9];
         public int Battery_Cur = 0;
         public int Battery_status = 0;
@@ -163,13 +163,13 @@ namespace RalleRix
         {
             // A buffer whose bytes 1 and 2 are both zero counts as empty and is not sent.
             if (SetFeatureData[1] == 0x00 && SetFeatureData[2] == 0x00) return;
-            // Opens and closes the device for each write, and stores the handle in the shared
-            // field the reader also writes.
-            if ((device = HID_Basic.openMyDevice(VID_GH50W, PID_GH50W, 0x03, 0x03, 1)) != IntPtr.Zero)
+            // Opens and closes the device for each write, using a local handle.
+            IntPtr writeDevice;
+            if ((writeDevice = HID_Basic.openMyDevice(VID_GH50W, PID_GH50W, 0x03, 0x03, 1)) != IntPtr.Zero)
             {
-                // Passes a length of 9 although the buffer holds 4 bytes.
-                HID_Basic.WriteDeviceOutput(device, SetFeatureData, 9);
-                HID_Basic.CloseDevice(device);
+                // Passes a length of 9, matching the buffer size.
+                HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 9);
+                HID_Basic.CloseDevice(writeDevice);
             }
             // Short pause after each write, made even when the device could not be opened.
             Thread.Sleep(10);
@@ -180,14 +180,19 @@ namespace RalleRix
         /// </summary>
         public void ReadInput()
         {
-            // Cleared once, before the loop; each read overwrites the buffer, so a short read can
-            // leave bytes from an earlier report.
-            Array.Clear(GetFeatureData, 0, 9);
             EventArgs e = EventArgs.Empty;
             while (true)
             {
-                device = HID_Basic.openMyDevice_Read(VID_GH50W, PID_GH50W, 0x03, 0x03, 1);
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 9);
+                IntPtr readDevice = HID_Basic.openMyDevice_Read(VID_GH50W, PID_GH50W, 0x03, 0x03, 1);
+                if (readDevice == IntPtr.Zero)
+                {
+                    Thread.Sleep(50);
+                    continue;
+                }
+                // Cleared before each read, so a failed read leaves zeros.
+                Array.Clear(GetFeatureData, 0, 9);
+                HID_Basic.ReadDeviceInput(readDevice, GetFeatureData, 9);
+                HID_Basic.CloseDevice(readDevice);
                 // A report with both leading bytes zero is ignored.
                 if (GetFeatureData[0] == 0x00 && GetFeatureData[1] == 0x00) { }
                 else if (GetFeatureData[0] == 0xa2)
