@@ -196,10 +196,10 @@ public class CommandQueue
         {
             return;
         }
-        // Any other reply is taken as the ack for whatever message is at the head, without
+        // Any other reply is taken as the ack for the head message once it has been sent, without
         // checking which command it answers.
         var lastData = state.DeviceMessageQueue.FirstOrDefault()!;
-        if (lastData is not null)
+        if (lastData is not null && lastData.MessageStatus == MessageStatus.Sent)
         {
             lastData.MessageStatus = MessageStatus.Ack;
         }
