@@ -44,7 +44,7 @@ namespace TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels
             var bytes = new List<byte>
             {
                 (byte)ActiveKeyframeCount,
-                (byte)9,
+                (byte)EffectNum,
                 (byte)speedInvert(Speed, false),
                 (byte)Brightness,
             };
