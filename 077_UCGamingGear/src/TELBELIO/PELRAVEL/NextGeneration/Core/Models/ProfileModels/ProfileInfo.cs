@@ -389,9 +389,10 @@ public class TriggerKeyBasicFlag : ReversibleBaseModel
 public class TriggerKeyProfile : ReversibleBaseModel
 {
     public const int PACKET_LENGTH = 11;
-    public TriggerKeyProfile(string keyName, IEnumerable<byte> rawData) : base(rawData, true)
+    public TriggerKeyProfile(string keyName, IEnumerable<byte> rawData) : base(rawData, false)
     {
         KeyName = keyName;
+        Parse();
     }
 
     public string KeyName { get; set; }
