@@ -88,18 +88,7 @@ namespace UC_Dynamic
                         if (Process.GetProcessesByName("LEDKeeper2").Length != 0)
                             return;
 
-                        // The flag is cleared first, but the check below sets it back to true when
-                        // either listed device is present, so it stays false only with neither
-                        // device.
                         DataCenter.PowerSavingMode_GM31W = false;
-                        DataCenter._MainWindow.Dispatcher.Invoke(new Action(() =>
-                        {
-                            if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3B"))
-                                DataCenter.PowerSavingMode_GM31W = true;
-
-                            else if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3C"))
-                                DataCenter.PowerSavingMode_GM31W = true;
-                        }));
 
                     }
                 }
