@@ -91,6 +91,7 @@ namespace UC_Dynamic
                 "Global\\Access_USB_Sensors");
 
             Thread_Timer = new Thread(MCUTimer);
+            Thread_Timer.IsBackground = true;
             _event_Pause_Timer = new System.Threading.ManualResetEvent(false); //initially, it will be paused
 
             Thread_Timer.Start();
