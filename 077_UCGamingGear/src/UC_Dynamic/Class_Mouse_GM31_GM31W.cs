@@ -11,6 +11,10 @@ namespace UC_Dynamic
         #region Variable
 
         public IntPtr device = IntPtr.Zero;
+        // The mouse type the open handles were opened for.
+        MainWindow.EnumMouseType deviceType;
+        // Commands go out on a handle of their own, while the reader waits on device.
+        IntPtr commandDevice = IntPtr.Zero;
 
         public ushort VID_GM31 = 0x0DB0;
         public ushort PID_GM31 = 0x0D31;
@@ -299,9 +303,10 @@ namespace UC_Dynamic
 
         #region Method
         /// <summary>
-        /// Reopens the device handle on every write, using the current MouseType, and stores it in
-        /// device, which is the handle the reader thread reads from. A MouseType outside the three
-        /// cases writes nothing.
+        /// Opens the handles when none is open yet for the current MouseType: device, which the
+        /// reader thread reads from, and commandDevice, which the command is sent on. The reader
+        /// waits on device, which is opened without overlapped I/O, so a write there would wait
+        /// until that read ends. A MouseType outside the three cases writes nothing.
         /// </summary>
         private void WriteOutput()
         {
@@ -311,27 +316,38 @@ namespace UC_Dynamic
             // also blocks legitimate commands whose bytes 1 and 2 are both 0.
             if (SetFeatureData[1] == 0 && SetFeatureData[2] == 0) return;//防止發送空資料
 
+            // Handles opened for another mouse type are not reused. The reader's old handle is
+            // not closed, as closing it would wait for the read pending on it.
+            if (deviceType != DataCenter._MainWindow.MouseType)
+            {
+                HID_Basic.CloseDevice(commandDevice);
+                commandDevice = device = IntPtr.Zero;
+            }
+            deviceType = DataCenter._MainWindow.MouseType;
             switch (DataCenter._MainWindow.MouseType)
             {
                 case MainWindow.EnumMouseType.GM31:
-                    device = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1);
-                    if (device != IntPtr.Zero)
+                    if (device == IntPtr.Zero) device = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1);
+                    if (commandDevice == IntPtr.Zero) commandDevice = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1);
+                    if (commandDevice != IntPtr.Zero)
                     {
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                     }
                     break;
                 case MainWindow.EnumMouseType.GM31W_Mouse:
-                    device = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1);
-                    if (device != IntPtr.Zero)
+                    if (device == IntPtr.Zero) device = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1);
+                    if (commandDevice == IntPtr.Zero) commandDevice = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1);
+                    if (commandDevice != IntPtr.Zero)
                     {
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                     }
                     break;
                 case MainWindow.EnumMouseType.GM31W_Dongle:
-                    device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
-                    if (device != IntPtr.Zero)
+                    if (device == IntPtr.Zero) device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
+                    if (commandDevice == IntPtr.Zero) commandDevice = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
+                    if (commandDevice != IntPtr.Zero)
                     {
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                     }
                     break;
             }
@@ -520,7 +536,7 @@ namespace UC_Dynamic
                             }
                             break;
                         case 83:
-                            if (GetFeatureData[2] == 16) MouseData[Profile].bMacro_R = true;
+                            if (GetFeatureData[2] == 16 || GetFeatureData[2] == 17) MouseData[Profile].bMacro_R = true;
                             else if (GetFeatureData[2] == 0) MouseData[Profile].bMacro_W = true;
                             break;
 
@@ -789,31 +805,31 @@ namespace UC_Dynamic
                     device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
                     break;
             }
+            deviceType = DataCenter._MainWindow.MouseType;
+            // The command handle is opened anew, for this type, by the next write.
+            HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
 
             if (device != IntPtr.Zero)
             {
-                // The profile structs and default DPI steps are created on a worker thread while
-                // the reader thread is already started. Replies arriving before they exist would
-                // hit null entries in MouseData.
-                Task.Run(() =>
-                {
-                    MouseData[0] = new Mouse_Struct();
-                    MouseData[1] = new Mouse_Struct();
-                    MouseData[2] = new Mouse_Struct();
+                // The profile structs and default DPI steps are created before the reader thread is
+                // started, so replies never meet null entries in MouseData.
+                MouseData[0] = new Mouse_Struct();
+                MouseData[1] = new Mouse_Struct();
+                MouseData[2] = new Mouse_Struct();
 
-                    for (int i = 0; i < 3; i++)
-                    {
-                        // Default DPI step values per profile, the same values Reset writes.
-                        MouseData[i].DPIData_temp[0] = 3;
-                        MouseData[i].DPIData_temp[1] = 7;
-                        MouseData[i].DPIData_temp[2] = 15;
-                        MouseData[i].DPIData_temp[3] = 31;
-                        MouseData[i].DPIData_temp[4] = 63;
-                    }
-                    // Each call appends 30 more references to every list. Calling Init twice makes
-                    // the lists 60 long, with the second half repeating the first.
-                    MacroDataToList();
-                });
+                for (int i = 0; i < 3; i++)
+                {
+                    // Default DPI step values per profile, the same values Reset writes.
+                    MouseData[i].DPIData_temp[0] = 3;
+                    MouseData[i].DPIData_temp[1] = 7;
+                    MouseData[i].DPIData_temp[2] = 15;
+                    MouseData[i].DPIData_temp[3] = 31;
+                    MouseData[i].DPIData_temp[4] = 63;
+                }
+                // Each call appends 30 more references to every list. Calling Init twice makes
+                // the lists 60 long, with the second half repeating the first.
+                MacroDataToList();
 
                 // Only one reader thread is started over the object's life; later Init calls reuse
                 // it.
@@ -1140,10 +1156,10 @@ namespace UC_Dynamic
                     SetFeatureData[2] = 0x11;
                     SetFeatureData[3] = 0x0A;
                     WriteOutput();
-                    // There is no WaitRead here, so this packet is parsed from whatever
-                    // GetFeatureData holds after the 10 ms sleep. The reader thread may or may not
-                    // have stored the reply by then.
+                    // The packet is parsed once the reader thread has stored the reply, or after
+                    // the wait times out.
                     System.Threading.Thread.Sleep(10);
+                    WaitRead(ref MouseData[Profile].bMacro_R);
 
                     for (int k = 5; k < 45; k++)
                     {
@@ -1469,17 +1485,23 @@ namespace UC_Dynamic
             Array.Clear(SetFeatureData, 0, 65);
             Array.Clear(GetFeatureData, 0, 65);
 
+            // The command handle is opened anew, so the reads below get only this Save's replies,
+            // and bSave is cleared before the request, so only this Save's echo raises it.
+            HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
+            MouseData[Profile].bSave = false;
             SetFeatureData[1] = 80;
             SetFeatureData[2] = 0x55;
             WriteOutput();
             System.Threading.Thread.Sleep(10);
 
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            HID_Basic.ReadDeviceInput(commandDevice, GetFeatureData, 65);
             System.Threading.Thread.Sleep(10);
 
-            // There is no retry limit: this loops until the device echoes 80/0x55. The reader
-            // thread may consume that reply first, so this read competes with ReadInput.
-            while (GetFeatureData[1] != 80 || GetFeatureData[2] != 0x55)
+            // This loops until the echo 80/0x55 is read here, on the command handle, or the reader
+            // thread reports it through bSave, and gives up after 100 resends.
+            int i = 0;
+            while ((GetFeatureData[1] != 80 || GetFeatureData[2] != 0x55) && !MouseData[Profile].bSave && i++ < 100)
             {
                 Array.Clear(SetFeatureData, 0, 65);
                 Array.Clear(GetFeatureData, 0, 65);
@@ -1489,7 +1511,7 @@ namespace UC_Dynamic
                 WriteOutput();
                 System.Threading.Thread.Sleep(10);
 
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                HID_Basic.ReadDeviceInput(commandDevice, GetFeatureData, 65);
                 System.Threading.Thread.Sleep(10);
             }
 
