@@ -582,6 +582,7 @@ namespace UC_Dynamic
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new Thread(ReadInput);
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                 }
 
