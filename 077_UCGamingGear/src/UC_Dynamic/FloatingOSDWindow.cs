@@ -114,6 +114,8 @@ namespace UC_Dynamic
             {
                 // A delay of zero means no blinking; any other value starts the blinking thread
                 // with that delay in milliseconds.
+                if (mThread != null)
+                    mThread.Abort();
                 mThread = new Thread(new ParameterizedThreadStart(Illumination));
                 mThread.Start(delayTime);
             }
@@ -310,6 +312,7 @@ namespace UC_Dynamic
             if (mThread != null)
             {
                 mThread.Abort();
+                mThread = null;
             }
         }
 
@@ -499,7 +502,7 @@ namespace UC_Dynamic
         {
             if (mThread != null)
             {
-                mThread.Suspend();
+                mThread.Abort();
                 mThread = null;
             }
 
