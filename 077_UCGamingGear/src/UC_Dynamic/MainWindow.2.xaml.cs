@@ -256,9 +256,8 @@ namespace UC_Dynamic
             try
             {
                 Grid_Gear_Description.Visibility = Visibility.Collapsed;
-                // Set before the switch, so it is still true when a model case does not assign a
-                // page.
-                bShow = true;
+                // Cleared before the switch; each model case that assigns a page sets it.
+                bShow = false;
                 DeviceType = EnumDeviceType.Headset;
                 switch (HeadsetType)
                 {
@@ -267,6 +266,7 @@ namespace UC_Dynamic
                         if (DataCenter._GH5070 == null) DataCenter._GH5070 = new UC_GH5070();
                         UserControl_DevicePage = DataCenter._GH5070;
                         HeadsetType_temp = EnumHeadsetType.GH70;
+                        bShow = true;
                         break;
                     case EnumHeadsetType.GH50:
                         #region GH5070
@@ -292,6 +292,7 @@ namespace UC_Dynamic
                             DataCenter._GH5070 = new UC_GH5070();
                             UserControl_DevicePage = DataCenter._GH5070;
                             HeadsetType_temp = EnumHeadsetType.GH50;
+                            bShow = true;
                         }
                         #endregion
                         break;
@@ -300,18 +301,21 @@ namespace UC_Dynamic
                         if (DataCenter._GH61 == null) DataCenter._GH61 = new UC_GH61();
                         UserControl_DevicePage = DataCenter._GH61;
                         HeadsetType_temp = EnumHeadsetType.GH61;
+                        bShow = true;
                         break;
                     case EnumHeadsetType.GH40ENC:
                         if (Device_Headset_GH40ENC == null) Device_Headset_GH40ENC = new Class_Headset_GH40_ENC();
                         if (DataCenter._GH40ENC == null) DataCenter._GH40ENC = new UC_GH40_ENC();
                         UserControl_DevicePage = DataCenter._GH40ENC;
                         HeadsetType_temp = EnumHeadsetType.GH40ENC;
+                        bShow = true;
                         break;
                     case EnumHeadsetType.GH50W:
                         if (Device_Headset_GH50W == null) Device_Headset_GH50W = new Class_Headset_GH50W();
                         DataCenter._GH50W = new UC_GH50W();
                         UserControl_DevicePage = DataCenter._GH50W;
                         HeadsetType_temp = EnumHeadsetType.GH50W;
+                        bShow = true;
                         break;
                 }
                 if (bShow)
