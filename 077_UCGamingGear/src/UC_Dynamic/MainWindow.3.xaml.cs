@@ -473,6 +473,7 @@ namespace UC_Dynamic
                                 if (IsDeviceConnect(Device_Mouse_GM31_GM31W.VID_GM31_1, Device_Mouse_GM31_GM31W.PID_GM31_1, false, 0) == 1)
                                 {
                                     FWUpdate(MouseType.ToString());
+                                    break;
                                 }
                                 else
                                 {
@@ -506,9 +507,8 @@ namespace UC_Dynamic
                                     DevectNewVersion("GM31", 3);
 
                                 }
-                                // NeedUpdate is read here even after the _1 branch, where
-                                // DevectNewVersion did not run. In that case it keeps the value
-                                // left from an earlier check.
+                                // NeedUpdate is read here only after DevectNewVersion has run,
+                                // because the _1 branch leaves the switch right after FWUpdate.
                                 if (NeedUpdate)
                                 {
                                     FWUpdate(MouseType.ToString());
@@ -788,7 +788,7 @@ namespace UC_Dynamic
                             case EnumMouseType.GM31W_Dongle:
                                 // A receiver in its _1 VID/PID cannot be handled from here. The
                                 // user is asked to connect the mouse with its cable, and bShow is
-                                // left true.
+                                // set to false.
                                 if (IsDeviceConnect(Device_Mouse_GM31_GM31W.VID_GM31WD_1, Device_Mouse_GM31_GM31W.PID_GM31WD_1, false, 0) == 1)
                                 {
                                     _content_FWUpdate.Text = this.TryFindResource("T_String_GM31WConnectMouseIncludeCable") as System.String;
@@ -797,6 +797,7 @@ namespace UC_Dynamic
                                     Button_Close_FWUpdate.Visibility = Visibility.Collapsed;
                                     Button_Replug_FWUpdate.Visibility = Visibility.Visible;
                                     Grid_Gear_Description.Visibility = Visibility.Collapsed;
+                                    bShow = false;
 
                                 }
                                 else
@@ -853,7 +854,7 @@ namespace UC_Dynamic
                                     {                                        
                                         DevectNewVersion("GM31W_Dongle", 3);
                                         // A receiver needing an update is sent to the cable
-                                        // prompt, and bShow is left true.
+                                        // prompt, and bShow is set to false.
                                         if (NeedUpdate)
                                         {
                                             _content_FWUpdate.Text = this.TryFindResource("T_String_GM31WConnectMouseIncludeCable") as System.String;
@@ -862,6 +863,7 @@ namespace UC_Dynamic
                                             Button_Close_FWUpdate.Visibility = Visibility.Collapsed;
                                             Button_Replug_FWUpdate.Visibility = Visibility.Visible;
                                             Grid_Gear_Description.Visibility = Visibility.Collapsed;
+                                            bShow = false;
                                         }
                                         else
                                         {
