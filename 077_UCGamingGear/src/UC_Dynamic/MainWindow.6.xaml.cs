@@ -23,6 +23,18 @@ namespace UC_Dynamic
     {
         #region FW_Update        
         /// <summary>
+        /// Waits up to 10 s for the updater process Name to start, then until no process with that
+        /// name is left.
+        /// </summary>
+        private void WaitForUpdater(string Name)
+        {
+            for (int WaitStart = 0; WaitStart < 100 && Process.GetProcessesByName(Name).Length == 0; WaitStart++)
+                Thread.Sleep(100);
+            while (Process.GetProcessesByName(Name).Length != 0)
+                Thread.Sleep(100);
+        }
+
+        /// <summary>
         /// Updates the paired mouse and then its receiver in sequence on a worker thread. Each half
         /// asks the helper service to unpack a package into FWUpdateFolder, waits for the updater
         /// files, triggers the update and waits for the updater process to exit. The receiver half
@@ -63,11 +75,8 @@ namespace UC_Dynamic
             // The update command must only be sent once the updater executable, Version.txt and
             // the DLL are all in place.
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
-            // The updater runs as a separate process. This loop returns as soon as no process with
-            // that name is found, which also covers the case where the process has not started
-            // yet.
-            while (Process.GetProcessesByName("GGDFWUpdate").Length != 0)
-                Thread.Sleep(100);
+            // The updater runs as a separate process.
+            WaitForUpdater("GGDFWUpdate");
             // A pause before deleting the folder, so the files are no longer held by the exiting
             // updater.
             Thread.Sleep(5000);
