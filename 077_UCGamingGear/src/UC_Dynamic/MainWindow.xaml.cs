@@ -462,18 +462,17 @@ namespace UC_Dynamic
                         bLoadGM08 = true;
                     if (DeviceID.Contains("VID_0DB0&PID_CD07")) // DM07
                         bLoadDM07 = true;
-                    // These checks look at what is still in DeviceList after the removal, not at
-                    // the removed ID, so the teardown runs when one of these IDs remains
-                    // connected.
-                    if (DeviceList.Contains("VID_0DB0&PID_0D4B") || DeviceList.Contains("VID_0DB0&PID_0D4C"))
+                    // These checks look at the removed ID, so the teardown runs when one of these
+                    // devices is unplugged.
+                    if (DeviceID.Contains("VID_0DB0&PID_0D4B") || DeviceID.Contains("VID_0DB0&PID_0D4C"))
                     {
                         // <20210315> Can't use DataCenter.isSupport_WirelessMouse as determinator, device might not report correct charging/battery status.
                         if (DataCenter._GM41W != null)
                             DataCenter._GM41W.UserControl_Unloaded(null, null);
                     }
-                    // As above, this tests the remaining list; the GH5070 control is unloaded and
+                    // As above, this tests the removed ID; the GH5070 control is unloaded and
                     // cleared so the next detection creates a new instance.
-                    if (DeviceList.Contains("VID_0DB0&PID_0750")) // GH5070
+                    if (DeviceID.Contains("VID_0DB0&PID_0750")) // GH5070
                     {
                         if (DataCenter._GH5070 != null)
                         {
