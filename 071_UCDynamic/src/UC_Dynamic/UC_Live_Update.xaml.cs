@@ -116,10 +116,9 @@ namespace UC_Dynamic
                                     tmp.Add(DataCenter.List_StoreData[i]);
 
                                     CheckBox Btn_Temp = new CheckBox();
-                                    // Spaces become underscores so the name is closer to a valid
-                                    // element name. Other characters in DisplayStr pass through
-                                    // unchanged.
-                                    Btn_Temp.Name = "Store_" + DataCenter.List_StoreData[i].DisplayStr.Replace(" ", "_");
+                                    // Characters other than letters, digits and underscores become
+                                    // underscores, because an element name cannot contain them.
+                                    Btn_Temp.Name = "Store_" + System.Text.RegularExpressions.Regex.Replace(DataCenter.List_StoreData[i].DisplayStr, @"[^\p{L}\p{Nd}_]", "_");
                                     // Rows alternate background by the count of unique entries:
                                     // the 1st, 3rd, ... rows are transparent and the 2nd, 4th, ...
                                     // rows are shaded.

@@ -332,7 +332,8 @@ namespace UC_Support
                                     {
                                         str_list.Add(DataCenter.List_StoreData[i]);
                                         var button = new CheckBox();
-                                        button.Name = $"Store_{DataCenter.List_StoreData[i].DisplayStr.Replace(" ", "_")}";
+                                        // Characters that an element name cannot contain become underscores.
+                                        button.Name = $"Store_{System.Text.RegularExpressions.Regex.Replace(DataCenter.List_StoreData[i].DisplayStr, @"[^\p{L}\p{Nd}_]", "_")}";
                                         // Rows alternate between the transparent and the plain
                                         // style, based on the position among the kept entries.
                                         if (str_list.Count % 2 == 1)
