@@ -308,9 +308,10 @@ namespace UC_Dynamic {
 					DataCenter._UC_Install_Reminder.btn_Install.Margin = new System.Windows.Thickness(639, 471, 0, 0);
 				}));
                 // The reminder is added to this page's popup grid. Unloaded removes it, and the
-                // popup's own buttons presumably do so too; a second add while it is still
-                // attached would throw.
-                DataCenter._UC_Advanced_Live_Update.grid_pop_window.Children.Add(DataCenter._UC_Install_Reminder);
+                // popup's own buttons presumably do so too. A twin row with the same DisplayStr,
+                // checked by the loop above, may already have added it through this handler.
+                if (!DataCenter._UC_Advanced_Live_Update.grid_pop_window.Children.Contains(DataCenter._UC_Install_Reminder))
+                    DataCenter._UC_Advanced_Live_Update.grid_pop_window.Children.Add(DataCenter._UC_Install_Reminder);
                 DataCenter._UC_Advanced_Live_Update.grid_pop_window.Visibility = System.Windows.Visibility.Visible;
             }
             else
