@@ -264,6 +264,10 @@ namespace UC_Support
                             // dispatched again so it runs after the current build has finished.
                             DataCenter._UC_Advanced_Live_Update.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                // The main page may still host the shared reminder, and a WPF
+                                // element can have only one visual parent.
+                                if (DataCenter._UC_Live_Update.grid_pop_window.Children.Contains(DataCenter._UC_Install_Reminder))
+                                    return;
                                 DataCenter._UC_Advanced_Live_Update.Button_Close.IsEnabled = false;
                                 DataCenter._UC_Advanced_Live_Update.Button_Scan.IsEnabled = false;
                                 DataCenter._UC_Advanced_Live_Update.Button_Install.IsEnabled = DataCenter._UC_Advanced_Live_Update.List_CheckBox.FindIndex(x => x.IsChecked == true) > -1;
