@@ -98,6 +98,8 @@ namespace UC_Support
             }
             else
             {
+                DataCenter.LED_FW_MessagePage = false;
+                DataCenter.Device_FW_MessagePage = false;
                 if (DataCenter._UC_Live_Update.List_CheckBox != null)
                 {
                     for (int num = 0; num < DataCenter._UC_Live_Update.List_CheckBox.Count; num++)
