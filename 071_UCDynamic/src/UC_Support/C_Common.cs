@@ -463,6 +463,7 @@ namespace UC_Support
                 {
                     DataCenter._UC_Live_Update.Dispatcher.BeginInvoke(new Action(() =>
                     {
+                        if (DataCenter._UC_Advanced_Live_Update == null) { return; }
                         if (DataCenter._UC_Live_Update.grid_pop_window.Children.Contains(DataCenter._UC_Advanced_Live_Update))
                         {
                             DataCenter.Print("Parse Data : Update Advanced Generate UI.");
