@@ -18,6 +18,7 @@ namespace UC_Support
         internal System.Threading.Thread Thread_ParseData;
         internal System.Threading.Thread Thread_ParseStoreData;
         internal System.Threading.Thread Thread_TimeOut;
+        private int PopupScanPage;
         internal void LoadResource()
         {
             DataCenter.Print("Load Resource.");
@@ -193,6 +194,7 @@ namespace UC_Support
                 // scan finishes.
                 if (DataCenter._UC_UpdateContent == null)
                 {
+                    PopupScanPage = DataCenter.ScanPage;
                     DataCenter._UC_UpdateContent = new UC_UpdateContent();
                     Grid.SetRow(DataCenter._UC_UpdateContent.Txt_ShowStr, 1);
                     DataCenter._UC_UpdateContent.SetTemplate(true, false);
@@ -233,6 +235,7 @@ namespace UC_Support
                 if (ScanPage != 0) { Mouse.OverrideCursor = Cursors.Wait; }
                 //Set Scanning to True.
                 DataCenter.IsParsing = 1;
+                if (DataCenter._UC_UpdateContent == null) PopupScanPage = ScanPage;
                 //Stop ParseData thread
                 if (Thread_ParseData != null)
                 {
@@ -486,7 +489,7 @@ namespace UC_Support
                 }
             }
             //Update UI
-            if (DataCenter.ScanPage == 3)
+            if (PopupScanPage == 3)
             {
                 DataCenter._UC_System_Info.Dispatcher.BeginInvoke(new Action(() =>
                 {
