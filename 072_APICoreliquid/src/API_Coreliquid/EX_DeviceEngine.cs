@@ -96,7 +96,7 @@ namespace API_Coreliquid
         internal void Init()
         {
             // 1 means an init is pending. Setting it to 2 makes any call made meanwhile a no-op.
-            // Failed inits set it back to 1, and with iRetryInit below 5 that leads to the
+            // Failed inits set bRetry, and with iRetryInit below 5 that leads to the
             // recursive retry at the end.
             if (DataCenter.iDelayInit == 1)
             {
@@ -105,6 +105,7 @@ namespace API_Coreliquid
                 EX_Log.Print("Init : " + DataCenter.sInitString + ".");
 
                 bool bLiquid_P13 = false;
+                bool bRetry = false;
                 try
                 {
                     // For any trigger other than a power event, closes the devices opened by the
@@ -192,6 +193,7 @@ namespace API_Coreliquid
                                             if (DataCenter._Coreliquid.InitK())
                                             {
                                                 DataCenter.iRetryInit = 0;
+                                                bRetry = false;
                                                 // Picks the display name whose slot matches the
                                                 // ModelIndex the device reports. Without a match,
                                                 // the name set by ParseDevice stays. ArrMKT must be
@@ -209,7 +211,7 @@ namespace API_Coreliquid
                                                 DataCenter.ArrDeviceStatus[0].ConnectStatus = 9999;
                                                 DataCenter.ArrLastHWType.Add(DataCenter.ArrDeviceStatus[0].HWType);
                                             }
-                                            else DataCenter.iDelayInit = 1;
+                                            else bRetry = true;
                                             // Runs whether or not init succeeded.
                                             DataCenter._Coreliquid.Kill_Coreliquid_P13(0);
                                             break;
@@ -217,25 +219,27 @@ namespace API_Coreliquid
                                             if (DataCenter._Coreliquid.InitS())
                                             {
                                                 DataCenter.iRetryInit = 0;
+                                                bRetry = false;
                                                 DataCenter.ArrDeviceStatus[0].ConnectStatus = 9999;
                                                 DataCenter.ArrLastHWType.Add(DataCenter.ArrDeviceStatus[0].HWType);
                                             }
-                                            else DataCenter.iDelayInit = 1;
+                                            else bRetry = true;
                                             DataCenter._Coreliquid.Kill_Coreliquid_P13(0);
                                             break;
                                         case (int)HWTYPE.HWTYPE_LIQUID_D5:
                                             if (DataCenter._Coreliquid.InitD())
                                             {
                                                 DataCenter.iRetryInit = 0;
+                                                bRetry = false;
                                                 DataCenter.ArrDeviceStatus[0].ConnectStatus = 9999;
                                                 DataCenter.ArrLastHWType.Add(DataCenter.ArrDeviceStatus[0].HWType);
                                             }
-                                            else DataCenter.iDelayInit = 1;
+                                            else bRetry = true;
                                             DataCenter._Coreliquid.Kill_Coreliquid_P13(0);
                                             break;
 
                                         case (int)HWTYPE.HWTYPE_LIQUID_P13:
-                                            // A failed P13 init sets neither iDelayInit nor
+                                            // A failed P13 init sets neither bRetry nor
                                             // iRetryInit, so it is never retried.
                                             if (DataCenter._Coreliquid.InitP())
                                             {
@@ -328,7 +332,7 @@ namespace API_Coreliquid
                     EX_Log.Print("初始化裝置: Found");
                 // Allows at most 5 retries, 6 attempts in all, each at least 1 s apart. iRetryInit
                 // goes back to 0 only on a LIQUID, 360 or D5 success.
-                if ((DataCenter.iDelayInit == 1 || DataCenter.bInitTimeOut) && DataCenter.iRetryInit < 5)
+                if ((bRetry || DataCenter.iDelayInit == 1 || DataCenter.bInitTimeOut) && DataCenter.iRetryInit < 5)
                 {
                     DataCenter.iRetryInit++;
                     EX_Log.Print(string.Format(
