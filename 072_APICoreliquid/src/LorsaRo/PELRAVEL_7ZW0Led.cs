@@ -2701,7 +2701,7 @@ namespace LorsaRo
                 Thread.Sleep(10);
                 result &= HID_Basic.ReadDeviceInput_Overlapped(device, send, (ulong)send.Length);
 
-                if (send[0x01] != 0x32)
+                if (result != 1 || send[0x01] != 0x32)
                 {
                     send = null;
                     return false;
@@ -2755,10 +2755,7 @@ namespace LorsaRo
 
                 send = null;
 
-                if (result == 1)
-                    return true;
-                else
-                    return false;
+                return true;
             }
             public bool Get_FanTemperatureConfigure()
             {
@@ -2774,7 +2771,7 @@ namespace LorsaRo
 
                 // The temperature-curve reply is also accepted when it echoes the duty-curve
                 // command 0x32. In that case the bytes are read as temperatures anyway.
-                if (send[0x01] != 0x33 && send[0x01] != 0x32)
+                if (result != 1 || (send[0x01] != 0x33 && send[0x01] != 0x32))
                 {
                     send = null;
                     return false;
@@ -2828,10 +2825,7 @@ namespace LorsaRo
 
                 send = null;
 
-                if (result == 1)
-                    return true;
-                else
-                    return false;
+                return true;
             }
         }
 
