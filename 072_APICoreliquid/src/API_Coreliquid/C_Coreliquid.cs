@@ -4102,7 +4102,8 @@ namespace API_Coreliquid
                             if ((szTime != null) && (szTime != string.Empty))
                             {
                                 //取得上次螢幕更新資料的時間點
-                                DateTime pdt = Convert.ToDateTime(szTime);
+                                DateTime pdt;
+                                if (!DateTime.TryParse(szTime, out pdt)) pdt = DateTime.MinValue;
                                 //取得目前電腦時間
                                 DateTime sdt = System.DateTime.Now;
 
