@@ -542,7 +542,7 @@ namespace API_Coreliquid
                         DataCenter._Coreliquid.Launch_Coreliquid_P13();
                 }
             }
-            return new byte[1];
+            return resp ?? new byte[1];
         }
         #endregion
     }
