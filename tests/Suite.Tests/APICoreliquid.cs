@@ -114,6 +114,19 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task A_screen_command_returns_when_the_usb_mutex_is_missing()
+        {
+            // No Global\Access_USB_Sensors handle: the command gives up after its three tries.
+            DataCenter._Coreliquid = CoolerWithoutDevice();
+            DataCenter.IntPtr_MCU = IntPtr.Zero;
+            var plugin = new PluginClass();
+
+            var command = System.Threading.Tasks.Task.Run(() => plugin.Transfer_Command(new byte[] { 0x03, 0x0c }.Concat(Encoding.UTF8.GetBytes("1")).ToArray()));
+            Assert.Same(command, await System.Threading.Tasks.Task.WhenAny(command, System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.True(DataCenter.bIsMonitorRun);
+        }
+
+        [Fact]
         public void Registry_commands_store_the_named_value_after_an_optional_two_byte_gap()
         {
             var plugin = new PluginClass();
