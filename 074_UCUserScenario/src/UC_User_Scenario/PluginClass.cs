@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Threading;
 using System.Windows.Controls;
+using System.Windows.Threading;
 using CS_CommonAPI;
 using NB_Support;
 
@@ -87,8 +88,8 @@ namespace UC_User_Scenario
             return 2;
         }
         /// <summary>
-        /// Blocks the calling thread for up to about 10 seconds (10 waits of 1000 ms) while the
-        /// base module builds the panel, re-sending CMD_Base_Init after each empty wait.
+        /// Waits for up to about 10 seconds (10 waits of 1000 ms, the dispatcher running meanwhile)
+        /// while the base module builds the panel, re-sending CMD_Base_Init after each empty wait.
         /// </summary>
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
@@ -111,7 +112,7 @@ namespace UC_User_Scenario
                 DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
                 for (int i = 0; i < 10; i++)
                 {
-                    SpinWait.SpinUntil(() => false, 1000);
+                    WaitWithDispatcher(1000);
                     if (UC_Base_Module.BasicClass.User_Scenario_Intelligent != null)
                     {
                         break;
@@ -132,7 +133,8 @@ namespace UC_User_Scenario
                     this.Thread_Init = new Thread(new ThreadStart(this.InitLoading));
                     this.Thread_Init.Start();
                 }
-                Grid_Content.Children.Add(UC_Base_Module.BasicClass.User_Scenario_Intelligent);
+                if (UC_Base_Module.BasicClass.User_Scenario_Intelligent.Parent == null)
+                    Grid_Content.Children.Add(UC_Base_Module.BasicClass.User_Scenario_Intelligent);
             }
             else
             {
@@ -150,7 +152,7 @@ namespace UC_User_Scenario
                 DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
                 for (int i = 0; i < 10; i++)
                 {
-                    SpinWait.SpinUntil(() => false, 1000);
+                    WaitWithDispatcher(1000);
                     if (UC_Base_Module.BasicClass.User_Scenario != null)
                     {
                         break;
@@ -168,8 +170,18 @@ namespace UC_User_Scenario
                     this.Thread_Init = new Thread(new ThreadStart(this.InitLoading));
                     this.Thread_Init.Start();
                 }
-                Grid_Content.Children.Add(UC_Base_Module.BasicClass.User_Scenario);
+                if (UC_Base_Module.BasicClass.User_Scenario.Parent == null)
+                    Grid_Content.Children.Add(UC_Base_Module.BasicClass.User_Scenario);
             }
+        }
+
+        private static void WaitWithDispatcher(int milliseconds)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
+            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
+            timer.Start();
+            Dispatcher.PushFrame(frame);
         }
         /// <summary>
         /// Runs on a worker thread after a 1 second delay; it relies on MapToContent having
