@@ -135,23 +135,18 @@ namespace UC_HW_Diagnosis
 
                 SystemInfoDetect(out str_devInfo);
                 Thread.Sleep(200);
-            }
 
-            if (str_devInfo != null)
-            {
-                SystemInfoDetect(out str_devInfo);
-
-                // Only the exact reply "1" makes the touchpad button visible. AT_exitProgram is
-                // called on both branches.
-                if (str_devInfo == "1")
+                if (str_devInfo != null)
                 {
-                    btn_Touchpad.Visibility = this.Visibility;
+                    SystemInfoDetect(out str_devInfo);
+
+                    // Only the exact reply "1" makes the touchpad button visible.
+                    if (str_devInfo == "1")
+                    {
+                        btn_Touchpad.Visibility = this.Visibility;
+                    }
                 }
 
-                AT_exitProgram();
-            }
-            else
-            {
                 AT_exitProgram();
             }
 
