@@ -1443,6 +1443,7 @@ namespace UC_HW_Diagnosis
             sleep_time++;
             if (sleep_time > 120)
             {
+                sleep_type = "Failed";
                 L_pop_Sleep_3.Visibility = Visibility.Visible;
                 L_pop_Sleep_2.Visibility = Visibility.Hidden;
                 time_sleep.Stop();
@@ -1459,6 +1460,7 @@ namespace UC_HW_Diagnosis
                 }
                 if (readfile == "Pass")
                 {
+                    sleep_type = "Pass";
                     L_pop_Sleep_3.Visibility = Visibility.Visible;
                     L_pop_Sleep_2.Visibility = Visibility.Hidden;
                     time_sleep.Stop();
@@ -1493,6 +1495,7 @@ namespace UC_HW_Diagnosis
         {
             Line_2.Width = 0;
             sleep_time = 0;
+            sleep_type = "";
             line_2.Interval = TimeSpan.FromSeconds(0.01);
             line_2.Start();
             L_pop_Sleep_2.Visibility = Visibility.Visible;
@@ -1503,8 +1506,8 @@ namespace UC_HW_Diagnosis
         }
 
         /// <summary>
-        /// The sleep test is always shown and reported as passed here, whichever way sleep_Tick
-        /// ended.
+        /// The sleep test is shown and reported as failed when sleep_Tick timed out without a
+        /// "Pass", and as passed otherwise.
         /// </summary>
         private void Sleep_Ok_Click(object sender, RoutedEventArgs e)
         {
@@ -1513,9 +1516,20 @@ namespace UC_HW_Diagnosis
             string str_result = DataCenter.check_File.Get_File_Name("Suspend");
             this.Check_File("Suspend", str_result);
 
-            Sleep_Result_P.Visibility = Visibility.Visible;
             DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Click");
-            DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Pass");
+            if (sleep_type == "Failed")
+            {
+                Sleep_Result_P.Visibility = Visibility.Hidden;
+                Sleep_Result_F.Visibility = Visibility.Visible;
+                Fail_info.Visibility = Visibility.Visible;
+                DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Fail");
+            }
+            else
+            {
+                Sleep_Result_F.Visibility = Visibility.Hidden;
+                Sleep_Result_P.Visibility = Visibility.Visible;
+                DataCenter.DS.Data_ActionData("Hardware Diagnosis_Sleep_Pass");
+            }
 
             DataCenter.GTD.Working_End();
             DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_Hide_PopWindow_Mask);
