@@ -866,7 +866,10 @@ namespace UC_Dynamic
 			L_pop_AutoScan.Visibility = Visibility.Hidden;
 			L_pop_AutoScan_2.Visibility = Visibility.Hidden;
 			L_pop_AutoScan_3.Visibility = Visibility.Hidden;
-			DataCenter.nB_Test.WriteBatteryModeToEC(battery_mode);
+			if (battery_work != 0)
+			{
+				DataCenter.nB_Test.WriteBatteryModeToEC(battery_mode);
+			}
 			DataCenter.nB_Test.DC_OFF();
 			battery_work = 0;
 			time_battery.Stop();
