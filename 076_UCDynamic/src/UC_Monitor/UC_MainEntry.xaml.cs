@@ -1264,10 +1264,9 @@ namespace UC_Monitor
                 checkIntelSteamGameInitialized_timer.Enabled = true;
             }
            
+            DataCenter.Running = true;
             Thread_Timer = new Thread(Process_Timer);
             Thread_Timer.Start();
-
-            DataCenter.Running = true;
 
             // The fan count defaults to two when the Fan registry value is -1. Values outside the
             // four FanType cases leave every fan grid as it is.
