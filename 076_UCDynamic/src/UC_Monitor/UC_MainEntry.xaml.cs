@@ -1380,25 +1380,27 @@ namespace UC_Monitor
             // Polls once per second until the service returns a sample that carries a GPU name.
             // Replies of 100 bytes or less, and replies that fail to deserialize, are treated as
             // not ready yet.
-            while (_monitoringData.GPU_Name == null)
+            byte[] firstBuffer;
+            Define_MonitoringData firstData = new Define_MonitoringData();
+            while (firstData.GPU_Name == null)
             {
                 // Degree_Temperature other than zero asks the service for Fahrenheit data.
                 if (DataCenter.PlatformInfo.Degree_Temperature == 0)
                 {
-                    ByteBuffer = C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes("UpdateAll"));
+                    firstBuffer = C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes("UpdateAll"));
                 }
                 else
                 {
-                    ByteBuffer = C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes("UpdateAll_F"));
+                    firstBuffer = C_Client.SendData(DataCenter.ComponentID, Encoding.ASCII.GetBytes("UpdateAll_F"));
                 }
 
-                if (ByteBuffer.Length != 0)
+                if (firstBuffer.Length != 0)
                 {
-                    if (ByteBuffer.Length > 100)
+                    if (firstBuffer.Length > 100)
                     {
                         try
                         {
-                            _monitoringData = EX_JSON.JSONDeSerializer<Define_MonitoringData>(Encoding.UTF8.GetString(ByteBuffer));
+                            firstData = EX_JSON.JSONDeSerializer<Define_MonitoringData>(Encoding.UTF8.GetString(firstBuffer));
                         }
                         catch
                         {
@@ -1423,7 +1425,7 @@ namespace UC_Monitor
                     {
                         case (int)UIWinMode.UI_Basic:
                             {
-                                if (_monitoringData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
+                                if (firstData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
                                 {
                                     uxSupportCPU.Visibility = Visibility.Collapsed;
                                 }
@@ -1438,7 +1440,7 @@ namespace UC_Monitor
 
                         case (int)UIWinMode.UI_NVWithAll:
                             {
-                                if (!_monitoringData.GPU_Name.ToLowerInvariant().Contains("nvidia") && DataCenter.PlatformInfo.CPUInfo.IsIntel)
+                                if (!firstData.GPU_Name.ToLowerInvariant().Contains("nvidia") && DataCenter.PlatformInfo.CPUInfo.IsIntel)
                                 {
                                         grid.Visibility = Visibility.Hidden;
                                         uxGPU_Grid.Visibility = Visibility.Collapsed;
@@ -1449,7 +1451,7 @@ namespace UC_Monitor
 
                         case (int)UIWinMode.UI_NVWithoutCPUTemperature:
                             {
-                                if (_monitoringData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
+                                if (firstData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
                                 {
                                     uxSupportCPU.Visibility = Visibility.Collapsed;
                                 }
@@ -1468,7 +1470,7 @@ namespace UC_Monitor
                 else
                 {
                     // 沒有設定值直接判斷 GPU 型號
-                    if (_monitoringData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
+                    if (firstData.GPU_Name.ToLowerInvariant().Contains("nvidia"))
                     {
                         uxSupportCPU.Visibility = Visibility.Collapsed;
                     }
