@@ -1658,7 +1658,8 @@ namespace UC_Monitor
                                             {
                                                 if (diskInfo.IsSSD)
                                                 {
-                                                    (uxSSDwp.Children[ssdTempCnt] as System.Windows.Shapes.Rectangle).Visibility = Visibility.Visible;
+                                                    if (ssdTempCnt < uxSSDwp.Children.Count)
+                                                        (uxSSDwp.Children[ssdTempCnt] as System.Windows.Shapes.Rectangle).Visibility = Visibility.Visible;
                                                     totalSSD += diskInfo.DiskSize;
                                                     SSDUsed += diskInfo.Available;
                                                     ssdTempCnt++;
@@ -1669,7 +1670,8 @@ namespace UC_Monitor
                                                 }
                                                 else
                                                 {
-                                                    (uxHDDwp.Children[hddTempCnt] as System.Windows.Shapes.Rectangle).Visibility = Visibility.Visible;
+                                                    if (hddTempCnt < uxHDDwp.Children.Count)
+                                                        (uxHDDwp.Children[hddTempCnt] as System.Windows.Shapes.Rectangle).Visibility = Visibility.Visible;
                                                     totalHDD += diskInfo.DiskSize;
                                                     HDDUsed += diskInfo.Available;
                                                     hddTempCnt++;
