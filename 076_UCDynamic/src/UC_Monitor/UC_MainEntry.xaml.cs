@@ -1689,7 +1689,7 @@ namespace UC_Monitor
                                             else
                                             {
                                                 SolidColorBrush solidColorBrush;
-                                                if (SSDUsed == 0)
+                                                if (totalSSD == 0)
                                                 {
                                                     uxSSDValueTB.Text = "0 %";
                                                 }
@@ -1758,7 +1758,7 @@ namespace UC_Monitor
 
                                             {
                                                 SolidColorBrush solidColorBrush;
-                                                if (HDDUsed == 0)
+                                                if (totalHDD == 0)
                                                 {
                                                     uxHDDValueTB.Text = "0 %";
                                                 }
