@@ -117,10 +117,14 @@ namespace RalleRix
 
         /// <summary>
         /// Stores the handle in device for all later reads and writes; returns false when the open
-        /// gives IntPtr.Zero.
+        /// gives IntPtr.Zero. A handle from an earlier Init is closed first.
         /// </summary>
         public bool Init()
         {
+            if (device != IntPtr.Zero)
+            {
+                HID_Basic.CloseDevice(device);
+            }
             device = HID_Basic.openMyDevice_Read(VID_GM50, PID_GM50, 0x0002, 0x0000, 1);
             if (device != IntPtr.Zero)
             {
@@ -133,8 +137,7 @@ namespace RalleRix
         }
 
         /// <summary>
-        /// Reopens the device handle on each call through Init; the handle is overwritten without
-        /// being closed.
+        /// Reopens the device handle on each call through Init, which closes the previous one.
         /// </summary>
         public void Get_Device_Data()
         {
