@@ -336,6 +336,8 @@ namespace RalleRix
             // Marks the active DPI stage by its slot: stage values sit at even offsets 8, 10, 12,
             // 14, 16 and each flag byte precedes its value, so DPILevel 0 sets index 7 and
             // DPILevel 4 sets index 15. A DPILevel above 28 would index past the 65-byte buffer.
+            // Indexes 7 to 15 are cleared first, so no flag from an earlier reply is sent.
+            Array.Clear(Sensor_Data, 7, 9);
             Sensor_Data[7 + DPILevel * 2] = 1;
             // DPI values are written at even offsets here but were read from consecutive offsets 7
             // to 11 in Get_Sensor_Data, so the read and write layouts differ.
