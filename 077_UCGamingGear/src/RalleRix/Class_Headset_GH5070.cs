@@ -314,28 +314,27 @@ namespace RalleRix
             ushort B = 0;
             ushort C = 0;
 
-            // This loop only ends once one of the headsets opens, so the call blocks the calling
-            // thread for as long as none is plugged in, polling every 50 ms.
-            while (device == IntPtr.Zero)
+            // When none of the headsets is plugged in or opens, the last stored Version is
+            // returned without blocking the calling thread.
+            // The GH70 IDs are tried before the GH50, so if both kinds are plugged in, the
+            // first GH70 match is the one whose version is read.
+            if (HID_Basic.IsDeviceConnect(VID_GH70, PID_GH70_1, 0, 0) == 1)
             {
-                // The GH70 IDs are tried before the GH50, so if both kinds are plugged in, the
-                // first GH70 match is the one whose version is read.
-                if (HID_Basic.IsDeviceConnect(VID_GH70, PID_GH70_1, 0, 0) == 1)
-                {
-                    // The open uses the same fixed arguments for every model, and the result is
-                    // tested against IntPtr.Zero to decide whether to poll again.
-                    device = HID_Basic.openMyDevice(VID_GH70, PID_GH70_1, 3, 0, 1);
-                }
-                else if (HID_Basic.IsDeviceConnect(VID_GH70, PID_GH70_2, 0, 0) == 1)
-                {
-                    device = HID_Basic.openMyDevice(VID_GH70, PID_GH70_2, 3, 0, 1);
-                }
-                else if (HID_Basic.IsDeviceConnect(VID_GH50, PID_GH50, 0, 0) == 1)
-                {
-                    device = HID_Basic.openMyDevice(VID_GH50, PID_GH50, 3, 0, 1);
-                }
-                // The sleep runs even after a successful open, so every call takes at least 50 ms.
-                Thread.Sleep(50);
+                // The open uses the same fixed arguments for every model, and the result is
+                // tested against IntPtr.Zero to decide whether the version can be read.
+                device = HID_Basic.openMyDevice(VID_GH70, PID_GH70_1, 3, 0, 1);
+            }
+            else if (HID_Basic.IsDeviceConnect(VID_GH70, PID_GH70_2, 0, 0) == 1)
+            {
+                device = HID_Basic.openMyDevice(VID_GH70, PID_GH70_2, 3, 0, 1);
+            }
+            else if (HID_Basic.IsDeviceConnect(VID_GH50, PID_GH50, 0, 0) == 1)
+            {
+                device = HID_Basic.openMyDevice(VID_GH50, PID_GH50, 3, 0, 1);
+            }
+            if (device == IntPtr.Zero)
+            {
+                return Version;
             }
             HID_Basic.GetAttributes(device, ref A, ref B, ref C);
             // Only the third value from GetAttributes is kept. It is written as lower-case
