@@ -588,10 +588,10 @@ namespace RalleRix
         /// <summary>
         /// Polls the flag for roughly 2000 one-millisecond sleeps, which in practice takes longer
         /// because of timer granularity. It clears the flag on both success and timeout, so the
-        /// next wait starts fresh, but the caller cannot tell the two apart. A reply that arrives
+        /// next wait starts fresh, and returns whether the flag was raised. A reply that arrives
         /// after the timeout sets the flag early for the next wait on that same flag.
         /// </summary>
-        private void WaitRead(ref bool b)
+        private bool WaitRead(ref bool b)
         {
             for (int i = 0; i < 2000; i++)
             {
@@ -601,7 +601,9 @@ namespace RalleRix
                 }
                 Thread.Sleep(1);
             }
+            bool bGot = b;
             b = false;
+            return bGot;
         }
         #endregion
 
@@ -898,29 +900,25 @@ namespace RalleRix
 
         #region Save
         /// <summary>
-        /// Asks the device to store the current settings (0x50/0x55). It reads replies directly on
-        /// this thread instead of waiting on bSave, and it resends with no retry limit until the
-        /// echo 50 55 comes back, so an unplugged device blocks here indefinitely.
+        /// Asks the device to store the current settings (0x50/0x55). The reader thread takes the
+        /// echo 50 55 and raises bSave; the request is resent until it does, until the mouse is
+        /// no longer connected, or 3 times, as each wait takes 2 s or more behind the load popup.
         /// </summary>
         public void Save()
         {
             Array.Clear(SetFeatureData, 0, 65);
-            Array.Clear(GetFeatureData, 0, 65);
             SetFeatureData[0x01] = 0x50;
             SetFeatureData[0x02] = 0x55;
+            bSave = false;
             WriteOutput();
             Thread.Sleep(10);
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
-            Thread.Sleep(10);
-            while (GetFeatureData[1] != 0x50 || GetFeatureData[2] != 0x55)
+            int iRetry = 0;
+            while (!WaitRead(ref bSave) && IsDeviceConnect() && iRetry++ < 3)
             {
                 Array.Clear(SetFeatureData, 0, 65);
-                Array.Clear(GetFeatureData, 0, 65);
                 SetFeatureData[0x01] = 0x50;
                 SetFeatureData[0x02] = 0x55;
                 WriteOutput();
-                Thread.Sleep(10);
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
                 Thread.Sleep(10);
             }
             Thread.Sleep(100);
