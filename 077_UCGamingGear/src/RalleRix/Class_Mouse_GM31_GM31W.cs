@@ -294,10 +294,10 @@ namespace RalleRix
                                     break;
                             }
                             break;
-                        // Macro transfer acks: 0x10 answers a read and 0x00 answers a write.
-                        // Continuation chunks (0x11, or 0x01 on write) raise no flag.
+                        // Macro transfer acks: 0x10 and its continuation 0x11 answer a read and
+                        // 0x00 answers a write. Write continuation chunks (0x01) raise no flag.
                         case 0x53:
-                            if (GetFeatureData[2] == 0x10)      // Read Macro
+                            if (GetFeatureData[2] == 0x10 || GetFeatureData[2] == 0x11) // Read Macro
                                 MouseData[Profile].bMacro_R = true;
                             else if (GetFeatureData[2] == 0x00) // Write Macro
                                 MouseData[Profile].bMacro_W = true;
@@ -1279,9 +1279,10 @@ namespace RalleRix
                     SetFeatureData[2] = 0x11;
                     SetFeatureData[3] = 0x0A;
                     WriteOutput();
-                    // Continuation chunks are not acknowledged by the reader, so each one is taken
-                    // from GetFeatureData after this 10 ms pause.
+                    // Each continuation chunk is taken from GetFeatureData once the reader has
+                    // acknowledged it.
                     System.Threading.Thread.Sleep(10);
+                    WaitRead(ref MouseData[Profile].bMacro_R);
                     for (int i = 5; i < 45; i++)
                     {
                         MacroData[j][i - 5] = this.GetFeatureData[i];

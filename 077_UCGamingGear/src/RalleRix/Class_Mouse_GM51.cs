@@ -563,7 +563,7 @@ namespace RalleRix
                         // Macro data replies. Only the flag is raised here; GetMacro reads the
                         // event bytes straight out of GetFeatureData.
                         case 0x53:
-                            if (GetFeatureData[2] == 0x10)
+                            if (GetFeatureData[2] == 0x10 || GetFeatureData[2] == 0x11)
                             {
                                 bMacro_R = true;
                             }
@@ -1316,6 +1316,7 @@ namespace RalleRix
                     SetFeatureData[0x03] = 0x0a;
                     WriteOutput();
                     Thread.Sleep(10);
+                    WaitRead(ref bMacro_R);
                     for (int j = 5; j <= 44; j++)
                     {
                         MacroData[i][j - 5] = GetFeatureData[j];

@@ -743,7 +743,7 @@ namespace RalleRix
                             }
                             break;
                         case 0x53:
-                            if (GetFeatureData[2] == 0x10)
+                            if (GetFeatureData[2] == 0x10 || GetFeatureData[2] == 0x11)
                             {
                                 bMacro_R = true;
                             }
@@ -1936,9 +1936,8 @@ namespace RalleRix
 
             if (!b)
             {
-                // Later chunks are asked for with 0x53/0x11. These iterations do not wait on
-                // bMacro_R, so each row is copied from whatever the listener last put in the
-                // buffer after the 10 ms sleep.
+                // Later chunks are asked for with 0x53/0x11. Each iteration waits on bMacro_R
+                // before the row is copied from the listener's buffer.
                 for (int i = 1; i < 30; i++)
                 {
                     Array.Clear(MacroData[i], 0, 40);
@@ -1948,6 +1947,7 @@ namespace RalleRix
                     SetFeatureData[3] = 0x0A;//A
                     WriteOutput();
                     Thread.Sleep(10);
+                    WaitRead(ref bMacro_R);
                     for (int j = 5; j < 45; j++)
                     {
                         MacroData[i][j - 5] = GetFeatureData[j];

@@ -787,7 +787,7 @@ namespace RalleRix
                             }
                             break;
                         case 0x53: // Macro
-                            if (GetFeatureData[2] == 0x10)
+                            if (GetFeatureData[2] == 0x10 || GetFeatureData[2] == 0x11)
                             {
                                 bMacro_R = true;
                             }
@@ -2121,11 +2121,12 @@ namespace RalleRix
                     SetFeatureData[2] = 0x11;
                     SetFeatureData[3] = 0x0A;
 
-                    // There is no WaitRead here, so after the 10 ms pause this copies whatever
-                    // report the listener last stored in GetFeatureData.
+                    // After the 10 ms pause this waits for the listener to store the reply.
                     WriteOutput();
 
                     Thread.Sleep(10);
+
+                    WaitRead(ref bMacro_R);
 
                     for (int j = 5; j < 45; j++)
                     {
