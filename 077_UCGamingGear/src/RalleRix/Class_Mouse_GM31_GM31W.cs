@@ -654,6 +654,7 @@ namespace RalleRix
                 if (this.Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new System.Threading.Thread(new System.Threading.ThreadStart(this.ReadInput));
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                 }
 
@@ -831,6 +832,7 @@ namespace RalleRix
             if (bReadInput)
             {
                 Thread_ReadInput = new System.Threading.Thread(new System.Threading.ThreadStart(this.ReadInput));
+                Thread_ReadInput.IsBackground = true;
                 Thread_ReadInput.Start();
                 DataCenter._MainWindow.WriteLog("ReadInput Thread Start");
             }

@@ -857,6 +857,7 @@ namespace RalleRix
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new Thread(new ThreadStart(this.ReadInput));
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                     DataCenter._MainWindow.WriteLog("ReadInput Thread Start");
                 }

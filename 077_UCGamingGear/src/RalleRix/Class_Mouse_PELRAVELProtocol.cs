@@ -1072,6 +1072,7 @@ namespace RalleRix
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new System.Threading.Thread(ReadInput);
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                     DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                 }
@@ -1089,6 +1090,7 @@ namespace RalleRix
                         }
 
                         Thread_ReadInput = new System.Threading.Thread(ReadInput);
+                        Thread_ReadInput.IsBackground = true;
                         Thread_ReadInput.Start();
                         DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                     }
@@ -1101,6 +1103,7 @@ namespace RalleRix
                 if (Thread_ReadInput_DPI == null)
                 {
                     Thread_ReadInput_DPI = new System.Threading.Thread(ReadInput_DPI);
+                    Thread_ReadInput_DPI.IsBackground = true;
                     Thread_ReadInput_DPI.Start();
                     DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                 }
@@ -1118,6 +1121,7 @@ namespace RalleRix
                         }
 
                         Thread_ReadInput_DPI = new System.Threading.Thread(ReadInput_DPI);
+                        Thread_ReadInput_DPI.IsBackground = true;
                         Thread_ReadInput_DPI.Start();
                         DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                     }
@@ -1248,6 +1252,7 @@ namespace RalleRix
             if (bThread_ReadInput)
             {
                 Thread_ReadInput = new System.Threading.Thread(ReadInput);
+                Thread_ReadInput.IsBackground = true;
                 Thread_ReadInput.Start();
                 DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
             }

@@ -1091,6 +1091,7 @@ namespace RalleRix
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new Thread(ReadInput);
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                     DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                 }
@@ -1324,6 +1325,7 @@ namespace RalleRix
             if (Bol_ReadThreadRun)
             {
                 Thread_ReadInput = new Thread(ReadInput);
+                Thread_ReadInput.IsBackground = true;
                 Thread_ReadInput.Start();
                 DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
             }

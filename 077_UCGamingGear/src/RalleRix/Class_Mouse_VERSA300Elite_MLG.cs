@@ -1135,6 +1135,7 @@ namespace RalleRix
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new(ReadInput);
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                     DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                 }
@@ -1388,6 +1389,7 @@ namespace RalleRix
             if (isAlive)
             {
                 Thread_ReadInput = new(ReadInput);
+                Thread_ReadInput.IsBackground = true;
                 Thread_ReadInput.Start();
                 DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
             }

@@ -63,6 +63,7 @@ namespace RalleRix
                 if (Thread_ReadInput == null) // 耳機監聽Thread沒有運行時
                 {
                     Thread_ReadInput = new Thread(ReadInput);
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                 }
                 return true;
