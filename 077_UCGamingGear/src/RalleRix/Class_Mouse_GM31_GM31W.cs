@@ -51,11 +51,10 @@ namespace RalleRix
 
         }
         /// <summary>
-        /// Sends SetFeatureData to the handle that matches the current mouse type. It reuses
-        /// this.device, which the reader thread also reads from, and opens one only when none is
-        /// held. A report
-        /// whose bytes 1 and 2 are both zero is dropped without sending, but WritingCom is still
-        /// set. The 10 ms pause follows every call, even when no device opened.
+        /// Sends SetFeatureData on commandDevice, a handle of its own for the current mouse type
+        /// that is kept between calls (see CommandDevice). A report whose bytes 1 and 2 are both
+        /// zero is dropped without sending, but WritingCom is still set. The 10 ms pause follows
+        /// every call, even when no device opened.
         /// </summary>
         private void WriteOutput()
         {
@@ -68,16 +67,16 @@ namespace RalleRix
             switch (DataCenter._MainWindow.MouseType)
             {
                 case MainWindow.EnumMouseType.GM31:
-                    if (this.device != IntPtr.Zero || (this.device = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1)) != IntPtr.Zero)
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                    if (CommandDevice(VID_GM31, PID_GM31) != IntPtr.Zero)
+                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                     break;
                 case MainWindow.EnumMouseType.GM31W_Mouse:
-                    if (this.device != IntPtr.Zero || (this.device = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1)) != IntPtr.Zero)
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                    if (CommandDevice(VID_GM31W, PID_GM31W) != IntPtr.Zero)
+                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                     break;
                 case MainWindow.EnumMouseType.GM31W_Dongle:
-                    if (this.device != IntPtr.Zero || (this.device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1)) != IntPtr.Zero)
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                    if (CommandDevice(VID_GM31WD, PID_GM31WD) != IntPtr.Zero)
+                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                     break;
             }
             // Spaces out back-to-back writes. Callers that add their own sleep are stacking on top
@@ -86,6 +85,21 @@ namespace RalleRix
         }
 
         public System.Threading.Thread Thread_ReadInput = null;
+
+        /// <summary>
+        /// The handle commands go out on. It is kept while it is open on the mode's pair, and
+        /// otherwise (another mode's, or its mouse is gone) closed and opened anew.
+        /// The reader waits on device, which is opened without overlapped I/O, so a write there
+        /// would wait until that read ends.
+        /// </summary>
+        private IntPtr CommandDevice(ushort VID, ushort PID)
+        {
+            ushort vid = 0, pid = 0, ver = 0;
+            if (HID_Basic.GetAttributes(commandDevice, ref vid, ref pid, ref ver) == 1 && vid == VID && pid == PID)
+                return commandDevice;
+            HID_Basic.CloseDevice(commandDevice);
+            return commandDevice = HID_Basic.openMyDevice_Read(VID, PID, 1, 0, 1);
+        }
 
         /// <summary>
         /// Reader loop that runs for the life of the thread. It has no exit condition, so it ends
@@ -363,7 +377,8 @@ namespace RalleRix
         }
         /// <summary>
         /// Detection accepts both product-ID variants of each device, 0x0Dxx and 0x0Fxx. Opening,
-        /// writing and closing use only the 0x0Dxx pairs.
+        /// writing and closing use only the 0x0Dxx pairs: the 0x0Fxx IDs are the firmware-update
+        /// mode, for which MainWindow starts the update instead of opening the settings page.
         /// </summary>
         public bool IsDeviceConnect()
         {
@@ -606,10 +621,11 @@ namespace RalleRix
             MacroData_temp5.Add(MacroData_30_temp5);
         }
         /// <summary>
-        /// Handle shared by WriteOutput, the reader thread and the direct reads. GetBattery_Outside
-        /// replaces it on every call, and WriteOutput opens one only when none is held.
+        /// Handle the reader thread and GetMac use. Init and OpenDevice open it, and the scan in
+        /// MainWindow stores its own handles in it.
         /// </summary>
         public nint device = System.IntPtr.Zero;
+        private IntPtr commandDevice = IntPtr.Zero;
         public ushort VID_GM31 = 0x0DB0, PID_GM31 = 0x0D31;
         public ushort VID_GM31_1 = 0x0DB0, PID_GM31_1 = 0x0F31;
         public ushort VID_GM31W = 0x0DB0, PID_GM31W = 0x0D3B;
@@ -679,10 +695,12 @@ namespace RalleRix
         /// <summary>
         /// Closes only when the handle's attributes match one of the three primary pairs. It
         /// returns false when attributes cannot be read, when the IDs differ, or when the close
-        /// fails.
+        /// fails. The command handle is always closed.
         /// </summary>
         public bool CloseDevice()
         {
+            HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
             ushort vid = 0, pid = 0, ver = 0;
             if (HID_Basic.GetAttributes(device, ref vid, ref pid, ref ver) == 1)
             {
@@ -770,10 +788,12 @@ namespace RalleRix
             WaitRead(ref MouseData[Profile].bVer);
         }
         /// <summary>
-        /// The reader thread is aborted because this method reads replies itself and must not have
-        /// them consumed elsewhere. It is restarted only if it was running on entry. The four bytes
-        /// at reply offsets 5 to 8 of 0x0F/0x20 are echoed back in 0x0F/0x29. After 100 unmatched
-        /// tries, whatever the last report held is sent.
+        /// The reader thread is aborted because this method reads replies itself into
+        /// GetFeatureData, the buffer the reader fills. It is restarted only if it was running on
+        /// entry. The replies are read on a fresh command handle, so older ones queued on the kept
+        /// handle are not taken for this exchange's. The four bytes at reply offsets 5 to 8 of
+        /// 0x0F/0x20 are echoed back in 0x0F/0x29. After 100 unmatched tries, whatever the last
+        /// report held is sent.
         /// </summary>
         public void SetDongleConnect()
         {
@@ -783,6 +803,8 @@ namespace RalleRix
                 this.Thread_ReadInput.Abort();
                 bReadInput = true;
             }
+            HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
             Array.Clear(SetFeatureData, 0, 65);
             Array.Clear(GetFeatureData, 0, 65);
             SetFeatureData[1] = 0x0F;
@@ -791,8 +813,9 @@ namespace RalleRix
             WriteOutput();
 
             // Reads straight into GetFeatureData, the buffer the reader thread also uses, which is
-            // why the reader is stopped first.
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            // why the reader is stopped first. It reads on the command handle, which gets the
+            // reply, as the stopped reader can still be waiting on device.
+            HID_Basic.ReadDeviceInput(commandDevice, GetFeatureData, 65);
             System.Threading.Thread.Sleep(10);
             int iRetry = 0;
             while (GetFeatureData[1] != 0x0F || GetFeatureData[2] != 0x20)
@@ -802,7 +825,7 @@ namespace RalleRix
                 SetFeatureData[2] = 0x20;
                 DataCenter._MainWindow.WriteLog("[ Write Command ]  " + SetFeatureData[1].ToString("X2") + "  " + SetFeatureData[2].ToString("X2"));
                 WriteOutput();
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                HID_Basic.ReadDeviceInput(commandDevice, GetFeatureData, 65);
                 System.Threading.Thread.Sleep(10);
                 iRetry++;
                 if (iRetry >= 100)
@@ -824,7 +847,7 @@ namespace RalleRix
             SetFeatureData[8] = Mac4;
             DataCenter._MainWindow.WriteLog("[ Write Command ]  " + SetFeatureData[1].ToString("X2") + "  " + SetFeatureData[2].ToString("X2"));
             WriteOutput();
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            HID_Basic.ReadDeviceInput(commandDevice, GetFeatureData, 65);
             System.Threading.Thread.Sleep(10);
 
             System.Threading.Thread.Sleep(10);

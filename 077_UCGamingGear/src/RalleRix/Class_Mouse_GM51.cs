@@ -274,6 +274,14 @@ namespace RalleRix
 
         #region 列舉讀資料
         /// <summary>
+        /// Opens the first VID/PID pair.
+        /// </summary>
+        private IntPtr OpenGM51()
+        {
+            return HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 0x01, 0x0, 1);
+        }
+
+        /// <summary>
         /// Every writer funnels through here. A buffer whose command and sub-command bytes are both
         /// zero is not sent. The device handle is reopened on each send and stored in the shared
         /// device field, which the reader thread also uses.
@@ -284,7 +292,7 @@ namespace RalleRix
             // Guards against sending a buffer that was cleared but never filled.
             if (SetFeatureData[0x01] == 0x00 && SetFeatureData[0x02] == 0x00)
                 return;
-            if ((device = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 0x01, 0x0, 1)) != IntPtr.Zero)
+            if ((device = OpenGM51()) != IntPtr.Zero)
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             // Gives the device a short gap before the caller starts waiting for the reply.
             Thread.Sleep(10);
@@ -610,7 +618,8 @@ namespace RalleRix
         #region 偵測裝置
         /// <summary>
         /// Either of the two product IDs counts as connected, but Init and WriteOutput open only
-        /// the first one.
+        /// the first one: the second is the firmware-update mode, for which MainWindow starts the
+        /// update instead of opening the settings page.
         /// </summary>
         public bool IsDeviceConnect()
         {
@@ -1401,7 +1410,7 @@ namespace RalleRix
             WritingCom = true;
             if (SetFeatureData[0x01] == 0x00 && SetFeatureData[0x02] == 0x00)
                 return;
-            if ((device = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 0x01, 0x0, 1)) != IntPtr.Zero)
+            if ((device = OpenGM51()) != IntPtr.Zero)
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             Thread.Sleep(10);
             WaitRead(ref bSensor_R);
