@@ -27,6 +27,8 @@ namespace RalleRix
 
         #region 宣告
         public IntPtr device = IntPtr.Zero;
+        // Commands go out on a handle of their own, while ReadInput waits on device.
+        private IntPtr commandDevice = IntPtr.Zero;
         public UInt16 VID_GM51 = 0xdb0;
         public UInt16 PID_GM51 = 0xd51;
         public UInt16 VID_GM51_1 = 0xdb0;
@@ -274,17 +276,10 @@ namespace RalleRix
 
         #region 列舉讀資料
         /// <summary>
-        /// Opens the first VID/PID pair.
-        /// </summary>
-        private IntPtr OpenGM51()
-        {
-            return HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 0x01, 0x0, 1);
-        }
-
-        /// <summary>
         /// Every writer funnels through here. A buffer whose command and sub-command bytes are both
-        /// zero is not sent. The device handle is reopened on each send and stored in the shared
-        /// device field, which the reader thread also uses.
+        /// zero is not sent. It sends on commandDevice, opened on the first send and kept until
+        /// CloseDevice. The reader waits on device, which is opened without overlapped I/O, so a
+        /// write there would wait until that read ends.
         /// </summary>
         private void WriteOutput()
         {
@@ -292,14 +287,16 @@ namespace RalleRix
             // Guards against sending a buffer that was cleared but never filled.
             if (SetFeatureData[0x01] == 0x00 && SetFeatureData[0x02] == 0x00)
                 return;
-            if ((device = OpenGM51()) != IntPtr.Zero)
-                HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            if (commandDevice != IntPtr.Zero || (commandDevice = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 0x01, 0x0, 1)) != IntPtr.Zero)
+                HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
             // Gives the device a short gap before the caller starts waiting for the reply.
             Thread.Sleep(10);
         }
 
         public bool CloseDevice()
         {
+            HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
             if (HID_Basic.CloseDevice(device) == 1)
             {
                 return true;
@@ -1410,8 +1407,8 @@ namespace RalleRix
             WritingCom = true;
             if (SetFeatureData[0x01] == 0x00 && SetFeatureData[0x02] == 0x00)
                 return;
-            if ((device = OpenGM51()) != IntPtr.Zero)
-                HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            if (commandDevice != IntPtr.Zero || (commandDevice = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 0x01, 0x0, 1)) != IntPtr.Zero)
+                HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
             Thread.Sleep(10);
             WaitRead(ref bSensor_R);
         }
