@@ -644,17 +644,26 @@ namespace UC_Gaming_Gear
                     foreach (var unit in profile.Keys)
                     {
                         int hwId = Convert.ToInt32(unit.HardwareID, 16);
-                        // A key whose group 4 is missing keeps 0, and any read or parse failure
-                        // leaves the whole stored table at zeros.
-                        if (hwId < currentList.Length && unit.DataGroups != null && unit.DataGroups.Count > 4)
+                        // A key whose group 4 is missing, or any read or parse failure, stops the
+                        // batch.
+                        if (hwId < currentList.Length)
                         {
+                            if (unit.DataGroups == null || unit.DataGroups.Count <= 4)
+                                throw new InvalidDataException("Missing data group 4 for " + unit.HardwareID);
                             byte val = Convert.ToByte(unit.DataGroups[4], 16);
                             currentList[hwId] = val;
                         }
                     }
                 }
+                else
+                {
+                    throw new FileNotFoundException("Profile file not found.", jsonPath);
+                }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                throw new InvalidDataException("Profile data could not be read: " + ex.Message, ex);
+            }
 
             // 2. 套用當前被觸發按鍵的改變 (維持 Bit 7，將 Magnetic Mode 寫入 Bits 0-6)
             foreach (var tag in selectedTags)
