@@ -570,6 +570,8 @@ namespace UC_Gaming_Gear
         /// <param name="finalStopValue">最後一組封包的停止標記值</param>
         private void ExecuteBatchSend_Sequence(byte[] dataList, Action<byte, byte, byte[]> sendCmd, byte finalStopValue)
         {
+            // A null table, from a profile that could not be read, sends nothing.
+            if (dataList == null) return;
             // STRIKE700 必須做 5 次，每次 56 bytes (0, 1, 2, 3, 4)
             for (int cycle = 0; cycle < 5; cycle++)
             {
@@ -619,18 +621,32 @@ namespace UC_Gaming_Gear
                         {
                             int index = Convert.ToInt32(unit.HardwareID, 16);
                             // The 168-byte buffer takes one byte per key. Keys with a HardwareID
-                            // of 168 or above are skipped rather than written.
-                            if (index < dataList.Length && unit.DataGroups != null && unit.DataGroups.Count > 4)
+                            // of 168 or above are skipped rather than written. A key without
+                            // group 4, or any read or parse failure, stops the batch.
+                            if (index < dataList.Length)
                             {
+                                if (unit.DataGroups == null || unit.DataGroups.Count <= 4)
+                                    throw new InvalidDataException("Missing data group 4 for " + unit.HardwareID);
                                 // ★ STRIKE700 開關在 Index 4，不是 5 (5 是 Press Trigger)
                                 byte val = Convert.ToByte(unit.DataGroups[4], 16);
                                 dataList[index] = val;
                             }
                         }
                     }
+                    else
+                    {
+                        throw new InvalidDataException("Profile has no keys.");
+                    }
+                }
+                else
+                {
+                    throw new FileNotFoundException("Profile file not found.", filePath);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                throw new InvalidDataException("Profile data could not be read: " + ex.Message, ex);
+            }
 
             // 2. 應用當前多選狀態
             foreach (string tag in selectedTags)
@@ -678,11 +694,12 @@ namespace UC_Gaming_Gear
                             // 對應 Strike700 的 2 Byte Index (HardwareID * 2)
                             int index = Convert.ToInt32(unit.HardwareID, 16) * 2;
                             // The key's DataGroups entry is read as a space-separated pair of hex
-                            // byte strings, low first. A null DataGroups or a bad hex string
-                            // throws, and the empty catch below then ends the JSON merge at that
-                            // key, leaving the rest of the buffer zero.
-                            if (index + 1 < dataList.Length && unit.DataGroups.Count > dataGroupIndex)
+                            // byte strings, low first. An entry without the group or with fewer
+                            // than two bytes, or any read or parse failure, stops the batch.
+                            if (index + 1 < dataList.Length)
                             {
+                                if (unit.DataGroups == null || unit.DataGroups.Count <= dataGroupIndex)
+                                    throw new InvalidDataException("Missing data group " + dataGroupIndex + " for " + unit.HardwareID);
                                 string valStr = unit.DataGroups[dataGroupIndex];
                                 string[] bytes = valStr.Split(' ');
                                 if (bytes.Length >= 2)
@@ -690,12 +707,29 @@ namespace UC_Gaming_Gear
                                     dataList[index] = Convert.ToByte(bytes[0], 16);   // Low
                                     dataList[index + 1] = Convert.ToByte(bytes[1], 16); // High
                                 }
+                                else
+                                {
+                                    throw new InvalidDataException("Incomplete data group " + dataGroupIndex + " for " + unit.HardwareID);
+                                }
                             }
                         }
                     }
+                    else
+                    {
+                        throw new InvalidDataException("Profile has no keys.");
+                    }
+                }
+                else
+                {
+                    throw new FileNotFoundException("Profile file not found.", filePath);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // No table is returned, so ExecuteBatchSend_Sequence sends nothing for this batch.
+                DataCenter._MainWindow.ErrorLogMessagePrint("Profile data could not be read: " + ex.Message);
+                return null;
+            }
 
             // 2. 將當前 UI 的數值寫入選中的索引
             byte uiLow = (byte)(uiValue & 0xFF);
