@@ -82,12 +82,10 @@ namespace UC_Gaming_Gear
                     GM41W_MouseButtonCode &= 0xFB;
                     break;
                 case 0x020B:
-                    // Each of these messages adds another handler subscription, and handlers
-                    // subscribed this way stay attached.
-                    this.MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case 0x020C:
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
 
 
@@ -121,6 +119,23 @@ namespace UC_Gaming_Gear
             // The callback returns 0 without calling the next hook, and the input still reaches
             // other applications.
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            // X1 is bit 0x08 and X2 bit 0x10 of the mouse code; a press sets it and a release clears it.
+            byte bit = (byte)(xButton == 1 ? 0x08 : 0x10);
+            Mouse_keyString = TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string + " ";
+            Mouse_keyString += TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            GM41W_MouseButtonCode = (byte)(isDown ? GM41W_MouseButtonCode | bit : GM41W_MouseButtonCode & ~bit);
+            Mouse_showString = true;
+            Mouse_isdown = isDown;
         }
 
         private int KeyboardHookProc(int nCode, Int32 wParam, IntPtr lParam)

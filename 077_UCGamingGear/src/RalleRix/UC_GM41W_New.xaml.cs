@@ -638,53 +638,5 @@ namespace UC_Gaming_Gear
 
             }
         }
-        private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX1") as string;
-                // GM41W_MouseButtonCode is a bitmask of held buttons, with 0x08 for X1 and 0x10
-                // for X2. Only these two bits are changed here.
-                HookHandle.GM41W_MouseButtonCode |= 0x08;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM41W_MouseButtonCode |= 0x10;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(true);
-            // The handler removes itself, so it records one press for each time it is subscribed.
-            this.MouseDown -= new System.Windows.Input.MouseButtonEventHandler(Window_MouseDown);
-        }
-        private void Window_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX1") as string;
-                // 0xF7 clears bit 0x08 and 0xEF clears bit 0x10, leaving any other held buttons
-                // set.
-                HookHandle.GM41W_MouseButtonCode &= 0xF7;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM41W_MouseButtonCode &= 0xEF;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(true);
-            // Like MouseDown, this handles one release and then unsubscribes.
-            this.MouseUp -= new System.Windows.Input.MouseButtonEventHandler(Window_MouseUp);
-        }
     }
 }
