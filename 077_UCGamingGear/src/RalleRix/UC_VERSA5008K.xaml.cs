@@ -496,14 +496,14 @@ namespace UC_Gaming_Gear
                     HookHandle.VERSA500W8KHIDCode = 0xD2;
                     break;
                 
-                // Side buttons are not recorded here. Each such event adds another handler
-                // subscription, so repeated presses add the same handler more than once.
+                // Side buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case 0x20B: // WM_XBUTTONDOWN
-                    MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 
                 case 0x20C: // WM_XBUTTONUP
-                    MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
             
@@ -530,6 +530,21 @@ namespace UC_Gaming_Gear
             }
             ShowMacroList(HookHandle.MaxMacroNumber);
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
+            HookHandle.Mouse_keyString += TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            HookHandle.VERSA500W8KHIDCode = (byte)(xButton == 1 ? 0xD3 : 0xD4);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         private int KeyboardHookProc(int nCode, int wParam, IntPtr lParam)

@@ -436,13 +436,13 @@ namespace UC_Gaming_Gear
                     HookHandle.Mouse_showString = true;
                     HookHandle.VERSAPROHIDCode = 0xB2;
                     break;
-                // The low-level hook cannot tell the two side buttons apart here, so a one-shot
-                // WPF handler is attached. That handler reads ChangedButton and detaches itself.
+                // Side buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case HookHandle.WM_XBUTTONDOWN:
-                    this.MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case HookHandle.WM_XBUTTONUP:
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
 
@@ -470,6 +470,20 @@ namespace UC_Gaming_Gear
             }
             ShowMacroList(HookHandle.MaxMacroNumber);
             return 0;
+        }
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
+            HookHandle.Mouse_keyString += (this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string);
+            HookHandle.VERSAPROHIDCode = (byte)(xButton == 1 ? 0xB3 : 0xB4);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
         /// <summary>
         /// Low-level keyboard hook for recording. Key-down and key-up set the label prefix, and the
@@ -700,53 +714,6 @@ namespace UC_Gaming_Gear
             }
         }
 
-        /// <summary>
-        /// One-shot handler attached by the mouse hook for the side buttons. It removes itself
-        /// after one event.
-        /// </summary>
-        void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))//extra buttons
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.VERSAPROHIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.VERSAPROHIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseDown -= Window_MouseDown;
-        }
-        void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))//extra buttons
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString+= (this.TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.VERSAPROHIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.VERSAPROHIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseUp -= Window_MouseUp;
-        }
         #endregion
         #region MacroRecord
         /// <summary>

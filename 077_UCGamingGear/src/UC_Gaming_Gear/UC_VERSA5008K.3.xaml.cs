@@ -138,65 +138,6 @@ namespace UC_Gaming_Gear
         }
 
         /// <summary>
-        /// Handles X1/X2 presses seen by WPF while recording, storing the press text and the HID
-        /// code this device uses for the button, then records a step. The handler removes itself,
-        /// so it handles only one event until it is attached again.
-        /// </summary>
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.VERSA500W8KHIDCode = 0xD3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.VERSA500W8KHIDCode = 0xD4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-
-            // This runs for any button, but ShowMacroList does nothing unless one of the branches
-            // above set Mouse_showString.
-            ShowMacroList(HookHandle.MaxMacroNumber);
-
-            this.MouseDown -= Window_MouseDown;
-        }
-
-        /// <summary>
-        /// Mirror of Window_MouseDown for releases: same HID codes, but Mouse_isdown is set to
-        /// false, so the assigned-delay mode records 2 ms for the step.
-        /// </summary>
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.VERSA500W8KHIDCode = 0xD3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.VERSA500W8KHIDCode = 0xD4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-
-            ShowMacroList(HookHandle.MaxMacroNumber);
-
-            this.MouseUp -= Window_MouseUp;
-        }
-
-        /// <summary>
         /// Starts recording: loads the scan-code table that matches the keyboard layout, locks the
         /// controls that must not change mid-recording, clears the old steps and installs global
         /// low-level keyboard and mouse hooks. Checks that come from the keyboard are ignored, so a
