@@ -448,22 +448,13 @@ namespace UC_Dynamic
             switch (bUpdateDevice)
             {
                 case "GM51W_Mouse":
-                    while (Process.GetProcessesByName("GM51WUpdate_Mouse").Length > 0)
-                    {
-                        Thread.Sleep(100);
-                    }
+                    WaitForUpdater("GM51WUpdate_Mouse");
                     break;
                 case "GM51W_Dongle":
-                    while (Process.GetProcessesByName("GM51WUpdate_Dongle").Length > 0)
-                    {
-                        Thread.Sleep(100);
-                    }
+                    WaitForUpdater("GM51WUpdate_Dongle");
                     break;
                 default:
-                    while (Process.GetProcessesByName("GGDFWUpdate").Length > 0)
-                    {
-                        Thread.Sleep(100);
-                    }
+                    WaitForUpdater("GGDFWUpdate");
                     break;
             }
             this.Dispatcher.Invoke(new Action(delegate

@@ -115,8 +115,7 @@ namespace UC_Dynamic
                 while (!File.Exists($"{FWUpdateFolder}GGDFWUpdate.exe") || !File.Exists($"{FWUpdateFolder}Version.txt") || !File.Exists($"{FWUpdateFolder}PelravelHid.dll"))
                     Thread.Sleep(100);
                 C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
-                while (Process.GetProcessesByName("GGDFWUpdate").Length != 0)
-                    Thread.Sleep(100);
+                WaitForUpdater("GGDFWUpdate");
                 Thread.Sleep(5000);
             try
             {
@@ -172,8 +171,7 @@ namespace UC_Dynamic
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             // The wait here uses the mouse updater's process name. The unpacked files themselves
             // are still detected by the shared three-file check above.
-            while (Process.GetProcessesByName("GM51WUpdate_Mouse").Length != 0)
-                Thread.Sleep(100);
+            WaitForUpdater("GM51WUpdate_Mouse");
             try
             {
                 if (Directory.Exists(FWUpdateFolder))
@@ -206,8 +204,7 @@ namespace UC_Dynamic
                     Thread.Sleep(100);
                 C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
                 // The wait uses the receiver updater's process name.
-                while (Process.GetProcessesByName("GM51WUpdate_Dongle").Length != 0)
-                   Thread.Sleep(100);
+                WaitForUpdater("GM51WUpdate_Dongle");
                 Thread.Sleep(5000);
             try
             {
@@ -242,8 +239,7 @@ namespace UC_Dynamic
             while (!File.Exists($"{FWUpdateFolder}GGDFWUpdate.exe") || !File.Exists($"{FWUpdateFolder}Version.txt") || !File.Exists($"{FWUpdateFolder}PelravelHid.dll"))
                 Thread.Sleep(100);
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
-            while (Process.GetProcessesByName("GGDFWUpdate").Length != 0)
-                Thread.Sleep(100);
+            WaitForUpdater("GGDFWUpdate");
             this.Dispatcher.Invoke(new Action(() =>
             {
                 bUpdateDevice = "";
