@@ -724,6 +724,7 @@ namespace UC_Gaming_Gear
                 Thread.Sleep(100);
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
+            Thread.Sleep(1000);
             while (System.Diagnostics.Process.GetProcessesByName("StrikeUpdate_Dongle").Length != 0)
             {
                 Thread.Sleep(100);
