@@ -13,9 +13,10 @@ namespace TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels
         {
             return 4 + MacroKeyProfile.GetPacketLength();
         }
-        public FunctionKeyProfile(string keyName, IEnumerable<byte> rawData) : base(rawData)
+        public FunctionKeyProfile(string keyName, IEnumerable<byte> rawData) : base(rawData, false)
         {
             KeyName = keyName;
+            Parse();
         }
 
         public string KeyName { get; set; }
