@@ -614,10 +614,9 @@ namespace UC_Gaming_Gear
                         OldVersion = Device_Headset_GH5070.Read_FW_Version();
                         DevectNewVersion("GH50", 1);
 
-                        // When an update is needed, the update runs first. The settings page is
-                        // opened only if the installed version is listed as supported; otherwise
-                        // bShow stays true, and the Canvas shows whatever UserControl_DevicePage
-                        // already held.
+                        // When an update is needed, the update runs first and FWUpdate clears
+                        // bShow. The settings page is opened only if the installed version is
+                        // listed as supported.
                         if (NeedUpdate)
                         {
                             FWUpdate(HeadsetType.ToString());
@@ -672,15 +671,17 @@ namespace UC_Gaming_Gear
                         break;
 
                     // MAESTRO500 has no in-app page. It opens the support site in the default
-                    // browser, yet bShow is still true, so the previous page is shown as well.
+                    // browser, and no page is shown.
                     case EnumHeadsetType.MAESTRO500:
                         Process.Start(new ProcessStartInfo
                         {
                             FileName = "https://www.vendor.example/Gaming-Gear/MAESTRO-500-WIRELESS/support",
                             UseShellExecute = true
                         });
+                        bShow = false;
                         break;
                     default:
+                        bShow = false;
                         break;
                 }
 
