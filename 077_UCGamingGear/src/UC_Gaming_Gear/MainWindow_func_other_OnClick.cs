@@ -774,6 +774,7 @@ namespace UC_Gaming_Gear
                                         if (HID_Basic.IsDeviceConnect(Device_Mouse_GM31_GM31W.VID_GM31_1, Device_Mouse_GM31_GM31W.PID_GM31_1, 0, 0) == 1)
                                         {
                                             FWUpdate(MouseType.ToString());
+                                            break;
                                         }
                                         else
                                         {
@@ -814,9 +815,9 @@ namespace UC_Gaming_Gear
                                             DevectNewVersion("GM31", 3);
                                         }
 
-                                        // When the alternate pair was connected, no version was
-                                        // read, and NeedUpdate still holds its value from an
-                                        // earlier call, while FWUpdate has already run above.
+                                        // NeedUpdate is read here only after DevectNewVersion has
+                                        // run, because the alternate pair leaves the switch right
+                                        // after FWUpdate.
                                         if (NeedUpdate)
                                         {
                                             DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
