@@ -1158,6 +1158,7 @@ namespace UC_Gaming_Gear
                                             Button_Close_FWUpdate.Visibility = Visibility.Hidden;
                                             Button_Replug_FWUpdate.Visibility = Visibility.Visible;
                                             Button_Install_LiveUpdate.Visibility = Visibility.Hidden;
+                                            bShow = false;
                                         }
                                         else
                                         {
@@ -1223,6 +1224,7 @@ namespace UC_Gaming_Gear
                                                     Button_Close_FWUpdate.Visibility = Visibility.Hidden;
                                                     Button_Replug_FWUpdate.Visibility = Visibility.Visible;
                                                     Button_Install_LiveUpdate.Visibility = Visibility.Hidden;
+                                                    bShow = false;
                                                     DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
                                                 }
                                                 else
