@@ -126,11 +126,11 @@ namespace UC_Gaming_Gear
                 // process.
                 RegistryKey view64 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
                 RegistryKey key2 = view64.OpenSubKey(detailPath);
-                // If the key or a value is absent, the GetValue(...).ToString() chain throws
-                // instead of retrying. B922_Click has no catch around it.
-                FlashOldVersion = key2.GetValue("flashVer").ToString();
-                OldVersion = key2.GetValue("fwVer").ToString();
-                B922_Language = key2.GetValue("LCID").ToString();
+                // If the key or a value is absent, the value read is empty and the read is
+                // retried.
+                FlashOldVersion = Convert.ToString(key2?.GetValue("flashVer"));
+                OldVersion = Convert.ToString(key2?.GetValue("fwVer"));
+                B922_Language = Convert.ToString(key2?.GetValue("LCID"));
                 // Only empty strings trigger a retry. The version request is sent again and given
                 // one second to land before the next read.
                 if (string.IsNullOrEmpty(OldVersion) || string.IsNullOrEmpty(FlashOldVersion) || string.IsNullOrEmpty(B922_Language))
