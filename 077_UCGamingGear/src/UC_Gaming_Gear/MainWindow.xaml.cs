@@ -773,10 +773,9 @@ namespace UC_Gaming_Gear
                     {
                         bLoadDM07 = true;
                     }
-                    // After the Remove above, this checks whether DeviceList still holds one of
-                    // these GM41W IDs. It does not check the ID that was just unplugged. The same
-                    // applies to the STALKER2 check below.
-                    if (DeviceList.Contains(@"VID_0DB0&PID_0D4B") || DeviceList.Contains(@"VID_0DB0&PID_0D4C"))
+                    // These checks look at the removed ID, so the GM41W teardown runs when one of
+                    // its IDs is unplugged. The same applies to the STALKER2 check below.
+                    if (DeviceID.Contains(@"VID_0DB0&PID_0D4B") || DeviceID.Contains(@"VID_0DB0&PID_0D4C"))
                     {
                         if (DataCenter._GM41W != null)
                         {
@@ -785,7 +784,7 @@ namespace UC_Gaming_Gear
                         }
                     }
 
-                    if (DeviceList.Contains(@"VID_0DB0&PID_04E2") || DeviceList.Contains(@"VID_0DB0&PID_4518"))
+                    if (DeviceID.Contains(@"VID_0DB0&PID_04E2") || DeviceID.Contains(@"VID_0DB0&PID_4518"))
                     {
                         if (DataCenter._GM41W_STALKER2 != null)
                         {
