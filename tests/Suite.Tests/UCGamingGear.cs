@@ -40,6 +40,16 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void A_pad_profile_names_the_basic_keys_of_its_triggers_and_function_keys()
+        {
+            PadProfile profile = new PadProfile(new byte[PadProfile.GetProfilePacketLength()]);
+            Assert.Equal("L2", profile["L2"].KeyName);
+            Assert.Equal("R2", profile["R2"].KeyName);
+            Assert.Equal("M1", profile["M1"].KeyName);
+            Assert.Equal("M2", profile["M2"].KeyName);
+        }
+
+        [Fact]
         public void Deleting_a_macro_sends_the_keys_bound_to_it_to_macro_page_0()
         {
             // A saved keyboard profile: key 0x04 holds macro 3, key 0x05 macro 2, key 0x06 a plain key.
