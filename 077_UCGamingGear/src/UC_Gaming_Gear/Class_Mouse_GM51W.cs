@@ -1065,6 +1065,7 @@ namespace UC_Gaming_Gear
 
         public void Save()
         {
+            int retry = 0;
             do
             {
                 System.Array.Clear(SetFeatureData, 0, 65);
@@ -1073,12 +1074,12 @@ namespace UC_Gaming_Gear
                 SetFeatureData[2] = 85;
                 WriteOutput();
                 System.Threading.Thread.Sleep(10);
-                // The reply is read here directly instead of through the reader flag, and the loop
-                // has no retry limit. It repeats until a report echoing 80/85 is read.
+                // The reply is read here directly instead of through the reader flag. It repeats
+                // until a report echoing 80/85 is read, for up to 100 resends.
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
                 System.Threading.Thread.Sleep(10);
             }
-            while (GetFeatureData[1] != 80 || GetFeatureData[2] != 85);
+            while ((GetFeatureData[1] != 80 || GetFeatureData[2] != 85) && retry++ < 100);
             // The final 100 ms pause gives the device time after the save is acknowledged and
             // before the next command.
             System.Threading.Thread.Sleep(100);
