@@ -823,7 +823,7 @@ namespace UC_Gaming_Gear
                             }
                             break;
                         case 83:
-                            if (GetFeatureData[2] == 16)
+                            if (GetFeatureData[2] == 16 || GetFeatureData[2] == 17)
                             {
                                 bMacro_R = true;
                             }
@@ -1589,6 +1589,7 @@ namespace UC_Gaming_Gear
                 SetFeatureData[3] = 10;
                 WriteOutput();
                 System.Threading.Thread.Sleep(10);
+                WaitRead(ref bMacro_R);
                 for (int i = 5; i < 45; i++)
                 {
                     MacroData[packet][i - 5] = GetFeatureData[i];
