@@ -1344,6 +1344,7 @@ namespace UC_Gaming_Gear
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new Thread(ReadInput);
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
 
                     DataCenter._MainWindow.ProgramLogMessagePrint("PELRAVEL Protocol ReadInput Thread Start");
@@ -1364,6 +1365,7 @@ namespace UC_Gaming_Gear
                         }
 
                         Thread_ReadInput = new Thread(ReadInput);
+                        Thread_ReadInput.IsBackground = true;
                         Thread_ReadInput.Start();
                         DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                     }
@@ -1382,6 +1384,7 @@ namespace UC_Gaming_Gear
                 if (Thread_ReadInput_DeviceReturn == null)
                 {
                     Thread_ReadInput_DeviceReturn = new Thread(ReadInput_Devicereturn);
+                    Thread_ReadInput_DeviceReturn.IsBackground = true;
                     Thread_ReadInput_DeviceReturn.Start();
 
                     DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
@@ -1402,6 +1405,7 @@ namespace UC_Gaming_Gear
                         }
 
                         Thread_ReadInput_DeviceReturn = new Thread(ReadInput_Devicereturn);
+                        Thread_ReadInput_DeviceReturn.IsBackground = true;
                         Thread_ReadInput_DeviceReturn.Start();
                         DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
                     }

@@ -102,6 +102,7 @@ namespace UC_Gaming_Gear
             {
                 device = reader;
                 Thread_ReadInput = new Thread(ReadInput);
+                Thread_ReadInput.IsBackground = true;
                 Thread_ReadInput.Start();
             }
         }

@@ -1020,6 +1020,7 @@ namespace UC_Gaming_Gear
             if (Thread_ReadInput == null)
             {
                 Thread_ReadInput = new System.Threading.Thread(new System.Threading.ThreadStart(ReadInput));
+                Thread_ReadInput.IsBackground = true;
                 Thread_ReadInput.Start();
                 DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
             }
@@ -1141,6 +1142,7 @@ namespace UC_Gaming_Gear
             if (restartReader)
             {
                 Thread_ReadInput = new System.Threading.Thread(new System.Threading.ThreadStart(ReadInput));
+                Thread_ReadInput.IsBackground = true;
                 Thread_ReadInput.Start();
                 DataCenter._MainWindow.ProgramLogMessagePrint("ReadInput Thread Start");
             }

@@ -232,6 +232,7 @@ namespace UC_Gaming_Gear
             if (DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput == null)
             {
                 DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput = new Thread(DataCenter._MainWindow.Device_Mouse_GM41.ReadInput);
+                DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput.IsBackground = true;
                 DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput.Start();
             }
 
