@@ -703,6 +703,7 @@ namespace UC_Gaming_Gear
                         HID_Basic.CloseDevice(TempHandle);
                         TempHandle = HID_Basic.openMyDevice_Read(Device_Headset_GH50W.VID_GH50W, Device_Headset_GH50W.PID_GH50W, 3, 3, 1);
                         HID_Basic.ReadDeviceInput(TempHandle, databoxwrite_tw, 9);
+                        HID_Basic.CloseDevice(TempHandle);
                         Task.Delay(10).Wait();
                         int j = 0;
                         // Replies whose first two bytes are not 0xa2 0x08 are discarded, and the
@@ -720,6 +721,7 @@ namespace UC_Gaming_Gear
                             HID_Basic.CloseDevice(TempHandle);
                             TempHandle = HID_Basic.openMyDevice_Read(Device_Headset_GH50W.VID_GH50W, Device_Headset_GH50W.PID_GH50W, 3, 3, 1);
                             HID_Basic.ReadDeviceInput(TempHandle, databoxwrite_tw, 9);
+                            HID_Basic.CloseDevice(TempHandle);
                             Task.Delay(10).Wait();
                             if (j >= 100)
                                 break;
@@ -811,6 +813,7 @@ namespace UC_Gaming_Gear
                         HID_Basic.CloseDevice(TempHandle);
                         TempHandle = HID_Basic.openMyDevice_Read(Device_Headset_GH50W.VID_GH50W, Device_Headset_GH50W.PID_GH50W, 3, 3, 1);
                         HID_Basic.ReadDeviceInput(TempHandle, databoxwrite_tw, 9);
+                        HID_Basic.CloseDevice(TempHandle);
                         Task.Delay(10).Wait();
 
 
