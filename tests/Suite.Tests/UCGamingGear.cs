@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 using FileReadManager = UC_Gaming_Gear::UC_Gaming_Gear.FileReadManager;
 using PadProfile = UC_Gaming_Gear::TELBELIO.PELRAVEL.NextGeneration.Core.Models.ProfileModels.ProfileInfo;
+using GM50 = UC_Gaming_Gear::RalleRix.Class_Mouse_GM50;
 using ScanCodeToHID = UC_Gaming_Gear::RalleRix.ScanCodeToHID;
 
 namespace Suite.Tests
@@ -47,6 +48,19 @@ namespace Suite.Tests
             Assert.Equal("R2", profile["R2"].KeyName);
             Assert.Equal("M1", profile["M1"].KeyName);
             Assert.Equal("M2", profile["M2"].KeyName);
+        }
+
+        [Fact]
+        public void A_GM50_sensor_write_flags_only_the_current_DPI_stage()
+        {
+            // The sensor read leaves the DPI values in the same buffer (the third at index 9, the
+            // second stage's flag slot). No mouse is attached, so nothing is sent or read back.
+            GM50 mouse = new GM50();
+            mouse.Sensor_Data[9] = 0x1F;
+            mouse.DPILevel = 0;
+            mouse.Set_Sensor_Data();
+            Assert.Equal(1, mouse.Sensor_Data[7]);
+            Assert.Equal(0, mouse.Sensor_Data[9]);
         }
 
         [Fact]
