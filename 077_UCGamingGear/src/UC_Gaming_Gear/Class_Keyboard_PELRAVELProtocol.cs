@@ -1236,8 +1236,8 @@ namespace UC_Gaming_Gear
             }
         }
         /// <summary>
-        /// Loops forever, reopening the return handle each time, until the thread is aborted or the
-        /// open fails.
+        /// Loops forever, closing the return handle and reopening it each time, until the thread is
+        /// aborted or the open fails. A keyboard type with no case keeps reading the last handle.
         /// </summary>
         public void ReadInput_Devicereturn()
         {
@@ -1253,12 +1253,14 @@ namespace UC_Gaming_Gear
                     switch (DataCenter._MainWindow.KeyboardType)
                     {
                         case MainWindow.EnumKeyboardType.STRIKEPRO_Keyboard:
+                            HID_Basic.CloseDevice(device_Return);
                             if ((device_Return = HID_Basic.openMyDevice_Read(VID_StrikeProW, PID_StrikeProW, 0x0004, 0x0000, 0x0001)) == IntPtr.Zero)
                             {
                                 return;
                             }
                             break;
                         case MainWindow.EnumKeyboardType.STRIKEPRO_Dongle:
+                            HID_Basic.CloseDevice(device_Return);
                             if ((device_Return = HID_Basic.openMyDevice_Read(VID_StrikeProWD, PID_StrikeProWD, 0x0004, 0x0000, 0x0001)) == IntPtr.Zero)
                             {
                                 return;
