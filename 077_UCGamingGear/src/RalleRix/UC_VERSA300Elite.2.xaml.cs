@@ -125,58 +125,6 @@ namespace UC_Gaming_Gear
             }//不用else
         }//ShowMacroList
 
-        /// <summary>
-        /// This handles only the X1 and X2 side buttons. 0xb3 and 0xb4 are the HID codes stored
-        /// with their steps.
-        /// </summary>
-        private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.VERSA300EliteHIDCode = 0xb3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.VERSA300EliteHIDCode = 0xb4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber); //显示宏按键
-
-            // The handler detaches itself, so it fires once per subscription.
-            this.MouseDown -= new System.Windows.Input.MouseButtonEventHandler(Window_MouseDown);
-        }
-
-        private void Window_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.VERSA300EliteHIDCode = 0xb3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.VERSA300EliteHIDCode = 0xb4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber); //显示宏按键
-
-            // Like the mouse-down handler, this detaches after one event.
-            this.MouseUp -= new System.Windows.Input.MouseButtonEventHandler(Window_MouseUp);
-        }
-
         private void CheckBox_MacroRecord_Checked(object sender, RoutedEventArgs e)
         {
             // Recording starts only when the checkbox was toggled by a non-keyboard device. This

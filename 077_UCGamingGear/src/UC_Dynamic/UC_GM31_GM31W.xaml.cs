@@ -1941,50 +1941,6 @@ namespace UC_Dynamic
 
         //Macro Record Keyboard
 
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = TryFindResource(@"T_String_Press") as string +" ";
-                HookHandle.Mouse_keyString += TryFindResource(@"T_String_ButtonX1") as string;
-                HookHandle.GM31_GM31WHIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = TryFindResource(@"T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource(@"T_String_ButtonX2") as string;
-                HookHandle.GM31_GM31WHIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseDown -= Window_MouseDown;
-        }
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = TryFindResource(@"T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource(@"T_String_ButtonX1") as string;
-                HookHandle.GM31_GM31WHIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = TryFindResource(@"T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource(@"T_String_ButtonX2") as string;
-                HookHandle.GM31_GM31WHIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseUp -= Window_MouseUp;
-        }
         /// <summary>
         /// Low-level mouse hook. Message values are Windows mouse messages: 0x201/0x202 left
         /// down/up, 0x204/0x205 right, 0x207/0x208 middle, 0x20B/0x20C X button down/up.
@@ -2045,11 +2001,13 @@ namespace UC_Dynamic
                     HookHandle.GM31_GM31WHIDCode = 0xB2;
                     break;
 
+                // Side buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case 0x020B://020B
-                    this.MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case 0x020C://020C
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
             if (HookHandle.Mouse_showString)
@@ -2070,6 +2028,20 @@ namespace UC_Dynamic
             ShowMacroList(HookHandle.MaxMacroNumber);
             // Returns 0 without calling the next hook.
             return 0;
+        }
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = TryFindResource(isDown ? @"T_String_Press" : @"T_String_Release") as string + " ";
+            HookHandle.Mouse_keyString += TryFindResource(xButton == 1 ? @"T_String_ButtonX1" : @"T_String_ButtonX2") as string;
+            HookHandle.GM31_GM31WHIDCode = (byte)(xButton == 1 ? 0xB3 : 0xB4);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
         /// <summary>
         /// Low-level keyboard hook. A key held down repeats KEYDOWN, and repeats of the same vkCode

@@ -1579,65 +1579,8 @@ namespace UC_Dynamic
         }
 
         /// <summary>
-        /// Extra mouse buttons are recorded from WPF MouseDown, which MouseHookProc attaches for a
-        /// single event.
-        /// </summary>
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-
-                HookHandle.GM41HIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-
-                HookHandle.GM41HIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-
-            ShowMacroList(HookHandle.MaxMacroNumber);
-
-            // Detaches itself, so each XBUTTONDOWN from the hook handles exactly one WPF event.
-            this.MouseDown -= Window_MouseDown;
-        }
-
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-
-                HookHandle.GM41HIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-
-                HookHandle.GM41HIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-
-            ShowMacroList(HookHandle.MaxMacroNumber);
-
-            this.MouseUp -= Window_MouseUp;
-        }
-
-        /// <summary>
         /// Low-level mouse hook during recording. It prepares a press or release step for the left,
-        /// right and middle buttons, and always returns 0.
+        /// right, middle and side buttons, and always returns 0.
         /// </summary>
         private int MouseHookProc(int nCode, int wParam, IntPtr lParam)
         {
@@ -1696,13 +1639,13 @@ namespace UC_Dynamic
 
                     HookHandle.GM41HIDCode = 0xB2;
                     break;
-                // Extra buttons are not decoded here. One WPF handler is attached, and it records
-                // the step.
+                // Extra buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case HookHandle.WM_XBUTTONDOWN:
-                    this.MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case HookHandle.WM_XBUTTONUP:
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
 
@@ -1728,6 +1671,21 @@ namespace UC_Dynamic
 
             ShowMacroList(HookHandle.MaxMacroNumber);
             return (0);
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
+            HookHandle.Mouse_keyString += this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            HookHandle.GM41HIDCode = (byte)(xButton == 1 ? 0xB3 : 0xB4);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         /// <summary>

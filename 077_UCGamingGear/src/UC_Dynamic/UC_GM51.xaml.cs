@@ -1209,13 +1209,13 @@ namespace UC_Dynamic
                     HookHandle.Mouse_showString = true;
                     HookHandle.GM51WHIDCode = 178;
                     break;
-                // Side buttons are read through one-shot WPF MouseDown/MouseUp handlers, which
-                // tell XButton1 and XButton2 apart and then unsubscribe.
+                // Side buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case 523: //WM_XBUTTONDOWN, XBUTTON1=0x0001,XBUTTON2=0x0002;
-                    this.MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case 524: //WM_XBUTTONUP
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
 
             }
@@ -1238,6 +1238,20 @@ namespace UC_Dynamic
             }
             ShowMacroList(HookHandle.MaxMacroNumber);
             return 0;
+        }
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
+            HookHandle.Mouse_keyString += (TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string);
+            HookHandle.GM51WHIDCode = (byte)(xButton == 1 ? 179 : 180);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
         private int KeyboardHookProc(int nCode, Int32 wParam, IntPtr lParam)
         {
@@ -1391,49 +1405,6 @@ namespace UC_Dynamic
                     }
                 }
             }
-        }
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM51WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM51WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseDown -= Window_MouseDown;
-        }
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM51WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM51WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseUp -= Window_MouseUp;
         }
         private void CheckBox_MacroRecord_Checked(object sender, RoutedEventArgs e)
         {

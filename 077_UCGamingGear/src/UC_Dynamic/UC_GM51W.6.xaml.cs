@@ -80,14 +80,13 @@ namespace UC_Dynamic
                     HookHandle.Mouse_showString = true;
                     HookHandle.GM51WHIDCode = 178;
                     break;
-                // X buttons are not recorded from the hook data. Each hook message attaches a
-                // one-shot WPF handler, and that handler detaches itself after it fires. The step
-                // is recorded only when WPF raises MouseDown or MouseUp on this control.
+                // X buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case HookHandle.WM_XBUTTONDOWN:
-                    this.MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case HookHandle.WM_XBUTTONUP:
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
                 default:
                     break;
@@ -118,6 +117,21 @@ namespace UC_Dynamic
             ShowMacroList(HookHandle.MaxMacroNumber);
             // Returns 0 without passing the event on to CallNextHookEx.
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string + " ";
+            HookHandle.Mouse_keyString += this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            HookHandle.GM51WHIDCode = (byte)(xButton == 1 ? 179 : 180);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         /// <summary>
@@ -293,61 +307,6 @@ namespace UC_Dynamic
                 }
                 
             }
-        }
-
-        /// <summary>
-        /// One-shot handler attached by the mouse hook on XBUTTONDOWN. It records X1 or X2 and then
-        /// detaches itself, so it does not fire again for the next click.
-        /// </summary>
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.GM51WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM51WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            // Any other button that raises this event sets nothing new, so no step is added unless
-            // a flag was already pending.
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseDown -= Window_MouseDown;
-        }
-
-        /// <summary>
-        /// One-shot counterpart for XBUTTONUP. It detaches itself after one event.
-        /// </summary>
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.GM51WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM51WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseUp -= Window_MouseUp;
         }
 
         /// <summary>

@@ -2259,51 +2259,9 @@ namespace UC_Gaming_Gear
             }));
         }
         /// <summary>
-        /// Records an X1 or X2 press. It is attached only for one event by the mouse hook and
-        /// removes itself afterwards.
-        /// </summary>
-        private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = "Press Mouse X1";
-                HookHandle.GM30HIDCode = (byte)Class_Mouse_GM30.ButtonFunction.ButtonBackward;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = "Press Mouse X2";
-                HookHandle.GM30HIDCode = (byte)Class_Mouse_GM30.ButtonFunction.ButtonForward;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseDown -= new System.Windows.Input.MouseButtonEventHandler(Window_MouseDown);
-        }
-        private void Window_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = "Release Mouse X1";
-                HookHandle.GM30HIDCode = (byte)Class_Mouse_GM30.ButtonFunction.ButtonBackward;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = "Release Mouse X2";
-                HookHandle.GM30HIDCode = (byte)Class_Mouse_GM30.ButtonFunction.ButtonForward;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseUp -= new System.Windows.Input.MouseButtonEventHandler(Window_MouseUp);
-        }
-        /// <summary>
         /// Low-level mouse hook, active only while recording. It turns button messages into macro
-        /// steps through the shared HookHandle state. X buttons go through one-shot WPF handlers
-        /// instead.
+        /// steps through the shared HookHandle state. X buttons are decoded from the hook data, so
+        /// they are recorded wherever the pointer is.
         /// </summary>
         private int MouseHookProc(int nCode, Int32 wParam, IntPtr lParam)
         {
@@ -2355,10 +2313,10 @@ namespace UC_Gaming_Gear
                     HookHandle.GM30HIDCode = (byte)Class_Mouse_GM30.ButtonFunction.ButtonM;
                     break;
                 case WM_XBUTTONDOWN:
-                    this.MouseDown += new System.Windows.Input.MouseButtonEventHandler(Window_MouseDown);
+                    SetXButtonStep(lParam, true);
                     break;
                 case WM_XBUTTONUP:
-                    this.MouseUp += new System.Windows.Input.MouseButtonEventHandler(Window_MouseUp);
+                    SetXButtonStep(lParam, false);
                     break;
                 default:
                     break;
@@ -2387,6 +2345,19 @@ namespace UC_Gaming_Gear
             ShowMacroList(HookHandle.MaxMacroNumber);
             // Returns 0 without calling the next hook.
             return 0;
+        }
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (isDown ? "Press Mouse X" : "Release Mouse X") + xButton;
+            HookHandle.GM30HIDCode = (byte)(xButton == 1 ? Class_Mouse_GM30.ButtonFunction.ButtonBackward : Class_Mouse_GM30.ButtonFunction.ButtonForward);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
         /// <summary>
         /// Low-level keyboard hook, active only while recording. Auto-repeat is filtered: a

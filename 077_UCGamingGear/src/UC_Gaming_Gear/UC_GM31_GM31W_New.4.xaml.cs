@@ -617,52 +617,6 @@ namespace UC_Gaming_Gear
         #region Hook
 
 
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.GM31_GM31WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM31_GM31WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            // X buttons are reported through WPF mouse events, which the hook arms on 523 and 524.
-            // Each handler removes itself after one use.
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseDown -= Window_MouseDown;
-        }
-
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.GM31_GM31WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += this.TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM31_GM31WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseUp -= Window_MouseUp;
-        }
-
         private int MouseHookProc(int nCode, int wParam, IntPtr lParam)
         {
             switch (wParam)
@@ -720,11 +674,13 @@ namespace UC_Gaming_Gear
                     HookHandle.Mouse_showString = true;
                     HookHandle.GM31_GM31WHIDCode = 178;
                     break;
+                // Side buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case 523:
-                    this.MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case 524:
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
 
@@ -753,6 +709,21 @@ namespace UC_Gaming_Gear
 
             ShowMacroList(HookHandle.MaxMacroNumber);
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (System.Runtime.InteropServices.Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string + " ";
+            HookHandle.Mouse_keyString += this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            HookHandle.GM31_GM31WHIDCode = (byte)(xButton == 1 ? 179 : 180);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         #endregion

@@ -1805,50 +1805,6 @@ namespace UC_Gaming_Gear
             }
         }
 
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as String) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX1") as String);
-                HookHandle.GM41HIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as String) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as String);
-                HookHandle.GM41HIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseDown -= new System.Windows.Input.MouseButtonEventHandler(this.Window_MouseDown);
-        }
-
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as String) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX1") as String);
-                HookHandle.GM41HIDCode = 0xB3;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as String) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as String);
-                HookHandle.GM41HIDCode = 0xB4;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            this.MouseUp -= new System.Windows.Input.MouseButtonEventHandler(this.Window_MouseUp);
-        }
-
         private int MouseHookProc(int nCode, Int32 wParam, IntPtr lParam)
         {
             switch (wParam)
@@ -1905,14 +1861,13 @@ namespace UC_Gaming_Gear
                     HookHandle.Mouse_showString = true;
                     HookHandle.GM41HIDCode = 0xB2;
                     break;
-                // The low-level hook does not tell which side button was used. It attaches a
-                // one-shot WPF handler, and Window_MouseDown/Up then read the X button and detach
-                // themselves.
+                // Side buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case 523: // side button down
-                    this.MouseDown += new MouseButtonEventHandler(this.Window_MouseDown);
+                    SetXButtonStep(lParam, true);
                     break;
                 case 524: // side button up
-                    this.MouseUp += new MouseButtonEventHandler(this.Window_MouseUp);
+                    SetXButtonStep(lParam, false);
                     break;
             }
             // record the step
@@ -1939,6 +1894,21 @@ namespace UC_Gaming_Gear
             }
             ShowMacroList(HookHandle.MaxMacroNumber);
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as String) + " ";
+            HookHandle.Mouse_keyString += (this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as String);
+            HookHandle.GM41HIDCode = (byte)(xButton == 1 ? 0xB3 : 0xB4);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         //listen for keyboard actions

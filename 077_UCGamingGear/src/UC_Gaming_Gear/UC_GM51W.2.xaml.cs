@@ -337,13 +337,13 @@ namespace UC_Gaming_Gear
                     HookHandle.GM51WHIDCode = 178;
 
                     break;
-                // X buttons are not decoded from the hook data here. A one-shot WPF handler is
-                // attached instead, and it reads the button and then detaches itself.
+                // X buttons are decoded from the hook data, so they are recorded wherever the
+                // pointer is.
                 case 0x020B:
-                    MouseDown += Window_MouseDown;
+                    SetXButtonStep(lParam, true);
                     break;
                 case 0x020C:
-                    MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
 
                     break;
             }
@@ -373,6 +373,21 @@ namespace UC_Gaming_Gear
             ShowMacroList(HookHandle.MaxMacroNumber);
 
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string + " ";
+            HookHandle.Mouse_keyString += TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            HookHandle.GM51WHIDCode = (byte)(xButton == 1 ? 179 : 180);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         /// <summary>
@@ -569,57 +584,6 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                 }
             }
-        }
-
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.GM51WHIDCode = 179;
-
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Press") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM51WHIDCode = 180;
-
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            // The handler detaches itself so that each hooked X-button message produces one step.
-            MouseDown -= Window_MouseDown;
-        }
-
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX1") as string;
-                HookHandle.GM51WHIDCode = 179;
-
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = TryFindResource("T_String_Release") as string + " ";
-                HookHandle.Mouse_keyString += TryFindResource("T_String_ButtonX2") as string;
-                HookHandle.GM51WHIDCode = 180;
-
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-
-            ShowMacroList(HookHandle.MaxMacroNumber);
-            MouseUp -= Window_MouseUp;
         }
 
 

@@ -81,14 +81,13 @@ namespace UC_Gaming_Gear
                     HookHandle.Mouse_showString = true;
                     HookHandle.GM51WHIDCode = 178;
                     break;
-                // The side buttons (523/524) are not recorded here. A one-shot WPF
-                // MouseDown/MouseUp handler is attached instead, and it names X1 or X2 and removes
-                // itself after one event.
+                // The side buttons (523/524) are decoded from the hook data, so they are recorded
+                // wherever the pointer is.
                 case 523:
-                    base.MouseDown += this.Window_MouseDown;
+                    this.SetXButtonStep(lParam, true);
                     break;
                 case 524:
-                    base.MouseUp += this.Window_MouseUp;
+                    this.SetXButtonStep(lParam, false);
                     break;
             }
             if (HookHandle.Mouse_showString)
@@ -114,6 +113,21 @@ namespace UC_Gaming_Gear
             }
             this.ShowMacroList(HookHandle.MaxMacroNumber);
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = (this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
+            HookHandle.Mouse_keyString += (this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string);
+            HookHandle.GM51WHIDCode = (byte)(xButton == 1 ? 179 : 180);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         /// <summary>
@@ -303,56 +317,6 @@ namespace UC_Gaming_Gear
             }
         }
 
-        /// <summary>
-        /// The handler removes itself after the first event, so each hooked side-button message
-        /// leads to at most one recorded press.
-        /// </summary>
-        private void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM51WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM51WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            this.ShowMacroList(HookHandle.MaxMacroNumber);
-            base.MouseDown -= this.Window_MouseDown;
-        }
-
-        /// <summary>
-        /// This works the same way as Window_MouseDown, for releases.
-        /// </summary>
-        private void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM51WHIDCode = 179;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (this.TryFindResource("T_String_Release") as string) + " ";
-                HookHandle.Mouse_keyString += (this.TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM51WHIDCode = 180;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            this.ShowMacroList(HookHandle.MaxMacroNumber);
-            base.MouseUp -= this.Window_MouseUp;
-        }
         /// <summary>
         /// Recording starts only when the box was not toggled from the keyboard. This stops a key
         /// press from starting the session that is meant to record keys.

@@ -91,13 +91,13 @@ namespace UC_Gaming_Gear
                     break;
 
                 case HookHandle.WM_XBUTTONDOWN:
-                    // X buttons are not handled in the hook. A one-shot WPF MouseDown or MouseUp
-                    // handler is attached instead, and it detaches itself after it fires.
-                    this.MouseDown += Window_MouseDown;
+                    // X buttons are decoded from the hook data, so they are recorded wherever the
+                    // pointer is.
+                    SetXButtonStep(lParam, true);
                     break;
 
                 case HookHandle.WM_XBUTTONUP:
-                    this.MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
             if (HookHandle.Mouse_showString == true)
@@ -130,6 +130,21 @@ namespace UC_Gaming_Gear
 
             // Returns 0 without calling the next hook.
             return 0;
+        }
+
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = ((string)this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release")) + " ";
+            HookHandle.Mouse_keyString += ((string)this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2"));
+            HookHandle.VERSA300W8KHIDCode = (byte)(xButton == 1 ? 211 : 212);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
 
         private int KeyboardHookProc(int nCode, int wParam, IntPtr lParam)
@@ -466,61 +481,6 @@ namespace UC_Gaming_Gear
         {
             HookHandle.Mouse_keyString += name;
             HookHandle.VERSA300W8KHIDCode = hidCode;
-        }
-        private void Window_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = ((string)this.TryFindResource("T_String_Press")) + " "; // Press
-                HookHandle.Mouse_keyString += ((string)this.TryFindResource("T_String_ButtonX1"));
-
-                HookHandle.VERSA300W8KHIDCode = 211;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = ((string)this.TryFindResource("T_String_Press")) + " "; // Press
-                HookHandle.Mouse_keyString += ((string)this.TryFindResource("T_String_ButtonX2"));
-
-                HookHandle.VERSA300W8KHIDCode = 212;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-
-            ShowMacroList(HookHandle.MaxMacroNumber);      // 顯示步驱 + 加入堆叠
-
-            // Detaching here keeps the handler one-shot, so each hook X-button event records at
-            // most one step.
-            MouseDown -= Window_MouseDown;
-        }
-        private void Window_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
-        {
-
-            if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = ((string)this.TryFindResource("T_String_Release")) + " "; // Release
-                HookHandle.Mouse_keyString += ((string)this.TryFindResource("T_String_ButtonX1"));
-
-                HookHandle.VERSA300W8KHIDCode = 211;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-
-            }
-            else if (e.ChangedButton.Equals(System.Windows.Input.MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = ((string)this.TryFindResource("T_String_Release")) + " "; // Release
-                HookHandle.Mouse_keyString += ((string)this.TryFindResource("T_String_ButtonX2"));
-
-                HookHandle.VERSA300W8KHIDCode = 212;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-
-            ShowMacroList(HookHandle.MaxMacroNumber);      // 顯示步驱 + 加入堆叠
-
-            MouseUp -= Window_MouseUp;
         }
 
         #endregion

@@ -634,10 +634,10 @@ namespace UC_Gaming_Gear
                     break;
                 case 0x020B: //WM_XBUTTONDOWN
                     //判斷滑鼠哪個xbutton鍵被按下
-                    this.MouseDown += new MouseButtonEventHandler(Window_MouseDown);
+                    SetXButtonStep(lParam, true);
                     break;
                 case 0x020C: //WM_XBUTTONUP
-                    this.MouseUp += new MouseButtonEventHandler(Window_MouseUp);
+                    SetXButtonStep(lParam, false);
                     break;
             }
 
@@ -666,6 +666,20 @@ namespace UC_Gaming_Gear
             ShowMacroList(HookHandle.MaxMacroNumber);
 
             return 0;
+        }
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            HookHandle.Mouse_keyString = TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string + " ";
+            HookHandle.Mouse_keyString += TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            HookHandle.VERSA300EliteHIDCode = (byte)(xButton == 1 ? 0xB3 : 0xB4);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
         private int KeyboardHookProc(int nCode, int wParam, IntPtr lParam)
         {
