@@ -1933,48 +1933,6 @@ namespace UC_Dynamic
                 }
             }
         }
-        void Window_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM41W_MouseButtonCode |= 0x08;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = (TryFindResource("T_String_Press") as string) + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM41W_MouseButtonCode |= 0x10;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = true;
-            }
-            ShowMacroList(true);
-            this.MouseDown -= Window_MouseDown;
-        }
-        void Window_MouseUp(object sender, MouseButtonEventArgs e)
-        {
-            if (e.ChangedButton.Equals(MouseButton.XButton1))
-            {
-                HookHandle.Mouse_keyString = "    " + TryFindResource("T_String_Release") + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX1") as string);
-                HookHandle.GM41W_MouseButtonCode &= 0xF7;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            else if (e.ChangedButton.Equals(MouseButton.XButton2))
-            {
-                HookHandle.Mouse_keyString = "    " + TryFindResource("T_String_Release") + " ";
-                HookHandle.Mouse_keyString += (TryFindResource("T_String_ButtonX2") as string);
-                HookHandle.GM41W_MouseButtonCode &= 0xEF;
-                HookHandle.Mouse_showString = true;
-                HookHandle.Mouse_isdown = false;
-            }
-            ShowMacroList(true);
-            this.MouseUp -= Window_MouseUp;
-        }
         private int MouseHookProc(int nCode, int wParam, IntPtr lParam)
         {
             switch (wParam)
@@ -2033,13 +1991,12 @@ namespace UC_Dynamic
                     HookHandle.GM41W_MouseButtonCode &= 0xFB;
                     break;
                 case HookHandle.WM_XBUTTONDOWN:
-                    // The low-level hook is not given button identity for X buttons. A one-time
-                    // WPF MouseDown/MouseUp handler reads XButton1 or XButton2 instead, and
-                    // removes itself after one use.
-                    MouseDown += Window_MouseDown;
+                    // X buttons are decoded from the hook data, so they are recorded wherever the
+                    // pointer is.
+                    SetXButtonStep(lParam, true);
                     break;
                 case HookHandle.WM_XBUTTONUP:
-                    MouseUp += Window_MouseUp;
+                    SetXButtonStep(lParam, false);
                     break;
             }
             if (HookHandle.Mouse_showString)
@@ -2059,6 +2016,22 @@ namespace UC_Dynamic
             }
             ShowMacroList(true);
             return 0;
+        }
+        private void SetXButtonStep(IntPtr lParam, bool isDown)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            // X1 is bit 0x08 and X2 bit 0x10 of the mouse code; a press sets it and a release clears it.
+            byte bit = (byte)(xButton == 1 ? 0x08 : 0x10);
+            HookHandle.Mouse_keyString = isDown ? (TryFindResource("T_String_Press") as string) + " " : "    " + TryFindResource("T_String_Release") + " ";
+            HookHandle.Mouse_keyString += (TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string);
+            HookHandle.GM41W_MouseButtonCode = (byte)(isDown ? HookHandle.GM41W_MouseButtonCode | bit : HookHandle.GM41W_MouseButtonCode & ~bit);
+            HookHandle.Mouse_showString = true;
+            HookHandle.Mouse_isdown = isDown;
         }
         private int KeyboardHookProc(int nCode, int wParam, IntPtr lParam)
         {
