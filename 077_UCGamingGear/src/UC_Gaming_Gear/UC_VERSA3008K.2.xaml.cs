@@ -69,11 +69,13 @@ namespace UC_Gaming_Gear
                     mainWindow.UI_Popup_LoadImage.Visibility = Visibility.Visible;
                     MacroModule.ComboBox_MacroSwitch.Items.Clear();
                     string Macro = TryFindResource("T_String_Macro_") as string;
-                    // Seven slots are listed. An empty stored name falls back to the localized
-                    // prefix plus a 1-based number, so slot index 2 shows as "<prefix> 3".
+                    int startIndex = MacroBlockStart(selectedIndex);
+                    // The seven slots of the selected profile's block are listed. An empty stored
+                    // name falls back to the localized prefix plus a 1-based number, so slot index
+                    // 2 shows as "<prefix> 3".
                     for (int i = 0; i < 7; i++)
                     {
-                        string macroName = device.DeviceNameData_Show.MacroName[i];
+                        string macroName = device.DeviceNameData_Show.MacroName[startIndex + i];
                         if (string.IsNullOrEmpty(macroName))
                         {
                             macroName = Macro + " " + (i + 1);
