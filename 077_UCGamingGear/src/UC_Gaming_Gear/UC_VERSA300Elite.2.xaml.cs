@@ -325,13 +325,10 @@ namespace UC_Gaming_Gear
                             Directory.CreateDirectory(newFolder);
                         }
 
-                        if (Directory.Exists(oldMouseFolder))
+                        string oldMouseFile = oldMouseFolder + "\\" + devicename + "_Mouse.json";
+                        if (File.Exists(oldMouseFile))
                         {
-                            string oldMouseFile = oldMouseFolder + "\\" + devicename + "_Mouse.json";
-                            if (File.Exists(oldMouseFile))
-                            {
-                                File.Copy(oldMouseFile, newFilePath, true);
-                            }
+                            File.Copy(oldMouseFile, newFilePath, true);
                             DataCenter._MainWindow.ProgramLogMessagePrint("Exist Mouse.josn, Copy Mouse.json to new dir");
                         }
                         else if (Directory.Exists(oldDongleFolder))

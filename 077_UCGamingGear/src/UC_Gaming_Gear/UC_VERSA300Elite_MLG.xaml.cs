@@ -135,13 +135,10 @@ namespace UC_Gaming_Gear
 						{
 							Directory.CreateDirectory(text);
 						}
-						if (Directory.Exists(text2))
+						string text4 = text2 + "\\" + devicename + "_Mouse.json";
+						if (File.Exists(text4))
 						{
-							string text4 = text2 + "\\" + devicename + "_Mouse.json";
-							if (File.Exists(text4))
-							{
-								File.Copy(text4, path, overwrite: true);
-							}
+							File.Copy(text4, path, overwrite: true);
 							DataCenter._MainWindow.ProgramLogMessagePrint("Exist Mouse.josn, Copy Mouse.json to new dir");
 						}
 						else if (Directory.Exists(text3))
@@ -153,8 +150,8 @@ namespace UC_Gaming_Gear
 							}
 							DataCenter._MainWindow.ProgramLogMessagePrint("Doesn't exist Mouse.josn, Copy Dongle.json to new dir");
 						}
-						// Both old folders are deleted after the copy, so a Dongle-only JSON is
-						// lost whenever a Mouse folder also existed.
+						// Both old folders are deleted after the copy, so a Dongle JSON is lost
+						// only when the Mouse folder also held its JSON.
 						if (Directory.Exists(text2))
 						{
 							Directory.Delete(text2, recursive: true);
