@@ -51,11 +51,15 @@ namespace UC_Gaming_Gear
             {
                 // The real name data only stores a name that differs from the localized default
                 // "<Profile> N". Here N is the one-based index, so index 0 is compared with
-                // "<Profile> 1". A default name is never written into DeviceNameData, but the
+                // "<Profile> 1". A default name is stored as empty in DeviceNameData, but the
                 // shown copy always takes the new name.
                 if (args.NewName != (TryFindResource("T_String_Profile_") as String) + " " + (args.SelectedIndex + 1).ToString())
                 {
                     DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+                }
+                else
+                {
+                    DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData.ProfileName[args.SelectedIndex] = "";
                 }
                 DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
 

@@ -58,13 +58,18 @@ namespace UC_Gaming_Gear
                 IsEdit = false;
 
                 // Only a name that differs from the default "Profile N" label goes into the
-                // persisted DeviceNameData. A default name leaves the stored entry untouched,
-                // while the shown list always gets the new text. Example: index 1 renamed to
-                // "Profile 2" is shown but not stored.
+                // persisted DeviceNameData. A default name clears the stored entry, while the
+                // shown list always gets the new text. Example: index 1 renamed to "Profile 2"
+                // is shown but stored as empty.
                 if (args.NewName != $"{TryFindResource("T_String_Profile_")} {args.SelectedIndex + 1}")
                 {
                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All
                         .DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+                }
+                else
+                {
+                    DataCenter._MainWindow.Device_Keyboard_GK50LP_All
+                        .DeviceNameData.ProfileName[args.SelectedIndex] = "";
                 }
 
                 DataCenter._MainWindow.Device_Keyboard_GK50LP_All.DeviceNameData_Show

@@ -297,11 +297,15 @@ namespace UC_Gaming_Gear
             };
             ProfileModule.SaveRequested += (s, args) =>
             {
-                // A name equal to the default label is not stored, so the slot keeps following the
-                // localized default. It is still shown in the visible list.
+                // A name equal to the default label is stored as empty, so the slot keeps
+                // following the localized default. It is still shown in the visible list.
                 if (args.NewName != (TryFindResource("T_String_Profile_") as string) + " " + (args.SelectedIndex + 1))
                 {
                     DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+                }
+                else
+                {
+                    DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData.ProfileName[args.SelectedIndex] = "";
                 }
                 DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
                 NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData);

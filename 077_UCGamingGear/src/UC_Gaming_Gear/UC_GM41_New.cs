@@ -279,6 +279,8 @@ namespace UC_Gaming_Gear
                 // empty in DeviceNameData. The displayed copy always gets the name.
                 if (args.NewName != (this.TryFindResource("T_String_Profile_") as String) + " " + (args.SelectedIndex + 1).ToString())
                     DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+                else
+                    DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData.ProfileName[args.SelectedIndex] = "";
                 DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
                 NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData);
                 ProfileModule.SetItemsSource(null);

@@ -39,12 +39,16 @@ namespace UC_Gaming_Gear
                 ProfileModule.SaveRequested += (s, args) =>
                 {
                     // A name equal to the localized default (the "T_String_Profile_" resource, a
-                    // space, and the 1-based index) is not written into the saved list. For
+                    // space, and the 1-based index) is stored as empty in the saved list. For
                     // example, if the resource is "Profile", index 1 compares against "Profile 2".
                     // The displayed list takes the new name in every case.
                     if (args.NewName != TryFindResource("T_String_Profile_") as string + " " + (args.SelectedIndex + 1).ToString())
                     {
                         DataCenter._MainWindow.Device_Mouse_GM51W.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+                    }
+                    else
+                    {
+                        DataCenter._MainWindow.Device_Mouse_GM51W.DeviceNameData.ProfileName[args.SelectedIndex] = "";
                     }
                     DataCenter._MainWindow.Device_Mouse_GM51W.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
                     // Both lists are updated before the save runs, so the saved data and the combo

@@ -49,11 +49,15 @@ namespace UC_Gaming_Gear
 
             ProfileModule.SaveRequested += (s, args) => {
                 IsEdit = false;
-                // A name equal to the localized default, such as "Profile 3" for index 2, is not
-                // written to the stored data. The shown list always takes the new name.
+                // A name equal to the localized default, such as "Profile 3" for index 2, is
+                // stored as empty. The shown list always takes the new name.
                 if (args.NewName != (TryFindResource("T_String_Profile_") as string) + " " + (args.SelectedIndex + 1).ToString())
                 {
                     DataCenter._MainWindow.Device_Keyboard_Strike.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+                }
+                else
+                {
+                    DataCenter._MainWindow.Device_Keyboard_Strike.DeviceNameData.ProfileName[args.SelectedIndex] = "";
                 }
                 DataCenter._MainWindow.Device_Keyboard_Strike.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
 

@@ -118,16 +118,20 @@ namespace UC_Gaming_Gear
                 // 在這裡會得到儲存後的新名字 args.NewName
                 IsEdit = false;
 
-                // The stored name is overwritten only when the new name differs from the localized
+                // The stored name takes the new name only when it differs from the localized
                 // default text, the resource string plus a space plus the one-based slot. For slot
                 // index 2 that default is the resource text followed by " 3". A name equal to that
-                // default leaves DeviceNameData unchanged.
+                // default is stored as empty.
                 if (args.NewName != (this.TryFindResource("T_String_Profile_") as string) + " " + (args.SelectedIndex + 1))
                 {
                     DataCenter._MainWindow.Device_Mouse_VERSA300Elite.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
                 }
+                else
+                {
+                    DataCenter._MainWindow.Device_Mouse_VERSA300Elite.DeviceNameData.ProfileName[args.SelectedIndex] = "";
+                }
                 // The display copy always takes the new name, so the list shows it even when the
-                // stored entry keeps its previous value.
+                // stored entry is empty.
                 DataCenter._MainWindow.Device_Mouse_VERSA300Elite.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
                 // Only DeviceNameData is written to disk. DeviceNameData_Show is used only to fill
                 // the list.

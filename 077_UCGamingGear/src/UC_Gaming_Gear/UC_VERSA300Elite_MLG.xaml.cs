@@ -402,12 +402,16 @@ namespace UC_Gaming_Gear
 			ProfileModule.SaveRequested += delegate(object s, ProfileEventArgs args)
 			{
 				IsEdit = false;
-				// A name equal to the numbered default is not written to DeviceNameData, so it
-				// stays empty and keeps following the localized default. The shown list still gets
-				// the new text.
+				// A name equal to the numbered default is stored as empty in DeviceNameData, so
+				// it keeps following the localized default. The shown list still gets the new
+				// text.
 				if (args.NewName != (TryFindResource("T_String_Profile_") as string) + " " + (args.SelectedIndex + 1))
 				{
 					DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData.ProfileName[args.SelectedIndex] = args.NewName;
+				}
+				else
+				{
+					DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData.ProfileName[args.SelectedIndex] = "";
 				}
 				DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData_Show.ProfileName[args.SelectedIndex] = args.NewName;
 				NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData);

@@ -257,10 +257,12 @@ namespace UC_Gaming_Gear
             // The source is detached before the name list is changed and attached again
             // afterwards, so the combo box picks up the new text.
             ComboBox_Profile.ItemsSource = null;
-            // A name equal to the default label is not written to the saved name data, so only
-            // custom names are stored; the shown list always gets the text.
+            // A name equal to the default label is stored as empty in the saved name data, so
+            // only custom names are stored; the shown list always gets the text.
             if (TextBox_Rename.Text != (TryFindResource("T_String_Profile_") as string) + " " + (temp_SelectedIndex + 1).ToString())
                 DataCenter._MainWindow.Device_Mouse_VERSAPROW.DeviceNameData.ProfileName[temp_SelectedIndex] = TextBox_Rename.Text;
+            else
+                DataCenter._MainWindow.Device_Mouse_VERSAPROW.DeviceNameData.ProfileName[temp_SelectedIndex] = "";
             DataCenter._MainWindow.Device_Mouse_VERSAPROW.DeviceNameData_Show.ProfileName[temp_SelectedIndex] = TextBox_Rename.Text;
             NameDataManagement.SaveNameData(DataCenter._MainWindow.MouseType.ToString(), DataCenter._MainWindow.Device_Mouse_VERSAPROW.DeviceNameData);
 
