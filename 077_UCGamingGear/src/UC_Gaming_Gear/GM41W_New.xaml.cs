@@ -118,11 +118,15 @@ namespace UC_Gaming_Gear
             MacroModule.SaveRequested += (s, args) =>
             {
                 // This follows the same rule as profiles. A name equal to the localized default
-                // "<Macro> N" for index+1 is not written into DeviceNameData, and only the shown
+                // "<Macro> N" for index+1 is stored as empty in DeviceNameData, and only the shown
                 // list takes it.
                 if (args.NewName != (TryFindResource("T_String_Macro_") as String) + " " + (args.SelectedIndex + 1).ToString())
                 {
                     DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData.MacroName[args.SelectedIndex] = args.NewName;
+                }
+                else
+                {
+                    DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData.MacroName[args.SelectedIndex] = "";
                 }
                 DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.NewName;
 

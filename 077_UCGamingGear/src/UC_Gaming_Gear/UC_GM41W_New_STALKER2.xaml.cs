@@ -356,6 +356,10 @@ namespace UC_Gaming_Gear
                 {
                     DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData.MacroName[args.SelectedIndex] = args.NewName;
                 }
+                else
+                {
+                    DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData.MacroName[args.SelectedIndex] = "";
+                }
                 DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.NewName;
                 NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData);
                 MacroModule.SetItemsSource(null);

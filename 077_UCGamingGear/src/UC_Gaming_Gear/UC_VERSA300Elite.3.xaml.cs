@@ -193,6 +193,10 @@ namespace UC_Gaming_Gear
                 {
                     DataCenter._MainWindow.Device_Mouse_VERSA300Elite.DeviceNameData.MacroName[args.SelectedIndex] = args.NewName;
                 }
+                else
+                {
+                    DataCenter._MainWindow.Device_Mouse_VERSA300Elite.DeviceNameData.MacroName[args.SelectedIndex] = "";
+                }
                 DataCenter._MainWindow.Device_Mouse_VERSA300Elite.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.NewName;
                 NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_VERSA300Elite.DeviceNameData);
 

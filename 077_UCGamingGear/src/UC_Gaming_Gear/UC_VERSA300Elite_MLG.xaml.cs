@@ -461,6 +461,10 @@ namespace UC_Gaming_Gear
 				{
 					DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData.MacroName[args.SelectedIndex] = args.NewName;
 				}
+				else
+				{
+					DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData.MacroName[args.SelectedIndex] = "";
+				}
 				DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.NewName;
 				NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.DeviceNameData);
 				MacroModule.SetItemsSource(null);

@@ -379,10 +379,14 @@ namespace UC_Gaming_Gear
 
             ComboBox_MacroSwitch.ItemsSource = null;
             // As for profiles, only a name that differs from the default macro label is written to
-            // the saved name data.
+            // the saved name data; the default label is stored as empty.
             if (TextBox_RenameMacro.Text != (TryFindResource("T_String_Macro_") as string) + " " + (temp_SelectedIndex + 1).ToString())
             {
                 DataCenter._MainWindow.Device_Mouse_VERSAPROW.DeviceNameData.MacroName[temp_SelectedIndex] = TextBox_RenameMacro.Text;
+            }
+            else
+            {
+                DataCenter._MainWindow.Device_Mouse_VERSAPROW.DeviceNameData.MacroName[temp_SelectedIndex] = "";
             }
             DataCenter._MainWindow.Device_Mouse_VERSAPROW.DeviceNameData_Show.MacroName[temp_SelectedIndex] = TextBox_RenameMacro.Text;
 
