@@ -752,7 +752,7 @@ namespace UC_Gaming_Gear
             DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Visible;
 
             // ReadFeedbackData stays false and the panel stays disabled until the apply's final UI
-            // block re-enables them.
+            // block, or its error path unless a newer apply aborted it, re-enables them.
             this.ReadFeedbackData = false;
             this.Canvas_PopContent.IsEnabled = false;
 

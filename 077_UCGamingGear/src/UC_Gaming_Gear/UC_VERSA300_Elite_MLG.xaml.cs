@@ -148,11 +148,17 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On failure, only the loading image is hidden from here before the error is
+                // On failure, unless a newer apply aborted this one, the loading image is hidden
+                // and the popup content and feedback reading are restored before the error is
                 // logged.
-                this.Dispatcher.Invoke((Action)delegate {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                });
+                if (!(ex is ThreadAbortException))
+                {
+                    this.Dispatcher.Invoke((Action)delegate {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                        this.ReadFeedbackData = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyGearMode\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
 

@@ -284,7 +284,8 @@ namespace UC_Gaming_Gear
         /// <summary>
         /// Copies the UI's pending sensor values into the current profile and sends each setting to
         /// the device, then reports the results to the SDK and brings back the UI on the
-        /// dispatcher. Any exception is logged and the busy image is hidden.
+        /// dispatcher. Any exception is logged, and unless a newer apply aborted this one the busy
+        /// image is hidden and the pop-up content and feedback reading are restored.
         /// </summary>
         private void ApplySensor()
         {
@@ -535,10 +536,15 @@ namespace UC_Gaming_Gear
             }
             catch (System.Exception exc)
             {
-                this.Dispatcher.InvokeAsync(new Action(() =>
+                if (!(exc is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                }));
+                    this.Dispatcher.InvokeAsync(new Action(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    }));
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\t" + "Function : ApplySensor" + "\n\t" + "InnerException : " + exc.InnerException + "\n\t" + "Source : " + exc.Source + "\n\t" + "Message : " + exc.Message + "\n");
             }
         }

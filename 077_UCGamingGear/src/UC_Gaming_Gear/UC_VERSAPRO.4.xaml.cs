@@ -17,8 +17,8 @@ namespace UC_Gaming_Gear
         /// <summary>
         /// Applies the sensor options of the current profile to the device and then reports them.
         /// It reads the controls through Dispatcher.Invoke, so it is meant to run off the UI
-        /// thread. On an exception only the loading image is hidden. The panel stays disabled and
-        /// ReadFeedbackData stays false until a later run reaches the ready step.
+        /// thread. On an exception, unless a newer apply aborted this one, the loading image is
+        /// hidden and the panel and ReadFeedbackData are restored.
         /// </summary>
         private void ApplySensor()
         {
@@ -188,10 +188,15 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                this.Dispatcher.InvokeAsync(() =>
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
-                });
+                    this.Dispatcher.InvokeAsync(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint(
                     "\n\n\t[ ERROR ]" +
                     "\n\tFunction : " + "ApplySensor" +
@@ -861,12 +866,18 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // Invoke blocks this thread until the loading image is hidden, and only then is
-                // the error logged.
-                this.Dispatcher.Invoke(() =>
+                // Unless a newer apply aborted this one, Invoke blocks this thread until the
+                // loading image is hidden and the panel and ReadFeedbackData are restored, and
+                // only then is the error logged.
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
-                });
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint(
                     "\n\n\t[ ERROR ]" +
                     "\n\tFunction : " + "ApplyGearMode" +
