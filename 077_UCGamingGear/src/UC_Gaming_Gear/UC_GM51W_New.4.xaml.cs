@@ -211,11 +211,18 @@ namespace UC_Gaming_Gear
             {
 
 
-                // A failure still hides the loading popup, but the content canvas and
-                // ReadFeedbackData stay as the caller left them.
-                DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
-
+                // A failure hides the loading popup and restores the content canvas and
+                // ReadFeedbackData on the UI thread, unless a newer apply aborted this one.
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplySensor" + "\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
+                if (!(ex is ThreadAbortException))
+                {
+                    this.Dispatcher.InvokeAsync(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    });
+                }
 
 
             }
@@ -835,14 +842,19 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // Invoke is used because this runs on a worker thread. Only the loading popup is
-                // hidden here, and the canvas and ReadFeedbackData are left as the click handler
-                // set them.
-                this.Dispatcher.Invoke(new System.Action(() =>
+                // Invoke is used because this runs on a worker thread. Unless a newer apply
+                // aborted this one, the loading popup is hidden and the canvas and
+                // ReadFeedbackData are restored.
+                if (!(ex is ThreadAbortException))
                 {
+                    this.Dispatcher.Invoke(new System.Action(() =>
+                    {
 
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
-                }));
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    }));
+                }
 
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyGearMode" + "\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
