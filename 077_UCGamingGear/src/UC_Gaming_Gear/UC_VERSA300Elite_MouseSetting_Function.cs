@@ -215,65 +215,76 @@ namespace UC_Gaming_Gear
                 {
                     byte[] bytes_Data = new byte[fs.Length];
                     fs.Read(bytes_Data, 0, bytes_Data.Length);
-
-                    // The file holds the encrypted text written by Button_Macro_Export_Click; the
-                    // second argument must match the one used in Encrypt there.
-                    string StrData = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(bytes_Data, 0, bytes_Data.Length), true);
-
-
-
-                    string[] proData = StrData.Split(',');
-
-                    // The first field must match the current mouse type; a file exported for
-                    // another model is rejected before the existing macro is cleared.
-                    if(proData[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
+                    try
                     {
+                        // The file holds the encrypted text written by Button_Macro_Export_Click; the
+                        // second argument must match the one used in Encrypt there.
+                        string StrData = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(bytes_Data, 0, bytes_Data.Length), true);
+
+
+
+                        string[] proData = StrData.Split(',');
+
+                        // The first field must match the current mouse type; a file exported for
+                        // another model is rejected before the existing macro is cleared.
+                        if(proData[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
+                        {
+                            DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                            DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                            return;
+                        }
+
+                        // Convert.ToByte throws on text that is not a number from 0 to 255, and a short
+                        // file indexes past the array end, so a changed or damaged file fails here,
+                        // before the current macro is cleared. proData[0] is the mouse type and
+                        // proData[1] the step count, so the macro bytes start at offset 2.
+                        int max_number = Convert.ToByte(proData[1]);
+                        byte[] ImportData = new byte[30 * 40];
+                        for (int k = 0; k < ImportData.Length && k / 4 <= max_number; k++)
+                            ImportData[k] = Convert.ToByte(proData[k + 2]);
+
+                        // Old steps are cleared here, after the type check, so a rejected file leaves
+                        // the current list as it was.
+                        HookHandle.Mouse_MacroAllStepList.Clear();
+                        HookHandle.Mouse_myStringLists.Clear();
+
+                        // Rows are zeroed first so bytes past the imported step count can't survive
+                        // from the last macro.
+                        for (int j = 0; j < 30; j++)
+                        {
+                            Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSA300Elite.MacroData[j], 0, 40);
+                        }
+
+                        int indexArray = 0;
+
+
+                        for (int j = 0; j < 30; j++)
+                        {
+                            for (int i = 0; i < 40; i++)
+                            {
+                                // indexArray / 4 is the step number; copying stops once it passes the
+                                // step count written at export. With max_number = 2, steps 0..2 are
+                                // copied (12 bytes) and the rest stay zero from the Array.Clear above.
+                                // The break only leaves the inner loop, so each later row tests again
+                                // and breaks at once.
+                                if (((indexArray / 4)) > max_number)
+                                {
+                                    break;
+                                }
+
+                                DataCenter._MainWindow.Device_Mouse_VERSA300Elite.MacroData[j][i] = ImportData[indexArray];
+                                indexArray++;
+                            }
+                        }
+
+                        ShowMacro();
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Button_Macro_Import_Click", ex);
                         DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
-                        return;
                     }
-
-                    // Old steps are cleared here, after the type check, so a rejected file leaves
-                    // the current list as it was.
-                    HookHandle.Mouse_MacroAllStepList.Clear();
-                    HookHandle.Mouse_myStringLists.Clear();
-
-                    // Rows are zeroed first so bytes past the imported step count can't survive
-                    // from the last macro.
-                    for (int j = 0; j < 30; j++)
-                    {
-                        Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSA300Elite.MacroData[j], 0, 40);
-                    }
-
-                    // Convert.ToByte throws on text that is not a number from 0 to 255, so a
-                    // changed or damaged file fails here before any bytes are copied.
-                    int max_number = Convert.ToByte(proData[1]);
-                    int indexArray = 0;
-
-
-                    for (int j = 0; j < 30; j++)
-                    {
-                        for (int i = 0; i < 40; i++)
-                        {
-                            // indexArray / 4 is the step number; copying stops once it passes the
-                            // step count written at export. With max_number = 2, steps 0..2 are
-                            // copied (12 bytes) and the rest stay zero from the Array.Clear above.
-                            // The break only leaves the inner loop, so each later row tests again
-                            // and breaks at once.
-                            if (((indexArray / 4)) > max_number)
-                            {
-                                break;
-                            }
-
-                            // proData[0] is the mouse type and proData[1] the step count, so the
-                            // macro bytes start at offset 2. A short file makes this index past
-                            // the array end and throws.
-                            DataCenter._MainWindow.Device_Mouse_VERSA300Elite.MacroData[j][i] = Convert.ToByte(proData[indexArray + 2]);
-                            indexArray++;
-                        }
-                    }
-
-                    ShowMacro();
                 }
             }
         }
