@@ -379,27 +379,36 @@ namespace UC_Gaming_Gear
             if (openFileDialog.ShowDialog() != true)
                 return;
 
-            //===================解密==============================
-            string decrypted = CryptorEngine.Decrypt(File.ReadAllText(openFileDialog.FileName), true);
-            // The decrypted text must be the comma-separated form written by export.
-            string[] SplitStringArr = decrypted.Split(',');
+            byte[] byte_macro;
+            try
+            {
+                //===================解密==============================
+                string decrypted = CryptorEngine.Decrypt(File.ReadAllText(openFileDialog.FileName), true);
+                // The decrypted text must be the comma-separated form written by export.
+                string[] SplitStringArr = decrypted.Split(',');
             
-            // 驗證最小長度：裝置類型 + 長度 + 至少1個位元組 = 3
-            if (SplitStringArr.Length < 3) 
-                return;
+                // 驗證最小長度：裝置類型 + 長度 + 至少1個位元組 = 3
+                if (SplitStringArr.Length < 3)
+                    return;
             
-            //check device type finetune for importing marco
-            if (SplitStringArr[0] != DataCenter._MainWindow.MouseType.ToString())
-                return;
+                //check device type finetune for importing marco
+                if (SplitStringArr[0] != DataCenter._MainWindow.MouseType.ToString())
+                    return;
 
-            // The file layout is device type, byte count, then one decimal value per byte. Export
-            // writes a trailing comma, so the final split element is empty; the loop below never
-            // reaches it because it is bounded by byteCount.
-            int byteCount = int.Parse(SplitStringArr[1]);
-            byte[] byte_macro = new byte[byteCount];
-            // 資料從索引2開始（跳過裝置類型和長度）
-            for (int i = 0; i < byteCount && (i + 2) < SplitStringArr.Length; i++)
-                byte_macro[i] = byte.Parse(SplitStringArr[i + 2]);
+                // The file layout is device type, byte count, then one decimal value per byte. Export
+                // writes a trailing comma, so the final split element is empty; the loop below never
+                // reaches it because it is bounded by byteCount.
+                int byteCount = int.Parse(SplitStringArr[1]);
+                byte_macro = new byte[byteCount];
+                // 資料從索引2開始（跳過裝置類型和長度）
+                for (int i = 0; i < byteCount && (i + 2) < SplitStringArr.Length; i++)
+                    byte_macro[i] = byte.Parse(SplitStringArr[i + 2]);
+            }
+            catch (Exception ex)
+            {
+                DataCenter._MainWindow.ErrorLogMessagePrint("Button_Macro_Import_Click", ex);
+                return;
+            }
 
             //==========================================================
             // 將 macro 拆分成 4 個封包範圍來產生 packet (對應寫入與 ShowMacro)
