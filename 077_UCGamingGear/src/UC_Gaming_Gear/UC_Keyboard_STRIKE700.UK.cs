@@ -154,10 +154,25 @@ namespace UC_Gaming_Gear
             DataCenter._MainWindow.ProgramLogMessagePrint("------------------------------------------------------------------------------------------------------------------------------------");
 
             // Loaded fires again each time the page is shown. After the first successful pass
-            // _is_init is false, so the device is not reopened and the controls are not rebuilt
-            // here.
+            // _is_init is false, so the controls are not rebuilt here.
             if (_is_init == false)
             {
+                // Unloaded closed the device, stopped polling and detached the state handler, so
+                // they are restored here once any running unload thread has finished.
+                Thread unloadThread = Thread_STRIKE700_Unload;
+                await Task.Run(() =>
+                {
+                    if (unloadThread != null && unloadThread.IsAlive)
+                        unloadThread.Join();
+                    DataCenter._MainWindow.Device_Keyboard_Strike700.OnConnectionStateChanged += DeviceStateChanged;
+                    DataCenter._MainWindow.Device_Keyboard_Strike700.OpenDevice();
+                    DataCenter._MainWindow.Device_Keyboard_Strike700.GetBattery();
+                    DataCenter._MainWindow.Device_Keyboard_Strike700.Start24GBackgroundMonitor();
+                });
+                StartBatteryPolling();
+                // Unloaded handed battery polling to the main window; the page takes it back, as
+                // when it is opened.
+                DataCenter._MainWindow.bIsSTRIKE700_BatteryPolling = false;
                 return;
             }
 
@@ -210,16 +225,11 @@ namespace UC_Gaming_Gear
 
                 InitAllKeysBackground();
 
-                if (_batteryPollingThread == null || !_batteryPollingThread.IsAlive)
-                {
-                    _batteryPollingThread = new Thread(STRIKE700_UC_BatteryPolling);
-                    _batteryPollingThread.IsBackground = true;
-                    _batteryPollingThread.Start();
-                }
+                StartBatteryPolling();
 
                 // This is cleared only when every step above finished. If one throws, the next
-                // Loaded runs the whole setup again, and the handler subscribed at line 166 is
-                // added a second time.
+                // Loaded runs the whole setup again, and the handler subscribed above, before the
+                // device is opened, is added a second time.
                 _is_init = false;
             }
             finally
@@ -230,6 +240,17 @@ namespace UC_Gaming_Gear
                 {
                     Dongle_Warning.Visibility = Visibility.Visible;
                 }
+            }
+        }
+
+        // Starts the battery polling thread unless it is already running.
+        private void StartBatteryPolling()
+        {
+            if (_batteryPollingThread == null || !_batteryPollingThread.IsAlive)
+            {
+                _batteryPollingThread = new Thread(STRIKE700_UC_BatteryPolling);
+                _batteryPollingThread.IsBackground = true;
+                _batteryPollingThread.Start();
             }
         }
 
