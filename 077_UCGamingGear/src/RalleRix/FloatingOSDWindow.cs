@@ -590,6 +590,8 @@ namespace RalleRix
                 if (_timer != 0)
                 {
                     _uiContext = SynchronizationContext.Current;
+                    if (mThread != null)
+                        mThread.Abort();
                     mThread = new Thread(new ParameterizedThreadStart(Illumination));
                     mThread.Start(_timer);
                 }
