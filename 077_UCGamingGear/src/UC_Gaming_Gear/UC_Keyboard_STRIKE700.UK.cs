@@ -77,6 +77,8 @@ namespace UC_Gaming_Gear
 
         // 狙擊鏡測校模式 (Hook Driver) ----
         private bool _isCalibrating = false;
+        // Counts calibration waits; Cancel bumps it so a wait it ended does not arm a stage.
+        private int _calibRun = 0;
 
         private ObservableCollection<string> _hookKeys = new ObservableCollection<string>();
 

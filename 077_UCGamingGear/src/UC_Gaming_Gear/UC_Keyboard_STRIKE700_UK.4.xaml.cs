@@ -238,8 +238,10 @@ namespace UC_Gaming_Gear
             // The minimum stage runs for a fixed 2 s with no feedback from the device, and then
             // the maximum stage is armed. The Start button stays disabled until the maximum stage
             // begins.
+            int run = ++_calibRun;
             DataCenter._MainWindow.Device_Keyboard_Strike700.SetMiniCalibration(0x01);
             await Task.Delay(2000);
+            if (run != _calibRun) return;
             DataCenter._MainWindow.Device_Keyboard_Strike700.SetMiniCalibration(0x00);
 
             DataCenter._MainWindow.Device_Keyboard_Strike700.SetMaxCalibration(0x01);
@@ -252,6 +254,7 @@ namespace UC_Gaming_Gear
         private void Btn_CalibCancel_Click(object sender, RoutedEventArgs e)
         {
             CalibrationInstructionOverlay.Visibility = Visibility.Hidden;
+            _calibRun++;
             // Cancel clears both stages, because the minimum stage may still be running if it is
             // pressed during the 2 s wait.
             DataCenter._MainWindow.Device_Keyboard_Strike700.SetMiniCalibration(0x00);
