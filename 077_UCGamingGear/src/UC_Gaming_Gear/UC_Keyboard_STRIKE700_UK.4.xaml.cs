@@ -377,7 +377,14 @@ namespace UC_Gaming_Gear
                 // below.
                 if (unit != null && unit.DataGroups.Count > 10)
                 {
-                    Func<string, double> parseHex = (str) => { return (double)Convert.ToInt32(str.Trim(), 16); };
+                    // A value of two space-separated bytes is low byte first, so "2C 01" gives 300,
+                    // the same value the reset puts on the slider.
+                    Func<string, double> parseHex = (str) =>
+                    {
+                        string[] parts = str.Trim().Split(' ');
+                        if (parts.Length == 2) return Convert.ToByte(parts[0], 16) | (Convert.ToByte(parts[1], 16) << 8);
+                        return (double)Convert.ToInt32(str.Trim(), 16);
+                    };
 
                     string keyCode4Str = unit.DataGroups[4].Trim();
                     byte curKeyCode4 = string.IsNullOrEmpty(keyCode4Str) ? (byte)0x00 : Convert.ToByte(keyCode4Str, 16);
