@@ -34,9 +34,10 @@ namespace UC_Gaming_Gear
                 DataCenter._MainWindow.ProgramLogMessagePrint("按鍵以綁定SnapKey");
                 return;
             }
-            // Any partner status other than "Default" stops the save, returns to the mapping view,
-            // and shows the wrong-mapping hint popup with the snap button still checked.
-            if (currentHardwareStatus != "Default")
+            // In snap mode, any partner status other than "Default" stops the save, returns to
+            // the mapping view, and shows the wrong-mapping hint popup with the snap button still
+            // checked.
+            if (_isSnapMode == true && currentHardwareStatus != "Default")
             {
                 DataCenter._MainWindow.ProgramLogMessagePrint(string.Format("按鍵{0}以綁訂其他功能，無法設定", DataCenter._MainWindow.Device_Keyboard_Strike700.SnapKeyLocation));
                 _isSnapMode = false;
