@@ -260,19 +260,19 @@ namespace UC_Gaming_Gear
                     if (DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation == 0x47)
                     {
                         DataCenter._MainWindow.Device_Keyboard_Strike700.Func = new byte[] { 0x0A, 0x18, 0x00, 0x00 };
-                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 1);
+                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 0);
                         FWupdate.Add(0, DataCenter._MainWindow.Device_Keyboard_Strike700.Func);
                     }
                     else if (DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation == 0x41)
                     {
                         DataCenter._MainWindow.Device_Keyboard_Strike700.Func = new byte[] { 0x0A, 0x01, 0x00, 0x00 };
-                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 1);
+                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetFunctionKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, DataCenter._MainWindow.Device_Keyboard_Strike700.Func, 1, 0);
                         FWupdate.Add(0, DataCenter._MainWindow.Device_Keyboard_Strike700.Func);
                     }
                     else
                     {
                         byte[] map = { 0x00, 0x00, Defaultmap(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation), 0x00 };
-                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetComboKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, map, 1, 1);
+                        DataCenter._MainWindow.Device_Keyboard_Strike700.SetComboKey(DataCenter._MainWindow.Device_Keyboard_Strike700.MappingLocation, DataCenter._MainWindow.Device_Keyboard_Strike700.CurrentProfile, map, 1, 0);
                         FWupdate.Add(0, map);
                     }
                 }
