@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
 using CS_CommonAPI;
 using C_Localization = UC_Base_Module.C_Localization;
 
@@ -81,9 +82,9 @@ namespace UC_Creator_Mode
                 DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
                 for (int i = 0; i < 10; i++)
                 {
-                    // Sleeps a full second per try, blocking the calling thread, so the whole wait
-                    // can take about ten seconds.
-                    SpinWait.SpinUntil(() => false, 1000);
+                    // Waits a full second per try, the dispatcher running meanwhile, so the whole
+                    // wait can take about ten seconds.
+                    WaitWithDispatcher(1000);
                     if (BasicClass.Creator_Mode_New != null)
                     {
                         break;
@@ -105,12 +106,21 @@ namespace UC_Creator_Mode
 
                 // The view is added before InitLoading runs its MainEntry, which happens one
                 // second later on the worker thread.
-                if (BasicClass.Creator_Mode_New != null)
+                if (BasicClass.Creator_Mode_New != null && BasicClass.Creator_Mode_New.Parent == null)
                 {
                     Grid_Content.Children.Add(BasicClass.Creator_Mode_New);
                 }
             }
 
+        }
+
+        private static void WaitWithDispatcher(int milliseconds)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
+            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
+            timer.Start();
+            Dispatcher.PushFrame(frame);
         }
 
         /// <summary>
