@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using UC_Base_Module;
 using System.Windows.Controls;
+using System.Windows.Threading;
 using CS_CommonAPI;
 using C_Localization = UC_Base_Module.C_Localization;
 namespace UC_Gaming_Mode
@@ -71,9 +72,8 @@ namespace UC_Gaming_Mode
                 // after every pass that still finds no page.
                 for (int i = 0; i < 10; i++)
                 {
-                    // SpinUntil with a predicate that never turns true is simply a one-second
-                    // blocking wait on the calling thread.
-                    SpinWait.SpinUntil(() => false, 1000);
+                    // A one-second wait on the calling thread, the dispatcher running meanwhile.
+                    WaitWithDispatcher(1000);
                     if (BasicClass.Gaming_Mode_New != null)
                         break;
                     DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
@@ -87,9 +87,18 @@ namespace UC_Gaming_Mode
                 }
                 // If the page still has not appeared after the retries, nothing is added and the
                 // grid stays empty.
-                if (BasicClass.Gaming_Mode_New != null)
+                if (BasicClass.Gaming_Mode_New != null && BasicClass.Gaming_Mode_New.Parent == null)
                     Grid_Content.Children.Add(BasicClass.Gaming_Mode_New);
             }
+        }
+
+        private static void WaitWithDispatcher(int milliseconds)
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
+            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
+            timer.Start();
+            Dispatcher.PushFrame(frame);
         }
         public void InitLoading()
         {
