@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
 using UC_Base_Module;
 
 namespace UC_General_Settings;
@@ -74,16 +75,17 @@ public class PluginClass : IPlugin_UI
             DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
             for (int i = 0; i < 10; i++)
             {
-                // Blocks the calling thread for one second per try; while waiting, the view is
-                // checked up to 10 times.
-                SpinWait.SpinUntil(() => { return false; }, 1000);
+                // Waits one second per try, the dispatcher running meanwhile; the view is checked
+                // up to 10 times.
+                WaitWithDispatcher(1000);
                 if (BasicClass.General_Setting != null)
                     break;
             }
             // If the view is still null after the wait, nothing is added and no load is sent.
             if (BasicClass.General_Setting != null)
             {
-                Grid_Content.Children.Add(BasicClass.General_Setting);
+                if (BasicClass.General_Setting.Parent == null)
+                    Grid_Content.Children.Add(BasicClass.General_Setting);
                 // Starts at most one init thread for the life of this instance.
                 if (Thread_Init == null)
                 {
@@ -92,6 +94,15 @@ public class PluginClass : IPlugin_UI
                 }
             }
         }
+    }
+
+    private static void WaitWithDispatcher(int milliseconds)
+    {
+        DispatcherFrame frame = new DispatcherFrame();
+        DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
+        timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
+        timer.Start();
+        Dispatcher.PushFrame(frame);
     }
 
     /// <summary>
