@@ -166,9 +166,9 @@ namespace API_Coreliquid
 				Thread.Sleep(10);
 				num &= HID_Basic.ReadDeviceInput_Overlapped(this.device, array, 64UL);
 				bool result;
-				// The request already has 49 in byte 1, so this check alone cannot show that a
-				// read happened. The returned bool also needs num to be 1.
-				if (array[1] != 49)
+				// A failed read leaves the request, with 49 in byte 1, in the buffer, so num is
+				// checked before the echo.
+				if (num != 1 || array[1] != 49)
 				{
 					array = null;
 					result = false;
@@ -195,7 +195,7 @@ namespace API_Coreliquid
 					this.Fan4.Duty = (int)(array[28] + (array[29] << 8));
 					this.Fan5.Duty = (int)(array[30] + (array[31] << 8));
 					array = null;
-					result = (num == 1);
+					result = true;
 				}
 				return result;
 			}

@@ -2656,9 +2656,9 @@ namespace LorsaRo
                 Thread.Sleep(10);
                 result &= HID_Basic.ReadDeviceInput_Overlapped(device, send, (ulong)send.Length);
 
-                // A reply that does not echo the command is rejected before any field is updated.
-                // If it is rejected, the earlier readings are kept.
-                if (send[0x01] != 0x31)
+                // A failed read, or a reply that does not echo the command, is rejected before any
+                // field is updated, so the earlier readings are kept.
+                if (result != 1 || send[0x01] != 0x31)
                 {
                     send = null;
                     return false;
@@ -2684,10 +2684,7 @@ namespace LorsaRo
 
                 send = null;
 
-                if (result == 1)
-                    return true;
-                else
-                    return false;
+                return true;
             }
             public bool Get_FanConfigure()
             {
