@@ -836,6 +836,7 @@ namespace UC_Dynamic
                 if (Thread_ReadInput == null)
                 {
                     Thread_ReadInput = new System.Threading.Thread(ReadInput);
+                    Thread_ReadInput.IsBackground = true;
                     Thread_ReadInput.Start();
                 }
                 return true;
