@@ -701,12 +701,17 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On failure, only the loading popup is hidden. Canvas_PopContent stays disabled
-                // and ReadFeedbackData stays false.
-                Dispatcher.Invoke(() =>
+                // On failure, unless a newer apply aborted this one, the loading popup is hidden
+                // and Canvas_PopContent and ReadFeedbackData are restored.
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                });
+                    Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    });
+                }
                 DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : ApplySensor" +
                     "\n\tInnerException : " + ex.InnerException +
                     "\n\tSource : " + ex.Source +

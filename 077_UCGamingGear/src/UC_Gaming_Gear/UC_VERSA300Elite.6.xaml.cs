@@ -403,14 +403,13 @@ namespace UC_Gaming_Gear
         #region Gear Mode 
         /// <summary>
         /// Shows the loading image and locks the popup, then runs ApplyGearMode on a worker thread.
-        /// ApplyGearMode's success path later unlocks the popup and sets ReadFeedbackData back to
-        /// true, through the dispatcher.
+        /// ApplyGearMode later unlocks the popup and sets ReadFeedbackData back to true, through
+        /// the dispatcher, unless a newer apply aborted it.
         /// </summary>
         private void GearMode_Apply_Click(object sender, RoutedEventArgs e)
         {
             DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = System.Windows.Visibility.Visible;
-            // ReadFeedbackData stays false until the apply finishes successfully. The catch path
-            // does not set it back.
+            // ReadFeedbackData stays false until the apply ends.
             ReadFeedbackData = false;
             Canvas_PopContent.IsEnabled = false;
             if (Thread_GearMode == null)
@@ -539,12 +538,17 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On failure only the loading image is hidden. Canvas_PopContent stays disabled
-                // and ReadFeedbackData stays false.
-                Dispatcher.Invoke(new Action(() =>
+                // On failure, unless a newer apply aborted this one, the loading image is hidden
+                // and Canvas_PopContent and ReadFeedbackData are restored.
+                if (!(ex is System.Threading.ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = System.Windows.Visibility.Collapsed;
-                }));
+                    Dispatcher.Invoke(new Action(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = System.Windows.Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
+                    }));
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]" +
                     "\n\tFunction : " + "ApplyGearMode" +
                     "\n\tInnerException : " + ex.InnerException +
