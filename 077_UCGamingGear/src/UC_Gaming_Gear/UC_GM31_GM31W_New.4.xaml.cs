@@ -140,11 +140,16 @@ namespace UC_Gaming_Gear
             }
             catch (System.Exception ex)
             {
-                // On failure the overlay is hidden but Canvas_PopContent stays disabled.
-                this.Dispatcher.Invoke(new Action(() =>
+                // On failure the overlay is hidden and Canvas_PopContent re-enabled, unless a
+                // newer apply aborted this one.
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
-                }));
+                    this.Dispatcher.Invoke(new Action(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                        Canvas_PopContent.IsEnabled = true;
+                    }));
+                }
 
                 DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]" + "\n" + "\tFunction : ApplyPower" + "\n" + "\tInnerException : " +
                     ex.InnerException + "\n" + "\tSource : " + ex.Source + "\n" + "\tMessage : " + ex.Message + "\n");

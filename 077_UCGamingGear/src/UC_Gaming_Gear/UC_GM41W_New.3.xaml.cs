@@ -469,11 +469,16 @@ public partial class UC_GM41W_New : UserControl
 		}
 		catch (Exception ex)
 		{
-			// On failure the loading popup is hidden, but Canvas_PopContent stays disabled.
-			this.Dispatcher.Invoke((Action)delegate
+			// On failure the loading popup is hidden and Canvas_PopContent re-enabled, unless a
+			// newer apply aborted this one.
+			if (!(ex is ThreadAbortException))
 			{
-				DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
-			});
+				this.Dispatcher.Invoke((Action)delegate
+				{
+					DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+					Canvas_PopContent.IsEnabled = true;
+				});
+			}
 			DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyPower\n\tInnerException : " + ex.InnerException?.ToString() + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
 		}
 	}

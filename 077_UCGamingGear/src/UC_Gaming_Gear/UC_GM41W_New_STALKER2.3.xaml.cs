@@ -761,10 +761,14 @@ namespace UC_Gaming_Gear
 			}
 			catch (Exception ex)
 			{
-				base.Dispatcher.Invoke(delegate
+				if (!(ex is ThreadAbortException))
 				{
-					DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-				});
+					base.Dispatcher.Invoke(delegate
+					{
+						DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+						Canvas_PopContent.IsEnabled = true;
+					});
+				}
 				DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyPower\n\tInnerException : " + ex.InnerException?.ToString() + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
 			}
 		}

@@ -251,12 +251,17 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On failure the overlay is hidden and the exception details are written to the
+                // On failure the overlay is hidden and the popup content re-enabled, unless a
+                // newer apply aborted this one, and the exception details are written to the
                 // error log.
-                this.Dispatcher.Invoke(() =>
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                });
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]" +
                                              "\n\tFunction : ApplyPower" +
                                              "\n\tInnerException : " + ex.InnerException +

@@ -150,8 +150,8 @@ namespace UC_Gaming_Gear
                 Thread.Sleep(1000);
 
                 // The loading image and Canvas_PopContent are restored on the UI thread only after
-                // the one-second pause. On an exception only the image is hidden, so
-                // Canvas_PopContent stays disabled.
+                // the one-second pause. On an exception they are restored at once, unless a newer
+                // apply aborted this one.
                 Dispatcher.Invoke(() =>
                {
                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
@@ -160,10 +160,14 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                Dispatcher.Invoke(() =>
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                });
+                    Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]" + "\n\tFunction : ApplyPower" + "\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
         }

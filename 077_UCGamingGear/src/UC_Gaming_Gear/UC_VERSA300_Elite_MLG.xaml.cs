@@ -474,9 +474,13 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                this.Dispatcher.Invoke((Action)delegate {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                });
+                if (!(ex is ThreadAbortException))
+                {
+                    this.Dispatcher.Invoke((Action)delegate {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyPower\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
         }

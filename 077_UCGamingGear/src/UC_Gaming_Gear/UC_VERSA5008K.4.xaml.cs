@@ -335,12 +335,16 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On failure only the loading image is hidden; Canvas_PopContent is not re-enabled
-                // here.
-                this.Dispatcher.Invoke(() =>
+                // On failure the loading image is hidden and Canvas_PopContent re-enabled, unless
+                // a newer apply aborted this one.
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                });
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : " + "ApplyPower" + "\n\tInnerException : " + ex.InnerException?.ToString() + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
         }
