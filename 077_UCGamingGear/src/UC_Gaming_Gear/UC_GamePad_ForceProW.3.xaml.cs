@@ -120,6 +120,7 @@ namespace UC_Gaming_Gear
                 // INFO_Calibrate_Button_Click aborted. A new Thread is created because a thread
                 // that has been aborted cannot be started again.
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless = new Thread(DataCenter._MainWindow.GamePad_Wireless_BatteryReadInput);
+                DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.IsBackground = true;
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.Start();
             }
             catch
@@ -184,6 +185,7 @@ namespace UC_Gaming_Gear
                 // This restarts battery polling after a failed calibration is dismissed, because
                 // it was stopped when calibration began.
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless = new Thread(DataCenter._MainWindow.GamePad_Wireless_BatteryReadInput);
+                DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.IsBackground = true;
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.Start();
             }
             catch

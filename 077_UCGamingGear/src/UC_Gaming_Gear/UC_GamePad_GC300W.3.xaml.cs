@@ -443,6 +443,7 @@ namespace UC_Gaming_Gear
                 // A new battery thread is created on every cancel. The previous thread reference
                 // is simply replaced.
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless = new Thread(DataCenter._MainWindow.GamePad_Wireless_BatteryReadInput);
+                DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.IsBackground = true;
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.Start();
             }
             catch { }
@@ -496,6 +497,7 @@ namespace UC_Gaming_Gear
                 // After a failed calibration, battery polling is restarted the same way as after a
                 // cancel.
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless = new Thread(DataCenter._MainWindow.GamePad_Wireless_BatteryReadInput);
+                DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.IsBackground = true;
                 DataCenter._MainWindow.Thread_BatteryTimer_GamePadProWireless.Start();
             }
             catch { }
