@@ -108,12 +108,16 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On failure only the loading image is hidden here. The error is logged rather
-                // than rethrown.
-                this.Dispatcher.Invoke(() =>
+                // On failure, unless a newer apply aborted this one, the loading image is hidden
+                // and the panel re-enabled. The error is logged rather than rethrown.
+                if (!(ex is System.Threading.ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = System.Windows.Visibility.Collapsed;
-                });
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = System.Windows.Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                    });
+                }
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyPower\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
         }

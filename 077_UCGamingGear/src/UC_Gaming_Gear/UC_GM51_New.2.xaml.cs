@@ -844,12 +844,16 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
-                // On any exception the loading popup is hidden and the error is logged.
-                // Canvas_PopContent stays disabled on this path.
-                Dispatcher.Invoke(new Action(delegate
+                // On any exception the error is logged and, unless a newer apply aborted this one,
+                // the loading popup is hidden and Canvas_PopContent re-enabled.
+                if (!(ex is ThreadAbortException))
                 {
-                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
-                }));
+                    Dispatcher.Invoke(new Action(delegate
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        Canvas_PopContent.IsEnabled = true;
+                    }));
+                }
 		        DataCenter._MainWindow.WriteLog(
 			        "\n\n\t[ ERROR ]" +
 			        "\n\tFunction : ApplyButton" +
