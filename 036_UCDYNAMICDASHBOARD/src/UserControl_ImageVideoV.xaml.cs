@@ -112,26 +112,7 @@ namespace UC_DYNAMIC_DASHBOARD
                                             break;
                                         default:
                                             {
-                                                try
-                                                {
-                                                    using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
-                                                    {
-                                                        BitmapImage bitmap = new BitmapImage();
-                                                        bitmap.BeginInit();
-                                                        // OnLoad decodes the whole stream during EndInit, so
-                                                        // the stream can be closed right after and the file
-                                                        // is not held open.
-                                                        bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                                        bitmap.StreamSource = fs;
-                                                        bitmap.EndInit();
-
-                                                        ImgView.Source = bitmap;
-                                                        fs.Close();
-                                                    }
-                                                }
-                                                catch
-                                                {
-                                                }
+                                                ShowImageFile(FilePath);
                                             }
                                             break;
                                     }
@@ -179,23 +160,7 @@ namespace UC_DYNAMIC_DASHBOARD
                                 // FileFormat says.
                                 if (File.Exists(FilePath))
                                 {
-                                    try
-                                    {
-                                        using (FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
-                                        {
-                                            BitmapImage bitmap = new BitmapImage();
-                                            bitmap.BeginInit();
-                                            bitmap.CacheOption = BitmapCacheOption.OnLoad;
-                                            bitmap.StreamSource = fs;
-                                            bitmap.EndInit();
-
-                                            ImgView.Source = bitmap;
-                                            fs.Close();
-                                        }
-                                    }
-                                    catch
-                                    {
-                                    }
+                                    ShowImageFile(FilePath);
                                 }
                                 break;
                         }
@@ -345,6 +310,32 @@ namespace UC_DYNAMIC_DASHBOARD
             FileEXT.Visibility = Visibility.Hidden;
         }
 
+
+        /// <summary>
+        /// Shows a user image file in ImgView, for the Image and Banner tiles alike. A file that
+        /// cannot be opened or decoded leaves the tile as it is.
+        /// </summary>
+        private void ShowImageFile(string path)
+        {
+            try
+            {
+                using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    BitmapImage bitmap = new BitmapImage();
+                    bitmap.BeginInit();
+                    // OnLoad decodes the whole stream during EndInit, so the using can close the
+                    // stream right after and the file is not held open.
+                    bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmap.StreamSource = fs;
+                    bitmap.EndInit();
+
+                    ImgView.Source = bitmap;
+                }
+            }
+            catch
+            {
+            }
+        }
 
         private void UpdateImageSource(System.Windows.Controls.Image imageView, string path)
         {
