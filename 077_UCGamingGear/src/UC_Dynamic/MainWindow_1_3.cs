@@ -684,7 +684,7 @@ namespace UC_Dynamic
                             if (Battery_Value <= 20)
                             {
                                 
-                                OSDOnOff = Device_RegistryKey1.GetValue("OSDOnOff_1").ToString();
+                                OSDOnOff = Device_RegistryKey1?.GetValue("OSDOnOff_1")?.ToString();
                                 if (OSDOnOff == "True")
                                 {
                                     if (DataCenter.Headset_image_M_20 == null)
@@ -693,9 +693,9 @@ namespace UC_Dynamic
                                             Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device/OSD/OSD_headset_20.png"));
                                     }
                                     
-                                    string Time_10 = Device_RegistryKey1.GetValue("Time_20_1").ToString();
+                                    string Time_10 = Device_RegistryKey1.GetValue("Time_20_1")?.ToString();
                                     ColorTime_10 = Convert.ToInt32(Time_10);
-                                    string Alpha = Device_RegistryKey1.GetValue("Alpha_1").ToString();
+                                    string Alpha = Device_RegistryKey1.GetValue("Alpha_1")?.ToString();
                                     DataCenter.Alpha = Convert.ToByte(Alpha);
                                     if (Device_Headset_GH50W.IntLoop == 0 || Device_Headset_GH50W.IntLoop == 20)
                                     {
@@ -711,7 +711,7 @@ namespace UC_Dynamic
                             else if (Battery_Value <= 40)
                             {
 
-                                OSDOnOff = Device_RegistryKey1.GetValue("OSDOnOff_1").ToString();
+                                OSDOnOff = Device_RegistryKey1?.GetValue("OSDOnOff_1")?.ToString();
                                 if (OSDOnOff == "True")
                                 {
                                     if (DataCenter.Headset_image_M_40 == null)
@@ -720,9 +720,9 @@ namespace UC_Dynamic
                                             Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device/OSD/OSD_headset_40.png"));
                                     }
 
-                                    string Time_30 = Device_RegistryKey1.GetValue("Time_30_1").ToString();
+                                    string Time_30 = Device_RegistryKey1.GetValue("Time_30_1")?.ToString();
                                     ColorTime_30 = Convert.ToInt32(Time_30);
-                                    string Alpha = Device_RegistryKey1.GetValue("Alpha_1").ToString();
+                                    string Alpha = Device_RegistryKey1.GetValue("Alpha_1")?.ToString();
                                     DataCenter.Alpha = Convert.ToByte(Alpha);
                                     if (Device_Headset_GH50W.IntLoop == 0)
                                     {
