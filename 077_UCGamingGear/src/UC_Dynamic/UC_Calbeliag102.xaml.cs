@@ -264,11 +264,12 @@ namespace UC_Dynamic
             if (Device_Mouse_GM51 == null)
                 Device_Mouse_GM51 = new Class_Mouse_GM51();
             #region ///check VersionFromDevice
-            // When the alternate VID/PID pair answers, FWUpdate starts at once. NeedUpdate is then
-            // still tested below with its value from earlier, so FWUpdate can run a second time.
+            // When the alternate VID/PID pair answers, FWUpdate starts at once and the method
+            // returns without testing NeedUpdate.
             if (HID_Basic.IsDeviceConnect(Device_Mouse_GM51.VID_GM51_1, Device_Mouse_GM51.PID_GM51_1, 0, 0) == 1)
             {
                 FWUpdate(MouseType.ToString());
+                return;
             }
             else
             {
@@ -453,9 +454,10 @@ namespace UC_Dynamic
                             }));
                         }
                     }
-                    // This runs after every inner branch of the alternate-mouse case, so a second
-                    // FWUpdate for the mouse follows the one already started.
-                    FWUpdate(MouseType.ToString());
+                    // This runs only when no receiver answers in the alternate-mouse case, so
+                    // the mouse update is started here.
+                    else
+                        FWUpdate(MouseType.ToString());
                 }
                 else
                 {
