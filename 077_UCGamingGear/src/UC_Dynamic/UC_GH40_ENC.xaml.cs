@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Runtime.InteropServices;
 using Windows.Management.Deployment;
 using System.Linq;
@@ -114,7 +115,7 @@ namespace UC_Dynamic
             bool connected = UC_GH40_ENC.InternetGetConnectedState(ref connectionFlags, 0);
             return connected;
         }
-        private void Download_Click()
+        private async void Download_Click()
         {
             try
             {
@@ -128,19 +129,22 @@ namespace UC_Dynamic
                         Label_Hint.Text = TryFindResource("T_String_Downloading") as string;
                         Label_Hint.Tag = "Downloading";
                         WebClient wc = new WebClient();
-                        wc.DownloadFile(DownloadLink, FilePath + ZipName);
+                        await wc.DownloadFileTaskAsync(new Uri(DownloadLink), FilePath + ZipName);
                         Label_Hint.Text = TryFindResource("T_String_Extracting") as string;
                         Label_Hint.Tag = "Extracting";
-                        try
+                        await Task.Run(() =>
                         {
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
-                        catch (System.IO.IOException)
-                        {
-                            File.Delete(FilePath + InstallerName);
-                            File.Delete(FilePath + "ReadMe.txt");
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
+                            try
+                            {
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                            catch (System.IO.IOException)
+                            {
+                                File.Delete(FilePath + InstallerName);
+                                File.Delete(FilePath + "ReadMe.txt");
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                        });
                     }
                     Label_Hint.Text = TryFindResource("T_String_Installing") as string;
                     Label_Hint.Tag = "Installing";
@@ -161,6 +165,8 @@ namespace UC_Dynamic
             catch(Exception ee)
             {   
                 DataCenter._MainWindow.WriteLog(" Headset Obnenex Download Click failed - " + ee.Message);
+                NoInstall();
+                Button_Obnenex.IsEnabled = true;
             }
 
         }
@@ -169,7 +175,7 @@ namespace UC_Dynamic
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(() =>
                 {
                     Label_Hint.Text = TryFindResource("T_String_InstallSuccessed") as string;
@@ -194,7 +200,7 @@ namespace UC_Dynamic
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(() =>
                 {
                     Label_Hint.Text = TryFindResource("T_String_InstallSuccessed") as string;
