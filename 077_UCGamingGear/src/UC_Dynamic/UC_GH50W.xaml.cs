@@ -330,7 +330,7 @@ namespace UC_Dynamic
             return _Status;
         }
 
-        private void Download_Click()
+        private async void Download_Click()
         {
             try
             {
@@ -344,7 +344,7 @@ namespace UC_Dynamic
                         Label_Hint.Text = this.TryFindResource("T_String_Downloading") as string;
                         Label_Hint.Tag = "Downloading";
                         System.Net.WebClient wc = new System.Net.WebClient();
-                        wc.DownloadFile(DownloadLink, FilePath + ZipName);
+                        await wc.DownloadFileTaskAsync(DownloadLink, FilePath + ZipName);
                         Label_Hint.Text = this.TryFindResource("T_String_Extracting") as string;
                         Label_Hint.Tag = "Extracting";
                         try { System.IO.Compression.ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath); }
