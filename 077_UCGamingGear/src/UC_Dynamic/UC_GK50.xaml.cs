@@ -614,6 +614,7 @@ namespace UC_Dynamic
                     // Removes the old key highlight. ReadMacroKey sets it again if the new slot
                     // has a key.
                     aaa = 255;
+                    bFirst = true;
 
                     SetBorder(true);
                     CheckBox_MacroRecord.IsEnabled = false;
@@ -732,6 +733,8 @@ namespace UC_Dynamic
                     // Read is not looped. Its result rr is unused and the whole buffer is decoded.
                     byte[] buffer = new byte[fsRead.Length];                 
                     int rr = fsRead.Read(buffer, 0, buffer.Length);
+                    try
+                    {
                     string pp = CryptorEngine.Decrypt(Encoding.UTF8.GetString(buffer, 0, buffer.Length), true);
                     string[] value = pp.Split(',');
 
@@ -757,6 +760,12 @@ namespace UC_Dynamic
 
                         DataCenter._MainWindow.Device_Keyboard_GK50.bImport = true;
                         EditMacro();
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
