@@ -83,7 +83,7 @@ namespace UC_Dynamic
             int Index = ComboBox_Profile.SelectedIndex;
             // The file name uses the same 1-based number: index 0 writes "<KeyboardType>_Profile1"
             // inside the keyboard type's folder under GearPath.
-            using (FileStream WriteFile = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Profile" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+            using (FileStream WriteFile = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Profile" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
             {
                 using (StreamWriter Writer = new StreamWriter(WriteFile))
                 {
@@ -156,7 +156,7 @@ namespace UC_Dynamic
 
             // There is one macro file per profile, numbered like the profile file, so index 1
             // writes "<KeyboardType>_Macro2".
-            using (FileStream WriteFile = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Macro" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+            using (FileStream WriteFile = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Macro" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
             {
                 using (StreamWriter Writer = new StreamWriter(WriteFile))
                 {
