@@ -50,12 +50,14 @@ namespace UC_Dynamic
         //匯入巨集檔
         private void Button_Import_Click(object sender, RoutedEventArgs e)
         {
-            // importing is raised here and returns to 0 either when the dialog is cancelled or
-            // when the 3 second timer fires after an import.
+            // importing is raised here and returns to 0 when the dialog is cancelled, when the
+            // file cannot be read as a macro, or when the 3 second timer fires after an import.
             importing++;
             OpenFileDialog openFileDialog = new OpenFileDialog();
             if (openFileDialog.ShowDialog() == true)
             {
+                try
+                {
                 using (FileStream fs = File.OpenRead(openFileDialog.FileName))
                 {
                     byte[] b = new byte[fs.Length];
@@ -110,6 +112,14 @@ namespace UC_Dynamic
 
                         ShowMacro();
                     }
+                }
+                }
+                catch (Exception)
+                {
+                    DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                    DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    importing = 0;
+                    return;
                 }
                 timer.Interval = 3000;
                 // A new handler is attached on every import, so the same timer ends up with one
@@ -186,11 +196,14 @@ namespace UC_Dynamic
         private void TextBox_AssignDelayTime_TextChanged(object sender, TextChangedEventArgs e)
         {
             // An empty box is reset to "0" and values are capped at 16000. Text that is not a
-            // number, such as pasted text, makes Convert.ToInt32 throw here.
+            // number, such as pasted text, is reset to "0".
+            int value;
             if (TextBox_AssignDelayTime.Text == "")
                 TextBox_AssignDelayTime.Text = "0";
+            else if (!int.TryParse(TextBox_AssignDelayTime.Text, out value))
+                TextBox_AssignDelayTime.Text = "0";
             else
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 16000)
+                if (value > 16000)
                     TextBox_AssignDelayTime.Text = "16000";
         }
 
@@ -388,10 +401,10 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(tempMacroOneStep2);
                 }
                 ListView_MacroSetting.SelectedIndex = index - 1;
-                // The container can be null if the row has not been generated, and then Focus
-                // throws.
+                // The container can be null if the row has not been generated, and then no row
+                // is focused.
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null) item.Focus();
             }
             else if (index == 0)
             {
