@@ -413,7 +413,8 @@ namespace UC_Dynamic
             }
             // This finishes the image for whichever branch set UriSource. The image control
             // already holds bit3, so it shows the loaded picture once initialization ends.
-            bit3.EndInit();
+            if (bit3.UriSource != null)
+                bit3.EndInit();
         }
 
         void RadioButton_AssignDelayTime_Checked(object sender, RoutedEventArgs e)
