@@ -295,13 +295,13 @@ namespace UC_Dynamic
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro1"))
                 {
-                    _language = sr.ReadLine();
+                    _language = sr.ReadLine() ?? "";
                     sr.Close();
                 }
-                // The file's first line is split on commas into names by slot. A line with fewer
-                // than 30 fields leaves an array shorter than the loop below expects; an empty
-                // file makes ReadLine return null.
-                List_MacroName_1 = _language.Split(',');
+                // The file's first line is split on commas into names by slot. An empty file is
+                // read as an empty line, and a line with fewer than 30 fields is padded with empty
+                // names up to the 30 slots the loop below reads.
+                List_MacroName_1 = PadMacroNames(_language.Split(','));
             }
 
 
@@ -311,10 +311,10 @@ namespace UC_Dynamic
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro2"))
                 {
-                    _language = sr.ReadLine();
+                    _language = sr.ReadLine() ?? "";
                     sr.Close();
                 }
-                List_MacroName_2 = _language.Split(',');
+                List_MacroName_2 = PadMacroNames(_language.Split(','));
             }
 
             _language = "";
@@ -323,10 +323,10 @@ namespace UC_Dynamic
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro3"))
                 {
-                    _language = sr.ReadLine();
+                    _language = sr.ReadLine() ?? "";
                     sr.Close();
                 }
-                List_MacroName_3 = _language.Split(',');
+                List_MacroName_3 = PadMacroNames(_language.Split(','));
             }
 
             ComboBox_Macro.Items.Clear();
@@ -460,6 +460,12 @@ namespace UC_Dynamic
         private string[] List_MacroName_1 = { "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
         private string[] List_MacroName_2 = { "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
         private string[] List_MacroName_3 = { "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
+
+        private static string[] PadMacroNames(string[] names)
+        {
+            return names.Length >= 30 ? names : names.Concat(Enumerable.Repeat("", 30 - names.Length)).ToArray();
+        }
+
         private bool bReturn = false;
 
         private void ComboBox_Profile_SelectionChanged(object sender, SelectionChangedEventArgs e)
