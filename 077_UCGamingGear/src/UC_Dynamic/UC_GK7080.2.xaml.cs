@@ -62,10 +62,10 @@ namespace UC_Dynamic
 
             DirectoryDetect();
             int Cache = this.ComboBox_Profile.SelectedIndex;
-            // The name file is opened with OpenOrCreate, which does not truncate. A new name
-            // shorter than the old one leaves the old tail after the written line. Profile 2 of a
+            // The name file is opened with Create, which replaces any earlier content, so only
+            // the written line remains. Profile 2 of a
             // GK80 goes to GearPath + "GK80\GK80_Profile2".
-            using (System.IO.FileStream F_FileStream = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Profile" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), System.IO.FileMode.OpenOrCreate))
+            using (System.IO.FileStream F_FileStream = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Profile" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), System.IO.FileMode.Create))
             using (System.IO.StreamWriter F_StreamWriter = new System.IO.StreamWriter(F_FileStream))
                 F_StreamWriter.WriteLine(this.TextBox_Rename.Text);
 
@@ -213,8 +213,8 @@ namespace UC_Dynamic
             }
             // One file per profile holds every macro name of that profile on one comma-joined
             // line, for example GK70_Macro1 with "Macro_1,Macro_2,...". The file is opened with
-            // OpenOrCreate and is not truncated.
-            using (System.IO.FileStream F_FileStream = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), System.IO.FileMode.OpenOrCreate))
+            // Create, so any earlier content is replaced.
+            using (System.IO.FileStream F_FileStream = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), System.IO.FileMode.Create))
             using (System.IO.StreamWriter F_StreamWriter = new System.IO.StreamWriter(F_FileStream))
                 F_StreamWriter.WriteLine(Value);
 
