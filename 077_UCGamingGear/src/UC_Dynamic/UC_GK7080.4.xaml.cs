@@ -350,6 +350,8 @@ namespace UC_Dynamic
                     fs.Read(ByteData, 0, ByteData.Length);
                     // The file holds encrypted UTF-8 text. Once decrypted, it is a comma-separated
                     // list whose first field is the keyboard type.
+                    try
+                    {
                     string savedData = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(ByteData, 0, ByteData.Length), true);//解譯字串
                     string[] s = savedData.Split(',');
                     // Files from another keyboard type are rejected, and the current steps stay
@@ -375,6 +377,12 @@ namespace UC_Dynamic
                         // the device.
                         DataCenter._MainWindow.Device_Keyboard_GK7080.bImport = true;
                         MacroEdit();
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
@@ -641,8 +649,11 @@ namespace UC_Dynamic
 
                 // The selection follows the moved step to its new place.
                 ListView_MacroSetting.SelectedIndex = num - 1;
+                ListView_MacroSetting.ScrollIntoView(ListView_MacroSetting.SelectedItem);
+                ListView_MacroSetting.UpdateLayout();
                 item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null)
+                    item.Focus();
             }
             else if (num == 0)
             {
