@@ -509,10 +509,9 @@ namespace UC_Dynamic
                         }
                     }
 
-                    // FileMode.OpenOrCreate does not truncate. A line shorter than the existing
-                    // content leaves the old trailing bytes in the file.
+                    // FileMode.Create truncates any existing content before the line is written.
                     using (FileStream file = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() +
-                        "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+                        "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
                     {
                         using (StreamWriter sw = new StreamWriter(file))
                         {
@@ -540,7 +539,7 @@ namespace UC_Dynamic
 
                     int _Pos = ComboBox_Profile.SelectedIndex;
                     using (FileStream file = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() +
-                        "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Profile" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+                        "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Profile" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
                     {
                         using (StreamWriter sw = new StreamWriter(file))
                         {
