@@ -114,6 +114,7 @@ namespace UC_Dynamic
             if (Thread_GM20 == null)
             {
                 Thread_GM20 = new Thread(Illumination);
+                Thread_GM20.IsBackground = true;
                 Thread_GM20.Start();
             }
         }
@@ -169,6 +170,8 @@ namespace UC_Dynamic
             }
 
             LoadDataFromDevice();
+            for (int i = 0; i < 118; i++)
+                DataCenter._MainWindow.Device_Mouse_GM20.Button_Data_Temp[i] = DataCenter._MainWindow.Device_Mouse_GM20.Button_Data[i];
             UILoadDataFromProfile();
             ButtonUILoadDataFromProfile(DataCenter._MainWindow.Device_Mouse_GM20.ButtonNumber);
         }
@@ -1571,19 +1574,27 @@ namespace UC_Dynamic
                     // then the raw MacroData bytes, then an empty entry after the trailing comma,
                     // which the loop bound excludes. A type mismatch is rejected before anything
                     // is cleared.
-                    string Stringbuffer = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(buffers, 0, buffers.Length), true); //解密
-                    string[] strarry = Stringbuffer.Split(',');
-                    if (strarry[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
+                    try
+                    {
+                        string Stringbuffer = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(buffers, 0, buffers.Length), true); //解密
+                        string[] strarry = Stringbuffer.Split(',');
+                        if (strarry[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
+                        {
+                            DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                            DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                            return;
+                        }
+                        HookHandle.Mouse_MacroAllStepList.Clear();
+                        HookHandle.Mouse_myStringLists.Clear();
+                        for (int i = 1; i < strarry.Length - 1; i++)
+                            DataCenter._MainWindow.Device_Mouse_GM20.MacroData[i - 1] = Convert.ToByte(strarry[i]);
+                        ShowMacro();
+                    }
+                    catch (Exception)
                     {
                         DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
-                        return;
                     }
-                    HookHandle.Mouse_MacroAllStepList.Clear();
-                    HookHandle.Mouse_myStringLists.Clear();
-                    for (int i = 1; i < strarry.Length - 1; i++)
-                        DataCenter._MainWindow.Device_Mouse_GM20.MacroData[i - 1] = Convert.ToByte(strarry[i]);
-                    ShowMacro();
                 }
             }
         }
