@@ -1744,6 +1744,8 @@ namespace UC_Dynamic
                 {
                     byte[] byteArray = new byte[fs.Length];
                     fs.Read(byteArray, 0, byteArray.Length);
+                    try
+                    {
                     string tmp = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length), true);
                     string[] buffer = tmp.Split('|');  //DEVICE NAME | MACRO DATA
                     if (buffer[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
@@ -1795,6 +1797,12 @@ namespace UC_Dynamic
                         DataCenter._MainWindow.Device_Mouse_GM20Elite.CurrentMacros[ComboBox_MacroStitch.SelectedIndex].steps = tmpsteps;
 
                         ShowMacro(ComboBox_MacroStitch.SelectedIndex);
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
