@@ -244,6 +244,13 @@ namespace UC_Dynamic
             // Stops the poll from touching controls while they are torn down.
             ReadFeedbackData = false;
 
+            // An active recording is ended so its hooks are removed with the page.
+            if (CheckBox_MacroRecord.IsChecked == true)
+            {
+                HookHandle.Mouse_MacroStop = true;
+                CheckBox_MacroRecord.IsChecked = false;
+            }
+
             if (DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput != null)
             {
                 DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput.Abort();
@@ -1310,6 +1317,8 @@ namespace UC_Dynamic
                     byte[] data = new byte[file.Length];
                     file.Read(data, 0, data.Length);
 
+                    try
+                    {
                     // The file is the encrypted comma list that Button_Export_Click writes.
                     string str = CryptorEngine.Decrypt(Encoding.UTF8.GetString(data, 0, data.Length), true);
 
@@ -1355,6 +1364,12 @@ namespace UC_Dynamic
                             }
                         }
                         ShowMacro();
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
@@ -2058,9 +2073,8 @@ namespace UC_Dynamic
                     // written.
                     if (DataCenter._MainWindow.Device_Mouse_GM41.ButtonData_CurrentMacro[ButtonNumber] != 0xFF)
                     {
-                        // Here the 176-based ButtonNumber is passed, while ApplyButton passes
-                        // ButtonRealCode.
-                        DataCenter._MainWindow.Device_Mouse_GM41.DisableMacro(DataCenter._MainWindow.Device_Mouse_GM41.ButtonNumber);
+                        // The device is addressed with ButtonRealCode, as in ApplyButton.
+                        DataCenter._MainWindow.Device_Mouse_GM41.DisableMacro(DataCenter._MainWindow.Device_Mouse_GM41.ButtonRealCode[ButtonNumber]);
                         DataCenter._MainWindow.Device_Mouse_GM41.ButtonData_CurrentMacro[ButtonNumber] = 0xFF;
                     }
 
