@@ -814,6 +814,8 @@ namespace UC_Dynamic
                     DataCenter._MainWindow.Device_Mouse_GM41W.SetProfile();
                 }
                 // Registry value names carry the profile number as a suffix (_1, _2, _3).
+                try
+                {
                 if ((ComboBox_Profile.SelectedIndex + 1) == 1)
                 {
                     var isDataKeys = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Gaming Gear\Data".Replace(@"\", @"\\"));
@@ -894,6 +896,11 @@ namespace UC_Dynamic
                         CheckBox_LowbatteryOSD.IsChecked = true;
                     else
                         CheckBox_LowbatteryOSD.IsChecked = false;
+                }
+                }
+                catch
+                {
+
                 }
                 byte[] CMD_TEMP = System.Text.Encoding.UTF8.GetBytes("GM41W" + ",");
                 byte[] CMD_PROFILE = System.Text.Encoding.UTF8.GetBytes((ComboBox_Profile.SelectedIndex + 1).ToString());
