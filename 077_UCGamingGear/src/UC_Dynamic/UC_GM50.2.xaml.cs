@@ -394,9 +394,9 @@ namespace UC_Dynamic
                     //多媒體控制
                     case 2:
                         Canvas_Multimedia.Visibility = Visibility.Visible;
-                        // For buttons other than 5, picking multimedia always starts from code 0.
-                        // The current ComboBox_Multimedia selection is not used here.
-                        ModifyButton_Data(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber, 3, 12, 0, true);
+                        // For buttons other than 5, picking multimedia uses the current
+                        // ComboBox_Multimedia selection, or code 0 when nothing is selected.
+                        ModifyButton_Data(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber, 3, 12, Convert.ToByte(Math.Max(ComboBox_Multimedia.SelectedIndex, 0)), true);
                         break;
                     //巨集
                     case 3:
