@@ -178,7 +178,7 @@ namespace UC_Dynamic
                 }
                 // The index is the stored macro number minus one, as in
                 // ButtonSetting_ChangeButtonString.
-                if (List_MacroName[DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1] != "")
+                if (((DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1) >= 0) && ((DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1) < List_MacroName.Count()) && List_MacroName[DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1] != "")
                     Button_Content = (TryFindResource("T_String_Macro") as string) + "_" + List_MacroName[DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1];
                 else
                     Button_Content = TryFindResource("T_String_Macro_") as string + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber];
@@ -353,11 +353,11 @@ namespace UC_Dynamic
                             // 650 bytes is ten macro blocks of 65, the same size as
                             // MacroData[10][65].
                             byte[] IntArray = new byte[650];
-                            // ButtonMacroList[i] is one-based here and names the macro's step
-                            // file. A missing file leaves IntArray all zero.
-                            if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i]))
+                            // ButtonMacroList[i] is one-based, so minus one names the macro's
+                            // step file. A missing file leaves IntArray all zero.
+                            if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i] - 1)))
                             {
-                                using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i]))
+                                using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i] - 1)))
                                 {
                                     string MacroString = sr.ReadLine();
                                     string[] MacroStringArray = MacroString.Split(',');
@@ -381,9 +381,9 @@ namespace UC_Dynamic
                                 // Key names are read from their own file. Their count, including
                                 // the trailing empty entry, is passed to ShowMacro.
                                 string[] byteArray2 = new string[50];
-                                if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_MacroKey_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i]))
+                                if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_MacroKey_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i] - 1)))
                                 {
-                                    using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_MacroKey_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i]))
+                                    using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_MacroKey_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[i] - 1)))
                                     {
                                         string MacroString = sr.ReadLine();
                                         byteArray2 = MacroString.Split(',');
@@ -410,9 +410,10 @@ namespace UC_Dynamic
                                 for (int j = 0; j < 65; j++)
                                     DataCenter._MainWindow.Device_Mouse_GM50.GM50MacroData = DataCenter._MainWindow.Device_Mouse_GM50.GM50MacroData + DataCenter._MainWindow.Device_Mouse_GM50.MacroData[i_3][j] + ",";
                             }
-                            // This writes into the slot of the selected ButtonNumber, not into
-                            // slot i, as the macro number plus one.
-                            DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[(int)(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber)] = Convert.ToByte(DataCenter._MainWindow.Device_Mouse_GM50.MacroNumber + 1);
+                            // When button i is the selected ButtonNumber, this writes its slot
+                            // as the macro number plus one.
+                            if (i == (int)(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber))
+                                DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[(int)(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber)] = Convert.ToByte(DataCenter._MainWindow.Device_Mouse_GM50.MacroNumber + 1);
                             ButtonFunction_Macro((byte)i);
                         }
                     }
