@@ -50,9 +50,9 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroKey[i - 2] =
                                 Convert.ToByte(split_string[i]);
                         byte[] Macro = new byte[650];
-                        // Reads the 650 bytes that follow the key codes. The upper bound subtracts
-                        // the key count again, so it stops short of the file's end.
-                        for (int i = Convert.ToInt16(split_string[1]) + 2; i < split_string.Length - Convert.ToInt16(split_string[1]) - 2; i++)
+                        // Reads the 650 bytes that follow the key codes. The upper bound skips
+                        // the empty field after the final comma.
+                        for (int i = Convert.ToInt16(split_string[1]) + 2; i < split_string.Length - 1; i++)
                             Macro[i - Convert.ToInt16(split_string[1]) -
                                   2] = Convert.ToByte(split_string[i]);
                         // The count passed is N + 1, not N.
@@ -142,7 +142,8 @@ namespace UC_Dynamic
                 // ContainerFromIndex returns null if the row has no container yet. Scrolling in
                 // the loop above brings rows into view.
                 ListViewItem upItem = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                upItem.Focus();
+                if (upItem != null)
+                    upItem.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
@@ -309,9 +310,8 @@ namespace UC_Dynamic
                 DirectoryDetect();
 
 
-                // The files are opened with OpenOrCreate, which does not truncate. Shorter new
-                // content leaves the end of older, longer content in the file.
-                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_ButtonMacroList" + DataCenter._MainWindow.Device_Mouse_GM50.Profile.ToString(), FileMode.OpenOrCreate))
+                // The files are opened with Create, which truncates any older content.
+                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_ButtonMacroList" + DataCenter._MainWindow.Device_Mouse_GM50.Profile.ToString(), FileMode.Create))
                 {
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
@@ -319,7 +319,7 @@ namespace UC_Dynamic
                     }
                 }
 
-                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_" + DataCenter._MainWindow.Device_Mouse_GM50.MacroName, FileMode.OpenOrCreate))
+                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_" + DataCenter._MainWindow.Device_Mouse_GM50.MacroName, FileMode.Create))
                 {
 
                     using (StreamWriter sw = new StreamWriter(fs))
@@ -328,14 +328,14 @@ namespace UC_Dynamic
 
                     }
                 }
-                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroLength", FileMode.OpenOrCreate))
+                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroLength", FileMode.Create))
                 {
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
                         sw.WriteLine(DataCenter._MainWindow.Device_Mouse_GM50.GM50MacroLength);
                     }
                 }
-                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroKey_" + DataCenter._MainWindow.Device_Mouse_GM50.MacroName, FileMode.OpenOrCreate))
+                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroKey_" + DataCenter._MainWindow.Device_Mouse_GM50.MacroName, FileMode.Create))
                 {
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
