@@ -28,6 +28,7 @@ namespace UC_Dynamic
         bool GetTextBoxFocus = false;
 
         Thread Thread_GM50 = null;
+        volatile bool bStopPolling = false;
 
         bool bSelf = false;
         bool bApply = false;
@@ -138,17 +139,20 @@ namespace UC_Dynamic
 
 
 
-            // The thread is created only once per instance, so loading the control again does not
+            // A thread is created only when none is running, so loading the control again does not
             // start a second poller.
-            if (Thread_GM50 == null)
+            bStopPolling = false;
+            if (Thread_GM50 == null || !Thread_GM50.IsAlive)
             {
                 Thread_GM50 = new Thread(Illumination);
+                Thread_GM50.IsBackground = true;
                 Thread_GM50.Start();
             }
         }
 
         private void Button_Close_Click(object sender, RoutedEventArgs e)
         {
+            bStopPolling = true;
             // The description grid is shown again only when its Tag is "1"; Tag must be non-null
             // here.
             if (DataCenter._MainWindow.Grid_Gear_Description.Tag.ToString().Equals("1"))
@@ -339,7 +343,7 @@ namespace UC_Dynamic
         /// </summary>
         private void Illumination()
         {
-            while (DataCenter._MainWindow.Device_Mouse_GM50.IsDeviceConnect() == true)
+            while (!bStopPolling && DataCenter._MainWindow.Device_Mouse_GM50.IsDeviceConnect() == true)
             {
                 DataCenter._MainWindow.Device_Mouse_GM50.Get_DeviceFeedback();
                 // Invoke blocks until the UI thread has processed the feedback, so a new read
