@@ -114,7 +114,7 @@ namespace UC_Dynamic
             ComboBox_MacroSwitch.ItemsSource = null;
 
             // Macro names load on a pool thread while profile names load here. The loop below
-            // waits for all 30 names before binding the combo.
+            // waits for all 30 names, at most about 100 ms, before binding the combo.
             Task.Run(() =>
             {
                 List_MacroName.Clear();
@@ -183,6 +183,7 @@ namespace UC_Dynamic
             while (List_MacroName.Count < 30)
             {
                 System.Threading.Thread.Sleep(10);
+                Profile_Count++;
                 if (Profile_Count >= 10)
                     break;
             }
