@@ -48,10 +48,12 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(macroOneStep);
                 }
                 // Selection follows the moved step to its new row. ContainerFromIndex can return
-                // null if that row has no generated container, and Focus is then called on null.
+                // null if that row has no generated container, and Focus is then skipped.
                 ListView_MacroSetting.SelectedIndex = selectedindex + 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem listViewItem = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                listViewItem.Focus();
+                if (listViewItem != null)
+                    listViewItem.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == HookHandle.Mouse_MacroAllStepList.Count - 1)
             {
@@ -111,16 +113,20 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = selectedindex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     ListViewItem listViewItem = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    listViewItem.Focus();
+                    if (listViewItem != null)
+                        listViewItem.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         ListViewItem listViewItem = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                        listViewItem.Focus();
+                        if (listViewItem != null)
+                            listViewItem.Focus();
                     }
                 }
             }
