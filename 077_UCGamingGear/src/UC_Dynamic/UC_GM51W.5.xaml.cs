@@ -227,13 +227,20 @@ namespace UC_Dynamic
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                         return;
                     }
+                    byte gMacroLength;
+                    if (js2.Length < 2 || !byte.TryParse(js2[1], out gMacroLength) || js2.Length < 2 + Math.Min((gMacroLength + 1) * 4, 1200))
+                    {
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                        return;
+                    }
                     // Step lists and the raw buffer are wiped only after the type check passes. A
                     // rejected file therefore leaves the current macro untouched.
                     HookHandle.Mouse_MacroAllStepList.Clear();
                     HookHandle.Mouse_myStringLists.Clear();
                     for (int i = 0; i < 30; i++) Array.Clear(DataCenter._MainWindow.Device_Mouse_GM51W.MacroData[i], 0, 40);
-                    // Convert.ToByte throws if the length field is not a number from 0 to 255.
-                    byte gMacroLength; gMacroLength = Convert.ToByte(js2[1]);
+                    // The length field was checked above to be a number from 0 to 255.
+                    gMacroLength = Convert.ToByte(js2[1]);
                     int i1; i1 = 0;
                     for (int i2 = 0; i2 < 30; i2++)
                     {
@@ -249,8 +256,8 @@ namespace UC_Dynamic
                                 break;
                             }
                             // The first two fields are the mouse type and the length, so macro
-                            // bytes start at index 2. If the file holds fewer values than the
-                            // length calls for, indexing past the end of js2 throws.
+                            // bytes start at index 2. A file holding fewer values than the
+                            // length calls for was turned away above.
                             DataCenter._MainWindow.Device_Mouse_GM51W.MacroData[i2][i3] = Convert.ToByte(js2[2+i1]);
                             i1++;
                         }
