@@ -266,6 +266,7 @@ namespace UC_Dynamic
             while (List_MacroName.Count < 30)
             {
                 Thread.Sleep(10);
+                loop++;
                 if (loop >= 10)
                 {
                     break;
@@ -424,9 +425,10 @@ namespace UC_Dynamic
                 DataCenter._MainWindow.MouseType == MainWindow.EnumMouseType.GM51W_Mouse)
             {
                 if (ReadFeedbackData)
+                {
+                    DataCenter._MainWindow.Device_Mouse_GM51W.GetSensor();
                     this.Dispatcher.Invoke(() =>
                     {
-                        DataCenter._MainWindow.Device_Mouse_GM51W.GetSensor();
                         // Only a change of DPI level made on the device updates the view. If the
                         // levels are equal, nothing is written back.
                         if (DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].DPILevel_cur != DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].DPILevel)
@@ -448,8 +450,9 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].DPIData_temp = DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].DPIData;
                             DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].DPIData_Zoom_temp = DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].DPIData_Zoom;
                         }
-                        Thread.Sleep(500);
                     });
+                    Thread.Sleep(500);
+                }
 
             }
             // Once the device is gone, the read thread is dropped and set to null. The next load
