@@ -174,11 +174,12 @@ namespace UC_Dynamic
         private void TextBox_AssignDelayTime_TextChanged(object sender, TextChangedEventArgs e)
         {
             // An empty box is turned into "0" rather than left empty; values above 65535 are
-            // clamped. Non-numeric text makes Convert.ToInt32 throw.
+            // clamped. Non-numeric text is reset to "0".
             if (TextBox_AssignDelayTime.Text == "") TextBox_AssignDelayTime.Text = "0";
             else
             {
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 65535) TextBox_AssignDelayTime.Text = "65535";
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = TextBox_AssignDelayTime.Text.All(char.IsDigit) ? "65535" : "0";
+                else if (delayValue > 65535) TextBox_AssignDelayTime.Text = "65535";
             }
         }
 
