@@ -1218,6 +1218,8 @@ namespace UC_Dynamic
                     }
                 }
                 var ResultData = CS_CommonAPI.C_Client.SendData(TargetID, CMD_SetGameUserData);
+                if (ResultData.Length == 0)
+                    return;
                 switch (Convert.ToInt32(tmpTextBox.Uid))
                 {
                     case 1:
@@ -1691,9 +1693,9 @@ namespace UC_Dynamic
                 if (File.Exists(game.DisplayIcon_KnobController))
                 {
                     System.Windows.Controls.Image myImage = new System.Windows.Controls.Image();
-                    // The icon path is passed as a relative URI, so it is resolved against the
-                    // application base, not used as an absolute file path.
-                    myImage.Source = new BitmapImage(new Uri(game.DisplayIcon_KnobController, UriKind.Relative));
+                    // The icon path may be absolute or relative; either form is accepted as the
+                    // image URI.
+                    myImage.Source = new BitmapImage(new Uri(game.DisplayIcon_KnobController, UriKind.RelativeOrAbsolute));
                     tmpImageBrush.ImageSource = myImage.Source;
                     tmp.Background = tmpImageBrush;
                 }
