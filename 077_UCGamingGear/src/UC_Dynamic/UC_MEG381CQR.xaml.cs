@@ -113,6 +113,7 @@ namespace UC_Dynamic
 
             // Polls the display switch so changes made outside this panel show in the checkbox.
             Thread_ReadSwitch = new Thread(ReadSwitch);
+            Thread_ReadSwitch.IsBackground = true;
             Thread_ReadSwitch.Start();
         }
 
@@ -188,7 +189,8 @@ namespace UC_Dynamic
                 {
                     var Setting = Tag.ToString();
                     // The first digit of a tag picks its group: 0 is the main menu and display
-                    // switch, 1 is lighting, 2 is shortcuts, and 3 is monitor readouts.
+                    // switch, 1 is lighting, 2 is shortcuts, 3 is monitor readouts, and 4 is
+                    // animation.
                     switch (Setting.First())
                     {
                         case '0':
@@ -210,6 +212,7 @@ namespace UC_Dynamic
                             break;
                         case '1':
                         case '3':
+                        case '4':
                             {
                                 var CheckBox = (CheckBox)Dict_UI[Tag];
                                 int Value = ((bool)CheckBox.IsChecked) ? 1 : 0;
@@ -252,6 +255,7 @@ namespace UC_Dynamic
             }
             // Runs even with no new changes, so Apply stays disabled until pending work is done.
             Thread_WaitUpdate = new Thread(WaitApply);
+            Thread_WaitUpdate.IsBackground = true;
             Thread_WaitUpdate.Start();
         }
 
