@@ -423,7 +423,7 @@ namespace UC_Dynamic
                         {
                             //unit
                             case 1:
-                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\LM\M0-S1-O-R045.png", FileMode.Open);
+                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\LM\M0-S1-O-R045.png", FileMode.Open, FileAccess.Read);
                                 bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -434,7 +434,7 @@ namespace UC_Dynamic
                                 break;
                             case 2:
                             case 7:
-                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\PERCENT\M0-S1-O-R046.png", FileMode.Open);
+                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\PERCENT\M0-S1-O-R046.png", FileMode.Open, FileAccess.Read);
                                 bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -445,7 +445,7 @@ namespace UC_Dynamic
                                 break;
                             case 3:
                             case 8:
-                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\C\M0-S1-O-R041.png", FileMode.Open);
+                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\C\M0-S1-O-R041.png", FileMode.Open, FileAccess.Read);
                                 bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -457,7 +457,7 @@ namespace UC_Dynamic
                             case 4:
                             case 5:
                             case 9:
-                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\RPM\M0-S1-O-R044.png", FileMode.Open);
+                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\RPM\M0-S1-O-R044.png", FileMode.Open, FileAccess.Read);
                                 bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -468,7 +468,7 @@ namespace UC_Dynamic
                                 break;
                             case 6:
                             case 10:
-                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\V\M0-S1-O-R043.png", FileMode.Open);
+                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\V\M0-S1-O-R043.png", FileMode.Open, FileAccess.Read);
                                 bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -478,7 +478,7 @@ namespace UC_Dynamic
                                 fs.Close();
                                 break;
                             case 11:
-                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\FPS\M0-S1-O-R042.png", FileMode.Open);
+                                fs = new FileStream(BasePath + @"\LCD\HWMonitor\unit\FPS\M0-S1-O-R042.png", FileMode.Open, FileAccess.Read);
                                 bi3 = new BitmapImage();
                                 bi3.BeginInit();
                                 bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -490,7 +490,7 @@ namespace UC_Dynamic
                         }
 
                         //title
-                        fs = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + (iType - 1).ToString() + "\\M0-S1-O-R0" + (iType + 10).ToString() + ".png", FileMode.Open);
+                        fs = new FileStream(BasePath + @"\LCD\HWMonitor\title\" + (iType - 1).ToString() + "\\M0-S1-O-R0" + (iType + 10).ToString() + ".png", FileMode.Open, FileAccess.Read);
                         bi3 = new BitmapImage();
                         bi3.BeginInit();
                         bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -500,7 +500,7 @@ namespace UC_Dynamic
                         fs.Close();
 
                         //number
-                        fs = new FileStream(BasePath + @"\LCD\HWMonitor\number\0\M0-S1-O-R000.png", FileMode.Open);
+                        fs = new FileStream(BasePath + @"\LCD\HWMonitor\number\0\M0-S1-O-R000.png", FileMode.Open, FileAccess.Read);
                         bi3 = new BitmapImage();
                         bi3.BeginInit();
                         bi3.CacheOption = BitmapCacheOption.OnLoad;
@@ -510,7 +510,7 @@ namespace UC_Dynamic
                         fs.Close();
 
                         //bg
-                        fs = new FileStream(BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R6.png", FileMode.Open);
+                        fs = new FileStream(BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R6.png", FileMode.Open, FileAccess.Read);
                         bi3 = new BitmapImage();
                         bi3.BeginInit();
                         bi3.CacheOption = BitmapCacheOption.OnLoad;
