@@ -15,6 +15,8 @@ namespace UC_Dynamic
 
     public partial class UC_MEG_HMI : UserControl
     {
+        private bool bWeatherPollStarted = false;
+
         private void initial_UserControl()
         {
             // Apply is cleared to 0 each time the panel opens, before any saved setting is read
@@ -273,8 +275,8 @@ namespace UC_Dynamic
                 // When HM_list is unset, all 11 monitored values are stored as on and Select All
                 // is ticked.
                 SetRegString(MEG_HMI_Path, "HM_list", "1|1|1|1|1|1|1|1|1|1|1");
-                check_list = "1:1;1;1;1;1;1;1;1;1;1";
-                temp_check_list = "1:1;1;1;1;1;1;1;1;1;1";
+                check_list = "1|1|1|1|1|1|1|1|1|1|1";
+                temp_check_list = "1|1|1|1|1|1|1|1|1|1|1";
                 CheckBox_HardwareMonitor_SelectAll.IsChecked = true;
             }
 
@@ -336,6 +338,9 @@ namespace UC_Dynamic
             // is on but no Location has been stored yet, and every 3000 ms otherwise. Text
             // controls are updated only through the Dispatcher, because this thread cannot touch
             // WPF elements directly.
+            if (!bWeatherPollStarted)
+            {
+            bWeatherPollStarted = true;
             Task.Factory.StartNew(new Action(() =>
             {
                 int timer = 100;
@@ -361,6 +366,7 @@ namespace UC_Dynamic
                     Thread.Sleep(timer);
                 }
             }));
+            }
 
             //Display all pages, initial the last page setting
             strData = GetRegString(MEG_HMI_Path, "CurrentLCDPage");
