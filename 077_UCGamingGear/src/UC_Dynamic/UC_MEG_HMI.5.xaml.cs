@@ -104,7 +104,7 @@ namespace UC_Dynamic
                         SourseFile.CopyTo(BasePath + @"\LCD\UserApp\Games\" + strfolderpath + @"\" + radioCurrent.Content + ".ico", true);
 
                         Image IconImg = new Image();
-                        IconImg.Source = new BitmapImage(new Uri(game.DisplayIcon, System.UriKind.Relative));
+                        IconImg.Source = new BitmapImage(new Uri(game.DisplayIcon, System.UriKind.RelativeOrAbsolute));
                         brush_icon.ImageSource = IconImg.Source;
 
                         radioCurrent.Background = brush_icon;
