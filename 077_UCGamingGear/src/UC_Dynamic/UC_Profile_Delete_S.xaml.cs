@@ -30,10 +30,9 @@ namespace UC_Dynamic
         public bool bDelete = false;
         private delegate IntPtr LowLevelMouseProc(int nCode, IntPtr wParam, IntPtr lParam);
         /// <summary>
-        /// Static, so every instance shares one hook handle; UnHook removes whichever hook was
-        /// installed last.
+        /// Held per instance, so UnHook removes the hook that this control installed.
         /// </summary>
-        private static IntPtr hhook = IntPtr.Zero;
+        private IntPtr hhook = IntPtr.Zero;
 
         String functionmode;
         String direction;
