@@ -235,9 +235,16 @@ namespace UC_Dynamic
                 (sender as TextBox).Text = a.ToString();
 
                 // These upper limits must match the step limits in FeedBack_CurValue, scaled by
-                // 100. GM30 has no case here, so only the 240-step slider maximum bounds it.
+                // 100.
                 switch (DataCenter._MainWindow.MouseType)
                 {
+                    case EnumMouseType.GM30:
+                        if (a > 6200)
+                        {
+                            a = 6200;
+                            (sender as TextBox).Text = "6200";
+                        }
+                        break;
                     case EnumMouseType.GM11:
                         if (a > 5000)
                         {
