@@ -94,7 +94,7 @@ namespace UC_Dynamic
 
             // The Click handler sends the value plus one. This assumes the handler runs before the
             // slider command has applied its own step of 1.
-            FeedBack_CurValue(Convert.ToInt32(_slider.Value + 1));
+            FeedBack_CurValue(Convert.ToInt32(Math.Min(_slider.Value + 1, _slider.Maximum)));
         }
                
         private void Thumb_DragDelta(object sender, DragDeltaEventArgs e)
@@ -116,12 +116,12 @@ namespace UC_Dynamic
 
         /// <summary>
         /// Sends the value minus one, the same way as the increase handler. At the slider minimum
-        /// this can send a value below the range.
+        /// this sends the minimum.
         /// </summary>
         private void PART_DecreaseRepeatButton_Click(object sender, RoutedEventArgs e)
         {
 
-            FeedBack_CurValue(Convert.ToInt32(_slider.Value - 1));
+            FeedBack_CurValue(Convert.ToInt32(Math.Max(_slider.Value - 1, _slider.Minimum)));
         }
 
     }
