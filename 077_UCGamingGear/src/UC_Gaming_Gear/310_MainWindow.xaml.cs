@@ -336,7 +336,7 @@ namespace UC_Gaming_Gear
                         bUpdateDevice != "GM51W_Mouse/GM51W_Dongle" &&
                         bUpdateDevice != "Strike_ProZero_Wired/Strike_ProZero_Wireless" &&
                         bUpdateDevice != "GamePad_Force_Pro" && bUpdateDevice != "GamePad_Force_GC300W_Wired" &&
-                        bUpdateDevice != "GamePad_Force_GCC300W_Wireless" &&
+                        bUpdateDevice != "GamePad_Force_GC300W_Wireless" &&
                         bUpdateDevice != "VERSA300Elite_Mouse/VERSA300Elite_Dongle")
                     {
                         // Re-encodes the name so the copy length equals the byte count sized in
@@ -482,7 +482,7 @@ namespace UC_Gaming_Gear
                         Thread_Update = new System.Threading.Thread(Illumination_GC300W);
                         Thread_Update.Start();
                     }
-                    else if (bUpdateDevice == "GamePad_Force_GCC300W_Wireless")
+                    else if (bUpdateDevice == "GamePad_Force_GC300W_Wireless")
                     {
                         StringDesc = Encoding.UTF8.GetBytes(bUpdateDevice);
                         Array.Copy(StringDesc, 0, DataCenter.CMD_ExeZip, 3, StringDesc.Length);
