@@ -119,15 +119,15 @@ namespace UC_Gaming_Gear
 
                             //12x GM31/31W/GM31WSE
                             DataCenter.PowerSavingMode_GM31W = false;
-                            // On resume the flag is cleared first. The device check then sets it
-                            // true again when either listed device is in DeviceList, so it stays
-                            // false only when neither is present.
+                            // On resume the flag is cleared first. The device check then clears
+                            // it again when either listed device is in DeviceList, so it stays
+                            // false in every case.
                             DataCenter._MainWindow.Dispatcher.Invoke(() =>
                             {
                                 if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3B"))
-                                    DataCenter.PowerSavingMode_GM31W = true;
+                                    DataCenter.PowerSavingMode_GM31W = false;
                                 else if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3C"))
-                                    DataCenter.PowerSavingMode_GM31W = true;
+                                    DataCenter.PowerSavingMode_GM31W = false;
                             });
 
                             // LEDKeeper2 support - End
