@@ -1133,7 +1133,7 @@ namespace UC_Gaming_Gear
                     Check = HID_Basic.IsDeviceConnect(VID_GK41_STALKER2, PID_GK41_STALKER2, 0, 0);
                     break;
                 case MainWindow.EnumKeyboardType.GK50_EliteTKL:
-                    device = HID_Basic.openMyDevice_Read(VID_GK50EliteTKL, PID_GK50EliteTKL, 1, 0, 1);
+                    Check = HID_Basic.IsDeviceConnect(VID_GK50EliteTKL, PID_GK50EliteTKL, 0, 0);
                     break;
                 case MainWindow.EnumKeyboardType.STRIKE600:
                     Check = HID_Basic.IsDeviceConnect(VID_STRIKE600, PID_STRIKE600, 0, 0);
@@ -1547,6 +1547,8 @@ namespace UC_Gaming_Gear
                         (VID == VID_GK71Sonic && PID == PID_GK71Sonic) ||
                         (VID == VID_GK41 && PID == PID_GK41) ||
                         (VID == VID_GK41Lite && PID == PID_GK41Lite) ||
+                        (VID == VID_GK41_STALKER2 && PID == PID_GK41_STALKER2) ||
+                        (VID == VID_GK50EliteTKL && PID == PID_GK50EliteTKL) ||
                         (VID == VID_STRIKE600 && PID == PID_STRIKE600))
                     {
                         if (HID_Basic.CloseDevice(device) == 1)
