@@ -1024,7 +1024,6 @@ namespace UC_Gaming_Gear
                                                 }
                                                 else
                                                 {
-                                                    index--;
                                                     break;
                                                 }
                                             }
@@ -1059,8 +1058,8 @@ namespace UC_Gaming_Gear
                                             }
                                             MacroKeyIndexReal = GetFeatureData[10];
                                             MacroKeyIndexPre = GetFeatureData[10];
-                                            // Byte 9 is the 1-based slot and byte 10 the macro
-                                            // number bound to it. Slot 0 is ignored.
+                                            // Byte 9 is the 1-based macro number and byte 10 the
+                                            // key bound to it. Macro 0 is ignored.
                                             if (GetFeatureData[9] > 0)
                                             {
                                                 if (GetFeatureData[9] > 33)
@@ -1756,8 +1755,8 @@ namespace UC_Gaming_Gear
             Save();
         }
         /// <summary>
-        /// Binds macro MacroIndex to slot Button: byte 9 is the slot, byte 10 the value. No
-        /// acknowledgement is awaited here.
+        /// Binds macro MacroIndex to key Button: byte 9 is the macro number, byte 10 the key, as
+        /// in the reply to GetButtonData. No acknowledgement is awaited here.
         /// </summary>
         public void SetMacroIndex(byte Button, byte MacroIndex)
         {
