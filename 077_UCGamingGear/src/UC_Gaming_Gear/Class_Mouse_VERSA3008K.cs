@@ -815,7 +815,7 @@ namespace UC_Gaming_Gear
                                     {
                                         // A DPI sync is applied only while the device popup is
                                         // shown. The continue statement skips to the next read.
-                                        if (DataCenter._MainWindow.grid_pop_window.Visibility != Visibility.Visible)
+                                        if (dispatcher.Invoke(() => DataCenter._MainWindow.grid_pop_window.Visibility) != Visibility.Visible)
                                             continue;
 
                                         dispatcher.BeginInvoke(new Action(() =>
@@ -878,7 +878,7 @@ namespace UC_Gaming_Gear
                                     {
                                         // A reset request from the device is also ignored unless
                                         // the popup is visible.
-                                        if (DataCenter._MainWindow.grid_pop_window.Visibility != Visibility.Visible)
+                                        if (dispatcher.Invoke(() => DataCenter._MainWindow.grid_pop_window.Visibility) != Visibility.Visible)
                                             continue;
 
                                         dispatcher.BeginInvoke(new Action(() =>
