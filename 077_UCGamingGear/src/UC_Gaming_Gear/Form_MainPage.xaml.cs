@@ -72,7 +72,7 @@ namespace UC_Gaming_Gear
                             DeviceList.Contains("VID_0DB0&PID_B231") ||
                             DeviceList.Contains("VID_0DB0&PID_87CF") ||
                             DeviceList.Contains("VID_0DB0&PID_9E22") ||
-                            DeviceList.Contains("VID_0DB0&PID_B231") ||
+                            DeviceList.Contains("VID_0DB0&PID_E52E") ||
                             DeviceList.Contains("VID_0DB0&PID_1620") ||
                             DeviceList.Contains("VID_0DB0&PID_361A") ||
                             DeviceList.Contains("VID_0DB0&PID_1FC6"))
