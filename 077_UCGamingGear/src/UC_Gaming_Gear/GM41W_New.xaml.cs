@@ -265,9 +265,14 @@ namespace UC_Gaming_Gear
                     Transparent = (Byte)255;
                 }
                 // Each show time is clamped to 5–60 and written back to the text box, so the UI
-                // displays what is sent. Convert.ToInt16 throws on empty or non-numeric text and
-                // on values outside the short range.
-                if (Convert.ToInt16(Timebox_10.Text) < 5)
+                // displays what is sent. Empty or non-numeric text, or a value outside the short
+                // range, keeps the previous show time and writes it back to the text box.
+                short t10, t20, t30;
+                if (!short.TryParse(Timebox_10.Text, out t10))
+                {
+                    Timebox_10.Text = Showtime_10.ToString();
+                }
+                else if (t10 < 5)
                 {
                     Timebox_10.Text = "5";
                     Showtime_10 = 5;
@@ -281,7 +286,11 @@ namespace UC_Gaming_Gear
                 {
                     Showtime_10 = Convert.ToInt16(Timebox_10.Text);
                 }
-                if (Convert.ToInt16(Timebox_20.Text) < 5)
+                if (!short.TryParse(Timebox_20.Text, out t20))
+                {
+                    Timebox_20.Text = Showtime_20.ToString();
+                }
+                else if (t20 < 5)
                 {
                     Timebox_20.Text = "5";
                     Showtime_20 = 5;
@@ -295,7 +304,11 @@ namespace UC_Gaming_Gear
                 {
                     Showtime_20 = Convert.ToInt16(Timebox_20.Text);
                 }
-                if (Convert.ToInt16(Timebox_30.Text) < 5)
+                if (!short.TryParse(Timebox_30.Text, out t30))
+                {
+                    Timebox_30.Text = Showtime_30.ToString();
+                }
+                else if (t30 < 5)
                 {
                     Timebox_30.Text = "5";
                     Showtime_30 = 5;
