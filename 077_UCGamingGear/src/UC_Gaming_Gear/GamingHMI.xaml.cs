@@ -59,10 +59,12 @@ namespace UC_Gaming_Gear
                     // GIF keeps the source timing.
                     delayDatas = GetGifMetadataDelay(selectedFilePath);
                     strTempFirstGifPath = await GifImageProcessAsync(selectedFilePath, directoryPath + "TempImage");
-                    // An empty result means no first frame was written. The dialog returns here
-                    // without clearing isLoading or hiding the selection grid.
+                    // An empty result means no first frame was written. The dialog clears
+                    // isLoading, hides the selection grid and returns here.
                     if (string.IsNullOrEmpty(strTempFirstGifPath))
                     {
+                        isLoading = false;
+                        Grid_Add_Wallpaper_Selection.Visibility = Visibility.Collapsed;
                         MessageBox.Show("File format error");
                         return;
                     }
@@ -92,7 +94,18 @@ namespace UC_Gaming_Gear
                 else
                 {
                     Adjust_Image_Scale(selectedFilePath, directoryPath + "Temp.png");
-                    CropImage(directoryPath + "Temp.png", directoryPath + new_FileName + ".png");
+                    try
+                    {
+                        CropImage(directoryPath + "Temp.png", directoryPath + new_FileName + ".png");
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.WriteLog(System.Reflection.MethodBase.GetCurrentMethod().Name + " Error : " + ex.ToString());
+                        isLoading = false;
+                        Grid_Add_Wallpaper_Selection.Visibility = Visibility.Collapsed;
+                        MessageBox.Show("File format error");
+                        return;
+                    }
                     new_FilePath = directoryPath + new_FileName + ".png";
                     File.Delete(directoryPath + "Temp.png");
                 }
@@ -160,10 +173,11 @@ namespace UC_Gaming_Gear
             {
                 using (Process process = Process.Start(startInfo))
                 {
-                    // Standard output is read to the end before standard error, then the method
-                    // waits for exit.
+                    // Standard error is read in the background while standard output is read to
+                    // the end, then the method waits for exit.
+                    System.Threading.Tasks.Task<string> errorTask = process.StandardError.ReadToEndAsync();
                     string output = process.StandardOutput.ReadToEnd();
-                    string error = process.StandardError.ReadToEnd();
+                    string error = errorTask.Result;
                     process.WaitForExit();
                     // This message prints on every exit, including runs that write errors below.
                     // FFmpeg also writes normal progress to stderr, so a non-empty error string is
