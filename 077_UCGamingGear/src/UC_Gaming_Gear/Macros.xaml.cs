@@ -465,7 +465,7 @@ namespace UC_Gaming_Gear
             try
             {
                 // Raised for the duration of the apply so that other code can tell a macro write
-                // is in progress. If an exception is thrown it stays raised.
+                // is in progress. It is lowered again when the apply ends, even after an exception.
                 IsSettingMacro = true;
                 if (ViewModel.macroKeySteps != null && ViewModel.macroKeySteps.Count > 0)
                 {
@@ -519,6 +519,12 @@ namespace UC_Gaming_Gear
             catch (Exception ex)
             {
                 DataCenter._MainWindow.ErrorLogMessagePrint("Macro_Apply_Click", ex);
+                DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+            }
+            finally
+            {
+                IsSettingMacro = false;
             }
         }
 
