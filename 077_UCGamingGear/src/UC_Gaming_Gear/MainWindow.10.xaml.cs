@@ -299,7 +299,7 @@ namespace UC_Gaming_Gear
                             }
                             else if (battery >= 45)
                             {
-                                DataCenter.IntLoop_GM41W = 0;
+                                DataCenter.IntLoop = 0;
                                 ProgramLogMessagePrint("GM41W_STALKER2 Battery Over 45 %, OSD Reset");
                             }
 
@@ -558,17 +558,19 @@ namespace UC_Gaming_Gear
                     // report ID.
                     databoxread_tw[1] = 0xF;
                     databoxread_tw[2] = 0x20;
-                    // A handle is reopened on every pass, and the result is assigned to device. If
-                    // the open fails, device becomes IntPtr.Zero and the pass is skipped until the
-                    // next poll.
-                    if ((Device_Mouse_VERSA300Elite_MLG.device = HID_Basic.openMyDevice_Read(Device_Mouse_VERSA300Elite_MLG.VID_VERSA300EliteWD,
+                    // This loop opens its own handle on every pass and closes it after the reply,
+                    // so the device handle that the page's reader thread blocks on is left alone.
+                    // If the open fails, the pass is skipped until the next poll.
+                    IntPtr BatteryHandle;
+                    if ((BatteryHandle = HID_Basic.openMyDevice_Read(Device_Mouse_VERSA300Elite_MLG.VID_VERSA300EliteWD,
                                                                             Device_Mouse_VERSA300Elite_MLG.PID_VERSA300EliteWD,
                                                                             1, //usage
                                                                             0, //usagePage
                                                                             1)) != IntPtr.Zero)//output report size
                     {
-                        HID_Basic.WriteDeviceOutput(Device_Mouse_VERSA300Elite_MLG.device, databoxread_tw, 65);
-                        HID_Basic.ReadDeviceInput(Device_Mouse_VERSA300Elite_MLG.device, databoxwrite_tw, 65);
+                        HID_Basic.WriteDeviceOutput(BatteryHandle, databoxread_tw, 65);
+                        HID_Basic.ReadDeviceInput(BatteryHandle, databoxwrite_tw, 65);
+                        HID_Basic.CloseDevice(BatteryHandle);
                         // The reply uses the same byte 15 layout as the GM51W: the high bit means
                         // charging and the low seven bits are the percentage.
                         Device_Mouse_VERSA300Elite_MLG.Battery_cur = databoxwrite_tw[15];
@@ -632,16 +634,18 @@ namespace UC_Gaming_Gear
                     byte[] databoxwrite_tw = new byte[65];
                     databoxread_tw[1] = 0xF;
                     databoxread_tw[2] = 0x20;
-                    // This follows the same open, write, read sequence as the MLG variant, on the
-                    // Class_Mouse_VERSA300Elite object.
-                    if ((Device_Mouse_VERSA300Elite.device = HID_Basic.openMyDevice_Read(Device_Mouse_VERSA300Elite.VID_VERSA300EliteWD,
+                    // This follows the same open, write, read, close sequence as the MLG variant,
+                    // for the Class_Mouse_VERSA300Elite object.
+                    IntPtr BatteryHandle;
+                    if ((BatteryHandle = HID_Basic.openMyDevice_Read(Device_Mouse_VERSA300Elite.VID_VERSA300EliteWD,
                                                                             Device_Mouse_VERSA300Elite.PID_VERSA300EliteWD,
                                                                             1, //usage
                                                                             0, //usagePage
                                                                             1)) != IntPtr.Zero)//output report size
                     {
-                        HID_Basic.WriteDeviceOutput(Device_Mouse_VERSA300Elite.device, databoxread_tw, 65);
-                        HID_Basic.ReadDeviceInput(Device_Mouse_VERSA300Elite.device, databoxwrite_tw, 65);
+                        HID_Basic.WriteDeviceOutput(BatteryHandle, databoxread_tw, 65);
+                        HID_Basic.ReadDeviceInput(BatteryHandle, databoxwrite_tw, 65);
+                        HID_Basic.CloseDevice(BatteryHandle);
                         Device_Mouse_VERSA300Elite.Battery_cur = databoxwrite_tw[15];
 
                         if (Device_Mouse_VERSA300Elite.Battery_cur >= 128)
