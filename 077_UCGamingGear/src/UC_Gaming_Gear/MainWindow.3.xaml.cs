@@ -40,6 +40,7 @@ namespace UC_Gaming_Gear
                         Button_Close_FWUpdate.Visibility = Visibility.Collapsed;
                         Button_Replug_FWUpdate.Visibility = Visibility.Visible;
                         Button_Install_LiveUpdate.Visibility = Visibility.Collapsed;
+                        bShow = false;
                     });
                 }
                 else
@@ -125,6 +126,7 @@ namespace UC_Gaming_Gear
                                 Button_Close_FWUpdate.Visibility = Visibility.Collapsed;
                                 Button_Replug_FWUpdate.Visibility = Visibility.Visible;
                                 Button_Install_LiveUpdate.Visibility = Visibility.Collapsed;
+                                bShow = false;
                             });
                             DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
                         }
@@ -260,6 +262,7 @@ namespace UC_Gaming_Gear
                 if (HID_Basic.IsDeviceConnect(Device_Mouse_GM51.VID_GM51_1, Device_Mouse_GM51.PID_GM51_1, 0, 0) == 1)
                 {
                     FWUpdate(MouseType.ToString());
+                    return;
                 }
                 else
                 {
@@ -293,8 +296,7 @@ namespace UC_Gaming_Gear
                     DevectNewVersion("GM51", 3);
                 }
 
-                // This check also runs after the direct FWUpdate call above, using whatever
-                // NeedUpdate already holds.
+                // This check runs only after the version has been read above.
                 if (NeedUpdate)
                 {
                     FWUpdate(MouseType.ToString());
