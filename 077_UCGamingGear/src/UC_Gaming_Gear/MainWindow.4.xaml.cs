@@ -75,6 +75,7 @@ namespace UC_Gaming_Gear
                 //[1] Device connect check
                 if (HID_Basic.IsDeviceConnect(Device_Mouse_GM51W.VID_GM51WD_1, Device_Mouse_GM51W.PID_GM51WD_1, 0, 0) == 1)
                 {
+                    bShow = false;
                     // This method runs off the UI thread, so every change to a control goes
                     // through Dispatcher.Invoke. Invoke is synchronous, so the UI is updated
                     // before the HID steps that follow.
