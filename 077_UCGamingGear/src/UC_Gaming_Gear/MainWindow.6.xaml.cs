@@ -362,7 +362,7 @@ namespace UC_Gaming_Gear
 
                     // Together with the header check, an all-zero version ("0000") also counts as
                     // disconnected.
-                    if ((detectDataread[1] != 0x0d && detectDataread[2] != 0xb0) || OldVersion == "0000")
+                    if ((detectDataread[1] != 0x0d || detectDataread[2] != 0xb0) || OldVersion == "0000")
                     {
                         Dispatcher.Invoke(new Action(() =>
                         {
@@ -426,7 +426,7 @@ namespace UC_Gaming_Gear
 
                             OldVersion = detectDataread[10].ToString("X2") + detectDataread[11].ToString("X2");
 
-                            if ((detectDataread[1] != 0x0d && detectDataread[2] != 0xb0) || OldVersion == "0000")
+                            if ((detectDataread[1] != 0x0d || detectDataread[2] != 0xb0) || OldVersion == "0000")
                             {
                                 Dispatcher.Invoke(new Action(() =>
                                 {
