@@ -23,14 +23,17 @@ namespace UC_Gaming_Gear
             ForceFWBoradcast.RunBackgroundProcess(Hwd);
 
             // Update command is sent only after all three updater files exist in FWUpdateFolder.
-            // This loop has no timeout, so it blocks until they appear.
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") ||
-                   !File.Exists(FWUpdateFolder + "PelravelHid.dll"))
+            // The wait gives up after 60 seconds. The command is then not sent and the update
+            // flags are cleared, so later device detection is no longer skipped.
+            if (!WaitForGC300WUpdateFiles(60000))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_GamepadForce: update files timeout.");
+                Dispatcher.Invoke(delegate { bUpdateDevice = ""; bUpdate = false; });
             }
-
-            CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
+            else
+            {
+                CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
+            }
             Thread.Sleep(1000);
             int wait = 0;
             // Gives GGDFWUpdate about 3 seconds to finish (30 polls of 100 ms). After that the
