@@ -864,7 +864,7 @@ namespace UC_Gaming_Gear
                             }
                             else if (SetValue >= 45)
                             {
-                                DataCenter.IntLoop_GM41W = 0;
+                                DataCenter.IntLoop = 0;
                                 ProgramLogMessagePrint("GM41W Battery Over 45 %, OSD Reset");
                             }
                             if (lb_Switch == "True")
