@@ -126,9 +126,9 @@ namespace UC_Gaming_Gear
                             HeadsetList.Add(EnumHeadsetType.GH50);
                         }
 
-                        // For GH50 Wireless, a new OSD window and a new battery thread are created
-                        // on every scan while it stays connected. The UI page is created once on
-                        // the UI thread because it is a WPF control.
+                        // For GH50 Wireless, the OSD window is created if missing and the battery
+                        // thread is replaced on every scan while it stays connected. The UI page is
+                        // created once on the UI thread because it is a WPF control.
                         if (DeviceList.Contains("VID_0DB0&PID_075A"))
                         {
                             HeadsetList.Add(EnumHeadsetType.GH50W);
@@ -142,11 +142,12 @@ namespace UC_Gaming_Gear
                                     DataCenter._GH50W = new UC_GH50W();
                             });
 
-                            _osd = new FloatingOSDWindow();
+                            if (_osd == null) _osd = new FloatingOSDWindow();
                             // The primary screen size is stored for placing the floating OSD.
                             WorkAreaWidth = Screen.PrimaryScreen.Bounds.Width;
                             WorkAreaHeight = Screen.PrimaryScreen.Bounds.Height;
 
+                            if (Thread_BatteryTimer_GH50W != null && Thread_BatteryTimer_GH50W.IsAlive) Thread_BatteryTimer_GH50W.Abort();
                             Thread_BatteryTimer_GH50W = new Thread(GH50WBatteryOSD);
                             Thread_BatteryTimer_GH50W.Start(Device_Headset_GH50W.device);
                         }
@@ -408,6 +409,8 @@ namespace UC_Gaming_Gear
                             if (DataCenter.OSD_VERSAPRO_Check == false)
                             {
                                 DataCenter.OSD_VERSAPRO_Check = true;
+                                try
+                                {
 
                                 // The OSD is considered only between 1% and 30%. A reading of 0 is
                                 // skipped, and at 45% or more the step state is reset. Readings of
@@ -427,8 +430,8 @@ namespace UC_Gaming_Gear
                                     RegistryKey CurrentUser = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
                                     string KeyPath = @"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Gaming Gear\Data\0x1FC6";
                                     // Backslashes are doubled before OpenSubKey. If the key or any
-                                    // value read below is missing, the resulting exception ends
-                                    // this whole dispatched block.
+                                    // value read below is missing, the catch below logs it, so the
+                                    // rest of the scan still runs.
                                     RegistryKey regKey = CurrentUser.OpenSubKey(KeyPath.Replace(@"\", @"\\"));
                                     string _Statu = "";
                                     if (Device_Mouse_VERSAPROW.Battery_cur <= 10)
@@ -606,6 +609,11 @@ namespace UC_Gaming_Gear
                                         ProgramLogMessagePrint("\t[ Battery ] Strike Battery Over 45 %, OSD Reset");
                                     }
                                     DataCenter.IntLoop_VERSAPRO = 0;
+                                }
+                                }
+                                catch (Exception ex)
+                                {
+                                    ErrorLogMessagePrint("Detect_MultipleDevice - VERSAPRO OSD", ex);
                                 }
                             }
                         });
@@ -947,6 +955,7 @@ namespace UC_Gaming_Gear
 
                         Device_Mouse_GM31_GM31W.device = HID_Basic.openMyDevice_Read(Device_Mouse_GM31_GM31W.VID_GM31W, Device_Mouse_GM31_GM31W.PID_GM31W, 1, 0, 1);
 
+                        if (Thread_BatteryTimer_GM31W != null && Thread_BatteryTimer_GM31W.IsAlive) Thread_BatteryTimer_GM31W.Abort();
                         Thread_BatteryTimer_GM31W = new Thread(GM31Battery);
                         Thread_BatteryTimer_GM31W.Start(Device_Mouse_GM31_GM31W.device);
                         DataCenter.PowerSavingMode_GM31W = false;
@@ -1019,10 +1028,11 @@ namespace UC_Gaming_Gear
                         Thread.Sleep(10);
                         HID_Basic.ReadDeviceInput(Device_Mouse_GM31_GM31W.device, InputBuffer_ByteArr, 65);
 
-                        _osd = new FloatingOSDWindow();
+                        if (_osd == null) _osd = new FloatingOSDWindow();
                         WorkAreaWidth = Screen.PrimaryScreen.Bounds.Width;
                         WorkAreaHeight = Screen.PrimaryScreen.Bounds.Height;
 
+                        if (Thread_BatteryTimer != null && Thread_BatteryTimer.IsAlive) Thread_BatteryTimer.Abort();
                         Thread_BatteryTimer = new Thread(GM31BatteryOSD);
                         Thread_BatteryTimer.Start(Device_Mouse_GM31_GM31W.device);
 
@@ -1148,9 +1158,9 @@ namespace UC_Gaming_Gear
                         else if (DataCenter._MainWindow.Device_Mouse_GM08.HaveDriver && bLoadDM07)
                         {
                             bLoadDM07 = false;
-                            // The file path uses MouseType, not the DM07 constant, so it depends
-                            // on the currently selected mouse type.
-                            if (File.Exists(GearPath + MouseType.ToString() + @"\" + @"DPI_Data.txt"))
+                            // The file path uses the DM07 type, so it does not depend on the
+                            // currently selected mouse type.
+                            if (File.Exists(GearPath + EnumMouseType.DM07.ToString() + @"\" + @"DPI_Data.txt"))
                             {
                                 Dispatcher.Invoke(() =>
                                 {
@@ -1473,6 +1483,8 @@ namespace UC_Gaming_Gear
                         if (DataCenter.OSD_STRIKEPRO_Check == false)
                         {
                             DataCenter.OSD_STRIKEPRO_Check = true;
+                            try
+                            {
 
                             if (Device_Keyboard_Strike.Battery > 0 && Device_Keyboard_Strike.Battery <= 30)
                             {
@@ -1485,9 +1497,8 @@ namespace UC_Gaming_Gear
                                 int batteryshow = 0;
                                 RegistryKey CurrentUser = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
                                 string KeyPath = @"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Gaming Gear\Data\0x1620";
-                                // A missing key or value throws here. Unlike the VERSA PRO block,
-                                // this is not on the dispatcher, so the outer catch ends the whole
-                                // scan and skips the device list update.
+                                // A missing key or value throws here. The catch below logs it, so
+                                // the rest of the scan and the device list update still run.
                                 RegistryKey regKey = CurrentUser.OpenSubKey(KeyPath.Replace(@"\", @"\\"));
                                 string _Statu = "";
                                 if (Device_Keyboard_Strike.Battery <= 10)
@@ -1635,6 +1646,11 @@ namespace UC_Gaming_Gear
                                     ProgramLogMessagePrint("\t[ Battery ] Strike Battery Over 45 %, OSD Reset");
                                 }
                                 DataCenter.IntLoop = 0;
+                            }
+                            }
+                            catch (Exception ex)
+                            {
+                                ErrorLogMessagePrint("Detect_MultipleDevice - STRIKEPRO OSD", ex);
                             }
                         }
 
@@ -2113,6 +2129,7 @@ namespace UC_Gaming_Gear
                         Array.Resize(ref DataCenter.CMD_ShowDevice, 8 + data9.Length);
                         Array.Copy(data9, 0, DataCenter.CMD_ShowDevice, 8, data9.Length);
                         DataCenter.Transfer_ToUI("MainUI", DataCenter.CMD_ShowDevice);
+                        UI_Popup_LoadImage.Visibility = Visibility.Hidden;
                     });
                     return;
                 }
