@@ -13,7 +13,7 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
     {
         private ObservableCollection<BasicDeviceModel> devices = new ObservableCollection<BasicDeviceModel>();
         public ObservableCollection<BasicDeviceModel> Devices { get => devices; set => SetProperty(ref devices, value); }
-        public System.Windows.Input.ICommand ConfigDeviceCommand;
+        public System.Windows.Input.ICommand ConfigDeviceCommand { get; set; }
         public DevicesViewModel()
         {
             ConfigDeviceCommand = new RelayCommand(ConfigDevice);
@@ -67,6 +67,7 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
 
         public void Dispose()
         {
+            AppServices.Instance.PropertyChanged -= Instance_PropertyChanged;
         }
     }
 }
