@@ -49,11 +49,11 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
         }
 
         /// <summary>
-        /// Does not unsubscribe from AppServices.Instance.PropertyChanged.
+        /// Unsubscribes from AppServices.Instance.PropertyChanged.
         /// </summary>
         public void Dispose()
         {
-
+            AppServices.Instance.PropertyChanged -= Instance_PropertyChanged;
         }
 
         /// <summary>
