@@ -583,10 +583,18 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
                 // Select the appropriate step collection
                 if (TargetButton == "M1")
                 {
+                    if (macroKeySteps == null)
+                    {
+                        macroKeySteps = new List<ControlProfile.MacroProfile.MacroStepInfo>(32);
+                    }
                     ProcessMacroRecording("M1", macroKeySteps, controllers);
                 }
                 else if (TargetButton == "M2")
                 {
+                    if (macroKeySteps_M2 == null)
+                    {
+                        macroKeySteps_M2 = new List<ControlProfile.MacroProfile.MacroStepInfo>(32);
+                    }
                     ProcessMacroRecording("M2", macroKeySteps_M2, controllers);
                 }
 
@@ -813,7 +821,7 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
 
             long releaseTime = DateTimeOffset.Now.ToUnixTimeMilliseconds();
             steps[index].HoldDurationInMs = steps.Count <= 32 ? Convert.ToInt32(releaseTime - timestamps[key]) : 0;
-            int capturedCount = steps.Count;
+            int capturedCount = index + 1;
 
             // Capture stable references to avoid loop index issues in Invoke
             int capturedTarget = index;
