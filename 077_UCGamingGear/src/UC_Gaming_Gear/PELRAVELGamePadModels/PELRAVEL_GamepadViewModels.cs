@@ -703,6 +703,7 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
         /// </summary>
         private const int UPDATE_MOTION_FREQUENCY = 50;
         private Timer _motionUpdateTimer;
+        private DeviceProxyService _motionProxy;
 
         DeviceProxyService Proxy { get => AppServices.Instance.DeviceProxyService; }
 
@@ -750,7 +751,8 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
             _motionUpdateTimer.Elapsed += RgbUpdateTimerElapsed;
             _motionUpdateTimer.Start();
 
-            Proxy.OnMotionDataUpdated += Proxy_OnMotionDataUpdated;
+            _motionProxy = Proxy;
+            _motionProxy.OnMotionDataUpdated += Proxy_OnMotionDataUpdated;
 
         }
 
@@ -770,6 +772,14 @@ namespace UC_Gaming_Gear.PELRAVELGamePadModels
 
         public void Dispose()
         {
+            if (_motionUpdateTimer != null)
+            {
+                _motionUpdateTimer.Stop();
+                _motionUpdateTimer.Elapsed -= RgbUpdateTimerElapsed;
+                _motionUpdateTimer.Dispose();
+                _motionUpdateTimer = null;
+            }
+            if (_motionProxy != null) _motionProxy.OnMotionDataUpdated -= Proxy_OnMotionDataUpdated;
         }
         /// <summary>
         /// While a device is connected, motion reporting is switched on again on every tick; when
