@@ -294,9 +294,9 @@ namespace UC_Gaming_Gear
             {
                 points = new Dictionary<string, Ellipse>
                 {
-                    { "PointA", CreatePoint(new Point(CenterA.X * Zoom, CenterA.Y * Zoom), "PointA") },
-                    { "PointB", CreatePoint(new Point(CenterB.X * Zoom, CenterB.Y * Zoom), "PointB") },
-                    { "PointC", CreatePoint(new Point(CenterC.X * Zoom, CenterC.Y * Zoom), "PointC") }
+                    { "PointA", CreatePoint(new Point(CenterA.X * Zoom - PointDiameter * 0.5, CenterA.Y * Zoom - PointDiameter * 0.5), "PointA") },
+                    { "PointB", CreatePoint(new Point(CenterB.X * Zoom - PointDiameter * 0.5, CenterB.Y * Zoom - PointDiameter * 0.5), "PointB") },
+                    { "PointC", CreatePoint(new Point(CenterC.X * Zoom - PointDiameter * 0.5, CenterC.Y * Zoom - PointDiameter * 0.5), "PointC") }
                 };
                 foreach (var point in points.Values)
                 {
