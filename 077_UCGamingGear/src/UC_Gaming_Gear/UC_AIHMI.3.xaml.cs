@@ -145,10 +145,10 @@ namespace UC_Gaming_Gear
                     if (string.IsNullOrEmpty(str_FestivalWallpaper) == false &&
                         wp_Profile.WP_Profile.Any(x => x.SourcePath.Equals(str_FestivalWallpaper)) == false)
                     {
-                        // Insert at index 4 requires the list to hold at least four entries,
-                        // otherwise it throws. The Any check above keeps a festival wallpaper from
+                        // Insert at index 4, or at the end when the list holds fewer than four
+                        // entries. The Any check above keeps a festival wallpaper from
                         // being added twice when it is already saved in the profile.
-                        wp_Profile.WP_Profile.Insert(4, new WallpaperBackground()
+                        wp_Profile.WP_Profile.Insert(Math.Min(4, wp_Profile.WP_Profile.Count), new WallpaperBackground()
                         {
                             SourcePath = str_FestivalWallpaper,
                             IsUserUpload = 0,
@@ -167,10 +167,10 @@ namespace UC_Gaming_Gear
                         birthday = birthday.Remove(0, 4).Replace("-", "");
                         if (str_MMdd.Equals(birthday))
                         {
-                            // The birthday entry is also inserted at index 4, so on a day that is
+                            // The birthday entry uses the same position, so on a day that is
                             // both a festival and the birthday it ends up ahead of the festival
-                            // wallpaper.
-                            wp_Profile.WP_Profile.Insert(4, new WallpaperBackground()
+                            // wallpaper when the list holds at least four entries.
+                            wp_Profile.WP_Profile.Insert(Math.Min(4, wp_Profile.WP_Profile.Count), new WallpaperBackground()
                             {
                                 SourcePath = DataCenter.PlatformInfo.Path_Root + "Gaming Gear\\MEG_VisionX\\Festival\\dynamic_bg_festival_birthday.mp4",
                                 IsUserUpload = 0,
