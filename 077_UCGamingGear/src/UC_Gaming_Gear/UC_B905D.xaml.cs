@@ -1067,7 +1067,16 @@ namespace UC_Gaming_Gear
                             Device_B905D.iSelectThermal = 0;
                         }
 
-                        Device_B905D.SelectThermalForMCU(Device_B905D.iSelectThermal);
+                        if (Device_B905D.iSelectThermal == 0)
+                        {
+                            CheckBox_TempA.IsChecked = true;
+                            CheckBox_TempA_Click(CheckBox_TempA, null);
+                        }
+                        else
+                        {
+                            CheckBox_TempB.IsChecked = true;
+                            CheckBox_TempB_Click(CheckBox_TempB, null);
+                        }
                     }
                     else if (Buffer.Contains("ThermalA = "))
                     {
