@@ -370,18 +370,15 @@ namespace UC_Gaming_Gear
                                             case MainWindow.EnumMouseType.VERSA300Elite_Dongle:
                                                 if (DataCenter._MainWindow.DeviceType == MainWindow.EnumDeviceType.Mouse)
                                                 {
-                                                    // This sleep holds the hook thread for a full second
-                                                    // before the loading popup is shown. Keyboard input
-                                                    // across the desktop is held up for that time.
-                                                    System.Threading.Thread.Sleep(1000);
                                                     DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Visible;
 
                                                     // The reset runs on its own thread so the hook can
-                                                    // return. The thread writes device-model data and
-                                                    // then calls ResetUI, which has to cope with being
-                                                    // called from off the UI thread.
+                                                    // return. The thread waits a full second, writes
+                                                    // device-model data and then calls ResetUI, which has
+                                                    // to cope with being called from off the UI thread.
                                                     Thread DeviceReset_thread = new Thread(delegate ()
                                                     {
+                                                        System.Threading.Thread.Sleep(1000);
                                                         // The three profile slots (0 to 2) get the same
                                                         // defaults. DPI stages 7/15/31/63/127 and DPI level
                                                         // 2 are stored values, not DPI figures. Each setting
@@ -441,13 +438,13 @@ namespace UC_Gaming_Gear
                                             case MainWindow.EnumMouseType.VERSA300Elite_MLG_Dongle:
                                                 if (DataCenter._MainWindow.DeviceType == MainWindow.EnumDeviceType.Mouse)
                                                 {
-                                                    System.Threading.Thread.Sleep(1000);
                                                     DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Visible;
 
                                                     // This block is the same reset as above, applied to
                                                     // the MLG model's data and page.
                                                     Thread DeviceReset_thread = new Thread(delegate ()
                                                     {
+                                                        System.Threading.Thread.Sleep(1000);
                                                         for (int i = 0; i < 3; i++)
                                                         {
                                                             DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MouseData[i].Data_Init = true;
@@ -683,6 +680,11 @@ namespace UC_Gaming_Gear
 
                                     if (DataCenter._MainWindow.MouseList.Contains(MainWindow.EnumMouseType.GM31W_Dongle))
                                     {
+                                        // The dongle exchange and the battery polling below take
+                                        // up to several seconds, so they run on their own thread
+                                        // and the keyboard hook returns at once.
+                                        ThreadStartHelper.Start(() =>
+                                        {
                                         try
                                         {
                                             // Reports are 65 bytes. Byte 0 is the report ID and is
@@ -771,8 +773,7 @@ namespace UC_Gaming_Gear
 
                                                 // The battery is polled every 500 ms until it reads
                                                 // above zero, for at most 10 failed reads, which is
-                                                // about five seconds. All of this runs inside the
-                                                // keyboard hook.
+                                                // about five seconds.
                                                 while (OR_Ok == false)
                                                 {
                                                     DataCenter._MainWindow.Device_Mouse_GM31_GM31W.GetBattery_Outside(true);
@@ -821,6 +822,7 @@ namespace UC_Gaming_Gear
                                         {
                                             DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : F23 - Get GM31W Dongle Battery\n\tInnerException : " + ex.InnerException?.ToString() + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
                                         }
+                                        });
                                     }
                                 }
                                 break;
