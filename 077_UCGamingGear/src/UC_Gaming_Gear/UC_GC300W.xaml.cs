@@ -54,6 +54,7 @@ namespace UC_Gaming_Gear
             try
             {
                 devicename = "GC300W";
+                _isUnloaded = false;
 
                 // Only a GC300W gamepad, wired or wireless, triggers loading; any other device
                 // type leaves the control empty.
