@@ -4,6 +4,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Windows.Management.Deployment;
@@ -122,7 +123,7 @@ namespace UC_Gaming_Gear
             return InternetGetConnectedState(ref n, 0);
         }
 
-        private void Download_Click()
+        private async void Download_Click()
         {
             try
             {
@@ -136,18 +137,21 @@ namespace UC_Gaming_Gear
                         Label_Hint.Text = TryFindResource("T_String_Downloading") as string;
                         Label_Hint.Tag = "Downloading";
                         WebClient client = new WebClient();
-                        client.DownloadFile(DownloadLink, FilePath + ZipName);
+                        await client.DownloadFileTaskAsync(DownloadLink, FilePath + ZipName);
                         Label_Hint.Text = TryFindResource("T_String_Extracting") as string;
                         Label_Hint.Tag = "Extracting";
-                        try
+                        await Task.Run(() =>
                         {
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
-                        catch (IOException)
-                        {
-                            File.Delete(FilePath + InstallerName);
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
+                            try
+                            {
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                            catch (IOException)
+                            {
+                                File.Delete(FilePath + InstallerName);
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                        });
                     }
 
                     var _msi_file = Directory.GetFiles(FilePath, "*.msi", SearchOption.AllDirectories)[0];
@@ -171,6 +175,9 @@ namespace UC_Gaming_Gear
             catch (Exception ex)
             {
                 DataCenter._MainWindow.WriteLog(" Headset Obnenex Download Click failed - " + ex.Message);
+                Label_Hint.Text = TryFindResource("T_String_InstallFailed") as string;
+                Label_Hint.Tag = "InstallFailed";
+                Button_Obnenex.IsEnabled = true;
             }
         }
 
