@@ -406,7 +406,7 @@ namespace UC_Gaming_Gear
             return InternetGetConnectedState(ref Desc, 0);
         }
 
-        private void Download_Click()
+        private async void Download_Click()
         {
             try
             {
@@ -422,19 +422,25 @@ namespace UC_Gaming_Gear
                     {
                         Label_Hint.Text = TryFindResource("T_String_Downloading") as string;
                         Label_Hint.Tag = "Downloading";
-                        WebClient ObnenexDownload = new WebClient();
-                        ObnenexDownload.DownloadFile(new Uri(DownloadLink), FilePath + ZipName);
+                        await Task.Run(() =>
+                        {
+                            WebClient ObnenexDownload = new WebClient();
+                            ObnenexDownload.DownloadFile(new Uri(DownloadLink), FilePath + ZipName);
+                        });
                         Label_Hint.Text = TryFindResource("T_String_Extracting") as string;
                         Label_Hint.Tag = "Extracting";
-                        try
+                        await Task.Run(() =>
                         {
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
-                        catch (IOException)
-                        {
-                            File.Delete(FilePath + InstallerName);
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
+                            try
+                            {
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                            catch (IOException)
+                            {
+                                File.Delete(FilePath + InstallerName);
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                        });
 
                     }
                     try
@@ -473,6 +479,7 @@ namespace UC_Gaming_Gear
             }
             catch (Exception exdc)
             {
+                Button_Obnenex.IsEnabled = true;
                 DataCenter._MainWindow.WriteLog(" Headset Obnenex Download Click failed - " + exdc.Message);
             }
         }
