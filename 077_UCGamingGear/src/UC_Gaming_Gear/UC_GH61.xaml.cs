@@ -124,7 +124,7 @@ namespace UC_Gaming_Gear
             return InternetGetConnectedState(ref flags, 0);
         }
 
-        private void Download_Click()
+        private async void Download_Click()
         {
             if (GetNetworkStatus())
             {
@@ -139,7 +139,17 @@ namespace UC_Gaming_Gear
                     Label_Hint.Text = this.TryFindResource("T_String_Downloading") as string;
                     Label_Hint.Tag = "Downloading";
                     WebClient wc = new WebClient();
-                    wc.DownloadFile(DownloadLink, FilePath + ZipName);
+                    try
+                    {
+                        await wc.DownloadFileTaskAsync(DownloadLink, FilePath + ZipName);
+                    }
+                    catch (WebException)
+                    {
+                        Label_Hint.Text = this.TryFindResource("T_CheckInternet") as string;
+                        Label_Hint.Tag = "CheckInternet";
+                        Button_Obnenex.IsEnabled = true;
+                        return;
+                    }
                     Label_Hint.Text = this.TryFindResource("T_String_Extracting") as string;
                     Label_Hint.Tag = "Extracting";
                     try
