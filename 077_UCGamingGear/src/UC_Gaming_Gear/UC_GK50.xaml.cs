@@ -380,6 +380,8 @@ namespace UC_Gaming_Gear
                             i += 2;
                         }
 
+                        if (IdleStep.KeyboardHIDCode > 0)
+                        {
                         IdleStep.instruction = HookHandle.Keyboard_KeyString;
                         IdleStep.index = count;
                         HookHandle.Keyboard_MacroAllStepList.Add(IdleStep);
@@ -390,6 +392,7 @@ namespace UC_Gaming_Gear
                         HookHandle.Keyboard_myStringLists.Add(IdleStep.KeyboardHIDCode.ToString());
 
                         count = count + 1;
+                        }
 
                         if (DataCenter._MainWindow.Device_Keyboard_GK50.MacroContent_8to15[8 + i + ((DataCenter._MainWindow.Device_Keyboard_GK50.MacroNumber - 8) * 128)] == 0 && DataCenter._MainWindow.Device_Keyboard_GK50.MacroContent_8to15[8 + i + 1 + ((DataCenter._MainWindow.Device_Keyboard_GK50.MacroNumber - 8) * 128)] == 0)
                         {
@@ -778,6 +781,8 @@ namespace UC_Gaming_Gear
                     byte[] b = new byte[fs.Length];
                     fs.Read(b, 0, b.Length);
 
+                    try
+                    {
                     // The file holds one encrypted, comma-separated line, in the same layout
                     // Button_Export_Click writes.
                     ImportData = (CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(b, 0, b.Length), true)).Split(',');
@@ -815,6 +820,13 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.Device_Keyboard_GK50.bImport = true;
 
                     EditMacro();
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.WriteLog("Import Error" + ex.Message);
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = System.Windows.Visibility.Visible;
+                    }
                 }
             }
         }
