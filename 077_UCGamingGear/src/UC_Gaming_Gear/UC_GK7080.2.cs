@@ -78,10 +78,9 @@ namespace UC_Gaming_Gear
             DirectoryDetect();
             Int32 oriIndex = ComboBox_Profile.SelectedIndex;
             // The profile name file is GearPath + KeyboardType + "\" + KeyboardType + "_Profile" +
-            // 1-based number, one file per profile slot. OpenOrCreate does not truncate, so a name
-            // shorter than the one already stored leaves trailing characters of the old contents
-            // after it.
-            using (FileStream fsProfile_Name = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Profile" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+            // 1-based number, one file per profile slot. Create truncates, so a name shorter than
+            // the one already stored leaves no trailing characters of the old contents after it.
+            using (FileStream fsProfile_Name = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Profile" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
             {
                 using (StreamWriter swProfile_Name = new StreamWriter(fsProfile_Name))
                 {
@@ -313,8 +312,8 @@ namespace UC_Gaming_Gear
                 }
             }
             // The macro name file uses the same path pattern with "_Macro" and the 1-based profile
-            // number. OpenOrCreate keeps old bytes past the new end, as with the profile file.
-            using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Macro" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+            // number. Create truncates, so no old bytes remain past the new end, as with the profile file.
+            using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_Macro" + (ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
             {
                 using (StreamWriter sw = new StreamWriter(fs))
                 {
