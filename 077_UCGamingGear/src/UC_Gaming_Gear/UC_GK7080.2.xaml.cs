@@ -162,18 +162,18 @@ namespace UC_Gaming_Gear
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_" + "Macro1"))
                 {
-                    btype = sr.ReadLine();
+                    btype = sr.ReadLine() ?? "";
                     sr.Close();
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    // An empty first line yields a one-element array, and a null line from an
-                    // empty file throws, so a short file breaks the 12-slot loop below.
-                    List_MacroName_GK70_1 = btype.Split(',');
+                    // An empty file is read as an empty line, and a short list of names is
+                    // padded with empty names up to the 12 slots used below.
+                    List_MacroName_GK70_1 = PadMacroNames(btype.Split(','));
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_1 = btype.Split(',');
+                    List_MacroName_GK80_1 = PadMacroNames(btype.Split(','));
                 }
             }
             btype = "";
@@ -181,16 +181,16 @@ namespace UC_Gaming_Gear
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_" + "Macro2"))
                 {
-                    btype = sr.ReadLine();
+                    btype = sr.ReadLine() ?? "";
                     sr.Close();
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_2 = btype.Split(',');
+                    List_MacroName_GK70_2 = PadMacroNames(btype.Split(','));
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_2 = btype.Split(',');
+                    List_MacroName_GK80_2 = PadMacroNames(btype.Split(','));
                 }
             }
             btype = "";
@@ -198,16 +198,16 @@ namespace UC_Gaming_Gear
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_" + "Macro3"))
                 {
-                    btype = sr.ReadLine();
+                    btype = sr.ReadLine() ?? "";
                     sr.Close();
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_3 = btype.Split(',');
+                    List_MacroName_GK70_3 = PadMacroNames(btype.Split(','));
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_3 = btype.Split(',');
+                    List_MacroName_GK80_3 = PadMacroNames(btype.Split(','));
                 }
             }
             btype = "";
@@ -215,16 +215,16 @@ namespace UC_Gaming_Gear
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_" + "Macro4"))
                 {
-                    btype = sr.ReadLine();
+                    btype = sr.ReadLine() ?? "";
                     sr.Close();
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_4 = btype.Split(',');
+                    List_MacroName_GK70_4 = PadMacroNames(btype.Split(','));
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_4 = btype.Split(',');
+                    List_MacroName_GK80_4 = PadMacroNames(btype.Split(','));
                 }
             }
             btype = "";
@@ -232,16 +232,16 @@ namespace UC_Gaming_Gear
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType + "\\" + DataCenter._MainWindow.KeyboardType + "_" + "Macro5"))
                 {
-                    btype = sr.ReadLine();
+                    btype = sr.ReadLine() ?? "";
                     sr.Close();
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_5 = btype.Split(',');
+                    List_MacroName_GK70_5 = PadMacroNames(btype.Split(','));
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_5 = btype.Split(',');
+                    List_MacroName_GK80_5 = PadMacroNames(btype.Split(','));
                 }
             }
             ComboBox_Macro.Items.Clear();
@@ -355,6 +355,11 @@ namespace UC_Gaming_Gear
         {
         }
 
+        private static string[] PadMacroNames(string[] names)
+        {
+            return names.Length >= 12 ? names : names.Concat(Enumerable.Repeat("", 12 - names.Length)).ToArray();
+        }
+
         private void BeginAnimateContentReplacement(ContentControl _uc_profile_setting, ContentControl _pop_content)
         {
             TranslateTransform _uc_profile_setting_transform =
@@ -420,7 +425,7 @@ namespace UC_Gaming_Gear
 
             // Fills the 12 macro slots of the newly chosen profile; a blank saved name falls back
             // to the localized "Macro n" label, so slot 0 shows "Macro 1". Arrays read from file
-            // with fewer than 12 comma-separated entries would throw here.
+            // are padded to at least 12 entries.
             for (int i = 0; i < 12; i++)
             {
                 if (ComboBox_Profile.SelectedIndex == 0)
