@@ -443,6 +443,8 @@ namespace UC_Gaming_Gear
                 {
                     byte[] data = new byte[fs.Length];
                     fs.Read(data, 0, data.Length);
+                    try
+                    {
                     // The file holds encrypted, comma-separated text. Field 0 is the keyboard
                     // type, and the fields after it are byte values.
                     string[] GK7080Data = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(data, 0, data.Length), true).Split(',');
@@ -467,6 +469,13 @@ namespace UC_Gaming_Gear
                         }
                         DataCenter._MainWindow.Device_Keyboard_GK7080.bImport = true;
                         MacroEdit();
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.WriteLog("Button_Import_Click Error" + ex.Message);
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
