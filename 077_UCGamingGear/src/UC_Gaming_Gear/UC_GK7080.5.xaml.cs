@@ -574,9 +574,9 @@ namespace UC_Gaming_Gear
                         }
                     }
                     // One file per profile, for example "<GearPath>GK80\GK80_Macro2" for profile
-                    // index 1. OpenOrCreate does not truncate, so a shorter line leaves old
-                    // trailing bytes in the file.
-                    using (FileStream fileStream = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+                    // index 1. Create truncates an existing file, so a shorter line replaces the
+                    // whole previous content.
+                    using (FileStream fileStream = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
                     {
                         using (StreamWriter streamWriter = new StreamWriter(fileStream))
                         {
@@ -599,9 +599,9 @@ namespace UC_Gaming_Gear
                     }
                     this.DirectoryDetect();
                     int selectedIndex = this.ComboBox_Profile.SelectedIndex;
-                    // The profile name goes to <type>_Profile<n>, with the same OpenOrCreate rule
+                    // The profile name goes to <type>_Profile<n>, with the same Create rule
                     // as the macro names file.
-                    using (FileStream fileStream2 = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Profile" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.OpenOrCreate))
+                    using (FileStream fileStream2 = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Profile" + (this.ComboBox_Profile.SelectedIndex + 1).ToString(), FileMode.Create))
                     {
                         using (StreamWriter streamWriter2 = new StreamWriter(fileStream2))
                         {
