@@ -801,11 +801,11 @@ namespace UC_Gaming_Gear
             }
             else if (DataCenter._MainWindow.Device_Mouse_GM20.Button_Data[8 + (4 * ButtonNumber)] == 0x11)
             {
-                ComboBox_ActionsSelector.SelectedIndex = 5;
-
                 // For a macro, the parameter byte is the macro slot 0..19 and selects the same
                 // entry in ComboBox_MacroStitch.
                 ComboBox_MacroStitch.SelectedIndex = DataCenter._MainWindow.Device_Mouse_GM20.Button_Data[9 + (4 * ButtonNumber)];
+
+                ComboBox_ActionsSelector.SelectedIndex = 5;
             }
         }
 
@@ -1852,6 +1852,8 @@ namespace UC_Gaming_Gear
                 {
                     byte[] array = new byte[readread.Length];
                     readread.Read(array, 0, array.Length);
+                    try
+                    {
                     string[] value = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(array, 0, array.Length), true).Split(',');
                     if (value[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
                     {
@@ -1869,6 +1871,12 @@ namespace UC_Gaming_Gear
                     }
 
                     ShowMacro();
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }
