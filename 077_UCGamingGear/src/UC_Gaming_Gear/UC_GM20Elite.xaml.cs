@@ -1750,6 +1750,8 @@ namespace UC_Gaming_Gear
                 {
                     byte[] buffer = new byte[fsRead.Length];
                     fsRead.Read(buffer, 0, buffer.Length);
+                    try
+                    {
                     string fileString = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length), true);
                     string[] TempString = fileString.Split('|');
                     if (TempString[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
@@ -1758,10 +1760,10 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                         return;
                     }
-                    HookHandle.Mouse_MacroAllStepList.Clear();
-                    HookHandle.Mouse_myStringLists.Clear();
                     JavaScriptSerializer serializer = new JavaScriptSerializer();
                     Class_Mouse_GM20Elite.EasyMacro outarr = serializer.Deserialize<Class_Mouse_GM20Elite.EasyMacro>(TempString[1]);
+                    HookHandle.Mouse_MacroAllStepList.Clear();
+                    HookHandle.Mouse_myStringLists.Clear();
                     List<MacroStep> TempMacroStepList = new List<MacroStep>();
                     List_MacroData.Clear();
                     // Each imported step takes its first key as its HID code. A release step gets
@@ -1801,6 +1803,13 @@ namespace UC_Gaming_Gear
                     // reaches the device until Apply.
                     DataCenter._MainWindow.Device_Mouse_GM20Elite.CurrentMacros[ComboBox_MacroStitch.SelectedIndex].steps = TempMacroStepList;
                     ShowMacro(ComboBox_MacroStitch.SelectedIndex);
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Import", ex);
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }
