@@ -202,6 +202,8 @@ namespace UC_Gaming_Gear
             this.Dispatcher.Invoke(new Action(() => { ComboBox_Profile.ItemsSource = null; }));
             Task.Run(() =>
             {
+                try
+                {
                 string SID = WindowsIdentity.GetCurrent().User.Value;
 
 
@@ -311,7 +313,11 @@ namespace UC_Gaming_Gear
                         }
                     }
                 }
-                MacroNameDone = true;
+                }
+                finally
+                {
+                    MacroNameDone = true;
+                }
             });
 
             // Blocks this thread until the background task has filled both name arrays, so the
