@@ -540,7 +540,7 @@ namespace UC_Gaming_Gear
 					}
 					else if (flag5)
 					{
-						DataCenter._MainWindow.Device_Mouse_GM31_GM31W.SetMacroIndex(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].ButtonRealCode[i], byte.MaxValue);
+						DataCenter._MainWindow.Device_Mouse_GM31_GM31W.SetMacroIndex(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].ButtonRealCode[i], DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].ButtonData[i]);
 						DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].ButtonData_CurrentMacro[i] = DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].ButtonData[i];
 					}
 				}
@@ -564,6 +564,7 @@ namespace UC_Gaming_Gear
 				Thread.Sleep(10);
 			}
 			Thread.Sleep(100);
+			DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
 			// Ends the UI state on the dispatcher and clears Thread_Button. Button_Apply_Click
 			// refuses to start another apply while Thread_Button is not null.
 			this.Dispatcher.InvokeAsync(delegate()
@@ -571,11 +572,10 @@ namespace UC_Gaming_Gear
 				this.UIButtonStringChange();
 				this.Canvas_PopContent.IsEnabled = true;
 				this.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
-				this.Thread_Button.Abort();
+				this.Thread_Button.Join();
 				this.Thread_Button = null;
 				this.UILoadDataFromProfile_Button((int)DataCenter._MainWindow.Device_Mouse_GM31_GM31W.ButtonNumber);
 			});
-			DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
 		}
 
 		private void ComboBox_PollingRateSwitch_SelectionChanged(object sender, SelectionChangedEventArgs e)
