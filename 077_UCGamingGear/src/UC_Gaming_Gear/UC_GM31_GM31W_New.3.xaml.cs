@@ -31,7 +31,8 @@ namespace UC_Gaming_Gear
             {
                 // Starts DPI sync on the lighting service with a code per mouse type. The call
                 // with an empty code at the end of the try block clears it. If an exception
-                // occurs, the catch does not send that clearing call.
+                // occurs, the catch sends the same clearing call, unless a newer apply aborted
+                // this one.
                 switch (DataCenter._MainWindow.MouseType)
                 {
                     case EnumMouseType.GM31:
@@ -140,21 +141,20 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].Lift = DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].Lift_temp;
                 DataCenter._MainWindow.WriteLog("Finish");
 
-                // The cases 0 to 3 here do not match the values written at the UI step, which are
-                // powers of two starting at 1. So a stored 1 reports 500 and a stored 2 reports
-                // 250, while 4 and 8 fall to default and send nothing.
+                // The cases here match the values written at the UI step, which are powers of
+                // two starting at 1 for combo indexes 0 to 3.
                 switch (DataCenter._MainWindow.Device_Mouse_GM31_GM31W.MouseData[DataCenter._MainWindow.Device_Mouse_GM31_GM31W.Profile].PollingRate)
                 {
-                    case 0:
+                    case 1:
                         DataCenter._MainWindow.SendActionToSDK("Mouse_PollingRate_GM31_1000");
                         break;
-                    case 1:
+                    case 2:
                         DataCenter._MainWindow.SendActionToSDK("Mouse_PollingRate_GM31_500");
                         break;
-                    case 2:
+                    case 4:
                         DataCenter._MainWindow.SendActionToSDK("Mouse_PollingRate_GM31_250");
                         break;
-                    case 3:
+                    case 8:
                         DataCenter._MainWindow.SendActionToSDK("Mouse_PollingRate_GM31_125");
                         break;
                     default:
@@ -209,14 +209,22 @@ namespace UC_Gaming_Gear
             catch (Exception ex)
             {
                 // Restores the same UI state as the success path, so the popup is not left
-                // disabled after a failure. This handler touches controls directly, so it must run
-                // where UI access is allowed.
-                Canvas_PopContent.IsEnabled = true;
-                ReadFeedbackData = true;
+                // disabled after a failure, unless a newer apply aborted this one. Control access
+                // goes through the dispatcher, since this handler runs on the worker thread.
+                if (!(ex is System.Threading.ThreadAbortException))
+                {
+                    Dispatcher.Invoke(() =>
+                    {
+                        Canvas_PopContent.IsEnabled = true;
+                        ReadFeedbackData = true;
 
-                UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                        UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                    });
+                }
 
                 DataCenter._MainWindow.WriteLog("[GM31W Apply Sensor ERROR!] " + ex.Message);
+                if (!(ex is System.Threading.ThreadAbortException))
+                    DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
             }
         }
 
@@ -500,24 +508,35 @@ namespace UC_Gaming_Gear
         /// <summary>
         /// Enter commits the typed value. Empty text is restored from the slider, and other values
         /// are clamped to 100 to 12000. Integer division then drops the last two digits, so 1250
-        /// becomes slider 12. Input is limited to digits, but a very long number still makes
-        /// Convert.ToInt32 throw, and this handler does not catch that.
+        /// becomes slider 12. A value that Convert.ToInt32 cannot parse is logged instead of
+        /// thrown.
         /// </summary>
         private void DPI_All_SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+                try
                 {
-                    DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
+                    if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+                    {
+                        DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
+                    }
+                    else
+                    {
+                        if (Convert.ToInt32(DPI_All_SliderValue.Text) > 12000) DPI_All_SliderValue.Text = "12000";
+                        if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100) DPI_All_SliderValue.Text = "100";
+                    }
+                    Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
                 }
-                else
+                catch (Exception ex)
                 {
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) > 12000) DPI_All_SliderValue.Text = "12000";
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100) DPI_All_SliderValue.Text = "100";
+                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_PreviewKeyDown" +
+                    "\n\tInnerException : " + ex.InnerException +
+                    "\n\tSource : " + ex.Source +
+                    "\n\tMessage : " + ex.Message +
+                    "\n");
                 }
-                Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
             }
         }
 
