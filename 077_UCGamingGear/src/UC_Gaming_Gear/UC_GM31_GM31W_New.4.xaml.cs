@@ -385,6 +385,8 @@ namespace UC_Gaming_Gear
                 {
                     byte[] buffer = new byte[f.Length];
                     f.Read(buffer, 0, buffer.Length);
+                    try
+                    {
                     // The file is one decrypted comma list: mouse type, step count, then the 1200
                     // buffer bytes. This order is produced by Button_Export_Click.
                     string[] array = CryptorEngine.Decrypt(Encoding.UTF8.GetString(buffer, 0, buffer.Length), true).Split(',');
@@ -423,6 +425,13 @@ namespace UC_Gaming_Gear
                             }
                         }
                         ShowMacro();
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Button_Import_Click", ex);
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
