@@ -325,7 +325,7 @@ namespace UC_Gaming_Gear
 
                 case (byte)0x0b:
                     // macro
-                    ButtonText = DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData_Show.MacroName.ElementAt<string>(macroIndex - 1);
+                    ButtonText = macroIndex > 0 ? DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData_Show.MacroName.ElementAt<string>(macroIndex - 1) : "";
                     break;
 
                 case (byte)0x0c:
