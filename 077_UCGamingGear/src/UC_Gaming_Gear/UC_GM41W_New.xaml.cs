@@ -212,7 +212,7 @@ namespace UC_Gaming_Gear
 				if (!Directory.Exists(new_devicepath))
 					Directory.CreateDirectory(new_devicepath);
 
-				// When both old folders exist, the wired file wins and the wireless file is not
+				// When both old files exist, the wired file wins and the wireless file is not
 				// copied. Copy overwrites any file already in the new folder.
 				if (Directory.Exists(old_wired_devicepath))
 				{
@@ -223,7 +223,7 @@ namespace UC_Gaming_Gear
 
 					DataCenter._MainWindow.ProgramLogMessagePrint("Exist Mouse.josn, Copy Mouse.json to new dir");
 				}
-				else if (Directory.Exists(old_wireless_devicepath))
+				if (!File.Exists(old_wired_devicepath + "\\GM41Wired.json") && Directory.Exists(old_wireless_devicepath))
 				{
 					string old_wireless_filepath = old_wireless_devicepath + "\\GM41Wireless.json";
 
