@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -230,11 +231,13 @@ namespace UC_Gaming_Gear
                 }
                 else
                 {
-                    // Values above 19000 are clamped first and values below 100 next; together
-                    // they keep the text within 100–19000 before it is converted.
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) > 19000)
+                    // Values above 19000, digit strings too long for an int among them, are clamped
+                    // first and values below 100 next; together they keep the text within
+                    // 100–19000 before it is converted. Other text (pasted) takes the slider value.
+                    int dpiValue;
+                    if (!int.TryParse(DPI_All_SliderValue.Text, out dpiValue) || dpiValue > 19000)
                     {
-                        DPI_All_SliderValue.Text = "19000";
+                        DPI_All_SliderValue.Text = DPI_All_SliderValue.Text.All(char.IsDigit) ? "19000" : (Slider_DPI_All_NEW.Value * 100).ToString();
                     }
                     if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100)
                     {
