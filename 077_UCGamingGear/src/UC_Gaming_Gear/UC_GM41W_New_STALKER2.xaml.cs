@@ -388,7 +388,7 @@ namespace UC_Gaming_Gear
                 Panel.SetZIndex(MacroModule, 0);
             };
             MacroModule.MacroSelectionChanged += ComboBox_ButtonSetting_SelectionChanged;
-            b_return = false;
+            b_return = true;
         }
 
         public void UserControl_Unloaded(object sender, RoutedEventArgs e)

@@ -375,8 +375,8 @@ namespace UC_Gaming_Gear
         {
             #region Re-獲取mod所有模組 [LOADED]
 
-            // Profile and macro modules are reloaded on every Loaded event, since Loaded fires
-            // again each time the control is re-added to the visual tree.
+            // Loaded fires again each time the control is re-added to the visual tree; the module
+            // handlers are attached on the first call only (b_return).
             this.UC_ProfileandMacroModule_Load();
             #endregion
 
