@@ -338,12 +338,17 @@ namespace UC_Gaming_Gear
         }
         private void ModifyDpiIndex_temp()
         {
+            int _dpiText;
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _dpiText))
+            {
+                DPI_All_SliderValue.Text = ((int)Slider_DPI_All_NEW.Value * 100).ToString();
+            }
             if (CheckBox_DPI20000.IsChecked == true)
             {
                 // The text box holds DPI and the slider holds DPI divided by 100. For example,
                 // "12345" becomes 123 and is clamped to the range DPI_min to DPI_200, or DPI_min
-                // to DPI_190 when the checkbox is off. Non-numeric text makes Convert.ToInt32
-                // throw.
+                // to DPI_190 when the checkbox is off. Non-numeric text is first replaced with
+                // the current slider value.
                 if (Convert.ToInt32(DPI_All_SliderValue.Text) / 100 > DPI_200)
                 {
                     Slider_DPI_All_NEW.Value = DPI_200;
@@ -743,6 +748,8 @@ namespace UC_Gaming_Gear
 
                     // The import file is decrypted text of comma-separated values. It holds a
                     // model tag, then the length, then 360 macro bytes.
+                    try
+                    {
                     string[] _data = CryptorEngine.Decrypt(Encoding.UTF8.GetString(b, 0, b.Length), true).Split(',');
                     if (_data[0] != "GM41WIRELESS")
                     {
@@ -750,21 +757,30 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                         return;
                     }
+
+                    // The stored length must parse as a byte, and 362 fields are required. Fewer
+                    // fields, or values outside 0 to 255, make the import fail with a data error.
+                    int _length = Convert.ToByte(_data[1]);
+                    byte[] _macro = new byte[360];
+                    for (int i = 0; i < 360; i++)
+                    {
+                        _macro[i] = Convert.ToByte(_data[2 + i]);
+                    }
                     HookHandle.Mouse_MacroAllStepList.Clear();
                     HookHandle.Mouse_myStringLists.Clear();
                     Array.Clear(DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.MacroData, 0, 360);
-
-                    // The stored length must parse as a byte, and 362 fields are required. Fewer
-                    // fields, or values outside 0 to 255, make the import throw.
-                    int _length = Convert.ToByte(_data[1]);
                     DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.GM41WMacroLength = (byte)_length;
-                    for (int i = 0; i < 360; i++)
-                    {
-                        DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.MacroData[i] = Convert.ToByte(_data[2 + i]);
-                    }
+                    Array.Copy(_macro, DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.MacroData, 360);
                     // The imported bytes are parsed back into steps with the same decoding used
                     // for macros read from the device.
                     ShowMacro();
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Button_Import_Click", ex);
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
 
 
                 }
