@@ -348,6 +348,7 @@ namespace UC_Gaming_Gear
                         break;
                 }
                 NameDataManagement.SaveNameData(devicename, DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData);
+                bReset = true;
                 MacroModule.SetItemsSource(null);
                 switch (ProfileModule.ComboBox_Profile.SelectedIndex)
                 {
@@ -367,12 +368,25 @@ namespace UC_Gaming_Gear
                 ProfileModule.IsEnabled = true;
                 CheckBox_MacroRecord.IsEnabled = true;
                 Panel.SetZIndex(MacroModule, 0);
+                bReset = false;
                 UIButtonStringChange();
             };
 
             MacroModule.CancelRequested += (s, args) =>
             {
-                DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.OldName;
+                switch (ProfileModule.ComboBox_Profile.SelectedIndex)
+                {
+                    case 0:
+                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.OldName;
+                        break;
+                    case 1:
+                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_2[args.SelectedIndex] = args.OldName;
+                        break;
+                    case 2:
+                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_3[args.SelectedIndex] = args.OldName;
+                        break;
+                }
+                bReset = true;
                 MacroModule.SetItemsSource(null);
                 switch (ProfileModule.ComboBox_Profile.SelectedIndex)
                 {
@@ -392,6 +406,7 @@ namespace UC_Gaming_Gear
                 ProfileModule.IsEnabled = true;
                 CheckBox_MacroRecord.IsEnabled = true;
                 Panel.SetZIndex(MacroModule, 0);
+                bReset = false;
             };
 
             MacroModule.MacroSelectionChanged += ComboBox_MacroSwitch_SelectionChanged;
@@ -1014,8 +1029,8 @@ namespace UC_Gaming_Gear
 
         private void ComboBox_MacroSwitch_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // bReset is set while profile change and reset rebuild the macro list. This stops the
-            // resulting SelectionChanged from writing a macro code into the selected button.
+            // bReset is set while profile change, reset and macro rename rebuild the macro list. This
+            // stops the resulting SelectionChanged from writing a macro code into the selected button.
             if (!bReset)
             {
                 ButtonFunction_Macro();
@@ -1570,6 +1585,8 @@ namespace UC_Gaming_Gear
 
             if (result == true)
             {
+                try
+                {
                 using (FileStream filestr = File.OpenRead(dlg.FileName))
                 {
                     byte[] bt = new byte[filestr.Length];
@@ -1607,6 +1624,13 @@ namespace UC_Gaming_Gear
                         }
                     }
                     ShowMacro();
+                }
+                }
+                catch (Exception ex)
+                {
+                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : Button_Import_Click\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
+                    DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as String;
+                    DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                 }
             }
         }
@@ -2777,6 +2801,8 @@ namespace UC_Gaming_Gear
             if (e.Key == Key.Return) //ENTER
             {
                 e.Handled = true;
+                try
+                {
                 if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
                 {
                     DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
@@ -2796,6 +2822,11 @@ namespace UC_Gaming_Gear
                 // Integer division drops the last two digits. For example, 1650 becomes slider 16,
                 // which is 1600 DPI. The slider's Maximum of 160 still limits values above 16000.
                 Slider_DPI_All_NEW.Value = (Convert.ToInt32(DPI_All_SliderValue.Text) / 100);
+                }
+                catch (Exception ex)
+                {
+                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_PreviewKeyDown\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
+                }
             }
         }
 
