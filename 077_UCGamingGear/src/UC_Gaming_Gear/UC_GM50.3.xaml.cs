@@ -346,9 +346,9 @@ namespace UC_Gaming_Gear
                     }
                 }
 
-                // Unlike the method above, the index here is not range-checked, so a list entry of
-                // zero reads List_MacroName at minus one.
-                if (List_MacroName[DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1] != "")
+                // The index is range-checked before List_MacroName is read; an entry of zero or
+                // past the list falls back to the generic macro label.
+                if (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1 >= 0 && DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1 < List_MacroName.Count() && List_MacroName[DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1] != "")
                 {
                     buttonName = (this.TryFindResource("T_String_Macro") as string) + " " + List_MacroName[DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[ButtonNumber] - 1];
                 }
@@ -690,9 +690,10 @@ namespace UC_Gaming_Gear
                     // values with only DPIShort changed.
                     DataCenter._MainWindow.Device_Mouse_GM50.Get_Sensor_Data(DataCenter._MainWindow.Device_Mouse_GM50.Profile);
 
-                    // An empty box becomes 100, the lowest accepted value; text that is not a
-                    // number throws at the conversion below.
-                    if (TextBox_DPI_Short.Text == "")
+                    // An empty box or text that is not a number becomes 100, the lowest accepted
+                    // value.
+                    int dpiShortValue;
+                    if (!int.TryParse(TextBox_DPI_Short.Text, out dpiShortValue))
                     {
                         TextBox_DPI_Short.Text = "100";
                     }
