@@ -37,6 +37,8 @@ namespace UC_Gaming_Gear
                    // decoded as UTF-8 before decryption.
                    var data = new byte[file.Length];
                    file.Read(data, 0, data.Length);
+                   try
+                   {
                    string[] receivedata = CryptorEngine.Decrypt(Encoding.UTF8.GetString(data, 0, data.Length), true).Split(new char[] { ',' });
                    // Field 0 is the mouse type. A file saved for another model is refused before
                    // any state is changed.
@@ -60,12 +62,19 @@ namespace UC_Gaming_Gear
                    byte[] data1 = new byte[650];
                    // The step bytes start right after the key bytes. With n = 3 they start at
                    // field 5 and land at data1[0].
-                   for (int ii = (Convert.ToInt16(receivedata[1]) + 2); ii < (receivedata.Length - Convert.ToInt16(receivedata[1]) - 2); ii++)
+                   for (int ii = (Convert.ToInt16(receivedata[1]) + 2); ii < (receivedata.Length - 1); ii++)
                    {
                        data1[ii - Convert.ToInt16(receivedata[1]) - 2] = Convert.ToByte(receivedata[ii]);
                    }
                    // The second argument is n + 1, taken from the same count field.
                    ShowMacro(data1, (Convert.ToInt16(receivedata[1]) + 1));
+                   }
+                   catch (Exception ex)
+                   {
+                       DataCenter._MainWindow.ErrorLogMessagePrint("Button_Import_Click", ex);
+                       DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                       DataCenter._MainWindow.grid_PopMessage.Visibility = System.Windows.Visibility.Visible;
+                   }
                }
            }
        }
@@ -341,14 +350,14 @@ namespace UC_Gaming_Gear
                            write.WriteLine(message);
                        }
                    }
-                   using (var fs = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + @"\" + DataCenter._MainWindow.MouseType.ToString() + "_" + DataCenter._MainWindow.Device_Mouse_GM50.MacroName, System.IO.FileMode.OpenOrCreate))
+                   using (var fs = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + @"\" + DataCenter._MainWindow.MouseType.ToString() + "_" + DataCenter._MainWindow.Device_Mouse_GM50.MacroName, System.IO.FileMode.Create))
                    {
                        using (var write = new System.IO.StreamWriter(fs))
                        {
                            write.WriteLine(DataCenter._MainWindow.Device_Mouse_GM50.GM50MacroData);
                        }
                    }
-                   using (var fs = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + @"\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroLength", System.IO.FileMode.OpenOrCreate))
+                   using (var fs = new System.IO.FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + @"\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroLength", System.IO.FileMode.Create))
                    {
                        using (var write = new System.IO.StreamWriter(fs))
                        {
