@@ -85,10 +85,17 @@ namespace UC_Gaming_Gear {
             }
             catch (Exception err)
             {
-                // This runs on the worker thread, so it touches a UI element without going through
-                // the Dispatcher.
-                DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                // This runs on the worker thread, so UI elements are touched through the
+                // Dispatcher, unless a newer apply aborted this one.
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyButton" + "\n\tInnerException : " + err.InnerException + "\n\tSource : " + err.Source + "\n\tMessage : " + err.Message + "\n");
+                if (!(err is ThreadAbortException))
+                {
+                    Dispatcher.InvokeAsync(new System.Action(() =>
+                    {
+                        this.Canvas_PopContent.IsEnabled = true;
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                    }));
+                }
             }
         }
         /**雖然寫型width高但實際上寬度沒有足夠到影響高度，指引轉為scroll Viewer 使之滑鼠滾輪可用**/
