@@ -502,6 +502,8 @@ namespace UC_Gaming_Gear
             Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog();
             if (openFileDialog.ShowDialog() == true)
             {
+                try
+                {
                 using (FileStream fs = System.IO.File.OpenRead(openFileDialog.FileName))
                 {
                     int fileLength = (int)fs.Length;
@@ -529,7 +531,7 @@ namespace UC_Gaming_Gear
                     }
                     int MacroStep;
                     // The step count must parse as a byte (0..255), or Convert.ToByte throws here.
-                    // No catch is shown here, so a malformed file stops the import after the macro
+                    // A malformed file is caught below, which stops the import after the macro
                     // lists and MacroData have already been cleared.
                     MacroStep = Convert.ToByte(Dectyption[1]);
                     int ind = 0;
@@ -554,6 +556,17 @@ namespace UC_Gaming_Gear
                         }
                     }
                     ShowMacro();
+                }
+                }
+                catch (Exception ex)
+                {
+                    DataCenter._MainWindow.ErrorLogMessagePrint($"\n\n\t[ ERROR ]\n" +
+                        $"\tFunction : Button_Macro_Import_Click\n" +
+                        $"\tInnerException : {ex.InnerException}\n" +
+                        $"\tSource : {ex.Source}\n" +
+                        $"\tMessage : {ex.Message}\n");
+                    DataCenter._MainWindow._content.Text = (this.TryFindResource("StringDataError") as string);
+                    DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                 }
             }
         }
