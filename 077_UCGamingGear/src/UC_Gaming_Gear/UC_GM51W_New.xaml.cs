@@ -172,10 +172,7 @@ namespace UC_Gaming_Gear
 
         private void Usercontrolload()
         {
-            // The profile and macro module load is called here and again inside the try block. An
-            // exception from this first call escapes the catch below and ends the load thread
-            // without hiding the loading popup.
-            UC_ProfileandMacroModule_Load();
+            // The profile and macro module load is called inside the try block below.
 
             #region Init
             try
@@ -304,13 +301,12 @@ namespace UC_Gaming_Gear
                     string OldDonglePath = temp_Path + "_" + "Dongle";
 
                     // The Mouse file wins over the Dongle file: the Dongle copy happens only when
-                    // no Mouse folder exists. The existing translated note says to check Dongle
+                    // no Mouse json exists. The existing translated note says to check Dongle
                     // when Mouse is missing, which is what the else-if does.
-                    if (Directory.Exists(OldMousePath))
+                    string gearsaveprofileMouseJSON = OldMousePath + "\\" + devicename + "_" + "Mouse.json";
+                    if (File.Exists(gearsaveprofileMouseJSON))
                     {
-                        string gearsaveprofileMouseJSON = OldMousePath + "\\" + devicename + "_" + "Mouse.json";
-                        if (File.Exists(gearsaveprofileMouseJSON))
-                            File.Copy(gearsaveprofileMouseJSON, gearsaveprofileJSON, true);
+                        File.Copy(gearsaveprofileMouseJSON, gearsaveprofileJSON, true);
                         DataCenter._MainWindow.ProgramLogMessagePrint("Exist Mouse.josn, Copy Mouse.json to new dir");
                     }
                     else if (Directory.Exists(OldDonglePath))
@@ -545,6 +541,13 @@ namespace UC_Gaming_Gear
             catch (Exception ee)
             {
                 DataCenter._MainWindow.ErrorLogMessagePrint(" [GM51W Usercontrolload ERROR] | " + ee.Message);
+                if (!(ee is ThreadAbortException))
+                {
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = System.Windows.Visibility.Hidden;
+                    });
+                }
             }
             #endregion
         }
