@@ -80,6 +80,7 @@ namespace UC_Gaming_Gear
         /// </summary>
         private void ApplyMacro()
         {
+            bool RemoteOn = false;
             try
             {
                 DataCenter._MainWindow.WriteLog("========================================================");
@@ -99,6 +100,7 @@ namespace UC_Gaming_Gear
                     // 2.
                     byte MacroIndex = (byte)(DataCenter._MainWindow.Device_Mouse_GM51.ButtonNumber % 0xB0);
                     DataCenter._MainWindow.Device_Mouse_GM51.EnableRemoteControl();
+                    RemoteOn = true;
                     // 0xFF marks a slot with no macro. Only an existing macro is disabled before
                     // the new one is written.
                     if (DataCenter._MainWindow.Device_Mouse_GM51.MouseData[DataCenter._MainWindow.Device_Mouse_GM51.Profile].ButtonData_CurrentMacro[MacroIndex] != 0xFF)
@@ -116,6 +118,7 @@ namespace UC_Gaming_Gear
                     // Re-reads the button map so the labels refreshed below match the device.
                     DataCenter._MainWindow.Device_Mouse_GM51.GetButtonData();
                     DataCenter._MainWindow.Device_Mouse_GM51.DisableRemoteControl();
+                    RemoteOn = false;
                     Dispatcher.Invoke(new Action(() =>
                     {
                         UIButtonStringChange();
@@ -158,6 +161,26 @@ namespace UC_Gaming_Gear
                     "\n\tSource : {1}" +
                     "\n\tMessage : {2}" +
                     "\n", ex.InnerException, ex.Source, ex.Message));
+                // A newer apply that aborted this one takes over the device and the UI.
+                if (ex is ThreadAbortException)
+                {
+                    return;
+                }
+                if (RemoteOn)
+                {
+                    try
+                    {
+                        DataCenter._MainWindow.Device_Mouse_GM51.DisableRemoteControl();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+                Dispatcher.InvokeAsync(new Action(() =>
+                {
+                    Canvas_PopContent.IsEnabled = true;
+                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                }));
             }
         }
         /// <summary>
@@ -466,7 +489,10 @@ namespace UC_Gaming_Gear
                     {
                         DataCenter._MainWindow.WriteLog("Current Profile is not initialized, read data from the device");
                         LoadDataFromDevice();
-                        DataCenter._MainWindow.Device_Mouse_GM51.MouseData[DataCenter._MainWindow.Device_Mouse_GM51.Profile].Data_Init = true;
+                        if (!LoadDataFailed)
+                        {
+                            DataCenter._MainWindow.Device_Mouse_GM51.MouseData[DataCenter._MainWindow.Device_Mouse_GM51.Profile].Data_Init = true;
+                        }
                     }
                     else
                     {
@@ -517,6 +543,8 @@ namespace UC_Gaming_Gear
             }
         }
 
+        private bool LoadDataFailed;
+
         /// <summary>
         /// Reads the active profile from the device. The _temp fields are seeded from the device
         /// values, so the UI starts from the device state. Macro data is converted to a list only
@@ -524,6 +552,7 @@ namespace UC_Gaming_Gear
         /// </summary>
         public void LoadDataFromDevice()
         {
+            LoadDataFailed = false;
             try
             {
                 DataCenter._MainWindow.Device_Mouse_GM51.GetSensor_New();
@@ -547,6 +576,7 @@ namespace UC_Gaming_Gear
                     "\n\tSource : {1}" +
                     "\n\tMessage : {2}" +
                     "\n", ex.InnerException, ex.Source, ex.Message));
+                LoadDataFailed = true;
             }
         }
         public void UILoadDataFromProfile()
