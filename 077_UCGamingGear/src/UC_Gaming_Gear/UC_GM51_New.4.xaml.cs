@@ -222,6 +222,8 @@ namespace UC_Gaming_Gear
                     // The whole file is read as UTF-8 text and decrypted. A file written by export
                     // below holds "type,length,byte,byte,...", which is the form the split and
                     // indexing here expect.
+                    try
+                    {
                     string dectyptedText = CryptorEngine.Decrypt(UTF8Encoding.UTF8.GetString(bytes, 0, bytes.Length), true);
 
                     string[] tokens = dectyptedText.Split(',');
@@ -268,6 +270,13 @@ namespace UC_Gaming_Gear
                         }
                     }
                     ShowMacro();
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Button_Macro_Import_Click", ex);
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }
