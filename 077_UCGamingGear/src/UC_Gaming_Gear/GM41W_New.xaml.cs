@@ -28,8 +28,8 @@ namespace UC_Gaming_Gear
     {
         private void UC_ProfileandMacroModule_Load()
         {
-            // b_return is cleared at the end of the method, so this guard blocks only calls made
-            // while it is still set.
+            // b_return is set at the end of the method, so the handlers below are attached only
+            // once however often the page is loaded again.
             if (b_return)
             {
                 return;
@@ -162,7 +162,7 @@ namespace UC_Gaming_Gear
             #endregion
 
 
-            b_return = false;
+            b_return = true;
         }
 
         public void UserControl_Unloaded(object sender, RoutedEventArgs e)  // 網頁隱藏時
