@@ -224,10 +224,15 @@ public partial class UC_GM41W_New : UserControl
 	{
 		Caret_30.Visibility = Visibility.Hidden;
 		// Empty text is restored from the stored Showtime_30; other values are clamped to 5..60.
-		// Convert.ToInt16 throws on text outside the Int16 range.
+		// Digit strings beyond the Int16 range are clamped to 60.
 		if (string.IsNullOrEmpty(Timebox_30.Text))
 		{
 			Timebox_30.Text = Showtime_30.ToString();
+		}
+		else if (!short.TryParse(Timebox_30.Text, out short _) && Timebox_30.Text.All(char.IsDigit))
+		{
+			Timebox_30.Text = "60";
+			Showtime_30 = 60;
 		}
 		else if (Convert.ToInt16(Timebox_30.Text) < 5)
 		{
@@ -280,6 +285,11 @@ public partial class UC_GM41W_New : UserControl
 		{
 			Timebox_20.Text = Showtime_20.ToString();
 		}
+		else if (!short.TryParse(Timebox_20.Text, out short _) && Timebox_20.Text.All(char.IsDigit))
+		{
+			Timebox_20.Text = "60";
+			Showtime_20 = 60;
+		}
 		else if (Convert.ToInt16(Timebox_20.Text) < 5)
 		{
 			Timebox_20.Text = "5";
@@ -327,6 +337,11 @@ public partial class UC_GM41W_New : UserControl
 		if (string.IsNullOrEmpty(Timebox_10.Text))
 		{
 			Timebox_10.Text = Showtime_10.ToString();
+		}
+		else if (!short.TryParse(Timebox_10.Text, out short _) && Timebox_10.Text.All(char.IsDigit))
+		{
+			Timebox_10.Text = "60";
+			Showtime_10 = 60;
 		}
 		else if (Convert.ToInt16(Timebox_10.Text) < 5)
 		{
