@@ -789,12 +789,12 @@ public partial class UC_GM41W_New : UserControl
 			}
 			else
 			{
-				// Convert.ToInt32 throws on text too large for an int; PreviewTextInput only
-				// admits digits, so no sign or separator reaches this point, but a very long digit
-				// string still can.
-				if (Convert.ToInt32(DPI_All_SliderValue.Text) > 19000)
+				// A digit string too large for an int is clamped to 19000 like any value above it;
+				// other text, which only a paste can bring past PreviewTextInput, takes the slider
+				// value.
+				if (!int.TryParse(DPI_All_SliderValue.Text, out int dpi) || dpi > 19000)
 				{
-					DPI_All_SliderValue.Text = "19000";
+					DPI_All_SliderValue.Text = DPI_All_SliderValue.Text.All(char.IsDigit) ? "19000" : (Slider_DPI_All_NEW.Value * 100.0).ToString();
 				}
 				if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100)
 				{
