@@ -521,6 +521,12 @@ namespace UC_Gaming_Gear
 				Timebox_30.Text = Showtime_30.ToString();
 				return;
 			}
+			if (!short.TryParse(Timebox_30.Text, out short _) && Timebox_30.Text.All(char.IsDigit))
+			{
+				Timebox_30.Text = 60.ToString();
+				Showtime_30 = 60;
+				return;
+			}
 			if (Convert.ToInt16(Timebox_30.Text) < 5)
 			{
 				Timebox_30.Text = 5.ToString();
@@ -570,6 +576,12 @@ namespace UC_Gaming_Gear
 				Timebox_20.Text = Showtime_20.ToString();
 				return;
 			}
+			if (!short.TryParse(Timebox_20.Text, out short _) && Timebox_20.Text.All(char.IsDigit))
+			{
+				Timebox_20.Text = 60.ToString();
+				Showtime_20 = 60;
+				return;
+			}
 			if (Convert.ToInt16(Timebox_20.Text) < 5)
 			{
 				Timebox_20.Text = 5.ToString();
@@ -615,6 +627,12 @@ namespace UC_Gaming_Gear
 			if (string.IsNullOrEmpty(Timebox_10.Text))
 			{
 				Timebox_10.Text = Showtime_10.ToString();
+				return;
+			}
+			if (!short.TryParse(Timebox_10.Text, out short _) && Timebox_10.Text.All(char.IsDigit))
+			{
+				Timebox_10.Text = 60.ToString();
+				Showtime_10 = 60;
 				return;
 			}
 			if (Convert.ToInt16(Timebox_10.Text) < 5)
