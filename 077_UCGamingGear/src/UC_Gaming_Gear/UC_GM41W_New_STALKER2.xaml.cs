@@ -498,11 +498,16 @@ namespace UC_Gaming_Gear
                     Transparent = 255;
                 }
 
-                // Convert.ToInt16 throws on text that is not a number or lies outside the short
-                // range, so each time box must hold digits for the save to reach the send step. In
-                // range, "3" becomes 5, "75" becomes 60 and "30" stays 30, and the box text is
-                // rewritten so the UI shows the value that is sent.
-                if (Convert.ToInt16(Timebox_10.Text) < 5)
+                // Empty or non-numeric text, or a value outside the short range, keeps the
+                // previous show time and writes it back to the box. In range, "3" becomes 5, "75"
+                // becomes 60 and "30" stays 30, and the box text is rewritten so the UI shows the
+                // value that is sent.
+                short t10, t20, t30;
+                if (!short.TryParse(Timebox_10.Text, out t10))
+                {
+                    Timebox_10.Text = Showtime_10.ToString();
+                }
+                else if (t10 < 5)
                 {
                     Timebox_10.Text = "5";
                     Showtime_10 = 5;
@@ -516,7 +521,11 @@ namespace UC_Gaming_Gear
                 {
                     Showtime_10 = Convert.ToInt16(Timebox_10.Text);
                 }
-                if (Convert.ToInt16(Timebox_20.Text) < 5)
+                if (!short.TryParse(Timebox_20.Text, out t20))
+                {
+                    Timebox_20.Text = Showtime_20.ToString();
+                }
+                else if (t20 < 5)
                 {
                     Timebox_20.Text = "5";
                     Showtime_20 = 5;
@@ -530,7 +539,11 @@ namespace UC_Gaming_Gear
                 {
                     Showtime_20 = Convert.ToInt16(Timebox_20.Text);
                 }
-                if (Convert.ToInt16(Timebox_30.Text) < 5)
+                if (!short.TryParse(Timebox_30.Text, out t30))
+                {
+                    Timebox_30.Text = Showtime_30.ToString();
+                }
+                else if (t30 < 5)
                 {
                     Timebox_30.Text = "5";
                     Showtime_30 = 5;
