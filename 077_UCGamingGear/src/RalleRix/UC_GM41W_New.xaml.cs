@@ -31,11 +31,16 @@ namespace UC_Gaming_Gear
         }
         private void ModifyDpiIndex_temp()
         {
+            int _dpiText;
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _dpiText))
+            {
+                DPI_All_SliderValue.Text = ((int)Slider_DPI_All_NEW.Value * 100).ToString();
+            }
             if (CheckBox_DPI20000.IsChecked == true)
             {
                 // The slider works in steps of 100 DPI. For example, the text 3250 gives 32 and
                 // then shows 3200. The upper limit is DPI_200 with the checkbox ticked and DPI_190
-                // without it.
+                // without it. Non-numeric text is first replaced with the current slider value.
                 if (Convert.ToInt32(DPI_All_SliderValue.Text) / 100 > DPI_200)
                 {
                     Slider_DPI_All_NEW.Value = DPI_200;
