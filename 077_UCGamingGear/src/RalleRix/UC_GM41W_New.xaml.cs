@@ -426,31 +426,42 @@ namespace UC_Gaming_Gear
                 {
                     byte[] data = new byte[fsRead.Length];
                     fsRead.Read(data, 0, data.Length);
+                    try
+                    {
                     var value = System.Text.Encoding.UTF8.GetString(data, 0, data.Length);
                     var dertValue = CryptorEngine.Decrypt(value, true);
                     string[] readText = dertValue.Split(new char[] { ',' });
 
                     // The decrypted text must be "GM41WIRELESS,length," followed by 360 byte
-                    // values, which is the layout Button_Export_Click writes. With fewer fields
-                    // the loop below throws, and any value above 255 makes Convert.ToByte throw.
+                    // values, which is the layout Button_Export_Click writes. Fewer fields, or any
+                    // value above 255, fail the import with a data error before the macro is cleared.
                     if (readText[0] != "GM41WIRELESS")
                     {
                         DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                         return;
                     }
+                    int length = Convert.ToByte(readText[1]);
+                    byte[] macro = new byte[360];
+                    for (int i = 0; i < 360; i++)
+                    {
+                        macro[i] = Convert.ToByte(readText[i+2]);
+                    }
                     HookHandle.Mouse_MacroAllStepList.Clear();
                     HookHandle.Mouse_myStringLists.Clear();
                     Array.Clear(DataCenter._MainWindow.Device_Mouse_GM41W.MacroData, 0, 360);
-                    int length = Convert.ToByte(readText[1]);
                     DataCenter._MainWindow.Device_Mouse_GM41W.GM41WMacroLength = (byte)length;
-                    for (int i = 0; i < 360; i++)
-                    {
-                        DataCenter._MainWindow.Device_Mouse_GM41W.MacroData[i] = Convert.ToByte(readText[i+2]);
-                    }
+                    Array.Copy(macro, DataCenter._MainWindow.Device_Mouse_GM41W.MacroData, 360);
                     // The step list is rebuilt from the bytes, so the length value in the file is
                     // stored but not used for display.
                     ShowMacro();
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Button_Import_Click", ex);
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }
