@@ -294,12 +294,12 @@ namespace UC_Dynamic
                 {
                     using (StreamReader streamReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + 1))
                     {
-                        mString = streamReader.ReadLine();
+                        mString = streamReader.ReadLine() ?? "";
                         streamReader.Close();
                     }
                     // The first line of a macro file is a comma-separated list of names, read by
-                    // position 0-29 below; a line with fewer than 30 names would fail there.
-                    List_MacroName_1 = mString.Split(',');
+                    // position 0-29 below; a shorter line is padded with empty names.
+                    List_MacroName_1 = PadMacroNames(mString.Split(','));
                 }
                 else
                 {
@@ -313,10 +313,10 @@ namespace UC_Dynamic
                 {
                     using (StreamReader streamReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + 2))
                     {
-                        mString = streamReader.ReadLine();
+                        mString = streamReader.ReadLine() ?? "";
                         streamReader.Close();
                     }
-                    List_MacroName_2 = mString.Split(',');
+                    List_MacroName_2 = PadMacroNames(mString.Split(','));
                 }
                 else
                 {
@@ -328,10 +328,10 @@ namespace UC_Dynamic
                 {
                     using (StreamReader streamReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro" + 3))
                     {
-                        mString = streamReader.ReadLine();
+                        mString = streamReader.ReadLine() ?? "";
                         streamReader.Close();
                     }
-                    List_MacroName_3 = mString.Split(',');
+                    List_MacroName_3 = PadMacroNames(mString.Split(','));
                 }
                 else
                 {
