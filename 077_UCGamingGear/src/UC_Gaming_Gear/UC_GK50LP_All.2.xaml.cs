@@ -823,17 +823,17 @@ namespace UC_Gaming_Gear
                     {
                         using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro1"))
                         {
-                            ReadDeviceName = sr.ReadLine();
+                            ReadDeviceName = sr.ReadLine() ?? "";
                             sr.Close();
                         }
 
                         // The first line of the file holds the 30 macro names separated by commas.
-                        // Indexes 0 to 29 are read, so the line must contain at least 30 fields,
-                        // which means 29 commas.
+                        // Indexes 0 to 29 are read; an empty file or a missing field counts as an
+                        // empty name.
                         List_MacroName_1 = ReadDeviceName.Split(',');
                         for (int i = 0; i < 30; i++)
                         {
-                            if (List_MacroName_1[i] != "")
+                            if (i < List_MacroName_1.Length && List_MacroName_1[i] != "")
                             {
                                 // The chained assignment writes the same name into both the saved
                                 // data and the shown data.
@@ -872,14 +872,14 @@ namespace UC_Gaming_Gear
                     {
                         using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro2"))
                         {
-                            ReadDeviceName = sr.ReadLine();
+                            ReadDeviceName = sr.ReadLine() ?? "";
                             sr.Close();
                         }
 
                         List_MacroName_2 = ReadDeviceName.Split(',');
                         for (int i = 0; i < 30; i++)
                         {
-                            if (List_MacroName_2[i] != "")
+                            if (i < List_MacroName_2.Length && List_MacroName_2[i] != "")
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK50LP_All.DeviceNameData.MacroName_2[i] = DataCenter._MainWindow.Device_Keyboard_GK50LP_All.DeviceNameData_Show.MacroName_2[i] = List_MacroName_2[i];
                             }
@@ -910,14 +910,14 @@ namespace UC_Gaming_Gear
                     {
                         using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro3"))
                         {
-                            ReadDeviceName = sr.ReadLine();
+                            ReadDeviceName = sr.ReadLine() ?? "";
                             sr.Close();
                         }
 
                         List_MacroName_3 = ReadDeviceName.Split(',');
                         for (int i = 0; i < 30; i++)
                         {
-                            if (List_MacroName_3[i] != "")
+                            if (i < List_MacroName_3.Length && List_MacroName_3[i] != "")
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK50LP_All.DeviceNameData.MacroName_3[i] = DataCenter._MainWindow.Device_Keyboard_GK50LP_All.DeviceNameData_Show.MacroName_3[i] = List_MacroName_3[i];
                             }
