@@ -38,6 +38,17 @@ namespace UC_Dynamic
         private string[] List_MacroName_GK80_4 = { "", "", "", "", "", "", "", "", "", "", "", "" };
         private string[] List_MacroName_GK80_5 = { "", "", "", "", "", "", "", "", "", "", "", "" };
 
+        private static string[] PadMacroNames(string[] names)
+        {
+            int n = names.Length;
+            if (n < 12)
+            {
+                Array.Resize(ref names, 12);
+                for (int i = n; i < 12; i++) names[i] = "";
+            }
+            return names;
+        }
+
         private bool GetTextBoxFocus = false;
         private int aaa = 255;
         private System.Threading.Thread Thread_Reset = null;
@@ -157,22 +168,22 @@ namespace UC_Dynamic
 
             // Each "<type>_Macro<n>" file holds the macro names of profile n on its first line,
             // separated by commas. When the file is missing, the twelve default empty names stay
-            // in place.
+            // in place; an empty file or a shorter list is padded with empty names to twelve.
             ReadString = "";
             if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro1"))
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro1"))
                 {
-                    ReadString = sr.ReadLine();
+                    ReadString = sr.ReadLine() ?? "";
                     sr.Close();
                 }
 
                 // Only the name set for the connected model is replaced. The other model's set
                 // keeps its defaults.
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
-                    List_MacroName_GK70_1 = ReadString.Split(',');
+                    List_MacroName_GK70_1 = PadMacroNames(ReadString.Split(','));
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
-                    List_MacroName_GK80_1 = ReadString.Split(',');
+                    List_MacroName_GK80_1 = PadMacroNames(ReadString.Split(','));
             }
 
             ReadString = "";
@@ -180,14 +191,14 @@ namespace UC_Dynamic
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro2"))
                 {
-                    ReadString = sr.ReadLine();
+                    ReadString = sr.ReadLine() ?? "";
                     sr.Close();
                 }
 
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
-                    List_MacroName_GK70_2 = ReadString.Split(',');
+                    List_MacroName_GK70_2 = PadMacroNames(ReadString.Split(','));
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
-                    List_MacroName_GK80_2 = ReadString.Split(',');
+                    List_MacroName_GK80_2 = PadMacroNames(ReadString.Split(','));
             }
 
             ReadString = "";
@@ -195,14 +206,14 @@ namespace UC_Dynamic
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro3"))
                 {
-                    ReadString = sr.ReadLine();
+                    ReadString = sr.ReadLine() ?? "";
                     sr.Close();
                 }
 
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
-                    List_MacroName_GK70_3 = ReadString.Split(',');
+                    List_MacroName_GK70_3 = PadMacroNames(ReadString.Split(','));
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
-                    List_MacroName_GK80_3 = ReadString.Split(',');
+                    List_MacroName_GK80_3 = PadMacroNames(ReadString.Split(','));
             }
 
             ReadString = "";
@@ -210,14 +221,14 @@ namespace UC_Dynamic
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro4"))
                 {
-                    ReadString = sr.ReadLine();
+                    ReadString = sr.ReadLine() ?? "";
                     sr.Close();
                 }
 
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
-                    List_MacroName_GK70_4 = ReadString.Split(',');
+                    List_MacroName_GK70_4 = PadMacroNames(ReadString.Split(','));
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
-                    List_MacroName_GK80_4 = ReadString.Split(',');
+                    List_MacroName_GK80_4 = PadMacroNames(ReadString.Split(','));
             }
 
             ReadString = "";
@@ -225,14 +236,14 @@ namespace UC_Dynamic
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro5"))
                 {
-                    ReadString = sr.ReadLine();
+                    ReadString = sr.ReadLine() ?? "";
                     sr.Close();
                 }
 
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
-                    List_MacroName_GK70_5 = ReadString.Split(',');
+                    List_MacroName_GK70_5 = PadMacroNames(ReadString.Split(','));
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
-                    List_MacroName_GK80_5 = ReadString.Split(',');
+                    List_MacroName_GK80_5 = PadMacroNames(ReadString.Split(','));
             }
 
 
