@@ -376,15 +376,18 @@ namespace UC_Dynamic
                             i = i + 2;
                         }
 
-                        s.instruction = HookHandle.Keyboard_KeyString;
-                        s.index = int_Count;
-                        HookHandle.Keyboard_MacroAllStepList.Add(s);
+                        if (s.KeyboardHIDCode > 0)
+                        {
+                            s.instruction = HookHandle.Keyboard_KeyString;
+                            s.index = int_Count;
+                            HookHandle.Keyboard_MacroAllStepList.Add(s);
 
-                        HookHandle.Keyboard_myStringLists.Add(s.index.ToString());
-                        HookHandle.Keyboard_myStringLists.Add(s.instruction);
-                        HookHandle.Keyboard_myStringLists.Add(s._delaytime.ToString());
-                        HookHandle.Keyboard_myStringLists.Add(s.KeyboardHIDCode.ToString());
-                        int_Count++;
+                            HookHandle.Keyboard_myStringLists.Add(s.index.ToString());
+                            HookHandle.Keyboard_myStringLists.Add(s.instruction);
+                            HookHandle.Keyboard_myStringLists.Add(s._delaytime.ToString());
+                            HookHandle.Keyboard_myStringLists.Add(s.KeyboardHIDCode.ToString());
+                            int_Count++;
+                        }
 
                         if (DataCenter._MainWindow.Device_Keyboard_GK50.MacroContent_8to15[8 + i + (DataCenter._MainWindow.Device_Keyboard_GK50.MacroNumber - 8) * 128] == 0x00 && DataCenter._MainWindow.Device_Keyboard_GK50.MacroContent_8to15[8 + i + 1 + (DataCenter._MainWindow.Device_Keyboard_GK50.MacroNumber - 8) * 128] == 0x00)
                         {
