@@ -1552,7 +1552,7 @@ namespace UC_Dynamic
                     tx = tx + "," + List_MacroName[i];
             }
 
-            using (FileStream myFileStream = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.OpenOrCreate))
+            using (FileStream myFileStream = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.Create))
             {
                 using (StreamWriter myStreamWriter = new StreamWriter(myFileStream))
                 {
@@ -1611,7 +1611,7 @@ namespace UC_Dynamic
                         tx = tx + "," + List_MacroName[i];
                 }
 
-                using (FileStream myFileStream = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.OpenOrCreate))
+                using (FileStream myFileStream = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.Create))
                 {
                     using (StreamWriter myStreamWriter = new StreamWriter(myFileStream))
                     {

@@ -1708,7 +1708,7 @@ namespace UC_Gaming_Gear
                     MacroStringBuffer = MacroStringBuffer + "," + List_MacroName[i];
                 }
             }
-            using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.OpenOrCreate))
+            using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.Create))
             {
                 using (StreamWriter sw = new StreamWriter(fs))
                 {
@@ -1767,7 +1767,7 @@ namespace UC_Gaming_Gear
                         MacroStringBuffer = MacroStringBuffer + "," + List_MacroName[i];
                     }
                 }
-                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.OpenOrCreate))
+                using (FileStream fs = new FileStream(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro", FileMode.Create))
                 {
                     using (StreamWriter sw = new StreamWriter(fs))
                     {
