@@ -445,7 +445,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = index + 1;
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null) item.Focus();
             }
             else if ((index >= 0) && (index == HookHandle.Keyboard_MacroAllStepList.Count - 1))
             {
@@ -499,7 +499,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    item.Focus();
+                    if (item != null) item.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
