@@ -59,10 +59,13 @@ namespace UC_Dynamic
 
                 // The selection follows the moved step to its new position.
                 ListView_MacroSetting.SelectedIndex = targetIndex + 1;
+                ListView_MacroSetting.ScrollIntoView(ListView_MacroSetting.SelectedItem);
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                // ContainerFromIndex returns null when the row's container has not been generated.
-                // The cast then leaves lvi null.
-                lvi.Focus();
+                // ContainerFromIndex returns null when the row's container has not been generated,
+                // and then no row is focused.
+                if (lvi != null)
+                    lvi.Focus();
             }
             else if (targetIndex >= 0 && targetIndex == HookHandle.Keyboard_MacroAllStepList.Count - 1)
             {
@@ -120,7 +123,8 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    lvi.Focus();
+                    if (lvi != null)
+                        lvi.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
