@@ -73,11 +73,13 @@ namespace UC_Gaming_Gear
         private void Button_Import_Click(object sender, RoutedEventArgs e)
         {
             // importing stays above zero for three seconds after a file is chosen, and is reset at
-            // once if the dialog is cancelled.
+            // once if the dialog is cancelled or the file cannot be read as a macro.
             importing++;
             var MacroReader = new Microsoft.Win32.OpenFileDialog();
             if (MacroReader.ShowDialog() == true)
             {
+                try
+                {
                 using (var readfile = File.OpenRead(MacroReader.FileName))
                 {
                     byte[] Macro = new byte[readfile.Length];
@@ -122,6 +124,14 @@ namespace UC_Gaming_Gear
                         }
                         ShowMacro();
                     }
+                }
+                }
+                catch (Exception)
+                {
+                    DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                    DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    importing = 0;
+                    return;
                 }
                 timer.Interval = 3000;
                 // The handler is attached again on every import, so after several imports the
