@@ -152,6 +152,7 @@ namespace UC_Gaming_Gear
             if (Thread_GM50 == null)
             {
                 Thread_GM50 = new Thread(Illumination);
+                Thread_GM50.IsBackground = true;
                 Thread_GM50.Start();
             }
         }
