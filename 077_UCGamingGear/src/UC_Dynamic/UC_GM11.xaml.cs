@@ -62,6 +62,7 @@ namespace UC_Dynamic
             // The null check keeps repeated Loaded events from starting a second polling thread.
             if (Thread_GM11 == null) {
                 Thread_GM11 = new Thread(Illumination);
+                Thread_GM11.IsBackground = true;
                 Thread_GM11.Start();
             }
         }

@@ -67,6 +67,7 @@ namespace UC_Gaming_Gear
             if (Thread_GM11 == null)
             {
                 Thread_GM11 = new Thread(new ThreadStart(Illumination));
+                Thread_GM11.IsBackground = true;
                 Thread_GM11.Start();
             }
         }

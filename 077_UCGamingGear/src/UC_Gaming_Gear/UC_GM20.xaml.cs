@@ -178,6 +178,7 @@ namespace UC_Gaming_Gear
             if (Thread_GM20 == null)
             {
                 Thread_GM20 = new Thread(Illumination);
+                Thread_GM20.IsBackground = true;
                 Thread_GM20.Start();
             }
 
