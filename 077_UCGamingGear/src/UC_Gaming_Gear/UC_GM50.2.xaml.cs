@@ -325,10 +325,10 @@ namespace UC_Gaming_Gear
                         break;
                     case 2:
                         Canvas_Multimedia.Visibility = Visibility.Visible;
-                        // On non-DPI buttons, choosing multimedia always writes code 0 rather than
-                        // the current ComboBox_Multimedia selection. Button 5 instead goes through
-                        // ComboBox_Multimedia_SelectionChanged.
-                        ModifyButton_Data(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber, 0x03, 0x0C, 0x00, true);
+                        // On non-DPI buttons, choosing multimedia writes the current
+                        // ComboBox_Multimedia selection, or code 0 when nothing is selected.
+                        // Button 5 instead goes through ComboBox_Multimedia_SelectionChanged.
+                        ModifyButton_Data(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber, 0x03, 0x0C, Convert.ToByte(Math.Max(ComboBox_Multimedia.SelectedIndex, 0)), true);
                         break;
                     case 3:
                         if (RadioButton_Buttons.IsChecked == true)
