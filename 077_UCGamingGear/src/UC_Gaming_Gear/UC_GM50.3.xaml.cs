@@ -613,9 +613,9 @@ namespace UC_Gaming_Gear
 
                         // 如果有這個巨集檔
                         Temp_Macro = new byte[10 * 65];
-                        if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou].ToString()))
+                        if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou] - 1).ToString()))
                         {
-                            using (StreamReader MyReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou]))
+                            using (StreamReader MyReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou] - 1)))
                             {
                                 String[] split = MyReader.ReadLine().Split(new Char[] { ',' });
                                 // Each saved line ends with a comma, so the last split element is
@@ -637,9 +637,9 @@ namespace UC_Gaming_Gear
                             }
                             // 如果有按鍵巨集
                             string[] tempMacroKey = new string[10 * 5];
-                            if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroKey_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou].ToString()))
+                            if (File.Exists(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroKey_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou] - 1).ToString()))
                             {
-                                using (StreamReader MyReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroKey_" + DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou].ToString()))
+                                using (StreamReader MyReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\" + DataCenter._MainWindow.MouseType.ToString() + "_MacroKey_" + (DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[swi_cou] - 1).ToString()))
                                 {
                                     tempMacroKey = MyReader.ReadLine().Split(new Char[] { ',' });
                                     for (int i = 0; i < tempMacroKey.Length - 1; i++)
