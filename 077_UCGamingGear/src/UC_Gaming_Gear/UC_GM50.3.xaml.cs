@@ -676,8 +676,10 @@ namespace UC_Gaming_Gear
                         }
 
                         // The stored list entry is MacroNumber plus one, so zero stays free to
-                        // mean no macro; a MacroNumber of 2 is saved as 3.
-                        DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[(int)(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber)] = Convert.ToByte(DataCenter._MainWindow.Device_Mouse_GM50.MacroNumber + 1);
+                        // mean no macro; a MacroNumber of 2 is saved as 3. Only the selected
+                        // button's own entry is written, when that button is the one rebuilt.
+                        if (swi_cou == (int)(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber))
+                            DataCenter._MainWindow.Device_Mouse_GM50.ButtonMacroList[(int)(DataCenter._MainWindow.Device_Mouse_GM50.ButtonNumber)] = Convert.ToByte(DataCenter._MainWindow.Device_Mouse_GM50.MacroNumber + 1);
                         ButtonFunction_Macro(Convert.ToByte(swi_cou));
                     }
                 }
