@@ -148,7 +148,7 @@ namespace UC_Dynamic
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
                 var firstItem = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(0) as ListViewItem;
-                firstItem.Focus();
+                firstItem?.Focus();
             }
         }
 
@@ -193,13 +193,13 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    item.Focus();
+                    item?.Focus();
                 }
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == Mouse_MacroAllStepList.Count - 1)
             {
                 var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                item.Focus();
+                item?.Focus();
             }
         }
 
@@ -249,7 +249,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    item.Focus();
+                    item?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -257,7 +257,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                        item.Focus();
+                        item?.Focus();
                     }
                 }
             }

@@ -162,14 +162,14 @@ namespace UC_Gaming_Gear
                 // The selection follows the moved step. The container is focused after the list is
                 // rebuilt so that keyboard focus stays on the row.
                 ListView_MacroSetting.SelectedIndex = (tempindex - 1);
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
                 // On the first row, the row only gets focus back.
                 if (ListView_MacroSetting.SelectedIndex == 0)
                 {
-                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(0) as ListViewItem).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(0) as ListViewItem)?.Focus();
                 }
             }
         }
@@ -207,14 +207,14 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(Macromouse2);
                 }
                 ListView_MacroSetting.SelectedIndex = (tempindex + 1);
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
                 // On the last row, the row only gets focus back.
                 if ((ListView_MacroSetting.SelectedIndex >= 0) && (ListView_MacroSetting.SelectedIndex == (HookHandle.Mouse_MacroAllStepList.Count - 1)))
                 {
-                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                 }
             }
         }
@@ -271,14 +271,14 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = tempindex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = (HookHandle.Mouse_MacroAllStepList.Count - 1);
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
-                        (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem).Focus();
+                        (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }
             }
