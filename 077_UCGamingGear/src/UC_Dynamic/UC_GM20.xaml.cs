@@ -2030,9 +2030,10 @@ namespace UC_Dynamic
                 TextBox_AssignDelayTime.Text = "0";
             else
             {
-                // The assigned delay is capped at 65535 ms. Convert.ToInt32 throws if the text is
-                // not numeric.
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 65535)
+                // The assigned delay is capped at 65535 ms. Text that is not a number is reset
+                // to "0".
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "65535" : "0";
+                else if (delayValue > 65535)
                     TextBox_AssignDelayTime.Text = "65535";
             }
         }

@@ -2323,7 +2323,8 @@ namespace UC_Dynamic
             if (TextBox_AssignDelayTime.Text == "") TextBox_AssignDelayTime.Text = "0";
             else
             {
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 65535) TextBox_AssignDelayTime.Text = "65535";
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = TextBox_AssignDelayTime.Text.All(char.IsDigit) ? "65535" : "0";
+                else if (delayValue > 65535) TextBox_AssignDelayTime.Text = "65535";
             }
         }
 

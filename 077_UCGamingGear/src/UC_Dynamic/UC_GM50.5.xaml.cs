@@ -596,9 +596,9 @@ namespace UC_Dynamic
             if (TextBox_AssignDelayTime.Text == "") TextBox_AssignDelayTime.Text = "0";
             else
             {
-                // The typed delay is capped at 65535. Convert.ToInt32 throws on text that is not a
-                // number.
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 65535)
+                // The typed delay is capped at 65535. Text that is not a number is reset to "0".
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "65535" : "0";
+                else if (delayValue > 65535)
                     TextBox_AssignDelayTime.Text = "65535";
             }
         }
