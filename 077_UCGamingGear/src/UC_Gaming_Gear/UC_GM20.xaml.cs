@@ -233,8 +233,12 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.Device_Mouse_GM20.Set_Profile(DataCenter._MainWindow.Device_Mouse_GM20.Profile);
                 }
                 // Order matters: device data is loaded first, then the labels, then the action
-                // selector for the current button.
+                // selector for the current button. The pending map restarts from the new profile.
                 LoadDataFromDevice();
+                for (int a = 0; a < 118; a++)
+                {
+                    DataCenter._MainWindow.Device_Mouse_GM20.Button_Data_Temp[a] = DataCenter._MainWindow.Device_Mouse_GM20.Button_Data[a];
+                }
                 UILoadDataFromProfile();
                 ButtonUILoadDataFromProfile(DataCenter._MainWindow.Device_Mouse_GM20.ButtonNumber);
             }
