@@ -652,10 +652,10 @@ namespace UC_Dynamic
             }
             else if (DataCenter._MainWindow.Device_Mouse_GM20.Button_Data[8 + 4 * ButtonNumber] == 0x11)//Macro
             {
-                ComboBox_ActionsSelector.SelectedIndex = 5;
                 // For a macro action, the parameter byte is the macro slot index (0-19) and is
                 // used directly as the combo box index.
                 ComboBox_MacroStitch.SelectedIndex = DataCenter._MainWindow.Device_Mouse_GM20.Button_Data[9 + 4 * ButtonNumber];
+                ComboBox_ActionsSelector.SelectedIndex = 5;
             }
         }
 
