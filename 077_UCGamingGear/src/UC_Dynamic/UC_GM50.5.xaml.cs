@@ -26,6 +26,8 @@ namespace UC_Dynamic
                     // commas.
                     byte[] b = new byte[fs.Length];
                     fs.Read(b, 0, b.Length);
+                    try
+                    {
                     // 编码模式
                     string read_string = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(b, 0, b.Length), true);
                     string[] split_string = read_string.Split(',');
@@ -59,6 +61,13 @@ namespace UC_Dynamic
                         ShowMacro(Macro, Convert.ToInt16(split_string[1]) + 1);
 
 
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text =
+                            (this.TryFindResource("StringDataError") as string);
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }

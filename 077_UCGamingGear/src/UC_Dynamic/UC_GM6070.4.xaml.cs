@@ -217,6 +217,8 @@ namespace UC_Dynamic
                 {
                     byte[] b = new byte[fs.Length];
                     fs.Read(b, 0, b.Length);
+                    try
+                    {
                     // The exported file is encrypted text. Its first field is the mouse type, and
                     // after that come the MacroData bytes.
                     string Temp_cipherText = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(b, 0, b.Length), true);
@@ -239,6 +241,12 @@ namespace UC_Dynamic
                         for (int i = 1; i < xString.Length - 1; i++)
                             DataCenter._MainWindow.Device_Mouse_GM6070.MacroData[i - 1] = Convert.ToByte(xString[i]);
                         ShowMacro();
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = (TryFindResource("StringDataError") as string);
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
