@@ -892,7 +892,7 @@ namespace UC_Dynamic
 
         private void ComboBox_PollingRateSwitch_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            DataCenter._MainWindow.Device_Mouse_GM11.CurrentPollingRate = Convert.ToByte(ComboBox_PollingRateSwitch.SelectedIndex);
+            DataCenter._MainWindow.Device_Mouse_GM11.CurrentPollingRate = Convert.ToByte(0x08 >> ComboBox_PollingRateSwitch.SelectedIndex);
         }
 
         /// <summary>
