@@ -616,7 +616,7 @@ namespace UC_Gaming_Gear
                 }
                 // The selection follows the moved step to its new row.
                 ListView_MacroSetting.SelectedIndex = UpLine - 1;
-                 ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                 ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
 
             else if (ListView_MacroSetting.SelectedIndex == 0)
@@ -660,7 +660,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(templist);
                 }
                 ListView_MacroSetting.SelectedIndex = DownLine + 1;
-                ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == HookHandle.Mouse_MacroAllStepList.Count - 1)
             {
@@ -716,7 +716,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = line;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                    ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)//刪除時 如果刪除的是最後一行指令 會縮到最上層 所以增加此意外狀況
                 {
@@ -725,7 +725,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.SelectedIndex = (HookHandle.Mouse_MacroAllStepList.Count - 1);
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
-                        ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem).Focus();
+                        ((object)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }
             }
