@@ -929,8 +929,10 @@ namespace UC_Dynamic
 
                 }
                 ListView_MacroSetting.SelectedIndex = Row - 1;
+                ListView_MacroSetting.UpdateLayout();
                 var listViewItemPrev = (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem);
-                listViewItemPrev.Focus();
+                if (listViewItemPrev != null)
+                    listViewItemPrev.Focus();
 
             }
             else
@@ -977,8 +979,10 @@ namespace UC_Dynamic
 
                 }
                 ListView_MacroSetting.SelectedIndex = Row + 1;
+                ListView_MacroSetting.UpdateLayout();
                 var listViewItemPrev = (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem);
-                listViewItemPrev.Focus();
+                if (listViewItemPrev != null)
+                    listViewItemPrev.Focus();
 
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == HookHandle.Mouse_MacroAllStepList.Count - 1)
@@ -1036,16 +1040,20 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = Row;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     var listViewItemPrev = (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem);
-                    listViewItemPrev.Focus();
+                    if (listViewItemPrev != null)
+                        listViewItemPrev.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         var listViewItemPrev = (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem);
-                        listViewItemPrev.Focus();
+                        if (listViewItemPrev != null)
+                            listViewItemPrev.Focus();
                     }
                 }
 

@@ -703,9 +703,12 @@ namespace UC_Dynamic
                 // The selection follows the moved step to its new row.
                 ListView_MacroSetting.SelectedIndex = x - 1;
 
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem _item1 = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                // The container can be null if the row has not been generated yet.
-                _item1.Focus();
+                // The container can be null if the row has not been generated yet, and focus is
+                // then skipped.
+                if (_item1 != null)
+                    _item1.Focus();
 
             }
             else
