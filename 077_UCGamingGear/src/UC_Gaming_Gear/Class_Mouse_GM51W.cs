@@ -30,6 +30,11 @@ namespace UC_Gaming_Gear
 
         public System.IntPtr device = System.IntPtr.Zero;
 
+        // Requests go out on a handle of their own, opened anew for each one so that a direct
+        // read after it starts from an empty report queue; the one before it is closed then.
+        // ReadInput keeps waiting on device.
+        private System.IntPtr writeDevice = System.IntPtr.Zero;
+
         public ushort VID_GM51W = 3504;
 
         public ushort PID_GM51W = 3419;
@@ -523,22 +528,33 @@ namespace UC_Gaming_Gear
             switch (DataCenter._MainWindow.MouseType)
             {
                 case MainWindow.EnumMouseType.GM51W_Mouse:
-                    // The device handle is reopened for every write and the result overwrites the
-                    // shared device field. The reader thread reads from that same field.
-                    if ((device = HID_Basic.openMyDevice_Read(VID_GM51W, PID_GM51W, 1, 0, 1)) != System.IntPtr.Zero)
+                    // A new write handle is opened for every write and the one before it is
+                    // closed. The reader thread keeps reading from device.
+                    if (OpenWriteDevice(VID_GM51W, PID_GM51W) != System.IntPtr.Zero)
                     {
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65ul);
+                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
                     }
                     break;
                 case MainWindow.EnumMouseType.GM51W_Dongle:
-                    if ((device = HID_Basic.openMyDevice_Read(VID_GM51WD, PID_GM51WD, 1, 0, 1)) != System.IntPtr.Zero)
+                    if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != System.IntPtr.Zero)
                     {
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65ul);
+                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
                     }
                     break;
             }
             // The 10 ms pause after each write spaces out consecutive reports to the device.
             System.Threading.Thread.Sleep(10);
+        }
+
+        private System.IntPtr OpenWriteDevice(ushort vid, ushort pid)
+        {
+            System.IntPtr handle = HID_Basic.openMyDevice_Read(vid, pid, 1, 0, 1);
+            System.IntPtr old = System.Threading.Interlocked.Exchange(ref writeDevice, handle);
+            // A direct read still waiting on the old handle would hold up its close, so it is
+            // closed off this thread; the reply to this request reaches that read as well.
+            if (old != System.IntPtr.Zero)
+                System.Threading.Tasks.Task.Run(() => HID_Basic.CloseDevice(old));
+            return handle;
         }
 
         /// <summary>
@@ -1016,7 +1032,7 @@ namespace UC_Gaming_Gear
                 MacroDataToList();
             }));
             // The reader thread is started only once. Later Init calls reuse it, and it reads
-            // through the shared device field that each write reopens.
+            // through device, while writes go out on writeDevice.
             if (Thread_ReadInput == null)
             {
                 Thread_ReadInput = new System.Threading.Thread(new System.Threading.ThreadStart(ReadInput));
@@ -1029,6 +1045,8 @@ namespace UC_Gaming_Gear
 
         public bool CloseDevice()
         {
+            HID_Basic.CloseDevice(writeDevice);
+            writeDevice = System.IntPtr.Zero;
             ushort vid = 0;
             ushort pid = 0;
             ushort version = 0;
@@ -1075,9 +1093,10 @@ namespace UC_Gaming_Gear
                 SetFeatureData[2] = 85;
                 WriteOutput();
                 System.Threading.Thread.Sleep(10);
-                // The reply is read here directly instead of through the reader flag. It repeats
-                // until a report echoing 80/85 is read, for up to 100 resends.
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+                // The reply is read here directly, on the write's own handle, so the reader
+                // thread cannot take it first. It repeats until a report echoing 80/85 is read,
+                // for up to 100 resends.
+                HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
                 System.Threading.Thread.Sleep(10);
             }
             while ((GetFeatureData[1] != 80 || GetFeatureData[2] != 85) && retry++ < 100);
@@ -1102,7 +1121,7 @@ namespace UC_Gaming_Gear
             SetFeatureData[1] = 15;
             SetFeatureData[2] = 32;
             WriteOutput();
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+            HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
             System.Threading.Thread.Sleep(10);
             int retry = 0;
             // The 15/32 request is repeated until the reply echoes 15/32, with at most 100 retries
@@ -1114,7 +1133,7 @@ namespace UC_Gaming_Gear
                 SetFeatureData[1] = 15;
                 SetFeatureData[2] = 32;
                 WriteOutput();
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+                HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
                 System.Threading.Thread.Sleep(10);
                 retry++;
                 if (retry >= 100)
@@ -1137,7 +1156,7 @@ namespace UC_Gaming_Gear
             SetFeatureData[7] = mac3;
             SetFeatureData[8] = mac4;
             WriteOutput();
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+            HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
             System.Threading.Thread.Sleep(20);
             if (restartReader)
             {
@@ -1167,7 +1186,7 @@ namespace UC_Gaming_Gear
                 SetFeatureData[1] = 15;
                 SetFeatureData[2] = 32;
                 WriteOutput();
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+                HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
                 System.Threading.Thread.Sleep(10);
                 retry++;
                 if (retry >= 100)
@@ -1282,24 +1301,24 @@ namespace UC_Gaming_Gear
             {
                 SetFeatureData[1] = 82;
                 SetFeatureData[2] = 151;
-                // The reply is read from device even when opening failed and device became
+                // The reply is read from writeDevice even when opening failed and it became
                 // IntPtr.Zero. Battery_cur is then taken from byte 5, or from byte 15 for the
                 // dongle, of whatever was read. No charging flag or clamp is applied on this path.
-                if ((device = HID_Basic.openMyDevice_Read(VID_GM51W, PID_GM51W, 1, 0, 1)) != System.IntPtr.Zero)
+                if (OpenWriteDevice(VID_GM51W, PID_GM51W) != System.IntPtr.Zero)
                 {
-                    HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65ul);
+                    HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
                 }
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+                HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
                 Battery_cur = GetFeatureData[5];
                 return;
             }
             SetFeatureData[1] = 15;
             SetFeatureData[2] = 32;
-            if ((device = HID_Basic.openMyDevice_Read(VID_GM51WD, PID_GM51WD, 1, 0, 1)) != System.IntPtr.Zero)
+            if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != System.IntPtr.Zero)
             {
-                HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65ul);
+                HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
             }
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+            HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
             Battery_cur = GetFeatureData[15];
         }
 
@@ -1747,19 +1766,19 @@ namespace UC_Gaming_Gear
             switch (DataCenter._MainWindow.MouseType)
             {
                 case MainWindow.EnumMouseType.GM51W_Mouse:
-                    if ((device = HID_Basic.openMyDevice_Read(VID_GM51W, PID_GM51W, 1, 0, 1)) != System.IntPtr.Zero)
+                    if (OpenWriteDevice(VID_GM51W, PID_GM51W) != System.IntPtr.Zero)
                     {
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65ul);
+                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
                     }
                     break;
                 case MainWindow.EnumMouseType.GM51W_Dongle:
-                    if ((device = HID_Basic.openMyDevice_Read(VID_GM51WD, PID_GM51WD, 1, 0, 1)) != System.IntPtr.Zero)
+                    if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != System.IntPtr.Zero)
                     {
-                        HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65ul);
+                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
                     }
                     break;
             }
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+            HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
             System.Threading.Thread.Sleep(10);
             // This retries once with the same request if the reply does not echo 82/65. The level
             // is stored only when the reply also carries 0/255 in bytes 3..4.
@@ -1771,7 +1790,7 @@ namespace UC_Gaming_Gear
                 SetFeatureData[3] = 0;
                 SetFeatureData[4] = 255;
                 WriteOutput();
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65ul);
+                HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
             }
             if (GetFeatureData[1] == 82 && GetFeatureData[2] == 65 && GetFeatureData[3] == 0 && GetFeatureData[4] == 255)
             {
