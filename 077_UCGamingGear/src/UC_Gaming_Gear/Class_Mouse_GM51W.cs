@@ -874,12 +874,14 @@ namespace UC_Gaming_Gear
                             break;
                         case 255:
                             // An unsolicited 255/170 report makes this thread send the enable
-                            // request itself. The request runs on the reader thread, so the
-                            // WaitRead inside it can only see bEn set after the 2000-iteration
-                            // limit, because this same loop is what sets it.
+                            // request itself. It uses its own buffer and is not waited for,
+                            // because this same loop is what reads the acknowledgement.
                             if (GetFeatureData[2] == 170)
                             {
-                                EnableRemoteControl();
+                                byte[] enable = new byte[65];
+                                enable[1] = 65;
+                                enable[2] = 128;
+                                HID_Basic.WriteDeviceOutput(device, enable, 65ul);
                             }
                             break;
                     }
@@ -1065,6 +1067,9 @@ namespace UC_Gaming_Gear
         public void EnableRemoteControl()
         {
             System.Array.Clear(SetFeatureData, 0, 65);
+            // A flag left set by the acknowledgement of a request the reader sent itself is
+            // cleared, so the wait below is for this request's reply.
+            bEn = false;
             SetFeatureData[1] = 65;
             SetFeatureData[2] = 128;
             WriteOutput();
