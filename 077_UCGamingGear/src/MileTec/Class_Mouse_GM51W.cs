@@ -28,6 +28,9 @@ namespace MileTec
         /// 设备
         /// </summary>
         public IntPtr device = IntPtr.Zero;
+        // Requests go out on a handle of their own, opened anew for each one so that a direct
+        // read after it starts from an empty report queue; the one before it is closed then.
+        private IntPtr writeDevice = IntPtr.Zero;
         public ushort VID_GM51W = 0x0DB0;
         public ushort PID_GM51W = 0x0D5B;
         public ushort VID_GM51W_1 = 0x0DB0;
@@ -368,8 +371,8 @@ namespace MileTec
 
         /// <summary>
         /// Sends the current SetFeatureData on a handle reopened for the selected mouse type, and
-        /// stores that handle in `device`, which the reader thread also uses. A report whose bytes
-        /// 1 and 2 are both zero is never sent.
+        /// stores that handle in `writeDevice`, closing the one before it. The reader thread keeps
+        /// `device`. A report whose bytes 1 and 2 are both zero is never sent.
         /// </summary>
         private void WriteOutput()
         {
@@ -383,13 +386,13 @@ namespace MileTec
                 switch (DataCenter._MainWindow.MouseType)
                 {
                     case MainWindow.EnumMouseType.GM51W_Mouse:
-                        if ((device = HID_Basic.openMyDevice_Read(VID_GM51W, PID_GM51W, 1, 0, 1)) != IntPtr.Zero)
-                            HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                        if (OpenWriteDevice(VID_GM51W, PID_GM51W) != IntPtr.Zero)
+                            HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65);
                         break;
 
                     case MainWindow.EnumMouseType.GM51W_Dongle:
-                        if ((device = HID_Basic.openMyDevice_Read(VID_GM51WD, PID_GM51WD, 1, 0, 1)) != IntPtr.Zero)
-                            HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                        if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != IntPtr.Zero)
+                            HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65);
                         break;
                 }
 
@@ -397,6 +400,17 @@ namespace MileTec
                 // command right after this returns.
                 Thread.Sleep(10);
             }
+        }
+
+        private IntPtr OpenWriteDevice(UInt16 vid, UInt16 pid)
+        {
+            IntPtr handle = HID_Basic.openMyDevice_Read(vid, pid, 1, 0, 1);
+            IntPtr old = Interlocked.Exchange(ref writeDevice, handle);
+            // A direct read still waiting on the old handle would hold up its close, so it is
+            // closed off this thread; the reply to this request reaches that read as well.
+            if (old != IntPtr.Zero)
+                Task.Run(() => HID_Basic.CloseDevice(old));
+            return handle;
         }
 
         /// <summary>
@@ -941,6 +955,8 @@ namespace MileTec
         /// <returns>装置參數</returns>
         public bool CloseDevice()
         {
+            HID_Basic.CloseDevice(writeDevice);
+            writeDevice = IntPtr.Zero;
             UInt16 u16_VendorID = 0;
             UInt16 u16_ProductID = 0;
             UInt16 u16_VersionNumber = 0;
@@ -1010,7 +1026,7 @@ namespace MileTec
                 return;
             }
 
-            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65);
             Thread.Sleep(10);
             int i = 0;
             while (GetFeatureData[1] != 0x50 || GetFeatureData[2] != 0x55)
@@ -1022,7 +1038,7 @@ namespace MileTec
                 WriteOutput();
                 Thread.Sleep(10);
 
-                HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65);
                 Thread.Sleep(10);
                 i++;
                 if (i >= 100)
