@@ -305,38 +305,39 @@ namespace UC_Gaming_Gear
             Button_Clear.Visibility = Visibility.Collapsed;    // Ensure Clear button is hidden
 
             // Only codes 0xD0 to 0xD4 have temp buffers. For any other code, nothing is copied.
+            // ShowMacro can leave MacroData with only four rows, so the copy stops at its end.
             if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD0)
             {
                 //1
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp1[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD1)
             {
                 //2
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp2[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD2)
             {
                 //3
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp3[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD3)
             {
                 //4
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp4[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
             }
             else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD4)
             {
                 //5
-                for (int i = 0; i < 21; i++)
+                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
                         DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp5[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
             }
