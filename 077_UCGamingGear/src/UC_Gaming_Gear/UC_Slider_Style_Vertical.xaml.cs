@@ -64,7 +64,7 @@ namespace UC_Gaming_Gear
         {
             // Runs alongside the slider command, so it sends the expected new level rather than
             // reading the slider after the change.
-            FeedBack_CurValue(System.Convert.ToInt32(_slider.Value + 1.0));
+            FeedBack_CurValue(System.Convert.ToInt32(System.Math.Min(_slider.Value + 1.0, _slider.Maximum)));
         }
 
         private void Thumb_DragDelta(object sender, DragDeltaEventArgs e)
@@ -83,7 +83,7 @@ namespace UC_Gaming_Gear
 
         private void PART_DecreaseRepeatButton_Click(object sender, RoutedEventArgs e)
         {
-            FeedBack_CurValue(System.Convert.ToInt32(_slider.Value - 1.0));
+            FeedBack_CurValue(System.Convert.ToInt32(System.Math.Max(_slider.Value - 1.0, _slider.Minimum)));
         }
     }
 }
