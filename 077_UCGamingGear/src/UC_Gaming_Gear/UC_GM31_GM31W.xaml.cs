@@ -383,6 +383,13 @@ namespace UC_Gaming_Gear
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            // An active recording is ended so its hooks are removed with the page.
+            if (CheckBox_MacroRecord.IsChecked == true)
+            {
+                HookHandle.Mouse_MacroStop = true;
+                CheckBox_MacroRecord.IsChecked = false;
+            }
+
             // Unloading runs on its own thread. If an earlier unload thread exists, it is aborted
             // and replaced, so only one runs at a time.
             if (Thread_GM31_Unload == null)

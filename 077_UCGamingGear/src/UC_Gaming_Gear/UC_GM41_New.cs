@@ -419,6 +419,12 @@ namespace UC_Gaming_Gear
             try
             {
                 ReadFeedbackData = false;
+                // An active recording is ended so its hooks are removed with the page.
+                if (CheckBox_MacroRecord.IsChecked == true)
+                {
+                    HookHandle.Mouse_MacroStop = true;
+                    CheckBox_MacroRecord.IsChecked = false;
+                }
                 if (DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput != null)
                 {
                     DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput.Abort();

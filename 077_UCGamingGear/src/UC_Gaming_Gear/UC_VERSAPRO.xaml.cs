@@ -347,6 +347,13 @@ namespace UC_Gaming_Gear
         /// </summary>
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            // An active recording is ended so its hooks are removed with the page.
+            if (CheckBox_MacroRecord.IsChecked == true)
+            {
+                HookHandle.Mouse_MacroStop = true;
+                CheckBox_MacroRecord.IsChecked = false;
+            }
+
             if (Thread_VERSAPRO_Unload == null)
             {
                 Thread_VERSAPRO_Unload = new Thread(new ThreadStart(UsercontrolUnload));
