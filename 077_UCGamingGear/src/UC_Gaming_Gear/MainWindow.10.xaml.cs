@@ -855,7 +855,7 @@ namespace UC_Gaming_Gear
                             {
                                 if (battery <= 20)
                                 {
-                                    osd = key.GetValue("OSDOnOff_1").ToString();
+                                    osd = key?.GetValue("OSDOnOff_1")?.ToString();
 
 
                                     if (osd == "True")
@@ -864,8 +864,8 @@ namespace UC_Gaming_Gear
                                         if (DataCenter.Headset_image_M_20 == null)
                                             DataCenter.Headset_image_M_20 = new Bitmap(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device/OSD/OSD_headset_20.png"));
 
-                                        Time_20 = Convert.ToInt32(key.GetValue("Time_20_1").ToString());
-                                        DataCenter.Alpha = Convert.ToByte(key.GetValue("Alpha_1").ToString());
+                                        Time_20 = Convert.ToInt32(key.GetValue("Time_20_1")?.ToString());
+                                        DataCenter.Alpha = Convert.ToByte(key.GetValue("Alpha_1")?.ToString());
 
                                         // The headset keeps its own IntLoop. The 20% notice fires
                                         // from state 0 or 40, and the 40% band fires only from
@@ -883,15 +883,15 @@ namespace UC_Gaming_Gear
                                 }
                                 else if (battery <= 40)
                                 {
-                                    osd = key.GetValue("OSDOnOff_1").ToString();
+                                    osd = key?.GetValue("OSDOnOff_1")?.ToString();
 
 
                                     if (osd == "True")
                                     {
 
                                         // The 40% band uses the registry value named Time_30_1.
-                                        Time_30 = Convert.ToInt32(key.GetValue("Time_30_1").ToString());
-                                        DataCenter.Alpha = Convert.ToByte(key.GetValue("Alpha_1").ToString());
+                                        Time_30 = Convert.ToInt32(key.GetValue("Time_30_1")?.ToString());
+                                        DataCenter.Alpha = Convert.ToByte(key.GetValue("Alpha_1")?.ToString());
 
                                         if (Device_Headset_GH50W.IntLoop == 0)
                                         {
