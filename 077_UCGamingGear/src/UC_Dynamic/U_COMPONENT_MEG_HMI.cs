@@ -479,7 +479,7 @@ namespace UC_Dynamic
                                         VideoView.Pause();
                                         break;
                                     default:
-                                        System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open);
+                                        System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                                         System.Windows.Media.Imaging.BitmapImage img = new System.Windows.Media.Imaging.BitmapImage();
                                         img.BeginInit();
                                         img.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;

@@ -495,7 +495,7 @@ namespace UC_Gaming_Gear
                         // one image, temperatures 3 and 8 share one, fans 4, 5 and 9 share one,
                         // and 6 and 10 share another.
                         case 1:
-                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open);
+                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open, FileAccess.Read);
                             bitmap = new BitmapImage();
                             bitmap.BeginInit();
                             bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -506,7 +506,7 @@ namespace UC_Gaming_Gear
                             break;
                         case 2:
                         case 7:
-                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\PERCENT\\M0-S1-O-R046.png", FileMode.Open);
+                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\PERCENT\\M0-S1-O-R046.png", FileMode.Open, FileAccess.Read);
                             bitmap = new BitmapImage();
                             bitmap.BeginInit();
                             bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -517,7 +517,7 @@ namespace UC_Gaming_Gear
                             break;
                         case 3:
                         case 8:
-                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\C\\M0-S1-O-R041.png", FileMode.Open);
+                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\C\\M0-S1-O-R041.png", FileMode.Open, FileAccess.Read);
                             bitmap = new BitmapImage();
                             bitmap.BeginInit();
                             bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -529,7 +529,7 @@ namespace UC_Gaming_Gear
                         case 4:
                         case 5:
                         case 9:
-                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\RPM\\M0-S1-O-R044.png", FileMode.Open);
+                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\RPM\\M0-S1-O-R044.png", FileMode.Open, FileAccess.Read);
                             bitmap = new BitmapImage();
                             bitmap.BeginInit();
                             bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -540,7 +540,7 @@ namespace UC_Gaming_Gear
                             break;
                         case 6:
                         case 10:
-                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\V\\M0-S1-O-R043.png", FileMode.Open);
+                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\V\\M0-S1-O-R043.png", FileMode.Open, FileAccess.Read);
                             bitmap = new BitmapImage();
                             bitmap.BeginInit();
                             bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -550,7 +550,7 @@ namespace UC_Gaming_Gear
                             fs.Close();
                             break;
                         case 11:
-                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\FPS\\M0-S1-O-R042.png", FileMode.Open);
+                            fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\FPS\\M0-S1-O-R042.png", FileMode.Open, FileAccess.Read);
                             bitmap = new BitmapImage();
                             bitmap.BeginInit();
                             bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -562,7 +562,7 @@ namespace UC_Gaming_Gear
                     }
                     // The title folder is k - 1 and the file number is k + 10. Example: k = 3
                     // loads title\2\M0-S1-O-R013.png, and k = 11 loads title\10\M0-S1-O-R021.png.
-                    fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\" + (k - 1).ToString() + "\\M0-S1-O-R0" + (k + 10).ToString() + ".png", FileMode.Open);
+                    fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\" + (k - 1).ToString() + "\\M0-S1-O-R0" + (k + 10).ToString() + ".png", FileMode.Open, FileAccess.Read);
                     bitmap = new BitmapImage();
                     bitmap.BeginInit();
                     bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -572,7 +572,7 @@ namespace UC_Gaming_Gear
                     fs.Close();
                     // The number layer always shows the same digit image; it is a sample, not a
                     // live reading.
-                    fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open);
+                    fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open, FileAccess.Read);
                     bitmap = new BitmapImage();
                     bitmap.BeginInit();
                     bitmap.CacheOption = BitmapCacheOption.OnLoad;
@@ -582,7 +582,7 @@ namespace UC_Gaming_Gear
                     fs.Close();
                     // The background goes in LCD_previewV, the bottom layer, and the title, number
                     // and unit images sit above it.
-                    fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open);
+                    fs = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open, FileAccess.Read);
                     bitmap = new BitmapImage();
                     bitmap.BeginInit();
                     bitmap.CacheOption = BitmapCacheOption.OnLoad;

@@ -274,7 +274,7 @@ namespace UC_Gaming_Gear
 			{
 			case 1:
 			{
-				FileStream streamSource4 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open);
+				FileStream streamSource4 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open, FileAccess.Read);
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -290,7 +290,7 @@ namespace UC_Gaming_Gear
 			case 12:
 			case 16:
 			{
-				FileStream streamSource5 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\PERCENT\\M0-S1-O-R046.png", FileMode.Open);
+				FileStream streamSource5 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\PERCENT\\M0-S1-O-R046.png", FileMode.Open, FileAccess.Read);
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -309,11 +309,11 @@ namespace UC_Gaming_Gear
 				// index remap above.
 				if (DataCenter.PlatformInfo.Degree_Temperature == 1)
 				{
-					streamSource6 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\F\\M0-S1-O-R050.png", FileMode.Open);
+					streamSource6 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\F\\M0-S1-O-R050.png", FileMode.Open, FileAccess.Read);
 				}
 				else
 				{
-					streamSource6 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\C\\M0-S1-O-R041.png", FileMode.Open);
+					streamSource6 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\C\\M0-S1-O-R041.png", FileMode.Open, FileAccess.Read);
 				}
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
@@ -329,7 +329,7 @@ namespace UC_Gaming_Gear
 			case 11:
 			case 15:
 			{
-				FileStream streamSource7 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\RPM\\M0-S1-O-R044.png", FileMode.Open);
+				FileStream streamSource7 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\RPM\\M0-S1-O-R044.png", FileMode.Open, FileAccess.Read);
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -342,7 +342,7 @@ namespace UC_Gaming_Gear
 			case 8:
 			case 13:
 			{
-				FileStream streamSource8 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\V\\M0-S1-O-R043.png", FileMode.Open);
+				FileStream streamSource8 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\V\\M0-S1-O-R043.png", FileMode.Open, FileAccess.Read);
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -354,7 +354,7 @@ namespace UC_Gaming_Gear
 			}
 			case 14:
 			{
-				FileStream streamSource9 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\FPS\\M0-S1-O-R042.png", FileMode.Open);
+				FileStream streamSource9 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\FPS\\M0-S1-O-R042.png", FileMode.Open, FileAccess.Read);
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -367,7 +367,7 @@ namespace UC_Gaming_Gear
 			case 17:
 			case 18:
 			{
-				FileStream streamSource10 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\Kbs\\M0-S1-O-R047.png", FileMode.Open);
+				FileStream streamSource10 = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\Kbs\\M0-S1-O-R047.png", FileMode.Open, FileAccess.Read);
 				BitmapImage bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -380,7 +380,7 @@ namespace UC_Gaming_Gear
 			}
 			// The title folder is num - 1 and the file number is num + 10. For example, num 3
 			// gives title\2\M0-S1-O-R013.png, and num 19 gives title\18\M0-S1-O-R029.png.
-			FileStream streamSource11 = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\" + (num - 1).ToString() + "\\M0-S1-O-R0" + (num + 10).ToString() + ".png", FileMode.Open);
+			FileStream streamSource11 = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\" + (num - 1).ToString() + "\\M0-S1-O-R0" + (num + 10).ToString() + ".png", FileMode.Open, FileAccess.Read);
 			BitmapImage bitmapImage2 = new BitmapImage();
 			bitmapImage2.BeginInit();
 			bitmapImage2.CacheOption = BitmapCacheOption.OnLoad;
@@ -389,7 +389,7 @@ namespace UC_Gaming_Gear
 			HardwareMonitor_title.Source = bitmapImage2;
 			streamSource11.Close();
 			// The preview shows a fixed zero digit rather than a live value.
-			FileStream streamSource12 = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open);
+			FileStream streamSource12 = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open, FileAccess.Read);
 			BitmapImage bitmapImage3 = new BitmapImage();
 			bitmapImage3.BeginInit();
 			bitmapImage3.CacheOption = BitmapCacheOption.OnLoad;
@@ -397,7 +397,7 @@ namespace UC_Gaming_Gear
 			bitmapImage3.EndInit();
 			HardwareMonitor_1.Source = bitmapImage3;
 			streamSource12.Close();
-			FileStream streamSource13 = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open);
+			FileStream streamSource13 = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open, FileAccess.Read);
 			BitmapImage bitmapImage4 = new BitmapImage();
 			bitmapImage4.BeginInit();
 			bitmapImage4.CacheOption = BitmapCacheOption.OnLoad;
@@ -577,7 +577,7 @@ namespace UC_Gaming_Gear
 			// customizable style's background is shown with no title, digit or unit layers.
 			if (File.Exists(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png"))
 			{
-				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open);
+				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open, FileAccess.Read);
 				bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -587,7 +587,7 @@ namespace UC_Gaming_Gear
 				streamSource.Close();
 				// Title 0 with R011 is the reading 1 title under the num - 1 and num + 10 naming
 				// used in the Checked handler.
-				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\0\\M0-S1-O-R011.png", FileMode.Open);
+				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\0\\M0-S1-O-R011.png", FileMode.Open, FileAccess.Read);
 				bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -595,7 +595,7 @@ namespace UC_Gaming_Gear
 				bitmapImage.EndInit();
 				HardwareMonitor_title.Source = bitmapImage;
 				streamSource.Close();
-				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open);
+				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open, FileAccess.Read);
 				bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -603,7 +603,7 @@ namespace UC_Gaming_Gear
 				bitmapImage.EndInit();
 				HardwareMonitor_1.Source = bitmapImage;
 				streamSource.Close();
-				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open);
+				streamSource = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open, FileAccess.Read);
 				bitmapImage = new BitmapImage();
 				bitmapImage.BeginInit();
 				bitmapImage.CacheOption = BitmapCacheOption.OnLoad;

@@ -413,7 +413,7 @@ namespace UC_Gaming_Gear
                         //定義read jpg背景檔案
                         if (File.Exists(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png"))
                         {
-                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open);
+                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\background\\M0-S0-V-R6.png", FileMode.Open, FileAccess.Read);
                             _myBitmapImgTemp = new BitmapImage();
                             _myBitmapImgTemp.BeginInit();
                             _myBitmapImgTemp.CacheOption = BitmapCacheOption.OnLoad;
@@ -423,7 +423,7 @@ namespace UC_Gaming_Gear
                             FsTemp.Close();
 
                             //定義read title背景檔案
-                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\0\\M0-S1-O-R011.png", FileMode.Open);
+                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\title\\0\\M0-S1-O-R011.png", FileMode.Open, FileAccess.Read);
                             _myBitmapImgTemp = new BitmapImage();
                             _myBitmapImgTemp.BeginInit();
                             _myBitmapImgTemp.CacheOption = BitmapCacheOption.OnLoad;
@@ -433,7 +433,7 @@ namespace UC_Gaming_Gear
                             FsTemp.Close();
 
                             //定義read Number背景檔案
-                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open);
+                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\number\\0\\M0-S1-O-R000.png", FileMode.Open, FileAccess.Read);
                             _myBitmapImgTemp = new BitmapImage();
                             _myBitmapImgTemp.BeginInit();
                             _myBitmapImgTemp.CacheOption = BitmapCacheOption.OnLoad;
@@ -443,7 +443,7 @@ namespace UC_Gaming_Gear
                             FsTemp.Close();
 
                             //定義read Unit背景檔案
-                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open);
+                            FsTemp = new FileStream(BasePath + "\\LCD\\HWMonitor\\unit\\LM\\M0-S1-O-R045.png", FileMode.Open, FileAccess.Read);
                             _myBitmapImgTemp = new BitmapImage();
                             _myBitmapImgTemp.BeginInit();
                             _myBitmapImgTemp.CacheOption = BitmapCacheOption.OnLoad;
