@@ -17,6 +17,8 @@ namespace UC_Gaming_Gear
 {
     public partial class UC_MEG_HMI : UserControl
     {
+        private bool bWeatherPollStarted = false;
+
         private void initial_UserControl()
         {
             // Apply is reset to 0 before the saved values are loaded back into the page.
@@ -362,7 +364,11 @@ namespace UC_Gaming_Gear
 
             // The background loop runs for as long as the process lives. While bUpdateWeather is
             // set it checks every 100 ms until a Location is stored, then refreshes the labels
-            // every 3000 ms. While weather is off it only wakes every 3000 ms.
+            // every 3000 ms. While weather is off it only wakes every 3000 ms. It is started on
+            // the first load only, so reopening the page does not add another loop.
+            if (!bWeatherPollStarted)
+            {
+            bWeatherPollStarted = true;
             Task.Factory.StartNew(() =>
             {
                 int iDelay = 100;
@@ -390,6 +396,7 @@ namespace UC_Gaming_Gear
                     Thread.Sleep(iDelay);
                 }
             });
+            }
             // An unknown page name matches no case and leaves the page state as it is. An empty
             // value falls through to the hardware monitor default below.
             sTmp = GetRegString(MEG_HMI_Path, "CurrentLCDPage");
