@@ -721,7 +721,7 @@ namespace UC_Gaming_Gear
 						fileInfo.CopyTo(BasePath + "\\LCD\\UserApp\\Games\\" + text + "\\" + radioButton.Content?.ToString() + ".ico", true);
 						Image image = new Image();
 						// The icon is shown from its source path, not from the cached copy.
-						image.Source = new BitmapImage(new Uri(game.DisplayIcon, UriKind.Relative));
+						image.Source = new BitmapImage(new Uri(game.DisplayIcon, UriKind.RelativeOrAbsolute));
 						imageBrush2.ImageSource = image.Source;
 						radioButton.Background = imageBrush2;
 					}
