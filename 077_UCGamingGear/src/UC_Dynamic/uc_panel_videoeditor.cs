@@ -1061,6 +1061,8 @@ namespace UC_Dynamic
 					CropRange_Height_0.Height = new GridLength(0);
 					CropRange_Width_2.Width = new GridLength(0);
 					CropRange_Height_2.Height = new GridLength(0);
+
+					Crop_Rectangle_Transform();
 				}
 				else
 				{
