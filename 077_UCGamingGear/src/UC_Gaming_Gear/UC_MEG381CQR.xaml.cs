@@ -107,6 +107,7 @@ namespace UC_Gaming_Gear
             }
             // Starts polling "0000" so the OLED box follows changes made outside this panel.
             Thread_ReadSwitch = new Thread(ReadSwitch);
+            Thread_ReadSwitch.IsBackground = true;
             Thread_ReadSwitch.Start();
         }
 
@@ -187,7 +188,7 @@ namespace UC_Gaming_Gear
                     string Tag_Str = Tag.ToString();
                     int ValueToSet;
                     // The first digit of the tag selects the group: 0 main menu, 1 lighting, 2
-                    // shortcut, 3 monitor.
+                    // shortcut, 3 monitor, 4 animation.
                     switch (Tag_Str.First())
                     {
                         case '0':
@@ -210,6 +211,7 @@ namespace UC_Gaming_Gear
                             break;
                         case '1':
                         case '3':
+                        case '4':
                             ValueToSet = ((System.Windows.Controls.CheckBox)Dict_UI[Tag]).IsChecked.Value ? 1 : 0;
                             SetRegInt(Setting_Path, Tag_Str, ValueToSet);
                             break;
@@ -252,6 +254,7 @@ namespace UC_Gaming_Gear
             // The wait thread is started even when nothing changed, and it re-enables Apply once
             // "Changed" is empty.
             Thread_WaitUpdate = new Thread(WaitApply);
+            Thread_WaitUpdate.IsBackground = true;
             Thread_WaitUpdate.Start();
         }
 
