@@ -252,6 +252,13 @@ namespace UC_Gaming_Gear
                                     function_myFavorite.Btn_Delete.Click += new RoutedEventHandler(Btn_Delete_Click);
                                     function_myFavorite.Btn_Move.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Control_MouseLeftButtonDown);
                                     ListBoxItems.Items.Add(function_myFavorite);
+                                    if (user_Profile.Favorite_3 != null)
+                                    {
+                                        user_Profile.Favorite_3.ForEach(app =>
+                                        {
+                                            function_myFavorite.Add_AppShorcut(app);
+                                        });
+                                    }
                                     i_FavCount++;
                                 }
                                 break;
@@ -264,6 +271,13 @@ namespace UC_Gaming_Gear
                                     function_myFavorite.Btn_Delete.Click += new RoutedEventHandler(Btn_Delete_Click);
                                     function_myFavorite.Btn_Move.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Control_MouseLeftButtonDown);
                                     ListBoxItems.Items.Add(function_myFavorite);
+                                    if (user_Profile.Favorite_4 != null)
+                                    {
+                                        user_Profile.Favorite_4.ForEach(app =>
+                                        {
+                                            function_myFavorite.Add_AppShorcut(app);
+                                        });
+                                    }
                                     i_FavCount++;
                                 }
                                 break;
@@ -276,6 +290,13 @@ namespace UC_Gaming_Gear
                                     function_myFavorite.Btn_Delete.Click += new RoutedEventHandler(Btn_Delete_Click);
                                     function_myFavorite.Btn_Move.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(Control_MouseLeftButtonDown);
                                     ListBoxItems.Items.Add(function_myFavorite);
+                                    if (user_Profile.Favorite_5 != null)
+                                    {
+                                        user_Profile.Favorite_5.ForEach(app =>
+                                        {
+                                            function_myFavorite.Add_AppShorcut(app);
+                                        });
+                                    }
                                     i_FavCount++;
                                 }
                                 break;
