@@ -172,7 +172,7 @@ namespace UC_Dynamic
 
       if (CheckObnenex())
       {
-        Directory.Delete(FilePath, true);
+        try { Directory.Delete(FilePath, true); } catch { }
         this.Dispatcher.InvokeAsync(() =>
         {
           Label_Hint.Text = this.TryFindResource("T_String_InstallSuccessed") as string;
@@ -197,7 +197,7 @@ namespace UC_Dynamic
     {
       if (CheckObnenex())
       {
-        Directory.Delete(FilePath, true);
+        try { Directory.Delete(FilePath, true); } catch { }
         this.Dispatcher.InvokeAsync(() =>
         {
           Label_Hint.Text = this.TryFindResource("T_String_InstallSuccessed") as string;

@@ -185,7 +185,7 @@ namespace UC_Gaming_Gear
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(() =>
                 {
                     Label_Hint.Text = TryFindResource("T_String_InstallSuccessed") as string;
@@ -211,7 +211,7 @@ namespace UC_Gaming_Gear
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(() =>
                 {
                     Label_Hint.Text = TryFindResource("T_String_InstallSuccessed") as string;

@@ -188,7 +188,7 @@ namespace UC_Gaming_Gear
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(new Action(() =>
                 {
                     Label_Hint.Text = this.TryFindResource("T_String_InstallSuccessed") as string;
@@ -217,7 +217,7 @@ namespace UC_Gaming_Gear
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(new Action(() =>
                 {
                     Label_Hint.Text = this.TryFindResource("T_String_InstallSuccessed") as string;
