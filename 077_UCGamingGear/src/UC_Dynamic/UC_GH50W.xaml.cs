@@ -389,6 +389,7 @@ namespace UC_Dynamic
             catch (Exception ex)
             {
                 DataCenter._MainWindow.WriteLog(" Headset Obnenex Download Click failed - " + ex.Message);
+                Button_Obnenex.IsEnabled = true;
             }
         }
 
@@ -436,6 +437,7 @@ namespace UC_Dynamic
                 {
                     Label_Hint.Text = this.TryFindResource("T_String_InstallFailed") as string;
                     Label_Hint.Tag = "InstallFailed";
+                    Button_Obnenex.IsEnabled = true;
                 }));
                 DataCenter._MainWindow.WriteLog(" Headset Obnenex Download Click failed - Inst_Exited : " + ex.Message);
             }

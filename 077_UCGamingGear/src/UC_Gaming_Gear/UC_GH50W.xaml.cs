@@ -517,6 +517,7 @@ namespace UC_Gaming_Gear
                 {
                     Label_Hint.Text = TryFindResource("T_String_InstallFailed") as string;
                     Label_Hint.Tag = "InstallFailed";
+                    Button_Obnenex.IsEnabled = true;
                 });
                 DataCenter._MainWindow.WriteLog(" Headset Obnenex Download Click failed - Inst_Exited : " + exl.Message);
             }
