@@ -118,7 +118,7 @@ namespace UC_Dynamic
       return connstate;
     }
 
-    private void Download_Click()
+    private async void Download_Click()
     {
       if (GetNetworkStatus())
       {
@@ -131,7 +131,17 @@ namespace UC_Dynamic
         {
           Label_Hint.Text = this.TryFindResource("T_String_Downloading") as string;
           Label_Hint.Tag = "Downloading"; WebClient web = new WebClient();
-          web.DownloadFile(DownloadLink, FilePath + ZipName);
+          try
+          {
+            await web.DownloadFileTaskAsync(DownloadLink, FilePath + ZipName);
+          }
+          catch (WebException)
+          {
+            Label_Hint.Text = this.TryFindResource("T_CheckInternet") as string;
+            Label_Hint.Tag = "CheckInternet";
+            Button_Obnenex.IsEnabled = true;
+            return;
+          }
 
           Label_Hint.Text = this.TryFindResource("T_String_Extracting") as string;
           Label_Hint.Tag = "Extracting";
