@@ -33,7 +33,7 @@ namespace UC_Gaming_Gear
         private static extern IntPtr LoadLibrary(string lpFileName);
 
         private LowLevelMouseProc _proc;
-        private static IntPtr hhook = IntPtr.Zero;
+        private IntPtr hhook = IntPtr.Zero;
         public bool bDelete = false;
         private bool bHooked = false;
 
