@@ -1804,7 +1804,7 @@ namespace UC_Gaming_Gear
                 if (File.Exists(game.DisplayIcon_KnobController))
                 {
                     System.Windows.Controls.Image Icon = new System.Windows.Controls.Image();
-                    Icon.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(game.DisplayIcon_KnobController, UriKind.Relative));
+                    Icon.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(game.DisplayIcon_KnobController, UriKind.RelativeOrAbsolute));
                     ImgIcon.ImageSource = Icon.Source;
                     radioButton.Background = ImgIcon;
                 }
