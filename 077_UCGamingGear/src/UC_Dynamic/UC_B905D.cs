@@ -895,7 +895,8 @@ namespace UC_Dynamic {
                         // Out-of-range values fall back to defaults: sensor 0, Smart mode, 100%
                         // fixed duty, and the default value for a curve point outside 0..100.
                         if (Device_B905D.iSelectThermal < 0 || Device_B905D.iSelectThermal > 1) Device_B905D.iSelectThermal = 0;
-                        Device_B905D.SelectThermalForMCU(Device_B905D.iSelectThermal);
+                        if (Device_B905D.iSelectThermal == 0) { CheckBox_TempA.IsChecked = true; CheckBox_TempA_Click(CheckBox_TempA, null); }
+                        else { CheckBox_TempB.IsChecked = true; CheckBox_TempB_Click(CheckBox_TempB, null); }
                     }
                     else if (s.Contains("ThermalA = ")) {
                         sThermalA = s.Replace("ThermalA = ", "");
