@@ -174,6 +174,7 @@ namespace UC_Gaming_Gear
             if (this.Thread_GM30 == null)
             {
                 this.Thread_GM30 = new Thread(new ThreadStart(Illumination));
+                this.Thread_GM30.IsBackground = true;
                 this.Thread_GM30.Start();
                 // Feedback reading is allowed only once the polling thread exists.
                 ReadFeedbackData = true;
