@@ -3008,6 +3008,12 @@ namespace UC_Gaming_Gear
         /// </summary>
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            // An active recording is ended so its hooks are removed with the page.
+            if (CheckBox_MacroRecord.IsChecked == true)
+            {
+                HookHandle.Mouse_MacroStop = true;
+                CheckBox_MacroRecord.IsChecked = false;
+            }
             _MainWindow.SetMysticLightSync(CMD_SetLED_DPISync, "");
             _MainWindow.Device_Mouse_GM30.CloseDevice();
             if (this.Thread_GM30 != null)
