@@ -411,9 +411,10 @@ namespace UC_Gaming_Gear
         private void Illumination_DPI_Data_Level()
         {
             // Waits 3 s before sending anything. GM08 additionally pauses 50 ms around each send,
-            // and both models wait 1 s between the data and level sends.
+            // and both models wait 1 s between the data and level sends. The model is the one the
+            // caller set in CurrentMouseType, not the page currently shown.
             Thread.Sleep(3000);
-            switch (DataCenter._MainWindow.MouseType)
+            switch (CurrentMouseType)
             {
                 case EnumMouseType.GM08:
                     DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "0D08");
