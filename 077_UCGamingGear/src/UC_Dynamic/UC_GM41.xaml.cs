@@ -218,6 +218,7 @@ namespace UC_Dynamic
             if (DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput == null)
             {
                 DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput = new Thread(DataCenter._MainWindow.Device_Mouse_GM41.ReadInput);
+                DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput.IsBackground = true;
                 DataCenter._MainWindow.Device_Mouse_GM41.Thread_ReadInput.Start();
             }
 
@@ -235,6 +236,7 @@ namespace UC_Dynamic
             if (Thread_GM41 == null)
             {
                 Thread_GM41 = new Thread(Illumination);
+                Thread_GM41.IsBackground = true;
                 Thread_GM41.Start();
             }
         }

@@ -245,6 +245,7 @@ namespace UC_Gaming_Gear
             if (Thread_GM41 == null)
             {
                 Thread_GM41 = new Thread(Illumination);
+                Thread_GM41.IsBackground = true;
                 Thread_GM41.Start();
             }
 
