@@ -822,7 +822,7 @@ namespace UC_Dynamic
         /// <summary>
         /// Only digits, Backspace, Delete and the left/right arrows reach the box. While Shift is
         /// held every key is blocked, so shifted symbols cannot be typed. Paste is blocked
-        /// separately, which keeps the text numeric for Convert.ToInt32.
+        /// separately.
         /// </summary>
         private void TextBox_AssignDelayTime_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -844,13 +844,15 @@ namespace UC_Dynamic
                 HookHandle.Keyboard_bApplyShift = false;
         }
         /// <summary>
-        /// Caps the delay at 65535 ms. An empty box is allowed and is handled when recording.
+        /// Caps the delay at 65535 ms. An empty box is allowed and is handled when recording;
+        /// other text that is not a number is reset to "0".
         /// </summary>
         private void TextBox_AssignDelayTime_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (TextBox_AssignDelayTime.Text != "")
             {
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 65535)
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "65535" : "0";
+                else if (delayValue > 65535)
                     TextBox_AssignDelayTime.Text = "65535";
             }
         }

@@ -456,14 +456,15 @@ namespace UC_Dynamic
             }
         }
         /// <summary>
-        /// Clamps the typed delay to 65535. The key filter keeps the text to digits so that
-        /// Convert.ToInt32 can parse it.
+        /// Clamps the typed delay to 65535. Text that is not a number, such as pasted text, is
+        /// reset to "0".
         /// </summary>
         private void TextBox_AssignDelayTime_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (TextBox_AssignDelayTime.Text != "")
             {
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 65535)
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "65535" : "0";
+                else if (delayValue > 65535)
                     TextBox_AssignDelayTime.Text = "65535";
             }
         }

@@ -1979,8 +1979,9 @@ namespace UC_Dynamic
             else
             {
                 // The assigned delay is capped at 16000 ms, the same limit used for recorded
-                // delays.
-                if (System.Convert.ToInt32(TextBox_AssignDelayTime.Text) > 16000)
+                // delays. Text that is not a number is reset to "0".
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "16000" : "0";
+                else if (delayValue > 16000)
                     TextBox_AssignDelayTime.Text = "16000";
             }
         }

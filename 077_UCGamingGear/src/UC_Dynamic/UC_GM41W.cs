@@ -2248,11 +2248,15 @@ namespace UC_Dynamic
         }
         private void TextBox_AssignDelayTime_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // An empty or negative assigned delay becomes 1, and values above 16000 are capped at
-            // 16000.
-            if (TextBox_AssignDelayTime.Text == "" || Convert.ToInt32(TextBox_AssignDelayTime.Text) < 0)
+            // An empty, negative or non-numeric assigned delay becomes 1, and values above 16000
+            // are capped at 16000.
+            if (TextBox_AssignDelayTime.Text == "")
                 TextBox_AssignDelayTime.Text = "1";
-            else if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 16000)
+            else if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue))
+                TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "16000" : "1";
+            else if (delayValue < 0)
+                TextBox_AssignDelayTime.Text = "1";
+            else if (delayValue > 16000)
                 TextBox_AssignDelayTime.Text = "16000";
         }
         private void Button_Back_Click(object sender, RoutedEventArgs e)

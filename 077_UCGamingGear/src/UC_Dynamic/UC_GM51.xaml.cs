@@ -3037,7 +3037,9 @@ namespace UC_Dynamic
             else
             {
                 // The assigned delay is kept within 16000 ms, the same cap used when recording.
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 16000)
+                // Text that is not a number is reset to "0".
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "16000" : "0";
+                else if (delayValue > 16000)
                     TextBox_AssignDelayTime.Text = "16000";
             }
         }

@@ -407,9 +407,10 @@ namespace UC_Dynamic
             if (TextBox_AssignDelayTime.Text == "") TextBox_AssignDelayTime.Text = "0";
             else
             {
-                // Convert.ToInt32 throws on text beyond int range, such as a long digit string.
-                // Values above 16000 are clamped to 16000.
-                if (Convert.ToInt32(TextBox_AssignDelayTime.Text) > 16000) TextBox_AssignDelayTime.Text = "16000";
+                // Values above 16000, also a digit string beyond int range, are clamped to 16000.
+                // Other text that is not a number is reset to "0".
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = Array.TrueForAll(TextBox_AssignDelayTime.Text.ToCharArray(), char.IsDigit) ? "16000" : "0";
+                else if (delayValue > 16000) TextBox_AssignDelayTime.Text = "16000";
             }
         }
 
