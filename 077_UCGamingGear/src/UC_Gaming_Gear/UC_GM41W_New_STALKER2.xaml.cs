@@ -393,6 +393,18 @@ namespace UC_Gaming_Gear
 
         public void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            // An active recording is ended so its hooks are removed with the page. An unplug calls
+            // this from the USB event, which may run off the UI thread, so the box is reached through
+            // the Dispatcher.
+            Dispatcher.Invoke(() =>
+            {
+                if (CheckBox_MacroRecord.IsChecked == true)
+                {
+                    HookHandle.Mouse_MacroStop = true;
+                    CheckBox_MacroRecord.IsChecked = false;
+                }
+            });
+
             // Unloading runs on its own thread so the UI does not wait for the device to close. A
             // previous unload still running is aborted before a new one starts.
             if (Thread_GM41W_Unload == null)

@@ -554,6 +554,13 @@ namespace UC_Gaming_Gear
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            // An active recording is ended so its hooks are removed with the page.
+            if (CheckBox_MacroRecord.IsChecked == true)
+            {
+                HookHandle.Mouse_MacroStop = true;
+                CheckBox_MacroRecord.IsChecked = false;
+            }
+
             // Unload follows the same pattern as load: any unload thread still running is aborted,
             // and a fresh one is started.
             if (Thread_GM51W_Unload == null)

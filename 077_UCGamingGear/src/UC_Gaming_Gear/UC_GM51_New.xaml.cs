@@ -314,6 +314,13 @@ namespace UC_Gaming_Gear
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
+            // An active recording is ended so its hooks are removed with the page.
+            if (CheckBox_MacroRecord.IsChecked == true)
+            {
+                HookHandle.Mouse_MacroStop = true;
+                CheckBox_MacroRecord.IsChecked = false;
+            }
+
             if (Thread_GM51_Unload == null)
             {
                 // Only one unload thread runs at a time. A running one is aborted before a fresh
