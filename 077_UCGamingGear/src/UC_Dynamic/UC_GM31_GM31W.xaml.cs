@@ -2258,8 +2258,9 @@ namespace UC_Dynamic
             else
             {
                 // The delay is clamped to 16000 ms, the same cap applied to recorded steps. Text
-                // that is not an integer throws.
-                if (Convert.ToInt32((TextBox_AssignDelayTime.Text)) > 16000)
+                // that is not an integer is reset to "0".
+                if (!int.TryParse(TextBox_AssignDelayTime.Text, out int delayValue)) TextBox_AssignDelayTime.Text = TextBox_AssignDelayTime.Text.All(char.IsDigit) ? "16000" : "0";
+                else if (delayValue > 16000)
                 {
                     TextBox_AssignDelayTime.Text = "16000";
                 }
