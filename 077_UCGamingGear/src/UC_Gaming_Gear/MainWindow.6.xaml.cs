@@ -709,6 +709,7 @@ namespace UC_Gaming_Gear
                         device = devices.Devices[1];
                     }
                     devices.ConfigDeviceCommand.Execute(device);
+                    devices.Dispose();
 
                     bool isConnected = DataCenter._GC300W.entry.IsConnected;
 
