@@ -818,6 +818,9 @@ namespace UC_Gaming_Gear
                             ProgramLogMessagePrint("Add RegisterRawInputDevices");
                         }
 
+                        // The handle of the scan before is closed first, but not while the
+                        // page's reader thread runs, which may be blocked in a read on it.
+                        if (Device_Mouse_GM51W.Thread_ReadInput == null) Device_Mouse_GM51W.CloseDevice();
                         Device_Mouse_GM51W.device = HID_Basic.openMyDevice_Read(Device_Mouse_GM51W.VID_GM51WD, Device_Mouse_GM51W.PID_GM51WD, 1, 0, 1);
                         Device_Mouse_GM51W.GetBattery_Outside(false);
                     }
@@ -854,6 +857,9 @@ namespace UC_Gaming_Gear
                             registerConsoleDisplayHandle = RegisterPowerSettingNotification(Hwnd, ref GUID_CONSOLE_DISPLAY_STATE, 0);
                         });
 
+                        // The handle of the scan before is closed first, but not while the
+                        // page's reader thread runs, which may be blocked in a read on it.
+                        if (Device_Mouse_GM51W.Thread_ReadInput == null) Device_Mouse_GM51W.CloseDevice();
                         Device_Mouse_GM51W.device = HID_Basic.openMyDevice_Read(Device_Mouse_GM51W.VID_GM51WD, Device_Mouse_GM51W.PID_GM51WD, 1, 0, 1);
                         Device_Mouse_GM51W.GetBattery_Outside(true);
                     }
