@@ -494,13 +494,13 @@ namespace UC_Gaming_Gear
                     RestartLoop(ref _viewClock_LOOP_GM51W, () => DataCenter.IntLoop_GM51W = 0);
                     break;
                 case "GM41Wireless":
-                    RestartLoop(ref _viewClock_LOOP_GM41W, () => DataCenter.IntLoop_GM41W = 0);
+                    RestartLoop(ref _viewClock_LOOP_GM41W, () => DataCenter.IntLoop = 0);
                     break;
                 case "GM41Wireless_STALKER2":
-                    RestartLoop(ref _viewClock_LOOP_GM41W_STALKER2, () => DataCenter.IntLoop_GM41W_STALKER2 = 0);
+                    RestartLoop(ref _viewClock_LOOP_GM41W_STALKER2, () => DataCenter.IntLoop = 0);
                     break;
                 case "GH50W":
-                    RestartLoop(ref _viewClock_LOOP_GH50W, () => DataCenter.IntLoop_GH50W = 0);
+                    RestartLoop(ref _viewClock_LOOP_GH50W, () => Device_Headset_GH50W.IntLoop = 0);
                     break;
                 case "VERSA300ELITE":
                     RestartLoop(ref _viewClock_LOOP_VERSA300ELITE, () => DataCenter.IntLoop_VERSA300ELITE = 0);
@@ -515,7 +515,7 @@ namespace UC_Gaming_Gear
                     RestartLoop(ref _viewClock_LOOP_VERSA5008K, () => DataCenter.IntLoop_VERSA500_8K = 0);
                     break;
                 case "STRIKEPRO":
-                    RestartLoop(ref _viewClock_LOOP_STRIKEPRO, () => DataCenter.IntLoop_STRIKEPRO = 0);
+                    RestartLoop(ref _viewClock_LOOP_STRIKEPRO, () => { DataCenter.IntLoop_STRIKEPRO = 0; DataCenter.IntLoop = 0; });
                     break;
                 case "VERSAPRO":
                     RestartLoop(ref _viewClock_LOOP_VERSAPRO, () => DataCenter.IntLoop_VERSAPRO = 0);
