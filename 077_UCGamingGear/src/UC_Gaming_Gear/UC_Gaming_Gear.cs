@@ -12,6 +12,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Web;
 using System.Windows;
 using System.Windows.Controls;
@@ -157,7 +158,7 @@ namespace UC_Gaming_Gear
             uint _status = 0;
             return InternetGetConnectedState(ref _status, 0);
         }
-        private void Download_Click()
+        private async void Download_Click()
         {
             try
             {
@@ -173,18 +174,21 @@ namespace UC_Gaming_Gear
                         Label_Hint.Text = TryFindResource("T_String_Downloading") as string;
                         Label_Hint.Tag = "Downloading";
                         WebClient web = new WebClient();
-                        web.DownloadFile(DownloadLink, FilePath + ZipName);
+                        await web.DownloadFileTaskAsync(DownloadLink, FilePath + ZipName);
                         Label_Hint.Text = TryFindResource("T_String_Extracting") as string;
                         Label_Hint.Tag = "Extracting";
-                        try
+                        await Task.Run(() =>
                         {
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
-                        catch (IOException)
-                        {
-                            File.Delete(FilePath + InstallerName);
-                            ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
-                        }
+                            try
+                            {
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                            catch (IOException)
+                            {
+                                File.Delete(FilePath + InstallerName);
+                                ZipFile.ExtractToDirectory(FilePath + ZipName, FilePath);
+                            }
+                        });
                     }
                     string _File_MSI = Directory.GetFiles(FilePath, "*.msi", SearchOption.AllDirectories)[0];
                     Label_Hint.Text = TryFindResource("T_String_Installing") as string;
@@ -207,6 +211,8 @@ namespace UC_Gaming_Gear
             catch (Exception ex)
             {
                 DataCenter._MainWindow.WriteLog(" Headset Obnenex Download Click failed" + " - " + ex.Message);
+                NoInstall();
+                Button_Obnenex.IsEnabled = true;
             }
         }
 
@@ -214,7 +220,7 @@ namespace UC_Gaming_Gear
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(() =>
                 {
                     Label_Hint.Text = TryFindResource("T_String_InstallSuccessed") as string;
@@ -240,7 +246,7 @@ namespace UC_Gaming_Gear
         {
             if (CheckObnenex())
             {
-                Directory.Delete(FilePath, true);
+                try { Directory.Delete(FilePath, true); } catch { }
                 Dispatcher.InvokeAsync(() =>
                 {
                     Label_Hint.Text = TryFindResource("T_String_InstallSuccessed") as string;
