@@ -273,8 +273,8 @@ namespace UC_Gaming_Gear
                     // When nothing is stored yet, the default list is written back so the next
                     // load finds a value.
                     SetRegString(MEG_HMI_Path, "HM_list", "1|1|1|1|1|1|0|1|1|1|1|1|1|1|1|1|1|1");
-                    check_list = "1;1;1;1;1;1;0;1;1;1;1;1;1;1;1;1;1;1";
-                    temp_check_list = "1;1;1;1;1;1;0;1;1;1;1;1;1;1;1;1;1;1";
+                    check_list = "1|1|1|1|1|1|0|1|1|1|1|1|1|1|1|1|1|1";
+                    temp_check_list = "1|1|1|1|1|1|0|1|1|1|1|1|1|1|1|1|1|1";
                     CheckBox_HardwareMonitor_SelectAll.IsChecked = true;
                 }
                 sTmp = GetRegString(MEG_HMI_Path, "HM_Multi");
@@ -312,8 +312,8 @@ namespace UC_Gaming_Gear
                     // When nothing is stored yet, the 11-field default list is written back so the
                     // next load finds a value.
                     SetRegString(MEG_HMI_Path, "HM_list", "1|1|1|1|1|1|1|1|1|1|1");
-                    check_list = "1:1;1;1;1;1;1;1;1;1;1";
-                    temp_check_list = "1:1;1;1;1;1;1;1;1;1;1";
+                    check_list = "1|1|1|1|1|1|1|1|1|1|1";
+                    temp_check_list = "1|1|1|1|1|1|1|1|1|1|1";
                     CheckBox_HardwareMonitor_SelectAll.IsChecked = true;
                 }   
             }
