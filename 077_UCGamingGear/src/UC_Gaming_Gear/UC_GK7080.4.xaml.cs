@@ -732,7 +732,7 @@ namespace UC_Gaming_Gear
                 // The selection moves up with the row so the user can press again and keep moving
                 // it.
                 ListView_MacroSetting.SelectedIndex = itemtemp - 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (itemtemp == 0)
             {

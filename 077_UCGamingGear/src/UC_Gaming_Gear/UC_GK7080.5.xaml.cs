@@ -54,7 +54,7 @@ namespace UC_Gaming_Gear
                 // Selection follows the moved step, so repeated clicks keep pushing the same step
                 // down.
                 ListView_MacroSetting.SelectedIndex = num + 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex))?.Focus();
             }
             else if ((num >= 0 && num == HookHandle.Keyboard_MacroAllStepList.Count - 1))
             {
@@ -118,7 +118,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = num;
                 if ((ListView_MacroSetting.SelectedIndex >= 0))
                 {
-                    ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                    ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex))?.Focus();
                 }
                 else if ((ListView_MacroSetting.SelectedIndex == -1))
                 {
