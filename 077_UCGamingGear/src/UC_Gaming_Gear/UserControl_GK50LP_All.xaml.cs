@@ -479,7 +479,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(macroOneStep2);
                 }
                 ListView_MacroSetting.SelectedIndex = num - 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 return;
             }
             if (num == 0)
@@ -518,7 +518,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(macroOneStep2);
                 }
                 ListView_MacroSetting.SelectedIndex = num + 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 return;
             }
             if (num >= 0 && num == HookHandle.Keyboard_MacroAllStepList.Count - 1)
@@ -573,7 +573,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = SelectedItemIndex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                     return;
                 }
                 if (ListView_MacroSetting.SelectedIndex == -1)
