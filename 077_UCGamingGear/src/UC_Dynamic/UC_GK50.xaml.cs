@@ -1028,7 +1028,7 @@ namespace UC_Dynamic
                 // Focusing the container keeps keyboard focus on the moved row. This needs the row
                 // to have a generated container.
                 System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
-                lvi.Focus();
+                if (lvi != null) lvi.Focus();
             }
             else if (int_Count == 0)
             {
@@ -1075,7 +1075,7 @@ namespace UC_Dynamic
 
                 ListView_MacroSetting.SelectedIndex = int_Count + 1;
                 System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
-                lvi.Focus();
+                if (lvi != null) lvi.Focus();
             }
             else if (int_Count >= 0 && int_Count == (HookHandle.Keyboard_MacroAllStepList.Count - 1))
             {
@@ -1140,7 +1140,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
-                    lvi.Focus();
+                    if (lvi != null) lvi.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
