@@ -88,14 +88,15 @@ namespace UC_Dynamic
             {
                 using (StreamReader myStreamReader = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.KeyboardType.ToString() + "\\" + DataCenter._MainWindow.KeyboardType.ToString() + "_Macro"))
                 {
-                    tx = myStreamReader.ReadLine();
+                    tx = myStreamReader.ReadLine() ?? "";
                     myStreamReader.Close();
                 }
 
                 // Split keeps empty fields. "a,,c" gives three entries, and an empty entry falls
-                // back to the default label below. The loop reads sixteen entries, so a line with
-                // fewer than sixteen fields throws an index error.
+                // back to the default label below. The loop reads sixteen entries, so an empty file
+                // or a line with fewer than sixteen fields is padded with empty names.
                 List_MacroName = tx.Split(',');
+                if (List_MacroName.Length < 16) List_MacroName = List_MacroName.Concat(Enumerable.Repeat("", 16 - List_MacroName.Length)).ToArray();
             }
             
             ComboBox_Macro.Items.Clear();
