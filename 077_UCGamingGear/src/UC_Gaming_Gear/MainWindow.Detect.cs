@@ -821,7 +821,7 @@ namespace UC_Gaming_Gear
                         // The handle of the scan before is closed first, but not while the
                         // page's reader thread runs, which may be blocked in a read on it.
                         if (Device_Mouse_GM51W.Thread_ReadInput == null) Device_Mouse_GM51W.CloseDevice();
-                        Device_Mouse_GM51W.device = HID_Basic.openMyDevice_Read(Device_Mouse_GM51W.VID_GM51WD, Device_Mouse_GM51W.PID_GM51WD, 1, 0, 1);
+                        Device_Mouse_GM51W.device = HID_Basic.openMyDevice_Read(Device_Mouse_GM51W.VID_GM51W, Device_Mouse_GM51W.PID_GM51W, 1, 0, 1);
                         Device_Mouse_GM51W.GetBattery_Outside(false);
                     }
                     else if (DeviceList.Contains("VID_0DB0&PID_0D5C") || DeviceList.Contains("VID_0DB0&PID_0F5C"))
