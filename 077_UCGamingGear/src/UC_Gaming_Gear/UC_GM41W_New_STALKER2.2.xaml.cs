@@ -709,9 +709,9 @@ namespace UC_Gaming_Gear
                     break;
 
                 case 0x0B:
-                    // The macro name is taken by 1-based number. A 0, or a number past the end of
-                    // the name list, throws.
-                    str = DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData_Show.MacroName.ElementAt(num - 1);
+                    // The macro name is taken by 1-based number. A 0 leaves the label empty; a
+                    // number past the end of the name list throws.
+                    str = num > 0 ? DataCenter._MainWindow.Device_Mouse_GM41W_STALKER2.DeviceNameData_Show.MacroName.ElementAt(num - 1) : "";
                     break;
 
                 case 0x0C:
