@@ -215,11 +215,13 @@ namespace UC_Gaming_Gear
         {
             // The 5 second delay gives the unpack step time to start before the first file check.
             Thread.Sleep(5000);
-            // Waits with no timeout until all three package files exist. If unpacking never
-            // produces them, this thread stays in the loop.
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            // Waits up to 60 seconds for all three package files. On a timeout the update is
+            // abandoned and the popup offers a replug.
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination: update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             // The 1 second pause lets the flasher process start. Without it the process check
@@ -318,9 +320,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_GM31W_Both (mouse): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -369,9 +373,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_GM31W_Both (dongle): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -394,8 +400,8 @@ namespace UC_Gaming_Gear
             }
             #endregion
 
-            // The success text is shown only after both stages finish. Failures in either stage do
-            // not change this message.
+            // The success text is shown only after both stages finish. A failed flash in either
+            // stage does not change this message.
             this.Dispatcher.Invoke(() =>
             {
                 bUpdateDevice = "";
@@ -440,9 +446,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_GM51W_Both (mouse): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -490,9 +498,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_GM51W_Both (dongle): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -557,9 +567,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_VERSA300ELITE_Both (mouse): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -604,9 +616,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_VERSA300ELITE_Both (dongle): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -672,9 +686,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_Strike_Both (keyboard): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -719,9 +735,11 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
             {
-                Thread.Sleep(100);
+                ProgramLogMessagePrint("Illumination_Strike_Both (dongle): update files timeout.");
+                UpdateGC300WUpdateUi(false);
+                return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
             Thread.Sleep(1000);
@@ -768,9 +786,17 @@ namespace UC_Gaming_Gear
             try
             {
                 Thread.Sleep(5000);
-                while (!File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") || !File.Exists(FWUpdateFolder + "Version.txt") || !File.Exists(FWUpdateFolder + "MsiHid.dll"))
+                if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
                 {
-                    Thread.Sleep(100);
+                    ProgramLogMessagePrint("Illumination_B922: update files timeout.");
+                    this.Dispatcher.Invoke(() =>
+                    {
+                        bUpdateDevice = "";
+                        bUpdate = false;
+                        _content_B922FWUpdate.Text = this.TryFindResource("T_String_CheckDeviceStatus") as string;
+                        Button_Close_B922FWUpdate.Visibility = Visibility.Visible;
+                    });
+                    return;
                 }
                 C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
                 // A 2 second pause here, longer than in the other flows, before polling for the
