@@ -217,10 +217,8 @@ namespace UC_Gaming_Gear
             Thread.Sleep(5000);
             // Waits up to 60 seconds for all three package files. On a timeout the update is
             // abandoned and the popup offers a replug.
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination"))
             {
-                ProgramLogMessagePrint("Illumination: update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -320,10 +318,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_GM31W_Both (mouse)"))
             {
-                ProgramLogMessagePrint("Illumination_GM31W_Both (mouse): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -373,10 +369,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_GM31W_Both (dongle)"))
             {
-                ProgramLogMessagePrint("Illumination_GM31W_Both (dongle): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -446,10 +440,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_GM51W_Both (mouse)"))
             {
-                ProgramLogMessagePrint("Illumination_GM51W_Both (mouse): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -498,10 +490,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_GM51W_Both (dongle)"))
             {
-                ProgramLogMessagePrint("Illumination_GM51W_Both (dongle): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -567,10 +557,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_VERSA300ELITE_Both (mouse)"))
             {
-                ProgramLogMessagePrint("Illumination_VERSA300ELITE_Both (mouse): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -616,10 +604,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_VERSA300ELITE_Both (dongle)"))
             {
-                ProgramLogMessagePrint("Illumination_VERSA300ELITE_Both (dongle): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -686,10 +672,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_Strike_Both (keyboard)"))
             {
-                ProgramLogMessagePrint("Illumination_Strike_Both (keyboard): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -735,10 +719,8 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(5000);
 
-            if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+            if (!MsiUpdateFilesReady("Illumination_Strike_Both (dongle)"))
             {
-                ProgramLogMessagePrint("Illumination_Strike_Both (dongle): update files timeout.");
-                UpdateGC300WUpdateUi(false);
                 return;
             }
             C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_UpdateFW);
@@ -786,7 +768,7 @@ namespace UC_Gaming_Gear
             try
             {
                 Thread.Sleep(5000);
-                if (!WaitUntil(() => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe") && File.Exists(FWUpdateFolder + "Version.txt") && File.Exists(FWUpdateFolder + "MsiHid.dll"), 60000, 100))
+                if (!WaitForUpdateFiles("MsiHid.dll", 60000))
                 {
                     ProgramLogMessagePrint("Illumination_B922: update files timeout.");
                     this.Dispatcher.Invoke(() =>

@@ -25,7 +25,7 @@ namespace UC_Gaming_Gear
             // Update command is sent only after all three updater files exist in FWUpdateFolder.
             // The wait gives up after 60 seconds. The command is then not sent and the update
             // flags are cleared, so later device detection is no longer skipped.
-            if (!WaitForGC300WUpdateFiles(60000))
+            if (!WaitForUpdateFiles("PelravelHid.dll", 60000))
             {
                 ProgramLogMessagePrint("Illumination_GamepadForce: update files timeout.");
                 Dispatcher.Invoke(delegate { bUpdateDevice = ""; bUpdate = false; });
@@ -132,14 +132,34 @@ namespace UC_Gaming_Gear
             return true;
         }
 
-        private bool WaitForGC300WUpdateFiles(int timeoutMs)
+        /// <summary>
+        /// Polls every 100 ms for the three updater files in FWUpdateFolder: GGDFWUpdate.exe,
+        /// Version.txt and the package's HID library hidDll.
+        /// </summary>
+        private bool WaitForUpdateFiles(string hidDll, int timeoutMs)
         {
             return WaitUntil(
                 () => File.Exists(FWUpdateFolder + "GGDFWUpdate.exe")
                       && File.Exists(FWUpdateFolder + "Version.txt")
-                      && File.Exists(FWUpdateFolder + "PelravelHid.dll"),
+                      && File.Exists(FWUpdateFolder + hidDll),
                 timeoutMs,
                 100);
+        }
+
+        /// <summary>
+        /// Waits up to 60 seconds for the MsiHid.dll update package. On a timeout it logs
+        /// "routine: update files timeout.", clears the update flags, shows the check-device text
+        /// with the replug button and returns false.
+        /// </summary>
+        private bool MsiUpdateFilesReady(string routine)
+        {
+            if (WaitForUpdateFiles("MsiHid.dll", 60000))
+            {
+                return true;
+            }
+            ProgramLogMessagePrint(routine + ": update files timeout.");
+            UpdateGC300WUpdateUi(false);
+            return false;
         }
 
         private bool WaitForProcessExit(string processName, int timeoutMs)
@@ -269,7 +289,7 @@ namespace UC_Gaming_Gear
 
                 // Allows up to 60 seconds for the updater files, then up to 180 seconds for
                 // GGDFWUpdate to exit.
-                if (!WaitForGC300WUpdateFiles(60000))
+                if (!WaitForUpdateFiles("PelravelHid.dll", 60000))
                 {
                     ProgramLogMessagePrint("Illumination_GC300W: update files timeout after CMD_UpdateFW.");
                     return;
