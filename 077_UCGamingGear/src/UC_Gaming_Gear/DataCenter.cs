@@ -260,9 +260,6 @@ namespace UC_Gaming_Gear
         internal static int IntLoop_VERSA300ELITE_MLG = 0;
         internal static int IntLoop_VERSA300_8K = 0;
         internal static int IntLoop_VERSA500_8K = 0;
-        internal static int IntLoop_GM41W = 0;
-        internal static int IntLoop_GM41W_STALKER2 = 0;
-        internal static int IntLoop_GH50W = 0;
         internal static int IntLoop_STRIKEPRO = 0;
         internal static int IntLoop_VERSAPRO = 0;
 
