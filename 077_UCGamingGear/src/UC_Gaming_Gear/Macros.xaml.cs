@@ -514,7 +514,6 @@ namespace UC_Gaming_Gear
                 // Saved once after both slots are set, so M1 and M2 reach the profile together.
                 ViewModel.Proxy.SaveProfile();
                 DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEGC300W_Macro_Apply");
-                IsSettingMacro = false;
             }
             catch (Exception ex)
             {
