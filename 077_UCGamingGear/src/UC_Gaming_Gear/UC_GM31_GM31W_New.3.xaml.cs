@@ -531,11 +531,7 @@ namespace UC_Gaming_Gear
                 }
                 catch (Exception ex)
                 {
-                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_PreviewKeyDown" +
-                    "\n\tInnerException : " + ex.InnerException +
-                    "\n\tSource : " + ex.Source +
-                    "\n\tMessage : " + ex.Message +
-                    "\n");
+                    DataCenter._MainWindow.ErrorLogMessagePrint("DPI_All_SliderValue_PreviewKeyDown", ex);
                 }
             }
         }

@@ -1635,7 +1635,7 @@ namespace UC_Gaming_Gear
                 }
                 catch (Exception ex)
                 {
-                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : Button_Import_Click\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
+                    DataCenter._MainWindow.ErrorLogMessagePrint("Button_Import_Click", ex);
                     DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as String;
                     DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                 }
@@ -2832,7 +2832,7 @@ namespace UC_Gaming_Gear
                 }
                 catch (Exception ex)
                 {
-                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_PreviewKeyDown\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
+                    DataCenter._MainWindow.ErrorLogMessagePrint("DPI_All_SliderValue_PreviewKeyDown", ex);
                 }
             }
         }
