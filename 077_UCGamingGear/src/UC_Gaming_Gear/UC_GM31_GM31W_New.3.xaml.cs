@@ -506,33 +506,38 @@ namespace UC_Gaming_Gear
         }
 
         /// <summary>
-        /// Enter commits the typed value. Empty text is restored from the slider, and other values
-        /// are clamped to 100 to 12000. Integer division then drops the last two digits, so 1250
-        /// becomes slider 12. A value that Convert.ToInt32 cannot parse is logged instead of
-        /// thrown.
+        /// Commits the typed value (Enter and LostFocus). Empty text is restored from the slider, and
+        /// other values are clamped to 100 to 12000. Integer division then drops the last two digits,
+        /// so 1250 becomes slider 12. A value that Convert.ToInt32 cannot parse is logged under
+        /// functionName instead of thrown.
         /// </summary>
+        private void CommitDpiText(string functionName)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+                {
+                    DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
+                }
+                else
+                {
+                    if (Convert.ToInt32(DPI_All_SliderValue.Text) > 12000) DPI_All_SliderValue.Text = "12000";
+                    if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100) DPI_All_SliderValue.Text = "100";
+                }
+                Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
+            }
+            catch (Exception ex)
+            {
+                DataCenter._MainWindow.ErrorLogMessagePrint(functionName, ex);
+            }
+        }
+
         private void DPI_All_SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                try
-                {
-                    if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
-                    {
-                        DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
-                    }
-                    else
-                    {
-                        if (Convert.ToInt32(DPI_All_SliderValue.Text) > 12000) DPI_All_SliderValue.Text = "12000";
-                        if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100) DPI_All_SliderValue.Text = "100";
-                    }
-                    Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
-                }
-                catch (Exception ex)
-                {
-                    DataCenter._MainWindow.ErrorLogMessagePrint("DPI_All_SliderValue_PreviewKeyDown", ex);
-                }
+                CommitDpiText("DPI_All_SliderValue_PreviewKeyDown");
             }
         }
 
@@ -571,34 +576,11 @@ namespace UC_Gaming_Gear
             Caret_DPI.Visibility = Visibility.Visible;
         }
 
-        /// <summary>
-        /// Applies the same clamp and commit as Enter, but inside a try block so an unparsable
-        /// value is logged instead of thrown.
-        /// </summary>
+        /// <summary>Hides the custom caret and applies the same clamp and commit as Enter.</summary>
         private void DPI_All_SliderValue_LostFocus(object sender, RoutedEventArgs e)
         {
-            try
-            {
-                Caret_DPI.Visibility = Visibility.Collapsed;
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
-                {
-                    DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
-                }
-                else
-                {
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) > 12000) DPI_All_SliderValue.Text = "12000";
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100) DPI_All_SliderValue.Text = "100";
-                }
-                Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
-            }
-            catch (Exception ex)
-            {
-                DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_LostFocus" +
-                "\n\tInnerException : " + ex.InnerException +
-                "\n\tSource : " + ex.Source +
-                "\n\tMessage : " + ex.Message +
-                "\n");
-            }
+            Caret_DPI.Visibility = Visibility.Collapsed;
+            CommitDpiText("DPI_All_SliderValue_LostFocus");
         }
 
         /// <summary>

@@ -2803,13 +2803,15 @@ namespace UC_Gaming_Gear
         {
         }
 
-        private void DPI_All_SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
+        /// <summary>
+        /// Commits the typed DPI (Enter and LostFocus): empty text takes the slider's value, other text is
+        /// clamped to 100..26000 and set on the slider. A value that cannot be parsed is logged under
+        /// functionName.
+        /// </summary>
+        private void CommitDpiText(string functionName)
         {
-            if (e.Key == Key.Return) //ENTER
+            try
             {
-                e.Handled = true;
-                try
-                {
                 if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
                 {
                     DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
@@ -2829,11 +2831,19 @@ namespace UC_Gaming_Gear
                 // Integer division drops the last two digits. For example, 1650 becomes slider 16,
                 // which is 1600 DPI. The slider's Maximum of 160 still limits values above 16000.
                 Slider_DPI_All_NEW.Value = (Convert.ToInt32(DPI_All_SliderValue.Text) / 100);
-                }
-                catch (Exception ex)
-                {
-                    DataCenter._MainWindow.ErrorLogMessagePrint("DPI_All_SliderValue_PreviewKeyDown", ex);
-                }
+            }
+            catch (Exception ex)
+            {
+                DataCenter._MainWindow.ErrorLogMessagePrint(functionName, ex);
+            }
+        }
+
+        private void DPI_All_SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Return) //ENTER
+            {
+                e.Handled = true;
+                CommitDpiText("DPI_All_SliderValue_PreviewKeyDown");
             }
         }
 
@@ -2868,30 +2878,8 @@ namespace UC_Gaming_Gear
 
         private void DPI_All_SliderValue_LostFocus(object sender, RoutedEventArgs e)
         {
-            try
-            {
-                Caret_DPI.Visibility = Visibility.Collapsed;
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
-                {
-                    DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
-                }
-                else
-                {
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) > 26000)
-                    {
-                        DPI_All_SliderValue.Text = "26000";
-                    }
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100)
-                    {
-                        DPI_All_SliderValue.Text = "100";
-                    }
-                }
-                Slider_DPI_All_NEW.Value = (Convert.ToInt32(DPI_All_SliderValue.Text) / 100);
-            }
-            catch (Exception ex)
-            {
-                DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_LostFocus\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
-            }
+            Caret_DPI.Visibility = Visibility.Collapsed;
+            CommitDpiText("DPI_All_SliderValue_LostFocus");
         }
 
         private void DPI_ALL_Down_Click(object sender, RoutedEventArgs e)
