@@ -524,14 +524,14 @@ namespace UC_Gaming_Gear
                     Timebox_10.Text = "5";
                     Showtime_10 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_10.Text) > 60)
+                else if (t10 > 60)
                 {
                     Timebox_10.Text = "60";
                     Showtime_10 = 60;
                 }
                 else
                 {
-                    Showtime_10 = Convert.ToInt16(Timebox_10.Text);
+                    Showtime_10 = t10;
                 }
                 if (!short.TryParse(Timebox_20.Text, out t20))
                 {
@@ -542,14 +542,14 @@ namespace UC_Gaming_Gear
                     Timebox_20.Text = "5";
                     Showtime_20 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_20.Text) > 60)
+                else if (t20 > 60)
                 {
                     Timebox_20.Text = "60";
                     Showtime_20 = 60;
                 }
                 else
                 {
-                    Showtime_20 = Convert.ToInt16(Timebox_20.Text);
+                    Showtime_20 = t20;
                 }
                 if (!short.TryParse(Timebox_30.Text, out t30))
                 {
@@ -560,14 +560,14 @@ namespace UC_Gaming_Gear
                     Timebox_30.Text = "5";
                     Showtime_30 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_30.Text) > 60)
+                else if (t30 > 60)
                 {
                     Timebox_30.Text = "60";
                     Showtime_30 = 60;
                 }
                 else
                 {
-                    Showtime_30 = Convert.ToInt16(Timebox_30.Text);
+                    Showtime_30 = t30;
                 }
             });
 
