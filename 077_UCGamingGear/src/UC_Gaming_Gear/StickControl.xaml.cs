@@ -294,9 +294,9 @@ namespace UC_Gaming_Gear
             {
                 points = new Dictionary<string, Ellipse>
                 {
-                    { "PointA", CreatePoint(new Point(CenterA.X * Zoom - PointDiameter * 0.5, CenterA.Y * Zoom - PointDiameter * 0.5), "PointA") },
-                    { "PointB", CreatePoint(new Point(CenterB.X * Zoom - PointDiameter * 0.5, CenterB.Y * Zoom - PointDiameter * 0.5), "PointB") },
-                    { "PointC", CreatePoint(new Point(CenterC.X * Zoom - PointDiameter * 0.5, CenterC.Y * Zoom - PointDiameter * 0.5), "PointC") }
+                    { "PointA", CreatePoint(new Point(CenterA.X * Zoom, CenterA.Y * Zoom), "PointA") },
+                    { "PointB", CreatePoint(new Point(CenterB.X * Zoom, CenterB.Y * Zoom), "PointB") },
+                    { "PointC", CreatePoint(new Point(CenterC.X * Zoom, CenterC.Y * Zoom), "PointC") }
                 };
                 foreach (var point in points.Values)
                 {
@@ -338,6 +338,7 @@ namespace UC_Gaming_Gear
             }
         }
 
+        /// <summary>An ellipse centred on position (canvas pixels), as UpdatePointAndLabel places it.</summary>
         private Ellipse CreatePoint(Point position, string name)
         {
             try
@@ -351,8 +352,8 @@ namespace UC_Gaming_Gear
                     Fill = System.Windows.Media.Brushes.White,
                     Name = name
                 };
-                Canvas.SetLeft(ellipse, position.X);
-                Canvas.SetTop(ellipse, position.Y);
+                Canvas.SetLeft(ellipse, position.X - PointDiameter * 0.5);
+                Canvas.SetTop(ellipse, position.Y - PointDiameter * 0.5);
                 return ellipse;
             }
             catch (Exception ex)
