@@ -214,16 +214,16 @@ namespace UC_Gaming_Gear
 
 				// When both old files exist, the wired file wins and the wireless file is not
 				// copied. Copy overwrites any file already in the new folder.
+				string old_wired_filepath = old_wired_devicepath + "\\GM41Wired.json";
+				bool wiredFileExists = File.Exists(old_wired_filepath);
 				if (Directory.Exists(old_wired_devicepath))
 				{
-					string old_wired_filepath = old_wired_devicepath + "\\GM41Wired.json";
-
-					if (File.Exists(old_wired_filepath))
+					if (wiredFileExists)
 						System.IO.File.Copy(old_wired_filepath, new_filepath, true);
 
 					DataCenter._MainWindow.ProgramLogMessagePrint("Exist Mouse.josn, Copy Mouse.json to new dir");
 				}
-				if (!File.Exists(old_wired_devicepath + "\\GM41Wired.json") && Directory.Exists(old_wireless_devicepath))
+				if (!wiredFileExists && Directory.Exists(old_wireless_devicepath))
 				{
 					string old_wireless_filepath = old_wireless_devicepath + "\\GM41Wireless.json";
 
