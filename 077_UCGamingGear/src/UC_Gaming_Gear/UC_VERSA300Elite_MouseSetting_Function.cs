@@ -248,33 +248,11 @@ namespace UC_Gaming_Gear
                         HookHandle.Mouse_MacroAllStepList.Clear();
                         HookHandle.Mouse_myStringLists.Clear();
 
-                        // Rows are zeroed first so bytes past the imported step count can't survive
-                        // from the last macro.
+                        // ImportData is zero past the step count, so each row takes its 40 bytes
+                        // whole and nothing from the last macro survives.
                         for (int j = 0; j < 30; j++)
                         {
-                            Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSA300Elite.MacroData[j], 0, 40);
-                        }
-
-                        int indexArray = 0;
-
-
-                        for (int j = 0; j < 30; j++)
-                        {
-                            for (int i = 0; i < 40; i++)
-                            {
-                                // indexArray / 4 is the step number; copying stops once it passes the
-                                // step count written at export. With max_number = 2, steps 0..2 are
-                                // copied (12 bytes) and the rest stay zero from the Array.Clear above.
-                                // The break only leaves the inner loop, so each later row tests again
-                                // and breaks at once.
-                                if (((indexArray / 4)) > max_number)
-                                {
-                                    break;
-                                }
-
-                                DataCenter._MainWindow.Device_Mouse_VERSA300Elite.MacroData[j][i] = ImportData[indexArray];
-                                indexArray++;
-                            }
+                            Array.Copy(ImportData, j * 40, DataCenter._MainWindow.Device_Mouse_VERSA300Elite.MacroData[j], 0, 40);
                         }
 
                         ShowMacro();
