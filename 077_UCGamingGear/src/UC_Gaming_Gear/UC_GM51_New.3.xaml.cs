@@ -488,8 +488,7 @@ namespace UC_Gaming_Gear
                     if (!DataCenter._MainWindow.Device_Mouse_GM51.MouseData[DataCenter._MainWindow.Device_Mouse_GM51.Profile].Data_Init)
                     {
                         DataCenter._MainWindow.WriteLog("Current Profile is not initialized, read data from the device");
-                        LoadDataFromDevice();
-                        if (!LoadDataFailed)
+                        if (LoadDataFromDevice())
                         {
                             DataCenter._MainWindow.Device_Mouse_GM51.MouseData[DataCenter._MainWindow.Device_Mouse_GM51.Profile].Data_Init = true;
                         }
@@ -543,16 +542,13 @@ namespace UC_Gaming_Gear
             }
         }
 
-        private bool LoadDataFailed;
-
         /// <summary>
         /// Reads the active profile from the device. The _temp fields are seeded from the device
         /// values, so the UI starts from the device state. Macro data is converted to a list only
-        /// while MacroData is empty.
+        /// while MacroData is empty. Returns false when a read fails.
         /// </summary>
-        public void LoadDataFromDevice()
+        public bool LoadDataFromDevice()
         {
-            LoadDataFailed = false;
             try
             {
                 DataCenter._MainWindow.Device_Mouse_GM51.GetSensor_New();
@@ -567,6 +563,7 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.Device_Mouse_GM51.MacroDataToList();
                 }
                 DataCenter._MainWindow.Device_Mouse_GM51.GetPollingRate();
+                return true;
             }
             catch (Exception ex)
             {
@@ -576,7 +573,7 @@ namespace UC_Gaming_Gear
                     "\n\tSource : {1}" +
                     "\n\tMessage : {2}" +
                     "\n", ex.InnerException, ex.Source, ex.Message));
-                LoadDataFailed = true;
+                return false;
             }
         }
         public void UILoadDataFromProfile()
