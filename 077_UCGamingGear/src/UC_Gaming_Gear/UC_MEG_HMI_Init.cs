@@ -272,9 +272,10 @@ namespace UC_Gaming_Gear
                 {
                     // When nothing is stored yet, the default list is written back so the next
                     // load finds a value.
-                    SetRegString(MEG_HMI_Path, "HM_list", "1|1|1|1|1|1|0|1|1|1|1|1|1|1|1|1|1|1");
-                    check_list = "1|1|1|1|1|1|0|1|1|1|1|1|1|1|1|1|1|1";
-                    temp_check_list = "1|1|1|1|1|1|0|1|1|1|1|1|1|1|1|1|1|1";
+                    string defaultList = "1|1|1|1|1|1|0|1|1|1|1|1|1|1|1|1|1|1";
+                    SetRegString(MEG_HMI_Path, "HM_list", defaultList);
+                    check_list = defaultList;
+                    temp_check_list = defaultList;
                     CheckBox_HardwareMonitor_SelectAll.IsChecked = true;
                 }
                 sTmp = GetRegString(MEG_HMI_Path, "HM_Multi");
@@ -311,9 +312,10 @@ namespace UC_Gaming_Gear
                 {
                     // When nothing is stored yet, the 11-field default list is written back so the
                     // next load finds a value.
-                    SetRegString(MEG_HMI_Path, "HM_list", "1|1|1|1|1|1|1|1|1|1|1");
-                    check_list = "1|1|1|1|1|1|1|1|1|1|1";
-                    temp_check_list = "1|1|1|1|1|1|1|1|1|1|1";
+                    string defaultList = "1|1|1|1|1|1|1|1|1|1|1";
+                    SetRegString(MEG_HMI_Path, "HM_list", defaultList);
+                    check_list = defaultList;
+                    temp_check_list = defaultList;
                     CheckBox_HardwareMonitor_SelectAll.IsChecked = true;
                 }   
             }
