@@ -816,8 +816,6 @@ namespace UC_Gaming_Gear
                 }
                 if (SourceProperty != null && SourceProperty.Width > 0 && SourceProperty.Height > 0)
                 {
-                    tb_Crop_X = "0";
-                    tb_Crop_Y = "0";
                     margin.Left = 0;
                     margin.Top = 0;
                     Crop_Rectangle.Margin = margin;
@@ -831,8 +829,6 @@ namespace UC_Gaming_Gear
                     margin.Top = (tempTopMargin < 0) ? 0 : tempTopMargin;
                     Crop_Rectangle.Margin = margin;
 
-                    CropRange_Width_0.Width = new GridLength(0);
-                    CropRange_Height_0.Height = new GridLength(0);
                     CropRange_Width_2.Width = new GridLength(0);
                     CropRange_Height_2.Height = new GridLength(0);
                     Crop_Rectangle_Transform();
