@@ -167,9 +167,7 @@ namespace UC_Gaming_Gear
                     if (unloadThread != null && unloadThread.IsAlive)
                         unloadThread.Join();
                     DataCenter._MainWindow.Device_Keyboard_Strike700.OnConnectionStateChanged += DeviceStateChanged;
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.OpenDevice();
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.GetBattery();
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.Start24GBackgroundMonitor();
+                    OpenKeyboard();
                 });
                 StartBatteryPolling();
                 // Unloaded handed battery polling to the main window; the page takes it back, as
@@ -191,12 +189,7 @@ namespace UC_Gaming_Gear
             try
             {
                 // 改用 Task.Run 推送到背景，釋放 UI 執行緒
-                await Task.Run(() =>
-                {
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.OpenDevice();
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.GetBattery();
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.Start24GBackgroundMonitor();
-                });
+                await Task.Run(() => OpenKeyboard());
 
                 // UI 面板資訊
                 TextBox_GetFWVersion.Text = (Application.Current.TryFindResource("T_String_FWVersion") as string ?? "Firmware Version：")
@@ -243,6 +236,14 @@ namespace UC_Gaming_Gear
                     Dongle_Warning.Visibility = Visibility.Visible;
                 }
             }
+        }
+
+        // Opens the keyboard, reads its battery and starts the 2.4G monitor; run off the UI thread.
+        private void OpenKeyboard()
+        {
+            DataCenter._MainWindow.Device_Keyboard_Strike700.OpenDevice();
+            DataCenter._MainWindow.Device_Keyboard_Strike700.GetBattery();
+            DataCenter._MainWindow.Device_Keyboard_Strike700.Start24GBackgroundMonitor();
         }
 
         // Starts the battery polling thread unless it is already running.
