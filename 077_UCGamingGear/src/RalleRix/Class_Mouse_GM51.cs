@@ -1396,7 +1396,7 @@ namespace RalleRix
 
         #region GetSensor
         /// <summary>
-        /// Older sensor query (0x52/0x40). It inlines WriteOutput's steps. The reader has no
+        /// Older sensor query (0x52/0x40), sent through WriteOutput. The reader has no
         /// 0x52/0x40 decode, so only the 0x94 path fills sensor values.
         /// </summary>
         public void GetSensor()
@@ -1404,12 +1404,7 @@ namespace RalleRix
             Array.Clear(SetFeatureData, 0, 65);
             SetFeatureData[0x01] = 0x52;
             SetFeatureData[0x02] = 0x40;
-            WritingCom = true;
-            if (SetFeatureData[0x01] == 0x00 && SetFeatureData[0x02] == 0x00)
-                return;
-            if (commandDevice != IntPtr.Zero || (commandDevice = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 0x01, 0x0, 1)) != IntPtr.Zero)
-                HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
-            Thread.Sleep(10);
+            WriteOutput();
             WaitRead(ref bSensor_R);
         }
         /// <summary>
