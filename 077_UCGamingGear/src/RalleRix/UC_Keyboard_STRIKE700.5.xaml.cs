@@ -329,7 +329,6 @@ namespace UC_Gaming_Gear
                     byte[][] dksTargets = { d.ComboKey_DKS1, d.ComboKey_DKS2, d.ComboKey_DKS3, d.ComboKey_DKS4 };
                     for (int i = 0; i < 4; i++)
                         {
-                        if (dksTargets[i] == null) dksTargets[i] = new byte[4];
                         // Clears all four slots before parsing. A key that is not in DKS mode then
                         // shows empty combos instead of values from the last key viewed.
                         Array.Clear(dksTargets[i], 0, 4);

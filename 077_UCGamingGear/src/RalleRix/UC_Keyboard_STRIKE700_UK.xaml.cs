@@ -293,7 +293,6 @@ namespace UC_Gaming_Gear
                     byte[][] dksArrays = { dc.ComboKey_DKS1, dc.ComboKey_DKS2, dc.ComboKey_DKS3, dc.ComboKey_DKS4 };
                     for (int i = 0; i < 4; i++)
                     {
-                        if (dksArrays[i] == null) dksArrays[i] = new byte[4];
                         Array.Clear(dksArrays[i], 0, 4);
                     }
 
