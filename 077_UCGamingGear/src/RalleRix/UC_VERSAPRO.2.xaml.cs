@@ -32,7 +32,6 @@ namespace UC_Gaming_Gear
                     byte[] result = new byte[sourceStream.Length];
                     sourceStream.Read(result, 0, result.Length);
 
-                    int MacroLength;
                     byte[] ImportData = new byte[800];
                     try
                     {
@@ -53,7 +52,7 @@ namespace UC_Gaming_Gear
                         // The file text is comma separated: model, step count, then the values of
                         // all 200 rows of 4 bytes in row order. Convert.ToByte throws on any value
                         // outside 0 to 255.
-                        MacroLength = Convert.ToByte(MacroString[1]);
+                        int MacroLength = Convert.ToByte(MacroString[1]);
                         for (int k = 0; k < 800 && k / 4 <= MacroLength; k++)
                             ImportData[k] = Convert.ToByte(MacroString[2 + k]);
                     }
@@ -70,25 +69,11 @@ namespace UC_Gaming_Gear
                     HookHandle.Mouse_MacroAllStepList.Clear();
                     HookHandle.Mouse_myStringLists.Clear();
 
-                    //reset
+                    // ImportData holds the values of rows 0 to the step count (a count of 3 gives
+                    // rows 0 to 3) and zeros after them, so every row is overwritten from it.
                     for (int i = 0; i < 200; i++)
                     {
-                        Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSAPROW.MacroData[i], 0, 4);
-                    }
-
-                    int Count = 0;
-                    for (int i = 0; i < 200; i++)
-                    {
-                        for (int j = 0; j < 4; j++)
-                        {
-                            // Copying stops once Count / 4 exceeds the step count, so a count of 3
-                            // copies 16 values (rows 0 to 3). Every later row keeps the zeros
-                            // written by the reset loop above.
-                            if (Count / 4 > MacroLength)
-                                break;
-                            DataCenter._MainWindow.Device_Mouse_VERSAPROW.MacroData[i][j] = ImportData[Count];
-                            Count++;
-                        }                        
+                        Array.Copy(ImportData, i * 4, DataCenter._MainWindow.Device_Mouse_VERSAPROW.MacroData[i], 0, 4);
                     }
                     byte ApplyMacroIndex = 0;
                     // The combo box holds a zero-based index, while ShowMacro treats 0 as "use
