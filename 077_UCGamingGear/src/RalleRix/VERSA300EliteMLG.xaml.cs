@@ -361,33 +361,16 @@ namespace UC_Gaming_Gear
                                 importData[k] = Convert.ToByte(wordtest[2 + k]);
                             }
 
-                            // The step lists and all 30 rows of 40 bytes are cleared first, so bytes
-                            // past the imported length read as zero and the rebuilt list holds only
-                            // the imported steps.
+                            // The step lists are cleared and all 30 rows of 40 bytes are overwritten
+                            // from importData, which holds (length + 1) * 4 values (with length 3 that
+                            // is 16, and a length above 299 fills all 1200 bytes) and zeros after them.
+                            // Bytes past the imported length so read as zero and the rebuilt list
+                            // holds only the imported steps.
                             HookHandle.Mouse_MacroAllStepList.Clear();
                             HookHandle.Mouse_myStringLists.Clear();
                             for (int i = 0; i < 30; i++)
                             {
-                                Array.Clear(DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MacroData[i], 0, 40);
-                            }
-                            int readIndex = 0;
-
-
-                            for (int i = 0; i < 30; i++)
-                            {
-                                for (int j = 0; j < 40; j++)
-                                {
-                                    // The loop stops once readIndex / 4 exceeds the stored step count,
-                                    // so it reads (length + 1) * 4 values after the two header fields;
-                                    // with length 3 that is 16 values, and a length above 299 reads
-                                    // all 1200 bytes.
-                                    if (readIndex / 4 > length)
-                                        break;
-                                    {
-                                        DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MacroData[i][j] = importData[readIndex];
-                                        readIndex = readIndex + 1;
-                                    }
-                                }
+                                Array.Copy(importData, i * 40, DataCenter._MainWindow.Device_Mouse_VERSA300Elite_MLG.MacroData[i], 0, 40);
                             }
 
                             ShowMacro();
