@@ -2140,13 +2140,8 @@ namespace RalleRix
                         array[8] = 0x00;
                         HID_Basic.WriteDeviceOutput(device, array, 65);
                         HID_Basic.ReadDeviceInput(device, array2, 65);
-                        if (array2[1] == 0x0D && array2[2] == 0xB0 && array2[6] == 0x00 && array2[7] == 0x06)
-                        {
-                            MouseData[Profile].DPILevel_cur = Convert.ToByte(array2[9] - 1);
-                            break;
-                        }
                     }
-                    else if (array2[1] == 0x0D && array2[2] == 0xB0 && array2[6] == 0x00 && array2[7] == 0x06)
+                    if (array2[1] == 0x0D && array2[2] == 0xB0 && array2[6] == 0x00 && array2[7] == 0x06)
                     {
                         MouseData[Profile].DPILevel_cur = Convert.ToByte(array2[9] - 1);
                         break;
