@@ -1526,10 +1526,24 @@ namespace RalleRix
             }
         }
         /// <summary>
-        /// Reads the reply directly after 10 ms instead of waiting on the reader. Both branches
-        /// open a handle of their own on the receiver's pair and close it after the read, leaving
-        /// this.device alone. Bit 7 is stripped in both branches, but only the receiver branch
-        /// updates bCharging.
+        /// Sends SetFeatureData on a handle of its own on the receiver's pair, reads the reply into
+        /// GetFeatureData after 10 ms and closes the handle, leaving this.device alone.
+        /// </summary>
+        private void ReceiverExchange()
+        {
+            IntPtr iTemp = HID_Basic.openMyDevice_Read(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.VID_GM31WD, DataCenter._MainWindow.Device_Mouse_GM31_GM31W.PID_GM31WD, 1, 0, 1);
+            if (iTemp != IntPtr.Zero)
+                HID_Basic.WriteDeviceOutput(iTemp, SetFeatureData, 65);
+
+            System.Threading.Thread.Sleep(10);
+
+            HID_Basic.ReadDeviceInput(iTemp, GetFeatureData, 65);
+            HID_Basic.CloseDevice(iTemp);
+        }
+        /// <summary>
+        /// Reads the reply directly after 10 ms instead of waiting on the reader: both branches
+        /// go through ReceiverExchange, which leaves this.device alone. Bit 7 is stripped in both
+        /// branches, but only the receiver branch updates bCharging.
         /// </summary>
         public void GetBattery_Outside(bool IsDongle)
         {
@@ -1539,14 +1553,7 @@ namespace RalleRix
                 SetFeatureData[1] = 0x52;
                 SetFeatureData[2] = 0x97;
 
-                IntPtr iTemp = HID_Basic.openMyDevice_Read(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.VID_GM31WD, DataCenter._MainWindow.Device_Mouse_GM31_GM31W.PID_GM31WD, 1, 0, 1);
-                if (iTemp != IntPtr.Zero)
-                    HID_Basic.WriteDeviceOutput(iTemp, SetFeatureData, 65);
-
-                System.Threading.Thread.Sleep(10);
-
-                HID_Basic.ReadDeviceInput(iTemp, this.GetFeatureData, 65);
-                HID_Basic.CloseDevice(iTemp);
+                ReceiverExchange();
                 battery = GetFeatureData[5];
                 if (battery >= 0x80)
                     battery -= 0x80;
@@ -1557,14 +1564,7 @@ namespace RalleRix
                 SetFeatureData[1] = 0x0f;
                 SetFeatureData[2] = 0x20;
 
-                IntPtr iTemp = HID_Basic.openMyDevice_Read(DataCenter._MainWindow.Device_Mouse_GM31_GM31W.VID_GM31WD, DataCenter._MainWindow.Device_Mouse_GM31_GM31W.PID_GM31WD, 1, 0, 1);
-                if (iTemp != IntPtr.Zero)
-                    HID_Basic.WriteDeviceOutput(iTemp, SetFeatureData, 65);
-
-                System.Threading.Thread.Sleep(10);
-
-                HID_Basic.ReadDeviceInput(iTemp, GetFeatureData, 65);
-                HID_Basic.CloseDevice(iTemp);
+                ReceiverExchange();
                 battery = GetFeatureData[15];
                 if (battery >= 0x80)
                 {
