@@ -303,6 +303,20 @@ namespace UC_Dynamic
 
         #region Method
         /// <summary>
+        /// Opens a handle to the mouse of type deviceType. Any other type gets IntPtr.Zero.
+        /// </summary>
+        private IntPtr OpenForDeviceType()
+        {
+            switch (deviceType)
+            {
+                case MainWindow.EnumMouseType.GM31: return HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1);
+                case MainWindow.EnumMouseType.GM31W_Mouse: return HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1);
+                case MainWindow.EnumMouseType.GM31W_Dongle: return HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
+            }
+            return IntPtr.Zero;
+        }
+
+        /// <summary>
         /// Opens the handles when none is open yet for the current MouseType: device, which the
         /// reader thread reads from, and commandDevice, which the command is sent on. The reader
         /// waits on device, which is opened without overlapped I/O, so a write there would wait
@@ -324,32 +338,11 @@ namespace UC_Dynamic
                 commandDevice = device = IntPtr.Zero;
             }
             deviceType = DataCenter._MainWindow.MouseType;
-            switch (DataCenter._MainWindow.MouseType)
+            if (device == IntPtr.Zero) device = OpenForDeviceType();
+            if (commandDevice == IntPtr.Zero) commandDevice = OpenForDeviceType();
+            if (commandDevice != IntPtr.Zero)
             {
-                case MainWindow.EnumMouseType.GM31:
-                    if (device == IntPtr.Zero) device = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1);
-                    if (commandDevice == IntPtr.Zero) commandDevice = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1);
-                    if (commandDevice != IntPtr.Zero)
-                    {
-                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
-                    }
-                    break;
-                case MainWindow.EnumMouseType.GM31W_Mouse:
-                    if (device == IntPtr.Zero) device = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1);
-                    if (commandDevice == IntPtr.Zero) commandDevice = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1);
-                    if (commandDevice != IntPtr.Zero)
-                    {
-                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
-                    }
-                    break;
-                case MainWindow.EnumMouseType.GM31W_Dongle:
-                    if (device == IntPtr.Zero) device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
-                    if (commandDevice == IntPtr.Zero) commandDevice = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
-                    if (commandDevice != IntPtr.Zero)
-                    {
-                        HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
-                    }
-                    break;
+                HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
             }
 
             // A short pause after each write so consecutive commands do not arrive back to back.
