@@ -239,8 +239,6 @@ namespace UC_Dynamic
                     HookHandle.Mouse_MacroAllStepList.Clear();
                     HookHandle.Mouse_myStringLists.Clear();
                     for (int i = 0; i < 30; i++) Array.Clear(DataCenter._MainWindow.Device_Mouse_GM51W.MacroData[i], 0, 40);
-                    // The length field was checked above to be a number from 0 to 255.
-                    gMacroLength = Convert.ToByte(js2[1]);
                     int i1; i1 = 0;
                     for (int i2 = 0; i2 < 30; i2++)
                     {
