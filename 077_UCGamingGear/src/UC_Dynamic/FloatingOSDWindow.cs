@@ -500,14 +500,7 @@ namespace UC_Dynamic
         /// </summary>
         protected void viewTimer(object sender, System.EventArgs e)
         {
-            if (mThread != null)
-            {
-                mThread.Abort();
-                mThread = null;
-            }
-
-            _viewClock.Stop();
-            _viewClock.Dispose();
+            Stop();
             this.Close();
         }
     }
