@@ -427,7 +427,7 @@ namespace UC_Dynamic
                     // The text is clamped to 100 to 7200 and stored in steps of 100, which fits in
                     // a byte (at most 72). For example, 1250 becomes 12 and the box then shows
                     // "1200". An empty box or text that is not a number becomes "100".
-                    if (!int.TryParse(TextBox_DPI_Short.Text, out int dpiShortValue)) TextBox_DPI_Short.Text = "100";
+                    if (!int.TryParse(TextBox_DPI_Short.Text, out _)) TextBox_DPI_Short.Text = "100";
                     if (Convert.ToInt32(TextBox_DPI_Short.Text) < 100) TextBox_DPI_Short.Text = "100";
                     if (Convert.ToInt32(TextBox_DPI_Short.Text) > 7200) TextBox_DPI_Short.Text = "7200";
                     DataCenter._MainWindow.Device_Mouse_GM50.DPIShort = Convert.ToByte(Convert.ToInt32(TextBox_DPI_Short.Text) / 100);

@@ -27,8 +27,7 @@ namespace UC_Dynamic
             {
                 // The slider works in hundreds of DPI, so slider values 1 to 72 stand for 100 to
                 // 7200 DPI.
-                int typedDpi;
-                if (!Int32.TryParse(Slider_DPI_All.TextBox_DPI.Text, out typedDpi))
+                if (!Int32.TryParse(Slider_DPI_All.TextBox_DPI.Text, out _))
                     Slider_DPI_All.TextBox_DPI.Text = (Convert.ToInt32(Slider_DPI_All._slider.Value) * 100).ToString();
                 if (Convert.ToInt32(Slider_DPI_All.TextBox_DPI.Text) / 100 > 72)
                 {
