@@ -52,29 +52,11 @@ namespace GalreLio
                 request.Timeout = iTimeout;
                 System.Net.WebResponse response = request.GetResponse();
                 System.IO.Stream dataStream = response.GetResponseStream();
-                System.IO.StreamReader reader = new System.IO.StreamReader(dataStream);
-                // The body is read in chunks of up to 8192 bytes until Read returns 0, which marks
-                // the end of the stream.
-                byte[] buf = new byte[8192];
-                Decoder decoder = Encoding.UTF8.GetDecoder();
-                int count = 0;
-                do
-                {
-                    count = dataStream.Read(buf, 0, buf.Length);
-                    if (count > 0)
-                    {
-                        byte[] tempBytes = new byte[count];
-                        Array.Copy(buf, 0, tempBytes, 0, count);
-
-                        // Chunks are decoded as UTF-8 by one decoder that keeps state, so a
-                        // multi-byte character split across two chunks is joined correctly.
-                        // Repeated string concatenation also copies the whole text on every chunk.
-                        char[] chars = new char[decoder.GetCharCount(tempBytes, 0, count)];
-                        int charCount = decoder.GetChars(tempBytes, 0, count, chars, 0);
-                        strcontent += new string(chars, 0, charCount);
-                    }
-                }
-                while (count > 0);
+                // The whole body is decoded as UTF-8 by the reader, so a character split across
+                // network reads is joined correctly. A leading byte order mark is kept as U+FEFF,
+                // as no preamble is given and none is looked for.
+                System.IO.StreamReader reader = new System.IO.StreamReader(dataStream, new UTF8Encoding(false), false);
+                strcontent = reader.ReadToEnd();
                 dataStream.Close();
                 response.Close();
             }
