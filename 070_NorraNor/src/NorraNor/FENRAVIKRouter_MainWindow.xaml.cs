@@ -155,6 +155,23 @@ namespace NorraNor
         }
 
         /// <summary>
+        /// Rows of a schedule-chart bar (WiFi schedule and parental-control charts): whole hours
+        /// from the start hour to the stop hour ("H:MM" split on ':'), one more when the stop has
+        /// nonzero minutes, so the bar covers the whole stop hour. A negative count means the range
+        /// crosses midnight, so the bar is drawn only up to the end of the start day. The stop must
+        /// have both parts, or reading the minutes throws.
+        /// </summary>
+        private static int ScheduleChartRows(int startHour, string[] stop)
+        {
+            int rows = Convert.ToInt32(stop[0]) - startHour;
+            if (Convert.ToInt32(stop[1]) > 0)
+            {
+                rows++;
+            }
+            return rows < 0 ? 24 - startHour : rows;
+        }
+
+        /// <summary>
         /// Draws one rectangle per checked weekday for every schedule row that is switched on. The
         /// chart control is created once and then reused. Rectangles are only ever added to the
         /// chart parent and never removed here, so opening the chart again stacks a new set on top
@@ -213,20 +230,7 @@ namespace NorraNor
                             // Height counts whole hours from the start hour up to the stop hour,
                             // and one more hour is added when the stop has minutes. For example,
                             // 08:30 to 10:15 gives 10 - 8 = 2, then 3, so the height is 150.
-                            int PercentageHour = Convert.ToInt32(StopeHourArray[0]) - StarteHour;
-                            // Any nonzero stop minutes round the bar up to the next full hour, so
-                            // the bar always covers the whole stop hour.
-                            if (Convert.ToInt32(StopeHourArray[1]) > 0)
-                            {
-                                PercentageHour++;
-                            }
-                            // A negative PercentageHour means the range crosses midnight, so the
-                            // bar is drawn only up to the end of the start day.
-                            if (PercentageHour < 0)
-                            {
-                                PercentageHour = 24 - StarteHour;
-                            }
-                            rectangle.Height = 50 * PercentageHour;
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
                            
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -241,16 +245,7 @@ namespace NorraNor
                                 Top = 50 + 50 * StarteHour
                             };
                             string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            int PercentageHour = Convert.ToInt32(StopeHourArray[0]) - StarteHour;
-                            if (Convert.ToInt32(StopeHourArray[1]) > 0)
-                            {
-                                PercentageHour++;
-                            }
-                            if (PercentageHour < 0)
-                            {
-                                PercentageHour = 24 - StarteHour;
-                            }
-                            rectangle.Height = 50 * PercentageHour;
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Tuesday.IsChecked.Value)
@@ -264,16 +259,7 @@ namespace NorraNor
                                 Top = 50 + 50 * StarteHour
                             };
                             string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            int PercentageHour = Convert.ToInt32(StopeHourArray[0]) - StarteHour;
-                            if (Convert.ToInt32(StopeHourArray[1]) > 0)
-                            {
-                                PercentageHour++;
-                            }
-                            if (PercentageHour < 0)
-                            {
-                                PercentageHour = 24 - StarteHour;
-                            }
-                            rectangle.Height = 50 * PercentageHour;
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Wednesday.IsChecked.Value)
@@ -287,16 +273,7 @@ namespace NorraNor
                                 Top = 50 + 50 * StarteHour
                             };
                             string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            int PercentageHour = Convert.ToInt32(StopeHourArray[0]) - StarteHour;
-                            if (Convert.ToInt32(StopeHourArray[1]) > 0)
-                            {
-                                PercentageHour++;
-                            }
-                            if (PercentageHour < 0)
-                            {
-                                PercentageHour = 24 - StarteHour;
-                            }
-                            rectangle.Height = 50 * PercentageHour;
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Thursday.IsChecked.Value)
@@ -310,16 +287,7 @@ namespace NorraNor
                                 Top = 50 + 50 * StarteHour
                             };
                             string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            int PercentageHour = Convert.ToInt32(StopeHourArray[0]) - StarteHour;
-                            if (Convert.ToInt32(StopeHourArray[1]) > 0)
-                            {
-                                PercentageHour++;
-                            }
-                            if (PercentageHour < 0)
-                            {
-                                PercentageHour = 24 - StarteHour;
-                            }
-                            rectangle.Height = 50 * PercentageHour;
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked.Value)
@@ -333,16 +301,7 @@ namespace NorraNor
                                 Top = 50 + 50 * StarteHour
                             };
                             string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            int PercentageHour = Convert.ToInt32(StopeHourArray[0]) - StarteHour;
-                            if (Convert.ToInt32(StopeHourArray[1]) > 0)
-                            {
-                                PercentageHour++;
-                            }
-                            if (PercentageHour < 0)
-                            {
-                                PercentageHour = 24 - StarteHour;
-                            }
-                            rectangle.Height = 50 * PercentageHour;
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked.Value)
@@ -356,16 +315,7 @@ namespace NorraNor
                                 Top = 50 + 50 * StarteHour
                             };
                             string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            int PercentageHour = Convert.ToInt32(StopeHourArray[0]) - StarteHour;
-                            if (Convert.ToInt32(StopeHourArray[1]) > 0)
-                            {
-                                PercentageHour++;
-                            }
-                            if (PercentageHour < 0)
-                            {
-                                PercentageHour = 24 - StarteHour;
-                            }
-                            rectangle.Height = 50 * PercentageHour;
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                     }

@@ -464,16 +464,9 @@ namespace NorraNor
                             // The height counts whole hours from the start hour to the stop hour,
                             // and any stop minutes round it up by one more hour. Example: 07:30 to
                             // 18:15 gives 18 - 7 = 11, plus 1 for the 15 minutes, so 12 rows, or
-                            // 600 units.
-                            int heights = (Convert.ToInt32(strTimeSet_end[0]) - hours);
-                            if (Convert.ToInt32(strTimeSet_end[1])>0)
-                            {
-                                heights += 1;
-                            }
-                            // If the stop hour comes before the start hour, for example a schedule
-                            // running past midnight, the block is drawn only to the end of the
-                            // day.
-                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
+                            // 600 units. A schedule running past midnight is drawn only to the end
+                            // of the day.
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
                                 // Rectangles are added every time the chart is opened and nothing
                                 // here clears earlier ones, so reopening the chart stacks the same
                                 // blocks again.
@@ -489,12 +482,7 @@ namespace NorraNor
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 480, Top = 50 + 50 * hours };
                             string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            int heights = (Convert.ToInt32(strTimeSet_end[0]) - hours);
-                            if (Convert.ToInt32(strTimeSet_end[1]) > 0)
-                            {
-                                heights += 1;
-                            }
-                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Tuesday.IsChecked.Value)
@@ -504,12 +492,7 @@ namespace NorraNor
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 780, Top = 50 + 50 * hours };
                             string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            int heights = (Convert.ToInt32(strTimeSet_end[0]) - hours);
-                            if (Convert.ToInt32(strTimeSet_end[1]) > 0)
-                            {
-                                heights += 1;
-                            }
-                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Wednesday.IsChecked.Value)
@@ -519,12 +502,7 @@ namespace NorraNor
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1080, Top = 50 + 50 * hours };
                             string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            int heights = (Convert.ToInt32(strTimeSet_end[0]) - hours);
-                            if (Convert.ToInt32(strTimeSet_end[1]) > 0)
-                            {
-                                heights += 1;
-                            }
-                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Thursday.IsChecked.Value)
@@ -534,12 +512,7 @@ namespace NorraNor
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1380, Top = 50 + 50 * hours };
                             string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            int heights = (Convert.ToInt32(strTimeSet_end[0]) - hours);
-                            if (Convert.ToInt32(strTimeSet_end[1]) > 0)
-                            {
-                                heights += 1;
-                            }
-                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked.Value)
@@ -549,12 +522,7 @@ namespace NorraNor
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1680, Top = 50 + 50 * hours };
                             string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            int heights = (Convert.ToInt32(strTimeSet_end[0]) - hours);
-                            if (Convert.ToInt32(strTimeSet_end[1]) > 0)
-                            {
-                                heights += 1;
-                            }
-                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked.Value)
@@ -564,12 +532,7 @@ namespace NorraNor
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1980, Top = 50 + 50 * hours };
                             string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            int heights = (Convert.ToInt32(strTimeSet_end[0]) - hours);
-                            if (Convert.ToInt32(strTimeSet_end[1]) > 0)
-                            {
-                                heights += 1;
-                            }
-                            doRectangle.Height = 50 * (heights < 0 ? 24 - hours : heights);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                     }
