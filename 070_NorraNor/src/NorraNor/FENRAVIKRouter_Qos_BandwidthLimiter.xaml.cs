@@ -52,6 +52,21 @@ namespace NorraNor
             { gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Content.Visibility = Visibility.Hidden; }
         }
         /// <summary>
+        /// Reads the upload and then the download box as whole numbers. If either is not one, the
+        /// user is told and false is returned; Add and Edit then change nothing.
+        /// </summary>
+        private bool TryReadBandwidths(out int upload, out int download)
+        {
+            download = 0;
+            if (int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text, out upload) &&
+                int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text, out download))
+            {
+                return true;
+            }
+            MessageBox.Show("Please enter a whole number for both bandwidths.");
+            return false;
+        }
+        /// <summary>
         /// Adds one entry for the client chosen in the combo box. The combo box order must match
         /// dConnectedClientList order, because the selected index is used directly with ElementAt.
         /// Nothing is added when no client is selected (index -1).
@@ -84,11 +99,8 @@ namespace NorraNor
                 _child_BandwidthLimiter.setValue(MainWindow.dConnectedClientList.ElementAt(cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Target.SelectedIndex).Value.mac, 
                     MainWindow.dConnectedClientList.ElementAt(cb_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_Target.SelectedIndex).Value.name);
                 // Both boxes must hold integer text, otherwise nothing is added.
-                int _upload, _download;
-                if (!int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text, out _upload) ||
-                    !int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text, out _download))
+                if (!TryReadBandwidths(out int _upload, out int _download))
                 {
-                    MessageBox.Show("Please enter a whole number for both bandwidths.");
                     return;
                 }
                 _child_BandwidthLimiter.setBandwidth(_upload, _download);
@@ -193,11 +205,8 @@ namespace NorraNor
         {
             if (BandwidthLimiter_Child_Edit_index >= 0 && gr_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_parent.Children.Count > BandwidthLimiter_Child_Edit_index)
             {
-                int _upload, _download;
-                if (!int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_UploadBandwidth.Text, out _upload) ||
-                    !int.TryParse(tbx_PELRAVELRouter_MainPage_Content_Advenced_QoS_BandwidthLimiter_DownloadBandwidth.Text, out _download))
+                if (!TryReadBandwidths(out int _upload, out int _download))
                 {
-                    MessageBox.Show("Please enter a whole number for both bandwidths.");
                     return;
                 }
                 // Only flag -1 is promoted to 2 on edit. Entries with flag 1 keep it, so an entry
