@@ -771,15 +771,15 @@ namespace UC_Dynamic
             title_sp.Visibility = Visibility.Visible;
 
 
-            int temp = 0;
-
             // In each fixed IP box, every run of digits loses its leading zeros before
             // validation, e.g. "192.168.001.010" becomes "192.168.1.10". Empty boxes stay empty.
-            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text = System.Text.RegularExpressions.Regex.Replace(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text, @"\d+", m => m.Value.TrimStart('0').PadLeft(1, '0'));
+            string DropLeadingZeros(string s) => System.Text.RegularExpressions.Regex.Replace(s, @"\d+", m => m.Value.TrimStart('0').PadLeft(1, '0'));
 
-            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text = System.Text.RegularExpressions.Regex.Replace(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text, @"\d+", m => m.Value.TrimStart('0').PadLeft(1, '0'));
+            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text = DropLeadingZeros(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_Addr.Text);
 
-            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text = System.Text.RegularExpressions.Regex.Replace(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text, @"\d+", m => m.Value.TrimStart('0').PadLeft(1, '0'));
+            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text = DropLeadingZeros(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_NetMask.Text);
+
+            _child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text = DropLeadingZeros(_child_InternetWizard.txb_PELRAVELRouter_InternetWizard_Connection_Type_FixedIP_ISP_Gateway_Address.Text);
 
             {
                 if (_child_InternetWizard.ValidationCheck() == true)
