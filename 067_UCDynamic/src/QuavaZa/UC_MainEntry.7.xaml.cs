@@ -326,9 +326,10 @@ namespace QuavaZa
                     ImageList = DataAccess.DataAccess.ImageTableGetData(dbpath);
                 }
 
-                // wait is cleared only when count reaches the number of keys. The spin loop below
-                // holds this thread until every dispatched item has been counted.
-                wait = true;
+                // wait is cleared only when count reaches the number of keys, and starts cleared
+                // when there are none. The spin loop below holds this thread until every
+                // dispatched item has been counted.
+                wait = ImageList.Keys.Count() != 0;
                 count = 0;
 
                 foreach (string Path in ImageList.Keys)
@@ -626,7 +627,7 @@ namespace QuavaZa
                 }
                 // Spins on this thread until every item has been counted. The dispatched additions
                 // must be processed for the loop to end, so this must not run on the UI thread.
-                while (wait == true && ImageList.Keys.Count() != 0)
+                while (wait == true)
                 {
                     Thread.Sleep(1);
                 }
