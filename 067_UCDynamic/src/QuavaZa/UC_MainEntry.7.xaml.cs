@@ -331,6 +331,15 @@ namespace QuavaZa
                 // dispatched item has been counted.
                 wait = ImageList.Keys.Count() != 0;
                 count = 0;
+                // Counts one path as handled, whether it became an item, failed or was skipped;
+                // whichever path is counted last releases the wait loop.
+                void CountOne()
+                {
+                    if (Interlocked.Increment(ref count) == ImageList.Keys.Count())
+                    {
+                        wait = false;
+                    }
+                }
 
                 foreach (string Path in ImageList.Keys)
                 {
@@ -451,10 +460,7 @@ namespace QuavaZa
                             catch (Exception er)
                             {
                                 WriteLog(" | [ERROR] Load Image Thumbnail Fail - " + Path + " => " + er.Message);
-                                if (Interlocked.Increment(ref count) == ImageList.Keys.Count())
-                                {
-                                    wait = false;
-                                }
+                                CountOne();
                                 return;
                             }
 
@@ -605,10 +611,7 @@ namespace QuavaZa
 
                                 // This counter is shared with the skipped-path branch. Whichever
                                 // of them reaches the key count last releases the wait loop.
-                                if (Interlocked.Increment(ref count) == ImageList.Keys.Count())
-                                {
-                                    wait = false;
-                                }
+                                CountOne();
                                 // The image table key is read from the text after the first '?'. A
                                 // path without '?' makes the index throw.
                                 DataAccess.DataAccess.RemoveImageTable(dbpath, Path.ToString().Split('?')[1]);
@@ -618,10 +621,7 @@ namespace QuavaZa
                     }
                     else
                     {
-                        if (Interlocked.Increment(ref count) == ImageList.Keys.Count())
-                        {
-                            wait = false;
-                        }
+                        CountOne();
                         DataAccess.DataAccess.RemoveImageTable(dbpath, Path.ToString().Split('?')[1]);
                     }
                 }
