@@ -335,76 +335,68 @@ namespace QuavaZa.Helper
                 // tagged again below. The checks are substring matches, so a tag containing "deep
                 // blue" also adds "Blue". Each call appends again, so MostUseColor can hold
                 // repeats.
-                if (TagData != null)
-                {
-                    if (TagData.Where(c => c.Contains("red")).Any())
-                    {
-                        MostUseColor.Add("Red");
-                    }
-                    if (TagData.Where(c => c.Contains("orange")).Any())
-                    {
-                        MostUseColor.Add("Orange");
-                    }
-                    if (TagData.Where(c => c.Contains("yellow")).Any())
-                    {
-                        MostUseColor.Add("Yellow");
-                    }
-                    if (TagData.Where(c => c.Contains("green")).Any())
-                    {
-                        MostUseColor.Add("Green");
-
-                    }
-                    if (TagData.Where(c => c.Contains("blue")).Any())
-                    {
-                        MostUseColor.Add("Blue");
-                    }
-                    if (TagData.Where(c => c.Contains("deep blue")).Any())
-                    {
-                        MostUseColor.Add("Deep Blue");
-                    }
-                    if (TagData.Where(c => c.Contains("purple")).Any())
-                    {
-                        MostUseColor.Add("Purple");
-                    }
-                    if (TagData.Where(c => c.Contains("pink")).Any())
-                    {
-                        MostUseColor.Add("Pink");
-                    }
-                    if (TagData.Where(c => c.Contains("brown")).Any())
-                    {
-                        MostUseColor.Add("Brown");
-                    }
-                    if (TagData.Where(c => c.Contains("black")).Any())
-                    {
-                        MostUseColor.Add("Black");
-                    }
-                    if (TagData.Where(c => c.Contains("white")).Any())
-                    {
-                        MostUseColor.Add("White");
-                    }
-                    if (TagData.Where(c => c.Contains("grey")).Any())
-                    {
-                        MostUseColor.Add("Grey");
-                    }
-
-                    // GetThumbnailImage scales to exactly 64 by 64 whatever the aspect ratio. The
-                    // abort callback never cancels.
-                    using (System.Drawing.Image img = System.Drawing.Image.FromFile(file.Path))
-                    using (System.Drawing.Image thumb = img.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
-                    using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(thumb))
-                    {
-                        New_AverageColor(bmp);
-                    }
-                }
-                else
+                if (TagData == null)
                 {
                     TagData = new List<string>();
-                    using (System.Drawing.Image img = System.Drawing.Image.FromFile(file.Path))
-                    using (System.Drawing.Image thumb = img.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
-                    using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(thumb))
-                    {
-                        New_AverageColor(bmp);
-                    }
+                }
+
+                if (TagData.Where(c => c.Contains("red")).Any())
+                {
+                    MostUseColor.Add("Red");
+                }
+                if (TagData.Where(c => c.Contains("orange")).Any())
+                {
+                    MostUseColor.Add("Orange");
+                }
+                if (TagData.Where(c => c.Contains("yellow")).Any())
+                {
+                    MostUseColor.Add("Yellow");
+                }
+                if (TagData.Where(c => c.Contains("green")).Any())
+                {
+                    MostUseColor.Add("Green");
+
+                }
+                if (TagData.Where(c => c.Contains("blue")).Any())
+                {
+                    MostUseColor.Add("Blue");
+                }
+                if (TagData.Where(c => c.Contains("deep blue")).Any())
+                {
+                    MostUseColor.Add("Deep Blue");
+                }
+                if (TagData.Where(c => c.Contains("purple")).Any())
+                {
+                    MostUseColor.Add("Purple");
+                }
+                if (TagData.Where(c => c.Contains("pink")).Any())
+                {
+                    MostUseColor.Add("Pink");
+                }
+                if (TagData.Where(c => c.Contains("brown")).Any())
+                {
+                    MostUseColor.Add("Brown");
+                }
+                if (TagData.Where(c => c.Contains("black")).Any())
+                {
+                    MostUseColor.Add("Black");
+                }
+                if (TagData.Where(c => c.Contains("white")).Any())
+                {
+                    MostUseColor.Add("White");
+                }
+                if (TagData.Where(c => c.Contains("grey")).Any())
+                {
+                    MostUseColor.Add("Grey");
+                }
+
+                // GetThumbnailImage scales to exactly 64 by 64 whatever the aspect ratio. The
+                // abort callback never cancels.
+                using (System.Drawing.Image img = System.Drawing.Image.FromFile(file.Path))
+                using (System.Drawing.Image thumb = img.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
+                using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(thumb))
+                {
+                    New_AverageColor(bmp);
                 }
                 return true;
             }

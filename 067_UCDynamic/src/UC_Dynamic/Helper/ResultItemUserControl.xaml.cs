@@ -384,59 +384,53 @@ namespace UC_Dynamic.Helper
                 // Existing tags pre-fill MostUseColor, so New_AverageColor does not add a colour
                 // that is already tagged. The match is a case-sensitive substring test, so any tag
                 // containing "red" counts as Red.
-                if (TagData != null)
-                {
-                    if (TagData.Where(c => c.Contains("red")).Any())
-                        MostUseColor.Add("Red");
-
-                    if (TagData.Where(c => c.Contains("orange")).Any())
-                        MostUseColor.Add("Orange");
-
-                    if (TagData.Where(c => c.Contains("yellow")).Any())
-                        MostUseColor.Add("Yellow");
-
-                    if (TagData.Where(c => c.Contains("green")).Any())
-                        MostUseColor.Add("Green");
-
-                    if (TagData.Where(c => c.Contains("blue")).Any())
-                        MostUseColor.Add("Blue");
-
-                    if (TagData.Where(c => c.Contains("deep blue")).Any())
-                        MostUseColor.Add("Deep Blue");
-
-                    if (TagData.Where(c => c.Contains("purple")).Any())
-                        MostUseColor.Add("Purple");
-
-                    if (TagData.Where(c => c.Contains("pink")).Any())
-                        MostUseColor.Add("Pink");
-
-                    if (TagData.Where(c => c.Contains("brown")).Any())
-                        MostUseColor.Add("Brown");
-
-                    if (TagData.Where(c => c.Contains("black")).Any())
-                        MostUseColor.Add("Black");
-
-                    if (TagData.Where(c => c.Contains("white")).Any())
-                        MostUseColor.Add("White");
-
-                    if (TagData.Where(c => c.Contains("grey")).Any())
-                        MostUseColor.Add("Grey");
-
-                    // A 64x64 thumbnail caps the per-pixel scan in GetMostUsedColor at 4096
-                    // pixels.
-                    using (Image source = Image.FromFile(file.Path))
-                    using (Image thumb = source.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
-                    using (Bitmap picture = new Bitmap(thumb))
-                        New_AverageColor(picture);
-                }
-                else
+                if (TagData == null)
                 {
                     TagData = new List<string>();
-                    using (Image source = Image.FromFile(file.Path))
-                    using (Image thumb = source.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
-                    using (Bitmap picture = new Bitmap(thumb))
-                        New_AverageColor(picture);
                 }
+
+                if (TagData.Where(c => c.Contains("red")).Any())
+                    MostUseColor.Add("Red");
+
+                if (TagData.Where(c => c.Contains("orange")).Any())
+                    MostUseColor.Add("Orange");
+
+                if (TagData.Where(c => c.Contains("yellow")).Any())
+                    MostUseColor.Add("Yellow");
+
+                if (TagData.Where(c => c.Contains("green")).Any())
+                    MostUseColor.Add("Green");
+
+                if (TagData.Where(c => c.Contains("blue")).Any())
+                    MostUseColor.Add("Blue");
+
+                if (TagData.Where(c => c.Contains("deep blue")).Any())
+                    MostUseColor.Add("Deep Blue");
+
+                if (TagData.Where(c => c.Contains("purple")).Any())
+                    MostUseColor.Add("Purple");
+
+                if (TagData.Where(c => c.Contains("pink")).Any())
+                    MostUseColor.Add("Pink");
+
+                if (TagData.Where(c => c.Contains("brown")).Any())
+                    MostUseColor.Add("Brown");
+
+                if (TagData.Where(c => c.Contains("black")).Any())
+                    MostUseColor.Add("Black");
+
+                if (TagData.Where(c => c.Contains("white")).Any())
+                    MostUseColor.Add("White");
+
+                if (TagData.Where(c => c.Contains("grey")).Any())
+                    MostUseColor.Add("Grey");
+
+                // A 64x64 thumbnail caps the per-pixel scan in GetMostUsedColor at 4096
+                // pixels.
+                using (Image source = Image.FromFile(file.Path))
+                using (Image thumb = source.GetThumbnailImage(64, 64, () => false, IntPtr.Zero))
+                using (Bitmap picture = new Bitmap(thumb))
+                    New_AverageColor(picture);
 
 
 
