@@ -341,13 +341,7 @@ namespace UC_Base_Module
             byte[] cmd = Encoding.UTF8.GetBytes(string.Join(";",
                         new string[] { "IsSupport", name }));
             bool supportedFlag = true;
-            byte[] rbuf = null;
-            lock (syncObject)
-            {
-                Array.Resize(ref CMD_GeneralSettings, 2 + cmd.Length);
-                Array.Copy(cmd, 0, CMD_GeneralSettings, 2, cmd.Length);
-                rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
-            }
+            byte[] rbuf = SendGeneralSettings(cmd);
             if (rbuf.Length > 0)
             {
                 var allOUTput = Encoding.UTF8.GetString(rbuf);
@@ -492,15 +486,7 @@ namespace UC_Base_Module
         {
             byte[] cmd = Encoding.UTF8.GetBytes(string.Join(";",
                         new string[] { "Get", name }));
-            // Resizing first keeps the two prefix bytes. The copy then overwrites everything after
-            // them with this command.
-            byte[] rbuf = null;
-            lock (syncObject)
-            {
-                Array.Resize(ref CMD_GeneralSettings, 2 + cmd.Length);
-                Array.Copy(cmd, 0, CMD_GeneralSettings, 2, cmd.Length);
-                rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
-            }
+            byte[] rbuf = SendGeneralSettings(cmd);
             if (rbuf.Length > 0)
             {
                 var allOUTput = Encoding.UTF8.GetString(rbuf);
@@ -529,13 +515,7 @@ namespace UC_Base_Module
             string output = "";
 
             byte[] ftmp = Encoding.UTF8.GetBytes(string.Join(";", new string[] { "Set", methodstr, featurestr }));
-            byte[] rbuf = null;
-            lock (syncObject)
-            {
-                Array.Resize(ref CMD_GeneralSettings, 2 + ftmp.Length);
-                Array.Copy(ftmp, 0, CMD_GeneralSettings, 2, ftmp.Length);
-                rbuf = C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
-            }
+            SendGeneralSettings(ftmp);
         }
         
         /// <summary>
@@ -727,6 +707,22 @@ namespace UC_Base_Module
         /// 2. For example, "Get;WebCam" is 10 bytes, so the buffer becomes 12 bytes long.
         /// </summary>
         private static byte[] CMD_GeneralSettings = new byte[] { 0, 19 };
+
+        /// <summary>
+        /// Sends one general-settings request through CMD_GeneralSettings and returns the reply.
+        /// Resizing first keeps the two prefix bytes, and the copy then overwrites everything
+        /// after them with this payload. The lock keeps resize, copy and send of the shared static
+        /// buffer together.
+        /// </summary>
+        private static byte[] SendGeneralSettings(byte[] payload)
+        {
+            lock (syncObject)
+            {
+                Array.Resize(ref CMD_GeneralSettings, 2 + payload.Length);
+                Array.Copy(payload, 0, CMD_GeneralSettings, 2, payload.Length);
+                return C_Client.SendData(CS_CommonAPI.DataCenter.ComponentID, CMD_GeneralSettings);
+            }
+        }
 
         private bool VGA_Type = false;
 
