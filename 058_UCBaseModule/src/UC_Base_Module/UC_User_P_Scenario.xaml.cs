@@ -23,7 +23,6 @@ namespace UC_Base_Module
         private Thread Thread_Timer;
         private int KB_br_Value;
         private int PB_br_Value;
-        private bool isVisual;
         private Timer shiftTimer;
         private Timer KB_Timer;
         private bool IsSupported_HDR;
@@ -264,7 +263,6 @@ namespace UC_Base_Module
             }
             KB_Timer.Stop();
             userChangeKB = false;
-            isVisual = false;
             Scenario_Info.IsLoad = false;
         }
         /// <summary>
@@ -273,7 +271,6 @@ namespace UC_Base_Module
         /// </summary>
         private void UC_User_P_Scenario_Loaded(object sender, RoutedEventArgs e)
         {
-            isVisual = true;
             Thread_Timer = new Thread(Brightness);
             Thread_Timer.Start();
             Scenario_Info.IsLoad = true;
@@ -427,7 +424,7 @@ namespace UC_Base_Module
         /// </summary>
         private void Brightness()
         {
-            while (isVisual && Thread_Timer == Thread.CurrentThread)
+            while (Thread_Timer == Thread.CurrentThread)
             {
                 if (userChangeKB == false)
                 {
@@ -475,7 +472,7 @@ namespace UC_Base_Module
                     }
                 }
                 // Unloaded interrupts the sleep. The loop then continues and exits at the while
-                // test, because isVisual has been cleared or a newer refresh thread replaced this one.
+                // test, because Unloaded cleared Thread_Timer or a newer refresh thread replaced this one.
                 try
                 {
                     Thread.Sleep(1500);
