@@ -446,8 +446,8 @@ namespace UC_Case
         /// </summary>
         private void CheckResetBtShow()
         {
-            // These must stay equal to the defaults written in Init_CustomizeMode, Bt_Reset_Click
-            // and RestCustomizePoint. Otherwise Reset visibility no longer matches the curve.
+            // These must stay equal to the defaults written in Init_CustomizeMode and
+            // ResetCustomizeCurve. Otherwise Reset visibility no longer matches the curve.
             List<int> defPoints_T = new List<int>() { 85, 95, 100, 100 };
             List<int> defPoints_D = new List<int>() { 25, 35, 50, 50 };
 
@@ -559,8 +559,20 @@ namespace UC_Case
             if (bt.Tag != null)
                 i = Convert.ToInt32(bt.Tag);
 
-            // j is the 1-based ball number, and j - 1 is the array index. Ball 4 is set together
-            // with ball 3 because it holds the same point.
+            ResetCustomizeCurve(i);
+
+            // The curve now matches the defaults, so its Reset button is hidden without calling
+            // CheckResetBtShow.
+            bt.Visibility = Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// Puts fan i's custom curve back to 85/25, 95/35 and 100/50. Ball 4 is set together with
+        /// ball 3 because it holds the same point.
+        /// </summary>
+        private void ResetCustomizeCurve(int i)
+        {
+            // j is the 1-based ball number, and j - 1 is the array index.
             for (int j = 3; j > 0; j--)
             {
                 if (j == 1)
@@ -586,10 +598,6 @@ namespace UC_Case
                     _Struct_Coreliquid[0][i].Level_D[j] = Convert.ToByte(50);
                 }
             }
-
-            // The curve now matches the defaults, so its Reset button is hidden without calling
-            // CheckResetBtShow.
-            bt.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
@@ -604,33 +612,7 @@ namespace UC_Case
             bt_Reset3.Visibility = Visibility.Hidden;
 
             for (int i = 0; i < 4; i++)
-            {
-                for (int j = 3; j > 0; j--)
-                {
-                    if (j == 1)
-                    {
-                        _SmartFAN_Customize[i].SetSmartBall(j, 85, 25);
-                        _Struct_Coreliquid[0][i].Level_T[j - 1] = Convert.ToByte(85);
-                        _Struct_Coreliquid[0][i].Level_D[j - 1] = Convert.ToByte(25);
-                    }
-                    else if (j == 2)
-                    {
-                        _SmartFAN_Customize[i].SetSmartBall(j, 95, 35);
-                        _Struct_Coreliquid[0][i].Level_T[j - 1] = Convert.ToByte(95);
-                        _Struct_Coreliquid[0][i].Level_D[j - 1] = Convert.ToByte(35);
-                    }
-                    else if (j == 3)
-                    {
-                        _SmartFAN_Customize[i].SetSmartBall(j, 100, 50);
-                        _Struct_Coreliquid[0][i].Level_T[j - 1] = Convert.ToByte(100);
-                        _Struct_Coreliquid[0][i].Level_D[j - 1] = Convert.ToByte(50);
-
-                        _SmartFAN_Customize[i].SetSmartBall(j + 1, 100, 50);
-                        _Struct_Coreliquid[0][i].Level_T[j] = Convert.ToByte(100);
-                        _Struct_Coreliquid[0][i].Level_D[j] = Convert.ToByte(50);
-                    }
-                }
-            }
+                ResetCustomizeCurve(i);
         }
 
         private void SetCurrentObjAsDefault()
