@@ -901,15 +901,15 @@ namespace ZalvoLia
         /// </summary>
         internal Boolean UpdateFile(String fileName, String NodeName)
         {
+            byte[] bufData = null;
+            int fileLength = 0;
+            ///(1) GetFileBuffer
+            if (GetFileBuffer(fileName, out bufData, out fileLength) == false)
+            {
+                return false;
+            }
             lock (m_DeviceLock)
             {
-                byte[] bufData = null;
-                int fileLength = 0;
-                ///(1) GetFileBuffer
-                if (GetFileBuffer(fileName, out bufData, out fileLength) == false)
-                {
-                    return false;
-                }
                 ///(2) HMI_SendFileNode
                 Boolean isSuccessful = HMI_SendFileNode(fileLength, NodeName);
                 System.Threading.Thread.Sleep(1);
