@@ -618,8 +618,31 @@ namespace UC_Support
 
         /// <summary>
         /// Version strings become four ints, with missing parts left at 0. For example, "1.2" gives
-        /// [1,2,0,0].
+        /// [1,2,0,0]. Five or more parts, or a non-numeric part, gives [0,0,0,0], as does an empty
+        /// string.
         /// </summary>
+        private static int[] ParseVer4(string value)
+        {
+            int[] ver = new int[4];
+            if (string.IsNullOrEmpty(value))
+            {
+                return ver;
+            }
+            try
+            {
+                var splitVer = value.Split('.');
+                for (int i = 0; i < splitVer.Length; i++)
+                {
+                    ver[i] = Convert.ToInt32(splitVer[i]);
+                }
+                return ver;
+            }
+            catch
+            {
+                return new int[4];
+            }
+        }
+
         private string _OnlineVer = "";
         public int[] Array_OnlineVer { get; set; }
         [DataMember(Name = "OnlineVer")]
@@ -630,25 +653,7 @@ namespace UC_Support
             {
                 this._OnlineVer = value;
 
-                this.Array_OnlineVer = new int[4];
-                try
-                {
-                    if(string.IsNullOrEmpty(value) == false)
-                    {
-                        var splitVer = value.Split('.');
-                        for (int i = 0; i < splitVer.Length; i++)
-                        {
-                            // Five or more parts, or a non-numeric part, throws and is caught,
-                            // which resets the whole array to [0,0,0,0].
-                            Array_OnlineVer[i] = Convert.ToInt32(splitVer[i]);
-                        }
-                    }
-                    
-                }
-                catch
-                {
-                    this.Array_OnlineVer = new int[4];
-                }
+                this.Array_OnlineVer = ParseVer4(value);
             }
         }
 
@@ -661,28 +666,13 @@ namespace UC_Support
             set
             {
                 this._LocalVer = value;
-                this.Array_LocalVer = new int[4];
+                this.Array_LocalVer = ParseVer4(value);
                 
                 // An empty local version marks the package as installable. The array then stays
                 // all zeros, so it compares lower than any online version.
                 if(string.IsNullOrEmpty(value) == true)
                 {                    
                     this.UpdateStatus = Enum_UpdateStatus.CanInstall;
-                }
-                else
-                {
-                    try
-                    {
-                        var splitVer = value.Split('.');
-                        for (int i = 0; i < splitVer.Length; i++)
-                        {
-                            Array_LocalVer[i] = Convert.ToInt32(splitVer[i]);
-                        }
-                    }
-                    catch
-                    {
-                        this.Array_LocalVer = new int[4];
-                    }
                 }
                 
             }
@@ -697,24 +687,7 @@ namespace UC_Support
             {
                 this._UpdateMinVer = value;
 
-                this.Array_UpdateMinVer = new int[4];
-                // As in the other two version setters, a bad part or more than four parts falls
-                // back to all zeros.
-                if (string.IsNullOrEmpty(value) == false)
-                {
-                    try
-                    {
-                        var splitVer = value.Split('.');
-                        for (int i = 0; i < splitVer.Length; i++)
-                        {
-                            Array_UpdateMinVer[i] = Convert.ToInt32(splitVer[i]);
-                        }
-                    }
-                    catch
-                    {
-                        this.Array_UpdateMinVer = new int[4];
-                    }
-                }
+                this.Array_UpdateMinVer = ParseVer4(value);
             }
         }
 
