@@ -119,9 +119,9 @@ namespace UC_Gaming_Gear
 
                             //12x GM31/31W/GM31WSE
                             DataCenter.PowerSavingMode_GM31W = false;
-                            // On resume the flag is cleared first. The device check then clears
-                            // it again when either listed device is in DeviceList, so it stays
-                            // false in every case.
+                            // On resume the flag is cleared first. When either listed device is in
+                            // DeviceList, the UI thread clears it again, after any UI work already
+                            // queued there that sets it.
                             DataCenter._MainWindow.Dispatcher.Invoke(() =>
                             {
                                 if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3B"))
