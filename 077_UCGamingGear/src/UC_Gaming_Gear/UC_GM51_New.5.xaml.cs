@@ -252,6 +252,8 @@ namespace UC_Gaming_Gear
             {
                 // Handled stops the Return key from reaching the text box or default button.
                 e.Handled = true;
+                try
+                {
                 // An empty box on Enter is refilled from the slider instead of being parsed.
                 if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
                 {
@@ -269,6 +271,11 @@ namespace UC_Gaming_Gear
                 // Integer division drops the last two digits. For example, 1650 sets the slider to
                 // 16, and ValueChanged then rewrites the text as "1600".
                 Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
+                }
+                catch (Exception e1)
+                {
+                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_PreviewKeyDown\n\tInnerException : " + e1.InnerException + "\n\tSource : " + e1.Source + "\n\tMessage : " + e1.Message + "\n");
+                }
             }
         }
 
