@@ -148,7 +148,7 @@ namespace UC_Gaming_Gear
                     ComboBox_Profile.ItemsSource = null;
                 });
                 bool MacroNameDone = false;
-                Task.Run(() =>
+                Task NameTask = Task.Run(() =>
                 {
                     // Saved names live in a folder keyed by the Windows user SID and the mouse
                     // type, so each account keeps its own names.
@@ -260,10 +260,15 @@ namespace UC_Gaming_Gear
                 });
                 int timeout = 0;
                 // Polls in 10 ms steps until the name task sets MacroNameDone, so the combos do
-                // not bind half-filled arrays.
+                // not bind half-filled arrays. A failed task ends the wait too.
                 while (MacroNameDone == false)
                 {
                     Thread.Sleep(10);
+                    if (NameTask.IsFaulted)
+                    {
+                        DataCenter._MainWindow.WriteLog(" [GM51 Usercontrolload ERROR] | " + NameTask.Exception.GetBaseException().Message);
+                        break;
+                    }
                     if (timeout >= 10)
                     {
                         break;
@@ -309,7 +314,17 @@ namespace UC_Gaming_Gear
                 firstload = false;
             }
             catch (Exception ex)
-            { DataCenter._MainWindow.WriteLog(" [GM51 Usercontrolload ERROR] | " + ex.Message); }
+            {
+                DataCenter._MainWindow.WriteLog(" [GM51 Usercontrolload ERROR] | " + ex.Message);
+                // An abort comes from the unload, which must not hide the overlay of a newer load.
+                if (!(ex is ThreadAbortException))
+                {
+                    Dispatcher.Invoke(() =>
+                    {
+                        DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                    });
+                }
+            }
         }
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
@@ -522,10 +537,6 @@ namespace UC_Gaming_Gear
             DataCenter._MainWindow.DeviceType = MainWindow.EnumDeviceType.Error;
             DataCenter._MainWindow.MouseType = MainWindow.EnumMouseType.Error;
 
-            if (DataCenter._MainWindow.Thread_Mouse != null)
-            {
-                DataCenter._MainWindow.Thread_Mouse = null;
-            }
             DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
             if (DataCenter._MainWindow.Thread_Mouse != null)
             {
