@@ -126,13 +126,24 @@ namespace UC_Gaming_Gear
             {
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType + "\\" + DataCenter._MainWindow.MouseType + "_Macro"))
                 {
-                    str = sr.ReadLine();
+                    str = sr.ReadLine() ?? "";
                     sr.Close();
                 }
 
-                // If the file has fewer than 20 names, the loop below indexes past the end of this
-                // array. If the file is missing, the 20 empty names set in the field are kept.
+                // If the file has fewer than 20 names, the array is padded with empty names up to
+                // 20. If the file is missing, the 20 empty names set in the field are kept.
                 List_MacroName = str.Split(',');
+
+                if (List_MacroName.Length < 20)
+                {
+                    int nameCount = List_MacroName.Length;
+                    Array.Resize(ref List_MacroName, 20);
+
+                    for (int j = nameCount; j < 20; j++)
+                    {
+                        List_MacroName[j] = "";
+                    }
+                }
             }
 
             ComboBox_MacroStitch.Items.Clear();
