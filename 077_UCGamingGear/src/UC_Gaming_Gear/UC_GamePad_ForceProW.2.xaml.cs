@@ -42,7 +42,8 @@ namespace UC_Gaming_Gear
                         STICK_ComboBox_Mode.SelectedIndex = DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.Stickmode;
                     }
 
-                    // Only the left stick's mode decides whether the value chart is enabled. Modes
+                    // The left stick's mode decides whether the value chart is enabled unless the
+                    // right stick button is checked, in which case the right stick's mode does. Modes
                     // 5 and 6 are the editable custom curves and enable it, and modes 0 to 4
                     // disable it. A mode outside 0 to 6 changes neither the text nor the chart.
                     switch (DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.Stickmode)
@@ -77,7 +78,8 @@ namespace UC_Gaming_Gear
                             break;
                     }
 
-                    // The right stick's mode updates only its label and never touches the chart.
+                    // The right stick's mode updates its label, and sets the chart only when the
+                    // right stick button is checked.
                     switch (DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.Stickmode)
                     {
                         case 0:
@@ -101,6 +103,14 @@ namespace UC_Gaming_Gear
                         case 6:
                             INFO_RightStickINFO_ResponseCurveValue.Text = this.TryFindResource("T_String_GamingGear_Custom2") as string;
                             break;
+                    }
+                    if (STICK_Button_Right.IsChecked == true)
+                    {
+                        var rightMode = DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.Stickmode;
+                        if (rightMode >= 0 && rightMode <= 6)
+                        {
+                            STICK_ValueChart.IsEnabled = rightMode >= 5;
+                        }
                     }
                     DataCenter._MainWindow.ProgramLogMessagePrint("UpdateStickmode : " + DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.Stickmode.ToString());
                 });
