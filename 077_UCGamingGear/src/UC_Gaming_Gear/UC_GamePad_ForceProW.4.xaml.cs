@@ -72,17 +72,18 @@ namespace UC_Gaming_Gear
                     else
                     {
                         DataCenter._MainWindow.ProgramLogMessagePrint("3");
-                        if (Thread_Profile.IsAlive)
-                        {
-                            // Abort interrupts the previous profile read wherever it is;
-                            // ComboBox_Profile_Change catches the resulting ThreadAbortException
-                            // and only logs it, so a half-finished read leaves ReadFeedbackData
-                            // false and Profilechange true until a later run completes.
-                            Thread_Profile.Abort();
-                        }
-
+                        System.Threading.Thread Thread_Previous = Thread_Profile;
                         Thread_Profile = null;
-                        Thread_Profile = new System.Threading.Thread(ComboBox_Profile_Change);
+                        if (Thread_Previous.IsAlive)
+                        {
+                            // The previous profile read is left to finish; the new reload waits
+                            // for it on its own thread before it talks to the device.
+                            Thread_Profile = new System.Threading.Thread(() => { Thread_Previous.Join(); ComboBox_Profile_Change(); });
+                        }
+                        else
+                        {
+                            Thread_Profile = new System.Threading.Thread(ComboBox_Profile_Change);
+                        }
                         Thread_Profile.Priority = System.Threading.ThreadPriority.Highest;
                         Thread_Profile.Start();
                     }
@@ -116,8 +117,8 @@ namespace UC_Gaming_Gear
                 if (SelectedIndex >= 0 && SelectedIndex < 3)
                 {
                     // Profilechange and ReadFeedbackData bracket the reload and are restored at
-                    // the end of this block; an exception before then leaves them in their reload
-                    // state.
+                    // the end of this block; if an exception ends the reload early, the outer
+                    // catch restores them.
                     Profilechange = true;
                     ReadFeedbackData = false;
 
@@ -193,7 +194,7 @@ namespace UC_Gaming_Gear
                         // The registry path has its backslashes doubled before lookup. OpenSubKey
                         // returns null if the key is missing, and GetValue returns null for a
                         // missing value; either way the ToString call throws, and the outer catch
-                        // logs it, leaving the popup visible and the flags unrestored.
+                        // logs it, hides the popup and restores the flags.
                         RegistryKey RegistryKey_Data = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Gaming Gear\Data\0x0D5C".Replace(@"\", @"\\"));
                         string Buffer_OSDOnOff = RegistryKey_Data.GetValue("OSDOnOff_1").ToString();
 
@@ -468,6 +469,12 @@ namespace UC_Gaming_Gear
                         "\n\tInnerException : " + ex.InnerException +
                         "\n\tSource : " + ex.Source +
                         "\n\tMessage : " + ex.Message + "\n");
+                this.Dispatcher.Invoke(() =>
+                {
+                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                });
+                ReadFeedbackData = true;
+                Profilechange = false;
             }
         }
 
