@@ -299,10 +299,9 @@ namespace UC_Gaming_Gear
                                             // The byte cast fits because the dead zone was clamped
                                             // to 0..50.
                                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.Deadzone = (byte)(STICK_Slider_DeadZone.Value);
-                                            // Both sticks always receive an outer threshold of 10.
-                                            // The value typed in the OT box reaches only the
-                                            // slider and the chart.
-                                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.OuterThreshold = (byte)(10);
+                                            // Both sticks receive the outer threshold from the
+                                            // outer threshold slider.
+                                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.OuterThreshold = (byte)(STICK_Slider_OuterThreshold.Value);
                                             // Argument 1 applies the left stick settings, and
                                             // argument 2 applies the right. Each is saved straight
                                             // after it is set.
@@ -312,7 +311,7 @@ namespace UC_Gaming_Gear
                                             INFO_LeftStickINFO_DeadZoneValue.Text = DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.Deadzone.ToString();
 
                                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.Deadzone = (byte)(STICK_Slider_DeadZone.Value);
-                                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.OuterThreshold = (byte)(10);
+                                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.OuterThreshold = (byte)(STICK_Slider_OuterThreshold.Value);
                                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(2);
                                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
                                             STICK_ValueChart.XMin = STICK_Slider_DeadZone.Value;
