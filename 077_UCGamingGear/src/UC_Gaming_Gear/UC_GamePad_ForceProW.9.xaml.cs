@@ -444,13 +444,13 @@ namespace UC_Gaming_Gear
             {
                 _MainWindow.Device_GamePad_ForceProWireless.GetReturn = true;
                 ComboBox_M1.SelectedIndex = 0;             //A
-                ComboBox_M1_ButtonMap.SelectedIndex = 1;
+                ComboBox_M1_ButtonMap.SelectedIndex = 0;
                 ComboBox_M2.SelectedIndex = 0;             //B
-                ComboBox_M2_ButtonMap.SelectedIndex = 3;
+                ComboBox_M2_ButtonMap.SelectedIndex = 1;
                 ComboBox_M3.SelectedIndex = 0;             //X
-                ComboBox_M3_ButtonMap.SelectedIndex = 0;
+                ComboBox_M3_ButtonMap.SelectedIndex = 2;
                 ComboBox_M4.SelectedIndex = 0;             //Y
-                ComboBox_M4_ButtonMap.SelectedIndex = 2;
+                ComboBox_M4_ButtonMap.SelectedIndex = 3;
                 GetMappingUIValue(false, false, false, false, 0, 0);
                 DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetButtonsValue(DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].Mapping_M1,
                     DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].Mapping_M2,
