@@ -146,10 +146,10 @@ namespace UC_Gaming_Gear
                     bool flag2 = this.STICK_Button_Left.IsChecked == true;
                     if (flag2)
                     {
-                        DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.OuterThreshold = 10;
+                        DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.OuterThreshold = (byte)this.STICK_Slider_OuterThreshold.Value;
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(1);
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
-                        this.INFO_LeftStickINFO_OuterThresholdValue.Text = 10.ToString();
+                        this.INFO_LeftStickINFO_OuterThresholdValue.Text = this.STICK_Slider_OuterThreshold.Value.ToString();
                         DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEPRO_STICK_SetLeftOuterThreshold");
                     }
                     else
@@ -157,10 +157,10 @@ namespace UC_Gaming_Gear
                         bool flag3 = this.STICK_Button_Right.IsChecked == true;
                         if (flag3)
                         {
-                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.OuterThreshold = 10;
+                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.OuterThreshold = (byte)this.STICK_Slider_OuterThreshold.Value;
                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(2);
                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
-                            this.INFO_RightStickINFO_OuterThresholdValue.Text = 100.ToString();
+                            this.INFO_RightStickINFO_OuterThresholdValue.Text = this.STICK_Slider_OuterThreshold.Value.ToString();
                             DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEPRO_STICK_SetRightOuterThreshold");
                         }
                     }
@@ -531,7 +531,7 @@ namespace UC_Gaming_Gear
                                         if (flag18)
                                         {
                                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.Deadzone = (byte)this.STICK_Slider_DeadZone.Value;
-                                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.OuterThreshold = 10;
+                                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.OuterThreshold = (byte)this.STICK_Slider_OuterThreshold.Value;
                                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(1);
                                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
                                             this.STICK_ValueChart.XMin = this.STICK_Slider_DeadZone.Value;
@@ -542,7 +542,7 @@ namespace UC_Gaming_Gear
                                             if (flag19)
                                             {
                                                 DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.Deadzone = (byte)this.STICK_Slider_DeadZone.Value;
-                                                DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.OuterThreshold = 10;
+                                                DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.OuterThreshold = (byte)this.STICK_Slider_OuterThreshold.Value;
                                                 DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(2);
                                                 DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
                                                 this.STICK_ValueChart.XMin = this.STICK_Slider_DeadZone.Value;
