@@ -96,12 +96,15 @@ namespace UC_Gaming_Gear
                     ComboBox_Profile.ItemsSource = null;
                 });
 
-                // This local flag is set by the background task once the names are ready. The loop
+                // This local flag is set by the background task once the names are ready or their
+                // load has failed. The loop
                 // below polls it every 10 ms for at most 10 rounds, about 100 ms. After that the
                 // list is bound whether or not the task has finished.
                 var MacroNameDone = false;
                 Task.Run(() =>
                 {
+                    try
+                    {
                     // The current user's SID keys the name directory: GearPath + SID + "_" +
                     // devicename. Each Windows user therefore gets a separate set of profile
                     // names.
@@ -137,7 +140,15 @@ namespace UC_Gaming_Gear
                             }
                         }
                     }
-                    MacroNameDone = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("UserControl_Loaded : Get Profile ", ex);
+                    }
+                    finally
+                    {
+                        MacroNameDone = true;
+                    }
                 });
                 // Timeout counter for the wait on MacroNameDone. Ten rounds of 10 ms means the
                 // wait is bounded at roughly 100 ms.
