@@ -407,7 +407,7 @@ namespace UC_Gaming_Gear
             // Setting the slider to 100 when it is already 100 raises no ValueChanged, so
             // Profilechange is set only when a change event will consume and clear it. Otherwise
             // the flag would linger and swallow the next user preview.
-            this.Dispatcher.InvokeAsync(() => { Timebox_10.Text = "30"; Timebox_20.Text = "25"; Timebox_30.Text = "20"; if (Slider_OSD_Opacity.Value != 100) { Profilechange = true; } Slider_OSD_Opacity.Value = 100; CheckBox_LowbatteryOSD.IsChecked = false; OSD_Alert_Message.Visibility = Visibility.Hidden; Button_OSDAlertSetting.Tag = "1"; OSDOpacity_Popup.Visibility = Visibility.Hidden; Button_OSDOpacitySetting.Tag = "1"; });
+            this.Dispatcher.InvokeAsync(() => { Timebox_10.Text = "30"; Timebox_20.Text = "25"; Timebox_30.Text = "20"; CheckBox_LowbatteryOSD.IsChecked = false; if (Slider_OSD_Opacity.Value != 100) { Profilechange = true; } Slider_OSD_Opacity.Value = 100; OSD_Alert_Message.Visibility = Visibility.Hidden; Button_OSDAlertSetting.Tag = "1"; OSDOpacity_Popup.Visibility = Visibility.Hidden; Button_OSDOpacitySetting.Tag = "1"; });
         }
 
         /// <summary>
@@ -792,12 +792,12 @@ namespace UC_Gaming_Gear
                         if (Key != null && Profile_Current >= 1 && Profile_Current <= 3)
                         {
                             // Values are stored per profile with the profile number as a suffix,
-                            // for example "Time_10_2". A missing value gives null text for the
-                            // time boxes.
+                            // for example "Time_10_2". A missing value gives the default time
+                            // for that box.
                             string osdOnOff = Key.GetValue($"OSDOnOff_{Profile_Current}")?.ToString();
-                            string time10 = Key.GetValue($"Time_10_{Profile_Current}")?.ToString();
-                            string time20 = Key.GetValue($"Time_20_{Profile_Current}")?.ToString();
-                            string time30 = Key.GetValue($"Time_30_{Profile_Current}")?.ToString();
+                            string time10 = Key.GetValue($"Time_10_{Profile_Current}")?.ToString() ?? "30";
+                            string time20 = Key.GetValue($"Time_20_{Profile_Current}")?.ToString() ?? "25";
+                            string time30 = Key.GetValue($"Time_30_{Profile_Current}")?.ToString() ?? "20";
                             // Alpha is stored as 0 to 255 and turned back into a slider
                             // percentage. For example, 204 / 255 * 100 = 80. A missing or
                             // unparsable value gives 0, which the slider handler then raises to
