@@ -421,9 +421,14 @@ namespace UC_Gaming_Gear
             // -1 means no macro is open for editing, so there is nothing to save.
             if (_currentEditingFileID == -1) return;
 
+            // An unchanged default name is stored as " ", as Add does, so the loaders keep
+            // building it in the current language and from the slot it is loaded into.
+            string baseName = System.Windows.Application.Current.TryFindResource("T_String_Macro") as string;
+            if (string.IsNullOrEmpty(baseName)) baseName = "Macro";
             var saveData = new MacroProfileData
             {
                 FileID = this._currentEditingFileID,
+                ProfileName = TextBox_MacroName.Text == string.Format("{0} {1}", baseName, _currentEditingFileID + 1) ? " " : TextBox_MacroName.Text,
                 MacroMode = Button_ComboBox_MarcoMode.SelectedIndex,
                 LoopTime = int.TryParse(System.Text.RegularExpressions.Regex.Replace(TextBox_LoopTime.Text, @"[^\d]", ""), out int lT) ? lT : 1,
                 HardwareHex = string.Join(" ", ConvertToHexString(HookHandle.Keyboard_MacroAllStepList)),
