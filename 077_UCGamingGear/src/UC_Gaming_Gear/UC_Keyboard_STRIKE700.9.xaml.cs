@@ -614,6 +614,10 @@ namespace UC_Gaming_Gear
                             emptyfileid++;
                         }
                     }
+                    if (emptyfileid >= 30)
+                    {
+                        throw new Exception("巨集匯入失敗：巨集欄位 (0-29) 已全部使用。");
+                    }
                     // --- 強制劫持狀態 ---
                     data.FileID = emptyfileid; // 設定匯入後的 FileID，確保檔名可解析
                     var safename = data.ProfileName;
