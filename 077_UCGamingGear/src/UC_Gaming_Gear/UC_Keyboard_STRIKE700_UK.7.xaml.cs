@@ -502,9 +502,14 @@ namespace UC_Gaming_Gear
                 return;
             }
 
+            // An unchanged default name is stored as " ", as Add does, so the loaders keep
+            // building it in the current language and from the slot it is loaded into.
+            string prefix = Application.Current.TryFindResource("T_String_Macro") as string;
+            if (string.IsNullOrEmpty(prefix)) { prefix = "Macro"; }
             MacroProfileData data = new MacroProfileData
             {
                 FileID = _currentEditingFileID,
+                ProfileName = TextBox_MacroName.Text == $"{prefix} {_currentEditingFileID + 1}" ? " " : TextBox_MacroName.Text,
                 MacroMode = Button_ComboBox_MarcoMode.SelectedIndex,
 
                 // LoopTime 只取數字，無法解析時預設為 1
