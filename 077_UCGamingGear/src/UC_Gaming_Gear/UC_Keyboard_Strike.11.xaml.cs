@@ -23,8 +23,8 @@ namespace UC_Gaming_Gear
         {
             try
             {
-                // The loading overlay is shown first and hidden only at the end of the try block,
-                // so it covers the panel while the controls are rebuilt.
+                // The loading overlay is shown first and hidden at the end of the try block or in
+                // the catch, so it covers the panel while the controls are rebuilt.
                 DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Visible;
                 // This flag records that the shortcut panel is the active one.
                 IsShortcuts = true;
@@ -411,6 +411,7 @@ namespace UC_Gaming_Gear
                 // The handler name is logged with the exception, so the log shows which click
                 // failed.
                 DataCenter._MainWindow.ErrorLogMessagePrint("Strike_Pro_RadioButton_MArea_PreviewMouseLeftButtonUp", ex);
+                DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
             }
         }
     }
