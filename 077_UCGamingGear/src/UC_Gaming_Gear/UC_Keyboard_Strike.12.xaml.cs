@@ -90,47 +90,46 @@ namespace UC_Gaming_Gear
                     case Class_Keyboard_PELRAVELProtocol.EnumLanguage.EU:
                         if (DataCenter.PlatformInfo.UI_Platform == 0x03 || DataCenter.PlatformInfo.UI_Platform == 0x04)
                         {
-                            // The EU branch recolours the EU shape but still writes to the shared
-                            // Strike_Shortcuts_Name, Line and Circle elements. The leave handler
-                            // and the back button colour the Strike_Shortcuts_EU_* elements, so
-                            // the label coloured here is not the one reset later.
+                            // The EU branch recolours the EU MArea shape and the
+                            // Strike_Shortcuts_EU_* elements, the same ones the leave handler
+                            // and the back button colour.
                             Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0x1E, 0x7E, 0x57, 0xC5));
                             Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromRgb(0x7E, 0x57, 0xC5));
-                            Strike_Shortcuts_Name.Foreground = new SolidColorBrush(Color.FromRgb(0x7E, 0x57, 0xC5));
-                            Strike_Shortcuts_Line.Background = new SolidColorBrush(Color.FromRgb(0x7E, 0x57, 0xC5));
-                            Strike_Shortcuts_Circle.Background = new SolidColorBrush(Color.FromRgb(0x7E, 0x57, 0xC5));
+                            Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(0x7E, 0x57, 0xC5));
+                            Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(0x7E, 0x57, 0xC5));
+                            Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(0x7E, 0x57, 0xC5));
                         }
                         else if (DataCenter.PlatformInfo.UI_Platform == 0x0A)
                         {
                             Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0x21, 0x95, 0x3B, 0x3B));
                             Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromRgb(0x95, 0x3B, 0x3B));
-                            Strike_Shortcuts_Name.Foreground = new SolidColorBrush(Color.FromRgb(0x95, 0x3B, 0x3B));
-                            Strike_Shortcuts_Line.Background = new SolidColorBrush(Color.FromRgb(0x95, 0x3B, 0x3B));
-                            Strike_Shortcuts_Circle.Background = new SolidColorBrush(Color.FromRgb(0x95, 0x3B, 0x3B));
+                            Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(0x95, 0x3B, 0x3B));
+                            Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(0x95, 0x3B, 0x3B));
+                            Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(0x95, 0x3B, 0x3B));
                         }
                         else if (DataCenter.PlatformInfo.UI_Platform == 0x0B)
                         {
                             Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0x21, 0xEE, 0x99, 0x1A));
                             Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromRgb(0xEE, 0x99, 0x1A));
-                            Strike_Shortcuts_Name.Foreground = new SolidColorBrush(Color.FromRgb(0xEE, 0x99, 0x1A));
-                            Strike_Shortcuts_Line.Background = new SolidColorBrush(Color.FromRgb(0xEE, 0x99, 0x1A));
-                            Strike_Shortcuts_Circle.Background = new SolidColorBrush(Color.FromRgb(0xEE, 0x99, 0x1A));
+                            Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(0xEE, 0x99, 0x1A));
+                            Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(0xEE, 0x99, 0x1A));
+                            Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(0xEE, 0x99, 0x1A));
                         }
                         else if (DataCenter.PlatformInfo.UI_Platform == 0x0C)
                         {
                             Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0x21, 0xE8, 0x51, 0x97));
                             Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromRgb(0xE8, 0x51, 0x97));
-                            Strike_Shortcuts_Name.Foreground = new SolidColorBrush(Color.FromRgb(0xE8, 0x51, 0x97));
-                            Strike_Shortcuts_Line.Background = new SolidColorBrush(Color.FromRgb(0xE8, 0x51, 0x97));
-                            Strike_Shortcuts_Circle.Background = new SolidColorBrush(Color.FromRgb(0xE8, 0x51, 0x97));
+                            Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(0xE8, 0x51, 0x97));
+                            Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(0xE8, 0x51, 0x97));
+                            Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(0xE8, 0x51, 0x97));
                         }
                         else
                         {
                             Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0x21, 0xEB, 0x2C, 0x43));
                             Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
-                            Strike_Shortcuts_Name.Foreground = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
-                            Strike_Shortcuts_Line.Background = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
-                            Strike_Shortcuts_Circle.Background = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
+                            Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
+                            Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
+                            Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
                         }
                         break;
                     case Class_Keyboard_PELRAVELProtocol.EnumLanguage.JP:
@@ -190,11 +189,11 @@ namespace UC_Gaming_Gear
                             Strike_Shortcuts_Circle.Background = new SolidColorBrush(Color.FromRgb(0x55, 0x5E, 0x6B));
                             break;
                         case Class_Keyboard_PELRAVELProtocol.EnumLanguage.EU:
-                            // The EU reset targets Strike_Pro_EU_RadioButton_Scroll and the EU
-                            // label elements, the same ones the back button highlights. The enter
-                            // handler, however, colours Strike_Pro_EU_RadioButton_MArea.
-                            Strike_Pro_EU_RadioButton_Scroll.Fill = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
-                            Strike_Pro_EU_RadioButton_Scroll.Stroke = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
+                            // The EU reset targets Strike_Pro_EU_RadioButton_MArea and the EU
+                            // label elements, the same ones the back button and the enter handler
+                            // highlight.
+                            Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
+                            Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                             Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(0x55, 0x5E, 0x6B));
                             Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(0x55, 0x5E, 0x6B));
                             Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(0x55, 0x5E, 0x6B));
@@ -319,10 +318,10 @@ namespace UC_Gaming_Gear
                         Strike_Pro_EU_RadioButton_M2.Stroke = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                         Strike_Pro_EU_RadioButton_M3.Fill = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                         Strike_Pro_EU_RadioButton_M3.Stroke = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
-                        // On EU the selected state is drawn on the Scroll shape with the EU label
+                        // On EU the selected state is drawn on the MArea shape with the EU label
                         // elements, matching what the leave handler clears.
-                        Strike_Pro_EU_RadioButton_Scroll.Fill = new SolidColorBrush(Color.FromArgb(0x21, 0xEB, 0x2C, 0x43));
-                        Strike_Pro_EU_RadioButton_Scroll.Stroke = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
+                        Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0x21, 0xEB, 0x2C, 0x43));
+                        Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
                         Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
                         Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
                         Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(0xEB, 0x2C, 0x43));
