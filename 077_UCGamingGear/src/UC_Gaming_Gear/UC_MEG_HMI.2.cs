@@ -93,7 +93,7 @@ namespace UC_Gaming_Gear
                                 CheckBox_HardwareMonitor_CPU_CPUFan_new.IsChecked = hmItems[3] == "1";
                                 CheckBox_HardwareMonitor_CPU_CPUFanP_new.IsChecked = hmItems[4] == "1";
                                 CheckBox_HardwareMonitor_CPU_PumpFan1_new.IsChecked = hmItems[5] == "1";
-                                WrapPanel_HardwareMonitor_MOS_Temerature_new.IsChecked = hmItems[6] == "0";
+                                WrapPanel_HardwareMonitor_MOS_Temerature_new.IsChecked = hmItems[6] == "1";
                                 CheckBox_HardwareMonitor_GPU_Clock_new.IsChecked = hmItems[7] == "1";
                                 CheckBox_HardwareMonitor_GPU_Usage_new.IsChecked = hmItems[8] == "1";
                                 CheckBox_HardwareMonitor_GPU_Temerature_new.IsChecked = hmItems[9] == "1";
