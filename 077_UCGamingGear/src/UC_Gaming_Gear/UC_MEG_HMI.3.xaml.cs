@@ -279,9 +279,8 @@ namespace UC_Gaming_Gear
 
                     byte[] returnValue = C_Client.SendData(ModuleID, CMD_GetGameAllData);
 
-                    // A reply of one byte or less is treated as "no game list". Unlike the AI
-                    // Engine branch, a null reply is not checked here and would throw on Length.
-                    if (returnValue.Length > 1)
+                    // A null reply or one of one byte or less is treated as "no game list".
+                    if (returnValue != null && returnValue.Length > 1)
                     {
                         GameData = EX_JSON.JSONDeSerializer<Online_GameDataV2>(Encoding.UTF8.GetString(returnValue));
                         if (GameData != null)
