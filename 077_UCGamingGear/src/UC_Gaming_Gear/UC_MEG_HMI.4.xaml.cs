@@ -58,10 +58,9 @@ namespace UC_Gaming_Gear
                     if (AI_ProfileData != null && AI_ProfileData.ArrCategoryData != null)
                     {
                         // This appends the name to the first category named "Gaming" or with
-                        // TargetIndex 1, then stops. A new "Gaming" category is created only when
-                        // the last entry is reached without a match. A null last entry skips that
-                        // branch, so nothing is added. An existing name can be added a second
-                        // time.
+                        // TargetIndex 1, then stops. A new "Gaming" category is created when no
+                        // entry matches, including an empty list or a null last entry. An
+                        // existing name can be added a second time.
                         for (int j = 0; j < AI_ProfileData.ArrCategoryData.Count; j++)
                         {
                             if (AI_ProfileData.ArrCategoryData[j] != null)
@@ -92,6 +91,10 @@ namespace UC_Gaming_Gear
                                     break;
                                 }
                             }
+                        }
+                        if (!AI_ProfileData.ArrCategoryData.Exists(c => c != null && (c.Name == "Gaming" || c.TargetIndex == 1)))
+                        {
+                            AI_ProfileData.ArrCategoryData.Add(new AI_ProfileData_V1.CategoryData() { Name = "Gaming", TargetIndex = 1, ArrApp = new List<string>() { process_name } });
                         }
                     }
                     else
