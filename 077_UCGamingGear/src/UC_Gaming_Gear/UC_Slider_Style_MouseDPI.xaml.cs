@@ -254,8 +254,7 @@ namespace UC_Gaming_Gear
 					if (_valueBuffer < 0)
 						_valueBuffer = _valueBuffer * (-1);
 
-					// Upper limits here equal the FeedBack_CurValue step limits times 100. GM30
-					// has no case, so typed values for it are not capped here.
+					// Upper limits here equal the FeedBack_CurValue step limits times 100.
 					switch (DataCenter._MainWindow.MouseType)
 					{
 						case MainWindow.EnumMouseType.GM11:
@@ -301,6 +300,13 @@ namespace UC_Gaming_Gear
 							{
 								_valueBuffer = 6400;
 								(sender as TextBox).Text = "6400";
+							}
+							break;
+						case MainWindow.EnumMouseType.GM30:
+							if (_valueBuffer > 6200)
+							{
+								_valueBuffer = 6200;
+								(sender as TextBox).Text = "6200";
 							}
 							break;
 					}
