@@ -301,13 +301,13 @@ namespace UC_Gaming_Gear
             {
                 // The loading popup stays up while a reset thread is still running, so the reset
                 // can hide it when it ends.
-                this.Dispatcher.Invoke(() =>
+                this.Dispatcher.BeginInvoke(new System.Action(() =>
                 {
                     if (Thread_Reset == null || !Thread_Reset.IsAlive)
                     {
                         mainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
                     }
-                });
+                }));
                 mainWindow.ProgramLogMessagePrint("--------------------------------------------------------");
             }
         }
