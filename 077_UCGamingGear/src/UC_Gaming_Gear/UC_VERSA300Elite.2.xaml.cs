@@ -300,9 +300,7 @@ namespace UC_Gaming_Gear
                     ProfileModule.SetItemsSource(null);
                 });
 
-                bool MacroNameDone = false;
-
-                Task.Run(() =>
+                Task NameTask = Task.Run(() =>
                 {
                     // Name folders are kept per Windows user SID and device name, for example
                     // "<GearPath><SID>_<devicename>".
@@ -455,16 +453,15 @@ namespace UC_Gaming_Gear
                             }
                         }
                     }
-                    MacroNameDone = true;
                 });
                 //Waiting Macro Name Collecting.
-                int TimeOutCounter = 0;
-                while (MacroNameDone == false)
+                try
                 {
-                    Thread.Sleep(10);
-                    TimeOutCounter++;
-                    if (TimeOutCounter >= 10)
-                        break;
+                    NameTask.Wait();
+                }
+                catch (AggregateException ae)
+                {
+                    DataCenter._MainWindow.ErrorLogMessagePrint(" [VERSA300Elite Usercontrolload ERROR] | " + ae.GetBaseException().Message);
                 }
 
                 Dispatcher.Invoke(() =>
