@@ -287,6 +287,12 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
+                this.Dispatcher.InvokeAsync(new Action(() =>
+                {
+                    Canvas_PopContent.IsEnabled = true;
+                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                    Macro_Apply.IsEnabled = true;
+                }));
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyMacro" +
                 "\n\tInnerException : " + ex.InnerException +
                 "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
