@@ -662,6 +662,12 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
+                this.Dispatcher.InvokeAsync((Action)(() =>
+                {
+                    Canvas_PopContent.IsEnabled = true;
+                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                    Macro_Apply.IsEnabled = true;
+                }));
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyMacro\n\tInnerException : "+ex.InnerException?.ToString() + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
         }
