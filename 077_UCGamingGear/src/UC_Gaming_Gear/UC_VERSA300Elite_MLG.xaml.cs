@@ -119,7 +119,7 @@ namespace UC_Gaming_Gear
 				bool MacroNameDone = false;
 				// Name data is prepared off the UI thread; TryFindResource is still called here,
 				// so the strings come from resources reachable from this control.
-				Task.Run(delegate
+				Task nameTask = Task.Run(delegate
 				{
 					string value = WindowsIdentity.GetCurrent().User.Value;
 					// Older layouts kept separate per-connection folders ending in _Mouse and
@@ -264,11 +264,16 @@ namespace UC_Gaming_Gear
 					MacroNameDone = true;
 				});
 				// The wait counter is never incremented, so this loop only ends when the task sets
-				// MacroNameDone; the 10 limit has no effect as written.
+				// MacroNameDone or faults; the 10 limit has no effect as written.
 				int num = 0;
 				while (!MacroNameDone)
 				{
 					Thread.Sleep(10);
+					if (nameTask.IsFaulted)
+					{
+						DataCenter._MainWindow.ErrorLogMessagePrint("Load name data", nameTask.Exception);
+						break;
+					}
 					if (num >= 10)
 					{
 						break;
