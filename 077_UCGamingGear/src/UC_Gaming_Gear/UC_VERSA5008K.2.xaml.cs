@@ -254,7 +254,8 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(steps);
                 }
                 ListView_MacroSetting.SelectedIndex = iCount - 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -301,7 +302,8 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(steps);
                 }
                 ListView_MacroSetting.SelectedIndex = iCount + 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -649,6 +651,12 @@ namespace UC_Gaming_Gear
             }
             catch (Exception ex)
             {
+                Dispatcher.InvokeAsync(new Action(() =>
+                {
+                    Canvas_PopContent.IsEnabled = true;
+                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Hidden;
+                    Macro_Apply.IsEnabled = true;
+                }));
                 DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : ApplyMacro"
                 + "\n\tInnerException : " + ex.InnerException + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n");
             }
@@ -692,6 +700,8 @@ namespace UC_Gaming_Gear
 
             int writeOffset = 4;
 
+            string pressText = Dispatcher.Invoke(new Func<string>(() => this.TryFindResource("T_String_Press") as string));
+
             // Each step's delay is written into the previous step's slot, not its own, so the
             // delay stored with a step is the wait before the next one. The first step's own delay
             // is therefore never written, and the last step gets a fixed 2 ms below.
@@ -716,7 +726,7 @@ namespace UC_Gaming_Gear
                 // A step counts as a press when its instruction text contains the localized
                 // "press" string; anything else, including a null instruction, is written as a
                 // release. Changing the resource text changes how recorded steps are encoded.
-                bool isDown = step.instruction?.IndexOf(this.TryFindResource("T_String_Press") as string, StringComparison.OrdinalIgnoreCase) >= 0;
+                bool isDown = step.instruction?.IndexOf(pressText, StringComparison.OrdinalIgnoreCase) >= 0;
 
                 // 讀取這一行的延遲時間
                 int delay = step._delaytime;
