@@ -491,9 +491,9 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.SendActionToSDK("Mouse_AngleSnapping_VERSA5008K_Off");
                 }
 
-                // A pending value of 0x00 is reported as "On" here, which is the reverse of the
-                // angle-snap check above.
-                if (DataCenter._MainWindow.Device_Mouse_VERSA5008K.MouseData[(int)DataCenter._MainWindow.Device_Mouse_VERSA5008K.Profile].MotionSync_Temp == 0x00)
+                // A pending value of 0x01 is reported as "On" here, matching the angle-snap check
+                // above.
+                if (DataCenter._MainWindow.Device_Mouse_VERSA5008K.MouseData[(int)DataCenter._MainWindow.Device_Mouse_VERSA5008K.Profile].MotionSync_Temp == 0x01)
                 {
                     DataCenter._MainWindow.SendActionToSDK("Mouse_MotionSync_VERSA5008K_On");
                 }
@@ -734,6 +734,14 @@ namespace UC_Gaming_Gear
             Profilechange = false;
         }
 
+        private static int ParseShowtime(string text)
+        {
+            int value;
+            if (int.TryParse(text, out value))
+                return value;
+            return (!string.IsNullOrEmpty(text) && text.All(char.IsDigit)) ? int.MaxValue : 0;
+        }
+
         /// <summary>
         /// Reads the OSD settings from the UI thread, clamps each show time to 5–60 seconds, and
         /// sends a comma-separated UTF-8 record after the CMD_SetLowbatteryTemp prefix. When the
@@ -783,46 +791,46 @@ namespace UC_Gaming_Gear
 
             this.Dispatcher.Invoke(new Action(() =>
             {
-                // Convert.ToInt16 throws on an empty box or one with more than 16-bit digits,
-                // because the key filter only limits which characters can be typed.
-                if (Convert.ToInt16(Timebox_10.Text) < 5)
+                // An empty box is treated as below the minimum and an oversized number as above
+                // the maximum, because the key filter only limits which characters can be typed.
+                if (ParseShowtime(Timebox_10.Text) < 5)
                 {
                     Timebox_10.Text = "5";
                     Showtime_10 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_10.Text) > 60)
+                else if (ParseShowtime(Timebox_10.Text) > 60)
                 {
                     Timebox_10.Text = "60";
                     Showtime_10 = 60;
                 }
                 else
-                    Showtime_10 = Convert.ToInt16(Timebox_10.Text);
+                    Showtime_10 = ParseShowtime(Timebox_10.Text);
 
-                if (Convert.ToInt16(Timebox_20.Text) < 5)
+                if (ParseShowtime(Timebox_20.Text) < 5)
                 {
                     Timebox_20.Text = "5";
                     Showtime_20 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_20.Text) > 60)
+                else if (ParseShowtime(Timebox_20.Text) > 60)
                 {
                     Timebox_20.Text = "60";
                     Showtime_20 = 60;
                 }
                 else
-                    Showtime_20 = Convert.ToInt16(Timebox_20.Text);
+                    Showtime_20 = ParseShowtime(Timebox_20.Text);
 
-                if (Convert.ToInt16(Timebox_30.Text) < 5)
+                if (ParseShowtime(Timebox_30.Text) < 5)
                 {
                     Timebox_30.Text = "5";
                     Showtime_30 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_30.Text) > 60)
+                else if (ParseShowtime(Timebox_30.Text) > 60)
                 {
                     Timebox_30.Text = "60";
                     Showtime_30 = 60;
                 }
                 else
-                    Showtime_30 = Convert.ToInt16(Timebox_30.Text);
+                    Showtime_30 = ParseShowtime(Timebox_30.Text);
             }));
 
             if (OSDOnOff == true)
