@@ -140,6 +140,12 @@ namespace UC_Gaming_Gear
                     "\n\tInnerException : " + E.InnerException?.ToString() +
                     "\n\tSource : " + E.Source +
                     "\n\tMessage : " + E.Message + "\n");
+                Dispatcher.InvokeAsync(() =>
+                {
+                    Canvas_PopContent.IsEnabled = true;
+                    DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Collapsed;
+                    Macro_Apply.IsEnabled = true;
+                });
             }
         }
 
