@@ -173,8 +173,8 @@ namespace UC_Gaming_Gear
                 //Setting Marco and Profile Name//////////////////////////////////////////////////////////
                 bool MacroNameDone = false;
                 // Macro and profile names are filled on a worker task. The combo boxes below are
-                // only bound to the show lists after this task sets MacroNameDone.
-                Task.Run(new Action(() =>
+                // only bound to the show lists after this task sets MacroNameDone or fails.
+                Task NameTask = Task.Run(new Action(() =>
                 {
                     string CurrentUserIDStr = WindowsIdentity.GetCurrent().User.Value;
                     // A per-user folder named from the Windows account SID plus the mouse type
@@ -275,10 +275,16 @@ namespace UC_Gaming_Gear
                     }
                     MacroNameDone = true;
                 }));
+                // cnt is not counted up: the wait ends when the names are done or the task fails.
                 int cnt = 0;
                 while (MacroNameDone == false)
                 {
                     Thread.Sleep(10);
+                    if (NameTask.IsFaulted)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint(" [VERSAPRO Usercontrolload ERROR] | " + NameTask.Exception.GetBaseException().Message);
+                        break;
+                    }
                     if (cnt >= 10)
                         break;
                 }
