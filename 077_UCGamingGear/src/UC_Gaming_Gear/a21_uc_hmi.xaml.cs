@@ -284,9 +284,10 @@ namespace UC_Gaming_Gear
                 // stream can be disposed when the using block ends and the image still shows.
                 using (MemoryStream oms = new MemoryStream())
                 {
-                    // Saving the bitmap leaves the stream position at its end. BitmapImage is
-                    // handed this stream without seeking back to the start.
+                    // Saving the bitmap leaves the stream position at its end, so it is moved
+                    // back to the start before BitmapImage reads it.
                     bitmap_preview.Save(oms, ImageFormat.Png);
+                    oms.Position = 0;
 
                     bitmapImage.BeginInit();
                     bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
@@ -613,6 +614,8 @@ namespace UC_Gaming_Gear
                         System.Windows.Application.Current.Dispatcher.BeginInvoke(
                         (Action)delegate ()
                         {
+                            _CGIFParseV.Stop();
+                            Canvas_CGIFParseV.Children.Clear();
                             _CGIFParseV = new CGIFParse();
                             _CGIFParseV.SetGIFAnimation(Path.Combine(ImagePath + @"\System Clock", @"clock_s_" + String.Format("{0:00}", CurrentClockType) + ".gif"), Canvas_CGIFParseV, false, true, 10);
                             _CGIFParseV.Start();
