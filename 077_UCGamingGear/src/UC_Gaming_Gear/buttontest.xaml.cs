@@ -945,7 +945,10 @@ namespace UC_Gaming_Gear
                 } else if (currentStep == eCalibrationStep.Ready)
                 {
                     isCompleted = false;
-                    CompositionTarget.Rendering -= CompositionTarget_Rendering;
+                    this.Dispatcher.BeginInvoke((Action)(() =>
+                    {
+                        CompositionTarget.Rendering -= _compositionTargetHandler;
+                    }));
                     if (_BitmapImageList != null)
                     {
                         _BitmapImageList.Clear();
