@@ -113,8 +113,8 @@ namespace UC_Gaming_Gear
                         DataCenter._GC300W.GC300W_INFO.INFO_RightTriggerINFO_EndValue.Text = ViewModel.RT.EdgeDeadzone.ToString();
                         DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEGC300W_Trigger_Left_StartChangeTo" + ViewModel.LT.Deadzone.ToString());
                         DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEGC300W_Trigger_Left_EndChangeTo" + ViewModel.LT.EdgeDeadzone.ToString());
-                        DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEGC300W_Vibration_Right_StartChangeTo" + ViewModel.RT.Deadzone.ToString());
-                        DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEGC300W_Vibration_Right_EndChangeTo" + ViewModel.RT.EdgeDeadzone.ToString());
+                        DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEGC300W_Trigger_Right_StartChangeTo" + ViewModel.RT.Deadzone.ToString());
+                        DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEGC300W_Trigger_Right_EndChangeTo" + ViewModel.RT.EdgeDeadzone.ToString());
                     });
                     // The log applies the same 100 minus position mapping to the left slider,
                     // after rounding through an "F0" string, so it shows the left Deadzone and
