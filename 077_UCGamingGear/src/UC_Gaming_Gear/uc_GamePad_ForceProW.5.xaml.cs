@@ -73,6 +73,7 @@ namespace UC_Gaming_Gear
                         readstick = true;   //避免XY同步時做反向
                         STICK_InvertX_checkbox.IsChecked = false;
                         readstick = false;
+                        DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.InvertX = 0;
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.InvertY = 1;
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(1);
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
@@ -86,6 +87,7 @@ namespace UC_Gaming_Gear
                         readstick = true;//避免XY同步時做反向
                         STICK_InvertX_checkbox.IsChecked = false;
                         readstick = false;
+                        DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.InvertX = 0;
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.InvertY = 1;
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(2);
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
