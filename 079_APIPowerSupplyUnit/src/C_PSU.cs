@@ -261,6 +261,16 @@ namespace API_Power_Supply_Unit
                     if (REDO_FLAG == false)
                     {
                         Log.LibLogWriter("Read data of PSU GET_ALL fail... (" + countMoinitorFail.ToString() + ")", true);
+                        if (countMoinitorFail >= 5)
+                        {
+                            Log.LibLogWriter("Rescan the device.", false);
+                            countMoinitorFail = 0;
+                            if (_timerMonitor != null)
+                            {
+                                _timerMonitor.Stop();
+                            }
+                            ScanDev();
+                        }
                         return;
                     }
                     else
@@ -400,6 +410,16 @@ namespace API_Power_Supply_Unit
                     if (REDO_FLAG == false)
                     {
                         Log.LibLogWriter("PCIE5 : Read data of PSU fail... (" + countMoinitorFail.ToString() + ")", true);
+                        if (countMoinitorFail >= 5)
+                        {
+                            Log.LibLogWriter("Rescan PCIE5 PSU the device.", false);
+                            countMoinitorFail = 0;
+                            if (_timerMonitor != null)
+                            {
+                                _timerMonitor.Stop();
+                            }
+                            ScanDev();
+                        }
                         return;
                     }
                     else
