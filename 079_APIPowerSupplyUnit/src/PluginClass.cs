@@ -285,6 +285,12 @@ namespace API_Power_Supply_Unit
                             }
                         }
                     }
+                    if (DataCenter._C_PSU != null && DataCenter._C_PSU.bFoundDevice && DataCenter._C_PSU._timerMonitor == null
+                        && DataCenter.SDKVersion != null && DataCenter.SDKVersion >= new Version("3.2021.1020.00"))
+                    {
+                        DataCenter._C_PSU.SetTimer();
+                        DataCenter._C_PSU.ScanDev();
+                    }
                     // The snapshot is replaced even when no model matched, so the next event
                     // compares against the current devices.
                     DataCenter.list_CurrentDevice.Clear();
@@ -419,7 +425,8 @@ namespace API_Power_Supply_Unit
             if (DataCenter.isArm64) { return; }
 
             Log.LibLogWriter("************************************************", false);
-            // Resume only rescans and does not restart timers that the suspend branch stopped.
+            // Resume rescans; on success ScanDev rebuilds and starts the timers that the suspend
+            // branch stopped.
             if (EventType == PowerEventType.ResumeFromSuspend || EventType == PowerEventType.ResumeAutomatic)
             {
                 Log.LibLogWriter("ResumeFromSuspend", false);
