@@ -237,6 +237,7 @@ namespace RenteRix
                 catch (Exception ErrMag)
                 {
                     C_Log.Print("TimerThreadControAlert Exception : " + ErrMag.ToString());
+                    Thread.Sleep(17000);
                 }
             }
         }
