@@ -24,7 +24,7 @@ namespace RenteRix
         }
 
         /// <summary>
-        /// Any rule lacking FullControl is widened to FullControl for that same identity. Failures
+        /// A current-user rule lacking FullControl is widened to FullControl for that user. Failures
         /// are ignored, so logging never throws from here.
         /// </summary>
         private static void SetAccessRights(string fileName)
@@ -32,7 +32,8 @@ namespace RenteRix
             foreach (var ac in File.GetAccessControl(fileName).GetAccessRules(true, true, typeof(System.Security.Principal.NTAccount)))
             {
                 string accessRuleValue = ((System.Security.Principal.NTAccount)((System.Security.AccessControl.FileSystemAccessRule)ac).IdentityReference).Value;
-                if (((System.Security.AccessControl.FileSystemAccessRule)ac).FileSystemRights != System.Security.AccessControl.FileSystemRights.FullControl)
+                if (((System.Security.AccessControl.FileSystemAccessRule)ac).FileSystemRights != System.Security.AccessControl.FileSystemRights.FullControl
+                    && string.Equals(accessRuleValue, WindowsIdentity.GetCurrent().Name, StringComparison.OrdinalIgnoreCase))
                 {
                     System.Security.AccessControl.FileSecurity accessControl = File.GetAccessControl(fileName);
                     System.Security.AccessControl.FileSystemAccessRule rule = new System.Security.AccessControl.FileSystemAccessRule(accessRuleValue, System.Security.AccessControl.FileSystemRights.FullControl, System.Security.AccessControl.AccessControlType.Allow);
