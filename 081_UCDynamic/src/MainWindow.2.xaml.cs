@@ -927,9 +927,9 @@ namespace UC_Dynamic
                             Check_Internet();
                             if (bCheckNet)
                             {
-                                // A true result from Top4_Internet_Reload ends the call, so Top6
-                                // is reloaded here only when the Top4 reload returned false.
-                                if (Top4_Internet_Reload())
+                                // A false result from Top4_Internet_Reload ends the call, so Top6
+                                // is reloaded here only when the Top4 reload returned true.
+                                if (!Top4_Internet_Reload())
                                 {
                                     return;
                                 }
