@@ -527,8 +527,7 @@ namespace UC_Dynamic
                                     // saved in the current language. Since regKeyValue2 already
                                     // equals DataCenter.lang in this branch, this requires the
                                     // Top4 registry language to match as well. If it does not
-                                    // match, the code falls through to the return with no notice
-                                    // queued.
+                                    // match, the no-information notice is queued instead.
                                     if (regKeyValue2 == DataCenter.lang && regKeyValue == regKeyValue2)
                                     {
                                         // back4 is the last stale Top6 file seen in GetFiles
@@ -575,6 +574,23 @@ namespace UC_Dynamic
                                         bSupportArticle_internet = false;
                                         ixleRex.C_Log.Print("Support Article(308)");
                                         return;
+                                    }
+                                    else
+                                    {
+                                        DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(delegate
+                                        {
+                                            Grid_Service_NoInternet.Visibility = System.Windows.Visibility.Visible;
+                                            Service_Warning_Text.Visibility = System.Windows.Visibility.Hidden;
+                                            Service_NoInformation_Text.Visibility = System.Windows.Visibility.Visible;
+                                            Service_NoInformation_Text.Text = (string)TryFindResource("T_CS_NoInformation");
+                                            Grid_Service_Question.Children.Clear();
+                                            Grid_Service_Question.Visibility = System.Windows.Visibility.Hidden;
+                                            AfterSalesSubTitle.Visibility = System.Windows.Visibility.Hidden;
+                                            SupportArticleSubTitle.Visibility = System.Windows.Visibility.Hidden;
+                                            Btn_Troubleshooting_Text_More.Visibility = System.Windows.Visibility.Hidden;
+                                            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+                                        }));
+                                        bSupportArticle_internet = false;
                                     }
                                 }
                                 else
