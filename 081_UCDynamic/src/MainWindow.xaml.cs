@@ -81,18 +81,18 @@ namespace UC_Dynamic
             da.RepeatBehavior = RepeatBehavior.Forever;
             story.Children.Add(da);
 
-            // Both loops are foreground threads (IsBackground = false) that run forever, so they
-            // keep the process alive until it is ended some other way.
+            // Both loops are background threads (IsBackground = true) that run forever, so they
+            // do not keep the process alive when the application closes.
             if (ShowDisablePanelRun == null)
             {
                 ShowDisablePanelRun = new Thread(ShowRun);
-                ShowDisablePanelRun.IsBackground = false;
+                ShowDisablePanelRun.IsBackground = true;
                 ShowDisablePanelRun.Start();
             }
             if (HiddenDisablePanelRun == null)
             {
                 HiddenDisablePanelRun = new Thread(HiddenRun);
-                HiddenDisablePanelRun.IsBackground = false;
+                HiddenDisablePanelRun.IsBackground = true;
                 HiddenDisablePanelRun.Start();
             }
 
