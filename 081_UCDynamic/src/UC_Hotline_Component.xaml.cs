@@ -404,8 +404,8 @@ namespace UC_Dynamic
                     //하이퍼링크가 포함되어 있는 경우
                     if (strNote.IndexOf("&") != -1)
                     {
-                        // This branch runs for any '&', not only "&nbsp;". Only the parts on
-                        // either side of the first '&' are used.
+                        // This branch runs for any '&', not only "&nbsp;". When a link follows,
+                        // only the parts on either side of the first '&' are used.
                         string[] SplitValue = strNote.Split('&');
                         if (SplitValue.Count() >= 2)
                         {
@@ -427,6 +427,11 @@ namespace UC_Dynamic
                                     _Note.Inlines.Add(link);
                                     stack_note.Visibility = Visibility.Visible;
                                 }
+                            }
+                            else
+                            {
+                                _Note.Text = strNote;
+                                stack_note.Visibility = Visibility.Visible;
                             }
                         }
                     }
@@ -554,6 +559,21 @@ namespace UC_Dynamic
 
                                         _Note.Inlines.Add(SplitValue[2].TrimStart());
                                         _Note.Inlines.Add(link2);
+                                        stack_note.Visibility = Visibility.Visible;
+                                    }
+                                    else
+                                    {
+                                        for (int i = 0; i < SplitValue.Count(); i++)
+                                        {
+                                            if (SplitValue[i] == "br")
+                                            {
+                                                _Note.Inlines.Add(new Run("\n"));
+                                            }
+                                            else
+                                            {
+                                                _Note.Inlines.Add(SplitValue[i]);
+                                            }
+                                        }
                                         stack_note.Visibility = Visibility.Visible;
                                     }
                                 }
