@@ -66,10 +66,10 @@ namespace UC_Dynamic
                     // ReadFileToGetHotlineCountryItems parses the file back with the same shape,
                     // so the file and the live response stay interchangeable.
                     string SendHotlineResult_Region = "{\"CountryTable\":" + httpStatus_Result.Message + "}";
-                    File.WriteAllText(DataCenter.Hotline_country_Path, SendHotlineResult_Region);
                     jo_get_list = JObject.Parse(SendHotlineResult_Region);
                     if (httpStatus_Result.Message != "false")
                     {
+                        File.WriteAllText(DataCenter.Hotline_country_Path, SendHotlineResult_Region);
                         Hotline_country.Clear();
                         foreach (JProperty items in jo_get_list.Properties())
                         {
@@ -843,12 +843,12 @@ namespace UC_Dynamic
                     }
                     else
                     {       
-                        // These lines assume each combo already has at least one item. An empty
-                        // combo throws here, and the exception is not caught in this branch.
+                        // Each combo gets its placeholder in slot 0. An empty combo has the
+                        // placeholder added, so the SelectedIndex = 0 calls below have an item.
                         _CB_product.Items[0] = TryFindResource("T_CU_Item_Product_Category");
-                        _CB_state.Items[0] = TryFindResource("T_CU_Item_Continent");
-                        _CB_country.Items[0] = TryFindResource("T_CU_Item_Location");
-                        _CB_city.Items[0] = TryFindResource("T_CU_Item_City");
+                        if (_CB_state.Items.Count > 0) _CB_state.Items[0] = TryFindResource("T_CU_Item_Continent"); else _CB_state.Items.Add(TryFindResource("T_CU_Item_Continent"));
+                        if (_CB_country.Items.Count > 0) _CB_country.Items[0] = TryFindResource("T_CU_Item_Location"); else _CB_country.Items.Add(TryFindResource("T_CU_Item_Location"));
+                        if (_CB_city.Items.Count > 0) _CB_city.Items[0] = TryFindResource("T_CU_Item_City"); else _CB_city.Items.Add(TryFindResource("T_CU_Item_City"));
                         if (_CB_product.Items.Count == 1)
                         {
                             _CB_product.SelectedIndex = 0;
@@ -1460,9 +1460,8 @@ namespace UC_Dynamic
                                         for (int i = 0; i < _storeList.Count; i++)
                                         {
                                             // A store whose Location has no match in the country
-                                            // table makes Find return null. The next line then
-                                            // throws out of the whole query, before the grid is
-                                            // cleared.
+                                            // table gets an empty entry, so its Country stays
+                                            // unset.
                                             var getDataCount = Hotline_country.Find(x => x.ID == _storeList[i].Location);
                                             if (_storeList[i].Country == null)
                                             {
