@@ -331,9 +331,8 @@ namespace OmApSvcBroker.CS
         /// </summary>
         public bool IsNumLockOn()
         {
-            // Low bit of GetKeyState is the toggle state; the result is inverted, so true is
-            // returned when that bit is 0.
-            return !((GetKeyState(0x90) & 0x0001) == 1);
+            // Low bit of GetKeyState is the toggle state; true is returned when that bit is 1.
+            return ((GetKeyState(0x90) & 0x0001) != 0);
         }
 
         /// <summary>
