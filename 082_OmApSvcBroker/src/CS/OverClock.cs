@@ -33,10 +33,10 @@ namespace OmApSvcBroker.CS
                     switch (Mode)
                     {
                         case "1":
-                            // Registry.GetValue returns null when the key is missing, and ToString
-                            // then throws out of setOC.
-                            string str_high_gpu_core = Registry.GetValue(MainWindow.str__Scenario_registry, "High_GPU_Core", "").ToString();
-                            string str_high_gpu_vram = Registry.GetValue(MainWindow.str__Scenario_registry, "High_GPU_VRAM", "").ToString();
+                            // Registry.GetValue returns null when the key is missing, which is
+                            // read as an empty value.
+                            string str_high_gpu_core = Registry.GetValue(MainWindow.str__Scenario_registry, "High_GPU_Core", "")?.ToString() ?? "";
+                            string str_high_gpu_vram = Registry.GetValue(MainWindow.str__Scenario_registry, "High_GPU_VRAM", "")?.ToString() ?? "";
                             controlGPU(str_high_gpu_core, str_high_gpu_vram);
                             break;
 
@@ -52,8 +52,8 @@ namespace OmApSvcBroker.CS
                             controlGPU("0", "0");
                             break;
                         case "5":
-                            string str_user_gpu_core = Registry.GetValue(MainWindow.str__Scenario_registry, "User_GPU_Core", "").ToString();
-                            string str_user_gpu_vram = Registry.GetValue(MainWindow.str__Scenario_registry, "User_GPU_VRAM", "").ToString();
+                            string str_user_gpu_core = Registry.GetValue(MainWindow.str__Scenario_registry, "User_GPU_Core", "")?.ToString() ?? "";
+                            string str_user_gpu_vram = Registry.GetValue(MainWindow.str__Scenario_registry, "User_GPU_VRAM", "")?.ToString() ?? "";
                             controlGPU(str_user_gpu_core, str_user_gpu_vram);
                             break;
                     }
