@@ -10,7 +10,7 @@ namespace OmApSvcBroker.CS
     /// Bindable view of USB-PD and charger data read through WMI Get_EC2 with a 29-byte buffer.
     /// Every value is exposed as a string and raises PropertyChanged.
     /// </summary>
-    public class PDStatusViewer
+    public class PDStatusViewer : INotifyPropertyChanged
     {
         private System.Windows.Threading.DispatcherTimer _timer;
         private string _vbusVoltage;
