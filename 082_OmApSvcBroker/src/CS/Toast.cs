@@ -185,7 +185,7 @@ namespace OmApSvcBroker.CS
                     switch (System.Globalization.CultureInfo.CurrentUICulture.LCID.ToString())
                     {
                         case "1028":
-                            doc.LoadXml(Resources.Backup_zh_tw);
+                            doc.LoadXml(Resources.GPG_zh_tw);
                             break;
                         case "2052":
                             doc.LoadXml(Resources.GPG_zh_cn);
