@@ -309,6 +309,7 @@ namespace OmApSvcBroker.CS
             else
                 pbuff[4] = 0x02;
             //更新BIOS狀態
+            if (iLenData != 0)
             SetUEFIVariableEx("MsiDCVarData",
                    "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
         }
@@ -436,6 +437,7 @@ namespace OmApSvcBroker.CS
             catch (Exception)
             {
                 uiStatus = 0;
+                isok_ = false;
             }
 
             return BitConverter.GetBytes(uiStatus);
