@@ -1469,6 +1469,7 @@ namespace OmApSvcBroker
                     Cfunction.Log("bool_IsCurrentProcessAdmin = " + bool_IsCurrentProcessAdmin);
                 }
                 //HKLM\SOFTWARE\Wow6432Node\MSI\MSI Center\Component\Base Module\Scenario
+                m_OC_Status = 0;
                 if (Registry.GetValue(MainWindow.str__Scenario_registry, "CPU_Preset", null) != null)
                     m_OC_Status = m_OC_Status + 1;
                 if (Registry.GetValue(MainWindow.str__Scenario_registry, "GPU_Core_Preset", null) != null)
@@ -2651,6 +2652,7 @@ namespace OmApSvcBroker
                 {
                     isDark = true;
                 }
+                OSD = new Wnd_OSD();
                 SetUserScenario();
             }
 
