@@ -165,16 +165,16 @@ namespace OmApSvcBroker.PopWindow
             if (model.Contains("15M3") || model.Contains("17S3"))
             {
                 m_IsShowPerformancemodeToast = true;
-                // Registry.GetValue returns null when the key itself is missing, which would make
-                // the ToString call throw here.
-                if (CultureInfo.CurrentUICulture.LCID.ToString() == "2052" && Registry.GetValue(MainWindow.str__GeneralSetting_registry, "powerSurgeLevel", "").ToString() != "")
+                // Registry.GetValue returns null when the key itself is missing, which is treated
+                // here as an empty value.
+                if (CultureInfo.CurrentUICulture.LCID.ToString() == "2052" && (Registry.GetValue(MainWindow.str__GeneralSetting_registry, "powerSurgeLevel", "")?.ToString() ?? "") != "")
                 {
                     m_IsSupportBoostMode = true;
                 }
             }
             else
             {
-                if (Registry.GetValue(MainWindow.str__GeneralSetting_registry, "powerSurgeLevel", "").ToString() != "")
+                if ((Registry.GetValue(MainWindow.str__GeneralSetting_registry, "powerSurgeLevel", "")?.ToString() ?? "") != "")
                 {
                     m_IsSupportBoostMode = true;
                 }
@@ -186,7 +186,7 @@ namespace OmApSvcBroker.PopWindow
         /// </summary>
         public bool CheckIsShowDragon()
         {
-            if (Registry.GetValue(MainWindow.str__GeneralSetting_registry, "SurgeControl", "").ToString() == "1")
+            if (Registry.GetValue(MainWindow.str__GeneralSetting_registry, "SurgeControl", "")?.ToString() == "1")
             {
                 return true;
             }
