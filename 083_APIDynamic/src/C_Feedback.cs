@@ -787,7 +787,7 @@ namespace API_Dynamic
                             try
                             {
                                 UC_LOGPrint("SUtility_" + list[0] + ".zip Exist ! Start decompressing !");
-                                ZipFile.ExtractToDirectory(Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"PELRAVEL\" + PELRAVEL_Project_Name + @"\" + Registry_Name + @"\Update\SUtility_" + list[0] + ".zip", Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"PELRAVEL\" + PELRAVEL_Project_Name + @"\" + Registry_Name + @"\Update");
+                                ExtractZipOverwrite(Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"PELRAVEL\" + PELRAVEL_Project_Name + @"\" + Registry_Name + @"\Update\SUtility_" + list[0] + ".zip", Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"PELRAVEL\" + PELRAVEL_Project_Name + @"\" + Registry_Name + @"\Update");
                                 UC_LOGPrint("SUtility.zip Complete decompression !");
                             }
                             catch
@@ -947,7 +947,7 @@ namespace API_Dynamic
                     object KeyValue = temp[2];
                     RegistryValueKind Kind = (RegistryValueKind)Convert.ToInt32(temp[3]);
 
-                    if (temp[0].IndexOf(API_Dynamic.DataCenter.Path_Reg_GamingGear, StringComparison.InvariantCultureIgnoreCase) >= 0)
+                    if (temp[0].IndexOf(API_Dynamic.DataCenter.Path_Reg_GamingGear, StringComparison.InvariantCultureIgnoreCase) == 0)
                     {
                         Class_API.Class_Registry.SetKeyValue(RegPath, KeyName, KeyValue, Kind);
                     }
@@ -2257,6 +2257,24 @@ namespace API_Dynamic
                 Marshal.DestroyStructure(pFile, typeof(WINTRUST_FILE_INFO));
                 Marshal.FreeHGlobal(pFile);
                 Marshal.FreeHGlobal(pData);
+            }
+        }
+
+        /// <summary>
+        /// Extracts the ZIP into the folder, overwriting the files that already exist there.
+        /// </summary>
+        private static void ExtractZipOverwrite(string ZipPath, string TargetDir)
+        {
+            using (ZipArchive archive = ZipFile.OpenRead(ZipPath))
+            {
+                foreach (ZipArchiveEntry entry in archive.Entries)
+                {
+                    string dest = Path.Combine(TargetDir, entry.FullName);
+                    if (!IsPathInside(dest, TargetDir)) throw new IOException(entry.FullName);
+                    if (string.IsNullOrEmpty(entry.Name)) { Directory.CreateDirectory(dest); continue; }
+                    Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                    entry.ExtractToFile(dest, true);
+                }
             }
         }
 
