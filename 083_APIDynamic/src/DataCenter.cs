@@ -285,7 +285,7 @@ namespace API_Dynamic
             {
                 try
                 {
-                    // Probes an existing handle and drops it if the probe throws.
+                    // Probes an existing handle and drops it if the probe fails.
                     if (Device_VERSA300W8K != IntPtr.Zero)
                     {
                         try
@@ -445,10 +445,10 @@ namespace API_Dynamic
             }
 
             // Any out-of-range reading, including 0xFF after all three attempts fail, is reported
-            // as 0x03, so callers never receive a value above 0x06.
+            // as 0xFF, so callers can tell a failed read from a real rate.
             if (output > 0x06)
             {
-                output = 0x03;
+                output = 0xFF;
             }
 
             return output;
