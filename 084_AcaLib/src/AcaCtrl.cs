@@ -198,10 +198,10 @@ namespace AcaLib
                     byte[] file1 = System.IO.File.ReadAllBytes(Path.Combine(Detector_Dll_Path, AcaDetectorDllPath_Filename));
                     // This relative name resolves against the current working directory, not the
                     // program folder.
-                    byte[] file2 = System.IO.File.ReadAllBytes(AcaDetectorDllPath_Filename);
+                    byte[] file2 = System.IO.File.Exists(AcaDetectorDllPath_Filename) ? System.IO.File.ReadAllBytes(AcaDetectorDllPath_Filename) : null;
 
                     // Both files are read whole, which is fine for one small DLL.
-                    if (file1.Length == file2.Length && file1.SequenceEqual(file2))
+                    if (file2 != null && file1.Length == file2.Length && file1.SequenceEqual(file2))
                     {
                         Log("Already exist file \"" + AcaDetectorDllPath_Filename + "\" in \"" + Detector_Dll_Path + "\"");
                         is_same = true;
@@ -221,17 +221,17 @@ namespace AcaLib
                         // first one found is copied.
                         if (System.IO.File.Exists(AcaDetectorDllPath_Filename))
                         {
-                            System.IO.File.Copy(AcaDetectorDllPath_Filename, Path.Combine(Detector_Dll_Path, AcaDetectorDllPath_Filename));
+                            System.IO.File.Copy(AcaDetectorDllPath_Filename, Path.Combine(Detector_Dll_Path, AcaDetectorDllPath_Filename), true);
                             Log("Copy file \"" + AcaDetectorDllPath_Filename + "\" to \"" + Detector_Dll_Path + "\\\"");
                         }
                         else if (System.IO.File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AcaDetectorDllPath_Filename)))
                         {
-                            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AcaDetectorDllPath_Filename), Path.Combine(Detector_Dll_Path, AcaDetectorDllPath_Filename));
+                            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AcaDetectorDllPath_Filename), Path.Combine(Detector_Dll_Path, AcaDetectorDllPath_Filename), true);
                             Log("Copy file \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AcaDetectorDllPath_Filename) + "\" to \"" + Detector_Dll_Path + "\\\"");
                         }
                         else if (System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), AcaDetectorDllPath_Filename)))
                         {
-                            System.IO.File.Copy(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), AcaDetectorDllPath_Filename), Path.Combine(Detector_Dll_Path, AcaDetectorDllPath_Filename));
+                            System.IO.File.Copy(Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), AcaDetectorDllPath_Filename), Path.Combine(Detector_Dll_Path, AcaDetectorDllPath_Filename), true);
                             Log("Copy file \"" + Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), AcaDetectorDllPath_Filename) + "\" to \"" + Detector_Dll_Path + "\\\"");
                         }
                     }
