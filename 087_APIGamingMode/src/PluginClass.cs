@@ -86,9 +86,11 @@ namespace API_Gaming_Mode
                     System.Array.Copy(SourceData, 8, HEX_Version,0, HEX_Version.Length);
 
                     {
-                        // The parsed version is not stored; Version.Parse throws on text that is
+                        // The parsed version is not stored; Version.TryParse fails on text that is
                         // not a version such as "1.2.3", so that input gets no reply.
-                        var VersionNumber = Version.Parse(Encoding.UTF8.GetString(HEX_Version));
+                        Version VersionNumber;
+                        if (!Version.TryParse(Encoding.UTF8.GetString(HEX_Version), out VersionNumber))
+                            return null;
                     }
                     // Reply is the single ASCII byte "1" as an acknowledgement.
                     return Encoding.ASCII.GetBytes("1");

@@ -21,6 +21,7 @@ namespace Suite.Tests
             Assert.Equal(1003, plugin.MainEntry());
             byte[] reply = plugin.Transfer_Command(CMD_SendUWP_Version.Concat(Encoding.UTF8.GetBytes("1.2.3")).ToArray());
             Assert.Equal("1", Encoding.ASCII.GetString(reply));
+            Assert.Null(plugin.Transfer_Command(CMD_SendUWP_Version.Concat(Encoding.UTF8.GetBytes("abc")).ToArray()));
             Assert.Null(plugin.Transfer_Command(new byte[] { 5, 3, 1, 8, 7, 0, 0, 7 }));
             Assert.Null(plugin.Transfer_Command(new byte[0]));
         }
