@@ -75,14 +75,13 @@ namespace API_Power_Meter
                     // file has no Data section.
                     if (ini.IniReadValue("Data", "Count") != null)
                     {
-                        // Values are written with "F3" (for example "12.000"), but Convert.ToInt32
-                        // rejects a decimal point. A file written by RecordWriter therefore throws
-                        // here and ends in the catch.
-                        _Profile["Count"] = (float)Convert.ToInt32(ini.IniReadValue("Data", "Count"));
-                        _Profile["Wattage_Total"] = (float)Convert.ToInt32(ini.IniReadValue("Data", "Wattage_Total"));
-                        _Profile["Time_Total"] = (float)Convert.ToInt32(ini.IniReadValue("Data", "Time_Total"));
-                        _Profile["Time_Daily"] = (float)Convert.ToInt32(ini.IniReadValue("Data", "Time_Daily"));
-                        _Profile["Pre_Wattage_Total"] = (float)Convert.ToInt32(ini.IniReadValue("Data", "Pre_Wattage_Total"));
+                        // Values are written with "F3" (for example "12.000") and are parsed back
+                        // as floats with the invariant culture.
+                        _Profile["Count"] = float.Parse(ini.IniReadValue("Data", "Count"), CultureInfo.InvariantCulture);
+                        _Profile["Wattage_Total"] = float.Parse(ini.IniReadValue("Data", "Wattage_Total"), CultureInfo.InvariantCulture);
+                        _Profile["Time_Total"] = float.Parse(ini.IniReadValue("Data", "Time_Total"), CultureInfo.InvariantCulture);
+                        _Profile["Time_Daily"] = float.Parse(ini.IniReadValue("Data", "Time_Daily"), CultureInfo.InvariantCulture);
+                        _Profile["Pre_Wattage_Total"] = float.Parse(ini.IniReadValue("Data", "Pre_Wattage_Total"), CultureInfo.InvariantCulture);
 
                         if (ini.IniReadValue("Data", "kWh_Total").Contains(",")) //資料異常
                         {
