@@ -139,7 +139,8 @@ namespace MEG381_KC
             GetMonitorsName();
             foreach (Screen item in Screen.AllScreens)
             {
-                if (Dict_Monitor[item.DeviceName.Substring(item.DeviceName.IndexOf("DISPLAY"), 8)].Contains("PELRAVEL3EA4"))
+                string monitorId;
+                if (Dict_Monitor.TryGetValue(item.DeviceName.Substring(item.DeviceName.IndexOf("DISPLAY"), 8), out monitorId) && monitorId.Contains("PELRAVEL3EA4"))
                 {
                     uint PhyMonitors = 0;
 
@@ -151,6 +152,7 @@ namespace MEG381_KC
                     IntPtr HMonitor = MonitorFromPoint(pt, MONITOR_DEFAULTTO.NEAREST);
 
                     GetNumberOfPhysicalMonitorsFromHMONITOR(HMonitor, out PhyMonitors);
+                    PhyMonitors = Math.Min(PhyMonitors, 1u);
                     GetPhysicalMonitorsFromHMONITOR(HMonitor, PhyMonitors, ref PhyMonitor);
                     SetVCPFeature(PhyMonitor.hPhysicalMonitor, code, Setting);
                     // Physical monitor handles must be released once the setting has been sent.
