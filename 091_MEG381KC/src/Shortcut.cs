@@ -60,8 +60,14 @@ namespace MEG381_KC
 
             HNum_Shortcut.H1 = 0x02;
             HNum_Shortcut.H2 = (byte)(H2 - '0');
-            File_Data = OutStream.GetBuffer();
+            File_Data = OutStream.ToArray();
             File_Size = (uint)File_Data.Length;
+            if (File_Size == 0)
+            {
+                OutStream.Close();
+                bUpload = false;
+                return;
+            }
             // The checksum is a byte sum that wraps at 65536. Example: bytes 0xFF and 0x02 give
             // 0x0101.
             for (int i = 0; i < File_Size; i += 1)
