@@ -179,7 +179,7 @@ namespace MEG381_KC
                         info_Weather.Weather = val.weather[0].Weathertype;
                         // With no units parameter, OpenWeather reports Kelvin; the cast truncates,
                         // so 295.9 K shows as 22.
-                        info_Weather.Cur_Temp = (ushort)(val.main.temp - Kelvin_temp);
+                        info_Weather.Cur_Temp = (ushort)(short)(val.main.temp - Kelvin_temp);
                         // Waits for any running shortcut upload to finish before sending.
                         while (Shortcut.bUpload)
                         {
