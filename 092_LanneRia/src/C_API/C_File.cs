@@ -39,7 +39,7 @@ namespace C_API
 
             if (File.Exists(_FilePath))
             {
-                using (FileStream fs = new FileStream(_FilePath, FileMode.Open))
+                using (FileStream fs = new FileStream(_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     using (var sha1 = new SHA1CryptoServiceProvider())
                     {
