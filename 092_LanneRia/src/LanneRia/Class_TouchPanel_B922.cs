@@ -1386,7 +1386,7 @@ namespace LanneRia
         internal bool UploadLoadingImage(string fileName, int direction)
         {
             bool isSuccess = true;
-            string ext = Path.GetExtension(fileName);
+            string ext = Path.GetExtension(fileName).ToLower();
             // The "V"/"O" letter must match the name UploadVideo/UploadImage chose, so that
             // SaveFileNode stores the same node. Slot 6 is used for the loading screen.
             string O_V = ext == ".mp4" ? "V" : "O";
