@@ -49,15 +49,18 @@ namespace LanneRia
 					{
 						try
 						{
-							// In this branch an existing target folder is not removed first.
-							// ExtractToDirectory throws if an extracted file already exists, so
-							// one bad archive skips all archives after it through the shared
-							// catch.
+							// In this branch an existing target folder is removed first, so
+							// ExtractToDirectory does not fail on files from an earlier extract. Any
+							// other failure skips all archives after it through the shared catch.
 							if (Directory.Exists(this.ImagePath))
 							{
 								bool flag = File.Exists(this.ImagePath + "\\Hardware Monitor.zip");
 								if (flag)
 								{
+									if (Directory.Exists(this.ImagePath + "\\Hardware Monitor"))
+									{
+										Directory.Delete(this.ImagePath + "\\Hardware Monitor", true);
+									}
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Hardware Monitor.zip", this.ImagePath);
 									C_Log.Print("Hardware Monitor Ziped");
 									// The archive is deleted only after a successful extract, so a
@@ -68,6 +71,10 @@ namespace LanneRia
 								bool flag2 = File.Exists(this.ImagePath + "\\Live Weather.zip");
 								if (flag2)
 								{
+									if (Directory.Exists(this.ImagePath + "\\Live Weather"))
+									{
+										Directory.Delete(this.ImagePath + "\\Live Weather", true);
+									}
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Live Weather.zip", this.ImagePath);
 									C_Log.Print("Live Weather Ziped");
 									File.Delete(this.ImagePath + "\\Live Weather.zip");
@@ -75,6 +82,10 @@ namespace LanneRia
 								bool flag3 = File.Exists(this.ImagePath + "\\System Clock.zip");
 								if (flag3)
 								{
+									if (Directory.Exists(this.ImagePath + "\\System Clock"))
+									{
+										Directory.Delete(this.ImagePath + "\\System Clock", true);
+									}
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\System Clock.zip", this.ImagePath);
 									C_Log.Print("System Clock Ziped");
 									File.Delete(this.ImagePath + "\\System Clock.zip");
@@ -82,6 +93,10 @@ namespace LanneRia
 								bool flag4 = File.Exists(this.ImagePath + "\\Video_GIF_Image.zip");
 								if (flag4)
 								{
+									if (Directory.Exists(this.ImagePath + "\\Video_GIF_Image"))
+									{
+										Directory.Delete(this.ImagePath + "\\Video_GIF_Image", true);
+									}
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Video_GIF_Image.zip", this.ImagePath);
 									C_Log.Print("Video_GIF_Image Ziped");
 									File.Delete(this.ImagePath + "\\Video_GIF_Image.zip");
@@ -695,6 +710,10 @@ namespace LanneRia
 												bool flag15 = File.Exists(this.ImagePath + "\\Hardware Monitor.zip");
 												if (flag15)
 												{
+													if (Directory.Exists(this.ImagePath + "\\Hardware Monitor"))
+													{
+														Directory.Delete(this.ImagePath + "\\Hardware Monitor", true);
+													}
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\Hardware Monitor.zip", this.ImagePath);
 													C_Log.Print("Hardware Monitor Ziped");
 													File.Delete(this.ImagePath + "\\Hardware Monitor.zip");
@@ -702,6 +721,10 @@ namespace LanneRia
 												bool flag16 = File.Exists(this.ImagePath + "\\Live Weather.zip");
 												if (flag16)
 												{
+													if (Directory.Exists(this.ImagePath + "\\Live Weather"))
+													{
+														Directory.Delete(this.ImagePath + "\\Live Weather", true);
+													}
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\Live Weather.zip", this.ImagePath);
 													C_Log.Print("Live Weather Ziped");
 													File.Delete(this.ImagePath + "\\Live Weather.zip");
@@ -709,6 +732,10 @@ namespace LanneRia
 												bool flag17 = File.Exists(this.ImagePath + "\\System Clock.zip");
 												if (flag17)
 												{
+													if (Directory.Exists(this.ImagePath + "\\System Clock"))
+													{
+														Directory.Delete(this.ImagePath + "\\System Clock", true);
+													}
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\System Clock.zip", this.ImagePath);
 													C_Log.Print("System Clock Ziped");
 													File.Delete(this.ImagePath + "\\System Clock.zip");
@@ -716,6 +743,10 @@ namespace LanneRia
 												bool flag18 = File.Exists(this.ImagePath + "\\Video_GIF_Image.zip");
 												if (flag18)
 												{
+													if (Directory.Exists(this.ImagePath + "\\Video_GIF_Image"))
+													{
+														Directory.Delete(this.ImagePath + "\\Video_GIF_Image", true);
+													}
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\Video_GIF_Image.zip", this.ImagePath);
 													C_Log.Print("Video_GIF_Image Ziped");
 													File.Delete(this.ImagePath + "\\Video_GIF_Image.zip");
@@ -996,10 +1027,9 @@ namespace LanneRia
 					this.device_B922.OnGotoS3(true);
 				}
 				break;
-			// StatusChange is treated like hibernation, and OnGotoS4 is called for every power
-			// status change.
+			// StatusChange only reports power supply changes, so the panel state is left as it
+			// is.
 			case PowerModes.StatusChange:
-				this.device_B922.OnGotoS4();
 				break;
 			}
 		}
