@@ -443,11 +443,10 @@ namespace LanneRia
                     int cycle = 100;
                     // 從設備讀取資料Aimpoint
                     if (flag)
-                        while (Rx[1] != 0x35 || ((cycle--) > 0) && (!flag))
+                        while (Rx[1] != 0x35 && (cycle--) > 0)
                         {
-                            // Reads until the reply header byte 0x35 appears. Since && binds
-                            // tighter than ||, the retry count stops the loop only after a header
-                            // has arrived, so without one the read repeats with no limit.
+                            // Reads until the reply header byte 0x35 appears or the retry count
+                            // runs out.
                             flag = HID_Basic.ReadDeviceInput_Overlapped(DeviceList[index].Handle, Rx, (ushort)Rx.Length) == 1;
                             Thread.Sleep(5);
                         }
