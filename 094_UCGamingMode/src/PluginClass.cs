@@ -103,9 +103,9 @@ namespace UC_Gaming_Mode
         public void InitLoading()
         {
             // Gives the page a second before loading; if BasicClass.Gaming_Mode_New is still null,
-            // the next line throws on this worker thread.
+            // nothing is loaded.
             SpinWait.SpinUntil(() => false, 1000);
-            BasicClass.Gaming_Mode_New.MainEntry(true);
+            BasicClass.Gaming_Mode_New?.MainEntry(true);
         }
 
         public void Release()
