@@ -84,13 +84,13 @@ namespace UC_Gaming_Mode
             }
 
             //檢查enabled是否為true，為true則設定游標為checkbox
-            if (GameDataV2.Enabled == true)
+            if (GameDataV2 != null && GameDataV2.Enabled == true)
                 uxApplyCB.IsChecked = true;
             else
                 uxApplyCB.IsChecked = false;
 
             //檢查list中是否有被安裝的遊戲，表示app有被下載，顯示在初始畫面 
-            for (int i = 0; i < GameDataV2.List_GameData.Count(); i++)
+            for (int i = 0; GameDataV2 != null && i < GameDataV2.List_GameData.Count(); i++)
             {
                 // Only installed games get a radio button; the Tag carries the icon path, which
                 // Image_Initialized reads through the template binding.
@@ -108,7 +108,8 @@ namespace UC_Gaming_Mode
                     uxPELRAVEL_Exclusive.Children.Add(radiobutton);
                 }               
             }
-            LoadGameList();
+            if (GameDataV2 != null)
+                LoadGameList();
 
             return 1;
 
