@@ -201,11 +201,13 @@ public class PluginClass : IPlugin_UI
         {
             if (C_API.CompareBytes(SourceData, DataCenter.CMD_Change_UIStyle_Dark, 0, 8) == 0)
             {
-                BasicClass.General_Setting.IsDark = true;
+                if (BasicClass.General_Setting != null)
+                    BasicClass.General_Setting.IsDark = true;
             }
             else if (C_API.CompareBytes(SourceData, DataCenter.CMD_Change_UIStyle_Light, 0, 8) == 0)
             {
-                BasicClass.General_Setting.IsDark = false;
+                if (BasicClass.General_Setting != null)
+                    BasicClass.General_Setting.IsDark = false;
             }
             else if (C_API.CompareBytes(SourceData, DataCenter.CMD_Change_UIStyle_Language, 0, 8) == 0)
             {
