@@ -140,7 +140,7 @@ namespace UC_System_Restore
 
         /// <summary>
         /// The view is created only once. Later calls just restyle it. A UI_Platform value outside
-        /// 1, 2, 5, 6, 7 and 8 leaves a first-time view null, and then a null child is added.
+        /// 1, 2, 5, 6, 7 and 8 leaves a first-time view null, and then nothing is added.
         /// </summary>
         public void MapToContent(string DisplayName, Grid Grid_Content)
         {
@@ -219,7 +219,10 @@ namespace UC_System_Restore
             if (aOldParent != null)
                 aOldParent.Children.Remove(DataCenter._systemRestore);
 
-            Grid_Content.Children.Add(DataCenter._systemRestore);
+            if (DataCenter._systemRestore != null)
+            {
+                Grid_Content.Children.Add(DataCenter._systemRestore);
+            }
         }
 
         /// <summary>
