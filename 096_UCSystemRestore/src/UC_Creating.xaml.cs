@@ -142,8 +142,7 @@ namespace UC_System_Restore
                         // reply means still running.
                         ByteBuffer_SystemRestore = C_Client.SendData(DataCenter.ComponentID, System.Text.Encoding.UTF8.GetBytes("SystemRestoreResult; ; ; "));
 
-                        // An empty reply does not count toward the 600 retry limit, so empty
-                        // replies keep the loop polling with no limit.
+                        // An empty reply counts toward the 600 retry limit like a pending one.
                         if (ByteBuffer_SystemRestore.Length != 0)
                         {
                             strResult = System.Text.Encoding.UTF8.GetString(ByteBuffer_SystemRestore);
@@ -174,11 +173,24 @@ namespace UC_System_Restore
                                 }
                             }
                         }
+                        else
+                        {
+                            i1++;
+                            if (i1 >= 600)
+                            {
+                                break;
+                            }
+                        }
                     }
                 }
                 catch (Exception)
                 {
                     System.Console.WriteLine("NB System Restore : CSR: Failed to create the System Restore point.");
+                    i1++;
+                    if (i1 >= 600)
+                    {
+                        break;
+                    }
                 }
             }
 
