@@ -106,7 +106,7 @@ namespace CMD_Tool
                 {
                     if (file.Length > 0 && File.Exists(file))
                     {
-                        SetAccessRights(file);
+                        SetAccessRights(file, true);
                     }
                 }
             }
@@ -172,7 +172,7 @@ namespace CMD_Tool
             }
         }
 
-        public static void SetAccessRights(string fileName)
+        public static void SetAccessRights(string fileName, bool currentUserOnly = false)
         {
             foreach (FileSystemAccessRule rule in File.GetAccessControl(fileName).GetAccessRules(true, true, typeof(System.Security.Principal.NTAccount)))
             {
@@ -181,7 +181,9 @@ namespace CMD_Tool
                 if (rule.FileSystemRights != FileSystemRights.FullControl)
                 {
                     FileSecurity fSecurity2 = File.GetAccessControl(fileName);
-                    FileSystemAccessRule fSystemRule = new FileSystemAccessRule(IdentityReference_Vaule, FileSystemRights.FullControl, AccessControlType.Allow);
+                    FileSystemAccessRule fSystemRule = currentUserOnly
+                        ? new FileSystemAccessRule(new SecurityIdentifier(get_current_User_SID()), FileSystemRights.FullControl, AccessControlType.Allow)
+                        : new FileSystemAccessRule(IdentityReference_Vaule, FileSystemRights.FullControl, AccessControlType.Allow);
                     fSecurity2.AddAccessRule(fSystemRule);
                     File.SetAccessControl(fileName, fSecurity2);
                 }
