@@ -1447,8 +1447,8 @@ namespace UC_Gaming_Gear
                         AI_ProfileData.ArrCategoryData.Add(data);
                     }
 
-                    // This lookup has no break and no fallback, unlike the read path. The last
-                    // matching module ID is used, or 0 when none matches.
+                    // This lookup has no break, unlike the read path. The last matching module ID
+                    // is used, or 1030 when none matches, as in the read path.
                     int ID = 0;
                     for (int i = 0; i < DataCenter.PlatformInfo.ModuleInfo.Count; i++)
                     {
@@ -1457,6 +1457,8 @@ namespace UC_Gaming_Gear
                             ID = DataCenter.PlatformInfo.ModuleInfo[i].ID;
                         }
                     }
+                    if (ID == 0)
+                    { ID = 1030; }
                     byte[] Datasbuff = Encoding.UTF8.GetBytes(EX_JSON.JSONSerializer(AI_ProfileData));
                     // CMD_SetAIData is a field reused on every call. Array.Resize keeps its
                     // four-byte command prefix and trims or grows the tail to the new JSON length,
