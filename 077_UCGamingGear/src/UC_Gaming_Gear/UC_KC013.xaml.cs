@@ -1837,10 +1837,10 @@ namespace UC_Gaming_Gear
                 string jsonEpicDataStr = Common_API.GetRegKey_String(KC013_Path, "EpicData");
 
                 // A missing or malformed list throws and the catch leaves the panel as it was. A
-                // null result from empty text fails in the foreach and is caught the same way.
-                List_SteamData = ser.Deserialize<List<GameData_Common>>(jsonSteamDataStr);
-                List_UPlayData = ser.Deserialize<List<GameData_Common>>(jsonUPlayDataStr);
-                List_EpicData = ser.Deserialize<List<GameData_Common>>(jsonEpicDataStr);
+                // null result from empty text is treated as an empty list.
+                List_SteamData = ser.Deserialize<List<GameData_Common>>(jsonSteamDataStr) ?? new List<GameData_Common>();
+                List_UPlayData = ser.Deserialize<List<GameData_Common>>(jsonUPlayDataStr) ?? new List<GameData_Common>();
+                List_EpicData = ser.Deserialize<List<GameData_Common>>(jsonEpicDataStr) ?? new List<GameData_Common>();
 
                 WrapPanel_AddGame_AllGames.Children.Clear();
 
