@@ -1722,9 +1722,9 @@ namespace UC_Dynamic
                 string EpicDataStr = GetRegString(KC013_Path, "EpicData");
                 // Any list that fails to parse ends the whole step in the catch. Lists read before
                 // the failure stay; the panel is cleared only after all three parse.
-                List_SteamData = jSerializer.Deserialize<List<GameData_Common>>(SteamDataStr);
-                List_UPlayData = jSerializer.Deserialize<List<GameData_Common>>(UPlayDataStr);
-                List_EpicData = jSerializer.Deserialize<List<GameData_Common>>(EpicDataStr);
+                List_SteamData = jSerializer.Deserialize<List<GameData_Common>>(SteamDataStr) ?? new List<GameData_Common>();
+                List_UPlayData = jSerializer.Deserialize<List<GameData_Common>>(UPlayDataStr) ?? new List<GameData_Common>();
+                List_EpicData = jSerializer.Deserialize<List<GameData_Common>>(EpicDataStr) ?? new List<GameData_Common>();
 
                 // 產生 Steam、Uplay、Epic 的 RadioButton
                 WrapPanel_AddGame_AllGames.Children.Clear();
