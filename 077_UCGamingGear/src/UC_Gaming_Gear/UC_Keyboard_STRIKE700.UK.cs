@@ -159,20 +159,27 @@ namespace UC_Gaming_Gear
             // _is_init is false, so the controls are not rebuilt here.
             if (_is_init == false)
             {
-                // Unloaded closed the device, stopped polling and detached the state handler, so
-                // they are restored here once any running unload thread has finished.
-                Thread unloadThread = Thread_STRIKE700_Unload;
-                await Task.Run(() =>
+                try
                 {
-                    if (unloadThread != null && unloadThread.IsAlive)
-                        unloadThread.Join();
-                    DataCenter._MainWindow.Device_Keyboard_Strike700.OnConnectionStateChanged += DeviceStateChanged;
-                    OpenKeyboard();
-                });
-                StartBatteryPolling();
-                // Unloaded handed battery polling to the main window; the page takes it back, as
-                // when it is opened.
-                DataCenter._MainWindow.bIsSTRIKE700_BatteryPolling = false;
+                    // Unloaded closed the device, stopped polling and detached the state handler,
+                    // so they are restored here once any running unload thread has finished.
+                    Thread unloadThread = Thread_STRIKE700_Unload;
+                    await Task.Run(() =>
+                    {
+                        if (unloadThread != null && unloadThread.IsAlive)
+                            unloadThread.Join();
+                        DataCenter._MainWindow.Device_Keyboard_Strike700.OnConnectionStateChanged += DeviceStateChanged;
+                        OpenKeyboard();
+                    });
+                    StartBatteryPolling();
+                    // Unloaded handed battery polling to the main window; the page takes it back,
+                    // as when it is opened.
+                    DataCenter._MainWindow.bIsSTRIKE700_BatteryPolling = false;
+                }
+                catch (Exception ex)
+                {
+                    DataCenter._MainWindow.ErrorLogMessagePrint("STRIKE700 page reload failed: " + ex.Message);
+                }
                 return;
             }
 
@@ -226,6 +233,10 @@ namespace UC_Gaming_Gear
                 // Loaded runs the whole setup again, and the handler subscribed above, before the
                 // device is opened, is added a second time.
                 _is_init = false;
+            }
+            catch (Exception ex)
+            {
+                DataCenter._MainWindow.ErrorLogMessagePrint("STRIKE700 page initialization failed: " + ex.Message);
             }
             finally
             {
