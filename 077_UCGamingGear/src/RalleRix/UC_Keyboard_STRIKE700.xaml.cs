@@ -126,19 +126,26 @@ namespace UC_Gaming_Gear
             // after every step succeeds.
             if (!_is_init)
             {
-                // Unloaded closed the device, stopped polling and detached the state handler, so
-                // they are restored here once any running unload thread has finished.
-                Thread unloadThread = Thread_STRIKE700_Unload;
-                await Task.Run(() =>
+                try
                 {
-                    if (unloadThread != null && unloadThread.IsAlive)
-                        unloadThread.Join();
-                });
-                await StartDevice();
-                StartBatteryPolling();
-                // Unloaded handed battery polling to the main window; the page takes it back, as
-                // when it is opened.
-                DataCenter._MainWindow.bIsSTRIKE700_BatteryPolling = false;
+                    // Unloaded closed the device, stopped polling and detached the state handler,
+                    // so they are restored here once any running unload thread has finished.
+                    Thread unloadThread = Thread_STRIKE700_Unload;
+                    await Task.Run(() =>
+                    {
+                        if (unloadThread != null && unloadThread.IsAlive)
+                            unloadThread.Join();
+                    });
+                    await StartDevice();
+                    StartBatteryPolling();
+                    // Unloaded handed battery polling to the main window; the page takes it back,
+                    // as when it is opened.
+                    DataCenter._MainWindow.bIsSTRIKE700_BatteryPolling = false;
+                }
+                catch (Exception ex)
+                {
+                    DataCenter._MainWindow.ErrorLogMessagePrint("STRIKE700 page reload failed: " + ex.Message);
+                }
                 return;
             }
 
@@ -190,6 +197,10 @@ namespace UC_Gaming_Gear
                 // Set last so a failure in any earlier step leaves the page to retry its setup on
                 // the next Loaded.
                 _is_init = false;
+            }
+            catch (Exception ex)
+            {
+                DataCenter._MainWindow.ErrorLogMessagePrint("STRIKE700 page initialization failed: " + ex.Message);
             }
             finally
             {
