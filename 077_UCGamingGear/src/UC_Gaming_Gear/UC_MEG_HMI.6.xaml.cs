@@ -603,13 +603,12 @@ namespace UC_Gaming_Gear
                 // storyboard are only touched through the dispatcher.
                 System.Windows.Application.Current.Dispatcher.BeginInvoke((Action)delegate
                 {
+                    // The list is built once the poll has ended, so it holds the rescanned games.
+                    GetGameDatasFromRegedit();
                     story.Stop();
                     Canvas_Loading.Visibility = Visibility.Hidden;
                 });
             });
-            // This runs at once on the UI thread and does not wait for the background poll, so the
-            // list is built from whatever game data is there when the click is handled.
-            GetGameDatasFromRegedit();
         }
         /// <summary>
         /// Rebuilds the all-games panel from the parsed Steam, Uplay and Epic lists; any exception
