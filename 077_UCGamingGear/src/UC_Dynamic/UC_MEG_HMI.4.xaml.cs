@@ -708,13 +708,12 @@ namespace UC_Dynamic
                 }
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
+                    // The list is rebuilt once the poll has ended, so it holds the rescanned games.
+                    GetGameDatasFromRegedit();
                     story.Stop();
                     Canvas_Loading.Visibility = Visibility.Collapsed;
                 }));
             });
-            // This runs at once on the UI thread and does not wait for the background poll, so the
-            // list is rebuilt from whatever game data is present at the moment of the click.
-            GetGameDatasFromRegedit();
         }
         private void GetGameDatasFromRegedit()//掃描所有遊戲並呈現到列表裡
         {
