@@ -253,7 +253,7 @@ namespace UC_Gaming_Gear
                         CheckBox_HardwareMonitor_CPU_CPUFan_new.IsChecked = HM_list[3] == "1";
                         CheckBox_HardwareMonitor_CPU_CPUFanP_new.IsChecked = HM_list[4] == "1";
                         CheckBox_HardwareMonitor_CPU_PumpFan1_new.IsChecked = HM_list[5] == "1";
-                        WrapPanel_HardwareMonitor_MOS_Temerature_new.IsChecked = HM_list[6] == "0";
+                        WrapPanel_HardwareMonitor_MOS_Temerature_new.IsChecked = HM_list[6] == "1";
                         CheckBox_HardwareMonitor_GPU_Clock_new.IsChecked = HM_list[7] == "1";
                         CheckBox_HardwareMonitor_GPU_Usage_new.IsChecked = HM_list[8] == "1";
                         CheckBox_HardwareMonitor_GPU_Temerature_new.IsChecked = HM_list[9] == "1";
