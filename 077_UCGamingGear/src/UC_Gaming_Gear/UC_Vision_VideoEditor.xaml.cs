@@ -487,6 +487,8 @@ namespace UC_Gaming_Gear
                     System.Windows.MessageBox.Show("Transcode cancel.");
                     story.Stop();
                     Canvas_Loading.Visibility = Visibility.Hidden;
+                    // Clearing this lets the showLoading thread hide the popup and exit its loop.
+                    isLoading = false;
                     Button_Cancel_Click(null, null);
                 });
             }
