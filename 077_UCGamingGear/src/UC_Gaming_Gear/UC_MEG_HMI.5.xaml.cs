@@ -412,9 +412,9 @@ namespace UC_Gaming_Gear
                                 byte[] receiveData = new byte[16384];
                                 receiveData = C_Client.SendData(ID, CMD_GetGameAllData);
 
-                                // A reply of one byte or less is treated as "no games listed", and
-                                // the slot keeps the "add" state set above.
-                                if (receiveData.Length > 1)
+                                // A null reply or one of one byte or less is treated as "no games
+                                // listed", and the slot keeps the "add" state set above.
+                                if (receiveData != null && receiveData.Length > 1)
                                 {
                                     GameData = EX_JSON.JSONDeSerializer<Online_GameDataV2>(System.Text.Encoding.UTF8.GetString(receiveData));
 

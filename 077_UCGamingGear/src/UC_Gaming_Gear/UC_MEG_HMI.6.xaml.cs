@@ -346,9 +346,9 @@ namespace UC_Gaming_Gear
 							}
 						}
 						byte[] array2 = C_Client.SendData(num2, CMD_GetGameAllData);
-						// A reply of zero or one byte is taken as no game list, leaving the add
-						// button shown.
-						if (array2.Length <= 1)
+						// A null reply or one of zero or one byte is taken as no game list,
+						// leaving the add button shown.
+						if (array2 == null || array2.Length <= 1)
 						{
 							return (bool)flag;
 						}
