@@ -259,6 +259,8 @@ namespace UC_Dynamic
                             Thread.Sleep(100);
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                             {
+                                _CGIFParseV.Stop();
+                                Canvas_CGIFParseV.Children.Clear();
                                 _CGIFParseV = new CGIFParse();
                                 // The clock type is zero-padded to two digits, so type 3 loads
                                 // "clock_s_03.gif".
