@@ -593,8 +593,8 @@ namespace UC_Dynamic
                     }
                 }
                 byte[] rece = CS_CommonAPI.C_Client.SendData(iModuleID, CMD_GetGameAllData);
-                // A reply of one byte or less is treated as no game data.
-                if (rece.Length > 1)
+                // A null reply or one of one byte or less is treated as no game data.
+                if (rece != null && rece.Length > 1)
                 {
                     GameData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Online_GameDataV2>(Encoding.UTF8.GetString(rece));
                     if (GameData != null)

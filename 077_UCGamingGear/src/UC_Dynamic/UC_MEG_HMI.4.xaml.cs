@@ -325,10 +325,10 @@ namespace UC_Dynamic
                                 for (int i = 0; i < DataCenter.PlatformInfo.ModuleInfo.Count; i++)
                                 { if (DataCenter.PlatformInfo.ModuleInfo[i].Component.Contains("Gaming Mode")) AssignID = DataCenter.PlatformInfo.ModuleInfo[i].ID; }//for
 
-                                // If the reply has one byte or fewer, it is treated as having no
-                                // game list and the slot keeps its add button.
+                                // If the reply is null or has one byte or fewer, it is treated as
+                                // having no game list and the slot keeps its add button.
                                 byte[] RecData = CS_CommonAPI.C_Client.SendData(AssignID, CMD_GetGameAllData);
-                                if (RecData.Length > 1)
+                                if (RecData != null && RecData.Length > 1)
                                 {
                                     GameData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Online_GameDataV2>(Encoding.UTF8.GetString(RecData));
 
@@ -533,7 +533,7 @@ namespace UC_Dynamic
                         { if (DataCenter.PlatformInfo.ModuleInfo[i].Component.Contains("Gaming Mode")) AssignID = DataCenter.PlatformInfo.ModuleInfo[i].ID; }//for
 
                         byte[] RecData = CS_CommonAPI.C_Client.SendData(AssignID, CMD_GetGameAllData);
-                        if (RecData.Length > 1)
+                        if (RecData != null && RecData.Length > 1)
                         {
                             GameData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Online_GameDataV2>(Encoding.UTF8.GetString(RecData));
 
