@@ -72,7 +72,8 @@ namespace UC_Gaming_Gear
                 // The selection follows the moved step to its new row, and focus is put on its
                 // container.
                 ListView_MacroSetting.SelectedIndex = i - 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -119,7 +120,8 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(newObj);
                 }
                 ListView_MacroSetting.SelectedIndex = i + 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
