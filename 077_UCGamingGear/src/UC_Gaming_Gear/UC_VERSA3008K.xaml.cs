@@ -600,6 +600,8 @@ namespace UC_Gaming_Gear
 
             int index = 4;
 
+            string pressText = Dispatcher.Invoke(new Func<string>(() => TryFindResource("T_String_Press") as string));
+
             for (int i = 0; i < count; i++)
             {
                 var step = macroSteps[i];
@@ -618,7 +620,7 @@ namespace UC_Gaming_Gear
                 // A step counts as a key press only if its instruction contains the localized
                 // "T_String_Press" text, matched case-insensitively. Any other text, or a null
                 // instruction, is written as a release (0x80 in the second byte).
-                bool isKeyDown =  step.instruction?.IndexOf(TryFindResource("T_String_Press") as string, StringComparison.OrdinalIgnoreCase) >= 0;
+                bool isKeyDown =  step.instruction?.IndexOf(pressText, StringComparison.OrdinalIgnoreCase) >= 0;
                 int delay = step._delaytime;
 
                 // Delays are clamped to 2..0x7FFF so the high part fits in 7 bits. The top bit of
