@@ -718,27 +718,32 @@ namespace UC_Gaming_Gear
             if (e.Key == Key.Return)
             {
                 e.Handled = true;
-                //DPI lower bound is 100 & upper bound is 26000
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+                try
                 {
-                    DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
-                }
-                else
-                {
-                    // The DPI is clamped to 100 through 26000 before being pushed to the slider.
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) > 26000)
+                    //DPI lower bound is 100 & upper bound is 26000
+                    if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
                     {
-                        DPI_All_SliderValue.Text = "26000";
+                        DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
                     }
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100)
+                    else
                     {
-                        DPI_All_SliderValue.Text = "100";
+                        // The DPI is clamped to 100 through 26000 before being pushed to the slider.
+                        if (Convert.ToInt32(DPI_All_SliderValue.Text) > 26000)
+                        {
+                            DPI_All_SliderValue.Text = "26000";
+                        }
+                        if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100)
+                        {
+                            DPI_All_SliderValue.Text = "100";
+                        }
                     }
-                }
 
-                // Integer division by 100 sets the slider, so 1650 becomes slider 16, which the
-                // ValueChanged handler then shows as 1600.
-                Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
+                    // Integer division by 100 sets the slider, so 1650 becomes slider 16, which the
+                    // ValueChanged handler then shows as 1600.
+                    Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
+                }
+                catch (Exception ex)
+                { DataCenter._MainWindow.ErrorLogMessagePrint("\n\n\t[ ERROR ]\n\tFunction : " + "DPI_All_SliderValue_PreviewKeyDown" + "\n\tInnerException : " + ex.InnerException?.ToString() + "\n\tSource : " + ex.Source + "\n\tMessage : " + ex.Message + "\n"); }
             }
         }
 
