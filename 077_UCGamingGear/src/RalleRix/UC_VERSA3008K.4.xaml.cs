@@ -656,6 +656,14 @@ namespace UC_Gaming_Gear
 
         #region  Save/Reset Low battery option settings
 
+        private static int ParseShowtime(string text)
+        {
+            int value;
+            if (int.TryParse(text, out value))
+                return value;
+            return (!string.IsNullOrEmpty(text) && text.All(char.IsDigit)) ? int.MaxValue : 0;
+        }
+
         /// <summary>
         /// Collect the settings of low battery OSD arguments
         /// Format prefix & the collected values as text and convert it to bytes
@@ -704,48 +712,49 @@ namespace UC_Gaming_Gear
             this.Dispatcher.Invoke(new Action(() =>
             {
                 // Each display time is clamped to 5–60 seconds, and the box is rewritten with the
-                // clamped value. The text must parse as Int16.
-                if (Convert.ToInt16(Timebox_10.Text) < 5)
+                // clamped value. An empty box counts as below the minimum and an oversized number
+                // as above the maximum.
+                if (ParseShowtime(Timebox_10.Text) < 5)
                 {
                     Timebox_10.Text = "5";
                     Showtime_10 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_10.Text) > 60)
+                else if (ParseShowtime(Timebox_10.Text) > 60)
                 {
                     Timebox_10.Text = "60";
                     Showtime_10 = 60;
                 }
                 else
                 {
-                    Showtime_10 = Convert.ToInt16(Timebox_10.Text);
+                    Showtime_10 = ParseShowtime(Timebox_10.Text);
                 }
-                if (Convert.ToInt16(Timebox_20.Text) < 5)
+                if (ParseShowtime(Timebox_20.Text) < 5)
                 {
                     Timebox_20.Text = "5";
                     Showtime_20 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_20.Text) > 60)
+                else if (ParseShowtime(Timebox_20.Text) > 60)
                 {
                     Timebox_20.Text = "60";
                     Showtime_20 = 60;
                 }
                 else
                 {
-                    Showtime_20 = Convert.ToInt16(Timebox_20.Text);
+                    Showtime_20 = ParseShowtime(Timebox_20.Text);
                 }
-                if (Convert.ToInt16(Timebox_30.Text) < 5)
+                if (ParseShowtime(Timebox_30.Text) < 5)
                 {
                     Timebox_30.Text = "5";
                     Showtime_30 = 5;
                 }
-                else if (Convert.ToInt16(Timebox_30.Text) > 60)
+                else if (ParseShowtime(Timebox_30.Text) > 60)
                 {
                     Timebox_30.Text = "60";
                     Showtime_30 = 60;
                 }
                 else
                 {
-                    Showtime_30 = Convert.ToInt16(Timebox_30.Text);
+                    Showtime_30 = ParseShowtime(Timebox_30.Text);
                 }
             }));
             string messagetemp = "";
