@@ -645,7 +645,8 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = select - 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
@@ -692,7 +693,8 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = select + 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == HookHandle.Mouse_MacroAllStepList.Count - 1)
             {

@@ -144,7 +144,8 @@ namespace UC_Gaming_Gear
 
                 // Selection follows the moved step so repeated clicks keep moving the same step.
                 ListView_MacroSetting.SelectedIndex = currentIndex - 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -192,7 +193,8 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = currentIndex + 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
