@@ -499,15 +499,17 @@ namespace UC_Gaming_Gear
 			if (e.Key == Key.Return)
 			{
 				e.Handled = true;
-				if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+				// Empty text, or text that is not a number in Int32 range (long or pasted input),
+				// takes the current slider value.
+				int typedValue;
+				if (string.IsNullOrEmpty(DPI_All_SliderValue.Text) || !int.TryParse(DPI_All_SliderValue.Text, out typedValue))
 				{
 					DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100.0).ToString();
 				}
 				else
 				{
 					// Clamps typed values to 100..26000, the range the slider maps to at 1..260
-					// after dividing by 100. Convert.ToInt32 throws on values beyond Int32 range,
-					// since PreviewTextInput only keeps out non-digits, not long input.
+					// after dividing by 100.
 					if (Convert.ToInt32(DPI_All_SliderValue.Text) > 26000)
 					{
 						DPI_All_SliderValue.Text = "26000";
