@@ -547,8 +547,10 @@ namespace UC_Gaming_Gear
             if (e.Key == Key.Enter)
             {
                 e.Handled = true;
-                // Empty input on Enter brings back the slider's current DPI text.
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+                // Empty input on Enter, or text that is not a number in Int32 range (long or
+                // pasted input), brings back the slider's current DPI text.
+                int typedValue;
+                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text) || !int.TryParse(DPI_All_SliderValue.Text, out typedValue))
                 {
                     DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
                 }
