@@ -96,7 +96,7 @@ namespace UC_Dynamic
 
                 }
 
-                stack_Title.Visibility = Visibility.Collapsed;
+                stack_Title.Visibility = Visibility.Visible;
             }
             #endregion
 
