@@ -363,7 +363,7 @@ namespace UC_Dynamic
                     var note_last = string.Empty;
 
                     // Any '&' sends the note to the anchor layout. If the second part holds no
-                    // https URL, nothing is shown, even when the note has other text.
+                    // https URL, the note is shown as it is.
                     if (note_str.IndexOf("&") != -1)
                     {
                         var note_replace = note_str.Split('&');
@@ -387,6 +387,11 @@ namespace UC_Dynamic
                                     _Note.Inlines.Add(note_hyperlink);
                                     stack_note.Visibility = Visibility.Visible;
                                 }
+                            }
+                            else
+                            {
+                                _Note.Text = note_str;
+                                stack_note.Visibility = Visibility.Visible;
                             }
                         }
                     }
@@ -493,6 +498,20 @@ namespace UC_Dynamic
 
                                         _Note.Inlines.Add(note_test[2].TrimStart());
                                         _Note.Inlines.Add(hyperlink);
+                                        stack_note.Visibility = Visibility.Visible;
+                                    }
+                                    else
+                                    {
+                                        for (int i = 0; i < note_test.Count(); i++)
+                                        {
+                                            if (note_test[i] == "br")
+                                            {
+                                                _Note.Inlines.Add(new Run("\n"));
+                                            }
+                                            else
+                                                _Note.Inlines.Add(note_test[i]);
+                                        }
+
                                         stack_note.Visibility = Visibility.Visible;
                                     }
                                 }
