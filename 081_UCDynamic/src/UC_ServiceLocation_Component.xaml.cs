@@ -168,11 +168,12 @@ namespace UC_Dynamic
                             string sEmailDetail = sEmail.Substring(i_start + 1, i_end);
                             string sEmailContent = "mailto:" + sEmailDetail;
                             // The link shows the strmailto resource text followed by the address,
-                            // and is appended after the text already in the block.
+                            // and replaces the text already in the block.
                             Hyperlink hyper = new Hyperlink(new System.Windows.Documents.Run(this.TryFindResource("strmailto") as string));
                             hyper.NavigateUri = new Uri(sEmailContent);
                             hyper.Inlines.Add(sEmailDetail);
                             hyper.RequestNavigate += new RequestNavigateEventHandler(Hyperlink_RequestNavigate);
+                            _Email.Inlines.Clear();
                             _Email.Inlines.Add(hyper);
 
                             if (sEmail.IndexOf("Service Request") != -1)
@@ -493,8 +494,9 @@ namespace UC_Dynamic
                             else
                             {
                                 // Fallback: anchors are handled as in the branch above. Other
-                                // pieces without "/a" or "span" are appended to the text already
-                                // in the block, with br turned into a line break.
+                                // pieces without "/a" or "span" are appended to the rebuilt
+                                // note, with br turned into a line break.
+                                _Note.Inlines.Clear();
                                 foreach (var n in split_note)
                                 {
                                     if (n.IndexOf("href") >= 0)
@@ -517,11 +519,11 @@ namespace UC_Dynamic
                                     {
                                         if (n == "br")
                                         {
-                                            _Note.Text += "\n";
+                                            _Note.Inlines.Add(new System.Windows.Documents.Run("\n"));
                                         }
                                         else
                                         {
-                                            _Note.Text += n;
+                                            _Note.Inlines.Add(n);
                                         }
                                     }
                                 }
