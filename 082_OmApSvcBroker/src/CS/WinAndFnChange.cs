@@ -247,6 +247,7 @@ namespace OmApSvcBroker.CS
                     }
                     //更新BIOS狀態
                     pbuff[1] = 1;  //BIOS有更新
+                    if (iLenData != 0)
                     SetUEFIVariableEx("MsiDCVarData",
                            "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
 
@@ -269,6 +270,7 @@ namespace OmApSvcBroker.CS
 
                     //更新BIOS狀態
                     pbuff[1] = 1;  //BIOS有更新
+                    if (iLenData != 0)
                     SetUEFIVariableEx("MsiDCVarData",
                            "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
 
@@ -363,6 +365,7 @@ namespace OmApSvcBroker.CS
 
             }
 
+            if (iLenData != 0)
             SetUEFIVariableEx("MsiDCVarData",
                   "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
         }
@@ -388,6 +391,7 @@ namespace OmApSvcBroker.CS
                 default:
                     break;
             }
+            if (iLenData != 0)
             SetUEFIVariableEx("MsiDCVarData",
         "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
         }
