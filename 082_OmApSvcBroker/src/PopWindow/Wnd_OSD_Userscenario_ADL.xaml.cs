@@ -147,10 +147,9 @@ namespace OmApSvcBroker.PopWindow
             if (model.Contains("15M3") || model.Contains("17S3"))
             {
                 m_IsShowPerformancemodeToast = true;
-                // With a default of "0", a missing value still yields a non-empty string. The
-                // check then fails only for a stored empty string, or throws if the key is
-                // missing.
-                if (CultureInfo.CurrentUICulture.LCID.ToString() == "2052" && Registry.GetValue(MainWindow.str__GeneralSetting_registry, "powerSurgeLevel", "0").ToString() != "")
+                // With a default of "0", a missing value or key still yields a non-empty string.
+                // The check then fails only for a stored empty string.
+                if (CultureInfo.CurrentUICulture.LCID.ToString() == "2052" && (Registry.GetValue(MainWindow.str__GeneralSetting_registry, "powerSurgeLevel", "0")?.ToString() ?? "0") != "")
                 {
                     m_IsSupportBoostMode = true;
                 }
@@ -161,7 +160,7 @@ namespace OmApSvcBroker.PopWindow
         /// </summary>
         public bool CheckIsShowDragon()
         {
-            if (Registry.GetValue(MainWindow.str__GeneralSetting_registry, "SurgeControl", "0").ToString() == "1")
+            if (Registry.GetValue(MainWindow.str__GeneralSetting_registry, "SurgeControl", "0")?.ToString() == "1")
             {
                 return true;
             }
