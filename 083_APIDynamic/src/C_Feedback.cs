@@ -327,7 +327,8 @@ namespace API_Dynamic
             {
                 byte[] ByteData = new byte[RequestData.Length - 8];
                 Array.Copy(RequestData, 8, ByteData, 0, ByteData.Length);
-                sUWP_Version = Version.Parse(Encoding.UTF8.GetString(ByteData));
+                if (!Version.TryParse(Encoding.UTF8.GetString(ByteData), out Version ParsedVersion)) return new byte[1];
+                sUWP_Version = ParsedVersion;
                 // 当 UWP 版本 >= v1.0.34.0 准用 UTF-8; 否则使用 Unicode
                 IsUTF8 = sUWP_Version >= new Version("1.0.34.0");
             }
