@@ -124,9 +124,8 @@ namespace UC_System_Restore
             }
             catch { }
 
-            // Argument 0 turns protection off. It is sent on every uncheck, including one made by
-            // a user click before the Click handler runs.
-            ByteBuffer_SystemRestore = C_Client.SendData(DataCenter.ComponentID, Encoding.UTF8.GetBytes("SystemRestore;restoreDriveoOpen;0; "));
+            // Argument 0, which turns protection off, is sent by the Click handler once the user
+            // confirms.
             // Hidden, unlike Collapsed, keeps the button's slot, so the label and checkbox do not
             // shift.
             btn_createRestorePoint.Visibility = Visibility.Hidden;
