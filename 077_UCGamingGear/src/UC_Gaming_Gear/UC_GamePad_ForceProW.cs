@@ -632,6 +632,7 @@ namespace UC_Gaming_Gear
                         this.readstick = false;
                         // 1 means inverted. Only the selected stick changes, and the other stick
                         // keeps its setting.
+                        DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.InvertY = 0;
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.InvertX = 1;
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(1);
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
@@ -645,6 +646,7 @@ namespace UC_Gaming_Gear
                             this.readstick = true;
                             this.STICK_InvertY_checkbox.IsChecked = new bool?(false);
                             this.readstick = false;
+                            DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.InvertY = 0;
                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.InvertX = 1;
                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickValue(2);
                             DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
