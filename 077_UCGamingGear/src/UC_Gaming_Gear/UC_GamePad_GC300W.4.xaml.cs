@@ -654,8 +654,8 @@ namespace UC_Gaming_Gear
                 {
                     DataCenter._MainWindow.ProgramLogMessagePrint("1");
                     DataCenter._MainWindow.UI_Popup_LoadImage.Visibility = Visibility.Visible;
-                    // Only one profile-change thread runs at a time. A newer selection aborts the
-                    // running one and starts again from scratch.
+                    // Only one profile-change thread talks to the device at a time. A newer
+                    // selection waits for the running one to finish, then starts again.
                     if (Thread_Profile == null)
                     {
                         DataCenter._MainWindow.ProgramLogMessagePrint("2");
@@ -668,13 +668,16 @@ namespace UC_Gaming_Gear
                     else
                     {
                         DataCenter._MainWindow.ProgramLogMessagePrint("3");
-                        if (Thread_Profile.IsAlive)
-                        {
-                            Thread_Profile.Abort();
-                        }
+                        Thread Thread_Previous = Thread_Profile;
                         Thread_Profile = null;
-
-                        Thread_Profile = new Thread(ComboBox_Profile_Change);
+                        if (Thread_Previous.IsAlive)
+                        {
+                            Thread_Profile = new Thread(() => { Thread_Previous.Join(); ComboBox_Profile_Change(); });
+                        }
+                        else
+                        {
+                            Thread_Profile = new Thread(ComboBox_Profile_Change);
+                        }
                         Thread_Profile.Priority = ThreadPriority.Highest;
                         Thread_Profile.Start();
                     }
