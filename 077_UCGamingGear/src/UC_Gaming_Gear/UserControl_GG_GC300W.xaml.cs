@@ -84,10 +84,12 @@ namespace UC_Gaming_Gear
                     ComboBox_Profile.ItemsSource = null;
                 });
                 bool MacroNameDone = false;
-                // The names are built on a worker thread. MacroNameDone is set at the end so the
-                // loop below can tell when they are ready.
+                // The names are built on a worker thread. MacroNameDone is set when the task ends,
+                // loaded or failed, so the loop below stops waiting.
                 _ = Task.Run(() =>
                 {
+                    try
+                    {
                     // Saved names are kept per Windows user. The folder name joins the user's SID
                     // with the gamepad type.
                     string userSid = WindowsIdentity.GetCurrent().User.Value;
@@ -120,7 +122,15 @@ namespace UC_Gaming_Gear
                             }
                         }
                     }
-                    MacroNameDone = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("UserControl_Loaded : Get Profile ", ex);
+                    }
+                    finally
+                    {
+                        MacroNameDone = true;
+                    }
                 });
                 // The wait is at most 10 passes of 10 ms, about 100 ms. After that the combo box
                 // is bound whether or not the worker has finished.
