@@ -483,7 +483,7 @@ namespace UC_Gaming_Gear
                         }
                     }
                     byte[] RetDatas = C_Client.SendData(ID, CMD_GetGameAllData);
-                    if (RetDatas.Length > 1)
+                    if (RetDatas != null && RetDatas.Length > 1)
                     {
                         GameData = EX_JSON.JSONDeSerializer<Online_GameDataV2>(Encoding.UTF8.GetString(RetDatas));
                         if (GameData != null && GameData.List_GameData != null)
@@ -792,7 +792,7 @@ namespace UC_Gaming_Gear
                                 }
                             }
                             byte[] RetDatas = C_Client.SendData(ID, CMD_GetGameAllData);
-                            if (RetDatas.Length > 1)
+                            if (RetDatas != null && RetDatas.Length > 1)
                             {
                                 GameData = EX_JSON.JSONDeSerializer<Online_GameDataV2>(Encoding.UTF8.GetString(RetDatas));
                                 if (GameData != null && GameData.List_GameData != null)
