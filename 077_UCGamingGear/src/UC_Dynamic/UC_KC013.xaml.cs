@@ -560,9 +560,9 @@ namespace UC_Dynamic
                     }
                 }
                 var ResultData = CS_CommonAPI.C_Client.SendData(TargetID, CMD_GetGameAllData);
-                // A reply of one byte or less is treated as having no game list, so no slot
-                // switches to the go-to button.
-                if (ResultData.Length > 1)
+                // A null reply or one of one byte or less is treated as having no game list, so
+                // no slot switches to the go-to button.
+                if (ResultData != null && ResultData.Length > 1)
                 {
                     GameData = EX_JSON.JSONDeSerializer<Online_GameDataV2>(System.Text.Encoding.UTF8.GetString(ResultData));
                     if (GameData is Online_GameDataV2)
@@ -727,7 +727,7 @@ namespace UC_Dynamic
                             }
                         }
                         var ResultData = CS_CommonAPI.C_Client.SendData(TargetID, CMD_GetGameAllData);
-                        if (ResultData.Length > 1)
+                        if (ResultData != null && ResultData.Length > 1)
                         {
                             GameData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Online_GameDataV2>(System.Text.Encoding.UTF8.GetString(ResultData));
                             if (GameData is Online_GameDataV2)
@@ -1822,7 +1822,7 @@ namespace UC_Dynamic
                                     }
                                 }
                                 var ResultData = CS_CommonAPI.C_Client.SendData(TargetID, CMD_GetGameAllData);
-                                if (ResultData.Length > 1)
+                                if (ResultData != null && ResultData.Length > 1)
                                 {
                                     GameData = CS_CommonAPI.EX_JSON.JSONDeSerializer<Online_GameDataV2>(System.Text.Encoding.UTF8.GetString(ResultData));
                                     if (GameData is Online_GameDataV2)
