@@ -1422,7 +1422,7 @@ namespace UC_Gaming_Gear
                                 }
                                 // When the last category is reached without a Gaming match, a new
                                 // Gaming category with TargetIndex 1 is appended. If that last
-                                // entry is null, the check is skipped and nothing is added.
+                                // entry is null, it is appended after the loop instead.
                                 if (!IsGamingExist && i == AI_ProfileData.ArrCategoryData.Count - 1)
                                 {
                                     AI_ProfileData_V1.CategoryData data = new AI_ProfileData_V1.CategoryData();
@@ -1434,6 +1434,10 @@ namespace UC_Gaming_Gear
                                     break;
                                 }
                             }
+                        }
+                        if (!IsGamingExist)
+                        {
+                            AI_ProfileData.ArrCategoryData.Add(new AI_ProfileData_V1.CategoryData() { Name = "Gaming", TargetIndex = 1, ArrApp = new List<string>() { ExeName } });
                         }
                     }
                     else
