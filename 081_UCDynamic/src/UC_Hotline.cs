@@ -658,17 +658,15 @@ namespace UC_Dynamic
                 bool bSignatureExpired = Status.Message.Contains("Signature expired");
                 if (Status != null && !bAggregateException && !bSignatureExpired)
                 {
-                    // The country array is wrapped as {"CountryTable": [...]} and saved before
-                    // parsing, so a server reply that fails to parse is still written to the cache
-                    // and is read again on later loads that day.
+                    // The country array is wrapped as {"CountryTable": [...]} and saved only
+                    // after it parses, so the cache read on later loads that day holds a list.
                     string website_html = "{\"CountryTable\":" + Status.Message + "}";
-                    File.WriteAllText(DataCenter.Hotline_country_Path, website_html);
                     jo_get_list = JObject.Parse(website_html);
 
-                    // A reply of "false" keeps the existing country list, although the wrapped
-                    // reply has already been saved to the cache.
+                    // A reply of "false" keeps the existing country list and the cache.
                     if (Status.Message != "false")
                     {
+                        File.WriteAllText(DataCenter.Hotline_country_Path, website_html);
                         Hotline_country.Clear();
                         foreach (var jp in jo_get_list.Properties())
                         {
