@@ -320,7 +320,7 @@ namespace API_Monitor
             if (isNewWinFnKeyFunction == true)
             {
                 byte[] Data = new byte[4096];
-                // If this read returns 0, Size is 0 and the write below is given a length of 0.
+                // If this read returns 0, Size is 0 and the UEFI writes below are skipped.
                 int Size = GetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", Data);
                 int Read_EC_Location = EC[0];
 
@@ -352,6 +352,7 @@ namespace API_Monitor
                     }
 
                     Data[1] = 0x01;
+                    if (Size != 0)
                     SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", Data, Size);
                 }
                 else
@@ -377,6 +378,7 @@ namespace API_Monitor
                     }
                     Data[1] = 0x01;
 
+                    if (Size != 0)
                     SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", Data, Size);
                 }
                
