@@ -305,6 +305,7 @@ namespace API_Base_Module
                     }
 
                     box[1] = 0x01;
+                    if (status != 0)
                     SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", box, status);
                 }
                 else
@@ -328,6 +329,7 @@ namespace API_Base_Module
                     }
 
                     box[1] = 0x01;
+                    if (status != 0)
                     SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", box, status);
                 }
                 
