@@ -146,6 +146,7 @@ namespace Suite.Tests
         public void Records_the_UI_version_that_showed_the_popup_and_answers_0_to_unknown_commands()
         {
             Assert.Equal(new byte[] { 0 }, Plugin.Transfer_Command(CMD_SendUWP_Version.Concat(Encoding.UTF8.GetBytes("2.0.1.5")).ToArray()));
+            Assert.Equal(new byte[] { 0 }, Plugin.Transfer_Command(CMD_SendUWP_Version.Concat(Encoding.UTF8.GetBytes("abc")).ToArray()));
             Plugin.Transfer_Command(CMD_LU_GC_Popup);
             Assert.Equal("2.0.1.5", C_Registry.GetKeyValue(@"Component\Support", "LastGCPopupVersion"));
 
