@@ -165,10 +165,11 @@ namespace API_Monitor
                     Array.Copy(SourceData, 8, Bytes_Version, 0, Bytes_Version.Length);
 
                     //--------------------------------
-                    Version.Parse(System.Text.Encoding.UTF8.GetString(Bytes_Version));
+                    if (!Version.TryParse(System.Text.Encoding.UTF8.GetString(Bytes_Version), out _))
+                        return null;
 
-                    // The parsed Version is not kept; the reply is always "1", and an unparsable
-                    // string throws out of this method instead.
+                    // The parsed Version is not kept; the reply is "1", and an unparsable string
+                    // gets null, the reply to an unknown command.
                     return System.Text.Encoding.ASCII.GetBytes("1");
                 }
 
