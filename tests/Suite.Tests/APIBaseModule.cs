@@ -57,6 +57,7 @@ namespace Suite.Tests
         {
             byte[] version = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x06 };
             Assert.Equal("1", Send(version, "2.1.0"));
+            Assert.Equal("1", Send(version, "abc"));
             Assert.Equal("1", Send(new byte[] { 0, 5 }));
 
             Assert.Equal("1", Send(new byte[] { 0x02, 0x00, 0x02, 0x05, 0x00, 0x01, 0x01, 0x16 }));

@@ -55,12 +55,12 @@ namespace API_Base_Module
                 // them.
                 if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                 {
-                    // The remaining bytes are UTF-8 version text. Version.Parse throws if the text
-                    // is malformed.
+                    // The remaining bytes are UTF-8 version text. Malformed text gets the reply
+                    // below, as an unknown command does.
                     byte[] data = new byte[SourceData.Length - 8];
                     Array.Copy(SourceData, 8, data, 0, data.Length);
-                    Version version = Version.Parse(Encoding.UTF8.GetString(data));
-                    return Encoding.ASCII.GetBytes("1");
+                    if (Version.TryParse(Encoding.UTF8.GetString(data), out Version version))
+                        return Encoding.ASCII.GetBytes("1");
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_AI_Gaming, 0, 8) == 0)
                 {
