@@ -714,11 +714,11 @@ namespace API_AI_Engine
             { 
                 if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                 {
-                    // The header has to be followed by text; an exact 8-byte message gives an
-                    // empty string, and Version.Parse throws on that.
+                    // The header should be followed by text; an exact 8-byte message gives an
+                    // empty string, which, like any text that is no version, is still answered "1".
                     byte[] tmpData = new byte[SourceData.Length - 8];
                     Array.Copy(SourceData, 8, tmpData, 0, tmpData.Length);
-                    Version tmpVersion = Version.Parse(Encoding.UTF8.GetString(tmpData));
+                    Version.TryParse(Encoding.UTF8.GetString(tmpData), out Version tmpVersion);
 
                     return Encoding.ASCII.GetBytes("1");
                 }

@@ -139,6 +139,7 @@ namespace Suite.Tests
         {
             byte[] version = { 0x05, 0x03, 0x01, 0x08, 0x07, 0x00, 0x00, 0x06 };
             Assert.Equal("1", Encoding.ASCII.GetString(plugin.Transfer_Command(version.Concat(Encoding.UTF8.GetBytes("2.0.1")).ToArray())));
+            Assert.Equal("1", Encoding.ASCII.GetString(plugin.Transfer_Command(version.Concat(Encoding.UTF8.GetBytes("abc")).ToArray())));
             Assert.Equal("1", Encoding.ASCII.GetString(plugin.Transfer_Command(new byte[] { 0x02, 0x00, 0x02, 0x00, 0x00, 0x08, 0x17, 0x01 })));
             Assert.Null(plugin.Transfer_Command(new byte[0]));
         }
