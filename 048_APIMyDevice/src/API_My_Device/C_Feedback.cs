@@ -171,7 +171,7 @@ namespace API_My_Device
                 byte[] MasterValueData = new byte[RequestData.Length - 8];
                 Array.Copy(RequestData, 8, MasterValueData, 0, MasterValueData.Length);
 
-                Version UWPVersion = Version.Parse(Encoding.UTF8.GetString(MasterValueData));
+                Version.TryParse(Encoding.UTF8.GetString(MasterValueData), out Version UWPVersion);
             }
             else if (CS_CommonAPI.C_API.CompareBytes(RequestData, CMD_RouterList, 0, 2) == 0)
             {
