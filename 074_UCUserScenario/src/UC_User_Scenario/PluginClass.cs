@@ -373,11 +373,11 @@ namespace UC_User_Scenario
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                 {
                     // The raw command is forwarded to the client before parsing; a payload that is
-                    // not a version string makes Version.Parse throw.
+                    // not a version string gets the same empty answer.
                     C_Client.SendData(DataCenter.ComponentID, SourceData);
                     byte[] response = new byte[SourceData.Length - 8];
                     Array.Copy(SourceData, 8, response, 0, response.Length);
-                    Version CurrentVersion = Version.Parse(System.Text.Encoding.UTF8.GetString(response));
+                    Version.TryParse(System.Text.Encoding.UTF8.GetString(response), out Version CurrentVersion);
                 }
             }
             // Always answers with an empty array, whichever command was handled.
