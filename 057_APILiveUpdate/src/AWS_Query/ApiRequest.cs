@@ -36,8 +36,8 @@ namespace AWS_Query
 
             byte[] body = Encoding.UTF8.GetBytes(p.JsonData ?? "");
             DateTime now = DateTime.UtcNow;
-            string amzDate = now.ToString("yyyyMMdd'T'HHmmss'Z'");
-            string dateStamp = now.ToString("yyyyMMdd");
+            string amzDate = now.ToString("yyyyMMdd'T'HHmmss'Z'", System.Globalization.CultureInfo.InvariantCulture);
+            string dateStamp = now.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
 
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(p.RequestUrl + "?" + p.QueryString);
             request.Method = p.RequestMethod;
