@@ -36,8 +36,8 @@ namespace UC_Gaming_Gear
 
             string uid = GetComputerUID();
 
-            // Only slots 0 to 29 are scanned. A file with a higher number, which import can create
-            // once slots 0 to 29 are taken, is left off the list after a reload.
+            // Only slots 0 to 29 are scanned, so a macro file whose number falls outside this
+            // range is never listed here even if it exists on disk.
             for (int i = 0; i < 30; i++)
             {
 
@@ -620,6 +620,10 @@ namespace UC_Gaming_Gear
                             break; // 找到一個兩邊都真正為空的空位，停下來寫進去
                         }
                         newID++;
+                    }
+                    if (newID >= 30)
+                    {
+                        throw new Exception("巨集匯入失敗：巨集欄位 (0-29) 已全部使用。");
                     }
 
                     // 5. 貼上目前找到的空位編號
