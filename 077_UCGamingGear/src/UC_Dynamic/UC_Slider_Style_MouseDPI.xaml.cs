@@ -183,6 +183,12 @@ namespace UC_Dynamic {
                             (sender as TextBox).Text = "6400";
                         }
                         break;
+                    case MainWindow.EnumMouseType.GM30:
+                        if(TextValue > 6200) {
+                            TextValue = 6200;
+                            (sender as TextBox).Text = "6200";
+                        }
+                        break;
                 }
 
                 // GM08 and DM07 round down to a multiple of 200 with a floor of 200, e.g. 1399
