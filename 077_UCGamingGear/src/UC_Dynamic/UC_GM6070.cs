@@ -148,13 +148,22 @@ namespace UC_Dynamic
                     DataCenter._MainWindow.MouseType.ToString() +
                     "\\" + DataCenter._MainWindow.MouseType.ToString() + "_Macro"))
                 {
-                    Data_read = sr.ReadLine();
+                    Data_read = sr.ReadLine() ?? "";
                     sr.Close();
                 }
 
-                // The macro file holds one line of comma-separated names. The loop below reads 20
-                // entries from the result, one per macro slot.
+                // The macro file holds one line of comma-separated names, padded with empty names
+                // up to the 20 entries the loop below reads, one per macro slot.
                 List_MacroName = Data_read.Split(new char[] { ',' });
+                if (List_MacroName.Length < 20)
+                {
+                    int nameCount = List_MacroName.Length;
+                    Array.Resize(ref List_MacroName, 20);
+                    for (int j = nameCount; j < 20; j++)
+                    {
+                        List_MacroName[j] = "";
+                    }
+                }
             }
 
             this.ComboBox_MacroStitch.Items.Clear();
