@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Windows;
 
 namespace RalleRix
 {
@@ -153,6 +154,27 @@ namespace RalleRix
         public static int Mouse_tempKeyPress = 0;
         public static int Mouse_tempKeyRelease = 0;
         public static List<int> Mouse_PressKeys = new List<int>();
+
+        /// <summary>
+        /// Records a side-button press or release seen by the low-level mouse hook as the next step.
+        /// X1 or X2 sets Mouse_keyString to the press/release text and the button name (looked up
+        /// on page), hidCode to x1Code or x2Code, then Mouse_showString and Mouse_isdown; any other
+        /// button changes nothing.
+        /// </summary>
+        public static void RecordXButtonStep(FrameworkElement page, IntPtr lParam, bool isDown, ref byte hidCode, byte x1Code, byte x2Code)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            if (xButton != 1 && xButton != 2)
+            {
+                return;
+            }
+            Mouse_keyString = (page.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
+            Mouse_keyString += page.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
+            hidCode = xButton == 1 ? x1Code : x2Code;
+            Mouse_showString = true;
+            Mouse_isdown = isDown;
+        }
         #endregion
 
         #region keyboard-page recording state

@@ -1692,17 +1692,7 @@ namespace UC_Dynamic
 
         private void SetXButtonStep(IntPtr lParam, bool isDown)
         {
-            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
-            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
-            if (xButton != 1 && xButton != 2)
-            {
-                return;
-            }
-            HookHandle.Mouse_keyString = (this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release") as string) + " ";
-            HookHandle.Mouse_keyString += this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2") as string;
-            HookHandle.GM41HIDCode = (byte)(xButton == 1 ? 0xB3 : 0xB4);
-            HookHandle.Mouse_showString = true;
-            HookHandle.Mouse_isdown = isDown;
+            HookHandle.RecordXButtonStep(this, lParam, isDown, ref HookHandle.GM41HIDCode, 0xB3, 0xB4);
         }
 
         /// <summary>
