@@ -246,15 +246,16 @@ namespace UC_Gaming_Gear
         {
         }
 
-        private void DPI_All_SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
+        /// <summary>
+        /// Commits the typed DPI (Enter and LostFocus): empty text takes the slider's value, other text is
+        /// clamped to 100..26000 and set on the slider. Convert.ToInt32 throws on digit strings too long for
+        /// an int; that is logged under functionName, and the slider and text keep their current values.
+        /// </summary>
+        private void CommitDpiText(string functionName)
         {
-            if (e.Key == Key.Return)
+            try
             {
-                // Handled stops the Return key from reaching the text box or default button.
-                e.Handled = true;
-                try
-                {
-                // An empty box on Enter is refilled from the slider instead of being parsed.
+                // An empty box is refilled from the slider instead of being parsed.
                 if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
                 {
                     DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
@@ -271,11 +272,20 @@ namespace UC_Gaming_Gear
                 // Integer division drops the last two digits. For example, 1650 sets the slider to
                 // 16, and ValueChanged then rewrites the text as "1600".
                 Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
-                }
-                catch (Exception e1)
-                {
-                    DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_PreviewKeyDown\n\tInnerException : " + e1.InnerException + "\n\tSource : " + e1.Source + "\n\tMessage : " + e1.Message + "\n");
-                }
+            }
+            catch (Exception ex)
+            {
+                DataCenter._MainWindow.ErrorLogMessagePrint(functionName, ex);
+            }
+        }
+
+        private void DPI_All_SliderValue_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Return)
+            {
+                // Handled stops the Return key from reaching the text box or default button.
+                e.Handled = true;
+                CommitDpiText("DPI_All_SliderValue_PreviewKeyDown");
             }
         }
 
@@ -311,30 +321,9 @@ namespace UC_Gaming_Gear
 
         private void DPI_All_SliderValue_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Convert.ToInt32 throws on digit strings too long for an int. Here that is logged,
-            // and the slider and text keep their current values.
-            try
-            {
-                Caret_DPI.Visibility = Visibility.Collapsed;
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
-                {
-                    // Same clamping and rounding as the Enter handler, applied when focus leaves
-                    // the box.
-                    DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
-                }
-                else
-                {
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) > 26000)
-                        DPI_All_SliderValue.Text = "26000";
-                    if (Convert.ToInt32(DPI_All_SliderValue.Text) < 100)
-                        DPI_All_SliderValue.Text = "100";
-                }
-                Slider_DPI_All_NEW.Value = Convert.ToInt32(DPI_All_SliderValue.Text) / 100;
-            }
-            catch (Exception e1)
-            {
-                DataCenter._MainWindow.WriteLog("\n\n\t[ ERROR ]\n\tFunction : DPI_All_SliderValue_LostFocus\n\tInnerException : " + e1.InnerException + "\n\tSource : " + e1.Source + "\n\tMessage : " + e1.Message + "\n");
-            }
+            // Hides the custom caret, then the same commit as Enter.
+            Caret_DPI.Visibility = Visibility.Collapsed;
+            CommitDpiText("DPI_All_SliderValue_LostFocus");
         }
 
         private void DPI_ALL_Down_Click(object sender, RoutedEventArgs e)
