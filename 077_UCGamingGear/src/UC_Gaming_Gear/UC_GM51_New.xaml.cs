@@ -147,7 +147,6 @@ namespace UC_Gaming_Gear
                 {
                     ComboBox_Profile.ItemsSource = null;
                 });
-                bool MacroNameDone = false;
                 Task NameTask = Task.Run(() =>
                 {
                     // Saved names live in a folder keyed by the Windows user SID and the mouse
@@ -256,23 +255,16 @@ namespace UC_Gaming_Gear
                             }
                         }
                     }
-                    MacroNameDone = true;
                 });
-                int timeout = 0;
-                // Polls in 10 ms steps until the name task sets MacroNameDone, so the combos do
-                // not bind half-filled arrays. A failed task ends the wait too.
-                while (MacroNameDone == false)
+                // Waits for the name task, so the combos do not bind half-filled arrays. A failed
+                // task is logged and ends the wait too.
+                try
                 {
-                    Thread.Sleep(10);
-                    if (NameTask.IsFaulted)
-                    {
-                        DataCenter._MainWindow.WriteLog(" [GM51 Usercontrolload ERROR] | " + NameTask.Exception.GetBaseException().Message);
-                        break;
-                    }
-                    if (timeout >= 10)
-                    {
-                        break;
-                    }
+                    NameTask.Wait();
+                }
+                catch (AggregateException)
+                {
+                    DataCenter._MainWindow.WriteLog(" [GM51 Usercontrolload ERROR] | " + NameTask.Exception.GetBaseException().Message);
                 }
                 Dispatcher.Invoke(() =>
                 {

@@ -116,7 +116,6 @@ namespace UC_Gaming_Gear
 					MacroModule.SetItemsSource(null);
 					ProfileModule.SetItemsSource(null);
 				});
-				bool MacroNameDone = false;
 				// Name data is prepared off the UI thread; TryFindResource is still called here,
 				// so the strings come from resources reachable from this control.
 				Task nameTask = Task.Run(delegate
@@ -261,23 +260,15 @@ namespace UC_Gaming_Gear
 							}
 						}
 					}
-					MacroNameDone = true;
 				});
-				// The wait counter is never incremented, so this loop only ends when the task sets
-				// MacroNameDone or faults; the 10 limit has no effect as written.
-				int num = 0;
-				while (!MacroNameDone)
+				// Waits for the name task; a failed task is logged and ends the wait too.
+				try
 				{
-					Thread.Sleep(10);
-					if (nameTask.IsFaulted)
-					{
-						DataCenter._MainWindow.ErrorLogMessagePrint("Load name data", nameTask.Exception);
-						break;
-					}
-					if (num >= 10)
-					{
-						break;
-					}
+					nameTask.Wait();
+				}
+				catch (AggregateException)
+				{
+					DataCenter._MainWindow.ErrorLogMessagePrint("Load name data", nameTask.Exception);
 				}
 				Dispatcher.Invoke(delegate
 				{

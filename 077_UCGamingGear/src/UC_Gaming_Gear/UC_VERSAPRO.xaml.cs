@@ -171,9 +171,8 @@ namespace UC_Gaming_Gear
 
 
                 //Setting Marco and Profile Name//////////////////////////////////////////////////////////
-                bool MacroNameDone = false;
                 // Macro and profile names are filled on a worker task. The combo boxes below are
-                // only bound to the show lists after this task sets MacroNameDone or fails.
+                // only bound to the show lists after this task has finished or failed.
                 Task NameTask = Task.Run(new Action(() =>
                 {
                     string CurrentUserIDStr = WindowsIdentity.GetCurrent().User.Value;
@@ -273,20 +272,15 @@ namespace UC_Gaming_Gear
                         }
 
                     }
-                    MacroNameDone = true;
                 }));
-                // cnt is not counted up: the wait ends when the names are done or the task fails.
-                int cnt = 0;
-                while (MacroNameDone == false)
+                // The wait ends when the names are done or the task fails.
+                try
                 {
-                    Thread.Sleep(10);
-                    if (NameTask.IsFaulted)
-                    {
-                        DataCenter._MainWindow.ErrorLogMessagePrint(" [VERSAPRO Usercontrolload ERROR] | " + NameTask.Exception.GetBaseException().Message);
-                        break;
-                    }
-                    if (cnt >= 10)
-                        break;
+                    NameTask.Wait();
+                }
+                catch (AggregateException)
+                {
+                    DataCenter._MainWindow.ErrorLogMessagePrint(" [VERSAPRO Usercontrolload ERROR] | " + NameTask.Exception.GetBaseException().Message);
                 }
 
                 Dispatcher.Invoke(new Action(() =>
