@@ -338,8 +338,7 @@ namespace UC_Gaming_Gear
         }
         private void ModifyDpiIndex_temp()
         {
-            int _dpiText;
-            if (!int.TryParse(DPI_All_SliderValue.Text, out _dpiText))
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _))
             {
                 DPI_All_SliderValue.Text = ((int)Slider_DPI_All_NEW.Value * 100).ToString();
             }

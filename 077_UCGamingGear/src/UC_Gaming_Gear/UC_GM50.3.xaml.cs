@@ -694,8 +694,7 @@ namespace UC_Gaming_Gear
 
                     // An empty box or text that is not a number becomes 100, the lowest accepted
                     // value.
-                    int dpiShortValue;
-                    if (!int.TryParse(TextBox_DPI_Short.Text, out dpiShortValue))
+                    if (!int.TryParse(TextBox_DPI_Short.Text, out _))
                     {
                         TextBox_DPI_Short.Text = "100";
                     }

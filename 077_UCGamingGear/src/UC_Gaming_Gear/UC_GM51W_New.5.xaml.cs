@@ -549,8 +549,7 @@ namespace UC_Gaming_Gear
                 e.Handled = true;
                 // Empty input on Enter, or text that is not a number in Int32 range (long or
                 // pasted input), brings back the slider's current DPI text.
-                int typedValue;
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text) || !int.TryParse(DPI_All_SliderValue.Text, out typedValue))
+                if (!int.TryParse(DPI_All_SliderValue.Text, out _))
                 {
                     DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
                 }

@@ -184,8 +184,7 @@ namespace UC_Gaming_Gear
 
                 // An empty box, or text that is not a whole number that fits, gets the slider's
                 // current value back, so the conversion below always has digits to read.
-                int typedValue;
-                if (string.IsNullOrEmpty(DPI_All_SliderValue.Text) || !int.TryParse(DPI_All_SliderValue.Text, out typedValue))
+                if (!int.TryParse(DPI_All_SliderValue.Text, out _))
                 {
                     DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
                 }

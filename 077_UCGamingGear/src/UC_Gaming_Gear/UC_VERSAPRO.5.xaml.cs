@@ -501,8 +501,7 @@ namespace UC_Gaming_Gear
 				e.Handled = true;
 				// Empty text, or text that is not a number in Int32 range (long or pasted input),
 				// takes the current slider value.
-				int typedValue;
-				if (string.IsNullOrEmpty(DPI_All_SliderValue.Text) || !int.TryParse(DPI_All_SliderValue.Text, out typedValue))
+				if (!int.TryParse(DPI_All_SliderValue.Text, out _))
 				{
 					DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100.0).ToString();
 				}
