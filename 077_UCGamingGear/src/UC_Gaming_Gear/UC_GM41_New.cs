@@ -375,29 +375,20 @@ namespace UC_Gaming_Gear
 
             MacroModule.CancelRequested += (s, args) =>
             {
-                switch (ProfileModule.ComboBox_Profile.SelectedIndex)
-                {
-                    case 0:
-                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.OldName;
-                        break;
-                    case 1:
-                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_2[args.SelectedIndex] = args.OldName;
-                        break;
-                    case 2:
-                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_3[args.SelectedIndex] = args.OldName;
-                        break;
-                }
                 bReset = true;
                 MacroModule.SetItemsSource(null);
                 switch (ProfileModule.ComboBox_Profile.SelectedIndex)
                 {
                     case 0:
+                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName[args.SelectedIndex] = args.OldName;
                         MacroModule.ComboBox_MacroSwitch.ItemsSource = DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName.Take(20).ToList();
                         break;
                     case 1:
+                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_2[args.SelectedIndex] = args.OldName;
                         MacroModule.ComboBox_MacroSwitch.ItemsSource = DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_2.Take(20).ToList();
                         break;
                     case 2:
+                        DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_3[args.SelectedIndex] = args.OldName;
                         MacroModule.ComboBox_MacroSwitch.ItemsSource = DataCenter._MainWindow.Device_Mouse_GM41.DeviceNameData_Show.MacroName_3.Take(20).ToList();
                         break;
                 }
