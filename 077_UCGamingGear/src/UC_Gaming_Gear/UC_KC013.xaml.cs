@@ -1420,21 +1420,10 @@ namespace UC_Gaming_Gear
                                     IsGamingExist = true;
                                     break;
                                 }
-                                // When the last category is reached without a Gaming match, a new
-                                // Gaming category with TargetIndex 1 is appended. If that last
-                                // entry is null, it is appended after the loop instead.
-                                if (!IsGamingExist && i == AI_ProfileData.ArrCategoryData.Count - 1)
-                                {
-                                    AI_ProfileData_V1.CategoryData data = new AI_ProfileData_V1.CategoryData();
-                                    data.Name = "Gaming";
-                                    data.TargetIndex = 1;
-                                    data.ArrApp = new List<string>() { ExeName };
-                                    AI_ProfileData.ArrCategoryData.Add(data);
-                                    IsGamingExist = true;
-                                    break;
-                                }
                             }
                         }
+                        // When no category matches Gaming, a new Gaming category with
+                        // TargetIndex 1 is appended at the end of the list.
                         if (!IsGamingExist)
                         {
                             AI_ProfileData.ArrCategoryData.Add(new AI_ProfileData_V1.CategoryData() { Name = "Gaming", TargetIndex = 1, ArrApp = new List<string>() { ExeName } });

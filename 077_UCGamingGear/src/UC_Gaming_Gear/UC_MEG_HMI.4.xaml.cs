@@ -80,16 +80,6 @@ namespace UC_Gaming_Gear
                                     }
                                     break;
                                 }
-                                else if (j == AI_ProfileData.ArrCategoryData.Count - 1)
-                                {
-                                    AI_ProfileData_V1.CategoryData d = new AI_ProfileData_V1.CategoryData();
-                                    d.Name = "Gaming";
-                                    d.TargetIndex = 1;
-                                    d.ArrApp = new List<string>() { process_name };
-
-                                    AI_ProfileData.ArrCategoryData.Add(d);
-                                    break;
-                                }
                             }
                         }
                         if (!AI_ProfileData.ArrCategoryData.Exists(c => c != null && (c.Name == "Gaming" || c.TargetIndex == 1)))
