@@ -386,13 +386,11 @@ namespace MileTec
                 switch (DataCenter._MainWindow.MouseType)
                 {
                     case MainWindow.EnumMouseType.GM51W_Mouse:
-                        if (OpenWriteDevice(VID_GM51W, PID_GM51W) != IntPtr.Zero)
-                            HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65);
+                        WriteOnNewHandle(VID_GM51W, PID_GM51W);
                         break;
 
                     case MainWindow.EnumMouseType.GM51W_Dongle:
-                        if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != IntPtr.Zero)
-                            HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65);
+                        WriteOnNewHandle(VID_GM51WD, PID_GM51WD);
                         break;
                 }
 
@@ -402,7 +400,9 @@ namespace MileTec
             }
         }
 
-        private IntPtr OpenWriteDevice(UInt16 vid, UInt16 pid)
+        // Opens a new write handle into writeDevice, closes the one before it off this thread, and
+        // sends SetFeatureData on writeDevice if the open worked.
+        private void WriteOnNewHandle(UInt16 vid, UInt16 pid)
         {
             IntPtr handle = HID_Basic.openMyDevice_Read(vid, pid, 1, 0, 1);
             IntPtr old = Interlocked.Exchange(ref writeDevice, handle);
@@ -410,7 +410,8 @@ namespace MileTec
             // closed off this thread; the reply to this request reaches that read as well.
             if (old != IntPtr.Zero)
                 Task.Run(() => HID_Basic.CloseDevice(old));
-            return handle;
+            if (handle != IntPtr.Zero)
+                HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65);
         }
 
         /// <summary>

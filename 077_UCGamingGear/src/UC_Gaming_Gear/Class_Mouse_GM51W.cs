@@ -530,23 +530,19 @@ namespace UC_Gaming_Gear
                 case MainWindow.EnumMouseType.GM51W_Mouse:
                     // A new write handle is opened for every write and the one before it is
                     // closed. The reader thread keeps reading from device.
-                    if (OpenWriteDevice(VID_GM51W, PID_GM51W) != System.IntPtr.Zero)
-                    {
-                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
-                    }
+                    WriteOnNewHandle(VID_GM51W, PID_GM51W);
                     break;
                 case MainWindow.EnumMouseType.GM51W_Dongle:
-                    if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != System.IntPtr.Zero)
-                    {
-                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
-                    }
+                    WriteOnNewHandle(VID_GM51WD, PID_GM51WD);
                     break;
             }
             // The 10 ms pause after each write spaces out consecutive reports to the device.
             System.Threading.Thread.Sleep(10);
         }
 
-        private System.IntPtr OpenWriteDevice(ushort vid, ushort pid)
+        // Opens a new write handle into writeDevice, closes the one before it off this thread, and
+        // sends SetFeatureData on writeDevice if the open worked.
+        private void WriteOnNewHandle(ushort vid, ushort pid)
         {
             System.IntPtr handle = HID_Basic.openMyDevice_Read(vid, pid, 1, 0, 1);
             System.IntPtr old = System.Threading.Interlocked.Exchange(ref writeDevice, handle);
@@ -554,7 +550,8 @@ namespace UC_Gaming_Gear
             // closed off this thread; the reply to this request reaches that read as well.
             if (old != System.IntPtr.Zero)
                 System.Threading.Tasks.Task.Run(() => HID_Basic.CloseDevice(old));
-            return handle;
+            if (handle != System.IntPtr.Zero)
+                HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
         }
 
         /// <summary>
@@ -1309,20 +1306,14 @@ namespace UC_Gaming_Gear
                 // The reply is read from writeDevice even when opening failed and it became
                 // IntPtr.Zero. Battery_cur is then taken from byte 5, or from byte 15 for the
                 // dongle, of whatever was read. No charging flag or clamp is applied on this path.
-                if (OpenWriteDevice(VID_GM51W, PID_GM51W) != System.IntPtr.Zero)
-                {
-                    HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
-                }
+                WriteOnNewHandle(VID_GM51W, PID_GM51W);
                 HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
                 Battery_cur = GetFeatureData[5];
                 return;
             }
             SetFeatureData[1] = 15;
             SetFeatureData[2] = 32;
-            if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != System.IntPtr.Zero)
-            {
-                HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
-            }
+            WriteOnNewHandle(VID_GM51WD, PID_GM51WD);
             HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
             Battery_cur = GetFeatureData[15];
         }
@@ -1771,16 +1762,10 @@ namespace UC_Gaming_Gear
             switch (DataCenter._MainWindow.MouseType)
             {
                 case MainWindow.EnumMouseType.GM51W_Mouse:
-                    if (OpenWriteDevice(VID_GM51W, PID_GM51W) != System.IntPtr.Zero)
-                    {
-                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
-                    }
+                    WriteOnNewHandle(VID_GM51W, PID_GM51W);
                     break;
                 case MainWindow.EnumMouseType.GM51W_Dongle:
-                    if (OpenWriteDevice(VID_GM51WD, PID_GM51WD) != System.IntPtr.Zero)
-                    {
-                        HID_Basic.WriteDeviceOutput(writeDevice, SetFeatureData, 65ul);
-                    }
+                    WriteOnNewHandle(VID_GM51WD, PID_GM51WD);
                     break;
             }
             HID_Basic.ReadDeviceInput(writeDevice, GetFeatureData, 65ul);
