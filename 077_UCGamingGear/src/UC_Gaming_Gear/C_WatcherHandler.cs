@@ -100,9 +100,8 @@ namespace UC_Gaming_Gear
                             // A UI thread that is busy or blocked delays the handler.
                             DataCenter._MainWindow.Dispatcher.Invoke(() =>
                             {
-                                if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3B"))
-                                    DataCenter.PowerSavingMode_GM31W = true;
-                                else if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3C"))
+                                if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3B") ||
+                                    DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3C"))
                                     DataCenter.PowerSavingMode_GM31W = true;
                             });
                         }
@@ -124,9 +123,8 @@ namespace UC_Gaming_Gear
                             // queued there that sets it.
                             DataCenter._MainWindow.Dispatcher.Invoke(() =>
                             {
-                                if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3B"))
-                                    DataCenter.PowerSavingMode_GM31W = false;
-                                else if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3C"))
+                                if (DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3B") ||
+                                    DataCenter._MainWindow.DeviceList.Contains("VID_0DB0&PID_0D3C"))
                                     DataCenter.PowerSavingMode_GM31W = false;
                             });
 
