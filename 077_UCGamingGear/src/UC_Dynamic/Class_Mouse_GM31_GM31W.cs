@@ -786,19 +786,8 @@ namespace UC_Dynamic
         #region Function
         public bool Init()
         {
-            switch (DataCenter._MainWindow.MouseType)
-            {
-                case MainWindow.EnumMouseType.GM31:
-                    device = HID_Basic.openMyDevice_Read(VID_GM31, PID_GM31, 1, 0, 1);
-                    break;
-                case MainWindow.EnumMouseType.GM31W_Mouse:
-                    device = HID_Basic.openMyDevice_Read(VID_GM31W, PID_GM31W, 1, 0, 1);
-                    break;
-                case MainWindow.EnumMouseType.GM31W_Dongle:
-                    device = HID_Basic.openMyDevice_Read(VID_GM31WD, PID_GM31WD, 1, 0, 1);
-                    break;
-            }
             deviceType = DataCenter._MainWindow.MouseType;
+            device = OpenForDeviceType();
             // The command handle is opened anew, for this type, by the next write.
             HID_Basic.CloseDevice(commandDevice);
             commandDevice = IntPtr.Zero;
