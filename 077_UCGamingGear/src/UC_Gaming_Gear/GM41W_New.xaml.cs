@@ -267,61 +267,9 @@ namespace UC_Gaming_Gear
                 // Each show time is clamped to 5–60 and written back to the text box, so the UI
                 // displays what is sent. Empty or non-numeric text, or a value outside the short
                 // range, keeps the previous show time and writes it back to the text box.
-                short t10, t20, t30;
-                if (!short.TryParse(Timebox_10.Text, out t10))
-                {
-                    Timebox_10.Text = Showtime_10.ToString();
-                }
-                else if (t10 < 5)
-                {
-                    Timebox_10.Text = "5";
-                    Showtime_10 = 5;
-                }
-                else if (t10 > 60)
-                {
-                    Timebox_10.Text = "60";
-                    Showtime_10 = 60;
-                }
-                else
-                {
-                    Showtime_10 = t10;
-                }
-                if (!short.TryParse(Timebox_20.Text, out t20))
-                {
-                    Timebox_20.Text = Showtime_20.ToString();
-                }
-                else if (t20 < 5)
-                {
-                    Timebox_20.Text = "5";
-                    Showtime_20 = 5;
-                }
-                else if (t20 > 60)
-                {
-                    Timebox_20.Text = "60";
-                    Showtime_20 = 60;
-                }
-                else
-                {
-                    Showtime_20 = t20;
-                }
-                if (!short.TryParse(Timebox_30.Text, out t30))
-                {
-                    Timebox_30.Text = Showtime_30.ToString();
-                }
-                else if (t30 < 5)
-                {
-                    Timebox_30.Text = "5";
-                    Showtime_30 = 5;
-                }
-                else if (t30 > 60)
-                {
-                    Timebox_30.Text = "60";
-                    Showtime_30 = 60;
-                }
-                else
-                {
-                    Showtime_30 = t30;
-                }
+                ApplyShowtime(Timebox_10, ref Showtime_10);
+                ApplyShowtime(Timebox_20, ref Showtime_20);
+                ApplyShowtime(Timebox_30, ref Showtime_30);
             })));
             // An enabled alert sends the full record "GM41W,True,profile,t10,t20,t30,alpha". A
             // disabled one sends only "GM41W,False,profile", so the receiver must accept both
@@ -348,6 +296,31 @@ namespace UC_Gaming_Gear
                     tosend[i] = (i < DataCenter.CMD_SetLowbatteryTemp.Length ? DataCenter.CMD_SetLowbatteryTemp[i] : Value[i - DataCenter.CMD_SetLowbatteryTemp.Length]);
                 }
                 C_Client.SendData(DataCenter.ComponentID, tosend);
+            }
+        }
+        // Text that is not a short writes the stored show time back into the box. Otherwise the
+        // value is clamped to 5–60 and stored, and a clamped value is written back to the box
+        // first.
+        private static void ApplyShowtime(TextBox box, ref int showtime)
+        {
+            short t;
+            if (!short.TryParse(box.Text, out t))
+            {
+                box.Text = showtime.ToString();
+            }
+            else if (t < 5)
+            {
+                box.Text = "5";
+                showtime = 5;
+            }
+            else if (t > 60)
+            {
+                box.Text = "60";
+                showtime = 60;
+            }
+            else
+            {
+                showtime = t;
             }
         }
         private void ResetLowBatteryOSD(int Profilenumber)
