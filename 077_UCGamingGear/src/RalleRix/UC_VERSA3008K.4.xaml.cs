@@ -664,6 +664,24 @@ namespace UC_Gaming_Gear
             return (!string.IsNullOrEmpty(text) && text.All(char.IsDigit)) ? int.MaxValue : 0;
         }
 
+        // Clamps a display-time box to 5–60 s; an out-of-range box is rewritten with the bound
+        // before the bound is returned.
+        private static int ClampShowtime(TextBox box)
+        {
+            int value = ParseShowtime(box.Text);
+            if (value < 5)
+            {
+                box.Text = "5";
+                return 5;
+            }
+            if (value > 60)
+            {
+                box.Text = "60";
+                return 60;
+            }
+            return value;
+        }
+
         /// <summary>
         /// Collect the settings of low battery OSD arguments
         /// Format prefix & the collected values as text and convert it to bytes
@@ -714,48 +732,9 @@ namespace UC_Gaming_Gear
                 // Each display time is clamped to 5–60 seconds, and the box is rewritten with the
                 // clamped value. An empty box counts as below the minimum and an oversized number
                 // as above the maximum.
-                if (ParseShowtime(Timebox_10.Text) < 5)
-                {
-                    Timebox_10.Text = "5";
-                    Showtime_10 = 5;
-                }
-                else if (ParseShowtime(Timebox_10.Text) > 60)
-                {
-                    Timebox_10.Text = "60";
-                    Showtime_10 = 60;
-                }
-                else
-                {
-                    Showtime_10 = ParseShowtime(Timebox_10.Text);
-                }
-                if (ParseShowtime(Timebox_20.Text) < 5)
-                {
-                    Timebox_20.Text = "5";
-                    Showtime_20 = 5;
-                }
-                else if (ParseShowtime(Timebox_20.Text) > 60)
-                {
-                    Timebox_20.Text = "60";
-                    Showtime_20 = 60;
-                }
-                else
-                {
-                    Showtime_20 = ParseShowtime(Timebox_20.Text);
-                }
-                if (ParseShowtime(Timebox_30.Text) < 5)
-                {
-                    Timebox_30.Text = "5";
-                    Showtime_30 = 5;
-                }
-                else if (ParseShowtime(Timebox_30.Text) > 60)
-                {
-                    Timebox_30.Text = "60";
-                    Showtime_30 = 60;
-                }
-                else
-                {
-                    Showtime_30 = ParseShowtime(Timebox_30.Text);
-                }
+                Showtime_10 = ClampShowtime(Timebox_10);
+                Showtime_20 = ClampShowtime(Timebox_20);
+                Showtime_30 = ClampShowtime(Timebox_30);
             }));
             string messagetemp = "";
             byte[] messagetempbytes;

@@ -742,6 +742,24 @@ namespace UC_Gaming_Gear
             return (!string.IsNullOrEmpty(text) && text.All(char.IsDigit)) ? int.MaxValue : 0;
         }
 
+        // Clamps a display-time box to 5–60 s; an out-of-range box is rewritten with the bound
+        // before the bound is returned.
+        private static int ClampShowtime(TextBox box)
+        {
+            int value = ParseShowtime(box.Text);
+            if (value < 5)
+            {
+                box.Text = "5";
+                return 5;
+            }
+            if (value > 60)
+            {
+                box.Text = "60";
+                return 60;
+            }
+            return value;
+        }
+
         /// <summary>
         /// Reads the OSD settings from the UI thread, clamps each show time to 5–60 seconds, and
         /// sends a comma-separated UTF-8 record after the CMD_SetLowbatteryTemp prefix. When the
@@ -793,44 +811,9 @@ namespace UC_Gaming_Gear
             {
                 // An empty box is treated as below the minimum and an oversized number as above
                 // the maximum, because the key filter only limits which characters can be typed.
-                if (ParseShowtime(Timebox_10.Text) < 5)
-                {
-                    Timebox_10.Text = "5";
-                    Showtime_10 = 5;
-                }
-                else if (ParseShowtime(Timebox_10.Text) > 60)
-                {
-                    Timebox_10.Text = "60";
-                    Showtime_10 = 60;
-                }
-                else
-                    Showtime_10 = ParseShowtime(Timebox_10.Text);
-
-                if (ParseShowtime(Timebox_20.Text) < 5)
-                {
-                    Timebox_20.Text = "5";
-                    Showtime_20 = 5;
-                }
-                else if (ParseShowtime(Timebox_20.Text) > 60)
-                {
-                    Timebox_20.Text = "60";
-                    Showtime_20 = 60;
-                }
-                else
-                    Showtime_20 = ParseShowtime(Timebox_20.Text);
-
-                if (ParseShowtime(Timebox_30.Text) < 5)
-                {
-                    Timebox_30.Text = "5";
-                    Showtime_30 = 5;
-                }
-                else if (ParseShowtime(Timebox_30.Text) > 60)
-                {
-                    Timebox_30.Text = "60";
-                    Showtime_30 = 60;
-                }
-                else
-                    Showtime_30 = ParseShowtime(Timebox_30.Text);
+                Showtime_10 = ClampShowtime(Timebox_10);
+                Showtime_20 = ClampShowtime(Timebox_20);
+                Showtime_30 = ClampShowtime(Timebox_30);
             }));
 
             if (OSDOnOff == true)
