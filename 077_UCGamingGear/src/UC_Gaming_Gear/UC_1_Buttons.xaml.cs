@@ -306,41 +306,17 @@ namespace UC_Gaming_Gear
 
             // Only codes 0xD0 to 0xD4 have temp buffers. For any other code, nothing is copied.
             // ShowMacro can leave MacroData with only four rows, so the copy stops at its end.
-            if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD0)
-            {
-                //1
-                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
+            var device = DataCenter._MainWindow.Device_Mouse_VERSA3008K;
+            var temp = device.Temp_ButtonNumber == 0xD0 ? device.MacroData_temp1
+                     : device.Temp_ButtonNumber == 0xD1 ? device.MacroData_temp2
+                     : device.Temp_ButtonNumber == 0xD2 ? device.MacroData_temp3
+                     : device.Temp_ButtonNumber == 0xD3 ? device.MacroData_temp4
+                     : device.Temp_ButtonNumber == 0xD4 ? device.MacroData_temp5
+                     : null;
+            if (temp != null)
+                for (int i = 0; i < 21 && i < device.MacroData.Count; i++)
                     for (int j = 0; j < 40; j++)
-                        DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp1[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
-            }
-            else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD1)
-            {
-                //2
-                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
-                    for (int j = 0; j < 40; j++)
-                        DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp2[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
-            }
-            else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD2)
-            {
-                //3
-                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
-                    for (int j = 0; j < 40; j++)
-                        DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp3[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
-            }
-            else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD3)
-            {
-                //4
-                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
-                    for (int j = 0; j < 40; j++)
-                        DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp4[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
-            }
-            else if (DataCenter._MainWindow.Device_Mouse_VERSA3008K.Temp_ButtonNumber == 0xD4)
-            {
-                //5
-                for (int i = 0; i < 21 && i < DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData.Count; i++)
-                    for (int j = 0; j < 40; j++)
-                        DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData_temp5[i][j] = DataCenter._MainWindow.Device_Mouse_VERSA3008K.MacroData[i][j];
-            }
+                        temp[i][j] = device.MacroData[i][j];
         }
 
         #region Macro_Import
