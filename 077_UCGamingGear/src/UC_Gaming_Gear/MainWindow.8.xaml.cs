@@ -158,7 +158,7 @@ namespace UC_Gaming_Gear
                 return true;
             }
             ProgramLogMessagePrint(routine + ": update files timeout.");
-            UpdateGC300WUpdateUi(false);
+            ShowFWUpdateReplug(false);
             return false;
         }
 
@@ -245,7 +245,7 @@ namespace UC_Gaming_Gear
         /// Clears the update-in-progress state either way. Only the message text depends on
         /// success.
         /// </summary>
-        private void UpdateGC300WUpdateUi(bool success)
+        private void ShowFWUpdateReplug(bool success)
         {
             Dispatcher.Invoke(delegate
             {
@@ -356,7 +356,7 @@ namespace UC_Gaming_Gear
             {
                 // Runs on every exit, including early returns and exceptions. The UI always gets
                 // the Replug button, with text chosen by updateSuccess.
-                UpdateGC300WUpdateUi(updateSuccess);
+                ShowFWUpdateReplug(updateSuccess);
                 Thread.Sleep(5000);
 
                 try
