@@ -352,5 +352,14 @@ namespace UC_Gaming_Gear
             { "STA",   "ic_key_menu.png" },
             { "SEL", "ic_key_viewkey.png" },
         };
+
+        /// <summary>
+        /// The macro names read from a names file, padded with empty names up to count entries.
+        /// An array that already has count or more entries is returned as it is.
+        /// </summary>
+        internal static string[] PadNames(string[] names, int count)
+        {
+            return names.Length >= count ? names : names.Concat(Enumerable.Repeat("", count - names.Length)).ToArray();
+        }
     }
 }

@@ -93,12 +93,7 @@ namespace UC_Gaming_Gear
                 // The names file is one line of 16 comma-separated names; an empty field falls
                 // back to the localized "Macro n" label. An empty file or a shorter line is padded
                 // with empty names to 16.
-                List_MacroName = TempMacroName.Split(',');
-                while (List_MacroName.Length < 16)
-                {
-                    Array.Resize(ref List_MacroName, List_MacroName.Length + 1);
-                    List_MacroName[List_MacroName.Length - 1] = "";
-                }
+                List_MacroName = DataCenter.PadNames(TempMacroName.Split(','), 16);
             }
                         
             ComboBox_Macro.Items.Clear();

@@ -169,11 +169,11 @@ namespace UC_Gaming_Gear
                 {
                     // An empty file is read as an empty line, and a short list of names is
                     // padded with empty names up to the 12 slots used below.
-                    List_MacroName_GK70_1 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK70_1 = DataCenter.PadNames(btype.Split(','), 12);
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_1 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK80_1 = DataCenter.PadNames(btype.Split(','), 12);
                 }
             }
             btype = "";
@@ -186,11 +186,11 @@ namespace UC_Gaming_Gear
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_2 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK70_2 = DataCenter.PadNames(btype.Split(','), 12);
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_2 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK80_2 = DataCenter.PadNames(btype.Split(','), 12);
                 }
             }
             btype = "";
@@ -203,11 +203,11 @@ namespace UC_Gaming_Gear
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_3 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK70_3 = DataCenter.PadNames(btype.Split(','), 12);
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_3 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK80_3 = DataCenter.PadNames(btype.Split(','), 12);
                 }
             }
             btype = "";
@@ -220,11 +220,11 @@ namespace UC_Gaming_Gear
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_4 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK70_4 = DataCenter.PadNames(btype.Split(','), 12);
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_4 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK80_4 = DataCenter.PadNames(btype.Split(','), 12);
                 }
             }
             btype = "";
@@ -237,11 +237,11 @@ namespace UC_Gaming_Gear
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK70)
                 {
-                    List_MacroName_GK70_5 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK70_5 = DataCenter.PadNames(btype.Split(','), 12);
                 }
                 if (DataCenter._MainWindow.KeyboardType == MainWindow.EnumKeyboardType.GK80)
                 {
-                    List_MacroName_GK80_5 = PadMacroNames(btype.Split(','));
+                    List_MacroName_GK80_5 = DataCenter.PadNames(btype.Split(','), 12);
                 }
             }
             ComboBox_Macro.Items.Clear();
@@ -353,11 +353,6 @@ namespace UC_Gaming_Gear
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-        }
-
-        private static string[] PadMacroNames(string[] names)
-        {
-            return names.Length >= 12 ? names : names.Concat(Enumerable.Repeat("", 12 - names.Length)).ToArray();
         }
 
         private void BeginAnimateContentReplacement(ContentControl _uc_profile_setting, ContentControl _pop_content)

@@ -132,18 +132,7 @@ namespace UC_Gaming_Gear
 
                 // If the file has fewer than 20 names, the array is padded with empty names up to
                 // 20. If the file is missing, the 20 empty names set in the field are kept.
-                List_MacroName = str.Split(',');
-
-                if (List_MacroName.Length < 20)
-                {
-                    int nameCount = List_MacroName.Length;
-                    Array.Resize(ref List_MacroName, 20);
-
-                    for (int j = nameCount; j < 20; j++)
-                    {
-                        List_MacroName[j] = "";
-                    }
-                }
+                List_MacroName = DataCenter.PadNames(str.Split(','), 20);
             }
 
             ComboBox_MacroStitch.Items.Clear();
