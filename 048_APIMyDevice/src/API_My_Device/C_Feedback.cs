@@ -168,10 +168,7 @@ namespace API_My_Device
             }
             else if (CS_CommonAPI.C_API.CompareBytes(RequestData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
             {
-                byte[] MasterValueData = new byte[RequestData.Length - 8];
-                Array.Copy(RequestData, 8, MasterValueData, 0, MasterValueData.Length);
-
-                Version.TryParse(Encoding.UTF8.GetString(MasterValueData), out Version UWPVersion);
+                // The version text after the 8 command bytes is not used; the { 0 } reply at the end is sent.
             }
             else if (CS_CommonAPI.C_API.CompareBytes(RequestData, CMD_RouterList, 0, 2) == 0)
             {
