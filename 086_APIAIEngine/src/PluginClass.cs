@@ -714,12 +714,8 @@ namespace API_AI_Engine
             { 
                 if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                 {
-                    // The header should be followed by text; an exact 8-byte message gives an
-                    // empty string, which, like any text that is no version, is still answered "1".
-                    byte[] tmpData = new byte[SourceData.Length - 8];
-                    Array.Copy(SourceData, 8, tmpData, 0, tmpData.Length);
-                    Version.TryParse(Encoding.UTF8.GetString(tmpData), out Version tmpVersion);
-
+                    // The version text after the 8-byte header is not used; any payload, even an
+                    // empty one or text that is no version, is answered "1".
                     return Encoding.ASCII.GetBytes("1");
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_GetAIData, 0, 4) == 0)
