@@ -372,12 +372,9 @@ namespace UC_User_Scenario
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                 {
-                    // The raw command is forwarded to the client before parsing; a payload that is
-                    // not a version string gets the same empty answer.
+                    // The raw command is forwarded to the client; the version text after the 8 command
+                    // bytes is not used, and the answer is the usual empty array.
                     C_Client.SendData(DataCenter.ComponentID, SourceData);
-                    byte[] response = new byte[SourceData.Length - 8];
-                    Array.Copy(SourceData, 8, response, 0, response.Length);
-                    Version.TryParse(System.Text.Encoding.UTF8.GetString(response), out Version CurrentVersion);
                 }
             }
             // Always answers with an empty array, whichever command was handled.
