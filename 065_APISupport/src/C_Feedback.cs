@@ -47,8 +47,9 @@ namespace API_Support
                 {
                     byte[] Bytes_Version = new byte[RequestData.Length - 8];
                     Array.Copy(RequestData, 8, Bytes_Version, 0, Bytes_Version.Length);
-                    if (!System.Version.TryParse(Encoding.UTF8.GetString(Bytes_Version), out System.Version ParsedVersion)) return new byte[1] { 0x00 };
-                    DataCenter.UWP_Version = ParsedVersion;
+                    // Text that is no version leaves UWP_Version as it was; the reply is the 0x00 below.
+                    if (System.Version.TryParse(Encoding.UTF8.GetString(Bytes_Version), out System.Version ParsedVersion))
+                        DataCenter.UWP_Version = ParsedVersion;
                 }
                 else if (C_API.CompareBytes(RequestData, C_Feedback.CMD_Common_ParseBaseData) == 0)
                 {
