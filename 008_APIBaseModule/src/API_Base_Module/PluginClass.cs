@@ -59,7 +59,7 @@ namespace API_Base_Module
                     // below, as an unknown command does.
                     byte[] data = new byte[SourceData.Length - 8];
                     Array.Copy(SourceData, 8, data, 0, data.Length);
-                    if (Version.TryParse(Encoding.UTF8.GetString(data), out Version version))
+                    if (Version.TryParse(Encoding.UTF8.GetString(data), out _))
                         return Encoding.ASCII.GetBytes("1");
                 }
                 else if (C_API.CompareBytes(SourceData, DataCenter.CMD_AI_Gaming, 0, 8) == 0)
