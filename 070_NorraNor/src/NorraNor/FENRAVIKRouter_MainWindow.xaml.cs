@@ -159,10 +159,12 @@ namespace NorraNor
         /// from the start hour to the stop hour ("H:MM" split on ':'), one more when the stop has
         /// nonzero minutes, so the bar covers the whole stop hour. A negative count means the range
         /// crosses midnight, so the bar is drawn only up to the end of the start day. The stop must
-        /// have both parts, or reading the minutes throws.
+        /// have both parts, or reading the minutes throws; empty parts are dropped, so "10:" has
+        /// only one.
         /// </summary>
-        private static int ScheduleChartRows(int startHour, string[] stop)
+        private static int ScheduleChartRows(int startHour, string stopText)
         {
+            string[] stop = stopText.Split(new[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
             int rows = Convert.ToInt32(stop[0]) - startHour;
             if (Convert.ToInt32(stop[1]) > 0)
             {
@@ -223,14 +225,10 @@ namespace NorraNor
                                 Left = 180,
                                 Top = 50 + 50 * StarteHour
                             };
-                            // The stop time must split into at least two parts on ':', or the
-                            // minutes index below throws; RemoveEmptyEntries means "10:" yields
-                            // only one part.
-                            string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
                             // Height counts whole hours from the start hour up to the stop hour,
                             // and one more hour is added when the stop has minutes. For example,
                             // 08:30 to 10:15 gives 10 - 8 = 2, then 3, so the height is 150.
-                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                            
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
@@ -244,8 +242,7 @@ namespace NorraNor
                                 Left = 480,
                                 Top = 50 + 50 * StarteHour
                             };
-                            string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Tuesday.IsChecked.Value)
@@ -258,8 +255,7 @@ namespace NorraNor
                                 Left = 780,
                                 Top = 50 + 50 * StarteHour
                             };
-                            string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Wednesday.IsChecked.Value)
@@ -272,8 +268,7 @@ namespace NorraNor
                                 Left = 1080,
                                 Top = 50 + 50 * StarteHour
                             };
-                            string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Thursday.IsChecked.Value)
@@ -286,8 +281,7 @@ namespace NorraNor
                                 Left = 1380,
                                 Top = 50 + 50 * StarteHour
                             };
-                            string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked.Value)
@@ -300,8 +294,7 @@ namespace NorraNor
                                 Left = 1680,
                                 Top = 50 + 50 * StarteHour
                             };
-                            string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                         if (_child_content.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked.Value)
@@ -314,8 +307,7 @@ namespace NorraNor
                                 Left = 1980,
                                 Top = 50 + 50 * StarteHour
                             };
-                            string[] StopeHourArray = _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
-                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, StopeHourArray);
+                            rectangle.Height = 50 * ScheduleChartRows(StarteHour, _child_content.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(rectangle);
                         }
                     }

@@ -457,16 +457,12 @@ namespace NorraNor
                             // column starts at 180. Example: a start of 07:30 gives Top = 50 + 50
                             // * 7 = 400.
                             doRectangle.Margin = new Thickness() { Left = 180, Top = 50 + 50 * hours };
-                            // The stop text must contain both an hour and a minute part, because
-                            // index 1 is read below; a value such as "18" with no colon throws
-                            // IndexOutOfRangeException.
-                            string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
                             // The height counts whole hours from the start hour to the stop hour,
                             // and any stop minutes round it up by one more hour. Example: 07:30 to
                             // 18:15 gives 18 - 7 = 11, plus 1 for the 15 minutes, so 12 rows, or
                             // 600 units. A schedule running past midnight is drawn only to the end
                             // of the day.
-                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                                 // Rectangles are added every time the chart is opened and nothing
                                 // here clears earlier ones, so reopening the chart stacks the same
                                 // blocks again.
@@ -481,8 +477,7 @@ namespace NorraNor
                             doRectangle.Style = (Style)this.FindResource("gr_PELRAVELRouter_WiFiSetting_AddSchedule_Rectangle");
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 480, Top = 50 + 50 * hours };
-                            string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Tuesday.IsChecked.Value)
@@ -491,8 +486,7 @@ namespace NorraNor
                             doRectangle.Style = (Style)this.FindResource("gr_PELRAVELRouter_WiFiSetting_AddSchedule_Rectangle");
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 780, Top = 50 + 50 * hours };
-                            string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Wednesday.IsChecked.Value)
@@ -501,8 +495,7 @@ namespace NorraNor
                             doRectangle.Style = (Style)this.FindResource("gr_PELRAVELRouter_WiFiSetting_AddSchedule_Rectangle");
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1080, Top = 50 + 50 * hours };
-                            string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Thursday.IsChecked.Value)
@@ -511,8 +504,7 @@ namespace NorraNor
                             doRectangle.Style = (Style)this.FindResource("gr_PELRAVELRouter_WiFiSetting_AddSchedule_Rectangle");
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1380, Top = 50 + 50 * hours };
-                            string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked.Value)
@@ -521,8 +513,7 @@ namespace NorraNor
                             doRectangle.Style = (Style)this.FindResource("gr_PELRAVELRouter_WiFiSetting_AddSchedule_Rectangle");
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1680, Top = 50 + 50 * hours };
-                            string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                         if (fooScheduleChindControl.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked.Value)
@@ -531,8 +522,7 @@ namespace NorraNor
                             doRectangle.Style = (Style)this.FindResource("gr_PELRAVELRouter_WiFiSetting_AddSchedule_Rectangle");
                             int hours = Convert.ToInt32(fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StartTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries)[0]);
                             doRectangle.Margin = new Thickness() { Left = 1980, Top = 50 + 50 * hours };
-                            string[] strTimeSet_end = fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text.Split(new string[] { ":" }, StringSplitOptions.RemoveEmptyEntries);
-                            doRectangle.Height = 50 * ScheduleChartRows(hours, strTimeSet_end);
+                            doRectangle.Height = 50 * ScheduleChartRows(hours, fooScheduleChindControl.tbx_PELRAVELRouter_Schedule_StopTime.Text);
                             _child_TimeScheduleChart.gr_PELRAVELRouter_MainPage_Content_Active_TimeSchedule_Chart_parent.Children.Add(doRectangle);
                         }
                     }
