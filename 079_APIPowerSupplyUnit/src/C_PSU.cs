@@ -230,6 +230,25 @@ namespace API_Power_Supply_Unit
             }
         }
 
+        /// <summary>
+        /// After five or more failed reads in a row, the monitor timer is stopped so no tick runs
+        /// during the rescan, and the device is scanned again; logText is logged first. ScanDev
+        /// re-enables the timer if a unit answers.
+        /// </summary>
+        private void RescanAfterFailures(string logText)
+        {
+            if (countMoinitorFail >= 5)
+            {
+                Log.LibLogWriter(logText, false);
+                countMoinitorFail = 0;
+                if (_timerMonitor != null)
+                {
+                    _timerMonitor.Stop();
+                }
+                ScanDev();
+            }
+        }
+
         //偵測資料
         public void _timerMonitor_Tick(object sender, System.EventArgs e)
         {
@@ -261,16 +280,7 @@ namespace API_Power_Supply_Unit
                     if (REDO_FLAG == false)
                     {
                         Log.LibLogWriter("Read data of PSU GET_ALL fail... (" + countMoinitorFail.ToString() + ")", true);
-                        if (countMoinitorFail >= 5)
-                        {
-                            Log.LibLogWriter("Rescan the device.", false);
-                            countMoinitorFail = 0;
-                            if (_timerMonitor != null)
-                            {
-                                _timerMonitor.Stop();
-                            }
-                            ScanDev();
-                        }
+                        RescanAfterFailures("Rescan the device.");
                         return;
                     }
                     else
@@ -370,18 +380,7 @@ namespace API_Power_Supply_Unit
                         Log.LibLogWriter("Date has different. Update profile.", false);
                     }
 
-                    // After five or more failed reads in a row, the monitor timer is stopped so no
-                    // tick runs during the rescan. ScanDev re-enables it if a unit answers.
-                    if (countMoinitorFail >= 5)
-                    {
-                        Log.LibLogWriter("Rescan the device.", false);
-                        countMoinitorFail = 0;
-                        if (_timerMonitor != null)
-                        {
-                            _timerMonitor.Stop();
-                        }
-                        ScanDev();
-                    }
+                    RescanAfterFailures("Rescan the device.");
                 }
                 catch (Exception ex)
                 {
@@ -410,16 +409,7 @@ namespace API_Power_Supply_Unit
                     if (REDO_FLAG == false)
                     {
                         Log.LibLogWriter("PCIE5 : Read data of PSU fail... (" + countMoinitorFail.ToString() + ")", true);
-                        if (countMoinitorFail >= 5)
-                        {
-                            Log.LibLogWriter("Rescan PCIE5 PSU the device.", false);
-                            countMoinitorFail = 0;
-                            if (_timerMonitor != null)
-                            {
-                                _timerMonitor.Stop();
-                            }
-                            ScanDev();
-                        }
+                        RescanAfterFailures("Rescan PCIE5 PSU the device.");
                         return;
                     }
                     else
@@ -731,16 +721,7 @@ namespace API_Power_Supply_Unit
                         Log.LibLogWriter("Date has different. Update profile.", false);
                     }
 
-                    if (countMoinitorFail >= 5)
-                    {
-                        Log.LibLogWriter("Rescan PCIE5 PSU the device.", false);
-                        countMoinitorFail = 0;
-                        if (_timerMonitor != null)
-                        {
-                            _timerMonitor.Stop();
-                        }
-                        ScanDev();
-                    }
+                    RescanAfterFailures("Rescan PCIE5 PSU the device.");
                 }
                 catch (Exception ex)
                 {
