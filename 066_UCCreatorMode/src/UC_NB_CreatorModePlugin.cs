@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Threading;
 using CS_CommonAPI;
 using C_Localization = UC_Base_Module.C_Localization;
 
@@ -84,7 +83,7 @@ namespace UC_Creator_Mode
                 {
                     // Waits a full second per try, the dispatcher running meanwhile, so the whole
                     // wait can take about ten seconds.
-                    WaitWithDispatcher(1000);
+                    DispatcherWait.Wait(1000);
                     if (BasicClass.Creator_Mode_New != null)
                     {
                         break;
@@ -112,15 +111,6 @@ namespace UC_Creator_Mode
                 }
             }
 
-        }
-
-        private static void WaitWithDispatcher(int milliseconds)
-        {
-            DispatcherFrame frame = new DispatcherFrame();
-            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
-            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
-            timer.Start();
-            Dispatcher.PushFrame(frame);
         }
 
         /// <summary>

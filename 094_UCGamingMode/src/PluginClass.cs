@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using UC_Base_Module;
 using System.Windows.Controls;
-using System.Windows.Threading;
 using CS_CommonAPI;
 using C_Localization = UC_Base_Module.C_Localization;
 namespace UC_Gaming_Mode
@@ -73,7 +72,7 @@ namespace UC_Gaming_Mode
                 for (int i = 0; i < 10; i++)
                 {
                     // A one-second wait on the calling thread, the dispatcher running meanwhile.
-                    WaitWithDispatcher(1000);
+                    DispatcherWait.Wait(1000);
                     if (BasicClass.Gaming_Mode_New != null)
                         break;
                     DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
@@ -92,14 +91,6 @@ namespace UC_Gaming_Mode
             }
         }
 
-        private static void WaitWithDispatcher(int milliseconds)
-        {
-            DispatcherFrame frame = new DispatcherFrame();
-            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
-            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
-            timer.Start();
-            Dispatcher.PushFrame(frame);
-        }
         public void InitLoading()
         {
             // Gives the page a second before loading; if BasicClass.Gaming_Mode_New is still null,

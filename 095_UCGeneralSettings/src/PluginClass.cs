@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Threading;
 using UC_Base_Module;
 
 namespace UC_General_Settings;
@@ -77,7 +76,7 @@ public class PluginClass : IPlugin_UI
             {
                 // Waits one second per try, the dispatcher running meanwhile; the view is checked
                 // up to 10 times.
-                WaitWithDispatcher(1000);
+                DispatcherWait.Wait(1000);
                 if (BasicClass.General_Setting != null)
                     break;
             }
@@ -94,15 +93,6 @@ public class PluginClass : IPlugin_UI
                 }
             }
         }
-    }
-
-    private static void WaitWithDispatcher(int milliseconds)
-    {
-        DispatcherFrame frame = new DispatcherFrame();
-        DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
-        timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
-        timer.Start();
-        Dispatcher.PushFrame(frame);
     }
 
     /// <summary>

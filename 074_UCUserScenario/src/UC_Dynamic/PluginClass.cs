@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows;
 using System.Threading;
 using System.Windows.Controls;
-using System.Windows.Threading;
 
 namespace UC_Dynamic
 {
@@ -77,7 +76,7 @@ namespace UC_Dynamic
                     //Waiting for loading...
                     for (int i = 0; i < 10; i++)
                     {
-                        WaitWithDispatcher(1000);   //Wait for 1 seconds
+                        UC_Base_Module.DispatcherWait.Wait(1000);   //Wait for 1 seconds
                         if (BasicClass.User_Scenario_Intelligent != null) break;
                         DataCenter.Transfer_ToUI(@"Base Module", DataCenter.CMD_Base_Init);
                     }
@@ -118,7 +117,7 @@ namespace UC_Dynamic
                     //Waiting for loading...
                     for (int i = 0; i < 10; i++)
                     {
-                        WaitWithDispatcher(1000);   //Wait for 1 seconds
+                        UC_Base_Module.DispatcherWait.Wait(1000);   //Wait for 1 seconds
                         if (BasicClass.User_Scenario != null) break;
                         DataCenter.Transfer_ToUI(@"Base Module", DataCenter.CMD_Base_Init);
                     }
@@ -135,15 +134,6 @@ namespace UC_Dynamic
                         Grid_Content.Children.Add(BasicClass.User_Scenario);
                 }
             }
-        }
-
-        private static void WaitWithDispatcher(int milliseconds)
-        {
-            DispatcherFrame frame = new DispatcherFrame();
-            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
-            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
-            timer.Start();
-            Dispatcher.PushFrame(frame);
         }
 
         /// <summary>

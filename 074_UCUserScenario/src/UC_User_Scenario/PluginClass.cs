@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Threading;
 using System.Windows.Controls;
-using System.Windows.Threading;
 using CS_CommonAPI;
 using NB_Support;
 
@@ -112,7 +111,7 @@ namespace UC_User_Scenario
                 DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
                 for (int i = 0; i < 10; i++)
                 {
-                    WaitWithDispatcher(1000);
+                    UC_Base_Module.DispatcherWait.Wait(1000);
                     if (UC_Base_Module.BasicClass.User_Scenario_Intelligent != null)
                     {
                         break;
@@ -152,7 +151,7 @@ namespace UC_User_Scenario
                 DataCenter.Transfer_ToUI("Base Module", DataCenter.CMD_Base_Init);
                 for (int i = 0; i < 10; i++)
                 {
-                    WaitWithDispatcher(1000);
+                    UC_Base_Module.DispatcherWait.Wait(1000);
                     if (UC_Base_Module.BasicClass.User_Scenario != null)
                     {
                         break;
@@ -175,14 +174,6 @@ namespace UC_User_Scenario
             }
         }
 
-        private static void WaitWithDispatcher(int milliseconds)
-        {
-            DispatcherFrame frame = new DispatcherFrame();
-            DispatcherTimer timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(milliseconds) };
-            timer.Tick += (s, e) => { timer.Stop(); frame.Continue = false; };
-            timer.Start();
-            Dispatcher.PushFrame(frame);
-        }
         /// <summary>
         /// Runs on a worker thread after a 1 second delay; it relies on MapToContent having
         /// confirmed that the selected panel is not null.
