@@ -30,6 +30,16 @@ namespace OmApSvcBroker.CS
         [DllImport("UEFIVaribleDll.dll", EntryPoint = "SetUEFIVariableEx", CallingConvention = CallingConvention.Cdecl)]
         public static extern bool SetUEFIVariableEx(string name, string guid, byte[] box, int len);
 
+        /// <summary>
+        /// Writes MsiDCVarData back, but only when it was read (iLenData != 0).
+        /// </summary>
+        private static void WriteDcVarData(byte[] pbuff, int iLenData)
+        {
+            if (iLenData != 0)
+                SetUEFIVariableEx("MsiDCVarData",
+                       "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
+        }
+
         internal static bool isSupport_QC3 = false;
         internal static bool isSupport_Tile = false;
         internal static bool status_Tile = false;
@@ -245,13 +255,6 @@ namespace OmApSvcBroker.CS
                         if (bios_ChangeKey) tmp2 = tmp & 0xef;
                         else tmp2 = tmp | 0x10;
                     }
-                    //更新BIOS狀態
-                    pbuff[1] = 1;  //BIOS有更新
-                    if (iLenData != 0)
-                    SetUEFIVariableEx("MsiDCVarData",
-                           "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
-
-
                 }
                 else
                 {
@@ -267,14 +270,11 @@ namespace OmApSvcBroker.CS
                         if (bios_ChangeKey) tmp2 = tmp | 0x10;
                         else tmp2 = tmp & 0xef;
                     }
-
-                    //更新BIOS狀態
-                    pbuff[1] = 1;  //BIOS有更新
-                    if (iLenData != 0)
-                    SetUEFIVariableEx("MsiDCVarData",
-                           "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
-
                 }
+
+                //更新BIOS狀態
+                pbuff[1] = 1;  //BIOS有更新
+                WriteDcVarData(pbuff, iLenData);
 
                 if (!MainWindow.bool_SupportNewEC)
                 {
@@ -311,9 +311,7 @@ namespace OmApSvcBroker.CS
             else
                 pbuff[4] = 0x02;
             //更新BIOS狀態
-            if (iLenData != 0)
-            SetUEFIVariableEx("MsiDCVarData",
-                   "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
+            WriteDcVarData(pbuff, iLenData);
         }
         ///  0：Disconn -> GPU Switch （for Optimus/Advance Optimus/Disable iGPU Switch mode）
         ///  1：Disconn -> GPU Switch （for Disable dGPU Switch mode）
@@ -365,9 +363,7 @@ namespace OmApSvcBroker.CS
 
             }
 
-            if (iLenData != 0)
-            SetUEFIVariableEx("MsiDCVarData",
-                  "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
+            WriteDcVarData(pbuff, iLenData);
         }
 
 
@@ -391,9 +387,7 @@ namespace OmApSvcBroker.CS
                 default:
                     break;
             }
-            if (iLenData != 0)
-            SetUEFIVariableEx("MsiDCVarData",
-        "{DD96BAAF-145E-4F56-B1CF-193256298E99}", pbuff, iLenData);
+            WriteDcVarData(pbuff, iLenData);
         }
 
         /// <summary>
