@@ -238,7 +238,7 @@ namespace UC_Dynamic
 				// is sent whatever its build.
 				if (DataCenter.sSDK_Version.Minor > 2021 || (DataCenter.sSDK_Version.Minor == 2021 && DataCenter.sSDK_Version.Build >= 502))
 				{
-					#region #3056 LCD preview - switch to specific screen when user changes features
+					#region LCD preview - switch to specific screen when user changes features
 					//FeatureName	GifImage	string
 					byte[] bytesData = Encoding.UTF8.GetBytes(string.Format("{0}_{1}", DataCenter.FeatureName[0], "GifImage"));
 					// The buffer is resized to exactly 8 header bytes plus the feature text.
@@ -396,7 +396,7 @@ namespace UC_Dynamic
 
 				if (DataCenter.sSDK_Version.Minor > 2021 || (DataCenter.sSDK_Version.Minor == 2021 && DataCenter.sSDK_Version.Build >= 502))
 				{
-					#region #3056 LCD preview - switch to specific screen when user changes features
+					#region LCD preview - switch to specific screen when user changes features
 					//FeatureName	Banner	string
 					byte[] bytesData = Encoding.UTF8.GetBytes(string.Format("{0}_{1}", DataCenter.FeatureName[0], "Banner"));
 					Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytesData.Length);
@@ -461,7 +461,7 @@ namespace UC_Dynamic
 
 				if (DataCenter.sSDK_Version.Minor > 2021 || (DataCenter.sSDK_Version.Minor == 2021 && DataCenter.sSDK_Version.Build >= 502))
 				{
-					#region #3056 LCD preview - switch to specific screen when user changes features
+					#region LCD preview - switch to specific screen when user changes features
 					//FeatureName	Clock	string
 					byte[] bytesData = Encoding.UTF8.GetBytes(string.Format("{0}_{1}", DataCenter.FeatureName[0], "Clock"));
 					Array.Resize(ref DataCenter.CMD_ActionData, 8 + bytesData.Length);
