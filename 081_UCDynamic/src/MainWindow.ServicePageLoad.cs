@@ -62,15 +62,15 @@ namespace UC_Dynamic
                         DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                         {
                             this.Grid_Service_Question.Children.Clear();
-                            this.Grid_Troubleshooting_Base.Visibility = Visibility.Visible;// global issue
-                            this.Grid_Service_Question.Visibility = Visibility.Hidden;// global issue
+                            this.Grid_Troubleshooting_Base.Visibility = Visibility.Visible;
+                            this.Grid_Service_Question.Visibility = Visibility.Hidden;
                             this.AfterSalesSubTitle.Visibility = Visibility.Visible;
                             this.SupportArticleSubTitle.Visibility = Visibility.Visible;
-                            this.Btn_Troubleshooting_Text_More.Visibility = Visibility.Visible;// global issue
+                            this.Btn_Troubleshooting_Text_More.Visibility = Visibility.Visible;
                             this.Grid_Service_NoInternet.Visibility = Visibility.Hidden;
                             this.Stack_KnowledgeBase.Visibility = Visibility.Hidden;
                             this.Grid_Knowledge_Base.Visibility = Visibility.Hidden;
-                            this.Btn_KnowledgeBase_Text_More.Visibility = Visibility.Hidden;// global issue
+                            this.Btn_KnowledgeBase_Text_More.Visibility = Visibility.Hidden;
                             Mouse.OverrideCursor = Cursors.Wait;
                         }));
                         ixleRex.C_Log.Print("Loaded in Service Question");
@@ -977,10 +977,10 @@ namespace UC_Dynamic
 
                         DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                         {
-                            this.Grid_Troubleshooting_Base.Visibility = Visibility.Hidden;// global issue
-                            this.Btn_Troubleshooting_Text_More.Visibility = Visibility.Hidden;// global issue
+                            this.Grid_Troubleshooting_Base.Visibility = Visibility.Hidden;
+                            this.Btn_Troubleshooting_Text_More.Visibility = Visibility.Hidden;
 
-                            // For issue 14. This reset After Learned the design.
+                            // The article list is shown again and its page buttons enabled.
                             this.Stack_KnowledgeBase.Visibility = Visibility.Visible;
                             Stack_KnowledgeBase_Page.IsEnabled = true;
                             // End
@@ -1110,7 +1110,7 @@ namespace UC_Dynamic
                                                 // checked. For example, titles ["", "N/A", "A"]
                                                 // leave ["A"] after three checks, not a skipped
                                                 // "N/A".
-                                                if (DataCenter._stKnowledgeBase[i].title == "" || DataCenter._stKnowledgeBase[i].title == "N/A") // update for issue 25
+                                                if (DataCenter._stKnowledgeBase[i].title == "" || DataCenter._stKnowledgeBase[i].title == "N/A")
                                                 {
                                                     DataCenter._stKnowledgeBase.RemoveAt(i);
                                                     i--;
@@ -1120,7 +1120,7 @@ namespace UC_Dynamic
                                             DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                                             {
                                                 Stack_KnowledgeBase.Visibility = Visibility.Visible;
-                                                // For issue 14. This reset After Learned the design.
+                                                // The article list is shown again and its page buttons enabled.
                                                 Stack_KnowledgeBase_Page.IsEnabled = true;
                                                 // End
                                                 knowledgeBase.Visibility = Visibility.Visible;
@@ -1208,7 +1208,7 @@ namespace UC_Dynamic
                                                 _Page.Text = Page.ToString();
                                                 Init_KnowledgeBase();
                                                 Stack_KnowledgeBase.Visibility = Visibility.Visible;
-                                                // For issue 14. This reset After Learned the design.
+                                                // The article list is shown again and its page buttons enabled.
                                                 Stack_KnowledgeBase_Page.IsEnabled = true;
                                                 // End
                                                 knowledgeBase.Visibility = Visibility.Visible;
@@ -1249,7 +1249,7 @@ namespace UC_Dynamic
                                                 {
                                                     for (int i = 0; i < DataCenter._stKnowledgeBase.Count; i++)
                                                     {
-                                                        if (DataCenter._stKnowledgeBase[i].title == "" || DataCenter._stKnowledgeBase[i].title == "N/A") // update for issue 25
+                                                        if (DataCenter._stKnowledgeBase[i].title == "" || DataCenter._stKnowledgeBase[i].title == "N/A")
                                                         {
                                                             DataCenter._stKnowledgeBase.RemoveAt(i);
                                                             i--;
@@ -1299,13 +1299,13 @@ namespace UC_Dynamic
                                                     // was reached.
                                                     DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                                                     {
-                                                        // For issue 14The Design to Warning banner that base on problem of none network.
+                                                        // The warning banner replaces the article list.
                                                         this.Grid_Knowledge_NoInternet.Visibility = Visibility.Visible;
                                                         NBFAQ_Warning_Text.Visibility = Visibility.Hidden;
                                                         NBFAQ_NoInformation_Text.Visibility = Visibility.Visible;
                                                         NBFAQ_NoInformation_Text.Text = (string)TryFindResource("T_CS_NoInformation"); /*"No Information";*/
 
-                                                        //24.In warming banner has occur, Stack-Knowledge need to be hide.
+                                                        // While the warning banner shows, the article list stays hidden.
                                                         Stack_KnowledgeBase.Visibility = Visibility.Hidden;
                                                         knowledgeBase.Visibility = Visibility.Hidden;
                                                         this.Btn_KnowledgeBase_Text_More.Visibility = Visibility.Hidden;
@@ -1325,12 +1325,12 @@ namespace UC_Dynamic
                                             {
                                                 DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                                                 {
-                                                    // For issue 14The Design to Warning banner that base on problem of none network.
+                                                    // The warning banner replaces the article list.
                                                     this.Grid_Knowledge_NoInternet.Visibility = Visibility.Visible;
                                                     NBFAQ_Warning_Text.Visibility = Visibility.Hidden;
                                                     NBFAQ_NoInformation_Text.Visibility = Visibility.Visible;
                                                     NBFAQ_NoInformation_Text.Text = (string)TryFindResource("T_CS_NoInformation"); /*"No Information";*/
-                                                    //24.In warming banner has occur, Stack-Knowledge need to be hide.
+                                                    // While the warning banner shows, the article list stays hidden.
                                                     Stack_KnowledgeBase.Visibility = Visibility.Hidden;
                                                     knowledgeBase.Visibility = Visibility.Hidden;
                                                     this.Btn_KnowledgeBase_Text_More.Visibility = Visibility.Hidden;
@@ -1345,12 +1345,12 @@ namespace UC_Dynamic
                                         {
                                             DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                                             {
-                                                // For issue 14The Design to Warning banner that base on problem of none network.
+                                                // The warning banner replaces the article list.
                                                 this.Grid_Knowledge_NoInternet.Visibility = Visibility.Visible;
                                                 NBFAQ_Warning_Text.Visibility = Visibility.Hidden;
                                                 NBFAQ_NoInformation_Text.Visibility = Visibility.Visible;
                                                 NBFAQ_NoInformation_Text.Text = (string)NetQueryeResult;
-                                                //24.In warming banner has occur, Stack-Knowledge need to be hide.
+                                                // While the warning banner shows, the article list stays hidden.
                                                 Stack_KnowledgeBase.Visibility = Visibility.Hidden;
                                                 knowledgeBase.Visibility = Visibility.Hidden;
                                                 this.Btn_KnowledgeBase_Text_More.Visibility = Visibility.Hidden;
@@ -1374,7 +1374,7 @@ namespace UC_Dynamic
                                                 ixleRex.C_Log.Print("Knowledge Base(uc5-21)");
                                                 for (int i = 0; i < DataCenter._stKnowledgeBase.Count; i++)
                                                 {
-                                                    if (DataCenter._stKnowledgeBase[i].title == "" || DataCenter._stKnowledgeBase[i].title == "N/A") // update for issue 25
+                                                    if (DataCenter._stKnowledgeBase[i].title == "" || DataCenter._stKnowledgeBase[i].title == "N/A")
                                                     {
                                                         DataCenter._stKnowledgeBase.RemoveAt(i);
                                                         i--;
@@ -1385,7 +1385,7 @@ namespace UC_Dynamic
                                                 DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                                                 {
                                                     Stack_KnowledgeBase.Visibility = Visibility.Visible;
-                                                    // For issue 14. This reset After Learned the design.
+                                                    // The article list is shown again and its page buttons enabled.
                                                     Stack_KnowledgeBase_Page.IsEnabled = true;
                                                     knowledgeBase.Visibility = Visibility.Visible;
                                                     this.Grid_Knowledge_NoInternet.Visibility = Visibility.Hidden;
@@ -1423,11 +1423,11 @@ namespace UC_Dynamic
                                             {
                                                 DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                                                 {
-                                                    // For issue 14The Design to Warning banner that base on problem of none network.
+                                                    // The warning banner replaces the article list.
                                                     this.Grid_Knowledge_NoInternet.Visibility = Visibility.Visible;
                                                     NBFAQ_Warning_Text.Visibility = Visibility.Visible;
                                                     NBFAQ_NoInformation_Text.Visibility = Visibility.Hidden;
-                                                    //24.In warming banner has occur, Stack-Knowledge need to be hide.
+                                                    // While the warning banner shows, the article list stays hidden.
                                                     Stack_KnowledgeBase.Visibility = Visibility.Hidden;
                                                     knowledgeBase.Visibility = Visibility.Hidden;
                                                     this.Btn_KnowledgeBase_Text_More.Visibility = Visibility.Hidden;
@@ -1442,11 +1442,11 @@ namespace UC_Dynamic
                                         {
                                             DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                                             {
-                                                // For issue 14The Design to Warning banner that base on problem of none network.
+                                                // The warning banner replaces the article list.
                                                 this.Grid_Knowledge_NoInternet.Visibility = Visibility.Visible;
                                                 NBFAQ_Warning_Text.Visibility = Visibility.Visible;
                                                 NBFAQ_NoInformation_Text.Visibility = Visibility.Hidden;
-                                                //24.In warming banner has occur, Stack-Knowledge need to be hide.
+                                                // While the warning banner shows, the article list stays hidden.
                                                 Stack_KnowledgeBase.Visibility = Visibility.Hidden;
                                                 knowledgeBase.Visibility = Visibility.Hidden;
                                                 this.Btn_KnowledgeBase_Text_More.Visibility = Visibility.Hidden;
@@ -1496,7 +1496,7 @@ namespace UC_Dynamic
                         // language differs from the app language.
                         if (readout8 != DataCenter.lang)
                         {
-                            // For issue 16. This need to be reset before Keyword reset.
+                            // The keyword is cleared before the search box is reset to its hint text.
                             keyword = "";
                             DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                             {
@@ -1506,7 +1506,7 @@ namespace UC_Dynamic
                             // End.
                             Top8_Internet_Reload();
                         }
-                        // For issue 19: Fixed the presistence color of wordings.
+                        // The search box text is then drawn in the key-in brush.
                         DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(() =>
                         {
                             // This action is queued after the hint-brush action above, and the
