@@ -19,12 +19,12 @@ namespace KnobController
             {
                 CorpImage corpImage = new CorpImage();
                 // The "Animation_Onboard" values handled below are 0, 1 and 2. Any other value is
-                // passed through unchanged by the byte cast on line 44.
+                // passed through unchanged by the byte cast below.
                 int start = Common_API.GetRegKey_Int(DataCenter.Path_Reg_KC013, "Animation_Onboard");
                 int task = Common_API.GetRegKey_Int(DataCenter.Path_Reg_KC013, "Animation_Task");
                 bool isUpdateUser = Common_API.GetRegKey_Int(DataCenter.Path_Reg_KC013, "Animation_UploadAnimationUser") == 1;
                 // The default animation is uploaded whenever this value is anything other than 2,
-                // including when the key is absent. Line 63 writes 2 only after every upload step
+                // including when the key is absent. The block below writes 2 only after every upload step
                 // has succeeded, so a failed attempt is retried on the next call.
                 bool IsUpdateDefault = Common_API.GetRegKey_Int(DataCenter.Path_Reg_KC013, "Animation_UploadAnimationDefault") == 2 ? false : true;
                 string festival = DataCenter.CurrentFestival;
@@ -107,7 +107,7 @@ namespace KnobController
                             foreach (string medie_url in user_gifs_test)
                             {
                                 // File.Copy without overwrite would throw if the file already
-                                // existed. The target folder was emptied on line 79, so that
+                                // existed. The target folder was emptied above, so that
                                 // cannot happen here.
                                 File.Copy(medie_url, $@"{AnimatePath_Dynamic}\{Path.GetFileName(medie_url)}");
                             }
@@ -130,7 +130,7 @@ namespace KnobController
                     // works as a plain delay.
                     SpinWait.SpinUntil(() => false, 2000);
                 }
-                // Stored after a successful upload on line 133, so each festival's animation is
+                // Stored after a successful upload at the end of this block, so each festival's animation is
                 // sent once. It is sent again only when the current festival differs from the
                 // stored one.
                 if (festival != "None" && festival != Common_API.GetRegKey_String(DataCenter.Path_Reg_KC013, "Animation_Festival"))
@@ -149,7 +149,7 @@ namespace KnobController
                     // animation. Any other value plays nothing.
                     if (start == (byte)2)
                     {
-                        // This repeats the assignment on line 36 for the case where the festival
+                        // This repeats the assignment made before the uploads for the case where the festival
                         // block runs.
                         Device_KC013.ShowBootingOrCustomizedAnimation = 2;
                         iD_Ret &= Class_KC013_Control.iD_USB_play_customized_animation(1, true);
@@ -528,8 +528,8 @@ namespace KnobController
                 {
                     Device.StopThread();
                     // The minute value is formatted with two digits, so 7 becomes "07". It is
-                    // drawn onto SettingTime_B.jpg and saved as SettingTime_BF.jpg, which line 467
-                    // then shows.
+                    // drawn onto SettingTime_B.jpg and saved as SettingTime_BF.jpg, which the last
+                    // line then shows.
                     Device.DrawString(MainMenu.ImageFloderPath_CountDownTimer + "\\SettingTime_B.jpg", ImageFloderPath_CountDownTimer + "\\SettingTime_BF.jpg", SettingTime_Minute.ToString("00"), 87, 80, 255, 255, 255, 48);
                     Class_KC013_Control.PlayAnimateByImages(MainMenu.ImageFloderPath_CountDownTimer + "\\10-1-0_CountDownTimer_SettingTime", delayMsPerFrame, false);
                     Class_KC013_Control.iD_USB_show_full_screen_image(MainMenu.ImageFloderPath_CountDownTimer + "\\SettingTime_BF.jpg");
@@ -580,7 +580,7 @@ namespace KnobController
                 {
                     menuIndex = new MenuItem_Index(10, 4, 0, 0);
                     // With this flag off, the display does not return to the screen saver after
-                    // starting, because the timer mode shown on line 518 takes over the display.
+                    // starting, because the timer mode that MenuTask switches to takes over the display.
                     isBackToScreenSaver = false;
                 }
                 public override void MenuTask(Class_KC013_Control Device)
