@@ -308,7 +308,7 @@ namespace UC_Dynamic
                             // The lists are filled on the UI thread, presumably because they feed
                             // bound views. Delay is captured by reference, and Invoke runs
                             // synchronously, so the value read here is still the current step's
-                            // delay before line 267 overwrites it.
+                            // delay before the Delay assignment below overwrites it.
                             Dispatcher.Invoke((Action)(() =>
                             {
                                 HookHandle.Mouse_MacroAllStepList.Add(HookHandle.MacroOneStep_Mouse);
@@ -482,7 +482,7 @@ namespace UC_Dynamic
                 }
                 // Lift-off index 0 gives 0x02 (Low). Every other index gives 0x04 (High).
                 if (ComboBox_LiftSwitch.SelectedIndex == 0) DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM51W.Profile].Lift_temp = 0x02; else DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM51W.Profile].Lift_temp = 0x04;
-                // The polling byte is 2^index. For example, index 3 gives 0x08, and line 434
+                // The polling byte is 2^index. For example, index 3 gives 0x08, and the switch below
                 // reports that as 1000. Indexes 3–6 map to 1000/500/250/125. Index 8 or above
                 // overflows the byte cast.
                 DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[(int)DataCenter._MainWindow.Device_Mouse_GM51W.Profile].PollingRate = (byte)Math.Pow(2, ComboBox_PollingRateSwitch.SelectedIndex);

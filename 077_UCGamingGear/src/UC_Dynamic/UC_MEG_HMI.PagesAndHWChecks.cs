@@ -308,7 +308,7 @@ namespace UC_Dynamic
         private void CheckBox_HardwareMonitor_SelectAll_Unchecked(object sender, RoutedEventArgs e)
         {
             bEditCheck = true;
-            // bSelectAll is set at line 515 when a single box is unchecked while Select All is on.
+            // bSelectAll is set in HWMonitor_Performance_UnChecked when a single box is unchecked while Select All is on.
             // The flag makes this handler clear only Select All and leave the other boxes checked.
             // It is then reset so a later direct uncheck clears them all.
             if (bSelectAll)
