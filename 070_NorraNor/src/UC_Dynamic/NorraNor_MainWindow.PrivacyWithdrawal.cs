@@ -11,7 +11,7 @@ namespace UC_Dynamic
     /// </summary>
     public partial class NorraNor_MainWindow : UserControl
         {
-        #region - WiFiProfile Functions
+        #region - Privacy withdrawal
         /// <summary>
         /// Withdraws privacy, then switches to the mode in seleted_Mode_index if it is 1 to 4. The
         /// progress display is split in two: 0 to 50 for the withdrawal and 51 to 100 for the mode
