@@ -16,7 +16,7 @@ using Windows.Storage.Streams;
 namespace NorraNor
 {
     /// <summary>
-    /// Interaction logic for PELRAVEL_Router_Main.xaml
+    /// Interaction logic for NorraNor_MainWindow.xaml
     /// </summary>
     public partial class NorraNor_MainWindow : UserControl
     {

@@ -8,7 +8,7 @@ using System.Web.Script.Serialization;
 namespace NorraNor
 {
     /// <summary>
-    /// FENRAVIKRouter_MainWindow.xaml 的互動邏輯
+    /// NorraNor_MainWindow.xaml 的互動邏輯
     /// </summary>
     public partial class NorraNor_MainWindow : UserControl
     {

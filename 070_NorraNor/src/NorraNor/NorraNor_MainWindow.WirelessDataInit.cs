@@ -15,7 +15,7 @@ using Application = System.Windows.Application;
 namespace NorraNor
 {
     /// <summary>
-    /// Interaction logic for FENRAVIKRouter_MainWindow.xaml
+    /// Interaction logic for NorraNor_MainWindow.xaml
     /// </summary>
     public partial class NorraNor_MainWindow : System.Windows.Controls.UserControl
     {
