@@ -12,11 +12,11 @@ namespace UC_Gaming_Gear
         /// layout list is cleared. Nothing shown assigns it, so it stays 0 unless set elsewhere,
         /// and then key 0 is the one spared.
         /// </summary>
-        private int aaa;
+        private int selectedKeyIndex;
 
         /// <summary>
         /// Clears the Fill and Stroke of every key in the active layout except the one at index
-        /// aaa. The list used and the count cleared depend on both Language and KeyboardType. A
+        /// selectedKeyIndex. The list used and the count cleared depend on both Language and KeyboardType. A
         /// pairing with no case leaves all highlights in place.
         /// </summary>
         private void MouseLeave(object sender, MouseEventArgs e)
@@ -39,9 +39,9 @@ namespace UC_Gaming_Gear
                             // this branch.
                             for (int i = 0; i < 103; i++)
                             {
-                                // Skipping index aaa keeps the selected key's highlight while
+                                // Skipping index selectedKeyIndex keeps the selected key's highlight while
                                 // every other key is reset.
-                                if (aaa != i)
+                                if (selectedKeyIndex != i)
                                 {
                                     // Alpha 0 makes both the Fill and the Stroke fully
                                     // transparent, which reads as "no highlight" rather than a
@@ -56,7 +56,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK50_LPTKL:
                             for (int j = 0; j < 86; j++)
                             {
-                                if (aaa != j)
+                                if (selectedKeyIndex != j)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[j].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[j].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -66,7 +66,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK71_Sonic:
                             for (int k = 0; k < 103; k++)
                             {
-                                if (aaa != k)
+                                if (selectedKeyIndex != k)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[k].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[k].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -76,7 +76,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK50_Elite:
                             for (int l = 0; l < 103; l++)
                             {
-                                if (aaa != l)
+                                if (selectedKeyIndex != l)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[l].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[l].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -87,7 +87,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK50_EliteTKL:
                             for (int m = 0; m < 86; m++)
                             {
-                                if (aaa != m)
+                                if (selectedKeyIndex != m)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[m].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[m].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -97,7 +97,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41:
                             for (int n = 0; n < 103; n++)
                             {
-                                if (aaa != n)
+                                if (selectedKeyIndex != n)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[n].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[n].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -107,7 +107,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41_Lite:
                             for (int num = 0; num < 103; num++)
                             {
-                                if (aaa != num)
+                                if (selectedKeyIndex != num)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[num].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[num].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -117,7 +117,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41_STALKER2:
                             for (int num2 = 0; num2 < 103; num2++)
                             {
-                                if (aaa != num2)
+                                if (selectedKeyIndex != num2)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[num2].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[num2].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -127,7 +127,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.STRIKE600:
                             for (int num3 = 0; num3 < 103; num3++)
                             {
-                                if (aaa != num3)
+                                if (selectedKeyIndex != num3)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[num3].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[num3].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -146,7 +146,7 @@ namespace UC_Gaming_Gear
                             // whenever this model is active.
                             for (int num4 = 0; num4 < 104; num4++)
                             {
-                                if (aaa != num4)
+                                if (selectedKeyIndex != num4)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num4].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num4].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -157,7 +157,7 @@ namespace UC_Gaming_Gear
                             // 87 is the TKL count in EU, one more than the 86 used for US/KR.
                             for (int num5 = 0; num5 < 87; num5++)
                             {
-                                if (aaa != num5)
+                                if (selectedKeyIndex != num5)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num5].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num5].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -167,7 +167,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK71_Sonic:
                             for (int num6 = 0; num6 < 104; num6++)
                             {
-                                if (aaa != num6)
+                                if (selectedKeyIndex != num6)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num6].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num6].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -177,7 +177,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK50_Elite:
                             for (int num7 = 0; num7 < 104; num7++)
                             {
-                                if (aaa != num7)
+                                if (selectedKeyIndex != num7)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num7].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num7].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -187,7 +187,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK50_EliteTKL:
                             for (int num8 = 0; num8 < 87; num8++)
                             {
-                                if (aaa != num8)
+                                if (selectedKeyIndex != num8)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num8].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num8].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -197,7 +197,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41:
                             for (int num9 = 0; num9 < 104; num9++)
                             {
-                                if (aaa != num9)
+                                if (selectedKeyIndex != num9)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num9].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num9].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -207,7 +207,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41_Lite:
                             for (int num10 = 0; num10 < 104; num10++)
                             {
-                                if (aaa != num10)
+                                if (selectedKeyIndex != num10)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num10].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num10].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -217,7 +217,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41_STALKER2:
                             for (int num11 = 0; num11 < 104; num11++)
                             {
-                                if (aaa != num11)
+                                if (selectedKeyIndex != num11)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num11].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num11].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -227,7 +227,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.STRIKE600:
                             for (int num12 = 0; num12 < 104; num12++)
                             {
-                                if (aaa != num12)
+                                if (selectedKeyIndex != num12)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num12].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[num12].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -246,7 +246,7 @@ namespace UC_Gaming_Gear
                             // 108 keys for GK50_LP in JP, five more than the US/KR count of 103.
                             for (int num13 = 0; num13 < 108; num13++)
                             {
-                                if (aaa != num13)
+                                if (selectedKeyIndex != num13)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num13].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num13].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -258,7 +258,7 @@ namespace UC_Gaming_Gear
                             // only 90, so the two TKL models are not interchangeable here.
                             for (int num14 = 0; num14 < 91; num14++)
                             {
-                                if (aaa != num14)
+                                if (selectedKeyIndex != num14)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num14].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num14].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -270,7 +270,7 @@ namespace UC_Gaming_Gear
                             // branches the two TKL models use the same count.
                             for (int num15 = 0; num15 < 90; num15++)
                             {
-                                if (aaa != num15)
+                                if (selectedKeyIndex != num15)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num15].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num15].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -282,7 +282,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41:
                             for (int num16 = 0; num16 < 108; num16++)
                             {
-                                if (aaa != num16)
+                                if (selectedKeyIndex != num16)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num16].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num16].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -292,7 +292,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41_Lite:
                             for (int num17 = 0; num17 < 108; num17++)
                             {
-                                if (aaa != num17)
+                                if (selectedKeyIndex != num17)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num17].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num17].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -302,7 +302,7 @@ namespace UC_Gaming_Gear
                         case MainWindow.EnumKeyboardType.GK41_STALKER2:
                             for (int num18 = 0; num18 < 108; num18++)
                             {
-                                if (aaa != num18)
+                                if (selectedKeyIndex != num18)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num18].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num18].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -318,7 +318,7 @@ namespace UC_Gaming_Gear
                             // untouched for these models.
                             for (int num19 = 0; num19 < 107; num19++)
                             {
-                                if (aaa != num19)
+                                if (selectedKeyIndex != num19)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num19].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[num19].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));

@@ -31,7 +31,7 @@ namespace UC_Gaming_Gear
             //分配macro的button變成0
             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal_Array[DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroNumber] = 0;
             // 255 is written whenever a macro is cleared.
-            aaa = 255;
+            selectedKeyIndex = 255;
 
             //分配按鍵變回黑色
             switch (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.Language)

@@ -55,7 +55,7 @@ namespace UC_Gaming_Gear
                 // 0xFF marks that no key has been matched yet. Every layout here has at most 108
                 // keys, indices 0 to 107, so 0xFF can never be a real index. It stays 0xFF when no
                 // table row matches, or when the language or keyboard type is not handled below.
-                aaa = 0xFF;
+                selectedKeyIndex = 0xFF;
                 // Recording is switched off before the step lists are emptied, so steps from the
                 // previous slot are not carried into the new one.
                 CheckBox_MacroRecord.IsChecked = false;
@@ -77,7 +77,7 @@ namespace UC_Gaming_Gear
                 // the US list and GK50_US; EU and JP each have their own.
                 Class_Keyboard_GK50LP_All.EnumLanguage enum_lang = DataCenter._MainWindow.Device_Keyboard_GK50LP_All.Language;
                 // A language not listed below falls out of the switch without touching the layout
-                // or the three controls. In that case aaa stays at 0xFF and the controls keep
+                // or the three controls. In that case selectedKeyIndex stays at 0xFF and the controls keep
                 // their earlier state.
                 switch (enum_lang)
                 {
@@ -121,7 +121,7 @@ namespace UC_Gaming_Gear
                                     {
                                         // Stores the matched index. i is at most 102 here, so the
                                         // cast to byte never truncates.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // The highlight colour follows the UI platform. The listed
                                         // platforms get red, DVT, DVT2 and DVT3 each get their own
                                         // colour, and every other value falls through to purple.
@@ -228,7 +228,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_US[i, 1])
                                     {
                                         // i is at most 85 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the full-size US
                                         // branch.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
@@ -326,7 +326,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_EU[i, 1])
                                     {
                                         // i is at most 103 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||
@@ -413,7 +413,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_EU[i, 1])
                                     {
                                         // i is at most 86 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||
@@ -505,7 +505,7 @@ namespace UC_Gaming_Gear
                                     {
                                         // i is at most 107 here, the highest index anywhere in
                                         // this handler and still below the 0xFF marker.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||
@@ -591,7 +591,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP_Elite[i, 1])
                                     {
                                         // i is at most 90 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||
@@ -675,7 +675,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP_Elite[i, 1])
                                     {
                                         // i is at most 106 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||
@@ -760,7 +760,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP_Sonic[i, 1])
                                     {
                                         // i is at most 106 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||
@@ -846,7 +846,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP[i, 1])
                                     {
                                         // i is at most 107 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||
@@ -931,7 +931,7 @@ namespace UC_Gaming_Gear
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP_Elite[i, 1])
                                     {
                                         // i is at most 89 here.
-                                        aaa = (byte)i;
+                                        selectedKeyIndex = (byte)i;
                                         // Same platform-to-colour mapping as the US branches.
                                         if (DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.GX ||
                                             DataCenter.PlatformInfo.UI_Platform == (uint)DataCenter.Platform.MSGX ||

@@ -161,7 +161,7 @@ namespace UC_Gaming_Gear
             HookHandle.Keyboard_myStringLists.Clear();
             Array.Clear(DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal_Array, 0, DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal_Array.Length);
 
-            aaa = 255;
+            selectedKeyIndex = 255;
             switch (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.Language)
             {
                 // US and KR share one key list. The number of keys cleared depends on the model:
