@@ -9,8 +9,8 @@ namespace UC_Gaming_Gear
     {
         /// <summary>
         /// Index of the key whose highlight survives MouseLeave; every other index in the active
-        /// layout list is cleared. Nothing shown assigns it, so it stays 0 unless set elsewhere,
-        /// and then key 0 is the one spared.
+        /// layout list is cleared. A key click and a macro slot pick set it; clear and reset set
+        /// 255 (no key). It starts at 0, so until then key 0 is the one spared.
         /// </summary>
         private int selectedKeyIndex;
 
