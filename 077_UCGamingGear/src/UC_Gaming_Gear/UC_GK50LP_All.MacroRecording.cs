@@ -293,18 +293,18 @@ namespace UC_Gaming_Gear
 
             for (int i = 0; i < HookHandle.Keyboard_MacroAllStepList.Count(); i++)
             {
-                HookHandle.MacroOneStep aaa = HookHandle.Keyboard_MacroAllStepList[i];
+                HookHandle.MacroOneStep step = HookHandle.Keyboard_MacroAllStepList[i];
                 // Press and release steps are recognized by the localized resource text inside the
                 // instruction, so the instruction strings must keep using these same resources.
-                if (aaa.instruction.Contains(TryFindResource("T_String_Press") as string))
+                if (step.instruction.Contains(TryFindResource("T_String_Press") as string))
                 {
-                    tmpByte.Add(aaa.KeyboardHIDCode);
+                    tmpByte.Add(step.KeyboardHIDCode);
                 }
-                else if (aaa.instruction.Contains(TryFindResource("T_String_Release") as string))
+                else if (step.instruction.Contains(TryFindResource("T_String_Release") as string))
                 {
-                    if (tmpByte.Contains(aaa.KeyboardHIDCode))
+                    if (tmpByte.Contains(step.KeyboardHIDCode))
                     {
-                        tmpByte.Remove(aaa.KeyboardHIDCode);
+                        tmpByte.Remove(step.KeyboardHIDCode);
                     }
                 }
                 tmpIndex++;
@@ -314,7 +314,7 @@ namespace UC_Gaming_Gear
             {
                 // Each still-pressed key gets a release with zero delay, appended after all
                 // recorded steps in the order the keys were first pressed.
-                foreach (byte aaa in tmpByte)
+                foreach (byte hidCode in tmpByte)
                 {
                     tmpIndex++;
 
@@ -322,11 +322,11 @@ namespace UC_Gaming_Gear
                     HookHandle.MacroOneStep_Keyboard._delaytime = 0;
 
                     HookHandle.Keyboard_KeyString = TryFindResource("T_String_Release") as string + " ";
-                    HookHandle.Keyboard_KeyString += DataCenter._MainWindow.Scan2Hid.GetKeyNameFromHid(aaa);
+                    HookHandle.Keyboard_KeyString += DataCenter._MainWindow.Scan2Hid.GetKeyNameFromHid(hidCode);
 
                     HookHandle.MacroOneStep_Keyboard.instruction = HookHandle.Keyboard_KeyString;
                     HookHandle.MacroOneStep_Keyboard.index = tmpIndex;
-                    HookHandle.MacroOneStep_Keyboard.KeyboardHIDCode = aaa;
+                    HookHandle.MacroOneStep_Keyboard.KeyboardHIDCode = hidCode;
                     HookHandle.Keyboard_MacroAllStepList.Add(HookHandle.MacroOneStep_Keyboard);
                     // Keyboard_myStringLists keeps four entries per step in a fixed order: index,
                     // instruction, delay, HID code. The "0" matches the zero delay set above.
