@@ -523,13 +523,13 @@ namespace UC_Mystic_Light
         }
 
         /// <summary>The profile file, its section and the delegates the monitor-key waits queue.</summary>
-        private sealed partial class ci
+        private sealed partial class MouseSettingsWriter
         {
             internal Class_INI ini;
             internal string main_section;
-            internal Action bia;
-            internal Action bic;
-            internal Action bie;
+            internal Action saveGM50Action;
+            internal Action saveGM11Action;
+            internal Action saveGM30Action;
         }
     }
 }

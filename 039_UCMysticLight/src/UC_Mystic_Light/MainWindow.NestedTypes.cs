@@ -25,25 +25,25 @@ namespace UC_Mystic_Light
 {
     public partial class MainWindow : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
     {
-        private sealed partial class ci
+        private sealed partial class MouseSettingsWriter
         {
             /// <summary>
             /// Blocks the calling thread, so run this off the UI thread. It polls every 100 ms
             /// until the GM50 monitor key reads empty, and never returns while the key stays
             /// non-empty.
             /// </summary>
-            internal void bih()
+            internal void WaitThenSaveGM50()
             {
                 while (MainData.GetRegKey("LED", "GM50_Monitor") != "")
                 {
                     Thread.Sleep(100);
                 }
-                // The INI write is marshalled to the UI dispatcher. The delegate is cached in bia,
-                // so repeated calls reuse one Action.
-                Application.Current.Dispatcher.BeginInvoke(this.bia ?? (this.bia = new Action(this.bii)), System.Array.Empty<object>());
+                // The INI write is marshalled to the UI dispatcher. The delegate is cached in
+                // saveGM50Action, so repeated calls reuse one Action.
+                Application.Current.Dispatcher.BeginInvoke(this.saveGM50Action ?? (this.saveGM50Action = new Action(this.SaveGM50)), System.Array.Empty<object>());
             }
 
-            internal void bii()
+            internal void SaveGM50()
             {
                 // Values are read from the registry at write time, after the monitor flag has
                 // cleared.
@@ -52,35 +52,35 @@ namespace UC_Mystic_Light
             }
 
             /// <summary>
-            /// Same polling rule as bih, gated on the GM11 monitor key.
+            /// Same polling rule as WaitThenSaveGM50, gated on the GM11 monitor key.
             /// </summary>
-            internal void bij()
+            internal void WaitThenSaveGM11()
             {
                 while (MainData.GetRegKey("LED", "GM11_Monitor") != "")
                 {
                     Thread.Sleep(100);
                 }
-                Application.Current.Dispatcher.BeginInvoke(this.bic ?? (this.bic = new Action(this.bik)), System.Array.Empty<object>());
+                Application.Current.Dispatcher.BeginInvoke(this.saveGM11Action ?? (this.saveGM11Action = new Action(this.SaveGM11)), System.Array.Empty<object>());
             }
 
-            internal void bik()
+            internal void SaveGM11()
             {
                 this.ini.IniWriteValue(this.main_section, "GM11 Direction", MainData.GetRegKey("LED", "GM11 DIRECTION"));
             }
 
             /// <summary>
-            /// Same polling rule as bih, gated on the GM30 monitor key.
+            /// Same polling rule as WaitThenSaveGM50, gated on the GM30 monitor key.
             /// </summary>
-            internal void bil()
+            internal void WaitThenSaveGM30()
             {
                 while (MainData.GetRegKey("LED", "GM30_Monitor") != "")
                 {
                     Thread.Sleep(100);
                 }
-                Application.Current.Dispatcher.BeginInvoke(this.bie ?? (this.bie = new Action(this.bim)), System.Array.Empty<object>());
+                Application.Current.Dispatcher.BeginInvoke(this.saveGM30Action ?? (this.saveGM30Action = new Action(this.SaveGM30)), System.Array.Empty<object>());
             }
 
-            internal void bim()
+            internal void SaveGM30()
             {
                 this.ini.IniWriteValue(this.main_section, "GM30 Direction", MainData.GetRegKey("LED", "GM30 DIRECTION"));
                 this.ini.IniWriteValue(this.main_section, "GM30 Fadeout", MainData.GetRegKey("LED", "GM30 FADEOUT"));
@@ -89,13 +89,13 @@ namespace UC_Mystic_Light
             }
         }
 
-        private sealed class cj
+        private sealed class MainDeviceMatch
         {
             /// <summary>
             /// Matches items whose MainDevice equals that of List_PartItem[i], so i must be a valid
             /// index when this runs.
             /// </summary>
-            internal bool bin(PartItem x)
+            internal bool Matches(PartItem x)
             {
                 return x.MainDevice == MainData.List_PartItem[this.i].MainDevice;
             }
@@ -168,77 +168,77 @@ namespace UC_Mystic_Light
             Remove
         }
 
-        private sealed class du
+        private sealed class DeviceRemoval
         {
             /// <summary>
             /// Runs after a device is removed at Uindex. It updates the lists, the button array,
             /// the icon count and the current selection, in that order.
             /// </summary>
-            internal void bno()
+            internal void ApplyRemoval()
             {
                 this.indexs.Clear();
                 this.indexs.Add(this.Uindex);
-                this.bnn.ChangeAllLists(this.indexs, -1);
+                this.window.ChangeAllLists(this.indexs, -1);
                 // This ID takes two entries, so the lists are shifted twice and the button array
                 // is tagged "|2". Every other ID takes one entry and is tagged "|1".
                 if (this.ID == "VID_0DB0&PID_0B41")
                 {
-                    this.bnn.ChangeAllLists(this.Uindex);
-                    this.bnn.ChangeAllLists(this.Uindex);
+                    this.window.ChangeAllLists(this.Uindex);
+                    this.window.ChangeAllLists(this.Uindex);
                 }
                 else
                 {
-                    this.bnn.ChangeAllLists(this.Uindex);
+                    this.window.ChangeAllLists(this.Uindex);
                 }
                 if (this.ID.Equals("VID_0DB0&PID_0B41"))
                 {
-                    this.bnn.ModifyButtonArray(1,(this.ID + "|" + this.Uindex.ToString() + "|2"));
+                    this.window.ModifyButtonArray(1,(this.ID + "|" + this.Uindex.ToString() + "|2"));
                 }
                 else
                 {
-                    this.bnn.ModifyButtonArray(1, (this.ID + "|" + this.Uindex.ToString() + "|1"));
+                    this.window.ModifyButtonArray(1, (this.ID + "|" + this.Uindex.ToString() + "|1"));
                 }
                 // The icon count must drop before ChangeZone so the zone is rebuilt with the
                 // reduced count.
-                this.bnn.IconCount = this.bnn.IconCount - 1;
-                this.bnn.ChangeZone(this.bnn.IconCount, this.bnn.StackButtonArray);
+                this.window.IconCount = this.window.IconCount - 1;
+                this.window.ChangeZone(this.window.IconCount, this.window.StackButtonArray);
                 // A selection after the removed slot moves back by the number of entries removed.
                 // Example: current 5, Uindex 2, this ID gives 3; any other ID gives 4.
-                if (this.bnn.CurrentPartIndex > this.Uindex)
+                if (this.window.CurrentPartIndex > this.Uindex)
                 {
                     if (this.ID == "VID_0DB0&PID_0B41")
                     {
-                        this.bnn.CurrentPartIndex = this.bnn.CurrentPartIndex - 2;
+                        this.window.CurrentPartIndex = this.window.CurrentPartIndex - 2;
                     }
                     else
                     {
-                        this.bnn.CurrentPartIndex = this.bnn.CurrentPartIndex - 1;
+                        this.window.CurrentPartIndex = this.window.CurrentPartIndex - 1;
                     }
                 }
                 // Reselection happens only when the current tag belongs to the removed device and
                 // AllSync is unchecked.
-                if (this.bnn.CurrentPartTag.IndexOf(this.ID) > -1)
+                if (this.window.CurrentPartTag.IndexOf(this.ID) > -1)
                 {
-                    if (!this.bnn.AllSync.IsChecked.Value)
+                    if (!this.window.AllSync.IsChecked.Value)
                     {
-                        if (this.bnn.StackButtonArray[0] != null)
+                        if (this.window.StackButtonArray[0] != null)
                         {
                             // The first button does not belong to the removed device, so selection
                             // restarts from index 0.
-                            if (this.bnn.StackButtonArray[0].stack_button.Tag.ToString().IndexOf(this.ID) < 0)
+                            if (this.window.StackButtonArray[0].stack_button.Tag.ToString().IndexOf(this.ID) < 0)
                             {
-                                this.bnn.CurrentPartIndex = 0;
+                                this.window.CurrentPartIndex = 0;
                                 // With PerKey_AllSync set to "1", more than one item, and a first
                                 // item in this device list, selection moves to index 1 instead.
                                 if (MainData.List_PartItem.Count > 1 && MainData.GetRegKey("LED", "PerKey_AllSync") == "1" && (MainData.List_PartItem[0].MainDevice == "VID_1462&PID_1565" || MainData.List_PartItem[0].MainDevice == "VID_1462&PID_1601" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_1602" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_1604" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_1606" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_1608" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_2633" || MainData.List_PartItem[0].MainDevice == "VID_1462&PID_1603" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_1607" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_1801" || MainData.List_PartItem[0].MainDevice == "VID_0DB0&PID_2654" || MainData.List_PartItem[0].MainDevice == Class_26Zone.DeviceID))
                                 {
-                                    this.bnn.CurrentPartIndex = this.bnn.CurrentPartIndex + 1;
+                                    this.window.CurrentPartIndex = this.window.CurrentPartIndex + 1;
                                 }
                                 // Any exception from the click, such as index 1 not existing, is
                                 // swallowed and no button is selected.
                                 try
                                 {
-                                    this.bnn.stack_button_Click(this.bnn.StackButtonArray[this.bnn.CurrentPartIndex].stack_button, null);
+                                    this.window.stack_button_Click(this.window.StackButtonArray[this.window.CurrentPartIndex].stack_button, null);
                                     return;
                                 }
                                 catch
@@ -248,13 +248,13 @@ namespace UC_Mystic_Light
                             }
                             // The first button also belongs to the removed device, so the panel is
                             // closed.
-                            this.bnn.Button_Close_Click();
+                            this.window.Button_Close_Click();
                             return;
                         }
                         else
                         {
                             // With no first button, the panel is closed.
-                            this.bnn.Button_Close_Click();
+                            this.window.Button_Close_Click();
                         }
                     }
                 }
@@ -266,7 +266,7 @@ namespace UC_Mystic_Light
 
             public string ID;
 
-            public MainWindow bnn;
+            public MainWindow window;
         }
     }
 }
