@@ -237,15 +237,15 @@ namespace UC_User_Scenario
         /// These three registry commands are six bytes long, not eight. Any code that expects
         /// eight-byte commands has to handle them separately.
         /// </summary>
-        internal static byte[] CMD_Delete_UserScenario_Reg = { 5, 3, 2, 0, 0, 0 }; //#524 UI透過SDK呼叫寫APP UserScenario Reg Ex:[Coding]5 3 2 0 0 0
-        internal static byte[] CMD_Set_UserScenario_StrProfile = { 5, 3, 3, 0, 0, 1 }; //#526 UI透過SDK呼叫寫APP UserScenario StrProfile Ex:[Coding]5 3 3 0 0 1
-        internal static byte[] CMD_Set_UserScenario_DisplayString = { 5, 3, 3, 0, 0, 2 }; //#527 UI透過SDK呼叫寫APP UserScenario DisplayString Ex:[Coding]5 3 3 0 0 2
+        internal static byte[] CMD_Delete_UserScenario_Reg = { 5, 3, 2, 0, 0, 0 }; //UI透過SDK呼叫寫APP UserScenario Reg Ex:[Coding]5 3 2 0 0 0
+        internal static byte[] CMD_Set_UserScenario_StrProfile = { 5, 3, 3, 0, 0, 1 }; //UI透過SDK呼叫寫APP UserScenario StrProfile Ex:[Coding]5 3 3 0 0 1
+        internal static byte[] CMD_Set_UserScenario_DisplayString = { 5, 3, 3, 0, 0, 2 }; //UI透過SDK呼叫寫APP UserScenario DisplayString Ex:[Coding]5 3 3 0 0 2
 
         internal static byte[] CMD_ActionData = { 5, 3, 1, 8, 0, 0, 8, 1 };//5, 3, 1, 8, 0, 0, 8, 1
 
-        //20230203 #524  716UI to IO UserScenario Reg	 	5 3 2 0 0 0
-        //20230203 #526  716UI to IO UserScenario StrProfile 	               5 3 3 0 0 1
-        //20230203 #527  716UI to IO UserScenario DisplayString         5 3 3 0 0 2
+        //20230203 716UI to IO UserScenario Reg	 	5 3 2 0 0 0
+        //20230203 716UI to IO UserScenario StrProfile 	               5 3 3 0 0 1
+        //20230203 716UI to IO UserScenario DisplayString         5 3 3 0 0 2
         
         internal static byte[] CMD_CheckMB_VGASupport = { 5, 3, 1, 8, 3, 1 }; // 5, 3, 1, 8,  --Wmi32DWindow, 3, 1, Codec, D3DWindow = 3(Common), 1(CheckMB_VGASupport)
         internal static byte[] CMD_Set_Engine_Setting = { 5, 3, 1, 8, 4, 1 }; // 5, 3, 1, 8,  --Wmi32DWindow, 3, 1, Codec, D3DWindow = 4(grephics), 1(Set_Engine_Setting)

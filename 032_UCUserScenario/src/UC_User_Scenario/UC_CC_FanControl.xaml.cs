@@ -110,7 +110,6 @@ namespace UC_User_Scenario
             // Otherwise it is left as it was.
             if (DataCenter.bCoolingWizard)
             {
-                // Bug 85342 - Cooling Wizard Reconstruction - Fan Control
                 if (DataCenter.iCW_FanMode != 3)
                     return;
             }
@@ -204,7 +203,6 @@ namespace UC_User_Scenario
                     {
                         StrBuffer = this.TryFindResource("T_MOS_Fan") as string;
                     }
-                    // Bug 120956 - [ADM][CC][RTL8295] JAF / EZ Conn Fan Control page
                     else if (StrBuffer.Contains("JAF"))
                     {
                         StrBuffer = this.TryFindResource("T_JAF_Fan") as string;
@@ -577,7 +575,6 @@ namespace UC_User_Scenario
 
                 if (CurFanIndex > -1)
                 {
-                    // Bug 61964 - [Cooling Wizard] the Fan Control page with manual mode and profile, it didnt show the fan speed correctly.
                     CurManualIndex = (int)(4 - DataCenter.SM_CC_Engine_Set.CurManualDuty[CurFanIndex] / 25);
                     // This runs while bFan_Select_rdButton_IsCheck is false, so
                     // SelectRadioButton_Click fires and sends the manual duty again.
@@ -641,7 +638,6 @@ namespace UC_User_Scenario
                     }
                 }
 
-                // Bug 85043 - Cooling Wizard Reconstruction - Fan Control, Not saving pop-up message #comment 5
                 if (DataCenter.Transfer_ToModule != null)
                 {
                     DataCenter.Transfer_ToModule.Invoke("Cooling Wizard", "AlertNotSaveStatus", string.Format("{0};{1}", DataCenter.ComponentName, (C_Json.CheckProfile(true) ? 1 : 0)));
@@ -656,7 +652,6 @@ namespace UC_User_Scenario
             {
                 if ((sender as RadioButton).Tag.Equals("Smart"))
                 {
-                    // Bug 64503 - [ICW][BEAR][INTEL] New Fan control page - No "Updating" message appear when switching from "Smart" to "Manual" and from "Manual" to "Smart" 
                     if (DataCenter.bCoolingWizard && DataCenter._CoolingWizard_CC_FanControl != null)
                     {
                         // Tells the wizard page which fan switched mode, using FanTage as the key.
@@ -724,7 +719,6 @@ namespace UC_User_Scenario
                 }
                 else
                 {
-                    // Bug 64503 - [ICW][BEAR][INTEL] New Fan control page - No "Updating" message appear when switching from "Smart" to "Manual" and from "Manual" to "Smart" 
                     if (DataCenter.bCoolingWizard && DataCenter._CoolingWizard_CC_FanControl != null)
                     {
                         DataCenter._CoolingWizard_CC_FanControl.SetCurrentMode(FanTage, 2);
@@ -1238,7 +1232,6 @@ namespace UC_User_Scenario
                             FanName = FanName.Replace("_", "");
                             C_Client.SendActionData(string.Format(DataCenter.TheCulture, "{0}_FanTempSelect_{1}", DataCenter.FeatureName[0], FanName));
 
-                            // Bug 59206 - [Cooling Wizard][ICW][BEAR] New Fan control Logging Definition Request
                             string TempSource = Enum.GetName(typeof(Temperature_ID), GetTempID);
                             TempSource = TempSource.Replace("m_", "");
                             TempSource = TempSource.Replace("_T", "");
@@ -1372,7 +1365,6 @@ namespace UC_User_Scenario
                         }
                         C_Json.Save_SycFANData(false);
 
-                        // Bug 85043 - Cooling Wizard Reconstruction - Fan Control, Not saving pop-up message #comment 5
                         DataCenter.Transfer_ToModule.Invoke("Cooling Wizard", "AlertNotSaveStatus", string.Format("{0};{1}", DataCenter.ComponentName, (C_Json.CheckProfile(true) ? 1 : 0)));
                     }
                     else
@@ -1907,7 +1899,6 @@ namespace UC_User_Scenario
 
             if (DataCenter.bCoolingWizard && DataCenter._CoolingWizard_CC_FanControl != null)
             {
-                // Bug 59555 - [ICW][BEAR] The UI will auto switch to Smart fan and no confirm button pop-out, after switching to SYS fan1 in Fan control page.
                 DataCenter.bFanTune_CW = true;
                 DataCenter._CoolingWizard_CC_FanControl.UpdateUI();
                 DataCenter.bFanTune_CW = false;
@@ -1954,7 +1945,6 @@ namespace UC_User_Scenario
                     }
                     else
                     {
-                        // Bug 61969 - [ICW][BEAR][CPU] Inaccurate ball displayed on FanControl page when change FanSpeed from 0 to any value not 0
                         _View_SamrtFAN.SetRealBallPoint(
                             (DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex] < 0) ? 0 : DataCenter.SM_CC_Engine.TemperatureValue[GetTempIDIndex], DataCenter.SM_CC_Engine.CurFanDuty[CurFanIndex]);
                     }
@@ -2058,7 +2048,6 @@ namespace UC_User_Scenario
         {
             if (DataCenter.bCoolingWizard)
             {
-                // Bug 85043 - Cooling Wizard Reconstruction - Fan Control, Not saving pop-up message #comment 6
                 if (C_Json.CheckProfile(false))
                 {
                     Grid_PopNotSaveMessage.Visibility = Visibility.Visible;
@@ -2163,7 +2152,6 @@ namespace UC_User_Scenario
             Mouse.OverrideCursor = null;
             TextBlock_MessageBox_Str.Text = "";
             Grid_MessageContent.Visibility = Visibility.Hidden;
-            // Bug 85379 - Cooling Wizard Reconstruction - Fan Control, The Not Saving Message pop-up, then press all the left button, but no function happen and no message appear.
             if (sMsg.Equals("Right") == false)
             {
                 if (DataCenter.User_Scenario.Grid_UC_Profile_Setting.Visibility != Visibility.Visible)
@@ -2175,13 +2163,11 @@ namespace UC_User_Scenario
 
         private void button_Cancel_Click(object sender, RoutedEventArgs e)
         {
-            // Bug 85043 - Cooling Wizard Reconstruction - Fan Control, Not saving pop-up message #comment 6
             Grid_PopNotSaveMessage.Visibility = Visibility.Hidden;
         }
 
         private void button_Discard_Click(object sender, RoutedEventArgs e)
         {
-            // Bug 85043 - Cooling Wizard Reconstruction - Fan Control, Not saving pop-up message #comment 6
             Grid_PopNotSaveMessage.Visibility = Visibility.Hidden;
             // Discarding restores the saved profile before the wizard page closes.
             C_Json.RestoreProfile();

@@ -70,7 +70,7 @@ namespace UC_User_Scenario
             else {
                 // All other slots take a plain single-step increment.
                 DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].CurIndex++;
-                // LightingService #468: SoC AI Offset 跟著 SoC Voltage Offset偏移 
+                // SoC AI Offset 跟著 SoC Voltage Offset偏移 
                 // AM5 100070 => 100081, AM4 100045 => 100100
                 if (DataCenter.bAM5 && CC_Engine_TargetArrayIndex == 8) {
                     // This is the voltage after the step, used as the target for the slot-77 row.
@@ -94,7 +94,7 @@ namespace UC_User_Scenario
             // This sync runs after the step and after any Auto conversion, so linked rows copy the
             // final index.
             if (DataCenter.bAM5) {
-                // LightingService #468: AM5 Sync SoC offset
+                // AM5 Sync SoC offset
                 if (CC_Engine_TargetArrayIndex == 8) {
                     //同步ID 100070 and 100081
                     for (int i = 0; i < DataCenter.AList_CC_BD_Voltage[0].Count; i++) {
@@ -298,7 +298,7 @@ namespace UC_User_Scenario
             }
             else {
                 DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].CurIndex--;
-                // LightingService #468: SoC AI Offset 跟著 SoC Voltage Offset偏移 
+                // SoC AI Offset 跟著 SoC Voltage Offset偏移 
                 // AM5 100070 => 100081, AM4 100045 => 100100
                 if (DataCenter.bAM5 && CC_Engine_TargetArrayIndex == 8) {
                     fCurrentValue = (float)(DataCenter.SM_CC_Engine_Set.VoltageItem[CC_Engine_TargetArrayIndex].StartVol + (DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].CurIndex * DataCenter.SM_CC_Engine_Set.VoltageItem[CC_Engine_TargetArrayIndex].VolOffset));
@@ -315,7 +315,7 @@ namespace UC_User_Scenario
             }
 
             if (DataCenter.bAM5) {
-                // LightingService #468: AM5 Sync SoC offset
+                // AM5 Sync SoC offset
                 if (CC_Engine_TargetArrayIndex == 8) {
                     //同步ID 100070 and 100081
                     for (int i = 0; i < DataCenter.AList_CC_BD_Voltage[0].Count; i++) {
@@ -362,7 +362,7 @@ namespace UC_User_Scenario
             // what was typed.
             DataCenter.AList_CC_BD_Voltage[0][TargetArrayIndex].SetVoltage = (sender as TextBox).Text;
             if (DataCenter.bAM5) {
-                // LightingService #468: AM5 Sync SoC offset
+                // AM5 Sync SoC offset
                 if (CC_Engine_TargetArrayIndex == 8) {
                     //同步ID 100070 and 81 or 77
                     for (int i = 0; i < DataCenter.AList_CC_BD_Voltage[0].Count; i++) {
