@@ -1131,7 +1131,6 @@ namespace UC_Power_Supply_Unit
             }
         }
 
-        // for bug#10081
         private bool TestCreatFile()
         {
             try
@@ -1537,13 +1536,13 @@ namespace UC_Power_Supply_Unit
             Check_SaveButton_enable();
         }
 
-        // for bug#10232 -> Save button not usable when all checkboxes are unchecked.
+        // Save button not usable when all checkboxes are unchecked.
         private void Check_SaveButton_enable()
         {
             bool bInputNumber = false;
             bool bCheckStatus = false;
 
-            // check input hour & minute for bug#10232
+            // check input hour & minute
             if (IsValid_hour(tb_input_hour.Text) == true || IsValid_minute(tb_input_minute.Text) == true)
             {
                 int hours = 0;
@@ -1583,7 +1582,7 @@ namespace UC_Power_Supply_Unit
                 bInputNumber = false;
             }
 
-            // check checkbox for bug#10232
+            // check checkbox
             if (cb_OutputWattage_CPU.IsChecked == false && cb_OutputWattage_GPU.IsChecked == false && cb_Output_12V.IsChecked == false
                 && cb_Output_5V.IsChecked == false && cb_Output_3V.IsChecked == false && cb_PSU_Temperature.IsChecked == false
                 && cb_PSU_FanSpeed.IsChecked == false && cb_PSU_Efficiency.IsChecked == false)
