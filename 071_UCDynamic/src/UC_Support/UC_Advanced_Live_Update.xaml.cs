@@ -143,7 +143,7 @@ namespace UC_Support
                                     if (!string.IsNullOrEmpty(DataCenter._Live_Update.List_UpdateData[a].OnlineVer))
                                     {
                                         //2023-11-08
-                                        //****  Mantis - 1131 - Support Page update to 5.9.06.15 _Only FW update not BIOS
+                                        //Only FW update, not BIOS
                                         //Change FW MCU to Device FW
                                         if (DataCenter._Live_Update.List_UpdateData[a].DisplayStr.Contains("MCU FW Update"))
                                             currType = TryFindResource("T_Support_FW_MCU") as string;
@@ -194,7 +194,7 @@ namespace UC_Support
                                         checkbox.Unchecked += CheckBox_Buf_Unchecked;
 
                                         //2023-10-26.
-                                        //Mantis ET - 24: Please update the CheckBox content, for update Reader Narrator content of CheckBox.
+                                        //Update the CheckBox content for the screen reader (Narrator).
                                         string automationStr = "";
                                         // The name read by screen readers comes from iType. The
                                         // BIOS types put a resource prefix before DisplayStr. The
@@ -317,7 +317,6 @@ namespace UC_Support
                     else
                     {
                         //2024-05-08
-                        //RD modify for Mantis-69905-1018-Support Page- Scan[LU_No-Update.png] is missing
                         if (TryFindResource("Style_Support_ScanResult_Title") != null)
                             TxtBlock_LU_Title.SetResourceReference(TextBlock.StyleProperty, "Style_Support_ScanResult_Title");
                         TxtBlock_LU_Title.Text = TryFindResource("T_Support_No_Update") as string;
