@@ -1224,7 +1224,7 @@ namespace UC_Dynamic
                 mStyle = Device_GM20Elite.LedEffect;
             }
 
-            //#1825130 GM20-Elite選擇自訂顏色，部份跳色問題
+            //GM20-Elite選擇自訂顏色，部份跳色問題
             if ((mStyle == 9) && (MainData.main_window.Panel_GM20ELITE != null))   //自訂
             {
                 // The registry read and the panel update are queued on the UI dispatcher and run
