@@ -17,7 +17,7 @@ using UC_Dynamic;
 namespace UC_System_Diagnosis
 {
     /// <summary>
-    /// Interaction logic for UC_NB_Battery.Dark.xaml
+    /// Interaction logic for UC_NB_Battery_Base.xaml
     /// </summary>
     public partial class UC_NB_Battery_Base : UserControl, INotifyPropertyChanged
     {
