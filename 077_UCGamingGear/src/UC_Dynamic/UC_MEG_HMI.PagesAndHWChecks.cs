@@ -127,8 +127,8 @@ namespace UC_Dynamic
                             CurrentGifIndex = iTempGif;
                         }
                         // BeginInvoke queues this work, so it runs after this handler returns and
-                        // after line 247 has cleared bEditCheck. Lines 130 and 137 clear it again
-                        // once the frame has been re-checked.
+                        // after the reset below the switch has cleared bEditCheck. Both branches
+                        // below clear it again once the frame has been re-checked.
                         System.Threading.Tasks.Task.Factory.StartNew(() =>
                         {
                             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
