@@ -118,7 +118,7 @@ namespace API_Mystic_Light
             if (Is(SourceData, DataCenter.CMD_Get_Verify_Support_Flag))
             {
                 // What the flag verifies is not given by the code; on "true" the page would skip building
-                // itself (MainWindow_en-US), so it is never set: "false" has the page fetch the part list.
+                // itself (MainWindow.PageLoaded), so it is never set: "false" has the page fetch the part list.
                 return Encoding.UTF8.GetBytes("false");
             }
             if (Is(SourceData, DataCenter.CMD_Get_DeviceIndex_AmbientLink_Support))

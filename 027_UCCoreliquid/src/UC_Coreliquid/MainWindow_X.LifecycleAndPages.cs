@@ -19,7 +19,7 @@ using System.IO.Ports;
 namespace UC_Coreliquid
 {
     /// <summary>
-    /// UserControl2.xaml 的互動邏輯
+    /// MainWindow_X.xaml 的互動邏輯
     /// </summary>
     public partial class MainWindow_X : UserControl
     {

@@ -11,7 +11,7 @@ using Microsoft.Win32;
 namespace UC_Mystic_Light
 {
     /// <summary>
-    /// MainInterface.xaml 的互動邏輯
+    /// MainWindow.xaml 的互動邏輯
     /// </summary>
     public partial class MainWindow : UserControl
     {

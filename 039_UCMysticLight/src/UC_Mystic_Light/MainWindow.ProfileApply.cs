@@ -102,7 +102,7 @@ namespace UC_Mystic_Light
             }
         }
 
-        // Another version of SaveProfile_Device, on a part model (PELRAVEL_ID sections with models) that this version lacks; the INI save joined from the other version (src/UC_Dynamic/MainWindow.8.xaml.cs) is built.
+        // Another version of SaveProfile_Device, on a part model (PELRAVEL_ID sections with models) that this version lacks; the INI save joined from the other version (src/UC_Dynamic/MainWindow.DeviceProfileSave.cs) is built.
 #if OTHER_VERSION
         /// <summary>
         /// Records the current profile and, through the dispatcher, copies each section of its

@@ -91,7 +91,7 @@ namespace UC_Mystic_Light
                 MainData.LogMessage.WriteErrLog("LoadProfile Fail:" + ex);
             }
         }
-        // Another version of SaveProfile; the one in ProfileFunction.5.cs (every part's state) is built.
+        // Another version of SaveProfile; the one in ProfileFunction.ProfileSave.cs (every part's state) is built.
 #if OTHER_VERSION
         public void SaveProfile(int current_profile_index, bool HotkeySave = false)
         {

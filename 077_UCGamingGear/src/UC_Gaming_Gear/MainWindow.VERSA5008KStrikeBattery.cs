@@ -19,7 +19,7 @@ using static UC_Gaming_Gear.MainWindow;
 namespace UC_Gaming_Gear
 {
     /// <summary>
-    /// Main.xaml 的互動邏輯
+    /// MainWindow.xaml 的互動邏輯
     /// </summary>
     public partial class MainWindow : System.Windows.Controls.UserControl
     {

@@ -1,4 +1,4 @@
-// UC_GM31_GM31W_New.xaml.cs(GM31_GM31W)
+// UC_GM31_GM31W_New.DataAndLayout.cs(GM31_GM31W)
 using System;
 using System.Collections.Generic;
 using System.Net.WebSockets;

@@ -1,5 +1,5 @@
 // The page's state fields that its code uses and no file of this version declares (they were
-// initialised in its code-built view, UC_GamePad_GC300W.7).
+// initialised in its code-built view, UC_GamePad_GC300W.StateAndLayout).
 using System;
 using System.Collections.Generic;
 using System.Threading;

@@ -16,7 +16,7 @@ using System.Windows.Forms;
 namespace UC_Gaming_Gear
 {
     /// <summary>
-    /// UserControl_GG_GC300W.xaml 的互動邏輯
+    /// UC_GamePad_GC300W.xaml 的互動邏輯
     /// </summary>
     public partial class UC_GamePad_GC300W : System.Windows.Controls.UserControl
     {

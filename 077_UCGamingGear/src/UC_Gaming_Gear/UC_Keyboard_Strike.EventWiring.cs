@@ -11,7 +11,7 @@ using HidSharp;
 namespace UC_Gaming_Gear
 {
     /// <summary>
-    /// UI_Keyboard_Strike.xaml 的互動邏輯
+    /// UC_Keyboard_Strike.xaml 的互動邏輯
     /// </summary>
     public partial class UC_Keyboard_Strike : UserControl
     {

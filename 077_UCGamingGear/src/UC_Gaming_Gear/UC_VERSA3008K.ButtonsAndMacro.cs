@@ -15,7 +15,7 @@ using System.Windows.Media;
 namespace UC_Gaming_Gear
 {
     /// <summary>
-    /// UC_1_Buttons.xaml 的互動邏輯
+    /// UC_VERSA3008K 的互動邏輯
     /// </summary>
     public partial class UC_VERSA3008K : UserControl
     {

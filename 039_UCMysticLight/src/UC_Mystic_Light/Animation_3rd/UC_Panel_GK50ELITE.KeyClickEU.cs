@@ -11,7 +11,7 @@ using UC_Mystic_Light.Animation;
 namespace UC_Mystic_Light.Animation_3rd
 {
     /// <summary>
-    /// UC_Animation_3rd_GK50ELITE.xaml 的交互逻辑
+    /// UC_Panel_GK50ELITE.xaml 的交互逻辑
     /// </summary>
     public partial class UC_Panel_GK50ELITE : UserControl
     {

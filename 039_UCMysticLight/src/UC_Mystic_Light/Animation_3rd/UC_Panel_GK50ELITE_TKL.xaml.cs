@@ -19,7 +19,7 @@ namespace UC_Mystic_Light.Animation_3rd
         bool bCustSel;
 
 
-        // Another version of the constructor; the one in UC_Panel_GK50_ELITE_TKL.xaml.cs (which loads the pictures) is built.
+        // Another version of the constructor; the one in UC_Panel_GK50ELITE_TKL.StyleEffect.cs (which loads the pictures) is built.
 #if OTHER_VERSION
         public UC_Panel_GK50ELITE_TKL()
         {

@@ -12,7 +12,7 @@ namespace UC_Mystic_Light.Animation_3rd
 
         private bool bCustSel = false;
 
-        // Another version of the constructor and its ready handler, on a keyboard-definition library that exists nowhere; the constructor in UC_Panel_GK50LP_TKL.2.xaml.cs is built.
+        // Another version of the constructor and its ready handler, on a keyboard-definition library that exists nowhere; the constructor in UC_Panel_GK50LP_TKL.StyleEffect.cs is built.
 #if OTHER_VERSION
         public UC_Panel_GK50LP_TKL()
         {

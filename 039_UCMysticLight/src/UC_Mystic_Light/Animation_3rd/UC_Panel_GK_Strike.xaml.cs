@@ -17,7 +17,7 @@ namespace UC_Mystic_Light.Animation_3rd
         private Style StyleResource;
         private bool bCustSel=false;
 
-        // Another version of the constructor and its effect-event handlers, on an effect library that exists nowhere; the constructor in UC_Panel_GK_Strike.2.xaml.cs is built.
+        // Another version of the constructor and its effect-event handlers, on an effect library that exists nowhere; the constructor in UC_Panel_GK_Strike.StyleEffect.cs is built.
 #if OTHER_VERSION
         /// <summary>
         /// Builds the panel from its XAML, hooks the two effect events, and gives the US layout
