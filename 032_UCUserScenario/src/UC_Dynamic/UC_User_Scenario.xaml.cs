@@ -2556,9 +2556,9 @@ namespace UC_Dynamic
                                 i_PVSection = 0;
                                 break;
                         }
-                        byte[] bbb = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetGameBoost;{0}", i_PVSection));
-                        Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + bbb.Length);
-                        Array.Copy(bbb, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, bbb.Length);
+                        byte[] profileVoltageCommand = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetGameBoost;{0}", i_PVSection));
+                        Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + profileVoltageCommand.Length);
+                        Array.Copy(profileVoltageCommand, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, profileVoltageCommand.Length);
                         C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
                         DataCenter.SM_CC_Engine.ApplyStatus = (int)OC_PopWindow.None;
                         DataCenter.WaitUIApply = EnumWaitUIApply.Game_Boost;
