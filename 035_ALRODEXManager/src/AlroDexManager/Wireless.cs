@@ -307,9 +307,9 @@ namespace AlroDexManager
                                         // k restarts at 0 for each network, so BSS keys are local
                                         // to that network.
                                         int k = 0;
-                                        for (int xxx = 0; xxx < wlanBssEntryN.Count(); xxx++)
+                                        for (int bssIndex = 0; bssIndex < wlanBssEntryN.Count(); bssIndex++)
                                         {
-                                            var data = wlanBssEntryN[xxx];
+                                            var data = wlanBssEntryN[bssIndex];
                                             WirelessInterface.WirelessNetworkInfo.WirelessBSSInfo wirelessBssInfo = new WirelessInterface.WirelessNetworkInfo.WirelessBSSInfo();
                                             wirelessBssInfo.bMacAddress = data.BaseEntry.dot11Bssid;
 
