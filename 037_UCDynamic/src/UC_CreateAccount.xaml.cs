@@ -898,9 +898,9 @@ namespace UC_Dynamic
         private void btn_OK_Click(object sender, RoutedEventArgs e)
         {
             ShowCreateSuccess.Visibility = Visibility.Collapsed;
-            var aaa = DataCenter._st_Registration.FindAll(s => s.bIsRegistered);
+            var registeredDevices = DataCenter._st_Registration.FindAll(s => s.bIsRegistered);
             DataCenter._notRegister = DataCenter._st_Registration.FindAll(s => !s.bIsRegistered);
-            if (aaa.Count == DataCenter._st_Registration.Count)
+            if (registeredDevices.Count == DataCenter._st_Registration.Count)
             {
                 DataCenter._W_RegisterPopContent.Close_Window();
             }
@@ -919,7 +919,7 @@ namespace UC_Dynamic
             Class_Login._Container.ReplaceUC(DataCenter._MyDevice);
 
             DataCenter._MyDevice.SetLoadingTransform(Visibility.Collapsed);
-            if (aaa.Count != DataCenter._st_Registration.Count)
+            if (registeredDevices.Count != DataCenter._st_Registration.Count)
             {
                 DataCenter._MyDevice.Canvas_Main.Children.Clear();
                 DataCenter._MyDevice.Canvas_Main.Children.Add(DataCenter._Product_Registration);
