@@ -49,9 +49,9 @@ namespace UC_Dynamic
                     // thread.
                     Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                     {
-                        Byte[] temp1 = new byte[2];
-                        temp1[0] = 0x01;
-                        temp1[1] = 0x01;
+                        Byte[] partListRequest = new byte[2];
+                        partListRequest[0] = 0x01;
+                        partListRequest[1] = 0x01;
 
                         if (DataCenter.List_Struct_PartItem == null)
                         {
@@ -63,15 +63,15 @@ namespace UC_Dynamic
                         // empty as well.
                         DataCenter.List_Struct_PartItem.Clear();
 
-                        Byte[] temp3 = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, temp1);
+                        Byte[] partListReply = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, partListRequest);
 
                         // Only replies longer than 2 bytes are treated as JSON. A shorter reply
                         // means there are no parts. If deserializing returns null, the Count read
                         // below throws.
-                        if (temp3.Length > 2)
+                        if (partListReply.Length > 2)
                         {
                             DataCenter.List_Struct_PartItem = CS_CommonAPI.EX_JSON.JSONDeSerializer<List<Struct_PartItem>>(
-                                System.Text.Encoding.UTF8.GetString(temp3));
+                                System.Text.Encoding.UTF8.GetString(partListReply));
                         }
 
                         if (MainData.List_PartItem == null)

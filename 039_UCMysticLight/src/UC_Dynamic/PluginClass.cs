@@ -81,8 +81,8 @@ namespace UC_Dynamic
                     ByteBuffer = C_Client.SendData(DataCenter.ComponentID, CMD_UI_Get_List_PartItem);
                     if (ByteBuffer.Length > 2)
                     {
-                        string temp1 = Encoding.UTF8.GetString(ByteBuffer);
-                        DataCenter.List_Struct_PartItem = EX_JSON.JSONDeSerializer<List<Struct_PartItem>>(temp1);
+                        string partListJson = Encoding.UTF8.GetString(ByteBuffer);
+                        DataCenter.List_Struct_PartItem = EX_JSON.JSONDeSerializer<List<Struct_PartItem>>(partListJson);
                         break;
                     }
                     else
@@ -262,8 +262,8 @@ namespace UC_Dynamic
                         ByteBuffer = C_Client.SendData(DataCenter.ComponentID, CMD_UI_Get_List_PartItem);
                         if (ByteBuffer.Length > 2)
                         {
-                            string temp1 = Encoding.UTF8.GetString(ByteBuffer);
-                            DataCenter.List_Struct_PartItem = EX_JSON.JSONDeSerializer<List<Struct_PartItem>>(temp1);
+                            string partListJson = Encoding.UTF8.GetString(ByteBuffer);
+                            DataCenter.List_Struct_PartItem = EX_JSON.JSONDeSerializer<List<Struct_PartItem>>(partListJson);
                             break;
                         }
                         else

@@ -139,7 +139,7 @@ public partial class MainWindow : UserControl
         else if (action == 2)
         {
             // This is an 8-byte command header; the UTF-8 device string is appended after byte 8.
-            byte[] tmp1 = new byte[] { 3, 0, 0x00, 0x01, 0xFF, 0xFF, 0xFF, 0x01 };//response name change command
+            byte[] nameChangeCommand = new byte[] { 3, 0, 0x00, 0x01, 0xFF, 0xFF, 0xFF, 0x01 };//response name change command
 
             string[] test = DataCenter.str_device.Split(';');
 
@@ -158,9 +158,9 @@ public partial class MainWindow : UserControl
             }
 
             var bytes2 = Encoding.UTF8.GetBytes(DataCenter.str_device);
-            Array.Resize(ref tmp1, 8 + bytes2.Length);
-            Array.Copy(bytes2, 0, tmp1, 8, bytes2.Length);
-            DataCenter.Transfer_ToUI("MainUI", tmp1);
+            Array.Resize(ref nameChangeCommand, 8 + bytes2.Length);
+            Array.Copy(bytes2, 0, nameChangeCommand, 8, bytes2.Length);
+            DataCenter.Transfer_ToUI("MainUI", nameChangeCommand);
         }
 
         return type;

@@ -57,7 +57,7 @@ namespace UC_Mystic_Light
             if ((CurrentPartIndex >= 0) && (tempList.Count > 0))
             {
                 int i;
-                string[] bbb = CurrentPartTag.Split('|');
+                string[] tagParts = CurrentPartTag.Split('|');
 
                 // Update Device Panel;
                 Canvas_DevicePanel.Children.Clear();
@@ -66,7 +66,7 @@ namespace UC_Mystic_Light
                 bool bNEW = false; // Multi FW update method
 
                 // convert DevicePID to "FileUIDefinePID"
-                string fileUI_DevicePID = bbb[1] as string;
+                string fileUI_DevicePID = tagParts[1] as string;
                 for (i = 0; i < DataCenter.List_FileUI_Define.Count; i++)
                 {
                     string[] file_map = DataCenter.List_FileUI_Define[i].Split(',');

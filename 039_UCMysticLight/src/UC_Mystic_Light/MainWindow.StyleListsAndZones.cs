@@ -233,28 +233,28 @@ namespace UC_Mystic_Light
                     break;
                 case AllSyncStyleMB800.Music:
                     {
-                        string temp1 = "";
+                        string musicColors = "";
                         // The music colours are serialised for exactly four slots.
                         // bAll_MusicColors needs at least four entries, and each entry needs at
                         // least three values.
                         for (int i = 0; i < 4; i++)
                         {
-                            temp1 = temp1 + Panel_Sync.bAll_MusicColors[i][0].ToString() + ",";
-                            temp1 = temp1 + Panel_Sync.bAll_MusicColors[i][1].ToString() + ",";
-                            temp1 = temp1 + Panel_Sync.bAll_MusicColors[i][2].ToString() + ",";
+                            musicColors = musicColors + Panel_Sync.bAll_MusicColors[i][0].ToString() + ",";
+                            musicColors = musicColors + Panel_Sync.bAll_MusicColors[i][1].ToString() + ",";
+                            musicColors = musicColors + Panel_Sync.bAll_MusicColors[i][2].ToString() + ",";
                         }
 
-                        string temp2 = "";
+                        string musicToggles = "";
                         // The toggles follow the same format: four values, each followed by a
                         // comma.
                         for (int i = 0; i < 4; i++)
                         {
-                            temp2 = temp2 + Panel_Sync.bAll_MusicToggles[i].ToString() + ",";
+                            musicToggles = musicToggles + Panel_Sync.bAll_MusicToggles[i].ToString() + ",";
                         }
 
                         MainData.SetRegKey("LED", "Allsync_MusicRainbow", Panel_Sync.bAll_MusicRainbow.ToString());
-                        MainData.SetRegKey("LED", "Allsync_MultiColors", temp1);
-                        MainData.SetRegKey("LED", "AllSync_MusicToggles", temp2);
+                        MainData.SetRegKey("LED", "Allsync_MultiColors", musicColors);
+                        MainData.SetRegKey("LED", "AllSync_MusicToggles", musicToggles);
                         Music_R = r;
                         Music_G = g;
                         Music_B = b;

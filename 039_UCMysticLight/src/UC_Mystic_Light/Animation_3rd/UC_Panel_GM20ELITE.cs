@@ -321,8 +321,8 @@ namespace UC_Mystic_Light.Animation_3rd
                 pickcolor += System.Convert.ToUInt32(temp.Substring(0, 2), 16).ToString() + "," + System.Convert.ToUInt32(temp.Substring(2, 2), 16).ToString() + "," + System.Convert.ToUInt32(temp.Substring(4, 2), 16) + ",";
             }
 
-            string temp1 = list_ell[list_ell.Count - 1].Fill.ToString().Substring(3);
-            pickcolor += System.Convert.ToUInt32(temp1.Substring(0, 2), 16).ToString() + "," + System.Convert.ToUInt32(temp1.Substring(2, 2), 16).ToString() + "," + System.Convert.ToUInt32(temp1.Substring(4, 2), 16) + ",";
+            string lastRgbHex = list_ell[list_ell.Count - 1].Fill.ToString().Substring(3);
+            pickcolor += System.Convert.ToUInt32(lastRgbHex.Substring(0, 2), 16).ToString() + "," + System.Convert.ToUInt32(lastRgbHex.Substring(2, 2), 16).ToString() + "," + System.Convert.ToUInt32(lastRgbHex.Substring(4, 2), 16) + ",";
             // Removes the final comma left by the last triple.
             pickcolor = pickcolor.Substring(0, pickcolor.Length - 1);
             return pickcolor;

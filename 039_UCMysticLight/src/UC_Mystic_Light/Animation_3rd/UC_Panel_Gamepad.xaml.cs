@@ -1321,7 +1321,7 @@ namespace UC_Mystic_Light.Animation_3rd
             foreach (var item in Enumerable.OfType<ComboBox>(wrapPanel_Zone_ComboBox.Children))
             {
                 item.Items.Clear();
-                string temp = "", temp1 = "";
+                string temp = "", styleLabel = "";
                 // Style.Count - 1 entries are scanned, and "Off" is skipped then added last. Combo
                 // index 4 therefore means Off when four styles come before it.
                 for (int i = 0; i < MainData.List_PartItem[index].Style.Count - 1; i++)
@@ -1330,11 +1330,11 @@ namespace UC_Mystic_Light.Animation_3rd
                     if (temp == "Off")
                         continue;
 
-                    temp1 = (string)MainData.main_entry.TryFindResource("StringStyle" + temp);
-                    item.Items.Add(temp1);
+                    styleLabel = (string)MainData.main_entry.TryFindResource("StringStyle" + temp);
+                    item.Items.Add(styleLabel);
                 }
-                temp1 = (string)MainData.main_entry.TryFindResource("StringStyleOff");
-                item.Items.Add(temp1);
+                styleLabel = (string)MainData.main_entry.TryFindResource("StringStyleOff");
+                item.Items.Add(styleLabel);
             }
             // The combos and zone items are set from the styles the device reports for each zone.
             // Setting SelectedIndex here does not reach the device, because the change handler
