@@ -640,21 +640,21 @@ namespace ZalroVia
                             // object was just created.
                             if(Obnenex3_Setting.InitObnenex)
                             {
-                                    bool tmp1 = false;
-                                    string tmp2 =
+                                    bool indexExists = false;
+                                    string savedIndex =
                                             NamedPipeClientLib.NativeNamedPipeClient.ReadRegistry(
                                                 0,
                                                 @"SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\Component\Base Module\GeneralSetting",
-                                                @"ObnenexIndex", out tmp1);
-                                    if (tmp1)
+                                                @"ObnenexIndex", out indexExists);
+                                    if (indexExists)
                                     {
                                         try
                                         {
                                         // "999" means no saved index. An empty value is skipped,
                                         // and a non-numeric one throws into the inner catch.
-                                        if (tmp2 != "999" && !string.IsNullOrWhiteSpace(tmp2))
+                                        if (savedIndex != "999" && !string.IsNullOrWhiteSpace(savedIndex))
                                         {
-                                            Obnenex3_Setting.SetProfile(int.Parse(tmp2));
+                                            Obnenex3_Setting.SetProfile(int.Parse(savedIndex));
                                         }
 
                                         }
