@@ -588,9 +588,9 @@ namespace UC_Dynamic
                 wp.Children.Add(ii);
             }
             // Two items with empty names are appended after the real ones.
-            InfoItem tmp1 = new InfoItem();
-            tmp1.Isv_Name = "";
-            wp.Children.Add(tmp1);
+            InfoItem firstBlankItem = new InfoItem();
+            firstBlankItem.Isv_Name = "";
+            wp.Children.Add(firstBlankItem);
             InfoItem tmp = new InfoItem();
             tmp.Isv_Name = "";
             wp.Children.Add(tmp);
