@@ -1445,11 +1445,11 @@ namespace QuavaZa
             // Matches any process name containing the analyser name.
             if (Event.Contains("PELRAVEL_Smart Image Finder"))
             {
-                string temp2 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Smart Image Finder\Data".Replace(@"\", @"\\")).GetValue("CurrentFolder").ToString();
+                string currentFolder = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(@"SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Smart Image Finder\Data".Replace(@"\", @"\\")).GetValue("CurrentFolder").ToString();
                 // When the analyser ends without writing DONE, the component is sent the
                 // set-current-folder command followed by the UTF-8 bytes of "DONE". For a prefix
                 // of n bytes, the payload is n + 4 bytes long.
-                if (temp2 != "DONE")
+                if (currentFolder != "DONE")
                 {
                     byte[] Value = Encoding.UTF8.GetBytes("DONE");
                     byte[] bData = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + Value.Length];

@@ -351,8 +351,8 @@ namespace UC_Dynamic
             stringArray = InputPath.Split('\\');
             if (stringArray.Count() > 5)
             {
-                string temp1 = stringArray[0] + "\\" + stringArray[1] + "\\...\\" + stringArray[stringArray.Count() - 1];
-                return temp1;
+                string shortPath = stringArray[0] + "\\" + stringArray[1] + "\\...\\" + stringArray[stringArray.Count() - 1];
+                return shortPath;
             }
             return InputPath;
         }
@@ -646,13 +646,13 @@ namespace UC_Dynamic
                 // The message is the SIF_SET_CURRENT_FOLDER prefix bytes followed by UTF-8 "Init",
                 // copied into one buffer. It is sent before the dialog opens, so it goes out even
                 // if the user cancels.
-                byte[] temp1 = Encoding.UTF8.GetBytes("Init");
-                var temp2 = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + temp1.Length];
-                for (int i = 0; i < temp2.Length; ++i)
+                byte[] initBytes = Encoding.UTF8.GetBytes("Init");
+                var message = new byte[DataCenter.SIF_SET_CURRENT_FOLDER.Length + initBytes.Length];
+                for (int i = 0; i < message.Length; ++i)
                 {
-                    temp2[i] = i < DataCenter.SIF_SET_CURRENT_FOLDER.Length ? DataCenter.SIF_SET_CURRENT_FOLDER[i] : temp1[i - DataCenter.SIF_SET_CURRENT_FOLDER.Length];
+                    message[i] = i < DataCenter.SIF_SET_CURRENT_FOLDER.Length ? DataCenter.SIF_SET_CURRENT_FOLDER[i] : initBytes[i - DataCenter.SIF_SET_CURRENT_FOLDER.Length];
                 }
-                C_Client.SendData(DataCenter.ComponentID, temp2);
+                C_Client.SendData(DataCenter.ComponentID, message);
                 WriteLog("Sent Init Request to EXE");
                 WriteLog("Open Folder Dialog");
 
@@ -747,20 +747,20 @@ namespace UC_Dynamic
                         // task for the helper's whole run.
                         if (FolderPathList.Where(w => w.Key.Contains(@"\")).Any())
                         {
-                            string temp1 = FolderPathList.Where(w => w.Key.Contains(@"\")).FirstOrDefault().Key;
-                            string temp2 = "";
-                            foreach (var subS in temp1.Split('\\'))
+                            string folderKey = FolderPathList.Where(w => w.Key.Contains(@"\")).FirstOrDefault().Key;
+                            string pathToReplace = "";
+                            foreach (var subS in folderKey.Split('\\'))
                             {
                                 if (subS != "\\")
                                 {
-                                    temp2 += "\\" + subS;
+                                    pathToReplace += "\\" + subS;
                                 }
                             }
                             // Each segment was prefixed with a backslash, so removing the first
                             // two characters drops the leading "\" and the separator before the
                             // first segment.
-                            temp2 = temp2.Substring(2);
-                            object[] objs = { (obj as string).Replace(temp2, "Workbench"), FilePath };
+                            pathToReplace = pathToReplace.Substring(2);
+                            object[] objs = { (obj as string).Replace(pathToReplace, "Workbench"), FilePath };
                             Taskkill("EXE_API_ImageHandler");
                             System.Diagnostics.Process.Start(exePath + @"\EXE_API_ImageHandler.exe", "Workbench " + SharedData.Data.IP + " " + SharedData.Data.Port + " " + DeleteTag).WaitForExit();
                         }
@@ -783,14 +783,14 @@ namespace UC_Dynamic
                                 // The monitor start message uses the same layout as the Init
                                 // message: the SIF_GET_IMPORT_MSG prefix followed by UTF-8
                                 // "AnalyzeMonitorStart".
-                                byte[] temp1 = Encoding.UTF8.GetBytes("AnalyzeMonitorStart");
-                                var temp2 = new byte[DataCenter.SIF_GET_IMPORT_MSG.Length + temp1.Length];
+                                byte[] monitorStartBytes = Encoding.UTF8.GetBytes("AnalyzeMonitorStart");
+                                var message = new byte[DataCenter.SIF_GET_IMPORT_MSG.Length + monitorStartBytes.Length];
 
-                                for (int i = 0; i < temp2.Length; ++i)
+                                for (int i = 0; i < message.Length; ++i)
                                 {
-                                    temp2[i] = i < DataCenter.SIF_GET_IMPORT_MSG.Length ? DataCenter.SIF_GET_IMPORT_MSG[i] : temp1[i - DataCenter.SIF_GET_IMPORT_MSG.Length];
+                                    message[i] = i < DataCenter.SIF_GET_IMPORT_MSG.Length ? DataCenter.SIF_GET_IMPORT_MSG[i] : monitorStartBytes[i - DataCenter.SIF_GET_IMPORT_MSG.Length];
                                 }
-                                C_Client.SendData(DataCenter.ComponentID, temp2);
+                                C_Client.SendData(DataCenter.ComponentID, message);
 
                                 DataCenter.AnalyzePage.IsMonitoring = true;
 
@@ -890,14 +890,14 @@ namespace UC_Dynamic
                         {
                             if (FilePath != null)
                             {
-                                byte[] temp1 = Encoding.UTF8.GetBytes("AnalyzeMonitorStart");
-                                var temp2 = new byte[DataCenter.SIF_GET_IMPORT_MSG.Length + temp1.Length];
+                                byte[] monitorStartBytes = Encoding.UTF8.GetBytes("AnalyzeMonitorStart");
+                                var message = new byte[DataCenter.SIF_GET_IMPORT_MSG.Length + monitorStartBytes.Length];
 
-                                for (int i = 0; i < temp2.Length; ++i)
+                                for (int i = 0; i < message.Length; ++i)
                                 {
-                                    temp2[i] = i < DataCenter.SIF_GET_IMPORT_MSG.Length ? DataCenter.SIF_GET_IMPORT_MSG[i] : temp1[i - DataCenter.SIF_GET_IMPORT_MSG.Length];
+                                    message[i] = i < DataCenter.SIF_GET_IMPORT_MSG.Length ? DataCenter.SIF_GET_IMPORT_MSG[i] : monitorStartBytes[i - DataCenter.SIF_GET_IMPORT_MSG.Length];
                                 }
-                                C_Client.SendData(DataCenter.ComponentID, temp2);
+                                C_Client.SendData(DataCenter.ComponentID, message);
 
                                 Dispatcher.Invoke(() =>
                                 {
