@@ -229,9 +229,9 @@ namespace UC_Gaming_Gear
             tempindex = ListView_MacroSetting.SelectedIndex;
             if (tempindex >= 0)
             {
-                // temp1 is the read position and i is the write position. Once i reaches the
-                // deleted step, temp1 runs four ahead, which skips it.
-                int temp1 = 0;
+                // readPosition is where a step is read from, i where it is written. Once i reaches
+                // the deleted step, readPosition runs four ahead, which skips it.
+                int readPosition = 0;
                 int index1 = 1;
                 HookHandle.Mouse_MacroAllStepList.Clear();
                 // The count is kept before the list shrinks, because the RemoveAt calls below
@@ -241,13 +241,13 @@ namespace UC_Gaming_Gear
                 {
                     if (i == (tempindex * 4))
                     {
-                        temp1 = temp1 + 4;
+                        readPosition = readPosition + 4;
                     }
                     HookHandle.Mouse_myStringLists[i] = index1.ToString();
-                    HookHandle.Mouse_myStringLists[i + 1] = HookHandle.Mouse_myStringLists[temp1 + 1];
-                    HookHandle.Mouse_myStringLists[i + 2] = HookHandle.Mouse_myStringLists[temp1 + 2];
-                    HookHandle.Mouse_myStringLists[i + 3] = HookHandle.Mouse_myStringLists[temp1 + 3];
-                    temp1 = temp1 + 4;
+                    HookHandle.Mouse_myStringLists[i + 1] = HookHandle.Mouse_myStringLists[readPosition + 1];
+                    HookHandle.Mouse_myStringLists[i + 2] = HookHandle.Mouse_myStringLists[readPosition + 2];
+                    HookHandle.Mouse_myStringLists[i + 3] = HookHandle.Mouse_myStringLists[readPosition + 3];
+                    readPosition = readPosition + 4;
                     index1++;
                 }
                 // Removing from the highest index down keeps the lower indices valid while the

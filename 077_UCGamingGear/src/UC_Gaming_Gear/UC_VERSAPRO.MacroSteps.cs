@@ -219,7 +219,7 @@ namespace UC_Gaming_Gear
                 HookHandle.Mouse_MacroAllStepList.Clear();
                 int ii = HookHandle.Mouse_myStringLists.Count;
                 int kkk = 0;
-                int zzz = 0;
+                int stepsCopied = 0;
                 // The loop covers all slots except the last; kkk is the read position and skips
                 // four extra entries once it reaches the deleted step.
                 for (int i = 0; i < (HookHandle.Mouse_myStringLists.Count - 4); i += 4)
@@ -233,7 +233,7 @@ namespace UC_Gaming_Gear
                     HookHandle.Mouse_myStringLists[i + 2] = HookHandle.Mouse_myStringLists[kkk + 2];
                     HookHandle.Mouse_myStringLists[i + 3] = HookHandle.Mouse_myStringLists[kkk + 3];
                     kkk = kkk + 4;
-                    zzz++;
+                    stepsCopied++;
                 }
 
                 // The entries are removed from the end backwards so each earlier index is still

@@ -586,12 +586,12 @@ namespace UC_Gaming_Gear
         private void ComboBox_Profile_Change()
         {
             var temp = DataCenter._MainWindow;
-            var temp1 = temp.Device_Mouse_VERSAPROW;
+            var device = temp.Device_Mouse_VERSAPROW;
 
             try
             {
                 temp.ProgramLogMessagePrint("--------------------------------------------------------");
-                temp.ProgramLogMessagePrint("Change Profile " + temp1.Profile);
+                temp.ProgramLogMessagePrint("Change Profile " + device.Profile);
 
                 int i = -1;
                 Dispatcher.Invoke(() =>
@@ -616,11 +616,11 @@ namespace UC_Gaming_Gear
 
                     // Profile stores the 0-based index while SetProfile takes the 1-based number.
                     // The command is sent only when the profile actually changes.
-                    if (temp1.Profile != i - 1)
+                    if (device.Profile != i - 1)
                     {
                         temp.ProgramLogMessagePrint("Profile change，send Profile command");
-                        temp1.Profile = (byte)(i - 1);
-                        temp1.SetProfile((byte)(temp1.Profile + 1));
+                        device.Profile = (byte)(i - 1);
+                        device.SetProfile((byte)(device.Profile + 1));
                     }
                     else
                     {
@@ -685,7 +685,7 @@ namespace UC_Gaming_Gear
                     // from the data already in memory.
                     if (!bReset)
                     {
-                        if (!temp1.MouseData[temp1.Profile].Data_Init)
+                        if (!device.MouseData[device.Profile].Data_Init)
                         {
                             temp.ProgramLogMessagePrint("Current Profile is not initialized, read data from the device");
                             LoadDataFromDevice();
@@ -693,7 +693,7 @@ namespace UC_Gaming_Gear
                             // The flag is set after the read, so later switches to this profile
                             // skip the device round-trip. The flag is also set when
                             // LoadDataFromDevice logged an error.
-                            temp1.MouseData[temp1.Profile].Data_Init = true;
+                            device.MouseData[device.Profile].Data_Init = true;
                         }
                         else
                         {
@@ -709,7 +709,7 @@ namespace UC_Gaming_Gear
                     temp.ProgramLogMessagePrint("Finish");
 
                     temp.ProgramLogMessagePrint("Set the Gear Mode page UI...");
-                    int GearMode = temp1.MouseData[temp1.Profile].GearMode;
+                    int GearMode = device.MouseData[device.Profile].GearMode;
                     Dispatcher.Invoke(() =>
                     {
                         // Any gear mode other than 1 or 2 falls through to Mode 3.
