@@ -57,7 +57,7 @@ namespace UC_Dynamic
         /// Index into GK50_RadioButtonList_US of the key that stays highlighted. 255 is above the
         /// 102 keys, so it means no key is highlighted and MouseLeave clears every key.
         /// </summary>
-        int aaa = 255;
+        int selectedKeyIndex = 255;
 
         public UC_GK50()
         {
@@ -617,7 +617,7 @@ namespace UC_Dynamic
                 {              
                     // Removes the old key highlight. ReadMacroKey sets it again if the new slot
                     // has a key.
-                    aaa = 255;
+                    selectedKeyIndex = 255;
                     bFirst = true;
 
                     SetBorder(true);
@@ -701,7 +701,7 @@ namespace UC_Dynamic
 
                 if (DataCenter._MainWindow.Device_Keyboard_GK50.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50.GK50_US[i, 1])
                 {
-                    aaa = i;
+                    selectedKeyIndex = i;
                     if (DataCenter.PlatformInfo.UI_Platform == 0x02)
                     {
                         DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 0x30, 0x86, 0xc0));
@@ -1211,7 +1211,7 @@ namespace UC_Dynamic
             );
         }
         /// <summary>
-        /// Deletes the slot on the device and clears every key highlight, since aaa is reset to
+        /// Deletes the slot on the device and clears every key highlight, since selectedKeyIndex is reset to
         /// 255.
         /// </summary>
         private void Button_MacroClear_Click(object sender, RoutedEventArgs e)
@@ -1232,11 +1232,11 @@ namespace UC_Dynamic
                 DataCenter._MainWindow.Device_Keyboard_GK50.DeleteMacro(DataCenter._MainWindow.Device_Keyboard_GK50.MacroNumber);
                 HookHandle.Keyboard_MacroAllStepList.Clear();
                 HookHandle.Keyboard_myStringLists.Clear();
-                aaa = 255;
+                selectedKeyIndex = 255;
 
                 for (int i = 0; i < 102; i++)
                 {
-                    if (aaa != i)
+                    if (selectedKeyIndex != i)
                     {
                         DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                         DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0, 0, 0, 0));
@@ -1370,13 +1370,13 @@ namespace UC_Dynamic
             }
         }
         /// <summary>
-        /// Clears all keys except the selected one (aaa).
+        /// Clears all keys except the selected one (selectedKeyIndex).
         /// </summary>
         private void MouseLeave(object sender, MouseEventArgs e)
         {
             for (int i = 0; i < 102; i++)
             {
-                if (aaa != i)
+                if (selectedKeyIndex != i)
                 {
                     DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                     DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -1427,7 +1427,7 @@ namespace UC_Dynamic
                     if (DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].IsMouseOver)
                     {
 
-                        aaa = i;
+                        selectedKeyIndex = i;
                         if (DataCenter.PlatformInfo.UI_Platform == 0x02)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 0x30, 0x86, 0xc0));

@@ -542,7 +542,7 @@ namespace UC_Dynamic
             // The number of keys to reset depends on the layout and the model, for example 103 for
             // US GK50_LP and 86 for US TKL.
             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal_Array[DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroNumber] = 0x00;
-            aaa = 0xff;
+            selectedKeyIndex = 0xff;
             switch (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.Language)
             {
                 case Class_Keyboard_GK50LP_All.EnumLanguage.US:

@@ -132,7 +132,7 @@ namespace UC_Dynamic
             HookHandle.Keyboard_MacroAllStepList.Clear();
             HookHandle.Keyboard_myStringLists.Clear();
             Array.Clear(DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal_Array, 0, DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal_Array.Length);
-            aaa = 0xff;
+            selectedKeyIndex = 0xff;
 
             switch (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.Language)
             {

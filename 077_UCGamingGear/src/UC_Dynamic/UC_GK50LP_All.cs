@@ -55,7 +55,7 @@ namespace UC_Dynamic
                 // Reset to 0xFF before the search. The loops below overwrite it with the matching
                 // list position. It stays 0xFF when no position matches, or when the language and
                 // keyboard type have no case below.
-                aaa = 0xFF;
+                selectedKeyIndex = 0xFF;
                 // Recording is switched off and both step lists are emptied before the new slot's
                 // data is loaded, so steps captured for the previous slot are not kept.
                 CheckBox_MacroRecord.IsChecked = false;
@@ -68,7 +68,7 @@ namespace UC_Dynamic
                 // The layout search below reads MacroKeyIndexReal, so it comes after these calls.
                 DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GetButtonData();
                 // There is no default case. A language other than US, KR, EU or JP skips all
-                // highlighting, and the buttons and border keep their earlier state while aaa
+                // highlighting, and the buttons and border keep their earlier state while selectedKeyIndex
                 // stays 0xFF.
                 switch (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.Language)
                 {
@@ -109,9 +109,9 @@ namespace UC_Dynamic
                                     // the first matching row is used.
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_US[i, 1])
                                     {
-                                        // aaa keeps the list position, 0 to 102 here, not the
+                                        // selectedKeyIndex keeps the list position, 0 to 102 here, not the
                                         // table value.
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         // UI_Platform picks the highlight colours: 2 gives blue, 1
                                         // gives red, and any other value gives purple. The fill
                                         // has a low alpha: 0x1E is 30 of 255, about 12 percent
@@ -176,7 +176,7 @@ namespace UC_Dynamic
                                     // first 86 rows of GK50_US.
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_US[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));
@@ -235,7 +235,7 @@ namespace UC_Dynamic
                                     // wins.
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_EU[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));
@@ -279,7 +279,7 @@ namespace UC_Dynamic
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_EU[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));
@@ -334,7 +334,7 @@ namespace UC_Dynamic
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));
@@ -382,7 +382,7 @@ namespace UC_Dynamic
                                     // GK50_RadioButtonList_JP.
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP_Elite[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));
@@ -427,7 +427,7 @@ namespace UC_Dynamic
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP_Elite[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));
@@ -472,7 +472,7 @@ namespace UC_Dynamic
                                     // 107 rows.
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP_Sonic[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));
@@ -518,7 +518,7 @@ namespace UC_Dynamic
                                     DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                     if (DataCenter._MainWindow.Device_Keyboard_GK50LP_All.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_JP[i, 1])
                                     {
-                                        aaa = i;
+                                        selectedKeyIndex = i;
                                         if (DataCenter.PlatformInfo.UI_Platform == 2)
                                         {
                                             DataCenter._MainWindow.Device_Keyboard_GK50LP_All.GK50_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0x1E, 48, 134, 192));

@@ -556,7 +556,7 @@ namespace UC_Dynamic
         int importing = 0;
 
         private System.Timers.Timer timer = new System.Timers.Timer(3000);
-        private int aaa = 255;
+        private int selectedKeyIndex = 255;
         private bool bReset = false;
     }
 }

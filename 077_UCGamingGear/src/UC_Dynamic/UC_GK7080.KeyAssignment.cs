@@ -171,10 +171,10 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Stroke = new System.Windows.Media.SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].IsMouseOver == true)
                             {
-                                // The index of the highlighted on-screen button is kept in aaa.
+                                // The index of the highlighted on-screen button is kept in selectedKeyIndex.
                                 // This is the button position, not the table row used for
                                 // MacroKeyIndex.
-                                aaa = i;
+                                selectedKeyIndex = i;
                                 // The highlight colour follows UI_Platform. Values 2 and 1 each
                                 // have their own colours, and any other value uses the third pair.
                                 // In every pair the fill is mostly transparent and the stroke is
@@ -207,7 +207,7 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Stroke = new System.Windows.Media.SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].IsMouseOver == true)
                             {
-                                aaa = i;
+                                selectedKeyIndex = i;
                                 if (DataCenter.PlatformInfo.UI_Platform == 2)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x1e, 0x30, 0x86, 0xc0));
@@ -235,7 +235,7 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Stroke = new System.Windows.Media.SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].IsMouseOver == true)
                             {
-                                aaa = i;
+                                selectedKeyIndex = i;
                                 if (DataCenter.PlatformInfo.UI_Platform == 2)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x1e, 0x30, 0x86, 0xc0));
@@ -264,7 +264,7 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Stroke = new System.Windows.Media.SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].IsMouseOver == true)
                             {
-                                aaa = i;
+                                selectedKeyIndex = i;
                                 if (DataCenter.PlatformInfo.UI_Platform == 2)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x1e, 0x30, 0x86, 0xc0));
@@ -293,7 +293,7 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Stroke = new System.Windows.Media.SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].IsMouseOver == true)
                             {
-                                aaa = i;
+                                selectedKeyIndex = i;
                                 if (DataCenter.PlatformInfo.UI_Platform == 2)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x1e, 0x30, 0x86, 0xc0));
@@ -321,7 +321,7 @@ namespace UC_Dynamic
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Stroke = new System.Windows.Media.SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].IsMouseOver == true)
                             {
-                                aaa = i;
+                                selectedKeyIndex = i;
                                 if (DataCenter.PlatformInfo.UI_Platform == 2)
                                 {
                                     DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x1e, 0x30, 0x86, 0xc0));

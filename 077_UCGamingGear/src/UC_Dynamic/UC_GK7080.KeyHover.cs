@@ -231,7 +231,7 @@ namespace UC_Dynamic
 
         /// <summary>
         /// Clears every key of the active layout back to fully transparent fill and stroke, except
-        /// the key whose index equals aaa, so the selected key keeps its colours after the pointer
+        /// the key whose index equals selectedKeyIndex, so the selected key keeps its colours after the pointer
         /// leaves.
         /// </summary>
         private void MouseLeave(object sender, MouseEventArgs e)
@@ -245,10 +245,10 @@ namespace UC_Dynamic
                     // past the list.
                     for (int i = 0; i < 102; i++)
                     {
-                        // aaa is compared against list indices, so it must use the same zero-based
+                        // selectedKeyIndex is compared against list indices, so it must use the same zero-based
                         // numbering as the list of the active layout; if it matches no index in
                         // range, every key is cleared.
-                        if (aaa != i)
+                        if (selectedKeyIndex != i)
                         {
                             // A new brush with alpha 0 makes the key invisible while keeping Fill
                             // non-null.
@@ -265,7 +265,7 @@ namespace UC_Dynamic
                     // Same rule as the US case: 103 keys, matching the EU bound in MouseEnter.
                     for (int i = 0; i < 103; i++)
                     {
-                        if (aaa != i)
+                        if (selectedKeyIndex != i)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Fill = new SolidColorBrush(
                                 Color.FromArgb(0, 0, 0, 0));
@@ -278,7 +278,7 @@ namespace UC_Dynamic
                     // 106 keys, matching the JP bound of the larger size in MouseEnter.
                     for (int i = 0; i < 106; i++)
                     {
-                        if (aaa != i)
+                        if (selectedKeyIndex != i)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Fill = new SolidColorBrush(
                                 Color.FromArgb(0, 0, 0, 0));
@@ -291,7 +291,7 @@ namespace UC_Dynamic
                     // 85 keys, matching the US bound of the smaller size in MouseEnter.
                     for (int i = 0; i < 85; i++)
                     {
-                        if (aaa != i)
+                        if (selectedKeyIndex != i)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Fill = new SolidColorBrush(
                                 Color.FromArgb(0, 0, 0, 0));
@@ -305,7 +305,7 @@ namespace UC_Dynamic
                     // 86 keys, matching the EU bound of the smaller size in MouseEnter.
                     for (int i = 0; i < 86; i++)
                     {
-                        if (aaa != i)
+                        if (selectedKeyIndex != i)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Fill = new SolidColorBrush(
                                 Color.FromArgb(0, 0, 0, 0));
@@ -318,7 +318,7 @@ namespace UC_Dynamic
                     // 89 keys, matching the JP bound of the smaller size in MouseEnter.
                     for (int i = 0; i < 89; i++)
                     {
-                        if (aaa != i)
+                        if (selectedKeyIndex != i)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Fill = new SolidColorBrush(
                                 Color.FromArgb(0, 0, 0, 0));

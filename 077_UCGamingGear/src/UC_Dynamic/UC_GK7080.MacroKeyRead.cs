@@ -47,7 +47,7 @@ namespace UC_Dynamic
 						#region//GK80 US==========================================================================================================
 
 						// The loop does not stop at the first match. Every row whose column 1
-						// equals the reply code gets highlighted, and aaa ends up holding the last
+						// equals the reply code gets highlighted, and selectedKeyIndex ends up holding the last
 						// match.
 						for (int k = 0; k < 102; k++)
 						{
@@ -59,9 +59,9 @@ namespace UC_Dynamic
 								// moves the highlight to a different key.
 								if (k > 81)
 								{
-									// aaa stores the highlight-list index, not the table row, so
+									// selectedKeyIndex stores the highlight-list index, not the table row, so
 									// it carries the same shift of two.
-									aaa = k - 2;
+									selectedKeyIndex = k - 2;
 									// The highlight colour follows the UI platform: 2 uses blue, 1
 									// uses red, and any other value uses purple. The fill uses a
 									// low alpha (30 or 33 of 255) so the key label stays readable
@@ -84,7 +84,7 @@ namespace UC_Dynamic
 								}
 								else
 								{
-									aaa = k;
+									selectedKeyIndex = k;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[k].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -117,7 +117,7 @@ namespace UC_Dynamic
 							{
 								if (k > 81)
 								{
-									aaa = k - 2;
+									selectedKeyIndex = k - 2;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[k - 2].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -137,7 +137,7 @@ namespace UC_Dynamic
 								}
 								else
 								{
-									aaa = k;
+									selectedKeyIndex = k;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[k].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -171,7 +171,7 @@ namespace UC_Dynamic
 								// case with theirs.
 								if (k > 85)
 								{
-									aaa = k - 2;
+									selectedKeyIndex = k - 2;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[k - 2].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -190,7 +190,7 @@ namespace UC_Dynamic
 								}
 								else
 								{
-									aaa = k;
+									selectedKeyIndex = k;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[k].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -223,7 +223,7 @@ namespace UC_Dynamic
 							{
 								if (k > 81)
 								{
-									aaa = k - 2;
+									selectedKeyIndex = k - 2;
 
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
@@ -243,7 +243,7 @@ namespace UC_Dynamic
 								}
 								else
 								{
-									aaa = k;
+									selectedKeyIndex = k;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[k].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -275,7 +275,7 @@ namespace UC_Dynamic
 							{
 								if (k > 81)
 								{
-									aaa = k - 2;
+									selectedKeyIndex = k - 2;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[k - 2].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -294,7 +294,7 @@ namespace UC_Dynamic
 								}
 								else
 								{
-									aaa = k;
+									selectedKeyIndex = k;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[k].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -328,7 +328,7 @@ namespace UC_Dynamic
 								// and rows 83 and 85, share a slot.
 								if (k > 83)
 								{
-									aaa = k - 2;
+									selectedKeyIndex = k - 2;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[k - 2].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));
@@ -347,7 +347,7 @@ namespace UC_Dynamic
 								}
 								else
 								{
-									aaa = k;
+									selectedKeyIndex = k;
 									if (DataCenter.PlatformInfo.UI_Platform == 2)
 									{
 										DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[k].Fill = new SolidColorBrush(Color.FromArgb(30, 48, 134, 192));

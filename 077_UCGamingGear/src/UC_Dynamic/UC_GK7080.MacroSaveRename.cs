@@ -218,7 +218,7 @@ namespace UC_Dynamic
                 // value and the per-slot array entry at MacroNumber - 1.
                 DataCenter._MainWindow.Device_Keyboard_GK7080.MacroKeyIndex = 0;
                 DataCenter._MainWindow.Device_Keyboard_GK7080.MacroKeyIndexReal_Array[DataCenter._MainWindow.Device_Keyboard_GK7080.MacroNumber - 1] = 0;
-                aaa = 255;
+                selectedKeyIndex = 255;
                 // The on-screen key highlight is cleared for every key of the active layout. The
                 // loop bounds are the key counts per layout and must match the lengths of the
                 // corresponding lists.

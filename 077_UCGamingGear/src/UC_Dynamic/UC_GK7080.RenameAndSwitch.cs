@@ -253,9 +253,9 @@ namespace UC_Dynamic
             // through and changes nothing.
             if (this.ComboBox_Macro.SelectedIndex >= 0 && this.ComboBox_Macro.SelectedIndex < 12)
             {
-                // aaa is the one key index the loops below leave untouched. 255 is above every
+                // selectedKeyIndex is the one key index the loops below leave untouched. 255 is above every
                 // layout's key count, so every key is cleared.
-                this.aaa = 255;
+                this.selectedKeyIndex = 255;
                 this.CheckBox_MacroRecord.IsChecked = false;
                 // MacroClear
                 HookHandle.Keyboard_MacroAllStepList.Clear();
@@ -272,7 +272,7 @@ namespace UC_Dynamic
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_EU:
                         for (int i = 0; i < 103; i++)
                         {
-                            if (this.aaa != i)
+                            if (this.selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
@@ -282,7 +282,7 @@ namespace UC_Dynamic
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_JP:
                         for (int i = 0; i < 106; i++)
                         {
-                            if (this.aaa != i)
+                            if (this.selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
@@ -292,7 +292,7 @@ namespace UC_Dynamic
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_US:
                         for (int i = 0; i < 102; i++)
                         {
-                            if (this.aaa != i)
+                            if (this.selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
@@ -302,7 +302,7 @@ namespace UC_Dynamic
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_EU:
                         for (int i = 0; i < 86; i++)
                         {
-                            if (this.aaa != i)
+                            if (this.selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
@@ -312,7 +312,7 @@ namespace UC_Dynamic
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_JP:
                         for (int i = 0; i < 89; i++)
                         {
-                            if (this.aaa != i)
+                            if (this.selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
@@ -322,7 +322,7 @@ namespace UC_Dynamic
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_US:
                         for (int i = 0; i < 85; i++)
                         {
-                            if (this.aaa != i)
+                            if (this.selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Stroke = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(0x00, 0x00, 0x00, 0x00));

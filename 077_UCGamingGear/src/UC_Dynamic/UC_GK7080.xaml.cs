@@ -50,7 +50,7 @@ namespace UC_Dynamic
         }
 
         private bool GetTextBoxFocus = false;
-        private int aaa = 255;
+        private int selectedKeyIndex = 255;
         private System.Threading.Thread Thread_Reset = null;
 
         public UC_GK7080()
@@ -80,7 +80,7 @@ namespace UC_Dynamic
             // 255 is a marker for "no key selected". It is higher than every key index in the
             // layout loops, which stop at 105, so it never matches a key, and every key outline is
             // cleared.
-            aaa = 255;
+            selectedKeyIndex = 255;
             // The connection is checked before any reads. The profile, firmware version and layout
             // language read below all come from the device object.
             DataCenter._MainWindow.Device_Keyboard_GK7080.IsDeviceConnect();
@@ -474,7 +474,7 @@ namespace UC_Dynamic
                 }
                 // This resets the key selection to the marker value, so the loops below clear
                 // every key's highlight and none is left marked when the new profile is shown.
-                aaa = 255;
+                selectedKeyIndex = 255;
 
                 ChangeProfile();
                 switch (DataCenter._MainWindow.Device_Keyboard_GK7080.Language)
@@ -485,10 +485,10 @@ namespace UC_Dynamic
                         // list.
                         for (int i = 0; i < 102; i++)
                         {
-                            // Only the key whose index equals aaa gets the translucent fill and
+                            // Only the key whose index equals selectedKeyIndex gets the translucent fill and
                             // solid blue outline. Every other key gets fully transparent brushes,
                             // which hides its highlight.
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -497,15 +497,15 @@ namespace UC_Dynamic
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                         break;
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_EU:
                         for (int i = 0; i < 103; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -514,15 +514,15 @@ namespace UC_Dynamic
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                         break;
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_JP:
                         for (int i = 0; i < 106; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -531,15 +531,15 @@ namespace UC_Dynamic
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                         break;
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_US:
                         for (int i = 0; i < 85; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -548,15 +548,15 @@ namespace UC_Dynamic
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                         break;
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_EU:
                         for (int i = 0; i < 86; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -565,15 +565,15 @@ namespace UC_Dynamic
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                         break;
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_JP:
                         for (int i = 0; i < 89; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -582,8 +582,8 @@ namespace UC_Dynamic
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                         break;

@@ -39,7 +39,7 @@ namespace UC_Gaming_Gear
         /// <summary>
         /// Index into the key list of the highlighted key; 255 means none.
         /// </summary>
-        private int aaa = 255; // 當前值
+        private int selectedKeyIndex = 255; // 當前值
 
         public UC_GK50()
         {
@@ -642,7 +642,7 @@ namespace UC_Gaming_Gear
             {
                 // Until ReadMacroKeyIndex finds a bound key, no key is highlighted and recording
                 // stays disabled. SetBorder(false) inside it re-enables them.
-                aaa = 255;
+                selectedKeyIndex = 255;
                 SetBorder(true);
                 this.CheckBox_MacroRecord.IsEnabled = false;
 
@@ -738,7 +738,7 @@ namespace UC_Gaming_Gear
                 // macro keeps a highlight.
                 if (DataCenter._MainWindow.Device_Keyboard_GK50.MacroKeyIndexReal == DataCenter._MainWindow.Device_Keyboard_GK50.GK50_US[i, 1])
                 {
-                    aaa = i;
+                    selectedKeyIndex = i;
                     if (DataCenter.PlatformInfo.UI_Platform == 3 || DataCenter.PlatformInfo.UI_Platform == 4)
                     {
                         DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 126, 87, 197)); //7E57C5
@@ -1355,11 +1355,11 @@ namespace UC_Gaming_Gear
                 HookHandle.Keyboard_myStringLists.Clear();
 
                 // 255 means no key is highlighted, so the loop below clears every key.
-                aaa = 255;
+                selectedKeyIndex = 255;
                 for (int i = 0; i < 102; i++)
                 {
 
-                    if (aaa != i)
+                    if (selectedKeyIndex != i)
                     {
                         DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                         DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -1517,9 +1517,9 @@ namespace UC_Gaming_Gear
         {
             for (int i = 0; i < 102; i++)
             {
-                // The selected key (aaa) keeps its highlight; every other key is cleared when the
+                // The selected key (selectedKeyIndex) keeps its highlight; every other key is cleared when the
                 // pointer leaves.
-                if (aaa != i)
+                if (selectedKeyIndex != i)
                 {
                     DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                     DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -1573,7 +1573,7 @@ namespace UC_Gaming_Gear
                 {
                     // Remember the chosen key's position in the list, so MouseLeave keeps it
                     // highlighted.
-                    aaa = i;
+                    selectedKeyIndex = i;
                     if (DataCenter.PlatformInfo.UI_Platform == 3 || DataCenter.PlatformInfo.UI_Platform == 4)
                     {
                         DataCenter._MainWindow.Device_Keyboard_GK50.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 126, 87, 197));

@@ -154,10 +154,10 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb((byte)0, (byte)0, (byte)0, (byte)0));
                         if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].IsMouseOver)
                         {
-                            // aaa records the index of the highlighted button in the current
+                            // selectedKeyIndex records the index of the highlighted button in the current
                             // layout's button list. It is not the table row, so no two-row offset
                             // is applied.
-                            aaa = i;
+                            selectedKeyIndex = i;
 
                             // The highlight colours depend on UI_Platform. Values 2 and 1 have
                             // their own colours, and any other value falls through to the last
@@ -191,7 +191,7 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb((byte)0, (byte)0, (byte)0, (byte)0));
                         if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].IsMouseOver)
                         {
-                            aaa = i;
+                            selectedKeyIndex = i;
                             if (DataCenter.PlatformInfo.UI_Platform == 2)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb((byte)0x1E, (byte)0x30, (byte)0x86, (byte)0xC0));
@@ -218,7 +218,7 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb((byte)0, (byte)0, (byte)0, (byte)0));
                         if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].IsMouseOver)
                         {
-                            aaa = i;
+                            selectedKeyIndex = i;
                             if (DataCenter.PlatformInfo.UI_Platform == 2)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb((byte)0x1E, (byte)0x30, (byte)0x86, (byte)0xC0));
@@ -245,7 +245,7 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb((byte)0, (byte)0, (byte)0, (byte)0));
                         if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].IsMouseOver)
                         {
-                            aaa = i;
+                            selectedKeyIndex = i;
                             if (DataCenter.PlatformInfo.UI_Platform == 2)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb((byte)0x1E, (byte)0x30, (byte)0x86, (byte)0xC0));
@@ -271,7 +271,7 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb((byte)0, (byte)0, (byte)0, (byte)0));
                         if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].IsMouseOver)
                         {
-                            aaa = i;
+                            selectedKeyIndex = i;
                             if (DataCenter.PlatformInfo.UI_Platform == 2)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb((byte)0x1E, (byte)0x30, (byte)0x86, (byte)0xC0));
@@ -297,7 +297,7 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb((byte)0, (byte)0, (byte)0, (byte)0));
                         if (DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].IsMouseOver)
                         {
-                            aaa = i;
+                            selectedKeyIndex = i;
                             if (DataCenter.PlatformInfo.UI_Platform == 2)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb((byte)0x1E, (byte)0x30, (byte)0x86, (byte)0xC0));

@@ -189,7 +189,7 @@ namespace UC_Gaming_Gear
 
         /// <summary>
         /// Handles the pointer leaving. It resets every key of the active layout to a fully
-        /// transparent fill and stroke, except the key at index aaa. After this runs, only that key
+        /// transparent fill and stroke, except the key at index selectedKeyIndex. After this runs, only that key
         /// remains coloured.
         /// </summary>
         private void MouseLeave(object sender, MouseEventArgs e)
@@ -202,11 +202,11 @@ namespace UC_Gaming_Gear
                     // This uses the same 102-key bound as MouseEnter for GK80 US.
                     for (int i = 0; i < 102; i++)
                     {
-                        // The key whose index equals aaa is skipped, so it keeps its colours after
+                        // The key whose index equals selectedKeyIndex is skipped, so it keeps its colours after
                         // the pointer leaves. That is how the selected key stays highlighted. The
-                        // same aaa value is compared in every layout branch, so it is read as an
+                        // same selectedKeyIndex value is compared in every layout branch, so it is read as an
                         // index into whichever list is active.
-                        if (aaa != i)
+                        if (selectedKeyIndex != i)
                         {
                             // ARGB (0,0,0,0) is fully transparent, so the key shape is still there
                             // but shows nothing. This is the inverse of the hover paint.
@@ -219,7 +219,7 @@ namespace UC_Gaming_Gear
                     // This uses the same 103-key bound as MouseEnter for GK80 EU.
                     for (int j = 0; j < 103; j++)
                     {
-                        if (aaa != j)
+                        if (selectedKeyIndex != j)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[j].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[j].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -230,7 +230,7 @@ namespace UC_Gaming_Gear
                     // This uses the same 106-key bound as MouseEnter for GK80 JP.
                     for (int k = 0; k < 106; k++)
                     {
-                        if (aaa != k)
+                        if (selectedKeyIndex != k)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[k].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[k].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -241,7 +241,7 @@ namespace UC_Gaming_Gear
                     // This uses the same 85-key bound as MouseEnter for GK70 US.
                     for (int o = 0; o < 85; o++)
                     {
-                        if (aaa != o)
+                        if (selectedKeyIndex != o)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[o].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[o].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -252,7 +252,7 @@ namespace UC_Gaming_Gear
                     // This uses the same 86-key bound as MouseEnter for GK70 EU.
                     for (int o = 0; o < 86; o++)
                     {
-                        if (aaa != o)
+                        if (selectedKeyIndex != o)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[o].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[o].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -263,7 +263,7 @@ namespace UC_Gaming_Gear
                     // This uses the same 89-key bound as MouseEnter for GK70 JP.
                     for (int o = 0; o < 89; o++)
                     {
-                        if (aaa != o)
+                        if (selectedKeyIndex != o)
                         {
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[o].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[o].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));

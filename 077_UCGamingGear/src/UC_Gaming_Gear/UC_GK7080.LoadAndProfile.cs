@@ -34,7 +34,7 @@ namespace UC_Gaming_Gear
         string[] List_MacroName_GK80_4 = { "", "", "", "", "", "", "", "", "", "", "", "" };
         string[] List_MacroName_GK80_5 = { "", "", "", "", "", "", "", "", "", "", "", "" };
 
-        int aaa = 255;
+        int selectedKeyIndex = 255;
 
         public UC_GK7080()
         {
@@ -59,7 +59,7 @@ namespace UC_Gaming_Gear
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            aaa = 255;
+            selectedKeyIndex = 255;
 
             DataCenter._MainWindow.Device_Keyboard_GK7080.IsDeviceConnect();
 
@@ -495,7 +495,7 @@ namespace UC_Gaming_Gear
 
             // 255 is above every key count used below (the largest is 106), so no key matches and
             // every key highlight is cleared to transparent after the profile switch.
-            aaa = 255;
+            selectedKeyIndex = 255;
 
             // ChangeProfile must run before the highlight reset, because it rebuilds the key list
             // via RadioButtonList and the loops below index into that rebuilt list.
@@ -510,7 +510,7 @@ namespace UC_Gaming_Gear
                         // RadioButtonList, or indexing throws.
                         for (int i = 0; i < 102; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -519,8 +519,8 @@ namespace UC_Gaming_Gear
                             {
                                 // Selected key gets a faint fill (alpha 30 of 255, about 12%
                                 // opacity) and an opaque stroke of the same blue.
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
 
@@ -530,15 +530,15 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 103; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                     }
@@ -547,15 +547,15 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 106; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                     }
@@ -564,15 +564,15 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 85; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                     }
@@ -581,15 +581,15 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 86; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                     }
@@ -598,15 +598,15 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 89; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
                             else
                             {
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[aaa].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
-                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[aaa].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[selectedKeyIndex].Fill = new SolidColorBrush(Color.FromArgb(30, 62, 93, 139));
+                                DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[selectedKeyIndex].Stroke = new SolidColorBrush(Color.FromRgb(62, 93, 139));
                             }
                         }
                     }

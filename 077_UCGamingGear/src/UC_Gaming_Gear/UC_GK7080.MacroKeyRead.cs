@@ -44,8 +44,8 @@ namespace UC_Gaming_Gear
                 {
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_US:
                         // The loop has no break. Every row whose code matches is highlighted, and
-                        // aaa keeps the button index of the last match. If no row matches, no
-                        // button changes, aaa keeps its previous value, and the index fields below
+                        // selectedKeyIndex keeps the button index of the last match. If no row matches, no
+                        // button changes, selectedKeyIndex keeps its previous value, and the index fields below
                         // are still updated.
                         for (int j = 0; j < 102; j++)
                         {
@@ -60,9 +60,9 @@ namespace UC_Gaming_Gear
                                 // tables use a different threshold, and each table has its own.
                                 if (j > 81)
                                 {
-                                    // aaa stores the button index, not the table row, so it
+                                    // selectedKeyIndex stores the button index, not the table row, so it
                                     // already includes the shift of 2.
-                                    aaa = j - 2;
+                                    selectedKeyIndex = j - 2;
                                     // UI_Platform selects the highlight colours. Values 2 and 1
                                     // share the translucent red fill but use different outline
                                     // colours. Every other value gets the purple fill and outline.
@@ -84,7 +84,7 @@ namespace UC_Gaming_Gear
                                 }
                                 else
                                 {
-                                    aaa = j;
+                                    selectedKeyIndex = j;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_US[j].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -113,7 +113,7 @@ namespace UC_Gaming_Gear
                             {
                                 if (j > 81)
                                 {
-                                    aaa = j - 2;
+                                    selectedKeyIndex = j - 2;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[j - 2].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -132,7 +132,7 @@ namespace UC_Gaming_Gear
                                 }
                                 else
                                 {
-                                    aaa = j;
+                                    selectedKeyIndex = j;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[j].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -163,7 +163,7 @@ namespace UC_Gaming_Gear
                                 // tables.
                                 if (j > 85)
                                 {
-                                    aaa = j - 2;
+                                    selectedKeyIndex = j - 2;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[j - 2].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -185,7 +185,7 @@ namespace UC_Gaming_Gear
                                 }
                                 else
                                 {
-                                    aaa = j;
+                                    selectedKeyIndex = j;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[j].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -213,7 +213,7 @@ namespace UC_Gaming_Gear
                             {
                                 if (j > 81)
                                 {
-                                    aaa = j - 2;
+                                    selectedKeyIndex = j - 2;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[j - 2].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -232,7 +232,7 @@ namespace UC_Gaming_Gear
                                 }
                                 else
                                 {
-                                    aaa = j;
+                                    selectedKeyIndex = j;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[j].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -260,7 +260,7 @@ namespace UC_Gaming_Gear
                             {
                                 if (j > 81)
                                 {
-                                    aaa = j - 2;
+                                    selectedKeyIndex = j - 2;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[j - 2].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -279,7 +279,7 @@ namespace UC_Gaming_Gear
                                 }
                                 else
                                 {
-                                    aaa = j;
+                                    selectedKeyIndex = j;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[j].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -307,7 +307,7 @@ namespace UC_Gaming_Gear
                             {
                                 if (j > 83)
                                 {
-                                    aaa = j - 2;
+                                    selectedKeyIndex = j - 2;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[j - 2].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -326,7 +326,7 @@ namespace UC_Gaming_Gear
                                 }
                                 else
                                 {
-                                    aaa = j;
+                                    selectedKeyIndex = j;
                                     if (DataCenter.PlatformInfo.UI_Platform == 2)
                                     {
                                         DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[j].Fill = new SolidColorBrush(Color.FromArgb(33, 255, 0, 0));
@@ -348,7 +348,7 @@ namespace UC_Gaming_Gear
                         break;
                 }
                 // Both index fields store the raw key code from the reply, not the button index
-                // held in aaa.
+                // held in selectedKeyIndex.
                 DataCenter._MainWindow.Device_Keyboard_GK7080.MacroKeyIndex = (byte)(array2[0]);
                 DataCenter._MainWindow.Device_Keyboard_GK7080.MacroKeyIndexReal = (byte)(array2[0]);
                 // Temp is copied from Real only after Real has been set, so all three fields agree

@@ -212,7 +212,7 @@ namespace UC_Gaming_Gear
                 HookHandle.Keyboard_myStringLists.Clear();
                 DataCenter._MainWindow.Device_Keyboard_GK7080.MacroKeyIndex = 0;
                 DataCenter._MainWindow.Device_Keyboard_GK7080.MacroKeyIndexReal_Array[DataCenter._MainWindow.Device_Keyboard_GK7080.MacroNumber - 1] = 0;
-                this.aaa = 255;
+                this.selectedKeyIndex = 255;
                 Class_Keyboard_GK7080.EnumLanguage language = DataCenter._MainWindow.Device_Keyboard_GK7080.Language;
                 // The loop counts match the key button counts for each layout (GK80 US/EU/JP
                 // 102/103/106, GK70 US/EU/JP 85/86/89). A layout not listed here keeps its

@@ -358,9 +358,9 @@ namespace UC_Gaming_Gear
             // through and leaves the current macro untouched.
             if (ComboBox_Macro.SelectedIndex >= 0 && ComboBox_Macro.SelectedIndex < 12)
             {
-                // aaa is set to 255, above every layout size used below (largest is 106), so the
-                // aaa != i test never skips a key and every highlight is cleared.
-                aaa = 255;
+                // selectedKeyIndex is set to 255, above every layout size used below (largest is 106), so the
+                // selectedKeyIndex != i test never skips a key and every highlight is cleared.
+                selectedKeyIndex = 255;
                 // Recording is switched off and the hook's step lists emptied before ChangeMacro
                 // loads the new macro, so steps from the previous macro cannot be merged into it.
                 CheckBox_MacroRecord.IsChecked = false;
@@ -377,7 +377,7 @@ namespace UC_Gaming_Gear
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_US:
                         for (int i = 0; i < 102; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 // A fully transparent fill and stroke hides the key highlight
                                 // without removing the shape.
@@ -390,7 +390,7 @@ namespace UC_Gaming_Gear
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_EU:
                         for (int i = 0; i < 103; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -401,7 +401,7 @@ namespace UC_Gaming_Gear
                     case Class_Keyboard_GK7080.EnumLanguage.GK80_JP:
                         for (int i = 0; i < 106; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK80_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -412,7 +412,7 @@ namespace UC_Gaming_Gear
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_US:
                         for (int i = 0; i < 85; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -422,7 +422,7 @@ namespace UC_Gaming_Gear
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_EU:
                         for (int i = 0; i < 86; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -432,7 +432,7 @@ namespace UC_Gaming_Gear
                     case Class_Keyboard_GK7080.EnumLanguage.GK70_JP:
                         for (int i = 0; i < 89; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_GK7080.GK70_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));

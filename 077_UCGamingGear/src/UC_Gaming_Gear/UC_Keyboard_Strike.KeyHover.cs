@@ -159,7 +159,7 @@ namespace UC_Gaming_Gear
         }
 
         /// <summary>
-        /// Clears hover colors on every key of the active layout except index aaa. It is limited to
+        /// Clears hover colors on every key of the active layout except index selectedKeyIndex. It is limited to
         /// the same RGB keyboard types and layout bounds as MouseEnter, so any key MouseEnter can
         /// paint, this can reset.
         /// </summary>
@@ -177,10 +177,10 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 103; i++)
                         {
-                            // The key whose index equals aaa keeps its hover colors when the
+                            // The key whose index equals selectedKeyIndex keeps its hover colors when the
                             // pointer leaves, so the selected key stays highlighted. Every other
                             // key in the layout is reset.
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 // Fully transparent Fill and Stroke make the key look
                                 // unhighlighted. A new brush is made for each key rather than one
@@ -197,7 +197,7 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 104; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
@@ -211,7 +211,7 @@ namespace UC_Gaming_Gear
                     {
                         for (int i = 0; i < 107; i++)
                         {
-                            if (aaa != i)
+                            if (selectedKeyIndex != i)
                             {
                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));

@@ -463,9 +463,9 @@ namespace UC_Gaming_Gear
 
                                                 if (DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_US[i].IsMouseOver)
                                                 {
-                                                    // aaa records the row of the highlighted key in the
+                                                    // selectedKeyIndex records the row of the highlighted key in the
                                                     // layout list, not its macro key index.
-                                                    aaa = i;
+                                                    selectedKeyIndex = i;
                                                     // The highlight colour is picked by UI_Platform.
                                                     // Each theme uses the same RGB for the stroke and a
                                                     // faint fill: alpha 0x21 is 33 out of 255, about 13
@@ -516,7 +516,7 @@ namespace UC_Gaming_Gear
 
                                                 if (DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].IsMouseOver)
                                                 {
-                                                    aaa = i;
+                                                    selectedKeyIndex = i;
                                                     if ((DataCenter.PlatformInfo.UI_Platform == 3) || (DataCenter.PlatformInfo.UI_Platform == 4))
                                                     {
                                                         DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(0x1e, 0x7e, 0x57, 0xc5));
@@ -563,7 +563,7 @@ namespace UC_Gaming_Gear
 
                                                 if (DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_JP[i].IsMouseOver)
                                                 {
-                                                    aaa = i;
+                                                    selectedKeyIndex = i;
                                                     // The JP list uses decimal values for the same
                                                     // colours as the hex values used for US and EU; for
                                                     // example, 235, 44, 67 equals 0xeb, 0x2c, 0x43. The

@@ -73,7 +73,7 @@ namespace UC_Gaming_Gear
                                     DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 }
                                 // Set to 255 in each layout branch that clears the key list.
-                                aaa = 255;
+                                selectedKeyIndex = 255;
                                 // The scroll-wheel area is set back to its unselected look. Its
                                 // outline is black and its label, line and dot are grey, so only
                                 // the shortcut area shows the theme colour.
@@ -150,7 +150,7 @@ namespace UC_Gaming_Gear
                                     DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_JP[i].Fill = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                     DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 }
-                                aaa = 255;
+                                selectedKeyIndex = 255;
                                 Strike_Pro_RadioButton_JP_ScrollWheelSettings.Fill = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 Strike_Pro_RadioButton_JP_ScrollWheelSettings.Stroke = new SolidColorBrush(Color.FromRgb(0x00, 0x00, 0x00));
                                 Strike_Scroll_JP_Name.Foreground = new SolidColorBrush(Color.FromRgb(0x55, 0x5E, 0x6B));
@@ -216,7 +216,7 @@ namespace UC_Gaming_Gear
                                     DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_US[i].Fill = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                     DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_US[i].Stroke = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 }
-                                aaa = 255;
+                                selectedKeyIndex = 255;
                                 Strike_Pro_RadioButton_Scroll.Fill = new SolidColorBrush(Color.FromArgb(0x00, 0x00, 0x00, 0x00));
                                 Strike_Pro_RadioButton_Scroll.Stroke = new SolidColorBrush(Color.FromRgb(0x00, 0x00, 0x00));
                                 Strike_Scroll_Name.Foreground = new SolidColorBrush(Color.FromRgb(0x55, 0x5E, 0x6B));

@@ -264,7 +264,7 @@ namespace UC_Gaming_Gear
                 {
                     DataCenter._MainWindow.Device_Keyboard_Strike.MacroKeyIndexReal_Array[i] = 0;
                 }
-                aaa = 255;
+                selectedKeyIndex = 255;
 
                 // Only Strike_Pro and Strike_KR keyboards are reset in each layout branch. Other
                 // keyboard types and languages fall through without any visual reset.

@@ -75,7 +75,7 @@ namespace UC_Gaming_Gear
                 {
                     // 255 marks that no key has been matched yet. A match below overwrites it with
                     // the index of the highlighted key.
-                    aaa = 255;
+                    selectedKeyIndex = 255;
                     this.CheckBox_MacroRecord.IsChecked = false;
                     HookHandle.Keyboard_MacroAllStepList.Clear();
                     HookHandle.Keyboard_myStringLists.Clear();
@@ -123,7 +123,7 @@ namespace UC_Gaming_Gear
                                         // disabled only when no key matches.
                                         if (DataCenter._MainWindow.Device_Keyboard_Strike.MacroIndexArray[DataCenter._MainWindow.Device_Keyboard_Strike.MacroNumber - 1] == DataCenter._MainWindow.Device_Keyboard_Strike.GK50_US[i, 1])
                                         {
-                                            aaa = i;
+                                            selectedKeyIndex = i;
                                             // Platforms 3 and 4 use a fill alpha of 30, and the
                                             // others use 33. The stroke uses the same RGB as the
                                             // fill, fully opaque.
@@ -185,7 +185,7 @@ namespace UC_Gaming_Gear
                                         DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                         if (DataCenter._MainWindow.Device_Keyboard_Strike.MacroIndexArray[DataCenter._MainWindow.Device_Keyboard_Strike.MacroNumber - 1] == DataCenter._MainWindow.Device_Keyboard_Strike.GK50_EU[i, 1])
                                         {
-                                            aaa = i;
+                                            selectedKeyIndex = i;
                                             if (((DataCenter.PlatformInfo).UI_Platform == 3) || ((DataCenter.PlatformInfo).UI_Platform == 4))
                                             {
                                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].Fill = new SolidColorBrush(Color.FromArgb(30, 126, 87, 197));
@@ -244,7 +244,7 @@ namespace UC_Gaming_Gear
                                         DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_JP[i].Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                                         if (DataCenter._MainWindow.Device_Keyboard_Strike.MacroIndexArray[DataCenter._MainWindow.Device_Keyboard_Strike.MacroNumber - 1] == DataCenter._MainWindow.Device_Keyboard_Strike.GK50_JP[i, 1])
                                         {
-                                            aaa = i;
+                                            selectedKeyIndex = i;
                                             if (((DataCenter.PlatformInfo.UI_Platform == 1) ||
                                                 (DataCenter.PlatformInfo.UI_Platform == 2) ||
                                                 (DataCenter.PlatformInfo.UI_Platform == 5) ||

@@ -353,7 +353,7 @@ namespace UC_Gaming_Gear
             // MacroNumber must be at least 1 here, since it is used as a one-based slot.
             DataCenter._MainWindow.Device_Keyboard_Strike.MacroKeyIndexReal_Array[DataCenter._MainWindow.Device_Keyboard_Strike.MacroNumber - 1] = 0;
 
-            aaa = 0xFF;
+            selectedKeyIndex = 0xFF;
             // Each layout has its own set of key shapes: 103 for US/KR, 104 for EU and 107 for JP.
             // The loop bounds must match the list sizes. Fully transparent fill and stroke remove
             // the key highlight.

@@ -117,7 +117,7 @@ namespace UC_Gaming_Gear
     /// as a change.
     /// </summary>
     private System.Timers.Timer timer = new System.Timers.Timer(3000.0);
-    private int aaa = (int) byte.MaxValue;
+    private int selectedKeyIndex = (int) byte.MaxValue;
     private bool Ischeckboxshow = true;
     private List<Thread> _ListThread = new List<Thread>();
     /// <summary>

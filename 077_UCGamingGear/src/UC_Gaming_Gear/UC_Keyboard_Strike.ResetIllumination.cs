@@ -32,7 +32,7 @@ namespace UC_Gaming_Gear
                 {
                     DataCenter._MainWindow.Device_Keyboard_Strike.MacroKeyIndexReal_Array[j] = 0;
                 }
-                aaa = 0xff;
+                selectedKeyIndex = 0xff;
                 // Only the US, KR, EU and JP layouts have highlights reset. Any other language
                 // value leaves the key shapes untouched.
                 switch (DataCenter._MainWindow.Device_Keyboard_Strike.Language)

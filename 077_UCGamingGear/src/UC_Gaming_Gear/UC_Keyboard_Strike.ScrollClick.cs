@@ -50,9 +50,9 @@ namespace UC_Gaming_Gear {
                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_US[i].Stroke =
                                        new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
-                            // Sets aaa to 255 in every layout branch. The value is kept as it
+                            // Sets selectedKeyIndex to 255 in every layout branch. The value is kept as it
                             // stands.
-                            aaa = 255;
+                            selectedKeyIndex = 255;
 
                             // Clears the M-area button and greys the shortcut label, line and
                             // circle (85, 94, 107), so only the scroll area shows as selected.
@@ -116,7 +116,7 @@ namespace UC_Gaming_Gear {
                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_EU[i].Stroke =
                                        new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
-                            aaa = 255;
+                            selectedKeyIndex = 255;
 
                             // In EU the scroll button is first cleared, then recoloured just
                             // below. Only the shortcut labels stay grey, and the EU M-area button
@@ -176,7 +176,7 @@ namespace UC_Gaming_Gear {
                                 DataCenter._MainWindow.Device_Keyboard_Strike.GK50_RadioButtonList_JP[i].Stroke =
                                        new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             }
-                            aaa = 255;
+                            selectedKeyIndex = 255;
 
                             // In JP the shortcuts button itself is cleared, unlike US/KR and EU,
                             // where the M-area or scroll button is cleared.
