@@ -241,19 +241,19 @@ namespace OmApSvcBroker.CS
                 // 0xEF clears bit 4 and 0x10 sets it. The other bits and the upper three bytes are
                 // written back as read.
                 int tmp = Data_Flag[0];
-                int tmp2 = 0;
+                int updatedFlag = 0;
                 if (!isChangeLoacation)
                 {
                     if (isChangeKey)
                     {
                         pbuff[0] = 0;
-                        tmp2 = tmp & 0xef;
+                        updatedFlag = tmp & 0xef;
                     }
                     else
                     {
                         pbuff[0] = 1;
-                        if (bios_ChangeKey) tmp2 = tmp & 0xef;
-                        else tmp2 = tmp | 0x10;
+                        if (bios_ChangeKey) updatedFlag = tmp & 0xef;
+                        else updatedFlag = tmp | 0x10;
                     }
                 }
                 else
@@ -262,13 +262,13 @@ namespace OmApSvcBroker.CS
                     if (isChangeKey)
                     {
                         pbuff[0] = 1;
-                        tmp2 = tmp | 0x10;
+                        updatedFlag = tmp | 0x10;
                     }
                     else
                     {
                         pbuff[0] = 0;
-                        if (bios_ChangeKey) tmp2 = tmp | 0x10;
-                        else tmp2 = tmp & 0xef;
+                        if (bios_ChangeKey) updatedFlag = tmp | 0x10;
+                        else updatedFlag = tmp & 0xef;
                     }
                 }
 
@@ -278,7 +278,7 @@ namespace OmApSvcBroker.CS
 
                 if (!MainWindow.bool_SupportNewEC)
                 {
-                    Data_Flag[0] = BitConverter.GetBytes(tmp2)[0];
+                    Data_Flag[0] = BitConverter.GetBytes(updatedFlag)[0];
 
                     MSI_App_Service_WriteMemory(Flag_Of_WinAndFnKeyChange, BitConverter.ToUInt32(Data_Flag, 0));
                 }
@@ -286,16 +286,16 @@ namespace OmApSvcBroker.CS
             }
 
             // EC-only path: false sets bit 4 and true clears it.
-            int tmp1 = Data_Flag[0];
-            int tmp3 = 0;
+            int currentFlag = Data_Flag[0];
+            int newFlag = 0;
             if (!isChangeLoacation)
-                tmp3 = tmp1 | 0x10;
+                newFlag = currentFlag | 0x10;
             else
-                tmp3 = tmp1 & 0xef;
+                newFlag = currentFlag & 0xef;
 
             if (!MainWindow.bool_SupportNewEC)
             {
-                Data_Flag[0] = BitConverter.GetBytes(tmp3)[0];
+                Data_Flag[0] = BitConverter.GetBytes(newFlag)[0];
                 MSI_App_Service_WriteMemory(Flag_Of_WinAndFnKeyChange, BitConverter.ToUInt32(Data_Flag, 0));
             }
         }
