@@ -1014,18 +1014,18 @@ namespace API_Dynamic
                     case 1:
                         //写入注册表,读(2^)写(2^)还原或默认(2^),RPath为第一位，KName为第二位，Stype为第三位， KnobValue为第四位
 
-                        string[] temp1 = IsUTF8
+                        string[] readFields = IsUTF8
                             ? Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';')
                             : Encoding.Unicode.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
 
-                        if (temp1[2] == "1")
+                        if (readFields[2] == "1")
                         {
-                            string data1 = C_Registry.GetExternKeyValue(temp1[0], temp1[1]);
+                            string data1 = C_Registry.GetExternKeyValue(readFields[0], readFields[1]);
                             return IsUTF8 ? Encoding.UTF8.GetBytes(data1) : Encoding.Unicode.GetBytes(data1);
                         }
-                        else if (temp1[2] == "4")
+                        else if (readFields[2] == "4")
                         {
-                            return BitConverter.GetBytes(C_Registry.GetExternKeyIntValue(temp1[0], temp1[1]));
+                            return BitConverter.GetBytes(C_Registry.GetExternKeyIntValue(readFields[0], readFields[1]));
                         }
                         break;
                 }
@@ -1169,18 +1169,18 @@ namespace API_Dynamic
                         //写入注册表,读(2^)写(2^)还原或默认(2^),RPath为第一位，KName为第二位，Stype为第三位， KnobValue为第四位
 
 
-                        string[] temp1 = IsUTF8
+                        string[] readFields = IsUTF8
                             ? Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';')
                             : Encoding.Unicode.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
 
-                        if (temp1[2] == "1")
+                        if (readFields[2] == "1")
                         {
-                            string data1 = C_Registry.GetKeyValue(temp1[0], temp1[1]);
+                            string data1 = C_Registry.GetKeyValue(readFields[0], readFields[1]);
                             return IsUTF8 ? Encoding.UTF8.GetBytes(data1) : Encoding.Unicode.GetBytes(data1);
                         }
-                        else if (temp1[2] == "4")
+                        else if (readFields[2] == "4")
                         {
-                            return BitConverter.GetBytes(C_Registry.GetKeyIntValue(temp1[0], temp1[1]));
+                            return BitConverter.GetBytes(C_Registry.GetKeyIntValue(readFields[0], readFields[1]));
                         }
                         
                         break;
@@ -1264,20 +1264,20 @@ namespace API_Dynamic
                 else if (RequestData[2] == 1)
                 {   //读取注册表, RPath为第一位，KName为第二位，Stype为第三位， KnobValue为第四位
 
-                    string[] temp1 = Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
+                    string[] readFields = Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
                     //为REG_SZ = 1
 
-                    if (temp1[2] == "1")
+                    if (readFields[2] == "1")
                     {
-                        string data1 = C_Registry.GetExternKeyValue(temp1[0], temp1[1]);
+                        string data1 = C_Registry.GetExternKeyValue(readFields[0], readFields[1]);
 
                         return Encoding.UTF8.GetBytes(data1);
 
                     }
                     //为REG_DWORD = 4
-                    else if (temp1[2] == "4")
+                    else if (readFields[2] == "4")
                     {
-                        return BitConverter.GetBytes(C_Registry.GetExternKeyIntValue(temp1[0], temp1[1]));
+                        return BitConverter.GetBytes(C_Registry.GetExternKeyIntValue(readFields[0], readFields[1]));
                     }
                 }
             }
