@@ -538,7 +538,7 @@ namespace UC_Dynamic
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            Helpers.CleanLog((int)100 * 200);
+            Helpers.CleanLog(100 * 200);
             Helpers.Log(("UserControl_Loaded() start"));
 
             DataCenter.Running = true;
