@@ -343,7 +343,7 @@ namespace API_Base_Module
                         isResume = true;
                         try
                         {
-                            C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "isResume", (int)2, RegistryValueKind.DWord);
+                            C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "isResume", 2, RegistryValueKind.DWord);
                             UserScenario.ResumeAutomatic();
                             DataCenter._generalSettings.ResumeAutomatic();
                             if (System.Windows.Forms.SystemInformation.PowerStatus.PowerLineStatus == PowerLineStatus.Online)
@@ -933,7 +933,7 @@ namespace API_Base_Module
 
                 if (Start_Monitor_Process)
                 {
-                    C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "RunGameApp", ((int)0), RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "RunGameApp", 0, RegistryValueKind.DWord);
                     DataCenter._Gaming_Mode = new C_Gaming_Mode();
                     DataCenter._Gaming_Mode.existsGameingMode = existsGameingMode;
                     DataCenter._Gaming_Mode.isSupportTouchPad = existsTouchPad;
@@ -942,10 +942,10 @@ namespace API_Base_Module
                     // gaming mode object.
                     LaunchGCValue = DataCenter._Gaming_Mode.Parse_GameData();
                     //提供給監控、測試使用，不記錄後續狀態回到src_api後在填寫資料
-                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "GameModeStep", (int)1, RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "GameModeStep", 1, RegistryValueKind.DWord);
                     if (LaunchGCValue > 0)
                     {
-                        C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "GameModeStep", (int)2, RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "GameModeStep", 2, RegistryValueKind.DWord);
                         DataCenter._Gaming_Mode.Parse_Installed();
 
                         DataCenter._Gaming_Mode.Parse_Reg();
@@ -971,7 +971,7 @@ namespace API_Base_Module
                     }
                     else
                     {
-                        C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "GameModeStep", (int)3, RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "GameModeStep", 3, RegistryValueKind.DWord);
                         DataCenter._generalSettings = new C_GeneralSettings();
                         if (!String.IsNullOrWhiteSpace(SyetemProductID))
                         {
@@ -987,7 +987,7 @@ namespace API_Base_Module
                     if (DataCenter.isPELRAVEL_Center_Creator)
                     {
                         DataCenter._New_Creator = new C_New_Creator();
-                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "RunApp", ((int)0), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "RunApp", 0, RegistryValueKind.DWord);
                         DataCenter._New_Creator.existsGameingMode = existsCreatorMode;
                         DataCenter._New_Creator.Parse_CreatorData();
                         DataCenter._New_Creator.Parse_Installed();
@@ -998,19 +998,19 @@ namespace API_Base_Module
                 }
                 else
                 {
-                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", (int)0, RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", 0, RegistryValueKind.DWord);
                     DataCenter._generalSettings = new C_GeneralSettings();
                     //GeneralSettings
-                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", (int)1, RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", 1, RegistryValueKind.DWord);
                     if (!String.IsNullOrWhiteSpace(SyetemProductID))
                     {
                         DataCenter._generalSettings.MKT_Name = SyetemProductID;
                     }
 
                     DataCenter._generalSettings.BaseBoardProduct = rkAdapter.GetValue("BaseBoardProduct").ToString();
-                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", (int)2, RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", 2, RegistryValueKind.DWord);
                     DataCenter._generalSettings.intAPI_General();
-                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", (int)3, RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\Scenario\", "intStep", 3, RegistryValueKind.DWord);
                     DataCenter._generalSettings.intObnenex();
                     DataCenter._generalSettings.CheckGPU_Switch_IsSupport();
                 }
@@ -1438,12 +1438,12 @@ namespace API_Base_Module
 
             if (C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "Intelligent") == 2)
             {
-                C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "ACA_CH", (int)4, RegistryValueKind.DWord);
+                C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "ACA_CH", 4, RegistryValueKind.DWord);
             }
             SpinWait.SpinUntil(() => false, 3000);
             if (C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "Intelligent") == 2)
             {
-                C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "ACA_CH", (int)3, RegistryValueKind.DWord);
+                C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "ACA_CH", 3, RegistryValueKind.DWord);
             }
         }
 
@@ -2042,21 +2042,21 @@ namespace API_Base_Module
             if (OverWolf == "61")
             {
                 C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "Intelligent", "1", RegistryValueKind.DWord);
-                C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", ((int)2), RegistryValueKind.DWord);
+                C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", 2, RegistryValueKind.DWord);
                 if (1 == C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "RunApp"))
                 {
-                    C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", ((int)0), RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 0, RegistryValueKind.DWord);
                 }
                 else if (1 == C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "RunGameApp"))
                 {
-                    C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", ((int)0), RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 0, RegistryValueKind.DWord);
                 }
                 else
                 {
                     if (0 != DataCenter.Dictionary_Trigger_Special_Process.Count)
                     {
                         UserScenario.SetGamingCreatorMode_Run(true);
-                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", ((int)0), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 0, RegistryValueKind.DWord);
                     }
                     else
                     {
@@ -2092,13 +2092,13 @@ namespace API_Base_Module
                             }
                             if (SwitchValue >= OSBatteryValue)
                             {
-                                C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", ((int)0), RegistryValueKind.DWord);
+                                C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 0, RegistryValueKind.DWord);
                                 return;
                             }
                         }
                         UserScenario.getScenarioDetail(2);
                         UserScenario.SetScenarioMode(null, 2);
-                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", ((int)0), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 0, RegistryValueKind.DWord);
                     }
                 }
             }
@@ -2111,7 +2111,7 @@ namespace API_Base_Module
                 // newer request written during SetScenarioMode is left for its own event.
                 if (Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Wow6432Node\PELRAVEL\PELRAVEL Center\Component\Base Module\GeneralSetting", "OverWolf", "").ToString() == OverWolf)
                 {
-                    C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", ((int)0), RegistryValueKind.DWord);
+                    C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 0, RegistryValueKind.DWord);
                 }
             }
             else
@@ -2143,7 +2143,7 @@ namespace API_Base_Module
                 switch (OverWolf)
                 {
                     case "1":
-                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", ((int)2), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", 2, RegistryValueKind.DWord);
                         C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "Intelligent", "0", RegistryValueKind.DWord);
                         if (DataCenter.supportAi)
                         {
@@ -2159,7 +2159,7 @@ namespace API_Base_Module
                         shiftTimer.Start();
                         break;
                     case "2":
-                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", ((int)2), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", 2, RegistryValueKind.DWord);
                         C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "Intelligent", "0", RegistryValueKind.DWord);
                         if (DataCenter.supportAi)
                         {
@@ -2170,7 +2170,7 @@ namespace API_Base_Module
                         shiftTimer.Start();
                         break;
                     case "3":
-                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", ((int)2), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", 2, RegistryValueKind.DWord);
                         C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "Intelligent", "0", RegistryValueKind.DWord);
                         if (DataCenter.supportAi)
                         {
@@ -2181,7 +2181,7 @@ namespace API_Base_Module
                         shiftTimer.Start();
                         break;
                     case "4":
-                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", ((int)2), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", 2, RegistryValueKind.DWord);
                         C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "Intelligent", "0", RegistryValueKind.DWord);
                         if (DataCenter.supportAi)
                         {
@@ -2192,7 +2192,7 @@ namespace API_Base_Module
                         shiftTimer.Start();
                         break;
                     case "5":
-                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", ((int)2), RegistryValueKind.DWord);
+                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", 2, RegistryValueKind.DWord);
                         C_Registry.SetKeyValue(@"Component\Base Module\User Scenario\", "Intelligent", "0", RegistryValueKind.DWord);
                         if (DataCenter.supportAi)
                         {
@@ -2476,7 +2476,7 @@ namespace API_Base_Module
 
                             }
                             DataCenter.scenarioIndex = 1;
-                            C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", (int)0, RegistryValueKind.DWord);
+                            C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", 0, RegistryValueKind.DWord);
                             // OSD is zero-based (index 1 shows 0). The OverWolf write that follows
                             // is what actually applies the scenario, through the registry watcher
                             // and shiftTimer.
@@ -2485,7 +2485,7 @@ namespace API_Base_Module
                             // handler turns Intelligent off and starts the 2 s shiftTimer. Nothing
                             // is applied in this handler itself.
                             C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", (int)DataCenter.scenarioIndex, RegistryValueKind.DWord);
-                            C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", ((int)2), RegistryValueKind.DWord);
+                            C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "ACAChage", 2, RegistryValueKind.DWord);
                         }
                         else
                         {
@@ -2508,17 +2508,17 @@ namespace API_Base_Module
                                     if (DataCenter.supportAi)
                                     {
                                         DataCenter.scenarioIndex = 2;
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", (int)1, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", (int)4, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", (int)61, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", 1, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", 4, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 61, RegistryValueKind.DWord);
                                         C_Registry.SetKeyValue(@"Component\AI Engine", "Engine", 1, RegistryValueKind.DWord);    // turn on AI
                                     }
                                     else
                                     {
                                         DataCenter.scenarioIndex = 2;
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", (int)1, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", (int)4, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", (int)61, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", 1, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", 4, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 61, RegistryValueKind.DWord);
                                     }
                                 }
                                 else
@@ -2556,17 +2556,17 @@ namespace API_Base_Module
                                     if (DataCenter.supportAi)
                                     {
                                         DataCenter.scenarioIndex = 2;
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", (int)1, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", (int)4, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", (int)61, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", 1, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", 4, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 61, RegistryValueKind.DWord);
                                         C_Registry.SetKeyValue(@"Component\AI Engine", "Engine", 1, RegistryValueKind.DWord);    // turn on AI
                                     }
                                     else
                                     {
                                         DataCenter.scenarioIndex = 2;
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", (int)1, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", (int)4, RegistryValueKind.DWord);
-                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", (int)61, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "Intelligent", 1, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\User Scenario", "OSD", 4, RegistryValueKind.DWord);
+                                        C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting\", "OverWolf", 61, RegistryValueKind.DWord);
                                     }
                                 }
                                 else
