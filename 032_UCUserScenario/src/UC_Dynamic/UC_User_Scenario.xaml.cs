@@ -372,7 +372,7 @@ namespace UC_Dynamic
             #region Server Alive
             try
             {
-                byte[] TransferData = System.Text.Encoding.UTF8.GetBytes((string)"DC_Launch");
+                byte[] TransferData = System.Text.Encoding.UTF8.GetBytes("DC_Launch");
                 // The command buffer is laid out as an 8-byte header followed by the UTF-8 command
                 // text. Example: "DC_Launch" is 9 bytes, giving a 17-byte buffer.
                 System.Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + TransferData.Length);
@@ -1454,7 +1454,7 @@ namespace UC_Dynamic
         {
             DataCenter._CC_CurFeatures = EnumFeatures.None;
             DataCenter.IsRunning = false;
-            byte[] TransferData = System.Text.Encoding.UTF8.GetBytes((string)"DC_Close");
+            byte[] TransferData = System.Text.Encoding.UTF8.GetBytes("DC_Close");
             System.Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + TransferData.Length);
             System.Array.Copy(TransferData, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, TransferData.Length);
             ByteBuffer = C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
