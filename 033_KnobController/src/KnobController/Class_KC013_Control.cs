@@ -681,7 +681,7 @@ namespace KnobController
                     {
                         // Any nonzero hour count adds a flat 60. For example, 1 h 05 m 09 s shows
                         // "65:09". Values within the first hour show as is.
-                        int minutes = (countDownTimer.CountingTime.Hours > 0 ? (int)60 : 0)
+                        int minutes = (countDownTimer.CountingTime.Hours > 0 ? 60 : 0)
                                     + countDownTimer.CountingTime.Minutes;
                         List<string> stringColestion = new List<string>()
                                                             {
