@@ -252,7 +252,7 @@ namespace ALRODEX_Manager
                 case 4: { sConfig = currentAppName + "," + ((int)enum_numberDSCP.Browser).ToString(); break; }
                 case 5: { sConfig = currentAppName + "," + ((int)enum_numberDSCP.Default).ToString(); break; }
                 // Index 6 is saved as -1, the same value the constructor maps back to index 6.
-                case 6: { sConfig = currentAppName + "," + ((int)-1).ToString(); break; }
+                case 6: { sConfig = currentAppName + "," + (-1).ToString(); break; }
                 // Any index above 6, such as the 99 sent by the auto checkbox, is saved as Default
                 // (0).
                 default: { sConfig = currentAppName + "," + ((int)enum_numberDSCP.Default).ToString(); break; }
