@@ -675,14 +675,14 @@ namespace UC_Mystic_Light.Animation_MB
                         LinearGradientBrush CPUTemp_PerKey_MultiColor1 = new LinearGradientBrush();
                         CPUTemp_PerKey_MultiColor1.StartPoint = new System.Windows.Point(0, 0);
                         CPUTemp_PerKey_MultiColor1.EndPoint = new System.Windows.Point(1, 0);
-                        CPUTemp_PerKey_MultiColor1.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromRgb(MainData.main_window.Array_CPUTempMultiColorValue[0][0], MainData.main_window.Array_CPUTempMultiColorValue[0][1], MainData.main_window.Array_CPUTempMultiColorValue[0][2]), (double)0.0));
+                        CPUTemp_PerKey_MultiColor1.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromRgb(MainData.main_window.Array_CPUTempMultiColorValue[0][0], MainData.main_window.Array_CPUTempMultiColorValue[0][1], MainData.main_window.Array_CPUTempMultiColorValue[0][2]), 0.0));
                         CPUTemp_PerKey_MultiColor1.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromRgb(MainData.main_window.Array_CPUTempMultiColorValue[1][0], MainData.main_window.Array_CPUTempMultiColorValue[1][1], MainData.main_window.Array_CPUTempMultiColorValue[1][2]), 1.0));
                         MainData.main_window.CPUTemp_PerKey_MultiColor1.Fill = CPUTemp_PerKey_MultiColor1;
 
                         LinearGradientBrush CPUTemp_PerKey_MultiColor2 = new LinearGradientBrush();
                         CPUTemp_PerKey_MultiColor2.StartPoint = new System.Windows.Point(0, 0);
                         CPUTemp_PerKey_MultiColor2.EndPoint = new System.Windows.Point(1, 0);
-                        CPUTemp_PerKey_MultiColor2.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromRgb(MainData.main_window.Array_CPUTempMultiColorValue[1][0], MainData.main_window.Array_CPUTempMultiColorValue[1][1], MainData.main_window.Array_CPUTempMultiColorValue[1][2]), (double)0.0));
+                        CPUTemp_PerKey_MultiColor2.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromRgb(MainData.main_window.Array_CPUTempMultiColorValue[1][0], MainData.main_window.Array_CPUTempMultiColorValue[1][1], MainData.main_window.Array_CPUTempMultiColorValue[1][2]), 0.0));
                         CPUTemp_PerKey_MultiColor2.GradientStops.Add(new GradientStop(System.Windows.Media.Color.FromRgb(MainData.main_window.Array_CPUTempMultiColorValue[2][0], MainData.main_window.Array_CPUTempMultiColorValue[2][1], MainData.main_window.Array_CPUTempMultiColorValue[2][2]), 1.0));
                         MainData.main_window.CPUTemp_PerKey_MultiColor2.Fill = CPUTemp_PerKey_MultiColor2;
 
