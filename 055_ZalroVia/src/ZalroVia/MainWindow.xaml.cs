@@ -1150,7 +1150,7 @@ namespace ZalroVia
                         // Both "off" commands (31 and 41) post a registered toggle message to the
                         // running window. With no such window, nothing is sent, so the crosshair
                         // state is unchanged.
-                        IntPtr hWind1 = FindWindow((string)"PELRAVELTrueColorClass", null);
+                        IntPtr hWind1 = FindWindow("PELRAVELTrueColorClass", null);
                         // RegisterWindowMessage returns the same id in every process for the same
                         // string, which lets the target window recognise the message.
                         uint msg1 = (uint)RegisterWindowMessage("PdiToggleCrosshair");
@@ -1266,7 +1266,7 @@ namespace ZalroVia
                     #endregion
                     #region 關閉ColorPro十字
                     case "41":
-                        IntPtr hWind2 = FindWindow((string)"PELRAVELTrueColorClass", null);
+                        IntPtr hWind2 = FindWindow("PELRAVELTrueColorClass", null);
                         uint msg2 = (uint)RegisterWindowMessage("PdiToggleCrosshair");
                         if (hWind2 != IntPtr.Zero)
                         {
