@@ -39,7 +39,7 @@ namespace UC_Base_Module
         CreatorDataList CreatorData;
         Online_CreatorDataV2 NewCreatorData;
 
-        private int InitFeatures = (int)9999;
+        private int InitFeatures = 9999;
 
         private bool init = false;
 
