@@ -2420,7 +2420,7 @@ namespace NorraNor
                     // ms later traffic optimisation is turned off.
                     if (meshNodeStatus == "Connected")
                     {
-                        galreLio.setMultiDevOpmode((int)0, (bool)false);
+                        galreLio.setMultiDevOpmode(0, false);
                         Thread.Sleep(500);
                         galreLio.setTrafficOptimization(false, selectedIQOSmode);
                     }
