@@ -1527,7 +1527,7 @@ namespace API_Coreliquid
                 ret = HMI_SetInfo((byte)CMD.HMI_SEND_FILE_DATA_END, 0, SetBuf);
                 if (ret)
                 {
-                    flashCodeBuffer = (int)63;
+                    flashCodeBuffer = 63;
                 }
                 else
                     flashCodeBuffer = 0;

@@ -61,7 +61,7 @@ namespace API_Dynamic
         internal C_Coreliquid()
         {
             // Reset IsConnected = 99 无此设备
-            C_Registry.SetKeyValue("Component\\Coreliquid", "IsConnected", (int)99, RegistryValueKind.DWord);
+            C_Registry.SetKeyValue("Component\\Coreliquid", "IsConnected", 99, RegistryValueKind.DWord);
 
             try
             {

@@ -1925,7 +1925,7 @@ namespace LorsaRo
                 {
                     for (byte i = 0; i < ValueLength; i++)
                     {
-                        byte temp = (byte)((int)1 << i);
+                        byte temp = (byte)(1 << i);
                         if ((nValue & temp) >= 1)
                         {
                             szTemp = (byte)(szTemp | (1 << (nPos + i))); // SetBit

@@ -1261,7 +1261,7 @@ namespace ZalvoLia
                 return false;
             }
             Boolean result = UpdateFile(fileName, WFileName);
-            System.Threading.Thread.Sleep((int)1000);
+            System.Threading.Thread.Sleep(1000);
 
             result &= PlayMediaNode(WFileName, 200, 200, (byte)bannerDirection, (byte)speed);
 
