@@ -18,7 +18,7 @@ namespace RalleRix
         /// This is the outer pass limit as a fraction of full travel. Inputs from 0.85 to 1.1 are
         /// shaded as in range, and pass checks use 200 px × 1.1 = 220 px.
         /// </summary>
-        double threshold = (double)1.1;
+        double threshold = 1.1;
 
         //Dictionary<角度,路徑>
         Dictionary<double, Path> TempDic = new Dictionary<double, Path>();

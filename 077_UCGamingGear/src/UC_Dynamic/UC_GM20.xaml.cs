@@ -1827,7 +1827,7 @@ namespace UC_Dynamic
                 HookHandle.Mouse_KeyPress = hookStruct.vkCode;
                 // These virtual-key codes are ignored for recording, as listed in the trailing
                 // note. The key-up branch also tests Mouse_KeyPress and not the released key.
-                if (HookHandle.Mouse_KeyPress != (int)93 && HookHandle.Mouse_KeyPress != (int)193 && HookHandle.Mouse_KeyPress != (int)235 && HookHandle.Mouse_KeyPress != (int)236 && HookHandle.Mouse_KeyPress != (int)237 && HookHandle.Mouse_KeyPress != (int)238 && HookHandle.Mouse_KeyPress != (int)255)//93 右鍵 193 Xbutton1 235 Xbutton2 236 shift 237 alt 238 ctrl
+                if (HookHandle.Mouse_KeyPress != 93 && HookHandle.Mouse_KeyPress != 193 && HookHandle.Mouse_KeyPress != 235 && HookHandle.Mouse_KeyPress != 236 && HookHandle.Mouse_KeyPress != 237 && HookHandle.Mouse_KeyPress != 238 && HookHandle.Mouse_KeyPress != 255)//93 右鍵 193 Xbutton1 235 Xbutton2 236 shift 237 alt 238 ctrl
                 {
                     HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
                     HookHandle.Mouse_isdown = true;
@@ -1846,7 +1846,7 @@ namespace UC_Dynamic
             else if (wParam == HookHandle.WM_KEYUP || wParam == HookHandle.WM_SYSKEYUP)
             {
                 HookHandle.Mouse_KeyRelease = hookStruct.vkCode;
-                if (HookHandle.Mouse_KeyPress != (int)93 && HookHandle.Mouse_KeyPress != (int)193 && HookHandle.Mouse_KeyPress != (int)235 && HookHandle.Mouse_KeyPress != (int)236 && HookHandle.Mouse_KeyPress != (int)237 && HookHandle.Mouse_KeyPress != (int)238 && HookHandle.Mouse_KeyPress != (int)255)//93 右鍵 193 Xbutton1 235 Xbutton2 236 shift 237 alt 238 ctrl
+                if (HookHandle.Mouse_KeyPress != 93 && HookHandle.Mouse_KeyPress != 193 && HookHandle.Mouse_KeyPress != 235 && HookHandle.Mouse_KeyPress != 236 && HookHandle.Mouse_KeyPress != 237 && HookHandle.Mouse_KeyPress != 238 && HookHandle.Mouse_KeyPress != 255)//93 右鍵 193 Xbutton1 235 Xbutton2 236 shift 237 alt 238 ctrl
                 {
                     HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
                     HookHandle.Mouse_isdown = false;

@@ -725,7 +725,7 @@ namespace UC_Dynamic
             // The process must not exit before the data has gone out.
             Task t = Task.Factory.StartNew(() =>
             {
-                C_Client.SendData((int)9999, CMD_Reboot);
+                C_Client.SendData(9999, CMD_Reboot);
             });
             t.Wait();
             // The whole application exits here, not just this panel.

@@ -222,7 +222,7 @@ namespace UC_Gaming_Gear
             lock (Lock_HID)
             {
                 bool result = false;
-                byte[] rawBuffer = new byte[(int)63]; 
+                byte[] rawBuffer = new byte[63]; 
                 if (parameter.Length + 8 > 63)
                 {
                     return false;

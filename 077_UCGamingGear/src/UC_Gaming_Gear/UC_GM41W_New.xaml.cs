@@ -382,7 +382,7 @@ namespace UC_Gaming_Gear
 			Dispatcher.Invoke(new Action(() =>
 			{
 				MacroModule.ComboBox_MacroSwitch.ItemsSource = DataCenter._MainWindow.Device_Mouse_GM41W.DeviceNameData_Show.MacroName;
-				MacroModule.ComboBox_MacroSwitch.SelectedIndex = (int)0;
+				MacroModule.ComboBox_MacroSwitch.SelectedIndex = 0;
 				OSD_Alert_Message.Visibility = Visibility.Hidden;
 				RadioButton_ButtonSetting1.IsChecked = true;
 				RadioButton_Buttons.IsChecked = true;

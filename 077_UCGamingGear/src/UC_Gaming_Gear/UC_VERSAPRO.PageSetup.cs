@@ -111,7 +111,7 @@ namespace UC_Gaming_Gear
         /// <summary>
         /// Battery level in percent, starting at 100 until a reading arrives.
         /// </summary>
-        int battery = (int)100;
+        int battery = 100;
 
         String StringBattery = "";
         System.Threading.Thread Thread_Sensor;
