@@ -169,7 +169,7 @@ namespace UC_Cube_Fan
                     // higher one where they overlap.
                     for (int i = 4; i > 0; i--)
                     {
-                        DC.DrawEllipse(BallInsideColor[i - 1], Pen_Line_Green3, BallPoint[i], (double)10.5, (double)10.5);
+                        DC.DrawEllipse(BallInsideColor[i - 1], Pen_Line_Green3, BallPoint[i], 10.5, 10.5);
                     }
 
                     // Dots of radius 0 show only the pen's round stroke, and each line joins a
