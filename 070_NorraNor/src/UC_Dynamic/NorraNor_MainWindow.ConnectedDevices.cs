@@ -48,37 +48,37 @@ namespace UC_Dynamic
                     {
                         // The row index i is passed to the child, which ties the row to its
                         // position in this scan's list.
-                        FENRAVIKRouter_Wired_Clients_Child tmp = new FENRAVIKRouter_Wired_Clients_Child(this, i);
+                        FENRAVIKRouter_Wired_Clients_Child clientRow = new FENRAVIKRouter_Wired_Clients_Child(this, i);
 
-                        tmp.tb_name.Text = r_status_with_scan_obj.wired[i].name;
-                        tmp.tb_ip.Text = r_status_with_scan_obj.wired[i].ip;
-                        tmp.tb_mac.Text = r_status_with_scan_obj.wired[i].mac;
-                        tmp.bBlock = r_status_with_scan_obj.wired[i].blocked;
+                        clientRow.tb_name.Text = r_status_with_scan_obj.wired[i].name;
+                        clientRow.tb_ip.Text = r_status_with_scan_obj.wired[i].ip;
+                        clientRow.tb_mac.Text = r_status_with_scan_obj.wired[i].mac;
+                        clientRow.bBlock = r_status_with_scan_obj.wired[i].blocked;
 
 
                         // Rows alternate between two brushes: even indexes use list_bg and odd
                         // indexes use list_bg2.
                         if (i % 2 == 0)
-                            tmp.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg");
+                            clientRow.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg");
                         else
-                            tmp.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg2");
+                            clientRow.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg2");
 
 
                         // Only one of Block and Unblock is visible, matching the client's current
                         // blocked state.
                         if (r_status_with_scan_obj.wired[i].blocked)
                         {
-                            tmp.bt_block.Visibility = Visibility.Collapsed; tmp.bt_unblock.Visibility = Visibility.Visible;
+                            clientRow.bt_block.Visibility = Visibility.Collapsed; clientRow.bt_unblock.Visibility = Visibility.Visible;
                         }
                         else
                         {
-                            tmp.bt_block.Visibility = Visibility.Visible; tmp.bt_unblock.Visibility = Visibility.Collapsed;
+                            clientRow.bt_block.Visibility = Visibility.Visible; clientRow.bt_unblock.Visibility = Visibility.Collapsed;
                         }
 
                         // Shown as "download / upload", for example "120 / 30".
-                        tmp.tb_dlul.Text = r_status_with_scan_obj.wired[i].dlrate.ToString() + " / " + r_status_with_scan_obj.wired[i].ulrate.ToString();
+                        clientRow.tb_dlul.Text = r_status_with_scan_obj.wired[i].dlrate.ToString() + " / " + r_status_with_scan_obj.wired[i].ulrate.ToString();
 
-                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Wired_Clients_Child.Children.Add(tmp);
+                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Wired_Clients_Child.Children.Add(clientRow);
                     }
                     // Each row is given 100 units of height, so 3 clients make a 300-high list.
                     _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Wired_Clients_Child.Height = 100 * r_status_with_scan_obj.wired.Count;
@@ -107,46 +107,46 @@ namespace UC_Dynamic
                     _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Wireless_Clients.IsEnabled = true;
                     for (int i = 0; i < r_status_with_scan_obj.wireless.Count; i++)
                     {
-                        FENRAVIKRouter_Wireless_Clients_Child tmp = new FENRAVIKRouter_Wireless_Clients_Child(this, i);
+                        FENRAVIKRouter_Wireless_Clients_Child clientRow = new FENRAVIKRouter_Wireless_Clients_Child(this, i);
 
-                        tmp.tb_name.Text = r_status_with_scan_obj.wireless[i].name;
-                        tmp.tb_ip.Text = r_status_with_scan_obj.wireless[i].ip;
-                        tmp.tb_mac.Text = r_status_with_scan_obj.wireless[i].mac;
+                        clientRow.tb_name.Text = r_status_with_scan_obj.wireless[i].name;
+                        clientRow.tb_ip.Text = r_status_with_scan_obj.wireless[i].ip;
+                        clientRow.tb_mac.Text = r_status_with_scan_obj.wireless[i].mac;
                         // The host flag picks the label: true shows "Host", false shows "Guest".
-                        tmp.tb_identity.Text = (r_status_with_scan_obj.wireless[i].host)? "Host" : "Guest";
+                        clientRow.tb_identity.Text = (r_status_with_scan_obj.wireless[i].host)? "Host" : "Guest";
 
-                        tmp.tb_dlul.Text = r_status_with_scan_obj.wireless[i].dlrate.ToString() + " / " + r_status_with_scan_obj.wireless[i].ulrate.ToString();
+                        clientRow.tb_dlul.Text = r_status_with_scan_obj.wireless[i].dlrate.ToString() + " / " + r_status_with_scan_obj.wireless[i].ulrate.ToString();
 
                         // Uptime is in seconds. For example, 3725 shows as "01:02:05". The fixed
                         // en-US culture keeps the separator the same on every system.
                         TimeSpan uptimeSpan = TimeSpan.FromSeconds((double)r_status_with_scan_obj.wireless[i].uptime);
-                        tmp.tb_uptime.Text = ((long)uptimeSpan.TotalHours).ToString("00", new CultureInfo("en-US")) + uptimeSpan.ToString(@"\:mm\:ss", new CultureInfo("en-US"));
-                        tmp.bBlock = r_status_with_scan_obj.wireless[i].blocked;
+                        clientRow.tb_uptime.Text = ((long)uptimeSpan.TotalHours).ToString("00", new CultureInfo("en-US")) + uptimeSpan.ToString(@"\:mm\:ss", new CultureInfo("en-US"));
+                        clientRow.bBlock = r_status_with_scan_obj.wireless[i].blocked;
 
                         if (i % 2 == 0)
-                            tmp.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg");
+                            clientRow.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg");
                         else
-                            tmp.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg2");
+                            clientRow.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg2");
 
 
                         if (r_status_with_scan_obj.wireless[i].blocked)
                         {
-                            tmp.bt_block.Visibility = Visibility.Collapsed; tmp.bt_unblock.Visibility = Visibility.Visible;
+                            clientRow.bt_block.Visibility = Visibility.Collapsed; clientRow.bt_unblock.Visibility = Visibility.Visible;
                         }
                         else
                         {
-                            tmp.bt_block.Visibility = Visibility.Visible; tmp.bt_unblock.Visibility = Visibility.Collapsed;
+                            clientRow.bt_block.Visibility = Visibility.Visible; clientRow.bt_unblock.Visibility = Visibility.Collapsed;
                         }
 
 
                         // Band 2 is shown as "2.4GHz". Any other value is shown as-is with "GHz"
                         // added, so 5 becomes "5GHz".
                         if (r_status_with_scan_obj.wireless[i].band == 2)
-                            tmp.tb_interface.Text = "2.4GHz";
+                            clientRow.tb_interface.Text = "2.4GHz";
                         else
-                            tmp.tb_interface.Text = r_status_with_scan_obj.wireless[i].band.ToString() + "GHz";
+                            clientRow.tb_interface.Text = r_status_with_scan_obj.wireless[i].band.ToString() + "GHz";
 
-                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Wireless_Clients_Child.Children.Add(tmp);
+                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Wireless_Clients_Child.Children.Add(clientRow);
                     }
                     _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_Wireless_Clients_Child.Height = 100 * r_status_with_scan_obj.wireless.Count;
                 }));
@@ -180,20 +180,20 @@ namespace UC_Dynamic
                     _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_USB_Device.IsEnabled = true;
                     for (int i = 0; i < r_status_with_scan_obj.usb.Count; i++)
                     {
-                        FENRAVIKRouter_USB_Device_Child tmp = new FENRAVIKRouter_USB_Device_Child(this, i);
+                        FENRAVIKRouter_USB_Device_Child deviceRow = new FENRAVIKRouter_USB_Device_Child(this, i);
 
-                        tmp.tb_device_desc.Text = r_status_with_scan_obj.usb[i].description;
+                        deviceRow.tb_device_desc.Text = r_status_with_scan_obj.usb[i].description;
                         // Sizes are divided by 1024 twice and labeled GB. For example, 2097152
                         // shows as "2.00 GB".
-                        tmp.tb_total_space.Text = ((double)r_status_with_scan_obj.usb[i].total / 1024.0 / 1024.0).ToString("N2") + " GB";
-                        tmp.tb_free_space.Text = ((double)r_status_with_scan_obj.usb[i].free / 1024.0 / 1024.0).ToString("N2") + " GB";
+                        deviceRow.tb_total_space.Text = ((double)r_status_with_scan_obj.usb[i].total / 1024.0 / 1024.0).ToString("N2") + " GB";
+                        deviceRow.tb_free_space.Text = ((double)r_status_with_scan_obj.usb[i].free / 1024.0 / 1024.0).ToString("N2") + " GB";
 
                         if (i % 2 == 0)
-                            tmp.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg");
+                            deviceRow.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg");
                         else
-                            tmp.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg2");
+                            deviceRow.Background = (SolidColorBrush)FindResource("rb_PELRAVELRouter_MainPage_Dashboard_Connection_Status_list_bg2");
 
-                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_USB_Device_Child.Children.Add(tmp);
+                        _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_USB_Device_Child.Children.Add(deviceRow);
                     }
                     _child_Dashboard.gr_PELRAVELRouter_MainPage_Dashboard_Device_Connection_USB_Device_Child.Height = 100 * r_status_with_scan_obj.usb.Count;
                 }));

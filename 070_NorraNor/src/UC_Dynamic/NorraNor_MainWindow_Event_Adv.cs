@@ -409,34 +409,34 @@ namespace UC_Dynamic
                 tb_PELRAVELRouter_PC_AddSchedule_ClientsName.Text = ((FENRAVIKRouter_PC_TimeSchedule_Child)sender).tb_PELRAVELRouter_MainPage_Content_Advenced_ParentalControl_TimeSchedule_ClientName.Text;
                 for (int i = 0; i < ((FENRAVIKRouter_PC_TimeSchedule_Child)sender).schedule.Count; i++)
                 {
-                    GalreLio.schedule_item tmp = ((FENRAVIKRouter_PC_TimeSchedule_Child)sender).schedule[i];
+                    GalreLio.schedule_item scheduleItem = ((FENRAVIKRouter_PC_TimeSchedule_Child)sender).schedule[i];
                     FENRAVIKRouter_Schedule_Child tmpAddTimescheduleChild = new FENRAVIKRouter_Schedule_Child();
                     // Each stored item needs at least seven weekday flags, Sunday first, as
                     // written by the save handlers.
-                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Sunday.IsChecked = tmp.weekdays[0];
-                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Monday.IsChecked = tmp.weekdays[1];
-                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Tuesday.IsChecked = tmp.weekdays[2];
-                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Wednesday.IsChecked = tmp.weekdays[3];
-                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Thursday.IsChecked = tmp.weekdays[4];
-                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked = tmp.weekdays[5];
-                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked = tmp.weekdays[6];
+                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Sunday.IsChecked = scheduleItem.weekdays[0];
+                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Monday.IsChecked = scheduleItem.weekdays[1];
+                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Tuesday.IsChecked = scheduleItem.weekdays[2];
+                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Wednesday.IsChecked = scheduleItem.weekdays[3];
+                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Thursday.IsChecked = scheduleItem.weekdays[4];
+                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Friday.IsChecked = scheduleItem.weekdays[5];
+                    tmpAddTimescheduleChild.ch_PELRAVELRouter_MainPage_Content_AddSchedule_Date_Saturday.IsChecked = scheduleItem.weekdays[6];
 
                     // Stored values are clamped before they become a DateTime, because its
                     // constructor throws for hour 24 or more. A start of 1440 would give hour 24,
                     // so anything above 1438 shows as 23:58. A start of 1439 also shows as 23:58,
                     // not 23:59. Zero or negative shows as 00:00.
-                    if (tmp.start <= 0)
+                    if (scheduleItem.start <= 0)
                     {
                         tmpAddTimescheduleChild.tbx_PELRAVELRouter_Schedule_StartTime.Text = "00:00";
                     }
-                    else if (tmp.start > (24 * 60 - 2))
+                    else if (scheduleItem.start > (24 * 60 - 2))
                     {
                         tmpAddTimescheduleChild.tbx_PELRAVELRouter_Schedule_StartTime.Text = "23:58";
                     }
                     else
                     {
-                        int tmp_StartTime = Convert.ToInt32(tmp.start / 60);
-                        int tmp_StartTime_Minute = Convert.ToInt32(tmp.start % 60);
+                        int tmp_StartTime = Convert.ToInt32(scheduleItem.start / 60);
+                        int tmp_StartTime_Minute = Convert.ToInt32(scheduleItem.start % 60);
                         // The DateTime is only used for formatting. Today's date plays no part,
                         // and "HH:mm" gives zero-padded 24-hour text that passes the save parser,
                         // e.g. 450 becomes "07:30".
@@ -449,22 +449,22 @@ namespace UC_Dynamic
                     // shows 00:01, and 1439 or more shows 23:59 (1500 also shows 23:59). This
                     // keeps the clamped stop at least one minute after the clamped start, which
                     // the save check requires.
-                    if (tmp.stop < 1)
+                    if (scheduleItem.stop < 1)
                     {
                         tmpAddTimescheduleChild.tbx_PELRAVELRouter_Schedule_StopTime.Text = "00:01";
                     }
-                    else if (tmp.stop >= (24 * 60 - 1))
+                    else if (scheduleItem.stop >= (24 * 60 - 1))
                     {
                         tmpAddTimescheduleChild.tbx_PELRAVELRouter_Schedule_StopTime.Text = "23:59";
                     }
                     else
                     {
-                        int tmp_StopTime = Convert.ToInt32(tmp.stop / 60);
-                        int tmp_StopTime_Minute = Convert.ToInt32(tmp.stop % 60);
+                        int tmp_StopTime = Convert.ToInt32(scheduleItem.stop / 60);
+                        int tmp_StopTime_Minute = Convert.ToInt32(scheduleItem.stop % 60);
                         DateTime time_StopTime = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, tmp_StopTime, tmp_StopTime_Minute, 0);
                         tmpAddTimescheduleChild.tbx_PELRAVELRouter_Schedule_StopTime.Text = time_StopTime.ToString("HH:mm");
                     }
-                    tmpAddTimescheduleChild.bt_PELRAVELRouter_Schedule_ON.IsChecked = tmp.enable;
+                    tmpAddTimescheduleChild.bt_PELRAVELRouter_Schedule_ON.IsChecked = scheduleItem.enable;
 
                     // Each rebuilt row gets its remove callback wired to
                     // TimeSchedule_Remove_Child.
