@@ -995,19 +995,19 @@ namespace API_Dynamic
                     case 0:
                         //写入注册表,读(2^)写(2^)还原或默认(2^),RPath为第一位，KName为第二位，Stype为第三位， KnobValue为第四位
 
-                        string[] temp0 = IsUTF8
+                        string[] writeFields = IsUTF8
                             ? Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';')
                             : Encoding.Unicode.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
 
-                        if (temp0[0].IndexOf(Path_Reg_KnobController, StringComparison.InvariantCultureIgnoreCase) == 0)
+                        if (writeFields[0].IndexOf(Path_Reg_KnobController, StringComparison.InvariantCultureIgnoreCase) == 0)
                         {
-                            if (temp0[2] == "1")
+                            if (writeFields[2] == "1")
                             {
-                                C_Registry.SetExternKeyValue(temp0[0], temp0[1], temp0[3], (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                                C_Registry.SetExternKeyValue(writeFields[0], writeFields[1], writeFields[3], (RegistryValueKind)Convert.ToInt32(writeFields[2]));
                             }
-                            else if (temp0[2] == "4")
+                            else if (writeFields[2] == "4")
                             {
-                                C_Registry.SetExternKeyValue(temp0[0], temp0[1], Convert.ToInt32(temp0[3]), (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                                C_Registry.SetExternKeyValue(writeFields[0], writeFields[1], Convert.ToInt32(writeFields[3]), (RegistryValueKind)Convert.ToInt32(writeFields[2]));
                             }
                         }
                         break;
@@ -1067,38 +1067,38 @@ namespace API_Dynamic
                 }
                 else if (Select == 1)
                 {
-                    string[] temp0 = IsUTF8
+                    string[] writeFields = IsUTF8
                         ? Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';')
                         : Encoding.Unicode.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
-                    if (temp0[0].IndexOf(Path_Reg_PELRAVEL_Project+"\\Component\\" + Registry_Name+"\\MEG381CQR_Knob\\") == 0)
+                    if (writeFields[0].IndexOf(Path_Reg_PELRAVEL_Project+"\\Component\\" + Registry_Name+"\\MEG381CQR_Knob\\") == 0)
                     {
-                        if (temp0[2] == "1")
+                        if (writeFields[2] == "1")
                         {
-                            C_Registry.SetExternKeyValue(temp0[0], temp0[1], temp0[3], (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                            C_Registry.SetExternKeyValue(writeFields[0], writeFields[1], writeFields[3], (RegistryValueKind)Convert.ToInt32(writeFields[2]));
 
                         }
-                        else if (temp0[2] == "4")
+                        else if (writeFields[2] == "4")
                         {
-                            C_Registry.SetExternKeyValue(temp0[0], temp0[1], Convert.ToInt32(temp0[3]), (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                            C_Registry.SetExternKeyValue(writeFields[0], writeFields[1], Convert.ToInt32(writeFields[3]), (RegistryValueKind)Convert.ToInt32(writeFields[2]));
 
                         }
                     }
                 }
                 else if (Select == 2)
                 {
-                    string[] temp0 = IsUTF8
+                    string[] readFields = IsUTF8
                         ? Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';')
                         : Encoding.Unicode.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
-                    if (temp0[2] == "1")
+                    if (readFields[2] == "1")
                     {
-                        string data1 = C_Registry.GetExternKeyValue(temp0[0], temp0[1]);
+                        string data1 = C_Registry.GetExternKeyValue(readFields[0], readFields[1]);
 
                         return IsUTF8 ? Encoding.UTF8.GetBytes(data1) : Encoding.Unicode.GetBytes(data1);
 
                     }
-                    else if (temp0[2] == "4")
+                    else if (readFields[2] == "4")
                     {
-                        return BitConverter.GetBytes(C_Registry.GetExternKeyIntValue(temp0[0], temp0[1]));
+                        return BitConverter.GetBytes(C_Registry.GetExternKeyIntValue(readFields[0], readFields[1]));
                     }
                 }
             }
@@ -1116,9 +1116,9 @@ namespace API_Dynamic
 
                 if (data_list.Count > 0)
                 {
-                    object tmp;
-                    if (data_list[0].DictData.TryGetValue("Model", out tmp))
-                        ModelName = tmp.ToString();
+                    object model;
+                    if (data_list[0].DictData.TryGetValue("Model", out model))
+                        ModelName = model.ToString();
                 }
                 //启动KeyController
                 if (ModelName.Contains("MAG B300 Trident S (MS-B936)") && C_Registry.GetKeyIntValue(@"\Component\Gaming Gear\G Key Controller\MAG Trident S 5M", "Is_WMI_Event_Connected") == 1)
@@ -1149,19 +1149,19 @@ namespace API_Dynamic
                         //写入注册表,读(2^)写(2^)还原或默认(2^),RPath为第一位，KName为第二位，Stype为第三位， KnobValue为第四位
 
 
-                        string[] temp0 = IsUTF8
+                        string[] writeFields = IsUTF8
                             ? Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';')
                             : Encoding.Unicode.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
 
-                        if (temp0[0].IndexOf(Path_Reg_GKeyController, StringComparison.InvariantCultureIgnoreCase) == 0)
+                        if (writeFields[0].IndexOf(Path_Reg_GKeyController, StringComparison.InvariantCultureIgnoreCase) == 0)
                         {
-                            if (temp0[2] == "1")
+                            if (writeFields[2] == "1")
                             {
-                                C_Registry.SetKeyValue(temp0[0], temp0[1], temp0[3], (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                                C_Registry.SetKeyValue(writeFields[0], writeFields[1], writeFields[3], (RegistryValueKind)Convert.ToInt32(writeFields[2]));
                             }
-                            else if (temp0[2] == "4")
+                            else if (writeFields[2] == "4")
                             {
-                                C_Registry.SetKeyValue(temp0[0], temp0[1], Convert.ToInt32(temp0[3]), (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                                C_Registry.SetKeyValue(writeFields[0], writeFields[1], Convert.ToInt32(writeFields[3]), (RegistryValueKind)Convert.ToInt32(writeFields[2]));
                             }
                         }
                         break;
@@ -1197,9 +1197,9 @@ namespace API_Dynamic
 
                 if (data_list.Count > 0)
                 {
-                    object tmp;
-                    if (data_list[0].DictData.TryGetValue("Model", out tmp))
-                        ModelName = tmp.ToString();
+                    object model;
+                    if (data_list[0].DictData.TryGetValue("Model", out model))
+                        ModelName = model.ToString();
                 }
                 //启动 HMI Controller
                 bool MEG_HMI = false;
@@ -1246,18 +1246,18 @@ namespace API_Dynamic
                 {
                     //写入注册表,RPath为第一位，KName为第二位，Stype为第三位， KnobValue为第四位
 
-                    string[] temp0 = Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
-                    if (temp0[0].IndexOf(PELRAVEL_GamingGear_Reg_Root) == 0)
+                    string[] writeFields = Encoding.UTF8.GetString(RequestData, 3, RequestData.Length - 3).Split(';');
+                    if (writeFields[0].IndexOf(PELRAVEL_GamingGear_Reg_Root) == 0)
                     {
                         //为REG_SZ = 1
-                        if (temp0[2] == "1")
+                        if (writeFields[2] == "1")
                         {
-                            C_Registry.SetExternKeyValue(temp0[0], temp0[1], temp0[3], (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                            C_Registry.SetExternKeyValue(writeFields[0], writeFields[1], writeFields[3], (RegistryValueKind)Convert.ToInt32(writeFields[2]));
                         }
                         //为REG_DWORD = 4
-                        else if (temp0[2] == "4")
+                        else if (writeFields[2] == "4")
                         {
-                            C_Registry.SetExternKeyValue(temp0[0], temp0[1], Convert.ToInt32(temp0[3]), (RegistryValueKind)Convert.ToInt32(temp0[2]));
+                            C_Registry.SetExternKeyValue(writeFields[0], writeFields[1], Convert.ToInt32(writeFields[3]), (RegistryValueKind)Convert.ToInt32(writeFields[2]));
                         }
                     }
                 }
