@@ -701,15 +701,15 @@ namespace UC_OLED_Care
         /// </summary>
         private void UpdateAll()
         {
-            byte[] tmp = SendData("Get_All");
+            byte[] reply = SendData("Get_All");
             // An empty reply logs a failure and clears Flag_UpdatingStatus, so the polling loop
             // tries again after the next pause. Flag_InitLoading stays set in that case.
-            if (tmp.Length != 0)
+            if (reply.Length != 0)
             {
                 string scanResult = "";
                 try
                 {
-                    scanResult = Encoding.UTF8.GetString(tmp);
+                    scanResult = Encoding.UTF8.GetString(reply);
                     string[] scanResultArray = scanResult.Split(';');
                     if (scanResultArray.Length >= 9)
                     {
@@ -1381,12 +1381,12 @@ namespace UC_OLED_Care
             Flag_ApplyingSetting = true;
             AnimationControl(Flag_ApplyingSetting, false);
             // The reply is only logged. The box stays checked whatever the service answers.
-            var tmp = SendData("Set_Tobii;On");
-            if (tmp.Length != 0)
+            var reply = SendData("Set_Tobii;On");
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_Tobii to On: " + scanResult);
                 }
                 catch (Exception ee) { }
@@ -1408,12 +1408,12 @@ namespace UC_OLED_Care
             IsEnable_Tobii = false;
             Flag_ApplyingSetting = true;
             AnimationControl(Flag_ApplyingSetting, false);
-            var tmp = SendData("Set_Tobii;Off");
-            if (tmp.Length != 0)
+            var reply = SendData("Set_Tobii;Off");
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_Tobii to Off: " + scanResult);
                 }
                 catch (Exception ee) { }
@@ -1463,12 +1463,12 @@ namespace UC_OLED_Care
             IsEnable_BrightnessDown = true;
             Flag_ApplyingSetting = true;
             AnimationControl(Flag_ApplyingSetting, false);
-            var tmp = SendData("Set_BrightnessDown;On;" + IdleMinutes_BrightnessDown);
-            if (tmp.Length != 0)
+            var reply = SendData("Set_BrightnessDown;On;" + IdleMinutes_BrightnessDown);
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_BrightnessDown to On after " + IdleMinutes_BrightnessDown + " minutes : " + scanResult);
                 }
                 catch (Exception ee) { }
@@ -1489,12 +1489,12 @@ namespace UC_OLED_Care
             IsEnable_BrightnessDown = false;
             Flag_ApplyingSetting = true;
             AnimationControl(Flag_ApplyingSetting, false);
-            var tmp = SendData("Set_BrightnessDown;Off;" + IdleMinutes_BrightnessDown);
-            if (tmp.Length != 0)
+            var reply = SendData("Set_BrightnessDown;Off;" + IdleMinutes_BrightnessDown);
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_BrightnessDown to Off after " + IdleMinutes_BrightnessDown + " minutes : " + scanResult);
                 }
                 catch (Exception ee) { }
@@ -1560,14 +1560,14 @@ namespace UC_OLED_Care
         /// </summary>
         private void Set_ScreenOff_Proc(bool setTo)
         {
-            byte[] tmp;
+            byte[] reply;
 
-            tmp = SendData("Set_ScreenOff;" + (setTo ? "On" : "Off") + ";" + IdleMinutes_ScreenOff);
-            if (tmp.Length != 0)
+            reply = SendData("Set_ScreenOff;" + (setTo ? "On" : "Off") + ";" + IdleMinutes_ScreenOff);
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_ScreenOff to " + (setTo ? "On" : "Off") + " after " + IdleMinutes_ScreenOff + " minutes : " + scanResult);
                 }
                 catch (Exception ee)
@@ -1609,12 +1609,12 @@ namespace UC_OLED_Care
             AnimationControl(Flag_ApplyingSetting, false);
             // Sends the current pixel-shift minutes with the state, so editing the minutes reuses
             // this path.
-            var tmp = SendData("Set_PixelShift;On;" + IdleMinutes_PixelShift);
-            if (tmp.Length != 0)
+            var reply = SendData("Set_PixelShift;On;" + IdleMinutes_PixelShift);
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_PixelShift to On after " + IdleMinutes_PixelShift + " minutes : " + scanResult);
                 }
                 catch (Exception ee)
@@ -1634,12 +1634,12 @@ namespace UC_OLED_Care
             IsEnable_PixelShift = false;
             Flag_ApplyingSetting = true;
             AnimationControl(Flag_ApplyingSetting, false);
-            var tmp = SendData("Set_PixelShift;Off;" + IdleMinutes_PixelShift);
-            if (tmp.Length != 0)
+            var reply = SendData("Set_PixelShift;Off;" + IdleMinutes_PixelShift);
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_PixelShift to Off after " + IdleMinutes_PixelShift + " minutes : " + scanResult);
                 }
                 catch (Exception ee) { }
@@ -1780,13 +1780,13 @@ namespace UC_OLED_Care
 
         private void Set_HideTaskbar_Proc(bool setTo)
         {
-            var tmp = SendData("Set_HideTaskbar;" + (setTo ? "On" : "Off"));
+            var reply = SendData("Set_HideTaskbar;" + (setTo ? "On" : "Off"));
 
-            if (tmp.Length != 0)
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Helpers.Log("Set_HideTaskbar to " + (setTo ? "On" : "Off") + ": " + scanResult);
                 }
                 catch (Exception ee)
@@ -1890,12 +1890,12 @@ namespace UC_OLED_Care
         /// </summary>
         private void Set_DarkMode_Proc(bool setTo)
         {
-            var tmp = SendData("Set_DarkMode;" + (setTo ? "On" : "Off"));
-            if (tmp.Length != 0)
+            var reply = SendData("Set_DarkMode;" + (setTo ? "On" : "Off"));
+            if (reply.Length != 0)
             {
                 try
                 {
-                    string scanResult = Encoding.UTF8.GetString(tmp);
+                    string scanResult = Encoding.UTF8.GetString(reply);
                     Console.WriteLine("Set_DarkMode to " + (setTo ? "On" : "Off") + ": " + scanResult);
                     Helpers.Log("Set_DarkMode to " + (setTo ? "On" : "Off") + ": " + scanResult);
                 }
@@ -1996,8 +1996,8 @@ namespace UC_OLED_Care
 
                 if (supportModels.oledDatas != null)
                 {
-                    var tmp = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
-                    arr_ModelIndex = tmp.Split(',');
+                    var modelIndexText = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
+                    arr_ModelIndex = modelIndexText.Split(',');
 
                     // A "0" or empty model index is treated as not ready yet. The query is retried
                     // up to 5 times at 50 ms intervals, about 250 ms at most, and the last answer
@@ -2007,8 +2007,8 @@ namespace UC_OLED_Care
                         for (int i = 0; i < 5; i++)
                         {
                             SpinWait.SpinUntil(() => false, 50);
-                            tmp = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
-                            arr_ModelIndex = tmp.Split(',');
+                            modelIndexText = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
+                            arr_ModelIndex = modelIndexText.Split(',');
 
                             if (!arr_ModelIndex.Any(x => x.Equals("0") || string.IsNullOrEmpty(x)))
                             {
@@ -2110,16 +2110,16 @@ namespace UC_OLED_Care
                             // CheckStatus_MNT.
                             if (str_MonitorHardwareId.Equals("PELRAVEL3DD2"))
                             {
-                                var tmp = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
-                                string[] arr_ModelIndex = tmp.Split(',');
+                                var modelIndexText = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
+                                string[] arr_ModelIndex = modelIndexText.Split(',');
 
                                 if (arr_ModelIndex.Any(x => x.Equals("0") || string.IsNullOrEmpty(x)))
                                 {
                                     for (int cnt = 0; cnt < 5; cnt++)
                                     {
                                         SpinWait.SpinUntil(() => false, 50);
-                                        tmp = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
-                                        arr_ModelIndex = tmp.Split(',');
+                                        modelIndexText = Encoding.UTF8.GetString(C_Client.SendData(DataCenter.ComponentID, DataCenter.CMD_GetMonitor_MondelIndex));
+                                        arr_ModelIndex = modelIndexText.Split(',');
 
                                         if (!arr_ModelIndex.Any(x => x.Equals("0") || string.IsNullOrEmpty(x)))
                                         {
@@ -2507,9 +2507,9 @@ namespace UC_OLED_Care
         {
             try
             {
-                byte[] tmp = System.Text.Encoding.UTF8.GetBytes(ActionDataName);
-                Array.Resize(ref DataCenter.CMD_ActionData, 8 + tmp.Length);
-                Array.Copy(tmp, 0, DataCenter.CMD_ActionData, 8, tmp.Length);
+                byte[] nameBytes = System.Text.Encoding.UTF8.GetBytes(ActionDataName);
+                Array.Resize(ref DataCenter.CMD_ActionData, 8 + nameBytes.Length);
+                Array.Copy(nameBytes, 0, DataCenter.CMD_ActionData, 8, nameBytes.Length);
 
                 // Action data goes to component 9999 rather than DataCenter.ComponentID.
                 C_Client.SendData(9999, DataCenter.CMD_ActionData);
