@@ -130,25 +130,25 @@ namespace OmApSvcBroker.CS
                 // switch, UMA and discrete support, and status (0x34 & 0x0C) >> 2 = 1.
                 if (pbuff[5] != 0)       //>0为支持New GPU Switch部分
                 {
-                    byte tmp = pbuff[5];
+                    byte gpuSwitchFlags = pbuff[5];
 
                     //這步是判斷新切換機制功能
-                    if ((tmp & 0x10) == 0x10)
+                    if ((gpuSwitchFlags & 0x10) == 0x10)
                         isSupport_New_GPU_Switch = true;
 
                     //這步是判斷是不是支援UMA切換
-                    if ((tmp & 0x20) == 0x20)
+                    if ((gpuSwitchFlags & 0x20) == 0x20)
                         isSupport_UMA_Switch = true;
 
                     //這步是判斷是不是屏幕實體切換
-                    if ((tmp & 0x40) == 0x00)
+                    if ((gpuSwitchFlags & 0x40) == 0x00)
                         isSupport_Discrete_Switch = true;
 
                     //這步是判斷是否正在切換UMA模式
                     // 0: Optimus/Advance Optimus/Disable iGPU Switch
                     // 1: Disable dGPU Switch
                     // 2: Auto/Discrete Mode Switch
-                    currentGPU_Switch_Status = (tmp & 0x0C)>>2;
+                    currentGPU_Switch_Status = (gpuSwitchFlags & 0x0C)>>2;
                 }
 
 
@@ -240,20 +240,20 @@ namespace OmApSvcBroker.CS
 
                 // 0xEF clears bit 4 and 0x10 sets it. The other bits and the upper three bytes are
                 // written back as read.
-                int tmp = Data_Flag[0];
+                int flagByte = Data_Flag[0];
                 int updatedFlag = 0;
                 if (!isChangeLoacation)
                 {
                     if (isChangeKey)
                     {
                         pbuff[0] = 0;
-                        updatedFlag = tmp & 0xef;
+                        updatedFlag = flagByte & 0xef;
                     }
                     else
                     {
                         pbuff[0] = 1;
-                        if (bios_ChangeKey) updatedFlag = tmp & 0xef;
-                        else updatedFlag = tmp | 0x10;
+                        if (bios_ChangeKey) updatedFlag = flagByte & 0xef;
+                        else updatedFlag = flagByte | 0x10;
                     }
                 }
                 else
@@ -262,13 +262,13 @@ namespace OmApSvcBroker.CS
                     if (isChangeKey)
                     {
                         pbuff[0] = 1;
-                        updatedFlag = tmp | 0x10;
+                        updatedFlag = flagByte | 0x10;
                     }
                     else
                     {
                         pbuff[0] = 0;
-                        if (bios_ChangeKey) updatedFlag = tmp | 0x10;
-                        else updatedFlag = tmp & 0xef;
+                        if (bios_ChangeKey) updatedFlag = flagByte | 0x10;
+                        else updatedFlag = flagByte & 0xef;
                     }
                 }
 
@@ -327,35 +327,35 @@ namespace OmApSvcBroker.CS
             switch (isChangeMode)
             {
                 case 0:
-                    byte tmp0 = (byte)0x0;
-                    byte tmp_01 = pbuff[5];
+                    byte newFlags0 = (byte)0x0;
+                    byte oldFlags0 = pbuff[5];
 
                     //1111 1100
-                    int tmp01 = (int)tmp_01 & 0xFC;
-                    tmp0 |= (byte)tmp01;
-                    pbuff[5] = tmp0;
+                    int maskedFlags0 = (int)oldFlags0 & 0xFC;
+                    newFlags0 |= (byte)maskedFlags0;
+                    pbuff[5] = newFlags0;
                     break;
 
                 case 1:
-                    byte tmp1 = (byte)0x1;
-                    byte tmp_11 = pbuff[5];
+                    byte newFlags1 = (byte)0x1;
+                    byte oldFlags1 = pbuff[5];
 
                     //1111 1100
-                    int tmp11 = (int)tmp_11 & 0xFC;
-                    tmp11 |= 1;
-                    tmp1 |= (byte)tmp11;
-                    pbuff[5] = tmp1;
+                    int maskedFlags1 = (int)oldFlags1 & 0xFC;
+                    maskedFlags1 |= 1;
+                    newFlags1 |= (byte)maskedFlags1;
+                    pbuff[5] = newFlags1;
                     break;
 
                 case 2:
-                    byte tmp2 = (byte)0x2;
-                    byte tmp_21 = pbuff[5];
+                    byte newFlags2 = (byte)0x2;
+                    byte oldFlags2 = pbuff[5];
 
                     //1111 1100
-                    int tmp21 = (int)tmp_21 & 0xFC;
-                    tmp21 |= (byte)2;
-                    tmp2 |= (byte)tmp21;
-                    pbuff[5] = tmp2;
+                    int maskedFlags2 = (int)oldFlags2 & 0xFC;
+                    maskedFlags2 |= (byte)2;
+                    newFlags2 |= (byte)maskedFlags2;
+                    pbuff[5] = newFlags2;
                     break;
 
                 default:
