@@ -551,25 +551,25 @@ namespace UC_Analysis
 
                 
 
-                int tmp = 0;
+                int timeStep = 0;
                 // Samples are half a minute apart, so the axis runs to (count-1)*0.5 minutes. For
                 // example, 121 samples give 60 minutes. A count of 0 would give -0.5.
                 double time2 = (DataCenter.data_Input.count - 1) * 0.5;
 
                 // The separator step aims at about 10 labelled ticks. For 60 minutes the step is
                 // ceil(60/10) = 6. For 61 minutes it is ceil(6.1) = 7.
-                tmp = Convert.ToInt32(Math.Ceiling(time2 / 10));
+                timeStep = Convert.ToInt32(Math.Ceiling(time2 / 10));
 
-                Time_Step.Step = tmp;
-                Time_Step_2.Step = tmp;
-                Time_Step_3.Step = tmp;
-                Time_Step_4.Step = tmp;
-                Time_Step_4_3.Step = tmp;
-                Time_Step_4_4.Step = tmp;
-                Time_Step_5.Step = tmp;
-                Time_Step_6.Step = tmp;
-                Time_Step_7.Step = tmp;
-                Time_Step_8.Step = tmp;
+                Time_Step.Step = timeStep;
+                Time_Step_2.Step = timeStep;
+                Time_Step_3.Step = timeStep;
+                Time_Step_4.Step = timeStep;
+                Time_Step_4_3.Step = timeStep;
+                Time_Step_4_4.Step = timeStep;
+                Time_Step_5.Step = timeStep;
+                Time_Step_6.Step = timeStep;
+                Time_Step_7.Step = timeStep;
+                Time_Step_8.Step = timeStep;
 
                 // The four axis labels are 1x to 4x the scale value. The TextBlocks are stacked
                 // top-down as 4, 3, 2, 1, so the largest label sits at the top.
