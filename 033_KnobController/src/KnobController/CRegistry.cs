@@ -135,17 +135,17 @@ namespace KnobController
                 {
                     // GetValue is checked first since GetValueKind throws when the value name is
                     // absent.
-                    var tmp = RegResult.GetValue(KeyName);
-                    if (tmp != null)
+                    var value = RegResult.GetValue(KeyName);
+                    if (value != null)
                     {
                         if (RegResult.GetValueKind(KeyName).Equals(RegistryValueKind.String))
                         {
                             // Anything from the first NUL on is cut off, so "abc\0xyz" comes back
                             // as "abc".
-                            if (tmp.ToString().IndexOf('\0') > -1)
-                                return tmp.ToString().Remove(tmp.ToString().IndexOf('\0'));
+                            if (value.ToString().IndexOf('\0') > -1)
+                                return value.ToString().Remove(value.ToString().IndexOf('\0'));
                             else
-                                return tmp.ToString();
+                                return value.ToString();
                         }
                     }
                 }
@@ -160,18 +160,18 @@ namespace KnobController
             {
                 if (RegResult != null)
                 {
-                    var tmp = RegResult.GetValue(KeyName);
-                    if (tmp != null)
+                    var value = RegResult.GetValue(KeyName);
+                    if (value != null)
                     {
                         if (RegResult.GetValueKind(KeyName).Equals(RegistryValueKind.DWord))
                         {
                             // A DWORD reads back as an int, so this string round trip and NUL
                             // check leave the value as it was; -1 is also the not-found result, so
                             // a stored -1 cannot be told apart from a missing value.
-                            if (tmp.ToString().IndexOf('\0') > -1)
-                                return Convert.ToInt32(tmp.ToString().Remove(tmp.ToString().IndexOf('\0')));
+                            if (value.ToString().IndexOf('\0') > -1)
+                                return Convert.ToInt32(value.ToString().Remove(value.ToString().IndexOf('\0')));
                             else
-                                return Convert.ToInt32(tmp.ToString());
+                                return Convert.ToInt32(value.ToString());
                         }
                     }
                 }
@@ -186,14 +186,14 @@ namespace KnobController
             {
                 if (RegResult != null)
                 {
-                    var tmp = RegResult.GetValue(KeyName);
-                    if (tmp != null)
+                    var value = RegResult.GetValue(KeyName);
+                    if (value != null)
                     {
                         if (RegResult.GetValueKind(KeyName).Equals(RegistryValueKind.Binary))
                         {
                             // A Binary value always reads back as a byte array, so this cast
                             // holds.
-                            return (byte[])tmp;
+                            return (byte[])value;
                         }
                     }
                 }

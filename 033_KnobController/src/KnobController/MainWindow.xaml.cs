@@ -340,11 +340,11 @@ namespace KnobController
             string INICON_Index = "{\"Level1\":A,\"Level2\":B,\"Level3\":C,\"Level4\":D}";
             try
             {
-                string[] tmp = str.Split(',');
-                INICON_Index = INICON_Index.Replace("A", tmp[0].ToString());
-                INICON_Index = INICON_Index.Replace("B", tmp[1].ToString());
-                INICON_Index = INICON_Index.Replace("C", tmp[2].ToString());
-                INICON_Index = INICON_Index.Replace("D", tmp[3].ToString());
+                string[] levels = str.Split(',');
+                INICON_Index = INICON_Index.Replace("A", levels[0].ToString());
+                INICON_Index = INICON_Index.Replace("B", levels[1].ToString());
+                INICON_Index = INICON_Index.Replace("C", levels[2].ToString());
+                INICON_Index = INICON_Index.Replace("D", levels[3].ToString());
             }
             catch { }
             return INICON_Index;
