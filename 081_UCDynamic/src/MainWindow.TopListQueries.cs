@@ -551,8 +551,8 @@ namespace UC_Dynamic
                                 cs_Struct.errorMesage newevt = JsonDeserialize<cs_Struct.errorMesage>(result);
                                 if (type == "Top6")
                                 {
-                                    string tmp = "Service_Troubleshooting_Support_Article_Web_Error_1_ERRORTIME";
-                                    byte[] U = Encoding.UTF8.GetBytes(tmp);
+                                    string eventName = "Service_Troubleshooting_Support_Article_Web_Error_1_ERRORTIME";
+                                    byte[] U = Encoding.UTF8.GetBytes(eventName);
                                     // The event buffer keeps its first 8 bytes as a header, and
                                     // the UTF-8 event name follows at offset 8. Array.Resize keeps
                                     // the existing header bytes. A name of 60 bytes gives a
@@ -563,8 +563,8 @@ namespace UC_Dynamic
                                 }
                                 else if (type == "Top4")
                                 {
-                                    string tmp = "Service_Troubleshooting_After_Sales_Service_Web_Error_0_ERRORTIME";
-                                    byte[] U = Encoding.UTF8.GetBytes(tmp);
+                                    string eventName = "Service_Troubleshooting_After_Sales_Service_Web_Error_0_ERRORTIME";
+                                    byte[] U = Encoding.UTF8.GetBytes(eventName);
                                     Array.Resize(ref DataCenter.CMD_ActionData, 8 + U.Length);
                                     Array.Copy(U, 0, DataCenter.CMD_ActionData, 8, U.Length);
                                     CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
@@ -586,16 +586,16 @@ namespace UC_Dynamic
                             {
                                 if (type == "Top6")
                                 {
-                                    string tmp = "Service_Troubleshooting_Support_Article_Web_Error_900";
-                                    byte[] U = Encoding.UTF8.GetBytes(tmp);
+                                    string eventName = "Service_Troubleshooting_Support_Article_Web_Error_900";
+                                    byte[] U = Encoding.UTF8.GetBytes(eventName);
                                     Array.Resize(ref DataCenter.CMD_ActionData, 8 + U.Length);
                                     Array.Copy(U, 0, DataCenter.CMD_ActionData, 8, U.Length);
                                     CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
                                 }
                                 else if (type == "Top4")
                                 {
-                                    string tmp = "Service_Troubleshooting_After_Sales_Service_Web_Error_800";
-                                    byte[] U = Encoding.UTF8.GetBytes(tmp);
+                                    string eventName = "Service_Troubleshooting_After_Sales_Service_Web_Error_800";
+                                    byte[] U = Encoding.UTF8.GetBytes(eventName);
                                     Array.Resize(ref DataCenter.CMD_ActionData, 8 + U.Length);
                                     Array.Copy(U, 0, DataCenter.CMD_ActionData, 8, U.Length);
                                     CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
@@ -612,16 +612,16 @@ namespace UC_Dynamic
                     {
                         if (type == "Top6")
                         {
-                            string tmp = "Service_Troubleshooting_Support_Article_Web_Error_1_NOINTERNET";
-                            byte[] U = Encoding.UTF8.GetBytes(tmp);
+                            string eventName = "Service_Troubleshooting_Support_Article_Web_Error_1_NOINTERNET";
+                            byte[] U = Encoding.UTF8.GetBytes(eventName);
                             Array.Resize(ref DataCenter.CMD_ActionData, 8 + U.Length);
                             Array.Copy(U, 0, DataCenter.CMD_ActionData, 8, U.Length);
                             CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
                         }
                         else if (type == "Top4")
                         {
-                            string tmp = "Service_Troubleshooting_After_Sales_Service_Web_Error_0_NOINTERNET";
-                            byte[] U = Encoding.UTF8.GetBytes(tmp);
+                            string eventName = "Service_Troubleshooting_After_Sales_Service_Web_Error_0_NOINTERNET";
+                            byte[] U = Encoding.UTF8.GetBytes(eventName);
                             Array.Resize(ref DataCenter.CMD_ActionData, 8 + U.Length);
                             Array.Copy(U, 0, DataCenter.CMD_ActionData, 8, U.Length);
                             CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
@@ -631,8 +631,8 @@ namespace UC_Dynamic
                     {
                         if (type == "Top6")
                         {
-                            string tmp = "Service_Troubleshooting_Support_Article_Web_Error_901";
-                            byte[] U = Encoding.UTF8.GetBytes(tmp);
+                            string eventName = "Service_Troubleshooting_Support_Article_Web_Error_901";
+                            byte[] U = Encoding.UTF8.GetBytes(eventName);
                             Array.Resize(ref DataCenter.CMD_ActionData, 8 + U.Length);
                             Array.Copy(U, 0, DataCenter.CMD_ActionData, 8, U.Length);
                             CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
@@ -640,8 +640,8 @@ namespace UC_Dynamic
                         }
                         else if (type == "Top4")
                         {
-                            string tmp = "Service_Troubleshooting_After_Sales_Service_Web_Error_801";
-                            byte[] U = Encoding.UTF8.GetBytes(tmp);
+                            string eventName = "Service_Troubleshooting_After_Sales_Service_Web_Error_801";
+                            byte[] U = Encoding.UTF8.GetBytes(eventName);
                             Array.Resize(ref DataCenter.CMD_ActionData, 8 + U.Length);
                             Array.Copy(U, 0, DataCenter.CMD_ActionData, 8, U.Length);
                             CS_CommonAPI.C_Client.SendData(9999, DataCenter.CMD_ActionData);
