@@ -597,7 +597,7 @@ namespace API_Base_Module
             }
 
 
-            int tmp = 0;
+            int settingValue = 0;
 
             string AutomaticReset = String.Empty;
             try
@@ -612,8 +612,7 @@ namespace API_Base_Module
             // TDP support is assumed from the earlier run.
             if (String.IsNullOrWhiteSpace(AutomaticReset))
             {
-                tmp = CultureInfo.CurrentUICulture.LCID;
-                AutomaticReset = tmp.ToString();
+                AutomaticReset = CultureInfo.CurrentUICulture.LCID.ToString();
                 if (-1 == C_Registry.GetKeyIntValue(@"Component\Base Module\Manual", "PL1"))
                 {
                     Manaul_DataList(DataCenter.BaseBoardProduct);
@@ -827,8 +826,8 @@ namespace API_Base_Module
             #endregion
             #region 首次啟動時於註冊表中新增值(檢查滑鼠是否有支援可關閉觸控板功能)
             bool existsTouchPad = true;
-            tmp = C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "WinKey");
-            if (tmp.ToString() == "-1")
+            settingValue = C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "WinKey");
+            if (settingValue.ToString() == "-1")
             {
                 C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting", "WinKey", "1", RegistryValueKind.DWord);
 
@@ -863,10 +862,10 @@ namespace API_Base_Module
             #endregion
 
             #region 首次啟動時於註冊表中新增值(mx阻拔網路)
-            tmp = C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "Obnenex");
+            settingValue = C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "Obnenex");
             // The check reads GeneralSetting, but the default is written to both GameData and
             // GeneralSetting.
-            if (tmp.ToString() == "-1")
+            if (settingValue.ToString() == "-1")
             {
                 C_Registry.SetKeyValue(@"Component\Base Module\GameData\", "Obnenex", 0, RegistryValueKind.DWord);
                 C_Registry.SetKeyValue(@"Component\Base Module\GeneralSetting", "Obnenex", 0, RegistryValueKind.DWord);
@@ -1495,8 +1494,8 @@ namespace API_Base_Module
             if (2 == C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "Intelligent"))
             {
 
-                int tmp = C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "ACA_ST");
-                switch (tmp)
+                int acaState = C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "ACA_ST");
+                switch (acaState)
                 {
                     case 9: //Base Mode 0
                         UserScenario.getScenarioDetail(1);
@@ -2467,8 +2466,8 @@ namespace API_Base_Module
                 case WMIEventCode.ShiftingSpeed:
                     if (DataCenter.IsADL)
                     {
-                        int tmp = C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "Intelligent");
-                        if (tmp == 1)
+                        int intelligentMode = C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario\", "Intelligent");
+                        if (intelligentMode == 1)
                         {
                             if (DataCenter.supportAi)
                             {
@@ -2501,8 +2500,8 @@ namespace API_Base_Module
                             {
                                 // While Intelligent is on, scenarioIndex is kept at 2, OSD is set
                                 // to 4 and the request value is set to 61 instead of an index. The
-                                // next press lands in the tmp == 1 branch and restarts the cycle
-                                // at 1.
+                                // next press lands in the intelligentMode == 1 branch and restarts
+                                // the cycle at 1.
                                 if (DataCenter.scenarioIndex == 3)
                                 {
                                     if (DataCenter.supportAi)
@@ -2636,8 +2635,7 @@ namespace API_Base_Module
                     break;
                 case WMIEventCode.Mystic:
                     {
-                        int tmp = C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario", "Mystic");
-                        string before = tmp.ToString();
+                        string before = C_Registry.GetKeyIntValue(@"Component\Base Module\User Scenario", "Mystic").ToString();
                         string WOW6432_UserScenario_KEY = @"SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\Component\Base Module\User Scenario";
                         NativeNamedPipeClient.ConnectNamedPipeServer(IntPtr.Zero);
                         // If Mystic is already 1, it is first reset to 0 and given 800 ms. This
