@@ -293,13 +293,13 @@ namespace API_Case
                                         // A fallback to flags 0 and 1 alone is not stored.
                                         if (isChange)
                                         {
-                                            string tmp="";
+                                            string hwList="";
                                             for(int j=0;j<13;j++){
-                                                tmp += HW[j] ? "1" : "0";
+                                                hwList += HW[j] ? "1" : "0";
                                                 if (j != 12)
-                                                    tmp += "_";
+                                                    hwList += "_";
                                             }
-                                            C_Registry.SetKeyValue("Component\\Case\\LCD", "HW_list", tmp, RegistryValueKind.String);
+                                            C_Registry.SetKeyValue("Component\\Case\\LCD", "HW_list", hwList, RegistryValueKind.String);
                                         }
                                     }
                                     else
@@ -536,14 +536,14 @@ namespace API_Case
 
                                             if (isChange)
                                             {
-                                                string tmp = "";
+                                                string hwList = "";
                                                 for (int j = 0; j < 13; j++)
                                                 {
-                                                    tmp += HW[j] ? "1" : "0";
+                                                    hwList += HW[j] ? "1" : "0";
                                                     if (j != 12)
-                                                        tmp += "_";
+                                                        hwList += "_";
                                                 }
-                                                C_Registry.SetKeyValue("Component\\Case\\LCD", "HW_list", tmp, RegistryValueKind.String);
+                                                C_Registry.SetKeyValue("Component\\Case\\LCD", "HW_list", hwList, RegistryValueKind.String);
                                             }
                                         }
                                         else
@@ -694,14 +694,14 @@ namespace API_Case
 
                                 if (isChange)
                                 {
-                                    string tmp = "";
+                                    string hwList = "";
                                     for (int j = 0; j < 13; j++)
                                     {
-                                        tmp += HW[j] ? "1" : "0";
+                                        hwList += HW[j] ? "1" : "0";
                                         if (j != 12)
-                                            tmp += "_";
+                                            hwList += "_";
                                     }
-                                    C_Registry.SetKeyValue("Component\\Case\\LCD", "HW_list", tmp, RegistryValueKind.String);
+                                    C_Registry.SetKeyValue("Component\\Case\\LCD", "HW_list", hwList, RegistryValueKind.String);
                                     ShowSHWMonitor(HW, false);
                                 }
                             }
