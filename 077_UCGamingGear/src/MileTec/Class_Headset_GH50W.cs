@@ -284,13 +284,13 @@ namespace MileTec
                 {
                     // Byte 4 is clamped to 1..100, e.g. 150 gives 100 and 0 gives 1, so the level
                     // shown is never zero.
-                    int tmp = GetFeatureData[4];
-                    if (tmp > 100)
+                    int batteryLevel = GetFeatureData[4];
+                    if (batteryLevel > 100)
                         Battery_Cur = 100;
-                    else if (tmp < 1)
+                    else if (batteryLevel < 1)
                         Battery_Cur = 1;
                     else
-                        Battery_Cur = tmp;
+                        Battery_Cur = batteryLevel;
                     Handler_Battery?.Invoke(this, e);
                 }
                 else if (GetFeatureData[1] == 0x07) //charging status
