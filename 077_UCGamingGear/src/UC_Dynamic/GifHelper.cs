@@ -291,12 +291,12 @@ namespace UC_Dynamic
                 if (GlobalColorTableExists)
                 {
                     // Size of Global Color Table -> Pow( 2, ( # & 7 ) + 1 ) * 3 = size in bytes.
-                    int tmp = (logicalScreenDescriptorPackedField & 0x07);
+                    int colorTableSize = (logicalScreenDescriptorPackedField & 0x07);
                     // For example, a size field of 7 gives 2^8 = 256 entries × 3 = 768 bytes, and
                     // a size field of 0 gives 6 bytes.
-                    tmp = ((int)Math.Pow(2, tmp + 1)) * 3;
+                    colorTableSize = ((int)Math.Pow(2, colorTableSize + 1)) * 3;
                     // Skip Global Color Table
-                    CurByteIndex += tmp;
+                    CurByteIndex += colorTableSize;
                 }
 
                 // The loop ends only when the trailer byte 0x3B makes ParseBlockData return -1. An
@@ -359,10 +359,10 @@ namespace UC_Dynamic
                 if (GlobalColorTableExists)
                 {
                     // Size of Global Color Table -> Pow( 2, ( # & 7 ) + 1 ) * 3 = size in bytes.
-                    int tmp = (logicalScreenDescriptorPackedField & 0x07);
-                    tmp = ((int)Math.Pow(2, tmp + 1)) * 3;
+                    int colorTableSize = (logicalScreenDescriptorPackedField & 0x07);
+                    colorTableSize = ((int)Math.Pow(2, colorTableSize + 1)) * 3;
                     // Skip Global Color Table
-                    CurByteIndex += tmp;
+                    CurByteIndex += colorTableSize;
                 }
 
                 while (CurByteIndex != -1)
@@ -439,7 +439,7 @@ namespace UC_Dynamic
         private int ParseGraphicControlExtension()
         {
             // This is the block size byte, normally 4 for a Graphic Control Extension.
-            int tmp = GIFDataBytes[CurByteIndex + 2];
+            int blockSize = GIFDataBytes[CurByteIndex + 2];
 
             byte packedField = GIFDataBytes[CurByteIndex + 3];
             // Bits 2 to 4 hold the disposal method. For example, packed 0x09 gives (0x09 & 0x1C)
@@ -450,9 +450,9 @@ namespace UC_Dynamic
             GIFFrameBuffer.DelayTime = BitConverter.ToUInt16(GIFDataBytes, CurByteIndex + 4) * SetDelayTime;       // real delay time in milliseconds
 
 
-            // Skips the introducer and label (2), the size byte (1) and the block data (tmp),
+            // Skips the introducer and label (2), the size byte (1) and the block data (blockSize),
             // landing on the sub-block chain.
-            CurByteIndex += tmp + 2 + 1;
+            CurByteIndex += blockSize + 2 + 1;
 
             while (GIFDataBytes[CurByteIndex] != 0)
                 CurByteIndex += GIFDataBytes[CurByteIndex] + 1;
@@ -491,10 +491,10 @@ namespace UC_Dynamic
             if (LocalColorTableExists)
             {
                 // Size of Local Color Table -> Pow( 2, ( # & 7 ) + 1 ) * 3 = size in bytes.
-                int tmp = (imageDescriptorPackedField & 0x07);
-                tmp = ((int)Math.Pow(2, tmp + 1)) * 3;
+                int colorTableSize = (imageDescriptorPackedField & 0x07);
+                colorTableSize = ((int)Math.Pow(2, colorTableSize + 1)) * 3;
                 // Skip Local Color Table
-                CurByteIndex += tmp;
+                CurByteIndex += colorTableSize;
             }
             // Steps past the packed byte.
             CurByteIndex++;
@@ -518,11 +518,11 @@ namespace UC_Dynamic
         /// </summary>
         private int ParseExtensionBlock()
         {
-            int tmp = GIFDataBytes[CurByteIndex + 2];
+            int blockSize = GIFDataBytes[CurByteIndex + 2];
 
-            CurByteIndex += tmp + 2 + 1;
+            CurByteIndex += blockSize + 2 + 1;
 
-            if (GIFDataBytes[CurByteIndex + 1] == 0xFF && tmp > 0x0A)
+            if (GIFDataBytes[CurByteIndex + 1] == 0xFF && blockSize > 0x0A)
             {
                 string AppID = System.Text.Encoding.ASCII.GetString(GIFDataBytes, CurByteIndex + 3, 8);
                 if (AppID.Equals("NETSCAPE"))
@@ -561,8 +561,8 @@ namespace UC_Dynamic
                 TargetCanvas.Children[first + CurFrameIndex].Visibility = Visibility.Visible;
                 // Delays of 10 ms or less become 10 ms. For example, a GIF delay of 0 still waits
                 // 10 ms.
-                int tmp = ((TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime <= 10) ? 10 : (TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime;
-                _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, tmp);
+                int frameDelay = ((TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime <= 10) ? 10 : (TargetCanvas.Children[first + CurFrameIndex] as GIFFrame).DelayTime;
+                _DispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, frameDelay);
                 _DispatcherTimer.Start();
                 CurFrameIndex += 1;
             }
