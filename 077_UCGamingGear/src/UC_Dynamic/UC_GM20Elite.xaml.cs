@@ -1465,8 +1465,8 @@ namespace UC_Dynamic
                             var ButtonRelease = (steps[index-1].KeyCodes).Except(step.KeyCodes);
                             foreach (var item in ButtonRelease)
                             {
-                                byte tmp = (byte)item;
-                                HookHandle.MacroOneStep_Mouse.MouseHIDCode = tmp;
+                                byte releasedCode = (byte)item;
+                                HookHandle.MacroOneStep_Mouse.MouseHIDCode = releasedCode;
 
                                 HookHandle.Mouse_keyString = this.TryFindResource("T_String_Release") as string + " ";
                                 HookHandle.Mouse_keyString += DataCenter._MainWindow.Scan2Hid.GetKeyNameFromHid(HookHandle.MacroOneStep_Mouse.MouseHIDCode);
@@ -1476,8 +1476,8 @@ namespace UC_Dynamic
                             var ButtonPress = step.KeyCodes.Except(steps[index - 1].KeyCodes);
                             foreach (var item in ButtonPress)
                             {
-                                byte tmp = (byte)item;
-                                HookHandle.MacroOneStep_Mouse.MouseHIDCode = tmp;
+                                byte pressedCode = (byte)item;
+                                HookHandle.MacroOneStep_Mouse.MouseHIDCode = pressedCode;
                     
                                 HookHandle.Mouse_keyString = this.TryFindResource("T_String_Press") as string + " ";
                                 HookHandle.Mouse_keyString += DataCenter._MainWindow.Scan2Hid.GetKeyNameFromHid(HookHandle.MacroOneStep_Mouse.MouseHIDCode);
@@ -1554,10 +1554,10 @@ namespace UC_Dynamic
                 using (StreamReader sr = new StreamReader(DataCenter._MainWindow.GearPath + DataCenter._MainWindow.MouseType.ToString() + "\\MacroData\\" + DataCenter._MainWindow.MouseType.ToString() + "_" + ComboBox_MacroStitch.SelectedIndex.ToString()))
                 {
                     string buf = sr.ReadLine();
-                    string[] tmp = buf.Split(',');
+                    string[] macroValues = buf.Split(',');
                     // The file line ends with a comma, so the final empty element after Split is
                     // skipped. For example, "4,4," gives [4, 4].
-                    for (int i = 0; i < tmp.Length-1; i++) List_MacroData.Add(Convert.ToInt32(tmp[i]));
+                    for (int i = 0; i < macroValues.Length-1; i++) List_MacroData.Add(Convert.ToInt32(macroValues[i]));
                     sr.Close();
                 }
             }
@@ -1667,13 +1667,13 @@ namespace UC_Dynamic
                         // previous code, and a release clears it.
                         List<int> tmpOld = new List<int> { List_MacroData[j - 1], 0, 0, 0, 0, 0 };
                         List<int> tmpNew = new List<int> { tmpOld[0], tmpOld[1], tmpOld[2], tmpOld[3], tmpOld[4], tmpOld[5] };
-                        var tmp = List_MacroData[j];
+                        var keyCode = List_MacroData[j];
 
                         if (HookHandle.Mouse_myStringLists[i + 1].IndexOf(this.TryFindResource("T_String_Press") as string) > -1)
                         {
-                            if (!tmpOld.Contains(tmp))
+                            if (!tmpOld.Contains(keyCode))
                             {
-                                tmpNew[0] = tmp;
+                                tmpNew[0] = keyCode;
                             }
                         }
                         else if (HookHandle.Mouse_myStringLists[i + 1].IndexOf(this.TryFindResource("T_String_Release") as string) > -1)
@@ -1746,8 +1746,8 @@ namespace UC_Dynamic
                     fs.Read(byteArray, 0, byteArray.Length);
                     try
                     {
-                    string tmp = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length), true);
-                    string[] buffer = tmp.Split('|');  //DEVICE NAME | MACRO DATA
+                    string decryptedText = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(byteArray, 0, byteArray.Length), true);
+                    string[] buffer = decryptedText.Split('|');  //DEVICE NAME | MACRO DATA
                     if (buffer[0] != Convert.ToString(DataCenter._MainWindow.MouseType))
                     {
                         DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
