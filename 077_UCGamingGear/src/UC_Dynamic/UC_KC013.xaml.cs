@@ -280,10 +280,10 @@ namespace UC_Dynamic
         {
             var jSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
             #region -- Get EnableData --
-            string tmp = GetRegString(KC013_Path, "EnableData");
+            string enableDataJson = GetRegString(KC013_Path, "EnableData");
             // An empty EnableData value means nothing has been saved. Defaults are set and then
             // written at once through the Apply handler, which also starts the 3 s lockout.
-            if (tmp == "")
+            if (enableDataJson == "")
             {
                 checkBox_MysticLight_Sync_Off.IsChecked = true;
                 checkBox_MysticLight_Sync_Rainbow.IsChecked = true;
@@ -326,7 +326,7 @@ namespace UC_Dynamic
                 {
                     // Keys absent from the stored JSON leave the box at its XAML state. Malformed
                     // JSON leaves every box unchanged.
-                    Dictionary<string, bool> dt_EnableData = jSerializer.Deserialize<Dictionary<string, bool>>(tmp);
+                    Dictionary<string, bool> dt_EnableData = jSerializer.Deserialize<Dictionary<string, bool>>(enableDataJson);
                     foreach (CheckBox checkBox in WrapPanel_EnableData_Level1.Children.OfType<CheckBox>())
                     {
                         if (dt_EnableData.ContainsKey(GetIndexString((string)checkBox.Tag)))
@@ -1570,10 +1570,10 @@ namespace UC_Dynamic
         /// </summary>
         private string GetRegString(string KeyPath, string KeyName)
         {
-            object tmp;
-            GetRegValue(KeyPath, KeyName, out tmp, RegistryValueKind.String);
+            object value;
+            GetRegValue(KeyPath, KeyName, out value, RegistryValueKind.String);
 
-            return (string)tmp;
+            return (string)value;
         }
 
         /// <summary>
@@ -1581,11 +1581,11 @@ namespace UC_Dynamic
         /// </summary>
         private int GetRegInt(string KeyPath, string KeyName)
         {
-            object tmp;
-            GetRegValue(KeyPath, KeyName, out tmp, RegistryValueKind.DWord);
+            object value;
+            GetRegValue(KeyPath, KeyName, out value, RegistryValueKind.DWord);
             // The cast relies on GetRegValue always boxing an int for DWord, which every branch
             // there does.
-            return (int)tmp;
+            return (int)value;
         }
 
         /// <summary>
@@ -1676,16 +1676,16 @@ namespace UC_Dynamic
         /// <param name="game">一個遊戲的資訊</param>
         private RadioButton NewGameDataRadioButton(GameData_Common game)
         {
-            RadioButton tmp = new RadioButton();
+            RadioButton gameButton = new RadioButton();
             MacroKey MacroKeyTmp = new MacroKey();
             MacroKeyTmp.DisplayName = game.DisplayName;
             MacroKeyTmp.Execution = game.Execution;
             MacroKeyTmp.DisplayIcon = game.DisplayIcon_KnobController;
-            tmp.Content = game.DisplayName;
-            tmp.Tag = MacroKeyTmp;
-            tmp.Width = 543;
-            tmp.Height = 160;
-            tmp.Style = (Style)this.TryFindResource("CheckBox_Style_KC013_RadioButton_AddAppGames");
+            gameButton.Content = game.DisplayName;
+            gameButton.Tag = MacroKeyTmp;
+            gameButton.Width = 543;
+            gameButton.Height = 160;
+            gameButton.Style = (Style)this.TryFindResource("CheckBox_Style_KC013_RadioButton_AddAppGames");
             
             try
             {
@@ -1697,18 +1697,18 @@ namespace UC_Dynamic
                     // image URI.
                     myImage.Source = new BitmapImage(new Uri(game.DisplayIcon_KnobController, UriKind.RelativeOrAbsolute));
                     tmpImageBrush.ImageSource = myImage.Source;
-                    tmp.Background = tmpImageBrush;
+                    gameButton.Background = tmpImageBrush;
                 }
                 else
                 {
                     // Games without an icon file get a translucent solid fill instead.
-                    tmp.Background = new SolidColorBrush(Color.FromArgb(0x4d, 0x48, 0x5a, 0x87));
+                    gameButton.Background = new SolidColorBrush(Color.FromArgb(0x4d, 0x48, 0x5a, 0x87));
                 }
             }
             catch
             { }
-            WrapPanel_AddGame_AllGames.Children.Add(tmp);
-            return tmp;
+            WrapPanel_AddGame_AllGames.Children.Add(gameButton);
+            return gameButton;
         }
 
         private void GetGameDatasFromRegedit()
@@ -1734,17 +1734,17 @@ namespace UC_Dynamic
                 PlaceHoDrGrid.Width = 583;
                 PlaceHoDrGrid.Height = 190;
                 WrapPanel_AddGame_AllGames.Children.Add(PlaceHoDrGrid);
-                foreach (var tmp in List_SteamData)
+                foreach (var game in List_SteamData)
                 {
-                    NewGameDataRadioButton(tmp);
+                    NewGameDataRadioButton(game);
                 }
-                foreach (var tmp in List_UPlayData)
+                foreach (var game in List_UPlayData)
                 {
-                    NewGameDataRadioButton(tmp);
+                    NewGameDataRadioButton(game);
                 }
-                foreach (var tmp in List_EpicData)
+                foreach (var game in List_EpicData)
                 {
-                    NewGameDataRadioButton(tmp);
+                    NewGameDataRadioButton(game);
                 }
             }
             catch
@@ -1770,16 +1770,16 @@ namespace UC_Dynamic
             if (tmpTextBox == null)
                 return;
 
-            foreach (var tmp in WrapPanel_AddGame_AllGames.Children)
+            foreach (var child in WrapPanel_AddGame_AllGames.Children)
             {
-                if (tmp.GetType() == typeof(RadioButton))
+                if (child.GetType() == typeof(RadioButton))
                 {
-                    if (((RadioButton)tmp).IsChecked == true)
+                    if (((RadioButton)child).IsChecked == true)
                     {
                         // Selecting a tile copies its MacroKey into the slot. If no tile is
                         // checked, the slot keeps its previous contents.
-                        tmpTextBox.Content = ((RadioButton)tmp).Content.ToString();
-                        tmpTextBox.Tag = ((RadioButton)tmp).Tag;
+                        tmpTextBox.Content = ((RadioButton)child).Content.ToString();
+                        tmpTextBox.Tag = ((RadioButton)child).Tag;
                         MacroKey item = new MacroKey();
                         item.DisplayName = ((MacroKey)tmpTextBox.Tag).DisplayName;
                         item.Execution = ((MacroKey)tmpTextBox.Tag).Execution;
@@ -1946,16 +1946,16 @@ namespace UC_Dynamic
         /// </summary>
         private void SetAddGameRadioButtonIsChecked()
         {
-            foreach (var tmp in WrapPanel_AddGame_AllGames.Children)
+            foreach (var child in WrapPanel_AddGame_AllGames.Children)
             {
-                if (tmp.GetType() == typeof(RadioButton))
+                if (child.GetType() == typeof(RadioButton))
                 {
                     // The tile is matched by display text only, so two games with the same name
                     // are both selected.
-                    if (((RadioButton)tmp).Content.ToString() == tmpTextBox.Content.ToString())
-                        ((RadioButton)tmp).IsChecked = true;
+                    if (((RadioButton)child).Content.ToString() == tmpTextBox.Content.ToString())
+                        ((RadioButton)child).IsChecked = true;
                     else
-                        ((RadioButton)tmp).IsChecked = false;
+                        ((RadioButton)child).IsChecked = false;
                 }
             }
         }
@@ -2118,10 +2118,10 @@ namespace UC_Dynamic
                 if (!string.IsNullOrEmpty(GetRegString(KC013_Path, "Monitor_Device")) && GetRegString(KC013_Path, "isSupportOSDControl") == "True")
                 {
                     var jSerializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-                    string tmp = GetRegString(KC013_Path, "EnableData");
+                    string enableDataJson = GetRegString(KC013_Path, "EnableData");
                     try
                     {
-                        Dictionary<string, bool> dt_EnableData = jSerializer.Deserialize<Dictionary<string, bool>>(tmp);
+                        Dictionary<string, bool> dt_EnableData = jSerializer.Deserialize<Dictionary<string, bool>>(enableDataJson);
                         // Unlike the load path, this lookup has no ContainsKey guard. A missing
                         // key throws, the catch swallows it, and the box keeps its previous state.
                         checkBox_OSDControl.IsChecked = dt_EnableData[GetIndexString((string)checkBox_OSDControl.Tag)];
