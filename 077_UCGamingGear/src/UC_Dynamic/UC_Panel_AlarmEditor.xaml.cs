@@ -308,8 +308,8 @@ namespace UC_Dynamic
             // Strip the "Button_" prefix and then "Browse", so "Button_CPUAlarmBrowse" becomes
             // "CPUAlarm" and the target is Temp\CPUAlarm.mp3. Button names must keep this pattern,
             // because preview, save and cancel look for these same file names.
-            string tmp = btnSoundEffect.Name.Substring(7); //Remove "Button_"
-            tmp = DataCenter._MEG_HMI.BasePath + @"\LCD\PCM\Temp\" + tmp.Replace("Browse", "") + ".mp3";
+            string targetFilePath = btnSoundEffect.Name.Substring(7); //Remove "Button_"
+            targetFilePath = DataCenter._MEG_HMI.BasePath + @"\LCD\PCM\Temp\" + targetFilePath.Replace("Browse", "") + ".mp3";
             try
             {
                 // Configure open file dialog box
@@ -340,7 +340,7 @@ namespace UC_Dynamic
                     // Take at most the first 5 seconds, drop any video stream, and write mono
                     // 44100 Hz 128 kbit/s MP3. The -y flag overwrites an earlier pending file for
                     // the same row.
-                    processInfo.Arguments = "-t 5 -hide_banner -y -i \"" + safeDestFilePath + "\" -vn -ar 44100 -ac 1 -ab 128k -f mp3 \"" + tmp + "\""; //-t 5 ：音檔最多 5 秒
+                    processInfo.Arguments = "-t 5 -hide_banner -y -i \"" + safeDestFilePath + "\" -vn -ar 44100 -ac 1 -ab 128k -f mp3 \"" + targetFilePath + "\""; //-t 5 ：音檔最多 5 秒
                     process.StartInfo = processInfo;
                     process.Start();
                     // The UI thread blocks until the encoder exits. The row below is updated only
