@@ -143,18 +143,18 @@ namespace UC_Gaming_Gear
         }
         private void ButtonFunction_Buttons()
         {
-            byte tmp = 0x00;
+            byte buttonCode = 0x00;
             // The first five list entries map to the click codes 0xB0 to 0xB4. Later entries
             // continue from 0xE8, so entry 6 gives 0xE8 + 1 = 0xE9.
             if (ComboBox_1_MouseButton.SelectedIndex < 5)
             {
-                tmp = (byte)(0xB0 + ComboBox_1_MouseButton.SelectedIndex);
+                buttonCode = (byte)(0xB0 + ComboBox_1_MouseButton.SelectedIndex);
             }
             else if (ComboBox_1_MouseButton.SelectedIndex >= 5)
             {
-                tmp = (byte)(0xE8 + (ComboBox_1_MouseButton.SelectedIndex - 5));
+                buttonCode = (byte)(0xE8 + (ComboBox_1_MouseButton.SelectedIndex - 5));
             }
-            ModifyButtonData_New(tmp);
+            ModifyButtonData_New(buttonCode);
         }
         private void ModifyButtonData_New(byte Data)
         {
@@ -271,32 +271,32 @@ namespace UC_Gaming_Gear
         private void ButtonFunction_Macro()
         {
             bool b = false;
-            byte tmp = (byte)MacroModule.ComboBox_MacroSwitch.SelectedIndex;
+            byte macroNumber = (byte)MacroModule.ComboBox_MacroSwitch.SelectedIndex;
 
             for (int i = 0; i < 5; i++)
             {
                 // A macro is assigned only if none of the first five buttons already holds that
                 // macro number. The same macro is never bound to two buttons from here.
-                if (DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].ButtonData_Temp[i] == tmp)
+                if (DataCenter._MainWindow.Device_Mouse_GM51W.MouseData[DataCenter._MainWindow.Device_Mouse_GM51W.Profile].ButtonData_Temp[i] == macroNumber)
                 {
                     b = true;
                 }
             }
             if (!b)
             {
-                ModifyButtonData_New(tmp);
+                ModifyButtonData_New(macroNumber);
             }
         }
         private void ButtonFunction_DPIButton()
         {
             // Sensitivity-step actions use the codes from 0xEA upward, one per list entry.
-            byte tmp = (byte)(0xEA + ComboBox_1_DPIButton.SelectedIndex);
-            ModifyButtonData_New(tmp);
+            byte buttonCode = (byte)(0xEA + ComboBox_1_DPIButton.SelectedIndex);
+            ModifyButtonData_New(buttonCode);
         }
         public void ButtonFunction_DefaultTemp()
         {
-            byte tmp = DataCenter._MainWindow.Device_Mouse_GM51W.ButtonNumber;
-            ModifyButtonData_New(tmp);
+            byte buttonCode = DataCenter._MainWindow.Device_Mouse_GM51W.ButtonNumber;
+            ModifyButtonData_New(buttonCode);
         }
         private void ComboBox_MouseButton_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -305,8 +305,8 @@ namespace UC_Gaming_Gear
         private void ButtonFunction_Multimedia()
         {
             // Media keys use the codes from 0xF0 upward, one per list entry.
-            byte tmp = (byte)(0xF0 + ComboBox_1_Multimedia.SelectedIndex);
-            ModifyButtonData_New(tmp);
+            byte buttonCode = (byte)(0xF0 + ComboBox_1_Multimedia.SelectedIndex);
+            ModifyButtonData_New(buttonCode);
         }
         private void ComboBox_1_MouseButton_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
