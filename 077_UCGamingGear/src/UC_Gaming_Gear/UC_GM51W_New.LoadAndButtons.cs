@@ -512,11 +512,11 @@ namespace UC_Gaming_Gear
                     // the file to int.MaxValue bytes.
                     fs.Read(dataBuffer, 0, fileLength);
                     string[] Dectyption = CryptorEngine.Decrypt(Encoding.UTF8.GetString(dataBuffer, 0, dataBuffer.Length), true).Split(',');
-                    String tmp = Convert.ToString(DataCenter._MainWindow.MouseType);
+                    String mouseTypeName = Convert.ToString(DataCenter._MainWindow.MouseType);
                     // Field 0 must equal the current MouseType enum name, so a file saved for
                     // another model is refused before any macro state is touched. Field 1 is the
                     // step count, and the macro bytes follow from field 2.
-                    if (Dectyption[0] != tmp)//檢查額鼠代號
+                    if (Dectyption[0] != mouseTypeName)//檢查額鼠代號
                     {
                         DataCenter._MainWindow._content.Text = (this.TryFindResource("StringDataError") as string);
                         DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible; return;
