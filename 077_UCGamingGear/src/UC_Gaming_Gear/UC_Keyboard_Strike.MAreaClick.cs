@@ -307,8 +307,8 @@ namespace UC_Gaming_Gear
                             // "C:\Games\run.exe,x,y", field 0 gives "C:\Games\run.exe", and the
                             // text shows "run.exe". A field with no backslash is shown whole. An
                             // empty first field leaves the text empty.
-                            string[] tmp1 = tmp_path.Split(',')[0].Split('\\');
-                            TextBlock_M1_APPShortcuts.Text = tmp1.Last<string>();
+                            string[] pathSegments = tmp_path.Split(',')[0].Split('\\');
+                            TextBlock_M1_APPShortcuts.Text = pathSegments.Last<string>();
                         }
                         else
                         {
@@ -351,8 +351,8 @@ namespace UC_Gaming_Gear
                             }
                             // Field 1 of the shared first line is M2's path. If the line holds a
                             // single field, indexing throws, and the catch below logs it.
-                            string[] tmp1 = tmp_path.Split(',')[1].Split('\\');
-                            TextBlock_M2_APPShortcuts.Text = tmp1.Last<string>();
+                            string[] pathSegments = tmp_path.Split(',')[1].Split('\\');
+                            TextBlock_M2_APPShortcuts.Text = pathSegments.Last<string>();
                         }
                         else
                         {
@@ -391,8 +391,8 @@ namespace UC_Gaming_Gear
                             // Field 2 of the shared first line is M3's path. The line needs at
                             // least three comma-separated fields, or the catch below handles the
                             // exception.
-                            string[] tmp1 = tmp_path.Split(',')[2].Split('\\');
-                            TextBlock_M3_APPShortcuts.Text = tmp1.Last<string>();
+                            string[] pathSegments = tmp_path.Split(',')[2].Split('\\');
+                            TextBlock_M3_APPShortcuts.Text = pathSegments.Last<string>();
                         }
                         else
                         {
