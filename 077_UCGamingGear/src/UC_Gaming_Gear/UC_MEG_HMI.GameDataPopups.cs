@@ -384,8 +384,8 @@ namespace UC_Gaming_Gear
                         }
                     }
 
-                    string tmp = BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R6.png";
-                    bool tmpF = File.Exists(tmp);
+                    string backgroundPath = BasePath + @"\LCD\HWMonitor\background\M0-S0-V-R6.png";
+                    bool tmpF = File.Exists(backgroundPath);
 
                     bEditCheck = false;
                     break;
