@@ -683,31 +683,31 @@ namespace UC_Gaming_Gear
         /// </summary>
         private void ButtonSetting_ChangeButtonString(int ButtonNumber)
         {
-            string tmp;
+            string buttonLabel;
             switch (DataCenter._MainWindow.Device_Mouse_VERSA3008K.MouseData[(byte)DataCenter._MainWindow.Device_Mouse_VERSA3008K.Profile].ButtonData[ButtonNumber])
             {
-                case 208: tmp = TryFindResource("T_String_ButtonL") as string; break;
-                case 209: tmp = TryFindResource("T_String_ButtonR") as string; break;
-                case 210: tmp = TryFindResource("T_String_ButtonM") as string; break;
-                case 211: tmp = TryFindResource("T_String_Forward") as string; break;
-                case 212: tmp = TryFindResource("T_String_Backward") as string; break;
-                case 213: tmp = TryFindResource("T_String_DPIlevelPlus") as string; break;
-                case 214: tmp = TryFindResource("T_String_DPIlevelMinus") as string; break;
-                case 215: tmp = TryFindResource("T_String_ScrollUp") as string; break;
-                case 216: tmp = TryFindResource("T_String_ScrollDown") as string; break;
+                case 208: buttonLabel = TryFindResource("T_String_ButtonL") as string; break;
+                case 209: buttonLabel = TryFindResource("T_String_ButtonR") as string; break;
+                case 210: buttonLabel = TryFindResource("T_String_ButtonM") as string; break;
+                case 211: buttonLabel = TryFindResource("T_String_Forward") as string; break;
+                case 212: buttonLabel = TryFindResource("T_String_Backward") as string; break;
+                case 213: buttonLabel = TryFindResource("T_String_DPIlevelPlus") as string; break;
+                case 214: buttonLabel = TryFindResource("T_String_DPIlevelMinus") as string; break;
+                case 215: buttonLabel = TryFindResource("T_String_ScrollUp") as string; break;
+                case 216: buttonLabel = TryFindResource("T_String_ScrollDown") as string; break;
 
-                case 238: tmp = TryFindResource("T_String_PlayPause") as string; break;
-                case 236: tmp = TryFindResource("T_String_Stop") as string; break;
-                case 237: tmp = TryFindResource("T_String_PreTrack") as string; break;
-                case 239: tmp = TryFindResource("T_String_NextTrack") as string; break;
-                case 235: tmp = TryFindResource("T_String_Mute") as string; break;
-                case 233: tmp = TryFindResource("T_String_VolumeDown") as string; break;
-                case 234: tmp = TryFindResource("T_String_VolumeUp") as string; break;
+                case 238: buttonLabel = TryFindResource("T_String_PlayPause") as string; break;
+                case 236: buttonLabel = TryFindResource("T_String_Stop") as string; break;
+                case 237: buttonLabel = TryFindResource("T_String_PreTrack") as string; break;
+                case 239: buttonLabel = TryFindResource("T_String_NextTrack") as string; break;
+                case 235: buttonLabel = TryFindResource("T_String_Mute") as string; break;
+                case 233: buttonLabel = TryFindResource("T_String_VolumeDown") as string; break;
+                case 234: buttonLabel = TryFindResource("T_String_VolumeUp") as string; break;
 
                 case 255:
-                    tmp = TryFindResource("T_String_Disable") as string;
-                    if (string.IsNullOrEmpty(tmp))
-                        tmp = "Disable";
+                    buttonLabel = TryFindResource("T_String_Disable") as string;
+                    if (string.IsNullOrEmpty(buttonLabel))
+                        buttonLabel = "Disable";
                     break;
 
                 default:
@@ -717,30 +717,30 @@ namespace UC_Gaming_Gear
                     if (buttonValue == 0)
                     {
                         macroIndex = 0;
-                        tmp = DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName[macroIndex];
+                        buttonLabel = DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName[macroIndex];
                     }
                     else if (buttonValue >= 1 && buttonValue <= 30)
                     {
                         macroIndex = (byte)(buttonValue - 1);
                         if (macroIndex >= 0 && macroIndex < DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName.Length)
                         {
-                            tmp = DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName[macroIndex];
+                            buttonLabel = DataCenter._MainWindow.Device_Mouse_VERSA3008K.DeviceNameData_Show.MacroName[macroIndex];
                         }
                         else
                         {
                             // The fallback label numbers cycle from 1 to 7. For example, the value
                             // 31 shows macro 3, since (31 - 1) % 7 + 1 = 3.
-                            tmp = TryFindResource("T_String_Macro_") as string + " " + ((buttonValue - 1) % 7 + 1);
+                            buttonLabel = TryFindResource("T_String_Macro_") as string + " " + ((buttonValue - 1) % 7 + 1);
                         }
                     }
                     else
                     {
-                        tmp = TryFindResource("T_String_Macro_") as string + " " + ((buttonValue - 1) % 7 + 1);
+                        buttonLabel = TryFindResource("T_String_Macro_") as string + " " + ((buttonValue - 1) % 7 + 1);
                     }
                     break;
             }
 
-            Dict_RadioToPath.ElementAt(ButtonNumber).Key.Content = tmp;
+            Dict_RadioToPath.ElementAt(ButtonNumber).Key.Content = buttonLabel;
         }
 
         private void ComboBox_PollingRateSwitch_SelectionChanged(Object sender, SelectionChangedEventArgs e)
