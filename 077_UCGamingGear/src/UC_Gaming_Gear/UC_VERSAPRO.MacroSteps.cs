@@ -218,21 +218,21 @@ namespace UC_Gaming_Gear
             {
                 HookHandle.Mouse_MacroAllStepList.Clear();
                 int ii = HookHandle.Mouse_myStringLists.Count;
-                int kkk = 0;
+                int readIndex = 0;
                 int stepsCopied = 0;
-                // The loop covers all slots except the last; kkk is the read position and skips
+                // The loop covers all slots except the last; readIndex is the read position and skips
                 // four extra entries once it reaches the deleted step.
                 for (int i = 0; i < (HookHandle.Mouse_myStringLists.Count - 4); i += 4)
                 {
                     if (i == (currentIndex * 4))
                     {
-                        kkk = kkk + 4;
+                        readIndex = readIndex + 4;
                     }
 
-                    HookHandle.Mouse_myStringLists[i + 1] = HookHandle.Mouse_myStringLists[kkk + 1];
-                    HookHandle.Mouse_myStringLists[i + 2] = HookHandle.Mouse_myStringLists[kkk + 2];
-                    HookHandle.Mouse_myStringLists[i + 3] = HookHandle.Mouse_myStringLists[kkk + 3];
-                    kkk = kkk + 4;
+                    HookHandle.Mouse_myStringLists[i + 1] = HookHandle.Mouse_myStringLists[readIndex + 1];
+                    HookHandle.Mouse_myStringLists[i + 2] = HookHandle.Mouse_myStringLists[readIndex + 2];
+                    HookHandle.Mouse_myStringLists[i + 3] = HookHandle.Mouse_myStringLists[readIndex + 3];
+                    readIndex = readIndex + 4;
                     stepsCopied++;
                 }
 

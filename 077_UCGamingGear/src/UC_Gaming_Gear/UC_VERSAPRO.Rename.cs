@@ -504,10 +504,10 @@ namespace UC_Gaming_Gear
 
         private void RadioButton_ButtonSetting_Unchecked(object sender, RoutedEventArgs e)
         {
-            var tmp = sender as RadioButton;
+            var uncheckedButton = sender as RadioButton;
 
-            Dict_RadioToNorCanvas[tmp].Visibility = Visibility.Visible;
-            Dict_RadioToSelectCanvas[tmp].Visibility = Visibility.Collapsed;
+            Dict_RadioToNorCanvas[uncheckedButton].Visibility = Visibility.Visible;
+            Dict_RadioToSelectCanvas[uncheckedButton].Visibility = Visibility.Collapsed;
         }
 
         private void RadioButton_ButtonSetting_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
