@@ -175,9 +175,9 @@ namespace API_Monitor
                     Marshal.FreeHGlobal(messagePtr);
                     Marshal.FreeHGlobal(replyBufferPtr);
 
-                    int tmp = 0;
-                    if (int.TryParse(result, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out tmp))
-                        value = tmp;
+                    int parsedValue = 0;
+                    if (int.TryParse(result, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out parsedValue))
+                        value = parsedValue;
                     else
                         return -1;
                 }
