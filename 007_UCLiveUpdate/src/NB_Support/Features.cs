@@ -335,8 +335,8 @@ namespace NB_Support
         internal static int RegexMatched_Int(string input)
         {
             string regexstring = @"^\d+";
-            var tmp = Regex.Match(input, regexstring, RegexOptions.IgnoreCase);
-            if (tmp.Success && int.TryParse(tmp.Value, out int intCpuGen_ProdVendorID))
+            var match = Regex.Match(input, regexstring, RegexOptions.IgnoreCase);
+            if (match.Success && int.TryParse(match.Value, out int intCpuGen_ProdVendorID))
                 return intCpuGen_ProdVendorID;
             return -1;
         }
