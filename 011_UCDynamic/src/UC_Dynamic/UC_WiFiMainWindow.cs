@@ -219,12 +219,12 @@ namespace UC_Dynamic
             // This splits on '_', so each piece is expected to be a braced GUID string and is
             // compared case-insensitively with the selected adapter. An input without '_' yields
             // one entry.
-            var tmp = data.Split('_');
-            if (tmp.Length >= 1)
+            var guids = data.Split('_');
+            if (guids.Length >= 1)
             {
-                for (int i = 0; i < tmp.Length; i++)
+                for (int i = 0; i < guids.Length; i++)
                 {
-                    sGUID.Add(tmp[i]);
+                    sGUID.Add(guids[i]);
                 }
             }
         }
