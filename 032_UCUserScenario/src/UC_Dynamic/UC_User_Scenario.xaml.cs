@@ -2624,9 +2624,9 @@ namespace UC_Dynamic
                                 i_CPUSection = 0;
                                 break;
                         }
-                        byte[] bbb1 = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetGameBoost;{0}", i_CPUSection));
-                        Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + bbb1.Length);
-                        Array.Copy(bbb1, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, bbb1.Length);
+                        byte[] cpuFrequencyCommand = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetGameBoost;{0}", i_CPUSection));
+                        Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + cpuFrequencyCommand.Length);
+                        Array.Copy(cpuFrequencyCommand, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, cpuFrequencyCommand.Length);
                         C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
                         DataCenter.SM_CC_Engine.ApplyStatus = (int)OC_PopWindow.None;
                         DataCenter.WaitUIApply = EnumWaitUIApply.Game_Boost;
@@ -2692,9 +2692,9 @@ namespace UC_Dynamic
                                     i_FANSection = 0;
                                     break;
                             }
-                            byte[] bbb234 = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetGameBoost;{0}", i_FANSection));
-                            Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + bbb234.Length);
-                            Array.Copy(bbb234, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, bbb234.Length);
+                            byte[] fanControlCommand = System.Text.Encoding.UTF8.GetBytes(string.Format(DataCenter.TheCulture, "SetGameBoost;{0}", i_FANSection));
+                            Array.Resize<byte>(ref DataCenter.CMD_CC_Engine_TransferCMD, 8 + fanControlCommand.Length);
+                            Array.Copy(fanControlCommand, 0, DataCenter.CMD_CC_Engine_TransferCMD, 8, fanControlCommand.Length);
                             C_Client.SendData(9999, DataCenter.CMD_CC_Engine_TransferCMD);
                             DataCenter.SM_CC_Engine.ApplyStatus = (int)OC_PopWindow.None;
                             DataCenter.WaitUIApply = EnumWaitUIApply.Game_Boost;
