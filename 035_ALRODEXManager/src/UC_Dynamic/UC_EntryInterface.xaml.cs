@@ -413,9 +413,9 @@ namespace UC_Dynamic
                 {
                     Log.LibLogWriter("Send CMD to WebSocket fail." + ee.ToString(), true);
                     byte[] tmpbytesSendToUWP = System.Text.Encoding.ASCII.GetBytes("Relaunch");
-                    byte[] tmp = C_Client.SendData(DataCenter.ComponentID, tmpbytesSendToUWP);
+                    byte[] reply = C_Client.SendData(DataCenter.ComponentID, tmpbytesSendToUWP);
 
-                    if (System.Text.Encoding.UTF8.GetString(tmp) == "1")
+                    if (System.Text.Encoding.UTF8.GetString(reply) == "1")
                     {
                         ws = null;
                         System.Threading.Thread.Sleep(200);
