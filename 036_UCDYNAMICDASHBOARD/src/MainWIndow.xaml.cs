@@ -174,17 +174,17 @@ namespace UC_DYNAMIC_DASHBOARD
             DataCenter.OnlinePackage_4490 vOnlinePackage_4483 = new DataCenter.OnlinePackage_4490();
             vOnlinePackage_4483.List_4490 = new List<DataCenter.Struct_4490>();
 
-            foreach (DataCenter.Struct_4490 tmp in onlinePackage_4483_new.List_4490)
+            foreach (DataCenter.Struct_4490 newPackage in onlinePackage_4483_new.List_4490)
             {
                 int idx = -1;
                 try
                 {
-                    idx = onlinePackage_4483_backup.List_4490.FindIndex(x => x.FileName == tmp.FileName && x.VerifyDate == tmp.VerifyDate);
+                    idx = onlinePackage_4483_backup.List_4490.FindIndex(x => x.FileName == newPackage.FileName && x.VerifyDate == newPackage.VerifyDate);
                 }
                 catch
                 { }
                 if (idx <= -1)
-                    vOnlinePackage_4483.List_4490.Add(tmp);
+                    vOnlinePackage_4483.List_4490.Add(newPackage);
             }
 
             return vOnlinePackage_4483;
