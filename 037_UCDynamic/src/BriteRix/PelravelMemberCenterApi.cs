@@ -1673,8 +1673,8 @@ namespace BriteRix
                             os_name = matches.Groups[1].Value;
                             os_ver = matches.Groups[2].Value;
                         }
-                        string tmp = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
-                        req.Headers.TryAddWithoutValidation("User-Agent", tmp);
+                        string userAgent = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
+                        req.Headers.TryAddWithoutValidation("User-Agent", userAgent);
                         if (token != null)
                         {
                             req.Headers.TryAddWithoutValidation("Authorization", "Bearer " + token);
@@ -1726,8 +1726,8 @@ namespace BriteRix
                             os_name = matches.Groups[1].Value;
                             os_ver = matches.Groups[2].Value;
                         }
-                        string tmp = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
-                        req.Headers.TryAddWithoutValidation("User-Agent", tmp);
+                        string userAgent = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
+                        req.Headers.TryAddWithoutValidation("User-Agent", userAgent);
                         if (token != null)
                         {
                             req.Headers.TryAddWithoutValidation("Authorization", "Bearer " + token);
@@ -1773,8 +1773,8 @@ namespace BriteRix
                             os_name = matches.Groups[1].Value;
                             os_ver = matches.Groups[2].Value;
                         }
-                        string tmp = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
-                        req.Headers.TryAddWithoutValidation("User-Agent", tmp);
+                        string userAgent = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
+                        req.Headers.TryAddWithoutValidation("User-Agent", userAgent);
                         if (token != null)
                         {
                             req.Headers.TryAddWithoutValidation("Authorization", "Bearer " + token);
@@ -1839,8 +1839,8 @@ namespace BriteRix
                             os_name = matches.Groups[1].Value;
                             os_ver = matches.Groups[2].Value;
                         }
-                        string tmp = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
-                        req.Headers.TryAddWithoutValidation("User-Agent", tmp);
+                        string userAgent = "PELRAVEL_Center/" + DataCenter.PELRAVELCenterVersion + ";" + os_name + "/" + os_ver;
+                        req.Headers.TryAddWithoutValidation("User-Agent", userAgent);
                         if (token != null)
                         {
                             req.Headers.TryAddWithoutValidation("Authorization", "Bearer " + token);
