@@ -166,9 +166,9 @@ namespace UC_Dynamic
 						ixleRex.C_Log.Print("Get_Country(6):" + file);
 						try
 						{
-							string[] tmp = file.Split(new string[] { "Country", ".txt" }, StringSplitOptions.RemoveEmptyEntries);
+							string[] fileNameParts = file.Split(new string[] { "Country", ".txt" }, StringSplitOptions.RemoveEmptyEntries);
 							ixleRex.C_Log.Print("Get_Country(7)");
-							TimeSpan ts = Convert.ToDateTime(tmp[1], CultureInfo.InvariantCulture) - DateTime.Today;
+							TimeSpan ts = Convert.ToDateTime(fileNameParts[1], CultureInfo.InvariantCulture) - DateTime.Today;
 							if (ts.Days >= 7 || ts.Days <= -7)
 							{
 								ixleRex.C_Log.Print("Get_Country(8)");
