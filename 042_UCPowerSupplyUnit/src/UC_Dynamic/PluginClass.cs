@@ -213,16 +213,16 @@ namespace UC_Dynamic
                                 DataCenter.DisplayName[0] = temp;
                             }
                         }
-                        catch (Exception eee)
+                        catch (Exception ex)
                         {
-                            Log.RecordLogWriter(eee.ToString(), true);
+                            Log.RecordLogWriter(ex.ToString(), true);
                         }
                     }
 
                 }
-                catch (Exception eee)
+                catch (Exception ex)
                 {
-                    Log.RecordLogWriter(eee.ToString(), true);
+                    Log.RecordLogWriter(ex.ToString(), true);
                 }
             }
             // Runs even when construction failed and _PSU is still null.
@@ -503,9 +503,9 @@ namespace UC_Dynamic
                                     }
                                 }
                             }
-                            catch (Exception eee)
+                            catch (Exception ex)
                             {
-                                Log.RecordLogWriter(eee.ToString(), true);
+                                Log.RecordLogWriter(ex.ToString(), true);
                             }
                         }
                         else
@@ -527,9 +527,9 @@ namespace UC_Dynamic
                                     }
                                 }
                             }
-                            catch (Exception eee)
+                            catch (Exception ex)
                             {
-                                Log.RecordLogWriter(eee.ToString(), true);
+                                Log.RecordLogWriter(ex.ToString(), true);
                             }
                         }
                     }
