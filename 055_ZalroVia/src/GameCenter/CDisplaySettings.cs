@@ -317,9 +317,9 @@ namespace GameCenter
 
 			// Only displays already recorded in GammaDictionary, by GetGamma_V2 or SetGamma(int,
 			// int, int), are changed. An empty dictionary means nothing happens.
-			foreach (var tmp in GammaDictionary)
+			foreach (var display in GammaDictionary)
 			{
-				IntPtr dcDevice = CreateDC(null, tmp.Key, null, System.IntPtr.Zero);
+				IntPtr dcDevice = CreateDC(null, display.Key, null, System.IntPtr.Zero);
 				SetDeviceGammaRamp(dcDevice, ref maRange);
 				DeleteDC(dcDevice);
 			}
@@ -381,9 +381,9 @@ namespace GameCenter
 				}
 			}
 
-			foreach (var tmp in GammaDictionary)
+			foreach (var display in GammaDictionary)
 			{
-				IntPtr dcDevice = CreateDC(null, tmp.Key, null, System.IntPtr.Zero);
+				IntPtr dcDevice = CreateDC(null, display.Key, null, System.IntPtr.Zero);
 				SetDeviceGammaRamp(dcDevice, ref maRange);
 				DeleteDC(dcDevice);
 			}
@@ -469,9 +469,9 @@ namespace GameCenter
 
 			// As in SetGammaIni, only displays recorded in GammaDictionary are touched. SetG and
 			// SetB follow the same rule.
-			foreach (var tmp in GammaDictionary)
+			foreach (var display in GammaDictionary)
 			{
-				IntPtr hdc = CreateDC(null, tmp.Key, null, System.IntPtr.Zero);
+				IntPtr hdc = CreateDC(null, display.Key, null, System.IntPtr.Zero);
 
 				result = GetDeviceGamma(hdc, _RampSaved);
 
@@ -495,9 +495,9 @@ namespace GameCenter
 				RampV2[i + 256] = (ushort)Math.Min(65535.0, Math.Max(0.0, Math.Pow((float)(i + 1) / 256, (float)R_Gamma) * 65535.0 + 0.5));
 			}
 
-			foreach (var tmp in GammaDictionary)
+			foreach (var display in GammaDictionary)
 			{
-				IntPtr hdc = CreateDC(null, tmp.Key, null, System.IntPtr.Zero);
+				IntPtr hdc = CreateDC(null, display.Key, null, System.IntPtr.Zero);
 
 				result = GetDeviceGamma(hdc, _RampSaved);
 
@@ -521,9 +521,9 @@ namespace GameCenter
 				RampV2[i + 512] = (ushort)Math.Min(65535.0, Math.Max(0.0, Math.Pow((float)(i + 1) / 256, (float)R_Gamma) * 65535.0 + 0.5));
 			}
 
-			foreach (var tmp in GammaDictionary)
+			foreach (var display in GammaDictionary)
 			{
-				IntPtr hdc = CreateDC(null, tmp.Key, null, System.IntPtr.Zero);
+				IntPtr hdc = CreateDC(null, display.Key, null, System.IntPtr.Zero);
 
 				result = GetDeviceGamma(hdc, _RampSaved);
 
