@@ -113,11 +113,11 @@ namespace UC_Base_Module
             int i = C_Registry.GetKeyIntValue(@"Component\Base Module\Manual", "PL1");
             string tmpData = i.ToString();
 
-            bool tmp = false;
+            bool lcidExists = false;
             // LCID is read through the named-pipe client first. An empty or whitespace result
             // falls back to the current UI culture's LCID, so the comparisons against "2052" below
             // always see a number string.
-            this.LCID = NamedPipeClientLib.NativeNamedPipeClient.ReadRegistry(NamedPipeClientLib.NativeNamedPipeClient.RegistryRoot.HKEY_LOCAL_MACHINE, @"SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\NB", "LCID_System", out tmp);
+            this.LCID = NamedPipeClientLib.NativeNamedPipeClient.ReadRegistry(NamedPipeClientLib.NativeNamedPipeClient.RegistryRoot.HKEY_LOCAL_MACHINE, @"SOFTWARE\WOW6432Node\PELRAVEL\PELRAVEL Center\NB", "LCID_System", out lcidExists);
             if (string.IsNullOrWhiteSpace( this.LCID))
                 LCID = System.Globalization.CultureInfo.CurrentUICulture.LCID.ToString();
             // A PL1 value of -1 means the Manual key is absent. In that case manual mode is never
