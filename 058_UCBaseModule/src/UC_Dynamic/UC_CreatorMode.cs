@@ -591,9 +591,9 @@ namespace UC_Dynamic
             InfoItem firstBlankItem = new InfoItem();
             firstBlankItem.Isv_Name = "";
             wp.Children.Add(firstBlankItem);
-            InfoItem tmp = new InfoItem();
-            tmp.Isv_Name = "";
-            wp.Children.Add(tmp);
+            InfoItem secondBlankItem = new InfoItem();
+            secondBlankItem.Isv_Name = "";
+            wp.Children.Add(secondBlankItem);
         }
         #endregion
 
