@@ -188,15 +188,15 @@ namespace UC_Dynamic
 
                         // The bytes are read through a second stream, because the first one was
                         // handed to the decoder.
-                        FileStream ggg = new FileStream(ResourceUri, FileMode.Open, FileAccess.Read);
-                        using (BinaryReader reader = new BinaryReader(ggg, new ASCIIEncoding()))
+                        FileStream gifFileStream = new FileStream(ResourceUri, FileMode.Open, FileAccess.Read);
+                        using (BinaryReader reader = new BinaryReader(gifFileStream, new ASCIIEncoding()))
                         {
                             GIFDataBytes = reader.ReadBytes(Lenth);
                             ParseGIFData();//解析出循环次数
                         }
 
-                        ggg.Close();
-                        ggg.Dispose();
+                        gifFileStream.Close();
+                        gifFileStream.Dispose();
                     }
                     catch
                     {
