@@ -95,16 +95,16 @@ namespace UC_Dynamic
                         DataCenter.Print(string.Format("Load Microsoft APP UI : Found {0} store data.", DataCenter.List_StoreData != null ? DataCenter.List_StoreData.Count : 0));
                         if (DataCenter.List_StoreData != null && DataCenter.List_StoreData.Count > 0)
                         {
-                            List<Define_Store> tmp = new List<Define_Store>();
+                            List<Define_Store> uniqueStores = new List<Define_Store>();
                             // This removes duplicates by DisplayStr using a linear scan, keeping
                             // the first occurrence. For n entries that is O(n²), which is fine for
                             // short lists.
                             for (int i = 0; i < DataCenter.List_StoreData.Count; i++)
                             {
                                 bool isSame = false;
-                                for (int j = 0; j < tmp.Count; j++)
+                                for (int j = 0; j < uniqueStores.Count; j++)
                                 {
-                                    if (tmp[j].DisplayStr.Equals(DataCenter.List_StoreData[i].DisplayStr))
+                                    if (uniqueStores[j].DisplayStr.Equals(DataCenter.List_StoreData[i].DisplayStr))
                                     {
                                         isSame = true;
                                         break;
@@ -113,7 +113,7 @@ namespace UC_Dynamic
 
                                 if (!isSame)
                                 {
-                                    tmp.Add(DataCenter.List_StoreData[i]);
+                                    uniqueStores.Add(DataCenter.List_StoreData[i]);
 
                                     CheckBox Btn_Temp = new CheckBox();
                                     // Characters other than letters, digits and underscores become
@@ -122,7 +122,7 @@ namespace UC_Dynamic
                                     // Rows alternate background by the count of unique entries:
                                     // the 1st, 3rd, ... rows are transparent and the 2nd, 4th, ...
                                     // rows are shaded.
-                                    if (tmp.Count % 2 == 1)
+                                    if (uniqueStores.Count % 2 == 1)
                                         Btn_Temp.Style = this.TryFindResource("Style_CheckBox_MicrosoftApp_Item_Transparent") as Style;
                                     else Btn_Temp.Style = this.TryFindResource("Style_CheckBox_MicrosoftApp_Item") as Style;
                                     Btn_Temp.DataContext = DataCenter.List_StoreData[i];
