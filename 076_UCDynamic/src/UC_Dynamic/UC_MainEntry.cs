@@ -594,14 +594,14 @@ namespace UC_Dynamic
 				{
 					if (rd.Source.AbsoluteUri.Contains(DefaultLanguageResource))
 					{
-						string tmp = rd.Source.AbsoluteUri;
+						string oldSource = rd.Source.AbsoluteUri;
 						try
 						{
 							rd.Source = new Uri(rd.Source.AbsoluteUri.Replace(DefaultLanguageResource, LanguageResourceName));
 						}
 						catch (System.Exception)
 						{
-							rd.Source = new Uri(tmp, UriKind.Relative);
+							rd.Source = new Uri(oldSource, UriKind.Relative);
 						}
 
 						DefaultLanguageResource = LanguageResourceName;
@@ -630,7 +630,7 @@ namespace UC_Dynamic
 					{
 						if (rd.Source.AbsoluteUri.Contains("Light.xaml"))
 						{
-							string tmp = rd.Source.AbsoluteUri;
+							string oldSource = rd.Source.AbsoluteUri;
 							try
 							{
 								rd.Source = new Uri(rd.Source.AbsoluteUri.Replace("Light.xaml", "Dark.xaml"));
@@ -638,7 +638,7 @@ namespace UC_Dynamic
 							}
 							catch (System.Exception)
 							{
-								rd.Source = new Uri(tmp, UriKind.Relative);
+								rd.Source = new Uri(oldSource, UriKind.Relative);
 							}
 							return;
 						}
@@ -655,7 +655,7 @@ namespace UC_Dynamic
 					{
 						if (rd.Source.AbsoluteUri.Contains("Dark.xaml"))
 						{
-							string tmp = rd.Source.AbsoluteUri;
+							string oldSource = rd.Source.AbsoluteUri;
 							try
 							{
 								rd.Source = new Uri(rd.Source.AbsoluteUri.Replace("Dark.xaml", "Light.xaml"));
@@ -663,7 +663,7 @@ namespace UC_Dynamic
 							}
 							catch (System.Exception)
 							{
-								rd.Source = new Uri(tmp, UriKind.Relative);
+								rd.Source = new Uri(oldSource, UriKind.Relative);
 							}
 							return;
 						}
