@@ -150,22 +150,22 @@ namespace API_Power_Supply_Unit
                 DevicePID = 0;
             }
 
-            string tmp = string.Empty;
-            if (API_PSUMonitor.cPSU.GET_MFR_ID(DevicePID, out tmp))
+            string manufacturerInfo = string.Empty;
+            if (API_PSUMonitor.cPSU.GET_MFR_ID(DevicePID, out manufacturerInfo))
             {
-                Log.LibLogWriter(string.Format("MFR_ID : {0}", tmp.ToString()), false);
+                Log.LibLogWriter(string.Format("MFR_ID : {0}", manufacturerInfo.ToString()), false);
             }
-            if (API_PSUMonitor.cPSU.GET_MFR_MODEL(DevicePID, out tmp))
+            if (API_PSUMonitor.cPSU.GET_MFR_MODEL(DevicePID, out manufacturerInfo))
             {
-                Log.LibLogWriter(string.Format("MFR_Model : {0}", tmp.ToString()), false);
+                Log.LibLogWriter(string.Format("MFR_Model : {0}", manufacturerInfo.ToString()), false);
             }
-            if (API_PSUMonitor.cPSU.GET_MFR_REVISION(DevicePID, out tmp))
+            if (API_PSUMonitor.cPSU.GET_MFR_REVISION(DevicePID, out manufacturerInfo))
             {
-                Log.LibLogWriter(string.Format("MFR_Version : {0}", tmp.ToString()), false);
+                Log.LibLogWriter(string.Format("MFR_Version : {0}", manufacturerInfo.ToString()), false);
             }
-            if (API_PSUMonitor.cPSU.GET_MFR_SERIAL(DevicePID, out tmp))
+            if (API_PSUMonitor.cPSU.GET_MFR_SERIAL(DevicePID, out manufacturerInfo))
             {
-                Log.LibLogWriter(string.Format("MFR_Serial : {0}", tmp.ToString()), false);
+                Log.LibLogWriter(string.Format("MFR_Serial : {0}", manufacturerInfo.ToString()), false);
             }
 
             // The list is rebuilt on every call, so it holds only the HID devices seen by this
