@@ -611,23 +611,23 @@ namespace UC_Dynamic
                             // bytes of str_device. For "ML_1;X;AB_0", which is 11 bytes, the array
                             // grows to 19 bytes. The header bytes are sent as they are and must
                             // not be reordered.
-                            Byte[] temp4 = new Byte[8];
-                            temp4[0] = 0x03;
-                            temp4[1] = 0x00;
-                            temp4[2] = 0x00;
-                            temp4[3] = 0x01;
-                            temp4[4] = 0xFF;
-                            temp4[5] = 0xFF;
-                            temp4[6] = 0xFF;
-                            temp4[7] = 0x01;
+                            Byte[] message = new Byte[8];
+                            message[0] = 0x03;
+                            message[1] = 0x00;
+                            message[2] = 0x00;
+                            message[3] = 0x01;
+                            message[4] = 0xFF;
+                            message[5] = 0xFF;
+                            message[6] = 0xFF;
+                            message[7] = 0x01;
 
-                            Byte[] temp5 = System.Text.Encoding.UTF8.GetBytes(DataCenter.str_device);
+                            Byte[] summaryBytes = System.Text.Encoding.UTF8.GetBytes(DataCenter.str_device);
 
                             // Resize keeps the first 8 header bytes and appends zeroed space,
                             // which the Copy at offset 8 then fills with the summary text.
-                            Array.Resize(ref temp4, 8 + temp5.Length);
-                            Array.Copy(temp5, 0, temp4, 8, temp5.Length);
-                            DataCenter.Transfer_ToUI("MainUI", temp4);
+                            Array.Resize(ref message, 8 + summaryBytes.Length);
+                            Array.Copy(summaryBytes, 0, message, 8, summaryBytes.Length);
+                            DataCenter.Transfer_ToUI("MainUI", message);
 
                             // The same summary is saved to the registry so the host can read the
                             // last state reported.
@@ -700,21 +700,21 @@ namespace UC_Dynamic
                                 DataCenter.str_device = "ML_1;" + this.TryFindResource("StringLabelMysticLight");
                                 DataCenter.str_device += MainData.CheckAmbientLinkList() ? ";AB_1" : ";AB_0";
                                 DataCenter.DisplayName = new string[] { this.TryFindResource("StringLabelMysticLight") as string, };
-                                Byte[] temp4 = new Byte[8];
-                                temp4[0] = 0x03;
-                                temp4[1] = 0x00;
-                                temp4[2] = 0x00;
-                                temp4[3] = 0x01;
-                                temp4[4] = 0xFF;
-                                temp4[5] = 0xFF;
-                                temp4[6] = 0xFF;
-                                temp4[7] = 0x01;
+                                Byte[] message = new Byte[8];
+                                message[0] = 0x03;
+                                message[1] = 0x00;
+                                message[2] = 0x00;
+                                message[3] = 0x01;
+                                message[4] = 0xFF;
+                                message[5] = 0xFF;
+                                message[6] = 0xFF;
+                                message[7] = 0x01;
 
-                                Byte[] temp5 = System.Text.Encoding.UTF8.GetBytes(DataCenter.str_device);
+                                Byte[] summaryBytes = System.Text.Encoding.UTF8.GetBytes(DataCenter.str_device);
 
-                                Array.Resize(ref temp4, 8 + temp5.Length);
-                                Array.Copy(temp5, 0, temp4, 8, temp5.Length);
-                                DataCenter.Transfer_ToUI("MainUI", temp4);
+                                Array.Resize(ref message, 8 + summaryBytes.Length);
+                                Array.Copy(summaryBytes, 0, message, 8, summaryBytes.Length);
+                                DataCenter.Transfer_ToUI("MainUI", message);
 
                                 MainData.SetRegKey("LED", "Show_ML_AB", DataCenter.str_device, RegistryValueKind.String);
                             }
