@@ -223,8 +223,8 @@ namespace UC_Dynamic
                         // All-sync mode fills each combo entry from listAllSyncStyles by position,
                         // turned into a localized string through the "StringStyle" + name
                         // resource.
-                        string tmp = listAllSyncStyles[i];
-                        string str = (string)MainData.main_entry.TryFindResource("StringStyle" + tmp);
+                        string styleName = listAllSyncStyles[i];
+                        string str = (string)MainData.main_entry.TryFindResource("StringStyle" + styleName);
 
                         ComboBox_Style.Items[i] = str;
                     }

@@ -54,8 +54,8 @@ namespace UC_Dynamic
                         // transparent ball counts as disabled, and the click is undone in the else
                         // branch.
                         if (deviceDate.StyleData[iStyleSelectIndex].Style == EnumStyle.Customize ||
-                            ((sender as CheckBox).Background is SolidColorBrush tmp &&
-                            tmp.Color.A == 255))
+                            ((sender as CheckBox).Background is SolidColorBrush ballBrush &&
+                            ballBrush.Color.A == 255))
                         {
                             // The recent-colour swatches are reset before the RGB boxes are
                             // filled, so the palette opens in a fresh state.
@@ -158,8 +158,8 @@ namespace UC_Dynamic
                 case "VID_1462&PID_1601":
                 {
                     if (Panel_4Zone.RadioButton_PerKey_Basic_Customize.IsChecked == true ||
-                        ((sender as CheckBox).Background is SolidColorBrush tmp &&
-                        tmp.Color.A == 255))
+                        ((sender as CheckBox).Background is SolidColorBrush ballBrush &&
+                        ballBrush.Color.A == 255))
                         {
                             // The same palette preparation as the per-key branch, so both devices
                             // open the palette in the same state.
@@ -236,8 +236,8 @@ namespace UC_Dynamic
                 case "VID_0DB0&PID_0D51":
                 case "VID_0DB0&PID_0D5B":
                 {
-                    if ((sender as CheckBox).Background is SolidColorBrush tmp &&
-                        tmp.Color.A == 255)
+                    if ((sender as CheckBox).Background is SolidColorBrush ballBrush &&
+                        ballBrush.Color.A == 255)
                     {
                         // The customize favourites are refreshed from the main favourites list.
                         // listFavoriteColors must have at least as many entries as
