@@ -441,11 +441,11 @@ namespace UC_Dynamic
                                     }
                                 }
 
-                                List<int> tmp = new List<int>();
-                                tmp.Add(iCheck);
+                                List<int> partIndexes = new List<int>();
+                                partIndexes.Add(iCheck);
                                 // Passed as a one-item list with -1. This is the same call used
                                 // elsewhere for group changes.
-                                ChangeAllLists(tmp, -1);
+                                ChangeAllLists(partIndexes, -1);
                                 StartAllSyncThread();
                             }));
                             break;

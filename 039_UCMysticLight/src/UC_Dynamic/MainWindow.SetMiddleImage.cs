@@ -103,12 +103,12 @@ namespace UC_Dynamic {
             // List_FileUI_Define entry is a comma-separated pair, and the part after the comma is
             // compared with the device. For example, an entry "A,B" turns device "B" into "A". The
             // first match wins. With no match the device key is used unchanged. Every entry must
-            // contain a comma, or tmp[1] throws.
+            // contain a comma, or pair[1] throws.
             string main_device_to_ui = main_device;
             foreach (var list_index in DataCenter.List_FileUI_Define) {
-                var tmp = list_index.Split(',');
-                if (tmp[1] == main_device_to_ui) {
-                    main_device_to_ui = tmp[0];
+                var pair = list_index.Split(',');
+                if (pair[1] == main_device_to_ui) {
+                    main_device_to_ui = pair[0];
                     break;
                 }
             }

@@ -112,15 +112,15 @@ namespace UC_Dynamic {
             // assignment throws.
             for (int i = 0; i < 10; i++) {
                 if (i < tempList.Count) {
-                    UserControl_DeviceBTN tmp = new UserControl_DeviceBTN(i < 5 ? 0 : 1, tempList[i].Index, tempList[i].ShowName, false);
-                    tmp.bSelectAll = false;
-                    tmp.Height = 65;
-                    tmp.PartName.Checked += PartName_Checked;
-                    tmp.MouseEnterCallback += DeviceMouseEnter;
-                    tmp.MouseLeaveCallback += DeviceMouseLeave;
-                    tmp.CheckedCallback += DeviceChecked;
-                    tmp.Margin = new Thickness(0, 0, 0, 0);
-                    DeviceButtonArray[i] = tmp;
+                    UserControl_DeviceBTN deviceButton = new UserControl_DeviceBTN(i < 5 ? 0 : 1, tempList[i].Index, tempList[i].ShowName, false);
+                    deviceButton.bSelectAll = false;
+                    deviceButton.Height = 65;
+                    deviceButton.PartName.Checked += PartName_Checked;
+                    deviceButton.MouseEnterCallback += DeviceMouseEnter;
+                    deviceButton.MouseLeaveCallback += DeviceMouseLeave;
+                    deviceButton.CheckedCallback += DeviceChecked;
+                    deviceButton.Margin = new Thickness(0, 0, 0, 0);
+                    DeviceButtonArray[i] = deviceButton;
                 }
             }
 

@@ -308,8 +308,8 @@ namespace UC_Dynamic
                                     // Breath and ColorCycle. Any other value is not reported.
                                     for (int ii = 0; ii < Class_4Zone.List_Profile_4Zone[CurrentProfileIndex - 1].Count; ii++)
                                     {
-                                        int tmp = Class_4Zone.List_Profile_4Zone[CurrentProfileIndex - 1][ii].StyleSelectedIndex;
-                                        switch (tmp)
+                                        int zoneStyleIndex = Class_4Zone.List_Profile_4Zone[CurrentProfileIndex - 1][ii].StyleSelectedIndex;
+                                        switch (zoneStyleIndex)
                                         {
                                             case 0:
                                                 bOff = true;
