@@ -176,7 +176,7 @@ namespace UC_Dynamic
             if (ComboBox_Style1.Items.Count == 0)
             {
                 string StringStyle = "";
-                string tmp = "";
+                string styleName = "";
                 // Weather and CPUTemp are left out, so a combo index is not the same as a position
                 // in the Style list. The stored style index and the index switches below are combo
                 // indices.
@@ -188,8 +188,8 @@ namespace UC_Dynamic
                         case EnumStyle.CPUTemp:
                             break;
                         default:
-                            tmp = MainData.List_PartItem[0].Style[i].ToString();
-                            StringStyle = (string)MainData.main_entry.TryFindResource("StringStyle" + tmp);
+                            styleName = MainData.List_PartItem[0].Style[i].ToString();
+                            StringStyle = (string)MainData.main_entry.TryFindResource("StringStyle" + styleName);
                             ComboBox_Style1.Items.Add(StringStyle);
                             ComboBox_Style2.Items.Add(StringStyle);
                             ComboBox_Style3.Items.Add(StringStyle);
@@ -399,7 +399,7 @@ namespace UC_Dynamic
             ComboBox_Style3.Items.Clear();
 
             string StringStyle = "";
-            string tmp = "";
+            string styleName = "";
             for (int i = 0; i < MainData.List_PartItem[0].Style.Count; i++)
             {
                 switch (MainData.List_PartItem[0].Style[i])
@@ -408,8 +408,8 @@ namespace UC_Dynamic
                     case EnumStyle.CPUTemp:
                         break;
                     default:
-                        tmp = MainData.List_PartItem[0].Style[i].ToString();
-                        StringStyle = (string)MainData.main_entry.TryFindResource("StringStyle" + tmp);
+                        styleName = MainData.List_PartItem[0].Style[i].ToString();
+                        StringStyle = (string)MainData.main_entry.TryFindResource("StringStyle" + styleName);
                         ComboBox_Style1.Items.Add(StringStyle);
                         ComboBox_Style2.Items.Add(StringStyle);
                         ComboBox_Style3.Items.Add(StringStyle);
