@@ -470,8 +470,8 @@ namespace UC_Mystic_Light.Animation_3rd
             {
                 // Drops "#" and the two alpha digits. For example, "#FFFF8000" becomes "FF8000",
                 // which gives 255,128,0. Alpha is not saved, and the loader always sets it to 255.
-                string tmp = list_ell[i].Fill.ToString().Substring(3);
-                str = str + Convert.ToUInt32(tmp.Substring(0, 2), 16) + "," + Convert.ToUInt32(tmp.Substring(2, 2), 16) + "," + Convert.ToUInt32(tmp.Substring(4, 2), 16) + ",";
+                string rgbHex = list_ell[i].Fill.ToString().Substring(3);
+                str = str + Convert.ToUInt32(rgbHex.Substring(0, 2), 16) + "," + Convert.ToUInt32(rgbHex.Substring(2, 2), 16) + "," + Convert.ToUInt32(rgbHex.Substring(4, 2), 16) + ",";
             }
             // Removes the trailing comma. This is safe only because list_ell always holds nine
             // entries, so str is never empty here.
