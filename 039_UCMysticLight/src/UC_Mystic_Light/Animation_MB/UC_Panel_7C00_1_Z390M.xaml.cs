@@ -56,12 +56,12 @@ namespace UC_Mystic_Light.Animation_MB
             // match wins, so order in the list decides between rows for the same device.
             for (int i = 0; i < DataCenter.List_Device_Image_Define.Count; ++i)
             {
-                var tmp = DataCenter.List_Device_Image_Define[i].Split(',');
-                if (tmp[0].Equals(Device))
+                var fields = DataCenter.List_Device_Image_Define[i].Split(',');
+                if (fields[0].Equals(Device))
                 {
-                    if (tmp[1] == "" || DataCenter.PlatformInfo.MKT.Contains(tmp[1]))
+                    if (fields[1] == "" || DataCenter.PlatformInfo.MKT.Contains(fields[1]))
                     {
-                        imageName = tmp[2];
+                        imageName = fields[2];
                         break;
                     }
                 }

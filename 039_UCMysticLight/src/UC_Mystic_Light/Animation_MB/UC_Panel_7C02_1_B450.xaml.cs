@@ -57,12 +57,12 @@ namespace UC_Mystic_Light.Animation_MB
             {
                 // Entries are "device,market,image". An empty market matches any platform, and the
                 // first match wins.
-                var tmp = DataCenter.List_Device_Image_Define[i].Split(',');
-                if (tmp[0].Equals(Device))
+                var fields = DataCenter.List_Device_Image_Define[i].Split(',');
+                if (fields[0].Equals(Device))
                 {
-                    if (tmp[1] == "" || DataCenter.PlatformInfo.MKT.Contains(tmp[1]))
+                    if (fields[1] == "" || DataCenter.PlatformInfo.MKT.Contains(fields[1]))
                     {
-                        imageName = tmp[2];
+                        imageName = fields[2];
                         break;
                     }
                 }
