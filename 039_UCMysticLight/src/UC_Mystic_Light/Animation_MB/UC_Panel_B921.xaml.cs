@@ -116,8 +116,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 
                                 for (int i = 0; i < Default_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = Default_colorSetting[i].ColorR, ColorG = Default_colorSetting[i].ColorG, ColorB = Default_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = Default_colorSetting[i].ColorR, ColorG = Default_colorSetting[i].ColorG, ColorB = Default_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 // Brightness 5 is the top of the 1 to 5 range set on
                                 // Slider_Brightness_Basic in LoadUI_StyleSetting.
@@ -132,8 +132,8 @@ namespace UC_Mystic_Light.Animation_MB
 
                                 for (int i = 0; i < Steady_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = Steady_colorSetting[i].ColorR, ColorG = Steady_colorSetting[i].ColorG, ColorB = Steady_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = Steady_colorSetting[i].ColorR, ColorG = Steady_colorSetting[i].ColorG, ColorB = Steady_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Brightness = 5;
                                 break;
@@ -145,8 +145,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 styleSetting.Color = new List<ColorSetting>();
                                 for (int i = 0; i < Breath_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = Breath_colorSetting[i].ColorR, ColorG = Breath_colorSetting[i].ColorG, ColorB = Breath_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = Breath_colorSetting[i].ColorR, ColorG = Breath_colorSetting[i].ColorG, ColorB = Breath_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 // Speed 2 selects the speed radio button with Uid 1, because the
                                 // lookup compares Uid with speed minus 1.
@@ -170,8 +170,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 styleSetting.Color = new List<ColorSetting>();
                                 for (int i = 0; i < Wave_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = Wave_colorSetting[i].ColorR, ColorG = Wave_colorSetting[i].ColorG, ColorB = Wave_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = Wave_colorSetting[i].ColorR, ColorG = Wave_colorSetting[i].ColorG, ColorB = Wave_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Speed = 2;
                                 styleSetting.Brightness = 5;
@@ -191,8 +191,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 styleSetting.Color = new List<ColorSetting>();
                                 for (int i = 0; i < Flame_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = Flame_colorSetting[i].ColorR, ColorG = Flame_colorSetting[i].ColorG, ColorB = Flame_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = Flame_colorSetting[i].ColorR, ColorG = Flame_colorSetting[i].ColorG, ColorB = Flame_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Speed = 2;
                                 styleSetting.Brightness = 5;
@@ -211,8 +211,8 @@ namespace UC_Mystic_Light.Animation_MB
 
                                 for (int i = 0; i < CPUTemp_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = CPUTemp_colorSetting[i].ColorR, ColorG = CPUTemp_colorSetting[i].ColorG, ColorB = CPUTemp_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = CPUTemp_colorSetting[i].ColorR, ColorG = CPUTemp_colorSetting[i].ColorG, ColorB = CPUTemp_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Brightness = 5;
                                 break;
@@ -228,8 +228,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 styleSetting.Color = new List<ColorSetting>();
                                 for (int i = 0; i < ColorRing_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = ColorRing_colorSetting[i].ColorR, ColorG = ColorRing_colorSetting[i].ColorG, ColorB = ColorRing_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = ColorRing_colorSetting[i].ColorR, ColorG = ColorRing_colorSetting[i].ColorG, ColorB = ColorRing_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Speed = 2;
                                 styleSetting.Brightness = 5;
@@ -244,8 +244,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 styleSetting.Color = new List<ColorSetting>();
                                 for (int i = 0; i < Lightning_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = Lightning_colorSetting[i].ColorR, ColorG = Lightning_colorSetting[i].ColorG, ColorB = Lightning_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = Lightning_colorSetting[i].ColorR, ColorG = Lightning_colorSetting[i].ColorG, ColorB = Lightning_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Speed = 2;
                                 styleSetting.Brightness = 5;
@@ -261,8 +261,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 styleSetting.Color = new List<ColorSetting>();
                                 for (int i = 0; i < MusicRecreation_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = MusicRecreation_colorSetting[i].ColorR, ColorG = MusicRecreation_colorSetting[i].ColorG, ColorB = MusicRecreation_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = MusicRecreation_colorSetting[i].ColorR, ColorG = MusicRecreation_colorSetting[i].ColorG, ColorB = MusicRecreation_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Brightness = 5;
                                 styleSetting.CycleNumber = 30;
@@ -279,8 +279,8 @@ namespace UC_Mystic_Light.Animation_MB
                                 styleSetting.Color = new List<ColorSetting>();
                                 for (int i = 0; i < Meteor_colorSetting.Count; i++)
                                 {
-                                    ColorSetting tmp = new ColorSetting { ColorR = Meteor_colorSetting[i].ColorR, ColorG = Meteor_colorSetting[i].ColorG, ColorB = Meteor_colorSetting[i].ColorB };
-                                    styleSetting.Color.Add(tmp);
+                                    ColorSetting colorCopy = new ColorSetting { ColorR = Meteor_colorSetting[i].ColorR, ColorG = Meteor_colorSetting[i].ColorG, ColorB = Meteor_colorSetting[i].ColorB };
+                                    styleSetting.Color.Add(colorCopy);
                                 }
                                 styleSetting.Speed = 2;
                                 styleSetting.Brightness = 5;
