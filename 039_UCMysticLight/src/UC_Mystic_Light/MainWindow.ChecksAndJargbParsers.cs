@@ -321,12 +321,12 @@ public partial class MainWindow : UserControl
                         {
                             if (StackButtonArray[i].stack_button.Tag.ToString() == CurrentPartTag)
                             {
-                                string[] tmp = StackButtonArray[i].stack_button.Tag.ToString().Split('|');
+                                string[] tagFields = StackButtonArray[i].stack_button.Tag.ToString().Split('|');
 
                                 // Tag format is "x|id|index"; the button is re-clicked only if the
                                 // id appears in the simulation data and the index is a valid part.
-                                if (MainData.GetRegKey("LED", "SSimulationData").IndexOf(tmp[1]) >= 0 &&
-                                    Convert.ToInt32(tmp[2]) < MainData.List_PartItem.Count)
+                                if (MainData.GetRegKey("LED", "SSimulationData").IndexOf(tagFields[1]) >= 0 &&
+                                    Convert.ToInt32(tagFields[2]) < MainData.List_PartItem.Count)
                                 {
                                     StackButtonArray[i].SyncCheck.IsChecked = false;
                                     bHotkey = true;

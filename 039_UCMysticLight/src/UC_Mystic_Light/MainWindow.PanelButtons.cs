@@ -359,17 +359,17 @@ namespace UC_Mystic_Light
             OnlinePackage_4483 onlinePackage_4483_install = new OnlinePackage_4483();
             onlinePackage_4483_install.List_4483 = new List<Struct_4483>();
             //包備檔讀取，與需更新部分比較，相差者需安裝
-            foreach (Struct_4483 tmp in onlinePackage_4483_new.List_4483)
+            foreach (Struct_4483 newEntry in onlinePackage_4483_new.List_4483)
             {
                 int indexSame = -1;
                 try
                 {
-                    indexSame = onlinePackage_4483_backup.List_4483.FindIndex(x => x.FileName == tmp.FileName && x.VerifyDate == tmp.VerifyDate);
+                    indexSame = onlinePackage_4483_backup.List_4483.FindIndex(x => x.FileName == newEntry.FileName && x.VerifyDate == newEntry.VerifyDate);
                 }
                 catch
                 { }
                 if (indexSame > -1) continue; //相同者略過
-                onlinePackage_4483_install.List_4483.Add(tmp);
+                onlinePackage_4483_install.List_4483.Add(newEntry);
             }
 
             return onlinePackage_4483_install;

@@ -143,18 +143,18 @@ namespace UC_Mystic_Light
                     // its models.
                     if (key_tag == "M_Zone")
                     {
-                        string tmp = ini.IniReadValue(key_tag, "StartColor");
-                        if (tmp.Length > 0)
-                            MainData.List_PartItem[index].Color_Start = ColorTranslator.FromHtml("#" + tmp);
-                        tmp = ini.IniReadValue(key_tag, "EndColor");
-                        if (tmp.Length > 0)
-                            MainData.List_PartItem[index].Color_End = ColorTranslator.FromHtml("#" + tmp);
-                        tmp = ini.IniReadValue(key_tag, "Bright");
-                        if (tmp.Length > 0)
-                            MainData.List_PartItem[index].Bright= tmp;
-                        tmp = ini.IniReadValue(key_tag, "Speed");
-                        if (tmp.Length > 0)
-                            MainData.List_PartItem[index].Speed= tmp;
+                        string value = ini.IniReadValue(key_tag, "StartColor");
+                        if (value.Length > 0)
+                            MainData.List_PartItem[index].Color_Start = ColorTranslator.FromHtml("#" + value);
+                        value = ini.IniReadValue(key_tag, "EndColor");
+                        if (value.Length > 0)
+                            MainData.List_PartItem[index].Color_End = ColorTranslator.FromHtml("#" + value);
+                        value = ini.IniReadValue(key_tag, "Bright");
+                        if (value.Length > 0)
+                            MainData.List_PartItem[index].Bright= value;
+                        value = ini.IniReadValue(key_tag, "Speed");
+                        if (value.Length > 0)
+                            MainData.List_PartItem[index].Speed= value;
                         continue;
                     }
                     
@@ -169,24 +169,24 @@ namespace UC_Mystic_Light
                             continue;
                         model.LEDStyle_ID = ini.IniReadValue(key_tag, "LEDStyle_" + model.Model_Symbol);
                         string model_key_tag = key_tag + "_" + model.Model_Symbol;
-                        string tmp = ini.IniReadValue(model_key_tag, "StartColor");
-                        if (tmp.Length > 0)
-                            model.Color_Start = ColorTranslator.FromHtml("#" + tmp);
-                        tmp = ini.IniReadValue(model_key_tag, "EndColor");
-                        if (tmp.Length > 0)
-                            model.Color_End = ColorTranslator.FromHtml("#" + tmp);
-                        tmp = ini.IniReadValue(model_key_tag, "Bright");
-                        if (tmp.Length > 0)
-                            model.Bright = tmp;
-                        tmp = ini.IniReadValue(model_key_tag, "Speed");
-                        if (tmp.Length > 0)
-                            model.Speed = tmp;
-                        tmp = ini.IniReadValue(model_key_tag, "Direction");
-                        if (tmp.Length > 0)
-                            model.Direction = tmp;
-                        tmp = ini.IniReadValue(model_key_tag, "CloseMode");
-                        if (tmp.Length > 0)
-                            model.CloseMode = tmp;
+                        string value = ini.IniReadValue(model_key_tag, "StartColor");
+                        if (value.Length > 0)
+                            model.Color_Start = ColorTranslator.FromHtml("#" + value);
+                        value = ini.IniReadValue(model_key_tag, "EndColor");
+                        if (value.Length > 0)
+                            model.Color_End = ColorTranslator.FromHtml("#" + value);
+                        value = ini.IniReadValue(model_key_tag, "Bright");
+                        if (value.Length > 0)
+                            model.Bright = value;
+                        value = ini.IniReadValue(model_key_tag, "Speed");
+                        if (value.Length > 0)
+                            model.Speed = value;
+                        value = ini.IniReadValue(model_key_tag, "Direction");
+                        if (value.Length > 0)
+                            model.Direction = value;
+                        value = ini.IniReadValue(model_key_tag, "CloseMode");
+                        if (value.Length > 0)
+                            model.CloseMode = value;
                     }
                 }
             }
