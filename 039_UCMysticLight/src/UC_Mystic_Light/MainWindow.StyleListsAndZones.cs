@@ -754,20 +754,20 @@ namespace UC_Mystic_Light
         {
             if (Thread_TimerRazerCheck != null)
             {
-                // iii counts the 50 ms polls before the thread is forced to stop.
-                int iii = 0;
+                // pollCount counts the 50 ms polls before the thread is forced to stop.
+                int pollCount = 0;
                 bRazerCheck = false;
                 while (Thread_TimerRazerCheck != null && Thread_TimerRazerCheck.ThreadState != System.Threading.ThreadState.Stopped)
                 {
-                    if (iii > 40)
+                    if (pollCount > 40)
                     {
                         MainData.LogMessage.WriteErrLog("-StopRazerCheckThread Abort");
                         Thread_TimerRazerCheck.Abort();
                         MainData.LogMessage.WriteErrLog("-StopRazerCheckThread Join");
                         Thread_TimerRazerCheck.Join();
                         break;
-                    }//if (iii > 40) 
-                    iii++;
+                    }//if (pollCount > 40) 
+                    pollCount++;
                     MainData.LogMessage.WriteErrLog("-StopRazerCheckThread wait 50ms");
                     System.Threading.Thread.Sleep(50);
                     // The flag is cleared again on every poll, in case the worker set it back to
@@ -814,19 +814,19 @@ namespace UC_Mystic_Light
         {
             if (Thread_TimerSignalRGBCheck != null)
             {
-                int iii = 0;
+                int pollCount = 0;
                 bSignalRGBCheck = false;
                 while (Thread_TimerSignalRGBCheck != null && Thread_TimerSignalRGBCheck.ThreadState != System.Threading.ThreadState.Stopped)
                 {
-                    if (iii > 40)
+                    if (pollCount > 40)
                     {
                         MainData.LogMessage.WriteErrLog("-StopSignalRGBCheckThread Abort");
                         Thread_TimerSignalRGBCheck.Abort();
                         MainData.LogMessage.WriteErrLog("-StopSignalRGBCheckThread Join");
                         Thread_TimerSignalRGBCheck.Join();
                         break;
-                    }//if (iii > 40) 
-                    iii++;
+                    }//if (pollCount > 40) 
+                    pollCount++;
                     MainData.LogMessage.WriteErrLog("-StopSignalRGBCheckThread wait 50ms");
                     System.Threading.Thread.Sleep(50);
                     bSignalRGBCheck = false;
