@@ -27,7 +27,7 @@ namespace UC_Mystic_Light
             // between these points leaves it open.
             Device_GK50LP.Init();
 
-            string tmp = "0";
+            string radarStyle = "0";
 
             switch (style)
             {
@@ -47,12 +47,12 @@ namespace UC_Mystic_Light
                     // setting read from it is used only for styles 1 to 5.
                     Class_INI INI = new Class_INI("Profile_" + MainData.main_window.CurrentProfileIndex.ToString() + ".cfg");
 
-                    tmp = INI.IniReadValue(device, "GK50LP Radar_style", "0");
+                    radarStyle = INI.IniReadValue(device, "GK50LP Radar_style", "0");
                     // For style 5, Radar_style values "3" and "4" make the shared style index equal
                     // the device style; styles 1 to 4, and any other value, including the default
                     // "0", shift it down by one. Example: style 5 with preset gives device style 5,
                     // without it gives 4.
-                    if (style == 5 && (tmp == "3" || tmp == "4"))
+                    if (style == 5 && (radarStyle == "3" || radarStyle == "4"))
                     {
                         //Preset
                         Device_GK50LP.CurrentStyle = (byte)style;

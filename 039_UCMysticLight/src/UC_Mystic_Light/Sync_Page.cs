@@ -116,10 +116,10 @@ namespace UC_Mystic_Light
         /// </summary>
         public Online_GameDataV2 Clone()
         {
-            Online_GameDataV2 tmp = new Online_GameDataV2();
-            tmp.Enabled = this.Enabled;
-            tmp.List_DefaultIcon = this.List_DefaultIcon.ToList();
-            tmp.List_GameData = new List<GameData>();
+            Online_GameDataV2 copy = new Online_GameDataV2();
+            copy.Enabled = this.Enabled;
+            copy.List_DefaultIcon = this.List_DefaultIcon.ToList();
+            copy.List_GameData = new List<GameData>();
             foreach (GameData item in this.List_GameData)
             {
                 GameData Item = new GameData();
@@ -136,15 +136,15 @@ namespace UC_Mystic_Light
                 Item.RegName = item.RegName;
                 Item.Type = item.Type;
                 Item.SupportOption = item.SupportOption.ToArray();
-                tmp.List_GameData.Add(Item);
+                copy.List_GameData.Add(Item);
             }
 
-            tmp.List_Option = new List<CommonDefine>();
+            copy.List_Option = new List<CommonDefine>();
             foreach (CommonDefine option in this.List_Option)
             {
-                tmp.List_Option.Add(option);
+                copy.List_Option.Add(option);
             }
-            return tmp;
+            return copy;
         }
     }
 
