@@ -218,8 +218,8 @@ namespace DalbeNix
         /// Upload packets are this size: one tag byte plus 1023 payload bytes.
         /// </summary>
         const int HMI_PACKET_SIZE = 1024;
-        Byte[] OutputReportBuffer = new Byte[64];
-        Byte[] InputReportBuffer = new Byte[64];
+        Byte[] OutputReportBuffer = new Byte[HidDataLength];
+        Byte[] InputReportBuffer = new Byte[HidDataLength];
         /// <summary>
         /// 0xFF means no display mode has been set yet.
         /// </summary>
@@ -1746,7 +1746,7 @@ namespace DalbeNix
                             // goes ahead and the release below stays balanced.
                             if ((DataCenter.MutexStatus == DataCenter.WAIT_OBJECT_0) || (DataCenter.MutexStatus == DataCenter.WAIT_ABANDONED))
                             {
-                                isSuccess = (HID_Basic.SetOutputReport(device, OutputReportBuffer, 64) == 1);
+                                isSuccess = (HID_Basic.SetOutputReport(device, OutputReportBuffer, HidDataLength) == 1);
                                 Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                 break;
                             }
@@ -1789,7 +1789,7 @@ namespace DalbeNix
                             }
                             if ((DataCenter.MutexStatus == DataCenter.WAIT_OBJECT_0) || (DataCenter.MutexStatus == DataCenter.WAIT_ABANDONED))
                             {
-                                isSuccess = (HID_Basic.GetInputReport(device, InputReportBuffer, 64) == 1);
+                                isSuccess = (HID_Basic.GetInputReport(device, InputReportBuffer, HidDataLength) == 1);
                                 Define_Dll.ReleaseMutex(DataCenter.IntPtr_MCU);
                                 break;
                             }
