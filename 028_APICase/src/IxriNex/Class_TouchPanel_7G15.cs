@@ -1335,7 +1335,7 @@ namespace IxriNex
                 parameter = new byte[HidDataLength];
 
                 int count = 0;
-                byte[] returnPacket = new byte[64];
+                byte[] returnPacket = new byte[HidDataLength];
                 while (isOK == false && count++ < 10)
                 {
                     isOK = ReadInputReport(out returnPacket);
@@ -1355,8 +1355,8 @@ namespace IxriNex
                 return isOK;
             }
         }
-        private byte[] OutputReportBuffer = new byte[64];
-        private byte[] InputReportBuffer = new byte[64];
+        private byte[] OutputReportBuffer = new byte[HidDataLength];
+        private byte[] InputReportBuffer = new byte[HidDataLength];
 
         private bool WriteOutputReport(byte[] Data, uint length)
         {
@@ -1368,7 +1368,7 @@ namespace IxriNex
                 OutputReportBuffer[0] = (byte)ReportID.ID_01;
                 Array.Copy(Data, 0, OutputReportBuffer, 1, length);
 
-                return HID_Basic.SetOutputReport(device, OutputReportBuffer, 0x40) == 1;
+                return HID_Basic.SetOutputReport(device, OutputReportBuffer, HidDataLength) == 1;
             }
         }
         private bool ReadInputReport(out byte[] Data)
@@ -1379,7 +1379,7 @@ namespace IxriNex
 
                 InputReportBuffer[0] = (byte)ReportID.ID_01;
 
-                bool IsOK = HID_Basic.GetInputReport(device, InputReportBuffer, 0x40) == 1;
+                bool IsOK = HID_Basic.GetInputReport(device, InputReportBuffer, HidDataLength) == 1;
                 Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
 
                 return IsOK;

@@ -44,8 +44,8 @@ namespace IxriNex
         {
             82, 1, 255, 0, 0, 40, 0, 255, 0, 128, 0, 1, 255, 0, 0, 40, 0, 255, 0, 128, 0, 1, 255, 0, 0, 40, 0, 255, 0, 128, 0, 1, 255, 0, 0, 40, 0, 255, 0, 128, 0, 20, 1, 255, 0, 0, 40, 0, 255, 0, 128, 0, 20, 1, 255, 0, 0, 40, 0, 255, 0, 130, 76, 10, 1, 255, 0, 0, 40, 0, 255, 0, 128, 0, 26, 255, 0, 0, 168, 0, 255, 0, 191, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 32, 255, 0, 0, 40, 0, 255, 0, 128, 0, 0
         };
-        public byte[] FeatureData_PerLED = new byte[725];
-        public byte[] ByteArray_OLED_HWMonitorData = new byte[64];
+        public byte[] FeatureData_PerLED = new byte[PerLedDataLength];
+        public byte[] ByteArray_OLED_HWMonitorData = new byte[HWMonitorDataLength];
 
         const int MaxDataLength = 185; // Total Lighting Data Length(preset)
         const int PerLedDataLength = 725;
@@ -2041,7 +2041,7 @@ namespace IxriNex
 
             public bool Set_OLED_CPUStatus(int Freq, int Temp)
             {
-                byte[] data = new byte[64];
+                byte[] data = new byte[OLEDDataLength];
                 // Frequency and temperature are each sent as little-endian 16-bit values. Only the
                 // low 16 bits of each int are kept.
                 data[0] = 0xD0; // Report ID , 0xD0 is HotkeyData
