@@ -281,7 +281,7 @@ namespace KnobController
 
             // A separate overlapped HID handle is opened for this request, apart from the device
             // session the DLL holds. The feature report goes through it.
-            IntPtr readHandle = HID_Basic.openMyDevice_Overlapped(0x1462, 0xB931, 0, 0, 1);
+            IntPtr readHandle = HID_Basic.openMyDevice_Overlapped(VID_KC013, PID_KC013, 0, 0, 1);
             if (readHandle == IntPtr.Zero)
             {
                 return iD_ret.ERR_DEVICE_NOT_FOUND;
@@ -472,7 +472,7 @@ namespace KnobController
                     else if (ret == iD_ret.ERR_DEVICE_NOT_OPEN)
                     {
 // 增加檢查裝置是否有存在按鈕裡，有的話再啟始動畫
-                        if (HID_Basic.IsDeviceConnect_Number(0x1462, 0xB931, 0, 0) > 0 && iD_USB_open_device(0x1462, 0xB931, false) == iD_ret.NO_ERR)
+                        if (HID_Basic.IsDeviceConnect_Number(VID_KC013, PID_KC013, 0, 0) > 0 && iD_USB_open_device(VID_KC013, PID_KC013, false) == iD_ret.NO_ERR)
                         {
                             PlayUpdatedAnimation(true);
                         }
@@ -522,7 +522,7 @@ namespace KnobController
         /// </summary>
         public bool Init()
         {
-            iD_ret r1 = iD_USB_open_device(0x1462, 0xB931, false);
+            iD_ret r1 = iD_USB_open_device(VID_KC013, PID_KC013, false);
             StartInputEventHandler();
             return r1 == iD_ret.NO_ERR;
         }
