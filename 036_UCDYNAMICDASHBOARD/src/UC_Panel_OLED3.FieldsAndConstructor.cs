@@ -110,7 +110,7 @@ namespace UC_DYNAMIC_DASHBOARD
     public int TempBright = 10;
     private string check_list = "";
     private string temp_check_list = "";
-    private byte[] screenOnOff = new byte[32];
+    private byte[] screenOnOff = new byte[TotalScreens];
     public System.Windows.Media.Animation.Storyboard story = new System.Windows.Media.Animation.Storyboard();
     /// <summary>
     /// The first three characters of WINDIR give the system drive root, for example "C:\". This
