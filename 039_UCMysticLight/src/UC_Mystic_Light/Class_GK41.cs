@@ -435,8 +435,8 @@ namespace UC_Mystic_Light
         /// and 2 carry the command, byte 3 a page or style, and the data starts at byte 5.
         /// </summary>
         private const int DataLength_RW = 65;
-        private byte[] SetFeatureData = new byte[65];
-        private byte[] GetFeatureData = new byte[65];
+        private byte[] SetFeatureData = new byte[DataLength_RW];
+        private byte[] GetFeatureData = new byte[DataLength_RW];
         public static string Version = "";
         public static string OldVersion = "";
 
@@ -444,20 +444,20 @@ namespace UC_Mystic_Light
         /// Each page cache is a full 65-byte report and is shared by all instances. GetPages fills
         /// them, and the Set methods send them back after changing them.
         /// </summary>
-        public static byte[] Page_0 = new byte[65];
-        public static byte[] Page_1 = new byte[65];
-        public static byte[] Page_2 = new byte[65];
-        public static byte[] Page_3 = new byte[65];
-        public static byte[] Page_4 = new byte[65];
-        public static byte[] Page_5 = new byte[65];
-        public static byte[] Page_6 = new byte[65];
-        public static byte[] Page_7 = new byte[65];
-        public static byte[] Page_8 = new byte[65];
-        public static byte[] Page_9 = new byte[65];
-        public static byte[] Page_10 = new byte[65];
-        public static byte[] Page_11 = new byte[65];
-        public static byte[] Page_12 = new byte[65];
-        public static byte[] Page_13 = new byte[65];
+        public static byte[] Page_0 = new byte[DataLength_RW];
+        public static byte[] Page_1 = new byte[DataLength_RW];
+        public static byte[] Page_2 = new byte[DataLength_RW];
+        public static byte[] Page_3 = new byte[DataLength_RW];
+        public static byte[] Page_4 = new byte[DataLength_RW];
+        public static byte[] Page_5 = new byte[DataLength_RW];
+        public static byte[] Page_6 = new byte[DataLength_RW];
+        public static byte[] Page_7 = new byte[DataLength_RW];
+        public static byte[] Page_8 = new byte[DataLength_RW];
+        public static byte[] Page_9 = new byte[DataLength_RW];
+        public static byte[] Page_10 = new byte[DataLength_RW];
+        public static byte[] Page_11 = new byte[DataLength_RW];
+        public static byte[] Page_12 = new byte[DataLength_RW];
+        public static byte[] Page_13 = new byte[DataLength_RW];
         /// <summary>
         /// This is the colour area of pages 6 to 13 joined together, 420 bytes. The offsets in the
         /// GK41LP tables point into it.

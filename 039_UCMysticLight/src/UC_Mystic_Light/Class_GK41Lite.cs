@@ -31,8 +31,8 @@ namespace UC_Mystic_Light
         /// Reused by every request. Each method clears it first, so bytes left over from the
         /// previous command are never sent.
         /// </summary>
-        private byte[] SetFeatureData = new byte[65];
-        private byte[] GetFeatureData = new byte[65];
+        private byte[] SetFeatureData = new byte[DataLength_RW];
+        private byte[] GetFeatureData = new byte[DataLength_RW];
         private const int DataLength_RW = 65;
 
         public static string Version = "";
@@ -42,20 +42,20 @@ namespace UC_Mystic_Light
         /// Cached copies of device pages 0 to 13, as returned by GetPages. Byte 3 keeps the page
         /// number from the reply, so writing a page back addresses the same page.
         /// </summary>
-        public static byte[] Page_0 = new byte[65];
-        public static byte[] Page_1 = new byte[65];
-        public static byte[] Page_2 = new byte[65];
-        public static byte[] Page_3 = new byte[65];
-        public static byte[] Page_4 = new byte[65];
-        public static byte[] Page_5 = new byte[65];
-        public static byte[] Page_6 = new byte[65];
-        public static byte[] Page_7 = new byte[65];
-        public static byte[] Page_8 = new byte[65];
-        public static byte[] Page_9 = new byte[65];
-        public static byte[] Page_10 = new byte[65];
-        public static byte[] Page_11 = new byte[65];
-        public static byte[] Page_12 = new byte[65];
-        public static byte[] Page_13 = new byte[65];
+        public static byte[] Page_0 = new byte[DataLength_RW];
+        public static byte[] Page_1 = new byte[DataLength_RW];
+        public static byte[] Page_2 = new byte[DataLength_RW];
+        public static byte[] Page_3 = new byte[DataLength_RW];
+        public static byte[] Page_4 = new byte[DataLength_RW];
+        public static byte[] Page_5 = new byte[DataLength_RW];
+        public static byte[] Page_6 = new byte[DataLength_RW];
+        public static byte[] Page_7 = new byte[DataLength_RW];
+        public static byte[] Page_8 = new byte[DataLength_RW];
+        public static byte[] Page_9 = new byte[DataLength_RW];
+        public static byte[] Page_10 = new byte[DataLength_RW];
+        public static byte[] Page_11 = new byte[DataLength_RW];
+        public static byte[] Page_12 = new byte[DataLength_RW];
+        public static byte[] Page_13 = new byte[DataLength_RW];
 
         /// <summary>
         /// Flat per-key colour store of 420 bytes. Each key takes three bytes (R, G, B) at the

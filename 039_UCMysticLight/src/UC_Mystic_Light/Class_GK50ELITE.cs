@@ -14,8 +14,8 @@ namespace UC_Mystic_Light
         /// bytes 1 to 3. These two buffers are reused by every command, so calls on one instance
         /// must not overlap.
         /// </summary>
-        private byte[] SetFeatureData = new byte[65];
-        private byte[] GetFeatureData = new byte[65];
+        private byte[] SetFeatureData = new byte[HID_PACKET_SIZE];
+        private byte[] GetFeatureData = new byte[HID_PACKET_SIZE];
         public byte CurrentStyle;
         public byte CurrentR = 0xFF;
         public byte CurrentG = 0x00;
@@ -31,19 +31,19 @@ namespace UC_Mystic_Light
         /// The page buffers and layout tables are static, so all instances share them. A page read
         /// by one instance can be written back by another.
         /// </summary>
-        public static byte[] Page_0 = new byte[65];
-        public static byte[] Page_1 = new byte[65];
-        public static byte[] Page_2 = new byte[65];
-        public static byte[] Page_3 = new byte[65];
-        public static byte[] Page_4 = new byte[65];
-        public static byte[] Page_5 = new byte[65];
-        public static byte[] Page_6 = new byte[65];
-        public static byte[] Page_7 = new byte[65];
-        public static byte[] Page_8 = new byte[65];
-        public static byte[] Page_9 = new byte[65];
-        public static byte[] Page_10 = new byte[65];
-        public static byte[] Page_11 = new byte[65];
-        public static byte[] Page_12 = new byte[65];
+        public static byte[] Page_0 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_1 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_2 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_3 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_4 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_5 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_6 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_7 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_8 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_9 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_10 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_11 = new byte[HID_PACKET_SIZE];
+        public static byte[] Page_12 = new byte[HID_PACKET_SIZE];
         /// <summary>
         /// 420 bytes, 7 pages of 60 bytes each. Each key takes 3 consecutive bytes for R, G and B,
         /// at the offset given in column 1 of the layout tables.

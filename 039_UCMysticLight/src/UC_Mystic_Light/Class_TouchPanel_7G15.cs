@@ -247,8 +247,8 @@ namespace UC_Mystic_Light
             return false;
         }
 
-        private byte[] OutputReportBuffer = new byte[64];
-        private byte[] InputReportBuffer = new byte[64];
+        private byte[] OutputReportBuffer = new byte[HidDataLength];
+        private byte[] InputReportBuffer = new byte[HidDataLength];
         private byte CurrentDisplayMode = 0xFF;
 
         public bool GetDeviceID(out int id_Device, out int id_FlashVersion)
@@ -1141,7 +1141,7 @@ namespace UC_Mystic_Light
                 Array.Clear(OutputReportBuffer, 0, HidDataLength);
                 OutputReportBuffer[0] = 0x1;
                 Array.Copy(Data, 0, OutputReportBuffer, 0x1, length);
-                return HID_Basic.SetOutputReport(device, OutputReportBuffer, 64) == 1;
+                return HID_Basic.SetOutputReport(device, OutputReportBuffer, HidDataLength) == 1;
             }
 
         }
@@ -1153,7 +1153,7 @@ namespace UC_Mystic_Light
                 // Report ID 0x1 is written into the buffer before GetInputReport so the read asks
                 // for that report.
                 InputReportBuffer[0] = 0x1;
-                bool rtBool = HID_Basic.GetInputReport(device, InputReportBuffer, 64) == 1;
+                bool rtBool = HID_Basic.GetInputReport(device, InputReportBuffer, HidDataLength) == 1;
                 Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
                 return rtBool;
             }

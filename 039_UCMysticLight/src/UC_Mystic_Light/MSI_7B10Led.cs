@@ -359,7 +359,7 @@ namespace UC_Mystic_Light
             MS_7E46 = 0x7E46,
         }
 
-        public ushort PID = 0x7B10;
+        public ushort PID = PID_7B10;
         public const int PID_7B10 = 0x7B10;
         public const int VID_7B10_Boot = 0x416, PID_7B10_Boot = 0x3F00;
 
@@ -1217,7 +1217,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 2, Message.Length);
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1238,7 +1238,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 2, Message.Length);
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1259,7 +1259,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 2, Message.Length);
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1411,7 +1411,7 @@ namespace UC_Mystic_Light
                 writeBuffer[31] = 0x01;
             }
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1442,7 +1442,7 @@ namespace UC_Mystic_Light
             System.Text.Encoding.ASCII.GetBytes(Message);
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(Message), 0, writeBuffer, 3, Message.Length);
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1456,7 +1456,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 112;
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1470,7 +1470,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 114;
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1485,7 +1485,7 @@ namespace UC_Mystic_Light
             writeBuffer[1] = 119;
             writeBuffer[2] = 0xFF;
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1499,7 +1499,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 127;
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1513,7 +1513,7 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 250;
 
-            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64) == 1)
+            if (PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength) == 1)
             {
                 return true;
             }
@@ -1530,12 +1530,12 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 240;
 
-            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength);
             // A 10 ms pause lets the reply be ready before the read. The checksum queries below
             // read straight away.
             System.Threading.Thread.Sleep(10);
 
-            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, OLEDDataLength);
 
             version = readBuffer[2];
 
@@ -1556,10 +1556,10 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 194;
 
-            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength);
 
-            readBuffer = new byte[64];
-            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
+            readBuffer = new byte[OLEDDataLength];
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, OLEDDataLength);
 
             // OLED checksums come back low byte first: byte 2 is the low half and byte 3 the high
             // half.
@@ -1583,8 +1583,8 @@ namespace UC_Mystic_Light
             writeBuffer[0] = 208;
             writeBuffer[1] = 241;
 
-            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
-            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, 64);
+            Ret &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength);
+            Ret &= PelravelHid.HID_Basic.ReadDeviceInput(device, readBuffer, OLEDDataLength);
 
             highCheckSum = readBuffer[3];
             lowCheckSum = readBuffer[2];
@@ -1656,7 +1656,7 @@ namespace UC_Mystic_Light
             writeBuffer[3] = (byte)((fileByteLength >> 8) & 0xFF);
             writeBuffer[4] = (byte)((fileByteLength >> 16) & 0xFF);
             writeBuffer[5] = (byte)((fileByteLength >> 24) & 0xFF);
-            attempts &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, 64);
+            attempts &= PelravelHid.HID_Basic.WriteDeviceOutput(device, writeBuffer, OLEDDataLength);
             if (attempts != 1)
             {
                 return false;
