@@ -104,11 +104,11 @@ namespace API_Coreliquid
         /// not run at the same time.
         /// </summary>
         public byte[] FeatureData_PerLED = new byte[PerLedDataLength];
-        public byte[] ByteArray_OLED_HWMonitorData = new byte[64];
+        public byte[] ByteArray_OLED_HWMonitorData = new byte[HWMonitorDataLength];
 
 
         private IntPtr device = IntPtr.Zero;
-        public ushort PID = 0xCA00;
+        public ushort PID = PID_7ZW0;
         public byte Current_ModelIndex = 0;
         /// <summary>
         /// This becomes true whenever interface 0 fails to open and interface 1 is tried. It is
@@ -842,7 +842,7 @@ namespace API_Coreliquid
             byte[] Data2 = new byte[162];
             Data2[0] = 0x52;
 
-            retFlag &= HID_Basic.GetFeature(deviceHandle, Data, 185);
+            retFlag &= HID_Basic.GetFeature(deviceHandle, Data, MaxDataLength);
             retFlag2 &= HID_Basic.GetFeature(deviceHandle, Data2, 162);
 
             if (retFlag == 1 && retFlag2 == 0)
@@ -2421,7 +2421,7 @@ namespace API_Coreliquid
         /// </summary>
         public bool Set_OLED_Clock(DateTime time)
         {
-            byte[] Data = new byte[64];
+            byte[] Data = new byte[OLEDDataLength];
 
             Data[0] = 0xD0;
             Data[1] = 0x83;
@@ -2434,7 +2434,7 @@ namespace API_Coreliquid
             Data[7] = System.Convert.ToByte(time.Minute);
             Data[8] = System.Convert.ToByte(time.Second);
 
-            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, 64) == 1);
+            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, OLEDDataLength) == 1);
 
             Data = null;
 
@@ -2464,7 +2464,7 @@ namespace API_Coreliquid
         /// </summary>
         public bool Set_OLED_CPUStatus(int Freq, int Temp)
         {
-            byte[] Data = new byte[64];
+            byte[] Data = new byte[OLEDDataLength];
 
             Data[0] = 0xD0;
             Data[1] = 0x85;
@@ -2474,7 +2474,7 @@ namespace API_Coreliquid
             Data[4] = GetLowByte(Temp);
             Data[5] = GetHighByte(Temp);
 
-            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, 64) == 1);
+            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, OLEDDataLength) == 1);
 
             Data = null;
 
@@ -2483,7 +2483,7 @@ namespace API_Coreliquid
 
         public bool Set_OLED_GPUStatus(int MemFreq, int Usage)
         {
-            byte[] Data = new byte[64];
+            byte[] Data = new byte[OLEDDataLength];
 
             Data[0] = 0xD0;
             Data[1] = 0x86;
@@ -2493,7 +2493,7 @@ namespace API_Coreliquid
             Data[4] = GetLowByte(Usage);
             Data[5] = GetHighByte(Usage);
 
-            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, 64) == 1);
+            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, OLEDDataLength) == 1);
 
             Data = null;
 
@@ -2506,7 +2506,7 @@ namespace API_Coreliquid
         /// </summary>
         public bool Set_OLED_BrightnessAndDirection(byte Brightness = 100, byte Direction = 0x00)
         {
-            byte[] Data = new byte[64];
+            byte[] Data = new byte[OLEDDataLength];
 
             if (Brightness > 100)
                 Brightness = 100;
@@ -2519,7 +2519,7 @@ namespace API_Coreliquid
             Data[2] = Brightness;
             Data[3] = Direction;
 
-            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, 64) == 1);
+            bool retFlag = (HID_Basic.WriteDeviceOutput_Overlapped(device, Data, OLEDDataLength) == 1);
 
             Data = null;
 
