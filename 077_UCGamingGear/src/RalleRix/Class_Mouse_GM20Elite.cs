@@ -98,7 +98,7 @@ namespace RalleRix
         {
             public uint parameter;
             public uint cmd_rval;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 54)]
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = DEV_CTRL_DATA_SIZE)]
             public byte[] data;
         }
 

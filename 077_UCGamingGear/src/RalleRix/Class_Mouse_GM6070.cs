@@ -189,8 +189,8 @@ namespace RalleRix
         /// rate, 1 lift distance, 2 angle snapping, 3 DPI level + 64, 4..11 DPI X/Y pairs, 60..107
         /// button records, 122 wireless polling rate.
         /// </summary>
-        public byte[] ProfileData = new byte[191];
-        public byte[] ProfileData_Temp = new byte[191];
+        public byte[] ProfileData = new byte[ProfileData_Size];
+        public byte[] ProfileData_Temp = new byte[ProfileData_Size];
         public byte[] byData = new byte[64];
         public int Profile;
         public byte PollingRate;

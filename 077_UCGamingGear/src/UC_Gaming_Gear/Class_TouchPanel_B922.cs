@@ -290,7 +290,7 @@ namespace UC_Gaming_Gear
                 Array.Clear(OutputReportBuffer, 0, HidDataLength);
                 OutputReportBuffer[0] = 1;
                 Array.Copy(Data, 0, OutputReportBuffer, 1, length);
-                return HID_Basic.SetOutputReport(device, OutputReportBuffer, 64) == 1;
+                return HID_Basic.SetOutputReport(device, OutputReportBuffer, HidDataLength) == 1;
             }
         }
         private bool ReadInputReport(out byte[] Data)
@@ -299,7 +299,7 @@ namespace UC_Gaming_Gear
             {
                 Data = new byte[HidDataLength];
                 InputReportBuffer[0] = 1;
-                bool res = HID_Basic.GetInputReport(device, InputReportBuffer, 64) == 1;
+                bool res = HID_Basic.GetInputReport(device, InputReportBuffer, HidDataLength) == 1;
                 Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
                 return res;
             }
