@@ -206,8 +206,8 @@ namespace LanneRia
         /// </summary>
         byte CurrentDisplayMode = 0xFF;
         object Lock_UpdateFile = new object();
-        byte[] OutputReportBuffer = new byte[64];
-        byte[] InputReportBuffer = new byte[64];
+        byte[] OutputReportBuffer = new byte[HidDataLength];
+        byte[] InputReportBuffer = new byte[HidDataLength];
 
         byte[] InputReportBuffer_TouchPanel = new byte[64];
         object Lock_HID = new object();
@@ -906,7 +906,7 @@ namespace LanneRia
                 // changed, the offset would change with it.
                 Array.Copy(Data, 0, OutputReportBuffer, HidReportOutputID, length);
 
-                return PelravelHid.HID_Basic.SetOutputReport(device, OutputReportBuffer, 64) == 1;
+                return PelravelHid.HID_Basic.SetOutputReport(device, OutputReportBuffer, HidDataLength) == 1;
             }
         }
 
@@ -916,7 +916,7 @@ namespace LanneRia
             {
                 Data = new byte[HidDataLength];
                 InputReportBuffer[0] = HidReportInputID;
-                bool isSuccess = PelravelHid.HID_Basic.GetInputReport(device, InputReportBuffer, 64) == 1;
+                bool isSuccess = PelravelHid.HID_Basic.GetInputReport(device, InputReportBuffer, HidDataLength) == 1;
                 Array.Copy(InputReportBuffer, 0, Data, 0, Data.Length);
                 return isSuccess;
             }
