@@ -163,8 +163,7 @@ namespace RalleRix
         /// </summary>
         public static void RecordXButtonStep(FrameworkElement page, IntPtr lParam, bool isDown, ref byte hidCode, byte x1Code, byte x2Code)
         {
-            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
-            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            int xButton = ReadXButton(lParam);
             if (xButton != 1 && xButton != 2)
             {
                 return;
@@ -174,6 +173,14 @@ namespace RalleRix
             hidCode = xButton == 1 ? x1Code : x2Code;
             Mouse_showString = true;
             Mouse_isdown = isDown;
+        }
+        /// <summary>
+        /// The side button (1 for X1, 2 for X2) of a low-level mouse hook message.
+        /// </summary>
+        public static int ReadXButton(IntPtr lParam)
+        {
+            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
+            return (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
         }
         #endregion
 

@@ -339,8 +339,7 @@ namespace UC_Gaming_Gear
         }
         private void SetXButtonStep(IntPtr lParam, bool isDown)
         {
-            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
-            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
+            int xButton = HookHandle.ReadXButton(lParam);
             if (xButton != 1 && xButton != 2)
             {
                 return;

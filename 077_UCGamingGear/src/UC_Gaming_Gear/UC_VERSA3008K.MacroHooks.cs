@@ -134,17 +134,7 @@ namespace UC_Gaming_Gear
 
         private void SetXButtonStep(IntPtr lParam, bool isDown)
         {
-            // Offset 8 of the low-level mouse hook struct is mouseData; its high word names the side button.
-            int xButton = (Marshal.ReadInt32(lParam, 8) >> 16) & 0xFFFF;
-            if (xButton != 1 && xButton != 2)
-            {
-                return;
-            }
-            HookHandle.Mouse_keyString = ((string)this.TryFindResource(isDown ? "T_String_Press" : "T_String_Release")) + " ";
-            HookHandle.Mouse_keyString += ((string)this.TryFindResource(xButton == 1 ? "T_String_ButtonX1" : "T_String_ButtonX2"));
-            HookHandle.VERSA300W8KHIDCode = (byte)(xButton == 1 ? 211 : 212);
-            HookHandle.Mouse_showString = true;
-            HookHandle.Mouse_isdown = isDown;
+            HookHandle.RecordXButtonStep(this, lParam, isDown, ref HookHandle.VERSA300W8KHIDCode, 211, 212);
         }
 
         private int KeyboardHookProc(int nCode, int wParam, IntPtr lParam)
