@@ -361,5 +361,34 @@ namespace UC_Gaming_Gear
         {
             return names.Length >= count ? names : names.Concat(Enumerable.Repeat("", count - names.Length)).ToArray();
         }
+
+        /// <summary>
+        /// A display-time box's seconds: its number, int.MaxValue for digits too long for an int, 0 otherwise.
+        /// </summary>
+        internal static int ParseShowtime(string text)
+        {
+            int value;
+            if (int.TryParse(text, out value))
+                return value;
+            return (!string.IsNullOrEmpty(text) && text.All(char.IsDigit)) ? int.MaxValue : 0;
+        }
+
+        // Clamps a display-time box to 5–60 s; an out-of-range box is rewritten with the bound
+        // before the bound is returned.
+        internal static int ClampShowtime(TextBox box)
+        {
+            int value = ParseShowtime(box.Text);
+            if (value < 5)
+            {
+                box.Text = "5";
+                return 5;
+            }
+            if (value > 60)
+            {
+                box.Text = "60";
+                return 60;
+            }
+            return value;
+        }
     }
 }

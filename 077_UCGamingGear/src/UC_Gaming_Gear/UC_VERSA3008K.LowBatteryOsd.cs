@@ -656,32 +656,6 @@ namespace UC_Gaming_Gear
 
         #region  Save/Reset Low battery option settings
 
-        private static int ParseShowtime(string text)
-        {
-            int value;
-            if (int.TryParse(text, out value))
-                return value;
-            return (!string.IsNullOrEmpty(text) && text.All(char.IsDigit)) ? int.MaxValue : 0;
-        }
-
-        // Clamps a display-time box to 5–60 s; an out-of-range box is rewritten with the bound
-        // before the bound is returned.
-        private static int ClampShowtime(TextBox box)
-        {
-            int value = ParseShowtime(box.Text);
-            if (value < 5)
-            {
-                box.Text = "5";
-                return 5;
-            }
-            if (value > 60)
-            {
-                box.Text = "60";
-                return 60;
-            }
-            return value;
-        }
-
         /// <summary>
         /// Collect the settings of low battery OSD arguments
         /// Format prefix & the collected values as text and convert it to bytes
@@ -732,9 +706,9 @@ namespace UC_Gaming_Gear
                 // Each display time is clamped to 5–60 seconds, and the box is rewritten with the
                 // clamped value. An empty box counts as below the minimum and an oversized number
                 // as above the maximum.
-                Showtime_10 = ClampShowtime(Timebox_10);
-                Showtime_20 = ClampShowtime(Timebox_20);
-                Showtime_30 = ClampShowtime(Timebox_30);
+                Showtime_10 = DataCenter.ClampShowtime(Timebox_10);
+                Showtime_20 = DataCenter.ClampShowtime(Timebox_20);
+                Showtime_30 = DataCenter.ClampShowtime(Timebox_30);
             }));
             string messagetemp = "";
             byte[] messagetempbytes;

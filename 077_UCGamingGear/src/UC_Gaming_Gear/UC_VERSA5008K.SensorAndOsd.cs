@@ -734,32 +734,6 @@ namespace UC_Gaming_Gear
             Profilechange = false;
         }
 
-        private static int ParseShowtime(string text)
-        {
-            int value;
-            if (int.TryParse(text, out value))
-                return value;
-            return (!string.IsNullOrEmpty(text) && text.All(char.IsDigit)) ? int.MaxValue : 0;
-        }
-
-        // Clamps a display-time box to 5–60 s; an out-of-range box is rewritten with the bound
-        // before the bound is returned.
-        private static int ClampShowtime(TextBox box)
-        {
-            int value = ParseShowtime(box.Text);
-            if (value < 5)
-            {
-                box.Text = "5";
-                return 5;
-            }
-            if (value > 60)
-            {
-                box.Text = "60";
-                return 60;
-            }
-            return value;
-        }
-
         /// <summary>
         /// Reads the OSD settings from the UI thread, clamps each show time to 5–60 seconds, and
         /// sends a comma-separated UTF-8 record after the CMD_SetLowbatteryTemp prefix. When the
@@ -811,9 +785,9 @@ namespace UC_Gaming_Gear
             {
                 // An empty box is treated as below the minimum and an oversized number as above
                 // the maximum, because the key filter only limits which characters can be typed.
-                Showtime_10 = ClampShowtime(Timebox_10);
-                Showtime_20 = ClampShowtime(Timebox_20);
-                Showtime_30 = ClampShowtime(Timebox_30);
+                Showtime_10 = DataCenter.ClampShowtime(Timebox_10);
+                Showtime_20 = DataCenter.ClampShowtime(Timebox_20);
+                Showtime_30 = DataCenter.ClampShowtime(Timebox_30);
             }));
 
             if (OSDOnOff == true)
