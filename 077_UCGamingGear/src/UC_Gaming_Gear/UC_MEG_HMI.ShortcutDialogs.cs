@@ -61,6 +61,7 @@ namespace UC_Gaming_Gear
                         // TargetIndex 1, then stops. A new "Gaming" category is created when no
                         // entry matches, including an empty list or a null last entry. An
                         // existing name can be added a second time.
+                        bool categoryFound = false;
                         for (int j = 0; j < AI_ProfileData.ArrCategoryData.Count; j++)
                         {
                             if (AI_ProfileData.ArrCategoryData[j] != null)
@@ -78,11 +79,12 @@ namespace UC_Gaming_Gear
                                             process_name
                                         };
                                     }
+                                    categoryFound = true;
                                     break;
                                 }
                             }
                         }
-                        if (!AI_ProfileData.ArrCategoryData.Exists(c => c != null && (c.Name == "Gaming" || c.TargetIndex == 1)))
+                        if (!categoryFound)
                         {
                             AI_ProfileData.ArrCategoryData.Add(new AI_ProfileData_V1.CategoryData() { Name = "Gaming", TargetIndex = 1, ArrApp = new List<string>() { process_name } });
                         }
