@@ -814,14 +814,8 @@ namespace RalleRix
         /// </summary>
         protected void viewTimer(object sender, EventArgs e)
         {
-            if (mThread != null)
-            {
-                mThread.Abort();             //혹시 모를 쓰레드 동작을 다 멈춥니다.
-
-                mThread = null;
-            }
-            _viewClock.Stop();
-            _viewClock.Dispose();
+            Stop();
+            mThread = null;
             // Cleared here, before Close, so the flag reads false once this overlay is gone.
             DataCenter.LowBatteryOSDShow = false;
             Close();
