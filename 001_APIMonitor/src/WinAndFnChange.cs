@@ -353,7 +353,9 @@ namespace API_Monitor
 
                     Data[1] = 0x01;
                     if (Size != 0)
-                    SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", Data, Size);
+                    {
+                        SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", Data, Size);
+                    }
                 }
                 else
                 {
@@ -379,7 +381,9 @@ namespace API_Monitor
                     Data[1] = 0x01;
 
                     if (Size != 0)
-                    SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", Data, Size);
+                    {
+                        SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", Data, Size);
+                    }
                 }
                
 

@@ -306,7 +306,9 @@ namespace API_Base_Module
 
                     box[1] = 0x01;
                     if (status != 0)
-                    SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", box, status);
+                    {
+                        SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", box, status);
+                    }
                 }
                 else
                 {
@@ -330,7 +332,9 @@ namespace API_Base_Module
 
                     box[1] = 0x01;
                     if (status != 0)
-                    SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", box, status);
+                    {
+                        SetUEFIVariableEx("MsiDCVarData", "{DD96BAAF-145E-4F56-B1CF-193256298E99}", box, status);
+                    }
                 }
                 
                 // Only the low byte of writeValue is stored back. On the pipe path,
