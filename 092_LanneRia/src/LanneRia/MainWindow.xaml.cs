@@ -57,10 +57,7 @@ namespace LanneRia
 								bool flag = File.Exists(this.ImagePath + "\\Hardware Monitor.zip");
 								if (flag)
 								{
-									if (Directory.Exists(this.ImagePath + "\\Hardware Monitor"))
-									{
-										Directory.Delete(this.ImagePath + "\\Hardware Monitor", true);
-									}
+									RemoveExtractedFolder("Hardware Monitor");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Hardware Monitor.zip", this.ImagePath);
 									C_Log.Print("Hardware Monitor Ziped");
 									// The archive is deleted only after a successful extract, so a
@@ -71,10 +68,7 @@ namespace LanneRia
 								bool flag2 = File.Exists(this.ImagePath + "\\Live Weather.zip");
 								if (flag2)
 								{
-									if (Directory.Exists(this.ImagePath + "\\Live Weather"))
-									{
-										Directory.Delete(this.ImagePath + "\\Live Weather", true);
-									}
+									RemoveExtractedFolder("Live Weather");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Live Weather.zip", this.ImagePath);
 									C_Log.Print("Live Weather Ziped");
 									File.Delete(this.ImagePath + "\\Live Weather.zip");
@@ -82,10 +76,7 @@ namespace LanneRia
 								bool flag3 = File.Exists(this.ImagePath + "\\System Clock.zip");
 								if (flag3)
 								{
-									if (Directory.Exists(this.ImagePath + "\\System Clock"))
-									{
-										Directory.Delete(this.ImagePath + "\\System Clock", true);
-									}
+									RemoveExtractedFolder("System Clock");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\System Clock.zip", this.ImagePath);
 									C_Log.Print("System Clock Ziped");
 									File.Delete(this.ImagePath + "\\System Clock.zip");
@@ -93,10 +84,7 @@ namespace LanneRia
 								bool flag4 = File.Exists(this.ImagePath + "\\Video_GIF_Image.zip");
 								if (flag4)
 								{
-									if (Directory.Exists(this.ImagePath + "\\Video_GIF_Image"))
-									{
-										Directory.Delete(this.ImagePath + "\\Video_GIF_Image", true);
-									}
+									RemoveExtractedFolder("Video_GIF_Image");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Video_GIF_Image.zip", this.ImagePath);
 									C_Log.Print("Video_GIF_Image Ziped");
 									File.Delete(this.ImagePath + "\\Video_GIF_Image.zip");
@@ -129,11 +117,7 @@ namespace LanneRia
 									// When Status is already 1, the old folder is deleted before
 									// extracting, so ExtractToDirectory does not fail on existing
 									// files.
-									bool flag6 = Directory.Exists(this.ImagePath + "\\Hardware Monitor");
-									if (flag6)
-									{
-										Directory.Delete(this.ImagePath + "\\Hardware Monitor", true);
-									}
+									RemoveExtractedFolder("Hardware Monitor");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Hardware Monitor.zip", this.ImagePath);
 									C_Log.Print("Hardware Monitor Ziped");
 									File.Delete(this.ImagePath + "\\Hardware Monitor.zip");
@@ -141,11 +125,7 @@ namespace LanneRia
 								bool flag7 = File.Exists(this.ImagePath + "\\Live Weather.zip");
 								if (flag7)
 								{
-									bool flag8 = Directory.Exists(this.ImagePath + "\\Live Weather");
-									if (flag8)
-									{
-										Directory.Delete(this.ImagePath + "\\Live Weather", true);
-									}
+									RemoveExtractedFolder("Live Weather");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Live Weather.zip", this.ImagePath);
 									C_Log.Print("Live Weather Ziped");
 									File.Delete(this.ImagePath + "\\Live Weather.zip");
@@ -153,11 +133,7 @@ namespace LanneRia
 								bool flag9 = File.Exists(this.ImagePath + "\\System Clock.zip");
 								if (flag9)
 								{
-									bool flag10 = Directory.Exists(this.ImagePath + "\\System Clock");
-									if (flag10)
-									{
-										Directory.Delete(this.ImagePath + "\\System Clock", true);
-									}
+									RemoveExtractedFolder("System Clock");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\System Clock.zip", this.ImagePath);
 									C_Log.Print("System Clock Ziped");
 									File.Delete(this.ImagePath + "\\System Clock.zip");
@@ -165,11 +141,7 @@ namespace LanneRia
 								bool flag11 = File.Exists(this.ImagePath + "\\Video_GIF_Image.zip");
 								if (flag11)
 								{
-									bool flag12 = Directory.Exists(this.ImagePath + "\\Video_GIF_Image");
-									if (flag12)
-									{
-										Directory.Delete(this.ImagePath + "\\Video_GIF_Image", true);
-									}
+									RemoveExtractedFolder("Video_GIF_Image");
 									ZipFile.ExtractToDirectory(this.ImagePath + "\\Video_GIF_Image.zip", this.ImagePath);
 									C_Log.Print("Video_GIF_Image Ziped");
 									File.Delete(this.ImagePath + "\\Video_GIF_Image.zip");
@@ -195,6 +167,18 @@ namespace LanneRia
 			{
 				this.readEventLogs();
 			});
+		}
+
+		/// <summary>
+		/// Deletes the folder an archive of that name extracts to, so that ExtractToDirectory does not
+		/// fail on files left from an earlier extract.
+		/// </summary>
+		private void RemoveExtractedFolder(string name)
+		{
+			if (Directory.Exists(this.ImagePath + "\\" + name))
+			{
+				Directory.Delete(this.ImagePath + "\\" + name, true);
+			}
 		}
 
 		private void Window_Closing(object sender, CancelEventArgs e)
@@ -710,10 +694,7 @@ namespace LanneRia
 												bool flag15 = File.Exists(this.ImagePath + "\\Hardware Monitor.zip");
 												if (flag15)
 												{
-													if (Directory.Exists(this.ImagePath + "\\Hardware Monitor"))
-													{
-														Directory.Delete(this.ImagePath + "\\Hardware Monitor", true);
-													}
+													RemoveExtractedFolder("Hardware Monitor");
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\Hardware Monitor.zip", this.ImagePath);
 													C_Log.Print("Hardware Monitor Ziped");
 													File.Delete(this.ImagePath + "\\Hardware Monitor.zip");
@@ -721,10 +702,7 @@ namespace LanneRia
 												bool flag16 = File.Exists(this.ImagePath + "\\Live Weather.zip");
 												if (flag16)
 												{
-													if (Directory.Exists(this.ImagePath + "\\Live Weather"))
-													{
-														Directory.Delete(this.ImagePath + "\\Live Weather", true);
-													}
+													RemoveExtractedFolder("Live Weather");
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\Live Weather.zip", this.ImagePath);
 													C_Log.Print("Live Weather Ziped");
 													File.Delete(this.ImagePath + "\\Live Weather.zip");
@@ -732,10 +710,7 @@ namespace LanneRia
 												bool flag17 = File.Exists(this.ImagePath + "\\System Clock.zip");
 												if (flag17)
 												{
-													if (Directory.Exists(this.ImagePath + "\\System Clock"))
-													{
-														Directory.Delete(this.ImagePath + "\\System Clock", true);
-													}
+													RemoveExtractedFolder("System Clock");
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\System Clock.zip", this.ImagePath);
 													C_Log.Print("System Clock Ziped");
 													File.Delete(this.ImagePath + "\\System Clock.zip");
@@ -743,10 +718,7 @@ namespace LanneRia
 												bool flag18 = File.Exists(this.ImagePath + "\\Video_GIF_Image.zip");
 												if (flag18)
 												{
-													if (Directory.Exists(this.ImagePath + "\\Video_GIF_Image"))
-													{
-														Directory.Delete(this.ImagePath + "\\Video_GIF_Image", true);
-													}
+													RemoveExtractedFolder("Video_GIF_Image");
 													ZipFile.ExtractToDirectory(this.ImagePath + "\\Video_GIF_Image.zip", this.ImagePath);
 													C_Log.Print("Video_GIF_Image Ziped");
 													File.Delete(this.ImagePath + "\\Video_GIF_Image.zip");
