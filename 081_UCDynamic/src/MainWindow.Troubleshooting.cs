@@ -556,42 +556,24 @@ namespace UC_Dynamic
                                             return;
                                         }
 
-                                        DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(delegate
-                                        {
-                                            Grid_Service_NoInternet.Visibility = System.Windows.Visibility.Visible;
-                                            Service_Warning_Text.Visibility = System.Windows.Visibility.Hidden;
-                                            Service_NoInformation_Text.Visibility = System.Windows.Visibility.Visible;
-                                            Service_NoInformation_Text.Text = (string)TryFindResource("T_CS_NoInformation");
-                                            // The children are cleared so that old placements do
-                                            // not remain under the notice.
-                                            Grid_Service_Question.Children.Clear();
-                                            Grid_Service_Question.Visibility = System.Windows.Visibility.Hidden;
-                                            AfterSalesSubTitle.Visibility = System.Windows.Visibility.Hidden;
-                                            SupportArticleSubTitle.Visibility = System.Windows.Visibility.Hidden;
-                                            Btn_Troubleshooting_Text_More.Visibility = System.Windows.Visibility.Hidden;
-                                            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
-                                        }));
-                                        bSupportArticle_internet = false;
                                         ixleRex.C_Log.Print("Support Article(308)");
-                                        return;
                                     }
-                                    else
+                                    DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(delegate
                                     {
-                                        DataCenter._mainWindow.Dispatcher.BeginInvoke(new System.Action(delegate
-                                        {
-                                            Grid_Service_NoInternet.Visibility = System.Windows.Visibility.Visible;
-                                            Service_Warning_Text.Visibility = System.Windows.Visibility.Hidden;
-                                            Service_NoInformation_Text.Visibility = System.Windows.Visibility.Visible;
-                                            Service_NoInformation_Text.Text = (string)TryFindResource("T_CS_NoInformation");
-                                            Grid_Service_Question.Children.Clear();
-                                            Grid_Service_Question.Visibility = System.Windows.Visibility.Hidden;
-                                            AfterSalesSubTitle.Visibility = System.Windows.Visibility.Hidden;
-                                            SupportArticleSubTitle.Visibility = System.Windows.Visibility.Hidden;
-                                            Btn_Troubleshooting_Text_More.Visibility = System.Windows.Visibility.Hidden;
-                                            System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
-                                        }));
-                                        bSupportArticle_internet = false;
-                                    }
+                                        Grid_Service_NoInternet.Visibility = System.Windows.Visibility.Visible;
+                                        Service_Warning_Text.Visibility = System.Windows.Visibility.Hidden;
+                                        Service_NoInformation_Text.Visibility = System.Windows.Visibility.Visible;
+                                        Service_NoInformation_Text.Text = (string)TryFindResource("T_CS_NoInformation");
+                                        // The children are cleared so that old placements do
+                                        // not remain under the notice.
+                                        Grid_Service_Question.Children.Clear();
+                                        Grid_Service_Question.Visibility = System.Windows.Visibility.Hidden;
+                                        AfterSalesSubTitle.Visibility = System.Windows.Visibility.Hidden;
+                                        SupportArticleSubTitle.Visibility = System.Windows.Visibility.Hidden;
+                                        Btn_Troubleshooting_Text_More.Visibility = System.Windows.Visibility.Hidden;
+                                        System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
+                                    }));
+                                    bSupportArticle_internet = false;
                                 }
                                 else
                                 {
