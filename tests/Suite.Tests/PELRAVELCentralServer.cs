@@ -291,5 +291,29 @@ namespace Suite.Tests
             Assert.Equal(new[] { today }, days.Select(x => x.Date));
             Assert.Equal(new[] { 3 }, days[0].Datas);
         }
+
+        [Fact]
+        public void The_sdk_auto_update_runs_no_setup_from_outside_the_ui_package_folder()
+        {
+            // A setup file in a plain folder; the server copies what it runs to "%Temp%\PELRAVEL Center SDK.exe".
+            string folder = Path.Combine(DataCenter.PlatformInfo.Path_Log, "Update"), temp = Path.Combine(folder, "Temp");
+            Directory.CreateDirectory(temp);
+            File.WriteAllText(Path.Combine(folder, "setup.exe"), "setup");
+            string oldTemp = Environment.GetEnvironmentVariable("Temp");
+            Environment.SetEnvironmentVariable("Temp", temp);
+            DataCenter.IsHasRunAutoUpdateSDK = false;
+            try
+            {
+                byte[] command = { 0x05, 0x03, 0x01, 0x08, 0xFF, 0xFF, 0xFF, 0xFC };
+                byte[] reply = Send(9999, command.Concat(Encoding.UTF8.GetBytes(Path.Combine(folder, "setup.exe") + ",/VERYSILENT")).ToArray());
+                Assert.NotEqual(new byte[] { 0x01 }, reply);
+                Assert.False(File.Exists(Path.Combine(temp, "PELRAVEL Center SDK.exe")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("Temp", oldTemp);
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
