@@ -319,12 +319,14 @@ namespace PELRAVEL.TerminalServer
                                                 else
                                                 {
                                                     DownloadContent.ArrDependentModule[j].IsDownloaded = false;
+                                                    Ex = true;
                                                     DataCenter._Log.Print("Web download " + DownloadName + " file: CRC fail.");
                                                 }
                                             }
                                             else
                                             {
                                                 DownloadContent.ArrDependentModule[j].IsDownloaded = false;
+                                                Ex = true;
                                                 DataCenter._Log.Print("Web download " + DownloadName + " file: URL fail.");
                                             }
                                         }
@@ -334,9 +336,9 @@ namespace PELRAVEL.TerminalServer
                                     // it gives 67.
                                     DownloadContent.ProgressRate = (int)Math.Round(((double)count / DownloadContent.ArrDependentModule.Count) * 100);
                                 }
-                                // Ex is set only by the no-data case above. A download or CRC
-                                // failure leaves Ex false, so the pass still reports
-                                // DownloadComplete here.
+                                // Ex is set by the no-data case and by a download or CRC failure,
+                                // so a pass reports DownloadComplete only when every module it
+                                // tried was fetched with a matching hash.
                                 if (!Ex)
                                 {
                                     DownloadContent.ProgressStatus = Enum_ProgressStatus.DownloadComplete;
