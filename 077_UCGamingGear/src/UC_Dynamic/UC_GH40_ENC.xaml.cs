@@ -20,7 +20,7 @@ namespace UC_Dynamic
         public extern static bool InternetGetConnectedState(ref uint lpdwFlags, uint dwReserved);
         public Thread Thread_GH40ENC = null;
         private string DownloadLink = "https://download.vendor.example/uti_exe/gaming-gear/Obnenex_Installer_GH40_ENC.zip";
-        private string FilePath = @"C:\Vendor\Vendor Center\Gaming Gear\GH41ENC\VendorGH40ENCInstaller\";
+        private string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Vendor\Vendor Center\Gaming Gear\GH41ENC\VendorGH40ENCInstaller\";
         private string ZipName = @"Obnenex_Installer_GH40_ENC.zip";
         private string InstallerName = @"ObnenexHSInstaller ext1.0.4_UWP1.2.3.msi";
         public UC_GH40_ENC()

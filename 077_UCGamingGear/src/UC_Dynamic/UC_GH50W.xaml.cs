@@ -42,7 +42,7 @@ namespace UC_Dynamic
         [DllImport("wininet")]
         public extern static bool InternetGetConnectedState(ref uint lpdwFlags, uint dwReserved);
         private string DownloadLink = "https://downloads.example/uti_exe/gaming-gear/Obnenex_for_Headset.zip";
-        private string FilePath = @"C:\PELRAVEL\PELRAVEL Center\Gaming Gear\GH50W\MSIGH50WInstaller\";
+        private string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\PELRAVEL\PELRAVEL Center\Gaming Gear\GH50W\MSIGH50WInstaller\";
         private string DirName = "";
         private string ZipName = "Obnenex_for_Headset.zip";
         private string InstallerName = "ObnenexHSInstaller.pelravel";

@@ -33,7 +33,7 @@ namespace UC_Dynamic
 
     public Thread Thread_GH61 = null;
     private string DownloadLink = "https://download.vendor.example/uti_exe/gaming-gear/MSIGH61Installer.zip";
-    private string FilePath = "C:\\PELRAVEL\\PELRAVEL Center\\Gaming Gear\\GH61\\MSIGH61Installer\\";
+    private string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\PELRAVEL\\PELRAVEL Center\\Gaming Gear\\GH61\\MSIGH61Installer\\";
     private string ZipName = "MSIGH61Installer.zip";
     private string InstallerName = "MSIGH61Installer.pelravel";
 

@@ -52,7 +52,7 @@ namespace UC_Gaming_Gear
         }
 
         string DownloadLink = @"https://download.vendor.example/uti_exe/gaming-gear/Obnenex_for_Headset.zip";
-        string FilePath = Path.GetPathRoot(Environment.SystemDirectory) + @"Vendor\Vendor Center\Gaming Gear\GH41ENC\VendorGH40ENCInstaller\";
+        string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Vendor\Vendor Center\Gaming Gear\GH41ENC\VendorGH40ENCInstaller\";
         string ZipName = "Obnenex_for_Headset.zip";
         string InstallerName = "ObnenexHSInstaller.msi";
 

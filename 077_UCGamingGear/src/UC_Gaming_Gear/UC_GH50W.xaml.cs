@@ -23,7 +23,7 @@ namespace UC_Gaming_Gear
     /// </summary>
     public partial class UC_GH50W : UserControl
     {
-        private string FilePath = Path.GetPathRoot(Environment.SystemDirectory) + @"Contoso\Contoso Hub\Gaming Gear\GH50W\ContosoGH50WInstaller\";
+        private string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Contoso\Contoso Hub\Gaming Gear\GH50W\ContosoGH50WInstaller\";
         private string DownloadLink = "https://download.contoso.example/uti_exe/gaming-gear/Obnenex_for_Headset.zip";        
         private string DirName = "";
         private string ZipName = "Obnenex_for_Headset.zip";

@@ -24,7 +24,7 @@ namespace UC_Gaming_Gear
         public static extern bool InternetGetConnectedState(ref uint lpdwFlags, uint dwReserved);
 
         private string DownloadLink = "https://download.vendor.example/uti_exe/gaming-gear/Obnenex_for_Headset.zip";
-        private string FilePath = Path.GetPathRoot(Environment.SystemDirectory) + @"ExampleVendor\ControlHub\Gaming Gear\GH61\VendorGH61Installer\";
+        private string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\ExampleVendor\ControlHub\Gaming Gear\GH61\VendorGH61Installer\";
         private string ZipName = "Obnenex_for_Headset.zip";
         private string InstallerName = "ObnenexHSInstaller.msi";
 

@@ -67,7 +67,7 @@ namespace UC_Gaming_Gear
         //下載位置
         string DownloadLink = "https://download.fabrikam.example/uti_exe/gaming-gear/Obnenex_for_Headset.zip";
         //檔案路徑
-        string FilePath = System.IO.Path.GetPathRoot(Environment.SystemDirectory) + @"Fabrikam\Fabrikam Center\Gaming Gear\Maestro300\";
+        string FilePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Fabrikam\Fabrikam Center\Gaming Gear\Maestro300\";
         //檔案名稱
         string ZipName = "Obnenex_for_Headset.zip";
         string InstallerName = "ObnenexHSInstaller 1.2.17.msi";
