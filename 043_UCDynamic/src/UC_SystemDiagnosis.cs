@@ -119,7 +119,7 @@ namespace UC_Dynamic
                 this.sys_title.Margin = new Thickness(0, 0, 0, 0);
             }
 
-            #region Allow Everyone Read and Write
+            #region Allow the current user Read and Write
             try
             {
                 SetDirEveryoneAccess(@"C:\ProgramData\PELRAVEL\PELRAVEL Center\System Diagnosis\");
@@ -140,7 +140,7 @@ namespace UC_Dynamic
                 {
                     DirectoryInfo dInfo = new DirectoryInfo(dirName);
                     DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.Modify, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
+                    dSecurity.AddAccessRule(new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.Modify, InheritanceFlags.ObjectInherit | InheritanceFlags.ContainerInherit, PropagationFlags.NoPropagateInherit, AccessControlType.Allow));
                     dInfo.SetAccessControl(dSecurity);
                 }
                 return true;
@@ -161,7 +161,6 @@ namespace UC_Dynamic
             var rules = fileSecurity.GetAccessRules(true, true, typeof(NTAccount));
             foreach (System.Security.AccessControl.FileSystemAccessRule rule in rules)
             {
-                string user = rule.IdentityReference.Value;
                 if (rule.FileSystemRights != FileSystemRights.FullControl)
                 {
                     //Get a fileSecurity object that represents the 
@@ -172,7 +171,7 @@ namespace UC_Dynamic
 
                     //Add the FileSystemAccessRule to the security settings. 
                     System.Security.AccessControl.FileSystemAccessRule accessRule =
-                        new System.Security.AccessControl.FileSystemAccessRule(user, FileSystemRights.Modify, AccessControlType.Allow);
+                        new System.Security.AccessControl.FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.Modify, AccessControlType.Allow);
                     fSecurity.AddAccessRule(accessRule);
 
                     //Set the new access settings.
