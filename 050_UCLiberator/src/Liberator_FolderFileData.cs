@@ -596,7 +596,7 @@ namespace UC_Liberator
                     DirectorySecurity dirSecurity = dirInfo.GetAccessControl();
                     dirSecurity.AddAccessRule(
                         new FileSystemAccessRule(
-                            new SecurityIdentifier(WellKnownSidType.WorldSid, null),
+                            WindowsIdentity.GetCurrent().User,
                             FileSystemRights.FullControl,
                             InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                             PropagationFlags.NoPropagateInherit,
@@ -621,12 +621,10 @@ namespace UC_Liberator
 
                 foreach (FileSystemAccessRule accessRule in collection)
                 {
-                    string userAccountName = accessRule.IdentityReference.Value;
-
                     if (accessRule.FileSystemRights != FileSystemRights.FullControl)
                     {
                         FileSecurity security = File.GetAccessControl(fileName);
-                        FileSystemAccessRule fAccessRule = new FileSystemAccessRule(userAccountName, FileSystemRights.FullControl, AccessControlType.Allow);
+                        FileSystemAccessRule fAccessRule = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.FullControl, AccessControlType.Allow);
                         security.AddAccessRule(fAccessRule);
                         File.SetAccessControl(fileName, security);
                     }
