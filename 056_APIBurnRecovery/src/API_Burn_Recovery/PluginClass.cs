@@ -774,7 +774,7 @@ namespace API_Burn_Recovery
         private bool ExecutePELRAVELRecovery()
         {
             bool IsSuccess = false;            
-            string CmdLocation = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "boot-to-pelravel-winpe.cmd");            
+            string CmdLocation = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE", "boot-to-pelravel-winpe.cmd");            
 
             if (!CpoyRecoveryFileToRelativeFolder())
             {
@@ -783,7 +783,7 @@ namespace API_Burn_Recovery
             }            
             try
             {
-                CmdLocation = Path.GetPathRoot(Environment.SystemDirectory) + "boot-to-pelravel-winpe.cmd";
+                CmdLocation = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\boot-to-pelravel-winpe.cmd";
                 LogToFile.WriteLine("Cmd location: " + CmdLocation);
             }
             catch(Exception ex)
@@ -833,7 +833,7 @@ namespace API_Burn_Recovery
                         int pid = -1;
                         bool result = false;
                         ProcessStartInfo info = new ProcessStartInfo();
-                        info.FileName = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "boot-to-pelravel-winpe.cmd");
+                        info.FileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE", "boot-to-pelravel-winpe.cmd");
                         info.Arguments = "";
                         info.CreateNoWindow = true;
                         LogToFile.WriteLine("Process WorkingDirectory: " + info.WorkingDirectory);
@@ -865,11 +865,11 @@ namespace API_Burn_Recovery
         private bool CpoyRecoveryFileToRelativeFolder()
         {
             bool IsSuccess = false;
-            // Write boot-to-pelravel-winpe.cmd and ReadGUID.vbs to the root of the system drive, delete-boot-entry.cmd beside the recovery image
+            // Write boot-to-pelravel-winpe.cmd and ReadGUID.vbs to %windir%\RE_DRIVE, which users cannot write to (unlike the root of the system drive), delete-boot-entry.cmd beside the recovery image
             try
             {                    
-                File.WriteAllText(Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "boot-to-pelravel-winpe.cmd"), Properties.Resources.boot_to_pelravel_winpe);
-                File.WriteAllText(Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "ReadGUID.vbs"), Properties.Resources.ReadGUID);
+                File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE", "boot-to-pelravel-winpe.cmd"), Properties.Resources.boot_to_pelravel_winpe);
+                File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE", "ReadGUID.vbs"), Properties.Resources.ReadGUID);
                 File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\RECOVERYCD_ISO\delete-boot-entry.cmd", Properties.Resources.delete_boot_entry);
                 LogToFile.WriteLine("CpoyRecoveryFileToRelativeFolder done, fun() return true");
                 IsSuccess = true;
@@ -891,14 +891,14 @@ namespace API_Burn_Recovery
                 // Step 1: Check if boot-to-pelravel-winpe.cmd and ReadGUID.vbs exist
                 {
 
-                    FileFullPath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "boot-to-pelravel-winpe.cmd");
+                    FileFullPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE", "boot-to-pelravel-winpe.cmd");
                     if (File.Exists(FileFullPath))
                     {
                         LogToFile.WriteLine("boot-to-pelravel-winpe.cmd exist, delete it.");
                         File.Delete(FileFullPath);
                     }
 
-                    FileFullPath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "ReadGUID.vbs");
+                    FileFullPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE", "ReadGUID.vbs");
                     if (File.Exists(FileFullPath))
                     {
                         LogToFile.WriteLine("ReadGUID.vbs exist, delete it.");

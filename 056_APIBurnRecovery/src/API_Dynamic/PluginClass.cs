@@ -558,9 +558,9 @@ namespace API_Dynamic
         private bool ExecutePELRAVELRecovery()
         {
             bool isExecuted = false;
-            string cmdpath_win10 = @"c:\boot-to-pelravel-winpe.cmd";
+            string cmdpath_win10 = @"c:\Windows\RE_DRIVE\boot-to-pelravel-winpe.cmd";
 
-            //Copy ReadGUID.vbs, boot-to-pelravel-winpe.cmd to C:\
+            //Copy ReadGUID.vbs, boot-to-pelravel-winpe.cmd to %windir%\RE_DRIVE
             if (CpoyRecoveryFileToRelativeFolder() == false)
             {
                 LogToFile.WriteLine("Fail to copy resource files, ExecutePELRAVELRecovery() failed.");
@@ -570,7 +570,7 @@ namespace API_Dynamic
             string OSPath = "";
             try
             {
-                OSPath = Path.GetPathRoot(System.Environment.SystemDirectory);
+                OSPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\";
                 cmdpath_win10 = OSPath + @"boot-to-pelravel-winpe.cmd";
                 LogToFile.WriteLine("Cmd location: " + cmdpath_win10);
 
@@ -625,7 +625,7 @@ namespace API_Dynamic
                         bool bkRET = false;
 
                         ProcessStartInfo ps = new ProcessStartInfo();
-                        ps.FileName = Path.GetPathRoot(System.Environment.SystemDirectory) + "boot-to-pelravel-winpe.cmd"; //SWTE/24619/ 移除"\"字串
+                        ps.FileName = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\boot-to-pelravel-winpe.cmd"; //SWTE/24619/ 移除"\"字串
                         ps.Arguments = "";
                         ps.CreateNoWindow = true;
 
@@ -654,7 +654,7 @@ namespace API_Dynamic
             return isExecuted;
         }
 
-        //Copy ReadGUID.vbs, boot-to-pelravel-winpe.cmd to C:\
+        //Copy ReadGUID.vbs, boot-to-pelravel-winpe.cmd to %windir%\RE_DRIVE
         private bool CpoyRecoveryFileToRelativeFolder()
         {
             bool isCoped = false;
@@ -662,13 +662,14 @@ namespace API_Dynamic
             //OS >= win10 -> Copy all win10 images
             //20211003: reagentc /boottore would find a "recovery" word as position of TEMP,
             //Files copy to c:\Windows\Temp\recovery shall have problem due to the reagentc /boottore command,
-            //Files copy toC:\ can fix the above issue
+            //Files copy toC:\ can fix the above issue, but there they inherit rights that let users change them;
+            //%windir%\RE_DRIVE has no such word either, and only administrators can write to it
 
             try
             {
-                File.WriteAllText(Path.GetPathRoot(System.Environment.SystemDirectory) + "boot-to-pelravel-winpe.cmd", Properties.Resources.boot_to_pelravel_winpe);
+                File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\boot-to-pelravel-winpe.cmd", Properties.Resources.boot_to_pelravel_winpe);
 
-                File.WriteAllText(Path.GetPathRoot(System.Environment.SystemDirectory) + "ReadGUID.vbs", Properties.Resources.ReadGUID);
+                File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\ReadGUID.vbs", Properties.Resources.ReadGUID);
 
                 LogToFile.WriteLine("CpoyRecoveryFileToRelativeFolder done, fun() return true");
                 isCoped = true;
@@ -686,14 +687,14 @@ namespace API_Dynamic
             string recoveryPath = "";
             try
             {
-                recoveryPath = Path.GetPathRoot(System.Environment.SystemDirectory) + "boot-to-pelravel-winpe.cmd";
+                recoveryPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\boot-to-pelravel-winpe.cmd";
                 if (File.Exists(recoveryPath))
                 {
                     LogToFile.WriteLine("boot-to-pelravel-winpe.cmd exist, delete it.");
                     File.Delete(recoveryPath);
                 }
 
-                recoveryPath = Path.GetPathRoot(System.Environment.SystemDirectory) + "ReadGUID.vbs";
+                recoveryPath = Environment.GetFolderPath(Environment.SpecialFolder.Windows) + @"\RE_DRIVE\ReadGUID.vbs";
                 if (File.Exists(recoveryPath))
                 {
                     LogToFile.WriteLine("ReadGUID.vbs exist, delete it.");
