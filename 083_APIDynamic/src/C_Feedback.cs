@@ -1740,7 +1740,7 @@ namespace API_Dynamic
                     string[] list = temp.Split('|');
                     string wallpaperDir = DataCenter.PlatformInfo.Path_Root + "Gaming Gear\\MEG_VisionX\\Wallpaper";
                     string wallpaperTarget = wallpaperDir + "\\" + list[1];
-                    if (File.Exists(list[0]) && IsPathInside(wallpaperTarget, wallpaperDir))
+                    if (File.Exists(list[0]) && IsPathInside(list[0], Environment.GetEnvironmentVariable("SystemDrive") + "\\PELRAVEL\\PELRAVEL Center\\MEG_VisionX") && IsPathInside(wallpaperTarget, wallpaperDir))
                     {
                         File.Move(list[0], wallpaperTarget);
                         SpinWait.SpinUntil(() => false, 100);
