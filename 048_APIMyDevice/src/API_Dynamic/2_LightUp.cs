@@ -247,13 +247,11 @@ namespace API_My_Device
             AuthorizationRuleCollection arc = fs.GetAccessRules(true, true, typeof(System.Security.Principal.NTAccount));
             foreach (FileSystemAccessRule rule in arc)
             {
-                //获取账户的名字（或者是组名字，有可能是一个groupname）
-                string strUser = rule.IdentityReference.Value;
                 //判断权限级别
                 if (rule.FileSystemRights != System.Security.AccessControl.FileSystemRights.FullControl)
                 {
                     var line = File.GetAccessControl(fileName);
-                    FileSystemAccessRule rule2 = new FileSystemAccessRule(strUser, FileSystemRights.Modify, AccessControlType.Allow);
+                    FileSystemAccessRule rule2 = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.Modify, AccessControlType.Allow);
                     line.AddAccessRule(rule2);
                     File.SetAccessControl(fileName, line);
                 }
