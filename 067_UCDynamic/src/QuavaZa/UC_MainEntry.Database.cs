@@ -211,17 +211,16 @@ namespace QuavaZa
         {
             try
             {
-                // Give every account listed on the file full control
+                // Give the Users group Modify on the file while an account listed on it lacks full control
                 foreach (FileSystemAccessRule rule in File.GetAccessControl(fileName).GetAccessRules(true, true, typeof(NTAccount)))
                 {
-                    string identity = rule.IdentityReference.Value;
                     if (rule.FileSystemRights != FileSystemRights.FullControl)
                     {
                         // The ACL is read again for each rule so that every update builds on the
                         // last change written.
                         FileSecurity fileSecurity = File.GetAccessControl(fileName);
-                        FileSystemAccessRule fullControlRule = new FileSystemAccessRule(identity, FileSystemRights.FullControl, AccessControlType.Allow);
-                        fileSecurity.AddAccessRule(fullControlRule);
+                        FileSystemAccessRule modifyRule = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.Modify, AccessControlType.Allow);
+                        fileSecurity.AddAccessRule(modifyRule);
                         File.SetAccessControl(fileName, fileSecurity);
                     }
                 }

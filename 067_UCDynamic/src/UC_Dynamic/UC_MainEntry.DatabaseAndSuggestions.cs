@@ -200,14 +200,12 @@ namespace UC_Dynamic
                 AuthorizationRuleCollection accessRules = fileAcl.GetAccessRules(true, true, typeof(NTAccount));
                 foreach (FileSystemAccessRule rule in accessRules)
                 {
-                    string sid = rule.IdentityReference.Value;
-
-                    // Every identity that lacks exact FullControl is given an explicit FullControl
-                    // Allow rule. The ACL is re-read and written back once per such rule.
+                    // For each identity that lacks exact FullControl, the Users group is given an
+                    // explicit Modify Allow rule. The ACL is re-read and written back once per such rule.
                     if (rule.FileSystemRights != FileSystemRights.FullControl)
                     {
                         FileSecurity fs = File.GetAccessControl(fileName);
-                        FileSystemAccessRule fsar = new FileSystemAccessRule(sid, FileSystemRights.FullControl, AccessControlType.Allow);
+                        FileSystemAccessRule fsar = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.Modify, AccessControlType.Allow);
                         fs.AddAccessRule(fsar);
                         File.SetAccessControl(fileName, fs);
                     }
