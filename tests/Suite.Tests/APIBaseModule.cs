@@ -118,6 +118,17 @@ namespace Suite.Tests
         }
 
         [Fact]
+        public void A_machine_without_keyboard_backlight_support_is_answered_NotSupported()
+        {
+            // No backlight board name and no firmware support bit here.
+            SetInitialized(true);
+            DataCenter._wmiAcpiLib2 = new IXTERIO.WmiAcpiLib2();
+            DataCenter._generalSettings = new C_GeneralSettings();
+            Assert.False(DataCenter._generalSettings.SupportedBackLight);
+            Assert.Equal("IsSupport;Backlight;NotSupported", Send(new byte[] { 0, 19 }, "IsSupport;Backlight"));
+        }
+
+        [Fact]
         public void Gaming_mode_lists_the_games_keeps_the_choices_and_flags_a_running_game()
         {
             SetInitialized(true);

@@ -1115,9 +1115,7 @@ namespace API_Base_Module
                         result = SupportedWebCam ? "Supported" : "NotSupported";
                         break;
                     case "Backlight":
-                        // The mapping here is inverted compared with the other cases: a set
-                        // support bit reports "NotSupported".
-                        result = SupportedBackLight ? "NotSupported" : "Supported";
+                        result = SupportedBackLight ? "Supported" : "NotSupported";
                         break;
                     case "HSR_Panel":
                         result = SupportedHSR_Panel ? "Supported" : "NotSupported";

@@ -689,12 +689,10 @@ namespace API_Dynamic
                             resultCode = "NotSupported";
                         break;
                     case "Backlight":
-                        // The mapping here is the reverse of the other cases: a true
-                        // SupportedBackLight yields "NotSupported".
                         if (SupportedBackLight)
-                            resultCode = "NotSupported";
-                        else
                             resultCode = "Supported";
+                        else
+                            resultCode = "NotSupported";
                         break;
                     case "HSR_Panel":
                         if (SupportedHSR_Panel)
