@@ -432,8 +432,6 @@ namespace UC_Power_Meter
                         Array.Copy(SourceData, 8, TrueData, 0, TrueData.Length);
 
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(TrueData, 0);
-                        // Title is refreshed before the language dictionary is swapped.
-                        DisplayName();
 
                         try
                         {
@@ -452,6 +450,8 @@ namespace UC_Power_Meter
                         {
                             DataCenter.Print(ex.Message.ToString());
                         }
+                        // Title is refreshed after the language dictionary is swapped.
+                        DisplayName();
                     }
                     #endregion
                 }

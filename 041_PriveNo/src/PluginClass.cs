@@ -454,9 +454,6 @@ namespace PriveNo
                         Byte[] tmp_LCID = new Byte[SourceData.Length - 8];
                         Array.Copy(SourceData, 8, tmp_LCID, 0, tmp_LCID.Length);
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(tmp_LCID, 0);
-                        // DisplayName runs before the dictionary swap, so it still reads the title
-                        // from the old language dictionary.
-                        DisplayName();
                         try
                         {
                             Int32 index = -1;
@@ -475,6 +472,9 @@ namespace PriveNo
                         {
                             DataCenter.Print(e.Message.ToString());
                         }
+                        // DisplayName runs after the dictionary swap, so it reads the title from
+                        // the new language dictionary.
+                        DisplayName();
                     }
                 }
             }

@@ -406,9 +406,6 @@ namespace UC_Dynamic
                         // leaves the language unchanged.
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(ResendData, 0);
 
-                        //Refresh ComponentName & FunctionName
-                        DisplayName(); //UI 功能名稱會呼叫
-
                         //Refresh UI Language
                         //用來初始化語系
                         try
@@ -432,6 +429,9 @@ namespace UC_Dynamic
                         {
                             Console.WriteLine(ex.Message.ToString());
                         }
+
+                        //Refresh ComponentName & FunctionName
+                        DisplayName(); //UI 功能名稱會呼叫
                     }
                     else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                     {

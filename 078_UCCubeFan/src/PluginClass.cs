@@ -663,7 +663,6 @@ namespace UC_Cube_Fan
                         // For example, 1033 selects ".../MultiLang/1033.xaml", and a missing file
                         // raises during the load and is only logged.
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(context, 0);
-                        DisplayName();
 
                         // Change MultiLang Resource start
                         try
@@ -687,6 +686,7 @@ namespace UC_Cube_Fan
                             Console.WriteLine(e.Message.ToString(DataCenter.TheCulture));
                         }
                         // Change MultiLang Resource end
+                        DisplayName();
                     }
                 }
             }

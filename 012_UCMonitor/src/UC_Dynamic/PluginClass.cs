@@ -287,12 +287,6 @@ namespace UC_Dynamic
                         Array.Copy(SourceData, 8, ONLCID, 0, ONLCID.Length);
                         DataCenter.PlatformInfo.DisplayLCID = (uint)BitConverter.ToUInt32(ONLCID, 0);
 
-                        // Refreshes DataCenter.DisplayName[0] from the resources that are loaded
-                        // at this point.
-                        DisplayName();
-                        if (DataCenter._CC_Data != null)
-                            DataCenter._CC_Data.Print("Monitor change displayname");
-
                         try
                         {
 
@@ -314,6 +308,11 @@ namespace UC_Dynamic
                             if (DataCenter._CC_Data != null)
                                 DataCenter._CC_Data.Print(ex.Message.ToString(DataCenter.TheCulture));
                         }
+                        // Refreshes DataCenter.DisplayName[0] after the language dictionary is
+                        // swapped, so the title is looked up in the new language.
+                        DisplayName();
+                        if (DataCenter._CC_Data != null)
+                            DataCenter._CC_Data.Print("Monitor change displayname");
                     }
                     else if (CS_CommonAPI.C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                     {

@@ -610,9 +610,6 @@ namespace UC_Monitor
 						Array.Copy(SourceData, 8, Rev_Language, 0, Rev_Language.Length);
 						DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(Rev_Language, 0);
 
-						// Update DisplayName
-						DisplayName();
-						DataCenter.Print("Monitor change displayname");
 						try
 						{
 							int Index = -1;
@@ -641,6 +638,9 @@ namespace UC_Monitor
 								DataCenter.Print(ex.Message.ToString(DataCenter.TheCulture));
 							}
 						}
+						// Update DisplayName
+						DisplayName();
+						DataCenter.Print("Monitor change displayname");
 					}
 					else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
 					{

@@ -933,10 +933,6 @@ namespace UC_Dynamic
                         Array.Copy(SourceData, 8, bLCID, 0, bLCID.Length);
 
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(bLCID, 0);
-                        // DisplayName is refreshed after DisplayLCID changes, so the title picks
-                        // up the language resource now in use.
-                        DisplayName();
-
                         //====================================================================//
                         //To set a new source to the Grid.Resources.
                         try
@@ -974,6 +970,9 @@ namespace UC_Dynamic
                             Console.WriteLine(ex.Message.ToString(DataCenter.TheCulture));
                         }
                         //====================================================================//
+                        // DisplayName is refreshed after the language dictionary is swapped, so
+                        // the title picks up the new language resource.
+                        DisplayName();
                     }
                     else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)
                     {

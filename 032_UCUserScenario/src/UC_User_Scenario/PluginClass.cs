@@ -1267,7 +1267,6 @@ namespace UC_User_Scenario
                         byte[] LanguageByte = new byte[SourceData.Length - 8];
                         Array.Copy(SourceData, 8, LanguageByte, 0, LanguageByte.Length);
                         DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(LanguageByte, 0);
-                        DisplayName();
 
                         try
                         {
@@ -1332,6 +1331,7 @@ namespace UC_User_Scenario
                         {
                             Console.WriteLine(ex.Message.ToString(DataCenter.TheCulture));
                         }
+                        DisplayName();
                     }
 
                     else if (C_API.CompareBytes(SourceData, DataCenter.CMD_SendUWP_Version, 0, 8) == 0)

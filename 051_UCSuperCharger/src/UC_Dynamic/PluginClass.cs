@@ -248,12 +248,11 @@ namespace UC_Dynamic
                         Array.Copy(SourceData, CMD_Change_UIStyle_Language.Length, DataTemp, 0, DataTemp.Length);
                         PlatformInfo.DisplayLCID = BitConverter.ToUInt32(DataTemp, 0);
 
-                        DisplayName();
-
                         // Clearing the cache makes Title_Content_MultiLang reload for the new
                         // LCID.
                         res_SuperChargerDictionary = null;
                         Title_Content_MultiLang();
+                        DisplayName();
 
                         // The merged language dictionary is only swapped once the panel exists,
                         // since the panel's constructor is what merges it.

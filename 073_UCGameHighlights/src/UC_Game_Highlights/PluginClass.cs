@@ -420,12 +420,12 @@ namespace UC_Game_Highlights
                     Array.Copy(SourceData, 8, bytes_SN, 0, bytes_SN.Length);
                     DataCenter.PlatformInfo.DisplayLCID = BitConverter.ToUInt32(bytes_SN, 0);
 
-                    //更新语言后，重新翻译组件名
-                    DisplayName();
-
                     //主程序多语言切换时通知组件进行更新
                     DataCenter.resGHLangDictionary = null;
                     Title_Content_MultiLang();
+
+                    //更新语言后，重新翻译组件名
+                    DisplayName();
 
                     #region UI界面更换多语言
                     if (DataCenter._Game_Summary != null)
