@@ -94,9 +94,9 @@ namespace UC_User_Scenario
 
                 DataCenter.CC_MemoryTryIt_Value_Index = ((System.Windows.Controls.ComboBox)sender).SelectedIndex;
 
-                // The trailing note has no matching preset entry. Indexes beyond the preset array
+                // The trailing note has no matching preset entry. Indexes from the preset count on
                 // leave the engine value unchanged.
-                if (((System.Windows.Controls.ComboBox)sender).SelectedIndex < DataCenter.SM_CC_Engine.MemoryTryItItem.Length)
+                if (((System.Windows.Controls.ComboBox)sender).SelectedIndex < DataCenter.SM_CC_Engine.MemoryTryItItemCounts)
                 {
                     DataCenter.SM_CC_Engine_Set.MemoryTryItValue = DataCenter.SM_CC_Engine.MemoryTryItItem[((System.Windows.Controls.ComboBox)sender).SelectedIndex].Value;
                 }
