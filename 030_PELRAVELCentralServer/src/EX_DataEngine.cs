@@ -656,7 +656,7 @@ namespace PELRAVEL.CentralServer
             try
             {
                 EX_DataEngine.Azure_ActionData PostData = null;
-                String JsonData_Old = C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"ActionData.dat");
+                String JsonData_Old = C_Encrypt.DecryptBase64(C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"ActionData.dat"), DataCenter.CryptoKey);
                 if (!String.IsNullOrWhiteSpace(JsonData_Old))
                 {
                     PostData = EX_JSON.JSONDeSerializer<Azure_ActionData>(JsonData_Old);
@@ -712,7 +712,7 @@ namespace PELRAVEL.CentralServer
                                     // back, so the days just sent are not uploaded again. This
                                     // write happens under balanceLock so it does not interleave
                                     // with CollectAction's writes to the same file.
-                                    PostData = EX_JSON.JSONDeSerializer<Azure_ActionData>(C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"ActionData.dat"));
+                                    PostData = EX_JSON.JSONDeSerializer<Azure_ActionData>(C_Encrypt.DecryptBase64(C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"ActionData.dat"), DataCenter.CryptoKey));
                                     PostData.ActionDatas.RemoveAll(x => !x.Date.Equals(Date));
 
                                     JsonData_Old = EX_JSON.JSONSerializer<Azure_ActionData>(PostData);
@@ -821,7 +821,7 @@ namespace PELRAVEL.CentralServer
                     // copy.
                     if (ActionData_Now == null)
                     {
-                        JsonData = C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"ActionData.dat");
+                        JsonData = C_Encrypt.DecryptBase64(C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"ActionData.dat"), DataCenter.CryptoKey);
                         ActionData_Now = EX_JSON.JSONDeSerializer<Azure_ActionData>(JsonData);
                     }
 
@@ -964,7 +964,7 @@ namespace PELRAVEL.CentralServer
                 DateTime Day14 = DateTime.Now.AddDays(-14);
                 Int64 LogticksOut = Day14.Ticks;
 
-                String strCrashFile = C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"\CrashData.dat");
+                String strCrashFile = C_Encrypt.DecryptBase64(C_File.GetFileContent(DataCenter.PlatformInfo.Path_Data + @"\CrashData.dat"), DataCenter.CryptoKey);
                 List_CrashData = EX_JSON.JSONDeSerializer<List<Int64>>(strCrashFile);
                 if (List_CrashData == null)
                 {

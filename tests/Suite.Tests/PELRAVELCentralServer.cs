@@ -266,13 +266,14 @@ namespace Suite.Tests
         [Fact]
         public void Uploading_past_action_days_keeps_todays_counts_in_the_file()
         {
-            // ActionData.dat holds yesterday's and today's counts; only yesterday is uploaded.
+            // ActionData.dat (encrypted, as CollectAction writes it) holds yesterday's and today's
+            // counts; only yesterday is uploaded.
             string today = DateTime.Now.ToString("yyyyMMdd"), yesterday = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");
             DataCenter.PlatformInfo.Path_Data = DataCenter.PlatformInfo.Path_Log;
             Directory.CreateDirectory(DataCenter.PlatformInfo.Path_Data);
-            File.WriteAllText(DataCenter.PlatformInfo.Path_Data + "ActionData.dat", "{\"ActionDatas\":[" +
+            File.WriteAllText(DataCenter.PlatformInfo.Path_Data + "ActionData.dat", C_Encrypt.EncryptBase64("{\"ActionDatas\":[" +
                 "{\"Date\":\"" + yesterday + "\",\"Ticks\":1,\"Actions\":[\"A\"],\"Datas\":[1]}," +
-                "{\"Date\":\"" + today + "\",\"Ticks\":2,\"Actions\":[\"B\"],\"Datas\":[3]}]}");
+                "{\"Date\":\"" + today + "\",\"Ticks\":2,\"Actions\":[\"B\"],\"Datas\":[3]}]}", DataCenter.CryptoKey));
 
             var listener = ListenAsCloud();
             try
@@ -314,6 +315,24 @@ namespace Suite.Tests
                 Environment.SetEnvironmentVariable("Temp", oldTemp);
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void Counting_an_action_keeps_the_earlier_days_stored_in_the_file()
+        {
+            // ActionData.dat as CollectAction writes it, encrypted, holding yesterday's count.
+            DateTime yesterday = DateTime.Today.AddDays(-1);
+            DataCenter.PlatformInfo.Path_Data = DataCenter.PlatformInfo.Path_Log;
+            Directory.CreateDirectory(DataCenter.PlatformInfo.Path_Data);
+            File.WriteAllText(DataCenter.PlatformInfo.Path_Data + "ActionData.dat", C_Encrypt.EncryptBase64("{\"ActionDatas\":[" +
+                "{\"Date\":\"" + yesterday.ToString("yyyyMMdd") + "\",\"Ticks\":" + yesterday.Ticks + ",\"Actions\":[\"A\"],\"Datas\":[2]}]}", DataCenter.CryptoKey));
+
+            EX_DataEngine.CollectAction("B");
+
+            string kept = C_Encrypt.DecryptBase64(File.ReadAllText(DataCenter.PlatformInfo.Path_Data + "ActionData.dat"), DataCenter.CryptoKey);
+            var days = EX_JSON.JSONDeSerializer<EX_DataEngine.Azure_ActionData>(kept).ActionDatas;
+            Assert.Equal(new[] { yesterday.ToString("yyyyMMdd"), DateTime.Now.ToString("yyyyMMdd") }, days.Select(x => x.Date));
+            Assert.Equal(new[] { 2 }, days[0].Datas);
         }
     }
 }
