@@ -177,6 +177,7 @@ namespace UC_Dynamic
                     //Set the new access settings.
                     //ref: http://technet.microsoft.com/en-us/library/hh849817.aspx
                     File.SetAccessControl(fileName, fSecurity);
+                    break;
                 }
             }
         }

@@ -627,6 +627,7 @@ namespace UC_Liberator
                         FileSystemAccessRule fAccessRule = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.FullControl, AccessControlType.Allow);
                         security.AddAccessRule(fAccessRule);
                         File.SetAccessControl(fileName, security);
+                        break;
                     }
                 }
             }

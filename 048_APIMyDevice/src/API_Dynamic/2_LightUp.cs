@@ -254,6 +254,7 @@ namespace API_My_Device
                     FileSystemAccessRule rule2 = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.Modify, AccessControlType.Allow);
                     line.AddAccessRule(rule2);
                     File.SetAccessControl(fileName, line);
+                    break;
                 }
             }
         }

@@ -211,17 +211,17 @@ namespace QuavaZa
         {
             try
             {
-                // Give the Users group Modify on the file while an account listed on it lacks full control
+                // Give the Users group Modify on the file when an account listed on it lacks full control
                 foreach (FileSystemAccessRule rule in File.GetAccessControl(fileName).GetAccessRules(true, true, typeof(NTAccount)))
                 {
                     if (rule.FileSystemRights != FileSystemRights.FullControl)
                     {
-                        // The ACL is read again for each rule so that every update builds on the
-                        // last change written.
+                        // The rule added is the same for every such account, so it is written once.
                         FileSecurity fileSecurity = File.GetAccessControl(fileName);
                         FileSystemAccessRule modifyRule = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.Modify, AccessControlType.Allow);
                         fileSecurity.AddAccessRule(modifyRule);
                         File.SetAccessControl(fileName, fileSecurity);
+                        break;
                     }
                 }
             }

@@ -201,13 +201,14 @@ namespace UC_Dynamic
                 foreach (FileSystemAccessRule rule in accessRules)
                 {
                     // For each identity that lacks exact FullControl, the Users group is given an
-                    // explicit Modify Allow rule. The ACL is re-read and written back once per such rule.
+                    // explicit Modify Allow rule. The ACL is re-read and written back once, at the first such rule.
                     if (rule.FileSystemRights != FileSystemRights.FullControl)
                     {
                         FileSecurity fs = File.GetAccessControl(fileName);
                         FileSystemAccessRule fsar = new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.Modify, AccessControlType.Allow);
                         fs.AddAccessRule(fsar);
                         File.SetAccessControl(fileName, fs);
+                        break;
                     }
                 }
             }
