@@ -363,7 +363,7 @@ namespace PELRAVEL.CentralServer
                                         string InstallParam = StrArr[1];
                                         // The setup comes with the UI's Store package, so only a file under the
                                         // WindowsApps folder, which the system alone writes, is copied and run.
-                                        if (!string.IsNullOrWhiteSpace(SourceFilePath) && File.Exists(SourceFilePath) && Path.GetFullPath(SourceFilePath).StartsWith(Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "Program Files", "WindowsApps") + "\\", StringComparison.OrdinalIgnoreCase))
+                                        if (!string.IsNullOrWhiteSpace(SourceFilePath) && File.Exists(SourceFilePath) && EX_BaseData.IsPathInsideFolder(Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "Program Files", "WindowsApps"), SourceFilePath))
                                         {
                                             var TempPath = Environment.GetEnvironmentVariable("Temp") + "\\PELRAVEL Center SDK.exe";
                                             C_Log.Print($"Auto update SDK ({TempPath}).");

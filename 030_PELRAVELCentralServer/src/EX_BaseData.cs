@@ -529,7 +529,7 @@ namespace PELRAVEL.CentralServer
                 C_Log.Print("Download depend zip : PackageData is not download.");
         }
 
-        private static bool IsPathInsideFolder(string baseFolder, string filePath)
+        internal static bool IsPathInsideFolder(string baseFolder, string filePath)
         {
             try
             {
