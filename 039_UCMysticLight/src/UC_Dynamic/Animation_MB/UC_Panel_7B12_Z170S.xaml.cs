@@ -135,10 +135,10 @@ namespace UC_Dynamic.Animation_MB
 				CheckedCallback();
 				break;
 			case "JCORSAIR":
-				// JCORSAIR only reports a selection while the stored index is 4 or below, so a
-				// larger index already set elsewhere is left unchanged and the callback is not
-				// raised.
-				if (MainData.iCheckedCallBackIndex <= 4)
+				// JCORSAIR reports a selection unless the stored index is 5 to 7, which
+				// SetCheckedStyle also shows on this button, so that index is left unchanged and
+				// the callback is not raised.
+				if (MainData.iCheckedCallBackIndex <= 4 || MainData.iCheckedCallBackIndex > 7)
 				{
 					MainData.iCheckedCallBackIndex = 4;
 					CheckedCallback();

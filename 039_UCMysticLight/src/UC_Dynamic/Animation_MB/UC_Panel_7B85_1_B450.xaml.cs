@@ -98,10 +98,11 @@ namespace UC_Dynamic.Animation_MB
                 case "JRGB1": MainData.iCheckedCallBackIndex = 3; this.CheckedCallback(); break;
                 case "JRGB2": MainData.iCheckedCallBackIndex = 4; this.CheckedCallback(); break;
                 case "JRAINBOW": MainData.iCheckedCallBackIndex = 5; this.CheckedCallback(); break;
-                // The strip only claims index 6 while the stored index is 6 or lower. A higher
-                // value set elsewhere is kept, and no callback is raised for it.
+                // The strip claims index 6 unless the stored index is 7 to 9, which
+                // SetCheckedStyle also shows on the strip. Such a value is kept, and no callback is
+                // raised for it.
                 case "JCORSAIR_STRIP":
-                    if(MainData.iCheckedCallBackIndex <= 6)
+                    if(MainData.iCheckedCallBackIndex <= 6 || MainData.iCheckedCallBackIndex > 9)
                     {
                         MainData.iCheckedCallBackIndex = 6; this.CheckedCallback();
                         return;

@@ -104,9 +104,9 @@ namespace UC_Dynamic.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR_STRIP":
-                    // If the current index is above 6, selecting the strip does not overwrite it
+                    // If the current index is 7 to 9, selecting the strip does not overwrite it
                     // and the host is not told.
-                    if (MainData.iCheckedCallBackIndex > 6)
+                    if (MainData.iCheckedCallBackIndex > 6 && MainData.iCheckedCallBackIndex <= 9)
                     {
                         break;
                     }

@@ -58,8 +58,8 @@ namespace UC_Dynamic.Animation_MB
 
         /// <summary>
         /// Maps the checked radio button to a zone index from 0 to 5 and reports it to the host.
-        /// JCORSAIR_STRIP reports only when the stored index is already 5 or lower. When the stored
-        /// index is higher, the check does not call back and the index is left as it is.
+        /// JCORSAIR_STRIP reports unless the stored index is 6 to 8. When the stored index is in
+        /// that range, the check does not call back and the index is left as it is.
         /// </summary>
         private void UC_Panel_7C06_1_X299_Checked(object sender, RoutedEventArgs e)
         {
@@ -86,9 +86,9 @@ namespace UC_Dynamic.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR_STRIP":
-                    // If a higher index is stored, this button is checked silently, with no host
+                    // If an index of 6 to 8 is stored, this button is checked silently, with no host
                     // callback.
-                    if (MainData.iCheckedCallBackIndex <= 5)
+                    if (MainData.iCheckedCallBackIndex <= 5 || MainData.iCheckedCallBackIndex > 8)
                     {
                         MainData.iCheckedCallBackIndex = 5;
                         CheckedCallback();

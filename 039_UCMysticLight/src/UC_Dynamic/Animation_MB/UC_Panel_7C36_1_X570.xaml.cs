@@ -86,10 +86,10 @@ namespace UC_Dynamic.Animation_MB
                     CheckedCallback();
                     break;
                 case "JCORSAIR":
-                    // When the shared index is already above 5, checking JCORSAIR does not
+                    // When the shared index is already 6 to 8, checking JCORSAIR does not
                     // overwrite it or raise the callback. This keeps the value that
                     // SetCheckedStyle maps onto the JCORSAIR button.
-                    if (MainData.iCheckedCallBackIndex > 5)
+                    if (MainData.iCheckedCallBackIndex > 5 && MainData.iCheckedCallBackIndex <= 8)
                     {
                         break;
                     }
