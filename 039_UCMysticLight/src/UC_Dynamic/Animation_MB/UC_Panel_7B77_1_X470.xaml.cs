@@ -519,11 +519,12 @@ namespace UC_Dynamic.Animation_MB
                 if(Array_Storyboard[In_Area]!=null)
                     Array_Storyboard[In_Area].Stop();
 
-                // Area 0 maps to path9 and area 1 to path10. Areas 2..9 map to Path8 down to
-                // Path1. Any other value, in practice 10, maps to both extend paths together.
+                // Area 0 maps to path10 and area 1 to path9, as in the lighting branch. Areas 2..9
+                // map to Path8 down to Path1. Any other value, in practice 10, maps to both extend
+                // paths together.
                 switch (In_Area)
                 {
-                    case 0:
+                    case 1:
                         path9.Fill = new SolidColorBrush(Color.FromArgb(alpha, In_ColorValue[0], In_ColorValue[1], In_ColorValue[2]));
                         // The tag switches around the style change for just this path, with the
                         // same SleepTime pause as the all-area case.
@@ -535,7 +536,7 @@ namespace UC_Dynamic.Animation_MB
                             path9.Tag = "Start";
                         }
                         break;
-                    case 1:
+                    case 0:
                         path10.Fill = new SolidColorBrush(Color.FromArgb(alpha, In_ColorValue[0], In_ColorValue[1], In_ColorValue[2]));
                         if (StyleResource != null)
                         {

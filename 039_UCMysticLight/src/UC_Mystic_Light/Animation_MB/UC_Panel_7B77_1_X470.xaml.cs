@@ -853,10 +853,10 @@ namespace UC_Mystic_Light.Animation_MB
                     }
                     switch (In_Area)
                     {
-                        // In this branch area 0 maps to path9 and area 1 to path10, then Path8
-                        // down to Path1, and area 10 covers both extend paths. This pairing
-                        // differs from the Lighting branch for areas 0 and 1.
-                        case 0:
+                        // In this branch, as in the Lighting branch, area 0 maps to path10 and
+                        // area 1 to path9, then Path8 down to Path1, and area 10 covers both
+                        // extend paths.
+                        case 1:
                             path9.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ByteNum, In_ColorValue[0], In_ColorValue[1], In_ColorValue[2]));
                             if (StyleResource != null)
                             {
@@ -866,7 +866,7 @@ namespace UC_Mystic_Light.Animation_MB
                                 path9.Tag = "Start";
                             }
                             break;
-                        case 1:
+                        case 0:
                             path10.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(ByteNum, In_ColorValue[0], In_ColorValue[1], In_ColorValue[2]));
                             if (StyleResource != null)
                             {
