@@ -181,7 +181,7 @@ namespace UC_Dynamic
 
                     sReg.IndexOf(@"0D50") > -1 || sReg.IndexOf(@"0D60") > -1 || sReg.IndexOf(@"0D7A") > -1 || sReg.IndexOf(@"0D7B") > -1 || sReg.IndexOf(@"0D7C") > -1 || sReg.IndexOf(@"0D70") > -1 || sReg.IndexOf(@"0D11") > -1 || sReg.IndexOf(@"0D30") > -1 || sReg.IndexOf(@"0D31") > -1 || sReg.IndexOf(@"0D3B") > -1 ||
                     sReg.IndexOf(@"0D3C") > -1 || sReg.IndexOf(@"0D41") > -1 || sReg.IndexOf(@"0D4B") > -1 || sReg.IndexOf(@"0D4C") > -1 || sReg.IndexOf(@"0D51") > -1 || sReg.IndexOf(@"0D5B") > -1 || sReg.IndexOf(@"0D5C") > -1 || sReg.IndexOf(@"0D2E") > -1 ||
-                    sReg.IndexOf(@"2871") > -1
+                    sReg.IndexOf(@"2871") > -1 || sReg.IndexOf(@"0750") > -1
                 )
                 {
                     // The tag is read and split on the WMI thread, before the UI lambda runs. The
