@@ -336,8 +336,8 @@ public partial class MainWindow : UserControl, IComponentConnector
 				{
 					if (StackButtonArray[m] != null && StackButtonArray[m].stack_button.Tag.ToString().IndexOf("VID_1462&PID_3FA4") > -1)
 					{
-						// Button tags have the form "device|index|n", so field 2 is the part
-						// index. For example, "VID_1462&PID_3FA4|2|1" gives 2.
+						// Button tags have the form "style|device|index|n", so field 2 is the
+						// part index. For example, "Style_Button_Monitor|VID_1462&PID_3FA4|2|1" gives 2.
 						num = Convert.ToInt32(StackButtonArray[m].stack_button.Tag.ToString().Split('|')[2]);
 						list.Add(num);
 					}
