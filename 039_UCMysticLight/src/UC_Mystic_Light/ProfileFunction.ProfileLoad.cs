@@ -573,9 +573,9 @@ namespace UC_Mystic_Light
                         MainData.List_PartItem[PartItem].RGBValue[4] = (byte)profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Color[1].ColorG;
                         MainData.List_PartItem[PartItem].RGBValue[5] = (byte)profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Color[1].ColorB;
 
-                        // The gamepad branch also writes its direction through Device_Liberator's
-                        // ledSetting, and does so for every style.
-                        Multimedia.Device_Liberator.ledSetting.direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
+                        // The gamepad's direction goes into its own ledSetting, for every
+                        // style.
+                        Multimedia.Device_Gamepad.ledSetting.direction = profile.ProfileData[current_profile_index].DeviceData[device_index].StyleData[style_index].Direction;
 
                         if (MainData.List_PartItem[PartItem].Style[MainData.List_PartItem[PartItem].StyleSelectIndex] == EnumStyle.Customize)
                         {/* 客制化 */
