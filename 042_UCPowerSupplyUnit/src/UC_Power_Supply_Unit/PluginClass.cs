@@ -2032,10 +2032,10 @@ namespace UC_Power_Supply_Unit
                                     // even when the profile list is then reset to defaults.
                                     DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.currentObj.index = DataCenter.iCurIndex;
 
-                                    // Both an empty dictionary and a count below the index trigger
+                                    // Both an empty dictionary and a count not above the index trigger
                                     // a reset to defaults.
                                     if (DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.dic_profileData.Count > 0 &&
-                                       DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.dic_profileData.Count >= DataCenter.iCurIndex)
+                                       DataCenter._UC_CoolingWizard_PCIE5._profileCWObj.dic_profileData.Count > DataCenter.iCurIndex)
                                     {
                                         // The profile is selected by position in the dictionary's
                                         // enumeration order. Only mode and fanDuty are copied into
@@ -2087,7 +2087,7 @@ namespace UC_Power_Supply_Unit
                                     DataCenter._UC_CoolingWizard._profileCWObj.currentObj.index = DataCenter.iCurIndex;
 
                                     if (DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.Count > 0 &&
-                                            DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.Count >= DataCenter.iCurIndex)
+                                            DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.Count > DataCenter.iCurIndex)
                                     {
                                         var _objRefer = DataCenter._UC_CoolingWizard._profileCWObj.dic_profileData.ElementAt(DataCenter.iCurIndex);
                                         DataCenter._UC_CoolingWizard._profileCWObj.currentObj.index = DataCenter.iCurIndex;
