@@ -556,7 +556,7 @@ namespace DataAccess
             GC.WaitForPendingFinalizers();
         }
 
-        public static void RemoveImageTable(string dbpath, string FileName)
+        public static void RemoveImageTable(string dbpath, string FileName, string FilePath)
         {
             int Try_Limit = 0;
             // Counting from 0 to 5 gives at most six attempts. Success sets the count to 6 to
@@ -572,11 +572,12 @@ namespace DataAccess
                         SqliteCommand deleteCommand = new SqliteCommand
                         {
                             Connection = db,
-                            CommandText = "DELETE FROM ImageTable WHERE FileName=@FileName;"
+                            CommandText = "DELETE FROM ImageTable WHERE FileName=@FileName AND Path=@Path;"
                         };
                         deleteCommand.Parameters.AddWithValue("@FileName", FileName ?? "");
-                        // This removes every row with this FileName, whatever its Path, so files
-                        // with the same name in different folders are all removed.
+                        deleteCommand.Parameters.AddWithValue("@Path", FilePath ?? "");
+                        // Only the row of this name in this folder goes; files with the same name
+                        // in other folders keep theirs.
                         deleteCommand.ExecuteReader();
                         db.Close();
                     }

@@ -27,9 +27,19 @@ namespace Suite.Tests
             Assert.Contains("b.jpg", Store.GetImageNameList(db));
 
             Store.RemoveTagTable(db, "a.jpg", "cat");
-            Store.RemoveImageTable(db, "b.jpg");
+            Store.RemoveImageTable(db, "b.jpg", "C:\\pics");
             Assert.Empty(Store.GetImageNameList(db));
             Assert.Empty(Store.TagTableGetData(db, "a.jpg"));
+        }
+
+        [Fact]
+        public void Removing_an_image_keeps_a_same_named_image_of_another_folder()
+        {
+            string db = NewDatabase();
+            Store.StorgeImageTable(db, "a.jpg", "C:\\pics\\");
+            Store.StorgeImageTable(db, "a.jpg", "D:\\more\\");
+            Store.RemoveImageTable(db, "a.jpg", "C:\\pics\\");
+            Assert.Equal(new[] { "D:\\more\\?a.jpg" }, Store.ImageTableGetData(db).Keys);
         }
 
         [Fact]

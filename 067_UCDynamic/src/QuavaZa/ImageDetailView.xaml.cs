@@ -422,7 +422,7 @@ namespace QuavaZa
                 
                 
                 var fileName = resultItem.FileName.Replace("'", "''");
-                DataAccess.DataAccess.RemoveImageTable(DataPath, fileName);
+                DataAccess.DataAccess.RemoveImageTable(DataPath, fileName, resultItem.Path);
                 UI_Popup_DeleteMessageBox.Visibility = Visibility.Hidden;
                 UC_MainEntry main = (Application.Current.MainWindow.Content as UC_MainEntry);
                 DataCenter.SIF_MainEntry.UI_Cover.Visibility = Visibility.Hidden;

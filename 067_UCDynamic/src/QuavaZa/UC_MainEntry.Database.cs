@@ -107,7 +107,7 @@ namespace QuavaZa
                                             ShowItemList.Remove(DataBaseItem);
                                         }
                                         string filename = DataBaseItem.FileName.Replace("'", "''");
-                                        DataAccess.DataAccess.RemoveImageTable(dbpath, filename);
+                                        DataAccess.DataAccess.RemoveImageTable(dbpath, filename, DataBaseItem.Path);
                                     }
                                 }
                                 // The result view and the folder combobox are rebuilt only after

@@ -98,7 +98,8 @@ namespace QuavaZa
                     string FileName = SelectedItem.FileName.Replace("'", "''");
                     DataAccess.DataAccess.RemoveImageTable(
                         dbpath,
-                        FileName
+                        FileName,
+                        SelectedItem.Path
                     );
                     FileNameList.Remove(SelectedItem.Path + SelectedItem.FileName);
 
@@ -133,7 +134,8 @@ namespace QuavaZa
 
                         DataAccess.DataAccess.RemoveImageTable(
                                         dbpath,
-                                        fileName
+                                        fileName,
+                                        selectedItem.Path
                                     );
                         await file.DeleteAsync();
 

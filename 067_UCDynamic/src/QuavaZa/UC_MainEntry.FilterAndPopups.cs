@@ -262,8 +262,8 @@ namespace QuavaZa
                         FolderPathList.Remove(FilePath);
                     }
                     string safeString = ResultItem.FileName.Replace("'", "''");
-                    // The image row is removed by file name alone, without the folder.
-                    DataAccess.DataAccess.RemoveImageTable(dbpath, safeString);
+                    // The image row is removed by file name and folder.
+                    DataAccess.DataAccess.RemoveImageTable(dbpath, safeString, ResultItem.Path);
                     FileNameList.Remove(ResultItem.Path + ResultItem.FileName);
                     UI_ReLoad_ResuleView(null, false);
                 }
@@ -286,7 +286,7 @@ namespace QuavaZa
                         }
 
                         string safeString = ((ResultItemUserControl)Result).FileName.Replace("'", "''");
-                        DataAccess.DataAccess.RemoveImageTable(dbpath, safeString);
+                        DataAccess.DataAccess.RemoveImageTable(dbpath, safeString, ((ResultItemUserControl)Result).Path);
                         FileNameList.Remove(((ResultItemUserControl)Result).Path + ((ResultItemUserControl)Result).FileName);
                     }
                     foreach (var NAME in Namelist)
@@ -400,7 +400,7 @@ namespace QuavaZa
                             ShowItemList.Remove(item);
                         }
                         string safeString = item.FileName.Replace("'", "''");
-                        DataAccess.DataAccess.RemoveImageTable(dbpath, safeString);
+                        DataAccess.DataAccess.RemoveImageTable(dbpath, safeString, item.Path);
                     }
                 }
                 UI_ReLoad_ResuleView(null, false);

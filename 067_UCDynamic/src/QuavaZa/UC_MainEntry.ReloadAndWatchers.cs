@@ -612,9 +612,10 @@ namespace QuavaZa
                                 // This counter is shared with the skipped-path branch. Whichever
                                 // of them reaches the key count last releases the wait loop.
                                 CountOne();
-                                // The image table key is read from the text after the first '?'. A
-                                // path without '?' makes the index throw.
-                                DataAccess.DataAccess.RemoveImageTable(dbpath, Path.ToString().Split('?')[1]);
+                                // The file name is read from the text after the first '?' and the
+                                // folder from the text before it. A path without '?' makes the index
+                                // throw.
+                                DataAccess.DataAccess.RemoveImageTable(dbpath, Path.ToString().Split('?')[1], Path.ToString().Split('?')[0]);
                                 return;
                             }));
                         });
@@ -622,7 +623,7 @@ namespace QuavaZa
                     else
                     {
                         CountOne();
-                        DataAccess.DataAccess.RemoveImageTable(dbpath, Path.ToString().Split('?')[1]);
+                        DataAccess.DataAccess.RemoveImageTable(dbpath, Path.ToString().Split('?')[1], Path.ToString().Split('?')[0]);
                     }
                 }
                 // Spins on this thread until every item has been counted. The dispatched additions
@@ -1118,7 +1119,7 @@ namespace QuavaZa
                                     FolderWatcher_Stop(filepath);
                                 }
                                 string Image_Name = ResultItem.FileName.Replace("'", "''");
-                                DataAccess.DataAccess.RemoveImageTable(dbpath, Image_Name);
+                                DataAccess.DataAccess.RemoveImageTable(dbpath, Image_Name, ResultItem.Path);
                                 FileNameList.Remove(ResultItem.Path + ResultItem.FileName);
 
                                 await this.Dispatcher.BeginInvoke(new Action(() =>

@@ -613,7 +613,7 @@ namespace QuavaZa
                                                     // The tag rows are keyed by the full path, Path +
                                                     // FileName, with quotes escaped like the tag. The
                                                     // image row below is removed by the escaped file
-                                                    // name alone.
+                                                    // name and the item's folder.
                                                     string escapedTargetPath = (item.Path + item.FileName).Replace("'", "''");
                                                     DataAccess.DataAccess.RemoveTagTable(dbpath, escapedTargetPath, escapedTag);
                                                 }
@@ -626,7 +626,7 @@ namespace QuavaZa
                                             }
 
                                             string escapedImageName = item.FileName.Replace("'", "''");
-                                            DataAccess.DataAccess.RemoveImageTable(dbpath, escapedImageName);
+                                            DataAccess.DataAccess.RemoveImageTable(dbpath, escapedImageName, item.Path);
                                         }
                                     }
 

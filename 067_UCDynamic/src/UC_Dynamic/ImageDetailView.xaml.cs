@@ -677,7 +677,7 @@ namespace UC_Dynamic
                 //刪除圖片及本體
                 string _imageFile = resultItem.FileName.Replace("'", "''");
                 //刪除資料表中與本身檔案相對的資料欄位
-                DataAccess.DataAccess.RemoveImageTable(TagDBFile, _imageFile);
+                DataAccess.DataAccess.RemoveImageTable(TagDBFile, _imageFile, resultItem.Path);
 
                 UI_Popup_DeleteMessageBox.Visibility = Visibility.Collapsed;
                 UC_MainEntry _UCmainEntryInstance = System.Windows.Application.Current.MainWindow.Content as UC_MainEntry;

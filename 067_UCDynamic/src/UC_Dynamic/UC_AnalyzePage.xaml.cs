@@ -292,7 +292,7 @@ namespace QuavaZa
                 // ones already analysed.
                 foreach (string removefile in DataCenter.SIF_MainEntry.CurrentFolderFileNameList_Temp)
                 {
-                    DataAccess.DataAccess.RemoveImageTable(DataCenter.SIF_MainEntry.dbpath, removefile);
+                    DataAccess.DataAccess.RemoveImageTable(DataCenter.SIF_MainEntry.dbpath, removefile, DataCenter.SIF_MainEntry.CurrentFolderPath);
                 }
                 DataAccess.DataAccess.RemovePathTable(DataCenter.SIF_MainEntry.dbpath, DataCenter.SIF_MainEntry.CurrentFolderPath);
                 // The folder is dropped from the list before its watcher is stopped and removed;

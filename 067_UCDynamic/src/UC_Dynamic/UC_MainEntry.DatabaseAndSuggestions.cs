@@ -107,7 +107,7 @@ namespace UC_Dynamic
                                             UC_MainEntry.ShowItemList.Remove(Item);
                                         }
                                         string excep = Item.FileName.Replace("'", "''");
-                                        DataAccess.DataAccess.RemoveImageTable(this.dbpath, excep);
+                                        DataAccess.DataAccess.RemoveImageTable(this.dbpath, excep, Item.Path);
                                     } 
                                 }
                                 this.Dispatcher.Invoke(async delegate
@@ -469,7 +469,7 @@ namespace UC_Dynamic
                     await Task.Run(() =>
                     {
                         // An item whose path is neither a file nor a folder is removed from all
-                        // three lists and from the image table, using its bare file name.
+                        // three lists and from the image table, using its file name and folder.
                         if (IsFolder == false && IsFile == false)
                         {
                             UC_MainEntry.FileNameList.Remove(item.Path + item.FileName);
@@ -478,7 +478,7 @@ namespace UC_Dynamic
                             {
                                 UC_MainEntry.ShowItemList.Remove(item);
                             }
-                            DataAccess.DataAccess.RemoveImageTable(this.dbpath, item.FileName);
+                            DataAccess.DataAccess.RemoveImageTable(this.dbpath, item.FileName, item.Path);
                         }
                     });
 

@@ -105,7 +105,7 @@ namespace UC_Dynamic
                                     FolderWatcher_Stop(filepath);
                                 }
                                 var Replace_FileName = ResultItem.FileName.Replace("'", "''");
-                                DataAccess.DataAccess.RemoveImageTable(dbpath, Replace_FileName);
+                                DataAccess.DataAccess.RemoveImageTable(dbpath, Replace_FileName, ResultItem.Path);
                                 FileNameList.Remove(ResultItem.Path + ResultItem.FileName);
 
                                 await Dispatcher.BeginInvoke(new Action(() =>

@@ -216,9 +216,9 @@ namespace UC_Dynamic
 
                     // DB에서 삭제
                     string name = resultItem.FileName.Replace("'", "''");
-                    // Image rows are removed by file name alone, so images with the same name in
-                    // other folders can be affected as well.
-                    DataAccess.DataAccess.RemoveImageTable(dbpath, name);
+                    // Image rows are removed by file name and folder, so images with the same name
+                    // in other folders keep theirs.
+                    DataAccess.DataAccess.RemoveImageTable(dbpath, name, resultItem.Path);
 
 
                     FileNameList.Remove(resultItem.Path + resultItem.FileName);
@@ -247,7 +247,7 @@ namespace UC_Dynamic
 
                         // DB에서 삭제
                         string t_name = resultItem.FileName.Replace("'", "''");
-                        DataAccess.DataAccess.RemoveImageTable(dbpath, t_name);
+                        DataAccess.DataAccess.RemoveImageTable(dbpath, t_name, resultItem.Path);
 
                         await file.DeleteAsync();
                         FileNameList.Remove(resultItem.Path + resultItem.FileName);

@@ -65,7 +65,7 @@ namespace UC_Dynamic
                     {
                         // Single quotes are doubled before the values reach DataAccess. The same
                         // escaping is applied to every tag, file and path value passed to it in
-                        // this file.
+                        // this file, except the folder of an image row.
                         string tagtemp = tag.Replace("'", "''");
                         string filetemp = (resultitem.Path + resultitem.FileName).Replace("'", "''");
                         DataAccess.DataAccess.RemoveTagTable(dbpath, filetemp, tagtemp);
@@ -82,9 +82,9 @@ namespace UC_Dynamic
                     }
 
                     string filenametemp = resultitem.FileName.Replace("'", "''");
-                    // The image row is removed by file name alone, not by full path. Images with
-                    // the same file name in other folders share that key.
-                    DataAccess.DataAccess.RemoveImageTable(dbpath, filenametemp);
+                    // The image row is removed by file name and folder. Images with the same file
+                    // name in other folders keep theirs.
+                    DataAccess.DataAccess.RemoveImageTable(dbpath, filenametemp, resultitem.Path);
                     FileNameList.Remove(resultitem.Path + resultitem.FileName);
 
                     UI_ReLoad_ResuleView();
@@ -111,7 +111,7 @@ namespace UC_Dynamic
 
                         //Remove DataBase
                         string tempfilenametemp = Item.FileName.Replace("'", "''");
-                        DataAccess.DataAccess.RemoveImageTable(dbpath, tempfilenametemp);
+                        DataAccess.DataAccess.RemoveImageTable(dbpath, tempfilenametemp, Item.Path);
                         FileNameList.Remove(Item.Path + Item.FileName);
                     }
 
@@ -232,7 +232,7 @@ namespace UC_Dynamic
                         if (ShowItemList.Contains(selectedFolder))
                             ShowItemList.Remove(selectedFolder);
                         string tempfilenametemp = selectedFolder.FileName.Replace("'", "''");
-                        DataAccess.DataAccess.RemoveImageTable(dbpath, tempfilenametemp);
+                        DataAccess.DataAccess.RemoveImageTable(dbpath, tempfilenametemp, selectedFolder.Path);
                     }
                     i--;
                 }
@@ -349,7 +349,7 @@ namespace UC_Dynamic
                     ShowItemList.Remove(resultitem);
 
                 string filenametemp = resultitem.FileName.Replace("'", "''");
-                DataAccess.DataAccess.RemoveImageTable(dbpath, filenametemp);
+                DataAccess.DataAccess.RemoveImageTable(dbpath, filenametemp, resultitem.Path);
                 FileNameList.Remove(resultitem.Path + resultitem.FileName);
 
                 // The move comes after the database and list removal. If the move throws, the item
@@ -793,8 +793,8 @@ namespace UC_Dynamic
                         wait = false;
                     }
                     // Rows whose path matches no registered folder are deleted from the image
-                    // table by the part after '?'.
-                    DataAccess.DataAccess.RemoveImageTable(dbpath, temp.ToString().Split('?')[1].Replace("'", "''"));
+                    // table by the parts after and before '?'.
+                    DataAccess.DataAccess.RemoveImageTable(dbpath, temp.ToString().Split('?')[1].Replace("'", "''"), temp.ToString().Split('?')[0]);
                 }
             }
 

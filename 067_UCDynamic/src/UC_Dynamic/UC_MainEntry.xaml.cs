@@ -541,8 +541,8 @@ namespace UC_Dynamic {
                                                 ShowItemList.Remove(resultItem);
                                             // 取Filename取代 ' 換符號
                                             string realstring = resultItem.FileName.Replace("'", "''");
-                                            // The image row is removed by file name only.
-                                            DataAccess.DataAccess.RemoveImageTable(dbpath, realstring);
+                                            // The image row is removed by file name and folder.
+                                            DataAccess.DataAccess.RemoveImageTable(dbpath, realstring, resultItem.Path);
                                         }
                                     }
 
