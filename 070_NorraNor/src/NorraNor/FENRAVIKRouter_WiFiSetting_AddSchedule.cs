@@ -54,8 +54,9 @@ namespace NorraNor
                     bool bApply = true;
 
                     // The name checks sit inside the slot loop, so they run once per row and stop
-                    // at the first failure.
-                    for (int i = 0; i < gr_PELRAVELRouter_WiFiSetting_Connection_AddSchedule_Child_Content.Children.Count; i++)
+                    // at the first failure. The loop runs at least once, so they also run when no
+                    // row remains.
+                    for (int i = 0; i == 0 || i < gr_PELRAVELRouter_WiFiSetting_Connection_AddSchedule_Child_Content.Children.Count; i++)
                     {
                         //檢查是否有空值
                         if (string.IsNullOrEmpty(tbx_PELRAVELRouter_WiFiSetting_AddSchedule_ClientsName.Text))
@@ -83,6 +84,8 @@ namespace NorraNor
                             bApply = false;
                             return;
                         }
+                        if (i == gr_PELRAVELRouter_WiFiSetting_Connection_AddSchedule_Child_Content.Children.Count)
+                            break;
 
                         schedule_item itemScheduleNew = new schedule_item();
                         // Every row in the content panel is created as a
