@@ -409,6 +409,13 @@ namespace NorraNor
                             //2023.04.02 Log data and can't with Login String end 
                             bRoutermode = r_opmode_obj.router;
 
+                            // The dashboard child is created by a separate queued task, and the UI
+                            // work queued below uses it, so this waits until that task has run.
+                            while (_child_Dashboard == null)
+                            {
+                                Thread.Sleep(100);
+                            }
+
                             this.Dispatcher.BeginInvoke((Action)(() =>
                             {
                                 gr_PELRAVELRouter_MainPage_Menu.Visibility = Visibility.Visible;
@@ -469,7 +476,7 @@ namespace NorraNor
                                     }
 
                                     // The dashboard child is created by a separate queued
-                                    // task, so it may not exist yet when this runs.
+                                    // task, which the wait above has let run.
                                     if (_child_Dashboard != null)
                                     {
                                         _child_Dashboard.rb_PELRAVELRouter_MainPage_Dashboard_Device_Status.IsEnabled = isphase2Support;
