@@ -226,8 +226,8 @@ namespace UC_Dynamic {
 			//bt_PELRAVELRouter_MainPage_Administration_change_device_name
 			else if (s_action_name == "bt_PELRAVELRouter_MainPage_Administration_change_device_name") {
 				Task.Factory.StartNew(new Action<Object>((obj_WriteString) => {
-					// The task is always handed an empty string, so the fallback name applies only
-					// if the argument is null.
+					// The task is handed the name entered on the system management page, so the
+					// fallback name applies only if the argument is null.
 					galreLio.set_sysman_name((obj_WriteString == null ? "GRAW:B3Pro" : obj_WriteString.ToString()));
 					// The short pauses space out the name change, the prefetch call and the
 					// dashboard refresh, so the refresh reads the state after the change.
@@ -235,7 +235,7 @@ namespace UC_Dynamic {
 					galreLio.set_dashboard_prefetch("g_sys_dashboard_debug");
 					Thread.Sleep(100);
 					fill_Dashboard();
-				}), "");
+				}), _child_Administration_SysManagement.tbx_PELRAVELRouter_MainPage_Content_Administration_SysManagement_DeviceName.Text);
 			}
 			//Bt_PELRAVELRouter_InternetWizard_Summary_Apply
 			else if (s_action_name == "Bt_PELRAVELRouter_InternetWizard_Summary_Apply") {
