@@ -851,10 +851,26 @@ namespace UC_Dynamic
 
                 if (r_obj.result == GalreLio.result_code.ACK)
                 {
+                    // On ACK the fetched result is shown as the ping polling shows it: a header, one
+                    // line per reply and, once packets are counted, the statistics.
+                    string r = "PING " + r_obj.hostname + " (" + r_obj.ip + "): " + r_obj.datalen.ToString() + " data bytes" + System.Environment.NewLine;
+                    for (int i = 0; r_obj.ping != null && i < r_obj.ping.Count; i++)
+                    {
+                        r = r + r_obj.ping[i].bytes.ToString() + " bytes from " + r_obj.ping[i].from + ": seq=" + r_obj.ping[i].seq.ToString() + " ttl=" + r_obj.ping[i].ttl.ToString() + " time=" + r_obj.ping[i].time_ms.ToString() + "." + r_obj.ping[i].time_us.ToString().PadLeft(3, '0') + " ms" + System.Environment.NewLine;
+                    }
+                    if (r_obj.transmitted != 0 || r_obj.received != 0)
+                    {
+                        r = r + System.Environment.NewLine;
+                        r = r + "--- " + r_obj.ip + " ping statistics ---" + System.Environment.NewLine;
+                        r = r + r_obj.transmitted.ToString() + " packets transmitted, " + r_obj.received.ToString() + " packets received, " + r_obj.loss.ToString() + "% packet loss" + System.Environment.NewLine;
+                        r = r + "round-trip min/avg/max = ";
+                        r = r + r_obj.min_ms.ToString() + "." + r_obj.min_us.ToString().PadLeft(3, '0') + "/";
+                        r = r + r_obj.avg_ms.ToString() + "." + r_obj.avg_us.ToString().PadLeft(3, '0') + "/";
+                        r = r + r_obj.max_ms.ToString() + "." + r_obj.max_us.ToString().PadLeft(3, '0') + " ms" + System.Environment.NewLine;
+                    }
                     this.Dispatcher.BeginInvoke(new Action(delegate
                     {
-                       // On ACK the ping result box is cleared to an empty string.
-                       this._child_NetworkTools_Networks.tb_PELRAVELRouter_MainPage_Content_NetworkTools_Ping_result.Text = "";
+                       this._child_NetworkTools_Networks.tb_PELRAVELRouter_MainPage_Content_NetworkTools_Ping_result.Text = r;
                     }));
                 }
                 else
