@@ -408,18 +408,21 @@ namespace UC_Game_Highlights
                         // first, then full-screen player, then this panel.
                         if (PELRAVELCompanionChecking())
                         {
-                            if (_UC_Settings_Page != null && cv_Settings_Page.Visibility == Visibility.Visible)
+                            this.Dispatcher?.Invoke(DispatcherPriority.Normal, (System.Action)delegate ()
                             {
-                                this.Dispatcher?.Invoke(DispatcherPriority.Normal, (TimerDispatcherDelegate2)_UC_Settings_Page.ErrorMsgUpdate, (string)this.FindResource("Str_tb_GS_PELRAVEL_Companion_Message_Not_Ready"));
-                            }
-                            else if (_UC_VideoFullScreen != null && _UC_VideoFullScreen.Visibility == Visibility.Visible)
-                            {
-                                this.Dispatcher?.Invoke(DispatcherPriority.Normal, (TimerDispatcherDelegate2)_UC_VideoFullScreen.ErrorMsgUpdate, (string)this.FindResource("Str_tb_GS_PELRAVEL_Companion_Message_Not_Ready"));
-                            }
-                            else
-                            {
-                                this.Dispatcher?.Invoke(DispatcherPriority.Normal, (TimerDispatcherDelegate2)ErrorMsgUpdate, (string)this.FindResource("Str_tb_GS_PELRAVEL_Companion_Message_Not_Ready"));
-                            }
+                                if (_UC_Settings_Page != null && cv_Settings_Page.Visibility == Visibility.Visible)
+                                {
+                                    _UC_Settings_Page.ErrorMsgUpdate((string)this.FindResource("Str_tb_GS_PELRAVEL_Companion_Message_Not_Ready"));
+                                }
+                                else if (_UC_VideoFullScreen != null && _UC_VideoFullScreen.Visibility == Visibility.Visible)
+                                {
+                                    _UC_VideoFullScreen.ErrorMsgUpdate((string)this.FindResource("Str_tb_GS_PELRAVEL_Companion_Message_Not_Ready"));
+                                }
+                                else
+                                {
+                                    ErrorMsgUpdate((string)this.FindResource("Str_tb_GS_PELRAVEL_Companion_Message_Not_Ready"));
+                                }
+                            });
                         }
                     }
                 }
