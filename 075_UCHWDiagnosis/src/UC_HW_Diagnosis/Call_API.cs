@@ -101,14 +101,16 @@ namespace UC_HW_Diagnosis
 						else if (result == "N")
 						{
 							// After the install request, this polls every second until the check
-							// answers "Y"; there is no limit on how long it waits.
+							// answers "Y", for at most 120 s; without a "Y" by then the test fails.
 							Buffer = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, DataCenter.HD_Diag_Sleep_Modern_Install);
-							while (result != "Y")
+							for (int i = 0; result != "Y" && i < 120; i++)
 							{
 								Buffer = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, DataCenter.HD_Diag_Sleep_Modern_Check);
 								result = System.Text.Encoding.UTF8.GetString(Buffer);
 								System.Threading.Thread.Sleep(1000);
 							}
+							if (result != "Y")
+								return "Failed";
 							Buffer = CS_CommonAPI.C_Client.SendData(DataCenter.ComponentID, DataCenter.HD_Diag_Sleep_Modern_Start);
 							return "Pass";
 						}
