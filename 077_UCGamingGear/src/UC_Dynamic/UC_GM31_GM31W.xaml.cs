@@ -1729,7 +1729,10 @@ namespace UC_Dynamic
                     byte[] data = new byte[fs.Length];
                     fs.Read(data, 0, data.Length);
                     // The file is the encrypted text of the comma list that Export writes: type,
-                    // step count, then bytes. Decrypting or parsing a foreign file throws.
+                    // step count, then bytes. A foreign file that fails to decrypt or parse shows
+                    // the data error.
+                    try
+                    {
                     String data_decrypt = CryptorEngine.Decrypt(Encoding.UTF8.GetString(data, 0, data.Length), true);
 
                     String[] ArrayString = data_decrypt.Split(',');
@@ -1762,6 +1765,12 @@ namespace UC_Dynamic
                         }
                     }
                     ShowMacro();
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = TryFindResource(@"StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }

@@ -1741,7 +1741,10 @@ namespace UC_Dynamic
                     string tempString;
                     SourceStream.Read(temp, 0, temp.Length);
                     // An imported file must decrypt to "GM41WIRELESS,<length>,<360 byte values>".
-                    // Any other first field shows an error and leaves the current macro untouched.
+                    // Any other first field, too few fields, or a value above 255 shows an error
+                    // and leaves the current macro untouched.
+                    try
+                    {
                     tempString = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(temp, 0, temp.Length), true);
                     string[] buffer = tempString.Split(',');
                     if (buffer[0] != "GM41WIRELESS")
@@ -1751,16 +1754,24 @@ namespace UC_Dynamic
                     }
                     else
                     {
+                        byte length = Convert.ToByte(buffer[1]);
+                        byte[] macro = new byte[360];
+                        for (int i = 0; i < 360; ++i)
+                        {
+                            macro[i] = Convert.ToByte(buffer[i + 2]);
+                        }
                         HookHandle.Mouse_MacroAllStepList.Clear();
                         HookHandle.Mouse_myStringLists.Clear();
                         Array.Clear(DataCenter._MainWindow.Device_Mouse_GM41W.MacroData, 0, 360);
-                        byte length = Convert.ToByte(buffer[1]);
                         DataCenter._MainWindow.Device_Mouse_GM41W.GM41WMacroLength = length;
-                        for (int i = 0; i < 360; ++i)
-                        {
-                            DataCenter._MainWindow.Device_Mouse_GM41W.MacroData[i] = Convert.ToByte(buffer[i + 2]);
-                        }
+                        Array.Copy(macro, DataCenter._MainWindow.Device_Mouse_GM41W.MacroData, 360);
                         ShowMacro();
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }

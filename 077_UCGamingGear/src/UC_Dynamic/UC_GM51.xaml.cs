@@ -2838,6 +2838,8 @@ namespace UC_Dynamic
                 {
                     byte[] dataFile = new byte[Fs.Length];
                     Fs.Read(dataFile, 0, dataFile.Length);
+                    try
+                    {
                     string converStr = CryptorEngine.Decrypt(Encoding.UTF8.GetString(dataFile, 0, dataFile.Length), true);
                     // The decrypted import is comma-separated: mouse type, step count, then the
                     // 1200 macro bytes row by row. Button_Macro_Export_Click writes the same
@@ -2874,6 +2876,12 @@ namespace UC_Dynamic
 
                     }
                     ShowMacro();
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }

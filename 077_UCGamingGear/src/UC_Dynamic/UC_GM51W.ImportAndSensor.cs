@@ -217,6 +217,8 @@ namespace UC_Dynamic
                     // The file is read as UTF-8 text and decrypted with the same call and flag
                     // that export uses to encrypt. The plain text is a comma-separated list: type,
                     // length, then the bytes.
+                    try
+                    {
                     string js1 = CryptorEngine.Decrypt(System.Text.Encoding.UTF8.GetString(btArray, 0, btArray.Length), true);
                     string[] js2 = js1.Split(',');
                     // The first field must match the current mouse type's string form. A file
@@ -261,6 +263,12 @@ namespace UC_Dynamic
                         }
                     }                 
                     ShowMacro();
+                    }
+                    catch (Exception)
+                    {
+                        DataCenter._MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }

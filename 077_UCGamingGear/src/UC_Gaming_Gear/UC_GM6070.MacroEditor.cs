@@ -215,6 +215,8 @@ namespace UC_Gaming_Gear
                 {
                     byte[] data = new byte[openStream.Length];
                     openStream.Read(data, 0, data.Length);
+                    try
+                    {
                     string FileContent = CryptorEngine.Decrypt(Encoding.UTF8.GetString(data, 0, data.Length), true);
                     string[] Finished_string = FileContent.Split(',');
                     // A file made for another mouse type is refused before anything is cleared, so
@@ -232,6 +234,13 @@ namespace UC_Gaming_Gear
                         DataCenter._MainWindow.Device_Mouse_GM6070.MacroData[i-1] = Convert.ToByte(Finished_string[i]);
                     }
                     ShowMacro();
+                    }
+                    catch (Exception ex)
+                    {
+                        DataCenter._MainWindow.ErrorLogMessagePrint("Button_Import_Click", ex);
+                        DataCenter._MainWindow._content.Text = this.TryFindResource("StringDataError") as string;
+                        DataCenter._MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
+                    }
                 }
             }
         }
