@@ -11,6 +11,7 @@ namespace UC_Dynamic
     public class FloatingOSDWindow : FloatingWindow
     {
         private Thread mThread;
+        private SynchronizationContext _uiContext;
         private SolidBrush _brush;
         private StringFormat _stringFormat;
         private Rectangle _rScreen;
@@ -114,6 +115,7 @@ namespace UC_Dynamic
             {
                 // A delay of zero means no blinking; any other value starts the blinking thread
                 // with that delay in milliseconds.
+                _uiContext = SynchronizationContext.Current;
                 if (mThread != null)
                     mThread.Abort();
                 mThread = new Thread(new ParameterizedThreadStart(Illumination));
@@ -172,6 +174,9 @@ namespace UC_Dynamic
             // 延遲時間設定
             if (delayTime != 0)
             {
+                _uiContext = SynchronizationContext.Current;
+                if (mThread != null)
+                    mThread.Abort();
                 mThread = new Thread(new ParameterizedThreadStart(Illumination));
                 mThread.Start(delayTime);
             }
@@ -263,6 +268,9 @@ namespace UC_Dynamic
             // 延遲時間設定
             if (delayTime != 0)
             {
+                _uiContext = SynchronizationContext.Current;
+                if (mThread != null)
+                    mThread.Abort();
                 mThread = new Thread(new ParameterizedThreadStart(Illumination));
                 mThread.Start(delayTime);
             }
@@ -275,23 +283,26 @@ namespace UC_Dynamic
 
         /// <summary>
         /// Runs on its own thread. The window is shown first, then hidden and shown in turn, with a
-        /// sleep of the delay between each change. The loop has no exit, so it lasts until the
-        /// thread is stopped from outside. The delay arrives boxed and is read with
-        /// Convert.ToInt32.
+        /// sleep of the delay between each change; each change is made on the UI thread that
+        /// called Show. The loop has no exit, so it lasts until the thread is stopped from
+        /// outside. The delay arrives boxed and is read with Convert.ToInt32.
         /// </summary>
         private void Illumination(object _delayTime)
         {
             Boolean flag = false;
+            // A change queued on the UI thread just before Stop or a later Show replaces this
+            // thread runs after it; it is skipped then, so a closed window is not shown again.
+            Thread self = Thread.CurrentThread;
             while (true)
             {
                 if (!flag)
                 {
-                    Show();
+                    _uiContext.Send(delegate { if (mThread == self) Show(); }, null);
                     flag = true;
                 }
                 else
                 {
-                    User32.ShowWindow(Handle, (Int32)User32.ShowWindowCommand.HIDE);
+                    _uiContext.Send(delegate { if (mThread == self) User32.ShowWindow(Handle, (Int32)User32.ShowWindowCommand.HIDE); }, null);
                     flag = false;
                 }
                 Thread.Sleep(Convert.ToInt32(_delayTime));
