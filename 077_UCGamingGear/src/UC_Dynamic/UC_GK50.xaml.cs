@@ -1149,7 +1149,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Keyboard_MacroAllStepList.Count - 1) as System.Windows.Controls.ListViewItem;
-                        lvi.Focus();
+                        if (lvi != null) lvi.Focus();
                     }
                 }
             }

@@ -132,7 +132,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Keyboard_MacroAllStepList.Count - 1) as ListViewItem;
-                        lvi.Focus();
+                        if (lvi != null) lvi.Focus();
                     }
                 }
             }

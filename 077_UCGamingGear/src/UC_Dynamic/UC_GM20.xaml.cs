@@ -1662,7 +1662,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = UpLine - 1;
                 ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                lvi.Focus();
+                if (lvi != null) lvi.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
@@ -1703,7 +1703,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = DownLine + 1;
                 ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                lvi.Focus();
+                if (lvi != null) lvi.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == HookHandle.Mouse_MacroAllStepList.Count - 1)
             {
@@ -1758,7 +1758,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    lvi.Focus();
+                    if (lvi != null) lvi.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -1766,7 +1766,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                        lvi.Focus();
+                        if (lvi != null) lvi.Focus();
                     }
                 }
             }

@@ -1896,7 +1896,7 @@ namespace UC_Dynamic
 
                 ListView_MacroSetting.SelectedIndex = index - 1;
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null) item.Focus();
             }
             else
             {
@@ -1945,7 +1945,7 @@ namespace UC_Dynamic
 
                 ListView_MacroSetting.SelectedIndex = index + 1;
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null) item.Focus();
             }
             else
             {
@@ -2000,7 +2000,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    item.Focus();
+                    if (item != null) item.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -2008,7 +2008,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                        item.Focus();
+                        if (item != null) item.Focus();
                     }
                 }
             }

@@ -1839,8 +1839,8 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = index - 1;
                 var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 // The container exists only after layout, so ContainerFromIndex can return null
-                // here.
-                item.Focus();
+                // here, and focus is then skipped.
+                if (item != null) item.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
@@ -1882,7 +1882,7 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = index + 1;
 
                 var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null) item.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == HookHandle.Mouse_MacroAllStepList.Count - 1)
             {
@@ -1933,7 +1933,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    item.Focus();
+                    if (item != null) item.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -1941,7 +1941,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                        item.Focus();
+                        if (item != null) item.Focus();
                     }
                 }
 

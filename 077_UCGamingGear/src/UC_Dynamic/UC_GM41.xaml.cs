@@ -1464,9 +1464,9 @@ namespace UC_Dynamic
                 this.ListView_MacroSetting.SelectedIndex = index_Temp - 1;
 
                 var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem);
-                // The container is looked up right after the list is rebuilt and is focused so the
-                // selection stays visible.
-                temp.Focus();
+                // The container is looked up right after the list is rebuilt and, when it already
+                // exists, is focused so the selection stays visible.
+                if (temp != null) temp.Focus();
             }
             else if ((index_Temp == 0))
             {
@@ -1516,7 +1516,7 @@ namespace UC_Dynamic
                 this.ListView_MacroSetting.SelectedIndex = index_Temp + 1;
 
                 var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem);
-                temp.Focus();
+                if (temp != null) temp.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == (HookHandle.Mouse_MacroAllStepList.Count - 1))
             {
@@ -1581,7 +1581,7 @@ namespace UC_Dynamic
                 if (this.ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem);
-                    temp.Focus();
+                    if (temp != null) temp.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -1589,7 +1589,7 @@ namespace UC_Dynamic
                     if (this.ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem);
-                        temp.Focus();
+                        if (temp != null) temp.Focus();
                     }
                 }
             }

@@ -1846,7 +1846,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = ListViewSelectedIndex - 1;
                 ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                container.Focus();
+                if (container != null) container.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
@@ -1892,7 +1892,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = ListViewSelectedIndex + 1;
                 ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                container.Focus();
+                if (container != null) container.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == HookHandle.Mouse_MacroAllStepList.Count - 1)
             {
@@ -1938,7 +1938,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    container.Focus();
+                    if (container != null) container.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -1946,7 +1946,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                        container.Focus();
+                        if (container != null) container.Focus();
                     }
                 }
             }

@@ -323,7 +323,7 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = indexst - 1;
                 // Focus is set on the container so keyboard selection follows the moved row.
                 System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
-                lvi.Focus();
+                if (lvi != null) lvi.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
@@ -362,7 +362,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = indexsd + 1;
                 System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
-                lvi.Focus();
+                if (lvi != null) lvi.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == (HookHandle.Mouse_MacroAllStepList.Count - 1))
             {
@@ -421,7 +421,7 @@ namespace UC_Dynamic
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
-                    lvi.Focus();
+                    if (lvi != null) lvi.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -430,7 +430,7 @@ namespace UC_Dynamic
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as System.Windows.Controls.ListViewItem;
-                        lvi.Focus();
+                        if (lvi != null) lvi.Focus();
                     }
                 }
             }

@@ -1907,7 +1907,7 @@ namespace UC_Gaming_Gear
                     this.ListView_MacroSetting.ScrollIntoView(_OneStep);
                 }
                 ListView_MacroSetting.SelectedIndex = index - 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
             {
@@ -1950,7 +1950,7 @@ namespace UC_Gaming_Gear
                     this.ListView_MacroSetting.ScrollIntoView(_OneStep);
                 }
                 ListView_MacroSetting.SelectedIndex = index + 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == (HookHandle.Mouse_MacroAllStepList.Count - 1))
             {
@@ -2008,14 +2008,14 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = (HookHandle.Mouse_MacroAllStepList.Count) - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
-                        ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1)).Focus();
+                        (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }
             }

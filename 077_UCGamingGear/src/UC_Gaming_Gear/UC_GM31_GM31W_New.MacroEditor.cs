@@ -515,7 +515,7 @@ namespace UC_Gaming_Gear
 
                 }
                 ListView_MacroSetting.SelectedIndex = selectindex - 1;
-                ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem).Focus();
+                ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem)?.Focus();
 
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
@@ -558,7 +558,7 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = selectindex + 1;
-                ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem).Focus();
+                ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem)?.Focus();
 
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == (HookHandle.Mouse_MacroAllStepList.Count - 1))
@@ -615,14 +615,14 @@ namespace UC_Gaming_Gear
 
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem).Focus();
+                    ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem)?.Focus();
                 }
                 else if(ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
-                        ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1)) as ListViewItem).Focus();
+                        ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1)) as ListViewItem)?.Focus();
                     }
                 }
             }

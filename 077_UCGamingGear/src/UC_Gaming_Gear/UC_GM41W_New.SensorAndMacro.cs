@@ -533,7 +533,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(modifymacro);
                 }
                 ListView_MacroSetting.SelectedIndex = selectIndex - 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -576,7 +576,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(modifymacro);
                 }
                 ListView_MacroSetting.SelectedIndex = selectIndex + 1;
-                ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -636,7 +636,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = selectIndex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else
                 {
@@ -647,7 +647,7 @@ namespace UC_Gaming_Gear
                         ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                         if (ListView_MacroSetting.SelectedIndex >= 0)
                         {
-                            ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1)).Focus();
+                            (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                         }
                     }
                 }

@@ -1710,7 +1710,7 @@ namespace UC_Gaming_Gear
 
                 ListView_MacroSetting.SelectedIndex = itemIndex - 1;
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null) item.Focus();
             }
             else
             {
@@ -1756,7 +1756,7 @@ namespace UC_Gaming_Gear
 
                 ListView_MacroSetting.SelectedIndex = itemIndex + 1;
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                item.Focus();
+                if (item != null) item.Focus();
             }
             else
             {
@@ -1813,7 +1813,7 @@ namespace UC_Gaming_Gear
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
                     ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                    item.Focus();
+                    if (item != null) item.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
@@ -1823,7 +1823,7 @@ namespace UC_Gaming_Gear
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
                         ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
-                        item.Focus();
+                        if (item != null) item.Focus();
                     }
                 }
             }

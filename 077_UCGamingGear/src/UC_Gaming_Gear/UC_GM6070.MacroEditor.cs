@@ -315,7 +315,7 @@ namespace UC_Gaming_Gear
                 // The selection follows the moved step. Focus is set on its container so keyboard
                 // use carries on from there.
                 this.ListView_MacroSetting.SelectedIndex = index - 1;
-                (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -360,7 +360,7 @@ namespace UC_Gaming_Gear
                     this.ListView_MacroSetting.ScrollIntoView(cls_oneStep);
                 }
                 this.ListView_MacroSetting.SelectedIndex = index + 1;
-                (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -421,14 +421,14 @@ namespace UC_Gaming_Gear
                 // last step. When the list is empty it stays at -1, so no container is focused.
                 this.ListView_MacroSetting.SelectedIndex = index;
                 if (this.ListView_MacroSetting.SelectedIndex >= 0)
-                    (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                    (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 else
                 {
                     if (this.ListView_MacroSetting.SelectedIndex == -1)
                     {
                         ListView_MacroSetting.SelectedIndex = Mouse_MacroAllStepList.Count - 1;
                         if (this.ListView_MacroSetting.SelectedIndex >= 0)
-                            (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(Mouse_MacroAllStepList.Count - 1) as ListViewItem).Focus();
+                            (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }
             }

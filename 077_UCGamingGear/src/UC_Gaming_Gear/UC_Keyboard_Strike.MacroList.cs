@@ -136,7 +136,7 @@ namespace UC_Gaming_Gear
                 }
                 // The selection follows the moved step to its new row.
                 ListView_MacroSetting.SelectedIndex = index - 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (index == 0)
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(0) as ListViewItem).Focus();
@@ -176,7 +176,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(OOLTemp);
                 }
                 ListView_MacroSetting.SelectedIndex = index + 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if ((index >= 0) && (index == HookHandle.Keyboard_MacroAllStepList.Count - 1))
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Keyboard_MacroAllStepList.Count - 1) as ListViewItem).Focus();
@@ -234,12 +234,12 @@ namespace UC_Gaming_Gear
                 // An empty list leaves nothing selected.
                 ListView_MacroSetting.SelectedIndex = index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
-                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = HookHandle.Keyboard_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
-                        (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Keyboard_MacroAllStepList.Count - 1) as ListViewItem).Focus();
+                        (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Keyboard_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                 }
             }
         }

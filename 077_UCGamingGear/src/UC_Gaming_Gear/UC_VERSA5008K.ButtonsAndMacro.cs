@@ -359,7 +359,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = iCount;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else
                 {
@@ -372,7 +372,7 @@ namespace UC_Gaming_Gear
 
                         if (ListView_MacroSetting.SelectedIndex >= 0)
                         {
-                            (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem).Focus();
+                            (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                         }
                     }
                 }

@@ -260,7 +260,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = currentIndex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)).Focus();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else
                 {
@@ -269,7 +269,7 @@ namespace UC_Gaming_Gear
                         ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                         if (ListView_MacroSetting.SelectedIndex >= 0)
                         {
-                            ((ListViewItem)ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1)).Focus();
+                            (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                         }
                     }
                 }
