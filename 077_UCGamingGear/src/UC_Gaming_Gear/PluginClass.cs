@@ -701,14 +701,12 @@ namespace UC_Gaming_Gear
                                         {
                                             if (DataCenter._MainWindow.GamePadType == MainWindow.EnumGamePadType.GC300W_wired || DataCenter._MainWindow.GamePadType == MainWindow.EnumGamePadType.GC300W_wireless)
                                             {
-                                                // On arrival, DeviceType is set to Error regardless
-                                                // of the calibration guard. Only the canvas clear
-                                                // and popup hide wait on the guard. The removal
-                                                // paths below put all three steps behind the guard.
-                                                DataCenter._MainWindow.DeviceType = MainWindow.EnumDeviceType.Error;
-
+                                                // On arrival, as on the removal paths below, the
+                                                // canvas clear, popup hide and the reset of
+                                                // DeviceType to Error all wait on the calibration guard.
                                                 if (!DataCenter.IsGC300CalibrationGuardActive)
                                                 {
+                                                    DataCenter._MainWindow.DeviceType = MainWindow.EnumDeviceType.Error;
                                                     DataCenter._MainWindow.Canvas_Main.Children.Clear();
                                                     DataCenter._MainWindow.grid_pop_window.Visibility = Visibility.Hidden;
                                                 }
