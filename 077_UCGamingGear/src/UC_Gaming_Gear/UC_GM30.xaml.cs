@@ -1440,25 +1440,41 @@ namespace UC_Gaming_Gear
                             _MainWindow.Device_Mouse_GM30.EnableRemoteControl();
                             if (_MainWindow.Device_Mouse_GM30.ButtonNumber == (int)Class_Mouse_GM30.ButtonFunction.ButtonL)
                             {
-                                // The copy is shared by reference, not cloned, so later edits to
-                                // MacroData also change MacroData_temp1..5.
-                                _MainWindow.Device_Mouse_GM30.MacroData = _MainWindow.Device_Mouse_GM30.MacroData_temp1;
+                                // The saved rows are copied into MacroData, not shared by
+                                // reference, so later clears and edits of MacroData leave
+                                // MacroData_temp1..5 as saved.
+                                for (int RowIndex = 0; RowIndex < 20; RowIndex++)
+                                {
+                                    Array.Copy(_MainWindow.Device_Mouse_GM30.MacroData_temp1[RowIndex], _MainWindow.Device_Mouse_GM30.MacroData[RowIndex], 40);
+                                }
                             }
                             else if (_MainWindow.Device_Mouse_GM30.ButtonNumber == (int)Class_Mouse_GM30.ButtonFunction.ButtonR)
                             {
-                                _MainWindow.Device_Mouse_GM30.MacroData = _MainWindow.Device_Mouse_GM30.MacroData_temp2;
+                                for (int RowIndex = 0; RowIndex < 20; RowIndex++)
+                                {
+                                    Array.Copy(_MainWindow.Device_Mouse_GM30.MacroData_temp2[RowIndex], _MainWindow.Device_Mouse_GM30.MacroData[RowIndex], 40);
+                                }
                             }
                             else if (_MainWindow.Device_Mouse_GM30.ButtonNumber == (int)Class_Mouse_GM30.ButtonFunction.ButtonM)
                             {
-                                _MainWindow.Device_Mouse_GM30.MacroData = _MainWindow.Device_Mouse_GM30.MacroData_temp3;
+                                for (int RowIndex = 0; RowIndex < 20; RowIndex++)
+                                {
+                                    Array.Copy(_MainWindow.Device_Mouse_GM30.MacroData_temp3[RowIndex], _MainWindow.Device_Mouse_GM30.MacroData[RowIndex], 40);
+                                }
                             }
                             else if (_MainWindow.Device_Mouse_GM30.ButtonNumber == (int)Class_Mouse_GM30.ButtonFunction.ButtonBackward)
                             {
-                                _MainWindow.Device_Mouse_GM30.MacroData = _MainWindow.Device_Mouse_GM30.MacroData_temp4;
+                                for (int RowIndex = 0; RowIndex < 20; RowIndex++)
+                                {
+                                    Array.Copy(_MainWindow.Device_Mouse_GM30.MacroData_temp4[RowIndex], _MainWindow.Device_Mouse_GM30.MacroData[RowIndex], 40);
+                                }
                             }
                             else if (_MainWindow.Device_Mouse_GM30.ButtonNumber == (int)Class_Mouse_GM30.ButtonFunction.ButtonForward)
                             {
-                                _MainWindow.Device_Mouse_GM30.MacroData = _MainWindow.Device_Mouse_GM30.MacroData_temp5;
+                                for (int RowIndex = 0; RowIndex < 20; RowIndex++)
+                                {
+                                    Array.Copy(_MainWindow.Device_Mouse_GM30.MacroData_temp5[RowIndex], _MainWindow.Device_Mouse_GM30.MacroData[RowIndex], 40);
+                                }
                             }
                             // Macro slots are sent 1-based: MacroNumber + 1.
                             _MainWindow.Device_Mouse_GM30.SetMacro(_MainWindow.Device_Mouse_GM30.ButtonNumber, Convert.ToByte(_MainWindow.Device_Mouse_GM30.MacroNumber + 1));
