@@ -618,6 +618,9 @@ namespace UC_Gaming_Gear
 
             Thread.Sleep(100);
 
+            // After the reset, the light-sync command is sent again with an empty value. It is
+            // sent before the queued call below, which aborts this thread.
+            DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
             this.Dispatcher.InvokeAsync(new Action(() =>
             {
                 RadioButton_Buttons.IsChecked = true;
@@ -626,8 +629,6 @@ namespace UC_Gaming_Gear
                 Thread_Reset.Abort();
                 Thread_Reset = null;
             }));
-            // After the reset, the light-sync command is sent again with an empty value.
-            DataCenter._MainWindow.SetMysticLightSync(DataCenter.CMD_SetLED_DPISync, "");
         }
 
         private void CheckBox_Rename_Checked(object sender, RoutedEventArgs e)
