@@ -335,9 +335,9 @@ namespace UC_Gaming_Gear
         }
 
         /// <summary>
-        /// Sets the same mode on both sticks. The device writes and the save run on a worker
-        /// thread, so the two 500 ms pauses do not freeze the UI. The label refresh below runs at
-        /// once and does not wait for that task.
+        /// Sets the same mode on both sticks. The device writes, the save and the read-back run on
+        /// a worker thread, so the two 500 ms pauses do not freeze the UI. The label refresh below
+        /// runs at once from the profile and does not wait for that task.
         /// </summary>
         private void STICK_ComboBox_Mode_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -352,17 +352,19 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.Stickmode = (byte)this.STICK_ComboBox_Mode.SelectedIndex;
                     System.Threading.Tasks.Task.Run(() =>
                     {
-                        // Stick 1, a pause, then stick 2, then Save. Save runs last, after both
-                        // writes have been issued.
+                        // Stick 1, a pause, then stick 2, then Save, then each stick is read back.
+                        // The read-back runs after both writes, so it cannot put the old device
+                        // mode into the profile before it is sent and saved.
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickmode(1);
                         System.Threading.Thread.Sleep(500);
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.SetStickmode(2);
                         System.Threading.Thread.Sleep(500);
                         DataCenter._MainWindow.Device_GamePad_ForceProWireless.Save();
+                        DataCenter._MainWindow.Device_GamePad_ForceProWireless.GetStickValue(1);
+                        DataCenter._MainWindow.Device_GamePad_ForceProWireless.GetStickValue(2);
                     });
-                    // Reads each stick back on the UI thread to choose its label. The chart's
-                    // enabled state ends up following the right stick, because it is set last.
-                    DataCenter._MainWindow.Device_GamePad_ForceProWireless.GetStickValue(1);
+                    // Each stick's label is chosen from its profile mode. The chart's enabled
+                    // state ends up following the right stick, because it is set last.
                     byte stickmode = DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].LeftStick.Stickmode;
                     switch (stickmode)
                     {
@@ -398,7 +400,6 @@ namespace UC_Gaming_Gear
                     DataCenter._MainWindow.SendActionToSDK("Gampad_FORCEPRO_STICK_SetLeftStickMode");
                     // The right stick is handled after the left one, so its case decides the final
                     // STICK_ValueChart.IsEnabled.
-                    DataCenter._MainWindow.Device_GamePad_ForceProWireless.GetStickValue(2);
                     byte stickmode2 = DataCenter._MainWindow.Device_GamePad_ForceProWireless.GamePad_Profile[(int)DataCenter._MainWindow.Device_GamePad_ForceProWireless.Profile].RightStick.Stickmode;
                     switch (stickmode2)
                     {
