@@ -407,9 +407,6 @@ namespace UC_Gaming_Gear
                         {
                             bool isKeyChanged = currentKeyCode != lastKeyCode;
 
-                            lastKeyCode = currentKeyCode;
-                            lastDepth = currentDepth;
-
                             int currentDeadzone = 0;
                             if (currentDepth > 0)
                             {
@@ -430,6 +427,11 @@ namespace UC_Gaming_Gear
                             if ((sw.ElapsedMilliseconds >= 8 || currentDepth <= 20) || isKeyChanged)
                             {
                                 sw.Restart();
+                                // Only a painted reading is kept as the last one, so a depth
+                                // skipped by the throttle is painted on a later poll even when it
+                                // then stays the same.
+                                lastKeyCode = currentKeyCode;
+                                lastDepth = currentDepth;
 
                                 try
                                 {

@@ -406,8 +406,6 @@ namespace UC_Gaming_Gear
                         if (currentKeyCode != lastKeyCode || currentDepth != lastDepth)
                         {
                             bool isKeyChange = (currentKeyCode != lastKeyCode);
-                            lastKeyCode = currentKeyCode;
-                            lastDepth = currentDepth;
 
                             currentDeadzone = 0; // 預設為 0 (沒有按鍵時)
                             if (currentDepth > 0)
@@ -429,6 +427,11 @@ namespace UC_Gaming_Gear
                             if (refreshTimer.ElapsedMilliseconds >= 8 || currentDepth <= 20 || isKeyChange)
                             {
                                 refreshTimer.Restart();
+                                // Only a painted reading is kept as the last one, so a depth
+                                // skipped by the throttle is painted on a later poll even when it
+                                // then stays the same.
+                                lastKeyCode = currentKeyCode;
+                                lastDepth = currentDepth;
 
                                 try
                                 {
