@@ -129,8 +129,8 @@ namespace UC_Gaming_Gear
                                             break;
                                     }
 
-                                    Strike_Pro_EU_RadioButton_Scroll.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0, 0, 0, 0));
-                                    Strike_Pro_EU_RadioButton_Scroll.Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0, 0, 0, 0));
+                                    Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0, 0, 0, 0));
+                                    Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(System.Windows.Media.Color.FromArgb(0, 0, 0, 0));
                                     Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromRgb(85, 94, 107));
                                     Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(85, 94, 107));
                                     Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(System.Windows.Media.Color.FromRgb(85, 94, 107));

@@ -118,11 +118,10 @@ namespace UC_Gaming_Gear {
                             }
                             selectedKeyIndex = 255;
 
-                            // In EU the scroll button is first cleared, then recoloured just
-                            // below. Only the shortcut labels stay grey, and the EU M-area button
-                            // is left unchanged.
-                            this.Strike_Pro_EU_RadioButton_Scroll.Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
-                            this.Strike_Pro_EU_RadioButton_Scroll.Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
+                            // As in US/KR, the EU M-area button is cleared and the shortcut
+                            // labels greyed, so only the scroll area shows as selected.
+                            this.Strike_Pro_EU_RadioButton_MArea.Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
+                            this.Strike_Pro_EU_RadioButton_MArea.Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             this.Strike_Shortcuts_EU_Name.Foreground = new SolidColorBrush(Color.FromRgb(85, 94, 107));
                             this.Strike_Shortcuts_EU_Line.Background = new SolidColorBrush(Color.FromRgb(85, 94, 107));
                             this.Strike_Shortcuts_EU_Circle.Background = new SolidColorBrush(Color.FromRgb(85, 94, 107));
@@ -178,8 +177,8 @@ namespace UC_Gaming_Gear {
                             }
                             selectedKeyIndex = 255;
 
-                            // In JP the shortcuts button itself is cleared, unlike US/KR and EU,
-                            // where the M-area or scroll button is cleared.
+                            // In JP the shortcuts button itself is cleared, where US/KR and EU
+                            // clear their M-area button.
                             this.Strike_Pro_RadioButton_JP_Shortcuts.Fill = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             this.Strike_Pro_RadioButton_JP_Shortcuts.Stroke = new SolidColorBrush(Color.FromArgb(0, 0, 0, 0));
                             this.Strike_Shortcuts_JP_Name.Foreground = new SolidColorBrush(Color.FromRgb(85, 94, 107));
