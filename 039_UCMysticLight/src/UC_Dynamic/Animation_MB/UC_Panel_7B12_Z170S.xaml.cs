@@ -379,6 +379,14 @@ namespace UC_Dynamic.Animation_MB
 				}
 				else
 				{
+					// The storyboards still in the slots are stopped before slot 0 is replaced.
+					for (int n = 0; n < Array_Storyboard.Length; n++)
+					{
+						if (Array_Storyboard[n] != null)
+						{
+							Array_Storyboard[n].Stop();
+						}
+					}
 					Animations = true;
 					Animation.Visibility = Visibility.Visible;
 					// A single named storyboard goes into slot 0, replacing whatever storyboard
