@@ -416,12 +416,15 @@ namespace UC_Mystic_Light
 		void SetFeature()
 		{
 			//--- ReadMode ------------
-			device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W, PID_GM41W, 1, 0, 1);
-			if (IntPtr.Zero == device)
+			// Each report goes through a handle of its own, closed once it is sent, so device
+			// stays the handle the reader thread reads from.
+			IntPtr temp = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W, PID_GM41W, 1, 0, 1);
+			if (IntPtr.Zero == temp)
 			{
-				device = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
+				temp = PelravelHid.HID_Basic.openMyDevice_Read(VID_GM41W_1, PID_GM41W_1, 1, 0, 1);
 			}
-			PelravelHid.HID_Basic.SetFeature(device, SetFeatureData, 65);
+			PelravelHid.HID_Basic.SetFeature(temp, SetFeatureData, 65);
+			PelravelHid.HID_Basic.CloseDevice(temp);
 			// Short pause between feature reports, since SetLED can send several back to back.
 			Thread.Sleep(1);
 		}
