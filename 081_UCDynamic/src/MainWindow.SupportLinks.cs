@@ -368,13 +368,13 @@ namespace UC_Dynamic
             strString = strString.Replace("</div>", "");
             strString = strString.Replace("\r\n\t", "");
             int startHttp = strString.IndexOf("<");
-            int endHttp = strString.IndexOf(">");
+            int endHttp = strString.IndexOf(">", startHttp + 1);
             while (startHttp != -1 && endHttp != -1)
             {
                 string str = strString.Substring(startHttp, endHttp - startHttp + 1);
                 strString = strString.Replace(str, "");
                 startHttp = strString.IndexOf("<");
-                endHttp = strString.IndexOf(">");
+                endHttp = strString.IndexOf(">", startHttp + 1);
             }
             return strString;
         }
