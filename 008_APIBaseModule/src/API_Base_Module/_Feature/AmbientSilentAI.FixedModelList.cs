@@ -24,7 +24,7 @@ namespace API_Base_Module._Feature
                 "Summit E14Evo A13MvPro","Summit E16FlipEvo A13MT","Summit E13 AI Evo A1MTG","Summit E13 AI Evo A1MTG vPro","Prestige 16 AI Evo B1MG",
                 "Prestige 16 AI Studio Evo B1VFG","Prestige 16 AI Studio Evo B1VEG","Prestige 16 AI Studio Evo B1UDXG","Prestige 16 AI Evo B1UCXG",
                 "Prestige 16 AI Studio B1VF","Prestige 16 AI Studio B1VE","Prestige 16 AI Studio B1UDX","Prestige 16 AI B1UCX",
-                "Commercial 14 H Evo A13MG","Commercial 14 H Evo A13MG vPro"," Prestige 16 AI Studio B1VFG","Prestige 16 AI Studio B1VEG","Prestige 16 AI Studio B1UDXG",
+                "Commercial 14 H Evo A13MG","Commercial 14 H Evo A13MG vPro","Prestige 16 AI Studio B1VFG","Prestige 16 AI Studio B1VEG","Prestige 16 AI Studio B1UDXG",
                 "Prestige 16 AI Studio B1VGG","Prestige 16 AI B1UCXG","Prestige 14 AI C1MG","Prestige 14 AI Evo C1MG","Prestige 14 AI Studio C1VFG",
                 "Prestige 14 AI Studio C1VEG","Prestige 14 AI Studio C1UDXG","Prestige 14 AI Evo C1UCXG","Prestige 14 AI Studio C1VFG","Prestige 14 AI Studio C1VEG",
                 "Prestige 14 AI Studio C1UDXG","Prestige 14 AI C1UCXG", "Prestige 13 AI Evo A1MG"
