@@ -179,5 +179,18 @@ namespace Suite.Tests
             Send(new byte[] { 0, 25 }, "\"Studio\"");
             Assert.DoesNotContain("Studio", Send(new byte[] { 0, 9 }));
         }
+
+        [Fact]
+        public void Setting_an_audio_effects_profile_stores_it_and_clears_the_busy_flag()
+        {
+            // The service holds no audio-effects engine; the settings page applies the stored index.
+            // The worker is run on this thread, as Process_Set's thread would run it.
+            DataCenter._generalSettings = new C_GeneralSettings();
+            DataCenter.IsThreadBusy = true;
+            typeof(C_GeneralSettings).GetMethod("SetStatus", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(DataCenter._generalSettings, new object[] { new[] { "Set", "Obnenex", "2" } });
+            Assert.False(DataCenter.IsThreadBusy);
+            Assert.Equal(2, C_Registry.GetKeyIntValue(@"Component\Base Module\GeneralSetting", "Obnenex"));
+        }
     }
 }

@@ -2196,21 +2196,21 @@ namespace API_Base_Module
                         switch (commands[2])
                         {
                             case "0":
-                                // Obnenex3_Setting is never assigned in this class, so these calls
-                                // depend on it being set elsewhere.
-                                Obnenex3_Setting.SetProfile(0);
+                                // Obnenex3_Setting is never assigned in this class, so no switch is
+                                // made here; the stored index is applied by the settings page.
+                                Obnenex3_Setting?.SetProfile(0);
                                 Profileindex_Obnenex = 0;
                                 break;
                             case "1":
-                                Obnenex3_Setting.SetProfile(1);
+                                Obnenex3_Setting?.SetProfile(1);
                                 Profileindex_Obnenex = 1;
                                 break;
                             case "2":
-                                Obnenex3_Setting.SetProfile(2);
+                                Obnenex3_Setting?.SetProfile(2);
                                 Profileindex_Obnenex = 2;
                                 break;
                             case "3":
-                                Obnenex3_Setting.SetProfile(3);
+                                Obnenex3_Setting?.SetProfile(3);
                                 Profileindex_Obnenex = 3;
                                 break;
                         }

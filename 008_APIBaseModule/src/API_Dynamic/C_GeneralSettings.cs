@@ -1511,19 +1511,19 @@ namespace API_Dynamic
                             switch (actionCmd[2])
                             {
                                 case "0":
-                                    Obnenex3_Setting.SetProfile(0);
+                                    Obnenex3_Setting?.SetProfile(0);
                                     Profileindex_Obnenex = 0;
                                     break;
                                 case "1":
-                                    Obnenex3_Setting.SetProfile(1);
+                                    Obnenex3_Setting?.SetProfile(1);
                                     Profileindex_Obnenex = 1;
                                     break;
                                 case "2":
-                                    Obnenex3_Setting.SetProfile(2);
+                                    Obnenex3_Setting?.SetProfile(2);
                                     Profileindex_Obnenex = 2;
                                     break;
                                 case "3":
-                                    Obnenex3_Setting.SetProfile(3);
+                                    Obnenex3_Setting?.SetProfile(3);
                                     Profileindex_Obnenex = 3;
                                     break;
                             }
