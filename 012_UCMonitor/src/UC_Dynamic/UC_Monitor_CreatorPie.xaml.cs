@@ -79,7 +79,7 @@ namespace UC_Dynamic
         /// <summary>
         /// With bCore the caption scales the ring position to Real_Value. For example, i = 180,
         /// value = 360 and Real_Value = 4000 shows 2000. Otherwise the caption is a percentage of
-        /// 360, so 180 shows 50. A value of 0 divides by zero in the bCore branch.
+        /// 360, so 180 shows 50. A value of 0 shows 0 in the bCore branch.
         /// </summary>
         public void ProcessProgress(int value, int Real_Value, string sTag, bool bCore = true)
         {
@@ -100,7 +100,7 @@ namespace UC_Dynamic
 					_progress.Dispatcher.Invoke(new Action(delegate ()
 					{
 						_progress.Value = i;
-						_text_value.Text = (i * Real_Value / value).ToString(DataCenter.TheCulture);
+						_text_value.Text = (value == 0 ? 0 : i * Real_Value / value).ToString(DataCenter.TheCulture);
 					}));
 					Thread.Sleep(5);
 				}
