@@ -541,11 +541,10 @@ namespace API_Dynamic
                     }
                     else
                     {
-                        // Queues the same command, with SelectCore as the target, once for each
-                        // core.
+                        // Queues one command per core, each with that core's own ratio limit.
                         for (int Core = 0; Core < SM_Cur.CoreNo; Core++)
                         {
-                            List_SendCommand.Add(string.Format(DataCenter.TheCulture, "SetRatio;{0};{1:0.000000}", SelectCore, SM_Set.FrequencyItem[(int)SupportOCT_Index.CPU_Ratio].CurValue));
+                            List_SendCommand.Add(string.Format(DataCenter.TheCulture, "SetRatio;{0};{1:0.000000}", Core, SM_Set.CurCPURatioLimit[Core]));
                         }
                     }
                 }
