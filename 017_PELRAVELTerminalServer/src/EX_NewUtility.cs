@@ -387,6 +387,7 @@ namespace PELRAVEL.TerminalServer
                             }
                             else
                             {
+                                bool InstallOK = true;
                                 for (int i = 0; i < RunSetupContent.ArrDependentModule.Count; i++)
                                 {
                                     if (!String.IsNullOrWhiteSpace(RunSetupContent.ArrDependentModule[i].TargetFile))
@@ -410,18 +411,26 @@ namespace PELRAVEL.TerminalServer
                                                 Result = EX_Task.ExecuteTask(strPath, RunSetupContent.Parameter + " /By" + RunSetupContent.Component.Replace(" ", ""), "", DataCenter.PlatformInfo.CurUserFullName, true, 0);
                                             }
                                             DataCenter._Log.Print(string.Format("End install {0} : {1}", RunSetupContent.ArrDependentModule[i].TargetFile, Result));
+                                            if (Result != 0)
+                                                InstallOK = false;
+                                        }
+                                        else
+                                        {
+                                            InstallOK = false;
                                         }
                                     }
                                     // Progress is per module, whether or not it installed. With 3
-                                    // modules the rate goes 33, 66, 100. Result holds only the
-                                    // last installer's code, and the status below is
-                                    // InstallComplete whatever the results were.
+                                    // modules the rate goes 33, 66, 100. A module whose installer
+                                    // returns non-zero or whose file is missing makes the status
+                                    // below InstallFail.
                                     RunSetupContent.ProgressRate = ((i + 1) * 100) / RunSetupContent.ArrDependentModule.Count;
                                 }
                                 // The component version is taken from the selected Dependent
-                                // entry, not from any dependent module.
-                                C_Registry.SetKeyValue(@"Component\" + RunSetupContent.Component, "Version", RunSetupContent.Dependent[RunSetupContent.DependentIndex].OnlineVer, RegistryValueKind.String);
-                                RunSetupContent.ProgressStatus = Enum_ProgressStatus.InstallComplete;
+                                // entry, not from any dependent module, and is written only when
+                                // every module installed.
+                                if (InstallOK)
+                                    C_Registry.SetKeyValue(@"Component\" + RunSetupContent.Component, "Version", RunSetupContent.Dependent[RunSetupContent.DependentIndex].OnlineVer, RegistryValueKind.String);
+                                RunSetupContent.ProgressStatus = (InstallOK ? Enum_ProgressStatus.InstallComplete : Enum_ProgressStatus.InstallFail);
                                 RunSetupContent.ProgressRate = 100;
                             }
                             break;
