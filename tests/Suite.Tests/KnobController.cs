@@ -172,5 +172,28 @@ namespace Suite.Tests
             }
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void The_monitor_rows_of_the_online_data_stop_before_the_next_section()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "KnobOnlineData") + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(Path.Combine(folder, "Data"));
+            try
+            {
+                Common_API.SetRegKey(DataCenter.Path_Reg_SDK, "WorkDir", folder, RegistryValueKind.String);
+                // The program skips the file's first 7 characters and decrypts the rest.
+                File.WriteAllText(Path.Combine(folder, "Data", "OSDControl Online Data.dat"), "Version" + C_Encrypt.EncryptBase64(
+                    "[Ti5]\r\n0x30|Optix MPG27C|F|0|02030405061118191A|000102|T|F|1|F|F|F|T|F\r\n[Other]\r\n0x40|Other|F|0|02|00|T|F|1|F|F|F|T|F", 232345599.ToString("X")));
+
+                new Class_KC013.MainMenu().GetOnlineData();
+
+                Assert.Equal(new[] { "0x30|Optix MPG27C|F|0|02030405061118191A|000102|T|F|1|F|F|F|T|F" }, Class_KC013.List_OSDControl_OnlineData);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(DataCenter.Path_Reg_SDK, false);
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -391,15 +391,15 @@ namespace KnobController
                     {
                         bool StartDetect_OSDControl_OnlineData = false;
                         // Only lines after the "[Ti5]" header are collected, and collecting stops
-                        // at the next line that contains "[". That line is added to the list
-                        // before the break. Lines are split on "\r\n" only, matching what
-                        // AppendLine wrote above.
+                        // at the next line that contains "[". That line is not added to the
+                        // list. Lines are split on "\r\n" only, matching what AppendLine wrote
+                        // above.
                         foreach (string SubStr in new List<string>(line.Split(new[] { "\r\n" }, StringSplitOptions.None).ToList()))
                         {
                             if (StartDetect_OSDControl_OnlineData)
                             {
-                                List_OSDControl_OnlineData.Add(SubStr);
                                 if (SubStr.IndexOf("[") > -1) { break; }
+                                List_OSDControl_OnlineData.Add(SubStr);
                             }
                             // The header check comes after the collecting branch, so the "[Ti5]"
                             // line itself is never added.
