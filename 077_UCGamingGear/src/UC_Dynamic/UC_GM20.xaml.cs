@@ -1661,6 +1661,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(MacroOneStep_Mouse);
                 }
                 ListView_MacroSetting.SelectedIndex = UpLine - 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (lvi != null) lvi.Focus();
             }
@@ -1702,6 +1703,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(MacroOneStep_Mouse);
                 }
                 ListView_MacroSetting.SelectedIndex = DownLine + 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (lvi != null) lvi.Focus();
             }
@@ -1757,6 +1759,7 @@ namespace UC_Dynamic
 
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                     if (lvi != null) lvi.Focus();
                 }
@@ -1765,6 +1768,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
                         if (lvi != null) lvi.Focus();
                     }

@@ -1895,6 +1895,7 @@ namespace UC_Dynamic
                 }
 
                 ListView_MacroSetting.SelectedIndex = index - 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (item != null) item.Focus();
             }
@@ -1944,6 +1945,7 @@ namespace UC_Dynamic
                 }
 
                 ListView_MacroSetting.SelectedIndex = index + 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (item != null) item.Focus();
             }
@@ -1999,6 +2001,7 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                     if (item != null) item.Focus();
                 }
@@ -2007,6 +2010,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
                         if (item != null) item.Focus();
                     }

@@ -1837,9 +1837,10 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(mom);
                 }
                 ListView_MacroSetting.SelectedIndex = index - 1;
+                ListView_MacroSetting.UpdateLayout();
                 var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
-                // The container exists only after layout, so ContainerFromIndex can return null
-                // here, and focus is then skipped.
+                // The container exists only after layout, so the list is laid out first; focus is
+                // skipped if ContainerFromIndex still returns null.
                 if (item != null) item.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
@@ -1881,6 +1882,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = index + 1;
 
+                ListView_MacroSetting.UpdateLayout();
                 var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (item != null) item.Focus();
             }
@@ -1932,6 +1934,7 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                     if (item != null) item.Focus();
                 }
@@ -1940,6 +1943,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         var item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
                         if (item != null) item.Focus();
                     }

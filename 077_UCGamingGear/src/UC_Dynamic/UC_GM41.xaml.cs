@@ -1463,8 +1463,9 @@ namespace UC_Dynamic
 
                 this.ListView_MacroSetting.SelectedIndex = index_Temp - 1;
 
+                this.ListView_MacroSetting.UpdateLayout();
                 var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem);
-                // The container is looked up right after the list is rebuilt and, when it already
+                // The rebuilt list is laid out, then the container is looked up and, when it
                 // exists, is focused so the selection stays visible.
                 if (temp != null) temp.Focus();
             }
@@ -1515,6 +1516,7 @@ namespace UC_Dynamic
 
                 this.ListView_MacroSetting.SelectedIndex = index_Temp + 1;
 
+                this.ListView_MacroSetting.UpdateLayout();
                 var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem);
                 if (temp != null) temp.Focus();
             }
@@ -1580,6 +1582,7 @@ namespace UC_Dynamic
 
                 if (this.ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    this.ListView_MacroSetting.UpdateLayout();
                     var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem);
                     if (temp != null) temp.Focus();
                 }
@@ -1588,6 +1591,7 @@ namespace UC_Dynamic
                     this.ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (this.ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        this.ListView_MacroSetting.UpdateLayout();
                         var temp = (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem);
                         if (temp != null) temp.Focus();
                     }

@@ -1845,6 +1845,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(info);
                 }
                 ListView_MacroSetting.SelectedIndex = ListViewSelectedIndex - 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (container != null) container.Focus();
             }
@@ -1891,6 +1892,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(info);
                 }
                 ListView_MacroSetting.SelectedIndex = ListViewSelectedIndex + 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (container != null) container.Focus();
             }
@@ -1937,6 +1939,7 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = ListViewSelectedIndex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                     if (container != null) container.Focus();
                 }
@@ -1945,6 +1948,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         ListViewItem container = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
                         if (container != null) container.Focus();
                     }

@@ -322,6 +322,7 @@ namespace UC_Dynamic
                 }
                 ListView_MacroSetting.SelectedIndex = indexst - 1;
                 // Focus is set on the container so keyboard selection follows the moved row.
+                ListView_MacroSetting.UpdateLayout();
                 System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
                 if (lvi != null) lvi.Focus();
             }
@@ -361,6 +362,7 @@ namespace UC_Dynamic
                     ListView_MacroSetting.ScrollIntoView(OneStep);
                 }
                 ListView_MacroSetting.SelectedIndex = indexsd + 1;
+                ListView_MacroSetting.UpdateLayout();
                 System.Windows.Controls.ListViewItem lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
                 if (lvi != null) lvi.Focus();
             }
@@ -420,6 +422,7 @@ namespace UC_Dynamic
                 ListView_MacroSetting.SelectedIndex = index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as System.Windows.Controls.ListViewItem;
                     if (lvi != null) lvi.Focus();
                 }
@@ -429,6 +432,7 @@ namespace UC_Dynamic
 
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         lvi = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as System.Windows.Controls.ListViewItem;
                         if (lvi != null) lvi.Focus();
                     }

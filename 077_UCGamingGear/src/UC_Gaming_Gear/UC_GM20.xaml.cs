@@ -1956,6 +1956,7 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = Select_Index - 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
@@ -1999,6 +2000,7 @@ namespace UC_Gaming_Gear
 
                 ListView_MacroSetting.SelectedIndex = Select_Index + 1;
 
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
@@ -2057,6 +2059,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = Select_Index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
@@ -2066,6 +2069,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }

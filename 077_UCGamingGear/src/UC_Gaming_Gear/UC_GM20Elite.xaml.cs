@@ -1907,6 +1907,7 @@ namespace UC_Gaming_Gear
                     this.ListView_MacroSetting.ScrollIntoView(_OneStep);
                 }
                 ListView_MacroSetting.SelectedIndex = index - 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
@@ -1950,6 +1951,7 @@ namespace UC_Gaming_Gear
                     this.ListView_MacroSetting.ScrollIntoView(_OneStep);
                 }
                 ListView_MacroSetting.SelectedIndex = index + 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex >= 0 && ListView_MacroSetting.SelectedIndex == (HookHandle.Mouse_MacroAllStepList.Count - 1))
@@ -2008,6 +2010,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
@@ -2015,6 +2018,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.SelectedIndex = (HookHandle.Mouse_MacroAllStepList.Count) - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }

@@ -515,6 +515,7 @@ namespace UC_Gaming_Gear
 
                 }
                 ListView_MacroSetting.SelectedIndex = selectindex - 1;
+                ListView_MacroSetting.UpdateLayout();
                 ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem)?.Focus();
 
             }
@@ -558,6 +559,7 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = selectindex + 1;
+                ListView_MacroSetting.UpdateLayout();
                 ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem)?.Focus();
 
             }
@@ -615,6 +617,7 @@ namespace UC_Gaming_Gear
 
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex)) as ListViewItem)?.Focus();
                 }
                 else if(ListView_MacroSetting.SelectedIndex == -1)
@@ -622,6 +625,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         ((ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1)) as ListViewItem)?.Focus();
                     }
                 }

@@ -533,6 +533,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(modifymacro);
                 }
                 ListView_MacroSetting.SelectedIndex = selectIndex - 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
@@ -576,6 +577,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(modifymacro);
                 }
                 ListView_MacroSetting.SelectedIndex = selectIndex + 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
@@ -636,6 +638,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = selectIndex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else
@@ -647,6 +650,7 @@ namespace UC_Gaming_Gear
                         ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                         if (ListView_MacroSetting.SelectedIndex >= 0)
                         {
+                            ListView_MacroSetting.UpdateLayout();
                             (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                         }
                     }

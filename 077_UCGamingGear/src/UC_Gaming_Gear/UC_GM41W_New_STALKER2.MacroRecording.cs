@@ -116,6 +116,7 @@ namespace UC_Gaming_Gear
                 // Selection follows the moved step. Focus goes to its container so the next click
                 // keeps working on the same row.
                 ListView_MacroSetting.SelectedIndex = selectindex - 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == 0)
@@ -164,6 +165,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(mystep);
                 }
                 ListView_MacroSetting.SelectedIndex = selectindex + 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (ListView_MacroSetting.SelectedIndex == (HookHandle.Mouse_MacroAllStepList.Count - 1) && (ListView_MacroSetting.SelectedIndex >= 0))
@@ -227,6 +229,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = selectindex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
@@ -236,6 +239,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }

@@ -1709,6 +1709,7 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = itemIndex - 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (item != null) item.Focus();
             }
@@ -1755,6 +1756,7 @@ namespace UC_Gaming_Gear
                 }
 
                 ListView_MacroSetting.SelectedIndex = itemIndex + 1;
+                ListView_MacroSetting.UpdateLayout();
                 ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                 if (item != null) item.Focus();
             }
@@ -1812,6 +1814,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = Row;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem;
                     if (item != null) item.Focus();
                 }
@@ -1822,6 +1825,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         ListViewItem item = ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem;
                         if (item != null) item.Focus();
                     }

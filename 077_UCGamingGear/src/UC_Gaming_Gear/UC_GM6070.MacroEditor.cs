@@ -315,6 +315,7 @@ namespace UC_Gaming_Gear
                 // The selection follows the moved step. Focus is set on its container so keyboard
                 // use carries on from there.
                 this.ListView_MacroSetting.SelectedIndex = index - 1;
+                this.ListView_MacroSetting.UpdateLayout();
                 (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
@@ -360,6 +361,7 @@ namespace UC_Gaming_Gear
                     this.ListView_MacroSetting.ScrollIntoView(cls_oneStep);
                 }
                 this.ListView_MacroSetting.SelectedIndex = index + 1;
+                this.ListView_MacroSetting.UpdateLayout();
                 (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
@@ -420,6 +422,7 @@ namespace UC_Gaming_Gear
                 // deleted step was the last one, the selection falls to -1 and is moved to the new
                 // last step. When the list is empty it stays at -1, so no container is focused.
                 this.ListView_MacroSetting.SelectedIndex = index;
+                this.ListView_MacroSetting.UpdateLayout();
                 if (this.ListView_MacroSetting.SelectedIndex >= 0)
                     (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(this.ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 else
@@ -427,6 +430,7 @@ namespace UC_Gaming_Gear
                     if (this.ListView_MacroSetting.SelectedIndex == -1)
                     {
                         ListView_MacroSetting.SelectedIndex = Mouse_MacroAllStepList.Count - 1;
+                        this.ListView_MacroSetting.UpdateLayout();
                         if (this.ListView_MacroSetting.SelectedIndex >= 0)
                             (this.ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }

@@ -136,6 +136,7 @@ namespace UC_Gaming_Gear
                 }
                 // The selection follows the moved step to its new row.
                 ListView_MacroSetting.SelectedIndex = index - 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if (index == 0)
@@ -176,6 +177,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(OOLTemp);
                 }
                 ListView_MacroSetting.SelectedIndex = index + 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else if ((index >= 0) && (index == HookHandle.Keyboard_MacroAllStepList.Count - 1))
@@ -233,11 +235,13 @@ namespace UC_Gaming_Gear
                 // SelectedIndex at -1. In that case the selection falls back to the new last row.
                 // An empty list leaves nothing selected.
                 ListView_MacroSetting.SelectedIndex = index;
+                ListView_MacroSetting.UpdateLayout();
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = HookHandle.Keyboard_MacroAllStepList.Count - 1;
+                    ListView_MacroSetting.UpdateLayout();
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                         (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Keyboard_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                 }

@@ -147,6 +147,7 @@ namespace UC_Gaming_Gear
                 // The selection follows the moved step. Focus is given to its container so that
                 // repeated clicks keep moving the same step.
                 ListView_MacroSetting.SelectedIndex = tIndex - 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
 
             }
@@ -198,6 +199,7 @@ namespace UC_Gaming_Gear
 
                 // The selection follows the moved step down one row.
                 ListView_MacroSetting.SelectedIndex = tIndex + 1;
+                ListView_MacroSetting.UpdateLayout();
                 (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
 
 
@@ -278,6 +280,7 @@ namespace UC_Gaming_Gear
                 //設定選取位置
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
@@ -286,6 +289,7 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
+                        ListView_MacroSetting.UpdateLayout();
                         (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }

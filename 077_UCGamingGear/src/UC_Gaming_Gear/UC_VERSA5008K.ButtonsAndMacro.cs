@@ -359,6 +359,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = iCount;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else
@@ -372,6 +373,7 @@ namespace UC_Gaming_Gear
 
                         if (ListView_MacroSetting.SelectedIndex >= 0)
                         {
+                            ListView_MacroSetting.UpdateLayout();
                             (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                         }
                     }

@@ -260,6 +260,7 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = currentIndex;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
+                    ListView_MacroSetting.UpdateLayout();
                     (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else
@@ -269,6 +270,7 @@ namespace UC_Gaming_Gear
                         ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                         if (ListView_MacroSetting.SelectedIndex >= 0)
                         {
+                            ListView_MacroSetting.UpdateLayout();
                             (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                         }
                     }
