@@ -1976,6 +1976,8 @@ namespace UC_Gaming_Gear
                 {
                     Byte[] stream = new byte[fs.Length];
                     fs.Read(stream, 0, stream.Length);
+                    try
+                    {
                     string[] str2 = CryptorEngine.Decrypt(Encoding.UTF8.GetString(stream, 0, stream.Length), true).Split(',');
                     // A file from another mouse model is rejected and leaves the current macro
                     // unchanged.
@@ -2013,6 +2015,14 @@ namespace UC_Gaming_Gear
                             }
                         }
                         ShowMacro();
+                    }
+                    }
+                    catch (Exception)
+                    {
+                        // A file that fails to decrypt, has too few fields or a value above 255
+                        // shows the data error in place of throwing out of the click handler.
+                        _MainWindow._content.Text = TryFindResource("StringDataError") as string;
+                        _MainWindow.grid_PopMessage.Visibility = Visibility.Visible;
                     }
                 }
             }
@@ -2089,7 +2099,8 @@ namespace UC_Gaming_Gear
                 }
                 // Keeps the moved row selected and focused so repeated clicks keep moving it.
                 ListView_MacroSetting.SelectedIndex = tmp_index - 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -2134,7 +2145,8 @@ namespace UC_Gaming_Gear
                     ListView_MacroSetting.ScrollIntoView(MacroStep2);
                 }
                 ListView_MacroSetting.SelectedIndex = tmp_index + 1;
-                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                ListView_MacroSetting.UpdateLayout();
+                (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
             }
             else
             {
@@ -2189,14 +2201,16 @@ namespace UC_Gaming_Gear
                 ListView_MacroSetting.SelectedIndex = tmp_index;
                 if (ListView_MacroSetting.SelectedIndex >= 0)
                 {
-                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem).Focus();
+                    ListView_MacroSetting.UpdateLayout();
+                    (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(ListView_MacroSetting.SelectedIndex) as ListViewItem)?.Focus();
                 }
                 else if (ListView_MacroSetting.SelectedIndex == -1)
                 {
                     ListView_MacroSetting.SelectedIndex = HookHandle.Mouse_MacroAllStepList.Count - 1;
                     if (ListView_MacroSetting.SelectedIndex >= 0)
                     {
-                        (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem).Focus();
+                        ListView_MacroSetting.UpdateLayout();
+                        (ListView_MacroSetting.ItemContainerGenerator.ContainerFromIndex(HookHandle.Mouse_MacroAllStepList.Count - 1) as ListViewItem)?.Focus();
                     }
                 }
             }
