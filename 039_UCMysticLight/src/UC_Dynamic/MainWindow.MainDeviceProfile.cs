@@ -30,6 +30,9 @@ namespace UC_Dynamic {
                     // throws, the outer catch swallows it, and nothing from the profile is
                     // applied.
                     var num = MainData.List_PartItem.FindIndex(x => x.MainDevice == ID);
+                    // The top and side parts of the GK41 share one ID, so the part shown now is
+                    // taken when it has this ID, not always the first one.
+                    if (CurrentPartIndex > num && CurrentPartIndex < MainData.List_PartItem.Count && MainData.List_PartItem[CurrentPartIndex].MainDevice == ID) num = CurrentPartIndex;
                     if (MainData.List_PartItem[num].MainDevice == "VID_0DB0&PID_0B41")
                     {
                         if (MainData.List_PartItem[num].ShowName == Multimedia.GK41_ShowName_Top)

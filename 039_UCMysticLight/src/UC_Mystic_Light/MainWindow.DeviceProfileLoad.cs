@@ -45,6 +45,9 @@ namespace UC_Mystic_Light
                     // then throws `ArgumentOutOfRangeException`, which lands in the outer catch,
                     // so an unknown `ID` loads nothing.
                     int x = MainData.List_PartItem.FindIndex(item => item.MainDevice == ID);
+                    // The Top and Side parts of the GK41 share one ID, so the part shown now is
+                    // taken when it has this ID, not always the first one.
+                    if (CurrentPartIndex > x && CurrentPartIndex < MainData.List_PartItem.Count && MainData.List_PartItem[CurrentPartIndex].MainDevice == ID) x = CurrentPartIndex;
                     if (MainData.List_PartItem[x].MainDevice == "VID_0DB0&PID_0B41")
                     {
                         if (MainData.List_PartItem[x].ShowName == Multimedia.GK41_ShowName_Top)//Top
