@@ -1155,7 +1155,8 @@ namespace UC_Mystic_Light
         /// Reads one 65-byte settings page into the matching static Page_N buffer. The request
         /// carries command bytes 0x56 0x20 and the page number in byte 3. A reply counts only when
         /// it echoes all three bytes, which discards stale input reports left by earlier commands.
-        /// Page numbers above 12 are still requested, but nothing is stored.
+        /// After about 100 retries it gives up and stores the last reply. Page numbers above 12 are
+        /// still requested, but nothing is stored.
         /// </summary>
         public void GetPages(byte PageNumber)
         {
@@ -1165,9 +1166,10 @@ namespace UC_Mystic_Light
             SetFeatureData[0x03] = PageNumber;
             PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
             PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
-            // There is no retry limit, so this blocks the calling thread until the device echoes
-            // the request. The 5 ms sleep comes before each new request to give the device time
+            // This retries until the device echoes the request, giving up after about 100
+            // retries. The 5 ms sleep comes before each new request to give the device time
             // between attempts.
+            int CMDCount = 0;
             while (GetFeatureData[0x01] != 0x56 || GetFeatureData[0x02] != 0x20 || GetFeatureData[0x03] != PageNumber)
             {
                 System.Threading.Thread.Sleep(5);
@@ -1177,6 +1179,9 @@ namespace UC_Mystic_Light
                 SetFeatureData[0x03] = PageNumber;
                 PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, HID_PACKET_SIZE);
                 PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, HID_PACKET_SIZE);
+                CMDCount++;
+                if (CMDCount > 100)
+                    break;
             }
 
             // Every copy takes the whole reply, including the command header. The Set methods rely

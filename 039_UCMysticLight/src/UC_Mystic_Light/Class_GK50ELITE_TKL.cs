@@ -397,7 +397,8 @@ namespace UC_Mystic_Light
         /// <summary>
         /// Fetches one page with 0x56 0x20 and the page number in byte 3. It retries every 5 ms
         /// until bytes 1 to 3 echo that request, because a stale reply from another page must not
-        /// be cached under this one. Page numbers above 12 are read but not cached.
+        /// be cached under this one. After about 100 retries it gives up and caches the last reply.
+        /// Page numbers above 12 are read but not cached.
         /// </summary>
         public void GetPages(byte PageNumber)
         {
@@ -407,6 +408,7 @@ namespace UC_Mystic_Light
             SetFeatureData[3] = PageNumber;
             HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+            int CMDCount = 0;
             while (GetFeatureData[1] != 0x56 || GetFeatureData[2] != 0x20 || GetFeatureData[3] != PageNumber)
             {
                 System.Threading.Thread.Sleep(5);
@@ -416,6 +418,9 @@ namespace UC_Mystic_Light
                 SetFeatureData[3] = PageNumber;
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                CMDCount++;
+                if (CMDCount > 100)
+                    break;
             }
             switch (PageNumber)
             {

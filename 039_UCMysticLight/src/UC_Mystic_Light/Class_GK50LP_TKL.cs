@@ -1039,7 +1039,8 @@ namespace UC_Mystic_Light
         /// <summary>
         /// Fetches page PageNumber into the matching static Page_n buffer. A reply counts only when
         /// bytes 1 to 3 echo 0x56, 0x20 and the page number, so a late reply for another page is
-        /// skipped. Page numbers above 12 are fetched but stored nowhere.
+        /// skipped; after about 100 retries the last reply is stored anyway. Page numbers above 12
+        /// are fetched but stored nowhere.
         /// </summary>
         public void GetPages(byte PageNumber)
         {
@@ -1051,6 +1052,7 @@ namespace UC_Mystic_Light
             PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
+            int CMDCount = 0;
             while (GetFeatureData[1] != 0x56 || GetFeatureData[2] != 0x20 || GetFeatureData[3] != PageNumber)
             {
                 System.Threading.Thread.Sleep(5);
@@ -1062,6 +1064,9 @@ namespace UC_Mystic_Light
 
                 PelravelHid.HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                 PelravelHid.HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                CMDCount++;
+                if (CMDCount > 100)
+                    break;
             }
 
             switch (PageNumber)

@@ -878,8 +878,7 @@ namespace UC_Mystic_Light
 
         /// <summary>
         /// Repeats the 0x12 0x20 request until the reply echoes those two bytes, pausing 10 ms
-        /// between tries. The loop has no limit, so an unplugged or silent device blocks the caller
-        /// forever.
+        /// between tries. It gives up after about 100 retries and goes on with whatever reply it has.
         /// </summary>
         public void ReadFWVersion()
         {
@@ -889,6 +888,7 @@ namespace UC_Mystic_Light
             HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
+            int CMDCount = 0;
             while (!(GetFeatureData[1] == 0x12 && GetFeatureData[2] == 0x20))
             {
                 Array.Clear(SetFeatureData, 0, 65);
@@ -897,6 +897,9 @@ namespace UC_Mystic_Light
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
                 System.Threading.Thread.Sleep(10);
+                CMDCount++;
+                if (CMDCount > 100)
+                    break;
             }
 
             //Yes Char
@@ -935,7 +938,7 @@ namespace UC_Mystic_Light
 
         /// <summary>
         /// Reads the active style from reply byte 5, then loads that style's settings and colour
-        /// mode. Like the other echo loops it retries without a limit.
+        /// mode. Like the other echo loops it gives up after about 100 retries.
         /// </summary>
         public void GetStyle()
         {
@@ -945,6 +948,7 @@ namespace UC_Mystic_Light
             HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
+            int CMDCount = 0;
             while (!(GetFeatureData[1] == 0x52 && GetFeatureData[2] == 0x28))
             {
                 System.Threading.Thread.Sleep(5);
@@ -954,6 +958,9 @@ namespace UC_Mystic_Light
                 SetFeatureData[2] = 0x28;
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                CMDCount++;
+                if (CMDCount > 100)
+                    break;
             }
             CurrentStyle = GetFeatureData[5];
             GetLEDData(CurrentStyle);
@@ -1077,9 +1084,9 @@ namespace UC_Mystic_Light
 
         /// <summary>
         /// Requests page N with 0x56 0x20 and waits until the reply echoes the command and the page
-        /// number. The whole reply, header included, is copied into Page_N, which is what lets the
-        /// Set* methods send it back as a write. Page numbers above 12 are still requested, but
-        /// their reply is not kept.
+        /// number, giving up after about 100 retries. The whole reply, header included, is copied
+        /// into Page_N (after a give-up, the last reply), which is what lets the Set* methods send it
+        /// back as a write. Page numbers above 12 are still requested, but their reply is not kept.
         /// </summary>
         public void GetPages(byte PageNumber)
         {
@@ -1090,6 +1097,7 @@ namespace UC_Mystic_Light
             HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
+            int CMDCount = 0;
             while (!(GetFeatureData[1] == 0x56 && GetFeatureData[2] == 0x20 && GetFeatureData[3] == PageNumber))
             {
                 System.Threading.Thread.Sleep(5);
@@ -1100,6 +1108,9 @@ namespace UC_Mystic_Light
                 SetFeatureData[3] = PageNumber;
                 HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                 HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
+                CMDCount++;
+                if (CMDCount > 100)
+                    break;
             }
             switch (PageNumber)
             {
@@ -1207,6 +1218,7 @@ namespace UC_Mystic_Light
                     HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                     HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
 
+                    int CMDCount = 0;
                     while (!(GetFeatureData[1] == 0x52 && GetFeatureData[2] == 0x92 && GetFeatureData[3] == Style))
                     {
                         Array.Clear(SetFeatureData, 0, 65);
@@ -1216,6 +1228,9 @@ namespace UC_Mystic_Light
                         HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
                         HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
                         System.Threading.Thread.Sleep(10);
+                        CMDCount++;
+                        if (CMDCount > 100)
+                            break;
                     }
                     CurrentRGBColor = GetFeatureData[5];
                     break;
