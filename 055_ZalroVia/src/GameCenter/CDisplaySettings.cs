@@ -460,7 +460,11 @@ namespace GameCenter
 		public static void SetR(float R_Gamma)
 		{
 			ushort[] RampV2 = new ushort[768];
-			RampV2 = ResetRBG_RampSaved;
+			// The fresh array starts from the ramp currently on the screen, so the loop changes only
+			// the red channel and the saved reset ramp is left as it was.
+			IntPtr readDC = GetDC(IntPtr.Zero);
+			if (!GetDeviceGamma(readDC, RampV2)) Array.Copy(ResetRBG_RampSaved, RampV2, 768);
+			ReleaseDC(IntPtr.Zero, readDC);
 
 			for (int i = 0; i < 256; i++)
 			{
@@ -488,7 +492,9 @@ namespace GameCenter
 		public static void SetG(float R_Gamma)
 		{
 			ushort[] RampV2 = new ushort[768];
-			RampV2 = ResetRBG_RampSaved;
+			IntPtr readDC = GetDC(IntPtr.Zero);
+			if (!GetDeviceGamma(readDC, RampV2)) Array.Copy(ResetRBG_RampSaved, RampV2, 768);
+			ReleaseDC(IntPtr.Zero, readDC);
 
 			for (int i = 0; i < 256; i++)
 			{
@@ -514,7 +520,9 @@ namespace GameCenter
 		public static void SetB(float R_Gamma)
 		{
 			ushort[] RampV2 = new ushort[768];
-			RampV2 = ResetRBG_RampSaved;
+			IntPtr readDC = GetDC(IntPtr.Zero);
+			if (!GetDeviceGamma(readDC, RampV2)) Array.Copy(ResetRBG_RampSaved, RampV2, 768);
+			ReleaseDC(IntPtr.Zero, readDC);
 
 			for (int i = 0; i < 256; i++)
 			{
