@@ -102,6 +102,7 @@ namespace API_Burn_Recovery
             C_Log.Print("Download update dat.");
             if (IsDownloaded_PackageData)
             {
+                WebSiteTargetUrl = EX_ModeTool.RefreshWebUrl();
                 if (DataCenter.PlatformInfo.PackageData != null)
                 {
                     if (DataCenter.PlatformInfo.PackageData.List_UpdateDat != null)
