@@ -609,6 +609,9 @@ namespace UC_Dynamic
                         }
                     }
                 }
+                // The next layout round collects and counts its heights afresh.
+                DataCenter.PreStack_ServiceLocation_ListHeight.Clear();
+                DataCenter.ServiceLocation_List_Count = 0;
             }
             #endregion
 
