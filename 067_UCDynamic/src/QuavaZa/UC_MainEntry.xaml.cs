@@ -560,11 +560,12 @@ namespace QuavaZa
                     {
                         // The count and ElementAt(i) are read again on each pass, so when a folder
                         // is removed below, the entry that moves into slot i is skipped until the
-                        // next one-second pass.
+                        // next one-second pass. The key is read on the UI thread, and a slot the UI
+                        // thread emptied since the count was read gives null and is skipped.
                         for (int i = 0; i < FolderPathList.Keys.Count; i++)
                         {
-                            string path = FolderPathList.ElementAt(i).Key;
-                            if (!Directory.Exists(path))
+                            string path = Dispatcher.Invoke(() => FolderPathList.Keys.ElementAtOrDefault(i));
+                            if (path != null && !Directory.Exists(path))
                             {
                                 try
                                 {
@@ -575,60 +576,65 @@ namespace QuavaZa
                                     }));
 
 
-                                    // Stop Folder Moniter
-                                    this.FolderWatcher_Stop(path);
-
-                                    // path is gone
-                                    // Dictionary Remove Folder Path
-                                    foreach (string folderPath in FolderPathList.Keys.ToList())
+                                    // The dictionary, the watcher list and the item lists are changed on the
+                                    // UI thread, which owns them, as the Remove Folder popup does.
+                                    Dispatcher.Invoke(new Action(() =>
                                     {
-                                        if (folderPath == path)
-                                        {
-                                            FolderPathList.Remove(folderPath);
-                                            // Single quotes are doubled before the path reaches
-                                            // the database calls, the SQL string-literal escape.
-                                            // The dictionary key itself stays unescaped.
-                                            string escapedTargetFolderPath = folderPath.Replace("'", "''");
-                                            DataAccess.DataAccess.RemovePathTable(dbpath, escapedTargetFolderPath);
-                                            RemoveFolderWatcher(path);
-                                        }
-                                    }
+                                        // Stop Folder Moniter
+                                        this.FolderWatcher_Stop(path);
 
-                                    // Runs backwards because matching items are removed from
-                                    // DataBaseItemList inside the loop. Going forwards would skip
-                                    // the item that moves into the freed index.
-                                    for (int j = DataBaseItemList.Count - 1; j >= 0; j--)
-                                    {
-                                        ResultItemUserControl item = DataBaseItemList[j];
-                                        // Accepts the label with or without a trailing backslash
-                                        // on either side, so "C:\Pics" and "C:\Pics\" count as the
-                                        // same folder.
-                                        if (item.Label == path || item.Label == path + "\\" || item.Label + "\\" == path)
+                                        // path is gone
+                                        // Dictionary Remove Folder Path
+                                        foreach (string folderPath in FolderPathList.Keys.ToList())
                                         {
-                                            if (item.TagData != null)
+                                            if (folderPath == path)
                                             {
-                                                foreach (string tags in item.TagData)
+                                                FolderPathList.Remove(folderPath);
+                                                // Single quotes are doubled before the path reaches
+                                                // the database calls, the SQL string-literal escape.
+                                                // The dictionary key itself stays unescaped.
+                                                string escapedTargetFolderPath = folderPath.Replace("'", "''");
+                                                DataAccess.DataAccess.RemovePathTable(dbpath, escapedTargetFolderPath);
+                                                RemoveFolderWatcher(path);
+                                            }
+                                        }
+
+                                        // Runs backwards because matching items are removed from
+                                        // DataBaseItemList inside the loop. Going forwards would skip
+                                        // the item that moves into the freed index.
+                                        for (int j = DataBaseItemList.Count - 1; j >= 0; j--)
+                                        {
+                                            ResultItemUserControl item = DataBaseItemList[j];
+                                            // Accepts the label with or without a trailing backslash
+                                            // on either side, so "C:\Pics" and "C:\Pics\" count as the
+                                            // same folder.
+                                            if (item.Label == path || item.Label == path + "\\" || item.Label + "\\" == path)
+                                            {
+                                                if (item.TagData != null)
                                                 {
-                                                    string escapedTag = tags.Replace("'", "''");
-                                                    // The tag rows are keyed by the full path, Path +
-                                                    // FileName, with quotes escaped like the tag. The
-                                                    // image row below is removed by the escaped file
-                                                    // name and the item's folder.
-                                                    string escapedTargetPath = (item.Path + item.FileName).Replace("'", "''");
-                                                    DataAccess.DataAccess.RemoveTagTable(dbpath, escapedTargetPath, escapedTag);
+                                                    foreach (string tags in item.TagData)
+                                                    {
+                                                        string escapedTag = tags.Replace("'", "''");
+                                                        // The tag rows are keyed by the full path, Path +
+                                                        // FileName, with quotes escaped like the tag. The
+                                                        // image row below is removed by the escaped file
+                                                        // name and the item's folder.
+                                                        string escapedTargetPath = (item.Path + item.FileName).Replace("'", "''");
+                                                        DataAccess.DataAccess.RemoveTagTable(dbpath, escapedTargetPath, escapedTag);
+                                                    }
                                                 }
-                                            }
-                                            FileNameList.Remove(item.Path + item.FileName);
-                                            DataBaseItemList.Remove(item);
-                                            if (ShowItemList.Contains(item))
-                                            {
-                                                ShowItemList.Remove(item);
-                                            }
+                                                FileNameList.Remove(item.Path + item.FileName);
+                                                DataBaseItemList.Remove(item);
+                                                if (ShowItemList.Contains(item))
+                                                {
+                                                    ShowItemList.Remove(item);
+                                                }
 
-                                            string escapedImageName = item.FileName.Replace("'", "''");
-                                            DataAccess.DataAccess.RemoveImageTable(dbpath, escapedImageName, item.Path);
+                                                string escapedImageName = item.FileName.Replace("'", "''");
+                                                DataAccess.DataAccess.RemoveImageTable(dbpath, escapedImageName, item.Path);
+                                            }
                                         }
-                                    }
+                                    }));
 
                                     #region Send Data
                                     Dispatcher.Invoke(new Action(async () =>

@@ -472,11 +472,13 @@ namespace UC_Dynamic {
                     {
                         // Entries are read by index while entries may be removed in the same pass.
                         // After a removal the next entry moves down and is skipped, and it is
-                        // checked on the next pass one second later.
+                        // checked on the next pass one second later. The key is read on the UI
+                        // thread, and a slot the UI thread emptied since the count was read gives
+                        // null and is skipped.
                         for (int GetValuesCount = 0; GetValuesCount < FolderPathList.Keys.Count(); GetValuesCount++)
                         {
-                            string Value = FolderPathList.ElementAt(GetValuesCount).Key;
-                            if (!Directory.Exists(Value))
+                            string Value = this.Dispatcher.Invoke(() => FolderPathList.Keys.ElementAtOrDefault(GetValuesCount));
+                            if (Value != null && !Directory.Exists(Value))
                             {
 
                                 #region 儲存本次刪除路徑
@@ -489,62 +491,67 @@ namespace UC_Dynamic {
                                         UI_Popup_ScanImage.Visibility = Visibility.Visible;
                                     }));
 
-                                    // 停止監控資料夾
-
-                                    FolderWatcher_Stop(Value);
-
-                                    // Loop over a copy of the keys so the dictionary can be
-                                    // changed inside the loop.
-                                    foreach (string Keys in FolderPathList.Keys.ToList())
+                                    // The dictionary, the watcher list and the item lists are changed on the
+                                    // UI thread, which owns them, as the Remove Folder popup does.
+                                    this.Dispatcher.Invoke(new Action(() =>
                                     {
-                                        // 比對是否為刪除路徑
-                                        if (Keys == Value)
-                                        {
-                                            FolderPathList.Remove(Keys);
-                                            // ' 取代為 '' 避免資料庫尋找輸入字元錯誤
-                                            string replaceString = Keys.Replace("'", "''");
-                                            // 刪除 路徑 資料表訊息
-                                            DataAccess.DataAccess.RemovePathTable(dbpath, replaceString);
-                                            RemoveFolderWatcher(Value);
-                                        }
-                                    }
+                                        // 停止監控資料夾
 
-                                    // Iterate backwards because items are removed from
-                                    // DataBaseItemList inside the loop. Going forwards would skip
-                                    // the item after each removal.
-                                    for (int i = DataBaseItemList.Count() - 1; i >= 0; i--)
-                                    {
-                                        ResultItemUserControl resultItem = DataBaseItemList[i];
+                                        FolderWatcher_Stop(Value);
 
-                                        // Treats the label and the folder as equal with or without
-                                        // one trailing backslash.
-                                        if (resultItem.Label == Value || resultItem.Label == Value + @"\" || resultItem.Label + @"\" == Value)
+                                        // Loop over a copy of the keys so the dictionary can be
+                                        // changed inside the loop.
+                                        foreach (string Keys in FolderPathList.Keys.ToList())
                                         {
-                                            if (resultItem.TagData != null)
+                                            // 比對是否為刪除路徑
+                                            if (Keys == Value)
                                             {
-                                                foreach (string Tagitem in resultItem.TagData)
-                                                {
-                                                    // 刪除 單張圖片 標籤資料表訊息
-                                                    string replaceTag = Tagitem.Replace("'", "''");
-
-                                                    //用在刪除 單張圖片  標籤資料表訊息
-                                                    string directoryPath = (resultItem.Path + resultItem.FileName).Replace("'", "''");
-                                                    // Tag rows are keyed by the full file path plus the
-                                                    // tag, both with quotes doubled.
-                                                    DataAccess.DataAccess.RemoveTagTable(dbpath, directoryPath, replaceTag);
-                                                }
+                                                FolderPathList.Remove(Keys);
+                                                // ' 取代為 '' 避免資料庫尋找輸入字元錯誤
+                                                string replaceString = Keys.Replace("'", "''");
+                                                // 刪除 路徑 資料表訊息
+                                                DataAccess.DataAccess.RemovePathTable(dbpath, replaceString);
+                                                RemoveFolderWatcher(Value);
                                             }
-                                            // 內部清單及Heloer快取一起跳動
-                                            FileNameList.Remove(resultItem.Path + resultItem.FileName);
-                                            DataBaseItemList.Remove(resultItem);
-                                            if (ShowItemList.Contains(resultItem))
-                                                ShowItemList.Remove(resultItem);
-                                            // 取Filename取代 ' 換符號
-                                            string realstring = resultItem.FileName.Replace("'", "''");
-                                            // The image row is removed by file name and folder.
-                                            DataAccess.DataAccess.RemoveImageTable(dbpath, realstring, resultItem.Path);
                                         }
-                                    }
+
+                                        // Iterate backwards because items are removed from
+                                        // DataBaseItemList inside the loop. Going forwards would skip
+                                        // the item after each removal.
+                                        for (int i = DataBaseItemList.Count() - 1; i >= 0; i--)
+                                        {
+                                            ResultItemUserControl resultItem = DataBaseItemList[i];
+
+                                            // Treats the label and the folder as equal with or without
+                                            // one trailing backslash.
+                                            if (resultItem.Label == Value || resultItem.Label == Value + @"\" || resultItem.Label + @"\" == Value)
+                                            {
+                                                if (resultItem.TagData != null)
+                                                {
+                                                    foreach (string Tagitem in resultItem.TagData)
+                                                    {
+                                                        // 刪除 單張圖片 標籤資料表訊息
+                                                        string replaceTag = Tagitem.Replace("'", "''");
+
+                                                        //用在刪除 單張圖片  標籤資料表訊息
+                                                        string directoryPath = (resultItem.Path + resultItem.FileName).Replace("'", "''");
+                                                        // Tag rows are keyed by the full file path plus the
+                                                        // tag, both with quotes doubled.
+                                                        DataAccess.DataAccess.RemoveTagTable(dbpath, directoryPath, replaceTag);
+                                                    }
+                                                }
+                                                // 內部清單及Heloer快取一起跳動
+                                                FileNameList.Remove(resultItem.Path + resultItem.FileName);
+                                                DataBaseItemList.Remove(resultItem);
+                                                if (ShowItemList.Contains(resultItem))
+                                                    ShowItemList.Remove(resultItem);
+                                                // 取Filename取代 ' 換符號
+                                                string realstring = resultItem.FileName.Replace("'", "''");
+                                                // The image row is removed by file name and folder.
+                                                DataAccess.DataAccess.RemoveImageTable(dbpath, realstring, resultItem.Path);
+                                            }
+                                        }
+                                    }));
 
                                     this.Dispatcher.Invoke(new Action(async () =>
                                     {
