@@ -19,12 +19,16 @@ namespace API_Power_Supply_Unit
 		private DateTime dt = DateTime.Now;
         CultureInfo culture = CultureInfo.InvariantCulture;
         private INI ini;
+        // Set by a failed RecordRead, so that RecordWriter does not write the defaults over the
+        // saved totals.
+        private bool bLoadFailed = false;
         public Dictionary<string, float> RecordRead() {
 
             // Clears cached time zone data so a zone or daylight-saving change made while the
             // process runs shows up in DateTime.Now, which decides what counts as today.
             TimeZoneInfo.ClearCachedData();
             dt = DateTime.Now;
+            bLoadFailed = false;
             Log.ProLogWriter("Now: " + dt.ToString("MM-dd-yyyy", CultureInfo.InvariantCulture), false) ;
 
             // On an empty dictionary this seeds every key later read with an indexer, so those
@@ -71,12 +75,12 @@ namespace API_Power_Supply_Unit
 
                 // Reads the stored totals only when the Count key exists. Otherwise the in-memory
                 // values are written back unchanged.
-                if (ini.IniReadValue("Data", "Count") != null) {
+                if (ini.IniReadValue("Data", "Count") != string.Empty) {
                     {
 						Log.ProLogWriter("Calculate the each data.", false);
 						// float.Parse throws on a missing or malformed value. The outer catch then
 						// returns _Profile without writing it, leaving the keys parsed so far
-						// updated.
+						// updated, and RecordWriter writes nothing until a read succeeds.
 						_Profile["Count"] = float.Parse(ini.IniReadValue("Data", "Count"), CultureInfo.InvariantCulture);
                         _Profile["Wattage_Total"] = float.Parse(ini.IniReadValue("Data", "Wattage_Total"), CultureInfo.InvariantCulture);
                         _Profile["Efficiency_Total"] = float.Parse(ini.IniReadValue("Data", "Efficiency_Total"), CultureInfo.InvariantCulture);
@@ -151,15 +155,18 @@ namespace API_Power_Supply_Unit
             }
             catch (Exception e) {
                 Log.ProLogWriter("RecordRead Exception : " + e.ToString(), false);
+                bLoadFailed = true;
                 return _Profile;
             }
             return _Profile;
         }
 		/// <summary>
-		/// Always rewrites every Data key. When the file already existed, only today's chart entry
-		/// is written, so past days keep their stored values.
+		/// Always rewrites every Data key, unless the last RecordRead failed: then nothing is
+		/// written. When the file already existed, only today's chart entry is written, so past
+		/// days keep their stored values.
 		/// </summary>
 		public void RecordWriter(Dictionary<string, float> profile) {
+			if (bLoadFailed) { return; }
 			bool isFirstTime = false;
             ini = null;
 			if(!File.Exists(ProfilePath)) {

@@ -17,6 +17,9 @@ namespace API_Power_Meter
 
         internal StructData_Power[] Array_StructData_Power;
         private DateTime dt = DateTime.Now;
+        // Set by a failed RecordRead, so that RecordWriter does not write the defaults over the
+        // saved records.
+        private bool bLoadFailed = false;
         CultureInfo enCulture = new CultureInfo("en-US");
 
 
@@ -43,6 +46,7 @@ namespace API_Power_Meter
             TimeZoneInfo.ClearCachedData();
             // 取得精確時間，在每次調用時更新
             dt = DateTime.Now;
+            bLoadFailed = false;
 
             // 異動成年度各項紀錄
             if (_Profile.Count == 0)
@@ -209,6 +213,7 @@ namespace API_Power_Meter
                 catch (Exception e)
                 {
                     DataCenter.Print("Profile add error : " + e.Message);
+                    bLoadFailed = true;
                     return _Profile;
                 }
             }
@@ -218,10 +223,12 @@ namespace API_Power_Meter
 
         /// <summary>
         /// The parameter is not read; the values always come from the _Profile field. If the file
-        /// does not exist, only an empty file is created and nothing is written.
+        /// does not exist, only an empty file is created and nothing is written. After a failed
+        /// RecordRead nothing is written at all.
         /// </summary>
         internal void RecordWriter(Dictionary<string, long> profile)
         {
+            if (bLoadFailed) { return; }
             if (!File.Exists(ProfilePath))//Profile does not exist
             {
                 System.IO.Directory.CreateDirectory(DailyReportPath);

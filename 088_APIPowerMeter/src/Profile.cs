@@ -16,6 +16,9 @@ namespace API_Power_Meter
         private static object Recordlocker = new object();
         private INI ini;
         private DateTime dt = DateTime.Now;
+        // Set by a failed RecordRead, so that RecordWriter does not write the defaults over the
+        // saved totals.
+        private bool bLoadFailed = false;
 
         CultureInfo enCulture = new CultureInfo("en-US");
 
@@ -30,6 +33,7 @@ namespace API_Power_Meter
             TimeZoneInfo.ClearCachedData();
             // 取得精確時間，在每次調用時更新
             dt = DateTime.Now;
+            bLoadFailed = false;
 
             // 異動成年度各項紀錄
             if (_Profile.Count == 0)
@@ -71,9 +75,9 @@ namespace API_Power_Meter
                     ini = null;
                     ini = new INI("Profile.cfg");
 
-                    // IniReadValue never returns null, so this branch always runs, even when the
-                    // file has no Data section.
-                    if (ini.IniReadValue("Data", "Count") != null)
+                    // A file with no Count in its Data section holds no totals, and the in-memory
+                    // values are written to it as they are.
+                    if (ini.IniReadValue("Data", "Count") != string.Empty)
                     {
                         // Values are written with "F3" (for example "12.000") and are parsed back
                         // as floats with the invariant culture.
@@ -121,6 +125,7 @@ namespace API_Power_Meter
                 }
                 catch
                 {
+                    bLoadFailed = true;
                     return _Profile;
                 }
             }
@@ -132,6 +137,7 @@ namespace API_Power_Meter
         {
             // Every write uses the en-US culture and the "F3" format, so numbers keep a dot as the
             // decimal mark whatever the system locale.
+            if (bLoadFailed) { return; }
             ini = null;
             if (!File.Exists(ProfilePath))//Profile does not exist
             {
