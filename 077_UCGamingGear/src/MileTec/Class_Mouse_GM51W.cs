@@ -483,11 +483,11 @@ namespace MileTec
                                 // sequence. It runs here on the reader thread, so no other replies
                                 // are dispatched until it returns.
                                 case 0x98:
-                                    bPollingRate_W = true;
-                                    // SetDongleConnect reads replies directly and ends with
-                                    // EnableRemoteControl, which waits on bEn. bEn is set only by
-                                    // this thread.
+                                    // SetDongleConnect reads its replies directly. The flag is
+                                    // raised after it, so the waiting caller sends nothing into
+                                    // the shared buffers while it runs.
                                     SetDongleConnect();
+                                    bPollingRate_W = true;
                                     break;
 
                                 case 0x94:
@@ -577,8 +577,8 @@ namespace MileTec
 
                                 case 0x98:
                                     MouseData[Profile].PollingRate = GetFeatureData[5];
-                                    bPollingRate_R = true;
                                     SetDongleConnect();
+                                    bPollingRate_R = true;
                                     break;
 
                                 case 0x90:
@@ -1093,8 +1093,13 @@ namespace MileTec
             HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
             HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
             Thread.Sleep(10);
-            // Remote-control mode is entered again once the link is set up.
-            EnableRemoteControl();
+            // Remote-control mode is entered again once the link is set up. Its reply is read here
+            // as well, because ReadInput, which would raise bEn, is the thread running this.
+            Array.Clear(SetFeatureData, 0, 65);
+            SetFeatureData[1] = 0x41;
+            SetFeatureData[2] = 0x80;
+            HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            HID_Basic.ReadDeviceInput(device, GetFeatureData, 65);
         }
 
         /// <summary>
