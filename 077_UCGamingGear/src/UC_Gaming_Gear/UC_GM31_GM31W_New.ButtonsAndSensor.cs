@@ -642,8 +642,8 @@ namespace UC_Gaming_Gear
 		/// </summary>
 		private void ModifyDpiIndex_temp()
 		{
-			// An empty box is refilled from the slider, in DPI units (slider × 100).
-			if (string.IsNullOrEmpty(this.DPI_All_SliderValue.Text))
+			// An empty or non-numeric box is refilled from the slider, in DPI units (slider × 100).
+			if (!int.TryParse(this.DPI_All_SliderValue.Text, out _))
 			{
 				this.DPI_All_SliderValue.Text = (this.Slider_DPI_All_NEW.Value * 100.0).ToString();
 			}

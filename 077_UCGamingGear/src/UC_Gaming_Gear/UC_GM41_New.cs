@@ -1274,7 +1274,7 @@ namespace UC_Gaming_Gear
 
         private void ModifyDpiIndex_temp()
         {
-            if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _))
             {
                 DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
             }

@@ -167,7 +167,7 @@ namespace UC_Gaming_Gear
         }
         private void ModifyDpiIndex_temp()
         {
-            if (!string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+            if (int.TryParse(DPI_All_SliderValue.Text, out _))
             {
                 // The text box holds the real value, while the slider and DPI_Max work in
                 // hundreds. That is why the text is divided by 100 before the upper check. The
@@ -183,7 +183,8 @@ namespace UC_Gaming_Gear
             }
             else
             {
-                // An empty text box is refilled from the slider, so slider 8 shows "800".
+                // An empty or non-numeric text box is refilled from the slider, so slider 8 shows
+                // "800".
                 DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
             }
 

@@ -205,7 +205,7 @@ namespace UC_Gaming_Gear
         private void ModifyDpiIndex_temp()
         {
             // 檢查Slider和Textbox的上下限
-            if ((string.IsNullOrEmpty(DPI_All_SliderValue.Text)))
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _))
             {
                 DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
 

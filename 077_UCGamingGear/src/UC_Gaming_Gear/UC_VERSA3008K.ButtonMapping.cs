@@ -575,14 +575,14 @@ namespace UC_Gaming_Gear
 
         private void ModifyDpiIndex_temp()
         {
-            if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _))
             {
                 DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
             }
             else
             {
-                // The slider is clamped to DPI_min to DPI_Max in hundreds. The text is parsed with
-                // Convert, which throws on non-numeric input.
+                // The slider is clamped to DPI_min to DPI_Max in hundreds. Empty text, or text that
+                // is not a number in Int32 range, was refilled from the slider above.
                 if (System.Convert.ToInt32(DPI_All_SliderValue.Text) / 100 > DPI_Max)
                 {
                     Slider_DPI_All_NEW.Value = DPI_Max;

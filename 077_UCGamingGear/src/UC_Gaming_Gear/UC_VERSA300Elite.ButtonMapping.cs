@@ -224,15 +224,15 @@ namespace UC_Gaming_Gear
         /// </summary>
         private void ModifyDpiIndex_temp()
         {
-            if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _))
             {
                 DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100.0).ToString();
             }
             else
             {
                 // The text value is divided by 100 before it is compared with DPI_Max but not
-                // before it is compared with DPI_min. Convert.ToInt32 throws on text that is not a
-                // number.
+                // before it is compared with DPI_min. Text that is not a number was refilled from
+                // the slider above.
                 if (Convert.ToInt32(DPI_All_SliderValue.Text) / 100 > DPI_Max)
                 {
                     Slider_DPI_All_NEW.Value = DPI_Max;

@@ -524,7 +524,7 @@ namespace UC_Gaming_Gear
         /// </summary>
         private void ModifyDpiIndex_temp()
         {
-            if (string.IsNullOrEmpty(this.DPI_All_SliderValue.Text))
+            if (!int.TryParse(this.DPI_All_SliderValue.Text, out _))
             { this.DPI_All_SliderValue.Text = (this.Slider_DPI_All_NEW.Value * 100).ToString(); }
             else
             {

@@ -653,7 +653,7 @@ namespace UC_Gaming_Gear
 
         private void ModifyDpiIndex_temp()
         {
-            if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _))
             {
                 DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100).ToString();
             }
@@ -661,7 +661,7 @@ namespace UC_Gaming_Gear
             {
                 // Only the maximum check divides by 100. The text holds raw DPI, so 2600 is
                 // compared as 26 against DPI_Max, while the minimum check compares the raw value.
-                // Non-numeric text makes Convert.ToInt32 throw.
+                // Text that does not parse was refilled from the slider above.
                 if ((Convert.ToInt32(DPI_All_SliderValue.Text)) / 100 > DPI_Max)
                 {
                     Slider_DPI_All_NEW.Value = DPI_Max;

@@ -536,16 +536,15 @@ namespace UC_Gaming_Gear
 
         private void ModifyDpiIndex_temp()
         {
-            if (string.IsNullOrEmpty(DPI_All_SliderValue.Text))
+            if (!int.TryParse(DPI_All_SliderValue.Text, out _))
             {
-                // An empty box is refilled from the slider scaled by 100. The checks below compare
-                // a divided-by-100 value to DPI_Max but an unscaled value to DPI_min.
+                // An empty box, or text that is not a number in Int32 range, is refilled from the
+                // slider scaled by 100. The checks below compare a divided-by-100 value to DPI_Max
+                // but an unscaled value to DPI_min.
                 DPI_All_SliderValue.Text = (Slider_DPI_All_NEW.Value * 100.0).ToString();
             }
             else
             {
-                // Convert.ToInt32 throws on text that is not a whole number. Nothing here catches
-                // that, so the exception goes to the caller.
                 if (Convert.ToInt32(DPI_All_SliderValue.Text) / 100 > DPI_Max)
                 {
                     Slider_DPI_All_NEW.Value = DPI_Max;
