@@ -1430,8 +1430,7 @@ namespace UC_Gaming_Gear
                     {
                         _MainWindow.Device_Mouse_GM30.ButtonDataIndex[ButtonIndex] = _MainWindow.Device_Mouse_GM30.ButtonData[ButtonIndex];
                         // ButtonNumber is set to this button's real number so CheckButtonL and
-                        // SetMacro act on it, which moves the current button away from the UI
-                        // selection.
+                        // SetMacro act on it; after the loop it goes back to the selected row.
                         _MainWindow.Device_Mouse_GM30.ButtonNumber = _MainWindow.Device_Mouse_GM30.ButtonDataReal[ButtonIndex];
                         Macro_Apply.Visibility = Visibility.Collapsed;
                         Button_Apply.Visibility = Visibility.Visible;
@@ -1484,6 +1483,7 @@ namespace UC_Gaming_Gear
                     }
 
                 }
+                _MainWindow.Device_Mouse_GM30.ButtonNumber = _MainWindow.Device_Mouse_GM30.Temp_ButtonNumber;
                 // Reads the stored assignments back so the captions show what the device accepted.
                 _MainWindow.Device_Mouse_GM30.GetButtonData();
                 UIButtonStringChange();
