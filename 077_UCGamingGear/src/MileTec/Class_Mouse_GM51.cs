@@ -19,6 +19,8 @@ namespace MileTec
     {
         // 使用 HID 函式庫
         public IntPtr device = System.IntPtr.Zero; //device points to my USB device
+        // Commands go out on a handle of their own, while ReadInput waits on device.
+        private IntPtr commandDevice = System.IntPtr.Zero;
 
         // Vendor ID and Product ID
         public UInt16 VID_GM51 = Convert.ToUInt16("DB0", 16);
@@ -312,8 +314,8 @@ namespace MileTec
         //送值到元件
         private void WriteOutput()
         {
-            // Every public command goes through here. The device is reopened on every call, and
-            // the handle it returns replaces `device`, which the ReadInput thread also reads from.
+            // Every public command goes through here. It sends on commandDevice, opened on the
+            // first send and kept until CloseDevice; the ReadInput thread reads from `device`.
             WritingCom = true;
             // An all-zero opcode and sub-code is never sent. A command whose only nonzero byte is
             // the opcode, such as 0x52 (get profile), still goes out.
@@ -324,8 +326,8 @@ namespace MileTec
             {
                 // If the open fails, the report is silently dropped, and the caller's WaitRead
                 // then runs to its full timeout.
-                if ((device = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 1, 0, 1)) != System.IntPtr.Zero)
-                    HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                if (commandDevice != System.IntPtr.Zero || (commandDevice = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 1, 0, 1)) != System.IntPtr.Zero)
+                    HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                 // This short gap follows each report so that commands sent back to back do not
                 // arrive together at the device.
                 System.Threading.Thread.Sleep(10);
@@ -334,6 +336,8 @@ namespace MileTec
         //關閉裝置
         public bool CloseDevice()
         {
+            HID_Basic.CloseDevice(commandDevice);
+            commandDevice = System.IntPtr.Zero;
             // HID_Basic returns 1 on success; any other value is reported as false.
             int br = HID_Basic.CloseDevice(device);
             if (br == 1)
@@ -902,7 +906,7 @@ namespace MileTec
             System.Array.Clear(SetFeatureData, 0, 65);
             SetFeatureData[1] = 0x12;
             SetFeatureData[2] = 0x20;
-            // This bypasses WriteOutput, so no reopen happens and WritingCom is not set. It waits
+            // This bypasses WriteOutput, so it sends on device and WritingCom is not set. It waits
             // for the reader thread to report the reply.
             bVer = false;
             HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
@@ -1305,8 +1309,8 @@ namespace MileTec
             }
             else
             {
-                if ((device = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 1, 0, 1)) != System.IntPtr.Zero)
-                    HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+                if (commandDevice != System.IntPtr.Zero || (commandDevice = HID_Basic.openMyDevice_Read(VID_GM51, PID_GM51, 1, 0, 1)) != System.IntPtr.Zero)
+                    HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
                 System.Threading.Thread.Sleep(10);
                 WaitRead(ref bSensor_R);
             }

@@ -15,10 +15,11 @@ namespace UC_Dynamic
     #region 變數
 
         /// <summary>
-        /// This handle is shared by the writer and the ReadInput thread. WriteOutput replaces it on
-        /// every write.
+        /// This handle is read by the ReadInput thread. Init replaces it.
         /// </summary>
         IntPtr device = IntPtr.Zero;
+        // Commands go out on a handle of their own, while ReadInput waits on device.
+        IntPtr commandDevice = IntPtr.Zero;
         public ushort VID_GM41 = 0xdb0;
         public ushort PID_GM41 = 0xd41;
         /// <summary>
@@ -254,14 +255,14 @@ namespace UC_Dynamic
         #region Read / Write
 
         /// <summary>
-        /// The device is reopened before every write. If the open fails, the report is silently not
-        /// sent, and the caller's wait then runs to its timeout.
+        /// Writes on commandDevice, opened on the first write and kept until the next Init. If the
+        /// open fails, the report is silently not sent, and the caller's wait then runs to its
+        /// timeout.
         /// </summary>
         void WriteOutput()
         {
-            // Reopen device
-            if ((device = HID_Basic.openMyDevice_Read(VID_GM41, PID_GM41, 1, 0, 1)) != IntPtr.Zero)
-                HID_Basic.WriteDeviceOutput(device, SetFeatureData, 65);
+            if (commandDevice != IntPtr.Zero || (commandDevice = HID_Basic.openMyDevice_Read(VID_GM41, PID_GM41, 1, 0, 1)) != IntPtr.Zero)
+                HID_Basic.WriteDeviceOutput(commandDevice, SetFeatureData, 65);
             Thread.Sleep(1); // 維持1ms以免不穩定
         }
 
@@ -574,6 +575,9 @@ namespace UC_Dynamic
         /// </summary>
         public bool Init()
         {
+            if (commandDevice != IntPtr.Zero)
+                HID_Basic.CloseDevice(commandDevice);
+            commandDevice = IntPtr.Zero;
             // Reopen device
             if ((device = HID_Basic.openMyDevice_Read(VID_GM41, PID_GM41, 1, 0, 1)) != IntPtr.Zero)
             {
