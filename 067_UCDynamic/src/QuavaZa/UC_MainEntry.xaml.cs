@@ -580,60 +580,60 @@ namespace QuavaZa
                                     // UI thread, which owns them, as the Remove Folder popup does.
                                     Dispatcher.Invoke(new Action(() =>
                                     {
-                                        // Stop Folder Moniter
-                                        this.FolderWatcher_Stop(path);
+                                    // Stop Folder Moniter
+                                    this.FolderWatcher_Stop(path);
 
-                                        // path is gone
-                                        // Dictionary Remove Folder Path
-                                        foreach (string folderPath in FolderPathList.Keys.ToList())
+                                    // path is gone
+                                    // Dictionary Remove Folder Path
+                                    foreach (string folderPath in FolderPathList.Keys.ToList())
+                                    {
+                                        if (folderPath == path)
                                         {
-                                            if (folderPath == path)
-                                            {
-                                                FolderPathList.Remove(folderPath);
-                                                // Single quotes are doubled before the path reaches
-                                                // the database calls, the SQL string-literal escape.
-                                                // The dictionary key itself stays unescaped.
-                                                string escapedTargetFolderPath = folderPath.Replace("'", "''");
-                                                DataAccess.DataAccess.RemovePathTable(dbpath, escapedTargetFolderPath);
-                                                RemoveFolderWatcher(path);
-                                            }
+                                            FolderPathList.Remove(folderPath);
+                                            // Single quotes are doubled before the path reaches
+                                            // the database calls, the SQL string-literal escape.
+                                            // The dictionary key itself stays unescaped.
+                                            string escapedTargetFolderPath = folderPath.Replace("'", "''");
+                                            DataAccess.DataAccess.RemovePathTable(dbpath, escapedTargetFolderPath);
+                                            RemoveFolderWatcher(path);
                                         }
+                                    }
 
-                                        // Runs backwards because matching items are removed from
-                                        // DataBaseItemList inside the loop. Going forwards would skip
-                                        // the item that moves into the freed index.
-                                        for (int j = DataBaseItemList.Count - 1; j >= 0; j--)
+                                    // Runs backwards because matching items are removed from
+                                    // DataBaseItemList inside the loop. Going forwards would skip
+                                    // the item that moves into the freed index.
+                                    for (int j = DataBaseItemList.Count - 1; j >= 0; j--)
+                                    {
+                                        ResultItemUserControl item = DataBaseItemList[j];
+                                        // Accepts the label with or without a trailing backslash
+                                        // on either side, so "C:\Pics" and "C:\Pics\" count as the
+                                        // same folder.
+                                        if (item.Label == path || item.Label == path + "\\" || item.Label + "\\" == path)
                                         {
-                                            ResultItemUserControl item = DataBaseItemList[j];
-                                            // Accepts the label with or without a trailing backslash
-                                            // on either side, so "C:\Pics" and "C:\Pics\" count as the
-                                            // same folder.
-                                            if (item.Label == path || item.Label == path + "\\" || item.Label + "\\" == path)
+                                            if (item.TagData != null)
                                             {
-                                                if (item.TagData != null)
+                                                foreach (string tags in item.TagData)
                                                 {
-                                                    foreach (string tags in item.TagData)
-                                                    {
-                                                        string escapedTag = tags.Replace("'", "''");
-                                                        // The tag rows are keyed by the full path, Path +
-                                                        // FileName, with quotes escaped like the tag. The
-                                                        // image row below is removed by the escaped file
-                                                        // name and the item's folder.
-                                                        string escapedTargetPath = (item.Path + item.FileName).Replace("'", "''");
-                                                        DataAccess.DataAccess.RemoveTagTable(dbpath, escapedTargetPath, escapedTag);
-                                                    }
+                                                    string escapedTag = tags.Replace("'", "''");
+                                                    // The tag rows are keyed by the full path, Path +
+                                                    // FileName, with quotes escaped like the tag. The
+                                                    // image row below is removed by the escaped file
+                                                    // name and the item's folder.
+                                                    string escapedTargetPath = (item.Path + item.FileName).Replace("'", "''");
+                                                    DataAccess.DataAccess.RemoveTagTable(dbpath, escapedTargetPath, escapedTag);
                                                 }
-                                                FileNameList.Remove(item.Path + item.FileName);
-                                                DataBaseItemList.Remove(item);
-                                                if (ShowItemList.Contains(item))
-                                                {
-                                                    ShowItemList.Remove(item);
-                                                }
-
-                                                string escapedImageName = item.FileName.Replace("'", "''");
-                                                DataAccess.DataAccess.RemoveImageTable(dbpath, escapedImageName, item.Path);
                                             }
+                                            FileNameList.Remove(item.Path + item.FileName);
+                                            DataBaseItemList.Remove(item);
+                                            if (ShowItemList.Contains(item))
+                                            {
+                                                ShowItemList.Remove(item);
+                                            }
+
+                                            string escapedImageName = item.FileName.Replace("'", "''");
+                                            DataAccess.DataAccess.RemoveImageTable(dbpath, escapedImageName, item.Path);
                                         }
+                                    }
                                     }));
 
                                     #region Send Data

@@ -495,62 +495,62 @@ namespace UC_Dynamic {
                                     // UI thread, which owns them, as the Remove Folder popup does.
                                     this.Dispatcher.Invoke(new Action(() =>
                                     {
-                                        // 停止監控資料夾
+                                    // 停止監控資料夾
 
-                                        FolderWatcher_Stop(Value);
+                                    FolderWatcher_Stop(Value);
 
-                                        // Loop over a copy of the keys so the dictionary can be
-                                        // changed inside the loop.
-                                        foreach (string Keys in FolderPathList.Keys.ToList())
+                                    // Loop over a copy of the keys so the dictionary can be
+                                    // changed inside the loop.
+                                    foreach (string Keys in FolderPathList.Keys.ToList())
+                                    {
+                                        // 比對是否為刪除路徑
+                                        if (Keys == Value)
                                         {
-                                            // 比對是否為刪除路徑
-                                            if (Keys == Value)
-                                            {
-                                                FolderPathList.Remove(Keys);
-                                                // ' 取代為 '' 避免資料庫尋找輸入字元錯誤
-                                                string replaceString = Keys.Replace("'", "''");
-                                                // 刪除 路徑 資料表訊息
-                                                DataAccess.DataAccess.RemovePathTable(dbpath, replaceString);
-                                                RemoveFolderWatcher(Value);
-                                            }
+                                            FolderPathList.Remove(Keys);
+                                            // ' 取代為 '' 避免資料庫尋找輸入字元錯誤
+                                            string replaceString = Keys.Replace("'", "''");
+                                            // 刪除 路徑 資料表訊息
+                                            DataAccess.DataAccess.RemovePathTable(dbpath, replaceString);
+                                            RemoveFolderWatcher(Value);
                                         }
+                                    }
 
-                                        // Iterate backwards because items are removed from
-                                        // DataBaseItemList inside the loop. Going forwards would skip
-                                        // the item after each removal.
-                                        for (int i = DataBaseItemList.Count() - 1; i >= 0; i--)
+                                    // Iterate backwards because items are removed from
+                                    // DataBaseItemList inside the loop. Going forwards would skip
+                                    // the item after each removal.
+                                    for (int i = DataBaseItemList.Count() - 1; i >= 0; i--)
+                                    {
+                                        ResultItemUserControl resultItem = DataBaseItemList[i];
+
+                                        // Treats the label and the folder as equal with or without
+                                        // one trailing backslash.
+                                        if (resultItem.Label == Value || resultItem.Label == Value + @"\" || resultItem.Label + @"\" == Value)
                                         {
-                                            ResultItemUserControl resultItem = DataBaseItemList[i];
-
-                                            // Treats the label and the folder as equal with or without
-                                            // one trailing backslash.
-                                            if (resultItem.Label == Value || resultItem.Label == Value + @"\" || resultItem.Label + @"\" == Value)
+                                            if (resultItem.TagData != null)
                                             {
-                                                if (resultItem.TagData != null)
+                                                foreach (string Tagitem in resultItem.TagData)
                                                 {
-                                                    foreach (string Tagitem in resultItem.TagData)
-                                                    {
-                                                        // 刪除 單張圖片 標籤資料表訊息
-                                                        string replaceTag = Tagitem.Replace("'", "''");
+                                                    // 刪除 單張圖片 標籤資料表訊息
+                                                    string replaceTag = Tagitem.Replace("'", "''");
 
-                                                        //用在刪除 單張圖片  標籤資料表訊息
-                                                        string directoryPath = (resultItem.Path + resultItem.FileName).Replace("'", "''");
-                                                        // Tag rows are keyed by the full file path plus the
-                                                        // tag, both with quotes doubled.
-                                                        DataAccess.DataAccess.RemoveTagTable(dbpath, directoryPath, replaceTag);
-                                                    }
+                                                    //用在刪除 單張圖片  標籤資料表訊息
+                                                    string directoryPath = (resultItem.Path + resultItem.FileName).Replace("'", "''");
+                                                    // Tag rows are keyed by the full file path plus the
+                                                    // tag, both with quotes doubled.
+                                                    DataAccess.DataAccess.RemoveTagTable(dbpath, directoryPath, replaceTag);
                                                 }
-                                                // 內部清單及Heloer快取一起跳動
-                                                FileNameList.Remove(resultItem.Path + resultItem.FileName);
-                                                DataBaseItemList.Remove(resultItem);
-                                                if (ShowItemList.Contains(resultItem))
-                                                    ShowItemList.Remove(resultItem);
-                                                // 取Filename取代 ' 換符號
-                                                string realstring = resultItem.FileName.Replace("'", "''");
-                                                // The image row is removed by file name and folder.
-                                                DataAccess.DataAccess.RemoveImageTable(dbpath, realstring, resultItem.Path);
                                             }
+                                            // 內部清單及Heloer快取一起跳動
+                                            FileNameList.Remove(resultItem.Path + resultItem.FileName);
+                                            DataBaseItemList.Remove(resultItem);
+                                            if (ShowItemList.Contains(resultItem))
+                                                ShowItemList.Remove(resultItem);
+                                            // 取Filename取代 ' 換符號
+                                            string realstring = resultItem.FileName.Replace("'", "''");
+                                            // The image row is removed by file name and folder.
+                                            DataAccess.DataAccess.RemoveImageTable(dbpath, realstring, resultItem.Path);
                                         }
+                                    }
                                     }));
 
                                     this.Dispatcher.Invoke(new Action(async () =>
